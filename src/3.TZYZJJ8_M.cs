@@ -1,0 +1,22 @@
+using System.Web;
+using BraraRia.N_MISPRO;
+using BraraRia.N_MISPRO.CacheEntity;
+using BraraRia.N_MODEL.Page;
+using BraraRia.N_MISPRO.Utility;
+
+namespace BraraRia.CableSalesQuote
+{
+    public class PriceTableQueryModel2 : TBaseNamedQuery
+    {
+        /// <summary>
+        /// JGBID is registered with false while the other two fields use the default.
+        /// </summary>
+        public PriceTableQueryModel2()
+        {
+            AddFieldDefs("JGBID", "调价表", false);
+            AddFieldDefs("XLXHID", "线缆型号");
+            AddFieldDefs("DYDJID", "电压等级");
+        }
+        
+    }
+}

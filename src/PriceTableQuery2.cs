@@ -1,0 +1,14 @@
+using BraraRia.N_MODEL.Page;
+
+namespace BraraRia.CableSalesQuote
+{
+    public class PriceTableQuery2: TBaseNamedQuery
+	{
+        public PriceTableQuery2()
+		{
+            // This defines the single query field, JGBID, which the list page reads and writes by
+            // name.
+            this.AddFieldDefs("JGBID", "调价表", false);
+		}
+	}
+}

@@ -1,0 +1,9 @@
+using BraraRia.N_CONTROL;
+
+namespace BraraRia.CableSalesQuote
+{
+    public partial class XLBJD_ZLGZCLList
+    {
+        protected gtGridView ContentGrid;
+    }
+}
