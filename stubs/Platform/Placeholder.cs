@@ -1,0 +1,1 @@
+namespace BraraRia.N_MISPRO { }
