@@ -1,0 +1,117 @@
+// Stand-in for the platform's signed-in session (CMISproSession, CMISproSessionManager): the
+// user named by Session["UserId"], read from SYSUSER, and the options of SYSOPTION.
+using System;
+using System.Data;
+using System.Web;
+using BraraRia.N_MISPRO.Data;
+using BraraRia.N_MISPRO.TableCache;
+
+namespace BraraRia.N_MISPRO
+{
+    /// <summary>The signed-in user of a browser session and the options the program reads.</summary>
+    [Serializable]
+    public class CMISproSession
+    {
+        public CMISproSession() { }
+
+        public CMISproSession(User user)
+        {
+            UserId = user.UserId;
+            UserName = user.Name;
+            RYID = user.RYID;
+            BMID = user.RzBmId;
+            DbId = user.DbId;
+        }
+
+        public string UserId { get; set; } = "";
+        public string UserName { get; set; } = "";
+        /// <summary>Staff id (人员) of the user.</summary>
+        public string RYID { get; set; } = "";
+        /// <summary>Department of the user.</summary>
+        public string BMID { get; set; } = "";
+        /// <summary>Business unit the user works in; "" for platform-wide work.</summary>
+        public string DbId { get; set; } = "";
+        /// <summary>Option group the program's options are read from (SYSOPTION_UMID); 0 = take any group.</summary>
+        public int SubWebId { get; set; }
+        /// <summary>Name of the database the user signed in to.</summary>
+        public string LoginDB { get; set; } = "DBERP";
+
+        /// <summary>Value of an option of a module (SYSOPTION_UMID); "" when it is not set.</summary>
+        public string GetOption(int umid, string opid) => SysOptions.Get(umid, opid);
+
+        public string GetOption(string opid) => SysOptions.Get(SubWebId, opid);
+
+        public string GetOption(int subWebId, string loginDb, string opid) => SysOptions.Get(subWebId, opid);
+
+        /// <summary>A user of SYSUSER by id, or null.</summary>
+        public User GetUser(string userId) => UserUtils.GetUser(userId);
+
+        /// <summary>The user's rights on a module.</summary>
+        public void GetRights(int umid, out bool canQuery, out bool canEdit, out bool canCheck, out bool canAudit)
+        {
+            UserRight r = OpRightUtils.GetUserRight(UserId, umid);
+            canQuery = r.Open;
+            canEdit = r.Insert && r.Update;
+            canCheck = r.Check;
+            canAudit = r.Audit;
+        }
+    }
+
+    /// <summary>Finds the session of the current request from Session["UserId"].</summary>
+    public static class CMISproSessionManager
+    {
+        private const string SessionKey = "BraraRia.N_MISPRO.CMISproSession";
+        [ThreadStatic] private static CMISproSession _threadSession;
+
+        /// <summary>The signed-in user's session, or null when nobody is signed in.</summary>
+        public static CMISproSession GetCurrentSession()
+        {
+            HttpContext ctx = HttpContext.Current;
+            if (ctx == null || ctx.Session == null) return _threadSession;
+            string userId = ctx.Session["UserId"] as string;
+            if (string.IsNullOrEmpty(userId)) return null;
+            if (ctx.Session[SessionKey] is CMISproSession s && s.UserId == userId) return s;
+            User u = UserUtils.GetUser(userId);
+            if (u == null) return null;
+            s = new CMISproSession(u);
+            ctx.Session[SessionKey] = s;
+            return s;
+        }
+
+        /// <summary>Signs a user in for work outside a web request (services, tests); null signs out.</summary>
+        public static CMISproSession SignIn(string userId)
+        {
+            User u = userId == null ? null : UserUtils.GetUser(userId);
+            if (userId != null && u == null) throw new ArgumentException("Unknown user " + userId);
+            CMISproSession s = u == null ? null : new CMISproSession(u);
+            HttpContext ctx = HttpContext.Current;
+            if (ctx != null && ctx.Session != null)
+            {
+                ctx.Session["UserId"] = userId;
+                ctx.Session[SessionKey] = s;
+            }
+            else
+            {
+                _threadSession = s;
+            }
+            return s;
+        }
+    }
+
+    /// <summary>Options of SYSOPTION.</summary>
+    public static class SysOptions
+    {
+        /// <summary>The option of the given group, else the same option of any group; "" when not set.</summary>
+        public static string Get(int umid, string opid)
+        {
+            TDatabase db = TContextDatabases.GetDatabase("DBERP");
+            SqlBuilder sql = new SqlBuilder(db);
+            sql.Add("select SYSOPTION_VALUE from SYSOPTION where SYSOPTION_OPID=:pOPID");
+            sql.Add("order by case when SYSOPTION_UMID=:pUMID then 0 else 1 end, SYSOPTION_UMID limit 1");
+            sql.ParamByName("pOPID").Value = opid;
+            sql.ParamByName("pUMID").Value = umid;
+            object v = db.ExecScalar(sql);
+            return v == null ? "" : v.ToString().TrimEnd();
+        }
+    }
+}

@@ -1,0 +1,147 @@
+// Stand-in for the platform's SQL dialect handling: rewrites the little T-SQL that no
+// PostgreSQL function can take (select top N, convert(type, x[, style]), [name], with(nolock),
+// the bare date-part keyword of dateadd/datediff/datepart) before a statement is sent.
+using System;
+using System.Collections.Generic;
+using System.Text;
+using System.Text.RegularExpressions;
+
+namespace BraraRia.N_MISPRO.Data
+{
+    public static class SqlDialect
+    {
+        private const char LitOpen = '\u0001', LitClose = '\u0002';
+        private static readonly Regex Literal = new Regex(@"'(?:[^']|'')*'", RegexOptions.Compiled);
+        private static readonly Regex Masked = new Regex("\u0001(\\d+)\u0002", RegexOptions.Compiled);
+        private static readonly Regex Parameter = new Regex(@"(?<![:\w]):([A-Za-z_][A-Za-z0-9_]*)", RegexOptions.Compiled);
+        private static readonly Regex Top = new Regex(@"\bselect(\s+distinct)?\s+top\s*(?:\(\s*(\d+)\s*\)|(\d+))\s+", RegexOptions.IgnoreCase | RegexOptions.Compiled);
+        private static readonly Regex ConvertCall = new Regex(@"\bconvert\s*\(", RegexOptions.IgnoreCase | RegexOptions.Compiled);
+
+        /// <summary>Plain textual rewrites, applied outside string literals.</summary>
+        private static readonly (Regex Pattern, MatchEvaluator Replace)[] Rules =
+        {
+            (new Regex(@"\bwith\s*\(\s*nolock\s*\)", RegexOptions.IgnoreCase), m => ""),
+            (new Regex(@"\[([^\[\]]+)\]"), m => Regex.IsMatch(m.Groups[1].Value, @"^\w+$") ? m.Groups[1].Value : "\"" + m.Groups[1].Value + "\""),
+            (new Regex(@"\b(dateadd|datediff|datepart|datename)\s*\(\s*([A-Za-z]+)\s*,", RegexOptions.IgnoreCase), m => m.Groups[1].Value + "('" + m.Groups[2].Value.ToLowerInvariant() + "',"),
+        };
+
+        /// <summary>Date styles of convert(string-type, date, style), as to_char formats.</summary>
+        private static readonly Dictionary<int, string> DateStyles = new Dictionary<int, string>
+        {
+            [8] = "HH24:MI:SS", [108] = "HH24:MI:SS",
+            [20] = "YYYY-MM-DD HH24:MI:SS", [120] = "YYYY-MM-DD HH24:MI:SS",
+            [21] = "YYYY-MM-DD HH24:MI:SS.MS", [121] = "YYYY-MM-DD HH24:MI:SS.MS",
+            [23] = "YYYY-MM-DD", [101] = "MM/DD/YYYY", [102] = "YYYY.MM.DD", [103] = "DD/MM/YYYY",
+            [110] = "MM-DD-YYYY", [111] = "YYYY/MM/DD", [112] = "YYYYMMDD", [126] = "YYYY-MM-DD\"T\"HH24:MI:SS.MS",
+        };
+
+        /// <summary>T-SQL type names of convert(...) and their PostgreSQL names.</summary>
+        private static readonly (Regex Pattern, string Replace)[] Types =
+        {
+            (new Regex(@"^(small)?datetime2?$", RegexOptions.IgnoreCase), "timestamp"),
+            (new Regex(@"^n?(var)?char$", RegexOptions.IgnoreCase), "varchar"),
+            (new Regex(@"^n?varchar\s*\(\s*max\s*\)$", RegexOptions.IgnoreCase), "text"),
+            (new Regex(@"^nvarchar\s*\(", RegexOptions.IgnoreCase), "varchar("),
+            (new Regex(@"^nchar\s*\(", RegexOptions.IgnoreCase), "char("),
+            (new Regex(@"^float$", RegexOptions.IgnoreCase), "float8"),
+            (new Regex(@"^tinyint$", RegexOptions.IgnoreCase), "smallint"),
+            (new Regex(@"^bit$", RegexOptions.IgnoreCase), "int"),
+            (new Regex(@"^money$", RegexOptions.IgnoreCase), "numeric(19,4)"),
+        };
+
+        public static string Rewrite(string sql)
+        {
+            if (string.IsNullOrEmpty(sql)) return sql;
+            List<string> literals = new List<string>();
+            string text = Mask(sql, literals);
+            foreach (var rule in Rules) text = rule.Pattern.Replace(text, rule.Replace);
+            text = RewriteTop(text);
+            text = RewriteConvert(text);
+            return Masked.Replace(text, m => literals[int.Parse(m.Groups[1].Value)]);
+        }
+
+        /// <summary>The `:name` parameters a statement uses, each once, outside string literals.</summary>
+        public static IEnumerable<string> ParameterNames(string sql)
+        {
+            HashSet<string> seen = new HashSet<string>(StringComparer.Ordinal);
+            foreach (Match m in Parameter.Matches(Mask(sql ?? "", new List<string>())))
+                if (seen.Add(m.Groups[1].Value)) yield return m.Groups[1].Value;
+        }
+
+        private static string Mask(string sql, List<string> literals)
+        {
+            return Literal.Replace(sql, m => { literals.Add(m.Value); return LitOpen + (literals.Count - 1).ToString() + LitClose; });
+        }
+
+        /// <summary>select [distinct] top N ... -> select [distinct] ... limit N, at the end of that select's scope.</summary>
+        private static string RewriteTop(string text)
+        {
+            Match m;
+            while ((m = Top.Match(text)).Success)
+            {
+                string n = m.Groups[2].Success ? m.Groups[2].Value : m.Groups[3].Value;
+                string head = "select" + m.Groups[1].Value + " ";
+                int start = m.Index + m.Length, end = text.Length, depth = 0;
+                for (int i = start; i < text.Length; i++)
+                {
+                    char c = text[i];
+                    if (c == '(') depth++;
+                    else if (c == ')' && depth-- == 0) { end = i; break; }
+                    else if (c == ';' && depth == 0) { end = i; break; }
+                }
+                text = text.Substring(0, m.Index) + head + text.Substring(start, end - start).TrimEnd()
+                    + " limit " + n + " " + text.Substring(end);
+            }
+            return text;
+        }
+
+        /// <summary>convert(type, x[, style]) -> cast(x as type), or to_char for a date style; innermost first.</summary>
+        private static string RewriteConvert(string text)
+        {
+            MatchCollection calls = ConvertCall.Matches(text);
+            for (int k = calls.Count - 1; k >= 0; k--)
+            {
+                Match m = calls[k];
+                List<string> args = SplitArgs(text, m.Index + m.Length, out int close);
+                if (args == null || args.Count < 2) continue;
+                string type = MapType(args[0].Trim());
+                string expr = args[1].Trim();
+                string replacement = "cast(" + expr + " as " + type + ")";
+                if (args.Count > 2 && int.TryParse(args[2].Trim(), out int style) && DateStyles.TryGetValue(style, out string fmt)
+                    && Regex.IsMatch(type, @"^(var)?char|^text", RegexOptions.IgnoreCase))
+                    replacement = "cast(to_char(cast(" + expr + " as timestamp), '" + fmt + "') as " + type + ")";
+                text = text.Substring(0, m.Index) + replacement + text.Substring(close + 1);
+            }
+            return text;
+        }
+
+        private static string MapType(string type)
+        {
+            foreach (var t in Types)
+                if (t.Pattern.IsMatch(type)) return t.Pattern.Replace(type, t.Replace);
+            return type;
+        }
+
+        /// <summary>Arguments from just after an opening parenthesis up to its match (index in close).</summary>
+        private static List<string> SplitArgs(string text, int from, out int close)
+        {
+            List<string> args = new List<string>();
+            StringBuilder cur = new StringBuilder();
+            int depth = 0;
+            for (int i = from; i < text.Length; i++)
+            {
+                char c = text[i];
+                if (c == '(') depth++;
+                else if (c == ')')
+                {
+                    if (depth == 0) { args.Add(cur.ToString()); close = i; return args; }
+                    depth--;
+                }
+                else if (c == ',' && depth == 0) { args.Add(cur.ToString()); cur.Clear(); continue; }
+                cur.Append(c);
+            }
+            close = -1;
+            return null;
+        }
+    }
+}

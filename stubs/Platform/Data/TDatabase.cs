@@ -1,0 +1,336 @@
+// Stand-in for the platform's database access layer (TDatabase, TContextDatabases, SqlBuilder,
+// DbColumnType): runs the program's SQL on PostgreSQL through Npgsql, `:name` parameters bound
+// by name, every database name mapped to the one connection setting.
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.Data;
+using System.Data.Common;
+using System.Text;
+using System.Web;
+using Npgsql;
+using NpgsqlTypes;
+
+namespace BraraRia.N_MISPRO.Data
+{
+    /// <summary>Column types given with AddParam and in entity attributes (several spellings of one type).</summary>
+    public enum DbColumnType
+    {
+        VarChar = 0, Varchar = 0, varChar = 0, String = 0, STRING = 0, dbString = 0, TYPE_VARCHAR = 0, DB_VARCHAR = 0,
+        Char = 1,
+        Text = 2,
+        DateTime = 3, dbDate = 3, TYPE_DATETIME = 3,
+        Number = 4, NUMBER = 4, TYPE_NUMBER = 4, Decimal = 4, FLOAT = 4, dbDouble = 4,
+        Integer = 5, DB_INTEGER = 5,
+    }
+
+    /// <summary>One named parameter of a SqlBuilder.</summary>
+    public class SqlParam
+    {
+        public SqlParam(string name) { Name = name; }
+        public string Name { get; }
+        public object Value { get; set; }
+        public DbColumnType DataType { get; set; }
+        public int Size { get; set; }
+    }
+
+    /// <summary>Parameters of a SqlBuilder by name (case-insensitive).</summary>
+    public class SqlParams : IEnumerable<SqlParam>
+    {
+        private readonly List<SqlParam> _list = new List<SqlParam>();
+
+        public int Count => _list.Count;
+        public void Clear() => _list.Clear();
+
+        public SqlParam Find(string name)
+        {
+            foreach (SqlParam p in _list)
+                if (string.Equals(p.Name, name, StringComparison.OrdinalIgnoreCase)) return p;
+            return null;
+        }
+
+        public SqlParam Get(string name)
+        {
+            SqlParam p = Find(name);
+            if (p == null) { p = new SqlParam(name); _list.Add(p); }
+            return p;
+        }
+
+        public SqlParam this[string name] => Get(name);
+        public SqlParam this[int index] => _list[index];
+        public IEnumerator<SqlParam> GetEnumerator() => _list.GetEnumerator();
+        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => _list.GetEnumerator();
+    }
+
+    /// <summary>SQL text built line by line plus its `:name` parameters.</summary>
+    public class SqlBuilder
+    {
+        private readonly StringBuilder _text = new StringBuilder();
+
+        public SqlBuilder() { }
+        public SqlBuilder(TDatabase database) { Database = database; }
+
+        public TDatabase Database { get; set; }
+        public SqlParams Params { get; } = new SqlParams();
+        /// <summary>Marks text to be sent as written (kept for callers; the text is always sent as written).</summary>
+        public bool RAW { get; set; }
+        /// <summary>Names the statement for tracing.</summary>
+        public string SqlId { get; set; }
+        /// <summary>Names the class issuing the statement, for tracing.</summary>
+        public string ClassId { get; set; }
+
+        public string Text
+        {
+            get => _text.ToString();
+            set { _text.Clear(); _text.Append(value); }
+        }
+
+        public SqlBuilder Add(string sql) { _text.Append(sql).Append(' '); return this; }
+        public SqlBuilder Add(object sql) => Add(Convert.ToString(sql));
+        public SqlBuilder AppendLine(string sql) { _text.Append(sql).Append('\n'); return this; }
+        public SqlBuilder AppendLine() { _text.Append('\n'); return this; }
+        public void Clear() { _text.Clear(); Params.Clear(); }
+        public SqlParam ParamByName(string name) => Params.Get(name.TrimStart(':', '@'));
+
+        public SqlParam AddParam(string name, DbColumnType type, int size, object value)
+        {
+            SqlParam p = ParamByName(name);
+            p.DataType = type; p.Size = size; p.Value = value;
+            return p;
+        }
+
+        public SqlParam AddParam(string name, object value)
+        {
+            SqlParam p = ParamByName(name);
+            p.Value = value;
+            return p;
+        }
+
+        public override string ToString() => Text;
+
+        public static implicit operator SqlBuilder(string sql) => new SqlBuilder { Text = sql };
+    }
+
+    /// <summary>One database of the program: commands, data sets, readers and a transaction on PostgreSQL.</summary>
+    public class TDatabase : IDisposable
+    {
+        public const string DefaultConnectionString =
+            "Host=127.0.0.1;Port=5432;Database=cablequote;Username=cablequote;Password=cablequote";
+
+        private NpgsqlConnection _conn;
+        private NpgsqlTransaction _trans;
+
+        public TDatabase(string name) : this(name, ResolveConnectionString()) { }
+        public TDatabase(string name, string connectionString) { Name = name; ConnectionString = connectionString; }
+
+        public string Name { get; }
+        public string ConnectionString { get; }
+        /// <summary>Callers branch on "ORACLE" and "DM"; every other value takes the T-SQL path the stand-in runs.</summary>
+        public string DriverName => "MSSQL";
+        public bool InTransaction => _trans != null;
+        public int CommandTimeout { get; set; } = 600;
+
+        /// <summary>Connection string: appSettings CableQuoteDb, else env CABLEQUOTE_DB, else the local default.</summary>
+        public static string ResolveConnectionString()
+        {
+            string cs = null;
+            try { cs = ConfigurationManager.AppSettings["CableQuoteDb"]; } catch (ConfigurationErrorsException) { }
+            if (string.IsNullOrEmpty(cs)) cs = Environment.GetEnvironmentVariable("CABLEQUOTE_DB");
+            return string.IsNullOrEmpty(cs) ? DefaultConnectionString : cs;
+        }
+
+        public void BeginTrans()
+        {
+            if (_trans != null) throw new InvalidOperationException("A transaction is already open on " + Name);
+            _trans = Connection().BeginTransaction();
+        }
+
+        public void CommitTrans()
+        {
+            if (_trans == null) return;
+            try { _trans.Commit(); } finally { EndTrans(); }
+        }
+
+        public void RollbackTrans()
+        {
+            if (_trans == null) return;
+            try { _trans.Rollback(); } finally { EndTrans(); }
+        }
+
+        private void EndTrans()
+        {
+            _trans.Dispose();
+            _trans = null;
+            CloseIdle();
+        }
+
+        public int ExecSQL(SqlBuilder sql) => Run(sql, cmd => cmd.ExecuteNonQuery());
+        public int ExecSQL(string sql) => ExecSQL(new SqlBuilder(this) { Text = sql });
+
+        public DataSet OpenDataSet(SqlBuilder sql)
+        {
+            return Run(sql, cmd =>
+            {
+                DataSet ds = new DataSet();
+                using (NpgsqlDataAdapter da = new NpgsqlDataAdapter(cmd)) da.Fill(ds);
+                foreach (DataTable t in ds.Tables) UpperCaseColumns(t);
+                return ds;
+            });
+        }
+
+        public DataSet OpenDataSet(string sql) => OpenDataSet(new SqlBuilder(this) { Text = sql });
+
+        /// <summary>Reads the first column of the first row (null when there is none).</summary>
+        public object ExecScalar(SqlBuilder sql) => Run(sql, cmd => { object o = cmd.ExecuteScalar(); return o is DBNull ? null : o; });
+
+        /// <summary>Opens a reader; the connection (when no transaction holds it) closes with the reader.</summary>
+        public DbDataReader OpenReader(SqlBuilder sql)
+        {
+            NpgsqlCommand cmd = CreateCommand(sql);
+            try
+            {
+                return cmd.ExecuteReader(_trans == null ? CommandBehavior.CloseConnection : CommandBehavior.Default);
+            }
+            catch (Exception ex)
+            {
+                if (_trans == null) CloseIdle();
+                throw new TDatabaseException(ex.Message, cmd.CommandText, ex);
+            }
+            finally
+            {
+                // A reader owns the connection until it closes; the next command opens another.
+                if (_trans == null) _conn = null;
+            }
+        }
+
+        public DbDataReader OpenReader(string sql) => OpenReader(new SqlBuilder(this) { Text = sql });
+
+        private T Run<T>(SqlBuilder sql, Func<NpgsqlCommand, T> action)
+        {
+            NpgsqlCommand cmd = CreateCommand(sql);
+            try
+            {
+                using (cmd) return action(cmd);
+            }
+            catch (PostgresException ex)
+            {
+                throw new TDatabaseException(ex.MessageText, cmd.CommandText, ex);
+            }
+            finally
+            {
+                CloseIdle();
+            }
+        }
+
+        private NpgsqlConnection Connection()
+        {
+            if (_conn == null) _conn = new NpgsqlConnection(ConnectionString);
+            if (_conn.State != ConnectionState.Open) _conn.Open();
+            return _conn;
+        }
+
+        private void CloseIdle()
+        {
+            if (_trans != null || _conn == null) return;
+            _conn.Dispose();
+            _conn = null;
+        }
+
+        internal NpgsqlCommand CreateCommand(SqlBuilder sql)
+        {
+            string text = SqlDialect.Rewrite(sql.Text);
+            NpgsqlCommand cmd = new NpgsqlCommand(text, Connection(), _trans) { CommandTimeout = CommandTimeout };
+            foreach (string name in SqlDialect.ParameterNames(text))
+            {
+                SqlParam p = sql.Params.Find(name);
+                cmd.Parameters.Add(ToNpgsql(name, p == null ? null : p.Value));
+            }
+            return cmd;
+        }
+
+        /// <summary>
+        /// Values go to the server as untyped text, like a literal in the statement, so the server
+        /// converts them to the column or operand type as SQL Server would convert them.
+        /// </summary>
+        internal static NpgsqlParameter ToNpgsql(string name, object value)
+        {
+            NpgsqlParameter np = new NpgsqlParameter(name, NpgsqlDbType.Unknown);
+            if (value == null || value is DBNull) { np.Value = DBNull.Value; return np; }
+            switch (value)
+            {
+                case DateTime d:
+                    np.Value = d.ToString("yyyy-MM-dd HH:mm:ss.fff", System.Globalization.CultureInfo.InvariantCulture);
+                    break;
+                case bool b:
+                    np.Value = b ? "1" : "0";
+                    break;
+                case IFormattable f:
+                    np.Value = f.ToString(null, System.Globalization.CultureInfo.InvariantCulture);
+                    break;
+                default:
+                    np.Value = value.ToString();
+                    break;
+            }
+            return np;
+        }
+
+        /// <summary>Names PostgreSQL folded to lower case are given back in upper case, as the program writes them.</summary>
+        internal static void UpperCaseColumns(DataTable t)
+        {
+            foreach (DataColumn c in t.Columns)
+            {
+                if (c.ColumnName == c.ColumnName.ToLowerInvariant())
+                    c.ColumnName = c.ColumnName.ToUpperInvariant();
+            }
+        }
+
+        public void Dispose()
+        {
+            if (_trans != null)
+            {
+                try { _trans.Rollback(); } catch (Exception) { }
+                _trans.Dispose();
+                _trans = null;
+            }
+            CloseIdle();
+        }
+    }
+
+    /// <summary>A statement failed; carries the statement as sent.</summary>
+    public class TDatabaseException : Exception
+    {
+        public TDatabaseException(string message, string sql, Exception inner) : base(message, inner) { Sql = sql; }
+        public string Sql { get; }
+        public override string ToString() => base.ToString() + Environment.NewLine + "SQL: " + Sql;
+    }
+
+    /// <summary>The databases of the current request (or thread, outside a request), by name.</summary>
+    public static class TContextDatabases
+    {
+        [ThreadStatic] private static Dictionary<string, TDatabase> _threadDatabases;
+
+        public static TDatabase GetDatabase(string name)
+        {
+            Dictionary<string, TDatabase> map = Current();
+            if (!map.TryGetValue(name, out TDatabase db))
+            {
+                db = new TDatabase(name);
+                map[name] = db;
+            }
+            return db;
+        }
+
+        private static Dictionary<string, TDatabase> Current()
+        {
+            HttpContext ctx = HttpContext.Current;
+            if (ctx == null)
+                return _threadDatabases ?? (_threadDatabases = new Dictionary<string, TDatabase>(StringComparer.OrdinalIgnoreCase));
+            if (!(ctx.Items[typeof(TContextDatabases)] is Dictionary<string, TDatabase> map))
+            {
+                map = new Dictionary<string, TDatabase>(StringComparer.OrdinalIgnoreCase);
+                ctx.Items[typeof(TContextDatabases)] = map;
+            }
+            return map;
+        }
+    }
+}

@@ -1,0 +1,86 @@
+// Tests of the data layer the jobs rest on: `:name` binding, transactions and the T-SQL rewrite,
+// against the local PostgreSQL (CABLEQUOTE_DB or the default connection).
+using System;
+using System.Data;
+using BraraRia.N_MISPRO.Data;
+using BraraRia.N_MISPRO.Utility;
+using Xunit;
+
+namespace BraraRia.CableSalesQuote.Tests
+{
+    public class DataTests : IDisposable
+    {
+        private readonly TDatabase db = TContextDatabases.GetDatabase("DBERP");
+
+        public DataTests()
+        {
+            db.ExecSQL("create table if not exists T_DATATEST (T_ID varchar(20) primary key, T_NUM numeric(18,4), T_RQ timestamp)");
+            db.ExecSQL("delete from T_DATATEST");
+        }
+
+        public void Dispose() => db.ExecSQL("drop table if exists T_DATATEST");
+
+        private void Insert(string id, object num)
+        {
+            SqlBuilder sql = new SqlBuilder(db);
+            sql.Add("insert into T_DATATEST (T_ID, T_NUM, T_RQ) values (:pID, :pNUM, :pRQ)");
+            sql.ParamByName("pID").Value = id;
+            sql.ParamByName("pNUM").Value = num;
+            sql.ParamByName("pRQ").Value = CMISproConvert.ConvertTime(new DateTime(2026, 1, 2, 3, 4, 5));
+            db.ExecSQL(sql);
+        }
+
+        [Fact]
+        public void NamedParametersBindByNameAndTextConvertsToColumnType()
+        {
+            Insert("A", "12.5");
+            Insert("B", 3);
+            SqlBuilder sql = new SqlBuilder(db);
+            sql.Add("select T_ID, T_NUM, T_RQ from T_DATATEST where T_NUM > :pMIN and T_ID <> :pNOT order by T_ID");
+            sql.ParamByName("pNOT").Value = "B";
+            sql.ParamByName("pMIN").Value = "1";
+            DataTable t = db.OpenDataSet(sql).Tables[0];
+            Assert.Single(t.Rows);
+            Assert.Equal(12.5m, t.Rows[0]["T_NUM"]);
+            Assert.Equal("T_RQ", t.Columns[2].ColumnName);
+            Assert.Equal(new DateTime(2026, 1, 2, 3, 4, 5), t.Rows[0]["T_RQ"]);
+        }
+
+        [Fact]
+        public void RollbackUndoesWritesOfTheTransaction()
+        {
+            Insert("A", 1);
+            db.BeginTrans();
+            Insert("B", 2);
+            db.ExecSQL("update T_DATATEST set T_NUM = 9");
+            Assert.True(db.InTransaction);
+            db.RollbackTrans();
+            DataTable t = db.OpenDataSet("select T_ID, T_NUM from T_DATATEST").Tables[0];
+            Assert.Single(t.Rows);
+            Assert.Equal(1m, t.Rows[0]["T_NUM"]);
+        }
+
+        [Fact]
+        public void SelectTopInSubqueryAndConvertWithDateStyleAreRewritten()
+        {
+            Insert("A", 1);
+            Insert("B", 2);
+            Insert("C", 3);
+            DataTable t = db.OpenDataSet(
+                "select top 2 T_ID, convert(varchar(10), T_RQ, 120) as RQ, [T_NUM] from T_DATATEST with(nolock) " +
+                "where T_NUM >= (select top 1 T_NUM from T_DATATEST order by T_NUM) order by T_NUM desc").Tables[0];
+            Assert.Equal(2, t.Rows.Count);
+            Assert.Equal("C", t.Rows[0]["T_ID"]);
+            Assert.Equal("2026-01-02", t.Rows[0]["RQ"]);
+        }
+
+        [Fact]
+        public void ConvertHelpersTakeBlankOrInvalidTextAsZero()
+        {
+            Assert.Equal(0, CMISproConvert.StrToFloat(""));
+            Assert.Equal(0, CMISproConvert.StrToInt("abc"));
+            Assert.Equal(7, CMISproConvert.StrToInt("7.9"));
+            Assert.Equal(2.35, NumberUtils.RoundX(2.345, 2));
+        }
+    }
+}
