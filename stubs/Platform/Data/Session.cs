@@ -14,7 +14,7 @@ namespace BraraRia.N_MISPRO
     {
         public CMISproSession() { }
 
-        public CMISproSession(User user)
+        public CMISproSession(TableCache.User user)
         {
             UserId = user.UserId;
             UserName = user.Name;
@@ -44,7 +44,7 @@ namespace BraraRia.N_MISPRO
         public string GetOption(int subWebId, string loginDb, string opid) => SysOptions.Get(subWebId, opid);
 
         /// <summary>A user of SYSUSER by id, or null.</summary>
-        public User GetUser(string userId) => UserUtils.GetUser(userId);
+        public TableCache.User GetUser(string userId) => UserUtils.GetUser(userId);
 
         /// <summary>The user's rights on a module.</summary>
         public void GetRights(int umid, out bool canQuery, out bool canEdit, out bool canCheck, out bool canAudit)
@@ -71,7 +71,7 @@ namespace BraraRia.N_MISPRO
             string userId = ctx.Session["UserId"] as string;
             if (string.IsNullOrEmpty(userId)) return null;
             if (ctx.Session[SessionKey] is CMISproSession s && s.UserId == userId) return s;
-            User u = UserUtils.GetUser(userId);
+            TableCache.User u = UserUtils.GetUser(userId);
             if (u == null) return null;
             s = new CMISproSession(u);
             ctx.Session[SessionKey] = s;
@@ -81,7 +81,7 @@ namespace BraraRia.N_MISPRO
         /// <summary>Signs a user in for work outside a web request (services, tests); null signs out.</summary>
         public static CMISproSession SignIn(string userId)
         {
-            User u = userId == null ? null : UserUtils.GetUser(userId);
+            TableCache.User u = userId == null ? null : UserUtils.GetUser(userId);
             if (userId != null && u == null) throw new ArgumentException("Unknown user " + userId);
             CMISproSession s = u == null ? null : new CMISproSession(u);
             HttpContext ctx = HttpContext.Current;

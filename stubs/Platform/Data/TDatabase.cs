@@ -191,7 +191,7 @@ namespace BraraRia.N_MISPRO.Data
             {
                 return cmd.ExecuteReader(_trans == null ? CommandBehavior.CloseConnection : CommandBehavior.Default);
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 if (_trans == null) CloseIdle();
                 throw new TDatabaseException(ex.Message, cmd.CommandText, ex);
@@ -288,7 +288,7 @@ namespace BraraRia.N_MISPRO.Data
         {
             if (_trans != null)
             {
-                try { _trans.Rollback(); } catch (Exception) { }
+                try { _trans.Rollback(); } catch (System.Exception) { }
                 _trans.Dispose();
                 _trans = null;
             }
@@ -297,9 +297,9 @@ namespace BraraRia.N_MISPRO.Data
     }
 
     /// <summary>A statement failed; carries the statement as sent.</summary>
-    public class TDatabaseException : Exception
+    public class TDatabaseException : System.Exception
     {
-        public TDatabaseException(string message, string sql, Exception inner) : base(message, inner) { Sql = sql; }
+        public TDatabaseException(string message, string sql, System.Exception inner) : base(message, inner) { Sql = sql; }
         public string Sql { get; }
         public override string ToString() => base.ToString() + Environment.NewLine + "SQL: " + Sql;
     }
