@@ -1,0 +1,106 @@
+// Stand-in for the platform's smaller runtime helpers: filling list controls from SQL
+// (TComboBox), the database server time (MISproUtils), the installation's system info, the
+// per-request logic context and the application's session access (CMISproApp).
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.Data;
+using System.Web;
+using System.Web.UI.WebControls;
+using BraraRia.N_MISPRO.Data;
+
+namespace BraraRia.N_MISPRO.Utility
+{
+    public static class TComboBox
+    {
+        /// <summary>
+        /// Fills a list control from a query: the first column is the value, the second (if any)
+        /// the text. With addEmpty a first empty choice (value " ") is offered. A previously
+        /// selected value that is still listed stays selected.
+        /// </summary>
+        public static void SetComboBox(string dbName, ListControl combo, string sql, bool addEmpty)
+        {
+            string selected = combo.SelectedIndex >= 0 ? combo.SelectedValue : null;
+            TDatabase db = TContextDatabases.GetDatabase(dbName);
+            DataTable t = db.OpenDataSet(new SqlBuilder(db) { Text = sql }).Tables[0];
+            combo.Items.Clear();
+            if (addEmpty) combo.Items.Add(new ListItem("", " "));
+            foreach (DataRow r in t.Rows)
+            {
+                string value = Convert.ToString(r[0]).TrimEnd();
+                string text = t.Columns.Count > 1 ? Convert.ToString(r[1]).TrimEnd() : value;
+                combo.Items.Add(new ListItem(text, value));
+            }
+            if (selected != null && combo.Items.FindByValue(selected) != null) combo.SelectedValue = selected;
+        }
+    }
+
+    public static class MISproUtils
+    {
+        /// <summary>The database server's current date and time.</summary>
+        public static DateTime GetServerTime()
+        {
+            TDatabase db = TContextDatabases.GetDatabase("DBERP");
+            return Convert.ToDateTime(db.ExecScalar(new SqlBuilder(db) { Text = "select localtimestamp" }));
+        }
+    }
+
+    /// <summary>The installation this program runs in.</summary>
+    public class SystemInfo
+    {
+        /// <summary>Installation id (appSettings "SystemId"; "" when not set).</summary>
+        public string Id { get; set; } = "";
+        public string Name { get; set; } = "";
+    }
+
+    public static class SystemInfoUtils
+    {
+        public static SystemInfo GetSystem()
+        {
+            return new SystemInfo
+            {
+                Id = ConfigurationManager.AppSettings["SystemId"] ?? "",
+                Name = ConfigurationManager.AppSettings["SystemName"] ?? "",
+            };
+        }
+    }
+}
+
+namespace BraraRia.N_MISPRO
+{
+    /// <summary>Named values of the current request (or thread) that business logic hands on to what it calls.</summary>
+    public class LogicContext
+    {
+        [ThreadStatic] private static TLogicContext _thread;
+        private readonly Dictionary<string, string> _vars = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+
+        public static TLogicContext Current
+        {
+            get
+            {
+                HttpContext ctx = HttpContext.Current;
+                if (ctx == null) return _thread ?? (_thread = new TLogicContext());
+                if (!(ctx.Items[typeof(LogicContext)] is TLogicContext lc))
+                {
+                    lc = new TLogicContext();
+                    ctx.Items[typeof(LogicContext)] = lc;
+                }
+                return lc;
+            }
+        }
+
+        public void SetContextVar(string name, string value) => _vars[name] = value;
+
+        public string GetContextVar(string name) => _vars.TryGetValue(name, out string v) ? v : "";
+    }
+
+    public class TLogicContext : LogicContext
+    {
+    }
+
+    public static class CMISproApp
+    {
+        /// <summary>The signed-in session of the current request.</summary>
+        public static CMISproSession GetSession() => CMISproSessionManager.GetCurrentSession();
+    }
+}
