@@ -1,0 +1,26 @@
+#!/usr/bin/env bash
+# Builds everything and runs the tests under mono; prints "P passed, F failed" from the xunit
+# summary and exits non-zero on any failure or error.
+set -euo pipefail
+ROOT="$(cd "$(dirname "$0")/.." && pwd)"
+BIN="$ROOT/tests/bin/Debug"
+
+dotnet build "$ROOT/tests/BraraRia.CableSalesQuote.Tests.csproj" -nologo -v q
+
+set +e
+OUT="$(cd "$BIN" && mono xunit.console.exe BraraRia.CableSalesQuote.Tests.dll 2>&1)"
+RC=$?
+set -e
+echo "$OUT"
+
+SUMMARY="$(echo "$OUT" | grep -oE 'Total: [0-9]+, Errors: [0-9]+, Failed: [0-9]+, Skipped: [0-9]+' | tail -1 || true)"
+if [ -z "$SUMMARY" ]; then
+    echo "0 passed, 0 failed (no xunit summary; runner exit code $RC)"
+    exit 1
+fi
+read -r N E F S <<<"$(echo "$SUMMARY" | grep -oE '[0-9]+' | tr '\n' ' ')"
+P=$((N - F - E - S))
+echo "$P passed, $((F + E)) failed"
+if [ "$F" -ne 0 ] || [ "$E" -ne 0 ] || [ "$RC" -ne 0 ]; then
+    exit 1
+fi
