@@ -13,7 +13,7 @@ using BraraRia.N_MISPRO.Utility;
 
 namespace BraraRia.CableSalesQuote
 {
-    public class BidReportService : BOBase
+    public partial class BidReportService : BOBase
     {
         /// <summary>
         /// Publishes the period variables to the logic context as strings before resolving the

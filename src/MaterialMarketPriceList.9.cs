@@ -18,7 +18,6 @@ namespace BraraRia.CableSalesQuote
 {
     public partial class MaterialMarketPriceList : OperationBase
     {
-        private MaterialPriceQuery entity = new MaterialPriceQuery();
 
         /// <summary>
         /// Keeps the grid selection across the reload: querying and rebinding reset it, so the

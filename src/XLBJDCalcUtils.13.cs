@@ -15,7 +15,7 @@ using BraraRia.CableSalesQuote;
 
 namespace BraraRia.CableSalesQuote
 {
-    public class XLBJDCalcUtils
+    public partial class XLBJDCalcUtils
     {
         public static void UpdateQuoteDetailByFormula(
             TDatabase dberp, SqlBuilder SQL,

@@ -19,7 +19,7 @@ using BraraRia.N_MISPRO.Data;
 namespace BraraRia.CableSalesQuote
 {
     //报价单计算类
-    public class XLBJDCalcUtils
+    public partial class XLBJDCalcUtils
     {
         /// <summary>
         /// Recalculates the material cost with tax (HSCLCB) and without tax (WSCLCB) for every row

@@ -19,24 +19,6 @@ namespace BraraRia.CableSalesQuote
 {
     public partial class XLBJDInfo : BDOBillBase
     {
-        protected gtButton btnRefreshCLHQTZ;
-        protected gtTextBox txtBJDID;
-        protected gtDateTimeTextBox datQuotationDate;
-        protected gtComboBox cbxJGBID;
-        protected gtNumTextBox txtTJ;
-        protected gtNumTextBox txtLJ;
-        protected System.Web.UI.HtmlControls.HtmlTableRow trHQJCJY;
-        protected gtLabel lblHQJCJY;
-        protected gtComboBox CategoryCombo;
-        protected gtComboBox cbxXSQYID;
-        protected gtComboBox cbxYSJDID;
-        protected gtComboBox cbxGYSID;
-        protected gtCheckBox TaxInclusiveCheck;
-        protected gtTextBox txtJGBIDS;
-        protected gtTextBox txtJGCIDS;
-        protected gtTextBox txtBJLY;
-        protected gtTextBox txtJGBTJYS;
-        protected gtTextBox txtJSBLFS;
 
         #region 获取自定义的价格条列表
           /// <summary>

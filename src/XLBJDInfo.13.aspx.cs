@@ -14,31 +14,6 @@ namespace BraraRia.CableSalesQuote
     public partial class XLBJDInfo : BDOBillBase
     {
         #region 可视化设计器生成的代码
-        protected gtButton btnRefreshCLHQTZ;
-        protected gtTextBox txtBJDID;
-        protected gtDateTimeTextBox datQuotationDate;
-        protected gtComboBox cbxJGBID;
-        protected gtNumTextBox txtTJ;
-        protected gtNumTextBox txtLJ;
-        protected gtComboBox CategoryCombo;
-        protected gtComboBox cbxXSQYID;
-        protected gtNumTextBox txtZJE;
-        protected gtNumTextBox txtZZL;
-        protected gtComboBox cbxSYDWID;
-        protected gtTextBox txtCustomer;
-        protected gtComboBox cbxFKQXNR;
-        protected gtComboBox cbxPJLX;
-        protected gtNumTextBox txtLRL;
-        protected gtComboBox cbxYSJDID;
-        protected gtComboBox cbxGYSID;
-        protected gtNumTextBox txtYSFY;
-        protected gtCheckBox TaxInclusiveCheck;
-        protected gtTextBox txtJGCIDS;
-        protected gtTextBox txtBJLY;
-        protected gtTextBox txtJSBLFS;
-        protected gtNumTextBox txtZDXJJCL;
-        protected gtNumTextBox txtLJJCL;
-        protected HiddenField txtMRBZID;
         #endregion
 
         /// <summary>

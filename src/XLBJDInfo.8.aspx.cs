@@ -17,7 +17,6 @@ namespace BraraRia.CableSalesQuote
     public partial class XLBJDInfo : BDOBillBase
     {
         protected gtToolButton btnCostCalc;
-        protected gtDateTimeTextBox datQuotationDate;
         protected gtComboBox PriceGroupBox;
         protected LinkButton lblTopLink;
         protected gtLabel lblTopLabel;
@@ -25,17 +24,10 @@ namespace BraraRia.CableSalesQuote
         protected LinkButton lblLowLink;
         protected gtLabel lblLowLabel;
         protected gtNumTextBox LeftoverNumBox;
-        protected HtmlAnchor aRefTLJ;
-        protected gtComboBox CategoryCombo;
         protected HtmlTableRow rowSupplierUnit;
         protected gtComboBox AcceptanceStageBox;
         protected gtComboBox SupplierBox;
-        protected gtNumTextBox txtYSFY;
-        protected gtCheckBox TaxInclusiveCheck;
-        protected gtAjaxGridView grdQuotationItems;
-        protected HiddenField txtWPID;
 
-        public static int DecimalPlaces;
         //重建价格列
         private void RebuildColumnsByQuoteType(string sTZJGBBJ, string sTZBJDHQLJ, int iXSWS, string sHidJSLMList)
         {

@@ -24,7 +24,7 @@ namespace BraraRia.CableSalesQuote
     /// <summary>
     /// 线路销售报价作业工具类
     /// </summary>
-    public class XLBJDUtils
+    public partial class XLBJDUtils
     {   
         /// <summary>
         /// 获取材料清单报价日后的成本材料成本

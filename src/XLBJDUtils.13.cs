@@ -10,7 +10,7 @@ namespace BraraRia.CableSalesQuote
     /// <summary>
     /// Static helpers for cable sales quotation pricing. The class holds no state.
     /// </summary>
-    public class XLBJDUtils
+    public partial class XLBJDUtils
     {
         /// <summary>
         /// Returns two keys. "CLCB" is the material cost: the directly priced columns plus the

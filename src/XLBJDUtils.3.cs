@@ -488,15 +488,5 @@ namespace BraraRia.CableSalesQuote
             }
             return dicYZZ;
         }
-
-        /// <summary>
-        /// 转义SQL字符串常量中的单引号
-        /// </summary>
-        private static string EscapeSqlLiteral(string sValue)
-        {
-            // Single quotes are doubled so an ID stays one literal inside the quoted existence
-            // checks; for example, O'B becomes O''B. Null is passed through unchanged.
-            return sValue == null ? null : sValue.Replace("'", "''");
-        }
     }
 }
