@@ -1,34 +1,10 @@
-// Stand-in for the platform's small shared types of N_MISPRO: the workflow action kinds and
-// action parameters the workflow engine takes, and the "name=value" line list TStrings.
+// Stand-in for the platform's "name=value" line list TStrings (N_MISPRO), in which the workflow
+// engine returns step lists.
 using System;
 using System.Collections.Generic;
 
 namespace BraraRia.N_MISPRO
 {
-    /// <summary>Workflow actions (several spellings the program uses for the same action share a value).</summary>
-    public enum TWFAction
-    {
-        Submit = 1, submit = Submit, wfaSubmit = Submit, M_Submit = Submit,
-        Next = 2, Send = 3,
-        agree = 4, waApprove = agree, FA_YES = agree,
-        Back = 5, DoBack = Back, Reject = 6,
-        Cancel = 7, M_Delete = 8,
-        Start = 9, DOANDSTART = 10, NewAct = 11, waDraft = NewAct,
-        DoSuccess = 12, FA_COMMIT = 13, waWFN = 14,
-    }
-
-    /// <summary>Where and to whom a workflow action moves a document, and the resulting states ("0" open, "9" done).</summary>
-    public struct TWFActionParam
-    {
-        public string sOpinion;
-        public string sNextWFID;
-        public string sNextWPID;
-        public string sNextAwaiter;
-        public string sNextNotifier;
-        public string sWFState;
-        public string sWPState;
-    }
-
     /// <summary>A list of text lines, each line possibly "name=value".</summary>
     public class TStrings
     {

@@ -1,5 +1,5 @@
 // Stand-in for the platform's table caches (N_MISPRO.TableCache): users of SYSUSER, user rights,
-// the active modules and the registered module sets.
+// the active modules and the registered module set (from the program's Mac).
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -76,93 +76,20 @@ namespace BraraRia.N_MISPRO.TableCache
 
 namespace BraraRia.N_MISPRO.TableCache
 {
-    /// <summary>
-    /// The module sets (classes derived from N_MISPRO.Mac) of the loaded program and the modules
-    /// they register with AddModuleInfo / AddModulePage.
-    /// </summary>
-    internal static class MacRegistry
-    {
-        private static readonly object Gate = new object();
-        private static HashSet<string> _macIds;
-        private static HashSet<int> _umids;
-
-        public static HashSet<string> MacIds { get { Load(); return _macIds; } }
-        public static HashSet<int> Umids { get { Load(); return _umids; } }
-
-        private static void Load()
-        {
-            if (_umids != null) return;
-            lock (Gate)
-            {
-                if (_umids != null) return;
-                var ids = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
-                var umids = new HashSet<int>();
-                foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
-                {
-                    Type[] types;
-                    try { types = asm.GetTypes(); }
-                    catch (System.Reflection.ReflectionTypeLoadException ex) { types = Array.FindAll(ex.Types, t => t != null); }
-                    foreach (Type t in types)
-                    {
-                        if (t.IsAbstract || !IsMac(t) || t.GetConstructor(Type.EmptyTypes) == null) continue;
-                        object mac = Activator.CreateInstance(t);
-                        if (Member(mac, "ID") is string id && id.Length > 0) ids.Add(id);
-                        CollectUmids(mac, umids);
-                    }
-                }
-                _macIds = ids;
-                _umids = umids;
-            }
-        }
-
-        private static bool IsMac(Type t)
-        {
-            for (Type b = t.BaseType; b != null; b = b.BaseType)
-                if (b.FullName == "BraraRia.N_MISPRO.Mac") return true;
-            return false;
-        }
-
-        private static object Member(object o, string name)
-        {
-            const System.Reflection.BindingFlags f = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public
-                | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.IgnoreCase;
-            Type t = o.GetType();
-            var p = t.GetProperty(name, f);
-            if (p != null && p.GetIndexParameters().Length == 0) return p.GetValue(o);
-            var fi = t.GetField(name, f);
-            return fi?.GetValue(o);
-        }
-
-        /// <summary>Every int member named like "UMID" of the items of the Mac's collections.</summary>
-        private static void CollectUmids(object mac, HashSet<int> umids)
-        {
-            const System.Reflection.BindingFlags f = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
-            for (Type t = mac.GetType(); t != null && t != typeof(object); t = t.BaseType)
-            {
-                foreach (var fi in t.GetFields(f | System.Reflection.BindingFlags.DeclaredOnly))
-                {
-                    if (!(fi.GetValue(mac) is System.Collections.IEnumerable items) || items is string) continue;
-                    foreach (object item in items)
-                    {
-                        if (item == null) continue;
-                        object v = item is int i ? i : Member(item, "UMID") ?? Member(item, "Key");
-                        if (v is int umid) umids.Add(umid);
-                        else if (Member(item, "Value") is object inner && Member(inner, "UMID") is int u2) umids.Add(u2);
-                    }
-                }
-            }
-        }
-    }
-
-    /// <summary>The active modules: those registered by the program's module sets.</summary>
+    /// <summary>The active modules: those the program's Mac registers (AddModuleInfo / AddModulePage).</summary>
     public static class DSActiveModule
     {
-        public static bool IsActiveModule(int umid) => MacRegistry.Umids.Contains(umid);
+        public static bool IsActiveModule(int umid)
+        {
+            Mac mac = Mac.Current;
+            return mac.Modules.Exists(m => m.UMID == umid) || mac.Pages.Exists(p => p.UMID == umid);
+        }
     }
 
-    /// <summary>The registered module sets (Mac ids such as "N_XLXSBJ8").</summary>
+    /// <summary>The registered module set: the program's Mac (id "N_XLXSBJ8").</summary>
     public static class DSMAC
     {
-        public static bool IsRegMAC(string macId) => !string.IsNullOrEmpty(macId) && MacRegistry.MacIds.Contains(macId.Trim());
+        public static bool IsRegMAC(string macId) =>
+            !string.IsNullOrEmpty(macId) && string.Equals(Mac.Current.ID, macId.Trim(), StringComparison.OrdinalIgnoreCase);
     }
 }
