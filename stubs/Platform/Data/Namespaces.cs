@@ -105,6 +105,7 @@ namespace BraraRia.N_MISPRO.N_CONTROL { internal static class NamespaceDeclared 
 namespace BraraRia.N_MISPRO.N_Common { internal static class NamespaceDeclared { } }
 namespace BraraRia.N_MISPRO.N_FORM { internal static class NamespaceDeclared { } }
 namespace BraraRia.N_MISPRO.N_Frame { internal static class NamespaceDeclared { } }
+namespace BraraRia.N_MISPRO.N_MODEL.MISPRO { internal static class NamespaceDeclared { } }
 namespace BraraRia.N_MISPRO.N_ORGMANAGE { internal static class NamespaceDeclared { } }
 namespace BraraRia.N_MISPRO.N_Page { internal static class NamespaceDeclared { } }
 namespace BraraRia.N_MISPRO.N_Query { internal static class NamespaceDeclared { } }
@@ -212,6 +213,7 @@ namespace BraraRia.N_PUBLIC.GSysMisPro { internal static class NamespaceDeclared
 namespace BraraRia.N_PUBLIC.Helper { internal static class NamespaceDeclared { } }
 namespace BraraRia.N_PUBLIC.ImmGlobal { internal static class NamespaceDeclared { } }
 namespace BraraRia.N_PUBLIC.JSON { internal static class NamespaceDeclared { } }
+namespace BraraRia.N_PUBLIC.Json { internal static class NamespaceDeclared { } }
 namespace BraraRia.N_PUBLIC.Message { internal static class NamespaceDeclared { } }
 namespace BraraRia.N_PUBLIC.Model { internal static class NamespaceDeclared { } }
 namespace BraraRia.N_PUBLIC.N_ATTACHMENT { internal static class NamespaceDeclared { } }
@@ -222,6 +224,7 @@ namespace BraraRia.N_PUBLIC.N_EXCELLIB { internal static class NamespaceDeclared
 namespace BraraRia.N_PUBLIC.N_HTML { internal static class NamespaceDeclared { } }
 namespace BraraRia.N_PUBLIC.N_HTTP { internal static class NamespaceDeclared { } }
 namespace BraraRia.N_PUBLIC.N_Page.N_Field { internal static class NamespaceDeclared { } }
+namespace BraraRia.N_PUBLIC.N_SOFTFUNC { internal static class NamespaceDeclared { } }
 namespace BraraRia.N_PUBLIC.N_TBARCODE { internal static class NamespaceDeclared { } }
 namespace BraraRia.N_PUBLIC.N_TFJ { internal static class NamespaceDeclared { } }
 namespace BraraRia.N_PUBLIC.N_TITEM { internal static class NamespaceDeclared { } }
@@ -290,3 +293,7 @@ namespace BraraRia.N_PUBLIC2.Utility { internal static class NamespaceDeclared {
 namespace BraraRia.N_PUBLIC2.WEBEdge { internal static class NamespaceDeclared { } }
 namespace BraraRia.N_PUBLIC2.WFControls { internal static class NamespaceDeclared { } }
 namespace BraraRia.N_PUBLIC2.ZipEdge { internal static class NamespaceDeclared { } }
+namespace N_MISPRO.N_MODEL.MISPRO { internal static class NamespaceDeclared { } }
+namespace N_PUBLIC { internal static class NamespaceDeclared { } }
+namespace N_PUBLIC.N_SOFTFUNC { internal static class NamespaceDeclared { } }
+namespace N_PUBLIC2.JSON { internal static class NamespaceDeclared { } }
