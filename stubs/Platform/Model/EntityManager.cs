@@ -1,0 +1,361 @@
+// Stand-in for the platform's table entity (EntityManager): the TableMap attribute gives the
+// table and its SQL, the ColumnMap attributes give the columns and the controls showing them.
+// The entity loads its row with EntitySelSql, shows it in the controls, reads the controls back
+// and writes through InsertSql/UpdateSql/DeleteSql; each ":name" parameter is bound from Param,
+// else from the column whose DbField is that name. Lists run QuerySelSql.
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using BraraRia.N_MISPRO;
+using BraraRia.N_MISPRO.Data;
+
+namespace BraraRia.N_MODEL.Page
+{
+    /// <summary>A mapped column of an entity: its attribute values and the member holding it.</summary>
+    public class EntityColumn
+    {
+        public string DbField;
+        public string CtrlName;
+        public string DbTitle;
+        public FieldType Type;
+        public string DefaultValue;
+        public bool IsAllowNull;
+        public bool IsKey;
+        public int Length;
+        public MemberInfo Member;
+
+        public Type ValueType
+        {
+            get { return Member is PropertyInfo p ? p.PropertyType : ((FieldInfo)Member).FieldType; }
+        }
+
+        public bool IsNumber { get { return Type > FieldType.NumberKinds && Type < FieldType.DateKinds; } }
+        public bool IsDate { get { return Type > FieldType.DateKinds && Type < FieldType.YesNoKinds; } }
+        public bool IsYesNo { get { return Type > FieldType.YesNoKinds; } }
+
+        public object GetValue(object owner)
+        {
+            PropertyInfo p = Member as PropertyInfo;
+            if (p != null) return p.CanRead ? p.GetValue(owner, null) : null;
+            return ((FieldInfo)Member).GetValue(owner);
+        }
+
+        /// <summary>Stores a value read from the database or a control, converted to the member's type.</summary>
+        public void SetValue(object owner, object value)
+        {
+            PropertyInfo p = Member as PropertyInfo;
+            if (p != null && !p.CanWrite) return;
+            object v = EntityValues.ConvertTo(value, ValueType);
+            if (p != null) p.SetValue(owner, v, null);
+            else ((FieldInfo)Member).SetValue(owner, v);
+        }
+
+        /// <summary>Member value as text, as a control shows it.</summary>
+        public string GetText(object owner)
+        {
+            return EntityValues.ToText(GetValue(owner));
+        }
+
+        /// <summary>The SQL parameter value of the column: numbers and dates typed, an empty
+        /// text as the single space the tables store for "none", empty numbers and dates as null.</summary>
+        public object ToParamValue(object owner)
+        {
+            object v = GetValue(owner);
+            if (v != null && !(v is string)) return v;
+            string s = (string)v ?? "";
+            if (s.Trim().Length == 0 && !string.IsNullOrEmpty(DefaultValue) && DefaultValue.Trim().Length > 0)
+                s = DefaultValue;
+            if (IsNumber)
+            {
+                decimal d;
+                if (s.Trim().Length == 0) return DBNull.Value;
+                if (decimal.TryParse(s.Replace(",", "").Trim(), NumberStyles.Any, CultureInfo.InvariantCulture, out d)) return d;
+                return s;
+            }
+            if (IsDate)
+            {
+                DateTime dt;
+                if (s.Trim().Length == 0) return DBNull.Value;
+                if (DateTime.TryParse(s.Trim(), out dt)) return dt;
+                return s;
+            }
+            if (IsYesNo && s.Trim().Length == 0) return "N";
+            if (s.Trim().Length == 0) return " ";
+            return s.TrimEnd();
+        }
+    }
+
+    /// <summary>Conversions between database values, member values and control text.</summary>
+    public static class EntityValues
+    {
+        public static string ToText(object v)
+        {
+            if (v == null || v == DBNull.Value) return "";
+            if (v is DateTime)
+            {
+                DateTime d = (DateTime)v;
+                return d.TimeOfDay == TimeSpan.Zero ? d.ToString("yyyy-MM-dd") : d.ToString("yyyy-MM-dd HH:mm:ss");
+            }
+            if (v is bool) return (bool)v ? "Y" : "N";
+            return Convert.ToString(v, CultureInfo.InvariantCulture).TrimEnd();
+        }
+
+        public static object ConvertTo(object value, Type t)
+        {
+            if (t == typeof(string)) return ToText(value);
+            if (t == typeof(object)) return value == DBNull.Value ? null : value;
+            Type u = Nullable.GetUnderlyingType(t);
+            bool nullable = u != null || !t.IsValueType;
+            Type target = u ?? t;
+            if (value == null || value == DBNull.Value || (value is string && ((string)value).Trim().Length == 0))
+                return nullable ? null : Activator.CreateInstance(target);
+            if (target.IsInstanceOfType(value)) return value;
+            if (target == typeof(bool))
+            {
+                string s = ToText(value).Trim().ToUpperInvariant();
+                return s == "Y" || s == "1" || s == "TRUE" || s == "T";
+            }
+            try
+            {
+                if (value is string) return Convert.ChangeType(((string)value).Replace(",", "").Trim(), target, CultureInfo.InvariantCulture);
+                return Convert.ChangeType(value, target, CultureInfo.InvariantCulture);
+            }
+            catch (FormatException)
+            {
+                return nullable ? null : Activator.CreateInstance(target);
+            }
+        }
+
+        /// <summary>Names of the ":name" parameters of a SQL text, outside string literals and "::" casts.</summary>
+        public static List<string> ParamNames(string sql)
+        {
+            List<string> names = new List<string>();
+            if (string.IsNullOrEmpty(sql)) return names;
+            string noStrings = Regex.Replace(sql, "'([^']|'')*'", "''");
+            foreach (Match m in Regex.Matches(noStrings, @"(?<![:\w]):([A-Za-z_][A-Za-z0-9_]*)"))
+            {
+                string n = m.Groups[1].Value;
+                if (!names.Exists(x => string.Equals(x, n, StringComparison.OrdinalIgnoreCase))) names.Add(n);
+            }
+            return names;
+        }
+
+        /// <summary>Finds a control by id anywhere below root (the page, its master and their naming containers).</summary>
+        public static System.Web.UI.Control FindControlDeep(System.Web.UI.Control root, string id)
+        {
+            if (root == null || string.IsNullOrEmpty(id)) return null;
+            System.Web.UI.Control c = root.FindControl(id);
+            if (c != null) return c;
+            foreach (System.Web.UI.Control child in root.Controls)
+            {
+                if (string.Equals(child.ID, id, StringComparison.Ordinal)) return child;
+                c = FindControlDeep(child, id);
+                if (c != null) return c;
+            }
+            return null;
+        }
+
+        /// <summary>Text a control holds (text boxes, labels, lists, check boxes, hidden fields).</summary>
+        public static string GetControlText(System.Web.UI.Control c)
+        {
+            if (c == null) return null;
+            if (c is CheckBox) return ((CheckBox)c).Checked ? "Y" : "N";
+            if (c is ListControl)
+            {
+                ListControl l = (ListControl)c;
+                if (l is ListBox || l is CheckBoxList)
+                    return string.Join(",", l.Items.Cast<ListItem>().Where(i => i.Selected).Select(i => i.Value).ToArray());
+                return l.SelectedValue;
+            }
+            if (c is HiddenField) return ((HiddenField)c).Value;
+            if (c is ITextControl) return ((ITextControl)c).Text;
+            if (c is System.Web.UI.HtmlControls.HtmlInputControl) return ((System.Web.UI.HtmlControls.HtmlInputControl)c).Value;
+            if (c is System.Web.UI.HtmlControls.HtmlTextArea) return ((System.Web.UI.HtmlControls.HtmlTextArea)c).Value;
+            return null;
+        }
+
+        public static void SetControlText(System.Web.UI.Control c, string text)
+        {
+            text = text ?? "";
+            if (c == null) return;
+            if (c is CheckBox) { string s = text.Trim().ToUpperInvariant(); ((CheckBox)c).Checked = s == "Y" || s == "1" || s == "TRUE"; return; }
+            if (c is ListControl)
+            {
+                ListControl l = (ListControl)c;
+                if (l is ListBox || l is CheckBoxList)
+                {
+                    HashSet<string> vals = new HashSet<string>(text.Split(',').Select(x => x.Trim()));
+                    foreach (ListItem i in l.Items) i.Selected = vals.Contains(i.Value.Trim());
+                    return;
+                }
+                l.ClearSelection();
+                ListItem item = l.Items.Cast<ListItem>().FirstOrDefault(i => i.Value.Trim() == text.Trim());
+                if (item != null) item.Selected = true;
+                return;
+            }
+            if (c is HiddenField) { ((HiddenField)c).Value = text; return; }
+            if (c is ITextControl) { ((ITextControl)c).Text = text; return; }
+            if (c is System.Web.UI.HtmlControls.HtmlInputControl) { ((System.Web.UI.HtmlControls.HtmlInputControl)c).Value = text; return; }
+            if (c is System.Web.UI.HtmlControls.HtmlTextArea) ((System.Web.UI.HtmlControls.HtmlTextArea)c).Value = text;
+        }
+    }
+
+    /// <summary>Base of the table entities a card, list or query page works on.</summary>
+    public class EntityManager
+    {
+        private TableMapAttribute _table;
+        private List<EntityColumn> _columns;
+        private Dictionary<string, object> _param = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+
+        public EntityManager()
+        {
+            TableMapAttribute map = (TableMapAttribute)System.Attribute.GetCustomAttribute(GetType(), typeof(TableMapAttribute), true);
+            _table = map != null ? map.Clone() : new TableMapAttribute();
+        }
+
+        /// <summary>This entity's own copy of its TableMap (pages replace QuerySelSql and the others).</summary>
+        public TableMapAttribute EntityTable { get { return _table; } set { _table = value; } }
+
+        /// <summary>Extra parameter values, bound before the column values.</summary>
+        public Dictionary<string, object> Param { get { return _param; } }
+
+        public List<EntityColumn> Columns
+        {
+            get
+            {
+                if (_columns == null) _columns = ReadColumns(GetType());
+                return _columns;
+            }
+        }
+
+        internal static List<EntityColumn> ReadColumns(Type type)
+        {
+            List<EntityColumn> list = new List<EntityColumn>();
+            foreach (MemberInfo m in type.GetMembers(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance))
+            {
+                if (!(m is PropertyInfo) && !(m is FieldInfo)) continue;
+                foreach (ColumnMapAttribute a in m.GetCustomAttributes(typeof(ColumnMapAttribute), true))
+                    list.Add(new EntityColumn { DbField = a.DbField, CtrlName = a.CtrlName, DbTitle = a.DbTitle, Type = a.Type, DefaultValue = a.DefaultValue, IsAllowNull = a.IsAllowNull, IsKey = a.IsKey, Length = a.Length, Member = m });
+                foreach (DataMemberAttribute a in m.GetCustomAttributes(typeof(DataMemberAttribute), true))
+                    list.Add(new EntityColumn { DbField = a.DbField, CtrlName = a.CtlName, DbTitle = a.DbTitle, Type = a.CtlType, DefaultValue = a.DefValue, IsAllowNull = a.IsNullable, IsKey = a.IsKey, Length = a.Len, Member = m });
+            }
+            return list;
+        }
+
+        public EntityColumn ColumnByField(string dbField)
+        {
+            return Columns.FirstOrDefault(c => string.Equals(c.DbField, dbField, StringComparison.OrdinalIgnoreCase));
+        }
+
+        public TDatabase Database { get { return TContextDatabases.GetDatabase(string.IsNullOrEmpty(_table.DB) ? "DBERP" : _table.DB); } }
+
+        /// <summary>Builds a statement from a SQL text, binding each ":name" from Param, else from the column named so.</summary>
+        public virtual SqlBuilder BuildSql(TDatabase db, string sqlText)
+        {
+            SqlBuilder sql = new SqlBuilder(db);
+            sql.Add(sqlText);
+            foreach (string name in EntityValues.ParamNames(sqlText))
+            {
+                object v;
+                if (_param.TryGetValue(name, out v)) { sql.ParamByName(name).Value = v ?? DBNull.Value; continue; }
+                EntityColumn col = ColumnByField(name);
+                sql.ParamByName(name).Value = col != null ? col.ToParamValue(this) : DBNull.Value;
+            }
+            return sql;
+        }
+
+        /// <summary>Fills the columns from the row EntitySelSql returns; false when there is none.</summary>
+        public virtual bool LoadEntity(TDatabase db)
+        {
+            DataSet ds = db.OpenDataSet(BuildSql(db, _table.EntitySelSql));
+            if (ds == null || ds.Tables.Count == 0 || ds.Tables[0].Rows.Count == 0) return false;
+            LoadFromRow(ds.Tables[0].Rows[0]);
+            return true;
+        }
+
+        public void LoadFromRow(DataRow row)
+        {
+            foreach (EntityColumn c in Columns)
+                if (row.Table.Columns.Contains(c.DbField)) c.SetValue(this, row[c.DbField]);
+        }
+
+        /// <summary>Sets every column to its default value (a new record).</summary>
+        public virtual void ClearEntity()
+        {
+            foreach (EntityColumn c in Columns) c.SetValue(this, c.DefaultValue);
+        }
+
+        /// <summary>Shows each column in the control named by its CtrlName.</summary>
+        public virtual void SetControlValues(System.Web.UI.Control root)
+        {
+            foreach (EntityColumn c in Columns)
+            {
+                System.Web.UI.Control ctl = EntityValues.FindControlDeep(root, c.CtrlName);
+                if (ctl != null) EntityValues.SetControlText(ctl, c.GetText(this));
+            }
+        }
+
+        /// <summary>Reads each column back from its control.</summary>
+        public virtual void GetControlValues(System.Web.UI.Control root)
+        {
+            foreach (EntityColumn c in Columns)
+            {
+                System.Web.UI.Control ctl = EntityValues.FindControlDeep(root, c.CtrlName);
+                string text = EntityValues.GetControlText(ctl);
+                if (text != null) c.SetValue(this, text);
+            }
+        }
+
+        /// <summary>Checks required columns and lengths; returns the message for the first failure, or "".</summary>
+        public virtual string CheckData(System.Web.UI.Control root)
+        {
+            foreach (EntityColumn c in Columns)
+            {
+                if (string.IsNullOrEmpty(c.CtrlName) || EntityValues.FindControlDeep(root, c.CtrlName) == null) continue;
+                string v = c.GetText(this);
+                if (!c.IsAllowNull && v.Trim().Length == 0) return c.DbTitle + "--不允许为空！";
+                if (!c.IsNumber && !c.IsDate && c.Length > 0 && v.TrimEnd().Length > c.Length) return c.DbTitle + "--长度不能超过" + c.Length + "！";
+                if (c.IsNumber && v.Trim().Length > 0)
+                {
+                    decimal d;
+                    if (!decimal.TryParse(v.Replace(",", "").Trim(), NumberStyles.Any, CultureInfo.InvariantCulture, out d)) return c.DbTitle + "--必须是数字！";
+                }
+            }
+            return "";
+        }
+
+        public virtual int Insert(TDatabase db) { return db.ExecSQL(BuildSql(db, _table.InsertSql)); }
+        public virtual int Update(TDatabase db) { return db.ExecSQL(BuildSql(db, _table.UpdateSql)); }
+        public virtual int Delete(TDatabase db) { return db.ExecSQL(BuildSql(db, _table.DeleteSql)); }
+
+        /// <summary>The list's rows: QuerySelSql with Param (and the columns) bound.</summary>
+        public virtual DataSet QueryDataSet(TDatabase db)
+        {
+            return db.OpenDataSet(BuildSql(db, _table.QuerySelSql));
+        }
+
+        /// <summary>Runs QuerySelSql and binds its rows to the grid.</summary>
+        public virtual void GridDataBind(GridView grid, CMISproSession session)
+        {
+            DataSet ds = QueryDataSet(Database);
+            DataTable t = ds != null && ds.Tables.Count > 0 ? ds.Tables[0] : new DataTable();
+            GridDataBind(grid, t, t.Rows.Count);
+        }
+
+        /// <summary>Binds rows the page fetched itself.</summary>
+        public virtual void GridDataBind(GridView grid, DataTable table, int recordCount)
+        {
+            if (grid == null) return;
+            if (grid.AllowPaging && grid.PageSize > 0 && grid.PageIndex * grid.PageSize >= Math.Max(recordCount, 1))
+                grid.PageIndex = 0;
+            grid.DataSource = table;
+            grid.DataBind();
+        }
+    }
+}

@@ -1,0 +1,225 @@
+// Stand-in for the platform's master pages of the page model: the toolbar (query, new, copy,
+// edit, view, delete, save, cancel, refresh, print, attach, workflow, OK, back) whose buttons
+// raise the events the page bases handle, the query and bill panels, and the Enable*/Btn*Visible
+// switches the pages set. The markup files are under stubs/Web/Public/MasterPage and
+// stubs/Web/MasterControl.
+using System;
+using System.Collections.Generic;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+
+namespace BraraRia.N_MODEL.Page
+{
+    /// <summary>What the masters of the page model share: toolbar, panels, events.</summary>
+    public class MasterBase : System.Web.UI.MasterPage
+    {
+        private readonly Dictionary<string, Button> _buttons = new Dictionary<string, Button>();
+        private Panel _toolbar;
+        private Panel _pnlQuery;
+        private Panel _pnlBill;
+
+        public event EventHandler OnStandardQuery;
+        public event EventHandler OnStandardNew;
+        public event EventHandler OnStandardCopy;
+        public event EventHandler OnStandardEdit;
+        public event EventHandler OnStandardView;
+        public event EventHandler OnStandardDelete;
+        public event EventHandler OnStandardSave;
+        public event EventHandler OnStandardCancel;
+        public event EventHandler OnStandardRefresh;
+        public event EventHandler OnStandardPrint;
+        public event EventHandler OnStandardAttach;
+        public event EventHandler OnStandardWorkflow;
+        public event EventHandler OnStandardOK;
+        public event EventHandler OnStandardBack;
+
+        public MasterBase()
+        {
+            AddButton("Query", "查询", (s, e) => Raise(OnStandardQuery, s, e));
+            AddButton("New", "新增", (s, e) => Raise(OnStandardNew, s, e));
+            AddButton("Copy", "复制", (s, e) => Raise(OnStandardCopy, s, e));
+            AddButton("Edit", "修改", (s, e) => Raise(OnStandardEdit, s, e));
+            AddButton("View", "查看", (s, e) => Raise(OnStandardView, s, e));
+            AddButton("Delete", "删除", (s, e) => Raise(OnStandardDelete, s, e));
+            AddButton("Save", "保存", (s, e) => Raise(OnStandardSave, s, e));
+            AddButton("Cancel", "取消", (s, e) => Raise(OnStandardCancel, s, e));
+            AddButton("Refresh", "刷新", (s, e) => Raise(OnStandardRefresh, s, e));
+            AddButton("Print", "打印", (s, e) => Raise(OnStandardPrint, s, e));
+            AddButton("Attach", "附件", (s, e) => Raise(OnStandardAttach, s, e));
+            AddButton("Workflow", "流程", (s, e) => Raise(OnStandardWorkflow, s, e));
+            AddButton("OK", "确定", (s, e) => Raise(OnStandardOK, s, e));
+            AddButton("Back", "返回", (s, e) => Raise(OnStandardBack, s, e));
+            _buttons["Delete"].OnClientClick = "if(!confirm('确定要删除吗？'))return false;";
+            foreach (string n in new[] { "Save", "Cancel", "OK", "Workflow", "Print", "Attach", "View", "Refresh" })
+                _buttons[n].Visible = false;
+            _pnlQuery = new Panel { ID = "PnlQuery" };
+            _pnlBill = new Panel { ID = "PnlBill" };
+        }
+
+        private void AddButton(string name, string text, EventHandler click)
+        {
+            Button b = new Button { ID = "btnStd" + name, Text = text, CssClass = "toolbutton", CausesValidation = false };
+            b.Click += click;
+            _buttons[name] = b;
+        }
+
+        private static void Raise(EventHandler h, object s, EventArgs e)
+        {
+            if (h != null) h(s, e);
+        }
+
+        protected override void OnInit(EventArgs e)
+        {
+            base.OnInit(e);
+            _toolbar = FindControl("pnlToolbar") as Panel;
+            if (_toolbar == null)
+            {
+                _toolbar = new Panel { ID = "pnlToolbar", CssClass = "toolbar" };
+                HtmlForm form = ContentFormControl as HtmlForm;
+                if (form != null) form.Controls.AddAt(0, _toolbar);
+                else Controls.AddAt(0, _toolbar);
+            }
+            foreach (Button b in _buttons.Values) _toolbar.Controls.Add(b);
+            System.Web.UI.Control holder = FindControl("MasterSearchBar");
+            if (holder != null) { holder.Controls.AddAt(0, _pnlQuery); }
+            holder = FindControl("MasterInfo");
+            if (holder != null) { holder.Controls.AddAt(0, _pnlBill); }
+        }
+
+        /// <summary>The form holding the pages' content.</summary>
+        public System.Web.UI.Control ContentFormControl
+        {
+            get
+            {
+                System.Web.UI.Control f = FindControl("form1");
+                if (f != null) return f;
+                foreach (System.Web.UI.Control c in Controls) if (c is HtmlForm) return c;
+                return this;
+            }
+        }
+
+        public Button Btn(string name) { return _buttons[name]; }
+
+        public Button StandardQueryButton { get { return _buttons["Query"]; } }
+        public Button StandardNewButton { get { return _buttons["New"]; } }
+        public Button StandardCopyButton { get { return _buttons["Copy"]; } }
+        public Button StandardEditButton { get { return _buttons["Edit"]; } }
+        public Button StandardViewButton { get { return _buttons["View"]; } }
+        public Button StandardDeleteButton { get { return _buttons["Delete"]; } }
+        public Button StandardSaveButton { get { return _buttons["Save"]; } }
+        public Button StandardCancelButton { get { return _buttons["Cancel"]; } }
+        public Button StandardRefreshButton { get { return _buttons["Refresh"]; } }
+        public Button StandardPrintButton { get { return _buttons["Print"]; } }
+        public Button StandardAttachButton { get { return _buttons["Attach"]; } }
+        public Button StandardWorkflowButton { get { return _buttons["Workflow"]; } }
+        public Button StandardBackButton { get { return _buttons["Back"]; } }
+        public Button BtnQuery { get { return _buttons["Query"]; } }
+        public Button BtnOK { get { return _buttons["OK"]; } }
+        public Button BtnCancel { get { return _buttons["Cancel"]; } }
+
+        public Panel PnlQuery { get { return _pnlQuery; } }
+        public Panel PnlBill { get { return _pnlBill; } }
+
+        public bool EnableQueryBtn { get { return Vis("Query"); } set { SetVis("Query", value); } }
+        public bool EnableNewBtn { get { return Vis("New"); } set { SetVis("New", value); } }
+        public bool EnableInsertBtn { get { return Vis("New"); } set { SetVis("New", value); } }
+        public bool EnableCopyBtn { get { return Vis("Copy"); } set { SetVis("Copy", value); } }
+        public bool EnableEditBtn { get { return Vis("Edit"); } set { SetVis("Edit", value); } }
+        public bool EnableViewBtn { get { return Vis("View"); } set { SetVis("View", value); } }
+        public bool EnableDeleteBtn { get { return Vis("Delete"); } set { SetVis("Delete", value); } }
+        public bool EnableSaveBtn { get { return Vis("Save"); } set { SetVis("Save", value); } }
+        public bool EnableCancelBtn { get { return Vis("Cancel"); } set { SetVis("Cancel", value); } }
+        public bool EnableRefreshBtn { get { return Vis("Refresh"); } set { SetVis("Refresh", value); } }
+        public bool EnablePrintBtn { get { return Vis("Print"); } set { SetVis("Print", value); } }
+        public bool EnableAttachBtn { get { return Vis("Attach"); } set { SetVis("Attach", value); } }
+        public bool EnableWorkflowBtn { get { return Vis("Workflow"); } set { SetVis("Workflow", value); } }
+        public bool EnableBackBtn { get { return Vis("Back"); } set { SetVis("Back", value); } }
+
+        public bool BtnQueryVisible { get { return Vis("Query"); } set { SetVis("Query", value); } }
+        public bool BtnNewVisible { get { return Vis("New"); } set { SetVis("New", value); } }
+        public bool BtnCopyVisible { get { return Vis("Copy"); } set { SetVis("Copy", value); } }
+        public bool BtnEditVisible { get { return Vis("Edit"); } set { SetVis("Edit", value); } }
+        public bool BtnDeleteVisible { get { return Vis("Delete"); } set { SetVis("Delete", value); } }
+        public bool BtnSaveVisible { get { return Vis("Save"); } set { SetVis("Save", value); } }
+        public bool BtnCancelVisible { get { return Vis("Cancel"); } set { SetVis("Cancel", value); } }
+        public bool BtnReportVisible { get { return Vis("Print"); } set { SetVis("Print", value); } }
+
+        /// <summary>The user's rights on the module (a button shows only when both enabled and allowed).</summary>
+        public bool RightNewBtn { get; set; } = true;
+        public bool RightCopyBtn { get; set; } = true;
+        public bool RightEditBtn { get; set; } = true;
+        public bool RightViewBtn { get; set; } = true;
+        public bool RightDeleteBtn { get; set; } = true;
+
+        /// <summary>Whether the card may be edited (save shown, inputs enabled).</summary>
+        public bool CanEdit { get; set; } = true;
+        public bool IsWorkFlow { get; set; }
+
+        private bool Vis(string n) { return _buttons[n].Visible; }
+        private void SetVis(string n, bool v) { _buttons[n].Visible = v; }
+
+        protected override void OnPreRender(EventArgs e)
+        {
+            base.OnPreRender(e);
+            if (!RightNewBtn) _buttons["New"].Visible = false;
+            if (!RightCopyBtn) _buttons["Copy"].Visible = false;
+            if (!RightEditBtn) _buttons["Edit"].Visible = false;
+            if (!RightViewBtn) _buttons["View"].Visible = false;
+            if (!RightDeleteBtn) _buttons["Delete"].Visible = false;
+            _pnlQuery.Visible = _pnlQuery.Visible && (_pnlQuery.Controls.Count > 0 || !string.IsNullOrEmpty(_pnlQuery.GroupingText));
+            _pnlBill.Visible = _pnlBill.Visible && (_pnlBill.Controls.Count > 0 || !string.IsNullOrEmpty(_pnlBill.GroupingText));
+        }
+    }
+
+    /// <summary>Master of the query forms: query and back.</summary>
+    public class MasterSingleQuery : MasterBase
+    {
+        public MasterSingleQuery()
+        {
+            foreach (string n in new[] { "New", "Copy", "Edit", "Delete" }) Btn(n).Visible = false;
+        }
+    }
+
+    /// <summary>Master of the lists: query, new, copy, edit, view, delete, refresh.</summary>
+    public class MasterSingleGrid : MasterBase
+    {
+        public MasterSingleGrid()
+        {
+            Btn("Back").Visible = false;
+        }
+    }
+
+    /// <summary>Master of the record cards: new, copy, save, delete, cancel, back.</summary>
+    public class MasterSingleCard : MasterBase
+    {
+        public MasterSingleCard()
+        {
+            Btn("Query").Visible = false;
+            Btn("Edit").Visible = false;
+            Btn("Save").Visible = true;
+            Btn("Cancel").Visible = true;
+        }
+    }
+
+    /// <summary>Master of the bills (header and detail grid): like the card, with workflow.</summary>
+    public class MasterBDOBill : MasterSingleCard
+    {
+    }
+
+    /// <summary>Master of the operation pages: query, OK and cancel.</summary>
+    public class MasterOperation : MasterBase
+    {
+        public MasterOperation()
+        {
+            foreach (string n in new[] { "New", "Copy", "Edit", "Delete", "Back" }) Btn(n).Visible = false;
+            Btn("OK").Visible = true;
+            Btn("Cancel").Visible = true;
+        }
+    }
+
+    /// <summary>Master of the tree lists: a tree on the left, the list on the right.</summary>
+    public class MasterTreeGrid : MasterSingleGrid
+    {
+    }
+}

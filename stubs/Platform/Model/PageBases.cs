@@ -1,0 +1,625 @@
+// Stand-in for the platform's page bases of the page model: the query form (SingleQueryBase)
+// hands its conditions to the list; the list (SingleGridBase) runs its entity's query into the
+// grid and opens the card with the selected row's keys in the URL; the card (SingleCardBase)
+// loads, shows, checks, saves and deletes one entity row, calling the pages' hooks in order.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+using BraraRia.N_MISPRO;
+using BraraRia.N_MISPRO.Data;
+
+namespace BraraRia.N_MODEL.Page
+{
+    /// <summary>Query form: its controls give the named query's conditions, which go to the list.</summary>
+    public class SingleQueryBase : PageBase
+    {
+        public Table CurQueryTable { get; set; }
+        public TBaseNamedQuery CurQueryEntity { get; set; }
+
+        public override void InitPage()
+        {
+            base.InitPage();
+            if (CurMaster != null)
+            {
+                CurMaster.OnStandardQuery -= Master_OnStandardQueryClick;
+                CurMaster.OnStandardQuery += Master_OnStandardQueryClick;
+                CurMaster.OnStandardBack -= Master_OnBackClick;
+                CurMaster.OnStandardBack += Master_OnBackClick;
+            }
+            if (!IsPostBack && CurQueryEntity != null)
+            {
+                CurQueryEntity.UnSerializeCondition(Request.QueryString["Condition"]);
+                foreach (TNamedQueryField f in CurQueryEntity.Fields)
+                {
+                    System.Web.UI.Control c = QueryControl(f.FieldName);
+                    if (c != null && !f.IsEmpty) EntityValues.SetControlText(c, f.Value);
+                }
+            }
+        }
+
+        /// <summary>The control of a condition: the one whose id is a prefix and the field name.</summary>
+        protected System.Web.UI.Control QueryControl(string fieldName)
+        {
+            System.Web.UI.Control root = (System.Web.UI.Control)CurQueryTable ?? this;
+            foreach (string prefix in new[] { "cbx", "txt", "dat", "chk", "drp", "num", "hid", "lst", "ddl", "cmb", "rdo", "" })
+            {
+                System.Web.UI.Control c = EntityValues.FindControlDeep(root, prefix + fieldName);
+                if (c != null && EntityValues.GetControlText(c) != null) return c;
+            }
+            return null;
+        }
+
+        /// <summary>Reads each condition from its control.</summary>
+        public virtual void InitEntityByCondition()
+        {
+            if (CurQueryEntity == null) return;
+            foreach (TNamedQueryField f in CurQueryEntity.Fields)
+            {
+                System.Web.UI.Control c = QueryControl(f.FieldName);
+                if (c == null) continue;
+                f.Value = EntityValues.GetControlText(c) ?? "";
+                ListControl l = c as ListControl;
+                f.DisplayText = l != null && l.SelectedItem != null ? l.SelectedItem.Text : f.Value;
+            }
+        }
+
+        /// <summary>The page's own checks of the conditions before the query runs.</summary>
+        protected virtual bool QueryLogicValid() { return true; }
+
+        protected virtual void Master_OnQuery()
+        {
+            InitEntityByCondition();
+            if (!QueryLogicValid()) return;
+            string back = ReturnUrl;
+            string cond = CurQueryEntity != null ? CurQueryEntity.SerializeCondition() : "";
+            if (back.Length == 0) { ShowMessage("查询条件已设置。"); return; }
+            string url = RemoveParam(back, "Condition");
+            url += (url.Contains("?") ? "&" : "?") + "Condition=" + HttpUtility.UrlEncode(cond);
+            Response.Redirect(url, false);
+            Context.ApplicationInstance.CompleteRequest();
+        }
+
+        private void Master_OnStandardQueryClick(object sender, EventArgs e) { Master_OnQuery(); }
+        private void Master_OnBackClick(object sender, EventArgs e) { GoBack(); }
+
+        internal static string RemoveParam(string url, string name)
+        {
+            int q = url.IndexOf('?');
+            if (q < 0) return url;
+            string[] parts = url.Substring(q + 1).Split('&').Where(p => !p.StartsWith(name + "=", StringComparison.OrdinalIgnoreCase)).ToArray();
+            return parts.Length == 0 ? url.Substring(0, q) : url.Substring(0, q + 1) + string.Join("&", parts);
+        }
+    }
+
+    /// <summary>List: the module's records in a grid, with the toolbar to query, add, copy, edit,
+    /// view and delete them.</summary>
+    public class SingleGridBase : PageBase
+    {
+        private const string SelField = "__LISTSEL";
+        private TPageParams _linkParam = new TPageParams();
+        private TPageParams _newFormParam = new TPageParams();
+        private bool _queried;
+
+        public GridView ModuleGV { get; set; }
+        public EntityManager CurEntity { get; set; }
+        public TBaseNamedQuery CurQueryEntity { get; set; }
+        /// <summary>The card page the list opens.</summary>
+        public string sURLTarget { get; set; } = "";
+        /// <summary>The query form the query button opens.</summary>
+        public string sQueryURLTarget { get; set; } = "";
+        /// <summary>Columns of the query result that identify a row (handed to the card).</summary>
+        public string[] DataKeyNames { get; set; }
+        /// <summary>Extra values for the current row's card link, added in RowDataBound.</summary>
+        public TPageParams LinkPageParam { get { return _linkParam; } }
+
+        /// <summary>Whether the list queries when it opens: conditions were handed on, or it has no query form.</summary>
+        public bool IsDefaultExecute
+        {
+            get { return Request.QueryString["Condition"] != null || string.IsNullOrEmpty(sQueryURLTarget); }
+        }
+
+        /// <summary>Values handed to the card when a record is added.</summary>
+        public void SetNewFormParam(TPageParams pp) { _newFormParam = pp ?? new TPageParams(); }
+
+        public override void InitPage()
+        {
+            base.InitPage();
+            MasterBase m = CurMaster;
+            if (m != null)
+            {
+                m.OnStandardQuery -= Master_QueryClick; m.OnStandardQuery += Master_QueryClick;
+                m.OnStandardRefresh -= Master_RefreshClick; m.OnStandardRefresh += Master_RefreshClick;
+                m.OnStandardNew -= Master_NewClick; m.OnStandardNew += Master_NewClick;
+                m.OnStandardCopy -= Master_CopyClick; m.OnStandardCopy += Master_CopyClick;
+                m.OnStandardEdit -= Master_EditClick; m.OnStandardEdit += Master_EditClick;
+                m.OnStandardView -= Master_ViewClick; m.OnStandardView += Master_ViewClick;
+                m.OnStandardDelete -= Master_DeleteClick; m.OnStandardDelete += Master_DeleteClick;
+            }
+            if (ModuleGV != null)
+            {
+                if (DataKeyNames != null) ModuleGV.DataKeyNames = DataKeyNames;
+                ModuleGV.PageIndexChanging -= moduleGV_PageIndexChanging; ModuleGV.PageIndexChanging += moduleGV_PageIndexChanging;
+                ModuleGV.RowDataBound -= moduleGV_RowDataBound; ModuleGV.RowDataBound += moduleGV_RowDataBound;
+                ModuleGV.Sorting -= moduleGV_Sorting; ModuleGV.Sorting += moduleGV_Sorting;
+                string sel = Request.Form[SelField];
+                int i;
+                if (IsPostBack && sel != null && int.TryParse(sel, out i) && i >= 0 && i < ModuleGV.Rows.Count) ModuleGV.SelectedIndex = i;
+            }
+            if (!IsPostBack && CurQueryEntity != null)
+                CurQueryEntity.UnSerializeCondition(Request.QueryString["Condition"]);
+            else if (IsPostBack && CurQueryEntity != null && ViewState["__Condition"] != null)
+                CurQueryEntity.UnSerializeCondition((string)ViewState["__Condition"]);
+            RegisterListScript();
+        }
+
+        protected override void OnLoadComplete(EventArgs e)
+        {
+            base.OnLoadComplete(e);
+            if (!IsPostBack && !_queried && ModuleGV != null && IsDefaultExecute && CurEntity != null)
+                Master_OnStandardQuery(null, null);
+        }
+
+        protected override void OnPreRender(EventArgs e)
+        {
+            base.OnPreRender(e);
+            if (CurQueryEntity != null) ViewState["__Condition"] = CurQueryEntity.SerializeCondition();
+            ClientScript.RegisterHiddenField(SelField, ModuleGV != null ? ModuleGV.SelectedIndex.ToString() : "-1");
+            ClientScript.RegisterHiddenField("__LISTNEWURL", CardUrl("Add", _newFormParam));
+        }
+
+        /// <summary>Keeps the handed-on conditions (the list has no condition controls of its own).</summary>
+        public virtual void InitEntityByCondition()
+        {
+            if (CurQueryEntity != null && !IsPostBack && Request.QueryString["Condition"] != null)
+                CurQueryEntity.UnSerializeCondition(Request.QueryString["Condition"]);
+        }
+
+        /// <summary>Runs the list's query. A page that overrides this sets its SQL and binds the
+        /// grid itself; otherwise the entity's QuerySelSql with the conditions is bound.</summary>
+        protected virtual void Master_OnStandardQuery(object sender, EventArgs e)
+        {
+            _queried = true;
+            InitEntityByCondition();
+            if (ModuleGV != null) ModuleGV.SelectedIndex = -1;
+            if (CurEntity != null && ModuleGV != null && !Overrides("Master_OnStandardQuery", typeof(SingleGridBase)))
+            {
+                ApplyConditions();
+                CurEntity.GridDataBind(ModuleGV, tSession);
+            }
+        }
+
+        /// <summary>Adds "and COLUMN = :NAME" to QuerySelSql for each condition naming a column of the entity.</summary>
+        protected void ApplyConditions()
+        {
+            if (CurQueryEntity == null || CurEntity == null) return;
+            string sql = CurEntity.EntityTable.QuerySelSql ?? "";
+            StringBuilder where = new StringBuilder();
+            foreach (TNamedQueryField f in CurQueryEntity.Fields)
+            {
+                if (f.IsEmpty) continue;
+                EntityColumn col = CurEntity.Columns.FirstOrDefault(c => c.DbField.EndsWith("_" + f.FieldName, StringComparison.OrdinalIgnoreCase)
+                    && !c.DbField.StartsWith("old", StringComparison.OrdinalIgnoreCase));
+                if (col == null) continue;
+                string p = "qc_" + f.FieldName;
+                where.Append(" and ").Append(col.DbField).Append(" = :").Append(p);
+                CurEntity.Param[p] = f.Value.Trim();
+            }
+            if (where.Length == 0) return;
+            int order = sql.LastIndexOf(" order by ", StringComparison.OrdinalIgnoreCase);
+            if (sql.IndexOf(" where ", StringComparison.OrdinalIgnoreCase) < 0) where.Replace(" and ", " where ", 0, 5);
+            CurEntity.EntityTable.QuerySelSql = order >= 0 ? sql.Substring(0, order) + where + sql.Substring(order) : sql + where;
+        }
+
+        protected virtual void moduleGV_PageIndexChanging(object sender, GridViewPageEventArgs e)
+        {
+            ModuleGV.PageIndex = e.NewPageIndex;
+            ModuleGV.SelectedIndex = -1;
+            if (CurEntity != null) CurEntity.GridDataBind(ModuleGV, tSession);
+        }
+
+        protected virtual void moduleGV_Sorting(object sender, GridViewSortEventArgs e)
+        {
+            if (CurEntity == null) return;
+            string sql = CurEntity.EntityTable.QuerySelSql ?? "";
+            int order = sql.LastIndexOf(" order by ", StringComparison.OrdinalIgnoreCase);
+            if (order >= 0) sql = sql.Substring(0, order);
+            CurEntity.EntityTable.QuerySelSql = sql + " order by " + e.SortExpression;
+            CurEntity.GridDataBind(ModuleGV, tSession);
+        }
+
+        /// <summary>Gives each data row the card link of its keys (with LinkPageParam) and the
+        /// click that selects it; a double click opens the card.</summary>
+        protected virtual void moduleGV_RowDataBound(object sender, GridViewRowEventArgs e)
+        {
+            if (e.Row.RowType != DataControlRowType.DataRow) return;
+            Dictionary<string, string> pp = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+            if (ModuleGV.DataKeyNames != null && ModuleGV.DataKeys.Count > e.Row.RowIndex)
+                foreach (string k in ModuleGV.DataKeyNames)
+                    pp[k] = Convert.ToString(ModuleGV.DataKeys[e.Row.RowIndex][k]).Trim();
+            foreach (string k in _linkParam.Names.ToList()) pp[k] = _linkParam.GetString(k);
+            _linkParam = new TPageParams();
+            string link = string.Join("&", pp.Select(kv => "p." + HttpUtility.UrlEncode(kv.Key) + "=" + HttpUtility.UrlEncode(kv.Value)).ToArray());
+            e.Row.Attributes["data-keys"] = link;
+            e.Row.Attributes["onclick"] = "SelectListRow(this," + e.Row.RowIndex + ");";
+            e.Row.Attributes["ondblclick"] = "SelectListRow(this," + e.Row.RowIndex + ");OpenCardForm('EDIT');";
+            e.Row.Style["cursor"] = "pointer";
+        }
+
+        private void RegisterListScript()
+        {
+            string card = sURLTarget.Length > 0 ? ResolveUrl(sURLTarget) : "";
+            string back = HttpUtility.JavaScriptStringEncode(HttpUtility.UrlEncode(Request.RawUrl));
+            string js = @"
+function SelectListRow(tr,i){var f=document.forms[0];var h=f.elements['" + SelField + @"'];if(h)h.value=i;
+ var rows=tr.parentNode.rows;for(var r=0;r<rows.length;r++){rows[r].style.backgroundColor='';}tr.style.backgroundColor='#C6DBF7';window.__listKeys=tr.getAttribute('data-keys');}
+function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(card) + @"';if(!url)return;
+ if(action=='INSERT'){var n=document.forms[0].elements['__LISTNEWURL'];location.href=n?n.value:url;return;}
+ if(!window.__listKeys){alert('请先选择一条记录！');return;}
+ var a=action=='COPY'?'Add&Copy=Y':(action=='VIEW'?'View':'Edit');
+ location.href=url+(url.indexOf('?')<0?'?':'&')+window.__listKeys+'&_action='+a+'&UMID=" + UMID + @"&ReturnUrl=" + back + @"';}";
+            ClientScript.RegisterClientScriptBlock(typeof(SingleGridBase), "listjs", js, true);
+        }
+
+        /// <summary>URL of the card for an action ("Add", "Copy", "Edit", "View"), with the given
+        /// values (p.NAME=...) and the way back.</summary>
+        protected string CardUrl(string action, TPageParams pp)
+        {
+            if (string.IsNullOrEmpty(sURLTarget)) return "";
+            TPageParams p = new TPageParams();
+            if (pp != null) foreach (string k in pp.Names) p.AddString(k, pp.GetString(k));
+            p.CallAction = action == "Edit" ? TPageCallAction.Edit : action == "View" ? TPageCallAction.View : TPageCallAction.Add;
+            string url = ResolveUrl(sURLTarget);
+            return url + (url.Contains("?") ? "&" : "?") + p.ToQueryString() + (action == "Copy" ? "&Copy=Y" : "")
+                + "&UMID=" + UMID + "&ReturnUrl=" + HttpUtility.UrlEncode(Request.RawUrl);
+        }
+
+        /// <summary>The selected row's keys as parameters.</summary>
+        protected TPageParams SelectedKeys()
+        {
+            if (ModuleGV == null || ModuleGV.SelectedIndex < 0 || ModuleGV.SelectedDataKey == null) return null;
+            TPageParams pp = new TPageParams();
+            foreach (string k in ModuleGV.DataKeyNames) pp.AddString(k, Convert.ToString(ModuleGV.SelectedDataKey[k]).Trim());
+            return pp;
+        }
+
+        private void Master_QueryClick(object sender, EventArgs e)
+        {
+            if (string.IsNullOrEmpty(sQueryURLTarget)) { Master_OnStandardQuery(sender, e); return; }
+            string url = ResolveUrl(sQueryURLTarget);
+            string back = SingleQueryBase.RemoveParam(Request.RawUrl, "Condition");
+            url += (url.Contains("?") ? "&" : "?") + "ReturnUrl=" + HttpUtility.UrlEncode(back);
+            if (CurQueryEntity != null) url += "&Condition=" + HttpUtility.UrlEncode(CurQueryEntity.SerializeCondition());
+            Response.Redirect(url, false);
+            Context.ApplicationInstance.CompleteRequest();
+        }
+
+        private void Master_RefreshClick(object sender, EventArgs e) { Master_OnStandardQuery(sender, e); }
+        private void Master_NewClick(object sender, EventArgs e) { Go(CardUrl("Add", _newFormParam)); }
+        private void Master_CopyClick(object sender, EventArgs e) { OpenSelected("Copy"); }
+        private void Master_EditClick(object sender, EventArgs e) { OpenSelected("Edit"); }
+        private void Master_ViewClick(object sender, EventArgs e) { OpenSelected("View"); }
+
+        private void OpenSelected(string action)
+        {
+            TPageParams keys = SelectedKeys();
+            if (keys == null) { ShowMessage("请先选择一条记录！"); return; }
+            Go(CardUrl(action, keys));
+        }
+
+        private void Go(string url)
+        {
+            if (string.IsNullOrEmpty(url)) return;
+            Response.Redirect(url, false);
+            Context.ApplicationInstance.CompleteRequest();
+        }
+
+        private void Master_DeleteClick(object sender, EventArgs e)
+        {
+            if (ModuleGV != null && ModuleGV.SelectedIndex < 0) { ShowMessage("请先选择一条记录！"); return; }
+            if (!Master_BeforeDeleteAction(sender, e)) return;
+            TDatabase db = CurEntity.Database;
+            db.BeginTrans();
+            try
+            {
+                bool done = false;
+                BeforeDelete(db, ref done);
+                if (done)
+                {
+                    CurEntity.Delete(db);
+                    AfterDelete(db, ref done);
+                }
+                if (!done) { db.RollbackTrans(); return; }
+                db.CommitTrans();
+            }
+            catch (Exception ex)
+            {
+                db.RollbackTrans();
+                ShowMessage("删除失败：" + ex.Message);
+                return;
+            }
+            Master_AfterDeleteAction(sender, e);
+        }
+
+        /// <summary>The page's check before a delete; false stops it.</summary>
+        protected virtual bool Master_BeforeDeleteAction(object sender, EventArgs e) { return true; }
+
+        /// <summary>In the delete's transaction, before it: the base takes the selected row's keys
+        /// into the entity and lets the delete go ahead (ActionIsDone = true).</summary>
+        protected virtual void BeforeDelete(TDatabase db, ref bool ActionIsDone)
+        {
+            if (ModuleGV != null && ModuleGV.SelectedDataKey != null && ModuleGV.DataKeyNames != null)
+                foreach (string k in ModuleGV.DataKeyNames)
+                {
+                    EntityColumn c = CurEntity.ColumnByField(k);
+                    if (c != null && !CurEntity.Param.ContainsKey(k)) c.SetValue(CurEntity, ModuleGV.SelectedDataKey[k]);
+                }
+            ActionIsDone = true;
+        }
+
+        /// <summary>In the delete's transaction, after it; ActionIsDone = false rolls it back.</summary>
+        protected virtual void AfterDelete(TDatabase db, ref bool ActionIsDone) { }
+
+        /// <summary>After the delete is committed: the base lists again unless the page does.</summary>
+        protected virtual bool Master_AfterDeleteAction(object sender, EventArgs e)
+        {
+            if (!Overrides("Master_AfterDeleteAction", typeof(SingleGridBase)))
+            {
+                if (Overrides("Master_OnStandardQuery", typeof(SingleGridBase))) Master_OnStandardQuery(sender, e);
+                else if (CurEntity != null && ModuleGV != null) { ModuleGV.SelectedIndex = -1; CurEntity.GridDataBind(ModuleGV, tSession); }
+            }
+            return true;
+        }
+    }
+
+    /// <summary>Record card: shows one entity row for a new record, a copy, editing or viewing,
+    /// and saves or deletes it.</summary>
+    public class SingleCardBase : PageBase
+    {
+        public EntityManager CurEntity { get; set; }
+
+        /// <summary>The card's state: a new record, a copy (saved as new), editing or viewing.</summary>
+        public enum CardMode { Insert, Copy, Edit, View }
+
+        /// <summary>How the card was opened (kept over postbacks; a saved new record becomes Edit).</summary>
+        public CardMode Mode
+        {
+            get
+            {
+                object v = ViewState["__CardMode"];
+                if (v != null) return (CardMode)v;
+                TPageCallAction a = PageParam.CallAction;
+                if (a == TPageCallAction.Add) return Request.QueryString["Copy"] == "Y" ? CardMode.Copy : CardMode.Insert;
+                if (a == TPageCallAction.View) return CardMode.View;
+                return CardMode.Edit;
+            }
+            set { ViewState["__CardMode"] = value; }
+        }
+
+        public bool IsInsert { get { return Mode == CardMode.Insert || Mode == CardMode.Copy; } }
+        public bool IsView { get { return Mode == CardMode.View; } }
+
+        public override void InitPage()
+        {
+            base.InitPage();
+            MasterBase m = CurMaster;
+            if (m != null)
+            {
+                m.OnStandardSave -= Master_SaveClick; m.OnStandardSave += Master_SaveClick;
+                m.OnStandardDelete -= Master_DeleteClick; m.OnStandardDelete += Master_DeleteClick;
+                m.OnStandardNew -= Master_NewClick; m.OnStandardNew += Master_NewClick;
+                m.OnStandardCopy -= Master_CopyClick; m.OnStandardCopy += Master_CopyClick;
+                m.OnStandardCancel -= Master_BackClick; m.OnStandardCancel += Master_BackClick;
+                m.OnStandardBack -= Master_BackClick; m.OnStandardBack += Master_BackClick;
+            }
+            if (!IsPostBack)
+            {
+                string r = ReturnUrl;
+                Mode = Mode;
+                SetComboxItems();
+                if (Mode == CardMode.Insert) OnNewRecorder();
+                else
+                {
+                    LoadRecord();
+                    if (Mode == CardMode.Copy) OnCopyRecorder();
+                }
+            }
+            SetControlState();
+        }
+
+        /// <summary>Fills the card's lists before a record is shown.</summary>
+        protected virtual void SetComboxItems() { }
+
+        /// <summary>Takes the values handed in the URL into the entity's columns of the same name.</summary>
+        protected void TakeKeysFromParams()
+        {
+            if (CurEntity == null) return;
+            foreach (string k in PageParam.Names)
+            {
+                EntityColumn c = CurEntity.ColumnByField(k);
+                if (c != null) c.SetValue(CurEntity, PageParam.GetString(k));
+            }
+        }
+
+        /// <summary>Loads the record whose keys the URL hands on and shows it.</summary>
+        protected virtual void LoadRecord()
+        {
+            if (CurEntity == null) return;
+            TakeKeysFromParams();
+            if (!CurEntity.LoadEntity(CurEntity.Database))
+            {
+                ShowMessage("记录不存在或已被删除！");
+                return;
+            }
+            CurEntity.SetControlValues(this);
+        }
+
+        /// <summary>Shows a new record: defaults, then the values handed in the URL.</summary>
+        protected virtual void OnNewRecorder()
+        {
+            if (CurEntity == null) return;
+            CurEntity.ClearEntity();
+            TakeKeysFromParams();
+            CurEntity.SetControlValues(this);
+        }
+
+        /// <summary>After a copied record is shown: it is saved as a new one.</summary>
+        protected virtual void OnCopyRecorder() { }
+
+        protected virtual void OnNullRecorder() { }
+
+        /// <summary>Enables the inputs and the toolbar for the card's state (viewing is read-only).</summary>
+        protected virtual void SetControlState()
+        {
+            if (CurMaster == null) return;
+            bool edit = !IsView && CurMaster.CanEdit;
+            CurMaster.EnableSaveBtn = CurMaster.EnableSaveBtn && edit;
+            if (IsInsert) CurMaster.EnableDeleteBtn = false;
+            if (!edit && CurEntity != null)
+                foreach (EntityColumn c in CurEntity.Columns)
+                {
+                    System.Web.UI.WebControls.WebControl w = EntityValues.FindControlDeep(this, c.CtrlName) as System.Web.UI.WebControls.WebControl;
+                    if (w != null) w.Enabled = false;
+                }
+        }
+
+        /// <summary>The page's own checks of the record before it is saved.</summary>
+        protected virtual bool DataLogicValid() { return true; }
+
+        protected virtual bool Master_BeforeSaveAction(object sender, EventArgs e) { return true; }
+
+        /// <summary>In the save's transaction, before it: the base lets it go ahead (ActionIsDone = true).</summary>
+        protected virtual void BeforeSave(TDatabase db, ref bool ActionIsDone) { ActionIsDone = true; }
+
+        /// <summary>In the save's transaction, after it; ActionIsDone = false rolls it back.</summary>
+        protected virtual void AfterSave(TDatabase db, ref bool ActionIsDone) { ActionIsDone = true; }
+
+        /// <summary>After the save is committed.</summary>
+        protected virtual bool Master_AfterSaveAction(object sender, EventArgs e)
+        {
+            ShowMessage("保存成功！");
+            return true;
+        }
+
+        /// <summary>Sets the maintainer columns (…_WHR, …_WHRID, …_WHSJ) when the table keeps them.</summary>
+        protected void SetMaintainer()
+        {
+            if (CurEntity == null || !CurEntity.EntityTable.UseWhr) return;
+            foreach (EntityColumn c in CurEntity.Columns)
+            {
+                if (c.DbField.StartsWith("old", StringComparison.OrdinalIgnoreCase)) continue;
+                if (c.DbField.EndsWith("_WHRID", StringComparison.OrdinalIgnoreCase)) c.SetValue(CurEntity, tSession.UserId);
+                else if (c.DbField.EndsWith("_WHR", StringComparison.OrdinalIgnoreCase)) c.SetValue(CurEntity, tSession.UserName);
+                else if (c.DbField.EndsWith("_WHSJ", StringComparison.OrdinalIgnoreCase)) c.SetValue(CurEntity, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
+            }
+        }
+
+        /// <summary>Save: page check, controls into the entity, column checks, page's data check,
+        /// then in one transaction BeforeSave, insert or update, AfterSave; then the record is
+        /// reloaded and shown, and Master_AfterSaveAction runs.</summary>
+        protected virtual bool SaveRecord(object sender, EventArgs e)
+        {
+            if (CurEntity == null) return false;
+            CurEntity.GetControlValues(this);
+            if (!Master_BeforeSaveAction(sender, e)) return false;
+            string msg = CurEntity.CheckData(this);
+            if (msg.Length > 0) { ShowMessage(msg); return false; }
+            if (!DataLogicValid()) return false;
+            SetMaintainer();
+            TDatabase db = CurEntity.Database;
+            bool insert = IsInsert;
+            db.BeginTrans();
+            try
+            {
+                bool done = false;
+                BeforeSave(db, ref done);
+                if (!done) { db.RollbackTrans(); return false; }
+                if (insert) CurEntity.Insert(db); else CurEntity.Update(db);
+                done = true;
+                AfterSave(db, ref done);
+                if (!done) { db.RollbackTrans(); return false; }
+                db.CommitTrans();
+            }
+            catch (Exception ex)
+            {
+                db.RollbackTrans();
+                ShowMessage("保存失败：" + ex.Message);
+                return false;
+            }
+            Mode = CardMode.Edit;
+            // The saved values become the loaded ones (the old_ copies the next update's WHERE uses).
+            foreach (EntityColumn c in CurEntity.Columns)
+            {
+                if (!c.DbField.StartsWith("old", StringComparison.OrdinalIgnoreCase)) continue;
+                string name = c.DbField.Substring(3).TrimStart('_');
+                EntityColumn cur = CurEntity.ColumnByField(name);
+                if (cur != null) c.SetValue(CurEntity, cur.GetValue(CurEntity));
+            }
+            CurEntity.SetControlValues(this);
+            SetControlState();
+            return Master_AfterSaveAction(sender, e);
+        }
+
+        protected virtual bool Master_BeforeDeleteAction(object sender, EventArgs e) { return true; }
+
+        protected virtual void BeforeDelete(TDatabase db, ref bool ActionIsDone) { ActionIsDone = true; }
+
+        protected virtual void AfterDelete(TDatabase db, ref bool ActionIsDone) { }
+
+        protected virtual bool Master_AfterDeleteAction(object sender, EventArgs e)
+        {
+            GoBack();
+            return true;
+        }
+
+        private void Master_SaveClick(object sender, EventArgs e) { SaveRecord(sender, e); }
+
+        private void Master_DeleteClick(object sender, EventArgs e)
+        {
+            if (CurEntity == null || IsInsert) return;
+            if (!Master_BeforeDeleteAction(sender, e)) return;
+            TDatabase db = CurEntity.Database;
+            db.BeginTrans();
+            try
+            {
+                bool done = false;
+                BeforeDelete(db, ref done);
+                if (done)
+                {
+                    CurEntity.Delete(db);
+                    AfterDelete(db, ref done);
+                }
+                if (!done) { db.RollbackTrans(); return; }
+                db.CommitTrans();
+            }
+            catch (Exception ex)
+            {
+                db.RollbackTrans();
+                ShowMessage("删除失败：" + ex.Message);
+                return;
+            }
+            Master_AfterDeleteAction(sender, e);
+        }
+
+        private void Master_NewClick(object sender, EventArgs e)
+        {
+            Mode = CardMode.Insert;
+            OnNewRecorder();
+            SetControlState();
+        }
+
+        private void Master_CopyClick(object sender, EventArgs e)
+        {
+            CurEntity.GetControlValues(this);
+            Mode = CardMode.Copy;
+            OnCopyRecorder();
+            SetControlState();
+        }
+
+        private void Master_BackClick(object sender, EventArgs e) { GoBack(); }
+    }
+}
