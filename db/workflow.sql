@@ -80,3 +80,54 @@ create table if not exists WFWORK (
     WFWORK_HANDLER varchar(20),
     primary key (WFWORK_WFID, WFWORK_WFINST, WFWORK_XH)
 );
+
+-- Documents and attachments: files in groups (a bill keeps its group id in *_DOCGRPID).
+-- DOCFILE_ATTACH = 'Y' for attachments users see in the attachment list.
+create sequence if not exists DOCGROUP_SEQ;
+create sequence if not exists DOCFILE_SEQ;
+create table if not exists DOCFILE (
+    DOCFILE_FILEID   numeric(18,0) primary key,
+    DOCFILE_GROUPID  numeric(18,0) not null,
+    DOCFILE_FILENAME varchar(255),
+    DOCFILE_FILESIZE bigint,
+    DOCFILE_ATTACH   char(1) default 'Y',
+    DOCFILE_CONTENT  bytea,
+    DOCFILE_WHR      varchar(50),
+    DOCFILE_WHSJ     timestamp
+);
+create index if not exists DOCFILE_GROUP on DOCFILE (DOCFILE_GROUPID);
+
+-- The workflows the program starts. Each: a start step handled by whoever created the bill
+-- ($CREATER), a review step for ADMIN (a seeded user), and the end step ZZZZ.
+insert into WFDEF (WFDEF_WFID, WFDEF_WFVID, WFDEF_WFMC, WFDEF_QY) values
+  ('XLXSBJ_BJD', 'XLXSBJ_BJD', '线缆销售报价单', 'Y'),
+  ('XLXSBJYLZD', 'XLXSBJYLZD', '线缆标材用量制定申请', 'Y'),
+  ('XLXSBJCLYL', 'XLXSBJCLYL', '线缆材料用量', 'Y'),
+  ('XSHTDJ', 'XSHTDJ', '销售合同登记', 'Y'),
+  ('XM_XMDJ', 'XM_XMDJ', '项目登记', 'Y'),
+  ('KH_KHSQ', 'KH_KHSQ', '客户申请', 'Y')
+on conflict do nothing;
+
+insert into WFPROC (WFPWFID, WFPWPID, WFPNAME, WFPBZSWID, WFPXH, WFPAWAITER, WFPSTOP, WFPMDID) values
+  ('XLXSBJ_BJD', '0010', '报价编制', '0010', 10, '$CREATER', 'N', 100860000),
+  ('XLXSBJ_BJD', '0030', '报价审核', '0030', 30, 'ADMIN', 'N', 100860000),
+  ('XLXSBJ_BJD', 'ZZZZ', '结束', 'ZZZZ', 99, '', 'Y', 0),
+  ('XLXSBJYLZD', '0010', '制定要求', '0010', 10, '$CREATER', 'N', 100860064),
+  ('XLXSBJYLZD', '0020', '制定驱动力', '0020', 20, 'ADMIN', 'N', 100860064),
+  ('XLXSBJYLZD', '0030', '实时修订', '0030', 30, 'ADMIN', 'N', 100860064),
+  ('XLXSBJYLZD', '0050', '材料驱动力', '0050', 50, 'ADMIN', 'N', 100860064),
+  ('XLXSBJYLZD', '0060', '完成', '0060', 60, 'ADMIN', 'N', 100860064),
+  ('XLXSBJYLZD', 'ZZZZ', '结束', 'ZZZZ', 99, '', 'Y', 0),
+  ('XLXSBJCLYL', '0010', '用量编制', '0010', 10, '$CREATER', 'N', 0),
+  ('XLXSBJCLYL', '0030', '用量审核', '0030', 30, 'ADMIN', 'N', 0),
+  ('XLXSBJCLYL', 'ZZZZ', '结束', 'ZZZZ', 99, '', 'Y', 0),
+  ('XSHTDJ', '0010', '合同登记', '0010', 10, '$CREATER', 'N', 0),
+  ('XSHTDJ', '0030', '合同审核', '0030', 30, 'ADMIN', 'N', 0),
+  ('XSHTDJ', 'ZZZZ', '结束', 'ZZZZ', 99, '', 'Y', 0),
+  ('XM_XMDJ', '0010', '项目登记', '0010', 10, '$CREATER', 'N', 0),
+  ('XM_XMDJ', '0030', '项目审核', '0030', 30, 'ADMIN', 'N', 0),
+  ('XM_XMDJ', 'ZZZZ', '结束', 'ZZZZ', 99, '', 'Y', 0),
+  ('KH_KHSQ', '0010', '客户申请', '0010', 10, '$CREATER', 'N', 0),
+  ('KH_KHSQ', '0030', '客户审核', '0030', 30, 'ADMIN', 'N', 0),
+  ('KH_KHSQ', 'ZZZZ', '结束', 'ZZZZ', 99, '', 'Y', 0)
+on conflict do nothing;

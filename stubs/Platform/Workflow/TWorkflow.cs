@@ -601,8 +601,8 @@ namespace BraraRia.N_WORKFLOW
         {
             SqlBuilder sql = new SqlBuilder(dbe);
             sql.Add("insert into WFWORK (WFWORK_WFID, WFWORK_WFINST, WFWORK_XH, WFWORK_WPID, WFWORK_AWAITER, WFWORK_JSSJ, WFWORK_WCSJ)");
-            sql.Add(" select :pWFID, :pINST, coalesce(max(WFWORK_XH),0) + 1, :pWPID, :pAWAITER, :pNOW,");
-            sql.Add(" case when :pWPID in ('ZZZZ','ZZZY') then :pNOW end from WFWORK where WFWORK_WFID = :pWFID and WFWORK_WFINST = :pINST");
+            sql.Add(" select cast(:pWFID as varchar), cast(:pINST as numeric), coalesce(max(WFWORK_XH),0) + 1, cast(:pWPID as varchar), cast(:pAWAITER as varchar), cast(:pNOW as timestamp),");
+            sql.Add(" case when cast(:pWPID as varchar) in ('ZZZZ','ZZZY') then cast(:pNOW as timestamp) end from WFWORK where WFWORK_WFID = :pWFID and WFWORK_WFINST = :pINST");
             sql.ParamByName("pWFID").Value = wfid;
             sql.ParamByName("pINST").Value = inst;
             sql.ParamByName("pWPID").Value = wpid;
@@ -615,7 +615,8 @@ namespace BraraRia.N_WORKFLOW
         {
             SqlBuilder sql = new SqlBuilder(dbe);
             sql.Add("insert into WFLOG (WFLOG_WFID, WFLOG_WFINST, WFLOG_XH, WFLOG_WPID, WFLOG_NEXTWPID, WFLOG_ACTNAME, WFLOG_USERID, WFLOG_AWAITER, WFLOG_OPINION, WFLOG_AEND)");
-            sql.Add(" select :pWFID, :pINST, coalesce(max(WFLOG_XH),0) + 1, :pFROM, :pTO, :pACT, :pUSER, :pAWAITER, :pOPINION, :pNOW");
+            sql.Add(" select cast(:pWFID as varchar), cast(:pINST as numeric), coalesce(max(WFLOG_XH),0) + 1, cast(:pFROM as varchar), cast(:pTO as varchar),");
+            sql.Add(" cast(:pACT as varchar), cast(:pUSER as varchar), cast(:pAWAITER as varchar), cast(:pOPINION as varchar), cast(:pNOW as timestamp)");
             sql.Add(" from WFLOG where WFLOG_WFID = :pWFID and WFLOG_WFINST = :pINST");
             sql.ParamByName("pWFID").Value = wfid;
             sql.ParamByName("pINST").Value = inst;
