@@ -107,7 +107,7 @@ namespace BraraRia.N_PUBLIC
             string textField, string valueField, string keyField, string currentGH, string title, string filter,
             bool onlyInService, bool addEmpty, string extra1, string extra2, System.Web.UI.Control sender)
         {
-            Page page = sender.Page;
+            System.Web.UI.Page page = sender.Page;
             string url = VirtualPathUtility.ToAbsolute("~/N_PUBLIC/SelectStaff.aspx")
                 + "?ryid=" + HttpUtility.UrlEncode(ryidField) + "&gh=" + HttpUtility.UrlEncode(ghField)
                 + "&name=" + HttpUtility.UrlEncode(nameField) + "&text=" + HttpUtility.UrlEncode(textField)
