@@ -1,0 +1,189 @@
+// Stand-in for the platform's edit controls (BraraRia.N_CONTROL): label, text box, number box,
+// date boxes, spin edit, HTML editor and check box. Each is the matching ASP.NET control; the
+// posted value comes back through the base control's postback handling and is read as Value.
+using System;
+using System.Globalization;
+using System.Web.UI;
+using WC = System.Web.UI.WebControls;
+
+namespace BraraRia.N_CONTROL
+{
+    /// <summary>A label.</summary>
+    public class gtLabel : WC.Label
+    {
+    }
+
+    /// <summary>A text box; Value is its text.</summary>
+    public class gtTextBox : WC.TextBox
+    {
+        public string Value
+        {
+            get { return Text; }
+            set { Text = value ?? ""; }
+        }
+
+        /// <summary>Places shown when the box holds a number.</summary>
+        public int DecimalPlaces
+        {
+            get { return (int)(ViewState["DecimalPlaces"] ?? 0); }
+            set { ViewState["DecimalPlaces"] = value; }
+        }
+
+        /// <summary>True when the box holds a quantity (number of places taken from the quantity option).</summary>
+        public bool IsQuantity
+        {
+            get { return (bool)(ViewState["IsQuantity"] ?? false); }
+            set { ViewState["IsQuantity"] = value; }
+        }
+
+        /// <summary>Free value a page keeps with the box.</summary>
+        public object Tag
+        {
+            get { return ViewState["Tag"]; }
+            set { ViewState["Tag"] = value; }
+        }
+    }
+
+    /// <summary>
+    /// A number box: the text is the number formatted with DecimalPlaces; Value parses the text
+    /// (posted or set) and an empty or malformed text reads as 0.
+    /// </summary>
+    public class gtNumTextBox : WC.TextBox
+    {
+        public double Value
+        {
+            get { return Parse(Text); }
+            set { Text = Format(value); }
+        }
+
+        public int DecimalPlaces
+        {
+            get { return (int)(ViewState["DecimalPlaces"] ?? 2); }
+            set { ViewState["DecimalPlaces"] = value; }
+        }
+
+        public bool IsQuantity
+        {
+            get { return (bool)(ViewState["IsQuantity"] ?? false); }
+            set { ViewState["IsQuantity"] = value; }
+        }
+
+        /// <summary>Display format named in the markup (Number, Currency, Percent).</summary>
+        public string NumberFormat
+        {
+            get { return (string)ViewState["NumberFormat"] ?? "Number"; }
+            set { ViewState["NumberFormat"] = value; }
+        }
+
+        internal static double Parse(string text)
+        {
+            if (string.IsNullOrWhiteSpace(text)) return 0;
+            string s = text.Trim().Replace(",", "").Replace("%", "").Replace("¥", "").Replace("$", "");
+            double d;
+            return double.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out d) ? d : 0;
+        }
+
+        private string Format(double value)
+        {
+            int places = DecimalPlaces < 0 ? 0 : DecimalPlaces > 15 ? 15 : DecimalPlaces;
+            return Math.Round(value, places, MidpointRounding.AwayFromZero).ToString("F" + places, CultureInfo.InvariantCulture);
+        }
+
+        protected override void AddAttributesToRender(HtmlTextWriter writer)
+        {
+            writer.AddStyleAttribute(HtmlTextWriterStyle.TextAlign, "right");
+            base.AddAttributesToRender(writer);
+        }
+    }
+
+    /// <summary>A date (or date and time) box; Value is the date text.</summary>
+    public class gtDateTime : WC.TextBox
+    {
+        public string Value
+        {
+            get { return Text.Trim(); }
+            set { Text = Normalize(value, DateTimeEditKind); }
+        }
+
+        public TDateTimeEditKinds DateTimeEditKind
+        {
+            get { return (TDateTimeEditKinds)(ViewState["DateTimeEditKind"] ?? TDateTimeEditKinds.Date); }
+            set { ViewState["DateTimeEditKind"] = value; }
+        }
+
+        /// <summary>Writes a date text in the form the kind shows; text that is no date stays as it is.</summary>
+        internal static string Normalize(string value, TDateTimeEditKinds kind)
+        {
+            if (string.IsNullOrWhiteSpace(value)) return "";
+            DateTime d;
+            if (!DateTime.TryParse(value.Trim(), CultureInfo.InvariantCulture, DateTimeStyles.None, out d)
+                && !DateTime.TryParse(value.Trim(), out d))
+                return value.Trim();
+            switch (kind)
+            {
+                case TDateTimeEditKinds.Date: return d.ToString("yyyy-MM-dd");
+                case TDateTimeEditKinds.DateTimeNoSeconds: return d.ToString("yyyy-MM-dd HH:mm");
+                case TDateTimeEditKinds.Time: return d.ToString("HH:mm:ss");
+                default: return d.ToString("yyyy-MM-dd HH:mm:ss");
+            }
+        }
+
+        protected override void AddAttributesToRender(HtmlTextWriter writer)
+        {
+            if (DateTimeEditKind == TDateTimeEditKinds.Date) writer.AddAttribute("placeholder", "yyyy-mm-dd");
+            base.AddAttributesToRender(writer);
+        }
+    }
+
+    /// <summary>A date box whose text is the date.</summary>
+    public class gtDateTimeTextBox : gtDateTime
+    {
+    }
+
+    /// <summary>A date box of the older pages' markup.</summary>
+    public class gtDateTextBox : gtDateTime
+    {
+    }
+
+    /// <summary>A whole-number box limited to Max.</summary>
+    public class gtSpinEdit : WC.TextBox
+    {
+        public decimal Max
+        {
+            get { return (decimal)(ViewState["Max"] ?? 100m); }
+            set { ViewState["Max"] = value; }
+        }
+
+        protected override void AddAttributesToRender(HtmlTextWriter writer)
+        {
+            writer.AddAttribute("max", Max.ToString(CultureInfo.InvariantCulture));
+            base.AddAttributesToRender(writer);
+        }
+    }
+
+    /// <summary>A rich-text editor: a multi-line box whose Value is the HTML text.</summary>
+    public class gtHTMLEditor : WC.TextBox
+    {
+        public gtHTMLEditor()
+        {
+            TextMode = WC.TextBoxMode.MultiLine;
+        }
+
+        public string Value
+        {
+            get { return Text; }
+            set { Text = value ?? ""; }
+        }
+
+        public bool ToolbarStartExpanded
+        {
+            get { return (bool)(ViewState["ToolbarStartExpanded"] ?? true); }
+            set { ViewState["ToolbarStartExpanded"] = value; }
+        }
+    }
+
+    /// <summary>A check box.</summary>
+    public class gtCheckBox : WC.CheckBox
+    {
+    }
+}
