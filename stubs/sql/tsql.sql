@@ -1,0 +1,167 @@
+-- Stand-in for SQL Server: the functions and operators that let PostgreSQL 15 take the T-SQL
+-- the code writes. Loaded before db/schema.sql. What no function can cover (select top N,
+-- convert(type, x[, style]), [name], the date part words of dateadd/datediff/datepart) the
+-- data layer's TDatabase rewrites before the statement reaches PostgreSQL: it turns
+-- convert(type, x) into cast(x as type), convert(varchar(n), x, style) into
+-- left(tsql_datestyle(x, style), n), and dateadd(day, ...) into dateadd('day', ...).
+
+-- datetime as a type name: cast(x as datetime).
+do $$ begin
+    create domain datetime as timestamp;
+exception when duplicate_object then null;
+end $$;
+
+-- isnull(x, y): y when x is null, in the type of x as T-SQL gives it. One function per type
+-- pair the code uses: numbers, text (varchar and unknown literals go to text), dates, and a
+-- code column or text parameter with a number default.
+create or replace function isnull(text, text) returns text
+    language sql immutable as 'select coalesce($1, $2)';
+create or replace function isnull(integer, integer) returns integer
+    language sql immutable as 'select coalesce($1, $2)';
+create or replace function isnull(bigint, bigint) returns bigint
+    language sql immutable as 'select coalesce($1, $2)';
+create or replace function isnull(numeric, numeric) returns numeric
+    language sql immutable as 'select coalesce($1, $2)';
+create or replace function isnull(double precision, double precision) returns double precision
+    language sql immutable as 'select coalesce($1, $2)';
+create or replace function isnull(timestamp, timestamp) returns timestamp
+    language sql immutable as 'select coalesce($1, $2)';
+create or replace function isnull(text, integer) returns text
+    language sql immutable as 'select coalesce($1, $2::text)';
+create or replace function isnull(text, numeric) returns text
+    language sql immutable as 'select coalesce($1, $2::text)';
+-- A number with a text default: T-SQL converts the text; a blank one counts as 0.
+create or replace function isnull(integer, text) returns integer
+    language sql immutable as 'select coalesce($1, nullif(trim($2), '''')::integer, 0)';
+create or replace function isnull(numeric, text) returns numeric
+    language sql immutable as 'select coalesce($1, nullif(trim($2), '''')::numeric, 0)';
+
+-- T-SQL len: length without the trailing blanks.
+create or replace function len(text) returns integer
+    language sql immutable as 'select length(rtrim($1))';
+create or replace function len(numeric) returns integer
+    language sql immutable as 'select length($1::text)';
+
+create or replace function getdate() returns timestamp
+    language sql volatile as 'select localtimestamp';
+
+create or replace function charindex(text, text) returns integer
+    language sql immutable as 'select strpos($2, $1)';
+create or replace function charindex(text, text, integer) returns integer
+    language sql immutable as $$
+        select case when strpos(substr($2, greatest($3, 1)), $1) = 0 then 0
+                    else strpos(substr($2, greatest($3, 1)), $1) + greatest($3, 1) - 1 end $$;
+
+-- Date parts as T-SQL names them (day/dd/d, month/mm/m, year/yy/yyyy, hour/hh, minute/mi/n,
+-- second/ss/s, week/wk, quarter/qq); the data layer quotes the word.
+create or replace function tsql_datepart_unit(text) returns text
+    language sql immutable as $$
+        select case lower($1)
+            when 'dd' then 'day' when 'd' then 'day' when 'dy' then 'day' when 'y' then 'day'
+            when 'mm' then 'month' when 'm' then 'month'
+            when 'yy' then 'year' when 'yyyy' then 'year'
+            when 'hh' then 'hour' when 'mi' then 'minute' when 'n' then 'minute'
+            when 'ss' then 'second' when 's' then 'second'
+            when 'wk' then 'week' when 'ww' then 'week' when 'qq' then 'quarter' when 'q' then 'quarter'
+            else lower($1) end $$;
+
+create or replace function dateadd(text, numeric, timestamp) returns timestamp
+    language sql immutable as $$
+        select case tsql_datepart_unit($1)
+            when 'quarter' then $3 + make_interval(months => 3 * $2::integer)
+            when 'week' then $3 + make_interval(weeks => $2::integer)
+            else $3 + ($2 || ' ' || tsql_datepart_unit($1))::interval end $$;
+create or replace function dateadd(text, numeric, text) returns timestamp
+    language sql immutable as 'select dateadd($1, $2, $3::timestamp)';
+
+create or replace function datepart(text, timestamp) returns integer
+    language sql immutable as $$
+        select case tsql_datepart_unit($1)
+            when 'weekday' then extract(dow from $2)::integer + 1
+            when 'dw' then extract(dow from $2)::integer + 1
+            else date_part(tsql_datepart_unit($1), $2)::integer end $$;
+
+-- datediff counts the boundaries crossed between the two dates, as T-SQL does.
+create or replace function datediff(text, timestamp, timestamp) returns integer
+    language sql immutable as $$
+        select case tsql_datepart_unit($1)
+            when 'year' then (extract(year from $3) - extract(year from $2))::integer
+            when 'quarter' then ((extract(year from $3) - extract(year from $2)) * 4
+                                 + extract(quarter from $3) - extract(quarter from $2))::integer
+            when 'month' then ((extract(year from $3) - extract(year from $2)) * 12
+                               + extract(month from $3) - extract(month from $2))::integer
+            when 'week' then ((date_trunc('day', $3)::date - extract(dow from $3)::integer)
+                              - (date_trunc('day', $2)::date - extract(dow from $2)::integer)) / 7
+            when 'hour' then (extract(epoch from date_trunc('hour', $3) - date_trunc('hour', $2)) / 3600)::integer
+            when 'minute' then (extract(epoch from date_trunc('minute', $3) - date_trunc('minute', $2)) / 60)::integer
+            when 'second' then extract(epoch from date_trunc('second', $3) - date_trunc('second', $2))::integer
+            else ($3::date - $2::date) end $$;
+
+create or replace function year(timestamp) returns integer
+    language sql immutable as 'select extract(year from $1)::integer';
+create or replace function month(timestamp) returns integer
+    language sql immutable as 'select extract(month from $1)::integer';
+create or replace function day(timestamp) returns integer
+    language sql immutable as 'select extract(day from $1)::integer';
+
+create or replace function newid() returns uuid
+    language sql volatile as 'select gen_random_uuid()';
+
+-- convert(varchar(n), date, style) after the data layer's rewrite.
+create or replace function tsql_datestyle(timestamp, integer) returns text
+    language sql immutable as $$
+        select to_char($1, case $2
+            when 23 then 'YYYY-MM-DD' when 120 then 'YYYY-MM-DD HH24:MI:SS'
+            when 20 then 'YYYY-MM-DD HH24:MI:SS' when 121 then 'YYYY-MM-DD HH24:MI:SS.MS'
+            when 21 then 'YYYY-MM-DD HH24:MI:SS.MS' when 112 then 'YYYYMMDD'
+            when 111 then 'YYYY/MM/DD' when 102 then 'YYYY.MM.DD' when 108 then 'HH24:MI:SS'
+            when 8 then 'HH24:MI:SS' when 101 then 'MM/DD/YYYY' when 103 then 'DD/MM/YYYY'
+            when 104 then 'DD.MM.YYYY' when 105 then 'DD-MM-YYYY' when 110 then 'MM-DD-YYYY'
+            when 126 then 'YYYY-MM-DD"T"HH24:MI:SS.MS'
+            else 'YYYY-MM-DD HH24:MI:SS' end) $$;
+create or replace function tsql_datestyle(text, integer) returns text
+    language sql immutable as 'select $1';
+create or replace function tsql_datestyle(numeric, integer) returns text
+    language sql immutable as 'select $1::text';
+
+-- The code's own rounding function (round half away from zero), for decimals and floats.
+create or replace function roundfix(numeric, integer) returns numeric
+    language sql immutable as 'select round($1, $2)';
+create or replace function roundfix(double precision, integer) returns numeric
+    language sql immutable as 'select round($1::numeric, $2)';
+create or replace function round(double precision, integer) returns double precision
+    language sql immutable as 'select round($1::numeric, $2)::double precision';
+
+create or replace function isnumeric(text) returns integer
+    language sql immutable as $$
+        select case when $1 ~ '^\s*[-+]?([0-9]+\.?[0-9]*|\.[0-9]+)([eE][-+]?[0-9]+)?\s*$' then 1 else 0 end $$;
+
+-- stuff(s, start, length, insert): deletes length characters at start and inserts there.
+create or replace function stuff(text, integer, integer, text) returns text
+    language sql immutable as $$
+        select case when $2 < 1 or $2 > length($1) then null
+                    else overlay($1 placing $4 from $2 for $3) end $$;
+
+-- str(number, length, decimals): right-justified text; stars when it does not fit.
+create or replace function str(numeric, integer default 10, integer default 0) returns text
+    language sql immutable as $$
+        select case when length(round($1, $3)::text) > $2 then repeat('*', $2)
+                    else lpad(round($1, $3)::text, $2) end $$;
+
+create or replace function replicate(text, integer) returns text
+    language sql immutable as 'select repeat($1, $2)';
+
+-- rtrim/ltrim of a number (T-SQL converts it to text first).
+create or replace function rtrim(numeric) returns text
+    language sql immutable as 'select $1::text';
+create or replace function ltrim(numeric) returns text
+    language sql immutable as 'select $1::text';
+
+-- '+' joins strings as in T-SQL. Numbers keep their own '+'; only text (and varchar, which
+-- PostgreSQL takes as text) reaches this one.
+create or replace function tsql_concat(text, text) returns text
+    language sql immutable as 'select $1 || $2';
+do $$ begin
+    create operator + (leftarg = text, rightarg = text, function = tsql_concat);
+exception when duplicate_function then null;
+end $$;
