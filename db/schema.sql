@@ -554,7 +554,7 @@ create table htmx (
 );
 
 create table idx (
-  idx_id varchar(100)
+  idx_id integer primary key
 );
 
 create table jgb (

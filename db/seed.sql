@@ -1,0 +1,78 @@
+-- Rows a job needs before a user can enter data: users and their roles, the options the code
+-- reads (with the defaults its comments give), and the code tables the pages fill their
+-- lists from.
+
+insert into sysuser (sysuser_userid, sysuser_username, sysuser_ryid, sysuser_bmid, sysuser_dbid) values
+  ('ADMIN', '系统管理员', 'ADMIN', '01', 'DBERP'),
+  ('BJY01', '报价员一', 'BJY01', '01', 'DBERP'),
+  ('XSY01', '销售员一', 'XSY01', '02', 'DBERP');
+
+insert into role (roid, roname, rotybz, rozyjs) values
+  ('XJY', '下级审核员', 'N', 'N'),
+  ('SJY', '上级审核员', 'N', 'N'),
+  ('HJY', '核价员', 'N', 'N');
+
+insert into userrole (uruserid, urroleid) values
+  ('ADMIN', 'XJY'), ('ADMIN', 'SJY'), ('ADMIN', 'HJY');
+
+-- Options of the quotation modules (UMID 100860000 and the modules that name their own).
+insert into sysoption (sysoption_umid, sysoption_opid, sysoption_value, sysoption_name) values
+  (100860000, 'BJU002', '5', '报价金额小数位数'),
+  (100860000, 'BJU003', 'Km', '报价计量单位(M/Km)'),
+  (100860000, 'BJU012', '', '可用报价分类(空为全部)'),
+  (100860000, 'BJU013', '0', '材料行情价格列布局'),
+  (100860000, 'BJU016', '', '产品目录限制(空为不限)'),
+  (100860000, 'BJU018', 'N', '手工价格覆盖基价'),
+  (100860000, 'BJU019', '', '默认报价分类'),
+  (100860000, 'BJU030', '-1', '数量小数位数(负数为默认格式)'),
+  (100860000, 'BJU038', '', '使用标注显示的报价分类'),
+  (100860000, 'BJU054', '2', '比率小数位数'),
+  (100860000, 'BJU055', '', '增值税率%(空为不扣税)'),
+  (100860000, 'BJU068', '', '数据发送方式'),
+  (100860000, 'BJU070', 'N', '业务员自动完成输入'),
+  (100860000, 'BJU072', 'N', '按电压等级排序'),
+  (100860000, 'HJU006', '', '部门限制(空为不限)'),
+  (100860000, 'HJU038', '', '数据范围(ZJ/BM)'),
+  (100860000, 'KZZXU003', '', '受益单位限制(空为不限)'),
+  (100860001, 'BJU002', '5', '报价金额小数位数'),
+  (100860037, 'BJU002', '5', '报价金额小数位数'),
+  (100860014, 'BJU003', 'Km', '报价计量单位(M/Km)'),
+  (102579008, 'BJU003', 'Km', '报价计量单位(M/Km)'),
+  (102579000, 'XLJGU007', 'A', '规格乘号规范(A为×)'),
+  (100860020, 'XLJGU007', 'A', '规格乘号规范(A为×)'),
+  (100486007, 'CGU009', '0', '行情采购最低价来源(0全部采购)');
+
+-- Quotation settings of the main module.
+insert into xlxsbjpz (xlxsbjpz_mdid, xlxsbjpz_mrxlbzid, xlxsbjpz_whr, xlxsbjpz_whrid, xlxsbjpz_whsj) values
+  ('100860000', 'GB', '系统管理员', 'ADMIN', localtimestamp);
+
+-- Companies, departments, salesmen, customers, regions.
+insert into gs (gs_sydwid, gs_gsmc, gs_tybz) values ('01', '本公司', 'N');
+
+insert into bm (bm_bmid, bm_mc, bm_mjbz, bm_sydwid, bm_tybz) values
+  ('01', '销售管理部', 'Y', '01', 'N'),
+  ('02', '销售一部', 'Y', '01', 'N');
+
+insert into xsy (xsy_txy, xsy_xsybh, xsy_mc, xsy_bmid, xsy_ryid, xsy_rymc, xsy_gh, xsy_tybz, xsy_qyrq) values
+  ('XSY01', 'XSY01', '销售员一', '02', 'XSY01', '销售员一', 'XSY01', 'N', '2020-01-01'),
+  ('BJY01', 'BJY01', '报价员一', '01', 'BJY01', '报价员一', 'BJY01', 'N', '2020-01-01');
+
+insert into kh (kh_khid, kh_mc, kh_txy, kh_tybz) values
+  ('K0000001', '示例客户', 'XSY01', 'N');
+
+insert into xzqh (xzqh_xzqhid, xzqh_fid, xzqh_province, xzqh_city, xzqh_county, xzqh_ssjc) values
+  ('86', '', '中国', '', '', '中国'),
+  ('110000', '86', '北京市', '', '', '京'),
+  ('310000', '86', '上海市', '', '', '沪');
+
+insert into hb (hb_hbid, hb_mc, hb_bwb, hb_hl) values ('RMB', '人民币', 'Y', 1);
+
+-- Cable standards and voltage levels the quotation lists offer.
+insert into xlbz (xlbz_xlbzid, xlbz_xlbzlxmc, xlbz_dzsc, xlbz_px) values ('GB', '国标', 'N', '1');
+
+insert into xldydjb (xldydjb_dydjid, xldydjb_dydjfl, xldydjb_acdc, xldydjb_tybz, xldydjb_xh) values
+  ('0.6/1kV', 'DY', 'AC', 'N', 1),
+  ('8.7/15kV', 'ZY', 'AC', 'N', 2);
+
+-- Row numbers 1..1000 that queries join to number their output.
+insert into idx (idx_id) select generate_series(1, 1000);
