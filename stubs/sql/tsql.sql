@@ -1,15 +1,8 @@
 -- Stand-in for SQL Server: the functions and operators that let PostgreSQL 15 take the T-SQL
 -- the code writes. Loaded before db/schema.sql. What no function can cover (select top N,
 -- convert(type, x[, style]), [name], the date part words of dateadd/datediff/datepart) the
--- data layer's TDatabase rewrites before the statement reaches PostgreSQL: it turns
--- convert(type, x) into cast(x as type), convert(varchar(n), x, style) into
--- left(tsql_datestyle(x, style), n), and dateadd(day, ...) into dateadd('day', ...).
-
--- datetime as a type name: cast(x as datetime).
-do $$ begin
-    create domain datetime as timestamp;
-exception when duplicate_object then null;
-end $$;
+-- data layer's SqlDialect rewrites before the statement reaches PostgreSQL: convert becomes
+-- cast (or to_char for a date style) and dateadd(day, ...) becomes dateadd('day', ...).
 
 -- isnull(x, y): y when x is null, in the type of x as T-SQL gives it. One function per type
 -- pair the code uses: numbers, text (varchar and unknown literals go to text), dates, and a
@@ -106,23 +99,6 @@ create or replace function day(timestamp) returns integer
 
 create or replace function newid() returns uuid
     language sql volatile as 'select gen_random_uuid()';
-
--- convert(varchar(n), date, style) after the data layer's rewrite.
-create or replace function tsql_datestyle(timestamp, integer) returns text
-    language sql immutable as $$
-        select to_char($1, case $2
-            when 23 then 'YYYY-MM-DD' when 120 then 'YYYY-MM-DD HH24:MI:SS'
-            when 20 then 'YYYY-MM-DD HH24:MI:SS' when 121 then 'YYYY-MM-DD HH24:MI:SS.MS'
-            when 21 then 'YYYY-MM-DD HH24:MI:SS.MS' when 112 then 'YYYYMMDD'
-            when 111 then 'YYYY/MM/DD' when 102 then 'YYYY.MM.DD' when 108 then 'HH24:MI:SS'
-            when 8 then 'HH24:MI:SS' when 101 then 'MM/DD/YYYY' when 103 then 'DD/MM/YYYY'
-            when 104 then 'DD.MM.YYYY' when 105 then 'DD-MM-YYYY' when 110 then 'MM-DD-YYYY'
-            when 126 then 'YYYY-MM-DD"T"HH24:MI:SS.MS'
-            else 'YYYY-MM-DD HH24:MI:SS' end) $$;
-create or replace function tsql_datestyle(text, integer) returns text
-    language sql immutable as 'select $1';
-create or replace function tsql_datestyle(numeric, integer) returns text
-    language sql immutable as 'select $1::text';
 
 -- The code's own rounding function (round half away from zero), for decimals and floats.
 create or replace function roundfix(numeric, integer) returns numeric
