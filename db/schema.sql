@@ -115,7 +115,7 @@ create table bbys (
   bbys_nr varchar(100),
   bbys_qsbb varchar(100),
   bbys_sm varchar(100),
-  bbys_umid varchar(100),
+  bbys_umid integer,
   bbys_xh numeric(18,4),
   bbys_yssj numeric(18,4)
 );
@@ -573,6 +573,24 @@ create table jgb (
   jgb_wlid varchar(20)
 );
 
+create table jgbml (
+  jgbml_hbid varchar(100),
+  jgbml_jgbid varchar(10),
+  jgbml_jgbmc varchar(60),
+  jgbml_khid varchar(8),
+  jgbml_qh varchar(100),
+  jgbml_qyrq timestamp,
+  jgbml_tybz varchar(1),
+  jgbml_tyrq timestamp,
+  jgbml_wfid varchar(10),
+  jgbml_wfinst numeric(18,4),
+  jgbml_whr varchar(30),
+  jgbml_whrid varchar(10),
+  jgbml_whsj timestamp,
+  jgbml_wpid varchar(4),
+  jgbml_zt varchar(100)
+);
+
 create table jgbxhdyml (
   jgbxhdyml_dydjid varchar(40),
   jgbxhdyml_hflx varchar(100),
@@ -997,7 +1015,6 @@ create table xlgybom (
 );
 
 create table xlgyfl (
-  xlgyfl_gclist varchar(100),
   xlgyfl_gyflbm varchar(20),
   xlgyfl_gyflmc varchar(100),
   xlgyfl_xtgyflbm varchar(100)
@@ -1483,10 +1500,6 @@ create table xlxsbjcl (
   xlxsbjcl_cgy varchar(30),
   xlxsbjcl_clhqfd varchar(1),
   xlxsbjcl_hqbdpl varchar(30),
-  xlxsbjcl_hqfdinfo varchar(100),
-  xlxsbjcl_hqfdkrinfo varchar(100),
-  xlxsbjcl_hqfdlist varchar(100),
-  xlxsbjcl_hqfdszinfo varchar(100),
   xlxsbjcl_jgybjclid varchar(20),
   xlxsbjcl_jlz varchar(1),
   xlxsbjcl_jtz varchar(1),
@@ -2915,7 +2928,7 @@ create table xlxsbjpz (
   xlxsbjpz_ldtgsclid varchar(250),
   xlxsbjpz_lhjbjclid varchar(100),
   xlxsbjpz_lxdhcf varchar(1),
-  xlxsbjpz_mdid varchar(9),
+  xlxsbjpz_mdid integer,
   xlxsbjpz_mrcpyt varchar(100),
   xlxsbjpz_mrdydj varchar(10),
   xlxsbjpz_mrgxlr varchar(1),
@@ -2995,7 +3008,7 @@ create table xlxsbjsm (
   xlxsbjsm_mrbz varchar(1),
   xlxsbjsm_smid varchar(10),
   xlxsbjsm_smnr text,
-  xlxsbjsm_smzt integer,
+  xlxsbjsm_smzt varchar(10),
   xlxsbjsm_whr varchar(30),
   xlxsbjsm_whrid varchar(10),
   xlxsbjsm_whsj timestamp,
@@ -3572,7 +3585,7 @@ create table xlxsjgbmx (
   xlxsjgbmx_jgbmc varchar(60),
   xlxsjgbmx_jj numeric(18,4),
   xlxsjgbmx_jldw varchar(8),
-  xlxsjgbmx_syxh varchar(8),
+  xlxsjgbmx_syxh integer,
   xlxsjgbmx_whr varchar(30),
   xlxsjgbmx_whrid varchar(10),
   xlxsjgbmx_whsj timestamp,
@@ -3897,7 +3910,7 @@ create table xlxstzyz (
   xlxstzyz_tjbzxyzz numeric(18,4),
   xlxstzyz_tjlx numeric(18,4),
   xlxstzyz_tjmdid varchar(22),
-  xlxstzyz_tjys numeric(18,4),
+  xlxstzyz_tjys varchar(10),
   xlxstzyz_tjyzid varchar(10),
   xlxstzyz_tyzzyzid varchar(10),
   xlxstzyz_whr varchar(30),
@@ -4382,3 +4395,6 @@ create table v_xsbjjsjgb (
 
 -- Salesmen under the name some pages read them by.
 create view n_xsy as select * from xsy;
+
+-- An empty table some pages select from to get an empty result.
+create table system (system_id integer);
