@@ -66,6 +66,36 @@ namespace BraraRia.N_MISPRO.Utility
     }
 }
 
+namespace BraraRia.N_MISPRO.Utility
+{
+    /// <summary>The platform's system operations the program calls: internal mail.</summary>
+    public static class CMISproSystemOperation
+    {
+        /// <summary>
+        /// Sends an internal mail from a user to recipients and copy recipients (lists such as
+        /// "Name&lt;USERID&gt;,"). The stand-in has no mail server: each mail is kept as a text file
+        /// in the site's work/mail folder (one file per mail, newest name last).
+        /// </summary>
+        public static void SendMail2(CMISproSession session, string fromUserId, string to, string subject, string body, string cc,
+            string attachFiles, double docGroupId, string arg1, string arg2, bool isHtml)
+        {
+            string dir = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "work", "mail");
+            System.IO.Directory.CreateDirectory(dir);
+            string name = DateTime.Now.ToString("yyyyMMddHHmmssfff") + "_" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".txt";
+            var sb = new System.Text.StringBuilder();
+            sb.AppendLine("From: " + (session?.UserName ?? "") + "<" + fromUserId + ">");
+            sb.AppendLine("To: " + to);
+            sb.AppendLine("Cc: " + cc);
+            sb.AppendLine("Subject: " + subject);
+            sb.AppendLine("Content-Type: " + (isHtml ? "text/html" : "text/plain"));
+            if (docGroupId != 0) sb.AppendLine("Attachments: group " + docGroupId.ToString(System.Globalization.CultureInfo.InvariantCulture));
+            sb.AppendLine();
+            sb.Append(body);
+            System.IO.File.WriteAllText(System.IO.Path.Combine(dir, name), sb.ToString(), System.Text.Encoding.UTF8);
+        }
+    }
+}
+
 namespace BraraRia.N_MISPRO
 {
     /// <summary>Named values of the current request (or thread) that business logic hands on to what it calls.</summary>

@@ -84,6 +84,22 @@ namespace BraraRia.N_MISPRO.TableCache
             Mac mac = Mac.Current;
             return mac.Modules.Exists(m => m.UMID == umid) || mac.Pages.Exists(p => p.UMID == umid);
         }
+
+        /// <summary>The active module id of a module: the module id itself when it is active, else 0.</summary>
+        public static int GetAMIDByUMID(int umid) => IsActiveModule(umid) ? umid : 0;
+
+        /// <summary>
+        /// The page a workflow task of the module opens: the module's workflow page (AddModulePage
+        /// kind "W"), else its entry page; "" for a module that is not registered.
+        /// </summary>
+        public static string getAMPageURL(int umid, string wfid)
+        {
+            Mac mac = Mac.Current;
+            Mac.ModulePage page = mac.Pages.Find(p => p.UMID == umid && p.Kind == "W");
+            if (page != null) return page.Page;
+            Mac.ModuleInfo module = mac.Modules.Find(m => m.UMID == umid);
+            return module?.EntryPage ?? "";
+        }
     }
 
     /// <summary>The registered module set: the program's Mac (id "N_XLXSBJ8").</summary>
@@ -91,5 +107,36 @@ namespace BraraRia.N_MISPRO.TableCache
     {
         public static bool IsRegMAC(string macId) =>
             !string.IsNullOrEmpty(macId) && string.Equals(Mac.Current.ID, macId.Trim(), StringComparison.OrdinalIgnoreCase);
+    }
+}
+
+namespace BraraRia.N_MISPRO.Utility
+{
+    /// <summary>
+    /// The table caches as the program names them from N_MISPRO.Utility (TableCache.DSActiveModule
+    /// and so on): the same caches as namespace N_MISPRO.TableCache.
+    /// </summary>
+    public static class TableCache
+    {
+        public class User : N_MISPRO.TableCache.User { }
+
+        public static class UserUtils
+        {
+            public static User GetUser(string userId)
+            {
+                N_MISPRO.TableCache.User u = N_MISPRO.TableCache.UserUtils.GetUser(userId);
+                return u == null ? null : new User { UserId = u.UserId, Name = u.Name, RYID = u.RYID, RzBmId = u.RzBmId, Sydwid = u.Sydwid, DbId = u.DbId };
+            }
+        }
+
+        public static class DSActiveModule
+        {
+            public static bool IsActiveModule(int umid) => N_MISPRO.TableCache.DSActiveModule.IsActiveModule(umid);
+        }
+
+        public static class DSMAC
+        {
+            public static bool IsRegMAC(string macId) => N_MISPRO.TableCache.DSMAC.IsRegMAC(macId);
+        }
     }
 }

@@ -132,6 +132,9 @@ namespace BraraRia.N_MISPRO.Utility
             return (double)Math.Round((decimal)value, digits, MidpointRounding.AwayFromZero);
         }
 
+        public static double RoundX(object value, int digits) =>
+            RoundX(value == null || value is DBNull ? 0 : Convert.ToDouble(value, CultureInfo.InvariantCulture), digits);
+
         public static decimal RoundX(decimal value, int digits) => Math.Round(value, Math.Max(0, Math.Min(28, digits)), MidpointRounding.AwayFromZero);
     }
 
