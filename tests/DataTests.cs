@@ -75,6 +75,35 @@ namespace BraraRia.CableSalesQuote.Tests
         }
 
         [Fact]
+        public void FactorValueOfPriceTableSkipsFactorsAdjustedByTableTwo()
+        {
+            // XLBJDUtils.GetFactorValueById reads XLXSJGBYZZ joined to XLXSTZYZ on the schema's tables.
+            try
+            {
+                foreach (var (yzid, tjys, yzz) in new[] { ("T_YZ1", "1", "2.5"), ("T_YZ2", "2", "7") })
+                {
+                    SqlBuilder sql = new SqlBuilder(db);
+                    sql.Add("insert into XLXSTZYZ (XLXSTZYZ_MXBH, XLXSTZYZ_YZID, XLXSTZYZ_JGBID, XLXSTZYZ_TJYS) values ('JZJ', :pYZID, 'T_JGB', :pTJYS)");
+                    sql.ParamByName("pYZID").Value = yzid;
+                    sql.ParamByName("pTJYS").Value = tjys;
+                    db.ExecSQL(sql);
+                    sql.Clear();
+                    sql.Add("insert into XLXSJGBYZZ (XLXSJGBYZZ_JGBID, XLXSJGBYZZ_YZID, XLXSJGBYZZ_YZZ) values ('T_JGB', :pYZID, :pYZZ)");
+                    sql.ParamByName("pYZID").Value = yzid;
+                    sql.ParamByName("pYZZ").Value = yzz;
+                    db.ExecSQL(sql);
+                }
+                Assert.Equal("2.5000", XLBJDUtils.GetFactorValueById("T_YZ1"));
+                Assert.Equal("", XLBJDUtils.GetFactorValueById("T_YZ2"));
+            }
+            finally
+            {
+                db.ExecSQL("delete from XLXSJGBYZZ where XLXSJGBYZZ_JGBID = 'T_JGB'");
+                db.ExecSQL("delete from XLXSTZYZ where XLXSTZYZ_JGBID = 'T_JGB'");
+            }
+        }
+
+        [Fact]
         public void ConvertHelpersTakeBlankOrInvalidTextAsZero()
         {
             Assert.Equal(0, CMISproConvert.StrToFloat(""));
