@@ -1,6 +1,7 @@
 // Stand-in for the platform's SQL dialect handling: rewrites the little T-SQL that no
 // PostgreSQL function can take (select top N, convert(type, x[, style]), [name], with(nolock),
-// the bare date-part keyword of dateadd/datediff/datepart) before a statement is sent.
+// the bare date-part keyword of dateadd/datediff/datepart, the type of isnull(:param, number))
+// before a statement is sent.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -23,6 +24,9 @@ namespace BraraRia.N_MISPRO.Data
             (new Regex(@"\bwith\s*\(\s*nolock\s*\)", RegexOptions.IgnoreCase), m => ""),
             (new Regex(@"\[([^\[\]]+)\]"), m => Regex.IsMatch(m.Groups[1].Value, @"^\w+$") ? m.Groups[1].Value : "\"" + m.Groups[1].Value + "\""),
             (new Regex(@"\b(dateadd|datediff|datepart|datename)\s*\(\s*([A-Za-z]+)\s*,", RegexOptions.IgnoreCase), m => m.Groups[1].Value + "('" + m.Groups[2].Value.ToLowerInvariant() + "',"),
+            // isnull(:p, 0): a parameter goes as untyped text, which would make the result text; a
+            // numeric default makes it a number, as SQL Server takes it.
+            (new Regex(@"\bisnull\s*\(\s*(:[A-Za-z_][A-Za-z0-9_]*)\s*,\s*(-?[0-9]+(?:\.[0-9]+)?)\s*\)", RegexOptions.IgnoreCase), m => "isnull(cast(" + m.Groups[1].Value + " as numeric)," + m.Groups[2].Value + ")"),
         };
 
         /// <summary>Date styles of convert(string-type, date, style), as to_char formats.</summary>
@@ -60,12 +64,95 @@ namespace BraraRia.N_MISPRO.Data
             return Masked.Replace(text, m => literals[int.Parse(m.Groups[1].Value)]);
         }
 
+        private static readonly Regex InsertSelect = new Regex(@"\binsert\s+into\s+([A-Za-z_][A-Za-z0-9_]*)\s*\(([^()]*)\)\s*select\s+(distinct\s+)?", RegexOptions.IgnoreCase | RegexOptions.Compiled);
+        private static readonly Regex ListEnd = new Regex(@"^\s*(from|where|union|order|group)\b", RegexOptions.IgnoreCase | RegexOptions.Compiled);
+
+        /// <summary>
+        /// insert into T (c1, ...) select e1, ...: a select-list item that holds a parameter is cast
+        /// to its target column's type (columnTypes gives a table's column types by lower-case
+        /// name, or null), since the server would otherwise take the parameter there as text.
+        /// </summary>
+        public static string TypeInsertSelectParameters(string sql, Func<string, IDictionary<string, string>> columnTypes)
+        {
+            if (string.IsNullOrEmpty(sql) || sql.IndexOf(':') < 0) return sql;
+            List<string> literals = new List<string>();
+            string text = Mask(sql, literals);
+            int from = 0;
+            Match m;
+            while ((m = InsertSelect.Match(text, from)).Success)
+            {
+                from = m.Index + m.Length;
+                IDictionary<string, string> types = columnTypes(m.Groups[1].Value.ToLowerInvariant());
+                if (types == null) continue;
+                string[] columns = m.Groups[2].Value.Split(',');
+                List<string> items = SelectList(text, from, out int end);
+                if (items.Count != columns.Length) continue;
+                StringBuilder sb = new StringBuilder();
+                for (int i = 0; i < items.Count; i++)
+                {
+                    string item = items[i];
+                    if (Parameter.IsMatch(item) && types.TryGetValue(columns[i].Trim().ToLowerInvariant(), out string type))
+                    {
+                        Match alias = Regex.Match(item, @"^(.*?)(\s+as\s+[A-Za-z_][A-Za-z0-9_]*\s*)?$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+                        item = " cast(" + alias.Groups[1].Value.Trim() + " as " + type + ")" + alias.Groups[2].Value;
+                    }
+                    sb.Append(i == 0 ? "" : ",").Append(item);
+                }
+                text = text.Substring(0, from) + sb + " " + text.Substring(end);
+                from += sb.Length;
+            }
+            return Masked.Replace(text, mm => literals[int.Parse(mm.Groups[1].Value)]);
+        }
+
+        /// <summary>Items of a select list starting at from, up to its from/where (index in end).</summary>
+        private static List<string> SelectList(string text, int from, out int end)
+        {
+            List<string> items = new List<string>();
+            int depth = 0, start = from;
+            for (int i = from; i < text.Length; i++)
+            {
+                char c = text[i];
+                if (c == '(') depth++;
+                else if (c == ')') { if (depth-- == 0) { end = i; items.Add(text.Substring(start, i - start)); return items; } }
+                else if (c == ',' && depth == 0) { items.Add(text.Substring(start, i - start)); start = i + 1; }
+                else if (depth == 0 && (i == 0 || !char.IsLetterOrDigit(text[i - 1]) && text[i - 1] != '_') && ListEnd.IsMatch(text.Substring(i, Math.Min(8, text.Length - i))))
+                { end = i; items.Add(text.Substring(start, i - start)); return items; }
+                else if (c == ';' && depth == 0) break;
+            }
+            end = text.Length;
+            items.Add(text.Substring(start));
+            return items;
+        }
+
         /// <summary>The `:name` parameters a statement uses, each once, outside string literals.</summary>
         public static IEnumerable<string> ParameterNames(string sql)
         {
             HashSet<string> seen = new HashSet<string>(StringComparer.Ordinal);
             foreach (Match m in Parameter.Matches(Mask(sql ?? "", new List<string>())))
                 if (seen.Add(m.Groups[1].Value)) yield return m.Groups[1].Value;
+        }
+
+        /// <summary>
+        /// Gives each later use of a parameter its own placeholder (:p, :p__2, ...), so the server
+        /// works out the type of every use from its own place, as SQL Server does. bindings lists
+        /// each placeholder with the parameter whose value it takes.
+        /// </summary>
+        public static string SeparateParameterUses(string sql, out List<KeyValuePair<string, string>> bindings)
+        {
+            List<string> literals = new List<string>();
+            Dictionary<string, int> uses = new Dictionary<string, int>(StringComparer.Ordinal);
+            List<KeyValuePair<string, string>> found = new List<KeyValuePair<string, string>>();
+            string text = Parameter.Replace(Mask(sql ?? "", literals), m =>
+            {
+                string name = m.Groups[1].Value;
+                uses.TryGetValue(name, out int n);
+                uses[name] = ++n;
+                string placeholder = n == 1 ? name : name + "__" + n;
+                found.Add(new KeyValuePair<string, string>(placeholder, name));
+                return ":" + placeholder;
+            });
+            bindings = found;
+            return Masked.Replace(text, m => literals[int.Parse(m.Groups[1].Value)]);
         }
 
         private static string Mask(string sql, List<string> literals)

@@ -238,14 +238,36 @@ namespace BraraRia.N_MISPRO.Data
 
         internal NpgsqlCommand CreateCommand(SqlBuilder sql)
         {
-            string text = SqlDialect.Rewrite(sql.Text);
+            string text = SqlDialect.TypeInsertSelectParameters(SqlDialect.Rewrite(sql.Text), ColumnTypes);
+            text = SqlDialect.SeparateParameterUses(text, out var bindings);
             NpgsqlCommand cmd = new NpgsqlCommand(text, Connection(), _trans) { CommandTimeout = CommandTimeout };
-            foreach (string name in SqlDialect.ParameterNames(text))
+            foreach (var b in bindings)
             {
-                SqlParam p = sql.Params.Find(name);
-                cmd.Parameters.Add(ToNpgsql(name, p == null ? null : p.Value));
+                SqlParam p = sql.Params.Find(b.Value);
+                cmd.Parameters.Add(ToNpgsql(b.Key, p == null ? null : p.Value));
             }
             return cmd;
+        }
+
+        private static readonly Dictionary<string, IDictionary<string, string>> TableColumns = new Dictionary<string, IDictionary<string, string>>();
+
+        /// <summary>Column types of a table (lower-case names, as format_type writes them), null when there is no such table.</summary>
+        private IDictionary<string, string> ColumnTypes(string table)
+        {
+            string key = ConnectionString + "|" + table;
+            lock (TableColumns) if (TableColumns.TryGetValue(key, out var known)) return known;
+            Dictionary<string, string> types = null;
+            using (NpgsqlCommand cmd = new NpgsqlCommand(
+                "select a.attname, format_type(a.atttypid, a.atttypmod) from pg_attribute a join pg_class c on c.oid = a.attrelid " +
+                "join pg_namespace n on n.oid = c.relnamespace where c.relname = @t and n.nspname = current_schema() and a.attnum > 0 and not a.attisdropped",
+                Connection(), _trans))
+            {
+                cmd.Parameters.AddWithValue("t", table);
+                using (var r = cmd.ExecuteReader())
+                    while (r.Read()) (types ?? (types = new Dictionary<string, string>()))[r.GetString(0)] = r.GetString(1);
+            }
+            lock (TableColumns) TableColumns[key] = types;
+            return types;
         }
 
         /// <summary>
