@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Mac;
 using System.Data;
 using System.Web;
 using System.Web.UI;
