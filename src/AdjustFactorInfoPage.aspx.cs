@@ -432,12 +432,12 @@ namespace BraraRia.CableSalesQuote
             sql.Add("   and XLXSJGBYZ_YZID=:pYZID  ");
             sql.Add("  order by XLXSJGBYZ_JGBID   ");
             sql.ParamByName("pYZID").Value = txtYZID.Text.Trim();
-            DataSet ds1 = dbERP.OpenDataSet(sql);
-            if (ds1.Tables[0].Rows.Count > 0)
+            DataSet dsJGB = dbERP.OpenDataSet(sql);
+            if (dsJGB.Tables[0].Rows.Count > 0)
             {
-                for (int k = 0; k < ds1.Tables[0].Rows.Count; k++)
+                for (int k = 0; k < dsJGB.Tables[0].Rows.Count; k++)
                 {
-                    JGBID = ds1.Tables[0].Rows[k]["XLXSJGBYZ_JGBID"].ToString().Trim();
+                    JGBID = dsJGB.Tables[0].Rows[k]["XLXSJGBYZ_JGBID"].ToString().Trim();
                     // Price tables that have a formula enabled skip the ordering check. Their
                     // formulas are rebuilt after saving instead.
                     if (IsQYGS(JGBID)) continue;

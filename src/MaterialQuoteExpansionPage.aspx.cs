@@ -24,7 +24,7 @@ namespace BraraRia.CableSalesQuote
         protected System.Web.UI.WebControls.HiddenField txtOldBJCLID;
         protected System.Web.UI.WebControls.HiddenField OldQuoteGroupField;
         protected System.Web.UI.WebControls.HiddenField txtWHRID;
-        private QuoteExpansionEntity entity = new QuoteExpansionEntity();
+        private MaterialQuoteRangeEntity entity = new MaterialQuoteRangeEntity();
         public MasterSingleCard Master
         {
             get

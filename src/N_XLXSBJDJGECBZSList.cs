@@ -52,7 +52,7 @@ namespace BraraRia.CableSalesQuote
         /// </summary>
         protected gtGridView ContentGrid;
 
-        MaterialWeightEntity entity = new MaterialWeightEntity();
+        QuoteMaterialEntity entity = new QuoteMaterialEntity();
 
         protected void Page_Load(object sender, EventArgs e)
         {

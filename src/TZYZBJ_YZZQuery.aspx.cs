@@ -23,7 +23,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         //数据容器对象，名称queryentity
-        private PriceFactorQueryEntity queryentity = new PriceFactorQueryEntity();
+        private PriceAdjustmentQuery3 queryentity = new PriceAdjustmentQuery3();
 
         protected void Page_Load(object sender, EventArgs e)
         {

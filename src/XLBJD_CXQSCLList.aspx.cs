@@ -23,7 +23,7 @@ namespace BraraRia.CableSalesQuote
             get { return (MasterSingleGrid)this.Page.Master; }
         }
 
-        private XLBJD_CBZS entity = new XLBJD_CBZS();
+        private MaterialListManager entity = new MaterialListManager();
 
         protected void Page_Load(object sender, EventArgs e)
         {

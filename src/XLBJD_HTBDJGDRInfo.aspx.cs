@@ -47,7 +47,7 @@ namespace BraraRia.CableSalesQuote
 
             }
         }
-        private XLBJD_HTBDJGDR entity = new XLBJD_HTBDJGDR();
+        private DRWLJCPEntity entity = new DRWLJCPEntity();
 
         /// <summary>
         /// Copies every line of the entered contract into the quotation as new lines, then runs the

@@ -15,7 +15,7 @@ namespace BraraRia.CableSalesQuote
     public class XSHTSCBJDService
     {
         [AjaxMethod(AuthRequried = false)]
-        public static XSHTSCBJDData CreateXLXSBJD(string sJJDID, string sRQ, double fTJ, double fLJ, string sUserID)
+        public static XSDDSCBJDData CreateXLXSBJD(string sJJDID, string sRQ, double fTJ, double fLJ, string sUserID)
         {
             MacLog.TraceFormat(string.Format("销售合同生成报价单服务-------------------"));
             MacLog.TraceFormat(string.Format("操作人:{0}---------------", sUserID + "|" + StaffDirectory.GetRYXXByGH(sUserID).XM));
@@ -26,7 +26,7 @@ namespace BraraRia.CableSalesQuote
             MacLog.TraceFormat(string.Format("铝价:{0}---------------", fLJ.ToString().Trim()));
             //记录当前时间
             System.DateTime dTotal1 = System.DateTime.Now;
-            XSHTSCBJDData objOUT = new XSHTSCBJDData();
+            XSDDSCBJDData objOUT = new XSDDSCBJDData();
             objOUT.Success = true;
             objOUT.ErrorMessage = "";
             TDatabase dberp = TContextDatabases.GetDatabase("DBERP");
@@ -86,7 +86,7 @@ namespace BraraRia.CableSalesQuote
         /// <param name="fTJ"></param>
         /// <param name="fLJ"></param>
         /// <param name="sUserGH"></param>
-        private static void GetXSHTToBJD(TDatabase dberp, SqlBuilder SQL, XSHTSCBJDData objOUT, string sBJDID, string sJJDID, String sRQ, double fTJ, double fLJ, string sUserGH)
+        private static void GetXSHTToBJD(TDatabase dberp, SqlBuilder SQL, XSDDSCBJDData objOUT, string sBJDID, string sJJDID, String sRQ, double fTJ, double fLJ, string sUserGH)
         {
             //记录当前时间
             System.DateTime dTotal1 = System.DateTime.Now;
@@ -436,7 +436,7 @@ namespace BraraRia.CableSalesQuote
         /// <param name="SQL"></param>
         /// <param name="objOUT"></param>
         /// <param name="sBJDID"></param>
-        private static void CheckBJisZoro(TDatabase dberp, SqlBuilder SQL, XSHTSCBJDData objOUT, string sBJDID)
+        private static void CheckBJisZoro(TDatabase dberp, SqlBuilder SQL, XSDDSCBJDData objOUT, string sBJDID)
         {
             SQL.Clear();
             SQL.Add(" select XLXSBJDMX_YWXH,XLXSBJDMX_JGBBJ,XLXSBJDMX_WLID,XLXSBJDMX_JSYCBZ from XLXSBJDMX where XLXSBJDMX_BJDID=:pBJDID and XLXSBJDMX_JGBBJ<=0 ");
@@ -558,9 +558,9 @@ namespace BraraRia.CableSalesQuote
         }
 
         [AjaxMethod(AuthRequried = false)]
-        public static XSHTSCBJDDel DelteXLXSBJD(string sBJDID)
+        public static XSDDSCBJDDel DelteXLXSBJD(string sBJDID)
         {
-            XSHTSCBJDDel objOUT = new XSHTSCBJDDel();
+            XSDDSCBJDDel objOUT = new XSDDSCBJDDel();
             objOUT.Success = true;
             objOUT.ErrorMessage = "";
             TDatabase dberp = TContextDatabases.GetDatabase("DBERP");

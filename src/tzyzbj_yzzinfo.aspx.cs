@@ -304,7 +304,7 @@ UpdateSql = @" update XLXSBJDYZZ1
         }
 
         QuoteFactorValue entity = new QuoteFactorValue();
-        PriceFactorQueryEntity queryentity = new PriceFactorQueryEntity();
+        PriceAdjustmentQuery3 queryentity = new PriceAdjustmentQuery3();
         /// <summary>
         /// 根据查询构造SQL
         /// </summary>
