@@ -7,7 +7,7 @@ using System.Text;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using BraraRia.N_MISPRO;
+using ModuleSet = BraraRia.N_MISPRO.Mac;
 
 namespace BraraRia.Host
 {
@@ -19,10 +19,10 @@ namespace BraraRia.Host
         protected void Page_Load(object sender, EventArgs e)
         {
             litUser.Text = HttpUtility.HtmlEncode(Convert.ToString(Session["UserId"]));
-            Mac mac;
+            ModuleSet mac;
             try
             {
-                mac = Mac.Current;
+                mac = ModuleSet.Current;
             }
             catch (Exception ex)
             {
@@ -34,18 +34,18 @@ namespace BraraRia.Host
 
         /// <summary>The module list of <paramref name="mac"/> as HTML: page modules linked to their entry page
         /// (with their further pages), then the services.</summary>
-        public static string RenderModules(Mac mac)
+        public static string RenderModules(ModuleSet mac)
         {
             var sb = new StringBuilder();
             sb.Append("<h2>").Append(HttpUtility.HtmlEncode(mac.Name)).Append("</h2>\n<table border=\"1\" cellpadding=\"3\">\n");
             sb.Append("<tr><th>Module</th><th>Id</th><th>Kind</th><th>Pages</th></tr>\n");
-            foreach (Mac.ModuleInfo m in mac.Modules)
+            foreach (ModuleSet.ModuleInfo m in mac.Modules)
             {
                 if (m.EntryPage == null) continue;
                 sb.Append("<tr><td><a href=\"").Append(HttpUtility.HtmlAttributeEncode(m.EntryPage)).Append("\">")
                   .Append(HttpUtility.HtmlEncode(m.Name)).Append("</a></td><td>").Append(m.UMID)
                   .Append("</td><td>").Append(HttpUtility.HtmlEncode(m.Kind)).Append("</td><td>");
-                foreach (Mac.ModulePage p in mac.Pages)
+                foreach (ModuleSet.ModulePage p in mac.Pages)
                 {
                     if (p.UMID != m.UMID) continue;
                     sb.Append("<a href=\"").Append(HttpUtility.HtmlAttributeEncode(p.Page)).Append("\">")
@@ -55,7 +55,7 @@ namespace BraraRia.Host
             }
             sb.Append("</table>\n<h3>Services</h3>\n<table border=\"1\" cellpadding=\"3\">\n");
             sb.Append("<tr><th>Service</th><th>Id</th><th>Kind</th><th>Type</th></tr>\n");
-            foreach (Mac.ModuleInfo m in mac.Modules)
+            foreach (ModuleSet.ModuleInfo m in mac.Modules)
             {
                 if (m.EntryPage != null) continue;
                 sb.Append("<tr><td>").Append(HttpUtility.HtmlEncode(m.Name)).Append("</td><td>").Append(m.UMID)
