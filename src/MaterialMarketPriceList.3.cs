@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Mac;
 using System.Data;
 using System.Web;
 using System.Web.UI;

@@ -1,7 +1,10 @@
 using System;
+using BraraRia.N_UTILITY;
 using BraraRia.N_MODEL.Page;
 using System.Data.SqlClient;
 using BraraRia.N_MODEL;
+using BraraRia.N_POSTGRESQL;
+using BraraRia.N_CONNECT;
 namespace BraraRia.CableSalesQuote
 {
     /// <summary>

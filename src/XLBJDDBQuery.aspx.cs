@@ -11,6 +11,7 @@ using BraraRia.N_PUBLIC.Utils;
 using BraraRia.N_MODEL;
 using BraraRia.N_MODEL.Page;
 using BraraRia.N_MISPRO.Data;
+using BraraRia.N_COMMON.Service;
 
 namespace BraraRia.CableSalesQuote
 {

@@ -9,6 +9,7 @@ using BraraRia.N_CONTROL;
 using BraraRia.N_WORKFLOW;
 using BraraRia.N_MODEL.Page;
 using BraraRia.N_MISPRO.WinControl;
+using Mac;
 
 namespace BraraRia.CableSalesQuote
 {

@@ -7,6 +7,7 @@ using BraraRia.N_PUBLIC;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 using BraraRia.N_MISPRO.Utility;
+using Mac;
 
 namespace BraraRia.CableSalesQuote
 {

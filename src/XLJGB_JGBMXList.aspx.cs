@@ -15,6 +15,7 @@ using BraraRia.N_MODEL.Page;
 using BraraRia.N_MISPRO.Security;
 using BraraRia.N_MODEL.Xml;
 using BraraRia.N_MISPROAS.Schedule;
+using Mac;
 
 namespace BraraRia.CableSalesQuote
 {

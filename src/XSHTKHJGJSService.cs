@@ -1,3 +1,4 @@
+using Mac;
 using BraraRia.N_MISPRO;
 using BraraRia.N_MISPRO.Data;
 using BraraRia.N_MISPROAS.Web.AjaxServices;

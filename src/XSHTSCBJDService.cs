@@ -6,6 +6,7 @@ using BraraRia.N_MISPRO.Data;
 using BraraRia.N_MISPRO.Utility;
 using BraraRia.N_MISPROAS.Web.AjaxServices;
 using BraraRia.N_PUBLIC;
+using Mac;
 
 namespace BraraRia.CableSalesQuote
 {

@@ -8,6 +8,7 @@ using BraraRia.N_MISPROAS;
 using BraraRia.N_MISPRO;
 using BraraRia.N_MISPRO.Data;
 using BraraRia.N_MISPRO.Utility;
+using Mac;
 using BraraRia.N_MISPRO.Caching;
 
 namespace BraraRia.CableSalesQuote
