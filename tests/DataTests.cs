@@ -47,6 +47,22 @@ namespace BraraRia.CableSalesQuote.Tests
         }
 
         [Fact]
+        public void ParametersInAnInsertSelectListTakeTheTargetColumnTypes()
+        {
+            Insert("A", 1);
+            SqlBuilder sql = new SqlBuilder(db);
+            sql.Add("insert into T_DATATEST (T_ID, T_NUM, T_RQ) select :pID, T_NUM + :pADD, :pRQ from T_DATATEST where T_ID = :pFROM and T_ID <> :pID");
+            sql.ParamByName("pID").Value = "B";
+            sql.ParamByName("pADD").Value = 2.5;
+            sql.ParamByName("pRQ").Value = new DateTime(2026, 3, 4);
+            sql.ParamByName("pFROM").Value = "A";
+            Assert.Equal(1, db.ExecSQL(sql));
+            DataRow r = db.OpenDataSet("select T_NUM, T_RQ from T_DATATEST where T_ID = 'B'").Tables[0].Rows[0];
+            Assert.Equal(3.5m, r["T_NUM"]);
+            Assert.Equal(new DateTime(2026, 3, 4), r["T_RQ"]);
+        }
+
+        [Fact]
         public void RollbackUndoesWritesOfTheTransaction()
         {
             Insert("A", 1);
