@@ -354,5 +354,33 @@ namespace BraraRia.N_MISPRO.Data
             }
             return map;
         }
+
+        /// <summary>
+        /// Ends the databases of a request: a transaction still open (a failed request that did
+        /// not roll back) is rolled back and the connection goes back to the pool.
+        /// </summary>
+        public static void ReleaseRequest(HttpContext ctx)
+        {
+            if (ctx?.Items[typeof(TContextDatabases)] is Dictionary<string, TDatabase> map)
+            {
+                ctx.Items.Remove(typeof(TContextDatabases));
+                foreach (TDatabase db in map.Values) db.Dispose();
+            }
+        }
+    }
+
+    /// <summary>
+    /// Releases each request's databases when the request ends (registered in Web.config under
+    /// system.web/httpModules), so that a request that failed inside a transaction leaves no
+    /// transaction open.
+    /// </summary>
+    public class TContextDatabasesModule : IHttpModule
+    {
+        public void Init(HttpApplication app)
+        {
+            app.EndRequest += (s, e) => TContextDatabases.ReleaseRequest(((HttpApplication)s).Context);
+        }
+
+        public void Dispose() { }
     }
 }
