@@ -2,6 +2,9 @@
 // against the local PostgreSQL (CABLEQUOTE_DB or the default connection).
 using System;
 using System.Data;
+using System.Web.UI.WebControls;
+using BraraRia.N_CONTROL;
+using BraraRia.N_MISPRO;
 using BraraRia.N_MISPRO.Data;
 using BraraRia.N_MISPRO.Utility;
 using Xunit;
@@ -115,6 +118,43 @@ namespace BraraRia.CableSalesQuote.Tests
             finally
             {
                 db.ExecSQL("delete from XLXSJGBYZZ where XLXSJGBYZZ_JGBID = 'T_JGB'");
+                db.ExecSQL("delete from XLXSTZYZ where XLXSTZYZ_JGBID = 'T_JGB'");
+            }
+        }
+
+        [Fact]
+        public void VoltageLevelFactorsSavedFromTheFormLoadBackIntoIt()
+        {
+            // VoltageLevelAdjust writes one XLXSJGBYZZ1 row per active JZJ factor and loads them back.
+            try
+            {
+                SqlBuilder sql = new SqlBuilder(db);
+                sql.Add("insert into XLXSTZYZ (XLXSTZYZ_MXBH, XLXSTZYZ_YZID, XLXSTZYZ_JGBID, XLXSTZYZ_TJYS, XLXSTZYZ_XSXH) values ('JZJ', 'T_V1', 'T_JGB', '1', 0)");
+                db.ExecSQL(sql);
+                Panel form = new Panel();
+                gtNumTextBox box = new gtNumTextBox { Value = 1.25 };
+                box.Attributes["NAME"] = "T_V1";
+                form.Controls.Add(box);
+                CMISproSession session = new CMISproSession { UserId = "T_U1", UserName = "测试员" };
+
+                Assert.True(VoltageLevelAdjust.SaveTZYZ(db, "T_JGB", "T_XH", "T_GG", "T_BZ", "", form.Controls, session));
+
+                DataTable t = db.OpenDataSet("select XLXSJGBYZZ1_DYDJID, XLXSJGBYZZ1_YZZ from XLXSJGBYZZ1 where XLXSJGBYZZ1_JGBID = 'T_JGB' and XLXSJGBYZZ1_YZID = 'T_V1'").Tables[0];
+                Assert.Equal(" ", t.Rows[0]["XLXSJGBYZZ1_DYDJID"]);
+                Assert.Equal(1.25m, t.Rows[0]["XLXSJGBYZZ1_YZZ"]);
+
+                Panel again = new Panel();
+                gtNumTextBox loaded = new gtNumTextBox();
+                loaded.Attributes["NAME"] = "T_V1";
+                again.Controls.Add(loaded);
+                gtTextBox whr = new gtTextBox();
+                VoltageLevelAdjust.FillDataToCtls("T_JGB", "T_XH", "T_GG", "T_BZ", "", again.Controls, whr, new HiddenField(), new gtDateTime());
+                Assert.Equal(1.25, loaded.Value);
+                Assert.Equal("测试员", whr.Text);
+            }
+            finally
+            {
+                db.ExecSQL("delete from XLXSJGBYZZ1 where XLXSJGBYZZ1_JGBID = 'T_JGB'");
                 db.ExecSQL("delete from XLXSTZYZ where XLXSTZYZ_JGBID = 'T_JGB'");
             }
         }
