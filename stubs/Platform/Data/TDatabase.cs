@@ -280,6 +280,8 @@ namespace BraraRia.N_MISPRO.Data
             if (value == null || value is DBNull) { np.Value = DBNull.Value; return np; }
             switch (value)
             {
+                case byte[] bytes:
+                    return new NpgsqlParameter(name, NpgsqlDbType.Bytea) { Value = bytes };
                 case DateTime d:
                     np.Value = d.ToString("yyyy-MM-dd HH:mm:ss.fff", System.Globalization.CultureInfo.InvariantCulture);
                     break;
