@@ -102,6 +102,42 @@ namespace BraraRia.N_MISPRO.TableCache
         }
     }
 
+    /// <summary>An active module: its id, name and entry page.</summary>
+    public class ActiveModule
+    {
+        public int UMID { get; set; }
+        public string Name { get; set; } = "";
+        public string EntryPage { get; set; } = "";
+    }
+
+    public static class ActiveModuleUtils
+    {
+        /// <summary>The module the program's Mac registers under this id, or null.</summary>
+        public static ActiveModule GetActiveModule(int umid)
+        {
+            Mac.ModuleInfo m = Mac.Current.Modules.Find(x => x.UMID == umid);
+            return m == null ? null : new ActiveModule { UMID = m.UMID, Name = m.Name ?? "", EntryPage = m.EntryPage ?? "" };
+        }
+    }
+
+    public static class OrgModelUtils
+    {
+        /// <summary>
+        /// The name a business unit gives a module ("" when it gives none; callers then take the
+        /// active module's own name). The stand-in keeps no per-unit module names.
+        /// </summary>
+        public static string GetModuleName(string kind, string sydwid, int umid) => "";
+    }
+
+    public static class BQBMUtils
+    {
+        /// <summary>
+        /// Custom column labels of a page code (field name to caption). The stand-in keeps no
+        /// custom labels, so every page shows its own captions (an empty dictionary).
+        /// </summary>
+        public static Dictionary<string, string> GetBQBMDic(string pageCode) => new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+    }
+
     /// <summary>The registered module set: the program's Mac (id "N_XLXSBJ8").</summary>
     public static class DSMAC
     {
