@@ -92,6 +92,15 @@ namespace BraraRia.N_CONTROL
         }
     }
 
+    /// <summary>The bound field of any grid column ("" for a column bound to no field).</summary>
+    public static class DataControlFieldExtensions
+    {
+        extension(WC.DataControlField column)
+        {
+            public string DataField => column is WC.BoundField bound ? bound.DataField ?? "" : "";
+        }
+    }
+
     /// <summary>Which rows the editable grid keeps for saving.</summary>
     [Serializable]
     public class TSaveDataInfo
@@ -401,7 +410,7 @@ namespace BraraRia.N_CONTROL
         }
 
         /// <summary>A row's value of a field: the held value for the grid's own rows, else the cell text.</summary>
-        public object GetValueByFieldName(string fieldName, WC.GridViewRow row)
+        public string GetValueByFieldName(string fieldName, WC.GridViewRow row)
         {
             if (row == null) return "";
             EnsureStore();
@@ -413,7 +422,7 @@ namespace BraraRia.N_CONTROL
             return cell == null ? "" : HttpUtility.HtmlDecode(cell.Text);
         }
 
-        public object GetValueByFieldName(string fieldName, int rowIndex)
+        public string GetValueByFieldName(string fieldName, int rowIndex)
         {
             EnsureStore();
             int f = FieldIndex(fieldName);

@@ -41,6 +41,17 @@ namespace BraraRia.N_CONTROL
         public bool Enabled { get; set; }
     }
 
+    /// <summary>The menu items of a toolbar button.</summary>
+    [Serializable]
+    public class gtTreeNodeCollection : List<gtTreeNode>
+    {
+        /// <summary>The first item of that value, or null.</summary>
+        public gtTreeNode getTreeNodeByValue(string value)
+        {
+            return Find(n => n.Value == value);
+        }
+    }
+
     /// <summary>Handles the choice of a toolbar button's menu item; value is the item's Value.</summary>
     public delegate void MenuItemClickEventHandler(object sender, string value);
 
@@ -69,14 +80,14 @@ namespace BraraRia.N_CONTROL
         }
 
         /// <summary>The menu items; kept in view state so a posted choice finds its item.</summary>
-        public List<gtTreeNode> Nodes
+        public gtTreeNodeCollection Nodes
         {
             get
             {
-                List<gtTreeNode> nodes = ViewState["Nodes"] as List<gtTreeNode>;
+                gtTreeNodeCollection nodes = ViewState["Nodes"] as gtTreeNodeCollection;
                 if (nodes == null)
                 {
-                    nodes = new List<gtTreeNode>();
+                    nodes = new gtTreeNodeCollection();
                     ViewState["Nodes"] = nodes;
                 }
                 return nodes;

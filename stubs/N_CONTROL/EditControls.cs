@@ -16,6 +16,13 @@ namespace BraraRia.N_CONTROL
     /// <summary>A text box; Value is its text.</summary>
     public class gtTextBox : WC.TextBox
     {
+        /// <summary>States a page marks a box with.</summary>
+        public enum DTagStates
+        {
+            Normal = 0,
+            LockedInBackcolor = 1,
+        }
+
         public string Value
         {
             get { return Text; }
@@ -36,11 +43,18 @@ namespace BraraRia.N_CONTROL
             set { ViewState["IsQuantity"] = value; }
         }
 
-        /// <summary>Free value a page keeps with the box.</summary>
+        /// <summary>Free value a page keeps with the box; LockedInBackcolor draws it greyed.</summary>
         public object Tag
         {
             get { return ViewState["Tag"]; }
             set { ViewState["Tag"] = value; }
+        }
+
+        protected override void AddAttributesToRender(HtmlTextWriter writer)
+        {
+            if (Tag is DTagStates && (DTagStates)Tag == DTagStates.LockedInBackcolor)
+                writer.AddStyleAttribute(HtmlTextWriterStyle.BackgroundColor, "#e0e0e0");
+            base.AddAttributesToRender(writer);
         }
     }
 
@@ -182,8 +196,17 @@ namespace BraraRia.N_CONTROL
         }
     }
 
-    /// <summary>A check box.</summary>
+    /// <summary>A check box; Value is "Y" when checked and "N" when not.</summary>
     public class gtCheckBox : WC.CheckBox
     {
+        public string Value
+        {
+            get { return Checked ? "Y" : "N"; }
+            set
+            {
+                string v = (value ?? "").Trim();
+                Checked = v.Equals("Y", StringComparison.OrdinalIgnoreCase) || v == "1" || v.Equals("true", StringComparison.OrdinalIgnoreCase);
+            }
+        }
     }
 }

@@ -162,6 +162,13 @@ namespace BraraRia.N_CONTROL
         {
             ShowValue = false;
         }
+
+        /// <summary>The text of the selected item; setting it renames that item.</summary>
+        public string SelectedText
+        {
+            get { return SelectedItem == null ? "" : SelectedItem.Text; }
+            set { if (SelectedItem != null) SelectedItem.Text = value ?? ""; }
+        }
     }
 
     /// <summary>
