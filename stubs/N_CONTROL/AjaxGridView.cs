@@ -185,7 +185,7 @@ namespace BraraRia.N_CONTROL
     /// <summary>The editable grid.</summary>
     public class gtAjaxGridView : TGridViewEx
     {
-        private const string ActionInsert = "Insert", ActionCopy = "Copy", ActionDelete = "Delete", ActionDeleteAll = "DeleteAll";
+        private const string ActionInsert = "Insert", ActionCopy = "Copy", ActionDelete = "Delete", ActionDeleteAll = "DeleteAll", ActionFilter = "Filter";
         private const string CellDoubleClickPrefix = "CellDbl$";
 
         private List<string[]> values;
@@ -475,6 +475,7 @@ namespace BraraRia.N_CONTROL
         protected override bool LoadPostData(string postDataKey, NameValueCollection postCollection)
         {
             base.LoadPostData(postDataKey, postCollection);
+            TakeFilterTexts(postCollection);
             if (SkipPostDataProcessing) return false;
             EnsureStore();
             WC.BoundField[] bound = Columns.OfType<WC.BoundField>().ToArray();
@@ -488,7 +489,8 @@ namespace BraraRia.N_CONTROL
                     if (posted == null) continue;
                     gtAjaxGridViewColumn col = bound[f] as gtAjaxGridViewColumn;
                     string v = col != null ? col.Normalize(posted) : posted.Trim();
-                    if (v == values[r][f]) continue;
+                    string held = col != null ? col.Normalize(values[r][f]) : values[r][f].Trim();
+                    if (v == held) continue;
                     values[r][f] = v;
                     if (actions[r] == "N") actions[r] = "E";
                     changedCells.Add(new KeyValuePair<int, string>(r, Fields[f]));
@@ -496,6 +498,23 @@ namespace BraraRia.N_CONTROL
             }
             StoreChanged();
             return changedCells.Count > 0;
+        }
+
+        private string FilterName(int column) { return UniqueID + "$f" + column; }
+
+        /// <summary>The filter row's texts by column index, as last posted.</summary>
+        private string[] FilterTexts
+        {
+            get { return ViewState["FilterTexts"] as string[] ?? new string[0]; }
+            set { ViewState["FilterTexts"] = value; }
+        }
+
+        private void TakeFilterTexts(NameValueCollection postCollection)
+        {
+            if (!EnabledFilterRow || postCollection[FilterName(0)] == null) return;
+            string[] texts = new string[Columns.Count];
+            for (int c = 0; c < texts.Length; c++) texts[c] = (postCollection[FilterName(c)] ?? "").Trim();
+            FilterTexts = texts;
         }
 
         protected override void RaisePostDataChangedEvent()
@@ -591,6 +610,15 @@ namespace BraraRia.N_CONTROL
                 StoreChanged();
                 return;
             }
+            if (eventArgument == ActionFilter)
+            {
+                // The filter row as a grid row: one cell per column holding its filter text.
+                WC.GridViewRow filterRow = new WC.GridViewRow(-1, -1, WC.DataControlRowType.DataRow, WC.DataControlRowState.Normal);
+                string[] texts = FilterTexts;
+                for (int c = 0; c < Columns.Count; c++) filterRow.Cells.Add(new WC.TableCell { Text = c < texts.Length ? texts[c] : "" });
+                if (ColumnFilter != null) ColumnFilter(this, new ColumnFilterEventArgs(filterRow));
+                return;
+            }
             if (eventArgument != null && eventArgument.StartsWith(CellDoubleClickPrefix, StringComparison.Ordinal))
             {
                 string[] parts = eventArgument.Substring(CellDoubleClickPrefix.Length).Split('$');
@@ -617,6 +645,7 @@ namespace BraraRia.N_CONTROL
         {
             EnsureStore();
             if (EnabledToolBar && !ReadOnly) RenderToolBar(writer);
+            if (EnabledFilterRow) RenderFilterRow(writer);
             WC.BoundField[] bound = Columns.OfType<WC.BoundField>().ToArray();
             int offset = CheckBox ? 1 : 0;
             foreach (WC.GridViewRow row in Rows)
@@ -667,6 +696,26 @@ namespace BraraRia.N_CONTROL
                     + " onclick=\"this.previousSibling.value=this.checked?'Y':'N';\" />";
             string style = type == TEditType.Number ? " style=\"text-align:right;width:95%\"" : " style=\"width:95%\"";
             return "<input type=\"text\" name=\"" + name + "\" value=\"" + HttpUtility.HtmlAttributeEncode(value) + "\"" + style + " />";
+        }
+
+        private void RenderFilterRow(HtmlTextWriter writer)
+        {
+            string[] texts = FilterTexts;
+            writer.Write("<div class=\"gridFilterRow\">");
+            for (int c = 0; c < Columns.Count; c++)
+            {
+                gtAjaxGridViewColumn col = Columns[c] as gtAjaxGridViewColumn;
+                string text = c < texts.Length ? texts[c] : "";
+                if (col == null || !col.FilterColumn || !col.Visible)
+                {
+                    writer.Write("<input type=\"hidden\" name=\"" + FilterName(c) + "\" value=\"" + HttpUtility.HtmlAttributeEncode(text) + "\" />");
+                    continue;
+                }
+                writer.Write(HttpUtility.HtmlEncode(col.HeaderText) + " <input type=\"text\" size=\"8\" name=\"" + FilterName(c) + "\" value=\""
+                    + HttpUtility.HtmlAttributeEncode(text) + "\" /> ");
+            }
+            ToolLink(writer, ActionFilter, "筛选");
+            writer.Write("</div>");
         }
 
         private void RenderToolBar(HtmlTextWriter writer)

@@ -1,6 +1,7 @@
 // Stand-in for the platform's web control enums (BraraRia.N_CONTROL): the date/time kinds of date
 // boxes and grid columns, the editor kinds of grid columns, and the save flag of editable grids.
-// The program spells the same kind in many ways; each spelling is an alias of one of the few real values, so comparisons between spellings hold.
+// The program spells the same kind in many ways; each spelling is an alias of one of the few
+// real values, so comparisons between spellings hold.
 namespace BraraRia.N_CONTROL
 {
     /// <summary>What a date box or date column edits: the date alone, or date and time.</summary>
