@@ -641,6 +641,11 @@ namespace BraraRia.N_CONTROL
 
         // ---- drawing --------------------------------------------------------------------------
 
+        protected override bool PostsRowDoubleClick
+        {
+            get { return false; }
+        }
+
         protected override void Render(HtmlTextWriter writer)
         {
             EnsureStore();
@@ -648,6 +653,8 @@ namespace BraraRia.N_CONTROL
             if (EnabledFilterRow) RenderFilterRow(writer);
             WC.BoundField[] bound = Columns.OfType<WC.BoundField>().ToArray();
             int offset = CheckBox ? 1 : 0;
+            // A cell double-click posts back only when the page handles it.
+            bool dblClick = AjaxGridCellDoubleClick != null || Events[RowDoubleClickKey] != null;
             foreach (WC.GridViewRow row in Rows)
             {
                 int r = row.RowIndex;
@@ -663,7 +670,7 @@ namespace BraraRia.N_CONTROL
                     string v = values[r][f];
                     if (editable) cell.Text = InputHtml(r, f, col, v);
                     else if (actions[r] != "N") cell.Text = HttpUtility.HtmlEncode(v);
-                    cell.Attributes["ondblclick"] = Page.ClientScript.GetPostBackEventReference(this, CellDoubleClickPrefix + r + "$" + f) + ";";
+                    if (dblClick) cell.Attributes["ondblclick"] = Page.ClientScript.GetPostBackEventReference(this, CellDoubleClickPrefix + r + "$" + f) + ";";
                 }
                 if (row.Cells.Count > 0)
                     row.Cells[row.Cells.Count - 1].Text += "<input type=\"hidden\" name=\"" + ActionName(r) + "\" value=\"" + actions[r] + "\" />";

@@ -92,6 +92,11 @@ namespace BraraRia.N_CONTROL
         internal const string DoubleClickPrefix = "RowDblClick$";
         private static readonly object EventRowDoubleClick = new object();
 
+        internal static object RowDoubleClickKey
+        {
+            get { return EventRowDoubleClick; }
+        }
+
         /// <summary>The form field name of the row tick boxes; each box posts its row index.</summary>
         public string CheckBoxFieldName
         {
@@ -174,9 +179,10 @@ namespace BraraRia.N_CONTROL
 
         protected override void OnRowCreated(WC.GridViewRowEventArgs e)
         {
-            if (CheckBox && (e.Row.RowType == WC.DataControlRowType.DataRow || e.Row.RowType == WC.DataControlRowType.Header
-                || e.Row.RowType == WC.DataControlRowType.Footer))
+            if (CheckBox && (e.Row.RowType == WC.DataControlRowType.DataRow || e.Row.RowType == WC.DataControlRowType.Footer))
                 e.Row.Cells.AddAt(0, new WC.TableCell());
+            else if (CheckBox && e.Row.RowType == WC.DataControlRowType.Header)
+                e.Row.Cells.AddAt(0, new WC.TableHeaderCell());
             base.OnRowCreated(e);
         }
 
@@ -186,17 +192,29 @@ namespace BraraRia.N_CONTROL
             foreach (WC.GridViewRow row in Rows)
             {
                 if (row.RowType != WC.DataControlRowType.DataRow) continue;
+                if (!PostsRowDoubleClick)
+                {
+                    if (CheckBox && row.Cells.Count > 0) row.Cells[0].Text = TickBox(row.RowIndex, ticked);
+                    continue;
+                }
                 string script = OnClientDblClick != "" ? OnClientDblClick
                     : Page.ClientScript.GetPostBackEventReference(this, DoubleClickPrefix + row.RowIndex) + ";";
                 row.Attributes["ondblclick"] = script;
-                if (CheckBox && row.Cells.Count > 0)
-                {
-                    string box = "<input type=\"checkbox\" name=\"" + CheckBoxFieldName + "\" value=\"" + row.RowIndex + "\""
-                        + (ticked.Contains(row.RowIndex.ToString()) ? " checked=\"checked\"" : "") + " />";
-                    row.Cells[0].Text = box;
-                }
+                if (CheckBox && row.Cells.Count > 0) row.Cells[0].Text = TickBox(row.RowIndex, ticked);
             }
             base.Render(writer);
+        }
+
+        /// <summary>Whether a row double-click posts back as RowDoubleClick.</summary>
+        protected virtual bool PostsRowDoubleClick
+        {
+            get { return true; }
+        }
+
+        private string TickBox(int rowIndex, HashSet<string> ticked)
+        {
+            return "<input type=\"checkbox\" name=\"" + CheckBoxFieldName + "\" value=\"" + rowIndex + "\""
+                + (ticked.Contains(rowIndex.ToString()) ? " checked=\"checked\"" : "") + " />";
         }
 
         protected override void RaisePostBackEvent(string eventArgument)
