@@ -1,0 +1,95 @@
+// Stand-in for the platform's table caches (N_MISPRO.TableCache): users of SYSUSER, user rights,
+// the active modules and the registered module set (from the program's Mac).
+using System;
+using System.Collections.Generic;
+using System.Data;
+using BraraRia.N_MISPRO.Data;
+
+namespace BraraRia.N_MISPRO.TableCache
+{
+    /// <summary>A user row of SYSUSER.</summary>
+    [Serializable]
+    public class User
+    {
+        public string UserId { get; set; } = "";
+        public string Name { get; set; } = "";
+        public string RYID { get; set; } = "";
+        /// <summary>Department the user belongs to (任职部门).</summary>
+        public string RzBmId { get; set; } = "";
+        /// <summary>Business unit of the user (使用单位).</summary>
+        public string Sydwid { get; set; } = "";
+        public string DbId { get; set; } = "";
+    }
+
+    public static class UserUtils
+    {
+        /// <summary>The user with this id, or null.</summary>
+        public static User GetUser(string userId)
+        {
+            if (string.IsNullOrEmpty(userId)) return null;
+            TDatabase db = TContextDatabases.GetDatabase("DBERP");
+            SqlBuilder sql = new SqlBuilder(db);
+            sql.Add("select SYSUSER_USERID, SYSUSER_USERNAME, SYSUSER_RYID, SYSUSER_BMID, SYSUSER_DBID from SYSUSER where SYSUSER_USERID=:pUSERID");
+            sql.ParamByName("pUSERID").Value = userId.Trim();
+            DataTable t = db.OpenDataSet(sql).Tables[0];
+            if (t.Rows.Count == 0) return null;
+            DataRow r = t.Rows[0];
+            return new User
+            {
+                UserId = r["SYSUSER_USERID"].ToString().Trim(),
+                Name = r["SYSUSER_USERNAME"].ToString().Trim(),
+                RYID = r["SYSUSER_RYID"].ToString().Trim(),
+                RzBmId = r["SYSUSER_BMID"].ToString().Trim(),
+                Sydwid = r["SYSUSER_DBID"].ToString().Trim(),
+                DbId = r["SYSUSER_DBID"].ToString().Trim(),
+            };
+        }
+    }
+
+    /// <summary>What a user may do in a module.</summary>
+    [Serializable]
+    public class UserRight
+    {
+        public bool Open { get; set; }
+        public bool Insert { get; set; }
+        public bool Update { get; set; }
+        public bool Delete { get; set; }
+        public bool Check { get; set; }
+        public bool Audit { get; set; }
+        public bool Print { get; set; }
+        public bool Export { get; set; }
+    }
+
+    public static class OpRightUtils
+    {
+        /// <summary>
+        /// The stand-in keeps no rights table: a user of SYSUSER may do everything in an active
+        /// module, anyone else nothing.
+        /// </summary>
+        public static UserRight GetUserRight(string userId, int umid)
+        {
+            bool all = DSActiveModule.IsActiveModule(umid) && UserUtils.GetUser(userId) != null;
+            return new UserRight { Open = all, Insert = all, Update = all, Delete = all, Check = all, Audit = all, Print = all, Export = all };
+        }
+    }
+}
+
+namespace BraraRia.N_MISPRO.TableCache
+{
+    /// <summary>The active modules: those the program's Mac registers (AddModuleInfo / AddModulePage).</summary>
+    public static class DSActiveModule
+    {
+        public static bool IsActiveModule(int umid)
+        {
+            Mac mac = Mac.Current;
+            return mac.Modules.Exists(m => m.UMID == umid) || mac.Pages.Exists(p => p.UMID == umid);
+        }
+    }
+
+    /// <summary>The registered module set: the program's Mac (id "N_XLXSBJ8").</summary>
+    public static class DSMAC
+    {
+        public static bool IsRegMAC(string macId) =>
+            !string.IsNullOrEmpty(macId) && string.Equals(Mac.Current.ID, macId.Trim(), StringComparison.OrdinalIgnoreCase);
+    }
+}
