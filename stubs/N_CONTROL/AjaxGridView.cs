@@ -101,6 +101,20 @@ namespace BraraRia.N_CONTROL
         }
     }
 
+    /// <summary>A row of the editable grid as NewRows gives it; it reads as its row index where an int is wanted.</summary>
+    public class gtAjaxGridViewRow : WC.GridViewRow
+    {
+        public gtAjaxGridViewRow(int rowIndex)
+            : base(rowIndex, rowIndex, WC.DataControlRowType.DataRow, WC.DataControlRowState.Normal)
+        {
+        }
+
+        public static implicit operator int(gtAjaxGridViewRow row)
+        {
+            return row == null ? -1 : row.RowIndex;
+        }
+    }
+
     /// <summary>Which rows the editable grid keeps for saving.</summary>
     [Serializable]
     public class TSaveDataInfo
@@ -191,7 +205,7 @@ namespace BraraRia.N_CONTROL
         private List<string[]> values;
         private List<string> actions;
         private string[] fields;
-        private List<WC.GridViewRow> newRows;
+        private List<gtAjaxGridViewRow> newRows;
         private readonly List<KeyValuePair<int, string>> changedCells = new List<KeyValuePair<int, string>>();
         private bool rebinding;
         private int updateLevel;
@@ -391,16 +405,16 @@ namespace BraraRia.N_CONTROL
         /// The rows as the page edited them, one GridViewRow per row with a cell per bound column and
         /// the row's edit action in Attributes["EditAction"].
         /// </summary>
-        public List<WC.GridViewRow> NewRows
+        public List<gtAjaxGridViewRow> NewRows
         {
             get
             {
                 if (newRows != null) return newRows;
                 EnsureStore();
-                newRows = new List<WC.GridViewRow>();
+                newRows = new List<gtAjaxGridViewRow>();
                 for (int r = 0; r < values.Count; r++)
                 {
-                    WC.GridViewRow row = new WC.GridViewRow(r, r, WC.DataControlRowType.DataRow, WC.DataControlRowState.Normal);
+                    gtAjaxGridViewRow row = new gtAjaxGridViewRow(r);
                     foreach (string v in values[r]) row.Cells.Add(new WC.TableCell { Text = v });
                     row.Attributes["EditAction"] = actions[r];
                     newRows.Add(row);
@@ -416,10 +430,22 @@ namespace BraraRia.N_CONTROL
             EnsureStore();
             int f = FieldIndex(fieldName);
             if (f < 0) return "";
-            if (row.RowIndex >= 0 && row.RowIndex < values.Count && (row.NamingContainer == this || NewRows.Contains(row)))
+            if (row.RowIndex >= 0 && row.RowIndex < values.Count && (row.NamingContainer == this || row is gtAjaxGridViewRow))
                 return values[row.RowIndex][f];
             WC.TableCell cell = row.Cells.Count > f ? row.Cells[f] : null;
             return cell == null ? "" : HttpUtility.HtmlDecode(cell.Text);
+        }
+
+        public string GetValueByFieldName(string fieldName, gtAjaxGridViewRow row)
+        {
+            return GetValueByFieldName(fieldName, (WC.GridViewRow)row);
+        }
+
+        /// <summary>The cell of the field in a row of NewRows.</summary>
+        public WC.TableCell GetCellByFieldName(string fieldName, gtAjaxGridViewRow row)
+        {
+            int f = FieldIndex(fieldName);
+            return row != null && f >= 0 && f < row.Cells.Count ? row.Cells[f] : new WC.TableCell();
         }
 
         public string GetValueByFieldName(string fieldName, int rowIndex)
