@@ -28,6 +28,10 @@ namespace BraraRia.CableSalesQuote.Tests
 
             box.Value = 2.345;
             Assert.Equal("2.35", box.Text);
+            Post(box, "txtYZZ", new NameValueCollection { { "txtYZZ", "2.35" } });
+            Assert.Equal(2.345, box.Value);
+            Post(box, "txtYZZ", new NameValueCollection { { "txtYZZ", "2.36" } });
+            Assert.Equal(2.36, box.Value);
         }
 
         [Fact]

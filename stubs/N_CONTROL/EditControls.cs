@@ -60,14 +60,33 @@ namespace BraraRia.N_CONTROL
 
     /// <summary>
     /// A number box: the text is the number formatted with DecimalPlaces; Value parses the text
-    /// (posted or set) and an empty or malformed text reads as 0.
+    /// (posted or typed) and an empty or malformed text reads as 0. A value set by the page keeps
+    /// its full precision for as long as the shown text is not changed.
     /// </summary>
     public class gtNumTextBox : WC.TextBox
     {
         public double Value
         {
-            get { return Parse(Text); }
-            set { Text = Format(value); }
+            get
+            {
+                object exact = ViewState["ExactValue"];
+                if (exact != null && Text == (string)ViewState["ExactText"]) return (double)exact;
+                return Parse(Text);
+            }
+            set
+            {
+                Text = Format(value);
+                ViewState["ExactValue"] = value;
+                ViewState["ExactText"] = Text;
+            }
+        }
+
+        protected override void OnPreRender(EventArgs e)
+        {
+            // Places set after the value still apply to the shown text.
+            object exact = ViewState["ExactValue"];
+            if (exact != null && Text == (string)ViewState["ExactText"]) Value = (double)exact;
+            base.OnPreRender(e);
         }
 
         public int DecimalPlaces
@@ -110,13 +129,13 @@ namespace BraraRia.N_CONTROL
         }
     }
 
-    /// <summary>A date (or date and time) box; Value is the date text.</summary>
+    /// <summary>A date (or date and time) box; Value is the date text as set or typed.</summary>
     public class gtDateTime : WC.TextBox
     {
         public string Value
         {
             get { return Text.Trim(); }
-            set { Text = Normalize(value, DateTimeEditKind); }
+            set { Text = (value ?? "").Trim(); }
         }
 
         public TDateTimeEditKinds DateTimeEditKind
