@@ -364,15 +364,19 @@ namespace BraraRia.N_CONTROL
             foreach (string f in Fields)
                 table.Columns.Add(f == "" || table.Columns.Contains(f) ? "_c" + table.Columns.Count : f);
             foreach (string[] row in values) table.Rows.Add(row.Cast<object>().ToArray());
+            // The held rows are the rows shown, so they are bound as one page.
+            bool paging = AllowPaging;
             rebinding = true;
             try
             {
+                AllowPaging = false;
                 DataSource = table;
                 base.DataBind();
             }
             finally
             {
                 rebinding = false;
+                AllowPaging = paging;
             }
             StoreChanged();
         }
