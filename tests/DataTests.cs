@@ -47,6 +47,22 @@ namespace BraraRia.CableSalesQuote.Tests
         }
 
         [Fact]
+        public void ParametersInAnInsertSelectListTakeTheTargetColumnTypes()
+        {
+            Insert("A", 1);
+            SqlBuilder sql = new SqlBuilder(db);
+            sql.Add("insert into T_DATATEST (T_ID, T_NUM, T_RQ) select :pID, T_NUM + :pADD, :pRQ from T_DATATEST where T_ID = :pFROM and T_ID <> :pID");
+            sql.ParamByName("pID").Value = "B";
+            sql.ParamByName("pADD").Value = 2.5;
+            sql.ParamByName("pRQ").Value = new DateTime(2026, 3, 4);
+            sql.ParamByName("pFROM").Value = "A";
+            Assert.Equal(1, db.ExecSQL(sql));
+            DataRow r = db.OpenDataSet("select T_NUM, T_RQ from T_DATATEST where T_ID = 'B'").Tables[0].Rows[0];
+            Assert.Equal(3.5m, r["T_NUM"]);
+            Assert.Equal(new DateTime(2026, 3, 4), r["T_RQ"]);
+        }
+
+        [Fact]
         public void RollbackUndoesWritesOfTheTransaction()
         {
             Insert("A", 1);
@@ -72,6 +88,35 @@ namespace BraraRia.CableSalesQuote.Tests
             Assert.Equal(2, t.Rows.Count);
             Assert.Equal("C", t.Rows[0]["T_ID"]);
             Assert.Equal("2026-01-02", t.Rows[0]["RQ"]);
+        }
+
+        [Fact]
+        public void FactorValueOfPriceTableSkipsFactorsAdjustedByTableTwo()
+        {
+            // XLBJDUtils.GetFactorValueById reads XLXSJGBYZZ joined to XLXSTZYZ on the schema's tables.
+            try
+            {
+                foreach (var (yzid, tjys, yzz) in new[] { ("T_YZ1", "1", "2.5"), ("T_YZ2", "2", "7") })
+                {
+                    SqlBuilder sql = new SqlBuilder(db);
+                    sql.Add("insert into XLXSTZYZ (XLXSTZYZ_MXBH, XLXSTZYZ_YZID, XLXSTZYZ_JGBID, XLXSTZYZ_TJYS) values ('JZJ', :pYZID, 'T_JGB', :pTJYS)");
+                    sql.ParamByName("pYZID").Value = yzid;
+                    sql.ParamByName("pTJYS").Value = tjys;
+                    db.ExecSQL(sql);
+                    sql.Clear();
+                    sql.Add("insert into XLXSJGBYZZ (XLXSJGBYZZ_JGBID, XLXSJGBYZZ_YZID, XLXSJGBYZZ_YZZ) values ('T_JGB', :pYZID, :pYZZ)");
+                    sql.ParamByName("pYZID").Value = yzid;
+                    sql.ParamByName("pYZZ").Value = yzz;
+                    db.ExecSQL(sql);
+                }
+                Assert.Equal("2.5000", XLBJDUtils.GetFactorValueById("T_YZ1"));
+                Assert.Equal("", XLBJDUtils.GetFactorValueById("T_YZ2"));
+            }
+            finally
+            {
+                db.ExecSQL("delete from XLXSJGBYZZ where XLXSJGBYZZ_JGBID = 'T_JGB'");
+                db.ExecSQL("delete from XLXSTZYZ where XLXSTZYZ_JGBID = 'T_JGB'");
+            }
         }
 
         [Fact]
