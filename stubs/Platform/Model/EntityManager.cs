@@ -28,6 +28,7 @@ namespace BraraRia.N_MODEL.Page
         public bool IsAllowNull;
         public bool IsKey;
         public int Length;
+        public bool PrintVisible = true;
         public MemberInfo Member;
 
         public Type ValueType
@@ -130,6 +131,43 @@ namespace BraraRia.N_MODEL.Page
             {
                 return nullable ? null : Activator.CreateInstance(target);
             }
+        }
+
+        public static void SetControls(object owner, List<EntityColumn> columns, System.Web.UI.Control root)
+        {
+            foreach (EntityColumn c in columns)
+            {
+                System.Web.UI.Control ctl = FindControlDeep(root, c.CtrlName);
+                if (ctl != null) SetControlText(ctl, c.GetText(owner));
+            }
+        }
+
+        public static void GetControls(object owner, List<EntityColumn> columns, System.Web.UI.Control root)
+        {
+            foreach (EntityColumn c in columns)
+            {
+                string text = GetControlText(FindControlDeep(root, c.CtrlName));
+                if (text != null) c.SetValue(owner, text);
+            }
+        }
+
+        /// <summary>Required columns shown on the page must be filled, texts fit their length,
+        /// numbers parse; the message of the first failure, or "".</summary>
+        public static string Check(object owner, List<EntityColumn> columns, System.Web.UI.Control root)
+        {
+            foreach (EntityColumn c in columns)
+            {
+                if (string.IsNullOrEmpty(c.CtrlName) || FindControlDeep(root, c.CtrlName) == null) continue;
+                string v = c.GetText(owner);
+                if (!c.IsAllowNull && v.Trim().Length == 0) return c.DbTitle + "--不允许为空！";
+                if (!c.IsNumber && !c.IsDate && c.Length > 0 && v.TrimEnd().Length > c.Length) return c.DbTitle + "--长度不能超过" + c.Length + "！";
+                if (c.IsNumber && v.Trim().Length > 0)
+                {
+                    decimal d;
+                    if (!decimal.TryParse(v.Replace(",", "").Trim(), NumberStyles.Any, CultureInfo.InvariantCulture, out d)) return c.DbTitle + "--必须是数字！";
+                }
+            }
+            return "";
         }
 
         /// <summary>Names of the ":name" parameters of a SQL text, outside string literals and "::" casts.</summary>
@@ -241,12 +279,26 @@ namespace BraraRia.N_MODEL.Page
             {
                 if (!(m is PropertyInfo) && !(m is FieldInfo)) continue;
                 foreach (ColumnMapAttribute a in m.GetCustomAttributes(typeof(ColumnMapAttribute), true))
-                    list.Add(new EntityColumn { DbField = a.DbField, CtrlName = a.CtrlName, DbTitle = a.DbTitle, Type = a.Type, DefaultValue = a.DefaultValue, IsAllowNull = a.IsAllowNull, IsKey = a.IsKey, Length = a.Length, Member = m });
+                    list.Add(new EntityColumn { DbField = a.DbField, CtrlName = a.CtrlName, DbTitle = a.DbTitle, Type = a.Type, DefaultValue = a.DefaultValue, IsAllowNull = a.IsAllowNull, IsKey = a.IsKey, Length = a.Length, PrintVisible = a.PrintVisible, Member = m });
                 foreach (DataMemberAttribute a in m.GetCustomAttributes(typeof(DataMemberAttribute), true))
-                    list.Add(new EntityColumn { DbField = a.DbField, CtrlName = a.CtlName, DbTitle = a.DbTitle, Type = a.CtlType, DefaultValue = a.DefValue, IsAllowNull = a.IsNullable, IsKey = a.IsKey, Length = a.Len, Member = m });
+                    list.Add(new EntityColumn { DbField = a.DbField, CtrlName = a.CtlName, DbTitle = a.DbTitle, Type = a.CtlType, DefaultValue = a.DefValue, IsAllowNull = a.IsNullable, IsKey = a.IsKey, Length = a.Len, PrintVisible = a.PrintVisible, Member = m });
             }
             return list;
         }
+
+        /// <summary>The columns by DbField.</summary>
+        public Dictionary<string, EntityColumn> EntityFields
+        {
+            get
+            {
+                Dictionary<string, EntityColumn> d = new Dictionary<string, EntityColumn>(StringComparer.OrdinalIgnoreCase);
+                foreach (EntityColumn c in Columns) if (!d.ContainsKey(c.DbField)) d[c.DbField] = c;
+                return d;
+            }
+        }
+
+        /// <summary>Whether a list shows its record count (in the grid's footer).</summary>
+        public bool ShowRecordCount { get; set; } = true;
 
         public EntityColumn ColumnByField(string dbField)
         {
@@ -292,43 +344,13 @@ namespace BraraRia.N_MODEL.Page
         }
 
         /// <summary>Shows each column in the control named by its CtrlName.</summary>
-        public virtual void SetControlValues(System.Web.UI.Control root)
-        {
-            foreach (EntityColumn c in Columns)
-            {
-                System.Web.UI.Control ctl = EntityValues.FindControlDeep(root, c.CtrlName);
-                if (ctl != null) EntityValues.SetControlText(ctl, c.GetText(this));
-            }
-        }
+        public virtual void SetControlValues(System.Web.UI.Control root) { EntityValues.SetControls(this, Columns, root); }
 
         /// <summary>Reads each column back from its control.</summary>
-        public virtual void GetControlValues(System.Web.UI.Control root)
-        {
-            foreach (EntityColumn c in Columns)
-            {
-                System.Web.UI.Control ctl = EntityValues.FindControlDeep(root, c.CtrlName);
-                string text = EntityValues.GetControlText(ctl);
-                if (text != null) c.SetValue(this, text);
-            }
-        }
+        public virtual void GetControlValues(System.Web.UI.Control root) { EntityValues.GetControls(this, Columns, root); }
 
         /// <summary>Checks required columns and lengths; returns the message for the first failure, or "".</summary>
-        public virtual string CheckData(System.Web.UI.Control root)
-        {
-            foreach (EntityColumn c in Columns)
-            {
-                if (string.IsNullOrEmpty(c.CtrlName) || EntityValues.FindControlDeep(root, c.CtrlName) == null) continue;
-                string v = c.GetText(this);
-                if (!c.IsAllowNull && v.Trim().Length == 0) return c.DbTitle + "--不允许为空！";
-                if (!c.IsNumber && !c.IsDate && c.Length > 0 && v.TrimEnd().Length > c.Length) return c.DbTitle + "--长度不能超过" + c.Length + "！";
-                if (c.IsNumber && v.Trim().Length > 0)
-                {
-                    decimal d;
-                    if (!decimal.TryParse(v.Replace(",", "").Trim(), NumberStyles.Any, CultureInfo.InvariantCulture, out d)) return c.DbTitle + "--必须是数字！";
-                }
-            }
-            return "";
-        }
+        public virtual string CheckData(System.Web.UI.Control root) { return EntityValues.Check(this, Columns, root); }
 
         public virtual int Insert(TDatabase db) { return db.ExecSQL(BuildSql(db, _table.InsertSql)); }
         public virtual int Update(TDatabase db) { return db.ExecSQL(BuildSql(db, _table.UpdateSql)); }
@@ -355,6 +377,17 @@ namespace BraraRia.N_MODEL.Page
             if (grid.AllowPaging && grid.PageSize > 0 && grid.PageIndex * grid.PageSize >= Math.Max(recordCount, 1))
                 grid.PageIndex = 0;
             grid.DataSource = table;
+            if (ShowRecordCount && grid.ShowFooter)
+            {
+                GridViewRowEventHandler footer = null;
+                footer = (s, ev) =>
+                {
+                    if (ev.Row.RowType != DataControlRowType.Footer || ev.Row.Cells.Count == 0) return;
+                    ev.Row.Cells[0].Text = "共" + recordCount + "条";
+                    grid.RowDataBound -= footer;
+                };
+                grid.RowDataBound += footer;
+            }
             grid.DataBind();
         }
     }

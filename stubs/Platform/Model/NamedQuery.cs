@@ -104,14 +104,4 @@ namespace BraraRia.N_MODEL.Page
             return true;
         }
     }
-
-    /// <summary>The query scheme a report or list opens with by default.</summary>
-    public class MNamedQuery
-    {
-        public string NQNAME { get; set; } = "";
-        public string JCHZFS { get; set; } = "";
-        public string JCHZFSMC { get; set; } = "";
-        public string XSJCMX { get; set; } = "";
-        public string XSJCXJ { get; set; } = "";
-    }
 }

@@ -5,7 +5,12 @@ using System.Reflection;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
+using System.Collections.Generic;
+using System.Data;
+using System.Text;
 using BraraRia.N_MISPRO;
+using BraraRia.N_MISPRO.Data;
+using BraraRia.N_WORKFLOW;
 
 namespace BraraRia.N_MODEL.Page
 {
@@ -72,7 +77,7 @@ namespace BraraRia.N_MODEL.Page
         /// <summary>Runs a script in the browser when the page comes back.</summary>
         public void RunScript(string script)
         {
-            ClientScript.RegisterStartupScript(typeof(PageBase), "js" + (++_messages), script, true);
+            RunScript("n" + (++_messages), script);
         }
 
         /// <summary>Opens the page pp names in a new window with its parameters; the opened page's
@@ -97,13 +102,277 @@ namespace BraraRia.N_MODEL.Page
             Context.ApplicationInstance.CompleteRequest();
         }
 
+        // ---- workflow of the page's module ----
+
+        /// <summary>The workflow of the page's bill (created by InitPage).</summary>
+        protected TWorkflow _curWorkFlow;
+        protected TWorkflow _CurWorkFlow;
+
+        /// <summary>The bill's workflow id and instance (kept over postbacks).</summary>
+        public string WorkFlowId
+        {
+            get { return (string)ViewState["__WFID"] ?? ""; }
+            set { ViewState["__WFID"] = value; }
+        }
+
+        public double WorkFlowInst
+        {
+            get { object v = ViewState["__WFINST"]; return v == null ? 0 : (double)v; }
+            set { ViewState["__WFINST"] = value; }
+        }
+
+        /// <summary>Shows the record count in the grid's footer.</summary>
+        public void GetLMTJColumn(GridView grid) { grid.ShowFooter = true; }
+
+        /// <summary>Puts the label texts of dict (keyed by column field or header) on the grid's headers.</summary>
+        public void SetGridBQBM(System.Web.UI.Control grid, Dictionary<string, string> dict)
+        {
+            GridView g = grid as GridView;
+            if (g == null) return;
+            foreach (DataControlField f in g.Columns)
+            {
+                BoundField b = f as BoundField;
+                string label;
+                if (b != null && dict.TryGetValue(b.DataField, out label)) f.HeaderText = label;
+                else if (dict.TryGetValue(f.HeaderText ?? "", out label)) f.HeaderText = label;
+            }
+        }
+
+        /// <summary>The question the delete button asks before it deletes.</summary>
+        public void ConfirmDelete(string question)
+        {
+            MasterBase m = CurMaster ?? Master as MasterBase;
+            if (m != null)
+                m.StandardDeleteButton.OnClientClick = "if(!confirm('" + HttpUtility.JavaScriptStringEncode(question ?? "") + "'))return false;";
+        }
+
+        // ---- windows ----
+
+        /// <summary>Closes the page: a dialog closes (its opener is told through the callback or
+        /// button it was opened with); a page opened in place goes back.</summary>
+        public void CloseWindow()
+        {
+            string cb = Request.QueryString["CallBack"] ?? "";
+            string btn = Request.QueryString["ClickBtn"] ?? "";
+            string js = "if(window.opener&&!window.opener.closed){";
+            if (cb.Length > 0) js += "try{window.opener['" + HttpUtility.JavaScriptStringEncode(cb) + "']();}catch(e){}";
+            else if (btn.Length > 0) js += "var b=window.opener.document.getElementById('" + HttpUtility.JavaScriptStringEncode(btn) + "');if(b)b.click();";
+            js += "window.close();}else{" + BackScript() + "}";
+            RunScript(js);
+        }
+
+        /// <summary>Closes the page without telling its opener.</summary>
+        public void CloseWindowNoQuery()
+        {
+            RunScript("if(window.opener&&!window.opener.closed){window.close();}else{" + BackScript() + "}");
+        }
+
+        private string BackScript()
+        {
+            string r = ReturnUrl;
+            return r.Length > 0 ? "location.href='" + HttpUtility.JavaScriptStringEncode(r) + "';" : "history.back();";
+        }
+
+        /// <summary>Shows the page's record again as stored.</summary>
+        public virtual void RefreshForm()
+        {
+            Response.Redirect(Request.RawUrl, false);
+            Context.ApplicationInstance.CompleteRequest();
+        }
+
+        /// <summary>The form, menu and bill areas are sent whole with every postback, so these
+        /// have nothing left to do.</summary>
+        public void FormAreaUpdate() { }
+        public void MenuAreaUpdate() { }
+        public void BillAreaUpdate() { }
+
+        /// <summary>Opens a page as a dialog; when it closes it clicks the button btnClientId here.</summary>
+        public void OpenDialogClickBtn(TPageParams pp, string btnClientId)
+        {
+            OpenWindow(PageUrl(pp) + "&ClickBtn=" + HttpUtility.UrlEncode(btnClientId));
+        }
+
+        /// <summary>Opens module umid (pp.UrlPath, else its entry page) as a dialog.</summary>
+        public void OpenModuleDialog(int umid, TPageParams pp) { OpenWindow(ModuleUrl(umid, pp)); }
+
+        public void OpenModuleDialog(int umid, TPageParams pp, string btnClientId)
+        {
+            OpenWindow(ModuleUrl(umid, pp) + "&ClickBtn=" + HttpUtility.UrlEncode(btnClientId));
+        }
+
+        public void OpenFuncModuleDialog(int umid, TPageParams pp, string btnClientId) { OpenModuleDialog(umid, pp, btnClientId); }
+        public void OpenFuncModuleDialog(int umid, TPageParams pp) { OpenModuleDialog(umid, pp); }
+
+        /// <summary>Opens module umid as a dialog; when it closes it calls function callBack here
+        /// (script defines it).</summary>
+        public void OpenFuncModuleDialogWithCallBack(int umid, TPageParams pp, string callBack, string script)
+        {
+            ClientScript.RegisterClientScriptBlock(typeof(PageBase), "cb_" + callBack, script, true);
+            OpenWindow(ModuleUrl(umid, pp) + "&CallBack=" + HttpUtility.UrlEncode(callBack));
+        }
+
+        private string ModuleUrl(int umid, TPageParams pp)
+        {
+            if (string.IsNullOrEmpty(pp.UrlPath))
+            {
+                Mac.ModuleInfo m = Mac.Current.Modules.Find(x => x.UMID == umid && x.EntryPage != null);
+                if (m != null) pp.UrlPath = m.EntryPage;
+            }
+            string url = ResolveUrl(pp.UrlPath ?? "");
+            return url + (url.Contains("?") ? "&" : "?") + pp.ToQueryString() + "&UMID=" + umid
+                + "&ReturnUrl=" + HttpUtility.UrlEncode(Request.RawUrl);
+        }
+
+        private void OpenWindow(string url)
+        {
+            RunScript("window.open('" + HttpUtility.JavaScriptStringEncode(url) + "','_blank','resizable=yes,scrollbars=yes');");
+        }
+
+        /// <summary>Runs a script in the browser when the page comes back.</summary>
+        public void AjaxRunScript(string key, string script) { RunScript(key, script); }
+        public void AjaxRunScript(System.Web.UI.Page page, string key, string script) { RunScript(key, script); }
+        public void AJAXRunScript(System.Web.UI.Page page, string key, string script) { RunScript(key, script); }
+
+        private void RunScript(string key, string script)
+        {
+            ClientScript.RegisterStartupScript(typeof(PageBase), "js_" + key, script, true);
+        }
+
+        // ---- hooks the pages override (the defaults let the action go on) ----
+
+        /// <summary>Fills the page's lists (before a record is shown).</summary>
+        protected virtual void SetComboxItems() { }
+
+        /// <summary>Enables the inputs and toolbar for the page's state.</summary>
+        protected virtual void SetControlState() { }
+
+        /// <summary>The page's own checks before its data is written.</summary>
+        protected virtual bool DataLogicValid() { return true; }
+
+        /// <summary>The page's own checks before its query runs.</summary>
+        protected virtual bool QueryValid() { return true; }
+
+        protected virtual bool Master_BeforeEditAction(object sender, EventArgs e) { return true; }
+        protected virtual bool SearchSQLSetting(object sender, EventArgs e) { return true; }
+        protected virtual void InitQueryString() { }
+        protected virtual bool CanInsert() { return true; }
+        protected virtual bool CanEdit() { return true; }
+        protected virtual bool CanDelete() { return true; }
+        protected virtual void ActiveTabChanged() { }
+        protected virtual bool ActiveTabChanging() { return true; }
+
+        /// <summary>Before the attachment window opens.</summary>
+        protected virtual void BeforeAttach() { }
+
+        /// <summary>The code-help lookup of a control ("!!select ... as CODE, ... as MESSAGE ..."), "" for none.</summary>
+        protected virtual string CodeClass(string ComponentID) { return ""; }
+
+        /// <summary>Controls whose values the code-help lookups take as parameters.</summary>
+        protected virtual Dictionary<string, System.Web.UI.Control> CodeSQLParam() { return new Dictionary<string, System.Web.UI.Control>(); }
+
+        // ---- workflow hooks ----
+
+        protected virtual bool CanSubmit() { return true; }
+        protected virtual bool ConfirmWFAction(TWFAction Action) { return true; }
+        protected virtual void Master_BeforeAction(TWorkflow Sender, TWFAction Action, ref bool CanAction) { }
+        protected virtual void Master_wfAfterActionEvent(TWorkflow Sender, TWFAction Action, bool ActionIsDone) { }
+        protected virtual void Master_wfOnGetParamName(ref List<string> ParamList) { }
+        protected virtual void Master_wfOnGetParamEvent(TWorkflow Sender, string ParamName, ref string Value, ref bool Succeess) { }
+
+        // ---- print: the page adds its data sets, which are shown as tables to print ----
+
+        private readonly List<KeyValuePair<string, DataSet>> _reportSets = new List<KeyValuePair<string, DataSet>>();
+
+        /// <summary>Adds a data set to the printed report.</summary>
+        public void AddUserReportDataSet(string name, DataSet ds) { _reportSets.Add(new KeyValuePair<string, DataSet>(name, ds)); }
+
+        private readonly Dictionary<string, string> _reportTitles = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+
+        /// <summary>Names the report column field of data set setName (kind "S" text, "N" number).</summary>
+        public void AddUserReportField(string setName, string field, string title, string kind)
+        {
+            _reportTitles[setName + "." + field] = title;
+        }
+
+        /// <summary>Adds the rows of a statement to the report as data set setName.</summary>
+        public void AddUserReportSQL(string setName, SqlBuilder sql)
+        {
+            TDatabase db = sql.Database ?? TContextDatabases.GetDatabase("DBERP");
+            AddUserReportDataSet(setName, db.OpenDataSet(sql));
+        }
+
+        public void AddUserReportSQL(string setName, string sql)
+        {
+            AddUserReportDataSet(setName, TContextDatabases.GetDatabase("DBERP").OpenDataSet(sql));
+        }
+
+        /// <summary>Adds the list's rows to the report.</summary>
+        protected virtual void ReportDataSetAdd() { }
+
+        /// <summary>Adds the record's own data to the report.</summary>
+        protected virtual void ReportRecordSetAdd() { }
+
+        /// <summary>Gives the value of a report function the report does not know.</summary>
+        protected virtual void OnReportUnknownFunction(string Name, string Params, ref string ValueType, ref string Value, TDatabase db) { }
+
+        /// <summary>Print: collects the page's data sets and writes them as printable tables.</summary>
+        protected void PrintReport()
+        {
+            _reportSets.Clear();
+            ReportDataSetAdd();
+            ReportRecordSetAdd();
+            StringBuilder html = new StringBuilder();
+            html.Append("<html><head><meta charset=\"utf-8\"><title>").Append(HttpUtility.HtmlEncode(UMName)).Append("</title></head><body onload=\"window.print()\">");
+            html.Append("<h3>").Append(HttpUtility.HtmlEncode(UMName)).Append("</h3>");
+            foreach (KeyValuePair<string, DataSet> set in _reportSets)
+                foreach (DataTable t in set.Value.Tables)
+                {
+                    html.Append("<table border=\"1\" cellspacing=\"0\" cellpadding=\"2\"><tr>");
+                    foreach (DataColumn c in t.Columns)
+                    {
+                        string title;
+                        if (!_reportTitles.TryGetValue(set.Key + "." + c.ColumnName, out title)) title = c.Caption;
+                        html.Append("<th>").Append(HttpUtility.HtmlEncode(title)).Append("</th>");
+                    }
+                    html.Append("</tr>");
+                    foreach (DataRow r in t.Rows)
+                    {
+                        html.Append("<tr>");
+                        foreach (DataColumn c in t.Columns) html.Append("<td>").Append(HttpUtility.HtmlEncode(EntityValues.ToText(r[c]))).Append("</td>");
+                        html.Append("</tr>");
+                    }
+                    html.Append("</table><br/>");
+                }
+            html.Append("</body></html>");
+            Response.Clear();
+            Response.ContentType = "text/html";
+            Response.Write(html.ToString());
+            Context.ApplicationInstance.CompleteRequest();
+            _printed = true;
+        }
+        private bool _printed;
+
+        protected override void Render(HtmlTextWriter writer)
+        {
+            if (!_printed) base.Render(writer);
+        }
+
         /// <summary>Wires the master's toolbar to the page; pages call it from Page_Load after
         /// setting UMID, CurMaster and their entities.</summary>
         public virtual void InitPage()
         {
             if (CurMaster == null) CurMaster = Master as MasterBase;
+            if (_curWorkFlow == null) _curWorkFlow = _CurWorkFlow ?? new TWorkflow(tSession, null) { UMID = UMID };
+            if (_CurWorkFlow == null) _CurWorkFlow = _curWorkFlow;
             if (!string.IsNullOrEmpty(UMName) && string.IsNullOrEmpty(Title)) Title = UMName;
+            if (CurMaster != null)
+            {
+                CurMaster.OnStandardPrint -= Master_PrintClick;
+                CurMaster.OnStandardPrint += Master_PrintClick;
+            }
         }
+
+        private void Master_PrintClick(object sender, EventArgs e) { PrintReport(); }
 
         /// <summary>Whether the running page overrides the named virtual method of its base.</summary>
         protected bool Overrides(string method, Type baseType)

@@ -31,6 +31,8 @@ namespace BraraRia.N_MODEL.Page
                 CurMaster.OnStandardBack -= Master_OnBackClick;
                 CurMaster.OnStandardBack += Master_OnBackClick;
             }
+            if (!IsPostBack) SetComboxItems();
+            SetControlState();
             if (!IsPostBack && CurQueryEntity != null)
             {
                 CurQueryEntity.UnSerializeCondition(Request.QueryString["Condition"]);
@@ -74,7 +76,7 @@ namespace BraraRia.N_MODEL.Page
         protected virtual void Master_OnQuery()
         {
             InitEntityByCondition();
-            if (!QueryLogicValid()) return;
+            if (!QueryLogicValid() || !QueryValid()) return;
             string back = ReturnUrl;
             string cond = CurQueryEntity != null ? CurQueryEntity.SerializeCondition() : "";
             if (back.Length == 0) { ShowMessage("查询条件已设置。"); return; }
@@ -114,6 +116,9 @@ namespace BraraRia.N_MODEL.Page
         public string sQueryURLTarget { get; set; } = "";
         /// <summary>Columns of the query result that identify a row (handed to the card).</summary>
         public string[] DataKeyNames { get; set; }
+        /// <summary>Whether delete removes the rows whose check boxes are ticked (else the selected row).</summary>
+        public bool CanDeleteCheckedRows { get; set; }
+
         /// <summary>Extra values for the current row's card link, added in RowDataBound.</summary>
         public TPageParams LinkPageParam { get { return _linkParam; } }
 
@@ -382,26 +387,23 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
     {
         public EntityManager CurEntity { get; set; }
 
-        /// <summary>The card's state: a new record, a copy (saved as new), editing or viewing.</summary>
-        public enum CardMode { Insert, Copy, Edit, View }
-
-        /// <summary>How the card was opened (kept over postbacks; a saved new record becomes Edit).</summary>
-        public CardMode Mode
+        /// <summary>The card's state: new, copy (saved as new), edit or browse (kept over postbacks).</summary>
+        public TControlState ControlState
         {
             get
             {
-                object v = ViewState["__CardMode"];
-                if (v != null) return (CardMode)v;
+                object v = ViewState["__ControlState"];
+                if (v != null) return (TControlState)v;
                 TPageCallAction a = PageParam.CallAction;
-                if (a == TPageCallAction.Add) return Request.QueryString["Copy"] == "Y" ? CardMode.Copy : CardMode.Insert;
-                if (a == TPageCallAction.View) return CardMode.View;
-                return CardMode.Edit;
+                if (a == TPageCallAction.Add) return Request.QueryString["Copy"] == "Y" ? TControlState.Copy : TControlState.Add;
+                if (a == TPageCallAction.View) return TControlState.Browse;
+                return TControlState.Edit;
             }
-            set { ViewState["__CardMode"] = value; }
+            set { ViewState["__ControlState"] = value; }
         }
 
-        public bool IsInsert { get { return Mode == CardMode.Insert || Mode == CardMode.Copy; } }
-        public bool IsView { get { return Mode == CardMode.View; } }
+        public bool IsInsert { get { return ControlState == TControlState.Add || ControlState == TControlState.Copy; } }
+        public bool IsView { get { return ControlState == TControlState.Browse; } }
 
         public override void InitPage()
         {
@@ -419,20 +421,18 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
             if (!IsPostBack)
             {
                 string r = ReturnUrl;
-                Mode = Mode;
+                ControlState = ControlState;
                 SetComboxItems();
-                if (Mode == CardMode.Insert) OnNewRecorder();
+                if (ControlState == TControlState.Add) OnNewRecorder();
                 else
                 {
                     LoadRecord();
-                    if (Mode == CardMode.Copy) OnCopyRecorder();
+                    if (ControlState == TControlState.Copy) OnCopyRecorder();
                 }
             }
             SetControlState();
         }
 
-        /// <summary>Fills the card's lists before a record is shown.</summary>
-        protected virtual void SetComboxItems() { }
 
         /// <summary>Takes the values handed in the URL into the entity's columns of the same name.</summary>
         protected void TakeKeysFromParams()
@@ -472,8 +472,16 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
 
         protected virtual void OnNullRecorder() { }
 
+        /// <summary>Shows the record again as stored.</summary>
+        public override void RefreshForm()
+        {
+            if (IsInsert) { OnNewRecorder(); SetControlState(); return; }
+            LoadRecord();
+            SetControlState();
+        }
+
         /// <summary>Enables the inputs and the toolbar for the card's state (viewing is read-only).</summary>
-        protected virtual void SetControlState()
+        protected override void SetControlState()
         {
             if (CurMaster == null) return;
             bool edit = !IsView && CurMaster.CanEdit;
@@ -487,8 +495,6 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
                 }
         }
 
-        /// <summary>The page's own checks of the record before it is saved.</summary>
-        protected virtual bool DataLogicValid() { return true; }
 
         protected virtual bool Master_BeforeSaveAction(object sender, EventArgs e) { return true; }
 
@@ -550,7 +556,7 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
                 ShowMessage("保存失败：" + ex.Message);
                 return false;
             }
-            Mode = CardMode.Edit;
+            ControlState = TControlState.Edit;
             // The saved values become the loaded ones (the old_ copies the next update's WHERE uses).
             foreach (EntityColumn c in CurEntity.Columns)
             {
@@ -607,7 +613,7 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
 
         private void Master_NewClick(object sender, EventArgs e)
         {
-            Mode = CardMode.Insert;
+            ControlState = TControlState.Add;
             OnNewRecorder();
             SetControlState();
         }
@@ -615,7 +621,7 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
         private void Master_CopyClick(object sender, EventArgs e)
         {
             CurEntity.GetControlValues(this);
-            Mode = CardMode.Copy;
+            ControlState = TControlState.Copy;
             OnCopyRecorder();
             SetControlState();
         }

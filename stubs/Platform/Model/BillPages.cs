@@ -1,0 +1,324 @@
+// Stand-in for the platform's other page bases of the page model: the bill (BDOBillBase: a
+// header EntityObject shown in the card's controls, its detail lists in grids), the operation
+// page (OperationBase: lists EntityObjects into grids, OK runs the operation), the help page
+// (HelpBase) and the tree list (TreeGridBase).
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using BraraRia.N_MISPRO;
+using BraraRia.N_MISPRO.Data;
+
+namespace BraraRia.N_MODEL.Page
+{
+    /// <summary>A detail list of a page: the entity whose query rows the grid shows.</summary>
+    public class ListSet
+    {
+        public ListSet(string pagerId, object filter, System.Web.UI.Control grid, EntityObject entity, System.Web.UI.Control updatePanel)
+        {
+            PagerId = pagerId;
+            Filter = filter;
+            Grid = grid;
+            Entity = entity;
+            UpdatePanel = updatePanel;
+        }
+
+        public string PagerId { get; private set; }
+        public object Filter { get; private set; }
+        public System.Web.UI.Control Grid { get; private set; }
+        public EntityObject Entity { get; private set; }
+        public System.Web.UI.Control UpdatePanel { get; private set; }
+
+        /// <summary>Queries the entity and binds its rows to the grid.</summary>
+        public void Bind()
+        {
+            DataTable t = Entity.Query();
+            BaseDataBoundControl b = Grid as BaseDataBoundControl;
+            if (b == null) return;
+            b.DataSource = t;
+            b.DataBind();
+        }
+    }
+
+    /// <summary>What the pages with detail lists share.</summary>
+    public class ListSetPage : PageBase
+    {
+        private readonly List<ListSet> _lists = new List<ListSet>();
+        private readonly Dictionary<int, ListSet> _map = new Dictionary<int, ListSet>();
+
+        public List<ListSet> ListSets { get { return _lists; } }
+
+        /// <summary>The page's lists by the order they were added.</summary>
+        public Dictionary<int, ListSet> CurListSetMap { get { return _map; } }
+
+        /// <summary>The tab control holding the lists.</summary>
+        public System.Web.UI.Control Tabs { get; set; }
+
+        /// <summary>Rows a list shows per page (0: the grid's own setting).</summary>
+        public int CustomPageSize { get; set; }
+
+        public void AddListSetMap(ListSet set)
+        {
+            _map[_lists.Count] = set;
+            _lists.Add(set);
+            GridView g = set.Grid as GridView;
+            if (g != null)
+            {
+                g.RowDataBound -= Grid_RowDataBound;
+                g.RowDataBound += Grid_RowDataBound;
+            }
+        }
+
+        /// <summary>Lists every detail entity into its grid.</summary>
+        protected virtual void GridDataBind()
+        {
+            foreach (ListSet s in _lists)
+            {
+                GridView g = s.Grid as GridView;
+                if (g != null && CustomPageSize > 0) { g.AllowPaging = true; g.PageSize = CustomPageSize; }
+                s.Bind();
+            }
+        }
+
+        protected virtual void Grid_RowDataBound(object sender, GridViewRowEventArgs e) { }
+    }
+
+    /// <summary>A bill: the header entity in the card's controls, its detail lists in grids,
+    /// saved and deleted with the pages' hooks in the card's order.</summary>
+    public class BDOBillBase : ListSetPage
+    {
+        public EntityObject CurEntity { get; set; }
+
+        /// <summary>The bill's state: new, copy, edit or browse (kept over postbacks).</summary>
+        public TControlState ControlState
+        {
+            get
+            {
+                object v = ViewState["__ControlState"];
+                if (v != null) return (TControlState)v;
+                TPageCallAction a = PageParam.CallAction;
+                if (a == TPageCallAction.Add) return Request.QueryString["Copy"] == "Y" ? TControlState.Copy : TControlState.Add;
+                if (a == TPageCallAction.View) return TControlState.Browse;
+                return TControlState.Edit;
+            }
+            set { ViewState["__ControlState"] = value; }
+        }
+
+        public bool IsNewBill { get { return ControlState == TControlState.Add || ControlState == TControlState.Copy; } }
+
+        public override void InitPage()
+        {
+            base.InitPage();
+            MasterBase m = CurMaster;
+            if (m != null)
+            {
+                m.OnStandardSave -= Master_SaveClick; m.OnStandardSave += Master_SaveClick;
+                m.OnStandardDelete -= Master_DeleteClick; m.OnStandardDelete += Master_DeleteClick;
+                m.OnStandardCancel -= Master_BackClick; m.OnStandardCancel += Master_BackClick;
+                m.OnStandardBack -= Master_BackClick; m.OnStandardBack += Master_BackClick;
+            }
+            if (!IsPostBack)
+            {
+                string r = ReturnUrl;
+                ControlState = ControlState;
+                SetComboxItems();
+                if (ControlState == TControlState.Add) OnNewRecorder();
+                else
+                {
+                    LoadRecord();
+                    if (ControlState == TControlState.Copy) OnCopyRecorder();
+                }
+            }
+            SetControlState();
+        }
+
+
+        /// <summary>Takes the values handed in the URL into the header's columns of the same name.</summary>
+        protected void TakeKeysFromParams()
+        {
+            if (CurEntity == null) return;
+            foreach (string k in PageParam.Names)
+            {
+                EntityColumn c = CurEntity.Columns.Find(x => string.Equals(x.DbField, k, StringComparison.OrdinalIgnoreCase));
+                if (c != null) c.SetValue(CurEntity, PageParam.GetString(k));
+            }
+        }
+
+        /// <summary>Loads the bill the URL's keys name, shows it and lists its details.</summary>
+        protected virtual void LoadRecord()
+        {
+            if (CurEntity == null) return;
+            TakeKeysFromParams();
+            if (!CurEntity.QueryByKey()) { OnNullRecorder(); return; }
+            CurEntity.SetControlValues(this);
+            GridDataBind();
+        }
+
+        protected virtual void OnNullRecorder() { ShowMessage("记录不存在或已被删除！"); }
+
+        /// <summary>Shows the bill again as stored.</summary>
+        public override void RefreshForm()
+        {
+            if (IsNewBill) { OnNewRecorder(); SetControlState(); return; }
+            LoadRecord();
+            SetControlState();
+        }
+
+        protected virtual void OnNewRecorder()
+        {
+            if (CurEntity == null) return;
+            CurEntity.ClearFields();
+            CurEntity.NewRecord = "Y";
+            TakeKeysFromParams();
+            CurEntity.SetControlValues(this);
+        }
+
+        protected virtual void OnCopyRecorder() { if (CurEntity != null) CurEntity.NewRecord = "Y"; }
+
+        /// <summary>Browsing leaves the header read-only and hides save.</summary>
+        protected override void SetControlState()
+        {
+            if (CurMaster == null) return;
+            bool browse = ControlState == TControlState.Browse || !CurMaster.CanEdit;
+            if (browse) CurMaster.EnableSaveBtn = false;
+            if (IsNewBill) CurMaster.EnableDeleteBtn = false;
+            if (browse && CurEntity != null)
+                foreach (EntityColumn c in CurEntity.Columns)
+                {
+                    System.Web.UI.WebControls.WebControl w = EntityValues.FindControlDeep(this, c.CtrlName) as System.Web.UI.WebControls.WebControl;
+                    if (w != null) w.Enabled = false;
+                }
+        }
+
+        protected virtual bool Master_BeforeSaveAction(object sender, EventArgs e) { return true; }
+        protected virtual void BeforeSave(TDatabase db, ref bool ActionIsDone) { ActionIsDone = true; }
+        protected virtual void AfterSave(TDatabase db, ref bool ActionIsDone) { ActionIsDone = true; }
+        protected virtual bool Master_AfterSaveAction(object sender, EventArgs e) { ShowMessage("保存成功！"); return true; }
+        protected virtual bool Master_BeforeDeleteAction(object sender, EventArgs e) { return true; }
+        protected virtual void BeforeDelete(TDatabase db, ref bool ActionIsDone) { ActionIsDone = true; }
+        protected virtual void AfterDelete(TDatabase db, ref bool ActionIsDone) { }
+        protected virtual bool Master_AfterDeleteAction(object sender, EventArgs e) { GoBack(); return true; }
+
+        /// <summary>Save: controls into the header, checks, then in one transaction BeforeSave,
+        /// insert or update, AfterSave; the bill becomes an edited one and its details are listed again.</summary>
+        protected virtual bool SaveRecord(object sender, EventArgs e)
+        {
+            if (CurEntity == null) return false;
+            CurEntity.GetControlValues(this);
+            if (!Master_BeforeSaveAction(sender, e)) return false;
+            string msg = CurEntity.CheckData(this);
+            if (msg.Length > 0) { ShowMessage(msg); return false; }
+            if (!DataLogicValid()) return false;
+            TDatabase db = CurEntity.Database;
+            bool insert = IsNewBill;
+            db.BeginTrans();
+            try
+            {
+                bool done = false;
+                BeforeSave(db, ref done);
+                if (!done) { db.RollbackTrans(); return false; }
+                if (insert) CurEntity.Insert(db); else CurEntity.Update(db);
+                done = true;
+                AfterSave(db, ref done);
+                if (!done) { db.RollbackTrans(); return false; }
+                db.CommitTrans();
+            }
+            catch (Exception ex)
+            {
+                db.RollbackTrans();
+                ShowMessage("保存失败：" + ex.Message);
+                return false;
+            }
+            ControlState = TControlState.Edit;
+            CurEntity.NewRecord = "N";
+            SetControlState();
+            GridDataBind();
+            return Master_AfterSaveAction(sender, e);
+        }
+
+        private void Master_SaveClick(object sender, EventArgs e) { SaveRecord(sender, e); }
+
+        private void Master_DeleteClick(object sender, EventArgs e)
+        {
+            if (CurEntity == null || IsNewBill) return;
+            if (!Master_BeforeDeleteAction(sender, e)) return;
+            TDatabase db = CurEntity.Database;
+            db.BeginTrans();
+            try
+            {
+                bool done = false;
+                BeforeDelete(db, ref done);
+                if (done)
+                {
+                    CurEntity.Delete(db);
+                    AfterDelete(db, ref done);
+                }
+                if (!done) { db.RollbackTrans(); return; }
+                db.CommitTrans();
+            }
+            catch (Exception ex)
+            {
+                db.RollbackTrans();
+                ShowMessage("删除失败：" + ex.Message);
+                return;
+            }
+            Master_AfterDeleteAction(sender, e);
+        }
+
+        private void Master_BackClick(object sender, EventArgs e) { GoBack(); }
+    }
+
+    /// <summary>An operation page: its lists are queried into grids, OK runs the page's operation.</summary>
+    public class OperationBase : ListSetPage
+    {
+        public EntityObject CurEntity { get; set; }
+
+        public override void InitPage()
+        {
+            base.InitPage();
+            MasterBase m = CurMaster;
+            if (m != null)
+            {
+                m.OnStandardQuery -= Master_QueryClick; m.OnStandardQuery += Master_QueryClick;
+                m.OnStandardOK -= Master_OKClick; m.OnStandardOK += Master_OKClick;
+                m.OnStandardCancel -= Master_CancelClick; m.OnStandardCancel += Master_CancelClick;
+                m.OnStandardBack -= Master_CancelClick; m.OnStandardBack += Master_CancelClick;
+            }
+            if (!IsPostBack) { SetComboxItems(); Master_OnQuery(); }
+            SetControlState();
+        }
+
+        /// <summary>Lists the page's entities into their grids.</summary>
+        protected virtual void Master_OnQuery()
+        {
+            if (QueryValid()) GridDataBind();
+        }
+
+        /// <summary>The page's check before OK; false stops it.</summary>
+        protected virtual bool Master_OnBeforeOK(object sender, EventArgs e) { return true; }
+
+        /// <summary>The operation OK runs; true closes the page.</summary>
+        protected virtual bool Master_OnOK() { return true; }
+
+        private void Master_QueryClick(object sender, EventArgs e) { Master_OnQuery(); }
+
+        private void Master_OKClick(object sender, EventArgs e)
+        {
+            if (!Master_OnBeforeOK(sender, e)) return;
+            if (Master_OnOK()) GoBack();
+        }
+
+        private void Master_CancelClick(object sender, EventArgs e) { GoBack(); }
+    }
+
+    /// <summary>A help or tool page of a module: session, options and messages.</summary>
+    public class HelpBase : PageBase
+    {
+    }
+
+    /// <summary>A list with a tree beside it: the tree picks the rows the list shows.</summary>
+    public class TreeGridBase : SingleGridBase
+    {
+    }
+}
