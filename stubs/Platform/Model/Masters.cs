@@ -2,7 +2,7 @@
 // edit, view, delete, save, cancel, refresh, print, attach, workflow, OK, back) whose buttons
 // raise the events the page bases handle, the query and bill panels, and the Enable*/Btn*Visible
 // switches the pages set. The markup files are under stubs/Web/Public/MasterPage and
-// stubs/Web/MasterControl.
+// stubs/Web/MasterControl (their panels pnlToolbar, PnlQuery and PnlBill are used when present).
 using System;
 using System.Collections.Generic;
 using System.Web.UI;
@@ -76,15 +76,13 @@ namespace BraraRia.N_MODEL.Page
             if (_toolbar == null)
             {
                 _toolbar = new Panel { ID = "pnlToolbar", CssClass = "toolbar" };
-                HtmlForm form = ContentFormControl as HtmlForm;
-                if (form != null) form.Controls.AddAt(0, _toolbar);
-                else Controls.AddAt(0, _toolbar);
+                System.Web.UI.Control form = ContentFormControl;
+                form.Controls.AddAt(0, _toolbar);
             }
-            foreach (Button b in _buttons.Values) _toolbar.Controls.Add(b);
-            System.Web.UI.Control holder = FindControl("MasterSearchBar");
-            if (holder != null) { holder.Controls.AddAt(0, _pnlQuery); }
-            holder = FindControl("MasterInfo");
-            if (holder != null) { holder.Controls.AddAt(0, _pnlBill); }
+            int i = 0;
+            foreach (Button b in _buttons.Values) _toolbar.Controls.AddAt(i++, b);
+            _pnlQuery = FindControl("PnlQuery") as Panel ?? _pnlQuery;
+            _pnlBill = FindControl("PnlBill") as Panel ?? _pnlBill;
         }
 
         /// <summary>The form holding the pages' content.</summary>
@@ -167,8 +165,6 @@ namespace BraraRia.N_MODEL.Page
             if (!RightEditBtn) _buttons["Edit"].Visible = false;
             if (!RightViewBtn) _buttons["View"].Visible = false;
             if (!RightDeleteBtn) _buttons["Delete"].Visible = false;
-            _pnlQuery.Visible = _pnlQuery.Visible && (_pnlQuery.Controls.Count > 0 || !string.IsNullOrEmpty(_pnlQuery.GroupingText));
-            _pnlBill.Visible = _pnlBill.Visible && (_pnlBill.Controls.Count > 0 || !string.IsNullOrEmpty(_pnlBill.GroupingText));
         }
     }
 
