@@ -356,6 +356,28 @@ namespace BraraRia.N_MODEL.Page
         public virtual int Update(TDatabase db) { return db.ExecSQL(BuildSql(db, _table.UpdateSql)); }
         public virtual int Delete(TDatabase db) { return db.ExecSQL(BuildSql(db, _table.DeleteSql)); }
 
+        /// <summary>Narrows QuerySelSql by a query form's conditions: each filled condition whose
+        /// name ends a column's DbField (…_NAME) adds "and DbField = :qc_NAME", before any order by.</summary>
+        public void ApplyQueryConditions(TBaseNamedQuery query)
+        {
+            string sql = _table.QuerySelSql ?? "";
+            System.Text.StringBuilder where = new System.Text.StringBuilder();
+            foreach (TNamedQueryField f in query.Fields)
+            {
+                if (f.IsEmpty) continue;
+                EntityColumn col = Columns.FirstOrDefault(c => c.DbField.EndsWith("_" + f.FieldName, StringComparison.OrdinalIgnoreCase)
+                    && !c.DbField.StartsWith("old", StringComparison.OrdinalIgnoreCase));
+                if (col == null) continue;
+                string p = "qc_" + f.FieldName;
+                where.Append(" and ").Append(col.DbField).Append(" = :").Append(p);
+                _param[p] = f.Value.Trim();
+            }
+            if (where.Length == 0) return;
+            if (sql.IndexOf(" where ", StringComparison.OrdinalIgnoreCase) < 0) where.Replace(" and ", " where ", 0, 5);
+            int order = sql.LastIndexOf(" order by ", StringComparison.OrdinalIgnoreCase);
+            _table.QuerySelSql = order >= 0 ? sql.Substring(0, order) + where + sql.Substring(order) : sql + where;
+        }
+
         /// <summary>The list's rows: QuerySelSql with Param (and the columns) bound.</summary>
         public virtual DataSet QueryDataSet(TDatabase db)
         {

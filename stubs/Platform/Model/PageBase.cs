@@ -215,7 +215,7 @@ namespace BraraRia.N_MODEL.Page
         {
             if (string.IsNullOrEmpty(pp.UrlPath))
             {
-                Mac.ModuleInfo m = Mac.Current.Modules.Find(x => x.UMID == umid && x.EntryPage != null);
+                BraraRia.N_MISPRO.Mac.ModuleInfo m = BraraRia.N_MISPRO.Mac.Current.Modules.Find(x => x.UMID == umid && x.EntryPage != null);
                 if (m != null) pp.UrlPath = m.EntryPage;
             }
             string url = ResolveUrl(pp.UrlPath ?? "");

@@ -198,26 +198,10 @@ namespace BraraRia.N_MODEL.Page
             }
         }
 
-        /// <summary>Adds "and COLUMN = :NAME" to QuerySelSql for each condition naming a column of the entity.</summary>
+        /// <summary>Narrows the entity's QuerySelSql by the handed-on conditions.</summary>
         protected void ApplyConditions()
         {
-            if (CurQueryEntity == null || CurEntity == null) return;
-            string sql = CurEntity.EntityTable.QuerySelSql ?? "";
-            StringBuilder where = new StringBuilder();
-            foreach (TNamedQueryField f in CurQueryEntity.Fields)
-            {
-                if (f.IsEmpty) continue;
-                EntityColumn col = CurEntity.Columns.FirstOrDefault(c => c.DbField.EndsWith("_" + f.FieldName, StringComparison.OrdinalIgnoreCase)
-                    && !c.DbField.StartsWith("old", StringComparison.OrdinalIgnoreCase));
-                if (col == null) continue;
-                string p = "qc_" + f.FieldName;
-                where.Append(" and ").Append(col.DbField).Append(" = :").Append(p);
-                CurEntity.Param[p] = f.Value.Trim();
-            }
-            if (where.Length == 0) return;
-            int order = sql.LastIndexOf(" order by ", StringComparison.OrdinalIgnoreCase);
-            if (sql.IndexOf(" where ", StringComparison.OrdinalIgnoreCase) < 0) where.Replace(" and ", " where ", 0, 5);
-            CurEntity.EntityTable.QuerySelSql = order >= 0 ? sql.Substring(0, order) + where + sql.Substring(order) : sql + where;
+            if (CurQueryEntity != null && CurEntity != null) CurEntity.ApplyQueryConditions(CurQueryEntity);
         }
 
         protected virtual void moduleGV_PageIndexChanging(object sender, GridViewPageEventArgs e)
