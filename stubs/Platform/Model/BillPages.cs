@@ -9,6 +9,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using BraraRia.N_MISPRO;
 using BraraRia.N_MISPRO.Data;
+using BraraRia.N_CONTROL;
 
 namespace BraraRia.N_MODEL.Page
 {
@@ -68,7 +69,22 @@ namespace BraraRia.N_MODEL.Page
                 g.RowDataBound -= Grid_RowDataBound;
                 g.RowDataBound += Grid_RowDataBound;
             }
+            gtAjaxGridView a = set.Grid as gtAjaxGridView;
+            if (a != null)
+            {
+                a.HeaderMenuClick -= Grid_HeaderMenuClick;
+                a.HeaderMenuClick += Grid_HeaderMenuClick;
+            }
         }
+
+        private void Grid_HeaderMenuClick(object sender, AjaxGridViewMenuClickEventArgs e)
+        {
+            if (Grid_BeforeHeaderMenuClick(sender, e)) Grid_OnHeaderMenuClick(sender, e);
+        }
+
+        /// <summary>A grid's header menu was clicked: the check, then the page's handling.</summary>
+        protected virtual bool Grid_BeforeHeaderMenuClick(object sender, AjaxGridViewMenuClickEventArgs e) { return true; }
+        protected virtual void Grid_OnHeaderMenuClick(object sender, AjaxGridViewMenuClickEventArgs e) { }
 
         /// <summary>Lists every detail entity into its grid.</summary>
         protected virtual void GridDataBind()
@@ -317,8 +333,43 @@ namespace BraraRia.N_MODEL.Page
     {
     }
 
-    /// <summary>A list with a tree beside it: the tree picks the rows the list shows.</summary>
+    /// <summary>A list with a tree beside it (the master's LeftTreeView): the tree picks the rows
+    /// the list shows. Populating or choosing a node calls the Before… hook, then the hook itself.</summary>
     public class TreeGridBase : SingleGridBase
     {
+        public override void InitPage()
+        {
+            base.InitPage();
+            MasterTreeGrid m = CurMaster as MasterTreeGrid;
+            if (m == null) return;
+            m.LeftTreeView.TreeNodePopulate -= Tree_Populate; m.LeftTreeView.TreeNodePopulate += Tree_Populate;
+            m.LeftTreeView.SelectedNodeChanged -= Tree_Changed; m.LeftTreeView.SelectedNodeChanged += Tree_Changed;
+        }
+
+        private void Tree_Populate(object sender, gtTreeViewNodeEventArgs e)
+        {
+            Master_OnStandardTreeNodeBeforePopulate(sender, e);
+            Master_OnStandardTreeNodePopulate(sender, e);
+        }
+
+        private void Tree_Changed(object sender, gtTreeViewNodeEventArgs e)
+        {
+            Master_OnStandardTreeNodeBeforeChanged(sender, e);
+            Master_OnStandardTreeNodeChanged(sender, e);
+        }
+
+        /// <summary>The tree's selected node.</summary>
+        public gtTreeViewNode CurSelectedNote
+        {
+            get { MasterTreeGrid m = CurMaster as MasterTreeGrid; return m == null ? null : m.LeftTreeView.SelectedNode; }
+        }
+
+        protected virtual void Master_OnStandardTreeNodeBeforePopulate(object sender, gtTreeViewNodeEventArgs e) { }
+        protected virtual void Master_OnStandardTreeNodePopulate(object sender, gtTreeViewNodeEventArgs e) { }
+        protected virtual void Master_OnStandardTreeNodeBeforeChanged(object sender, gtTreeViewNodeEventArgs e) { }
+        protected virtual void Master_OnStandardTreeNodeChanged(object sender, gtTreeViewNodeEventArgs e) { }
+
+        /// <summary>A node was dragged onto another (raised by trees that allow dropping).</summary>
+        protected virtual void Master_OnStandardTreeNodeDragDrop(object sender, gtTreeViewDragEventArgs e) { }
     }
 }

@@ -8,13 +8,14 @@ using System.Collections.Generic;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
+using BraraRia.N_CONTROL;
 
 namespace BraraRia.N_MODEL.Page
 {
     /// <summary>What the masters of the page model share: toolbar, panels, events.</summary>
     public class MasterBase : System.Web.UI.MasterPage
     {
-        private readonly Dictionary<string, Button> _buttons = new Dictionary<string, Button>();
+        private readonly Dictionary<string, gtToolButton> _buttons = new Dictionary<string, gtToolButton>();
         private Panel _toolbar;
         private Panel _pnlQuery;
         private Panel _pnlBill;
@@ -50,8 +51,10 @@ namespace BraraRia.N_MODEL.Page
             AddButton("Workflow", "流程", (s, e) => Raise(OnStandardWorkflow, s, e));
             AddButton("OK", "确定", (s, e) => Raise(OnStandardOK, s, e));
             AddButton("Back", "返回", (s, e) => Raise(OnStandardBack, s, e));
+            AddButton("Help", "帮助", (s, e) => { });
+            _buttons["Help"].Nodes.Add(new gtTreeNode("1", "帮助"));
             _buttons["Delete"].OnClientClick = "if(!confirm('确定要删除吗？'))return false;";
-            foreach (string n in new[] { "Save", "Cancel", "OK", "Workflow", "Print", "Attach", "View", "Refresh" })
+            foreach (string n in new[] { "Save", "Cancel", "OK", "Workflow", "Print", "Attach", "View", "Refresh", "Help" })
                 _buttons[n].Visible = false;
             _pnlQuery = new Panel { ID = "PnlQuery" };
             _pnlBill = new Panel { ID = "PnlBill" };
@@ -59,7 +62,7 @@ namespace BraraRia.N_MODEL.Page
 
         private void AddButton(string name, string text, EventHandler click)
         {
-            Button b = new Button { ID = "btnStd" + name, Text = text, CssClass = "toolbutton", CausesValidation = false };
+            gtToolButton b = new gtToolButton { ID = "btnStd" + name, Text = text, CssClass = "toolbutton", CausesValidation = false };
             b.Click += click;
             _buttons[name] = b;
         }
@@ -80,7 +83,7 @@ namespace BraraRia.N_MODEL.Page
                 form.Controls.AddAt(0, _toolbar);
             }
             int i = 0;
-            foreach (Button b in _buttons.Values) _toolbar.Controls.AddAt(i++, b);
+            foreach (gtToolButton b in _buttons.Values) _toolbar.Controls.AddAt(i++, b);
             _pnlQuery = FindControl("PnlQuery") as Panel ?? _pnlQuery;
             _pnlBill = FindControl("PnlBill") as Panel ?? _pnlBill;
         }
@@ -97,24 +100,26 @@ namespace BraraRia.N_MODEL.Page
             }
         }
 
-        public Button Btn(string name) { return _buttons[name]; }
+        public gtToolButton Btn(string name) { return _buttons[name]; }
 
-        public Button StandardQueryButton { get { return _buttons["Query"]; } }
-        public Button StandardNewButton { get { return _buttons["New"]; } }
-        public Button StandardCopyButton { get { return _buttons["Copy"]; } }
-        public Button StandardEditButton { get { return _buttons["Edit"]; } }
-        public Button StandardViewButton { get { return _buttons["View"]; } }
-        public Button StandardDeleteButton { get { return _buttons["Delete"]; } }
-        public Button StandardSaveButton { get { return _buttons["Save"]; } }
-        public Button StandardCancelButton { get { return _buttons["Cancel"]; } }
-        public Button StandardRefreshButton { get { return _buttons["Refresh"]; } }
-        public Button StandardPrintButton { get { return _buttons["Print"]; } }
-        public Button StandardAttachButton { get { return _buttons["Attach"]; } }
-        public Button StandardWorkflowButton { get { return _buttons["Workflow"]; } }
-        public Button StandardBackButton { get { return _buttons["Back"]; } }
-        public Button BtnQuery { get { return _buttons["Query"]; } }
-        public Button BtnOK { get { return _buttons["OK"]; } }
-        public Button BtnCancel { get { return _buttons["Cancel"]; } }
+        public gtToolButton StandardQueryButton { get { return _buttons["Query"]; } }
+        public gtToolButton StandardNewButton { get { return _buttons["New"]; } }
+        public gtToolButton StandardCopyButton { get { return _buttons["Copy"]; } }
+        public gtToolButton StandardEditButton { get { return _buttons["Edit"]; } }
+        public gtToolButton StandardViewButton { get { return _buttons["View"]; } }
+        public gtToolButton StandardDeleteButton { get { return _buttons["Delete"]; } }
+        public gtToolButton StandardSaveButton { get { return _buttons["Save"]; } }
+        public gtToolButton StandardCancelButton { get { return _buttons["Cancel"]; } }
+        public gtToolButton StandardRefreshButton { get { return _buttons["Refresh"]; } }
+        public gtToolButton StandardPrintButton { get { return _buttons["Print"]; } }
+        public gtToolButton StandardAttachButton { get { return _buttons["Attach"]; } }
+        public gtToolButton StandardWorkflowButton { get { return _buttons["Workflow"]; } }
+        public gtToolButton StandardBackButton { get { return _buttons["Back"]; } }
+        public gtToolButton BtnQuery { get { return _buttons["Query"]; } }
+        /// <summary>The help button; its Nodes are the help menu.</summary>
+        public gtToolButton StandardHelpButton { get { return _buttons["Help"]; } }
+        public gtToolButton BtnOK { get { return _buttons["OK"]; } }
+        public gtToolButton BtnCancel { get { return _buttons["Cancel"]; } }
 
         public Panel PnlQuery { get { return _pnlQuery; } }
         public Panel PnlBill { get { return _pnlBill; } }
@@ -214,8 +219,18 @@ namespace BraraRia.N_MODEL.Page
         }
     }
 
-    /// <summary>Master of the tree lists: a tree on the left, the list on the right.</summary>
+    /// <summary>Master of the tree lists: a tree on the left (pnlLeft), the list on the right.</summary>
     public class MasterTreeGrid : MasterSingleGrid
     {
+        private readonly gtAjaxTreeView _tree = new gtAjaxTreeView { ID = "LeftTreeView" };
+
+        public gtAjaxTreeView LeftTreeView { get { return _tree; } }
+
+        protected override void OnInit(EventArgs e)
+        {
+            base.OnInit(e);
+            System.Web.UI.Control left = FindControl("pnlLeft") ?? ContentFormControl;
+            left.Controls.Add(_tree);
+        }
     }
 }

@@ -146,6 +146,20 @@ namespace BraraRia.N_MODEL.Page
                 m.StandardDeleteButton.OnClientClick = "if(!confirm('" + HttpUtility.JavaScriptStringEncode(question ?? "") + "'))return false;";
         }
 
+        /// <summary>Where the attachment window keeps its files: the bill's table, the row (UpdCondition)
+        /// whose attachment count column (FJSFieldName) it updates, and the control showing that count.</summary>
+        public class TAttachDoc
+        {
+            public string WorkTableName { get; set; } = "";
+            public string UpdCondition { get; set; } = "";
+            public string FJSFieldName { get; set; } = "";
+            public string FJSComponentName { get; set; } = "";
+            public string Filter { get; set; } = "";
+        }
+
+        protected TAttachDoc _AttDoc = new TAttachDoc();
+        protected TAttachDoc attDoc { get { return _AttDoc; } }
+
         // ---- windows ----
 
         /// <summary>Closes the page: a dialog closes (its opener is told through the callback or
@@ -369,10 +383,27 @@ namespace BraraRia.N_MODEL.Page
             {
                 CurMaster.OnStandardPrint -= Master_PrintClick;
                 CurMaster.OnStandardPrint += Master_PrintClick;
+                CurMaster.OnStandardAttach -= Master_AttachClick;
+                CurMaster.OnStandardAttach += Master_AttachClick;
             }
         }
 
         private void Master_PrintClick(object sender, EventArgs e) { PrintReport(); }
+
+        /// <summary>The attachment window of the platform's file service.</summary>
+        public const string AttachPage = "~/N_PUBLIC/AttachList.aspx";
+
+        /// <summary>Attach: the page sets where the files go (BeforeAttach), then the attachment window opens.</summary>
+        private void Master_AttachClick(object sender, EventArgs e)
+        {
+            BeforeAttach();
+            TPageParams pp = new TPageParams { UrlPath = AttachPage };
+            pp.AddString("WorkTableName", _AttDoc.WorkTableName);
+            pp.AddString("UpdCondition", _AttDoc.UpdCondition);
+            pp.AddString("FJSFieldName", _AttDoc.FJSFieldName);
+            pp.AddString("Filter", _AttDoc.Filter);
+            OpenDialog(pp);
+        }
 
         /// <summary>Whether the running page overrides the named virtual method of its base.</summary>
         protected bool Overrides(string method, Type baseType)

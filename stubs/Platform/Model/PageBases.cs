@@ -12,6 +12,7 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using BraraRia.N_MISPRO;
 using BraraRia.N_MISPRO.Data;
+using BraraRia.N_CONTROL;
 
 namespace BraraRia.N_MODEL.Page
 {
@@ -107,7 +108,7 @@ namespace BraraRia.N_MODEL.Page
         private TPageParams _newFormParam = new TPageParams();
         private bool _queried;
 
-        public GridView ModuleGV { get; set; }
+        public TGridViewEx ModuleGV { get; set; }
         public EntityManager CurEntity { get; set; }
         public TBaseNamedQuery CurQueryEntity { get; set; }
         /// <summary>The card page the list opens.</summary>
@@ -151,6 +152,7 @@ namespace BraraRia.N_MODEL.Page
                 ModuleGV.PageIndexChanging -= moduleGV_PageIndexChanging; ModuleGV.PageIndexChanging += moduleGV_PageIndexChanging;
                 ModuleGV.RowDataBound -= moduleGV_RowDataBound; ModuleGV.RowDataBound += moduleGV_RowDataBound;
                 ModuleGV.Sorting -= moduleGV_Sorting; ModuleGV.Sorting += moduleGV_Sorting;
+                ModuleGV.RowDoubleClick -= moduleGV_RowDoubleClick; ModuleGV.RowDoubleClick += moduleGV_RowDoubleClick;
                 string sel = Request.Form[SelField];
                 int i;
                 if (IsPostBack && sel != null && int.TryParse(sel, out i) && i >= 0 && i < ModuleGV.Rows.Count) ModuleGV.SelectedIndex = i;
@@ -235,8 +237,14 @@ namespace BraraRia.N_MODEL.Page
             string link = string.Join("&", pp.Select(kv => "p." + HttpUtility.UrlEncode(kv.Key) + "=" + HttpUtility.UrlEncode(kv.Value)).ToArray());
             e.Row.Attributes["data-keys"] = link;
             e.Row.Attributes["onclick"] = "SelectListRow(this," + e.Row.RowIndex + ");";
-            e.Row.Attributes["ondblclick"] = "SelectListRow(this," + e.Row.RowIndex + ");OpenCardForm('EDIT');";
             e.Row.Style["cursor"] = "pointer";
+        }
+
+        /// <summary>A double-clicked row opens in the card (editing, or viewing when edit is off).</summary>
+        protected virtual void moduleGV_RowDoubleClick(object sender, RowDoubleClickEventArgs e)
+        {
+            if (string.IsNullOrEmpty(sURLTarget)) return;
+            OpenSelected(CurMaster != null && !CurMaster.EnableEditBtn ? "View" : "Edit");
         }
 
         private void RegisterListScript()
@@ -309,20 +317,32 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
 
         private void Master_DeleteClick(object sender, EventArgs e)
         {
-            if (ModuleGV != null && ModuleGV.SelectedIndex < 0) { ShowMessage("请先选择一条记录！"); return; }
+            List<int> rows = new List<int>();
+            if (CanDeleteCheckedRows && ModuleGV != null)
+                foreach (string s in ModuleGV.CheckedRowIndexs.Split(','))
+                {
+                    int i;
+                    if (int.TryParse(s.Trim(), out i) && i >= 0 && i < ModuleGV.Rows.Count) rows.Add(i);
+                }
+            if (rows.Count == 0 && ModuleGV != null && ModuleGV.SelectedIndex >= 0) rows.Add(ModuleGV.SelectedIndex);
+            if (ModuleGV != null && rows.Count == 0) { ShowMessage("请先选择一条记录！"); return; }
             if (!Master_BeforeDeleteAction(sender, e)) return;
             TDatabase db = CurEntity.Database;
             db.BeginTrans();
             try
             {
-                bool done = false;
-                BeforeDelete(db, ref done);
-                if (done)
+                foreach (int row in rows.Count > 0 ? rows : new List<int> { -1 })
                 {
-                    CurEntity.Delete(db);
-                    AfterDelete(db, ref done);
+                    if (row >= 0) ModuleGV.SelectedIndex = row;
+                    bool done = false;
+                    BeforeDelete(db, ref done);
+                    if (done)
+                    {
+                        CurEntity.Delete(db);
+                        AfterDelete(db, ref done);
+                    }
+                    if (!done) { db.RollbackTrans(); return; }
                 }
-                if (!done) { db.RollbackTrans(); return; }
                 db.CommitTrans();
             }
             catch (Exception ex)
@@ -331,6 +351,7 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
                 ShowMessage("删除失败：" + ex.Message);
                 return;
             }
+            if (ModuleGV != null) { ModuleGV.SelectedIndex = -1; ModuleGV.CheckedRowIndexs = ""; }
             Master_AfterDeleteAction(sender, e);
         }
 
