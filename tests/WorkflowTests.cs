@@ -13,7 +13,7 @@ namespace BraraRia.CableSalesQuote.Tests
     public class WorkflowTests : IDisposable
     {
         private readonly TDatabase db = TContextDatabases.GetDatabase("DBERP");
-        private readonly Mac mac = new Mac();
+        private readonly BraraRia.N_MISPRO.Mac mac = new BraraRia.N_MISPRO.Mac();
 
         public WorkflowTests()
         {

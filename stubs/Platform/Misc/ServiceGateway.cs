@@ -32,7 +32,7 @@ namespace BraraRia.N_MISPROAS
             string method = req.QueryString["method"] ?? req.Form["method"] ?? "";
             string args = body.TrimStart().StartsWith("{") || body.TrimStart().StartsWith("[") ? body : FieldsAsJson(req);
 
-            GatewayAnswer answer = Call(Mac.Current, service, method, args, CMISproSessionManager.GetCurrentSession() != null);
+            GatewayAnswer answer = Call(BraraRia.N_MISPRO.Mac.Current, service, method, args, CMISproSessionManager.GetCurrentSession() != null);
             context.Response.StatusCode = answer.Status;
             context.Response.ContentType = "application/json";
             context.Response.ContentEncoding = System.Text.Encoding.UTF8;
@@ -57,7 +57,7 @@ namespace BraraRia.N_MISPROAS
         /// <summary>Calls method of the service registered in mac under serviceKey (module id,
         /// registered name or type name) with the JSON arguments (an object by parameter name or
         /// an array by position).</summary>
-        public static GatewayAnswer Call(Mac mac, string serviceKey, string methodName, string jsonArgs, bool signedIn)
+        public static GatewayAnswer Call(BraraRia.N_MISPRO.Mac mac, string serviceKey, string methodName, string jsonArgs, bool signedIn)
         {
             Type type = FindService(mac, serviceKey);
             if (type == null) return Error(404, "没有服务：" + serviceKey);
@@ -105,11 +105,11 @@ namespace BraraRia.N_MISPROAS
             return new GatewayAnswer { Status = 200, Json = answer.ToString(Formatting.None) };
         }
 
-        private static Type FindService(Mac mac, string key)
+        private static Type FindService(BraraRia.N_MISPRO.Mac mac, string key)
         {
             key = (key ?? "").Trim();
             if (mac == null || key == "") return null;
-            foreach (Mac.AjaxService s in mac.AjaxServices)
+            foreach (BraraRia.N_MISPRO.Mac.AjaxService s in mac.AjaxServices)
             {
                 if (s.Type == null) continue;
                 if (s.UMID.ToString() == key || string.Equals(s.Name, key, StringComparison.OrdinalIgnoreCase)
