@@ -10,9 +10,6 @@ using BraraRia.N_MISPRO.Utility;
 using BraraRia.N_WORKFLOW.Lib;
 using BraraRia.N_PUBLIC;
 using BraraRia.N_PUBLIC.Utility;
-using BraraRia.CableSalesQuote.XLXSBJD;
-using BraraRia.CableSalesQuote.XLXSBJYLZD;
-using BraraRia.CableSalesQuote.XLXSBJKZXX;
 
 
 namespace BraraRia.CableSalesQuote

@@ -3,7 +3,6 @@ using System.Web.Script.Serialization;
 using BraraRia.N_MISPRO;
 using BraraRia.N_MISPRO.Data;
 using BraraRia.N_MODEL.Page;
-using N_Common28;
 
 namespace BraraRia.CableSalesQuote
 {

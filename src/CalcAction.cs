@@ -1,6 +1,3 @@
-using BraraRia.N_Common;
-using BraraRia.N_Export;
-using BraraRia.N_DBHelper;
 using BraraRia.N_MODEL.Page;
 using BraraRia.N_MODEL.Public;
 using Newtonsoft.Json;

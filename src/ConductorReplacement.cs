@@ -1,7 +1,6 @@
 using System;
 #region N_TIS Using Block
 
-using BraraRia.N_Export;
 using BraraRia.N_MODEL.Page;
 
 

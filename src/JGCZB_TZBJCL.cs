@@ -1,12 +1,9 @@
 using System;
 using System.ComponentModel;
-using BraraRia.N_Public;
 using BraraRia.N_MISPRO;
 using BraraRia.N_MISPRO.Data;
 using BraraRia.N_MODEL.Page;
 using BraraRia.N_MISPRO.Web;
-using BraraRia.N_Public28;
-using N_Common28;
 
 
 namespace BraraRia.CableSalesQuote

@@ -8,7 +8,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using BraraRia.CableSalesQuote;
 using BraraRia.N_CONTROL;
-using BraraRia.N_BP;
 using BraraRia.N_MODEL;
 using BraraRia.N_MODEL.Page;
 using BraraRia.N_MODEL.BaseData;

@@ -6,11 +6,9 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using BraraRia.N_COMPRESS;
-using encryptstings.filesencry;
 using BraraRia.N_CONTROL;
 using System.Web;
 using BraraRia.N_PUBLIC2;
-using paging.paging;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 namespace BraraRia.CableSalesQuote

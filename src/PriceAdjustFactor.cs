@@ -1,10 +1,8 @@
 using System;
 using System.Data.OleDb;
 using System.Web.UI;
-using BraraRia.N_ERPPROD.N_ERPPUBLIC;
 using BraraRia.N_WORKFLOW;
 using BraraRia.N_MODEL.Page;
-using BraraRia.N_ERPPUBLIC;
 
 namespace BraraRia.CableSalesQuote
 {

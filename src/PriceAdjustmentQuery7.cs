@@ -3,7 +3,6 @@ using BraraRia.N_PUBLIC;
 using BraraRia.N_PUBLIC2.Page;
 using BraraRia.N_MODEL;
 using BraraRia.N_MODEL.Page;
-using BraraRia.N_COMPRESS3.Common.Zip;
 using BraraRia.N_PUBLIC2;
 namespace BraraRia.CableSalesQuote
 {

@@ -1,10 +1,7 @@
 using System;
-using BraraRia.N_UTILITY;
 using BraraRia.N_MODEL.Page;
 using System.Data.SqlClient;
 using BraraRia.N_MODEL;
-using BraraRia.N_POSTGRESQL;
-using BraraRia.N_CONNECT;
 namespace BraraRia.CableSalesQuote
 {
     /// <summary>

@@ -9,7 +9,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Xml.Linq;
 using DevExpress.XtraSpreadsheet.Export.Rtf;
-using N_WORKFLOW.Utility;
 using BraraRia.N_MISPROAS;
 using System.Collections.Generic;
 using BraraRia.N_PUBLIC;
@@ -21,7 +20,6 @@ using BraraRia.N_MISPRO.Data;
 using BraraRia.N_MODEL.Task;
 using BraraRia.N_COMPRESS;
 using BraraRia.N_WORKFLOW;
-using WF_N.StaticClass;
 using BraraRia.N_PUBLIC2;
 
 namespace BraraRia.CableSalesQuote

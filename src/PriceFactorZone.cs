@@ -3,8 +3,6 @@ namespace BraraRia.CableSalesQuote
     using BraraRia.N_MODEL.Page;
     using System;
     using System.ComponentModel;
-    using PublicClass;
-    using PublicClass2;
 
     /// <summary>
     /// 调价因子因子值对象

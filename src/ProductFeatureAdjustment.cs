@@ -1,7 +1,3 @@
-using BraraRia.N_Common;
-using BraraRia.N_DBHelper;
-using BraraRia.N_EXE_DLL;
-using BraraRia.N_INF;
 using BraraRia.N_MODEL.Common;
 using BraraRia.N_MODEL.Engin;
 using BraraRia.N_MODEL.Page;
@@ -10,7 +6,6 @@ using BraraRia.N_MODEL.WorkFlow;
 using System;
 using System.Data.SqlClient;
 using System.Web.UI.WebControls;
-using BraraRia.N_Export;
 
 namespace BraraRia.CableSalesQuote
 {

@@ -4,7 +4,6 @@ using System.Web.UI.WebControls;
 using BraraRia.N_MODEL.Page;
 using BraraRia.N_MISPRO;
 using BraraRia.N_MISPRO.FormControl;
-using CommonPage;
 using BraraRia.N_MISPRO.Utility;
 using BraraRia.N_MISPRO.Data;
 using BraraRia.N_CONTROL;

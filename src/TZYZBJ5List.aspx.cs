@@ -21,7 +21,6 @@ using PdfSharp.Pdf.IO;
 using PdfSharp.Pdf.Advanced;
 using PdfSharp.Drawing;
 using PdfSharp.Drawing.Layout;
-using N_PUBLIC2.JSON;
 using BraraRia.N_CONTROL;
 using BraraRia.N_CONTROL.Extenders;
 

@@ -19,7 +19,6 @@ using BraraRia.N_MISPROAS.W08;
 using BraraRia.N_MISPROAS.W12;
 using BraraRia.N_WORKFLOW.W01.P0103;
 using BraraRia.N_PUBLIC;
-using BraraRia.N_PUBLIC1;
 using BraraRia.N_PUBLIC2;
 
 namespace BraraRia.CableSalesQuote

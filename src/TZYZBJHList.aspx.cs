@@ -1,6 +1,5 @@
 #region 引入名字空间;
 using BraraRia.N_MISPRO ;
-using BraraRia.N_MIS;
 using BraraRia.N_CONTROL;
 using BraraRia.N_MISPRO.Data;
 using BraraRia.N_MISPRO.TableCache;

@@ -8,7 +8,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using BraraRia.N_MISPRO.Utility;
 using BraraRia.N_MODEL.Dialog;
-using BraraRia.N_WORKFLOW_INTF;
 using BraraRia.N_MISPROAS;
 using BraraRia.N_MISPRO;
 using BraraRia.N_MISPRO.Data;

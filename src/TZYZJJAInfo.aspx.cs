@@ -21,7 +21,6 @@ using BraraRia.N_MODEL;
 using BraraRia.N_MODEL.EXT;
 using BraraRia.N_MODEL.Page;
 using BraraRia.N_CONTROL;
-using BraraRia.Patterns.Command;
 
 namespace BraraRia.CableSalesQuote
 {

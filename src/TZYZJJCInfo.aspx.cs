@@ -23,7 +23,6 @@ using BraraRia.N_COMPRESS;
 using System.Web.Script.Serialization;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
-using N_MISPROAS.U_INTEGRATION.FileHelper;
 
 namespace BraraRia.CableSalesQuote
 {

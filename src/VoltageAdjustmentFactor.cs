@@ -1,18 +1,13 @@
 using System;
-using BraraRia.N_Common;
-using BraraRia.N_EXE_DLL;
 using BraraRia.N_MODEL.Common;
 using BraraRia.N_MODEL.Page;
 using System.Data.SqlClient;
 using BraraRia.N_MODEL.Public;
-using BraraRia.N_DBHelper;
-using BraraRia.N_INF;
 using BraraRia.N_MODEL.WorkFlow;
 using BraraRia.N_MODEL.Engin;
 using System.Web.UI.WebControls;
 #region N_TIS Using Block
 
-using BraraRia.N_Export;
 
 #endregion
 

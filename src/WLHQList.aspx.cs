@@ -16,7 +16,6 @@ using System.Text;
 using BraraRia.N_MISPRO.Utility;
 using BraraRia.N_MISPRO.Data;
 using BraraRia.N_WORKFLOW;
-using BraraRia.N_XLXSBJD;
 using System.Data.OleDb;
 using System.Data.Odbc;
 using System.Drawing;

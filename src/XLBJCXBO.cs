@@ -19,8 +19,6 @@ using BraraRia.N_WORKFLOW;
 using BraraRia.N_WORKFLOW.BackData.dsWOB03;
 using BraraRia.N_WORKFLOW.BackData.dsWOB03TableAdapters;
 using BraraRia.N_MODEL.ModelBase;
-using BraraRia.CableSalesQuote.BackData.dsXLGGJHB;
-using BraraRia.CableSalesQuote.BackData.dsXLGGJHBTableAdapters;
 namespace BraraRia.CableSalesQuote
 {
     //销料报价GG报价

@@ -9,9 +9,7 @@ using BraraRia.N_MISPRO.Data;
 using BraraRia.N_MISPRO.Utility;
 using BraraRia.N_PUBLIC;
 using BraraRia.N_PUBLIC2;
-using BraraRia.N_GLPZ;
 using BraraRia.CableSalesQuote;
-using BraraRia.N_CLCB;
 
 namespace BraraRia.CableSalesQuote
 {

@@ -11,7 +11,6 @@ using BraraRia.N_PUBLIC.Utils;
 using BraraRia.N_MODEL;
 using BraraRia.N_MODEL.Page;
 using BraraRia.N_MISPRO.Data;
-using BraraRia.N_COMMON.Service;
 
 namespace BraraRia.CableSalesQuote
 {

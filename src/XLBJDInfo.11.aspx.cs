@@ -22,7 +22,6 @@ using System.Data.OleDb;
 using Microsoft.VisualBasic; 
 using iTextSharp.text;
 using iTextSharp.text.pdf;
-using BraraRia.N_QWICKLY;
 using BraraRia.N_MODEL;
 using Newtonsoft.Json; 
 using BraraRia.N_PUBLIC.DataProtect;

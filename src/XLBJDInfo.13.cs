@@ -15,8 +15,6 @@ using BraraRia.N_PUBLIC;
 using BraraRia.N_PUBLIC.Serialize;
 using BraraRia.N_WORKFLOW;
 using System.Data.SqlClient;
-using N_PUBLIC;
-using N_PUBLIC.N_SOFTFUNC;
 using Newtonsoft.Json;
 namespace BraraRia.CableSalesQuote
 {

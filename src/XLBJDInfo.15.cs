@@ -18,7 +18,6 @@ using BraraRia.N_MISPROAS;
 using BraraRia.N_MISPRO;
 using BraraRia.N_CONTROL;
 using BraraRia.N_PUBLIC.N_EXCELLIB;
-using BraraRia.PDFLib;
 
 namespace BraraRia.CableSalesQuote
 {

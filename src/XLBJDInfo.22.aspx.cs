@@ -21,7 +21,6 @@ using BraraRia.N_PUBLIC.ExternalDLL.JSON;
 using Newtonsoft.Json;
 
 using BraraRia.N_PUBLIC2.Public2;
-using BraraRia.N_PUBLIC8.Public8;
 
 namespace BraraRia.CableSalesQuote
 {

@@ -14,9 +14,7 @@ using BraraRia.N_PUBLIC.Database.Depository;
 using BraraRia.N_PUBLIC.Data;
 using BraraRia.N_PUBLIC.Message;
 using BraraRia.N_PUBLIC.Utility;
-using BraraRia.N_WEBSERVICE;
 using BraraRia.N_MISPRO.Query;
-using SYSQUERY;
 using BraraRia.N_MISPRO.Utility;
 using System.Data;
 

@@ -7,7 +7,6 @@ using System.Data.SqlClient;
 using System.Collections.Generic;
 using BraraRia.N_MISPRO.Utility;
 using BraraRia.N_MISPRO.Workflows;
-using BraraRia.N_CONTROLS;
 namespace BraraRia.CableSalesQuote
 {
     public partial class XLBJDUtils

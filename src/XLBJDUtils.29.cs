@@ -6,19 +6,13 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 
-using BraraRia.InfoSystem;
-using BraraRia.Database;
 using BraraRia.N_PUBLIC;
 using BraraRia.N_PUBLIC2;
 using BraraRia.N_MISPRO;
 
-using N_MISPRO.N_MODEL.MISPRO;
 using BraraRia.N_MISPRO.Data;
-using BraraRia.Common;
 using BraraRia.N_MISPRO.Utility;
-using N_MODEL;
 using BraraRia.N_MISPRO.Class;
-using N_MODEL.MISPRO;
 using BraraRia.N_MISPRO.Workflow;
 using System.Security.Cryptography;
 

@@ -6,20 +6,15 @@ using BraraRia.N_MISPRO.Data;
 using BraraRia.N_MISPRO.ShareFiles.ERPtype;
 using BraraRia.N_MISPRO.Common;
 using BraraRia.N_CONTROL;
-using BraraRia.N_XLDJJ;
 using BraraRia.N_PUBLIC;
 using BraraRia.N_PUBLIC2;
-using BraraRia.N_XLYSSZ;
 using BraraRia.N_MISPRO.DataAccess;
-using BraraRia.N_XLACCOUNTUTIL;
 using System.Data.SqlClient;
 using System.Drawing.Imaging;
 using System.Web;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using BraraRia.N_WORKFLOW;
-using BraraRia.N_XLYSBGDMB;
-using BraraRia.N_PRINTTEMPLATE;
 
 namespace BraraRia.CableSalesQuote
 {

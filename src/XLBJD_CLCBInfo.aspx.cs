@@ -15,8 +15,6 @@ using BraraRia.N_MISPRO;
 using BraraRia.N_MISPRO.Utility;
 using BraraRia.N_MODEL.Page;
 using BraraRia.N_MISPRO.Data;
-using BraraRia.N_HEAD;
-using BraraRia.N_RESULTDATA;
 using BraraRia.N_MODEL;
 using BraraRia.N_CONTROL;
 using BraraRia.N_MISPRO.Controls;

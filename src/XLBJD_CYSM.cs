@@ -13,8 +13,6 @@ using BraraRia.N_MISPROAS.Common;
 using BraraRia.N_MODEL;
 using BraraRia.N_MODEL.Page;
 using BraraRia.N_PUBLIC;
-using BraraRia.N_PUBLIC_BASEDATA;
-using BraraRia.N_PUBLIC_USER;
 using BraraRia.CableSalesQuote;
 using BraraRia.N_WORKFLOW.Client;
 using BraraRia.N_WORKFLOW.Common;

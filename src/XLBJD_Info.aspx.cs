@@ -11,10 +11,7 @@ using BraraRia.N_MISPRO.Data;
 using BraraRia.N_MISPRO.MISPROAS;
 using BraraRia.N_MISPRO.Function;
 using BraraRia.N_MISPRO.Utility;
-using BraraRia.N_XLJC;
 using BraraRia.N_MISPRO.TableCache;
-using BraraRia.N_PROPLANPUB;
-using BraraRia.N_SYSDIC.Tableinfo;
 using System.Linq;
 
 

@@ -19,7 +19,6 @@ using BraraRia.N_MISPROAS.bsDictory;
 using BraraRia.N_MISPROAS.Model.Organize;
 using BraraRia.N_MISPROAS.Utils;
 using BraraRia.N_MISPROAS.Model.Data;
-using BraraRia.N_COMMON.Service;
 using BraraRia.N_WORKFLOW.Utils.Utils;
 namespace BraraRia.CableSalesQuote
 {

@@ -12,7 +12,6 @@ using BraraRia.N_MISPRO;
 using BraraRia.N_MISPRO.Data;
 using BraraRia.N_MODEL;
 using BraraRia.N_MODEL.Page;
-using BraraRia.N_HELP;
 using BraraRia.N_CONTROL;
 using BraraRia.CableSalesQuote;
 

@@ -18,8 +18,6 @@ using BraraRia.N_WORKFLOW.AreaPub.Data;
 using BraraRia.N_WORKFLOW.AreaPub.Dialog;
 using BraraRia.N_WORKFLOW.AreaPub.Service;
 using BraraRia.N_MISPROAS.Services;
-using BraraRia.N_XLGGCL;
-using BraraRia.N_XLXHCL;
 using BraraRia.N_MISPRO;
 
 namespace BraraRia.CableSalesQuote

@@ -12,24 +12,19 @@ using System.Text;
 
 using BraraRia.N_CONTROL;
 using BraraRia.N_PUBLIC;
-using BraraRia.N_DATABASE.N_PUBVIEW;
 using BraraRia.N_MODEL.Page;
 using BraraRia.N_MISPRO;
 using BraraRia.N_MISPRO.N_ORGMANAGE;
 using BraraRia.N_MISPRO.Data;
 using BraraRia.N_MISPRO.Utility;
-using BraraRia.N_SYS.Utility;
-using BraraRia.N_SYS;
 using BraraRia.N_PUBLIC.Data;
 using BraraRia.N_PUBLIC.N_BCBillConfig;
 using System.Data.SqlClient;
-using Entities.JXC_Gdzctb;
 using BraraRia.N_COMPRESS;
 
 using Number = System.Double;
 using DataTable = System.Data.DataTable;
 
-using Entities.JXC_BJBZ;
 
 
 
