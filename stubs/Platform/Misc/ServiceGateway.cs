@@ -32,7 +32,16 @@ namespace BraraRia.N_MISPROAS
             string method = req.QueryString["method"] ?? req.Form["method"] ?? "";
             string args = body.TrimStart().StartsWith("{") || body.TrimStart().StartsWith("[") ? body : FieldsAsJson(req);
 
-            GatewayAnswer answer = Call(BraraRia.N_MISPRO.Mac.Current, service, method, args, CMISproSessionManager.GetCurrentSession() != null);
+            GatewayAnswer answer;
+            try
+            {
+                answer = Call(BraraRia.N_MISPRO.Mac.Current, service, method, args, CMISproSessionManager.GetCurrentSession() != null);
+            }
+            catch (Exception e)
+            {
+                // Bad JSON, or the program's module set could not be loaded.
+                answer = Error(e is JsonException ? 400 : 500, e.Message);
+            }
             context.Response.StatusCode = answer.Status;
             context.Response.ContentType = "application/json";
             context.Response.ContentEncoding = System.Text.Encoding.UTF8;
