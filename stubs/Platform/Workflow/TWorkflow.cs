@@ -335,6 +335,10 @@ namespace BraraRia.N_WORKFLOW
         /// cannot go.</summary>
         public bool Submit(string sNextWPID, string sNextAwaiter, string sOpinion, TWFAction action = TWFAction.Submit)
         {
+            // A bill that has its workflow (WFInfo found no instance) but no instance yet starts
+            // one at the first step, for the submitting user, on its first submit.
+            if (WPID == "" && WFID != "" && Enabled && !string.IsNullOrEmpty(CurUserID))
+                WFNewInst(WFID, CurUserID);
             return Run(action, () =>
             {
                 string next = string.IsNullOrEmpty(sNextWPID) ? NextOf(WPID) : sNextWPID.Trim();
