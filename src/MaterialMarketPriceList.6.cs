@@ -16,7 +16,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 获取成品价格
         /// </summary>
-        public static void ApplyCostPrice(TDatabase dberp, string sMXBH, string sJGBID, bool bInsertXLXSJGBYZZ0,
+        public static void DoCPJJ(TDatabase dberp, string sMXBH, string sJGBID, bool bInsertXLXSJGBYZZ0,
                                   string sJGCZBID, string sJGCZBBBID, int iXSWS, string sJSBLFS,
                                   string sWHRID, string sWHR, double maxXH, string sBJU003)
         {

@@ -10,7 +10,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 更新物料的各个列去价格(可能报价单重算),xh:序号
         /// </summary>
-        public static void RecalculateUnitCosts(TDatabase dberp, SqlBuilder SQL, String sJGBID,int iXSWS, String sJSBLFS,
+        public static void UpdateJGBTJYS_3(TDatabase dberp, SqlBuilder SQL, String sJGBID,int iXSWS, String sJSBLFS,
             String sWHRID, String sWHR, String sJGBID1,String sBJDID,int iMinXH)
         {
             // A blank sBJDID recalculates the whole price list sJGBID against the old list

@@ -12,7 +12,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 计算报价单产品缓存成本
         /// </summary>
-        public static void CalculateQuoteCost(TDatabase dberp, SqlBuilder SQL, string sBJDID, int startBJDXH, Boolean bHSBZ, 
+        public static void CalcBJDHQCLCB(TDatabase dberp, SqlBuilder SQL, string sBJDID, int startBJDXH, Boolean bHSBZ, 
             string sJGBID, string sJGBIDS,
             string sJSBLFS, string sBJU002, string sBJU003, string sBJU018,
             string sWHRID, string sWHR, 

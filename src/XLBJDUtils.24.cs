@@ -183,7 +183,7 @@ namespace BraraRia.CableSalesQuote
         /// </summary>
         /// <param name="sBJDJLDW"></param>
         /// <returns></returns>
-        public static double GetWeightUnitFactor(string sBJDJLDW)
+        public static double GetCLZL_BJDJLDW(string sBJDJLDW)
         {
             string sJLDWList_Weight_KG = "KG、千克、公斤";
             string sJLDWList_Weight_T = "T、吨";
@@ -210,7 +210,7 @@ namespace BraraRia.CableSalesQuote
         /// <param name="sBJRQ">报价日期</param>
         /// <param name="sXSQYID">销售区域ID</param>
         /// <returns></returns>
-        public static Dictionary<string, string> GetPriceIdsBySalesArea(string flag, string sBJFLID, string sBJRQ, string sXSQYID)
+        public static Dictionary<string, string> GetJGBIDByXSQYID(string flag, string sBJFLID, string sBJRQ, string sXSQYID)
         {
             // Returns price list id to display text. JGE categories give "id|name". The mobile
             // flag gives the name alone. Other JGB queries give "id|start至end" plus "|name" when a
@@ -457,7 +457,7 @@ namespace BraraRia.CableSalesQuote
         /// <param name="sXLBZID"></param>
         /// <param name="sDYDJID"></param>
         /// <param name="dicTmpBJCP"></param>
-        public static void LoadPriceDetail(TDatabase dberp, SqlBuilder SQL, string sJGBID, string sXLXHID, string sXLGGID, string sXLBZID, string sDYDJID, ref Dictionary<string, string> dicTmpBJCP)
+        public static void GetXLXSJGBMX_YS3(TDatabase dberp, SqlBuilder SQL, string sJGBID, string sXLXHID, string sXLGGID, string sXLBZID, string sDYDJID, ref Dictionary<string, string> dicTmpBJCP)
         {
 
             // The caller's dictionary and SQL builder are reused. Clearing both first means no

@@ -53,7 +53,7 @@ namespace BraraRia.CableSalesQuote
         /// <param name="sTZQCPBJGS"></param>
         /// <param name="sorTZZDXJ"></param>
         /// <returns></returns>
-        public static double EvaluateAdjustedCost(string sJGBBJ,
+        public static double GetTZQCPBJ(string sJGBBJ,
                                         string sorYZZ01, string sorYZZ02, string sorYZZ03, string sorYZZ04, string sorYZZ05, string sorYZZ06, string sorYZZ07, string sorYZZ08, string sorYZZ09, string sorYZZ10,
                                         string sorYZZ11, string sorYZZ12, string sorYZZ13, string sorYZZ14, string sorYZZ15, string sorYZZ16, string sorYZZ17, string sorYZZ18, string sorYZZ19, string sorYZZ20,
                                         Dictionary<string, string> dicChangedField, string sTZQCPBJGS, string sorTZZDXJ)
@@ -181,7 +181,7 @@ namespace BraraRia.CableSalesQuote
         /// <param name="sZDXJBJDID"></param>
         /// <param name="sUpdJJYZList">浮动价YZZ0值List 1|2|3|4|...|10</param>
         /// <returns></returns>
-        public static string GetMinimumPrice(string sCLCB, string sBJDHQCLCB, string sJGBJJ, string sJGBBJ, string sCPBJ,
+        public static string GetZDXJ(string sCLCB, string sBJDHQCLCB, string sJGBJJ, string sJGBBJ, string sCPBJ,
                                      string sYZZ01, string sYZZ02, string sYZZ03, string sYZZ04, string sYZZ05, string sYZZ06, string sYZZ07, string sYZZ08, string sYZZ09, string sYZZ10,
                                      string sYZZ11, string sYZZ12, string sYZZ13, string sYZZ14, string sYZZ15, string sYZZ16, string sYZZ17, string sYZZ18, string sYZZ19, string sYZZ20,
                                      Dictionary<string, string> dicChanedField, string sZDXJ, string sBJFLID, int tmpXSWS, string sZDXJBJDID, string sUpdJJYZList)
@@ -302,7 +302,7 @@ namespace BraraRia.CableSalesQuote
         /// <param name="stBJDHQCLCB"></param>
         /// <param name="sJGBBJ"></param>
         /// <returns></returns>
-        public static string GetMinimumPriceMarkup(string sZDXJJCLLX, string sZDXJ, string sBJSL, string sBJJE, string stBJDHQCLCB, string sJGBBJ)
+        public static string GetZDXJJCL(string sZDXJJCLLX, string sZDXJ, string sBJSL, string sBJJE, string stBJDHQCLCB, string sJGBBJ)
         {
             CMISproSession session = CMISproSessionManager.GetCurrentSession();
             // Precision is option BJU054 plus two because the rounded ratio is then scaled by 100.

@@ -127,7 +127,7 @@ namespace BraraRia.CableSalesQuote
             return dicYZZ;
         }
 
-        public static Dictionary<string, double> GetStandardItemValue(string sBZPFYZID, string sXLXHID, string sXLGGID, string sXLBZID, string sDYDJID, string sBJDJLDW, string sBJU003, string sBJDID)
+        public static Dictionary<string, double> GetBJDBZPFYZZ(string sBZPFYZID, string sXLXHID, string sXLGGID, string sXLBZID, string sDYDJID, string sBJDJLDW, string sBJU003, string sBJDID)
         {
             // The incoming sBJU003 is always replaced by "M" before the conversion ratio is
             // computed.
@@ -184,7 +184,7 @@ namespace BraraRia.CableSalesQuote
             return dicRetv;
         }
 
-        public static Dictionary<string, double> GetComponentPriceValue(string sBZPFYZID, string sXLXHID, string sXLGGID, string sXLBZID, string sDYDJID, string sBJDJLDW, string sBJU003, string sBJDID, double fBJSL)
+        public static Dictionary<string, double> GetBJDCPWJPFYZZ(string sBZPFYZID, string sXLXHID, string sXLGGID, string sXLBZID, string sDYDJID, string sBJDJLDW, string sBJU003, string sBJDID, double fBJSL)
         {
             // The incoming sBJU003 is always replaced by "M". Both the unit lookup and the later
             // conversion ratio are based on that value.
