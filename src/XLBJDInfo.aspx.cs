@@ -49,12 +49,12 @@ namespace BraraRia.CableSalesQuote
                 DecimalPlaces = 8;
 
             //初始化变量
-            tmpBJDYBJTXS = "";
-            tmpXJDYBJTXS = "";
-            tmpBJQSTXS = "";
-            tmpZDXJJCLTXS = "";
+            HigherQuoteColorText = "";
+            LowerQuoteColorText = "";
+            ZeroQuoteColorText = "";
+            MinPriceColorText = "";
             tmpBZTXYS = "";
-            iZDXJJCLXX = 0;
+            MinPriceLimit = 0;
             #region 选项卡
             if (!IsPostBack)
             {

@@ -139,18 +139,18 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// Sheet页名称
         /// </summary>
-        public string tmpXJDYBJTXS = "";
-        public string tmpBJDYBJTXS = "";
+        public string LowerQuoteColorText = "";
+        public string HigherQuoteColorText = "";
 
         /// <summary>
         /// Sheet页表头数
         /// </summary>
-        public string tmpBJQSTXS = "";
+        public string ZeroQuoteColorText = "";
 
         /// <summary>
         /// 铜线价+加工费
         /// </summary>
-        public string tmpZDXJJCLTXS = "";
+        public string MinPriceColorText = "";
 
         /// <summary>
         /// 备注显示
@@ -160,7 +160,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 整单线价价差
         /// </summary>
-        public double iZDXJJCLXX = 0;
+        public double MinPriceLimit = 0;
         #endregion
 
         #region 显示位数
@@ -172,7 +172,7 @@ namespace BraraRia.CableSalesQuote
         #endregion
 
         #region 打开报价单界面的修改报价SheetView表格的总显示行数
-        public int iBJXSWS = 5;
+        public int QuoteDecimalPlaces = 5;
         #endregion
 
         #region 打开报价单界面是否允许显示附加信息
