@@ -23,18 +23,18 @@ namespace BraraRia.CableSalesQuote
             // as ",1,8,B,". Otherwise the first and last codes never match.
             if (sTJYSList.Contains(",1,"))
             {
-                VoucherTypeBox.Visible = true;
+                cbxPJLX.Visible = true;
                 lblPJLX.Visible = true;
                 lblPJLXMH.Visible = true;
                 lblFKSM.Visible = false;
                 lblFKSMMH.Visible = false;
                 txtFKSM.Visible = false;
                 // Doubling single quotes keeps the category value inside its SQL string literal.
-                N_MISPRO.Utility.TComboBox.SetComboBox("DBERP", VoucherTypeBox, " select XLXSBJDYZZ1_PJLX,SFPJ_PJMC from XLXSBJDYZZ1 left join SFPJ on SFPJ_PJLX=XLXSBJDYZZ1_PJLX where 1=1 " + " and exists ( select 1 from XLXSTZYZ where XLXSBJDYZZ1_JGBID = XLXSTZYZ_JGBID and XLXSTZYZ_YZID = XLXSBJDYZZ1_YZID and XLXSTZYZ_MXBH ='BJD' " + " and exists ( select 1 from XLXSBJFLYZ where XLXSBJFLYZ_BJFLID = '" + CategoryCombo.SelectedValue.Trim().Replace("'", "''") + "' and XLXSBJFLYZ_YZID = XLXSTZYZ_YZID )) " + " order by XLXSBJDYZZ1_PJLX", true);
+                N_MISPRO.Utility.TComboBox.SetComboBox("DBERP", cbxPJLX, " select XLXSBJDYZZ1_PJLX,SFPJ_PJMC from XLXSBJDYZZ1 left join SFPJ on SFPJ_PJLX=XLXSBJDYZZ1_PJLX where 1=1 " + " and exists ( select 1 from XLXSTZYZ where XLXSBJDYZZ1_JGBID = XLXSTZYZ_JGBID and XLXSTZYZ_YZID = XLXSBJDYZZ1_YZID and XLXSTZYZ_MXBH ='BJD' " + " and exists ( select 1 from XLXSBJFLYZ where XLXSBJFLYZ_BJFLID = '" + CategoryCombo.SelectedValue.Trim().Replace("'", "''") + "' and XLXSBJFLYZ_YZID = XLXSTZYZ_YZID )) " + " order by XLXSBJDYZZ1_PJLX", true);
             }
             else
             {
-                VoucherTypeBox.Visible = false;
+                cbxPJLX.Visible = false;
                 lblPJLX.Visible = false;
                 lblPJLXMH.Visible = false;
                 lblFKSM.Visible = true;
@@ -47,18 +47,18 @@ namespace BraraRia.CableSalesQuote
                 lblFKQXNR.Visible = false;
                 linkFKQXNR.Visible = true;
                 linkFKQXNRMH.Visible = true;
-                PaymentTermsBox.Visible = true;
+                cbxFKQXNR.Visible = true;
                 txtFKQXNR.Visible = false;
                 if (CheckFKQXTJB()) { lblFKQXTJB.Visible = true; }
                 else { lblFKQXTJB.Visible = false; }
-                N_MISPRO.Utility.TComboBox.SetComboBox("DBERP", PaymentTermsBox, " select XLXSBJDYZZ8_FKQXNR as ID,XLXSBJDYZZ8_FKQXNR as NAME from XLXSBJDYZZ8 where XLXSBJDYZZ8_FKQXNR<>' ' " + " and exists ( select 1 from XLXSTZYZ where XLXSBJDYZZ8_JGBID = XLXSTZYZ_JGBID and XLXSTZYZ_YZID = XLXSBJDYZZ8_YZID and XLXSTZYZ_MXBH ='BJD' " + " and exists ( select 1 from XLXSBJFLYZ where XLXSBJFLYZ_BJFLID = '" + CategoryCombo.SelectedValue.Trim().Replace("'", "''") + "' and XLXSBJFLYZ_YZID = XLXSTZYZ_YZID )) " + " order by ID", true);
+                N_MISPRO.Utility.TComboBox.SetComboBox("DBERP", cbxFKQXNR, " select XLXSBJDYZZ8_FKQXNR as ID,XLXSBJDYZZ8_FKQXNR as NAME from XLXSBJDYZZ8 where XLXSBJDYZZ8_FKQXNR<>' ' " + " and exists ( select 1 from XLXSTZYZ where XLXSBJDYZZ8_JGBID = XLXSTZYZ_JGBID and XLXSTZYZ_YZID = XLXSBJDYZZ8_YZID and XLXSTZYZ_MXBH ='BJD' " + " and exists ( select 1 from XLXSBJFLYZ where XLXSBJFLYZ_BJFLID = '" + CategoryCombo.SelectedValue.Trim().Replace("'", "''") + "' and XLXSBJFLYZ_YZID = XLXSTZYZ_YZID )) " + " order by ID", true);
             }
             else
             {
                 lblFKQXNR.Visible = true;
                 linkFKQXNR.Visible = false;
                 linkFKQXNRMH.Visible = false;
-                PaymentTermsBox.Visible = false;
+                cbxFKQXNR.Visible = false;
                 txtFKQXNR.Visible = true;
                 lblFKQXTJB.Visible = false;
             }
@@ -168,7 +168,7 @@ namespace BraraRia.CableSalesQuote
 
                     // The amount column only appears when the sales-amount rule text contains this
                     // factor ID anywhere in it.
-                    if (SalesAmountRuleBox.Text.Trim().Contains(arrYZ[i].Split(new char[] { '|' })[0].Trim()))
+                    if (txtXSJEYZ.Text.Trim().Contains(arrYZ[i].Split(new char[] { '|' })[0].Trim()))
                     {
                         grdQuotationItems.FindColumnByFieldName("TZYZJE_" + arrYZ[i].Split(new char[] { '|' })[0].Trim()).Visible = true;
                     }
@@ -177,7 +177,7 @@ namespace BraraRia.CableSalesQuote
                 {
                     grdQuotationItems.FindColumnByFieldName("TZYZ_" + arrYZ[i].Split(new char[] { '|' })[0].Trim()).HeaderText = arrYZ[i].Split(new char[] { '|' })[1].Trim().Replace("()", "").Replace("(JD)", "(%)").Replace("(JJ)", "(元)").Replace("(KD)", "(%)").Replace("(DD)", "(%)").Replace("(MD)", "(%)").Replace("(MX)", "").Replace("(DX)", "").Replace("(SX)", "(%)").Replace("(MP)", "(%)");
                     grdQuotationItems.FindColumnByFieldName("TZYZ_" + arrYZ[i].Split(new char[] { '|' })[0].Trim()).Visible = false;
-                    if (SalesAmountRuleBox.Text.Trim().Contains(arrYZ[i].Split(new char[] { '|' })[0].Trim()))
+                    if (txtXSJEYZ.Text.Trim().Contains(arrYZ[i].Split(new char[] { '|' })[0].Trim()))
                     {
                         grdQuotationItems.FindColumnByFieldName("TZYZJE_" + arrYZ[i].Split(new char[] { '|' })[0].Trim()).Visible = false;
                     }

@@ -108,6 +108,7 @@ namespace BraraRia.CableSalesQuote
         protected LinkButton lblLJ;
         protected gtLabel lblLJMH;
         protected gtNumTextBox txtLJ;
+        protected gtNumTextBox txtJY;
         protected HtmlAnchor aRefTLJ;
         protected HtmlTableRow trHQJCJY;
         protected gtLabel lblHQJCJY;
@@ -150,6 +151,9 @@ namespace BraraRia.CableSalesQuote
         protected gtTextBox txtKHLXR;
         protected gtLabel lblLXDH;
         protected gtTextBox txtLXDH;
+        protected gtComboBox CustomerProvinceList;
+        protected gtComboBox CustomerCityList;
+        protected gtComboBox CustomerCountyList;
         protected HtmlTableRow trST;
         protected gtCheckBox chkYZB;
         protected gtLabel lblYZBRQ;

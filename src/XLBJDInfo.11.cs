@@ -52,12 +52,12 @@ namespace BraraRia.CableSalesQuote
             pageParams.AddString("BJFLID", this.CategoryCombo.SelectedValue.Trim());
             pageParams.AddString("JGBID", this.PriceGroupBox.SelectedValue.Trim());
             pageParams.AddString("BJRQ", this.datQuotationDate.Text);
-            pageParams.AddString("JGCIDS", this.PriceCostIdsBox.Text.Trim());
+            pageParams.AddString("JGCIDS", this.txtJGCIDS.Text.Trim());
             pageParams.AddString("BJLY", this.txtBJLY.Text.Trim());
-            pageParams.AddString("JSBLFS", this.SettlementRatioBox.Text.Trim());
-            pageParams.AddString("XSQYID", this.SalesAreaBox.SelectedValue.Trim());
-            pageParams.AddString("PJLX", this.VoucherTypeBox.SelectedValue.Trim());
-            pageParams.AddString("FKQXNR", this.PaymentTermsBox.SelectedValue.Trim());
+            pageParams.AddString("JSBLFS", this.txtJSBLFS.Text.Trim());
+            pageParams.AddString("XSQYID", this.cbxXSQYID.SelectedValue.Trim());
+            pageParams.AddString("PJLX", this.cbxPJLX.SelectedValue.Trim());
+            pageParams.AddString("FKQXNR", this.cbxFKQXNR.SelectedValue.Trim());
             pageParams.AddString("HSBZ", this.TaxInclusiveCheck.Checked ? "Y" : "N");
 
             ComponentCategoryInfo bjflxx = XLBJDUtils.GetBJFLXX(this.CategoryCombo.SelectedValue.Trim());
@@ -65,20 +65,20 @@ namespace BraraRia.CableSalesQuote
             // The rule settings for the category are loaded only when no rule is present yet. The
             // hidden boxes filled here keep the values for later postbacks, and the rule already
             // in the box is reused.
-            if (this.QuotationRuleBox.Text.Trim().Equals(""))
+            if (this.txtBJDYZ.Text.Trim().Equals(""))
             {
                 Dictionary<string, string> BJDYZ = XLBJDUtils.GetBJDYZ(this.CategoryCombo.SelectedValue.Trim());
-                this.QuotationRuleBox.Text = BJDYZ["BJDYZ"];
+                this.txtBJDYZ.Text = BJDYZ["BJDYZ"];
                 this.txtTJYSList.Text = BJDYZ["TJYSList"];
                 this.txtYZWPIDList.Text = BJDYZ["YZWPIDList"];
                 this.txtReadOnlyYZ.Text = BJDYZ["ReadOnlyYZ"];
                 this.txtZDWPIDList.Text = BJDYZ["ZDWPIDList"];
-                this.ApprovalRuleIdTextBox.Text = BJDYZ["PFYZ"];
-                this.SubsidyRuleBox.Text = BJDYZ["BTYZ"];
-                this.SalesAmountRuleBox.Text = BJDYZ["XSJEYZ"];
+                this.txtPFYZID.Text = BJDYZ["PFYZ"];
+                this.txtBTYZ.Text = BJDYZ["BTYZ"];
+                this.txtXSJEYZ.Text = BJDYZ["XSJEYZ"];
             }
 
-            pageParams.AddString("BJDYZ", this.QuotationRuleBox.Text.Trim());
+            pageParams.AddString("BJDYZ", this.txtBJDYZ.Text.Trim());
             
             pageParams.AddString("TJYSList", this.txtTJYSList.Text.Trim());
             pageParams.AddString("YZWPIDList", this.txtYZWPIDList.Text.Trim());
@@ -116,12 +116,12 @@ namespace BraraRia.CableSalesQuote
             string sTemp = this.txtPLSZYZList.Value;
 
             //如果有输入上浮价，则直接来刷新报价上浮
-            if (!this.DiscountRule.Value.Equals("") && !this.DiscountRule.Value.Equals("0"))
+            if (!this.txtBJSF.Value.Equals("") && !this.txtBJSF.Value.Equals("0"))
             {
                 this.btnRefreshBJSF_Click(null, null);
             }
             //如果有输入下调价，则直接来刷新报价下调
-            if (!this.ExpenseRule.Value.Equals("") && !this.ExpenseRule.Value.Equals("0"))
+            if (!this.txtBJXF.Value.Equals("") && !this.txtBJXF.Value.Equals("0"))
             {
                 this.btnRefreshBJXF_Click(null, null);
             }
@@ -253,9 +253,9 @@ namespace BraraRia.CableSalesQuote
             // A formula typed on the page is first stored on the target lines, and the rule is
             // then applied without the category's formula rule id. Without a typed formula, the
             // category's JMBGSYZID is used.
-            if (!this.BatchDiscountFormula.Value.Equals(""))
+            if (!this.txtPLSZJMBGS.Value.Equals(""))
             {
-                XLBJDUtils.UpdateJMBGS(sBJDID,sBJDXHList,this.BatchDiscountFormula.Value);
+                XLBJDUtils.UpdateJMBGS(sBJDID,sBJDXHList,this.txtPLSZJMBGS.Value);
 
                 this.PLTJ_BJDYZ(sBJDXHList, 0, sBJDID, sYZID, dYZSZ, bTLCP, sTGSCLIDList, sTDTGSCLID, dCPDJ, sLDTGSCLID, dTLJ,
                                     bTradeinVehicle, bTradeinCP, bOnlyLDCP, "", CurSession.UserId, CurSession.UserName, base.GetOption("BJU002"), base.GetOption("BJU003"), ref sMessage);
@@ -279,11 +279,11 @@ namespace BraraRia.CableSalesQuote
             string sBJDID = this.txtBJDID.Text.Trim();
             string sBJFLID = this.CategoryCombo.SelectedValue.Trim();
 
-            // QuantityRule is "quantity|XJYK,WGCP,JXBGCP", and all three Y/N flags must be
+            // txtBJSL is "quantity|XJYK,WGCP,JXBGCP", and all three Y/N flags must be
             // present.
-            string sBJSL_JJ = this.QuantityRule.Value.Trim();
+            string sBJSL_JJ = this.txtBJSL.Value.Trim();
             string sBJSL = sBJSL_JJ.Split('|')[0];
-            string sBTJJ = this.QuantityRule.Value.Trim().Split('|')[1];
+            string sBTJJ = this.txtBJSL.Value.Trim().Split('|')[1];
             bool bXJYK = (sBTJJ.Split(',')[0].Equals("Y") ? true : false);
             bool bWGCP = (sBTJJ.Split(',')[1].Equals("Y") ? true : false);
             bool bJXBGCP = (sBTJJ.Split(',')[2].Equals("Y") ? true : false);
@@ -334,11 +334,11 @@ namespace BraraRia.CableSalesQuote
             string sBJDID = this.txtBJDID.Text.Trim();
             string sBJFLID = this.CategoryCombo.SelectedValue.Trim();
 
-            // BasePriceAdjustRule is "amount|XJYK,WGCP,JXBGCP", and all three Y/N flags must be
+            // txtJGBBJTZ is "amount|XJYK,WGCP,JXBGCP", and all three Y/N flags must be
             // present.
-            string sBJSL_JJ = this.BasePriceAdjustRule.Value.Trim();
+            string sBJSL_JJ = this.txtJGBBJTZ.Value.Trim();
             string sBJSL = sBJSL_JJ.Split('|')[0];
-            string sBTJJ = this.BasePriceAdjustRule.Value.Trim().Split('|')[1];
+            string sBTJJ = this.txtJGBBJTZ.Value.Trim().Split('|')[1];
             bool bXJYK = (sBTJJ.Split(',')[0].Equals("Y") ? true : false);
             bool bWGCP = (sBTJJ.Split(',')[1].Equals("Y") ? true : false);
             bool bJXBGCP = (sBTJJ.Split(',')[2].Equals("Y") ? true : false);
@@ -433,7 +433,7 @@ namespace BraraRia.CableSalesQuote
             string sBJDID = this.txtBJDID.Text.Trim();
             string sBJFLID = this.CategoryCombo.SelectedValue.Trim();
 
-            string sBJSL_JJ = this.BasePriceAdjustRule.Value.Trim();
+            string sBJSL_JJ = this.txtJGBBJTZ.Value.Trim();
             string sBTJJ = sBJSL_JJ.Split('|')[1];
             bool bXJYK = (sBTJJ.Split(',')[0].Equals("Y") ? true : false);
             bool bWGCP = (sBTJJ.Split(',')[1].Equals("Y") ? true : false);
@@ -468,7 +468,7 @@ namespace BraraRia.CableSalesQuote
 
             SQL.Clear();
             // Unlike the adjustment, this sets the base price to zero. Only the flag part of
-            // BasePriceAdjustRule is read, and the amount part is ignored.
+            // txtJGBBJTZ is read, and the amount part is ignored.
             SQL.Add(" UPDATE XLXSBJDMX SET XLXSBJDMX_JGBBJ=0.0,XLXSBJDMX_JGBBJGXSJ=:pJGBBJGXSJ,XLXSBJDMX_JGBBJTZ='Y' ");
             SQL.Add("  where XLXSBJDMX_BJDID=:pBJDID");
             SQL.Add("    and XLXSBJDMX_XH>=:pstartBJDXH");

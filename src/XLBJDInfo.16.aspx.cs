@@ -49,7 +49,7 @@ namespace BraraRia.CableSalesQuote
             oTSQL.Add(" where XLXSTZYZ_MXBH='BJD' and XLXSTZYZ_TJYS='B'");
             oTSQL.Add("   and exists(select 1 from XLXSBJFLYZ where XLXSBJFLYZ_BJFLID=:pBJFLID and XLXSBJFLYZ_YZID=XLXSTZYZ_YZID)");
             oTSQL.Add(" order by XLXSTZYZ_XSXH,XLXSTZYZ_YZID");
-            oTSQL.ParamByName("pSYDWID").Value = UseUnitList.SelectedValue.Trim();
+            oTSQL.ParamByName("pSYDWID").Value = cbxSYDWID.SelectedValue.Trim();
             oTSQL.ParamByName("pBJFLID").Value = CategoryCombo.SelectedValue.Trim();
             DataSet oDataSet = oDatabase.OpenDataSet(oTSQL);
             // With no applicable factors, nothing is recalculated and no message is shown.
@@ -186,7 +186,7 @@ namespace BraraRia.CableSalesQuote
                         // stand now.
                         Dictionary<string, double> oDictionary = XLBJDUtils.GetQuoteItemBasePrices(txtBJDID.Text.Trim(),
                             datQuotationDate.Text.Trim(), TaxInclusiveCheck.Checked, DecimalPlaces, AdjustmentBox.Value.ToString().Trim(), LeftoverNumBox.Value.ToString().Trim(),
-                             GetOption("BJU003"), GetOption("BJU018"), PriceGroupBox.SelectedValue.Trim(), txtBJLY.Text.Trim(), PriceCostIdsBox.Text.Trim(),
+                             GetOption("BJU003"), GetOption("BJU018"), PriceGroupBox.SelectedValue.Trim(), txtBJLY.Text.Trim(), txtJGCIDS.Text.Trim(),
                              CategoryCombo.SelectedValue.Trim(), strA_BJU013_BJDHQLY, strA_BJU017_YSJGHQ, strA_BJU018_TBJCLHQ, strA_BJU019_LBJCLHQ,
                              strA_XLXHID, strA_XLGGID, strA_XLBZID, strA_DYDJID, strA_JLDW, strA_BJLY, strA_WGCPBZ,
                              strA_JGBB, strA_JGBJ, strA_CLCB, strA_BJDHQCLCB);

@@ -49,7 +49,7 @@ namespace BraraRia.CableSalesQuote
             entity.XLXSBJDMX.sBZBJDIDFilter = PageParam.GetRTrimString("BZBJDID");
             entity.XLXSBJDMX.sCPCFXLBZ = PageParam.GetRTrimString("CPCFXLBZ");
             entity.XLXSBJDMX.BJDID = txtBJDID.Text.Trim();
-            entity.XLXSBJDMX.sXSYZJEFilter = SalesAmountRuleBox.Text.Trim();
+            entity.XLXSBJDMX.sXSYZJEFilter = txtXSJEYZ.Text.Trim();
             entity.XLXSBJDMX.Query();
 
             grdQuotationItems.DataSource = entity.XLXSBJDMX.Entites;
@@ -83,7 +83,7 @@ namespace BraraRia.CableSalesQuote
             SetControlState();
             // Rebuilt with only the currently selected voucher type, with apostrophes doubled in
             // the value. An entry whose SFPJ_TYBZ is 'Y' gets a suffix after its name.
-            TComboBox.SetComboBox("DBERP", VoucherTypeBox, string.Format("select SFPJ_PJLX,case isnull(SFPJ_TYBZ,' ') when 'Y' then rtrim(SFPJ_PJMC)||'(停用)' else SFPJ_PJMC end as Name from SFPJ where SFPJ_PJLX='{0}'", VoucherTypeBox.SelectedValue.Trim().Replace("'", "''")), true);
+            TComboBox.SetComboBox("DBERP", cbxPJLX, string.Format("select SFPJ_PJLX,case isnull(SFPJ_TYBZ,' ') when 'Y' then rtrim(SFPJ_PJMC)||'(停用)' else SFPJ_PJMC end as Name from SFPJ where SFPJ_PJLX='{0}'", cbxPJLX.SelectedValue.Trim().Replace("'", "''")), true);
             MenuAreaUpdate();
             FormAreaUpdate();
         }

@@ -223,7 +223,7 @@ namespace BraraRia.CableSalesQuote
                         dicJG.Add("fBJSL", dsBJYLZD.Tables[0].Rows[i]["XLXSBJDMX_BJSL"].ToString().Trim());
                         dicJG.Add("sJLDW", dsBJYLZD.Tables[0].Rows[i]["XLXSBJDMX_JLDW"].ToString().Trim());
                         dicJG.Add("iXSWS", DecimalPlaces.ToString().Trim());
-                        dicJG.Add("sXSQYID", SalesAreaBox.SelectedValue.Trim());
+                        dicJG.Add("sXSQYID", cbxXSQYID.SelectedValue.Trim());
                         dicJG.Add("sBJFLID", CategoryCombo.SelectedValue.Trim());
                         dicJG.Add("sJGBID", PriceGroupBox.SelectedValue.Trim());
                         dicJG.Add("sBJDHQLY", vBJFLXX.XLXSBJFL_BJDHQLY);
@@ -233,10 +233,10 @@ namespace BraraRia.CableSalesQuote
                         dicJG.Add("sLJJCLLX", vBJFLXX.XLXSBJFL_LJJCLLX);
                         dicJG.Add("sJCLLX", vBJFLXX.XLXSBJFL_BJJCLLX);
                         dicJG.Add("sBJLY", txtBJLY.Text.Trim());
-                        dicJG.Add("sJSBLFS", SettlementRatioBox.Text.Trim());
+                        dicJG.Add("sJSBLFS", txtJSBLFS.Text.Trim());
                         dicJG.Add("sTZCLHQ", vBJFLXX.XLXSBJFL_TZCLHQ);
-                        dicJG.Add("sJGCIDS", PriceCostIdsBox.Text.Trim());
-                        dicJG.Add("sJGBTJYS", groupRuleBox.Text.Trim());
+                        dicJG.Add("sJGCIDS", txtJGCIDS.Text.Trim());
+                        dicJG.Add("sJGBTJYS", txtJGBTJYS.Text.Trim());
                         dicJG.Add("sTBJCLID", vBJFLXX.XLXSBJFL_TBJCLID);
                         dicJG.Add("sLBJCLID", vBJFLXX.XLXSBJFL_LBJCLID);
                         dicJG.Add("sTJ", AdjustmentBox.Value.ToString());
@@ -325,10 +325,10 @@ namespace BraraRia.CableSalesQuote
                     #region 重新生成报价单因子值
                     sStep = "3";
                     sBJFLID = CategoryCombo.SelectedValue.Trim();
-                    sXSQYID = SalesAreaBox.SelectedValue.Trim();
-                    sPJLX = VoucherTypeBox.SelectedValue.Trim();
-                    sFKQX = PaymentTermsBox.SelectedValue.Trim();
-                    sSYDWID = UseUnitList.SelectedValue.Trim();
+                    sXSQYID = cbxXSQYID.SelectedValue.Trim();
+                    sPJLX = cbxPJLX.SelectedValue.Trim();
+                    sFKQX = cbxFKQXNR.SelectedValue.Trim();
+                    sSYDWID = cbxSYDWID.SelectedValue.Trim();
                     // The header values above are read once for all rows. sBJFLID is also passed
                     // to step 5, so step 3 must run before it.
                     for (i = 0; i < dsBJYLZD.Tables[0].Rows.Count; i++)

@@ -125,13 +125,13 @@ namespace BraraRia.CableSalesQuote
                     grdQuotationItems.GetCellByFieldName("XLXSBJDMX_BJDHQCLCB", e.Row).Attributes["BackColor"] = "#FFFF00";
                 }
                 //替自样
-                if (!((TextBox)ApprovalRuleIdTextBox).Text.Trim().Equals(""))
+                if (!((TextBox)txtPFYZID).Text.Trim().Equals(""))
                 {
                     if ((grdQuotationItems.GetCellByFieldName("HasFDJL", e.Row).Text.Trim().Equals("Y")))
                     {
                         // The column name comes from the approval rule id, so that column must
                         // exist for the rule entered.
-                        grdQuotationItems.GetCellByFieldName("TZYZ_" + ((TextBox)ApprovalRuleIdTextBox).Text.Trim(), e.Row).Attributes["BackColor"] = "#8784F0";
+                        grdQuotationItems.GetCellByFieldName("TZYZ_" + ((TextBox)txtPFYZID).Text.Trim(), e.Row).Attributes["BackColor"] = "#8784F0";
                     }
                 }
                 //废单价风险
@@ -209,7 +209,7 @@ namespace BraraRia.CableSalesQuote
             // Quotes are doubled here too, because the id ends up inside the update condition.
             _AttDoc.UpdCondition = string.Format(" XLXSBJD_BJDID='{0}'", ((TextBox)txtBJDID).Text.Trim().Replace("'", "''"));
             _AttDoc.FJSFieldName = "XLXSBJD_FJS";
-            _AttDoc.FJSComponentName = ((gtNumTextBox)AttachmentCountTextBox).ClientID;
+            _AttDoc.FJSComponentName = ((gtNumTextBox)txtFJS).ClientID;
             base.BeforeAttach();
         }
     }

@@ -340,7 +340,7 @@ namespace BraraRia.CableSalesQuote
 
                 //调整价格
 
-                if (((TextBox)SalesAmountRuleBox).Text.Trim().Contains(xslist[i].Split('|')[0].Trim()))
+                if (((TextBox)txtXSJEYZ).Text.Trim().Contains(xslist[i].Split('|')[0].Trim()))
                 {
                     gtAjaxGridViewColumn gvc_tzjg = new gtAjaxGridViewColumn();
                     // All suffix codes and "%" are stripped before "金额(元)" is appended. For

@@ -37,7 +37,7 @@ namespace BraraRia.CableSalesQuote
             txtBGQKHID.Value = txtKHID.Text.ToString();
             txtBGQKH.Value = txtCustomer.Text.ToString();
 
-            PaymentTermsBox.SelectedValue = txtFKQXNR.Text.Trim();
+            cbxFKQXNR.SelectedValue = txtFKQXNR.Text.Trim();
             // Snapshot of the values as loaded. The old id is cleared here, while OLDBJDID2 keeps
             // the current id; OnCopyRecorder uses OLDBJDID2 as the source for attachments and
             // extra information.
@@ -183,7 +183,7 @@ namespace BraraRia.CableSalesQuote
             TaxInclusiveCheck.Checked = true;
             txtJZBJHS.Text = "Y";
 
-            PaymentTermsBox.SelectedValue = "";
+            cbxFKQXNR.SelectedValue = "";
             txtZT.Value = "";
             txtYBJDIDS.Value = "";
 
@@ -432,7 +432,7 @@ namespace BraraRia.CableSalesQuote
             entity.XLXSBJDMX.BJDID = this.txtBJDID.Text.Trim();
 
             //线缆预警的过滤条件.
-            entity.XLXSBJDMX.sXSYZJEFilter = SalesAmountRuleBox.Text.Trim();
+            entity.XLXSBJDMX.sXSYZJEFilter = txtXSJEYZ.Text.Trim();
 
             TDatabase MyDataBase = TContextDatabases.GetDatabase("DBERP");
             SqlBuilder MySQL = new SqlBuilder(MyDataBase);
@@ -721,7 +721,7 @@ namespace BraraRia.CableSalesQuote
                 entity.XLXSBJDMX.sCPCFXLBZ = this.PageParam.GetRTrimString("CPCFXLBZ");
 
                 //线缆预警的过滤条件.
-                entity.XLXSBJDMX.sXSYZJEFilter = SalesAmountRuleBox.Text.Trim();
+                entity.XLXSBJDMX.sXSYZJEFilter = txtXSJEYZ.Text.Trim();
 
             }
             // Must be reset on every call, otherwise the print state set by ReportRecordSetAdd

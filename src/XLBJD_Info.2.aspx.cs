@@ -327,7 +327,7 @@ namespace BraraRia.CableSalesQuote
 
             entity.XLXSBJDMX.BJDID = txtBJDID.Text.Trim();
 
-            entity.XLXSBJDMX.sXSYZJEFilter = SalesAmountRuleBox.Text.Trim();
+            entity.XLXSBJDMX.sXSYZJEFilter = txtXSJEYZ.Text.Trim();
 
             entity.XLXSBJDMX.Query();
             grdQuotationItems.DataSource = entity.XLXSBJDMX.Entites;

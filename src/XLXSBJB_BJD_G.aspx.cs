@@ -32,7 +32,7 @@ namespace BraraRia.CableSalesQuote
     {
         #region 上浮调价
         /// <summary>
-        /// This raises unit prices by the percentage in DiscountRule. It rounds each price to the
+        /// This raises unit prices by the percentage in txtBJSF. It rounds each price to the
         /// category unit and recalculates the line amount and both rates in one UPDATE inside a
         /// transaction.
         /// </summary>
@@ -41,7 +41,7 @@ namespace BraraRia.CableSalesQuote
             //加载报价分类信息
             ComponentCategoryInfo tBJFLXX = XLBJDUtils.GetBJFLXX(this.CategoryCombo.SelectedValue.Trim());
             string tBJDID = this.txtBJDID.Text.Trim();
-            string tBJSF = DiscountRule.Value;
+            string tBJSF = txtBJSF.Value;
             String tBJJCLLX = tBJFLXX.XLXSBJFL_BJJCLLX;
             String tLJJCLLX = tBJFLXX.XLXSBJFL_LJJCLLX;
             TDatabase vDB = TContextDatabases.GetDatabase("DBERP");
@@ -201,7 +201,7 @@ namespace BraraRia.CableSalesQuote
         #endregion
 
         /// <summary>
-        /// This mirrors the raise handler but lowers prices by ExpenseRule, using the detail-mode
+        /// This mirrors the raise handler but lowers prices by txtBJXF, using the detail-mode
         /// setting.
         /// </summary>
         protected void btnRefreshBJXF_Click(object sender, EventArgs e)
@@ -209,7 +209,7 @@ namespace BraraRia.CableSalesQuote
             //加载报价分类信息
             ComponentCategoryInfo tBJFLXX = XLBJDUtils.GetBJFLXX(this.CategoryCombo.SelectedValue.Trim());
             string tBJDID = this.txtBJDID.Text.Trim();
-            string tBJXF = ExpenseRule.Value;
+            string tBJXF = txtBJXF.Value;
             String tBJJCLLX = tBJFLXX.XLXSBJFL_BJJCLLX;
             String tLJJCLLX = tBJFLXX.XLXSBJFL_LJJCLLX;
             TDatabase vDB = TContextDatabases.GetDatabase("DBERP");

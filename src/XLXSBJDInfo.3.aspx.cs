@@ -213,7 +213,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// Keys are strings and values are TJYZEntity records holding the increase-factor pair.
         /// </summary>
-        private Dictionary<string, TJYZEntity> dicTJYZ = new Dictionary<string, TJYZEntity>();
+        private Dictionary<string, TJYZEntity> conditionRules = new Dictionary<string, TJYZEntity>();
         #endregion
 
         #region 打开报价单界面修改报价文档时---判断报表是否汇总数据的状态
