@@ -567,7 +567,7 @@ namespace BraraRia.CableSalesQuote
                     // When the quotation configuration flag XLXSBJPZ_PFBJRBJ is "Y", each line's
                     // reel amount is set to 0 and neither PJFD nor PFJS runs, so sErr stays empty
                     // for that line and only the later check can pass.
-                    if (XLXSBJPZXX.XLXSBJPZ_PFBJRBJ == "Y")
+                    if (XLXSBJPZXX.WholesaleBidPrice == "Y")
                     {
                         BJPF_ZPList.UpdatePJJE(database,
                                             SQL,

@@ -121,7 +121,7 @@ namespace BraraRia.CableSalesQuote
             string sYZID = PageParam.GetRTrimString("YZID");
 
             lblPFYZ.Text = PageParam.GetRTrimString("YZMC").Trim() + "：";
-            if (XLBJDUtils.GetQuotationConfig(100860000).XLXSBJPZ_PFBJRBJ == "Y") //盘费报价入报价
+            if (XLBJDUtils.GetQuotationConfig(100860000).WholesaleBidPrice == "Y") //盘费报价入报价
             {
                 lblPFYZ.Visible = false;
                 txtPFYZZ.Visible = false;
@@ -353,7 +353,7 @@ namespace BraraRia.CableSalesQuote
             PJFD(dberp, SQL, sBJDID, sXH,sXLFDYQ, dXLWJ, dZXWQBS, tSession, ref sErrorMessage, ref dFDPJZJE, ref dFDPJZPZ);
 
             //计算盘费因子的值
-            if (XLBJDUtils.GetQuotationConfig(100860000).XLXSBJPZ_PFBJRBJ == "Y") //盘费报价入报价
+            if (XLBJDUtils.GetQuotationConfig(100860000).WholesaleBidPrice == "Y") //盘费报价入报价
             {
                 //将盘费的盘价入当前序号的盘价
                 UpdatePJJE(dberp, SQL, sBJDID, sXH, dFDPJZJE);
@@ -1367,7 +1367,7 @@ namespace BraraRia.CableSalesQuote
                 string dPFYZsXH="";
                 double dPFYZZ =0;
 
-                if (XLBJDUtils.GetQuotationConfig(100860000).XLXSBJPZ_PFBJRBJ == "Y") //盘费报价入报价
+                if (XLBJDUtils.GetQuotationConfig(100860000).WholesaleBidPrice == "Y") //盘费报价入报价
                 {
                     //将盘费的盘价入当前序号的盘价
                     UpdatePJJE(dberp, SQL, sBJDID, dXH.ToString(), 0);

@@ -331,7 +331,7 @@ namespace BraraRia.CableSalesQuote
         public List<CodeInfo> GetListBBYS()
         {
             List<CodeInfo> ListCodes = new List<CodeInfo>();
-            string pXLXSBJPZ_BBYSXH = XLBJDUtils.GetQuotationConfig(100860060).XLXSBJPZ_BBYSXH;  //本业务报表颜色项编号
+            string pXLXSBJPZ_BBYSXH = XLBJDUtils.GetQuotationConfig(100860060).VersionSerialNo;  //本业务报表颜色项编号
             TDatabase DB = TContextDatabases.GetDatabase("DBERP");
             SqlBuilder TSql = new SqlBuilder(DB);
             TSql.Clear();

@@ -156,12 +156,12 @@ namespace BraraRia.CableSalesQuote
                 this.entity.OLD_XLGGID = this.txtOLD_XLGGID.Value;
                 this.entity.OLD_ST = this.txtOLD_ST.Value;
                 this.entity.OLD_DYDJ = this.txtOLD_DYDJ.Value;
-                this.entity.MaterialCostDetail.XLXHID = this.PageParam.GetRTrimString("XLXSCLQD_XLXHID");
-                this.entity.MaterialCostDetail.XLGGID = this.PageParam.GetRTrimString("XLXSCLQD_XLGGID");
-                this.entity.MaterialCostDetail.ST = this.PageParam.GetRTrimString("XLXSCLQD_XLBZID");
-                this.entity.MaterialCostDetail.DYDJ = this.PageParam.GetRTrimString("XLXSCLQD_DYDJID");
-                this.entity.MaterialCostDetail.sHSJGBZ = this.PageParam.GetRTrimString("HSJGBZ");
-                txtOLD_HSJGBZ.Value = entity.MaterialCostDetail.sHSJGBZ;
+                this.entity.MaterialCostDetail.SelectedModelId = this.PageParam.GetRTrimString("XLXSCLQD_XLXHID");
+                this.entity.MaterialCostDetail.SelectedSpecId = this.PageParam.GetRTrimString("XLXSCLQD_XLGGID");
+                this.entity.MaterialCostDetail.SelectedStandardId = this.PageParam.GetRTrimString("XLXSCLQD_XLBZID");
+                this.entity.MaterialCostDetail.SelectedPriceLevelId = this.PageParam.GetRTrimString("XLXSCLQD_DYDJID");
+                this.entity.MaterialCostDetail.TaxInclusivePriceFlag = this.PageParam.GetRTrimString("HSJGBZ");
+                txtOLD_HSJGBZ.Value = entity.MaterialCostDetail.TaxInclusivePriceFlag;
             }
             else
             {
@@ -169,11 +169,11 @@ namespace BraraRia.CableSalesQuote
                 this.entity.SpecCode = this.txtOLD_XLGGID.Value;
                 this.entity.StandardCode = this.txtOLD_ST.Value;
                 this.entity.VoltageGrade = this.txtOLD_DYDJ.Value;
-                this.entity.MaterialCostDetail.XLXHID = this.txtOLD_XLXHID.Value;
-                this.entity.MaterialCostDetail.XLGGID = this.txtOLD_XLGGID.Value;
-                this.entity.MaterialCostDetail.ST = this.txtOLD_ST.Value;
-                this.entity.MaterialCostDetail.DYDJ = this.txtOLD_DYDJ.Value;
-                this.entity.MaterialCostDetail.sHSJGBZ = this.PageParam.GetRTrimString("HSJGBZ");
+                this.entity.MaterialCostDetail.SelectedModelId = this.txtOLD_XLXHID.Value;
+                this.entity.MaterialCostDetail.SelectedSpecId = this.txtOLD_XLGGID.Value;
+                this.entity.MaterialCostDetail.SelectedStandardId = this.txtOLD_ST.Value;
+                this.entity.MaterialCostDetail.SelectedPriceLevelId = this.txtOLD_DYDJ.Value;
+                this.entity.MaterialCostDetail.TaxInclusivePriceFlag = this.PageParam.GetRTrimString("HSJGBZ");
             }
             // After loading, the hidden keys are reset from the loaded controls. The entity's old
             // keys then match what is actually shown.
@@ -266,10 +266,10 @@ namespace BraraRia.CableSalesQuote
                 this.entity.StandardCode = lsST;
                 this.entity.VoltageGrade = lsDYDJ;
 
-                this.entity.MaterialCostDetail.XLXHID = lsXLXHID;
-                this.entity.MaterialCostDetail.XLGGID = lsXLGGID;
-                this.entity.MaterialCostDetail.ST = lsST;
-                this.entity.MaterialCostDetail.DYDJ = lsDYDJ;
+                this.entity.MaterialCostDetail.SelectedModelId = lsXLXHID;
+                this.entity.MaterialCostDetail.SelectedSpecId = lsXLGGID;
+                this.entity.MaterialCostDetail.SelectedStandardId = lsST;
+                this.entity.MaterialCostDetail.SelectedPriceLevelId = lsDYDJ;
             }
             else
             {
@@ -278,11 +278,11 @@ namespace BraraRia.CableSalesQuote
                 this.entity.StandardCode = this.txtOLD_ST.Value;
                 this.entity.VoltageGrade = this.txtOLD_DYDJ.Value;
 
-                this.entity.MaterialCostDetail.XLXHID = this.cbxXLXHID.SelectedValue.Trim();
-                this.entity.MaterialCostDetail.XLGGID = this.txtXLGGID.Text.Trim();
-                this.entity.MaterialCostDetail.ST = this.txtOLD_ST.Value;
-                this.entity.MaterialCostDetail.DYDJ = this.txtOLD_DYDJ.Value;
-                this.entity.MaterialCostDetail.sHSJGBZ = this.txtOLD_HSJGBZ.Value;
+                this.entity.MaterialCostDetail.SelectedModelId = this.cbxXLXHID.SelectedValue.Trim();
+                this.entity.MaterialCostDetail.SelectedSpecId = this.txtXLGGID.Text.Trim();
+                this.entity.MaterialCostDetail.SelectedStandardId = this.txtOLD_ST.Value;
+                this.entity.MaterialCostDetail.SelectedPriceLevelId = this.txtOLD_DYDJ.Value;
+                this.entity.MaterialCostDetail.TaxInclusivePriceFlag = this.txtOLD_HSJGBZ.Value;
             }
             base.InitQueryString();
         }
@@ -341,10 +341,10 @@ namespace BraraRia.CableSalesQuote
             // The detail keys are set from the controls so the base delete removes the detail of
             // the record that is shown.
             this.entity.MaterialCostDetail.NewRecord = "N";
-            this.entity.MaterialCostDetail.XLXHID = this.cbxXLXHID.SelectedValue.Trim();
-            this.entity.MaterialCostDetail.XLGGID = this.txtXLGGID.Text.Trim();
-            this.entity.MaterialCostDetail.ST = this.cbxST.SelectedValue.Trim();
-            this.entity.MaterialCostDetail.DYDJ = this.cbxDYDJID.SelectedValue.Trim();
+            this.entity.MaterialCostDetail.SelectedModelId = this.cbxXLXHID.SelectedValue.Trim();
+            this.entity.MaterialCostDetail.SelectedSpecId = this.txtXLGGID.Text.Trim();
+            this.entity.MaterialCostDetail.SelectedStandardId = this.cbxST.SelectedValue.Trim();
+            this.entity.MaterialCostDetail.SelectedPriceLevelId = this.cbxDYDJID.SelectedValue.Trim();
 
             return base.Master_BeforeDeleteAction(sender, e);
         }
@@ -410,10 +410,10 @@ namespace BraraRia.CableSalesQuote
             // The detail is queried again with the keys that were just saved, so the grid shows
             // the stored values. The grid is then marked as having nothing pending to save.
             this.entity.MaterialCostDetail.NewRecord = "N";
-            this.entity.MaterialCostDetail.XLXHID = this.cbxXLXHID.SelectedValue.Trim();
-            this.entity.MaterialCostDetail.XLGGID = this.txtXLGGID.Text.Trim();
-            this.entity.MaterialCostDetail.ST = this.cbxST.SelectedValue.Trim();
-            this.entity.MaterialCostDetail.DYDJ = this.cbxDYDJID.SelectedValue.Trim();
+            this.entity.MaterialCostDetail.SelectedModelId = this.cbxXLXHID.SelectedValue.Trim();
+            this.entity.MaterialCostDetail.SelectedSpecId = this.txtXLGGID.Text.Trim();
+            this.entity.MaterialCostDetail.SelectedStandardId = this.cbxST.SelectedValue.Trim();
+            this.entity.MaterialCostDetail.SelectedPriceLevelId = this.cbxDYDJID.SelectedValue.Trim();
 
             this.entity.MaterialCostDetail.Query();
             this.grdCLQDMX.DataSource = this.entity.MaterialCostDetail.Entites;
@@ -459,19 +459,19 @@ namespace BraraRia.CableSalesQuote
                 // These are the rules for each row. Quantity must be at least 0. When the quantity
                 // is positive, the ratio must be above 0 and at most 1. When the quantity is 0,
                 // the ratio may be from 0 to 1. The loss rate must be at least 0 and below 100.
-                if (CMISproConvert.StrToFloat(this.entity.MaterialCostDetail.CLSL, 0) <0)
+                if (CMISproConvert.StrToFloat(this.entity.MaterialCostDetail.MaterialQuantity, 0) <0)
                 {
                     base.ShowMessage("材料用量不允许小于0！");
                     return false;
                 }
-                if (CMISproConvert.StrToFloat(this.entity.MaterialCostDetail.CLSL, 0) > 0)
+                if (CMISproConvert.StrToFloat(this.entity.MaterialCostDetail.MaterialQuantity, 0) > 0)
                 {
-                    if (CMISproConvert.StrToFloat(this.entity.MaterialCostDetail.CLJGBL, 0) <= 0)
+                    if (CMISproConvert.StrToFloat(this.entity.MaterialCostDetail.MaterialUsageRatio, 0) <= 0)
                     {
                         base.ShowMessage("材料用量比例不允许小于等于0！");
                         return false;
                     }
-                    if (CMISproConvert.StrToFloat(this.entity.MaterialCostDetail.CLJGBL, 0) > 1)
+                    if (CMISproConvert.StrToFloat(this.entity.MaterialCostDetail.MaterialUsageRatio, 0) > 1)
                     {
                         base.ShowMessage("材料用量比例不允许大于1！");
                         return false;
@@ -479,24 +479,24 @@ namespace BraraRia.CableSalesQuote
                 }
                 else
                 {
-                    if (CMISproConvert.StrToFloat(this.entity.MaterialCostDetail.CLJGBL, 0) < 0)
+                    if (CMISproConvert.StrToFloat(this.entity.MaterialCostDetail.MaterialUsageRatio, 0) < 0)
                     {
                         base.ShowMessage("材料用量比例不允许小于0！");
                         return false;
                     }
-                    if (CMISproConvert.StrToFloat(this.entity.MaterialCostDetail.CLJGBL, 0) > 1)
+                    if (CMISproConvert.StrToFloat(this.entity.MaterialCostDetail.MaterialUsageRatio, 0) > 1)
                     {
                         base.ShowMessage("材料用量比例不允许大于1！");
                         return false;
                     }
                 }
 
-                if (CMISproConvert.StrToFloat(this.entity.MaterialCostDetail.SHL, 0) < 0)
+                if (CMISproConvert.StrToFloat(this.entity.MaterialCostDetail.MaterialLossRate, 0) < 0)
                 {
                     base.ShowMessage("材料损耗率不允许小于0！");
                     return false;
                 }
-                if (CMISproConvert.StrToFloat(this.entity.MaterialCostDetail.SHL, 0) >= 100)
+                if (CMISproConvert.StrToFloat(this.entity.MaterialCostDetail.MaterialLossRate, 0) >= 100)
                 {
                     base.ShowMessage("材料损耗率不允许大于等于100%！");
                     return false;

@@ -166,10 +166,10 @@ namespace BraraRia.CableSalesQuote
                 entity.OLD_ST = txtOLD_ST.Value;
                 entity.OLD_DYDJ = txtOLD_DYDJ.Value;
 
-                entity.MaterialDetails.XLXHID = PageParam.GetRTrimString("XLXSCLQD_XLXHID");
-                entity.MaterialDetails.XLGGID = PageParam.GetRTrimString("XLXSCLQD_XLGGID");
-                entity.MaterialDetails.ST = PageParam.GetRTrimString("XLXSCLQD_XLBZID");
-                entity.MaterialDetails.DYDJ = PageParam.GetRTrimString("XLXSCLQD_DYDJID");
+                entity.MaterialDetails.ModelCode = PageParam.GetRTrimString("XLXSCLQD_XLXHID");
+                entity.MaterialDetails.SpecCode = PageParam.GetRTrimString("XLXSCLQD_XLGGID");
+                entity.MaterialDetails.StandardCode = PageParam.GetRTrimString("XLXSCLQD_XLBZID");
+                entity.MaterialDetails.VoltageLevelCode = PageParam.GetRTrimString("XLXSCLQD_DYDJID");
             }
             else
             {
@@ -178,10 +178,10 @@ namespace BraraRia.CableSalesQuote
                 entity.Standard = txtOLD_ST.Value;
                 entity.VoltageLevel = txtOLD_DYDJ.Value;
 
-                entity.MaterialDetails.XLXHID = txtOLD_XLXHID.Value;
-                entity.MaterialDetails.XLGGID = txtOLD_XLGGID.Value;
-                entity.MaterialDetails.ST = txtOLD_ST.Value;
-                entity.MaterialDetails.DYDJ = txtOLD_DYDJ.Value;
+                entity.MaterialDetails.ModelCode = txtOLD_XLXHID.Value;
+                entity.MaterialDetails.SpecCode = txtOLD_XLGGID.Value;
+                entity.MaterialDetails.StandardCode = txtOLD_ST.Value;
+                entity.MaterialDetails.VoltageLevelCode = txtOLD_DYDJ.Value;
             }
 
             base.LoadRecord();
@@ -260,10 +260,10 @@ namespace BraraRia.CableSalesQuote
                 entity.Specification = vXLGGID;
                 entity.Standard = vST;
                 entity.VoltageLevel = vDYDJID;
-                entity.MaterialDetails.XLXHID = vXLXHID;
-                entity.MaterialDetails.XLGGID = vXLGGID;
-                entity.MaterialDetails.ST = vST;
-                entity.MaterialDetails.DYDJ = vDYDJID;
+                entity.MaterialDetails.ModelCode = vXLXHID;
+                entity.MaterialDetails.SpecCode = vXLGGID;
+                entity.MaterialDetails.StandardCode = vST;
+                entity.MaterialDetails.VoltageLevelCode = vDYDJID;
             }
             else
             {
@@ -273,10 +273,10 @@ namespace BraraRia.CableSalesQuote
                 entity.Specification = txtXLGGID.Text.Trim();
                 entity.Standard = txtOLD_ST.Value;
                 entity.VoltageLevel = txtOLD_DYDJ.Value;
-                entity.MaterialDetails.XLXHID = cbxXLXHID.SelectedValue.Trim();
-                entity.MaterialDetails.XLGGID = txtXLGGID.Text.Trim();
-                entity.MaterialDetails.ST = txtOLD_ST.Value;
-                entity.MaterialDetails.DYDJ = txtOLD_DYDJ.Value;
+                entity.MaterialDetails.ModelCode = cbxXLXHID.SelectedValue.Trim();
+                entity.MaterialDetails.SpecCode = txtXLGGID.Text.Trim();
+                entity.MaterialDetails.StandardCode = txtOLD_ST.Value;
+                entity.MaterialDetails.VoltageLevelCode = txtOLD_DYDJ.Value;
             }
 
             base.InitQueryString();
@@ -346,10 +346,10 @@ namespace BraraRia.CableSalesQuote
 
             // Delete works on the keys currently shown, loaded as an existing record.
             entity.MaterialDetails.NewRecord = "N";
-            entity.MaterialDetails.XLXHID = cbxXLXHID.SelectedValue.Trim();
-            entity.MaterialDetails.XLGGID = txtXLGGID.Text.Trim();
-            entity.MaterialDetails.ST = cbxST.SelectedValue.Trim();
-            entity.MaterialDetails.DYDJ = cbxDYDJID.SelectedValue.Trim();
+            entity.MaterialDetails.ModelCode = cbxXLXHID.SelectedValue.Trim();
+            entity.MaterialDetails.SpecCode = txtXLGGID.Text.Trim();
+            entity.MaterialDetails.StandardCode = cbxST.SelectedValue.Trim();
+            entity.MaterialDetails.VoltageLevelCode = cbxDYDJID.SelectedValue.Trim();
             return base.Master_BeforeDeleteAction(sender, e);
         }
 
@@ -415,10 +415,10 @@ namespace BraraRia.CableSalesQuote
             // The details are reloaded from the database, so the grid shows the stored values and
             // has no pending changes.
             entity.MaterialDetails.NewRecord = "N";
-            entity.MaterialDetails.XLXHID = cbxXLXHID.SelectedValue.Trim();
-            entity.MaterialDetails.XLGGID = txtXLGGID.Text.Trim();
-            entity.MaterialDetails.ST = cbxST.SelectedValue.Trim();
-            entity.MaterialDetails.DYDJ = cbxDYDJID.SelectedValue.Trim();
+            entity.MaterialDetails.ModelCode = cbxXLXHID.SelectedValue.Trim();
+            entity.MaterialDetails.SpecCode = txtXLGGID.Text.Trim();
+            entity.MaterialDetails.StandardCode = cbxST.SelectedValue.Trim();
+            entity.MaterialDetails.VoltageLevelCode = cbxDYDJID.SelectedValue.Trim();
             entity.MaterialDetails.Query();
             grdCLQDMX.DataSource = entity.MaterialDetails.Entites;
             grdCLQDMX.DataBind();
@@ -453,7 +453,7 @@ namespace BraraRia.CableSalesQuote
                 else
                 {
                     entity.MaterialDetails.ActIndex = i;
-                    if (CMISproConvert.StrToFloat(entity.MaterialDetails.CLSL, 0) < 0)
+                    if (CMISproConvert.StrToFloat(entity.MaterialDetails.MaterialQuantity, 0) < 0)
                     {
                         ShowMessage("材料用量不允许小于0！");
                         return false;
@@ -461,14 +461,14 @@ namespace BraraRia.CableSalesQuote
 
                     // A material with a positive quantity needs a price share in (0, 1]. A zero
                     // quantity allows a share in [0, 1]. Blank or unparsable values count as 0.
-                    if (CMISproConvert.StrToFloat(entity.MaterialDetails.CLSL, 0) > 0)
+                    if (CMISproConvert.StrToFloat(entity.MaterialDetails.MaterialQuantity, 0) > 0)
                     {
-                        if (CMISproConvert.StrToFloat(entity.MaterialDetails.CLJGBL, 0) <= 0)
+                        if (CMISproConvert.StrToFloat(entity.MaterialDetails.MaterialRatio, 0) <= 0)
                         {
                             ShowMessage("材料用量比例不允许小于等于0！");
                             return false;
                         }
-                        if (CMISproConvert.StrToFloat(entity.MaterialDetails.CLJGBL, 0) > 1)
+                        if (CMISproConvert.StrToFloat(entity.MaterialDetails.MaterialRatio, 0) > 1)
                         {
                             ShowMessage("材料用量比例不允许大于1！");
                             return false;
@@ -476,25 +476,25 @@ namespace BraraRia.CableSalesQuote
                     }
                     else
                     {
-                        if (CMISproConvert.StrToFloat(entity.MaterialDetails.CLJGBL, 0) < 0)
+                        if (CMISproConvert.StrToFloat(entity.MaterialDetails.MaterialRatio, 0) < 0)
                         {
                             ShowMessage("材料用量比例不允许小于0！");
                             return false;
                         }
-                        if (CMISproConvert.StrToFloat(entity.MaterialDetails.CLJGBL, 0) > 1)
+                        if (CMISproConvert.StrToFloat(entity.MaterialDetails.MaterialRatio, 0) > 1)
                         {
                             ShowMessage("材料用量比例不允许大于1！");
                             return false;
                         }
                     }
 
-                    if (CMISproConvert.StrToFloat(entity.MaterialDetails.SHL, 0) < 0)
+                    if (CMISproConvert.StrToFloat(entity.MaterialDetails.LossRate, 0) < 0)
                     {
                         ShowMessage("材料损耗率不允许小于0！");
                         return false;
                     }
                     // The loss rate is a percentage: 0 up to but not including 100.
-                    if (CMISproConvert.StrToFloat(entity.MaterialDetails.SHL, 0) >= 100)
+                    if (CMISproConvert.StrToFloat(entity.MaterialDetails.LossRate, 0) >= 100)
                     {
                         ShowMessage("材料损耗率不允许大于等于100%！");
                         return false;

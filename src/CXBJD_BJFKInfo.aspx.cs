@@ -102,7 +102,7 @@ namespace BraraRia.CableSalesQuote
             // The split table is used only when the quotation config enables splitting and a
             // non-zero split number was passed.
             bool IsCF = false;
-            if (XLBJDUtils.GetQuotationConfig(100860046).XLXSBJPZ_ZCCF.Trim().Equals("Y"))
+            if (XLBJDUtils.GetQuotationConfig(100860046).PolicySurcharge.Trim().Equals("Y"))
             {
                 if (!txtCFXH.Value.Equals("0"))
                 {
@@ -190,7 +190,7 @@ namespace BraraRia.CableSalesQuote
                 {
                     // "All won" takes the whole quantity: the split quantity when splitting is on
                     // and a split is given, otherwise the quoted quantity.
-                    if (XLBJDUtils.GetQuotationConfig(100860046).XLXSBJPZ_ZCCF.Trim().Equals("Y"))
+                    if (XLBJDUtils.GetQuotationConfig(100860046).PolicySurcharge.Trim().Equals("Y"))
                     {
                         if (!txtCFXH.Value.Equals("0"))
                         {
@@ -271,7 +271,7 @@ namespace BraraRia.CableSalesQuote
                 // rolls back every step.
                 db.BeginTrans();
 
-                if (XLBJDUtils.GetQuotationConfig(100860046).XLXSBJPZ_ZCCF.Trim().Equals("Y"))
+                if (XLBJDUtils.GetQuotationConfig(100860046).PolicySurcharge.Trim().Equals("Y"))
                 {
                     if (!txtCFXH.Value.Equals("0"))
                     {

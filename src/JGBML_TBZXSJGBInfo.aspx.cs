@@ -645,7 +645,7 @@ namespace BraraRia.CableSalesQuote
                     bool bWBKC = GetOption("BJU031").Equals("Y") && this.ReturnExchangeCheck.Checked;                    
                     
                     //是否启用线缆报价对线替换关系表组成的询价记录
-                    bool bQYBJDXTH = XLBJDUtils.GetQuotationConfig(100860043).XLXSBJPZ_QYBJDXTH.Trim().Equals("Y");
+                    bool bQYBJDXTH = XLBJDUtils.GetQuotationConfig(100860043).BidRoundingRule.Trim().Equals("Y");
 
 
                     // The configuration decides whether the second pass uses replacement relations

@@ -668,7 +668,7 @@ namespace BraraRia.CableSalesQuote
         {
             // Reads the allocation flag from quotation config 100860018. The page and save checks
             // use it to decide whether references from other lists lock editing.
-            return XLBJDUtils.GetQuotationConfig(100860018).NeedJGBJJFP();
+            return XLBJDUtils.GetQuotationConfig(100860018).RequiresInvoiceSplit();
         }
 
         /// <summary>

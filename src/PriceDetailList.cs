@@ -61,7 +61,7 @@ namespace BraraRia.CableSalesQuote
 
             // This option decides the unit rule for column 5. When it is off, only a known set of
             // units is accepted; when it is on, any non-empty unit is kept as typed.
-            bool bFCDJLDW = XLBJDUtils.GetQuotationConfig(100860018).QYFCDJLDW();
+            bool bFCDJLDW = XLBJDUtils.GetQuotationConfig(100860018).IsSplitUnitEnabled();
             // This table of length units is used only as the extra list of accepted units when the
             // option above is off.
             Dictionary<string, double> sJLDWZT = XLBJDUtils.GetLenJLDWTD();

@@ -583,7 +583,7 @@ namespace BraraRia.CableSalesQuote
 
             if (cbxTJMK.SelectedValue.Trim().Equals("100860080"))
             {
-                if (XLBJDUtils.GetQuotationConfig(100860000).XLXSBJPZ_PFBJRBJ == "Y")
+                if (XLBJDUtils.GetQuotationConfig(100860000).WholesaleBidPrice == "Y")
                 {
                     //包装盘费不计入报价时
                     ShowMessage("已配置盘费不计入报价，不允许配置盘费因子！");

@@ -118,11 +118,11 @@ namespace BraraRia.CableSalesQuote
                 // Clears CLCBJCLSDBZ on the selected lines. It also resets TZCPBJ and TZZDXJ to 0
                 // unless the matching configuration flag is 'Y'.
                 SQL.Add("update XLXSBJDMX set XLXSBJDMX_CLCBJCLSDBZ='N' ");
-                if (XLBJDUtils.GetQuotationConfig(100860000).XLXSBJPZ_BQKTZBJ != "Y")
+                if (XLBJDUtils.GetQuotationConfig(100860000).PeriodAdjustPrice != "Y")
                 {
                     SQL.Add(" ,XLXSBJDMX_TZCPBJ=0");
                 }
-                if (XLBJDUtils.GetQuotationConfig(100860000).XLXSBJPZ_BQKTZZDXJ != "Y")
+                if (XLBJDUtils.GetQuotationConfig(100860000).PeriodAdjustMin != "Y")
                 {
                     SQL.Add(" ,XLXSBJDMX_TZZDXJ=0");
                 }

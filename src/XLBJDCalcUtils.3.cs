@@ -72,7 +72,7 @@ namespace BraraRia.CableSalesQuote
                     // to GetBJFLXX.
                     sXLXSBJD_BJFLID = dsJGB.Tables[0].Rows[0]["XLXSBJD_BJFLID"].ToString().Trim();
                 }
-                string sXLXSJGB_JJLY = XLBJDUtils.GetPriceRecordById(sJGBID).XLXSJGB_JJLY;  
+                string sXLXSJGB_JJLY = XLBJDUtils.GetPriceRecordById(sJGBID).ReferenceSource;  
                 string sXLXSBJFL_ABJDHQJSBJ = XLBJDUtils.GetBJFLXX(sXLXSBJD_BJFLID).XLXSBJFL_ABJDHQJSBJ;
                 string sXLXSBJFL_FJGBCPBJSBJ = XLBJDUtils.GetBJFLXX(sXLXSBJD_BJFLID).XLXSBJFL_FJGBCPBJSBJ;
                 /**

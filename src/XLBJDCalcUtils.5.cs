@@ -37,7 +37,7 @@ namespace BraraRia.CableSalesQuote
             Dictionary<string, double> XNBJDWTD = XLBJDUtils.GetLenJLDWTD();//不同计量单位的比例
             // These lookups run before the try block. A failure here reaches the caller as an
             // exception rather than through sErrMsg, and no scratch rows exist yet.
-            string sJGBJJLY = XLBJDUtils.GetPriceRecordById(sJGBID).XLXSJGB_JJLY;//价格类型
+            string sJGBJJLY = XLBJDUtils.GetPriceRecordById(sJGBID).ReferenceSource;//价格类型
             string sABJDQCJSBJ = XLBJDUtils.GetBJFLXX(sBJFLID).XLXSBJFL_ABJDHQJSBJ;
             string sFJGBCPBJSBJ = XLBJDUtils.GetBJFLXX(sBJFLID).XLXSBJFL_FJGBCPBJSBJ;
             try

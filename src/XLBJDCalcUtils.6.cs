@@ -21,7 +21,7 @@ namespace BraraRia.CableSalesQuote
             Dictionary<string, double> dictCLDW = new Dictionary<string, double>();
             foreach (KeyValuePair<string, double> kvCLDW in XLBJDUtils.GetLenJLDWTD())
                 dictCLDW[kvCLDW.Key.Replace("'", "''")] = kvCLDW.Value;
-            string sJJLY = XLBJDUtils.GetPriceRecordById(sJGBID).XLXSJGB_JJLY;
+            string sJJLY = XLBJDUtils.GetPriceRecordById(sJGBID).ReferenceSource;
             string sABJDHQJSBJ = XLBJDUtils.GetBJFLXX(sBJFLID).XLXSBJFL_ABJDHQJSBJ;
             try
             {

@@ -48,7 +48,7 @@ namespace BraraRia.CableSalesQuote
                     sBJFLID = dsBJD.Tables[0].Rows[0]["XLXSBJD_BJFLID"].ToString().Trim();
                 }
                 string sJGBJSGS = XLBJDUtils.GetJGBJSGS(sJGBID);
-                string sJJLY = XLBJDUtils.GetPriceRecordById(sJGBID).XLXSJGB_JJLY;
+                string sJJLY = XLBJDUtils.GetPriceRecordById(sJGBID).ReferenceSource;
                 //一体化取价方式
                 string sABJDHQJSBJ = XLBJDUtils.GetBJFLXX(sBJFLID).XLXSBJFL_ABJDHQJSBJ;
                 //基价取值充集合

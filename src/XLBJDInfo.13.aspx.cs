@@ -610,7 +610,7 @@ namespace BraraRia.CableSalesQuote
             SQL.Add(" where XLXSBJD_BJDID=:pBJDID ");
             // The PJZJE sum is added to the displayed total only after all rates have been
             // computed, so it never affects any rate.
-            if (XLBJDUtils.GetQuotationConfig(100860000).XLXSBJPZ_PFBJRBJ == "Y")
+            if (XLBJDUtils.GetQuotationConfig(100860000).WholesaleBidPrice == "Y")
                 txtZJE.Value += PJZJE;
             // The stored total includes freight when XLXSBJFL_BJHYF is "Y". The displayed total
             // never includes freight.

@@ -414,7 +414,7 @@ namespace BraraRia.CableSalesQuote
             return "";
         }
 
-        public void LoadConditionRules()
+        public void LoadTJYZData()
         {
             TDatabase dberp = TContextDatabases.GetDatabase("DBERP");
             SqlBuilder SQL = new SqlBuilder(dberp);

@@ -49,7 +49,7 @@ namespace BraraRia.CableSalesQuote
             string strJLDW = GetOption("BJU003");            
             string strBJSL = "0";
             //处理第一行的重量和数量
-            if (XLBJDUtils.GetQuotationConfig(100860000).XLXSBJPZ_BJSLMRYZ == "Y")
+            if (XLBJDUtils.GetQuotationConfig(100860000).BidQuantityDefaultValue == "Y")
             {
                 // The first line's unit and quantity are cached in the master fields, so the query
                 // runs only while both are empty. If the quotation has no lines yet, nothing is

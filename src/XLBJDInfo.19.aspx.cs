@@ -339,7 +339,7 @@ namespace BraraRia.CableSalesQuote
                 btnBJ.Nodes.Add(new gtTreeNode("BJXJ", "产品报价限价"));
 
             //盘具筛选
-            if (XLBJDUtils.GetQuotationConfig(100860000).XLXSBJPZ_PFBJRBJ == "Y")
+            if (XLBJDUtils.GetQuotationConfig(100860000).WholesaleBidPrice == "Y")
             {
                 btnBJ.Nodes.Add(new gtTreeNode("PFJE", "盘具金额"));
             }

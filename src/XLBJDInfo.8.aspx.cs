@@ -29,7 +29,7 @@ namespace BraraRia.CableSalesQuote
         protected gtComboBox SupplierBox;
 
         //重建价格列
-        private void RebuildColumnsByQuoteType(string sTZJGBBJ, string sTZBJDHQLJ, int iXSWS, string sHidJSLMList)
+        private void ReBuildJJColByBJFL(string sTZJGBBJ, string sTZBJDHQLJ, int iXSWS, string sHidJSLMList)
         {
             // Sets visibility, editability, decimals and captions of the price fields and detail
             // grid columns from the chosen category and the system config. sTZJGBBJ and sTZBJDHQLJ

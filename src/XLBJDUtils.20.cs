@@ -26,7 +26,7 @@ namespace BraraRia.CableSalesQuote
         {
             // The whole rebuild runs only when the summary mode in configuration 100860008 is "4".
             // Otherwise the existing XLXSBJDJCXJ4 row is left untouched, not deleted.
-            if (GetQuotationConfig(100860008).XLXSBJPZ_JLXJXXHZFS != "4")
+            if (GetQuotationConfig(100860008).RecordSummaryMethod != "4")
                 return;
             SQL.Clear();
             SQL.Add("select XLXSBJD_BJFLID from XLXSBJD where XLXSBJD_BJDID=:pBJDID ");

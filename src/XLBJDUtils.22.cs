@@ -305,7 +305,7 @@ namespace BraraRia.CableSalesQuote
             SQL.Add(" where XLXSBJD_BJDID=:pBJDID ");
 
             // The parts amount is added after rounding, so the final total is not rounded again.
-            if (GetQuotationConfig(100860000).XLXSBJPZ_PFBJRBJ == "Y")
+            if (GetQuotationConfig(100860000).WholesaleBidPrice == "Y")
                 dZJE += dPJZJE;
 
             // The freight is added to the total only when the quotation includes freight.

@@ -168,7 +168,7 @@ namespace BraraRia.CableSalesQuote
             //取得报价分类信息
             ComponentCategoryInfo BJFLXXInfo = GetBJFLXX(sBJFLID);
             //取得价格表类型，目前只有A型有BJDHQ价格调整
-            string sJGBLX = GetPriceRecordById(sJGBID).XLXSJGB_JJLY; ;
+            string sJGBLX = GetPriceRecordById(sJGBID).ReferenceSource; ;
 
             // Branch precedence is price group first, then outsourced product, then the price
             // table paths.

@@ -29,11 +29,11 @@ namespace BraraRia.CableSalesQuote
             string sBJDHQCLCB = "";
 
             Double dJLDWHSBL = 1;
-            string sJGBID_G = GetPriceRecordById(sJGBID).XLXSJGB_JGBIDS;
-            string sJGBSSFS = GetPriceRecordById(sJGBID).XLXSJGB_JSBLFS;
-            string sJGBSSTJYS = GetPriceRecordById(sJGBID).XLXSJGB_TJYS;
+            string sJGBID_G = GetPriceRecordById(sJGBID).PriceTableIds;
+            string sJGBSSFS = GetPriceRecordById(sJGBID).CalcRatioMode;
+            string sJGBSSTJYS = GetPriceRecordById(sJGBID).AdjustRule;
             ComponentCategoryInfo modelBJFLXX = GetBJFLXX(sBJFLID);
-            string sJGBJJLY = GetPriceRecordById(sJGBID).XLXSJGB_JJLY;
+            string sJGBJJLY = GetPriceRecordById(sJGBID).ReferenceSource;
             // This decides whether the category has BJRHQ materials. If it does, structure pricing
             // (LoadPricingFromStructure) is used instead of a plain price table read.
             bool bBJRHQESISet = CMISproDataBase.ExistsRecord("DBERP", string.Format("select top 1 XLXSBJFLBJRHQCL_BJCLID from XLXSBJFLBJRHQCL where XLXSBJFLBJRHQCL_BJFLID='{0}'", EscapeSqlLiteral(sBJFLID)));

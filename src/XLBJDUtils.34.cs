@@ -25,7 +25,7 @@ namespace BraraRia.CableSalesQuote
 
             // The whole completion step runs only when the quotation config flag is "Y". Otherwise
             // the quote lines are left untouched.
-            if (GetQuotationConfig(100860000).XLXSBJPZ_JLBJWCSJ.Equals("Y"))
+            if (GetQuotationConfig(100860000).MeasureBidCompleteTime.Equals("Y"))
             {
                 try
                 {

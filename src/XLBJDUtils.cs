@@ -19,7 +19,7 @@ namespace BraraRia.CableSalesQuote
     public partial class XLBJDUtils
     {
         //取得项目报价明细中材料价格的小数位数
-        public static int BJCLPriceDecimal { get { return (CMISproConvert.StrToInt(GetQuotationConfig(100860014).XLXSBJPZ_CLJGXSWS, 3)); } }
+        public static int BJCLPriceDecimal { get { return (CMISproConvert.StrToInt(GetQuotationConfig(100860014).ProcessPriceDecimalPlaces, 3)); } }
 
         /// <summary>
         /// Length factor per unit. Both units count as 100 units of length, so 3 卷 gives 300. A

@@ -373,7 +373,7 @@ namespace BraraRia.CableSalesQuote
                 // quotation config allows it to be kept.
                 if (!e.EventFieldName.Equals("XLXSBJDMX_TZZDXJ") && !e.EventFieldName.Equals("XLXSBJDMX_ZDXJ"))
                 {
-                    if (XLBJDUtils.GetQuotationConfig(100860000).XLXSBJPZ_BQKTZZDXJ != "Y")
+                    if (XLBJDUtils.GetQuotationConfig(100860000).PeriodAdjustMin != "Y")
                     {
                         e.ResultPairs.Add("XLXSBJDMX_TZZDXJ", "0");
                         this.AddChangedField(changedFields, "XLXSBJDMX_TZZDXJ", "0");
@@ -650,7 +650,7 @@ namespace BraraRia.CableSalesQuote
                     // to 0 unless the quotation config allows it to be kept.
                     if (!e.EventFieldName.Equals("XLXSBJDMX_TZZDXJ") && !e.EventFieldName.Equals("XLXSBJDMX_ZDXJ"))
                     {
-                        if (XLBJDUtils.GetQuotationConfig(100860000).XLXSBJPZ_BQKTZBJ != "Y")
+                        if (XLBJDUtils.GetQuotationConfig(100860000).PeriodAdjustPrice != "Y")
                         {
                             tzcpbj = 0.0;
                             e.ResultPairs.Add("XLXSBJDMX_TZCPBJ", "0");

@@ -462,7 +462,7 @@ namespace BraraRia.CableSalesQuote
                                , this.GetOption("BJU002"), this.GetOption("BJU003"), this.GetOption("BJU018"), this.tSession.UserId, this.tSession.UserName
                                , ref sMessage);
 
-                    string bjfljj = XLBJDUtils.GetPriceRecordById(PageParam.GetRTrimString("JGBID")).XLXSJGB_JJLY;
+                    string bjfljj = XLBJDUtils.GetPriceRecordById(PageParam.GetRTrimString("JGBID")).ReferenceSource;
                     string tzchqbj = XLBJDUtils.GetBJFLXX(PageParam.GetRTrimString("BJFLID")).XLXSBJFL_ABJDHQJSBJ;
                     //如果是基于概算的报价单，会针对概算报价单的每种材料类型进行计算赋值
                     if (tzchqbj== "Y" && bjfljj == "A")

@@ -202,7 +202,7 @@ namespace BraraRia.CableSalesQuote
 
             // The category-name filter only applies when quotation config 100860000 has
             // XLXSBJPZ_XSCPML set to "Z". Otherwise it is ignored.
-            if (!string.IsNullOrEmpty(ComprehensiveCategoryName) && XLBJDUtils.GetQuotationConfig(100860000).XLXSBJPZ_XSCPML == "Z")
+            if (!string.IsNullOrEmpty(ComprehensiveCategoryName) && XLBJDUtils.GetQuotationConfig(100860000).SalesProductCategory == "Z")
             {
                 tsql.Add("  and XLWBBJDMX_ZHCPMLMC like :ZHCPML ");
                 tsql.ParamByName("ZHCPML").Value = "%" + ComprehensiveCategoryName + "%";

@@ -115,7 +115,7 @@ namespace BraraRia.CableSalesQuote
                 chkAGXMXFT.Visible = false;
             }
 
-            if (XLBJDUtils.GetQuotationConfig(100860000).XLXSBJPZ_PFBJRBJ == "Y")
+            if (XLBJDUtils.GetQuotationConfig(100860000).WholesaleBidPrice == "Y")
             {
                 txtPFZJE.Visible = true;
                 lblPFZJE.Visible = true;
@@ -146,7 +146,7 @@ namespace BraraRia.CableSalesQuote
 
         protected void btnQR_Click(object sender, EventArgs e)
         {
-            if (XLBJDUtils.GetQuotationConfig(100860000).XLXSBJPZ_PFBJRBJ == "Y")
+            if (XLBJDUtils.GetQuotationConfig(100860000).WholesaleBidPrice == "Y")
             {
                 if (txtTZHZJE.Value <= txtPFZJE.Value)
                 {
@@ -356,7 +356,7 @@ namespace BraraRia.CableSalesQuote
                         {
                             _tSql.ParamByName("pYSFY").Value = 0;
                         }
-                        if (XLBJDUtils.GetQuotationConfig(100860000).XLXSBJPZ_PFBJRBJ == "Y")
+                        if (XLBJDUtils.GetQuotationConfig(100860000).WholesaleBidPrice == "Y")
                         {
                             _tSql.ParamByName("pPJJE").Value = txtPFZJE.Value;
                         }

@@ -311,7 +311,7 @@ namespace BraraRia.CableSalesQuote
             string sCellDYDJID = "";
             string sCellJLDW = "";
             int iMaxXH = 1;
-            bool bCheckJLDW = XLBJDUtils.GetQuotationConfig(100860018).QYFCDJLDW();
+            bool bCheckJLDW = XLBJDUtils.GetQuotationConfig(100860018).IsSplitUnitEnabled();
             Dictionary<string, Double> dicJLDWTD = XLBJDUtils.GetLenJLDWTD();
 
             string sYXQS = PageParam.GetRTrimString("YXQS");

@@ -394,7 +394,7 @@ namespace BraraRia.CableSalesQuote
 
             // The unit is limited to length units unless the configuration allows non-length
             // units.
-            if (!XLBJDUtils.GetQuotationConfig(100860018).QYFCDJLDW())
+            if (!XLBJDUtils.GetQuotationConfig(100860018).IsSplitUnitEnabled())
             {
                 Dictionary<string, double> LenJLDW;
                 LenJLDW = XLBJDUtils.GetLenJLDWTD();

@@ -188,7 +188,7 @@ namespace BraraRia.CableSalesQuote
             if (iPrecision < 0) iPrecision = 0;
             else if (iPrecision > 8) iPrecision = 8;
 
-            bool SFQYFCDJLDW = XLBJDUtils.GetQuotationConfig(100860018).QYFCDJLDW();             //是否启用非常料报价长度单位
+            bool SFQYFCDJLDW = XLBJDUtils.GetQuotationConfig(100860018).IsSplitUnitEnabled();             //是否启用非常料报价长度单位
             Dictionary<string, double> dicLenJLDWTD = XLBJDUtils.GetLenJLDWTD();                     //获取长度计量单位特定的关系列表
 
 			//插入XLXSJGBMX

@@ -871,7 +871,7 @@ namespace BraraRia.CableSalesQuote
         {
             // Reads the default report style number from the quotation config for a fixed module
             // code.
-            return XLBJDUtils.GetQuotationConfig(100860060).XLXSBJPZ_BBYSXH;
+            return XLBJDUtils.GetQuotationConfig(100860060).VersionSerialNo;
         }
         /// <summary>
         /// 获取报表样式列表
