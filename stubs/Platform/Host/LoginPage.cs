@@ -2,12 +2,12 @@
 // password); choosing one sets Session["UserId"], and every request of that session runs as
 // that user. SignInModule sends .aspx requests of a session nobody signed in to Login.aspx.
 using System;
-using System.Configuration;
 using System.Text;
 using System.Web;
 using System.Web.SessionState;
 using System.Web.UI;
 using System.Web.UI.WebControls;
+using BraraRia.N_MISPRO.Data;
 using Npgsql;
 
 namespace BraraRia.Host
@@ -16,17 +16,10 @@ namespace BraraRia.Host
     {
         protected Literal litUsers;
 
-        internal static string ConnectionString()
-        {
-            return ConfigurationManager.AppSettings["CableQuoteDb"]
-                ?? Environment.GetEnvironmentVariable("CABLEQUOTE_DB")
-                ?? "Host=127.0.0.1;Port=5432;Database=cablequote;Username=cablequote;Password=cablequote";
-        }
-
         protected void Page_Load(object sender, EventArgs e)
         {
             string chosen = Request.Form["UserId"];
-            using (var conn = new NpgsqlConnection(ConnectionString()))
+            using (var conn = new NpgsqlConnection(TDatabase.ResolveConnectionString()))
             {
                 conn.Open();
                 if (!string.IsNullOrEmpty(chosen))

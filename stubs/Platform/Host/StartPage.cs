@@ -1,6 +1,6 @@
 // Stand-in for the platform's start page (Default.aspx): creates the program's Mac and lists
 // every module it registers, by name, each linking its entry page; services are listed by
-// name with the address clients call.
+// name with the gateway address clients call (ServiceGateway.ashx?service=id&method=...).
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -54,13 +54,14 @@ namespace BraraRia.Host
                 sb.Append("</td></tr>\n");
             }
             sb.Append("</table>\n<h3>Services</h3>\n<table border=\"1\" cellpadding=\"3\">\n");
-            sb.Append("<tr><th>Service</th><th>Id</th><th>Kind</th><th>Type</th></tr>\n");
+            sb.Append("<tr><th>Service</th><th>Id</th><th>Kind</th><th>Type</th><th>Address</th></tr>\n");
             foreach (ModuleSet.ModuleInfo m in mac.Modules)
             {
                 if (m.EntryPage != null) continue;
                 sb.Append("<tr><td>").Append(HttpUtility.HtmlEncode(m.Name)).Append("</td><td>").Append(m.UMID)
                   .Append("</td><td>").Append(HttpUtility.HtmlEncode(m.Kind)).Append("</td><td>")
-                  .Append(HttpUtility.HtmlEncode(m.ServiceType == null ? "" : m.ServiceType.FullName)).Append("</td></tr>\n");
+                  .Append(HttpUtility.HtmlEncode(m.ServiceType == null ? "" : m.ServiceType.FullName))
+                  .Append("</td><td>ServiceGateway.ashx?service=").Append(m.UMID).Append("&amp;method=...</td></tr>\n");
             }
             sb.Append("</table>\n");
             return sb.ToString();
