@@ -494,7 +494,7 @@ namespace BraraRia.CableSalesQuote
         /// </summary>
         /// <param name="sJGEJGBID">价格表ID</param>
         /// <returns></returns>
-        public static Dictionary<string, double> GetPriceGroupValues(string sJGEJGBID)
+        public static Dictionary<string, double> GetJGBYZZ0(string sJGEJGBID)
         {
             TDatabase DBERP = TContextDatabases.GetDatabase("DBERP");
             SqlBuilder sql = new SqlBuilder(DBERP);
@@ -529,7 +529,7 @@ namespace BraraRia.CableSalesQuote
         /// <param name="sXLBZID">标准ID</param>
         /// <param name="sDYDJID">电压等级ID</param>
         /// <returns></returns>
-        public static Dictionary<string, double> GetPriceGroupValuesBySpec(string sJGEJGBID, string sXLXHID, string sXLGGID, string sXLBZID, string sDYDJID)
+        public static Dictionary<string, double> GetJGBYZZ1(string sJGEJGBID, string sXLXHID, string sXLGGID, string sXLBZID, string sDYDJID)
         {
             TDatabase DBERP = TContextDatabases.GetDatabase("DBERP");
             SqlBuilder sql = new SqlBuilder(DBERP);
