@@ -1,0 +1,322 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using BraraRia.N_MISPRO.Data;
+using BraraRia.N_MISPRO.Utility;
+using BraraRia.N_MODEL.Page;
+
+namespace BraraRia.CableSalesQuote
+{
+    /// <summary>
+    /// 线缆销售报价单：表头XLXSBJD绑定界面控件，明细XLXSBJDMX按过滤条件分页查询
+    /// </summary>
+    [EntityType(Db = "DBERP", Table = "XLXSBJD", IsWf = true, IsWhr = false, IsAttach = true)]
+    public class XLBJD_BDOBill : EntityObject
+    {
+        private XLBJD_BDOBillMX _XLXSBJDMX = new XLBJD_BDOBillMX();
+        private SalesQuote _KZXX = new SalesQuote();
+
+        /// <summary>报价单明细</summary>
+        public XLBJD_BDOBillMX XLXSBJDMX
+        {
+            get { return _XLXSBJDMX; }
+            set { _XLXSBJDMX = value; }
+        }
+
+        /// <summary>实体表设置（附件、流程）</summary>
+        public EntityTypeAttribute EntityTable
+        {
+            get { return EntityType; }
+        }
+
+        /// <summary>允许修改；页面按报价单是否已被引用设置</summary>
+        public bool fCanE = true;
+        /// <summary>报价分类的校验方式XLXSBJFL_XTCPBJYZ</summary>
+        public string fCanSubmit = "";
+        /// <summary>是否允许重置铜铝价（Y/N）</summary>
+        public string CanResetJG = "";
+        /// <summary>选项BJU003：默认计量单位</summary>
+        public string sBJU003 = "";
+
+        /// <summary>附加信息参数（字段名、值）</summary>
+        public Dictionary<String, String> sFJXXParams
+        {
+            get { return _KZXX.sFJXXParams; }
+        }
+
+        /// <summary>扩展信息缓存对应的报价单ID</summary>
+        public string sYBJDID
+        {
+            get { return _KZXX.sYBJDID; }
+            set { _KZXX.sYBJDID = value; }
+        }
+
+        /// <summary>取报价单的扩展信息</summary>
+        public DataSet getXLXSBJKZXX(string sBJDID)
+        {
+            return _KZXX.getXLXSBJKZXX(sBJDID);
+        }
+
+        public override bool CanEdit()
+        {
+            return fCanE;
+        }
+
+        [DataMember(DbField = "XLXSBJD_BJDID", DbTitle = "报价单号", IsKey = true, DbType = DbColumnType.varChar, Len = 20, IsNullable = false, CtlName = "txtBJDID", CtlType = FieldType.varChar)]
+        public string BJDID
+        {
+            get { return GetField("XLXSBJD_BJDID").ToString().Trim(); }
+            set { SetField("XLXSBJD_BJDID", value); _XLXSBJDMX.BJDID = value; }
+        }
+
+        [DataMember(DbField = "XLXSBJD_BJFLID", DbTitle = "报价分类", DbType = DbColumnType.varChar, Len = 20, CtlName = "CategoryCombo", CtlType = FieldType.varChar)]
+        public string BJFLID { get { return GetField("XLXSBJD_BJFLID").ToString().Trim(); } set { SetField("XLXSBJD_BJFLID", value); } }
+
+        [DataMember(DbField = "XLXSBJD_BJRQ", DbTitle = "报价日期", DbType = DbColumnType.DateTime, CtlName = "datQuotationDate", CtlType = FieldType.DateTime)]
+        public string BJRQ { get { return GetField("XLXSBJD_BJRQ").ToString().Trim(); } set { SetField("XLXSBJD_BJRQ", value); } }
+
+        [DataMember(DbField = "XLXSBJD_JGBID", DbTitle = "价格表", DbType = DbColumnType.varChar, Len = 20, CtlName = "cbxJGBID", CtlType = FieldType.varChar)]
+        public string JGBID { get { return GetField("XLXSBJD_JGBID").ToString().Trim(); } set { SetField("XLXSBJD_JGBID", value); } }
+
+        [DataMember(DbField = "XLXSBJD_CLHQJGBID", DbTitle = "材料行情价格表", DbType = DbColumnType.varChar, Len = 20, CtlName = "txtCLHQJGBID", CtlType = FieldType.varChar)]
+        public string CLHQJGBID { get { return GetField("XLXSBJD_CLHQJGBID").ToString().Trim(); } set { SetField("XLXSBJD_CLHQJGBID", value); } }
+
+        [DataMember(DbField = "XLXSBJD_TJ", DbTitle = "铜价", DbType = DbColumnType.Decimal, DefValue = "0", CtlName = "txtTJ", CtlType = FieldType.Decimal)]
+        public string TJ { get { return GetField("XLXSBJD_TJ").ToString().Trim(); } set { SetField("XLXSBJD_TJ", value); } }
+
+        [DataMember(DbField = "XLXSBJD_LJ", DbTitle = "铝价", DbType = DbColumnType.Decimal, DefValue = "0", CtlName = "txtLJ", CtlType = FieldType.Decimal)]
+        public string LJ { get { return GetField("XLXSBJD_LJ").ToString().Trim(); } set { SetField("XLXSBJD_LJ", value); } }
+
+        [DataMember(DbField = "XLXSBJD_XSQYID", DbTitle = "销售区域", DbType = DbColumnType.varChar, Len = 20, CtlName = "cbxXSQYID", CtlType = FieldType.varChar)]
+        public string XSQYID { get { return GetField("XLXSBJD_XSQYID").ToString().Trim(); } set { SetField("XLXSBJD_XSQYID", value); } }
+
+        [DataMember(DbField = "XLXSBJD_SYDWID", DbTitle = "使用单位", DbType = DbColumnType.varChar, Len = 20, CtlName = "cbxSYDWID", CtlType = FieldType.varChar)]
+        public string SYDWID { get { return GetField("XLXSBJD_SYDWID").ToString().Trim(); } set { SetField("XLXSBJD_SYDWID", value); } }
+
+        [DataMember(DbField = "XLXSBJD_XSBMID", DbTitle = "销售部门", DbType = DbColumnType.varChar, Len = 20, CtlName = "cbxXSBMID", CtlType = FieldType.varChar)]
+        public string XSBMID { get { return GetField("XLXSBJD_XSBMID").ToString().Trim(); } set { SetField("XLXSBJD_XSBMID", value); } }
+
+        [DataMember(DbField = "XLXSBJD_XSJLMC", DbTitle = "销售经理", DbType = DbColumnType.varChar, Len = 50, CtlName = "cbxXSJLMC", CtlType = FieldType.varChar)]
+        public string XSJLMC { get { return GetField("XLXSBJD_XSJLMC").ToString().Trim(); } set { SetField("XLXSBJD_XSJLMC", value); } }
+
+        [DataMember(DbField = "XLXSBJD_KHID", DbTitle = "客户编号", DbType = DbColumnType.varChar, Len = 20, CtlName = "txtKHID", CtlType = FieldType.varChar)]
+        public string KHID { get { return GetField("XLXSBJD_KHID").ToString().Trim(); } set { SetField("XLXSBJD_KHID", value); } }
+
+        [DataMember(DbField = "XLXSBJD_KH", DbTitle = "客户", DbType = DbColumnType.varChar, Len = 200, CtlName = "txtCustomer", CtlType = FieldType.varChar)]
+        public string KH { get { return GetField("XLXSBJD_KH").ToString().Trim(); } set { SetField("XLXSBJD_KH", value); } }
+
+        [DataMember(DbField = "XLXSBJD_TXY", DbTitle = "业务员", DbType = DbColumnType.varChar, Len = 20, CtlName = "cbxTXY", CtlType = FieldType.varChar)]
+        public string TXY { get { return GetField("XLXSBJD_TXY").ToString().Trim(); } set { SetField("XLXSBJD_TXY", value); } }
+
+        [DataMember(DbField = "XLXSBJD_KHLXR", DbTitle = "客户联系人", DbType = DbColumnType.varChar, Len = 50, CtlName = "txtKHLXR", CtlType = FieldType.varChar)]
+        public string KHLXR { get { return GetField("XLXSBJD_KHLXR").ToString().Trim(); } set { SetField("XLXSBJD_KHLXR", value); } }
+
+        [DataMember(DbField = "XLXSBJD_LXDH", DbTitle = "联系电话", DbType = DbColumnType.varChar, Len = 50, CtlName = "txtLXDH", CtlType = FieldType.varChar)]
+        public string LXDH { get { return GetField("XLXSBJD_LXDH").ToString().Trim(); } set { SetField("XLXSBJD_LXDH", value); } }
+
+        [DataMember(DbField = "XLXSBJD_KHDH", DbTitle = "客户单号", DbType = DbColumnType.varChar, Len = 50, CtlName = "txtKHDH", CtlType = FieldType.varChar)]
+        public string KHDH { get { return GetField("XLXSBJD_KHDH").ToString().Trim(); } set { SetField("XLXSBJD_KHDH", value); } }
+
+        [DataMember(DbField = "XLXSBJD_XMID", DbTitle = "项目编号", DbType = DbColumnType.varChar, Len = 20, CtlName = "txtXMID", CtlType = FieldType.varChar)]
+        public string XMID { get { return GetField("XLXSBJD_XMID").ToString().Trim(); } set { SetField("XLXSBJD_XMID", value); } }
+
+        [DataMember(DbField = "XLXSBJD_XZQHID", DbTitle = "行政区划", DbType = DbColumnType.varChar, Len = 20, CtlName = "txtXZQHID", CtlType = FieldType.varChar)]
+        public string XZQHID { get { return GetField("XLXSBJD_XZQHID").ToString().Trim(); } set { SetField("XLXSBJD_XZQHID", value); } }
+
+        [DataMember(DbField = "XLXSBJD_PJLX", DbTitle = "票据类型", DbType = DbColumnType.varChar, Len = 20, CtlName = "cbxPJLX", CtlType = FieldType.varChar)]
+        public string PJLX { get { return GetField("XLXSBJD_PJLX").ToString().Trim(); } set { SetField("XLXSBJD_PJLX", value); } }
+
+        [DataMember(DbField = "XLXSBJD_FKQXNR", DbTitle = "付款期限", DbType = DbColumnType.varChar, Len = 200, CtlName = "cbxFKQXNR", CtlType = FieldType.varChar)]
+        public string FKQXNR { get { return GetField("XLXSBJD_FKQXNR").ToString().Trim(); } set { SetField("XLXSBJD_FKQXNR", value); } }
+
+        [DataMember(DbField = "XLXSBJD_FKSM", DbTitle = "付款说明", DbType = DbColumnType.varChar, Len = 500, CtlName = "txtFKSM", CtlType = FieldType.varChar)]
+        public string FKSM { get { return GetField("XLXSBJD_FKSM").ToString().Trim(); } set { SetField("XLXSBJD_FKSM", value); } }
+
+        [DataMember(DbField = "XLXSBJD_CZJSXY", DbTitle = "承兑结算协议", DbType = DbColumnType.varChar, Len = 20, CtlName = "cbxCZJSXY", CtlType = FieldType.varChar)]
+        public string CZJSXY { get { return GetField("XLXSBJD_CZJSXY").ToString().Trim(); } set { SetField("XLXSBJD_CZJSXY", value); } }
+
+        [DataMember(DbField = "XLXSBJD_YSJDID", DbTitle = "验收阶段", DbType = DbColumnType.varChar, Len = 20, CtlName = "cbxYSJDID", CtlType = FieldType.varChar)]
+        public string YSJDID { get { return GetField("XLXSBJD_YSJDID").ToString().Trim(); } set { SetField("XLXSBJD_YSJDID", value); } }
+
+        [DataMember(DbField = "XLXSBJD_GYSID", DbTitle = "供应商", DbType = DbColumnType.varChar, Len = 20, CtlName = "cbxGYSID", CtlType = FieldType.varChar)]
+        public string GYSID { get { return GetField("XLXSBJD_GYSID").ToString().Trim(); } set { SetField("XLXSBJD_GYSID", value); } }
+
+        [DataMember(DbField = "XLXSBJD_YSFY", DbTitle = "运输费用", DbType = DbColumnType.Decimal, DefValue = "0", CtlName = "txtYSFY", CtlType = FieldType.Decimal)]
+        public string YSFY { get { return GetField("XLXSBJD_YSFY").ToString().Trim(); } set { SetField("XLXSBJD_YSFY", value); } }
+
+        [DataMember(DbField = "XLXSBJD_LRL", DbTitle = "利润率", DbType = DbColumnType.Decimal, DefValue = "0", CtlName = "txtLRL", CtlType = FieldType.Decimal)]
+        public string LRL { get { return GetField("XLXSBJD_LRL").ToString().Trim(); } set { SetField("XLXSBJD_LRL", value); } }
+
+        [DataMember(DbField = "XLXSBJD_ZJE", DbTitle = "总金额", DbType = DbColumnType.Decimal, DefValue = "0", CtlName = "txtZJE", CtlType = FieldType.Decimal)]
+        public string ZJE { get { return GetField("XLXSBJD_ZJE").ToString().Trim(); } set { SetField("XLXSBJD_ZJE", value); } }
+
+        [DataMember(DbField = "XLXSBJD_ZZL", DbTitle = "总重量", DbType = DbColumnType.Decimal, DefValue = "0", CtlName = "txtZZL", CtlType = FieldType.Decimal)]
+        public string ZZL { get { return GetField("XLXSBJD_ZZL").ToString().Trim(); } set { SetField("XLXSBJD_ZZL", value); } }
+
+        [DataMember(DbField = "XLXSBJD_ZDXJJCL", DbTitle = "最低限价价差率", DbType = DbColumnType.Decimal, DefValue = "0", CtlName = "txtZDXJJCL", CtlType = FieldType.Decimal)]
+        public string ZDXJJCL { get { return GetField("XLXSBJD_ZDXJJCL").ToString().Trim(); } set { SetField("XLXSBJD_ZDXJJCL", value); } }
+
+        [DataMember(DbField = "XLXSBJD_JZBJHS", DbTitle = "基准报价函数", DbType = DbColumnType.varChar, Len = 200, CtlName = "txtJZBJHS", CtlType = FieldType.varChar)]
+        public string JZBJHS { get { return GetField("XLXSBJD_JZBJHS").ToString().Trim(); } set { SetField("XLXSBJD_JZBJHS", value); } }
+
+        [DataMember(DbField = "XLXSBJD_BJSQDH", DbTitle = "报价申请单号", DbType = DbColumnType.varChar, Len = 20, CtlName = "txtBJSQDH", CtlType = FieldType.varChar)]
+        public string BJSQDH { get { return GetField("XLXSBJD_BJSQDH").ToString().Trim(); } set { SetField("XLXSBJD_BJSQDH", value); } }
+
+        [DataMember(DbField = "XLXSBJD_YBJDIDS", DbTitle = "原报价单号", DbType = DbColumnType.varChar, Len = 200, CtlName = "txtYBJDIDS", CtlType = FieldType.varChar)]
+        public string YBJDIDS { get { return GetField("XLXSBJD_YBJDIDS").ToString().Trim(); } set { SetField("XLXSBJD_YBJDIDS", value); } }
+
+        [DataMember(DbField = "XLXSBJD_FZBZ", DbTitle = "复制标志", DbType = DbColumnType.varChar, Len = 1, CtlName = "txtFZBZ", CtlType = FieldType.varChar)]
+        public string FZBZ { get { return GetField("XLXSBJD_FZBZ").ToString().Trim(); } set { SetField("XLXSBJD_FZBZ", value); } }
+
+        [DataMember(DbField = "XLXSBJD_BZ", DbTitle = "备注", DbType = DbColumnType.varChar, Len = 500, CtlName = "txtBZ", CtlType = FieldType.varChar)]
+        public string BZ { get { return GetField("XLXSBJD_BZ").ToString().Trim(); } set { SetField("XLXSBJD_BZ", value); } }
+
+        [DataMember(DbField = "XLXSBJD_FJS", DbTitle = "附件数", DbType = DbColumnType.Decimal, DefValue = "0", CtlName = "txtFJS", CtlType = FieldType.Decimal)]
+        public string FJS { get { return GetField("XLXSBJD_FJS").ToString().Trim(); } set { SetField("XLXSBJD_FJS", value); } }
+
+        [DataMember(DbField = "XLXSBJD_WHR", DbTitle = "维护人", DbType = DbColumnType.varChar, Len = 50, CtlName = "txtWHR", CtlType = FieldType.varChar)]
+        public string WHR { get { return GetField("XLXSBJD_WHR").ToString().Trim(); } set { SetField("XLXSBJD_WHR", value); } }
+
+        [DataMember(DbField = "XLXSBJD_WHRID", DbTitle = "维护人ID", DbType = DbColumnType.varChar, Len = 20, CtlName = "txtWHRID", CtlType = FieldType.varChar)]
+        public string WHRID { get { return GetField("XLXSBJD_WHRID").ToString().Trim(); } set { SetField("XLXSBJD_WHRID", value); } }
+
+        [DataMember(DbField = "XLXSBJD_WHSJ", DbTitle = "维护时间", DbType = DbColumnType.DateTime, CtlName = "datWHSJ", CtlType = FieldType.DateTime)]
+        public string WHSJ { get { return GetField("XLXSBJD_WHSJ").ToString().Trim(); } set { SetField("XLXSBJD_WHSJ", value); } }
+
+        /// <summary>
+        /// 相同报价产品报价不同的明细：报价产品相同而产品报价不同的行，返回其显示序号（逗号分隔）；没有时为空
+        /// </summary>
+        public static void JudgeDifBJCP(string sBJDID, string sBJU003, ref string sXSSXList, string sXTCPBJYZ)
+        {
+            TDatabase db = TContextDatabases.GetDatabase("DBERP");
+            SqlBuilder SQL = new SqlBuilder(db);
+            SQL.Add("select XLXSBJDMX_XSSX from XLXSBJDMX ");
+            SQL.Add(" where XLXSBJDMX_BJDID = :pBJDID and isnull(XLXSBJDMX_BJCP,' ') <> ' ' ");
+            SQL.Add("   and XLXSBJDMX_BJCP in (select XLXSBJDMX_BJCP from XLXSBJDMX where XLXSBJDMX_BJDID = :pBJDID ");
+            SQL.Add("        and isnull(XLXSBJDMX_BJCP,' ') <> ' ' group by XLXSBJDMX_BJCP having count(distinct XLXSBJDMX_CPBJ) > 1) ");
+            SQL.Add(" order by XLXSBJDMX_XSSX ");
+            SQL.ParamByName("pBJDID").Value = sBJDID;
+            DataSet ds = db.OpenDataSet(SQL);
+            sXSSXList = "";
+            foreach (DataRow row in ds.Tables[0].Rows)
+                sXSSXList += (sXSSXList.Equals("") ? "" : ",") + row["XLXSBJDMX_XSSX"].ToString().Trim();
+        }
+    }
+
+    /// <summary>
+    /// 报价单明细XLXSBJDMX：按页面的过滤条件（显示序号、型号、规格、标准、电压等级、颜色、报价产品、价格表报价、
+    /// 最低限价价差率、产品目录、组合产品目录、备注）查询当前页的明细
+    /// </summary>
+    [EntityType(Db = "DBERP", Table = "XLXSBJDMX", IsWf = false, IsWhr = false, IsAttach = false)]
+    public class XLBJD_BDOBillMX : EntityObject
+    {
+        public string BJDID = "";
+        /// <summary>当前页（从0开始）和每页行数；行数为0时不分页</summary>
+        public int curPageIndex = 0;
+        public int curPageSize = 0;
+        public string sXSSXFilter = "";
+        public string sXLXHIDFilter = "";
+        public string sXLGGIDFilter = "";
+        public string sXLBZIDFilter = "";
+        public string sDYDJIDFilter = "";
+        public string sXLYSIDFilter = "";
+        public string sBJCPFilter = "";
+        public string sJGBBJFilter = "";
+        public string sZDXJJCLFilter = "";
+        public string sCPMLFilter = "";
+        public string sZHCPMLFilter = "";
+        public string sBZFilter = "";
+        /// <summary>比较的报价单、产品重复的标准、预警因子金额：页面随查询条件一并传入</summary>
+        public string sBZBJDIDFilter = "";
+        public string sCPCFXLBZ = "";
+        public string sXSYZJEFilter = "";
+        /// <summary>选项BJU002：价格小数位数</summary>
+        public string sBJU002 = "";
+
+        public override SqlBuilder SetQuerySql()
+        {
+            SqlBuilder sql = base.SetQuerySql();
+            sql.Add("select * from (");
+            sql.Add(" select ROW_NUMBER()over(order by XLXSBJDMX_XSSX,XLXSBJDMX_XH) as RNum, XLXSBJDMX.*, XLBZ_XLBZMS, XLBZ_XLBZLXMC, XLYSB_XLYSMC ");
+            sql.Add(" from XLXSBJDMX ");
+            sql.Add(" left join XLXSBJXLGGTHB on XLXSBJXLGGTHB_XLGGID = XLXSBJDMX_XLGGID ");
+            sql.Add(" left join XLBZ on XLBZ_XLBZID = XLXSBJDMX_XLBZID ");
+            sql.Add(" left join XLYSB on XLYSB_XLYSID = XLXSBJDMX_XLYSID ");
+            sql.Add(" where XLXSBJDMX_BJDID = :pBJDID ");
+            sql.ParamByName("pBJDID").Value = BJDID;
+            if (!sXSSXFilter.Equals(""))
+            {
+                sql.Add(" and XLXSBJDMX_XSSX = :pXSSX ");
+                sql.ParamByName("pXSSX").Value = CMISproConvert.StrToFloat(sXSSXFilter, 0);
+            }
+            AddLike(sql, "XLXSBJDMX_XLXHID", "", "pXLXHID", sXLXHIDFilter);
+            if (sXLGGIDFilter.Split('-').Length > 1)
+            {
+                // 规格按导体截面范围过滤：“2.5-10”即2.5至10，上限为0时不限上限
+                double dStart = CMISproConvert.StrToFloat(sXLGGIDFilter.Split('-')[0], 0);
+                double dEnd = CMISproConvert.StrToFloat(sXLGGIDFilter.Split('-')[1], 0);
+                sql.Add(" and exists(select 1 from XLGGB left join XLDTJMZHB on XLDTJMZHB_DTJMZHID = XLGGB_DTJMZHID ");
+                sql.Add("   where XLGGB_XLGGID = XLXSBJXLGGTHB_XLGGIDCH and XLDTJMZHB_DTJM1 >= :pStartNum ");
+                if (dEnd != 0)
+                {
+                    sql.Add(" and XLDTJMZHB_DTJM1 <= :pEndNum ");
+                    sql.ParamByName("pEndNum").Value = dEnd;
+                }
+                sql.Add(") ");
+                sql.ParamByName("pStartNum").Value = dStart;
+            }
+            else
+                AddLike(sql, "XLXSBJDMX_XLGGID", "", "pXLGGID", sXLGGIDFilter);
+            AddLike(sql, "XLXSBJDMX_XLBZID", "XLBZ_XLBZLXMC", "pXLBZ", sXLBZIDFilter);
+            AddLike(sql, "XLXSBJDMX_DYDJID", "", "pDYDJID", sDYDJIDFilter);
+            AddLike(sql, "XLXSBJDMX_XLYSID", "XLYSB_XLYSMC", "pXLYS", sXLYSIDFilter);
+            AddLike(sql, "XLXSBJDMX_BJCP", "", "pBJCP", sBJCPFilter);
+            if (!sJGBBJFilter.Equals(""))
+            {
+                sql.Add(" and XLXSBJDMX_JGBBJ = :pJGBBJ ");
+                sql.ParamByName("pJGBBJ").Value = CMISproConvert.StrToFloat(sJGBBJFilter);
+            }
+            if (!sZDXJJCLFilter.Equals(""))
+            {
+                // 比较符号在前，如“>=5”“<0”；没有符号为等于
+                string sOper = sZDXJJCLFilter.StartsWith(">=") ? ">=" : sZDXJJCLFilter.StartsWith("<=") ? "<=" :
+                    sZDXJJCLFilter.StartsWith(">") ? ">" : sZDXJJCLFilter.StartsWith("<") ? "<" : "=";
+                sql.Add(" and XLXSBJDMX_ZDXJJCL " + sOper + " :pZDXJJCL ");
+                sql.ParamByName("pZDXJJCL").Value = CMISproConvert.StrToFloat(sZDXJJCLFilter.Replace(">", "").Replace("<", "").Replace("=", ""), 0);
+            }
+            AddEmptyOrLike(sql, "XLXSBJDMX_CPMLMC", "pCPMLMC", sCPMLFilter);
+            AddEmptyOrLike(sql, "XLXSBJDMX_ZHCPMLMC", "pZHCPMLMC", sZHCPMLFilter);
+            AddLike(sql, "XLXSBJDMX_BZ", "", "pBZ", sBZFilter);
+            sql.Add(") MX ");
+            if (curPageSize > 0)
+            {
+                sql.Add(" where RNum between :pStartRow and :pEndRow ");
+                sql.ParamByName("pStartRow").Value = curPageSize * curPageIndex + 1;
+                sql.ParamByName("pEndRow").Value = curPageSize * (curPageIndex + 1);
+            }
+            sql.Add(" order by RNum ");
+            return sql;
+        }
+
+        /// <summary>首或尾为%时按like，否则按等于；有名称列时编号或名称符合即可</summary>
+        private static void AddLike(SqlBuilder sql, string sField, string sNameField, string sParam, string sValue)
+        {
+            if (sValue.Equals("")) return;
+            string sOper = (sValue.StartsWith("%") || sValue.EndsWith("%")) ? " like " : " = ";
+            if (sNameField.Equals(""))
+                sql.Add(" and " + sField + sOper + ":" + sParam + " ");
+            else
+                sql.Add(" and (" + sField + sOper + ":" + sParam + " or " + sNameField + sOper + ":" + sParam + ") ");
+            sql.ParamByName(sParam).Value = sValue;
+        }
+
+        /// <summary>“空”查未填的行，其余同AddLike</summary>
+        private static void AddEmptyOrLike(SqlBuilder sql, string sField, string sParam, string sValue)
+        {
+            if (sValue.Equals("空"))
+                sql.Add(" and isnull(" + sField + ",' ') = ' ' ");
+            else
+                AddLike(sql, sField, "", sParam, sValue);
+        }
+    }
+}
