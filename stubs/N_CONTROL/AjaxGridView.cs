@@ -92,6 +92,29 @@ namespace BraraRia.N_CONTROL
         }
     }
 
+    /// <summary>The bound field of any grid column ("" for a column bound to no field).</summary>
+    public static class DataControlFieldExtensions
+    {
+        extension(WC.DataControlField column)
+        {
+            public string DataField => column is WC.BoundField bound ? bound.DataField ?? "" : "";
+        }
+    }
+
+    /// <summary>A row of the editable grid as NewRows gives it; it reads as its row index where an int is wanted.</summary>
+    public class gtAjaxGridViewRow : WC.GridViewRow
+    {
+        public gtAjaxGridViewRow(int rowIndex)
+            : base(rowIndex, rowIndex, WC.DataControlRowType.DataRow, WC.DataControlRowState.Normal)
+        {
+        }
+
+        public static implicit operator int(gtAjaxGridViewRow row)
+        {
+            return row == null ? -1 : row.RowIndex;
+        }
+    }
+
     /// <summary>Which rows the editable grid keeps for saving.</summary>
     [Serializable]
     public class TSaveDataInfo
@@ -176,13 +199,13 @@ namespace BraraRia.N_CONTROL
     /// <summary>The editable grid.</summary>
     public class gtAjaxGridView : TGridViewEx
     {
-        private const string ActionInsert = "Insert", ActionCopy = "Copy", ActionDelete = "Delete", ActionDeleteAll = "DeleteAll";
+        private const string ActionInsert = "Insert", ActionCopy = "Copy", ActionDelete = "Delete", ActionDeleteAll = "DeleteAll", ActionFilter = "Filter";
         private const string CellDoubleClickPrefix = "CellDbl$";
 
         private List<string[]> values;
         private List<string> actions;
         private string[] fields;
-        private List<WC.GridViewRow> newRows;
+        private List<gtAjaxGridViewRow> newRows;
         private readonly List<KeyValuePair<int, string>> changedCells = new List<KeyValuePair<int, string>>();
         private bool rebinding;
         private int updateLevel;
@@ -341,15 +364,19 @@ namespace BraraRia.N_CONTROL
             foreach (string f in Fields)
                 table.Columns.Add(f == "" || table.Columns.Contains(f) ? "_c" + table.Columns.Count : f);
             foreach (string[] row in values) table.Rows.Add(row.Cast<object>().ToArray());
+            // The held rows are the rows shown, so they are bound as one page.
+            bool paging = AllowPaging;
             rebinding = true;
             try
             {
+                AllowPaging = false;
                 DataSource = table;
                 base.DataBind();
             }
             finally
             {
                 rebinding = false;
+                AllowPaging = paging;
             }
             StoreChanged();
         }
@@ -382,16 +409,16 @@ namespace BraraRia.N_CONTROL
         /// The rows as the page edited them, one GridViewRow per row with a cell per bound column and
         /// the row's edit action in Attributes["EditAction"].
         /// </summary>
-        public List<WC.GridViewRow> NewRows
+        public List<gtAjaxGridViewRow> NewRows
         {
             get
             {
                 if (newRows != null) return newRows;
                 EnsureStore();
-                newRows = new List<WC.GridViewRow>();
+                newRows = new List<gtAjaxGridViewRow>();
                 for (int r = 0; r < values.Count; r++)
                 {
-                    WC.GridViewRow row = new WC.GridViewRow(r, r, WC.DataControlRowType.DataRow, WC.DataControlRowState.Normal);
+                    gtAjaxGridViewRow row = new gtAjaxGridViewRow(r);
                     foreach (string v in values[r]) row.Cells.Add(new WC.TableCell { Text = v });
                     row.Attributes["EditAction"] = actions[r];
                     newRows.Add(row);
@@ -401,19 +428,31 @@ namespace BraraRia.N_CONTROL
         }
 
         /// <summary>A row's value of a field: the held value for the grid's own rows, else the cell text.</summary>
-        public object GetValueByFieldName(string fieldName, WC.GridViewRow row)
+        public string GetValueByFieldName(string fieldName, WC.GridViewRow row)
         {
             if (row == null) return "";
             EnsureStore();
             int f = FieldIndex(fieldName);
             if (f < 0) return "";
-            if (row.RowIndex >= 0 && row.RowIndex < values.Count && (row.NamingContainer == this || NewRows.Contains(row)))
+            if (row.RowIndex >= 0 && row.RowIndex < values.Count && (row.NamingContainer == this || row is gtAjaxGridViewRow))
                 return values[row.RowIndex][f];
             WC.TableCell cell = row.Cells.Count > f ? row.Cells[f] : null;
             return cell == null ? "" : HttpUtility.HtmlDecode(cell.Text);
         }
 
-        public object GetValueByFieldName(string fieldName, int rowIndex)
+        public string GetValueByFieldName(string fieldName, gtAjaxGridViewRow row)
+        {
+            return GetValueByFieldName(fieldName, (WC.GridViewRow)row);
+        }
+
+        /// <summary>The cell of the field in a row of NewRows.</summary>
+        public WC.TableCell GetCellByFieldName(string fieldName, gtAjaxGridViewRow row)
+        {
+            int f = FieldIndex(fieldName);
+            return row != null && f >= 0 && f < row.Cells.Count ? row.Cells[f] : new WC.TableCell();
+        }
+
+        public string GetValueByFieldName(string fieldName, int rowIndex)
         {
             EnsureStore();
             int f = FieldIndex(fieldName);
@@ -466,6 +505,7 @@ namespace BraraRia.N_CONTROL
         protected override bool LoadPostData(string postDataKey, NameValueCollection postCollection)
         {
             base.LoadPostData(postDataKey, postCollection);
+            TakeFilterTexts(postCollection);
             if (SkipPostDataProcessing) return false;
             EnsureStore();
             WC.BoundField[] bound = Columns.OfType<WC.BoundField>().ToArray();
@@ -479,7 +519,8 @@ namespace BraraRia.N_CONTROL
                     if (posted == null) continue;
                     gtAjaxGridViewColumn col = bound[f] as gtAjaxGridViewColumn;
                     string v = col != null ? col.Normalize(posted) : posted.Trim();
-                    if (v == values[r][f]) continue;
+                    string held = col != null ? col.Normalize(values[r][f]) : values[r][f].Trim();
+                    if (v == held) continue;
                     values[r][f] = v;
                     if (actions[r] == "N") actions[r] = "E";
                     changedCells.Add(new KeyValuePair<int, string>(r, Fields[f]));
@@ -487,6 +528,23 @@ namespace BraraRia.N_CONTROL
             }
             StoreChanged();
             return changedCells.Count > 0;
+        }
+
+        private string FilterName(int column) { return UniqueID + "$f" + column; }
+
+        /// <summary>The filter row's texts by column index, as last posted.</summary>
+        private string[] FilterTexts
+        {
+            get { return ViewState["FilterTexts"] as string[] ?? new string[0]; }
+            set { ViewState["FilterTexts"] = value; }
+        }
+
+        private void TakeFilterTexts(NameValueCollection postCollection)
+        {
+            if (!EnabledFilterRow || postCollection[FilterName(0)] == null) return;
+            string[] texts = new string[Columns.Count];
+            for (int c = 0; c < texts.Length; c++) texts[c] = (postCollection[FilterName(c)] ?? "").Trim();
+            FilterTexts = texts;
         }
 
         protected override void RaisePostDataChangedEvent()
@@ -582,6 +640,15 @@ namespace BraraRia.N_CONTROL
                 StoreChanged();
                 return;
             }
+            if (eventArgument == ActionFilter)
+            {
+                // The filter row as a grid row: one cell per column holding its filter text.
+                WC.GridViewRow filterRow = new WC.GridViewRow(-1, -1, WC.DataControlRowType.DataRow, WC.DataControlRowState.Normal);
+                string[] texts = FilterTexts;
+                for (int c = 0; c < Columns.Count; c++) filterRow.Cells.Add(new WC.TableCell { Text = c < texts.Length ? texts[c] : "" });
+                if (ColumnFilter != null) ColumnFilter(this, new ColumnFilterEventArgs(filterRow));
+                return;
+            }
             if (eventArgument != null && eventArgument.StartsWith(CellDoubleClickPrefix, StringComparison.Ordinal))
             {
                 string[] parts = eventArgument.Substring(CellDoubleClickPrefix.Length).Split('$');
@@ -604,12 +671,20 @@ namespace BraraRia.N_CONTROL
 
         // ---- drawing --------------------------------------------------------------------------
 
+        protected override bool PostsRowDoubleClick
+        {
+            get { return false; }
+        }
+
         protected override void Render(HtmlTextWriter writer)
         {
             EnsureStore();
             if (EnabledToolBar && !ReadOnly) RenderToolBar(writer);
+            if (EnabledFilterRow) RenderFilterRow(writer);
             WC.BoundField[] bound = Columns.OfType<WC.BoundField>().ToArray();
             int offset = CheckBox ? 1 : 0;
+            // A cell double-click posts back only when the page handles it.
+            bool dblClick = AjaxGridCellDoubleClick != null || Events[RowDoubleClickKey] != null;
             foreach (WC.GridViewRow row in Rows)
             {
                 int r = row.RowIndex;
@@ -625,7 +700,7 @@ namespace BraraRia.N_CONTROL
                     string v = values[r][f];
                     if (editable) cell.Text = InputHtml(r, f, col, v);
                     else if (actions[r] != "N") cell.Text = HttpUtility.HtmlEncode(v);
-                    cell.Attributes["ondblclick"] = Page.ClientScript.GetPostBackEventReference(this, CellDoubleClickPrefix + r + "$" + f) + ";";
+                    if (dblClick) cell.Attributes["ondblclick"] = Page.ClientScript.GetPostBackEventReference(this, CellDoubleClickPrefix + r + "$" + f) + ";";
                 }
                 if (row.Cells.Count > 0)
                     row.Cells[row.Cells.Count - 1].Text += "<input type=\"hidden\" name=\"" + ActionName(r) + "\" value=\"" + actions[r] + "\" />";
@@ -658,6 +733,26 @@ namespace BraraRia.N_CONTROL
                     + " onclick=\"this.previousSibling.value=this.checked?'Y':'N';\" />";
             string style = type == TEditType.Number ? " style=\"text-align:right;width:95%\"" : " style=\"width:95%\"";
             return "<input type=\"text\" name=\"" + name + "\" value=\"" + HttpUtility.HtmlAttributeEncode(value) + "\"" + style + " />";
+        }
+
+        private void RenderFilterRow(HtmlTextWriter writer)
+        {
+            string[] texts = FilterTexts;
+            writer.Write("<div class=\"gridFilterRow\">");
+            for (int c = 0; c < Columns.Count; c++)
+            {
+                gtAjaxGridViewColumn col = Columns[c] as gtAjaxGridViewColumn;
+                string text = c < texts.Length ? texts[c] : "";
+                if (col == null || !col.FilterColumn || !col.Visible)
+                {
+                    writer.Write("<input type=\"hidden\" name=\"" + FilterName(c) + "\" value=\"" + HttpUtility.HtmlAttributeEncode(text) + "\" />");
+                    continue;
+                }
+                writer.Write(HttpUtility.HtmlEncode(col.HeaderText) + " <input type=\"text\" size=\"8\" name=\"" + FilterName(c) + "\" value=\""
+                    + HttpUtility.HtmlAttributeEncode(text) + "\" /> ");
+            }
+            ToolLink(writer, ActionFilter, "筛选");
+            writer.Write("</div>");
         }
 
         private void RenderToolBar(HtmlTextWriter writer)

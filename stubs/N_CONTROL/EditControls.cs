@@ -16,6 +16,13 @@ namespace BraraRia.N_CONTROL
     /// <summary>A text box; Value is its text.</summary>
     public class gtTextBox : WC.TextBox
     {
+        /// <summary>States a page marks a box with.</summary>
+        public enum DTagStates
+        {
+            Normal = 0,
+            LockedInBackcolor = 1,
+        }
+
         public string Value
         {
             get { return Text; }
@@ -36,24 +43,50 @@ namespace BraraRia.N_CONTROL
             set { ViewState["IsQuantity"] = value; }
         }
 
-        /// <summary>Free value a page keeps with the box.</summary>
+        /// <summary>Free value a page keeps with the box; LockedInBackcolor draws it greyed.</summary>
         public object Tag
         {
             get { return ViewState["Tag"]; }
             set { ViewState["Tag"] = value; }
         }
+
+        protected override void AddAttributesToRender(HtmlTextWriter writer)
+        {
+            if (Tag is DTagStates && (DTagStates)Tag == DTagStates.LockedInBackcolor)
+                writer.AddStyleAttribute(HtmlTextWriterStyle.BackgroundColor, "#e0e0e0");
+            base.AddAttributesToRender(writer);
+        }
     }
 
     /// <summary>
     /// A number box: the text is the number formatted with DecimalPlaces; Value parses the text
-    /// (posted or set) and an empty or malformed text reads as 0.
+    /// (posted or typed) and an empty or malformed text reads as 0. A value set by the page keeps
+    /// its full precision for as long as the shown text is not changed.
     /// </summary>
     public class gtNumTextBox : WC.TextBox
     {
         public double Value
         {
-            get { return Parse(Text); }
-            set { Text = Format(value); }
+            get
+            {
+                object exact = ViewState["ExactValue"];
+                if (exact != null && Text == (string)ViewState["ExactText"]) return (double)exact;
+                return Parse(Text);
+            }
+            set
+            {
+                Text = Format(value);
+                ViewState["ExactValue"] = value;
+                ViewState["ExactText"] = Text;
+            }
+        }
+
+        protected override void OnPreRender(EventArgs e)
+        {
+            // Places set after the value still apply to the shown text.
+            object exact = ViewState["ExactValue"];
+            if (exact != null && Text == (string)ViewState["ExactText"]) Value = (double)exact;
+            base.OnPreRender(e);
         }
 
         public int DecimalPlaces
@@ -96,13 +129,13 @@ namespace BraraRia.N_CONTROL
         }
     }
 
-    /// <summary>A date (or date and time) box; Value is the date text.</summary>
+    /// <summary>A date (or date and time) box; Value is the date text as set or typed.</summary>
     public class gtDateTime : WC.TextBox
     {
         public string Value
         {
             get { return Text.Trim(); }
-            set { Text = Normalize(value, DateTimeEditKind); }
+            set { Text = (value ?? "").Trim(); }
         }
 
         public TDateTimeEditKinds DateTimeEditKind
@@ -182,8 +215,17 @@ namespace BraraRia.N_CONTROL
         }
     }
 
-    /// <summary>A check box.</summary>
+    /// <summary>A check box; Value is "Y" when checked and "N" when not.</summary>
     public class gtCheckBox : WC.CheckBox
     {
+        public string Value
+        {
+            get { return Checked ? "Y" : "N"; }
+            set
+            {
+                string v = (value ?? "").Trim();
+                Checked = v.Equals("Y", StringComparison.OrdinalIgnoreCase) || v == "1" || v.Equals("true", StringComparison.OrdinalIgnoreCase);
+            }
+        }
     }
 }
