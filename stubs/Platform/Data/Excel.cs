@@ -37,9 +37,19 @@ namespace BraraRia.N_MISPRO.Data
         public int FreezePaneRows { get; set; }
     }
 
+    /// <summary>Fill pattern of a cell (NPOI's FillPattern values).</summary>
+    public enum gtFillPattern
+    {
+        NoFill = 0, SolidForeground = 1, FineDots = 2, AltBars = 3, SparseDots = 4, ThickHorizontalBands = 5,
+        ThickVerticalBands = 6, ThickBackwardDiagonals = 7, ThickForwardDiagonals = 8, BigSpots = 9, Bricks = 10,
+    }
+
     /// <summary>Per-cell extras of a written sheet, keyed by cell reference ("D2").</summary>
     public class NpoiCellData
     {
+        /// <summary>Fill colour of a cell (an Excel palette index).</summary>
+        public Dictionary<string, short> CellColor { get; set; }
+        public Dictionary<string, gtFillPattern> CellFillPattern { get; set; }
         /// <summary>Formulas without the leading "=".</summary>
         public Dictionary<string, string> CellFormula { get; set; }
         public Dictionary<string, string> CellComment { get; set; }
@@ -263,6 +273,17 @@ namespace BraraRia.N_MISPRO.Data
                     }
                     if (cellData?.CellFormula != null)
                         foreach (var kv in cellData.CellFormula) CellAt(sheet, kv.Key).SetCellFormula(kv.Value.TrimStart('='));
+                    if (cellData?.CellColor != null)
+                        foreach (var kv in cellData.CellColor)
+                        {
+                            ICell cell = CellAt(sheet, kv.Key);
+                            ICellStyle style = book.CreateCellStyle();
+                            style.CloneStyleFrom(cell.CellStyle);
+                            style.FillForegroundColor = kv.Value;
+                            style.FillPattern = cellData.CellFillPattern != null && cellData.CellFillPattern.TryGetValue(kv.Key, out gtFillPattern fp)
+                                ? (FillPattern)(int)fp : FillPattern.SolidForeground;
+                            cell.CellStyle = style;
+                        }
                     if (cellData?.CellComment != null)
                     {
                         IDrawing drawing = sheet.CreateDrawingPatriarch();

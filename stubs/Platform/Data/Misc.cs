@@ -119,6 +119,9 @@ namespace BraraRia.N_MISPRO
             }
         }
 
+        /// <summary>Module id of the page that called the running logic (0 when none was given).</summary>
+        public int RefUmId { get; set; }
+
         public void SetContextVar(string name, string value) => _vars[name] = value;
 
         public string GetContextVar(string name) => _vars.TryGetValue(name, out string v) ? v : "";

@@ -1,6 +1,7 @@
 // Stand-in for the platform's signed-in session (CMISproSession, CMISproSessionManager): the
 // user named by Session["UserId"], read from SYSUSER, and the options of SYSOPTION.
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Web;
 using BraraRia.N_MISPRO.Data;
@@ -42,6 +43,37 @@ namespace BraraRia.N_MISPRO
         public string GetOption(string opid) => SysOptions.Get(SubWebId, opid);
 
         public string GetOption(int subWebId, string loginDb, string opid) => SysOptions.Get(subWebId, opid);
+
+        private readonly Dictionary<int, double> _numbers = new Dictionary<int, double>();
+        private readonly Dictionary<int, string> _strings = new Dictionary<int, string>();
+
+        /// <summary>
+        /// Computed number slot of the session (report formulas GETN): with an expression, the
+        /// expression is worked out, kept in the slot and returned; without one, the slot's
+        /// value (0 when empty).
+        /// </summary>
+        public double GetN(int index, string expression)
+        {
+            if (string.IsNullOrWhiteSpace(expression)) return _numbers.TryGetValue(index, out double kept) ? kept : 0;
+            double v = double.TryParse(expression.Trim(), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out double n)
+                ? n : new Utility.gtExpression().Evaluate(expression);
+            _numbers[index] = v;
+            return v;
+        }
+
+        /// <summary>Computed text slot of the session (report formulas GETS), kept like GetN.</summary>
+        public string GetS(int index, string value)
+        {
+            if (string.IsNullOrEmpty(value)) return _strings.TryGetValue(index, out string kept) ? kept : "";
+            _strings[index] = value;
+            return value;
+        }
+
+        /// <summary>
+        /// Value of another module's data agent for report formulas. The stand-in runs no other
+        /// modules, so every agent answers an empty text.
+        /// </summary>
+        public object DataAgentGetValue(int amid, string parameters) => "";
 
         /// <summary>A user of SYSUSER by id, or null.</summary>
         public TableCache.User GetUser(string userId) => UserUtils.GetUser(userId);

@@ -32,6 +32,9 @@ namespace BraraRia.N_MISPRO.Data
         public object Value { get; set; }
         public DbColumnType DataType { get; set; }
         public int Size { get; set; }
+
+        /// <summary>Drops the value: the parameter is bound as NULL.</summary>
+        public void Clear() => Value = null;
     }
 
     /// <summary>Parameters of a SqlBuilder by name (case-insensitive).</summary>

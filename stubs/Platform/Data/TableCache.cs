@@ -53,6 +53,8 @@ namespace BraraRia.N_MISPRO.TableCache
         public bool Open { get; set; }
         public bool Insert { get; set; }
         public bool Update { get; set; }
+        /// <summary>May change records (the same right as Update).</summary>
+        public bool Edit { get => Update; set => Update = value; }
         public bool Delete { get; set; }
         public bool Check { get; set; }
         public bool Audit { get; set; }
