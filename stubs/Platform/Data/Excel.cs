@@ -152,15 +152,31 @@ namespace BraraRia.N_MISPRO.Data
         private static string CellText(ICell cell, DataFormatter formatter, IFormulaEvaluator evaluator)
         {
             if (cell == null) return "";
+            if (cell.CellType == CellType.Formula)
+            {
+                try
+                {
+                    CellValue v = evaluator.Evaluate(cell);
+                    switch (v.CellType)
+                    {
+                        case CellType.Numeric:
+                            return DateUtil.IsCellDateFormatted(cell) ? CellText(DateUtil.GetJavaDate(v.NumberValue))
+                                : v.NumberValue.ToString("R", CultureInfo.InvariantCulture);
+                        case CellType.String: return v.StringValue ?? "";
+                        case CellType.Boolean: return v.BooleanValue ? "TRUE" : "FALSE";
+                        default: return "";
+                    }
+                }
+                catch (System.Exception)
+                {
+                    // A formula the evaluator cannot work out is read by the value Excel saved with it.
+                }
+            }
             CellType type = cell.CellType == CellType.Formula ? cell.CachedFormulaResultType : cell.CellType;
             switch (type)
             {
                 case CellType.Numeric:
-                    if (DateUtil.IsCellDateFormatted(cell))
-                    {
-                        DateTime d = cell.DateCellValue;
-                        return d.TimeOfDay == TimeSpan.Zero ? d.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) : d.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
-                    }
+                    if (DateUtil.IsCellDateFormatted(cell)) return CellText(cell.DateCellValue);
                     return cell.NumericCellValue.ToString("R", CultureInfo.InvariantCulture);
                 case CellType.String: return cell.StringCellValue ?? "";
                 case CellType.Boolean: return cell.BooleanCellValue ? "TRUE" : "FALSE";
@@ -168,6 +184,9 @@ namespace BraraRia.N_MISPRO.Data
                 default: return formatter.FormatCellValue(cell, evaluator);
             }
         }
+
+        private static string CellText(DateTime d) =>
+            d.TimeOfDay == TimeSpan.Zero ? d.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) : d.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
 
         /// <summary>Writes the data set to an .xls file (one sheet per table); problems go to message.</summary>
         public static void CreateExcel_NPOI(string path, DataSet ds, bool withHeader, NpoiCellData cellData, NpoiSheetData sheetData, ref string message)
