@@ -10,8 +10,19 @@ namespace BraraRia.N_MISPRO.Caching
     {
         private static readonly Dictionary<string, long> Versions = new Dictionary<string, long>(StringComparer.OrdinalIgnoreCase);
 
-        /// <summary>Reports that a table changed: caches that read it are refilled on their next use.</summary>
+        /// <summary>
+        /// Reports that a table changed: caches that read it are refilled on their next use. A
+        /// notice given inside a transaction counts again when the transaction commits, so no
+        /// cache keeps what other requests read before the commit.
+        /// </summary>
         public static void TableIsUpdated(string dbName, string tableName)
+        {
+            Bump(dbName, tableName);
+            N_MISPRO.Data.TDatabase db = N_MISPRO.Data.TContextDatabases.GetDatabase(dbName);
+            if (db.InTransaction) db.AfterCommit(() => Bump(dbName, tableName));
+        }
+
+        private static void Bump(string dbName, string tableName)
         {
             lock (Versions)
             {

@@ -152,10 +152,23 @@ namespace BraraRia.N_MISPRO.Data
         {
             if (_trans == null) return;
             try { _trans.Commit(); } finally { EndTrans(); }
+            Action committed = _committed;
+            _committed = null;
+            committed?.Invoke();
+        }
+
+        private Action _committed;
+
+        /// <summary>Runs an action once the open transaction commits (dropped on rollback); at once when none is open.</summary>
+        internal void AfterCommit(Action action)
+        {
+            if (_trans == null) action();
+            else _committed += action;
         }
 
         public void RollbackTrans()
         {
+            _committed = null;
             if (_trans == null) return;
             try { _trans.Rollback(); } finally { EndTrans(); }
         }
