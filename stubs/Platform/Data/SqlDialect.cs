@@ -155,6 +155,19 @@ namespace BraraRia.N_MISPRO.Data
             return Masked.Replace(text, m => literals[int.Parse(m.Groups[1].Value)]);
         }
 
+        private static readonly Regex ParameterWithAlias = new Regex(@"(?<![:\w]):([A-Za-z_][A-Za-z0-9_]*)\s+as\s+[A-Za-z_]", RegexOptions.IgnoreCase | RegexOptions.Compiled);
+
+        /// <summary>
+        /// Placeholders written as a select-list column (":p as NAME"): there the server cannot
+        /// take a type from the place, so the value's own type is sent.
+        /// </summary>
+        public static HashSet<string> ParametersNamedAsColumns(string sql)
+        {
+            HashSet<string> names = new HashSet<string>(StringComparer.Ordinal);
+            foreach (Match m in ParameterWithAlias.Matches(Mask(sql ?? "", new List<string>()))) names.Add(m.Groups[1].Value);
+            return names;
+        }
+
         private static string Mask(string sql, List<string> literals)
         {
             return Literal.Replace(sql, m => { literals.Add(m.Value); return LitOpen + (literals.Count - 1).ToString() + LitClose; });

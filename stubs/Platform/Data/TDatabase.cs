@@ -256,11 +256,13 @@ namespace BraraRia.N_MISPRO.Data
         {
             string text = SqlDialect.TypeInsertSelectParameters(SqlDialect.Rewrite(sql.Text), ColumnTypes);
             text = SqlDialect.SeparateParameterUses(text, out var bindings);
+            HashSet<string> columns = SqlDialect.ParametersNamedAsColumns(text);
             NpgsqlCommand cmd = new NpgsqlCommand(text, Connection(), _trans) { CommandTimeout = CommandTimeout };
             foreach (var b in bindings)
             {
                 SqlParam p = sql.Params.Find(b.Value);
-                cmd.Parameters.Add(ToNpgsql(b.Key, p == null ? null : p.Value));
+                object value = p == null ? null : p.Value;
+                cmd.Parameters.Add(columns.Contains(b.Key) ? Typed(b.Key, value) : ToNpgsql(b.Key, value));
             }
             return cmd;
         }
@@ -312,6 +314,22 @@ namespace BraraRia.N_MISPRO.Data
                     break;
             }
             return np;
+        }
+
+        /// <summary>A value sent with the type of its .NET value (text for anything else).</summary>
+        internal static NpgsqlParameter Typed(string name, object value)
+        {
+            switch (value)
+            {
+                case null: case DBNull _: return ToNpgsql(name, value);
+                case DateTime d: return new NpgsqlParameter(name, NpgsqlDbType.Timestamp) { Value = d };
+                case int _: case short _: case byte _: return new NpgsqlParameter(name, NpgsqlDbType.Integer) { Value = Convert.ToInt32(value) };
+                case long l: return new NpgsqlParameter(name, NpgsqlDbType.Bigint) { Value = l };
+                case decimal m: return new NpgsqlParameter(name, NpgsqlDbType.Numeric) { Value = m };
+                case double _: case float _: return new NpgsqlParameter(name, NpgsqlDbType.Double) { Value = Convert.ToDouble(value) };
+                case byte[] bytes: return new NpgsqlParameter(name, NpgsqlDbType.Bytea) { Value = bytes };
+                default: return new NpgsqlParameter(name, NpgsqlDbType.Text) { Value = value.ToString() };
+            }
         }
 
         /// <summary>Names PostgreSQL folded to lower case are given back in upper case, as the program writes them.</summary>
