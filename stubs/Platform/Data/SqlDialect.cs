@@ -85,23 +85,59 @@ namespace BraraRia.N_MISPRO.Data
                 IDictionary<string, string> types = columnTypes(m.Groups[1].Value.ToLowerInvariant());
                 if (types == null) continue;
                 string[] columns = m.Groups[2].Value.Split(',');
-                List<string> items = SelectList(text, from, out int end);
-                if (items.Count != columns.Length) continue;
-                StringBuilder sb = new StringBuilder();
-                for (int i = 0; i < items.Count; i++)
+                // The first select list, then those after each "union [all] select" of the same level.
+                while (true)
                 {
-                    string item = items[i];
-                    if (Parameter.IsMatch(item) && types.TryGetValue(columns[i].Trim().ToLowerInvariant(), out string type))
-                    {
-                        Match alias = Regex.Match(item, @"^(.*?)(\s+as\s+[A-Za-z_][A-Za-z0-9_]*\s*)?$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
-                        item = " cast(" + alias.Groups[1].Value.Trim() + " as " + type + ")" + alias.Groups[2].Value;
-                    }
-                    sb.Append(i == 0 ? "" : ",").Append(item);
+                    from = TypeSelectList(ref text, from, columns, types);
+                    Match u = UnionSelect.Match(text, from);
+                    if (!u.Success || u.Index != from) break;
+                    from = u.Index + u.Length;
                 }
-                text = text.Substring(0, from) + sb + " " + text.Substring(end);
-                from += sb.Length;
             }
             return Masked.Replace(text, mm => literals[int.Parse(mm.Groups[1].Value)]);
+        }
+
+        private static readonly Regex UnionSelect = new Regex(@"\G\s*union\s+(all\s+)?select\s+(distinct\s+)?", RegexOptions.IgnoreCase | RegexOptions.Compiled);
+
+        /// <summary>Casts the parameter items of the select list at from; returns the index after that select (its from/where clauses).</summary>
+        private static int TypeSelectList(ref string text, int from, string[] columns, IDictionary<string, string> types)
+        {
+            List<string> items = SelectList(text, from, out int end);
+            if (items.Count != columns.Length) return SelectEnd(text, end);
+            StringBuilder sb = new StringBuilder();
+            for (int i = 0; i < items.Count; i++)
+            {
+                string item = items[i];
+                if (Parameter.IsMatch(item) && types.TryGetValue(columns[i].Trim().ToLowerInvariant(), out string type))
+                {
+                    Match alias = Regex.Match(item, @"^(.*?)(\s+as\s+[A-Za-z_][A-Za-z0-9_]*\s*)?$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+                    item = " cast(" + alias.Groups[1].Value.Trim() + " as " + type + ")" + alias.Groups[2].Value;
+                }
+                sb.Append(i == 0 ? "" : ",").Append(item);
+            }
+            text = text.Substring(0, from) + sb + " " + text.Substring(end);
+            return SelectEnd(text, from + sb.Length + 1);
+        }
+
+        /// <summary>Index of the next depth-0 "union" after from (or of the end of the statement).</summary>
+        private static int SelectEnd(string text, int from)
+        {
+            int depth = 0;
+            for (int i = from; i < text.Length; i++)
+            {
+                char c = text[i];
+                if (c == '(') depth++;
+                else if (c == ')') { if (depth-- == 0) return i; }
+                else if (c == ';' && depth == 0) return i;
+                else if (depth == 0 && (c == 'u' || c == 'U') && (i == 0 || !char.IsLetterOrDigit(text[i - 1]) && text[i - 1] != '_')
+                    && Regex.IsMatch(text.Substring(i, Math.Min(6, text.Length - i)), @"^union\b", RegexOptions.IgnoreCase))
+                {
+                    int j = i;
+                    while (j > from && char.IsWhiteSpace(text[j - 1])) j--;
+                    return j;
+                }
+            }
+            return text.Length;
         }
 
         /// <summary>Items of a select list starting at from, up to its from/where (index in end).</summary>

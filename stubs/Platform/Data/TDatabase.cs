@@ -316,7 +316,7 @@ namespace BraraRia.N_MISPRO.Data
             return np;
         }
 
-        /// <summary>A value sent with the type of its .NET value (text for anything else).</summary>
+        /// <summary>A date or number sent with the type of its .NET value; anything else as untyped text.</summary>
         internal static NpgsqlParameter Typed(string name, object value)
         {
             switch (value)
@@ -327,8 +327,7 @@ namespace BraraRia.N_MISPRO.Data
                 case long l: return new NpgsqlParameter(name, NpgsqlDbType.Bigint) { Value = l };
                 case decimal m: return new NpgsqlParameter(name, NpgsqlDbType.Numeric) { Value = m };
                 case double _: case float _: return new NpgsqlParameter(name, NpgsqlDbType.Double) { Value = Convert.ToDouble(value) };
-                case byte[] bytes: return new NpgsqlParameter(name, NpgsqlDbType.Bytea) { Value = bytes };
-                default: return new NpgsqlParameter(name, NpgsqlDbType.Text) { Value = value.ToString() };
+                default: return ToNpgsql(name, value);
             }
         }
 
