@@ -197,8 +197,9 @@ namespace BraraRia.N_MODEL.Page
         {
             if (CurMaster == null) return;
             bool browse = ControlState == TControlState.Browse || !CurMaster.CanEdit;
-            if (browse) CurMaster.EnableSaveBtn = false;
-            if (IsNewBill) CurMaster.EnableDeleteBtn = false;
+            CurMaster.ClearStateHidden();
+            if (browse) CurMaster.HideForState("Save");
+            if (IsNewBill) CurMaster.HideForState("Delete");
             if (browse && CurEntity != null)
                 foreach (EntityColumn c in CurEntity.Columns)
                 {
@@ -258,6 +259,7 @@ namespace BraraRia.N_MODEL.Page
         private void Master_DeleteClick(object sender, EventArgs e)
         {
             if (CurEntity == null || IsNewBill) return;
+            CurEntity.GetControlValues(this);
             if (!Master_BeforeDeleteAction(sender, e)) return;
             TDatabase db = CurEntity.Database;
             db.BeginTrans();

@@ -159,17 +159,32 @@ namespace BraraRia.N_MODEL.Page
         public bool CanEdit { get; set; } = true;
         public bool IsWorkFlow { get; set; }
 
+        private readonly HashSet<string> _stateHidden = new HashSet<string>();
+
+        /// <summary>Hides a toolbar button for the page's current state (this request only; the
+        /// page's own Enable* switch is kept).</summary>
+        public void HideForState(string name) { _stateHidden.Add(name); }
+
+        /// <summary>Shows again the buttons hidden for the previous state.</summary>
+        public void ClearStateHidden() { _stateHidden.Clear(); }
+
         private bool Vis(string n) { return _buttons[n].Visible; }
         private void SetVis(string n, bool v) { _buttons[n].Visible = v; }
 
-        protected override void OnPreRender(EventArgs e)
+        /// <summary>Rights and the state's hidden buttons apply at render time only, so they are
+        /// not kept in view state and the next state shows the buttons again.</summary>
+        protected override void Render(System.Web.UI.HtmlTextWriter writer)
         {
-            base.OnPreRender(e);
+            Dictionary<string, bool> shown = new Dictionary<string, bool>();
+            foreach (KeyValuePair<string, gtToolButton> b in _buttons) shown[b.Key] = b.Value.Visible;
             if (!RightNewBtn) _buttons["New"].Visible = false;
             if (!RightCopyBtn) _buttons["Copy"].Visible = false;
             if (!RightEditBtn) _buttons["Edit"].Visible = false;
             if (!RightViewBtn) _buttons["View"].Visible = false;
             if (!RightDeleteBtn) _buttons["Delete"].Visible = false;
+            foreach (string n in _stateHidden) _buttons[n].Visible = false;
+            base.Render(writer);
+            foreach (KeyValuePair<string, bool> b in shown) _buttons[b.Key].Visible = b.Value;
         }
     }
 

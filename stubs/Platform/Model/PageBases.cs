@@ -490,8 +490,9 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
         {
             if (CurMaster == null) return;
             bool edit = !IsView && CurMaster.CanEdit;
-            CurMaster.EnableSaveBtn = CurMaster.EnableSaveBtn && edit;
-            if (IsInsert) CurMaster.EnableDeleteBtn = false;
+            CurMaster.ClearStateHidden();
+            if (!edit) CurMaster.HideForState("Save");
+            if (IsInsert) CurMaster.HideForState("Delete");
             if (!edit && CurEntity != null)
                 foreach (EntityColumn c in CurEntity.Columns)
                 {
@@ -592,6 +593,7 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
         private void Master_DeleteClick(object sender, EventArgs e)
         {
             if (CurEntity == null || IsInsert) return;
+            CurEntity.GetControlValues(this);
             if (!Master_BeforeDeleteAction(sender, e)) return;
             TDatabase db = CurEntity.Database;
             db.BeginTrans();
