@@ -34,7 +34,7 @@ namespace BraraRia.N_MODEL.Page
             }
             if (!IsPostBack) SetComboxItems();
             SetControlState();
-            if (!IsPostBack && CurQueryEntity != null)
+            if (!IsPostBack && CurQueryEntity != null && Request.QueryString["Condition"] != null)
             {
                 CurQueryEntity.UnSerializeCondition(Request.QueryString["Condition"]);
                 foreach (TNamedQueryField f in CurQueryEntity.Fields)
@@ -157,10 +157,19 @@ namespace BraraRia.N_MODEL.Page
                 int i;
                 if (IsPostBack && sel != null && int.TryParse(sel, out i) && i >= 0 && i < ModuleGV.Rows.Count) ModuleGV.SelectedIndex = i;
             }
-            if (!IsPostBack && CurQueryEntity != null)
+            if (!IsPostBack && CurQueryEntity != null && Request.QueryString["Condition"] != null)
                 CurQueryEntity.UnSerializeCondition(Request.QueryString["Condition"]);
             else if (IsPostBack && CurQueryEntity != null && ViewState["__Condition"] != null)
-                CurQueryEntity.UnSerializeCondition((string)ViewState["__Condition"]);
+            {
+                // The conditions of the last request, for the fields the page has not set again.
+                TBaseNamedQuery kept = new TBaseNamedQuery();
+                kept.UnSerializeCondition((string)ViewState["__Condition"]);
+                foreach (TNamedQueryField f in kept.Fields)
+                {
+                    TNamedQueryField cur = CurQueryEntity.FieldByName(f.FieldName);
+                    if (cur.IsEmpty) { cur.Value = f.Value; cur.DisplayText = f.DisplayText; }
+                }
+            }
             RegisterListScript();
         }
 
@@ -179,12 +188,9 @@ namespace BraraRia.N_MODEL.Page
             ClientScript.RegisterHiddenField("__LISTNEWURL", CardUrl("Add", _newFormParam));
         }
 
-        /// <summary>Keeps the handed-on conditions (the list has no condition controls of its own).</summary>
-        public virtual void InitEntityByCondition()
-        {
-            if (CurQueryEntity != null && !IsPostBack && Request.QueryString["Condition"] != null)
-                CurQueryEntity.UnSerializeCondition(Request.QueryString["Condition"]);
-        }
+        /// <summary>The list has no condition controls of its own: the conditions handed on by the
+        /// query form (or kept from the last request) were taken into CurQueryEntity by InitPage.</summary>
+        public virtual void InitEntityByCondition() { }
 
         /// <summary>Runs the list's query. A page that overrides this sets its SQL and binds the
         /// grid itself; otherwise the entity's QuerySelSql with the conditions is bound.</summary>
@@ -206,11 +212,16 @@ namespace BraraRia.N_MODEL.Page
             if (CurQueryEntity != null && CurEntity != null) CurEntity.ApplyQueryConditions(CurQueryEntity);
         }
 
+        /// <summary>Shows another page of the list: with the SQL the page set (when it overrides
+        /// this), else by its own query, else by the entity's query and conditions.</summary>
         protected virtual void moduleGV_PageIndexChanging(object sender, GridViewPageEventArgs e)
         {
             ModuleGV.PageIndex = e.NewPageIndex;
             ModuleGV.SelectedIndex = -1;
-            if (CurEntity != null) CurEntity.GridDataBind(ModuleGV, tSession);
+            if (CurEntity == null) return;
+            if (Overrides("moduleGV_PageIndexChanging", typeof(SingleGridBase))) CurEntity.GridDataBind(ModuleGV, tSession);
+            else if (Overrides("Master_OnStandardQuery", typeof(SingleGridBase))) Master_OnStandardQuery(sender, e);
+            else { ApplyConditions(); CurEntity.GridDataBind(ModuleGV, tSession); }
         }
 
         protected virtual void moduleGV_Sorting(object sender, GridViewSortEventArgs e)
