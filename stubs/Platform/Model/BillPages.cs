@@ -16,7 +16,7 @@ namespace BraraRia.N_MODEL.Page
     /// <summary>A detail list of a page: the entity whose query rows the grid shows.</summary>
     public class ListSet
     {
-        public ListSet(string pagerId, object filter, System.Web.UI.Control grid, EntityObject entity, System.Web.UI.Control updatePanel)
+        public ListSet(string pagerId, object filter, System.Web.UI.Control grid, EntityObject entity, System.Web.UI.Control updatePanel = null)
         {
             PagerId = pagerId;
             Filter = filter;

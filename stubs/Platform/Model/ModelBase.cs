@@ -147,7 +147,19 @@ namespace BraraRia.N_MODEL.ModelBase
 
         public virtual ModelBase GetSingleModel(string Key) { return null; }
         public virtual ModelBase GetSingleModel(string sWFID, double dWFINST) { return null; }
-        protected virtual void SetMO(DataRow dr, ModelBase MO) { }
+        /// <summary>The result columns SetMO copies into the model (all columns when null).</summary>
+        protected string[] aField;
+
+        /// <summary>Copies a result row into the model: each column (of aField) to MO's property of that name.</summary>
+        protected virtual void SetMO(DataRow dr, ModelBase MO)
+        {
+            foreach (DataColumn c in dr.Table.Columns)
+            {
+                if (aField != null && Array.IndexOf(aField, c.ColumnName) < 0) continue;
+                System.Reflection.PropertyInfo p = MO.GetType().GetProperty(c.ColumnName, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.IgnoreCase);
+                if (p != null && p.CanWrite) p.SetValue(MO, EntityValues.ConvertTo(dr[c], p.PropertyType), null);
+            }
+        }
         public virtual void SetModel(ModelBase Model) { CurMO = Model; }
         /// <summary>Binds each ":name" of the statement from MO's property of that name.</summary>
         public virtual void SetSqlParamWithMO(SqlBuilder SQL, ModelBase MO)
@@ -261,6 +273,35 @@ namespace BraraRia.N_MODEL.ModelBase
             TWorkflow wf = Workflow();
             if (CurMO.WFINST != 0) wf.WFInfo(CurMO.WFID, CurMO.WFINST, tSession.UserId);
             WorkFlowResult.Success = wf.Submit(sNWPID, sNAWAITER, sCLYJ);
+            if (!WorkFlowResult.Success) WorkFlowResult.ErrorMessage = wf.ErrorMessage;
+            WorkFlowResult.WFID = CurMO.WFID;
+            WorkFlowResult.WFINST = CurMO.WFINST;
+            WorkFlowResult.WPID = CurMO.WPID;
+            WorkFlowResult.WPNAME = CurMO.WPNAME;
+            WorkFlowResult.WFAWAITER = CurMO.WFAWAITER;
+            WorkFlowResult.ACTNAME = CurMO.ACTNAME;
+            return WorkFlowResult;
+        }
+
+        /// <summary>Sends CurMO's bill back to step sNWPID with awaiters sNAWAITER and opinion sCLYJ.</summary>
+        public virtual WorkFlowResult Return(string sNWPID, string sNAWAITER, string sCLYJ)
+        {
+            return Act(wf => wf.Return(sNWPID, sNAWAITER, sCLYJ));
+        }
+
+        /// <summary>Takes CurMO's bill back from the step it was submitted to.</summary>
+        public virtual WorkFlowResult Pullback(string sCLYJ)
+        {
+            return Act(wf => wf.Pullback(sCLYJ));
+        }
+
+        private WorkFlowResult Act(Func<TWorkflow, bool> action)
+        {
+            WorkFlowResult = new WorkFlowResult();
+            if (CurMO == null) { WorkFlowResult.ErrorMessage = "未找到记录！"; return WorkFlowResult; }
+            TWorkflow wf = Workflow();
+            if (!wf.WFInfo(CurMO.WFID, CurMO.WFINST, tSession.UserId)) { WorkFlowResult.ErrorMessage = wf.ErrorMessage; return WorkFlowResult; }
+            WorkFlowResult.Success = action(wf);
             if (!WorkFlowResult.Success) WorkFlowResult.ErrorMessage = wf.ErrorMessage;
             WorkFlowResult.WFID = CurMO.WFID;
             WorkFlowResult.WFINST = CurMO.WFINST;

@@ -130,3 +130,6 @@ namespace BraraRia.N_MODEL.ZDCWZB { internal static class NamespaceMarker { } }
 namespace BraraRia.N_MODEL._001FT { internal static class NamespaceMarker { } }
 namespace BraraRia.N_MODEL._001FT.WSWYGL { internal static class NamespaceMarker { } }
 namespace BraraRia.N_PUBLIC.Page { internal static class NamespaceMarker { } }
+namespace BraraRia.N_MISPRO.Web.Widgets { internal static class NamespaceMarker { } }
+namespace BraraRia.N_PUBLIC.Page.Attach { internal static class NamespaceMarker { } }
+namespace BraraRia.N_PUBLIC.Page.WorkFlow { internal static class NamespaceMarker { } }

@@ -26,6 +26,9 @@ namespace BraraRia.N_MODEL.Page
         public int PageHeight { get; set; }
         public int PageWidth { get; set; }
 
+        /// <summary>The page's master as the page model's master.</summary>
+        public new MasterBase Master { get { return base.Master as MasterBase; } }
+
         /// <summary>The page's master, set by the page before InitPage.</summary>
         public MasterBase CurMaster { get; set; }
 
@@ -62,6 +65,9 @@ namespace BraraRia.N_MODEL.Page
 
         /// <summary>Module option opid of module umid (SYSOPTION).</summary>
         public string GetOption(int umid, string opid) { return tSession.GetOption(umid, opid); }
+
+        /// <summary>Option opid of sub-site subWebId (database loginDb).</summary>
+        public string GetOption(int subWebId, string loginDb, string opid) { return tSession.GetOption(subWebId, loginDb, opid); }
 
         /// <summary>Option opid of this page's module.</summary>
         public string GetOption(string opid) { return tSession.GetOption(UMID, opid); }

@@ -117,6 +117,9 @@ namespace BraraRia.N_MODEL.Page
         public string sQueryURLTarget { get; set; } = "";
         /// <summary>Columns of the query result that identify a row (handed to the card).</summary>
         public string[] DataKeyNames { get; set; }
+        /// <summary>Values handed to the query form the query button opens.</summary>
+        public TPageParams QueryPageParam { get; set; }
+
         /// <summary>Whether delete removes the rows whose check boxes are ticked (else the selected row).</summary>
         public bool CanDeleteCheckedRows { get; set; }
 
@@ -300,7 +303,8 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
             if (string.IsNullOrEmpty(sQueryURLTarget)) { Master_OnStandardQuery(sender, e); return; }
             string url = ResolveUrl(sQueryURLTarget);
             string back = SingleQueryBase.RemoveParam(Request.RawUrl, "Condition");
-            url += (url.Contains("?") ? "&" : "?") + "ReturnUrl=" + HttpUtility.UrlEncode(back);
+            url += (url.Contains("?") ? "&" : "?") + "ReturnUrl=" + HttpUtility.UrlEncode(back) + "&UMID=" + UMID;
+            if (QueryPageParam != null) url += "&" + QueryPageParam.ToQueryString();
             if (CurQueryEntity != null) url += "&Condition=" + HttpUtility.UrlEncode(CurQueryEntity.SerializeCondition());
             Response.Redirect(url, false);
             Context.ApplicationInstance.CompleteRequest();
