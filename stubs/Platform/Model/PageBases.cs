@@ -45,14 +45,34 @@ namespace BraraRia.N_MODEL.Page
             }
         }
 
-        /// <summary>The control of a condition: the one whose id is a prefix and the field name.</summary>
+        private static readonly string[] Prefixes = { "cbx", "txt", "dat", "chk", "drp", "num", "hid", "lst", "ddl", "cmb", "rdo", "" };
+        private static readonly string[] Suffixes = { "ComboBox", "TextBox", "DropDown", "List", "Box", "Text", "Check", "Date" };
+
+        /// <summary>The control of a condition: the one whose id is a prefix and the field name
+        /// (cbxJGBID, txtXLXHID, datBJRQS), else one whose id is the field name and a kind (JgbidComboBox).</summary>
         protected System.Web.UI.Control QueryControl(string fieldName)
         {
             System.Web.UI.Control root = (System.Web.UI.Control)CurQueryTable ?? this;
-            foreach (string prefix in new[] { "cbx", "txt", "dat", "chk", "drp", "num", "hid", "lst", "ddl", "cmb", "rdo", "" })
+            foreach (string prefix in Prefixes)
             {
                 System.Web.UI.Control c = EntityValues.FindControlDeep(root, prefix + fieldName);
                 if (c != null && EntityValues.GetControlText(c) != null) return c;
+            }
+            return FindBySuffix(root, fieldName);
+        }
+
+        private static System.Web.UI.Control FindBySuffix(System.Web.UI.Control root, string fieldName)
+        {
+            foreach (System.Web.UI.Control c in root.Controls)
+            {
+                string id = c.ID ?? "";
+                foreach (string s in Suffixes)
+                    if (id.Length > s.Length && id.EndsWith(s, StringComparison.Ordinal)
+                        && string.Equals(id.Substring(0, id.Length - s.Length), fieldName, StringComparison.OrdinalIgnoreCase)
+                        && EntityValues.GetControlText(c) != null)
+                        return c;
+                System.Web.UI.Control found = FindBySuffix(c, fieldName);
+                if (found != null) return found;
             }
             return null;
         }
@@ -80,7 +100,13 @@ namespace BraraRia.N_MODEL.Page
             if (!QueryLogicValid() || !QueryValid()) return;
             string back = ReturnUrl;
             string cond = CurQueryEntity != null ? CurQueryEntity.SerializeCondition() : "";
-            if (back.Length == 0) { ShowMessage("查询条件已设置。"); return; }
+            if (back.Length == 0)
+            {
+                // Opened on its own: the conditions go to the module's list (its entry page).
+                BraraRia.N_MISPRO.Mac.ModuleInfo m = BraraRia.N_MISPRO.Mac.Current.Modules.Find(x => x.UMID == UMID && x.EntryPage != null);
+                if (m == null) { ShowMessage("未找到模块的列表页面！"); return; }
+                back = ResolveUrl(m.EntryPage);
+            }
             string url = RemoveParam(back, "Condition");
             url += (url.Contains("?") ? "&" : "?") + "Condition=" + HttpUtility.UrlEncode(cond);
             Response.Redirect(url, false);
