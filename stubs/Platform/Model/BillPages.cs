@@ -134,6 +134,7 @@ namespace BraraRia.N_MODEL.Page
                 m.OnStandardCancel -= Master_BackClick; m.OnStandardCancel += Master_BackClick;
                 m.OnStandardBack -= Master_BackClick; m.OnStandardBack += Master_BackClick;
             }
+            InitQueryString();
             if (!IsPostBack)
             {
                 string r = ReturnUrl;
@@ -222,8 +223,8 @@ namespace BraraRia.N_MODEL.Page
         protected virtual bool SaveRecord(object sender, EventArgs e)
         {
             if (CurEntity == null) return false;
-            CurEntity.GetControlValues(this);
             if (!Master_BeforeSaveAction(sender, e)) return false;
+            CurEntity.GetControlValues(this);
             string msg = CurEntity.CheckData(this);
             if (msg.Length > 0) { ShowMessage(msg); return false; }
             if (!DataLogicValid()) return false;

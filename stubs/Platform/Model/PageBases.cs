@@ -464,6 +464,7 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
                 m.OnStandardCancel -= Master_BackClick; m.OnStandardCancel += Master_BackClick;
                 m.OnStandardBack -= Master_BackClick; m.OnStandardBack += Master_BackClick;
             }
+            InitQueryString();
             if (!IsPostBack)
             {
                 string r = ReturnUrl;
@@ -577,8 +578,8 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
         protected virtual bool SaveRecord(object sender, EventArgs e)
         {
             if (CurEntity == null) return false;
-            CurEntity.GetControlValues(this);
             if (!Master_BeforeSaveAction(sender, e)) return false;
+            CurEntity.GetControlValues(this);
             string msg = CurEntity.CheckData(this);
             if (msg.Length > 0) { ShowMessage(msg); return false; }
             if (!DataLogicValid()) return false;
