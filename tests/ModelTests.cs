@@ -60,6 +60,31 @@ namespace BraraRia.CableSalesQuote.Tests
         }
 
         [Fact]
+        public void ControlsRoundTripAndRequiredOrOverlongColumnsAreRefusedWithTheirTitle()
+        {
+            var form = new System.Web.UI.WebControls.Panel();
+            var cpyt = new BraraRia.N_CONTROL.gtTextBox { ID = "cbxCPYT" };
+            var bz = new BraraRia.N_CONTROL.gtTextBox { ID = "txtBZ" };
+            form.Controls.Add(cpyt);
+            form.Controls.Add(bz);
+
+            var e = new ApplicableProductUsage { ProductUsage = "ZT1", Remark = "shown" };
+            e.SetControlValues(form);
+            Assert.Equal("ZT1", cpyt.Text);
+            Assert.Equal("shown", bz.Text);
+
+            cpyt.Text = "";
+            e.GetControlValues(form);
+            Assert.Equal("产品用途--不允许为空！", e.CheckData(form));
+            cpyt.Text = "ZT123";
+            e.GetControlValues(form);
+            Assert.Equal("产品用途--长度不能超过4！", e.CheckData(form));
+            cpyt.Text = "ZT1";
+            e.GetControlValues(form);
+            Assert.Equal("", e.CheckData(form));
+        }
+
+        [Fact]
         public void QueryConditionNarrowsTheListBeforeItsOrderBy()
         {
             new ApplicableProductUsage { ProductUsage = "ZT1", Remark = "a" }.Insert(db);
