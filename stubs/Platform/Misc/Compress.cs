@@ -87,3 +87,13 @@ namespace BraraRia.N_COMPRESS
         }
     }
 }
+
+namespace BraraRia.N_MISPROAS.Compress
+{
+    /// <summary>The same zlib helper under the service layer's namespace, which some pages import.</summary>
+    public static class ZlibCompress
+    {
+        public static byte[] CompressBytes(byte[] data) { return BraraRia.N_COMPRESS.ZlibCompress.CompressBytes(data); }
+        public static byte[] DecompressBytes(byte[] data) { return BraraRia.N_COMPRESS.ZlibCompress.DecompressBytes(data); }
+    }
+}

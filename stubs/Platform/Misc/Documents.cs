@@ -172,3 +172,59 @@ namespace BraraRia.N_MISPRO.MISPROAS
         }
     }
 }
+
+namespace BraraRia.N_MISPROAS.MISproAS
+{
+    using Impl = BraraRia.N_MISPRO.MISPROAS;
+
+    // The same document service under the service layer's namespace, which some pages import
+    // instead of N_MISPRO.MISPROAS. A page must not import both.
+    public class DocFileInfo
+    {
+        public double FileId { get; set; }
+        public double GroupId { get; set; }
+        public string FileName { get; set; } = "";
+        public long FileSize { get; set; }
+        public string WHR { get; set; } = "";
+        public DateTime WHSJ { get; set; }
+
+        internal static DocFileInfo From(Impl.DocFileInfo f)
+        {
+            return new DocFileInfo { FileId = f.FileId, GroupId = f.GroupId, FileName = f.FileName, FileSize = f.FileSize, WHR = f.WHR, WHSJ = f.WHSJ };
+        }
+    }
+
+    public class DocFileResult
+    {
+        public double GroupId { get; set; }
+        public int FileCount { get; set; }
+        public double[] FileIdArray { get; set; } = new double[0];
+    }
+
+    public class DocGroupResult
+    {
+        public double[] GroupIdArray { get; set; } = new double[0];
+    }
+
+    public static class FileService
+    {
+        public static string CombineTempPath(string fileName) { return Impl.FileService.CombineTempPath(fileName); }
+        public static DocFileInfo[] GetFilesInfo(double groupId) { return Impl.FileService.GetFilesInfo(groupId).Select(DocFileInfo.From).ToArray(); }
+        public static DocFileInfo[] GetFilesInfoOnlyAttach(double groupId) { return Impl.FileService.GetFilesInfoOnlyAttach(groupId).Select(DocFileInfo.From).ToArray(); }
+        public static DocFileInfo AddFile(Stream stream, string fileName, double groupId, bool isAttach = true) { return DocFileInfo.From(Impl.FileService.AddFile(stream, fileName, groupId, isAttach)); }
+        public static void GetFile(double fileId, Stream stream) { Impl.FileService.GetFile(fileId, stream); }
+        public static void DeleteFile(double groupId, double fileId) { Impl.FileService.DeleteFile(groupId, fileId); }
+        public static void DeleteGroup(double groupId) { Impl.FileService.DeleteGroup(groupId); }
+
+        public static DocFileResult CopyFiles(double[] fileIds, double groupId)
+        {
+            Impl.DocFileResult r = Impl.FileService.CopyFiles(fileIds, groupId);
+            return new DocFileResult { GroupId = r.GroupId, FileCount = r.FileCount, FileIdArray = r.FileIdArray };
+        }
+
+        public static DocGroupResult CopyGroup(double groupId, int copyCount)
+        {
+            return new DocGroupResult { GroupIdArray = Impl.FileService.CopyGroup(groupId, copyCount).GroupIdArray };
+        }
+    }
+}

@@ -28,7 +28,6 @@ namespace BraraRia.N_MISPROAS.Args { internal static class NamespaceMarker { } }
 namespace BraraRia.N_MISPROAS.Busco { internal static class NamespaceMarker { } }
 namespace BraraRia.N_MISPROAS.Client { internal static class NamespaceMarker { } }
 namespace BraraRia.N_MISPROAS.Common { internal static class NamespaceMarker { } }
-namespace BraraRia.N_MISPROAS.Compress { internal static class NamespaceMarker { } }
 namespace BraraRia.N_MISPROAS.Contact { internal static class NamespaceMarker { } }
 namespace BraraRia.N_MISPROAS.Data { internal static class NamespaceMarker { } }
 namespace BraraRia.N_MISPROAS.Handler { internal static class NamespaceMarker { } }

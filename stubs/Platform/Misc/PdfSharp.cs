@@ -45,6 +45,8 @@ namespace PdfSharp.Pdf
 
     public class PdfOutline
     {
+        /// <summary>An outline not yet in a document (the caller replaces it with one Add returns).</summary>
+        public PdfOutline() : this(new CorePdf.PdfOutline()) { }
         internal PdfOutline(CorePdf.PdfOutline core) { Outlines = new PdfOutlineCollection(core.Outlines); }
         public PdfOutlineCollection Outlines { get; }
     }

@@ -101,6 +101,21 @@ namespace BraraRia.N_WORKFLOW
             return Utils.ResolveWFID(dbe, code);
         }
 
+        /// <summary>The workflows in use for business code sWFVID: ids and names, index by index.</summary>
+        public void GetWFListALL(string sWFVID, ref ArrayList arWFID, ref ArrayList arWFName)
+        {
+            if (arWFID == null) arWFID = new ArrayList();
+            if (arWFName == null) arWFName = new ArrayList();
+            SqlBuilder sql = new SqlBuilder(dbe);
+            sql.Add("select WFDEF_WFID, WFDEF_WFMC from WFDEF where WFDEF_WFVID = :pVID and coalesce(WFDEF_QY,'Y') = 'Y' order by WFDEF_WFID");
+            sql.ParamByName("pVID").Value = (sWFVID ?? "").Trim();
+            foreach (DataRow r in dbe.OpenDataSet(sql).Tables[0].Rows)
+            {
+                arWFID.Add(r["WFDEF_WFID"].ToString().Trim());
+                arWFName.Add(r["WFDEF_WFMC"].ToString().Trim());
+            }
+        }
+
         public string WFGetStartWPID(string sWFID)
         {
             var steps = Steps(sWFID);
@@ -304,14 +319,14 @@ namespace BraraRia.N_WORKFLOW
         /// <summary>Sends the instance on to p.sNextWPID, waiting for p.sNextAwaiter.</summary>
         public void WFSubmit(string sWFID, double dWFInst, string sUserID, TWFActionParam p)
         {
-            Move(sWFID, dWFInst, sUserID, p, GetWFActionName(TWFAction.Submit));
+            Move(sWFID, dWFInst, sUserID, p, GetWFActionName(p.WFAction ?? TWFAction.Submit));
         }
 
         /// <summary>Sends the instance back to p.sNextWPID (an earlier step).</summary>
         public void WFReturn(string sWFID, double dWFInst, string sUserID, TWFActionParam p)
         {
             if (string.IsNullOrEmpty(p.sWPState)) p.sWPState = "R";
-            Move(sWFID, dWFInst, sUserID, p, GetWFActionName(TWFAction.Back));
+            Move(sWFID, dWFInst, sUserID, p, GetWFActionName(p.WFAction ?? TWFAction.Back));
         }
 
         /// <summary>Removes an instance with its log and work items.</summary>

@@ -34,6 +34,8 @@ namespace BraraRia.N_WORKFLOW
         public string sNextNotifier;
         public string sWFState;
         public string sWPState;
+        /// <summary>The action the move is recorded as (default: submit, or send back for WFReturn).</summary>
+        public TWFAction? WFAction;
     }
 
     /// <summary>A right of the current user on the bill's current step.</summary>
