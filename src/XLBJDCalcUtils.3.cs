@@ -12,7 +12,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 计算报价单产品缓存成本
         /// </summary>
-        public static void CalculateQuoteCost(TDatabase dberp, SqlBuilder SQL, string sBJDID, int startBJDXH, Boolean bHSBZ, 
+        public static void CalcBJDHQCLCB(TDatabase dberp, SqlBuilder SQL, string sBJDID, int startBJDXH, Boolean bHSBZ, 
             string sJGBID, string sJGBIDS,
             string sJSBLFS, string sBJU002, string sBJU003, string sBJU018,
             string sWHRID, string sWHR, 
@@ -72,7 +72,7 @@ namespace BraraRia.CableSalesQuote
                     // to GetBJFLXX.
                     sXLXSBJD_BJFLID = dsJGB.Tables[0].Rows[0]["XLXSBJD_BJFLID"].ToString().Trim();
                 }
-                string sXLXSJGB_JJLY = XLBJDUtils.GetPriceRecordById(sJGBID).XLXSJGB_JJLY;  
+                string sXLXSJGB_JJLY = XLBJDUtils.GetPriceRecordById(sJGBID).ReferenceSource;  
                 string sXLXSBJFL_ABJDHQJSBJ = XLBJDUtils.GetBJFLXX(sXLXSBJD_BJFLID).XLXSBJFL_ABJDHQJSBJ;
                 string sXLXSBJFL_FJGBCPBJSBJ = XLBJDUtils.GetBJFLXX(sXLXSBJD_BJFLID).XLXSBJFL_FJGBCPBJSBJ;
                 /**

@@ -12,6 +12,7 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using BraraRia.N_MISPRO;
 using BraraRia.N_MISPRO.Data;
+using BraraRia.N_CONTROL;
 
 namespace BraraRia.N_MODEL.Page
 {
@@ -31,6 +32,8 @@ namespace BraraRia.N_MODEL.Page
                 CurMaster.OnStandardBack -= Master_OnBackClick;
                 CurMaster.OnStandardBack += Master_OnBackClick;
             }
+            if (!IsPostBack) SetComboxItems();
+            SetControlState();
             if (!IsPostBack && CurQueryEntity != null)
             {
                 CurQueryEntity.UnSerializeCondition(Request.QueryString["Condition"]);
@@ -74,7 +77,7 @@ namespace BraraRia.N_MODEL.Page
         protected virtual void Master_OnQuery()
         {
             InitEntityByCondition();
-            if (!QueryLogicValid()) return;
+            if (!QueryLogicValid() || !QueryValid()) return;
             string back = ReturnUrl;
             string cond = CurQueryEntity != null ? CurQueryEntity.SerializeCondition() : "";
             if (back.Length == 0) { ShowMessage("查询条件已设置。"); return; }
@@ -105,7 +108,7 @@ namespace BraraRia.N_MODEL.Page
         private TPageParams _newFormParam = new TPageParams();
         private bool _queried;
 
-        public GridView ModuleGV { get; set; }
+        public TGridViewEx ModuleGV { get; set; }
         public EntityManager CurEntity { get; set; }
         public TBaseNamedQuery CurQueryEntity { get; set; }
         /// <summary>The card page the list opens.</summary>
@@ -114,6 +117,9 @@ namespace BraraRia.N_MODEL.Page
         public string sQueryURLTarget { get; set; } = "";
         /// <summary>Columns of the query result that identify a row (handed to the card).</summary>
         public string[] DataKeyNames { get; set; }
+        /// <summary>Whether delete removes the rows whose check boxes are ticked (else the selected row).</summary>
+        public bool CanDeleteCheckedRows { get; set; }
+
         /// <summary>Extra values for the current row's card link, added in RowDataBound.</summary>
         public TPageParams LinkPageParam { get { return _linkParam; } }
 
@@ -146,6 +152,7 @@ namespace BraraRia.N_MODEL.Page
                 ModuleGV.PageIndexChanging -= moduleGV_PageIndexChanging; ModuleGV.PageIndexChanging += moduleGV_PageIndexChanging;
                 ModuleGV.RowDataBound -= moduleGV_RowDataBound; ModuleGV.RowDataBound += moduleGV_RowDataBound;
                 ModuleGV.Sorting -= moduleGV_Sorting; ModuleGV.Sorting += moduleGV_Sorting;
+                ModuleGV.RowDoubleClick -= moduleGV_RowDoubleClick; ModuleGV.RowDoubleClick += moduleGV_RowDoubleClick;
                 string sel = Request.Form[SelField];
                 int i;
                 if (IsPostBack && sel != null && int.TryParse(sel, out i) && i >= 0 && i < ModuleGV.Rows.Count) ModuleGV.SelectedIndex = i;
@@ -193,26 +200,10 @@ namespace BraraRia.N_MODEL.Page
             }
         }
 
-        /// <summary>Adds "and COLUMN = :NAME" to QuerySelSql for each condition naming a column of the entity.</summary>
+        /// <summary>Narrows the entity's QuerySelSql by the handed-on conditions.</summary>
         protected void ApplyConditions()
         {
-            if (CurQueryEntity == null || CurEntity == null) return;
-            string sql = CurEntity.EntityTable.QuerySelSql ?? "";
-            StringBuilder where = new StringBuilder();
-            foreach (TNamedQueryField f in CurQueryEntity.Fields)
-            {
-                if (f.IsEmpty) continue;
-                EntityColumn col = CurEntity.Columns.FirstOrDefault(c => c.DbField.EndsWith("_" + f.FieldName, StringComparison.OrdinalIgnoreCase)
-                    && !c.DbField.StartsWith("old", StringComparison.OrdinalIgnoreCase));
-                if (col == null) continue;
-                string p = "qc_" + f.FieldName;
-                where.Append(" and ").Append(col.DbField).Append(" = :").Append(p);
-                CurEntity.Param[p] = f.Value.Trim();
-            }
-            if (where.Length == 0) return;
-            int order = sql.LastIndexOf(" order by ", StringComparison.OrdinalIgnoreCase);
-            if (sql.IndexOf(" where ", StringComparison.OrdinalIgnoreCase) < 0) where.Replace(" and ", " where ", 0, 5);
-            CurEntity.EntityTable.QuerySelSql = order >= 0 ? sql.Substring(0, order) + where + sql.Substring(order) : sql + where;
+            if (CurQueryEntity != null && CurEntity != null) CurEntity.ApplyQueryConditions(CurQueryEntity);
         }
 
         protected virtual void moduleGV_PageIndexChanging(object sender, GridViewPageEventArgs e)
@@ -246,8 +237,14 @@ namespace BraraRia.N_MODEL.Page
             string link = string.Join("&", pp.Select(kv => "p." + HttpUtility.UrlEncode(kv.Key) + "=" + HttpUtility.UrlEncode(kv.Value)).ToArray());
             e.Row.Attributes["data-keys"] = link;
             e.Row.Attributes["onclick"] = "SelectListRow(this," + e.Row.RowIndex + ");";
-            e.Row.Attributes["ondblclick"] = "SelectListRow(this," + e.Row.RowIndex + ");OpenCardForm('EDIT');";
             e.Row.Style["cursor"] = "pointer";
+        }
+
+        /// <summary>A double-clicked row opens in the card (editing, or viewing when edit is off).</summary>
+        protected virtual void moduleGV_RowDoubleClick(object sender, RowDoubleClickEventArgs e)
+        {
+            if (string.IsNullOrEmpty(sURLTarget)) return;
+            OpenSelected(CurMaster != null && !CurMaster.EnableEditBtn ? "View" : "Edit");
         }
 
         private void RegisterListScript()
@@ -320,20 +317,32 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
 
         private void Master_DeleteClick(object sender, EventArgs e)
         {
-            if (ModuleGV != null && ModuleGV.SelectedIndex < 0) { ShowMessage("请先选择一条记录！"); return; }
+            List<int> rows = new List<int>();
+            if (CanDeleteCheckedRows && ModuleGV != null)
+                foreach (string s in ModuleGV.CheckedRowIndexs.Split(','))
+                {
+                    int i;
+                    if (int.TryParse(s.Trim(), out i) && i >= 0 && i < ModuleGV.Rows.Count) rows.Add(i);
+                }
+            if (rows.Count == 0 && ModuleGV != null && ModuleGV.SelectedIndex >= 0) rows.Add(ModuleGV.SelectedIndex);
+            if (ModuleGV != null && rows.Count == 0) { ShowMessage("请先选择一条记录！"); return; }
             if (!Master_BeforeDeleteAction(sender, e)) return;
             TDatabase db = CurEntity.Database;
             db.BeginTrans();
             try
             {
-                bool done = false;
-                BeforeDelete(db, ref done);
-                if (done)
+                foreach (int row in rows.Count > 0 ? rows : new List<int> { -1 })
                 {
-                    CurEntity.Delete(db);
-                    AfterDelete(db, ref done);
+                    if (row >= 0) ModuleGV.SelectedIndex = row;
+                    bool done = false;
+                    BeforeDelete(db, ref done);
+                    if (done)
+                    {
+                        CurEntity.Delete(db);
+                        AfterDelete(db, ref done);
+                    }
+                    if (!done) { db.RollbackTrans(); return; }
                 }
-                if (!done) { db.RollbackTrans(); return; }
                 db.CommitTrans();
             }
             catch (Exception ex)
@@ -342,6 +351,7 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
                 ShowMessage("删除失败：" + ex.Message);
                 return;
             }
+            if (ModuleGV != null) { ModuleGV.SelectedIndex = -1; ModuleGV.CheckedRowIndexs = ""; }
             Master_AfterDeleteAction(sender, e);
         }
 
@@ -382,26 +392,23 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
     {
         public EntityManager CurEntity { get; set; }
 
-        /// <summary>The card's state: a new record, a copy (saved as new), editing or viewing.</summary>
-        public enum CardMode { Insert, Copy, Edit, View }
-
-        /// <summary>How the card was opened (kept over postbacks; a saved new record becomes Edit).</summary>
-        public CardMode Mode
+        /// <summary>The card's state: new, copy (saved as new), edit or browse (kept over postbacks).</summary>
+        public TControlState ControlState
         {
             get
             {
-                object v = ViewState["__CardMode"];
-                if (v != null) return (CardMode)v;
+                object v = ViewState["__ControlState"];
+                if (v != null) return (TControlState)v;
                 TPageCallAction a = PageParam.CallAction;
-                if (a == TPageCallAction.Add) return Request.QueryString["Copy"] == "Y" ? CardMode.Copy : CardMode.Insert;
-                if (a == TPageCallAction.View) return CardMode.View;
-                return CardMode.Edit;
+                if (a == TPageCallAction.Add) return Request.QueryString["Copy"] == "Y" ? TControlState.Copy : TControlState.Add;
+                if (a == TPageCallAction.View) return TControlState.Browse;
+                return TControlState.Edit;
             }
-            set { ViewState["__CardMode"] = value; }
+            set { ViewState["__ControlState"] = value; }
         }
 
-        public bool IsInsert { get { return Mode == CardMode.Insert || Mode == CardMode.Copy; } }
-        public bool IsView { get { return Mode == CardMode.View; } }
+        public bool IsInsert { get { return ControlState == TControlState.Add || ControlState == TControlState.Copy; } }
+        public bool IsView { get { return ControlState == TControlState.Browse; } }
 
         public override void InitPage()
         {
@@ -419,20 +426,18 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
             if (!IsPostBack)
             {
                 string r = ReturnUrl;
-                Mode = Mode;
+                ControlState = ControlState;
                 SetComboxItems();
-                if (Mode == CardMode.Insert) OnNewRecorder();
+                if (ControlState == TControlState.Add) OnNewRecorder();
                 else
                 {
                     LoadRecord();
-                    if (Mode == CardMode.Copy) OnCopyRecorder();
+                    if (ControlState == TControlState.Copy) OnCopyRecorder();
                 }
             }
             SetControlState();
         }
 
-        /// <summary>Fills the card's lists before a record is shown.</summary>
-        protected virtual void SetComboxItems() { }
 
         /// <summary>Takes the values handed in the URL into the entity's columns of the same name.</summary>
         protected void TakeKeysFromParams()
@@ -472,8 +477,16 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
 
         protected virtual void OnNullRecorder() { }
 
+        /// <summary>Shows the record again as stored.</summary>
+        public override void RefreshForm()
+        {
+            if (IsInsert) { OnNewRecorder(); SetControlState(); return; }
+            LoadRecord();
+            SetControlState();
+        }
+
         /// <summary>Enables the inputs and the toolbar for the card's state (viewing is read-only).</summary>
-        protected virtual void SetControlState()
+        protected override void SetControlState()
         {
             if (CurMaster == null) return;
             bool edit = !IsView && CurMaster.CanEdit;
@@ -487,8 +500,6 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
                 }
         }
 
-        /// <summary>The page's own checks of the record before it is saved.</summary>
-        protected virtual bool DataLogicValid() { return true; }
 
         protected virtual bool Master_BeforeSaveAction(object sender, EventArgs e) { return true; }
 
@@ -550,7 +561,7 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
                 ShowMessage("保存失败：" + ex.Message);
                 return false;
             }
-            Mode = CardMode.Edit;
+            ControlState = TControlState.Edit;
             // The saved values become the loaded ones (the old_ copies the next update's WHERE uses).
             foreach (EntityColumn c in CurEntity.Columns)
             {
@@ -607,7 +618,7 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
 
         private void Master_NewClick(object sender, EventArgs e)
         {
-            Mode = CardMode.Insert;
+            ControlState = TControlState.Add;
             OnNewRecorder();
             SetControlState();
         }
@@ -615,7 +626,7 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
         private void Master_CopyClick(object sender, EventArgs e)
         {
             CurEntity.GetControlValues(this);
-            Mode = CardMode.Copy;
+            ControlState = TControlState.Copy;
             OnCopyRecorder();
             SetControlState();
         }
