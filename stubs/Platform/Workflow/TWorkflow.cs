@@ -59,7 +59,7 @@ namespace BraraRia.N_WORKFLOW
         }
 
         #region state of the loaded instance
-        public int UMID { get; set; }
+        public double UMID { get; set; }
         public string CurUserID { get; set; }
         public bool Enabled { get; set; }
         /// <summary>True when the loaded instance is not waiting for CurUserID.</summary>
