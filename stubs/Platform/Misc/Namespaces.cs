@@ -48,7 +48,6 @@ namespace BraraRia.N_MISPROAS.Schedule { internal static class NamespaceMarker {
 namespace BraraRia.N_MISPROAS.Service { internal static class NamespaceMarker { } }
 namespace BraraRia.N_MISPROAS.Services { internal static class NamespaceMarker { } }
 namespace BraraRia.N_MISPROAS.Session { internal static class NamespaceMarker { } }
-namespace BraraRia.N_MISPROAS.SysData { internal static class NamespaceMarker { } }
 namespace BraraRia.N_MISPROAS.TOA { internal static class NamespaceMarker { } }
 namespace BraraRia.N_MISPROAS.Threading { internal static class NamespaceMarker { } }
 namespace BraraRia.N_MISPROAS.Tools { internal static class NamespaceMarker { } }
