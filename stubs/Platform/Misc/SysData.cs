@@ -1,6 +1,8 @@
-// Stand-in for the platform's module catalogue as the service layer gives it: a module's entry
-// page and the module set (Mac) it belongs to, from what the program's Mac registers.
+// Stand-in for the platform's system data as the service layer gives it: the module catalogue (a
+// module's entry page and the module set (Mac) it belongs to, from what the program's Mac
+// registers) and the installation's system id.
 using System;
+using System.Configuration;
 using ProgramMac = BraraRia.N_MISPRO.Mac;
 
 namespace BraraRia.N_MISPROAS.SysData
@@ -51,6 +53,15 @@ namespace BraraRia.N_MISPROAS.SysData
         private static MacInfo Info(ProgramMac mac)
         {
             return new MacInfo { ID = mac.ID ?? "", ClassId = mac.ClassID ?? "", Name = mac.Name ?? "" };
+        }
+    }
+
+    public static class SystemUtils
+    {
+        /// <summary>The id of this installation (appSetting "SysId"); "" when not set.</summary>
+        public static string GetSysId()
+        {
+            return (ConfigurationManager.AppSettings["SysId"] ?? "").Trim();
         }
     }
 }
