@@ -259,12 +259,14 @@ namespace BraraRia.N_WORKFLOW
         {
             if (!string.IsNullOrEmpty(sUserID)) CurUserID = sUserID.Trim();
             WFRights.Clear();
+            ErrorMessage = "";
             DataRow r = InstRow(sWFID, dWFInst);
             if (r == null)
             {
                 WFID = GetWFID(sWFID); WFInst = dWFInst; WPID = ""; Awaiter = ""; Handler = ""; Creater = "";
                 WFState = ""; WPState = ""; WPNMDID = 0; ReadOnly = false;
                 WFRights.Grant(TWFRight.EDIT); WFRights.Grant(TWFRight.E_Edit); WFRights.Grant(TWFRight.wfrSave);
+                ErrorMessage = WFID == "" ? "没有定义流程：" + sWFID : "单据还没有流程实例";
                 return false;
             }
             WFID = r["WFINST_WFID"].ToString().Trim();
