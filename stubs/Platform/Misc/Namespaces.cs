@@ -28,7 +28,6 @@ namespace BraraRia.N_MISPROAS.Args { internal static class NamespaceMarker { } }
 namespace BraraRia.N_MISPROAS.Busco { internal static class NamespaceMarker { } }
 namespace BraraRia.N_MISPROAS.Client { internal static class NamespaceMarker { } }
 namespace BraraRia.N_MISPROAS.Common { internal static class NamespaceMarker { } }
-namespace BraraRia.N_MISPROAS.Compress { internal static class NamespaceMarker { } }
 namespace BraraRia.N_MISPROAS.Contact { internal static class NamespaceMarker { } }
 namespace BraraRia.N_MISPROAS.Data { internal static class NamespaceMarker { } }
 namespace BraraRia.N_MISPROAS.Handler { internal static class NamespaceMarker { } }
@@ -49,7 +48,6 @@ namespace BraraRia.N_MISPROAS.Schedule { internal static class NamespaceMarker {
 namespace BraraRia.N_MISPROAS.Service { internal static class NamespaceMarker { } }
 namespace BraraRia.N_MISPROAS.Services { internal static class NamespaceMarker { } }
 namespace BraraRia.N_MISPROAS.Session { internal static class NamespaceMarker { } }
-namespace BraraRia.N_MISPROAS.SysData { internal static class NamespaceMarker { } }
 namespace BraraRia.N_MISPROAS.TOA { internal static class NamespaceMarker { } }
 namespace BraraRia.N_MISPROAS.Threading { internal static class NamespaceMarker { } }
 namespace BraraRia.N_MISPROAS.Tools { internal static class NamespaceMarker { } }
