@@ -323,7 +323,7 @@ namespace BraraRia.CableSalesQuote
                          //成本结价法
                          XLBJDCalcUtils.UpdateJGBTJYS_3(dberp, tsql, sJGBID, iXSWS, PageParam.GetRTrimString("JSBLFS"), CurSession.UserId, CurSession.UserName, sJGBIDS, "",0);
                         //重新计算产品基价
-                         SaveOrderDetail(dberp, PageParam.GetRTrimString("MXBH"), sJGBID, false, "", "", iXSWS, PageParam.GetRTrimString("JSBLFS"), CurSession.UserId, CurSession.UserName, 0, sBJU003);
+                         DoCPJJ(dberp, PageParam.GetRTrimString("MXBH"), sJGBID, false, "", "", iXSWS, PageParam.GetRTrimString("JSBLFS"), CurSession.UserId, CurSession.UserName, 0, sBJU003);
                      }
                      else if (sTJYS.Equals("0") || sTJYS.Equals("1"))
                      {

@@ -257,12 +257,12 @@ namespace BraraRia.CableSalesQuote
             {
                 XLBJDUtils.UpdateJMBGS(sBJDID,sBJDXHList,this.txtPLSZJMBGS.Value);
 
-                this.PLTJ_BJDYZ(sBJDXHList, 0, sBJDID, sYZID, dYZSZ, bTLCP, sTGSCLIDList, sTDTGSCLID, dCPDJ, sLDTGSCLID, dTLJ,
+                PLTJ_BJDYZ(sBJDXHList, 0, sBJDID, sYZID, dYZSZ, bTLCP, sTGSCLIDList, sTDTGSCLID, dCPDJ, sLDTGSCLID, dTLJ,
                                     bTradeinVehicle, bTradeinCP, bOnlyLDCP, "", CurSession.UserId, CurSession.UserName, base.GetOption("BJU002"), base.GetOption("BJU003"), ref sMessage);
             }
             else
             {
-                this.PLTJ_BJDYZ(sBJDXHList, 0, sBJDID, sYZID, dYZSZ, bTLCP, sTGSCLIDList, sTDTGSCLID, dCPDJ, sLDTGSCLID, dTLJ,
+                PLTJ_BJDYZ(sBJDXHList, 0, sBJDID, sYZID, dYZSZ, bTLCP, sTGSCLIDList, sTDTGSCLID, dCPDJ, sLDTGSCLID, dTLJ,
                                     bTradeinVehicle, bTradeinCP, bOnlyLDCP, bjflxx.XLXSBJFL_JMBGSYZID, CurSession.UserId, CurSession.UserName, base.GetOption("BJU002"), base.GetOption("BJU003"), ref sMessage);
             }
             if (!sMessage.Equals(""))

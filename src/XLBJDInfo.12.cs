@@ -395,7 +395,7 @@ namespace BraraRia.CableSalesQuote
             else if (ldata > 8) ldata = 8;
 
             string debug = "";
-            this.BatchUpdateCostRatio(rows, 0, sBJDID, sPRODGROUPID, dJGBBJJCL, sREFTOXLDY, sTZFS, sBJJCLLX, sLJJCLLX, sZDXJJCLLX, sBJJYF, sBJYFWLID, sBJHYF, sCPBJMRXSWS, ldata, GetOption("BJU002"), yyjqsl,csync, ref debug);
+            BatchUpdateCostRatio(rows, 0, sBJDID, sPRODGROUPID, dJGBBJJCL, sREFTOXLDY, sTZFS, sBJJCLLX, sLJJCLLX, sZDXJJCLLX, sBJJYF, sBJYFWLID, sBJHYF, sCPBJMRXSWS, ldata, GetOption("BJU002"), yyjqsl,csync, ref debug);
             // Any text returned through debug is shown to the user, and the grid reloads either
             // way.
             if (!debug.Equals(""))
@@ -467,7 +467,7 @@ namespace BraraRia.CableSalesQuote
             string debugstr = "";
 
             // Any text returned through debugstr is shown before the grid reloads.
-            this.BatchUpdateQuotePrice(rows, 0, sBJDID, CategoryCombo.SelectedValue.Trim(), sBJJCLLX, sLJJCLLX, sBJXJ, sBJJYF, sBJYFWLID, sBJHYF, sCPBJMRXSWS, GetOption("BJU002"), sREFTOXLDY, dXJ, dXJ2, ref debugstr);
+            BatchUpdateQuotePrice(rows, 0, sBJDID, CategoryCombo.SelectedValue.Trim(), sBJJCLLX, sLJJCLLX, sBJXJ, sBJJYF, sBJYFWLID, sBJHYF, sCPBJMRXSWS, GetOption("BJU002"), sREFTOXLDY, dXJ, dXJ2, ref debugstr);
 
             if (!debugstr.Equals(""))
             {

@@ -188,7 +188,7 @@ namespace BraraRia.CableSalesQuote
                         {
                             //异形报价单和JGE价格表固定一套因子，和价格表的价格取合逻辑一样
                             //借用价格表提取价格的方法，根据材料价格取合提取价格
-                            XLBJDUtils.InsertQuotationMaterialPrice(dberp, SQL, tmpBJDHQLY, sBJDID, sBJRQ, bHSBZ, tmpTBJCLID, tmpLBJCLID, tmpTJ, tmpLJ, sUserMC, sUserID, sJGBID);
+                            XLBJDUtils.InsertXLXSBJDCLHQ_WLHQ(dberp, SQL, tmpBJDHQLY, sBJDID, sBJRQ, bHSBZ, tmpTBJCLID, tmpLBJCLID, tmpTJ, tmpLJ, sUserMC, sUserID, sJGBID);
                         }
                         else
                         { //按报价分类表的配置

@@ -35,7 +35,7 @@ namespace BraraRia.CableSalesQuote
             ComponentCategoryInfo modelBJFLXX = XLBJDUtils.GetBJFLXX(this.CategoryCombo.SelectedValue.Trim());
             // Evaluated on every menu click, even though only the WLDR, WBBJD and WBPIC cases send
             // the result, as YXLRBJCP.
-            bool isContainWH = this.YXLRBJCP(modelBJFLXX.XLXSBJFL_LRBJCPWPID,this.txtWPID.Value.Trim());
+            bool isContainWH = YXLRBJCP(modelBJFLXX.XLXSBJFL_LRBJCPWPID,this.txtWPID.Value.Trim());
             switch (value)
             {
                 case "ZJBJ":

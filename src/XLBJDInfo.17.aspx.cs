@@ -129,7 +129,7 @@ namespace BraraRia.CableSalesQuote
             if (e.MasterDataSet.ContainsKey("cbxSYDWID"))
             {
                 string strSYDWID = e.MasterDataSet["cbxSYDWID"].Trim();
-                dicYZ = XLBJDUtils.GetBjdValuesByUnit(e.MasterDataSet["cbxBJFLID"].Trim(), strSYDWID, GetOption("BJU003"), GetOption("BJU003"), "", "", "", "", e.MasterDataSet["txtBJDID"].Trim());
+                dicYZ = XLBJDUtils.GetBJDYZZB(e.MasterDataSet["cbxBJFLID"].Trim(), strSYDWID, GetOption("BJU003"), GetOption("BJU003"), "", "", "", "", e.MasterDataSet["txtBJDID"].Trim());
                 foreach (string strFLID in dicYZ.Keys)
                 {
                     string strWZ = strFLID;

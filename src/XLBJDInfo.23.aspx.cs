@@ -195,7 +195,7 @@ namespace BraraRia.CableSalesQuote
                     XLBJDUtils.SyncSpecHistoryByQuoteDetail(DBERP, CurSession, sBJDID);
 
                     //刷新报价单材料价格
-                    XLBJDUtils.InsertQuotationMaterialPrice(DBERP, slq, vBJFLXX.XLXSBJFL_BJDHQLY, sBJDID, datQuotationDate.Text.Trim(), TaxInclusiveCheck.Checked, vBJFLXX.XLXSBJFL_TBJCLID
+                    XLBJDUtils.InsertXLXSBJDCLHQ_WLHQ(DBERP, slq, vBJFLXX.XLXSBJFL_BJDHQLY, sBJDID, datQuotationDate.Text.Trim(), TaxInclusiveCheck.Checked, vBJFLXX.XLXSBJFL_TBJCLID
                         , vBJFLXX.XLXSBJFL_LBJCLID, AdjustmentBox.Value, LeftoverNumBox.Value, CurSession.UserName, CurSession.UserId);
 
                     #endregion

@@ -260,7 +260,7 @@ namespace BraraRia.CableSalesQuote
                     // InsertCLCBandJJYZ runs in Add mode for the whole quotation with the current
                     // price package and tax-inclusive flag.
                     sIndex = "4";
-                    this.InsertCLCBandJJYZ(TControlState.Add, sBJDID, this.cbxJGBID.SelectedValue.Trim(), CurSession.UserId, CurSession.UserName, GetOption("BJU003"), this.TaxInclusiveCheck.Checked);
+                    InsertCLCBandJJYZ(TControlState.Add, sBJDID, this.cbxJGBID.SelectedValue.Trim(), CurSession.UserId, CurSession.UserName, GetOption("BJU003"), this.TaxInclusiveCheck.Checked);
                     sIndex = "5";
 
                     sLJJCLLX = xlBjflxx.XLXSBJFL_LJJCLLX;

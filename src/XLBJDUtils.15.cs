@@ -20,7 +20,7 @@ namespace BraraRia.CableSalesQuote
     public partial class XLBJDUtils
     {
         #region 产品询价通用方法
-        public static void InsertQuotationMaterialPrice(TDatabase dberp, SqlBuilder SQL, 
+        public static void InsertXLXSBJDCLHQ_WLHQ(TDatabase dberp, SqlBuilder SQL, 
                                                   string sBJDHQLY, string sBJDID, string sBJRQ, bool bHSBZ,
                                                   string sTBJCLID, String sLBJCLID, double fTJ, double fLJ,
                                                   string sWHR, string sWHRID, string sJGBID)

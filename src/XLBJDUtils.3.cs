@@ -366,10 +366,10 @@ namespace BraraRia.CableSalesQuote
         /// <param name="BJSL">报价数量</param>
         /// <param name="BJDJLDW">接收参数【报价单价量单位】</param>
         /// <returns></returns>
-        public static Dictionary<string, double> GetValuesTypeF(string sBJFLID, string sDYDJID, string sXXJGID, double fBJSL, string sBJDJLDW, string sBJU003,string sBJDID)
+        public static Dictionary<string, double> GetBJDYZZF(string sBJFLID, string sDYDJID, string sXXJGID, double fBJSL, string sBJDJLDW, string sBJU003,string sBJDID)
         {
             // A single-space model ID is passed for callers that have none.
-            return GetValuesTypeF(sBJFLID, " ", sDYDJID, sXXJGID, fBJSL, sBJDJLDW, sBJU003, sBJDID);
+            return GetBJDYZZF(sBJFLID, " ", sDYDJID, sXXJGID, fBJSL, sBJDJLDW, sBJU003, sBJDID);
         }
 
         /// <summary>
@@ -382,7 +382,7 @@ namespace BraraRia.CableSalesQuote
         /// <param name="BJSL">报价数量</param>
         /// <param name="BJDJLDW">接收参数【报价单价量单位】</param>
         /// <returns></returns>
-        public static Dictionary<string, double> GetValuesTypeF(string sBJFLID, string sXLXHID, string sDYDJID, string sXXJGID, double fBJSL, string sBJDJLDW, string sBJU003,string sBJDID)
+        public static Dictionary<string, double> GetBJDYZZF(string sBJFLID, string sXLXHID, string sDYDJID, string sXXJGID, double fBJSL, string sBJDJLDW, string sBJU003,string sBJDID)
         {
             string sJSDW = GetsJSDW(sBJDJLDW, sBJU003);
 

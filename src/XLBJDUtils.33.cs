@@ -477,7 +477,7 @@ namespace BraraRia.CableSalesQuote
                 // using iFloatDecimal and the ratio mode.
                 XLBJDCalcUtils.UpdateJGBTJYS_3(DBERP, SQL, sNewJGBID, iFloatDecimal, sJSBLFS, mis.UserId, mis.UserName, sJGBID1, "", 0);
                 //生成区域价格表差价体征以及价格
-                MaterialMarketPriceList.SaveOrderDetail(DBERP, sMXBH, sNewJGBID, true, "", "", iFloatDecimal, sJSBLFS, mis.UserId, mis.UserName, 0);
+                MaterialMarketPriceList.DoCPJJ(DBERP, sMXBH, sNewJGBID, true, "", "", iFloatDecimal, sJSBLFS, mis.UserId, mis.UserName, 0, mis.GetOption(100860000, "BJU003"));
 
                 // If the model-point expansion would create duplicate products, the expansion is
                 // skipped. The table is still committed, with Success set to false and one sample

@@ -316,7 +316,7 @@ namespace BraraRia.CableSalesQuote
         /// <param name="sDYDJID"></param>
         /// <param name="sBJDID">判断是否含税</param>
         /// <returns></returns>
-        public static Dictionary<string, double> GetBjdValuesByUnit(string sBJFLID, string sSYDWID, string sBJDJLDW, string sBJU003, string sXLXHID, string sXLGGID, string sXLBZID, string sDYDJID, string sBJDID)
+        public static Dictionary<string, double> GetBJDYZZB(string sBJFLID, string sSYDWID, string sBJDJLDW, string sBJU003, string sXLXHID, string sXLGGID, string sXLBZID, string sDYDJID, string sBJDID)
         {
             // Rules are keyed only by supply unit. The model, spec, standard and voltage arguments
             // are used only for the per-unit conversion in GetHSBL.

@@ -180,7 +180,7 @@ namespace BraraRia.CableSalesQuote
                 if (!sBZPFYZID.Equals(""))
                 {
                     sBZPFYZID = sBZPFYZID.Split('|')[0];
-                    dictYZZBZPFYZ = GetPriceByBzRule(sBZPFYZID, sXLXHID, sXLGGID, sXLBZID, sXLDYDJ, sJLDW, sBJU003, sBJDID);
+                    dictYZZBZPFYZ = GetBJDBZPFYZZ(sBZPFYZID, sXLXHID, sXLGGID, sXLBZID, sXLDYDJ, sJLDW, sBJU003, sBJDID);
                 }
             }
 
@@ -195,14 +195,14 @@ namespace BraraRia.CableSalesQuote
                     sCPWJPFYZID = sCPWJPFYZID.Split('|')[0];
                     // This call receives the raw quantity fBJSL, not the converted fBJSLJS that
                     // the other quantity-based categories get.
-                    dictYZZCPWJPFYZ = GetPriceByCpRule(sCPWJPFYZID, sXLXHID, sXLGGID, sXLBZID, sXLDYDJ, sJLDW, sBJU003, sBJDID, fBJSL);
+                    dictYZZCPWJPFYZ = GetBJDCPWJPFYZZ(sCPWJPFYZID, sXLXHID, sXLGGID, sXLBZID, sXLDYDJ, sJLDW, sBJU003, sBJDID, fBJSL);
                 }
             }
 
             Dictionary<string, double> dictYZZB = new Dictionary<string, double>();
             if (sYZZList.Contains(",B,"))
             {
-                dictYZZB = GetPriceBySupplyUnit(sBJFLID, sSYDWID, sJLDW, sBJU003, sXLXHID, sXLGGID, sXLBZID, sXLDYDJ, sBJDID);
+                dictYZZB = GetBJDYZZB(sBJFLID, sSYDWID, sJLDW, sBJU003, sXLXHID, sXLGGID, sXLBZID, sXLDYDJ, sBJDID);
             }
             Dictionary<string, double> dictYZZC = new Dictionary<string, double>();
             if (sYZZList.Contains(",C,"))

@@ -187,7 +187,7 @@ namespace BraraRia.CableSalesQuote
                 if (!sSYBZPFYZTXID.Equals(""))
                 {
                         sSYBZPFYZTXID = sSYBZPFYZTXID.Split('|')[0];
-                        dicBJDYZZ0_BZPF = XLBJDUtils.GetPriceByBzRule(sSYBZPFYZTXID, sXLXHID, sXLGGID, sXLBZID, sDYDJID, sJLDW, sJGBTJYS,sBJDID);
+                        dicBJDYZZ0_BZPF = XLBJDUtils.GetBJDBZPFYZZ(sSYBZPFYZTXID, sXLXHID, sXLGGID, sXLBZID, sDYDJID, sJLDW, sJGBTJYS,sBJDID);
                 }
             }
 
@@ -200,7 +200,7 @@ namespace BraraRia.CableSalesQuote
                     if (!sSYCPWJPFYZID.Equals(""))
                     {
                         sSYCPWJPFYZID = sSYCPWJPFYZID.Split('|')[0];
-                        dicBJDYZZ0_CPWJPF = XLBJDUtils.GetPriceByCpRule(sSYCPWJPFYZID, sXLXHID, sXLGGID, sXLBZID, sDYDJID, sJLDW, sJGBTJYS, sBJDID, dBJSL);
+                        dicBJDYZZ0_CPWJPF = XLBJDUtils.GetBJDCPWJPFYZZ(sSYCPWJPFYZID, sXLXHID, sXLGGID, sXLBZID, sDYDJID, sJLDW, sJGBTJYS, sBJDID, dBJSL);
                     }
             }
 
@@ -209,7 +209,7 @@ namespace BraraRia.CableSalesQuote
             if (tmpTJYSList.Contains(",B,"))
             {
                 //生产单位
-                dicBJDYZZ0_B = XLBJDUtils.GetPriceBySupplyUnit(sBJFLID, sSYDWID, sJLDW, GetOption("BJU003"), sXLXHID, sXLGGID, sXLBZID, sDYDJID, sBJDID);             
+                dicBJDYZZ0_B = XLBJDUtils.GetBJDYZZB(sBJFLID, sSYDWID, sJLDW, GetOption("BJU003"), sXLXHID, sXLGGID, sXLBZID, sDYDJID, sBJDID);             
             }
             Dictionary<string, double> dicBJDYZZ0_C = new Dictionary<string, double>();
             if (tmpTJYSList.Contains(",C,"))

@@ -193,7 +193,7 @@ namespace BraraRia.CableSalesQuote
         {
           // Only the part before the first '|' is the factor ID. Any remainder is dropped.
           sPFYZID = sPFYZID.Split('|')[0];
-          dicALLYZZBZPF = XLBJDUtils.GetPriceByBzRule(sPFYZID, sXLXHID, sXLGGID, sXLBZID, sDYDJID, sJLDW, sJGBBZID, sBJDID);
+          dicALLYZZBZPF = XLBJDUtils.GetBJDBZPFYZZ(sPFYZID, sXLXHID, sXLGGID, sXLBZID, sDYDJID, sJLDW, sJGBBZID, sBJDID);
         }
       }
       //CPWJPF-产品物件配方调整项
@@ -205,14 +205,14 @@ namespace BraraRia.CableSalesQuote
         {
           sPFYZID = sPFYZID.Split('|')[0];
           // This is the only group lookup that also takes the raw quote quantity dBJSL.
-          dicALLYZZCPWJPF = XLBJDUtils.GetPriceByCpRule(sPFYZID, sXLXHID, sXLGGID, sXLBZID, sDYDJID, sJLDW, sJGBBZID, sBJDID, dBJSL);
+          dicALLYZZCPWJPF = XLBJDUtils.GetBJDCPWJPFYZZ(sPFYZID, sXLXHID, sXLGGID, sXLBZID, sDYDJID, sJLDW, sJGBBZID, sBJDID, dBJSL);
         }
       }
       //B-销售单位调整项   
       Dictionary<string, double> dicALLYZZB = new Dictionary<string, double>();
       if (sTJYSList.Contains(",B,"))
       {
-        dicALLYZZB = XLBJDUtils.GetPriceBySupplyUnit(sBJFLID, sSYDWID, sJLDW, GetOption("BJU003"), sXLXHID, sXLGGID, sXLBZID, sDYDJID, sBJDID);
+        dicALLYZZB = XLBJDUtils.GetBJDYZZB(sBJFLID, sSYDWID, sJLDW, GetOption("BJU003"), sXLXHID, sXLGGID, sXLBZID, sDYDJID, sBJDID);
       }
       //C-非标准货价格调整项  
       Dictionary<string, double> dicALLYZZC = new Dictionary<string, double>();

@@ -455,7 +455,7 @@ namespace BraraRia.CableSalesQuote
                     XLBJDCalcUtils.UpdateJGBTJYS_3(dberp, sql, sJGBID, iXSWS, sJSBLFS, this.tSession.UserId, this.tSession.UserName, sJGBIDS, "", 0);
 
                     //产品价调整
-                    MaterialMarketPriceList.SaveOrderDetail(dberp, sMXBH, sJGBID, false, "", "", iXSWS, sJSBLFS, this.tSession.UserId, this.tSession.UserName, 0, sJGU003);
+                    MaterialMarketPriceList.DoCPJJ(dberp, sMXBH, sJGBID, false, "", "", iXSWS, sJSBLFS, this.tSession.UserId, this.tSession.UserName, 0, sJGU003);
                     dberp.CommitTrans();
                 }
                 catch (System.Exception ex)
@@ -543,7 +543,7 @@ namespace BraraRia.CableSalesQuote
                     //-----------------BJGMXHS-----------系数表更新---------------
 
                     //2015-7-21-产品价调整 2016  性能优
-                    MaterialMarketPriceList.SaveOrderDetail(dberp, sMXBH, sJGBID, true, "", "", iXSWS, sJSBLFS, this.tSession.UserId, this.tSession.UserName, 0, sJGU003);
+                    MaterialMarketPriceList.DoCPJJ(dberp, sMXBH, sJGBID, true, "", "", iXSWS, sJSBLFS, this.tSession.UserId, this.tSession.UserName, 0, sJGU003);
 
                     //2016
                     JGBMLInfo.UpdateDetailSortOrderByMode(dberp, sJGBID, sMXBH);
