@@ -47,7 +47,7 @@ namespace BraraRia.CableSalesQuote
 
             // sJJLY is read only in the insert path. There, "A" together with the category flag
             // XLXSBJFL_ABJDHQJSBJ lets the quote-time cost replace the base price.
-            string sJJLY = XLBJDUtils.GetPriceRecordById(PageParam.GetRTrimString("JGBID")).XLXSJGB_JJLY;
+            string sJJLY = XLBJDUtils.GetPriceRecordById(PageParam.GetRTrimString("JGBID")).ReferenceSource;
             double  dJDHSDW_H = 1;
             // Ratio from the quoted unit sJLDW to the pricing basis. It is used only to scale the
             // quantity for the factor lookups. The insert path sets dJDHSDW_H again before using

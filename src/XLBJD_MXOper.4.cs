@@ -37,7 +37,7 @@ namespace BraraRia.CableSalesQuote
       //报价方案信息
       ComponentCategoryInfo _BJFLXX = XLBJDUtils.GetBJFLXX(sBJFLID);
       //价格表参数信息 
-      string sJGBCSXX_JJLY = XLBJDUtils.GetPriceRecordById(PageParam.GetRTrimString("JGBID")).XLXSJGB_JJLY;
+      string sJGBCSXX_JJLY = XLBJDUtils.GetPriceRecordById(PageParam.GetRTrimString("JGBID")).ReferenceSource;
 
       // Starts at 1 so an unconverted quantity passes through unchanged until the ratio lookup
       // below replaces it.
