@@ -63,7 +63,7 @@ namespace BraraRia.CableSalesQuote
         {
             // After saving, the related data for the same quote is refreshed through XLXSBJFJXX.
             string sBJDID = (CurMO as FJXXModel).BJDID;
-            XLXSBJFJXX.UpdateLBXSFJXX(sBJDID);
+            XSYBJSQFJXX.UpdateLBXSFJXX(sBJDID);
             return base.AfterSaveAction();
         }
 

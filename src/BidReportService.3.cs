@@ -332,7 +332,7 @@ namespace BraraRia.CableSalesQuote
 
             // Attachment records are synced on every save, whether or not extension fields were
             // written.
-            XLXSBJFJXX.UpdateLBXSFJXX(strBJDID);
+            XSYBJSQFJXX.UpdateLBXSFJXX(strBJDID);
 
 
             // Pricing records are rebuilt only for add and edit saves.

@@ -967,7 +967,7 @@ namespace BraraRia.CableSalesQuote
             // resyncs spec history and reloads the record.
             entity.sYBJDID = "";
             setFJXXControlState(divFJXX, false, txtBJDID.Text, true, "");
-            XLXSBJFJXX.UpdateLBXSFJXX(this.txtBJDID.Text.Trim());
+            XSYBJSQFJXX.UpdateLBXSFJXX(this.txtBJDID.Text.Trim());
             XLBJDUtils.SyncSpecHistoryByQuoteDetail(fDBERP, CurSession, txtBJDID.Text.Trim());
             LoadRecord();
             RefreshForm();

@@ -334,7 +334,7 @@ namespace BraraRia.CableSalesQuote
               entity.sYBJDID = "";
               setFJXXControlState(divFJXX, false, txtBJDID.Text, true, "");
               //更新报价信息联表
-              XLXSBJFJXX.UpdateLBXSFJXX(txtBJDID.Text.Trim());
+              XSYBJSQFJXX.UpdateLBXSFJXX(txtBJDID.Text.Trim());
 
               return base.Master_AfterSaveAction(sender, e);
           }
