@@ -302,7 +302,7 @@ namespace BraraRia.CableSalesQuote
                         if (txtTJYSList.Text.Trim().Contains(",1,"))
                         {
                             keyValuePairs1 = XLBJDUtils.GetBJDYZZ1(CategoryCombo.SelectedValue.Trim(), cbxPJLX.SelectedValue.Trim(),
-                                JLDWID: sJLDWID, XSDWID: sXSDWID, XLXHID: sXLXHID, XLGGID: sXLGGID, XLBZID: sXLBZID, DYDJID: sDYDJID, BJDID: txtBJDID.Text.Trim());
+                                sBJDJLDW: sJLDWID, sBJU003: sXSDWID, sXLXHID: sXLXHID, sXLGGID: sXLGGID, sXLBZID: sXLBZID, sDYDJID: sDYDJID, sBJDID: txtBJDID.Text.Trim());
                             foreach (string sYZID in keyValuePairs1.Keys)
                                     grdQuotationItems.EditNewRow(oRow.RowIndex, "TZYZ_" + sYZID, keyValuePairs1[sYZID].ToString());
                         }
@@ -317,7 +317,7 @@ namespace BraraRia.CableSalesQuote
                             if (dBJSL != 0)
                             {
                                 keyValuePairs2 = XLBJDUtils.GetBJDYZZ2(CategoryCombo.SelectedValue.Trim(), sDYDJID, dBJSL, sXLXHID,
-                                       JLDWID: sJLDWID, XSDWID: sXSDWID, XLGGID: sXLGGID, XLBZID: sXLBZID, BJDID: txtBJDID.Text.Trim());
+                                       sBJDJLDW: sJLDWID, sBJU003: sXSDWID, sXLGGID: sXLGGID, sXLBZID: sXLBZID, sBJDID: txtBJDID.Text.Trim());
                                 foreach (string sYZID in keyValuePairs2.Keys)
                                         grdQuotationItems.EditNewRow(oRow.RowIndex, "TZYZ_" + sYZID, keyValuePairs2[sYZID].ToString());
                             }
@@ -331,7 +331,7 @@ namespace BraraRia.CableSalesQuote
                             if (dBJSL != 0)
                             {
                                 keyValuePairs3 = XLBJDUtils.GetBJDYZZ3(CategoryCombo.SelectedValue.Trim(), dBJSL, sXLXHID, sXLGGID, sXLBZID, sDYDJID,
-                                       JLDWID: sJLDWID, XSDWID: sXSDWID, BJDID: txtBJDID.Text.Trim());
+                                       sBJDJLDW: sJLDWID, sBJU003: sXSDWID, sBJDID: txtBJDID.Text.Trim());
                                 foreach (string sYZID in keyValuePairs3.Keys)
                                         grdQuotationItems.EditNewRow(oRow.RowIndex, "TZYZ_" + sYZID, keyValuePairs3[sYZID].ToString());
                             }
@@ -348,7 +348,7 @@ namespace BraraRia.CableSalesQuote
                                 Dictionary<string, string> dicJGID = XLBJDUtils.GetXXJGIDByXLGGID(sXLGGID, sXLXHID);
 
                                 keyValuePairs4 = XLBJDUtils.GetBJDYZZE(CategoryCombo.SelectedValue.Trim(), sXLXHID, sDYDJID, CMISproConvert.StrToFloat(dicJGID["ZXJM"]), dBJSL,
-                                       JLDWID: sJLDWID, XSDWID: sXSDWID, XLGGID: sXLGGID, XLBZID: sXLBZID, BJDID: txtBJDID.Text.Trim());
+                                       sBJDJLDW: sJLDWID, sBJU003: sXSDWID, sXLGGID: sXLGGID, sXLBZID: sXLBZID, sBJDID: txtBJDID.Text.Trim());
                                 foreach (string sYZID in keyValuePairs4.Keys)
                                         grdQuotationItems.EditNewRow(oRow.RowIndex, "TZYZ_" + sYZID, keyValuePairs4[sYZID].ToString());
                             }
@@ -364,7 +364,7 @@ namespace BraraRia.CableSalesQuote
 
                                 keyValuePairs5 = XLBJDUtils.GetBJDYZZG(CategoryCombo.SelectedValue.Trim(), sXLXHID, sDYDJID, dicJGID["XXJGID"],
                                        CMISproConvert.StrToFloat(dicJGID["ZXJM"]), dBJSL,
-                                       JLDWID: sJLDWID, XSDWID: sXSDWID, BJDID: txtBJDID.Text.Trim());
+                                       sBJDJLDW: sJLDWID, sBJU003: sXSDWID, sBJDID: txtBJDID.Text.Trim());
                                 foreach (string sYZID in keyValuePairs5.Keys)
                                         grdQuotationItems.EditNewRow(oRow.RowIndex, "TZYZ_" + sYZID, keyValuePairs5[sYZID].ToString());
                             }
@@ -380,7 +380,7 @@ namespace BraraRia.CableSalesQuote
                                 Dictionary<string, string> dicJGID = XLBJDUtils.GetXXJGIDByXLGGID(sXLGGID, sXLXHID);
 
                                 keyValuePairs6 = XLBJDUtils.GetBJDYZZF(CategoryCombo.SelectedValue.Trim(), sXLXHID, sDYDJID, dicJGID["XXJGID"], dBJSL,
-                                       JLDWID: sJLDWID, XSDWID: sXSDWID, BJDID: txtBJDID.Text.Trim());
+                                       sBJDJLDW: sJLDWID, sBJU003: sXSDWID, sBJDID: txtBJDID.Text.Trim());
                                 foreach (string sYZID in keyValuePairs6.Keys)
                                         grdQuotationItems.EditNewRow(oRow.RowIndex, "TZYZ_" + sYZID, keyValuePairs6[sYZID].ToString());
                             }
@@ -396,7 +396,7 @@ namespace BraraRia.CableSalesQuote
 
                                 keyValuePairs7 = XLBJDUtils.GetBJDYZZH(CategoryCombo.SelectedValue.Trim(), sXLXHID, sDYDJID, sYSID,
                                        CMISproConvert.StrToFloat(dicJGID["ZXJM"]), dBJSL,
-                                       JLDWID: sJLDWID, XSDWID: sXSDWID, BJDID: txtBJDID.Text.Trim());
+                                       sBJDJLDW: sJLDWID, sBJU003: sXSDWID, sBJDID: txtBJDID.Text.Trim());
                                 foreach (string sYZID in keyValuePairs7.Keys)
                                         grdQuotationItems.EditNewRow(oRow.RowIndex, "TZYZ_" + sYZID, keyValuePairs7[sYZID].ToString());
                             }
@@ -410,7 +410,7 @@ namespace BraraRia.CableSalesQuote
                             if (dBJSL != 0)
                             {
                                 keyValuePairs8 = XLBJDUtils.GetBJDYZZK(CategoryCombo.SelectedValue.Trim(), dBJSL,
-                                        JLDWID: sJLDWID, XSDWID: sXSDWID, XLXHID: sXLXHID, XLGGID: sXLGGID, XLBZID: sXLBZID, DYDJID: sDYDJID, BJDID: txtBJDID.Text.Trim());
+                                        sBJDJLDW: sJLDWID, sBJU003: sXSDWID, sXLXHID: sXLXHID, sXLGGID: sXLGGID, sXLBZID: sXLBZID, sDYDJID: sDYDJID, sBJDID: txtBJDID.Text.Trim());
                                 foreach (string sYZID in keyValuePairs8.Keys)
                                         grdQuotationItems.EditNewRow(oRow.RowIndex, "TZYZ_" + sYZID, keyValuePairs8[sYZID].ToString());
                             }
@@ -422,7 +422,7 @@ namespace BraraRia.CableSalesQuote
                         if (txtTJYSList.Text.Trim().Contains(",4,"))
                         {
                             keyValuePairs9 = XLBJDUtils.GetBJDYZZ4(CategoryCombo.SelectedValue.Trim(), sXLXHID,
-                                       JLDWID: sJLDWID, XSDWID: sXSDWID, XLGGID: sXLGGID, XLBZID: sXLBZID, DYDJID: sDYDJID, BJDID: txtBJDID.Text.Trim());
+                                       sBJDJLDW: sJLDWID, sBJU003: sXSDWID, sXLGGID: sXLGGID, sXLBZID: sXLBZID, sDYDJID: sDYDJID, sBJDID: txtBJDID.Text.Trim());
                             foreach (string sYZID in keyValuePairs9.Keys)
                                     grdQuotationItems.EditNewRow(oRow.RowIndex, "TZYZ_" + sYZID, keyValuePairs9[sYZID].ToString());
                         }
@@ -438,7 +438,7 @@ namespace BraraRia.CableSalesQuote
 
                             keyValuePairs10 = XLBJDUtils.GetBJDYZZ5(CategoryCombo.SelectedValue.Trim(), cbxXSQYID.SelectedValue.Trim(),
                                    sXLXHID, sXLBZID, sDYDJID, CMISproConvert.StrToFloat(sZXJM),
-                                   JLDWID: sJLDWID, XSDWID: sXSDWID, XLGGID: sXLGGID, BJDID: txtBJDID.Text.Trim());
+                                   sBJDJLDW: sJLDWID, sBJU003: sXSDWID, sXLGGID: sXLGGID, sBJDID: txtBJDID.Text.Trim());
                             foreach (string sYZID in keyValuePairs10.Keys)
                                     grdQuotationItems.EditNewRow(oRow.RowIndex, "TZYZ_" + sYZID, keyValuePairs10[sYZID].ToString());
                         }
@@ -450,7 +450,7 @@ namespace BraraRia.CableSalesQuote
                             if (dBJSL != 0)
                             {
                                 keyValuePairs11 = XLBJDUtils.GetBJDYZZ6(CategoryCombo.SelectedValue.Trim(), dBJSL,
-                                       JLDWID: sJLDWID, XSDWID: sXSDWID, BJDID: txtBJDID.Text.Trim());
+                                       sBJDJLDW: sJLDWID, sBJU003: sXSDWID, sBJDID: txtBJDID.Text.Trim());
                                 foreach (string sYZID in keyValuePairs11.Keys)
                                         grdQuotationItems.EditNewRow(oRow.RowIndex, "TZYZ_" + sYZID, keyValuePairs11[sYZID].ToString());
                             }
@@ -465,7 +465,7 @@ namespace BraraRia.CableSalesQuote
 
                             keyValuePairs12 = XLBJDUtils.GetBJDYZZ7(CategoryCombo.SelectedValue.Trim(), sXLXHID, sDYDJID, dicJGID["XXJGID"],
                                    CMISproConvert.StrToFloat(dicJGID["ZXJM"]),
-                                   JLDWID: sJLDWID, XSDWID: sXSDWID, XLGGID: sXLGGID, XLBZID: sXLBZID, BJDID: txtBJDID.Text.Trim());
+                                   sBJDJLDW: sJLDWID, sBJU003: sXSDWID, sXLGGID: sXLGGID, sXLBZID: sXLBZID, sBJDID: txtBJDID.Text.Trim());
                             foreach (string sYZID in keyValuePairs12.Keys)
                                     grdQuotationItems.EditNewRow(oRow.RowIndex, "TZYZ_" + sYZID, keyValuePairs12[sYZID].ToString());
                         }
@@ -475,8 +475,8 @@ namespace BraraRia.CableSalesQuote
                         if (txtTJYSList.Text.Trim().Contains(",8,"))
                         {
                             keyValuePairs13 = XLBJDUtils.GetBJDYZZ8(CategoryCombo.SelectedValue.Trim(), cbxFKQXNR.SelectedValue.Trim(),
-                                    JLDWID: sJLDWID, XSDWID: sXSDWID, XLXHID: sXLXHID, XLGGID: sXLGGID, XLBZID: sXLBZID,
-                                    DYDJID: sDYDJID, BJDID: txtBJDID.Text.Trim());
+                                    sBJDJLDW: sJLDWID, sBJU003: sXSDWID, sXLXHID: sXLXHID, sXLGGID: sXLGGID, sXLBZID: sXLBZID,
+                                    sDYDJID: sDYDJID, sBJDID: txtBJDID.Text.Trim());
                             foreach (string sYZID in keyValuePairs13.Keys)
                                     grdQuotationItems.EditNewRow(oRow.RowIndex, "TZYZ_" + sYZID, keyValuePairs13[sYZID].ToString());
 
@@ -487,7 +487,7 @@ namespace BraraRia.CableSalesQuote
                         if (txtTJYSList.Text.Trim().Contains(",9,"))
                         {
                             keyValuePairs14 = XLBJDUtils.GetBJDYZZ9(CategoryCombo.SelectedValue.Trim(), sXLXHID, sDYDJID,
-                                    JLDWID: sJLDWID, XSDWID: sXSDWID, XLGGID: sXLGGID, XLBZID: sXLBZID, BJDID: txtBJDID.Text.Trim());
+                                    sBJDJLDW: sJLDWID, sBJU003: sXSDWID, sXLGGID: sXLGGID, sXLBZID: sXLBZID, sBJDID: txtBJDID.Text.Trim());
                             foreach (string sYZID in keyValuePairs14.Keys)
                                     grdQuotationItems.EditNewRow(oRow.RowIndex, "TZYZ_" + sYZID, keyValuePairs14[sYZID].ToString());
 
@@ -497,7 +497,7 @@ namespace BraraRia.CableSalesQuote
                         if (txtTJYSList.Text.Trim().Contains(",A,"))
                         {
                             keyValuePairs15 = XLBJDUtils.GetBJDYZZA(CategoryCombo.SelectedValue.Trim(), sXLXHID,
-                                    sXLGGID, sXLBZID, sDYDJID, JLDWID: sJLDWID, XSDWID: sXSDWID, BJDID: txtBJDID.Text.Trim());
+                                    sXLGGID, sXLBZID, sDYDJID, sBJDJLDW: sJLDWID, sBJU003: sXSDWID, sBJDID: txtBJDID.Text.Trim());
                             foreach (string sYZID in keyValuePairs15.Keys)
                             {
                                 grdQuotationItems.EditNewRow(oRow.RowIndex, "TZYZ_" + sYZID, keyValuePairs15[sYZID].ToString());
@@ -523,8 +523,8 @@ namespace BraraRia.CableSalesQuote
                         if (!sSYBZPFYZID.Equals(""))
                         {
                             sSYBZPFYZID = sSYBZPFYZID.Split('|')[0];
-                            keyValuePairs16 = XLBJDUtils.GetPriceByBzRule(sSYBZPFYZID, sXLXHID, sXLGGID, sXLBZID, sDYDJID,
-                                    JLDWID: sJLDWID, XSDWID: sXSDWID, BJDID: txtBJDID.Text.Trim());
+                            keyValuePairs16 = XLBJDUtils.GetBJDBZPFYZZ(sSYBZPFYZID, sXLXHID, sXLGGID, sXLBZID, sDYDJID,
+                                    sBJDJLDW: sJLDWID, sBJU003: sXSDWID, sBJDID: txtBJDID.Text.Trim());
                             foreach (string sYZID in keyValuePairs16.Keys)
                                     grdQuotationItems.EditNewRow(oRow.RowIndex, "TZYZ_" + sYZID, keyValuePairs16[sYZID].ToString());
                         }
@@ -535,8 +535,8 @@ namespace BraraRia.CableSalesQuote
                         if (!sSYCPWJPFYZID.Equals(""))
                         {
                             sSYCPWJPFYZID = sSYCPWJPFYZID.Split('|')[0];
-                            keyValuePairs17 = XLBJDUtils.GetPriceByCpRule(sSYCPWJPFYZID, sXLXHID, sXLGGID, sXLBZID, sDYDJID,
-                                    JLDWID: sJLDWID, XSDWID: sXSDWID, BJDID: txtBJDID.Text.Trim(), ddBJSL: dBJSL);
+                            keyValuePairs17 = XLBJDUtils.GetBJDCPWJPFYZZ(sSYCPWJPFYZID, sXLXHID, sXLGGID, sXLBZID, sDYDJID,
+                                    sBJDJLDW: sJLDWID, sBJU003: sXSDWID, sBJDID: txtBJDID.Text.Trim(), fBJSL: dBJSL);
                             foreach (string sYZID in keyValuePairs17.Keys)
                                     grdQuotationItems.EditNewRow(oRow.RowIndex, "TZYZ_" + sYZID, keyValuePairs17[sYZID].ToString());
                         }
@@ -545,9 +545,9 @@ namespace BraraRia.CableSalesQuote
                         Dictionary<string, double> keyValuePairs18 = new Dictionary<string, double>();
                         if (txtTJYSList.Text.Trim().Contains(",B,"))
                         {
-                            keyValuePairs18 = XLBJDUtils.GetPriceBySupplyUnit(CategoryCombo.SelectedValue.Trim(), cbxSYDWID.SelectedValue.Trim(),
-                                   JLDWID: sJLDWID, XSDWID: sXSDWID, XLXHID: sXLXHID, XLGGID: sXLGGID, XLBZID: sXLBZID,
-                                   DYDJID: sDYDJID, BJDID: txtBJDID.Text.Trim());
+                            keyValuePairs18 = XLBJDUtils.GetBJDYZZB(CategoryCombo.SelectedValue.Trim(), cbxSYDWID.SelectedValue.Trim(),
+                                   sBJDJLDW: sJLDWID, sBJU003: sXSDWID, sXLXHID: sXLXHID, sXLGGID: sXLGGID, sXLBZID: sXLBZID,
+                                   sDYDJID: sDYDJID, sBJDID: txtBJDID.Text.Trim());
                             foreach (string sYZID in keyValuePairs18.Keys)
                                     grdQuotationItems.EditNewRow(oRow.RowIndex, "TZYZ_" + sYZID, keyValuePairs18[sYZID].ToString());
                         }
@@ -561,7 +561,7 @@ namespace BraraRia.CableSalesQuote
 
                             keyValuePairs19 = XLBJDUtils.GetBJDYZZC(txtBJDID.Text.Trim(), CategoryCombo.SelectedValue.Trim(), sXLXHID, sDYDJID,
                                    CMISproConvert.StrToFloat(dicJGID["ZXJM"]),
-                                   JLDWID: sJLDWID, XSDWID: sXSDWID, XLGGID: sXLGGID, XLBZID: sXLBZID);
+                                   sBJDJLDW: sJLDWID, sBJU003: sXSDWID, sXLGGID: sXLGGID, sXLBZID: sXLBZID);
 
                             foreach (string sYZID in keyValuePairs19.Keys)
                                     grdQuotationItems.EditNewRow(oRow.RowIndex, "TZYZ_" + sYZID, keyValuePairs19[sYZID].ToString());
@@ -576,8 +576,8 @@ namespace BraraRia.CableSalesQuote
                             // The colour value may be "ID|...", so only the ID part is passed. A
                             // value without "|" is used whole.
                             keyValuePairs20 = XLBJDUtils.GetBJDYZZD(CategoryCombo.SelectedValue.Trim(), sYSID.Split('|')[0].Trim(),
-                                   JLDWID: sJLDWID, XSDWID: sXSDWID, XLXHID: sXLXHID, XLGGID: sXLGGID, XLBZID: sXLBZID,
-                                   DYDJID: sDYDJID, BJDID: txtBJDID.Text.Trim());
+                                   sBJDJLDW: sJLDWID, sBJU003: sXSDWID, sXLXHID: sXLXHID, sXLGGID: sXLGGID, sXLBZID: sXLBZID,
+                                   sDYDJID: sDYDJID, sBJDID: txtBJDID.Text.Trim());
                             foreach (string sYZID in keyValuePairs20.Keys)
                                     grdQuotationItems.EditNewRow(oRow.RowIndex, "TZYZ_" + sYZID, keyValuePairs20[sYZID].ToString());
                         }
