@@ -379,7 +379,7 @@ namespace BraraRia.CableSalesQuote
                     }
 
                     Dictionary<double, string> dicPC_OUT = new Dictionary<double,string>();
-                    BJPF_ZPList.ZDPCPP(dBJMS, dZDPPCD, dZXPPCD, lstmodel, out dicPC_OUT);
+                    BJPF_ZPList.ZDPCPP(dBJMS, dZDPPCD, dZXPPCD, lstmodel, ref dicPC_OUT);
 
                     string PPQK = "";
                     // Reel allocations are joined with "+" in the dictionary's key order; for
@@ -421,10 +421,10 @@ namespace BraraRia.CableSalesQuote
                                         sBJDYZJJFS,
                                         this.tSession,
                                         "N",
-                                        out sErr,
-                                        out dPJJE,
-                                        out dPJZJE,
-                                        out dFPZJE);
+                                        ref sErr,
+                                        ref dPJJE,
+                                        ref dPJZJE,
+                                        ref dFPZJE);
 
                     // A non-empty error from PJPPJS aborts the loop and sends control to the
                     // rollback, so the quotation is either fully recalculated or left unchanged.
@@ -546,7 +546,7 @@ namespace BraraRia.CableSalesQuote
                     }
 
                     Dictionary<double, string> dicPC_OUT = new Dictionary<double, string>();
-                    BJPF_ZPList.ZDPCPP(dBJMS, dZDPPCD, dZXPPCD, lstmodel, out dicPC_OUT);
+                    BJPF_ZPList.ZDPCPP(dBJMS, dZDPPCD, dZXPPCD, lstmodel, ref dicPC_OUT);
 
                     string PPQK = "";
                     foreach (double key in dicPC_OUT.Keys)
@@ -587,9 +587,9 @@ namespace BraraRia.CableSalesQuote
                                         dXLWJ,
                                         dZXWQBS,
                                         this.tSession,
-                                        out sErr,
-                                        out dPJJE,
-                                        out dPJZJE);
+                                        ref sErr,
+                                        ref dPJJE,
+                                        ref dPJZJE);
 
                         //所有盘费都重新计算
                         BJPF_ZPList.PFJS(database,
@@ -609,8 +609,8 @@ namespace BraraRia.CableSalesQuote
                                         GetOption(100860000, "BJU003"),
                                         sBJDYZJJFS,
                                         this.tSession,
-                                        out sErr,
-                                        out dFPZJE);
+                                        ref sErr,
+                                        ref dFPZJE);
                     }
                     if (!sErr.Equals("")) throw new Exception(sErr);
 

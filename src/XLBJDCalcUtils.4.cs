@@ -60,14 +60,14 @@ namespace BraraRia.CableSalesQuote {
        /// <param name="sJGBTJYSS">价格表条件元素</param>
        /// <param name="sWHRID">维护人</param>
        /// <param name="sWHR">维护人名称</param>
-       public static void CalcQuoteCostLines(TDatabase dberp, SqlBuilder SQL,
+       public static void CalcBJDHQCLCB_CLCB_JGBJJ_JGBBJ(TDatabase dberp, SqlBuilder SQL,
            String sBJDID,int startBJDXH,bool bHSBZ, String sBJRQ,String sJGBID,String sMXBH, String sJGBIDS, String sJGCIDS, String sBJLY, String sTJYS, String sJSBLFS, String sBJFLID, 
            String sBJDHQLY, String sTZCLHQ, String sJGBTJYSS, 
            String sBJU002, String sBJU003, String sBJU018, String sWHRID,String sWHR,
            CalcAction Act, ref String sErrMsg) {
            // An empty line-number list is passed here, and an empty string fills the last string
            // argument.
-           CalcBJDHQCLCB_CLCB_JGBJJ_JGBBJ(dberp, SQL, sBJDID, startBJDXH, bHSBZ, sBJRQ, sJGBID, sMXBH, sJGBIDS, sJGCIDS, sBJLY, sTJYS, sJSBLFS, sBJFLID, 
+           RecalculateBidCosts(dberp, SQL, sBJDID, startBJDXH, bHSBZ, sBJRQ, sJGBID, sMXBH, sJGBIDS, sJGCIDS, sBJLY, sTJYS, sJSBLFS, sBJFLID, 
            sBJDHQLY, sTZCLHQ, sJGBTJYSS, 
            sBJU002, sBJU003, sBJU018, sWHRID, sWHR, "",
            Act, "", ref sErrMsg);
@@ -80,7 +80,7 @@ namespace BraraRia.CableSalesQuote {
            CalcAction Act, ref String sErrMsg) {
            // This overload passes an empty string for the final string argument and forwards every
            // other value unchanged.
-           CalcBJDHQCLCB_CLCB_JGBJJ_JGBBJ(dberp, SQL, sBJDID, startBJDXH, bHSBZ, sBJRQ, sJGBID, sMXBH, sJGBIDS, sJGCIDS, sBJLY, sTJYS, sJSBLFS, sBJFLID,
+           RecalculateBidCosts(dberp, SQL, sBJDID, startBJDXH, bHSBZ, sBJRQ, sJGBID, sMXBH, sJGBIDS, sJGCIDS, sBJLY, sTJYS, sJSBLFS, sBJFLID,
            sBJDHQLY, sTZCLHQ, sJGBTJYSS,
            sBJU002, sBJU003, sBJU018, sWHRID, sWHR, sBJDXHList,
            Act, "", ref sErrMsg);

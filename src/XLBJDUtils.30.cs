@@ -746,7 +746,7 @@ namespace BraraRia.CableSalesQuote
         /// </summary>
         /// <param name="sText"></param>
         /// <returns></returns>
-        public static int GetBtnLength(ref string sText, bool bDropDown)
+        public static int GetBtnLength(ref string sText, bool bDropDown = false)
         {
             int iLength = 0;
             if (bDropDown)
