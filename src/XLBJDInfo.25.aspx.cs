@@ -310,7 +310,7 @@ namespace BraraRia.CableSalesQuote
         {
             TDatabase db = TContextDatabases.GetDatabase("DBERP");
             SqlBuilder sql = new SqlBuilder(db);
-            InsertCLQDorJGBMX(db, sql, sBJDID, sJGBID, sJGCIDS, cSession);
+            InsertCostLinesAndPriceItems(db, sql, sBJDID, sJGBID, sJGCIDS, cSession);
         }
 
         #endregion

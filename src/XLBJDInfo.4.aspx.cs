@@ -820,7 +820,7 @@ namespace BraraRia.CableSalesQuote
                 txtOldJGBID.Value = cbxJGBID.SelectedValue.Trim();
                 // These run for every save, after all copying and recalculation, so the ratios are
                 // computed from the final detail lines.
-                InsertCLQDorJGBMX(fDBERP, SQL, txtBJDID.Text.Trim(), cbxJGBID.SelectedValue.Trim(), txtJGCIDS.Text.Trim(), CurSession);
+                InsertCostLinesAndPriceItems(fDBERP, SQL, txtBJDID.Text.Trim(), cbxJGBID.SelectedValue.Trim(), txtJGCIDS.Text.Trim(), CurSession);
                 XLBJDCalcUtils.CalcQuoteDetailRatios(fDBERP, SQL, txtBJDID.Text.Trim());
                 // If saving removed lines so that the current page now starts beyond the end, the
                 // grid moves back one page. For example, with 20 rows per page and 40 rows on page

@@ -436,7 +436,7 @@ namespace BraraRia.CableSalesQuote
             }
 
             XLBJDUtils.UpdateXDXLBZID(dberp, sSQL, txtBJDID.Value.Trim(), "", iStartXH - 1, ref sBJLYResult);
-            XLBJDUtils.SyncSpecHistoryByQuoteDetail(dberp, tSession, txtBJDID.Value.Trim(), "", iStartXH - 1);
+            XLBJDUtils.SyncXLXSBJXLGGTHB_ByXLXSBJDMX_Batch(dberp, tSession, txtBJDID.Value.Trim(), "", iStartXH - 1);
 
             if (bHaveRecord)
             {

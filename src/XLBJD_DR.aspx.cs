@@ -348,7 +348,7 @@ namespace BraraRia.CableSalesQuote
             }
             // These run even when no row was inserted. The end index iBeginXH - 1 is then -1.
             XLBJDUtils.UpdateXDXLBZID(dberp, sSQL, PageParam.GetRTrimString("BJDID"), "", iBeginXH - 1, ref sBZNameNoExist);
-            XLBJDUtils.SyncSpecHistoryByQuoteDetail(dberp, this.tSession, PageParam.GetRTrimString("BJDID") , "", iBeginXH - 1);
+            XLBJDUtils.SyncXLXSBJXLGGTHB_ByXLXSBJDMX_Batch(dberp, this.tSession, PageParam.GetRTrimString("BJDID") , "", iBeginXH - 1);
             if (bInsertMX)
             {
                 // The price recalculation must finish before the sheet's adjusted amounts are

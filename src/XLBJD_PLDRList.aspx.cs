@@ -273,7 +273,7 @@ namespace BraraRia.CableSalesQuote
                     XLBJDUtils.UpdateXDXLBZID(db, sqlMain, sMaster, "", iMinXH - 1, ref errinfo);
 
                     //刷新盒子关联表
-                    XLBJDUtils.SyncSpecHistoryByQuoteDetail(db, this.tSession, sMaster, "", iMinXH - 1);
+                    XLBJDUtils.SyncXLXSBJXLGGTHB_ByXLXSBJDMX_Batch(db, this.tSession, sMaster, "", iMinXH - 1);
 
                     // After a successful loop this is always true, since at least one row was
                     // checked. Calculation starts from the first new sequence number.
