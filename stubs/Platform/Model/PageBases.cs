@@ -34,7 +34,7 @@ namespace BraraRia.N_MODEL.Page
             }
             if (!IsPostBack) SetComboxItems();
             SetControlState();
-            if (!IsPostBack && CurQueryEntity != null)
+            if (!IsPostBack && CurQueryEntity != null && Request.QueryString["Condition"] != null)
             {
                 CurQueryEntity.UnSerializeCondition(Request.QueryString["Condition"]);
                 foreach (TNamedQueryField f in CurQueryEntity.Fields)
@@ -45,14 +45,34 @@ namespace BraraRia.N_MODEL.Page
             }
         }
 
-        /// <summary>The control of a condition: the one whose id is a prefix and the field name.</summary>
+        private static readonly string[] Prefixes = { "cbx", "txt", "dat", "chk", "drp", "num", "hid", "lst", "ddl", "cmb", "rdo", "" };
+        private static readonly string[] Suffixes = { "ComboBox", "TextBox", "DropDown", "List", "Box", "Text", "Check", "Date" };
+
+        /// <summary>The control of a condition: the one whose id is a prefix and the field name
+        /// (cbxJGBID, txtXLXHID, datBJRQS), else one whose id is the field name and a kind (JgbidComboBox).</summary>
         protected System.Web.UI.Control QueryControl(string fieldName)
         {
             System.Web.UI.Control root = (System.Web.UI.Control)CurQueryTable ?? this;
-            foreach (string prefix in new[] { "cbx", "txt", "dat", "chk", "drp", "num", "hid", "lst", "ddl", "cmb", "rdo", "" })
+            foreach (string prefix in Prefixes)
             {
                 System.Web.UI.Control c = EntityValues.FindControlDeep(root, prefix + fieldName);
                 if (c != null && EntityValues.GetControlText(c) != null) return c;
+            }
+            return FindBySuffix(root, fieldName);
+        }
+
+        private static System.Web.UI.Control FindBySuffix(System.Web.UI.Control root, string fieldName)
+        {
+            foreach (System.Web.UI.Control c in root.Controls)
+            {
+                string id = c.ID ?? "";
+                foreach (string s in Suffixes)
+                    if (id.Length > s.Length && id.EndsWith(s, StringComparison.Ordinal)
+                        && string.Equals(id.Substring(0, id.Length - s.Length), fieldName, StringComparison.OrdinalIgnoreCase)
+                        && EntityValues.GetControlText(c) != null)
+                        return c;
+                System.Web.UI.Control found = FindBySuffix(c, fieldName);
+                if (found != null) return found;
             }
             return null;
         }
@@ -80,7 +100,13 @@ namespace BraraRia.N_MODEL.Page
             if (!QueryLogicValid() || !QueryValid()) return;
             string back = ReturnUrl;
             string cond = CurQueryEntity != null ? CurQueryEntity.SerializeCondition() : "";
-            if (back.Length == 0) { ShowMessage("查询条件已设置。"); return; }
+            if (back.Length == 0)
+            {
+                // Opened on its own: the conditions go to the module's list (its entry page).
+                BraraRia.N_MISPRO.Mac.ModuleInfo m = BraraRia.N_MISPRO.Mac.Current.Modules.Find(x => x.UMID == UMID && x.EntryPage != null);
+                if (m == null) { ShowMessage("未找到模块的列表页面！"); return; }
+                back = ResolveUrl(m.EntryPage);
+            }
             string url = RemoveParam(back, "Condition");
             url += (url.Contains("?") ? "&" : "?") + "Condition=" + HttpUtility.UrlEncode(cond);
             Response.Redirect(url, false);
@@ -117,6 +143,9 @@ namespace BraraRia.N_MODEL.Page
         public string sQueryURLTarget { get; set; } = "";
         /// <summary>Columns of the query result that identify a row (handed to the card).</summary>
         public string[] DataKeyNames { get; set; }
+        /// <summary>Values handed to the query form the query button opens.</summary>
+        public TPageParams QueryPageParam { get; set; }
+
         /// <summary>Whether delete removes the rows whose check boxes are ticked (else the selected row).</summary>
         public bool CanDeleteCheckedRows { get; set; }
 
@@ -157,10 +186,19 @@ namespace BraraRia.N_MODEL.Page
                 int i;
                 if (IsPostBack && sel != null && int.TryParse(sel, out i) && i >= 0 && i < ModuleGV.Rows.Count) ModuleGV.SelectedIndex = i;
             }
-            if (!IsPostBack && CurQueryEntity != null)
+            if (!IsPostBack && CurQueryEntity != null && Request.QueryString["Condition"] != null)
                 CurQueryEntity.UnSerializeCondition(Request.QueryString["Condition"]);
             else if (IsPostBack && CurQueryEntity != null && ViewState["__Condition"] != null)
-                CurQueryEntity.UnSerializeCondition((string)ViewState["__Condition"]);
+            {
+                // The conditions of the last request, for the fields the page has not set again.
+                TBaseNamedQuery kept = new TBaseNamedQuery();
+                kept.UnSerializeCondition((string)ViewState["__Condition"]);
+                foreach (TNamedQueryField f in kept.Fields)
+                {
+                    TNamedQueryField cur = CurQueryEntity.FieldByName(f.FieldName);
+                    if (cur.IsEmpty) { cur.Value = f.Value; cur.DisplayText = f.DisplayText; }
+                }
+            }
             RegisterListScript();
         }
 
@@ -179,12 +217,9 @@ namespace BraraRia.N_MODEL.Page
             ClientScript.RegisterHiddenField("__LISTNEWURL", CardUrl("Add", _newFormParam));
         }
 
-        /// <summary>Keeps the handed-on conditions (the list has no condition controls of its own).</summary>
-        public virtual void InitEntityByCondition()
-        {
-            if (CurQueryEntity != null && !IsPostBack && Request.QueryString["Condition"] != null)
-                CurQueryEntity.UnSerializeCondition(Request.QueryString["Condition"]);
-        }
+        /// <summary>The list has no condition controls of its own: the conditions handed on by the
+        /// query form (or kept from the last request) were taken into CurQueryEntity by InitPage.</summary>
+        public virtual void InitEntityByCondition() { }
 
         /// <summary>Runs the list's query. A page that overrides this sets its SQL and binds the
         /// grid itself; otherwise the entity's QuerySelSql with the conditions is bound.</summary>
@@ -206,11 +241,16 @@ namespace BraraRia.N_MODEL.Page
             if (CurQueryEntity != null && CurEntity != null) CurEntity.ApplyQueryConditions(CurQueryEntity);
         }
 
+        /// <summary>Shows another page of the list: with the SQL the page set (when it overrides
+        /// this), else by its own query, else by the entity's query and conditions.</summary>
         protected virtual void moduleGV_PageIndexChanging(object sender, GridViewPageEventArgs e)
         {
             ModuleGV.PageIndex = e.NewPageIndex;
             ModuleGV.SelectedIndex = -1;
-            if (CurEntity != null) CurEntity.GridDataBind(ModuleGV, tSession);
+            if (CurEntity == null) return;
+            if (Overrides("moduleGV_PageIndexChanging", typeof(SingleGridBase))) CurEntity.GridDataBind(ModuleGV, tSession);
+            else if (Overrides("Master_OnStandardQuery", typeof(SingleGridBase))) Master_OnStandardQuery(sender, e);
+            else { ApplyConditions(); CurEntity.GridDataBind(ModuleGV, tSession); }
         }
 
         protected virtual void moduleGV_Sorting(object sender, GridViewSortEventArgs e)
@@ -289,7 +329,8 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
             if (string.IsNullOrEmpty(sQueryURLTarget)) { Master_OnStandardQuery(sender, e); return; }
             string url = ResolveUrl(sQueryURLTarget);
             string back = SingleQueryBase.RemoveParam(Request.RawUrl, "Condition");
-            url += (url.Contains("?") ? "&" : "?") + "ReturnUrl=" + HttpUtility.UrlEncode(back);
+            url += (url.Contains("?") ? "&" : "?") + "ReturnUrl=" + HttpUtility.UrlEncode(back) + "&UMID=" + UMID;
+            if (QueryPageParam != null) url += "&" + QueryPageParam.ToQueryString();
             if (CurQueryEntity != null) url += "&Condition=" + HttpUtility.UrlEncode(CurQueryEntity.SerializeCondition());
             Response.Redirect(url, false);
             Context.ApplicationInstance.CompleteRequest();
@@ -423,6 +464,7 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
                 m.OnStandardCancel -= Master_BackClick; m.OnStandardCancel += Master_BackClick;
                 m.OnStandardBack -= Master_BackClick; m.OnStandardBack += Master_BackClick;
             }
+            InitQueryString();
             if (!IsPostBack)
             {
                 string r = ReturnUrl;
@@ -490,8 +532,9 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
         {
             if (CurMaster == null) return;
             bool edit = !IsView && CurMaster.CanEdit;
-            CurMaster.EnableSaveBtn = CurMaster.EnableSaveBtn && edit;
-            if (IsInsert) CurMaster.EnableDeleteBtn = false;
+            CurMaster.ClearStateHidden();
+            if (!edit) CurMaster.HideForState("Save");
+            if (IsInsert) CurMaster.HideForState("Delete");
             if (!edit && CurEntity != null)
                 foreach (EntityColumn c in CurEntity.Columns)
                 {
@@ -535,8 +578,8 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
         protected virtual bool SaveRecord(object sender, EventArgs e)
         {
             if (CurEntity == null) return false;
-            CurEntity.GetControlValues(this);
             if (!Master_BeforeSaveAction(sender, e)) return false;
+            CurEntity.GetControlValues(this);
             string msg = CurEntity.CheckData(this);
             if (msg.Length > 0) { ShowMessage(msg); return false; }
             if (!DataLogicValid()) return false;
@@ -592,6 +635,7 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
         private void Master_DeleteClick(object sender, EventArgs e)
         {
             if (CurEntity == null || IsInsert) return;
+            CurEntity.GetControlValues(this);
             if (!Master_BeforeDeleteAction(sender, e)) return;
             TDatabase db = CurEntity.Database;
             db.BeginTrans();
