@@ -1,5 +1,5 @@
 <%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleCardMasterPage.master" AutoEventWireup="true"
-    CodeFile="BJCPFZGX_SZFZFInfo.aspx.cs" Inherits="BraraRia.CableSalesQuote.BJCPFZGX_SZFZFInfo" %>
+    CodeBehind="BJCPFZGX_SZFZFInfo.aspx.cs" Inherits="BraraRia.CableSalesQuote.BJCPFZGX_SZFZFInfo" %>
 
 <asp:content id="Searchbar" runat="server" contentplaceholderid="MasterSearchBar"></asp:content>
 <asp:content id="SmallToolbar" runat="server" contentplaceholderid="MasterSmallToolbar"></asp:content>

@@ -1,5 +1,5 @@
 <%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleGridMasterPage.master" AutoEventWireup="true"
-    CodeFile="XLBJD_WBBJDANXXList.aspx.cs" Inherits="BraraRia.CableSalesQuote.XLBJD_WBBJDANXXList" %>
+    CodeBehind="XLBJD_WBBJDANXXList.aspx.cs" Inherits="BraraRia.CableSalesQuote.XLBJD_WBBJDANXXList" %>
 
 <asp:content id="Searchbar" runat="server" contentplaceholderid="MasterSearchBar">
 </asp:content>

@@ -1,5 +1,5 @@
 <%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleGridMasterPage.master" AutoEventWireup="true"
-    CodeFile="XLBJD_WBBJDMX_GGZZTHList.aspx.cs" Inherits="BraraRia.CableSalesQuote.XLBJD_WBBJDMX_GGZZTHList" %>
+    CodeBehind="XLBJD_WBBJDMX_GGZZTHList.aspx.cs" Inherits="BraraRia.CableSalesQuote.XLBJD_WBBJDMX_GGZZTHList" %>
 
 <asp:content id="Searchbar" runat="server" contentplaceholderid="MasterSearchBar"></asp:content>
 <asp:content id="SmallToolbar" runat="server" contentplaceholderid="MasterSmallToolbar"></asp:content>

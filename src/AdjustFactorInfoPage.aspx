@@ -1,0 +1,31 @@
+<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleCardMasterPage.master" AutoEventWireup="true" CodeBehind="AdjustFactorInfoPage.aspx.cs" Inherits="BraraRia.CableSalesQuote.AdjustFactorInfoPage" %>
+<asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
+</asp:Content>
+<asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <table>
+        <tr><td>DetailCodeBox</td><td><gt:gtComboBox ID="DetailCodeBox" runat="server" /></td></tr>
+        <tr><td>调价因子编码</td><td><gt:gtTextBox ID="txtYZID" runat="server" /></td></tr>
+        <tr><td>FactorNameBox</td><td><gt:gtTextBox ID="FactorNameBox" runat="server" /></td></tr>
+        <tr><td>AdjustTypeBox</td><td><gt:gtComboBox ID="AdjustTypeBox" runat="server" /></td></tr>
+        <tr><td>TargetFactorBox</td><td><gt:gtCheckedDropDownList ID="TargetFactorBox" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="AdjustMethodLabel" runat="server" Text="AdjustMethodLabel" /></td><td><gt:gtComboBox ID="AdjustMethodBox" runat="server" /></td></tr>
+        <tr><td>AdjustFactorTypeBox</td><td><gt:gtComboBox ID="AdjustFactorTypeBox" runat="server" /></td></tr>
+        <tr><td>PriceTableBox</td><td><gt:gtComboBox ID="PriceTableBox" runat="server" /></td></tr>
+        <tr><td>QuoteMaterialBox</td><td><gt:gtComboBox ID="QuoteMaterialBox" runat="server" /></td></tr>
+        <tr><td>DefaultFactorBox</td><td><gt:gtComboBox ID="DefaultFactorBox" runat="server" /></td></tr>
+        <tr><td>SortNoBox</td><td><gt:gtNumTextBox ID="SortNoBox" runat="server" /></td></tr>
+        <tr><td>CoverAllProductsCheck</td><td><gt:gtCheckBox ID="CoverAllProductsCheck" runat="server" /></td></tr>
+        <tr><td>RemarkBox</td><td><gt:gtTextBox ID="RemarkBox" runat="server" /></td></tr>
+        <tr><td>维护人</td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
+        <tr><td>ModifiedTimeBox</td><td><gt:gtDateTime ID="ModifiedTimeBox" runat="server" /></td></tr>
+    </table>
+</asp:Content>
+<asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <asp:HiddenField ID="txtOLD_MXBH" runat="server" />
+    <asp:HiddenField ID="OldFactorNameField" runat="server" />
+    <asp:HiddenField ID="txtOLD_JJFS" runat="server" />
+</asp:Content>

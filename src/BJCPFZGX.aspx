@@ -1,0 +1,16 @@
+<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleGridMasterPage.master" AutoEventWireup="true" CodeBehind="BJCPFZGX.aspx.cs" Inherits="BraraRia.CableSalesQuote.ProductProcessListPage" %>
+<asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
+</asp:Content>
+<asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtButton ID="btnAutoClose" runat="server" Text="btnAutoClose" OnClick="btnAutoClose_Click" />
+</asp:Content>
+<asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <asp:Table ID="CustomButton" runat="server">
+        <asp:TableRow runat="server"><asp:TableCell runat="server">lblGG</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblGG" runat="server" Text="lblGG" /></asp:TableCell></asp:TableRow>
+    </asp:Table>
+</asp:Content>
+<asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <asp:HiddenField ID="txtOpen" runat="server" />
+</asp:Content>

@@ -1,0 +1,14 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="BJCPJXDR.aspx.cs" Inherits="BraraRia.CableSalesQuote.CableQuoteImportPage" %>
+<!DOCTYPE html>
+<html>
+<head runat="server" id="Head1">
+    <title>BJCPJXDR</title>
+</head>
+<body>
+<form id="form1" runat="server">
+    <table>
+        <tr><td>txtBJU059</td><td><gt:gtTextBox ID="txtBJU059" runat="server" /></td></tr>
+    </table>
+</form>
+</body>
+</html>

@@ -1,0 +1,20 @@
+<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleCardMasterPage.master" AutoEventWireup="true" CodeBehind="BJFL_KHInfo.cs" Inherits="BraraRia.CableSalesQuote.BJFL_KHInfo" %>
+<asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
+</asp:Content>
+<asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <table>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td></tr>
+        <tr><td>旧客户ID</td><td><gt:gtTextBox ID="txtOLDKHID" runat="server" /></td></tr>
+        <tr><td>客户名称</td><td><gt:gtTextBox ID="txtKHMC" runat="server" /></td></tr>
+        <tr><td>备注</td><td><gt:gtTextBox ID="txtBZ" runat="server" /></td></tr>
+        <tr><td>维护人</td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
+        <tr><td>维护时间</td><td><gt:gtDateTime ID="datWHSJ" runat="server" /></td></tr>
+    </table>
+</asp:Content>
+<asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <asp:HiddenField ID="txtBJDFLID" runat="server" />
+</asp:Content>

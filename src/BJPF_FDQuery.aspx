@@ -1,0 +1,19 @@
+<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleQueryMasterPage.master" AutoEventWireup="true" CodeBehind="BJPF_FDQuery.aspx.cs" Inherits="BraraRia.CableSalesQuote.BJPF_FDQuery" %>
+<asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
+</asp:Content>
+<asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <asp:Table ID="QueryTalbe" runat="server">
+        <asp:TableRow runat="server"><asp:TableCell runat="server">ModelTextBox</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="ModelTextBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">ModelCheckBox</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="ModelCheckBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">SpecTextBox</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="SpecTextBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">SpecCheckBox</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="SpecCheckBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">GradeDropDown</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckedDropDownList ID="GradeDropDown" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">TypeComboBox</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="TypeComboBox" runat="server" /></asp:TableCell></asp:TableRow>
+    </asp:Table>
+</asp:Content>
+<asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+</asp:Content>

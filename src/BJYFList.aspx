@@ -1,0 +1,30 @@
+<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleGridMasterPage.master" AutoEventWireup="true" CodeBehind="BJYFList.aspx.cs" Inherits="BraraRia.CableSalesQuote.BJYFList" %>
+<asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
+</asp:Content>
+<asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="btnSYCPML" runat="server" Text="btnSYCPML" OnClick="btnSYCPML_Click" />
+    <gt:gtButton ID="btnRefresh" runat="server" Text="btnRefresh" OnClick="btnRefresh_Click" />
+</asp:Content>
+<asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <asp:Table ID="CustomButton" runat="server">
+    </asp:Table>
+    <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
+        <Columns>
+            <asp:BoundField DataField="XLXSBJDQYFZB_XZQHID" HeaderText="地区" />
+            <asp:BoundField DataField="XLXSBJDQYFZB_YFJSFS" HeaderText="运费计算方式" />
+            <asp:BoundField DataField="XLXSBJDQYFZB_TCPBL" HeaderText="铜产品(%)" />
+            <asp:BoundField DataField="XLXSBJDQYFZB_LCPBL" HeaderText="铝产品(%)" />
+            <asp:BoundField DataField="XLXSBJDQYFZB_YSJL" HeaderText="XLXSBJDQYFZB_YSJL" />
+            <asp:BoundField DataField="XLXSBJDQYFZB_WHR" HeaderText="维护人" />
+            <asp:BoundField DataField="XLXSBJDQYFZB_WHRID" HeaderText="维护人ID" />
+            <asp:BoundField DataField="XLXSBJDQYFZB_WHSJ" HeaderText="维护时间" />
+            <asp:BoundField DataField="XLXSBJDQYFZB_DQYFXX" HeaderText="地区运费下限" />
+        </Columns>
+    </gt:gtGridView>
+</asp:Content>
+<asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <asp:HiddenField ID="txtYLJZQHList" runat="server" />
+    <asp:HiddenField ID="txtYFJSFS" runat="server" />
+</asp:Content>

@@ -1,0 +1,20 @@
+<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleCardMasterPage.master" AutoEventWireup="true" CodeBehind="BJYF_JEBLTJInfo.cs" Inherits="BraraRia.CableSalesQuote.BJYF_JEBLTJInfo" %>
+<asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
+</asp:Content>
+<asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="CancelButton" runat="server" Text="CancelButton" />
+</asp:Content>
+<asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <asp:Table ID="FreightTable" runat="server">
+        <asp:TableRow runat="server"><asp:TableCell runat="server">铜产品(%)</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtTCPBL" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">AluminumRatioLabel</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="AluminumRatioLabel" runat="server" Text="AluminumRatioLabel" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel4</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel4" runat="server" Text="GtLabel4" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">OutsourcedCheck</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="OutsourcedCheck" runat="server" /></asp:TableCell></asp:TableRow>
+    </asp:Table>
+</asp:Content>
+<asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <asp:HiddenField ID="RegionIdField" runat="server" />
+    <asp:HiddenField ID="txtOldLCPBL" runat="server" />
+</asp:Content>

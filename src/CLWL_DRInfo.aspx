@@ -1,0 +1,17 @@
+<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleCardMasterPage.master" AutoEventWireup="true" CodeBehind="CLWL_DRInfo.aspx.cs" Inherits="BraraRia.CableSalesQuote.CLWL_DRInfo" %>
+<asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
+</asp:Content>
+<asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="CancelButton" runat="server" Text="CancelButton" />
+</asp:Content>
+<asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <asp:Table ID="ResultTable" runat="server">
+        <asp:TableRow runat="server"><asp:TableCell runat="server">PlantDropDown</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="PlantDropDown" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">ProductCategoryDropDown</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckedDropDownList ID="ProductCategoryDropDown" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">MaterialCategoryDropDown</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckedDropDownList ID="MaterialCategoryDropDown" runat="server" /></asp:TableCell></asp:TableRow>
+    </asp:Table>
+</asp:Content>
+<asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+</asp:Content>

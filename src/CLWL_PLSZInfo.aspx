@@ -1,0 +1,16 @@
+<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleCardMasterPage.master" AutoEventWireup="true" CodeBehind="CLWL_PLSZInfo.aspx.cs" Inherits="BraraRia.CableSalesQuote.CLWL_PLSZInfo" %>
+<asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
+</asp:Content>
+<asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="btnCancel" runat="server" Text="btnCancel" />
+</asp:Content>
+<asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <asp:Table ID="ContentTable" runat="server">
+        <asp:TableRow runat="server"><asp:TableCell runat="server">lblQuoteMaterial</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblQuoteMaterial" runat="server" Text="lblQuoteMaterial" /></asp:TableCell></asp:TableRow>
+    </asp:Table>
+</asp:Content>
+<asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <asp:HiddenField ID="txtMaterialName" runat="server" />
+</asp:Content>

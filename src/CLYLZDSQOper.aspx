@@ -1,0 +1,16 @@
+<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleGridMasterPage.master" AutoEventWireup="true" CodeBehind="CLYLZDSQOper.aspx.cs" Inherits="BraraRia.CableSalesQuote.CLYLZDSQOper" %>
+<asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
+</asp:Content>
+<asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="btnQX" runat="server" Text="btnQX" OnClick="btnQX_Click" />
+    <gt:gtButton ID="btnRefresh" runat="server" Text="btnRefresh" OnClick="btnRefresh_Click" />
+</asp:Content>
+<asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <asp:Table ID="Table1" runat="server">
+        <asp:TableRow runat="server"><asp:TableCell runat="server">altAttachList</asp:TableCell><asp:TableCell runat="server"><gt:gtAttachList ID="altAttachList" runat="server" /></asp:TableCell></asp:TableRow>
+    </asp:Table>
+</asp:Content>
+<asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+</asp:Content>

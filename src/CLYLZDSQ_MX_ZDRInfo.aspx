@@ -1,0 +1,16 @@
+<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleCardMasterPage.master" AutoEventWireup="true" CodeBehind="CLYLZDSQ_MX_ZDRInfo.aspx.cs" Inherits="BraraRia.CableSalesQuote.CLYLZDSQ_MX_ZDRInfo" %>
+<asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
+</asp:Content>
+<asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="CancelButton" runat="server" Text="CancelButton" />
+</asp:Content>
+<asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <asp:Table ID="ResultTable" runat="server">
+        <asp:TableRow runat="server"><asp:TableCell runat="server">ScopeComboBox</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="ScopeComboBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">MakerComboBox</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="MakerComboBox" runat="server" /></asp:TableCell></asp:TableRow>
+    </asp:Table>
+</asp:Content>
+<asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+</asp:Content>

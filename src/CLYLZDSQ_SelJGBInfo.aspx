@@ -1,0 +1,15 @@
+<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleCardMasterPage.master" AutoEventWireup="true" CodeBehind="0437E52F.cs" Inherits="BraraRia.CableSalesQuote.CLYLZDSQ_SelJGBInfo" %>
+<asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
+</asp:Content>
+<asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="BtnCancel" runat="server" Text="BtnCancel" />
+</asp:Content>
+<asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <asp:Table ID="PriceTableLayout" runat="server">
+        <asp:TableRow runat="server"><asp:TableCell runat="server">CbxPriceTable</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="CbxPriceTable" runat="server" /></asp:TableCell></asp:TableRow>
+    </asp:Table>
+</asp:Content>
+<asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+</asp:Content>

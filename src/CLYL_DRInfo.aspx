@@ -1,0 +1,27 @@
+<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/OperationMasterPage.master" AutoEventWireup="true" CodeBehind="CLYL_DRInfo.aspx.cs" Inherits="BraraRia.CableSalesQuote.CLYL_DRInfo" %>
+<asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
+</asp:Content>
+<asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <table>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel16" runat="server" Text="GtLabel16" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel17" runat="server" Text="GtLabel17" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel18" runat="server" Text="GtLabel18" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel19" runat="server" Text="GtLabel19" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel20" runat="server" Text="GtLabel20" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel21" runat="server" Text="GtLabel21" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel22" runat="server" Text="GtLabel22" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel8" runat="server" Text="GtLabel8" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td></tr>
+        <tr><td>Tab</td><td><gt:gtPageControl ID="Tab" runat="server" /></td></tr>
+    </table>
+</asp:Content>
+<asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+</asp:Content>

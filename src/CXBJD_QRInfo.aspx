@@ -1,0 +1,27 @@
+<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleCardMasterPage.master" AutoEventWireup="true" CodeBehind="CXBJD_QRInfo.aspx.cs" Inherits="BraraRia.CableSalesQuote.CXBJD_QRInfo" %>
+<asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
+</asp:Content>
+<asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="CloseButton" runat="server" Text="CloseButton" />
+    <asp:LinkButton ID="linkKHID" runat="server" Text="linkKHID" OnClick="linkKHID_Click" />
+</asp:Content>
+<asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <asp:Table ID="ItemTable" runat="server">
+        <asp:TableRow runat="server"><asp:TableCell runat="server">客户ID</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtKHID" runat="server" OnTextChanged="txtKHID_TextChanged" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">CustomerNameBox</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="CustomerNameBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">ContactBox</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="ContactBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">ContactPhoneBox</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="ContactPhoneBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">ContactFaxBox</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="ContactFaxBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">ProjectIdBox</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="ProjectIdBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">ProjectNameBox</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="ProjectNameBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">销售员姓名</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtTXY" runat="server" OnTextChanged="txtTXY_TextChanged" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">SalesDeptCombo</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="SalesDeptCombo" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">SalesmanPhoneBox</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="SalesmanPhoneBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">SalesmanFaxBox</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="SalesmanFaxBox" runat="server" /></asp:TableCell></asp:TableRow>
+    </asp:Table>
+</asp:Content>
+<asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <asp:HiddenField ID="ProjectShortNameField" runat="server" />
+</asp:Content>

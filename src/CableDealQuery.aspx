@@ -1,0 +1,21 @@
+<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleQueryMasterPage.master" AutoEventWireup="true" CodeBehind="CableDealQuery.aspx.cs" Inherits="BraraRia.CableSalesQuote.CableDealQuery" %>
+<asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
+</asp:Content>
+<asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <asp:Table ID="QueryTable" runat="server">
+        <asp:TableRow runat="server"><asp:TableCell runat="server">DealNumberBox</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="DealNumberBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">EmployeeComboBox</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="EmployeeComboBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">RegionComboBox</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="RegionComboBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">CounterpartyComboBox</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="CounterpartyComboBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">DealDateFrom</asp:TableCell><asp:TableCell runat="server"><gt:gtDateTimeTextBox ID="DealDateFrom" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">DealDateTo</asp:TableCell><asp:TableCell runat="server"><gt:gtDateTimeTextBox ID="DealDateTo" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">StatusComboBox</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="StatusComboBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">ImportFlagComboBox</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="ImportFlagComboBox" runat="server" /></asp:TableCell></asp:TableRow>
+    </asp:Table>
+</asp:Content>
+<asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+</asp:Content>

@@ -1,0 +1,15 @@
+<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleGridMasterPage.master" AutoEventWireup="true" CodeBehind="CablePriceFactorPage.aspx.cs" Inherits="BraraRia.CableSalesQuote.CablePriceFactorPage" %>
+<asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
+</asp:Content>
+<asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtButton ID="btnQKGS" runat="server" Text="btnQKGS" OnClick="btnQKGS_Click" />
+</asp:Content>
+<asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <table>
+        <tr><td>计算公式</td><td><gt:gtTextBox ID="txtJSGS" runat="server" /></td></tr>
+    </table>
+</asp:Content>
+<asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+</asp:Content>

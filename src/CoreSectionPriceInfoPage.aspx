@@ -1,0 +1,30 @@
+<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleCardMasterPage.master" AutoEventWireup="true" CodeBehind="CoreSectionPriceInfoPage.aspx.cs" Inherits="BraraRia.CableSalesQuote.CoreSectionPriceInfoPage" %>
+<asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
+</asp:Content>
+<asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <table>
+        <tr><td>维护人</td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
+        <tr><td>datMaintainTime</td><td><gt:gtDateTime ID="datMaintainTime" runat="server" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel5" runat="server" Text="GtLabel5" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblFactor1" runat="server" Text="lblFactor1" /></td><td><gt:gtNumTextBox ID="txtFactor1" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblFactor2" runat="server" Text="lblFactor2" /></td><td><gt:gtNumTextBox ID="txtFactor2" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblFactor3" runat="server" Text="lblFactor3" /></td><td><gt:gtNumTextBox ID="txtFactor3" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblFactor4" runat="server" Text="lblFactor4" /></td><td><gt:gtNumTextBox ID="txtFactor4" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblFactor5" runat="server" Text="lblFactor5" /></td><td><gt:gtNumTextBox ID="txtFactor5" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblFactor6" runat="server" Text="lblFactor6" /></td><td><gt:gtNumTextBox ID="txtFactor6" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblFactor7" runat="server" Text="lblFactor7" /></td><td><gt:gtNumTextBox ID="txtFactor7" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblFactor8" runat="server" Text="lblFactor8" /></td><td><gt:gtNumTextBox ID="txtFactor8" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblFactor9" runat="server" Text="lblFactor9" /></td><td><gt:gtNumTextBox ID="txtFactor9" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblFactor10" runat="server" Text="lblFactor10" /></td><td><gt:gtNumTextBox ID="txtFactor10" runat="server" /></td></tr>
+    </table>
+</asp:Content>
+<asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <asp:HiddenField ID="txtJGBID" runat="server" />
+    <asp:HiddenField ID="txtOLD_ZXJMS" runat="server" />
+</asp:Content>

@@ -1,0 +1,18 @@
+<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleQueryMasterPage.master" AutoEventWireup="true" CodeBehind="JGBMLQuery.aspx.cs" Inherits="BraraRia.CableSalesQuote.JGBMLQuery" %>
+<asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
+</asp:Content>
+<asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <asp:Table ID="QueryTalbe" runat="server">
+        <asp:TableRow runat="server"><asp:TableCell runat="server">cbxFLID</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxFLID" runat="server" OnSelectedIndexChanged="cbxFLID_SelectedIndexChanged" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">CatalogCombo</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="CatalogCombo" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">ValidPeriodCombo</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="ValidPeriodCombo" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">CheckDateBox</asp:TableCell><asp:TableCell runat="server"><gt:gtDateTimeTextBox ID="CheckDateBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">SortOrderCombo</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="SortOrderCombo" runat="server" /></asp:TableCell></asp:TableRow>
+    </asp:Table>
+</asp:Content>
+<asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+</asp:Content>

@@ -1,0 +1,21 @@
+<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleCardMasterPage.master" AutoEventWireup="true" CodeBehind="JGBML_TBZXSJGBInfo.aspx.cs" Inherits="BraraRia.CableSalesQuote.SalesPriceListEditPage" %>
+<asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
+</asp:Content>
+<asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="CancelButton" runat="server" Text="CancelButton" />
+</asp:Content>
+<asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <asp:Table ID="ResultTable" runat="server">
+        <asp:TableRow runat="server"><asp:TableCell runat="server">PriceListCodeBox</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="PriceListCodeBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">PriceListNameBox</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="PriceListNameBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">PeriodBox</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="PeriodBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">CurrencyLabel</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="CurrencyLabel" runat="server" Text="CurrencyLabel" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">lblKHID</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblKHID" runat="server" Text="lblKHID" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">CustomerNameLabel</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="CustomerNameLabel" runat="server" Text="CustomerNameLabel" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">ReturnExchangeCheck</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="ReturnExchangeCheck" runat="server" /></asp:TableCell></asp:TableRow>
+    </asp:Table>
+</asp:Content>
+<asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+</asp:Content>

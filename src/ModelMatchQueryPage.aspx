@@ -1,0 +1,18 @@
+<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleQueryMasterPage.master" AutoEventWireup="true" CodeBehind="ModelMatchQueryPage.aspx.cs" Inherits="BraraRia.CableSalesQuote.ModelMatchQueryPage" %>
+<asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
+</asp:Content>
+<asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <asp:Table ID="QueryTable" runat="server">
+        <asp:TableRow runat="server"><asp:TableCell runat="server">txtJGBXLXHID</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtJGBXLXHID" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">chJGBXHJQPP</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chJGBXHJQPP" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">txtBJDXLXHID</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBJDXLXHID" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">chBJDXHJQPP</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chBJDXHJQPP" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">cbxPXFS</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxPXFS" runat="server" /></asp:TableCell></asp:TableRow>
+    </asp:Table>
+</asp:Content>
+<asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+</asp:Content>

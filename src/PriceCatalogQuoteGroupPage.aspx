@@ -1,0 +1,16 @@
+<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleGridMasterPage.master" AutoEventWireup="true" CodeBehind="JGBPZ_HQFZList.aspx.cs" Inherits="BraraRia.CableSalesQuote.PriceCatalogQuoteGroupPage" %>
+<asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
+</asp:Content>
+<asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="DeriveCatalogButton" runat="server" Text="DeriveCatalogButton" />
+    <gt:gtToolButton ID="MaterialQuoteAdjustButton" runat="server" Text="MaterialQuoteAdjustButton" />
+</asp:Content>
+<asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <asp:Table ID="tblToolButton" runat="server">
+    </asp:Table>
+    <gt:gtGridView ID="QuoteGroupGrid" runat="server" AutoGenerateColumns="True" />
+</asp:Content>
+<asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+</asp:Content>

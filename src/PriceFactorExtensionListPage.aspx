@@ -1,0 +1,17 @@
+<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleGridMasterPage.master" AutoEventWireup="true" CodeBehind="PriceFactorExtensionListPage.aspx.cs" Inherits="BraraRia.CableSalesQuote.PriceFactorExtensionListPage" %>
+<asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
+</asp:Content>
+<asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="btnSyncQuote" runat="server" Text="btnSyncQuote" />
+    <gt:gtButton ID="btnRefresh" runat="server" Text="btnRefresh" OnClick="btnRefresh_Click" />
+</asp:Content>
+<asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <asp:Table ID="CustomButton" runat="server">
+    </asp:Table>
+    <gt:gtGridView ID="grdTJYZJDKCB" runat="server" AutoGenerateColumns="True" />
+</asp:Content>
+<asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <asp:HiddenField ID="txtBatchAdjustPoints" runat="server" />
+</asp:Content>

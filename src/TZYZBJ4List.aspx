@@ -1,0 +1,24 @@
+<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleGridMasterPage.master" AutoEventWireup="true" CodeBehind="TZYZBJ4List.aspx.cs" Inherits="BraraRia.CableSalesQuote.TZYZBJ4List" %>
+<asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
+</asp:Content>
+<asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
+        <Columns>
+            <asp:BoundField DataField="XLXSBJDYZZ4_JGBID" HeaderText="调价表编号" />
+            <asp:BoundField DataField="XLXSBJDYZZ4_YZID" HeaderText="调价因子编码" />
+            <asp:BoundField DataField="XLXSTZYZ_JJFS" HeaderText="调价方式" />
+            <asp:BoundField DataField="XLXSBJDYZZ4_XLXHID" HeaderText="线缆型号ID" />
+            <asp:BoundField DataField="XLXSBJDYZZ4_YZZ" HeaderText="因子值" />
+            <asp:BoundField DataField="XLXSBJDYZZ4_WHR" HeaderText="维护人" />
+            <asp:BoundField DataField="XLXSBJDYZZ4_WHRID" HeaderText="维护人工号" />
+            <asp:BoundField DataField="XLXSBJDYZZ4_WHSJ" HeaderText="维护时间" />
+        </Columns>
+    </gt:gtGridView>
+</asp:Content>
+<asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <asp:HiddenField ID="TjYzListField" runat="server" />
+</asp:Content>

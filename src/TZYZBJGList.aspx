@@ -1,0 +1,30 @@
+<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleGridMasterPage.master" AutoEventWireup="true" CodeBehind="TZYZBJGList.aspx.cs" Inherits="BraraRia.CableSalesQuote.TZYZBJGList" %>
+<asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
+</asp:Content>
+<asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
+        <Columns>
+            <asp:BoundField DataField="XLXSBJDYZZG_JGBID" HeaderText="调价表编号" />
+            <asp:BoundField DataField="XLXSBJDYZZG_YZID" HeaderText="调价因子编码" />
+            <asp:BoundField DataField="XLXSTZYZ_JJFS" HeaderText="调价方式" />
+            <asp:BoundField DataField="XLXSBJDYZZG_DTCLID" HeaderText="导体材料" />
+            <asp:BoundField DataField="XLXSBJDYZZG_XXJGID" HeaderText="芯线结构" />
+            <asp:BoundField DataField="XLXSBJDYZZG_DYDJID" HeaderText="电压等级" />
+            <asp:BoundField DataField="XLXSBJDYZZG_ZXJMSX" HeaderText="主芯截面上限" />
+            <asp:BoundField DataField="XLXSBJDYZZG_ZXJMXX" HeaderText="主芯截面下限" />
+            <asp:BoundField DataField="XLXSBJDYZZG_BJSLSX" HeaderText="报价数量上限" />
+            <asp:BoundField DataField="XLXSBJDYZZG_BJSLXX" HeaderText="报价数量下限" />
+            <asp:BoundField DataField="XLXSBJDYZZG_YZZ" HeaderText="因子值" />
+            <asp:BoundField DataField="XLXSBJDYZZG_WHR" HeaderText="维护人" />
+            <asp:BoundField DataField="XLXSBJDYZZG_WHRID" HeaderText="维护人工号" />
+            <asp:BoundField DataField="XLXSBJDYZZG_WHSJ" HeaderText="维护时间" />
+        </Columns>
+    </gt:gtGridView>
+</asp:Content>
+<asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <asp:HiddenField ID="txtTJYZList" runat="server" />
+</asp:Content>

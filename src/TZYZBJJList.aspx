@@ -1,0 +1,27 @@
+<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleGridMasterPage.master" AutoEventWireup="true" CodeBehind="SaleBJCS.ascx.cs" Inherits="BraraRia.CableSalesQuote.CableQuotationList" %>
+<asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
+</asp:Content>
+<asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
+        <Columns>
+            <asp:BoundField DataField="XLXSBJDYZZJ_JGBID" HeaderText="调价表编号" />
+            <asp:BoundField DataField="XLXSBJDYZZJ_YZID" HeaderText="调价因子编码" />
+            <asp:BoundField DataField="XLXSTZYZ_JJFS" HeaderText="调价方式" />
+            <asp:BoundField DataField="XLXSBJDYZZJ_TZLX" HeaderText="特征类型" />
+            <asp:BoundField DataField="XLXSBJDYZZJ_TZ" HeaderText="特征" />
+            <asp:BoundField DataField="XLXSBJDYZZJ_GYFLBM" HeaderText="工艺分类" />
+            <asp:BoundField DataField="XLXSBJDYZZJ_YZZ" HeaderText="因子值" />
+            <asp:BoundField DataField="XLXSBJDYZZJ_XHBBH" HeaderText="型号不包含" />
+            <asp:BoundField DataField="XLXSBJDYZZJ_WHR" HeaderText="维护人" />
+            <asp:BoundField DataField="XLXSBJDYZZJ_WHRID" HeaderText="维护人工号" />
+            <asp:BoundField DataField="XLXSBJDYZZJ_WHSJ" HeaderText="维护时间" />
+        </Columns>
+    </gt:gtGridView>
+</asp:Content>
+<asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <asp:HiddenField ID="SelectedYzList" runat="server" />
+</asp:Content>

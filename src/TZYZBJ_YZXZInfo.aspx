@@ -1,0 +1,17 @@
+<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleCardMasterPage.master" AutoEventWireup="true" CodeBehind="TZYZBJ_YZXZInfo.aspx.cs" Inherits="BraraRia.CableSalesQuote.TZYZBJ_YZXZInfo" %>
+<asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
+</asp:Content>
+<asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="btnQX" runat="server" Text="btnQX" OnClick="btnQX_Click" />
+</asp:Content>
+<asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <asp:Table ID="tbl1" runat="server">
+        <asp:TableRow runat="server"><asp:TableCell runat="server">调价因子编码</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxYZID" runat="server" /></asp:TableCell></asp:TableRow>
+    </asp:Table>
+</asp:Content>
+<asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <asp:HiddenField ID="txtJGBID" runat="server" />
+    <asp:HiddenField ID="txtYZMC" runat="server" />
+</asp:Content>

@@ -1,0 +1,33 @@
+<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleCardMasterPage.master" AutoEventWireup="true" CodeBehind="TZYZJJ3Info.aspx.cs" Inherits="BraraRia.CableSalesQuote.TZYZJJ3Info" %>
+<asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
+</asp:Content>
+<asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <table>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel8" runat="server" Text="GtLabel8" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel9" runat="server" Text="GtLabel9" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="PriceAdjustLabel1" runat="server" Text="PriceAdjustLabel1" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="PriceAdjustLabel2" runat="server" Text="PriceAdjustLabel2" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="PriceAdjustLabel3" runat="server" Text="PriceAdjustLabel3" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="PriceAdjustLabel4" runat="server" Text="PriceAdjustLabel4" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="PriceAdjustLabel5" runat="server" Text="PriceAdjustLabel5" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="PriceAdjustLabel6" runat="server" Text="PriceAdjustLabel6" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="PriceAdjustLabel7" runat="server" Text="PriceAdjustLabel7" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="PriceAdjustLabel8" runat="server" Text="PriceAdjustLabel8" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="PriceAdjustLabel9" runat="server" Text="PriceAdjustLabel9" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="PriceAdjustLabel10" runat="server" Text="PriceAdjustLabel10" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel5" runat="server" Text="GtLabel5" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></td></tr>
+    </table>
+</asp:Content>
+<asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <asp:HiddenField ID="txtWHRID" runat="server" />
+    <asp:HiddenField ID="txtYZID" runat="server" />
+    <asp:HiddenField ID="txtOLD_DTCLID" runat="server" />
+    <asp:HiddenField ID="txtOLD_ZXJM" runat="server" />
+</asp:Content>

@@ -1,0 +1,36 @@
+<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleCardMasterPage.master" AutoEventWireup="true" CodeBehind="TZYZJJ5Info.aspx.cs" Inherits="BraraRia.CableSalesQuote.TZYZJJ5Info" %>
+<asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
+</asp:Content>
+<asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <table>
+        <tr><td>ModelComboBox</td><td><gt:gtComboBox ID="ModelComboBox" runat="server" /></td></tr>
+        <tr><td>VoltageGradeComboBox</td><td><gt:gtComboBox ID="VoltageGradeComboBox" runat="server" /></td></tr>
+        <tr><td>MainCoreMinBox</td><td><gt:gtNumTextBox ID="MainCoreMinBox" runat="server" /></td></tr>
+        <tr><td>MainCoreMaxBox</td><td><gt:gtNumTextBox ID="MainCoreMaxBox" runat="server" /></td></tr>
+        <tr><td>TotalCoreMinBox</td><td><gt:gtNumTextBox ID="TotalCoreMinBox" runat="server" /></td></tr>
+        <tr><td>TotalCoreMaxBox</td><td><gt:gtNumTextBox ID="TotalCoreMaxBox" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="FactorLabel1" runat="server" Text="FactorLabel1" /></td><td><gt:gtNumTextBox ID="FactorBox1" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="FactorLabel2" runat="server" Text="FactorLabel2" /></td><td><gt:gtNumTextBox ID="FactorBox2" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="FactorLabel3" runat="server" Text="FactorLabel3" /></td><td><gt:gtNumTextBox ID="FactorBox3" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="FactorLabel4" runat="server" Text="FactorLabel4" /></td><td><gt:gtNumTextBox ID="FactorBox4" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="FactorLabel5" runat="server" Text="FactorLabel5" /></td><td><gt:gtNumTextBox ID="FactorBox5" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="FactorLabel6" runat="server" Text="FactorLabel6" /></td><td><gt:gtNumTextBox ID="FactorBox6" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="FactorLabel7" runat="server" Text="FactorLabel7" /></td><td><gt:gtNumTextBox ID="FactorBox7" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="FactorLabel8" runat="server" Text="FactorLabel8" /></td><td><gt:gtNumTextBox ID="FactorBox8" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="FactorLabel9" runat="server" Text="FactorLabel9" /></td><td><gt:gtNumTextBox ID="FactorBox9" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="FactorLabel10" runat="server" Text="FactorLabel10" /></td><td><gt:gtNumTextBox ID="FactorBox10" runat="server" /></td></tr>
+        <tr><td>维护人</td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
+        <tr><td>ModifiedTime</td><td><gt:gtDateTime ID="ModifiedTime" runat="server" /></td></tr>
+    </table>
+</asp:Content>
+<asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <asp:HiddenField ID="txtJGBID" runat="server" />
+    <asp:HiddenField ID="txtOLD_YZID" runat="server" />
+    <asp:HiddenField ID="txtOLD_DYDJID" runat="server" />
+    <asp:HiddenField ID="OldMainCoreMin" runat="server" />
+    <asp:HiddenField ID="txtOLD_ZXSXX" runat="server" />
+</asp:Content>

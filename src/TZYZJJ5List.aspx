@@ -1,0 +1,32 @@
+<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleGridMasterPage.master" AutoEventWireup="true" CodeBehind="TZYZJJ5List.aspx.cs" Inherits="BraraRia.CableSalesQuote.TZYZJJ5List" %>
+<asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
+</asp:Content>
+<asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="btnOpenAxhkcInfo" runat="server" Text="btnOpenAxhkcInfo" />
+</asp:Content>
+<asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <asp:Table ID="Table1" runat="server">
+    </asp:Table>
+    <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
+        <Columns>
+            <asp:BoundField DataField="XLXSJGBYZZ5_JGBID" HeaderText="XLXSJGBYZZ5_JGBID" />
+            <asp:BoundField DataField="XLXSJGBYZZ5_YZID" HeaderText="XLXSJGBYZZ5_YZID" />
+            <asp:BoundField DataField="XLXSTZYZ_JJFS" HeaderText="调价方式" />
+            <asp:BoundField DataField="XLXSJGBYZZ5_XLXHID" HeaderText="XLXSJGBYZZ5_XLXHID" />
+            <asp:BoundField DataField="XLXSJGBYZZ5_DYDJID" HeaderText="XLXSJGBYZZ5_DYDJID" />
+            <asp:BoundField DataField="XLXSJGBYZZ5_ZXJMSX" HeaderText="XLXSJGBYZZ5_ZXJMSX" />
+            <asp:BoundField DataField="XLXSJGBYZZ5_ZXJMXX" HeaderText="XLXSJGBYZZ5_ZXJMXX" />
+            <asp:BoundField DataField="XLXSJGBYZZ5_ZXSSX" HeaderText="XLXSJGBYZZ5_ZXSSX" />
+            <asp:BoundField DataField="XLXSJGBYZZ5_ZXSXX" HeaderText="XLXSJGBYZZ5_ZXSXX" />
+            <asp:BoundField DataField="XLXSJGBYZZ5_YZZ" HeaderText="XLXSJGBYZZ5_YZZ" />
+            <asp:BoundField DataField="XLXSJGBYZZ5_WHR" HeaderText="XLXSJGBYZZ5_WHR" />
+            <asp:BoundField DataField="XLXSJGBYZZ5_WHRID" HeaderText="XLXSJGBYZZ5_WHRID" />
+            <asp:BoundField DataField="XLXSJGBYZZ5_WHSJ" HeaderText="XLXSJGBYZZ5_WHSJ" />
+        </Columns>
+    </gt:gtGridView>
+</asp:Content>
+<asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <asp:HiddenField ID="txtTJYZList" runat="server" />
+</asp:Content>

@@ -1,0 +1,30 @@
+<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleCardMasterPage.master" AutoEventWireup="true" CodeBehind="TZYZJJAInfo.aspx.cs" Inherits="BraraRia.CableSalesQuote.TZYZJJAInfo" %>
+<asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
+</asp:Content>
+<asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <table>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel5" runat="server" Text="GtLabel5" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></td></tr>
+        <tr><td><gt:gtLabel ID="LblAdjustFactor1" runat="server" Text="LblAdjustFactor1" /></td><td><gt:gtNumTextBox ID="AdjustFactor1" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="LblAdjustFactor2" runat="server" Text="LblAdjustFactor2" /></td><td><gt:gtNumTextBox ID="AdjustFactor2" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="LblAdjustFactor3" runat="server" Text="LblAdjustFactor3" /></td><td><gt:gtNumTextBox ID="AdjustFactor3" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="LblAdjustFactor4" runat="server" Text="LblAdjustFactor4" /></td><td><gt:gtNumTextBox ID="AdjustFactor4" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="LblAdjustFactor5" runat="server" Text="LblAdjustFactor5" /></td><td><gt:gtNumTextBox ID="AdjustFactor5" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="LblAdjustFactor6" runat="server" Text="LblAdjustFactor6" /></td><td><gt:gtNumTextBox ID="AdjustFactor6" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="LblAdjustFactor7" runat="server" Text="LblAdjustFactor7" /></td><td><gt:gtNumTextBox ID="AdjustFactor7" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="LblAdjustFactor8" runat="server" Text="LblAdjustFactor8" /></td><td><gt:gtNumTextBox ID="AdjustFactor8" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="LblAdjustFactor9" runat="server" Text="LblAdjustFactor9" /></td><td><gt:gtNumTextBox ID="AdjustFactor9" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="LblAdjustFactor10" runat="server" Text="LblAdjustFactor10" /></td><td><gt:gtNumTextBox ID="AdjustFactor10" runat="server" /></td></tr>
+    </table>
+</asp:Content>
+<asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <asp:HiddenField ID="txtWHRID" runat="server" />
+    <asp:HiddenField ID="txtYZID" runat="server" />
+    <asp:HiddenField ID="txtOLD_XLGGID" runat="server" />
+</asp:Content>

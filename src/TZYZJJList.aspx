@@ -1,0 +1,17 @@
+<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleGridMasterPage.master" AutoEventWireup="true" CodeBehind="CablePriceFactorList.aspx.cs" Inherits="BraraRia.CableSalesQuote.CablePriceFactorList" %>
+<asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
+</asp:Content>
+<asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtButton ID="btnJGBTZ" runat="server" Text="btnJGBTZ" OnClick="btnJGBTZ_Click" />
+</asp:Content>
+<asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <asp:Table ID="CustomButton" runat="server">
+    </asp:Table>
+    <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="True" />
+</asp:Content>
+<asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <asp:HiddenField ID="txtTJYS" runat="server" />
+    <asp:HiddenField ID="txtCLQDTX" runat="server" />
+</asp:Content>

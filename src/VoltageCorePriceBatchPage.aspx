@@ -1,0 +1,33 @@
+<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleCardMasterPage.master" AutoEventWireup="true" CodeBehind="VoltageCorePriceBatchPage.aspx.cs" Inherits="BraraRia.CableSalesQuote.VoltageCorePriceBatchPage" %>
+<asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
+</asp:Content>
+<asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="btnOK" runat="server" Text="btnOK" OnClick="btnOK_Click" />
+</asp:Content>
+<asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <table>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel9" runat="server" Text="GtLabel9" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel10" runat="server" Text="GtLabel10" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="lblTJYZ" runat="server" Text="lblTJYZ" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="lblYZZ" runat="server" Text="lblYZZ" /></td></tr>
+        <tr><td>chkSFFG</td><td><gt:gtCheckBox ID="chkSFFG" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblTJYZ1" runat="server" Text="lblTJYZ1" /></td><td><gt:gtNumTextBox ID="txtTJYZ1" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblTJYZ2" runat="server" Text="lblTJYZ2" /></td><td><gt:gtNumTextBox ID="txtTJYZ2" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblTJYZ3" runat="server" Text="lblTJYZ3" /></td><td><gt:gtNumTextBox ID="txtTJYZ3" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblTJYZ4" runat="server" Text="lblTJYZ4" /></td><td><gt:gtNumTextBox ID="txtTJYZ4" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblTJYZ5" runat="server" Text="lblTJYZ5" /></td><td><gt:gtNumTextBox ID="txtTJYZ5" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblTJYZ6" runat="server" Text="lblTJYZ6" /></td><td><gt:gtNumTextBox ID="txtTJYZ6" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblTJYZ7" runat="server" Text="lblTJYZ7" /></td><td><gt:gtNumTextBox ID="txtTJYZ7" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblTJYZ8" runat="server" Text="lblTJYZ8" /></td><td><gt:gtNumTextBox ID="txtTJYZ8" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblTJYZ9" runat="server" Text="lblTJYZ9" /></td><td><gt:gtNumTextBox ID="txtTJYZ9" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblTJYZ10" runat="server" Text="lblTJYZ10" /></td><td><gt:gtNumTextBox ID="txtTJYZ10" runat="server" /></td></tr>
+    </table>
+</asp:Content>
+<asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <asp:HiddenField ID="txtJGBID" runat="server" />
+</asp:Content>

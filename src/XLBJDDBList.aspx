@@ -1,0 +1,21 @@
+<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleGridMasterPage.master" AutoEventWireup="true" CodeBehind="XLBJDDBList.aspx.cs" Inherits="BraraRia.CableSalesQuote.XLBJDDBList" %>
+<asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
+</asp:Content>
+<asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="btnSubQuoteList" runat="server" Text="btnSubQuoteList" />
+    <gt:gtToolButton ID="btnMainQuoteSelect" runat="server" Text="btnMainQuoteSelect" />
+    <gt:gtButton ID="btnOPEN" runat="server" Text="btnOPEN" OnClick="btnOPEN_Click" />
+</asp:Content>
+<asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <asp:Table ID="tblToolButton" runat="server">
+    </asp:Table>
+</asp:Content>
+<asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <asp:HiddenField ID="XJYFlag" runat="server" />
+    <asp:HiddenField ID="HJYFlag" runat="server" />
+    <asp:HiddenField ID="mainQuoteIdField" runat="server" />
+    <asp:HiddenField ID="customerCodeField" runat="server" />
+    <asp:HiddenField ID="txtOPEN" runat="server" />
+</asp:Content>

@@ -1,0 +1,17 @@
+<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleQueryMasterPage.master" AutoEventWireup="true" CodeBehind="XLBJDDBQuery.aspx.cs" Inherits="BraraRia.CableSalesQuote.XLBJDDBQuery" %>
+<asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
+</asp:Content>
+<asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <asp:Table ID="QueryTalbe" runat="server">
+        <asp:TableRow runat="server"><asp:TableCell runat="server">QuantityComboBox</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="QuantityComboBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">ListPriceComboBox</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="ListPriceComboBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">QuotePriceComboBox</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="QuotePriceComboBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">QuoteAmountComboBox</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="QuoteAmountComboBox" runat="server" /></asp:TableCell></asp:TableRow>
+    </asp:Table>
+</asp:Content>
+<asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+</asp:Content>

@@ -1,0 +1,170 @@
+<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/BDOBillMasterPage.master" AutoEventWireup="true" CodeBehind="XLBJDInfo.aspx.cs" Inherits="BraraRia.CableSalesQuote.XLBJDInfo" %>
+<asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
+</asp:Content>
+<asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="btnBJSM" runat="server" Text="btnBJSM" OnClick="btnBJSM_Click" />
+    <gt:gtToolButton ID="btnMXOper" runat="server" Text="btnMXOper" OnDropDown="btnMXOper_DropDown" OnMenuItemClick="btnMXOper_MenuItemClick" OnClick="btnMXOper_Click" />
+    <gt:gtToolButton ID="btnPLTJNEW" runat="server" Text="btnPLTJNEW" />
+    <gt:gtToolButton ID="btnBJCPJX" runat="server" Text="btnBJCPJX" />
+    <gt:gtToolButton ID="btnBJLR" runat="server" Text="btnBJLR" OnClick="btnBJLR_Click" />
+    <gt:gtToolButton ID="btnCLCB" runat="server" Text="btnCLCB" OnClick="btnCLCB_Click" OnDropDown="btnCLCB_DropDown" OnMenuItemClick="btnCLCB_MenuItemClick" />
+    <gt:gtToolButton ID="btnFZGX" runat="server" Text="btnFZGX" />
+    <gt:gtToolButton ID="btnBDBJ" runat="server" Text="btnBDBJ" OnDropDown="btnBDBJ_DropDown" OnMenuItemClick="btnBDBJ_MenuItemClick" />
+    <gt:gtToolButton ID="btnCLCYZD" runat="server" Text="btnCLCYZD" OnDropDown="btnCLCYZD_DropDown" OnMenuItemClick="btnCLCYZD_MenuItemClick" OnClick="btnCLCYZD_Click" />
+    <gt:gtToolButton ID="btnZDFX" runat="server" Text="btnZDFX" OnClick="btnZDFX_Click" />
+    <gt:gtToolButton ID="btnSend" runat="server" Text="btnSend" OnClick="btnSend_Click" />
+    <gt:gtToolButton ID="btnKHWL" runat="server" Text="btnKHWL" OnClick="btnKHWL_Click" />
+    <gt:gtToolButton ID="btnJSCQFJ" runat="server" Text="btnJSCQFJ" OnClick="btnJSCQFJ_Click" />
+    <gt:gtButton ID="txtKHChange" runat="server" Text="txtKHChange" />
+    <gt:gtButton ID="btnRefreshOper" runat="server" Text="btnRefreshOper" OnClick="btnRefreshOper_Click" />
+    <gt:gtButton ID="btnRefreshCLHQTZ" runat="server" Text="btnRefreshCLHQTZ" />
+    <gt:gtButton ID="btnRefreshBJDYZ" runat="server" Text="btnRefreshBJDYZ" OnClick="btnRefreshBJDYZ_Click" />
+    <gt:gtButton ID="btnRefreshYFYZ2" runat="server" Text="btnRefreshYFYZ2" OnClick="btnRefreshYFYZ2_Click" />
+    <gt:gtButton ID="btnRefreshBJSL" runat="server" Text="btnRefreshBJSL" OnClick="btnRefreshBJSL_Click" />
+    <gt:gtButton ID="btnRefreshJGBBJSC" runat="server" Text="btnRefreshJGBBJSC" OnClick="btnRefreshJGBBJSC_Click" />
+    <gt:gtButton ID="btnRefreshBJXF" runat="server" Text="btnRefreshBJXF" OnClick="btnRefreshBJXF_Click" />
+    <gt:gtButton ID="btnRefreshLJJCL" runat="server" Text="btnRefreshLJJCL" OnClick="btnRefreshLJJCL_Click" />
+    <gt:gtButton ID="btnRefreshBJPLTJ" runat="server" Text="btnRefreshBJPLTJ" OnClick="btnRefreshBJPLTJ_Click" />
+    <gt:gtButton ID="btnRefreshKHWL" runat="server" Text="btnRefreshKHWL" OnClick="btnRefreshKHWL_Click" />
+    <gt:gtButton ID="btnRefreshYZZCheck" runat="server" Text="btnRefreshYZZCheck" OnClick="btnRefreshYZZCheck_Click" />
+    <gt:gtButton ID="btnPFZP" runat="server" Text="btnPFZP" OnClick="btnPFZP_Click" />
+    <gt:gtButton ID="btnShowFJXX" runat="server" Text="btnShowFJXX" OnClick="btnShowFJXX_Click" />
+    <gt:gtButton ID="btnZDBZ" runat="server" Text="btnZDBZ" OnClick="btnZDBZ_Click" />
+    <gt:gtButton ID="lblBJDID" runat="server" Text="lblBJDID" />
+    <asp:LinkButton ID="lblTJ" runat="server" Text="lblTJ" OnClick="lblTJ_Click" />
+    <asp:LinkButton ID="linkZZL" runat="server" Text="linkZZL" OnClick="linkZZL_Click" />
+    <asp:LinkButton ID="linkSYDWID" runat="server" Text="linkSYDWID" OnClick="linkSYDWID_Click" />
+    <asp:LinkButton ID="linkFKQXNR" runat="server" Text="linkFKQXNR" OnClick="linkFKQXNR_Click" />
+    <gt:gtButton ID="lblFKQXTJB" runat="server" Text="lblFKQXTJB" />
+    <asp:LinkButton ID="linkKHDH" runat="server" Text="linkKHDH" OnClick="linkKHDH_Click" />
+    <asp:LinkButton ID="linkXM" runat="server" Text="linkXM" OnClick="linkXM_Click" />
+    <asp:LinkButton ID="lblPJLX" runat="server" Text="lblPJLX" OnClick="lblPJLX_Click" />
+    <asp:LinkButton ID="lblFKSM" runat="server" Text="lblFKSM" OnClick="lblFKSM_Click" />
+    <gt:gtToolButton ID="btnCostCalc" runat="server" Text="btnCostCalc" />
+    <asp:LinkButton ID="lblLowLink" runat="server" Text="lblLowLink" />
+    <gt:gtToolButton ID="btnCopy" runat="server" Text="btnCopy" />
+</asp:Content>
+<asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <asp:Table ID="CustomButton" runat="server">
+        <asp:TableRow runat="server"><asp:TableCell runat="server">hidProjectList</asp:TableCell><asp:TableCell runat="server"><asp:TextBox ID="hidProjectList" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel1</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">datQuotationDate</asp:TableCell><asp:TableCell runat="server"><gt:gtDateTimeTextBox ID="datQuotationDate" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">lblJGBIDMH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblJGBIDMH" runat="server" Text="lblJGBIDMH" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">txtTJ</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtTJ" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">lblLJMH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblLJMH" runat="server" Text="lblLJMH" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">aRefTLJ</asp:TableCell><asp:TableCell runat="server"><a id="aRefTLJ" runat="server"></a></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">CategoryCombo</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="CategoryCombo" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">销售区域</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxXSQYID" runat="server" OnSelectedIndexChanged="cbxXSQYID_SelectedIndexChanged" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">lbllblZJEMH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lbllblZJEMH" runat="server" Text="lbllblZJEMH" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">txtZZL</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtZZL" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">lblKB1</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblKB1" runat="server" Text="lblKB1" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">销售单位ID</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxSYDWID" runat="server" OnSelectedIndexChanged="cbxSYDWID_SelectedIndexChanged" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">lblXSJL</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblXSJL" runat="server" Text="lblXSJL" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">lblKH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblKH" runat="server" Text="lblKH" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">linkKHMH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="linkKHMH" runat="server" Text="linkKHMH" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">txtCustomer</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtCustomer" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">销售部门</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxXSBMID" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">销售员</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxTXY" runat="server" OnSelectedIndexChanged="cbxTXY_SelectedIndexChanged" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">lblKHLXR</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblKHLXR" runat="server" Text="lblKHLXR" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">lblLXDH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblLXDH" runat="server" Text="lblLXDH" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">lblYZBRQ</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblYZBRQ" runat="server" Text="lblYZBRQ" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">lblJHJHRQS</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblJHJHRQS" runat="server" Text="lblJHJHRQS" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">lblJHJHRQZ</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblJHJHRQZ" runat="server" Text="lblJHJHRQZ" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">chkZCJH</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkZCJH" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">付款期限</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtFKQXNR" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">txtKHDH</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtKHDH" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">cbxKHSZDPRO</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxKHSZDPRO" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">cbxKHSZDCOUNTY</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxKHSZDCOUNTY" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">cbxPJLX</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxPJLX" runat="server" OnSelectedIndexChanged="cbxPJLX_SelectedIndexChanged" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">lblXXDZ</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblXXDZ" runat="server" Text="lblXXDZ" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">lblWPID</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblWPID" runat="server" Text="lblWPID" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">lblLRL</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblLRL" runat="server" Text="lblLRL" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">cbxYSJDID</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxYSJDID" runat="server" OnSelectedIndexChanged="cbxYSJDID_SelectedIndexChanged" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">cbxGYSID</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxGYSID" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">txtYSFY</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtYSFY" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">lblBZMH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblBZMH" runat="server" Text="lblBZMH" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">lblCZJSXY</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblCZJSXY" runat="server" Text="lblCZJSXY" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">chkKQZYZDBS</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkKQZYZDBS" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">附件数</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtFJS" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">lblWHR</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblWHR" runat="server" Text="lblWHR" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">lblWHSJ</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblWHSJ" runat="server" Text="lblWHSJ" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">lblHJXX</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblHJXX" runat="server" Text="lblHJXX" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">txtJZBJHS</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtJZBJHS" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">基价(出厂价)</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtJGBIDS" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">txtBJLY</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBJLY" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">txtJGBTJYS</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtJGBTJYS" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">txtReadOnlyYZ</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtReadOnlyYZ" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">txtXSJEYZ</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtXSJEYZ" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">txtZDWPIDList</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtZDWPIDList" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">txtTZBJDHQLJ</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtTZBJDHQLJ" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">txtLJJCL</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtLJJCL" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">txtBZPFYZID</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBZPFYZID" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">txtFirstBJSL</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtFirstBJSL" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">divFJXXLabel</asp:TableCell><asp:TableCell runat="server"><div id="divFJXXLabel" runat="server"></div></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">divFJXX</asp:TableCell><asp:TableCell runat="server"><div id="divFJXX" runat="server"></div></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">divBarQY</asp:TableCell><asp:TableCell runat="server"><div id="divBarQY" runat="server"></div></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">IsKHChange</asp:TableCell><asp:TableCell runat="server"><input type="text" id="IsKHChange" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">TaxInclusiveCheck</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="TaxInclusiveCheck" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">txtJGCIDS</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtJGCIDS" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">报价单ID</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBJDID" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">调价表</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxJGBID" runat="server" OnSelectedIndexChanged="cbxJGBID_SelectedIndexChanged" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">txtLJ</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtLJ" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">txtJSBLFS</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtJSBLFS" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">PriceGroupBox</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="PriceGroupBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">lblTopLabel</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblTopLabel" runat="server" Text="lblTopLabel" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">LeftoverNumBox</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="LeftoverNumBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">AcceptanceStageBox</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="AcceptanceStageBox" runat="server" /></asp:TableCell></asp:TableRow>
+    </asp:Table>
+    <table>
+        <tr id="trST" runat="server"><td runat="server"></td></tr>
+        <tr id="trYSDW" runat="server"><td runat="server"></td></tr>
+        <tr id="trHQJCJY" runat="server"><td runat="server"><gt:gtLabel ID="lblHQJCJY" runat="server" Text="lblHQJCJY" /></td></tr>
+        <tr><td id="Td1" runat="server"></td></tr>
+    </table>
+    <gt:gtAjaxGridView ID="grdQuotationItems" runat="server" AutoGenerateColumns="False">
+        <Columns>
+            <asp:BoundField DataField="XLXSBJDMX_XLXHID" HeaderText="型号" />
+            <asp:BoundField DataField="XLXSBJDMX_XLGGID" HeaderText="规格" />
+            <asp:BoundField DataField="XLXSBJDMX_XLBZID" HeaderText="标准" />
+        </Columns>
+    </gt:gtAjaxGridView>
+</asp:Content>
+<asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <asp:HiddenField ID="txtZDZDLX" runat="server" />
+    <asp:HiddenField ID="txtWPID" runat="server" />
+    <asp:HiddenField ID="txtHANDLER" runat="server" />
+    <asp:HiddenField ID="maxXH" runat="server" />
+    <asp:HiddenField ID="txtCLHQJGBID" runat="server" />
+    <asp:HiddenField ID="txtJSCQDOCGRPID" runat="server" />
+    <asp:HiddenField ID="IsXJY" runat="server" />
+    <asp:HiddenField ID="IsHJY" runat="server" />
+    <asp:HiddenField ID="txtXSSXFilter" runat="server" />
+    <asp:HiddenField ID="txtXLGGIDFilter" runat="server" />
+    <asp:HiddenField ID="txtDYDJIDFilter" runat="server" />
+    <asp:HiddenField ID="txtBJCPFilter" runat="server" />
+    <asp:HiddenField ID="txtZHCPMLFilter" runat="server" />
+    <asp:HiddenField ID="txtJGBBJFilter" runat="server" />
+    <asp:HiddenField ID="txtBZFilter" runat="server" />
+    <asp:HiddenField ID="txtPLSZAll" runat="server" />
+    <asp:HiddenField ID="txtBJSL" runat="server" />
+    <asp:HiddenField ID="txtBJSF" runat="server" />
+    <asp:HiddenField ID="txtTZZ" runat="server" />
+    <asp:HiddenField ID="txtOLDLJ" runat="server" />
+    <asp:HiddenField ID="txtOLDBJDID2" runat="server" />
+    <asp:HiddenField ID="txtPLSZKHWLID" runat="server" />
+    <asp:HiddenField ID="txtXZQHID" runat="server" />
+    <asp:HiddenField ID="txtOLDXM" runat="server" />
+    <asp:HiddenField ID="txtSMID" runat="server" />
+    <asp:HiddenField ID="txtSQRGH" runat="server" />
+    <asp:HiddenField ID="txtSQRID" runat="server" />
+    <asp:HiddenField ID="txtYBJDIDS" runat="server" />
+    <asp:HiddenField ID="txtLogicValid" runat="server" />
+    <asp:HiddenField ID="txtRefOldJGBBJ" runat="server" />
+    <asp:HiddenField ID="txtBGQKHID" runat="server" />
+    <asp:HiddenField ID="txtFZBZ" runat="server" />
+    <asp:HiddenField ID="txtHidKHID" runat="server" />
+    <asp:HiddenField ID="txtDOCGRPID" runat="server" />
+    <asp:HiddenField ID="txtCustomize" runat="server" />
+</asp:Content>

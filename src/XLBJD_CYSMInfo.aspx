@@ -1,0 +1,21 @@
+<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleCardMasterPage.master" AutoEventWireup="true" CodeBehind="XLBJD_CYSMInfo.cs" Inherits="BraraRia.CableSalesQuote.XLBJD_CYSMInfo" %>
+<asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
+</asp:Content>
+<asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <table>
+        <tr><td colspan="2"><gt:gtLabel ID="lblSMID" runat="server" Text="lblSMID" /></td></tr>
+        <tr><td>DefaultCheckBox</td><td><gt:gtCheckBox ID="DefaultCheckBox" runat="server" /></td></tr>
+        <tr><td>SubjectBox</td><td><gt:gtTextBox ID="SubjectBox" runat="server" /></td></tr>
+        <tr><td>ContentBox</td><td><gt:gtTextBox ID="ContentBox" runat="server" /></td></tr>
+        <tr><td>CustomerBox</td><td><gt:gtTextBox ID="CustomerBox" runat="server" /></td></tr>
+        <tr><td>维护人</td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
+        <tr><td>维护时间</td><td><gt:gtDateTime ID="MaintainTimeBox" runat="server" /></td></tr>
+    </table>
+</asp:Content>
+<asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <asp:HiddenField ID="RemarkTypeField" runat="server" />
+</asp:Content>

@@ -1,0 +1,16 @@
+<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleGridMasterPage.master" AutoEventWireup="true" CodeBehind="XLBJD_FBJXQList.cs" Inherits="BraraRia.CableSalesQuote.XLBJD_FBJXQList" %>
+<asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
+</asp:Content>
+<asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <asp:Table ID="AddTable" runat="server">
+    </asp:Table>
+    <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="True" />
+</asp:Content>
+<asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <asp:HiddenField ID="SpecIdField" runat="server" />
+    <asp:HiddenField ID="VoltageIdField" runat="server" />
+</asp:Content>

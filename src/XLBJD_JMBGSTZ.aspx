@@ -1,0 +1,24 @@
+<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleCardMasterPage.master" AutoEventWireup="true" CodeBehind="XLBJD_JMBGSTZ.aspx.cs" Inherits="BraraRia.CableSalesQuote.PriceAdjustDialog" %>
+<asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
+</asp:Content>
+<asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="CancelButton" runat="server" Text="CancelButton" />
+</asp:Content>
+<asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <asp:Table ID="PriceTable" runat="server">
+        <asp:TableRow runat="server"><asp:TableCell runat="server">RangeComboBox</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="RangeComboBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">AdjustItemLabel</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="AdjustItemLabel" runat="server" Text="AdjustItemLabel" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">综合加点</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtYZZ" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">UnitLabel</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="UnitLabel" runat="server" Text="UnitLabel" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">txtYZZ2</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtYZZ2" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">QuotedPriceCheckBox</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="QuotedPriceCheckBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">NonOutsourcedCheckBox</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="NonOutsourcedCheckBox" runat="server" /></asp:TableCell></asp:TableRow>
+    </asp:Table>
+    <table>
+        <tr id="SecondRow" runat="server"><td runat="server"></td></tr>
+    </table>
+</asp:Content>
+<asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+</asp:Content>

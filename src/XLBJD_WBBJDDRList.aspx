@@ -1,0 +1,23 @@
+<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleGridMasterPage.master" AutoEventWireup="true" CodeBehind="XLBJD_WBBJDDRList.aspx.cs" Inherits="BraraRia.CableSalesQuote.XLBJD_WBBJDDRList" %>
+<asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
+</asp:Content>
+<asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="btnFZNRDR" runat="server" Text="btnFZNRDR" OnClick="btnFZNRDR_Click" />
+    <gt:gtToolButton ID="btnWBBJDNR" runat="server" Text="btnWBBJDNR" OnClick="btnWBBJDNR_Click" />
+    <gt:gtToolButton ID="btnSCDRNR" runat="server" Text="btnSCDRNR" OnClick="btnSCDRNR_Click" />
+    <gt:gtButton ID="btnCallBack" runat="server" Text="btnCallBack" OnClick="btnCallBack_Click" />
+    <gt:gtButton ID="btnCallBack2" runat="server" Text="btnCallBack2" OnClick="btnCallBack2_Click" />
+    <gt:gtButton ID="btnOpenMXByFZNR" runat="server" Text="btnOpenMXByFZNR" OnClick="btnOpenMXByFZNR_Click" />
+    <gt:gtButton ID="btnAutoClose" runat="server" Text="btnAutoClose" OnClick="btnAutoClose_Click" />
+</asp:Content>
+<asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <asp:Table ID="ButtonTable" runat="server">
+    </asp:Table>
+    <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="True" OnRowDoubleClick="ContentGrid_RowDoubleClick" />
+</asp:Content>
+<asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <asp:HiddenField ID="txtSource" runat="server" />
+    <asp:HiddenField ID="txtIsWebCtrl" runat="server" />
+</asp:Content>

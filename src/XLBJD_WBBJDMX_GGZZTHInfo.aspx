@@ -1,0 +1,19 @@
+<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleCardMasterPage.master" AutoEventWireup="true" CodeBehind="XLBJD_WBBJDMX_GGZZTHInfo.aspx.cs" Inherits="BraraRia.CableSalesQuote.XLBJD_WBBJDMX_GGZZTHInfo" %>
+<asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
+</asp:Content>
+<asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <table>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabelTHQ" runat="server" Text="GtLabelTHQ" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabelTHH" runat="server" Text="GtLabelTHH" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel12" runat="server" Text="GtLabel12" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel13" runat="server" Text="GtLabel13" /></td></tr>
+    </table>
+</asp:Content>
+<asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <asp:HiddenField ID="txtXH" runat="server" />
+    <asp:HiddenField ID="txtTHLX" runat="server" />
+</asp:Content>

@@ -1,0 +1,23 @@
+<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleCardMasterPage.master" AutoEventWireup="true" CodeBehind="XLBJD_WBBJDMX_TDGXWHInfo.aspx.cs" Inherits="BraraRia.CableSalesQuote.ExternalCableProductInfoPage" %>
+<asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
+</asp:Content>
+<asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <table>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td></tr>
+        <tr><td>OldReplacedModelIdBox</td><td><gt:gtTextBox ID="OldReplacedModelIdBox" runat="server" /></td></tr>
+        <tr><td>ModelIdBox</td><td><gt:gtTextBox ID="ModelIdBox" runat="server" /></td></tr>
+        <tr><td>ReplacedSpecIdBox</td><td><gt:gtTextBox ID="ReplacedSpecIdBox" runat="server" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel4" runat="server" Text="GtLabel4" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel5" runat="server" Text="GtLabel5" /></td></tr>
+        <tr><td>OldReplacedVoltageIdBox</td><td><gt:gtTextBox ID="OldReplacedVoltageIdBox" runat="server" /></td></tr>
+        <tr><td>VoltageIdBox</td><td><gt:gtTextBox ID="VoltageIdBox" runat="server" /></td></tr>
+        <tr><td>维护人</td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
+        <tr><td>WriteTimeBox</td><td><gt:gtDateTime ID="WriteTimeBox" runat="server" /></td></tr>
+    </table>
+</asp:Content>
+<asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+</asp:Content>

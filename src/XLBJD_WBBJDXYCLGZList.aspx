@@ -1,0 +1,15 @@
+<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleGridMasterPage.master" AutoEventWireup="true" CodeBehind="XLBJD_WBBJDXYCLGZList.cs" Inherits="BraraRia.CableSalesQuote.XLBJD_WBBJDXYCLGZList" %>
+<asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
+</asp:Content>
+<asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="btnYclQy" runat="server" Text="btnYclQy" OnClick="btnYclQy_Click" />
+</asp:Content>
+<asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <asp:Table ID="tblYclToolbar" runat="server">
+        <asp:TableRow runat="server"><asp:TableCell runat="server">chkYclQy</asp:TableCell><asp:TableCell runat="server"><asp:CheckBox ID="chkYclQy" runat="server" /></asp:TableCell></asp:TableRow>
+    </asp:Table>
+</asp:Content>
+<asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+</asp:Content>

@@ -1,0 +1,17 @@
+<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleGridMasterPage.master" AutoEventWireup="true" CodeBehind="XLBJD_WBPICDRList.aspx.cs" Inherits="BraraRia.CableSalesQuote.XLBJD_WBPICDRList" %>
+<asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
+</asp:Content>
+<asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="btnDR" runat="server" Text="btnDR" />
+    <gt:gtToolButton ID="btnWBBJDMX" runat="server" Text="btnWBBJDMX" OnClick="btnWBBJDMX_Click" />
+    <gt:gtButton ID="btnCallBack" runat="server" Text="btnCallBack" OnClick="btnCallBack_Click" />
+    <gt:gtButton ID="btnOpenMXJL" runat="server" Text="btnOpenMXJL" OnClick="btnOpenMXJL_Click" />
+</asp:Content>
+<asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="True" OnRowDoubleClick="ContentGrid_RowDoubleClick" />
+</asp:Content>
+<asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <asp:HiddenField ID="txtSource" runat="server" />
+</asp:Content>

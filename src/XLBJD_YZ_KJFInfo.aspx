@@ -1,0 +1,24 @@
+<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleGridMasterPage.master" AutoEventWireup="true" CodeBehind="XLBJD_YZ_KJF.aspx.cs" Inherits="BraraRia.CableSalesQuote.XLBJD_YZ_KJFInfo" %>
+<asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
+</asp:Content>
+<asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="btnQX" runat="server" Text="btnQX" OnClick="btnQX_Click" />
+</asp:Content>
+<asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <asp:Table ID="ButtonTable" runat="server">
+        <asp:TableRow runat="server"><asp:TableCell runat="server">txtDCKJF</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtDCKJF" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel1</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">txtBJSL</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtBJSL" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">lblZKJF</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblZKJF" runat="server" Text="lblZKJF" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">chkFGGS</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkFGGS" runat="server" /></asp:TableCell></asp:TableRow>
+    </asp:Table>
+    <table>
+        <tr id="tr6" runat="server"><td runat="server"></td></tr>
+        <tr id="tr3" runat="server"><td runat="server"></td></tr>
+    </table>
+    <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="True" />
+</asp:Content>
+<asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+</asp:Content>

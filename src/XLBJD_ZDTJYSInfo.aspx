@@ -1,0 +1,20 @@
+<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleCardMasterPage.master" AutoEventWireup="true" CodeBehind="XLBJD_ZDTJYSInfo.aspx.cs" Inherits="BraraRia.CableSalesQuote.XLBJD_ZDTJYSInfo" %>
+<asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
+</asp:Content>
+<asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="btnQX" runat="server" Text="btnQX" OnClick="btnQX_Click" />
+</asp:Content>
+<asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <asp:Table ID="layoutTable" runat="server">
+        <asp:TableRow runat="server"><asp:TableCell runat="server">lblSYDWID</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblSYDWID" runat="server" Text="lblSYDWID" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">cbxFKQXNR</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxFKQXNR" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">lblPJLX</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblPJLX" runat="server" Text="lblPJLX" /></asp:TableCell></asp:TableRow>
+    </asp:Table>
+    <table>
+        <tr id="rowPaymentTerm" runat="server"><td runat="server"></td></tr>
+    </table>
+</asp:Content>
+<asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+</asp:Content>

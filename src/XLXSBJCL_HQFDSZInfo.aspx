@@ -1,0 +1,22 @@
+<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleCardMasterPage.master" AutoEventWireup="true" CodeBehind="XLXSBJCL_HQFDSZInfo.aspx.cs" Inherits="BraraRia.CableSalesQuote.XLXSBJCL_HQFDSZInfo" %>
+<asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
+</asp:Content>
+<asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="btnQD" runat="server" Text="btnQD" OnClick="btnQD_Click" />
+</asp:Content>
+<asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <table>
+        <tr><td colspan="2"><asp:Label ID="GtLabel1" runat="server" Text="GtLabel1" /></td></tr>
+        <tr><td colspan="2"><asp:Label ID="GtLabel7" runat="server" Text="GtLabel7" /></td></tr>
+        <tr><td colspan="2"><asp:Label ID="GtLabel4" runat="server" Text="GtLabel4" /></td></tr>
+        <tr><td colspan="2"><asp:Label ID="Gtlabel5" runat="server" Text="Gtlabel5" /></td></tr>
+        <tr><td>txtCLJGS</td><td><gt:gtNumTextBox ID="txtCLJGS" runat="server" OnTextChanged="txtCLJGS_TextChanged" /></td></tr>
+        <tr><td>txtCLJGZ</td><td><gt:gtNumTextBox ID="txtCLJGZ" runat="server" OnTextChanged="txtCLJGZ_TextChanged" /></td></tr>
+        <tr><td>txtFDS</td><td><gt:gtNumTextBox ID="txtFDS" runat="server" /></td></tr>
+    </table>
+</asp:Content>
+<asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <asp:HiddenField ID="txtOldCLQDL" runat="server" />
+</asp:Content>

@@ -1,0 +1,22 @@
+<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleQueryMasterPage.master" AutoEventWireup="true" CodeBehind="YWYQuery.aspx.cs" Inherits="BraraRia.CableSalesQuote.YWYQuery" %>
+<asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
+</asp:Content>
+<asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <asp:Table ID="QueryTalbe" runat="server">
+        <asp:TableRow runat="server"><asp:TableCell runat="server">SortOrderList</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="SortOrderList" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">StoppedList</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="StoppedList" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">AreaList</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckedDropDownList ID="AreaList" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">DeptList</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckedDropDownList ID="DeptList" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">RepCodeBox</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="RepCodeBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">项目</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtXM" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">ParentCodeBox</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="ParentCodeBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">ParentNameBox</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="ParentNameBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">UserList</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="UserList" runat="server" /></asp:TableCell></asp:TableRow>
+    </asp:Table>
+</asp:Content>
+<asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+</asp:Content>
