@@ -63,7 +63,6 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server">调整材料行情</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkTZCLHQ" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel31</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel31" runat="server" Text="GtLabel31" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">重量关注材料</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckedDropDownList ID="cbxZLGZCLS" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">altAttachList</asp:TableCell><asp:TableCell runat="server"><gt:gtAttachList ID="altAttachList" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">报价含运费</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkBJHYF" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">运费物料ID</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxYFWLID" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">启用日期</asp:TableCell><asp:TableCell runat="server"><gt:gtDateTimeTextBox ID="datQYSJ" runat="server" /></asp:TableCell></asp:TableRow>
@@ -72,6 +71,7 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel18</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel18" runat="server" Text="GtLabel18" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel5</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel5" runat="server" Text="GtLabel5" /></asp:TableCell></asp:TableRow>
     </asp:Table>
+    <gt:gtAttachList ID="altAttachList" runat="server" />
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
     <asp:HiddenField ID="txtWHRID" runat="server" />

@@ -1,4 +1,5 @@
 <%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/OperationMasterPage.master" AutoEventWireup="true" CodeBehind="FreightPieceListPage.aspx.cs" Inherits="BraraRia.CableSalesQuote.FreightPieceListPage" %>
+<%@ Register Assembly="System.Web.Extensions" Namespace="System.Web.UI" TagPrefix="asp" %>
 <asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
 </asp:Content>
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
@@ -7,14 +8,16 @@
     <gt:gtToolButton ID="btnQKZP" runat="server" Text="btnQKZP" OnClick="btnQKZP_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <asp:Table ID="CustomButton" runat="server">
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblXSSX</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblXSSX" runat="server" Text="lblXSSX" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">txtQuoteProduct</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtQuoteProduct" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">txtFDYQ</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtFDYQ" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">txtBJMS</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtBJMS" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblTS</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblTS" runat="server" Text="lblTS" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">Tab</asp:TableCell><asp:TableCell runat="server"><gt:gtPageControl ID="Tab" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
+    <gt:gtPageControl ID="Tab" runat="server" />
+    <asp:UpdatePanel ID="UPYFJJZP" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
     <asp:HiddenField ID="txtZXWQBS" runat="server" />

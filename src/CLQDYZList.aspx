@@ -14,6 +14,14 @@
     <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="False" OnRowDoubleClick="ContentGrid_RowDoubleClick">
         <Columns>
             <asp:BoundField DataField="XLXSJGBYZZ1_JGBID" HeaderText="调价表" />
+            <asp:BoundField DataField="XLXSJGBYZZ1_XLXHID" HeaderText="型号" />
+            <asp:BoundField DataField="XLXSJGBYZZ1_XLGGID" HeaderText="规格" />
+            <asp:BoundField DataField="XLXSJGBYZZ1_XLBZID" HeaderText="标准" />
+            <asp:BoundField DataField="XLXSJGBYZZ1_DYDJID" HeaderText="电压等级" />
+            <asp:BoundField DataField="XLXSJGBYZZ1_YZID" HeaderText="调价因子编码" />
+            <asp:BoundField DataField="XLXSJGBYZZ1_YZZ" HeaderText="XLXSJGBYZZ1_YZZ" />
+            <asp:BoundField DataField="XLXSCLQD_XH" HeaderText="显示顺序" />
+            <asp:BoundField DataField="pFirstYZID" HeaderText="pFirstYZID" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

@@ -9,8 +9,8 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="Table1" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server">altAttachList</asp:TableCell><asp:TableCell runat="server"><gt:gtAttachList ID="altAttachList" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
+    <gt:gtAttachList ID="altAttachList" runat="server" />
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
 </asp:Content>

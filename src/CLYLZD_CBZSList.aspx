@@ -10,7 +10,25 @@
     <asp:Table ID="AddTable" runat="server">
         <asp:TableRow runat="server"><asp:TableCell runat="server">txtMaterialCost</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtMaterialCost" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
-    <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="True" />
+    <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
+        <Columns>
+            <asp:BoundField DataField="XLJGCZBLM_BJCLID" HeaderText="XLJGCZBLM_BJCLID" />
+            <asp:BoundField DataField="XLXSBJCL_BJCLMC" HeaderText="XLXSBJCL_BJCLMC" />
+            <asp:BoundField DataField="WLXX" HeaderText="物料信息" />
+            <asp:BoundField DataField="WLXX" HeaderText="物料信息" />
+            <asp:BoundField DataField="CLJG" HeaderText="材料价格" />
+            <asp:BoundField DataField="CLJG" HeaderText="材料价格" />
+            <asp:BoundField DataField="CLSL" HeaderText="材料用量(Kg)" />
+            <asp:BoundField DataField="CLSL" HeaderText="材料用量(Kg)" />
+            <asp:BoundField DataField="px0" HeaderText="px0" />
+            <asp:BoundField DataField="px0" HeaderText="px0" />
+            <asp:BoundField DataField="SHL" HeaderText="材料损耗率(%)" />
+            <asp:BoundField DataField="SHL" HeaderText="材料损耗率(%)" />
+            <asp:BoundField DataField="CLJGBL" HeaderText="材料用量比例" />
+            <asp:BoundField DataField="CLJGBL" HeaderText="材料用量比例" />
+            <asp:BoundField DataField="CLCB" HeaderText="CLCB" />
+        </Columns>
+    </gt:gtGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
     <asp:HiddenField ID="txtMaterialName" runat="server" />

@@ -9,7 +9,19 @@
     <asp:Table ID="CustomButton" runat="server">
         <asp:TableRow runat="server"><asp:TableCell runat="server">LblQuoteProduct</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="LblQuoteProduct" runat="server" Text="LblQuoteProduct" /></asp:TableCell></asp:TableRow>
     </asp:Table>
-    <gt:gtAjaxGridView ID="DetailGrid" runat="server" AutoGenerateColumns="True" />
+    <gt:gtAjaxGridView ID="DetailGrid" runat="server" AutoGenerateColumns="False">
+        <Columns>
+            <asp:BoundField DataField="XLXSBJCL_BJCLID" HeaderText="XLXSBJCL_BJCLID" />
+            <asp:BoundField DataField="XLXSBJCL_BJCLMC" HeaderText="XLXSBJCL_BJCLMC" />
+            <asp:BoundField DataField="BJHQ" HeaderText="BJHQ" />
+            <asp:BoundField DataField="CLWL" HeaderText="CLWL" />
+            <asp:BoundField DataField="CZBYL" HeaderText="CZBYL" />
+            <asp:BoundField DataField="SL" HeaderText="SL" />
+            <asp:BoundField DataField="CLJGBL" HeaderText="材料用量比例" />
+            <asp:BoundField DataField="SHL" HeaderText="材料损耗率(%)" />
+            <asp:BoundField DataField="XLJGCZBLM_CLQDL" HeaderText="XLJGCZBLM_CLQDL" />
+        </Columns>
+    </gt:gtAjaxGridView>
     <gt:gtPagePanel ID="DetailPagePanel" runat="server" />
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

@@ -1,4 +1,5 @@
 <%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/OperationMasterPage.master" AutoEventWireup="true" CodeBehind="CLYL_DRInfo.aspx.cs" Inherits="BraraRia.CableSalesQuote.CLYL_DRInfo" %>
+<%@ Register Assembly="System.Web.Extensions" Namespace="System.Web.UI" TagPrefix="asp" %>
 <asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
 </asp:Content>
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
@@ -6,6 +7,7 @@
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <table>
         <tr><td colspan="2"><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="GtLabel16" runat="server" Text="GtLabel16" /></td></tr>
@@ -20,8 +22,9 @@
         <tr><td colspan="2"><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td></tr>
-        <tr><td>Tab</td><td><gt:gtPageControl ID="Tab" runat="server" /></td></tr>
     </table>
+    <gt:gtPageControl ID="Tab" runat="server" />
+    <asp:UpdatePanel ID="UPSHD" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
 </asp:Content>

@@ -14,13 +14,13 @@
         <tr><td colspan="2"><gt:gtLabel ID="GtLabel9" runat="server" Text="GtLabel9" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="GtLabel12" runat="server" Text="GtLabel12" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="GtLabel19" runat="server" Text="GtLabel19" /></td></tr>
-        <tr><td>divTZYZ</td><td><div id="divTZYZ" runat="server"></div></td></tr>
         <tr><td>无税表价</td><td><gt:gtNumTextBox ID="txtWSCPJJ" runat="server" /></td></tr>
         <tr><td>含税表价</td><td><gt:gtNumTextBox ID="txtCPJJ" runat="server" /></td></tr>
         <tr><td>备注</td><td><gt:gtTextBox ID="txtBZ" runat="server" /></td></tr>
         <tr><td>维护人</td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
         <tr><td>维护时间</td><td><gt:gtDateTime ID="datWHSJ" runat="server" /></td></tr>
     </table>
+    <div id="divTZYZ" runat="server"></div>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
     <asp:HiddenField ID="txtWHRID" runat="server" />

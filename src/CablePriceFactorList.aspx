@@ -9,7 +9,28 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">
     </asp:Table>
-    <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="True" />
+    <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
+        <Columns>
+            <asp:BoundField DataField="XLXSTZYZ_MXBH" HeaderText="模型编号" />
+            <asp:BoundField DataField="XLXSTZYZ_YZID" HeaderText="调价因子编码" />
+            <asp:BoundField DataField="XLXSTZYZ_YZMC" HeaderText="调价因子名称" />
+            <asp:BoundField DataField="JJFS" HeaderText="JJFS" />
+            <asp:BoundField DataField="XLXSTZYZ_XSXH" HeaderText="显示序号" />
+            <asp:BoundField DataField="XLXSTZYZ_BZ" HeaderText="备注" />
+            <asp:BoundField DataField="XLXSTZYZ_WHRID" HeaderText="维护人工号" />
+            <asp:BoundField DataField="XLXSTZYZ_WHR" HeaderText="维护人" />
+            <asp:BoundField DataField="XLXSTZYZ_WHSJ" HeaderText="维护时间" />
+            <asp:BoundField DataField="XLXSTZYZ_TJYS" HeaderText="调价因素" />
+            <asp:BoundField DataField="XLXSTZYZ_JGBID" HeaderText="调价表" />
+            <asp:BoundField DataField="BJCLMC" HeaderText="BJCLMC" />
+            <asp:BoundField DataField="XLXSJGB_YXQS" HeaderText="有效期始" />
+            <asp:BoundField DataField="XLXSJGB_YXQZ" HeaderText="有效期止" />
+            <asp:BoundField DataField="XLXSJGB_BZ" HeaderText="备注" />
+            <asp:BoundField DataField="XLXSJGB_JGBMC" HeaderText="价格表名称" />
+            <asp:BoundField DataField="XLXSTZYZ_YZZBT" HeaderText="因子值不为0" />
+            <asp:BoundField DataField="XLXSTZYZ_FGQCP" HeaderText="覆盖全产品" />
+        </Columns>
+    </gt:gtGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
     <asp:HiddenField ID="txtTJYS" runat="server" />

@@ -14,7 +14,14 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server">运费计算方式</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckedDropDownList ID="cbxYFJSFS" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">地区运费下限</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtDQYFXX" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
-    <gt:gtAjaxGridView ID="grdSHD" runat="server" AutoGenerateColumns="True" />
+    <gt:gtAjaxGridView ID="grdSHD" runat="server" AutoGenerateColumns="False">
+        <Columns>
+            <asp:BoundField DataField="XLXSBJYFJZQJ_YFJZQH" HeaderText="计重区号" />
+            <asp:BoundField DataField="XLXSBJYFJZQJ_YFJZQJMC" HeaderText="区间名称" />
+            <asp:BoundField DataField="YFDJ" HeaderText="YFDJ" />
+            <asp:BoundField DataField="YL" HeaderText="YL" />
+        </Columns>
+    </gt:gtAjaxGridView>
     <gt:gtPagePanel ID="pagSHD" runat="server" />
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

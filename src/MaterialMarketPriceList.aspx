@@ -1,4 +1,5 @@
 <%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/OperationMasterPage.master" AutoEventWireup="true" CodeBehind="MaterialMarketPriceList.aspx.cs" Inherits="BraraRia.CableSalesQuote.MaterialMarketPriceList" %>
+<%@ Register Assembly="System.Web.Extensions" Namespace="System.Web.UI" TagPrefix="asp" %>
 <asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
 </asp:Content>
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
@@ -7,9 +8,11 @@
     <gt:gtToolButton ID="UpdateMarketButton" runat="server" Text="UpdateMarketButton" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <asp:Table ID="CustomButton" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server">Tab</asp:TableCell><asp:TableCell runat="server"><gt:gtPageControl ID="Tab" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
+    <gt:gtPageControl ID="Tab" runat="server" />
+    <asp:UpdatePanel ID="UPSHD" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
     <asp:HiddenField ID="MarketQuoteIdField" runat="server" />

@@ -6,7 +6,30 @@
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
-    <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="True" OnRowDoubleClick="grdContentGrid_RowDoubleClick" />
+    <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False" OnRowDoubleClick="grdContentGrid_RowDoubleClick">
+        <Columns>
+            <asp:BoundField DataField="XLXSBJD_BJDID" HeaderText="报价单ID" />
+            <asp:BoundField DataField="XLXSBJD_BJRQ" HeaderText="报价日期" />
+            <asp:BoundField DataField="XLXSBJD_WFID" HeaderText="工作流号" />
+            <asp:BoundField DataField="XLXSBJD_WFINST" HeaderText="工作流实例号" />
+            <asp:BoundField DataField="XLXSBJD_WPID" HeaderText="流程状态" />
+            <asp:BoundField DataField="XLXSBJD_BJFLID" HeaderText="报价分类" />
+            <asp:BoundField DataField="XLXSBJD_TXY" HeaderText="销售员" />
+            <asp:BoundField DataField="XLXSBJD_XSBMID" HeaderText="销售部门" />
+            <asp:BoundField DataField="XLXSBJD_XSQYID" HeaderText="XLXSBJD_XSQYID" />
+            <asp:BoundField DataField="XLXSBJD_KH" HeaderText="客户" />
+            <asp:BoundField DataField="XLXSBJD_XMMC" HeaderText="项目" />
+            <asp:BoundField DataField="XLXSBJD_ZJE" HeaderText="XLXSBJD_ZJE" />
+            <asp:BoundField DataField="XLXSBJD_ZBJE" HeaderText="XLXSBJD_ZBJE" />
+            <asp:BoundField DataField="HTJE" HeaderText="HTJE" />
+            <asp:BoundField DataField="DDJE" HeaderText="DDJE" />
+            <asp:BoundField DataField="FHJE" HeaderText="FHJE" />
+            <asp:BoundField DataField="HKJE" HeaderText="HKJE" />
+            <asp:BoundField DataField="XLXSBJD_WHR" HeaderText="维护人" />
+            <asp:BoundField DataField="XLXSBJD_WHSJ" HeaderText="维护时间" />
+            <asp:BoundField DataField="PX" HeaderText="PX" />
+        </Columns>
+    </gt:gtGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
 </asp:Content>

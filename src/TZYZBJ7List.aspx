@@ -13,17 +13,13 @@
     <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
         <Columns>
             <asp:BoundField DataField="XLXSBJDYZZ7_JGBID" HeaderText="调价表编号" />
-            <asp:BoundField DataField="XLXSBJDYZZ7_YZID" HeaderText="调价因子编码" />
-            <asp:BoundField DataField="XLXSTZYZ_JJFS" HeaderText="调价方式" />
             <asp:BoundField DataField="XLXSBJDYZZ7_XLXHID" HeaderText="型号" />
             <asp:BoundField DataField="XLXSBJDYZZ7_DYDJID" HeaderText="电压等级" />
             <asp:BoundField DataField="XLXSBJDYZZ7_XXJGID" HeaderText="芯线结构" />
             <asp:BoundField DataField="XLXSBJDYZZ7_ZXJMSX" HeaderText="主芯截面止" />
             <asp:BoundField DataField="XLXSBJDYZZ7_ZXJMXX" HeaderText="主芯截面始" />
+            <asp:BoundField DataField="XLXSBJDYZZ7_YZID" HeaderText="调价因子编码" />
             <asp:BoundField DataField="XLXSBJDYZZ7_YZZ" HeaderText="因子值" />
-            <asp:BoundField DataField="XLXSBJDYZZ7_WHR" HeaderText="维护人" />
-            <asp:BoundField DataField="XLXSBJDYZZ7_WHRID" HeaderText="维护人工号" />
-            <asp:BoundField DataField="XLXSBJDYZZ7_WHSJ" HeaderText="维护时间" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

@@ -12,18 +12,14 @@
     <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
         <Columns>
             <asp:BoundField DataField="XLXSJGBYZZ5_JGBID" HeaderText="XLXSJGBYZZ5_JGBID" />
-            <asp:BoundField DataField="XLXSJGBYZZ5_YZID" HeaderText="XLXSJGBYZZ5_YZID" />
-            <asp:BoundField DataField="XLXSTZYZ_JJFS" HeaderText="调价方式" />
             <asp:BoundField DataField="XLXSJGBYZZ5_XLXHID" HeaderText="XLXSJGBYZZ5_XLXHID" />
             <asp:BoundField DataField="XLXSJGBYZZ5_DYDJID" HeaderText="XLXSJGBYZZ5_DYDJID" />
             <asp:BoundField DataField="XLXSJGBYZZ5_ZXJMSX" HeaderText="XLXSJGBYZZ5_ZXJMSX" />
             <asp:BoundField DataField="XLXSJGBYZZ5_ZXJMXX" HeaderText="XLXSJGBYZZ5_ZXJMXX" />
             <asp:BoundField DataField="XLXSJGBYZZ5_ZXSSX" HeaderText="XLXSJGBYZZ5_ZXSSX" />
             <asp:BoundField DataField="XLXSJGBYZZ5_ZXSXX" HeaderText="XLXSJGBYZZ5_ZXSXX" />
+            <asp:BoundField DataField="XLXSJGBYZZ5_YZID" HeaderText="XLXSJGBYZZ5_YZID" />
             <asp:BoundField DataField="XLXSJGBYZZ5_YZZ" HeaderText="XLXSJGBYZZ5_YZZ" />
-            <asp:BoundField DataField="XLXSJGBYZZ5_WHR" HeaderText="XLXSJGBYZZ5_WHR" />
-            <asp:BoundField DataField="XLXSJGBYZZ5_WHRID" HeaderText="XLXSJGBYZZ5_WHRID" />
-            <asp:BoundField DataField="XLXSJGBYZZ5_WHSJ" HeaderText="XLXSJGBYZZ5_WHSJ" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

@@ -11,7 +11,22 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server">ModelComboBox</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="ModelComboBox" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">VoltageLevelDropDown</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckedDropDownList ID="VoltageLevelDropDown" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
-    <gt:gtAjaxGridView ID="LossGrid" runat="server" AutoGenerateColumns="True" />
+    <gt:gtAjaxGridView ID="LossGrid" runat="server" AutoGenerateColumns="False">
+        <Columns>
+            <asp:BoundField DataField="XLXSBJCL_BJCLID" HeaderText="XLXSBJCL_BJCLID" />
+            <asp:BoundField DataField="XLXSBJCL_BJCLMC" HeaderText="XLXSBJCL_BJCLMC" />
+            <asp:BoundField DataField="TZYZ_JZ01" HeaderText="TZYZ_JZ01" />
+            <asp:BoundField DataField="TZYZ_JZ02" HeaderText="TZYZ_JZ02" />
+            <asp:BoundField DataField="TZYZ_JZ03" HeaderText="TZYZ_JZ03" />
+            <asp:BoundField DataField="TZYZ_JZ04" HeaderText="TZYZ_JZ04" />
+            <asp:BoundField DataField="TZYZ_JZ05" HeaderText="TZYZ_JZ05" />
+            <asp:BoundField DataField="TZYZ_JZ06" HeaderText="TZYZ_JZ06" />
+            <asp:BoundField DataField="TZYZ_JZ07" HeaderText="TZYZ_JZ07" />
+            <asp:BoundField DataField="TZYZ_JZ08" HeaderText="TZYZ_JZ08" />
+            <asp:BoundField DataField="TZYZ_JZ09" HeaderText="TZYZ_JZ09" />
+            <asp:BoundField DataField="TZYZ_JZ10" HeaderText="TZYZ_JZ10" />
+        </Columns>
+    </gt:gtAjaxGridView>
     <gt:gtPagePanel ID="LossPanel" runat="server" />
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

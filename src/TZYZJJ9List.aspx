@@ -10,7 +10,16 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="Table1" runat="server">
     </asp:Table>
-    <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="True" OnRowDoubleClick="grdContentGrid_RowDoubleClick" />
+    <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False" OnRowDoubleClick="grdContentGrid_RowDoubleClick">
+        <Columns>
+            <asp:BoundField DataField="XLXSJGBYZZ9_JGBID" HeaderText="调价表编号" />
+            <asp:BoundField DataField="XLXSJGBYZZ9_XLXHID" HeaderText="型号" />
+            <asp:BoundField DataField="XLXSJGBYZZ9_XLGGID" HeaderText="规格" />
+            <asp:BoundField DataField="XLXSJGBYZZ9_DYDJID" HeaderText="电压等级" />
+            <asp:BoundField DataField="XLXSJGBYZZ9_YZID" HeaderText="调价因子编码" />
+            <asp:BoundField DataField="pFirstYZID" HeaderText="pFirstYZID" />
+        </Columns>
+    </gt:gtGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
     <asp:HiddenField ID="txtTJYZList" runat="server" />

@@ -54,7 +54,6 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblJGBIDMH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblJGBIDMH" runat="server" Text="lblJGBIDMH" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">txtTJ</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtTJ" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblLJMH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblLJMH" runat="server" Text="lblLJMH" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">aRefTLJ</asp:TableCell><asp:TableCell runat="server"><a id="aRefTLJ" runat="server"></a></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">CategoryCombo</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="CategoryCombo" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">销售区域</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxXSQYID" runat="server" OnSelectedIndexChanged="cbxXSQYID_SelectedIndexChanged" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lbllblZJEMH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lbllblZJEMH" runat="server" Text="lbllblZJEMH" /></asp:TableCell></asp:TableRow>
@@ -102,9 +101,6 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server">txtLJJCL</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtLJJCL" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">txtBZPFYZID</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBZPFYZID" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">txtFirstBJSL</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtFirstBJSL" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">divFJXXLabel</asp:TableCell><asp:TableCell runat="server"><div id="divFJXXLabel" runat="server"></div></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">divFJXX</asp:TableCell><asp:TableCell runat="server"><div id="divFJXX" runat="server"></div></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">divBarQY</asp:TableCell><asp:TableCell runat="server"><div id="divBarQY" runat="server"></div></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">IsKHChange</asp:TableCell><asp:TableCell runat="server"><input type="text" id="IsKHChange" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">TaxInclusiveCheck</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="TaxInclusiveCheck" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">txtJGCIDS</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtJGCIDS" runat="server" /></asp:TableCell></asp:TableRow>
@@ -125,11 +121,72 @@
     </table>
     <gt:gtAjaxGridView ID="grdQuotationItems" runat="server" AutoGenerateColumns="False">
         <Columns>
+            <asp:BoundField DataField="XLXSBJDMX_BJDID" HeaderText="报价单号" />
+            <asp:BoundField DataField="XLXSBJDMX_XH" HeaderText="序号" />
+            <asp:BoundField DataField="OLD_XLXSBJDMX_XH" HeaderText="OLD_XLXSBJDMX_XH" />
+            <asp:BoundField DataField="XLXSBJDMX_XSSX" HeaderText="XLXSBJDMX_XSSX" />
             <asp:BoundField DataField="XLXSBJDMX_XLXHID" HeaderText="型号" />
             <asp:BoundField DataField="XLXSBJDMX_XLGGID" HeaderText="规格" />
             <asp:BoundField DataField="XLXSBJDMX_XLBZID" HeaderText="标准" />
+            <asp:BoundField DataField="XLBZ_XLBZMS" HeaderText="XLBZ_XLBZMS" />
+            <asp:BoundField DataField="XLXSBJDMX_DYDJID" HeaderText="XLXSBJDMX_DYDJID" />
+            <asp:BoundField DataField="XLXSBJDMX_XLYSID" HeaderText="颜色" />
+            <asp:BoundField DataField="XLXSBJDMX_WLID" HeaderText="XLXSBJDMX_WLID" />
+            <asp:BoundField DataField="XLXSBJDMX_CPMLMC" HeaderText="XLXSBJDMX_CPMLMC" />
+            <asp:BoundField DataField="HasCPMLID" HeaderText="HasCPMLID" />
+            <asp:BoundField DataField="XLXSBJDMX_BJCP" HeaderText="报价产品" />
+            <asp:BoundField DataField="XLWLXX" HeaderText="XLWLXX" />
+            <asp:BoundField DataField="XLXSBJDMX_WGCPBZ" HeaderText="XLXSBJDMX_WGCPBZ" />
+            <asp:BoundField DataField="XLXSBJDMX_JLDW" HeaderText="计量单位" />
+            <asp:BoundField DataField="XLXSBJDMX_BJSL" HeaderText="报价数量" />
+            <asp:BoundField DataField="XLXSBJDMX_BJDHQCLCB" HeaderText="XLXSBJDMX_BJDHQCLCB" />
+            <asp:BoundField DataField="XLXSBJDMX_CLCB" HeaderText="线缆材料成本" />
+            <asp:BoundField DataField="XLXSBJDMX_JGBJJ" HeaderText="XLXSBJDMX_JGBJJ" />
+            <asp:BoundField DataField="XLXSBJDMX_JGBBJ" HeaderText="价格表表价" />
+            <asp:BoundField DataField="TZYZ_BJ01" HeaderText="TZYZ_BJ01" />
+            <asp:BoundField DataField="TZYZ_BJ02" HeaderText="TZYZ_BJ02" />
+            <asp:BoundField DataField="TZYZ_BJ03" HeaderText="TZYZ_BJ03" />
+            <asp:BoundField DataField="TZYZ_BJ04" HeaderText="TZYZ_BJ04" />
+            <asp:BoundField DataField="TZYZ_BJ05" HeaderText="TZYZ_BJ05" />
+            <asp:BoundField DataField="TZYZ_BJ06" HeaderText="TZYZ_BJ06" />
+            <asp:BoundField DataField="TZYZ_BJ07" HeaderText="TZYZ_BJ07" />
+            <asp:BoundField DataField="TZYZ_BJ08" HeaderText="TZYZ_BJ08" />
+            <asp:BoundField DataField="TZYZ_BJ09" HeaderText="TZYZ_BJ09" />
+            <asp:BoundField DataField="TZYZ_BJ10" HeaderText="TZYZ_BJ10" />
+            <asp:BoundField DataField="XLXSBJDMX_TZQCPBJ" HeaderText="XLXSBJDMX_TZQCPBJ" />
+            <asp:BoundField DataField="XLXSBJDMX_TZCPBJ" HeaderText="XLXSBJDMX_TZCPBJ" />
+            <asp:BoundField DataField="XLXSBJDMX_CPBJ" HeaderText="报价" />
+            <asp:BoundField DataField="XLXSBJDMX_TZQBJJE" HeaderText="XLXSBJDMX_TZQBJJE" />
+            <asp:BoundField DataField="XLXSBJDMX_TZBJJE" HeaderText="XLXSBJDMX_TZBJJE" />
+            <asp:BoundField DataField="XLXSBJDMX_BJJE" HeaderText="报价金额" />
+            <asp:BoundField DataField="TZHDJ" HeaderText="TZHDJ" />
+            <asp:BoundField DataField="XLXSBJDMX_CLZL" HeaderText="XLXSBJDMX_CLZL" />
+            <asp:BoundField DataField="XLXSBJDMX_CLCBJCL" HeaderText="XLXSBJDMX_CLCBJCL" />
+            <asp:BoundField DataField="XLXSBJDMX_JGBBJLJJCL" HeaderText="XLXSBJDMX_JGBBJLJJCL" />
+            <asp:BoundField DataField="XLXSBJDMX_JGBBJJCL" HeaderText="价格表表价价差率(%)" />
+            <asp:BoundField DataField="XLXSBJDMX_JGBBJJCE" HeaderText="价格表表价价差额" />
+            <asp:BoundField DataField="XLXSBJDMX_ZDXJ" HeaderText="XLXSBJDMX_ZDXJ" />
+            <asp:BoundField DataField="XLXSBJDMX_ZDXJJCL" HeaderText="XLXSBJDMX_ZDXJJCL" />
+            <asp:BoundField DataField="XLXSBJDMX_BZ" HeaderText="备注" />
+            <asp:BoundField DataField="XLXSBJDMX_BJCPSD" HeaderText="XLXSBJDMX_BJCPSD" />
+            <asp:BoundField DataField="XLXSBJDMX_BJSDBZ" HeaderText="XLXSBJDMX_BJSDBZ" />
+            <asp:BoundField DataField="XLXSBJDMX_CLCBJCLSDBZ" HeaderText="XLXSBJDMX_CLCBJCLSDBZ" />
+            <asp:BoundField DataField="XLXSBJDMX_WHRID" HeaderText="维护人工号" />
+            <asp:BoundField DataField="XLXSBJDMX_WHR" HeaderText="维护人" />
+            <asp:BoundField DataField="XLXSBJDMX_WHSJ" HeaderText="维护时间" />
+            <asp:BoundField DataField="HasCLQD" HeaderText="有无清单" />
+            <asp:BoundField DataField="HasYLDZSQ" HeaderText="HasYLDZSQ" />
+            <asp:BoundField DataField="UpdJJYZList" HeaderText="UpdJJYZList" />
+            <asp:BoundField DataField="XLXSBJDMX_BJLY" HeaderText="XLXSBJDMX_BJLY" />
+            <asp:BoundField DataField="XLXSBJDMX_BJTJCZ" HeaderText="XLXSBJDMX_BJTJCZ" />
+            <asp:BoundField DataField="PFYSQKBZ" HeaderText="PFYSQKBZ" />
+            <asp:BoundField DataField="HasFDJL" HeaderText="HasFDJL" />
         </Columns>
     </gt:gtAjaxGridView>
+    <a id="aRefTLJ" runat="server"></a>
+    <div id="divFJXXLabel" runat="server"></div>
+    <div id="divFJXX" runat="server"></div>
+    <div id="divBarQY" runat="server"></div>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
     <asp:HiddenField ID="txtZDZDLX" runat="server" />

@@ -12,7 +12,56 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="AddTable" runat="server">
     </asp:Table>
-    <gt:gtGridView ID="grdGrid" runat="server" AutoGenerateColumns="True" />
+    <gt:gtGridView ID="grdGrid" runat="server" AutoGenerateColumns="False">
+        <Columns>
+            <asp:BoundField DataField="BJDID" HeaderText="BJDID" />
+            <asp:BoundField DataField="BJDXH" HeaderText="BJDXH" />
+            <asp:BoundField DataField="BJDHZXX" HeaderText="BJDHZXX" />
+            <asp:BoundField DataField="XSSX" HeaderText="XSSX" />
+            <asp:BoundField DataField="BDBJDID" HeaderText="BDBJDID" />
+            <asp:BoundField DataField="BDBJDXH" HeaderText="BDBJDXH" />
+            <asp:BoundField DataField="BDBJDBJRQ" HeaderText="BDBJDBJRQ" />
+            <asp:BoundField DataField="px" HeaderText="px" />
+            <asp:BoundField DataField="BJDZFLX" HeaderText="BJDZFLX" />
+            <asp:BoundField DataField="BJCPXX" HeaderText="BJCPXX" />
+            <asp:BoundField DataField="XLXHID" HeaderText="XLXHID" />
+            <asp:BoundField DataField="XLGGID" HeaderText="XLGGID" />
+            <asp:BoundField DataField="XLBZID" HeaderText="XLBZID" />
+            <asp:BoundField DataField="DYDJID" HeaderText="DYDJID" />
+            <asp:BoundField DataField="XLYSID" HeaderText="XLYSID" />
+            <asp:BoundField DataField="JLDW" HeaderText="JLDW" />
+            <asp:BoundField DataField="BJSL" HeaderText="BJSL" />
+            <asp:BoundField DataField="BDBZ" HeaderText="BDBZ" />
+            <asp:BoundField DataField="CPBJ" HeaderText="CPBJ" />
+            <asp:BoundField DataField="CLCBLRL" HeaderText="CLCBLRL" />
+            <asp:BoundField DataField="LRL" HeaderText="LRL" />
+            <asp:BoundField DataField="CPJJ" HeaderText="CPJJ" />
+            <asp:BoundField DataField="BJDHQCLCB" HeaderText="BJDHQCLCB" />
+            <asp:BoundField DataField="TZJG" HeaderText="TZJG" />
+            <asp:BoundField DataField="BJJE" HeaderText="BJJE" />
+            <asp:BoundField DataField="BJDYZ" HeaderText="BJDYZ" />
+            <asp:BoundField DataField="YZZ01" HeaderText="YZZ01" />
+            <asp:BoundField DataField="YZZ02" HeaderText="YZZ02" />
+            <asp:BoundField DataField="YZZ03" HeaderText="YZZ03" />
+            <asp:BoundField DataField="YZZ04" HeaderText="YZZ04" />
+            <asp:BoundField DataField="YZZ05" HeaderText="YZZ05" />
+            <asp:BoundField DataField="YZZ06" HeaderText="YZZ06" />
+            <asp:BoundField DataField="YZZ07" HeaderText="YZZ07" />
+            <asp:BoundField DataField="YZZ08" HeaderText="YZZ08" />
+            <asp:BoundField DataField="YZZ09" HeaderText="YZZ09" />
+            <asp:BoundField DataField="YZZ10" HeaderText="YZZ10" />
+            <asp:BoundField DataField="YZZ11" HeaderText="YZZ11" />
+            <asp:BoundField DataField="YZZ12" HeaderText="YZZ12" />
+            <asp:BoundField DataField="YZZ13" HeaderText="YZZ13" />
+            <asp:BoundField DataField="YZZ14" HeaderText="YZZ14" />
+            <asp:BoundField DataField="YZZ15" HeaderText="YZZ15" />
+            <asp:BoundField DataField="YZZ16" HeaderText="YZZ16" />
+            <asp:BoundField DataField="YZZ17" HeaderText="YZZ17" />
+            <asp:BoundField DataField="YZZ18" HeaderText="YZZ18" />
+            <asp:BoundField DataField="YZZ19" HeaderText="YZZ19" />
+            <asp:BoundField DataField="YZZ20" HeaderText="YZZ20" />
+        </Columns>
+    </gt:gtGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
     <asp:HiddenField ID="txtVALUE" runat="server" />

@@ -8,7 +8,20 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="AddTable" runat="server">
     </asp:Table>
-    <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="True" />
+    <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="False">
+        <Columns>
+            <asp:BoundField DataField="XLXSBJDMX_XH" HeaderText="序号" />
+            <asp:BoundField DataField="XLXSBJDMX_XSSX" HeaderText="XLXSBJDMX_XSSX" />
+            <asp:BoundField DataField="XLXSBJDMX_XLXHID" HeaderText="型号" />
+            <asp:BoundField DataField="XLXSBJDMX_JGBBJ" HeaderText="价格表表价" />
+            <asp:BoundField DataField="XLXSBJDMX_XLGGID" HeaderText="规格" />
+            <asp:BoundField DataField="XLBZ" HeaderText="标准" />
+            <asp:BoundField DataField="XLXSBJDMX_DYDJID" HeaderText="XLXSBJDMX_DYDJID" />
+            <asp:BoundField DataField="XLXSBJDMX_BJCP" HeaderText="报价产品" />
+            <asp:BoundField DataField="XLXSBJDMX_JLDW" HeaderText="计量单位" />
+            <asp:BoundField DataField="XLXSBJDMX_JSYCBZ" HeaderText="XLXSBJDMX_JSYCBZ" />
+        </Columns>
+    </gt:gtGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
     <asp:HiddenField ID="SpecIdField" runat="server" />

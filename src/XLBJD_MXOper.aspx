@@ -1,4 +1,5 @@
 <%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/OperationMasterPage.master" AutoEventWireup="true" CodeBehind="XLBJD_MXOper.aspx.cs" Inherits="BraraRia.CableSalesQuote.XLBJD_MXOper" %>
+<%@ Register Assembly="System.Web.Extensions" Namespace="System.Web.UI" TagPrefix="asp" %>
 <asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
 </asp:Content>
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
@@ -9,6 +10,7 @@
     <gt:gtToolButton ID="btnPLLR" runat="server" Text="btnPLLR" OnClick="btnPLLR_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <table>
         <tr><td>txtScrollTop</td><td><input type="text" id="txtScrollTop" runat="server" /></td></tr>
         <tr><td>ModelCodeBox</td><td><gt:gtTextBox ID="ModelCodeBox" runat="server" /></td></tr>
@@ -20,9 +22,82 @@
         <tr><td colspan="2"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td></tr>
         <tr><td>StockCheck</td><td><gt:gtCheckBox ID="StockCheck" runat="server" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="ElectricStandardLabel" runat="server" Text="ElectricStandardLabel" /></td></tr>
-        <tr><td>pgBar</td><td><gt:gtPager ID="pgBar" runat="server" /></td></tr>
     </table>
-    <gt:gtAjaxGridView ID="QueryGrid" runat="server" AutoGenerateColumns="True" OnCalculateField="QueryGrid_CalculateField" />
+    <gt:gtAjaxGridView ID="QueryGrid" runat="server" AutoGenerateColumns="False" OnCalculateField="QueryGrid_CalculateField">
+        <Columns>
+            <asp:BoundField DataField="WLID" HeaderText="WLID" />
+            <asp:BoundField DataField="WL_MC" HeaderText="物料名称" />
+            <asp:BoundField DataField="WLID" HeaderText="WLID" />
+            <asp:BoundField DataField="WL_MC" HeaderText="物料名称" />
+            <asp:BoundField DataField="XLXHID" HeaderText="XLXHID" />
+            <asp:BoundField DataField="XLGGID" HeaderText="XLGGID" />
+            <asp:BoundField DataField="XLBZID" HeaderText="XLBZID" />
+            <asp:BoundField DataField="DYDJID" HeaderText="DYDJID" />
+            <asp:BoundField DataField="XLYSID" HeaderText="XLYSID" />
+            <asp:BoundField DataField="OLDJLDW" HeaderText="OLDJLDW" />
+            <asp:BoundField DataField="JLDW" HeaderText="JLDW" />
+            <asp:BoundField DataField="XLXSBJDMX_BJCP" HeaderText="报价产品" />
+            <asp:BoundField DataField="XLXSBJDMX_WGCPBZ" HeaderText="XLXSBJDMX_WGCPBZ" />
+            <asp:BoundField DataField="XLXSBJDMX_BJSL" HeaderText="报价数量" />
+            <asp:BoundField DataField="XLXSBJDMX_JGBBJ" HeaderText="价格表表价" />
+            <asp:BoundField DataField="XLXSBJDMX_TZQCPBJ" HeaderText="XLXSBJDMX_TZQCPBJ" />
+            <asp:BoundField DataField="XLXSBJDMX_TZCPBJ" HeaderText="XLXSBJDMX_TZCPBJ" />
+            <asp:BoundField DataField="XLXSBJDMX_CPBJ" HeaderText="报价" />
+            <asp:BoundField DataField="XLXSBJDMX_TZQBJJE" HeaderText="XLXSBJDMX_TZQBJJE" />
+            <asp:BoundField DataField="XLXSBJDMX_TZBJJE" HeaderText="XLXSBJDMX_TZBJJE" />
+            <asp:BoundField DataField="XLXSBJDMX_BJJE" HeaderText="报价金额" />
+            <asp:BoundField DataField="TZHDJ" HeaderText="TZHDJ" />
+            <asp:BoundField DataField="XLXSBJDMX_JGBJJ" HeaderText="XLXSBJDMX_JGBJJ" />
+            <asp:BoundField DataField="XLXSBJDMX_CLCB" HeaderText="线缆材料成本" />
+            <asp:BoundField DataField="XLXSBJDMX_JGBBJJCL" HeaderText="价格表表价价差率(%)" />
+            <asp:BoundField DataField="XLXSBJDMX_JGBBJJCE" HeaderText="价格表表价价差额" />
+            <asp:BoundField DataField="XLXSBJDMX_CLZL" HeaderText="XLXSBJDMX_CLZL" />
+            <asp:BoundField DataField="XLXSBJDMX_TZQZDXJ" HeaderText="XLXSBJDMX_TZQZDXJ" />
+            <asp:BoundField DataField="XLXSBJDMX_TZZDXJ" HeaderText="XLXSBJDMX_TZZDXJ" />
+            <asp:BoundField DataField="XLXSBJDMX_ZDXJ" HeaderText="XLXSBJDMX_ZDXJ" />
+            <asp:BoundField DataField="XLXSBJDMX_ZDXJJCL" HeaderText="XLXSBJDMX_ZDXJJCL" />
+            <asp:BoundField DataField="XLXSBJDMX_BZ" HeaderText="备注" />
+            <asp:BoundField DataField="XLXSBJDMX_WHRID" HeaderText="维护人工号" />
+            <asp:BoundField DataField="XLXSBJDMX_WHR" HeaderText="维护人" />
+            <asp:BoundField DataField="XLXSBJDMX_WHSJ" HeaderText="维护时间" />
+            <asp:BoundField DataField="XLXSBJDMX_XH" HeaderText="序号" />
+            <asp:BoundField DataField="XLXSBJDMX_XSSX" HeaderText="XLXSBJDMX_XSSX" />
+            <asp:BoundField DataField="SELDR" HeaderText="SELDR" />
+            <asp:BoundField DataField="XLXSBJDMX_JSJG" HeaderText="XLXSBJDMX_JSJG" />
+            <asp:BoundField DataField="HasCLQD" HeaderText="有无清单" />
+            <asp:BoundField DataField="XLXSBJDMX_JGFBZ" HeaderText="XLXSBJDMX_JGFBZ" />
+            <asp:BoundField DataField="XLXSBJDMX_ZDXJBJDID" HeaderText="XLXSBJDMX_ZDXJBJDID" />
+            <asp:BoundField DataField="XLXSBJDMX_BJDHQCLCB" HeaderText="XLXSBJDMX_BJDHQCLCB" />
+            <asp:BoundField DataField="XLXSBJDMX_CLCBJCL" HeaderText="XLXSBJDMX_CLCBJCL" />
+            <asp:BoundField DataField="XLXSBJDMX_JGBBJLJJCL" HeaderText="XLXSBJDMX_JGBBJLJJCL" />
+            <asp:BoundField DataField="MAXKYSL" HeaderText="MAXKYSL" />
+            <asp:BoundField DataField="KYSL" HeaderText="KYSL" />
+            <asp:BoundField DataField="MAXKYSL" HeaderText="MAXKYSL" />
+            <asp:BoundField DataField="KYSL" HeaderText="KYSL" />
+            <asp:BoundField DataField="TZYZ_BJ01" HeaderText="TZYZ_BJ01" />
+            <asp:BoundField DataField="TZYZ_BJ02" HeaderText="TZYZ_BJ02" />
+            <asp:BoundField DataField="TZYZ_BJ03" HeaderText="TZYZ_BJ03" />
+            <asp:BoundField DataField="TZYZ_BJ04" HeaderText="TZYZ_BJ04" />
+            <asp:BoundField DataField="TZYZ_BJ05" HeaderText="TZYZ_BJ05" />
+            <asp:BoundField DataField="TZYZ_BJ06" HeaderText="TZYZ_BJ06" />
+            <asp:BoundField DataField="TZYZ_BJ07" HeaderText="TZYZ_BJ07" />
+            <asp:BoundField DataField="TZYZ_BJ08" HeaderText="TZYZ_BJ08" />
+            <asp:BoundField DataField="TZYZ_BJ09" HeaderText="TZYZ_BJ09" />
+            <asp:BoundField DataField="TZYZ_BJ10" HeaderText="TZYZ_BJ10" />
+            <asp:BoundField DataField="TZYZ_BJ11" HeaderText="TZYZ_BJ11" />
+            <asp:BoundField DataField="TZYZ_BJ12" HeaderText="TZYZ_BJ12" />
+            <asp:BoundField DataField="TZYZ_BJ13" HeaderText="TZYZ_BJ13" />
+            <asp:BoundField DataField="TZYZ_BJ14" HeaderText="TZYZ_BJ14" />
+            <asp:BoundField DataField="TZYZ_BJ15" HeaderText="TZYZ_BJ15" />
+            <asp:BoundField DataField="TZYZ_BJ16" HeaderText="TZYZ_BJ16" />
+            <asp:BoundField DataField="TZYZ_BJ17" HeaderText="TZYZ_BJ17" />
+            <asp:BoundField DataField="TZYZ_BJ18" HeaderText="TZYZ_BJ18" />
+            <asp:BoundField DataField="TZYZ_BJ19" HeaderText="TZYZ_BJ19" />
+            <asp:BoundField DataField="TZYZ_BJ20" HeaderText="TZYZ_BJ20" />
+        </Columns>
+    </gt:gtAjaxGridView>
+    <asp:UpdatePanel ID="UPQueryTree" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+    <gt:gtPager ID="pgBar" runat="server" />
     <gt:gtPagePanel ID="DetailTab" runat="server" />
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

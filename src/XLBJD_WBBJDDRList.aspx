@@ -15,7 +15,21 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="ButtonTable" runat="server">
     </asp:Table>
-    <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="True" OnRowDoubleClick="ContentGrid_RowDoubleClick" />
+    <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="False" OnRowDoubleClick="ContentGrid_RowDoubleClick">
+        <Columns>
+            <asp:BoundField DataField="XLWBBJDML_WBBJDID" HeaderText="XLWBBJDML_WBBJDID" />
+            <asp:BoundField DataField="XLWBBJDML_BJDID" HeaderText="XLWBBJDML_BJDID" />
+            <asp:BoundField DataField="XLWBBJDML_WBBJDMC" HeaderText="XLWBBJDML_WBBJDMC" />
+            <asp:BoundField DataField="XLWBBJDML_EXCEL" HeaderText="XLWBBJDML_EXCEL" />
+            <asp:BoundField DataField="XLWBBJDML_SHEET" HeaderText="XLWBBJDML_SHEET" />
+            <asp:BoundField DataField="XLWBBJDML_DRSJ" HeaderText="XLWBBJDML_DRSJ" />
+            <asp:BoundField DataField="HTBH" HeaderText="HTBH" />
+            <asp:BoundField DataField="HTMC" HeaderText="HTMC" />
+            <asp:BoundField DataField="XLWBBJDML_HTBH" HeaderText="XLWBBJDML_HTBH" />
+            <asp:BoundField DataField="XLWBBJDML_WHR" HeaderText="XLWBBJDML_WHR" />
+            <asp:BoundField DataField="XLWBBJDML_WHSJ" HeaderText="XLWBBJDML_WHSJ" />
+        </Columns>
+    </gt:gtGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
     <asp:HiddenField ID="txtSource" runat="server" />

@@ -1,4 +1,5 @@
 <%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/OperationMasterPage.master" AutoEventWireup="true" CodeBehind="XLBJD_WBBJDLMList.aspx.cs" Inherits="BraraRia.CableSalesQuote.XLBJD_WBBJDLMList" %>
+<%@ Register Assembly="System.Web.Extensions" Namespace="System.Web.UI" TagPrefix="asp" %>
 <asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
 </asp:Content>
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
@@ -6,9 +7,9 @@
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
-    <table>
-        <tr><td>Tab</td><td><gt:gtPageControl ID="Tab" runat="server" /></td></tr>
-    </table>
+    <asp:ScriptManager ID="ScriptManager1" runat="server" />
+    <gt:gtPageControl ID="Tab" runat="server" />
+    <asp:UpdatePanel ID="DetailUpdatePanel" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
 </asp:Content>

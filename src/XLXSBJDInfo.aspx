@@ -9,7 +9,30 @@
     <table>
         <tr><td>报价单ID</td><td><gt:gtTextBox ID="txtBJDID" runat="server" /></td></tr>
     </table>
-    <gt:gtAjaxGridView ID="grdXLBJDMX" runat="server" AutoGenerateColumns="True" OnGetDropDownColumnItems="grdXLBJDMX_GetDropDownColumnItems" />
+    <gt:gtAjaxGridView ID="grdXLBJDMX" runat="server" AutoGenerateColumns="False" OnGetDropDownColumnItems="grdXLBJDMX_GetDropDownColumnItems">
+        <Columns>
+            <asp:BoundField DataField="XLXSBJDMX_BJDID" HeaderText="报价单号" />
+            <asp:BoundField DataField="XLXSBJDMX_XH" HeaderText="序号" />
+            <asp:BoundField DataField="OLD_XLXSBJDMX_XH" HeaderText="OLD_XLXSBJDMX_XH" />
+            <asp:BoundField DataField="XLXSBJDMX_XSSX" HeaderText="XLXSBJDMX_XSSX" />
+            <asp:BoundField DataField="XLXSBJDMX_XLXHID" HeaderText="型号" />
+            <asp:BoundField DataField="XLXSBJDMX_XLGGID" HeaderText="规格" />
+            <asp:BoundField DataField="XLXSBJDMX_XLBZID" HeaderText="标准" />
+            <asp:BoundField DataField="XLXSBJDMX_DYDJID" HeaderText="XLXSBJDMX_DYDJID" />
+            <asp:BoundField DataField="XLXSBJDMX_XLYSID" HeaderText="颜色" />
+            <asp:BoundField DataField="XLXSBJDMX_WLID" HeaderText="XLXSBJDMX_WLID" />
+            <asp:BoundField DataField="XLXSBJDMX_CPMLMC" HeaderText="XLXSBJDMX_CPMLMC" />
+            <asp:BoundField DataField="HasCPMLID" HeaderText="HasCPMLID" />
+            <asp:BoundField DataField="XLXSBJDMX_BJCP" HeaderText="报价产品" />
+            <asp:BoundField DataField="XLWLXX" HeaderText="XLWLXX" />
+            <asp:BoundField DataField="XLXSBJDMX_WGCPBZ" HeaderText="XLXSBJDMX_WGCPBZ" />
+            <asp:BoundField DataField="XLXSBJDMX_JLDW" HeaderText="计量单位" />
+            <asp:BoundField DataField="XLXSBJDMX_BJSL" HeaderText="报价数量" />
+            <asp:BoundField DataField="CPCF" HeaderText="CPCF" />
+            <asp:BoundField DataField="CPSLCF" HeaderText="CPSLCF" />
+            <asp:BoundField DataField="GGSLCF" HeaderText="GGSLCF" />
+        </Columns>
+    </gt:gtAjaxGridView>
     <gt:gtPagePanel ID="pagSHD" runat="server" />
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

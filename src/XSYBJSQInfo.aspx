@@ -9,7 +9,6 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="ButtonTable" runat="server">
         <asp:TableRow runat="server"><asp:TableCell runat="server">hidKH</asp:TableCell><asp:TableCell runat="server"><asp:TextBox ID="hidKH" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">divBJZTLabel</asp:TableCell><asp:TableCell runat="server"><div id="divBJZTLabel" runat="server"></div></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblBJZT</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblBJZT" runat="server" Text="lblBJZT" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">报价单ID</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBJDID" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">txtWFState</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtWFState" runat="server" /></asp:TableCell></asp:TableRow>
@@ -35,6 +34,7 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server">维护时间</asp:TableCell><asp:TableCell runat="server"><gt:gtDateTime ID="datWHSJ" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblFJXX</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblFJXX" runat="server" Text="lblFJXX" /></asp:TableCell></asp:TableRow>
     </asp:Table>
+    <div id="divBJZTLabel" runat="server"></div>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
     <asp:HiddenField ID="txtWPID" runat="server" />
