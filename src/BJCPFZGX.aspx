@@ -4,12 +4,17 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="btnLRFZF" runat="server" Text="btnLRFZF" OnClick="btnLRFZF_Click" />
     <gt:gtButton ID="btnAutoClose" runat="server" Text="btnAutoClose" OnClick="btnAutoClose_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblGG</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblGG" runat="server" Text="lblGG" /></asp:TableCell></asp:TableRow>
     </asp:Table>
+    <table>
+        <tr><td id="tdlblBZKH" runat="server"></td></tr>
+    </table>
+    <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="True" />
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
     <asp:HiddenField ID="txtOpen" runat="server" />

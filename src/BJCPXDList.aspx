@@ -4,11 +4,13 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="btnDR" runat="server" Text="btnDR" OnClick="btnDR_Click" />
     <gt:gtButton ID="btnRefresh" runat="server" Text="btnRefresh" OnClick="btnRefresh_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">
     </asp:Table>
+    <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="True" />
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
 </asp:Content>

@@ -5,9 +5,11 @@
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
     <gt:gtToolButton ID="BtnPriceVerify" runat="server" Text="BtnPriceVerify" />
+    <gt:gtToolButton ID="BtnCustomer" runat="server" Text="BtnCustomer" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="tblToolButton" runat="server">
+        <asp:TableRow ID="TableRow1" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
     </asp:Table>
     <gt:gtGridView ID="CategoryGrid" runat="server" AutoGenerateColumns="True" />
 </asp:Content>

@@ -4,7 +4,9 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="btnCalcByMaxLength" runat="server" Text="btnCalcByMaxLength" OnClick="btnCalcByMaxLength_Click" />
     <gt:gtToolButton ID="btnRecycleAllReels" runat="server" Text="btnRecycleAllReels" />
+    <gt:gtButton ID="btnRefresh" runat="server" Text="btnRefresh" OnClick="btnRefresh_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">
@@ -12,4 +14,5 @@
     <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="True" />
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <asp:HiddenField ID="txtTJYZList" runat="server" />
 </asp:Content>

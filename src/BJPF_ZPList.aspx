@@ -4,36 +4,56 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="btnJSPF" runat="server" Text="btnJSPF" OnClick="btnJSPF_Click" />
     <gt:gtToolButton ID="btnQKPF" runat="server" Text="btnQKPF" OnClick="btnQKPF_Click" />
+    <gt:gtButton ID="btnRefresh" runat="server" Text="btnRefresh" OnClick="btnRefresh_Click" />
     <asp:LinkButton ID="newXLWJ" runat="server" Text="newXLWJ" OnClick="newXLWJ_Click" />
+    <asp:LinkButton ID="lblBJMS" runat="server" Text="lblBJMS" OnClick="lblBJMS_Click" />
+    <asp:LinkButton ID="newZXWQBS" runat="server" Text="newZXWQBS" />
     <asp:LinkButton ID="lblZDZPCD" runat="server" Text="lblZDZPCD" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblXSSX</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblXSSX" runat="server" Text="lblXSSX" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">lblXSSXMH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblXSSXMH" runat="server" Text="lblXSSXMH" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">txtBJCP</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBJCP" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtXLWJ</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtXLWJ" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblXLWJ" runat="server" Text="lblXLWJ" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtXLWJ" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">lblDW_HM</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblDW_HM" runat="server" Text="lblDW_HM" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblBJMSMH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblBJMSMH" runat="server" Text="lblBJMSMH" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">txtBJMS</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtBJMS" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblDW_M</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblDW_M" runat="server" Text="lblDW_M" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">lblPFYZ</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblPFYZ" runat="server" Text="lblPFYZ" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">txtPFYZZ</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtPFYZZ" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblZXWQBS</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblZXWQBS" runat="server" Text="lblZXWQBS" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">lblDW_PFYZ</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblDW_PFYZ" runat="server" Text="lblDW_PFYZ" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblZXWQBS" runat="server" Text="lblZXWQBS" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtZXWQBS" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel1</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">lblZDZPCDMH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblZDZPCDMH" runat="server" Text="lblZDZPCDMH" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">txtZDZPCD</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtZDZPCD" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblPJZJE</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblPJZJE" runat="server" Text="lblPJZJE" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">lblDW_ZDM</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblDW_ZDM" runat="server" Text="lblDW_ZDM" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblPJZJE" runat="server" Text="lblPJZJE" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtPJZJE" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblDW_PJZJE</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblDW_PJZJE" runat="server" Text="lblDW_PJZJE" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtFDYQ</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtFDYQ" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtZXZPCD</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtZXZPCD" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblPJZPZ</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblPJZPZ" runat="server" Text="lblPJZPZ" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblFDYQ" runat="server" Text="lblFDYQ" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtFDYQ" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblZXZPCD" runat="server" Text="lblZXZPCD" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtZXZPCD" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">lblDW_ZXM</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblDW_ZXM" runat="server" Text="lblDW_ZXM" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblPJZPZ" runat="server" Text="lblPJZPZ" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtPJZPZ" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblDW_PJZPZ</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblDW_PJZPZ" runat="server" Text="lblDW_PJZPZ" /></asp:TableCell></asp:TableRow>
     </asp:Table>
+    <gt:gtGridView ID="grdGrid" runat="server" AutoGenerateColumns="True" />
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
     <asp:HiddenField ID="txtBJDID" runat="server" />
+    <asp:HiddenField ID="txtXH" runat="server" />
     <asp:HiddenField ID="txtYZID" runat="server" />
+    <asp:HiddenField ID="txtBJFLID" runat="server" />
     <asp:HiddenField ID="txtXTCPBJYZ" runat="server" />
+    <asp:HiddenField ID="txtXLXHID" runat="server" />
     <asp:HiddenField ID="txtXLGGID" runat="server" />
+    <asp:HiddenField ID="txtXLBZID" runat="server" />
     <asp:HiddenField ID="txtDYDJID" runat="server" />
+    <asp:HiddenField ID="txtBJDJLDW" runat="server" />
     <asp:HiddenField ID="txtDWZL" runat="server" />
+    <asp:HiddenField ID="txtDWXS" runat="server" />
     <asp:HiddenField ID="txtNewXLWJ" runat="server" />
+    <asp:HiddenField ID="txtNewZXWQBS" runat="server" />
     <asp:HiddenField ID="txtPJHS" runat="server" />
 </asp:Content>

@@ -4,14 +4,19 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="btnConfirm" runat="server" Text="btnConfirm" />
     <gt:gtToolButton ID="btnCancel" runat="server" Text="btnCancel" />
     <asp:LinkButton ID="LinkYJ" runat="server" Text="LinkYJ" OnClick="LinkYJ_Click" />
+    <asp:LinkButton ID="LinkYJU" runat="server" Text="LinkYJU" OnClick="LinkYJU_Click" />
     <asp:LinkButton ID="LinkYL" runat="server" Text="LinkYL" OnClick="LinkYL_Click" />
+    <asp:LinkButton ID="LinkYZ" runat="server" Text="LinkYZ" OnClick="LinkYZ_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="tbl1" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblYFJSGS</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblYFJSGS" runat="server" Text="lblYFJSGS" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel24</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel24" runat="server" Text="GtLabel24" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblYFJSGS" runat="server" Text="计算公式" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtYFJSGS" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel2</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel1</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></asp:TableCell></asp:TableRow>
     </asp:Table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

@@ -4,8 +4,11 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="btnYFJZQJ" runat="server" Text="btnYFJZQJ" OnClick="btnYFJZQJ_Click" />
     <gt:gtToolButton ID="btnSYCPML" runat="server" Text="btnSYCPML" OnClick="btnSYCPML_Click" />
+    <gt:gtToolButton ID="btnDR" runat="server" Text="btnDR" OnClick="btnDR_Click" />
     <gt:gtButton ID="btnRefresh" runat="server" Text="btnRefresh" OnClick="btnRefresh_Click" />
+    <gt:gtButton ID="btnInsert" runat="server" Text="btnInsert" OnClick="btnInsert_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">
@@ -25,6 +28,8 @@
     </gt:gtGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <asp:HiddenField ID="txtYFJZQHList" runat="server" />
     <asp:HiddenField ID="txtYLJZQHList" runat="server" />
+    <asp:HiddenField ID="txtYFJJQHList" runat="server" />
     <asp:HiddenField ID="txtYFJSFS" runat="server" />
 </asp:Content>

@@ -1,4 +1,5 @@
 <%@ Page Language="C#" AutoEventWireup="true" CodeBehind="BatchPriceAdjustPage.aspx.cs" Inherits="BraraRia.CableSalesQuote.BatchPriceAdjustPage" %>
+<%@ Register Assembly="System.Web.Extensions" Namespace="System.Web.UI" TagPrefix="asp" %>
 <!DOCTYPE html>
 <html>
 <head runat="server">
@@ -6,6 +7,7 @@
 </head>
 <body>
 <form id="form1" runat="server">
+    <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <table>
         <tr><td>报价单ID</td><td><gt:gtTextBox ID="txtBJDID" runat="server" /></td></tr>
     </table>

@@ -7,7 +7,9 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="QueryTalbe" runat="server">
+        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel2</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">QueryTargetBox</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="QueryTargetBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel13</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel13" runat="server" Text="GtLabel13" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">BidCategoryBox</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckedDropDownList ID="BidCategoryBox" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">PriceFactor01Label</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="PriceFactor01Label" runat="server" Text="PriceFactor01Label" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">PriceFactor02Label</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="PriceFactor02Label" runat="server" Text="PriceFactor02Label" /></asp:TableCell></asp:TableRow>
@@ -49,39 +51,110 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server">PriceFactor18EndLabel</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="PriceFactor18EndLabel" runat="server" Text="PriceFactor18EndLabel" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">PriceFactor19EndLabel</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="PriceFactor19EndLabel" runat="server" Text="PriceFactor19EndLabel" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">PriceFactor20EndLabel</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="PriceFactor20EndLabel" runat="server" Text="PriceFactor20EndLabel" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel19</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel19" runat="server" Text="GtLabel19" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">cbxWFState</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckedDropDownList ID="cbxWFState" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel5</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel5" runat="server" Text="GtLabel5" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">BidDateStartBox</asp:TableCell><asp:TableCell runat="server"><gt:gtDateTimeTextBox ID="BidDateStartBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel6</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">BidDateEndBox</asp:TableCell><asp:TableCell runat="server"><gt:gtDateTimeTextBox ID="BidDateEndBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel22</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel22" runat="server" Text="GtLabel22" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">SubmitterBox</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckedDropDownList ID="SubmitterBox" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">ModelNumberText</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="ModelNumberText" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="ModelNumberLabel" runat="server" Text="ModelNumberLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="ModelNumberText" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">ModelNumberExactCheck</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="ModelNumberExactCheck" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">SpecText</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="SpecText" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="SpecLabel" runat="server" Text="SpecLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="SpecText" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">SpecExactCheck</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="SpecExactCheck" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel9</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel9" runat="server" Text="GtLabel9" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">SeriesBox</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="SeriesBox" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel10</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel10" runat="server" Text="GtLabel10" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">PriceListBox</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="PriceListBox" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel30</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel30" runat="server" Text="GtLabel30" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">QuoteProductText</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="QuoteProductText" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel29</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel29" runat="server" Text="GtLabel29" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">DeliveryCycleBox</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="DeliveryCycleBox" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel27</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel27" runat="server" Text="GtLabel27" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">QuantityText</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="QuantityText" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">QuantityUnitLabel</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="QuantityUnitLabel" runat="server" Text="QuantityUnitLabel" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel28</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel28" runat="server" Text="GtLabel28" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">QuantityEndText</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="QuantityEndText" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">QuantityEndUnitLabel</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="QuantityEndUnitLabel" runat="server" Text="QuantityEndUnitLabel" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel16</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel16" runat="server" Text="GtLabel16" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">PaymentStatusBox</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="PaymentStatusBox" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel1</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">PaymentDateStartBox</asp:TableCell><asp:TableCell runat="server"><gt:gtDateTimeTextBox ID="PaymentDateStartBox" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel3</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">PaymentDateEndBox</asp:TableCell><asp:TableCell runat="server"><gt:gtDateTimeTextBox ID="PaymentDateEndBox" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel12</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel12" runat="server" Text="GtLabel12" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">BidResultBox</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckedDropDownList ID="BidResultBox" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel8</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel8" runat="server" Text="GtLabel8" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">报价单ID</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBJDID" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">BidIdExactCheck</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="BidIdExactCheck" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel23</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel23" runat="server" Text="GtLabel23" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">SalesUnitBox</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="SalesUnitBox" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel24</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel24" runat="server" Text="GtLabel24" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">SalesAreaBox</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="SalesAreaBox" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel18</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel18" runat="server" Text="GtLabel18" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">SalesDeptBox</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="SalesDeptBox" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel11</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel11" runat="server" Text="GtLabel11" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">SalesPersonBox</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="SalesPersonBox" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel7</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">CustomerText</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="CustomerText" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel17</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel17" runat="server" Text="GtLabel17" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">ContactText</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="ContactText" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel4</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel4" runat="server" Text="GtLabel4" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">项目</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtXM" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel20</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel20" runat="server" Text="GtLabel20" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">PaymentTermText</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="PaymentTermText" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel25</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel25" runat="server" Text="GtLabel25" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">txtBJZJES</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtBJZJES" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel26</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel26" runat="server" Text="GtLabel26" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">AdvanceAmountEndText</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="AdvanceAmountEndText" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel14</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel14" runat="server" Text="GtLabel14" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">ProductUsageBox</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="ProductUsageBox" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel15</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel15" runat="server" Text="GtLabel15" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">ProductCategoryBox</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="ProductCategoryBox" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel21</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel21" runat="server" Text="GtLabel21" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell ID="TableCell1" runat="server" /><asp:TableCell ID="TableCell2" runat="server" /></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">SortModeBox</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="SortModeBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">IncludeUsageCheck</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="IncludeUsageCheck" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow ID="PriceFactor01Row" runat="server"><asp:TableCell ID="TableCell3" runat="server" /></asp:TableRow>
+        <asp:TableRow ID="PriceFactor02Row" runat="server"><asp:TableCell ID="TableCell1" runat="server" /></asp:TableRow>
+        <asp:TableRow ID="PriceFactor03Row" runat="server"><asp:TableCell ID="TableCell2" runat="server" /></asp:TableRow>
+        <asp:TableRow ID="PriceFactor04Row" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
+        <asp:TableRow ID="PriceFactor05Row" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
+        <asp:TableRow ID="PriceFactor06Row" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
+        <asp:TableRow ID="PriceFactor07Row" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
+        <asp:TableRow ID="PriceFactor08Row" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
+        <asp:TableRow ID="PriceFactor09Row" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
+        <asp:TableRow ID="PriceFactor10Row" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
+        <asp:TableRow ID="PriceFactor11Row" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
+        <asp:TableRow ID="PriceFactor12Row" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
+        <asp:TableRow ID="PriceFactor13Row" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
+        <asp:TableRow ID="PriceFactor14Row" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
+        <asp:TableRow ID="PriceFactor15Row" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
+        <asp:TableRow ID="PriceFactor16Row" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
+        <asp:TableRow ID="PriceFactor17Row" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
+        <asp:TableRow ID="PriceFactor18Row" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
+        <asp:TableRow ID="PriceFactor19Row" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
+        <asp:TableRow ID="PriceFactor20Row" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
+        <asp:TableRow ID="PriceFactor01EndRow" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
+        <asp:TableRow ID="PriceFactor02EndRow" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
+        <asp:TableRow ID="PriceFactor03EndRow" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
+        <asp:TableRow ID="PriceFactor04EndRow" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
+        <asp:TableRow ID="PriceFactor05EndRow" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
+        <asp:TableRow ID="PriceFactor06EndRow" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
+        <asp:TableRow ID="PriceFactor07EndRow" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
+        <asp:TableRow ID="PriceFactor08EndRow" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
+        <asp:TableRow ID="PriceFactor09EndRow" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
+        <asp:TableRow ID="PriceFactor10EndRow" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
+        <asp:TableRow ID="PriceFactor11EndRow" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
+        <asp:TableRow ID="PriceFactor12EndRow" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
+        <asp:TableRow ID="PriceFactor13EndRow" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
+        <asp:TableRow ID="PriceFactor14EndRow" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
+        <asp:TableRow ID="PriceFactor15EndRow" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
+        <asp:TableRow ID="PriceFactor16EndRow" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
+        <asp:TableRow ID="PriceFactor17EndRow" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
+        <asp:TableRow ID="PriceFactor18EndRow" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
+        <asp:TableRow ID="PriceFactor19EndRow" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
+        <asp:TableRow ID="PriceFactor20EndRow" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
     </asp:Table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

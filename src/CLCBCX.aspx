@@ -2,12 +2,15 @@
 <%@ Register Assembly="System.Web.Extensions" Namespace="System.Web.UI" TagPrefix="asp" %>
 <!DOCTYPE html>
 <html>
-<head runat="server">
+<head runat="server" id="Head1">
     <title>CLCBCX</title>
 </head>
 <body>
 <form id="form1" runat="server">
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
+    <table>
+        <tr><td>CostOptionTextBox</td><td><gt:gtTextBox ID="CostOptionTextBox" runat="server" /></td></tr>
+    </table>
 </form>
 </body>
 </html>

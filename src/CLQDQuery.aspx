@@ -7,18 +7,25 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="QueryTalbe" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server">系统型号</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtXLXHID" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblXLXHID" runat="server" Text="系统型号" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtXLXHID" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">chkXLXHIDJQPP</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkXLXHIDJQPP" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">规格</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtXLGGID" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblXLGGID" runat="server" Text="规格" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtXLGGID" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">chkXLGGIDJQPP</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkXLGGIDJQPP" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel4</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel4" runat="server" Text="GtLabel4" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">产品目录</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxCPMLID" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">标准</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxST" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblST" runat="server" Text="标准" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxST" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel1</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">电压等级</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxDYDJID" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel5</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel5" runat="server" Text="GtLabel5" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">txtJGCZBID2</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtJGCZBID2" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel2</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">cbxJGCZB</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxJGCZB" runat="server" OnSelectedIndexChanged="cbxJGCZB_SelectedIndexChanged" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel3</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">结构尺重表版本号</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtJGCZBBBID" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel6</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">cbxPXFS</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxPXFS" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">chkXSBJCLWL</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkXSBJCLWL" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell ID="TableCell3" runat="server" /><asp:TableCell ID="TableCell2" runat="server" /><asp:TableCell ID="TableCell1" runat="server" /></asp:TableRow>
     </asp:Table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

@@ -4,9 +4,13 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtButton ID="btnRefresh1" runat="server" Text="btnRefresh1" OnClick="btnRefresh1_Click" />
     <gt:gtButton ID="btnRefresh2" runat="server" Text="btnRefresh2" />
+    <gt:gtToolButton ID="BatchSetButton" runat="server" Text="BatchSetButton" />
     <gt:gtToolButton ID="ImportFileButton" runat="server" Text="ImportFileButton" />
+    <gt:gtToolButton ID="SyncToPriceListButton" runat="server" Text="SyncToPriceListButton" />
     <gt:gtToolButton ID="SyncDataButton" runat="server" Text="SyncDataButton" />
+    <gt:gtToolButton ID="StockExpandButton" runat="server" Text="StockExpandButton" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">
@@ -26,5 +30,7 @@
     </gt:gtGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <asp:HiddenField ID="txtFirstYZID" runat="server" />
     <asp:HiddenField ID="txtTJYZList" runat="server" />
+    <asp:HiddenField ID="txtTJYZValue" runat="server" />
 </asp:Content>

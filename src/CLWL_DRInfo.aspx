@@ -4,12 +4,16 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="ConfirmButton" runat="server" Text="ConfirmButton" />
     <gt:gtToolButton ID="CancelButton" runat="server" Text="CancelButton" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="ResultTable" runat="server">
+        <asp:TableRow runat="server"><asp:TableCell runat="server">MaterialNameLabel</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="MaterialNameLabel" runat="server" Text="MaterialNameLabel" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">PlantDropDown</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="PlantDropDown" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel1</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">ProductCategoryDropDown</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckedDropDownList ID="ProductCategoryDropDown" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel2</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">MaterialCategoryDropDown</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckedDropDownList ID="MaterialCategoryDropDown" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
 </asp:Content>

@@ -4,11 +4,13 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="btnConfirm" runat="server" Text="btnConfirm" />
     <gt:gtToolButton ID="btnCancel" runat="server" Text="btnCancel" />
+    <gt:gtButton ID="btnRefreshCLMC" runat="server" Text="btnRefreshCLMC" OnClick="btnRefreshCLMC_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="ContentTable" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblQuoteMaterial</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblQuoteMaterial" runat="server" Text="lblQuoteMaterial" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblQuoteMaterial" runat="server" Text="lblQuoteMaterial" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxQuoteMaterial" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

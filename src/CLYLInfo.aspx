@@ -5,36 +5,52 @@
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
     <gt:gtToolButton ID="btnCLYL" runat="server" Text="btnCLYL" OnClick="btnCLYL_Click" />
+    <gt:gtButton ID="btnRefresh" runat="server" Text="btnRefresh" OnClick="btnRefresh_Click" />
     <gt:gtButton ID="btnRefresh1" runat="server" Text="btnRefresh1" />
+    <asp:LinkButton ID="lblXLBZID" runat="server" Text="lblXLBZID" OnClick="lblXLBZID_Click" />
     <asp:LinkButton ID="lblJGCZB" runat="server" Text="lblJGCZB" OnClick="lblJGCZB_Click" />
+    <gt:gtButton ID="btnJGCZB" runat="server" Text="btnJGCZB" OnClick="btnJGCZB_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
-        <tr><td>型号</td><td><gt:gtComboBox ID="cbxXLXHID" runat="server" OnSelectedIndexChanged="cbxXLXHID_SelectedIndexChanged" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblXLXHID" runat="server" Text="型号" /></td><td><gt:gtComboBox ID="cbxXLXHID" runat="server" OnSelectedIndexChanged="cbxXLXHID_SelectedIndexChanged" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel8" runat="server" Text="GtLabel8" /></td></tr>
         <tr><td>txtLCZT</td><td><gt:gtTextBox ID="txtLCZT" runat="server" /></td></tr>
-        <tr><td>规格</td><td><gt:gtTextBox ID="txtXLGGID" runat="server" OnTextChanged="txtXLGGID_TextChanged" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblXLGGID" runat="server" Text="规格" /></td><td><gt:gtTextBox ID="txtXLGGID" runat="server" OnTextChanged="txtXLGGID_TextChanged" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="lbllblXLBZIDMH" runat="server" Text="lbllblXLBZIDMH" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="lblDYDJID" runat="server" Text="lblDYDJID" /></td></tr>
+        <tr><td>标准</td><td><gt:gtComboBox ID="cbxXLBZID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblDYDJID" runat="server" Text="电压等级" /></td><td><gt:gtComboBox ID="cbxDYDJID" runat="server" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td></tr>
         <tr><td>cbxJGCZB</td><td><gt:gtComboBox ID="cbxJGCZB" runat="server" OnSelectedIndexChanged="cbxJGCZB_SelectedIndexChanged" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td></tr>
+        <tr><td>产品目录</td><td><gt:gtComboBox ID="cbxCPMLID" runat="server" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="lblWLID" runat="server" Text="lblWLID" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="lblGCID" runat="server" Text="lblGCID" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="lblWLMC" runat="server" Text="lblWLMC" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="lblWLGG" runat="server" Text="lblWLGG" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="lblWLTZ" runat="server" Text="lblWLTZ" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="lblWLCL" runat="server" Text="lblWLCL" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="lblJLDW" runat="server" Text="lblJLDW" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="lblBZ" runat="server" Text="lblBZ" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="lblWHR" runat="server" Text="lblWHR" /></td></tr>
+        <tr><td>物料编码</td><td><gt:gtTextBox ID="txtXLWLID" runat="server" OnTextChanged="txtXLWLID_TextChanged" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblGCID" runat="server" Text="工厂" /></td><td><gt:gtComboBox ID="cbxGCID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblWLMC" runat="server" Text="物料名称" /></td><td><gt:gtTextBox ID="txtWLMC" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblWLGG" runat="server" Text="规格型号" /></td><td><gt:gtTextBox ID="txtWLGG" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblWLTZ" runat="server" Text="图号" /></td><td><gt:gtTextBox ID="txtWLTZ" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblWLCL" runat="server" Text="材质" /></td><td><gt:gtTextBox ID="txtWLCL" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblJLDW" runat="server" Text="计量单位" /></td><td><gt:gtTextBox ID="txtJLDW" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblBZ" runat="server" Text="备注" /></td><td><gt:gtTextBox ID="txtBZ" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblWHR" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="lblWHSJ" runat="server" Text="lblWHSJ" /></td></tr>
+        <tr><td>维护时间</td><td><gt:gtDateTime ID="datWHSJ" runat="server" /></td></tr>
     </table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
     <asp:HiddenField ID="txtWHRID" runat="server" />
+    <asp:HiddenField ID="txtWPID" runat="server" />
     <asp:HiddenField ID="txtOLD_XLXHID" runat="server" />
+    <asp:HiddenField ID="txtOLD_XLGGID" runat="server" />
     <asp:HiddenField ID="txtOLD_XLBZID" runat="server" />
+    <asp:HiddenField ID="txtOLD_DYDJID" runat="server" />
     <asp:HiddenField ID="txtOLD_CPWLID" runat="server" />
+    <asp:HiddenField ID="txtOLD_GCID" runat="server" />
     <asp:HiddenField ID="txtJGCZBID" runat="server" />
+    <asp:HiddenField ID="txtJGCZBBBID" runat="server" />
     <asp:HiddenField ID="txtInsXLXLB" runat="server" />
+    <asp:HiddenField ID="dtNow" runat="server" />
     <asp:HiddenField ID="txtOldJGCZBID" runat="server" />
+    <asp:HiddenField ID="txtBJDID" runat="server" />
 </asp:Content>

@@ -4,14 +4,19 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="AutoSizeTableButton" runat="server" Text="AutoSizeTableButton" />
     <gt:gtToolButton ID="BatchSubmitButton" runat="server" Text="BatchSubmitButton" />
+    <gt:gtToolButton ID="CalculateMaterialWeightButton" runat="server" Text="CalculateMaterialWeightButton" />
     <gt:gtToolButton ID="btnDR" runat="server" Text="btnDR" />
+    <gt:gtToolButton ID="btnCLYL" runat="server" Text="btnCLYL" OnMenuItemClick="btnCLYL_MenuItemClick" />
     <gt:gtToolButton ID="ExportMaterialUsageButton" runat="server" Text="ExportMaterialUsageButton" />
+    <gt:gtToolButton ID="NotifyByEmailButton" runat="server" Text="NotifyByEmailButton" />
     <gt:gtButton ID="btnRefresh" runat="server" Text="btnRefresh" OnClick="btnRefresh_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">
     </asp:Table>
+    <gt:gtGridView ID="grdGrid" runat="server" AutoGenerateColumns="True" />
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
 </asp:Content>

@@ -8,21 +8,38 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="QueryTable" runat="server">
         <asp:TableRow runat="server"><asp:TableCell runat="server">WorkflowLabel</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="WorkflowLabel" runat="server" Text="WorkflowLabel" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">WorkflowComboBox</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="WorkflowComboBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">Label7</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="Label7" runat="server" Text="Label7" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">cbxWFAWAITER</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxWFAWAITER" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">FlowStatusLabel</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="FlowStatusLabel" runat="server" Text="FlowStatusLabel" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">FlowStatusList</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckedDropDownList ID="FlowStatusList" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel5</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel5" runat="server" Text="GtLabel5" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">JgczbComboBox</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="JgczbComboBox" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel6</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">JgczbVersionText</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="JgczbVersionText" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel7</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">ProductCategoryComboBox</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="ProductCategoryComboBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel2</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">XlxhComboBox</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="XlxhComboBox" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel8</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel8" runat="server" Text="GtLabel8" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">XlggText</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="XlggText" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel1</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">物料ID</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtWLID" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel3</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">MaterialNameText</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="MaterialNameText" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel4</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel4" runat="server" Text="GtLabel4" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GcComboBox</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="GcComboBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel9</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel9" runat="server" Text="GtLabel9" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">报价单ID</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBJDID" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel10</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel10" runat="server" Text="GtLabel10" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">SortComboBox</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="SortComboBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel12</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel12" runat="server" Text="GtLabel12" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">DybjdText</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="DybjdText" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow ID="TableRow1" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
         <asp:TableRow ID="TableRow2" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
+        <asp:TableRow ID="TableRow3" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
         <asp:TableRow ID="TableRow6" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
+        <asp:TableRow ID="TableRow8" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
         <asp:TableRow ID="TableRow4" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
     </asp:Table>
 </asp:Content>

@@ -5,33 +5,70 @@
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
     <gt:gtToolButton ID="btnPLSZZDR" runat="server" Text="btnPLSZZDR" OnClick="btnPLSZZDR_Click" />
+    <gt:gtToolButton ID="btnPLSZXDBZ" runat="server" Text="btnPLSZXDBZ" OnClick="btnPLSZXDBZ_Click" />
     <gt:gtToolButton ID="btnDZBZ" runat="server" Text="btnDZBZ" OnClick="btnDZBZ_Click" />
+    <gt:gtToolButton ID="btnCLYL" runat="server" Text="btnCLYL" OnClick="btnCLYL_Click" />
     <gt:gtToolButton ID="btnYJGT" runat="server" Text="btnYJGT" OnClick="btnYJGT_Click" />
+    <gt:gtToolButton ID="btnTJYZ" runat="server" Text="btnTJYZ" OnDropDown="btnTJYZ_DropDown" OnMenuItemClick="btnTJYZ_MenuItemClick" />
     <gt:gtToolButton ID="btnYZZQSTJ" runat="server" Text="btnYZZQSTJ" OnClick="btnYZZQSTJ_Click" />
+    <gt:gtToolButton ID="btnJGWH" runat="server" Text="btnJGWH" OnClick="btnJGWH_Click" />
     <gt:gtToolButton ID="btnJSSSHSLJ" runat="server" Text="btnJSSSHSLJ" OnClick="btnJSSSHSLJ_Click" />
+    <gt:gtButton ID="btnReLoad" runat="server" Text="btnReLoad" OnClick="btnReLoad_Click" />
     <gt:gtButton ID="btnRefresh" runat="server" Text="btnRefresh" OnClick="btnRefresh_Click" />
+    <gt:gtButton ID="btnCallbackSelJGB" runat="server" Text="btnCallbackSelJGB" OnClick="btnCallbackSelJGB_Click" />
     <gt:gtButton ID="btnCBZS" runat="server" Text="btnCBZS" OnClick="btnCBZS_Click" />
+    <asp:LinkButton ID="lblBJDID" runat="server" Text="lblBJDID" OnClick="lblBJDID_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
-        <tr><td>申请单号</td><td><gt:gtTextBox ID="txtSQDH" runat="server" /></td></tr>
-        <tr><td>txtLCZT</td><td><gt:gtTextBox ID="txtLCZT" runat="server" /></td></tr>
-        <tr><td>申请人</td><td><gt:gtComboBox ID="cbxSQRGH" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblSQDH" runat="server" Text="申请单号" /></td><td><gt:gtTextBox ID="txtSQDH" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblLCZT" runat="server" Text="lblLCZT" /></td><td><gt:gtTextBox ID="txtLCZT" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblSQRGH" runat="server" Text="申请人" /></td><td><gt:gtComboBox ID="cbxSQRGH" runat="server" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="lblSQSJ" runat="server" Text="lblSQSJ" /></td></tr>
         <tr><td>申请时间</td><td><gt:gtDateTime ID="datSQSJ" runat="server" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="lblBJDIDMH" runat="server" Text="lblBJDIDMH" /></td></tr>
+        <tr><td>报价单号</td><td><gt:gtTextBox ID="txtBJDID" runat="server" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="lblWCSJ" runat="server" Text="lblWCSJ" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="lblTXY" runat="server" Text="lblTXY" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="lblFJS" runat="server" Text="lblFJS" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="lblBZ" runat="server" Text="lblBZ" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="lblWHR" runat="server" Text="lblWHR" /></td></tr>
+        <tr><td>完成时间</td><td><gt:gtDateTime ID="datWCSJ" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblTXY" runat="server" Text="销售员" /></td><td><gt:gtComboBox ID="cbxTXY" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblFJS" runat="server" Text="附件数" /></td><td><gt:gtNumTextBox ID="txtFJS" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblBZ" runat="server" Text="备注" /></td><td><gt:gtTextBox ID="txtBZ" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblWHR" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="lblWHSJ" runat="server" Text="lblWHSJ" /></td></tr>
+        <tr><td>维护时间</td><td><gt:gtDateTime ID="datWHSJ" runat="server" /></td></tr>
     </table>
+    <gt:gtAjaxGridView ID="grdXLXSBJYLZDMX" runat="server" AutoGenerateColumns="False" OnCalculateField="grdXLXSBJYLZDMX_CalculateField">
+        <Columns>
+            <asp:BoundField DataField="XLXSBJYLZDMX_SQDH" HeaderText="申请单号" />
+            <asp:BoundField DataField="XLXSBJYLZDMX_XH" HeaderText="序号" />
+            <asp:BoundField DataField="XLXSBJYLZDMX_BJDXH" HeaderText="报价单序号" />
+            <asp:BoundField DataField="XLXSBJYLZD_BJDID" HeaderText="报价单号" />
+            <asp:BoundField DataField="XLXSBJYLZDMX_BJDXLXHID" HeaderText="线缆型号" />
+            <asp:BoundField DataField="XLXSBJYLZDMX_BJDXLGGID" HeaderText="线缆规格" />
+            <asp:BoundField DataField="XLXSBJYLZDMX_BJDXLBZID" HeaderText="线缆标准" />
+            <asp:BoundField DataField="XLXSBJYLZDMX_BJDDYDJID" HeaderText="电压等级" />
+            <asp:BoundField DataField="XLXSBJYLZDMX_ZDRGH" HeaderText="制定人" />
+            <asp:BoundField DataField="XLXSBJYLZDMX_XLXHID" HeaderText="线缆型号" />
+            <asp:BoundField DataField="XLXSBJYLZDMX_XLGGID" HeaderText="线缆规格" />
+            <asp:BoundField DataField="XLXSBJYLZDMX_XLBZID" HeaderText="线缆标准" />
+            <asp:BoundField DataField="XLXSBJYLZDMX_DYDJID" HeaderText="电压等级" />
+            <asp:BoundField DataField="XLXSBJYLZDMX_BZ" HeaderText="备注" />
+            <asp:BoundField DataField="XLXSBJYLZDMX_WHR" HeaderText="维护人" />
+            <asp:BoundField DataField="XLXSBJYLZDMX_WHRID" HeaderText="维护人ID" />
+            <asp:BoundField DataField="XLXSBJYLZDMX_WHSJ" HeaderText="维护时间" />
+        </Columns>
+    </gt:gtAjaxGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
     <asp:HiddenField ID="txtWHRID" runat="server" />
+    <asp:HiddenField ID="txtWPID" runat="server" />
     <asp:HiddenField ID="txtDOCGRPID" runat="server" />
+    <asp:HiddenField ID="txtWFID" runat="server" />
     <asp:HiddenField ID="txtWFINST" runat="server" />
+    <asp:HiddenField ID="txtType" runat="server" />
     <asp:HiddenField ID="txtJGCID_A" runat="server" />
+    <asp:HiddenField ID="hidXLXHID" runat="server" />
     <asp:HiddenField ID="hidXLGGID" runat="server" />
+    <asp:HiddenField ID="hidXLBZID" runat="server" />
     <asp:HiddenField ID="hidDYDJID" runat="server" />
 </asp:Content>

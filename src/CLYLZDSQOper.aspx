@@ -4,12 +4,16 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="btnOK" runat="server" Text="btnOK" OnClick="btnOK_Click" />
     <gt:gtToolButton ID="btnQX" runat="server" Text="btnQX" OnClick="btnQX_Click" />
+    <gt:gtToolButton ID="btnPLSZZDR" runat="server" Text="btnPLSZZDR" OnClick="btnPLSZZDR_Click" />
     <gt:gtButton ID="btnRefresh" runat="server" Text="btnRefresh" OnClick="btnRefresh_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="Table1" runat="server">
+        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel38</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel38" runat="server" Text="GtLabel38" /></asp:TableCell></asp:TableRow>
     </asp:Table>
+    <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="True" />
     <gt:gtAttachList ID="altAttachList" runat="server" />
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

@@ -6,14 +6,16 @@
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
-    <table>
-        <tr><td>UnmadeMakerCheckBox</td><td><gt:gtCheckBox ID="UnmadeMakerCheckBox" runat="server" /></td></tr>
-        <tr><td>VoltageLevelComboBox</td><td><gt:gtComboBox ID="VoltageLevelComboBox" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="CoreIdLabel" runat="server" Text="CoreIdLabel" /></td></tr>
-        <tr><td>MinSectionTextBox</td><td><gt:gtNumTextBox ID="MinSectionTextBox" runat="server" /></td></tr>
-    </table>
-    <asp:Table runat="server">
+    <asp:Table ID="QueryTalbe" runat="server">
+        <asp:TableRow runat="server"><asp:TableCell runat="server">UnmadeMakerCheckBox</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="UnmadeMakerCheckBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">CoreIdFuzzyCheckBox</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="CoreIdFuzzyCheckBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">VoltageLevelComboBox</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="VoltageLevelComboBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel2</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel3</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel6</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="CoreIdLabel" runat="server" Text="CoreIdLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="CoreIdTextBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">MinSectionTextBox</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="MinSectionTextBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">MaxSectionTextBox</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="MaxSectionTextBox" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell ID="TableCell3" runat="server" /></asp:TableRow>
     </asp:Table>
 </asp:Content>

@@ -4,12 +4,16 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="OkButton" runat="server" Text="OkButton" />
     <gt:gtToolButton ID="CancelButton" runat="server" Text="CancelButton" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="FormTable" runat="server">
+        <asp:TableRow runat="server"><asp:TableCell runat="server">ScopeLabel</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="ScopeLabel" runat="server" Text="ScopeLabel" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">ScopeComboBox</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="ScopeComboBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">StandardLabel</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="StandardLabel" runat="server" Text="StandardLabel" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">RevisionStandardComboBox</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="RevisionStandardComboBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel1</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></asp:TableCell></asp:TableRow>
     </asp:Table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

@@ -4,11 +4,14 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="OkButton" runat="server" Text="OkButton" />
     <gt:gtToolButton ID="CancelButton" runat="server" Text="CancelButton" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="ResultTable" runat="server">
+        <asp:TableRow runat="server"><asp:TableCell runat="server">ScopeLabel</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="ScopeLabel" runat="server" Text="ScopeLabel" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">ScopeComboBox</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="ScopeComboBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">MakerLabel</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="MakerLabel" runat="server" Text="MakerLabel" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">MakerComboBox</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="MakerComboBox" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
 </asp:Content>

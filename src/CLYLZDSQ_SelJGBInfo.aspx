@@ -4,11 +4,12 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="BtnConfirm" runat="server" Text="BtnConfirm" />
     <gt:gtToolButton ID="BtnCancel" runat="server" Text="BtnCancel" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="PriceTableLayout" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server">CbxPriceTable</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="CbxPriceTable" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="LblPriceTable" runat="server" Text="LblPriceTable" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="CbxPriceTable" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

@@ -4,11 +4,13 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtButton ID="btnRefreshCost" runat="server" Text="btnRefreshCost" />
     <asp:LinkButton ID="lblProductInfo" runat="server" Text="lblProductInfo" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="AddTable" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtMaterialCost</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtMaterialCost" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblMaterialCost" runat="server" Text="lblMaterialCost" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtMaterialCost" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">lblUnit</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblUnit" runat="server" Text="lblUnit" /></asp:TableCell></asp:TableRow>
     </asp:Table>
     <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
         <Columns>
@@ -31,5 +33,7 @@
     </gt:gtGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <asp:HiddenField ID="txtBJCLID" runat="server" />
     <asp:HiddenField ID="txtMaterialName" runat="server" />
+    <asp:HiddenField ID="txtMaterialInfo" runat="server" />
 </asp:Content>

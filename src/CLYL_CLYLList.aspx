@@ -1,11 +1,14 @@
 <%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/OperationMasterPage.master" AutoEventWireup="true" CodeBehind="CLYL_CLYLList.cs" Inherits="BraraRia.CableSalesQuote.CLYL_CLYLList" %>
+<%@ Register Assembly="System.Web.Extensions" Namespace="System.Web.UI" TagPrefix="asp" %>
 <asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
 </asp:Content>
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="btnCKWLYL" runat="server" Text="btnCKWLYL" OnClick="btnCKWLYL_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <asp:Table ID="CustomButton" runat="server">
         <asp:TableRow runat="server"><asp:TableCell runat="server">LblQuoteProduct</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="LblQuoteProduct" runat="server" Text="LblQuoteProduct" /></asp:TableCell></asp:TableRow>
     </asp:Table>
@@ -22,7 +25,10 @@
             <asp:BoundField DataField="XLJGCZBLM_CLQDL" HeaderText="XLJGCZBLM_CLQDL" />
         </Columns>
     </gt:gtAjaxGridView>
-    <gt:gtPagePanel ID="DetailPagePanel" runat="server" />
+    <gt:gtPageControl ID="Tab" runat="server">
+            <gt:gtPagePanel ID="DetailPagePanel" runat="server" />
+        </gt:gtPageControl>
+    <asp:UpdatePanel ID="UPSHD" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
 </asp:Content>

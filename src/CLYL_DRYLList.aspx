@@ -1,4 +1,5 @@
 <%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/OperationMasterPage.master" AutoEventWireup="true" CodeBehind="CLYL_DRYLList.aspx.cs" Inherits="BraraRia.CableSalesQuote.CLYL_DRYLList" %>
+<%@ Register Assembly="System.Web.Extensions" Namespace="System.Web.UI" TagPrefix="asp" %>
 <asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
 </asp:Content>
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
@@ -6,18 +7,29 @@
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <table>
         <tr><td>工厂</td><td><gt:gtComboBox ID="cbxGCID" runat="server" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" /></td></tr>
         <tr><td>cbxPIID</td><td><gt:gtCheckedDropDownList ID="cbxPIID" runat="server" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel16" runat="server" Text="GtLabel16" /></td></tr>
         <tr><td>txtCP_WLID</td><td><gt:gtTextBox ID="txtCP_WLID" runat="server" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td></tr>
         <tr><td>txtCPWLMC</td><td><gt:gtTextBox ID="txtCPWLMC" runat="server" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></td></tr>
         <tr><td>txtCPWLGG</td><td><gt:gtTextBox ID="txtCPWLGG" runat="server" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td></tr>
         <tr><td>物料ID</td><td><gt:gtTextBox ID="txtWLID" runat="server" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel4" runat="server" Text="GtLabel4" /></td></tr>
         <tr><td>物料名称</td><td><gt:gtTextBox ID="txtWLMC" runat="server" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel5" runat="server" Text="GtLabel5" /></td></tr>
         <tr><td>规格型号</td><td><gt:gtTextBox ID="txtWLGG" runat="server" /></td></tr>
     </table>
     <gt:gtAjaxGridView ID="MaterialGrid" runat="server" AutoGenerateColumns="True" />
-    <gt:gtPagePanel ID="MaterialPage" runat="server" />
+    <gt:gtPageControl ID="Tab" runat="server">
+            <gt:gtPagePanel ID="MaterialPage" runat="server" />
+        </gt:gtPageControl>
+    <asp:UpdatePanel ID="UPSHD" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
 </asp:Content>

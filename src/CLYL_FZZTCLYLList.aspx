@@ -8,7 +8,10 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
-    <gt:gtPageControl ID="Tab" runat="server" />
+    <gt:gtAjaxGridView ID="grdFZZTCLYL" runat="server" AutoGenerateColumns="True" OnGetDropDownColumnItems="grdFZZTCLYL_GetDropDownColumnItems" />
+    <gt:gtPageControl ID="Tab" runat="server">
+            <gt:gtPagePanel ID="pagFZZTCLYL" runat="server" />
+        </gt:gtPageControl>
     <asp:UpdatePanel ID="UPFZZTCLYL" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

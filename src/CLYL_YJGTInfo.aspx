@@ -4,18 +4,25 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="btnOK" runat="server" Text="btnOK" OnClick="btnOK_Click" />
     <gt:gtToolButton ID="btnQX" runat="server" Text="btnQX" OnClick="btnQX_Click" />
+    <gt:gtButton ID="btnSJ" runat="server" Text="btnSJ" OnClick="btnSJ_Click" />
     <gt:gtButton ID="btnCS" runat="server" Text="btnCS" OnClick="btnCS_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="Table1" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtSJR</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtSJR" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblCSR</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblCSR" runat="server" Text="lblCSR" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblSJR" runat="server" Text="lblSJR" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtSJR" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblCSR" runat="server" Text="lblCSR" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtCSR" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel2</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">txtGTNR</asp:TableCell><asp:TableCell runat="server"><gt:gtHTMLEditor ID="txtGTNR" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <asp:HiddenField ID="txtSJRGH" runat="server" />
     <asp:HiddenField ID="txtSJRID" runat="server" />
+    <asp:HiddenField ID="txtSJRMC" runat="server" />
     <asp:HiddenField ID="txtCSRGH" runat="server" />
+    <asp:HiddenField ID="txtCSRID" runat="server" />
     <asp:HiddenField ID="txtCSRMC" runat="server" />
+    <asp:HiddenField ID="txtTitle" runat="server" />
 </asp:Content>

@@ -4,25 +4,90 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="btnBatchSet" runat="server" Text="btnBatchSet" />
     <gt:gtToolButton ID="btnQuoteConfirm" runat="server" Text="btnQuoteConfirm" />
+    <gt:gtToolButton ID="btnCF" runat="server" Text="btnCF" OnClick="btnCF_Click" />
     <gt:gtToolButton ID="btnCancelSplit" runat="server" Text="btnCancelSplit" />
+    <gt:gtButton ID="btnQuoteFeedback" runat="server" Text="btnQuoteFeedback" />
     <gt:gtButton ID="btnSetOrderModel" runat="server" Text="btnSetOrderModel" />
+    <gt:gtButton ID="btnSetOrderStandard" runat="server" Text="btnSetOrderStandard" />
     <gt:gtButton ID="btnSetProductionType" runat="server" Text="btnSetProductionType" />
+    <gt:gtButton ID="btnColorAdjust" runat="server" Text="btnColorAdjust" />
     <gt:gtButton ID="btnMaterialAdjust" runat="server" Text="btnMaterialAdjust" />
+    <gt:gtButton ID="btnRefresh" runat="server" Text="btnRefresh" OnClick="btnRefresh_Click" />
     <gt:gtButton ID="btnRefreshAndQR" runat="server" Text="btnRefreshAndQR" OnClick="btnRefreshAndQR_Click" />
+    <gt:gtButton ID="btnRefreshZT" runat="server" Text="btnRefreshZT" OnClick="btnRefreshZT_Click" />
     <gt:gtButton ID="btnSetOrderModelBatch" runat="server" Text="btnSetOrderModelBatch" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtSalesDept</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtSalesDept" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtSalesArea</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtSalesArea" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblSalesDept" runat="server" Text="lblSalesDept" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtSalesDept" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblSalesArea" runat="server" Text="lblSalesArea" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtSalesArea" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
+    <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
+        <Columns>
+            <asp:BoundField DataField="ColorXH" HeaderText="ColorXH" />
+            <asp:BoundField DataField="XLXSBJDMX_BJDID" HeaderText="报价单号" />
+            <asp:BoundField DataField="XLXSBJDMX_XH" HeaderText="序号" />
+            <asp:BoundField DataField="XLXSBJDMX_XSSX" HeaderText="XLXSBJDMX_XSSX" />
+            <asp:BoundField DataField="XLXSBJDMX_XLXHID" HeaderText="型号" />
+            <asp:BoundField DataField="XLXSBJDMX_XLGGID" HeaderText="规格" />
+            <asp:BoundField DataField="XLXSBJDMX_XLBZID" HeaderText="标准" />
+            <asp:BoundField DataField="XLXSBJDMX_DYDJID" HeaderText="XLXSBJDMX_DYDJID" />
+            <asp:BoundField DataField="YS" HeaderText="YS" />
+            <asp:BoundField DataField="XLXSBJDMX_BJCP" HeaderText="报价产品" />
+            <asp:BoundField DataField="XLXSBJDMX_JLDW" HeaderText="计量单位" />
+            <asp:BoundField DataField="XLXSBJDMX_BJSL" HeaderText="报价数量" />
+            <asp:BoundField DataField="XLXSBJDMX_CPBJ" HeaderText="报价" />
+            <asp:BoundField DataField="XLXSBJDMX_BJJE" HeaderText="报价金额" />
+            <asp:BoundField DataField="XLJGCZBML_FZR" HeaderText="负责人" />
+            <asp:BoundField DataField="XLXSBJDMX_WLZDR" HeaderText="XLXSBJDMX_WLZDR" />
+            <asp:BoundField DataField="XLXSBJDMX_WLZDSJ" HeaderText="XLXSBJDMX_WLZDSJ" />
+            <asp:BoundField DataField="XLXSBJDMX_BZ" HeaderText="备注" />
+            <asp:BoundField DataField="XLXSBJDMX_WHR" HeaderText="维护人" />
+            <asp:BoundField DataField="XLXSBJDMX_WHSJ" HeaderText="维护时间" />
+            <asp:BoundField DataField="XLXSBJDMX_DZSC" HeaderText="定制生产" />
+            <asp:BoundField DataField="XLXSBJDMX_BJWS" HeaderText="XLXSBJDMX_BJWS" />
+            <asp:BoundField DataField="XLXSBJDMX_ZB" HeaderText="XLXSBJDMX_ZB" />
+            <asp:BoundField DataField="ZBSL" HeaderText="ZBSL" />
+            <asp:BoundField DataField="ZBJE" HeaderText="ZBJE" />
+            <asp:BoundField DataField="XLXSBJD_BJRQ" HeaderText="报价日期" />
+            <asp:BoundField DataField="XLXSBJD_TXY" HeaderText="销售员" />
+            <asp:BoundField DataField="XLXSBJD_KH" HeaderText="客户" />
+            <asp:BoundField DataField="XLXSBJD_XMMC" HeaderText="项目" />
+            <asp:BoundField DataField="XLXSBJD_WFID" HeaderText="工作流号" />
+            <asp:BoundField DataField="XLXSBJD_WPID" HeaderText="流程状态" />
+            <asp:BoundField DataField="XLXSBJD_WFINST" HeaderText="工作流实例号" />
+            <asp:BoundField DataField="XLXSBJD_WFAWAITER" HeaderText="待处理人" />
+            <asp:BoundField DataField="XMD" HeaderText="XMD" />
+            <asp:BoundField DataField="WLID" HeaderText="WLID" />
+            <asp:BoundField DataField="WLXX" HeaderText="物料信息" />
+            <asp:BoundField DataField="WLID" HeaderText="WLID" />
+            <asp:BoundField DataField="WLXX" HeaderText="物料信息" />
+            <asp:BoundField DataField="XLBZ" HeaderText="标准" />
+            <asp:BoundField DataField="XLXSBJDMX_XDXLXHID" HeaderText="XLXSBJDMX_XDXLXHID" />
+            <asp:BoundField DataField="XLXSBJDMX_XDXLBZID" HeaderText="XLXSBJDMX_XDXLBZID" />
+            <asp:BoundField DataField="XDXLBZ" HeaderText="XDXLBZ" />
+            <asp:BoundField DataField="HT_HTBH" HeaderText="HT_HTBH" />
+            <asp:BoundField DataField="SO_SOID" HeaderText="SO_SOID" />
+            <asp:BoundField DataField="SOTH_THDID" HeaderText="SOTH_THDID" />
+            <asp:BoundField DataField="XLXSBJD_XSBMID" HeaderText="销售部门" />
+            <asp:BoundField DataField="Y" HeaderText="Y" />
+            <asp:BoundField DataField="XLXSBJFKCFMX_CFXH" HeaderText="XLXSBJFKCFMX_CFXH" />
+            <asp:BoundField DataField="XLXSBJFKCFMX_CFXH" HeaderText="XLXSBJFKCFMX_CFXH" />
+        </Columns>
+    </gt:gtGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
     <asp:HiddenField ID="txtInfo" runat="server" />
+    <asp:HiddenField ID="txtSelBJDID" runat="server" />
     <asp:HiddenField ID="txtSelBJDXH" runat="server" />
+    <asp:HiddenField ID="txtSelSplitNo" runat="server" />
     <asp:HiddenField ID="txtSelWLID" runat="server" />
+    <asp:HiddenField ID="txtNeedConfirm" runat="server" />
     <asp:HiddenField ID="txtModelId" runat="server" />
+    <asp:HiddenField ID="txtStandardId" runat="server" />
     <asp:HiddenField ID="txtOrderModelLineNo" runat="server" />
+    <asp:HiddenField ID="txtProductionType" runat="server" />
     <asp:HiddenField ID="txtAppendFeedback" runat="server" />
 </asp:Content>

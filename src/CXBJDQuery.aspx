@@ -8,31 +8,60 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="QueryTalbe" runat="server">
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel11</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel11" runat="server" Text="GtLabel11" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">QuoteDateRange</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="QuoteDateRange" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel7</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">QueryScope</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="QueryScope" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel3</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">报价单ID</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBJDID" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel1</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">QuoteDateStart</asp:TableCell><asp:TableCell runat="server"><gt:gtDateTimeTextBox ID="QuoteDateStart" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel2</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">QuoteDateEnd</asp:TableCell><asp:TableCell runat="server"><gt:gtDateTimeTextBox ID="QuoteDateEnd" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel5</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel5" runat="server" Text="GtLabel5" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">SalesRep</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="SalesRep" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">SalesDeptLabel</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="SalesDeptLabel" runat="server" Text="SalesDeptLabel" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">SalesRegion</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="SalesRegion" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="SalesDeptLabel" runat="server" Text="SalesDeptLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtCheckedDropDownList ID="SalesDept" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="SalesRegionLabel" runat="server" Text="SalesRegionLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="SalesRegion" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel6</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">Customer</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="Customer" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel8</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel8" runat="server" Text="GtLabel8" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">项目</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtXM" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel4</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel4" runat="server" Text="GtLabel4" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">SortOrder</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="SortOrder" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">SameProductFilter</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="SameProductFilter" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">MatchModelFilter</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="MatchModelFilter" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">AssistProductFilter</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="AssistProductFilter" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel10</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel10" runat="server" Text="GtLabel10" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">Model</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="Model" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">Spec</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="Spec" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">Product</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="Product" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="ModelLabel" runat="server" Text="ModelLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="Model" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">ModelFuzzyMatch</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="ModelFuzzyMatch" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="SpecLabel" runat="server" Text="SpecLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="Spec" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">SpecFuzzyMatch</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="SpecFuzzyMatch" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel9</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel9" runat="server" Text="GtLabel9" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">Grade</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckedDropDownList ID="Grade" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">StatusLabel</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="StatusLabel" runat="server" Text="StatusLabel" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="StatusLabel" runat="server" Text="StatusLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="Status" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel12</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel12" runat="server" Text="GtLabel12" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow ID="QueryScopeRow" runat="server"><asp:TableCell ID="TableCell1" runat="server" /></asp:TableRow>
-        <asp:TableRow ID="QuoteDateStartRow" runat="server"><asp:TableCell ID="TableCell4" runat="server" /></asp:TableRow>
-        <asp:TableRow ID="SalesRepRow" runat="server"><asp:TableCell ID="TableCell5" runat="server" /></asp:TableRow>
-        <asp:TableRow ID="SalesRegionRow" runat="server"><asp:TableCell ID="TableCell3" runat="server" /></asp:TableRow>
-        <asp:TableRow ID="ProjectRow" runat="server"><asp:TableCell ID="TableCell2" runat="server" /></asp:TableRow>
-        <asp:TableRow ID="ModelRow" runat="server"><asp:TableCell ID="TableCell6" runat="server" /></asp:TableRow>
-        <asp:TableRow ID="SpecRow" runat="server"><asp:TableCell ID="TableCell7" runat="server" /></asp:TableRow>
-        <asp:TableRow ID="GradeRow" runat="server"><asp:TableCell ID="TableCell8" runat="server" /></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell ID="TableCell9" runat="server" /></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">DeliveryNote</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="DeliveryNote" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">BiddingFilter</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="BiddingFilter" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">ContractFilter</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="ContractFilter" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">OrderFilter</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="OrderFilter" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">ShipFilter</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="ShipFilter" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow ID="QuoteDateRangeRow" runat="server"><asp:TableCell ID="TableCell1" runat="server" /></asp:TableRow>
+        <asp:TableRow ID="QueryScopeRow" runat="server"><asp:TableCell ID="TableCell4" runat="server" /></asp:TableRow>
+        <asp:TableRow ID="QuoteNoRow" runat="server"><asp:TableCell ID="TableCell5" runat="server" /></asp:TableRow>
+        <asp:TableRow ID="QuoteDateStartRow" runat="server"><asp:TableCell ID="TableCell3" runat="server" /></asp:TableRow>
+        <asp:TableRow ID="QuoteDateEndRow" runat="server"><asp:TableCell ID="TableCell2" runat="server" /></asp:TableRow>
+        <asp:TableRow ID="SalesRepRow" runat="server"><asp:TableCell ID="TableCell6" runat="server" /></asp:TableRow>
+        <asp:TableRow ID="SalesDeptRow" runat="server"><asp:TableCell ID="TableCell7" runat="server" /></asp:TableRow>
+        <asp:TableRow ID="SalesRegionRow" runat="server"><asp:TableCell ID="TableCell8" runat="server" /></asp:TableRow>
+        <asp:TableRow ID="CustomerRow" runat="server"><asp:TableCell ID="TableCell9" runat="server" /></asp:TableRow>
+        <asp:TableRow ID="ProjectRow" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
+        <asp:TableRow ID="SortRow" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
+        <asp:TableRow ID="ModelRow" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
+        <asp:TableRow ID="ModelMatchRow" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
+        <asp:TableRow ID="SpecRow" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
+        <asp:TableRow ID="SpecMatchRow" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
+        <asp:TableRow ID="GradeRow" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
+        <asp:TableRow ID="RemarkRow" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
     </asp:Table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

@@ -4,24 +4,36 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="FeedbackButton" runat="server" Text="FeedbackButton" />
     <gt:gtToolButton ID="CloseButton" runat="server" Text="CloseButton" />
     <asp:LinkButton ID="linkKHID" runat="server" Text="linkKHID" OnClick="linkKHID_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="ItemTable" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server">客户ID</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtKHID" runat="server" OnTextChanged="txtKHID_TextChanged" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">CustomerNameBox</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="CustomerNameBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">lbllinkKHIDMH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lbllinkKHIDMH" runat="server" Text="lbllinkKHIDMH" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblKHID" runat="server" Text="客户ID" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtKHID" runat="server" OnTextChanged="txtKHID_TextChanged" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="CustomerNameLabel" runat="server" Text="CustomerNameLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="CustomerNameBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel5</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel5" runat="server" Text="GtLabel5" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">ContactBox</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="ContactBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel6</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">ContactPhoneBox</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="ContactPhoneBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel7</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">ContactFaxBox</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="ContactFaxBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel1</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">ProjectIdBox</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="ProjectIdBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel2</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">ProjectNameBox</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="ProjectNameBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel3</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">销售员姓名</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtTXY" runat="server" OnTextChanged="txtTXY_TextChanged" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel4</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel4" runat="server" Text="GtLabel4" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">SalesDeptCombo</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="SalesDeptCombo" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel8</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel8" runat="server" Text="GtLabel8" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">SalesmanPhoneBox</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="SalesmanPhoneBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel9</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel9" runat="server" Text="GtLabel9" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">SalesmanFaxBox</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="SalesmanFaxBox" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <asp:HiddenField ID="txtInfo" runat="server" />
     <asp:HiddenField ID="ProjectShortNameField" runat="server" />
 </asp:Content>

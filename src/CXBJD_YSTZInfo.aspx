@@ -4,14 +4,18 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="ConfirmButton" runat="server" Text="ConfirmButton" />
     <gt:gtToolButton ID="CancelButton" runat="server" Text="CancelButton" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="TableLayout" runat="server">
+        <asp:TableRow runat="server"><asp:TableCell runat="server">PriceLabel</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="PriceLabel" runat="server" Text="PriceLabel" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">ScopeComboBox</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="ScopeComboBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel1</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">颜色</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="ColorComboBox" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <asp:HiddenField ID="txtBJDID" runat="server" />
     <asp:HiddenField ID="LineNoField" runat="server" />
 </asp:Content>

@@ -8,10 +8,14 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
         <tr><td colspan="2"><gt:gtLabel ID="lblXDXH" runat="server" Text="lblXDXH" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="txtXDXH" runat="server" Text="txtXDXH" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="lblBZ" runat="server" Text="lblBZ" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="txtBZ" runat="server" Text="备注" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="lblDYDJ" runat="server" Text="lblDYDJ" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="txtDYDJ" runat="server" Text="电压等级" /></td></tr>
     </table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
     <asp:HiddenField ID="txtFirstYZID" runat="server" />
+    <asp:HiddenField ID="txtTJYZList" runat="server" />
 </asp:Content>

@@ -8,10 +8,12 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
         <tr><td>维护人</td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></td></tr>
         <tr><td>datMaintainTime</td><td><gt:gtDateTime ID="datMaintainTime" runat="server" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td></tr>
+        <tr><td>txtCoreSectionStart</td><td><gt:gtNumTextBox ID="txtCoreSectionStart" runat="server" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel5" runat="server" Text="GtLabel5" /></td></tr>
+        <tr><td>txtCoreSectionEnd</td><td><gt:gtNumTextBox ID="txtCoreSectionEnd" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblFactor1" runat="server" Text="lblFactor1" /></td><td><gt:gtNumTextBox ID="txtFactor1" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblFactor2" runat="server" Text="lblFactor2" /></td><td><gt:gtNumTextBox ID="txtFactor2" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblFactor3" runat="server" Text="lblFactor3" /></td><td><gt:gtNumTextBox ID="txtFactor3" runat="server" /></td></tr>
@@ -22,9 +24,13 @@
         <tr><td><gt:gtLabel ID="lblFactor8" runat="server" Text="lblFactor8" /></td><td><gt:gtNumTextBox ID="txtFactor8" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblFactor9" runat="server" Text="lblFactor9" /></td><td><gt:gtNumTextBox ID="txtFactor9" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblFactor10" runat="server" Text="lblFactor10" /></td><td><gt:gtNumTextBox ID="txtFactor10" runat="server" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel5" runat="server" Text="GtLabel5" /></td></tr>
     </table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <asp:HiddenField ID="txtWHRID" runat="server" />
     <asp:HiddenField ID="txtJGBID" runat="server" />
+    <asp:HiddenField ID="txtYZID" runat="server" />
     <asp:HiddenField ID="txtOLD_ZXJMS" runat="server" />
+    <asp:HiddenField ID="txtOldCoreSectionEnd" runat="server" />
 </asp:Content>

@@ -4,11 +4,14 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="OkButton" runat="server" Text="OkButton" />
     <gt:gtToolButton ID="CancelButton" runat="server" Text="CancelButton" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="LayoutTable" runat="server">
+        <asp:TableRow runat="server"><asp:TableCell runat="server">SupplierLabel</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="SupplierLabel" runat="server" Text="SupplierLabel" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">txtHTBH</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtHTBH" runat="server" OnTextChanged="txtHTBH_TextChanged" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">txtHTMC</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtHTMC" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

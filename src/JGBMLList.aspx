@@ -4,15 +4,50 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="btnTJYZ" runat="server" Text="btnTJYZ" OnClick="btnTJYZ_Click" />
     <gt:gtToolButton ID="btnJGB" runat="server" Text="btnJGB" OnMenuItemClick="btnJGB_MenuItemClick" />
+    <gt:gtToolButton ID="btnSYQY" runat="server" Text="btnSYQY" OnClick="btnSYQY_Click" />
     <gt:gtToolButton ID="btnCLHQFD" runat="server" Text="btnCLHQFD" OnClick="btnCLHQFD_Click" />
+    <gt:gtToolButton ID="btnXLXSJGBMX" runat="server" Text="btnXLXSJGBMX" OnClick="btnXLXSJGBMX_Click" />
     <gt:gtToolButton ID="btnBJJGB" runat="server" Text="btnBJJGB" OnClick="btnBJJGB_Click" />
+    <gt:gtToolButton ID="btnFBZWX" runat="server" Text="btnFBZWX" OnDropDown="btnFBZWX_DropDown" OnMenuItemClick="btnFBZWX_MenuItemClick" />
     <gt:gtToolButton ID="btnTBZXSJGB" runat="server" Text="btnTBZXSJGB" OnClick="btnTBZXSJGB_Click" />
+    <gt:gtButton ID="btnRefresh" runat="server" Text="btnRefresh" OnClick="btnRefresh_Click" />
     <gt:gtButton ID="btnTB" runat="server" Text="btnTB" OnClick="btnTB_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">
     </asp:Table>
+    <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="False">
+        <Columns>
+            <asp:BoundField DataField="XLXSJGB_MXBH" HeaderText="模型编号" />
+            <asp:BoundField DataField="XLXSJGB_JGBID" HeaderText="价格表编号" />
+            <asp:BoundField DataField="OLD_XLXSJGB_JGBID" HeaderText="原价格表编号" />
+            <asp:BoundField DataField="XLXSJGB_JGBMC" HeaderText="价格表名称" />
+            <asp:BoundField DataField="XLXSJGB_YXQS" HeaderText="有效期始" />
+            <asp:BoundField DataField="XLXSJGB_YXQZ" HeaderText="有效期止" />
+            <asp:BoundField DataField="XLXSJGB_BZ" HeaderText="备注" />
+            <asp:BoundField DataField="XLXSJGB_WHR" HeaderText="维护人" />
+            <asp:BoundField DataField="XLXSJGB_WHRID" HeaderText="维护人工号" />
+            <asp:BoundField DataField="XLXSJGB_WHSJ" HeaderText="维护时间" />
+            <asp:BoundField DataField="XLXSJGB_JSGS" HeaderText="计算公式" />
+            <asp:BoundField DataField="XLXSJGB_TJYS" HeaderText="调价因素" />
+            <asp:BoundField DataField="XLXSJGB_JJLY" HeaderText="基价来源" />
+            <asp:BoundField DataField="XLXSJGB_BJLY" HeaderText="表价来源" />
+            <asp:BoundField DataField="XLXSJGB_JSBLFS" HeaderText="计算保留方式" />
+            <asp:BoundField DataField="XLXSJGB_JGBIDS" HeaderText="基价(出厂价)" />
+            <asp:BoundField DataField="XLXSJGB_XSQYIDS" HeaderText="适用销售区域" />
+            <asp:BoundField DataField="XLXSJGB_TJRGH" HeaderText="调价人" />
+            <asp:BoundField DataField="XLXSJGB_TJZT" HeaderText="调价状态" />
+            <asp:BoundField DataField="XLXSJGB_TJKSSJ" HeaderText="调价开始时间" />
+            <asp:BoundField DataField="XLXSJGB_TJWCSJ" HeaderText="调价完成时间" />
+            <asp:BoundField DataField="XLXSJGB_DRZT" HeaderText="导入状态" />
+            <asp:BoundField DataField="XLXSJGB_CPMLID" HeaderText="产品目录" />
+            <asp:BoundField DataField="XLXSJGB_MXPXFS" HeaderText="明细排序方式" />
+            <asp:BoundField DataField="XLXSJGB_WSJGJSLY" HeaderText="无税价格来源" />
+            <asp:BoundField DataField="XLXSJGB_ZZSL" HeaderText="税率" />
+        </Columns>
+    </gt:gtGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
 </asp:Content>

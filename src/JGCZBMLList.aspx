@@ -4,12 +4,15 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="btnXZBJCL" runat="server" Text="btnXZBJCL" />
     <gt:gtToolButton ID="GtToolButton1" runat="server" Text="GtToolButton1" />
+    <gt:gtToolButton ID="btnQKBJCL" runat="server" Text="btnQKBJCL" OnClick="btnQKBJCL_Click" />
     <gt:gtButton ID="btnRefresh" runat="server" Text="btnRefresh" OnClick="btnRefresh_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">
     </asp:Table>
+    <gt:gtGridView ID="grdJGCZBLM" runat="server" AutoGenerateColumns="True" OnRowDoubleClick="grdJGCZBLM_RowDoubleClick" />
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
 </asp:Content>

@@ -8,6 +8,7 @@
 <body>
 <form id="form1" runat="server">
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
+    <asp:HiddenField ID="txtGH" runat="server" />
 </form>
 </body>
 </html>

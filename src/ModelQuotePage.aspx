@@ -4,52 +4,92 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtButton ID="btnRefresh" runat="server" Text="btnRefresh" OnClick="btnRefresh_Click" />
     <asp:LinkButton ID="lblDWZS" runat="server" Text="lblDWZS" OnClick="lblDWZS_Click" />
+    <asp:LinkButton ID="lblTJ" runat="server" Text="lblTJ" OnClick="lblTJ_Click" />
     <asp:LinkButton ID="lblXHJDDZB" runat="server" Text="lblXHJDDZB" OnClick="lblXHJDDZB_Click" />
+    <asp:LinkButton ID="lblBJJGB" runat="server" Text="lblBJJGB" OnClick="lblBJJGB_Click" />
     <asp:LinkButton ID="lblJJYZ01" runat="server" Text="lblJJYZ01" />
+    <asp:LinkButton ID="lblJJYZ02" runat="server" Text="lblJJYZ02" />
     <asp:LinkButton ID="lblJJYZ03" runat="server" Text="lblJJYZ03" />
+    <asp:LinkButton ID="lblJJYZ04" runat="server" Text="lblJJYZ04" />
     <asp:LinkButton ID="lblJJYZ05" runat="server" Text="lblJJYZ05" />
+    <asp:LinkButton ID="lblJJYZ06" runat="server" Text="lblJJYZ06" />
     <asp:LinkButton ID="lblJJYZ07" runat="server" Text="lblJJYZ07" />
+    <asp:LinkButton ID="lblJJYZ08" runat="server" Text="lblJJYZ08" />
     <asp:LinkButton ID="lblJJYZ09" runat="server" Text="lblJJYZ09" />
+    <asp:LinkButton ID="lblJJYZ10" runat="server" Text="lblJJYZ10" />
     <asp:LinkButton ID="lblSY01" runat="server" Text="lblSY01" />
+    <asp:LinkButton ID="lblSY02" runat="server" Text="lblSY02" />
     <asp:LinkButton ID="lblSY03" runat="server" Text="lblSY03" />
+    <asp:LinkButton ID="lblSY04" runat="server" Text="lblSY04" />
     <asp:LinkButton ID="lblSY05" runat="server" Text="lblSY05" />
+    <asp:LinkButton ID="lblSY06" runat="server" Text="lblSY06" />
     <asp:LinkButton ID="lblSY07" runat="server" Text="lblSY07" />
+    <asp:LinkButton ID="lblSY08" runat="server" Text="lblSY08" />
     <asp:LinkButton ID="lblSY09" runat="server" Text="lblSY09" />
+    <asp:LinkButton ID="lblSY10" runat="server" Text="lblSY10" />
     <asp:LinkButton ID="lblSY11" runat="server" Text="lblSY11" />
+    <asp:LinkButton ID="lblSY12" runat="server" Text="lblSY12" />
     <asp:LinkButton ID="lblSY13" runat="server" Text="lblSY13" />
+    <asp:LinkButton ID="lblSY14" runat="server" Text="lblSY14" />
     <asp:LinkButton ID="lblSY15" runat="server" Text="lblSY15" />
+    <asp:LinkButton ID="lblSY16" runat="server" Text="lblSY16" />
     <asp:LinkButton ID="lblSY17" runat="server" Text="lblSY17" />
+    <asp:LinkButton ID="lblSY18" runat="server" Text="lblSY18" />
     <asp:LinkButton ID="lblSY19" runat="server" Text="lblSY19" />
+    <asp:LinkButton ID="lblSY20" runat="server" Text="lblSY20" />
     <asp:LinkButton ID="lblBJYZ01" runat="server" Text="lblBJYZ01" />
+    <asp:LinkButton ID="lblBJYZ02" runat="server" Text="lblBJYZ02" />
     <asp:LinkButton ID="lblBJYZ03" runat="server" Text="lblBJYZ03" />
+    <asp:LinkButton ID="lblBJYZ04" runat="server" Text="lblBJYZ04" />
     <asp:LinkButton ID="lblBJYZ05" runat="server" Text="lblBJYZ05" />
+    <asp:LinkButton ID="lblBJYZ06" runat="server" Text="lblBJYZ06" />
     <asp:LinkButton ID="lblBJYZ07" runat="server" Text="lblBJYZ07" />
+    <asp:LinkButton ID="lblBJYZ08" runat="server" Text="lblBJYZ08" />
     <asp:LinkButton ID="lblBJYZ09" runat="server" Text="lblBJYZ09" />
+    <asp:LinkButton ID="lblBJYZ10" runat="server" Text="lblBJYZ10" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblBJFLID</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblBJFLID" runat="server" Text="lblBJFLID" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblXLXHID</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblXLXHID" runat="server" Text="lblXLXHID" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblCPML</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblCPML" runat="server" Text="lblCPML" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblBJFLID" runat="server" Text="报价分类" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxBJFLID" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblXLXHID" runat="server" Text="系统型号" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtXLXHID" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblXHJDDZ</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblXHJDDZ" runat="server" Text="lblXHJDDZ" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">lblJGB</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblJGB" runat="server" Text="lblJGB" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblMH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblMH" runat="server" Text="lblMH" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">cbxBJJGB</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxBJJGB" runat="server" OnSelectedIndexChanged="cbxBJJGB_SelectedIndexChanged" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblJGBTJYZ</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblJGBTJYZ" runat="server" Text="lblJGBTJYZ" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblSYJGB</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblSYJGB" runat="server" Text="lblSYJGB" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblBJDTJYZ</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblBJDTJYZ" runat="server" Text="lblBJDTJYZ" /></asp:TableCell></asp:TableRow>
     </asp:Table>
     <table>
         <tr id="trCPMLSpace" runat="server"><td runat="server"></td></tr>
+        <tr id="trCPMLLine" runat="server"><td runat="server"></td></tr>
+        <tr id="trCPML" runat="server"><td runat="server"><gt:gtLabel ID="lblCPML" runat="server" Text="lblCPML" /></td></tr>
         <tr id="trXHJDDZBSpace" runat="server"><td runat="server"></td></tr>
+        <tr id="trXHJDDZBline" runat="server"><td runat="server"></td></tr>
+        <tr id="trXHJDDZB" runat="server"><td runat="server"></td></tr>
+        <tr id="trJGMLSpace" runat="server"><td runat="server"></td></tr>
         <tr id="trJGMLLine" runat="server"><td runat="server"></td></tr>
         <tr id="trJGML" runat="server"><td runat="server"></td></tr>
         <tr id="trJJYZ1Space" runat="server"><td runat="server"></td></tr>
+        <tr id="trJJYZ1Line" runat="server"><td runat="server"></td></tr>
+        <tr id="trJJYZ1" runat="server"><td runat="server"></td></tr>
+        <tr id="trJJYZ2Space" runat="server"><td runat="server"></td></tr>
         <tr id="trJJYZ2" runat="server"><td runat="server"></td></tr>
         <tr id="trSYJGB1Space" runat="server"><td runat="server"></td></tr>
+        <tr id="trSYJGB1Line" runat="server"><td runat="server"></td></tr>
+        <tr id="trSYJGB1" runat="server"><td runat="server"></td></tr>
+        <tr id="trSYJGB2Space" runat="server"><td runat="server"></td></tr>
         <tr id="trSYJGB2" runat="server"><td runat="server"></td></tr>
         <tr id="trSYJGB3Space" runat="server"><td runat="server"></td></tr>
+        <tr id="trSYJGB3" runat="server"><td runat="server"></td></tr>
+        <tr id="trSYJGB4Space" runat="server"><td runat="server"></td></tr>
         <tr id="trSYJGB4" runat="server"><td runat="server"></td></tr>
         <tr id="trBJYZ1Space" runat="server"><td runat="server"></td></tr>
+        <tr id="trBJYZ1Line" runat="server"><td runat="server"></td></tr>
+        <tr id="trBJYZ1" runat="server"><td runat="server"></td></tr>
+        <tr id="trBJYZ2Space" runat="server"><td runat="server"></td></tr>
         <tr id="trBJYZ2" runat="server"><td runat="server"></td></tr>
     </table>
 </asp:Content>

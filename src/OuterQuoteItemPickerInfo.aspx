@@ -4,10 +4,12 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="btnQD" runat="server" Text="btnQD" />
     <gt:gtToolButton ID="btnQX" runat="server" Text="btnQX" OnClick="btnQX_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="tbl1" runat="server">
+        <asp:TableRow runat="server"><asp:TableCell runat="server">lblcbx</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblcbx" runat="server" Text="lblcbx" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">cbxDefault</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxDefault" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
 </asp:Content>

@@ -5,10 +5,13 @@
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
     <gt:gtToolButton ID="DeriveCatalogButton" runat="server" Text="DeriveCatalogButton" />
+    <gt:gtToolButton ID="ReferenceCatalogButton" runat="server" Text="ReferenceCatalogButton" />
     <gt:gtToolButton ID="MaterialQuoteAdjustButton" runat="server" Text="MaterialQuoteAdjustButton" />
+    <gt:gtButton ID="btnRefresh" runat="server" Text="btnRefresh" OnClick="btnRefresh_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="tblToolButton" runat="server">
+        <asp:TableRow ID="TableRow1" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
     </asp:Table>
     <gt:gtGridView ID="QuoteGroupGrid" runat="server" AutoGenerateColumns="True" />
 </asp:Content>

@@ -4,6 +4,7 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="SubmitButton" runat="server" Text="SubmitButton" />
     <gt:gtToolButton ID="CancelButton" runat="server" Text="CancelButton" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
@@ -15,5 +16,7 @@
     </table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <asp:HiddenField ID="txttabledata" runat="server" />
     <asp:HiddenField ID="txtCols" runat="server" />
+    <asp:HiddenField ID="txtTitle" runat="server" />
 </asp:Content>

@@ -4,8 +4,11 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="btnDR" runat="server" Text="btnDR" OnClick="btnDR_Click" />
     <gt:gtToolButton ID="btnSyncQuote" runat="server" Text="btnSyncQuote" />
+    <gt:gtToolButton ID="btnBatchAdjust" runat="server" Text="btnBatchAdjust" />
     <gt:gtButton ID="btnRefresh" runat="server" Text="btnRefresh" OnClick="btnRefresh_Click" />
+    <gt:gtButton ID="btnRefreshPLTZ" runat="server" Text="btnRefreshPLTZ" OnClick="btnRefreshPLTZ_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">
@@ -13,5 +16,6 @@
     <gt:gtGridView ID="grdTJYZJDKCB" runat="server" AutoGenerateColumns="True" />
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <asp:HiddenField ID="txtYZID" runat="server" />
     <asp:HiddenField ID="txtBatchAdjustPoints" runat="server" />
 </asp:Content>

@@ -16,5 +16,6 @@
     </gt:gtGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <asp:HiddenField ID="txtFirstYZID" runat="server" />
     <asp:HiddenField ID="TjYzListField" runat="server" />
 </asp:Content>

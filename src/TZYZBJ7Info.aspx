@@ -8,38 +8,49 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
         <tr><td colspan="2"><gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" /></td></tr>
+        <tr><td>ModelComboBox</td><td><gt:gtComboBox ID="ModelComboBox" runat="server" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="GtLabel9" runat="server" Text="GtLabel9" /></td></tr>
+        <tr><td>VoltageComboBox</td><td><gt:gtComboBox ID="VoltageComboBox" runat="server" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td></tr>
+        <tr><td>CoreStructureTextBox</td><td><gt:gtTextBox ID="CoreStructureTextBox" runat="server" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td></tr>
+        <tr><td>MainCoreMinBox</td><td><gt:gtNumTextBox ID="MainCoreMinBox" runat="server" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="GtLabel10" runat="server" Text="GtLabel10" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel5" runat="server" Text="GtLabel5" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></td></tr>
+        <tr><td>MainCoreMaxBox</td><td><gt:gtNumTextBox ID="MainCoreMaxBox" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="ConditionLabel1" runat="server" Text="ConditionLabel1" /></td><td><gt:gtNumTextBox ID="ConditionValue1" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="ConditionLabel2" runat="server" Text="ConditionLabel2" /></td><td><gt:gtNumTextBox ID="ConditionValue2" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="ConditionLabel3" runat="server" Text="ConditionLabel3" /></td><td><gt:gtNumTextBox ID="ConditionValue3" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="ConditionLabel4" runat="server" Text="ConditionLabel4" /></td><td><gt:gtNumTextBox ID="ConditionValue4" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="ConditionLabel5" runat="server" Text="ConditionLabel5" /></td><td><gt:gtNumTextBox ID="ConditionValue5" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="ConditionLabel6" runat="server" Text="ConditionLabel6" /></td><td><gt:gtNumTextBox ID="ConditionValue6" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="ConditionLabel7" runat="server" Text="ConditionLabel7" /></td><td><gt:gtNumTextBox ID="ConditionValue7" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="ConditionLabel8" runat="server" Text="ConditionLabel8" /></td><td><gt:gtNumTextBox ID="ConditionValue8" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="ConditionLabel9" runat="server" Text="ConditionLabel9" /></td><td><gt:gtNumTextBox ID="ConditionValue9" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="ConditionLabel10" runat="server" Text="ConditionLabel10" /></td><td><gt:gtNumTextBox ID="ConditionValue10" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="ConditionLabel11" runat="server" Text="ConditionLabel11" /></td><td><gt:gtNumTextBox ID="ConditionValue11" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="ConditionLabel2" runat="server" Text="ConditionLabel2" /></td><td><gt:gtNumTextBox ID="ConditionValue2" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="ConditionLabel12" runat="server" Text="ConditionLabel12" /></td><td><gt:gtNumTextBox ID="ConditionValue12" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="ConditionLabel3" runat="server" Text="ConditionLabel3" /></td><td><gt:gtNumTextBox ID="ConditionValue3" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="ConditionLabel13" runat="server" Text="ConditionLabel13" /></td><td><gt:gtNumTextBox ID="ConditionValue13" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="ConditionLabel4" runat="server" Text="ConditionLabel4" /></td><td><gt:gtNumTextBox ID="ConditionValue4" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="ConditionLabel14" runat="server" Text="ConditionLabel14" /></td><td><gt:gtNumTextBox ID="ConditionValue14" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="ConditionLabel5" runat="server" Text="ConditionLabel5" /></td><td><gt:gtNumTextBox ID="ConditionValue5" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="ConditionLabel15" runat="server" Text="ConditionLabel15" /></td><td><gt:gtNumTextBox ID="ConditionValue15" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="ConditionLabel6" runat="server" Text="ConditionLabel6" /></td><td><gt:gtNumTextBox ID="ConditionValue6" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="ConditionLabel16" runat="server" Text="ConditionLabel16" /></td><td><gt:gtNumTextBox ID="ConditionValue16" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="ConditionLabel7" runat="server" Text="ConditionLabel7" /></td><td><gt:gtNumTextBox ID="ConditionValue7" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="ConditionLabel17" runat="server" Text="ConditionLabel17" /></td><td><gt:gtNumTextBox ID="ConditionValue17" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="ConditionLabel8" runat="server" Text="ConditionLabel8" /></td><td><gt:gtNumTextBox ID="ConditionValue8" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="ConditionLabel18" runat="server" Text="ConditionLabel18" /></td><td><gt:gtNumTextBox ID="ConditionValue18" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="ConditionLabel9" runat="server" Text="ConditionLabel9" /></td><td><gt:gtNumTextBox ID="ConditionValue9" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="ConditionLabel19" runat="server" Text="ConditionLabel19" /></td><td><gt:gtNumTextBox ID="ConditionValue19" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="ConditionLabel10" runat="server" Text="ConditionLabel10" /></td><td><gt:gtNumTextBox ID="ConditionValue10" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="ConditionLabel20" runat="server" Text="ConditionLabel20" /></td><td><gt:gtNumTextBox ID="ConditionValue20" runat="server" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel5" runat="server" Text="GtLabel5" /></td></tr>
+        <tr><td>维护人</td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></td></tr>
+        <tr><td>WriteTimeBox</td><td><gt:gtDateTime ID="WriteTimeBox" runat="server" /></td></tr>
     </table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
     <asp:HiddenField ID="txtWHRID" runat="server" />
+    <asp:HiddenField ID="txtJGBID" runat="server" />
     <asp:HiddenField ID="txtYZID" runat="server" />
+    <asp:HiddenField ID="txtOLD_YZID" runat="server" />
     <asp:HiddenField ID="txtOLD_XLXHID" runat="server" />
+    <asp:HiddenField ID="txtOLD_DYDJID" runat="server" />
     <asp:HiddenField ID="txtOLD_XXJGID" runat="server" />
+    <asp:HiddenField ID="OldMainCoreMaxField" runat="server" />
     <asp:HiddenField ID="OldMainCoreMinField" runat="server" />
 </asp:Content>

@@ -4,8 +4,11 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtButton ID="btnRefresh1" runat="server" Text="btnRefresh1" OnClick="btnRefresh1_Click" />
     <gt:gtButton ID="btnRefresh2" runat="server" Text="btnRefresh2" />
+    <gt:gtToolButton ID="GtToolButton1" runat="server" Text="GtToolButton1" />
     <gt:gtToolButton ID="BatchSetButton" runat="server" Text="BatchSetButton" />
+    <gt:gtToolButton ID="SyncPriceButton" runat="server" Text="SyncPriceButton" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="Table1" runat="server">
@@ -24,5 +27,7 @@
     </gt:gtGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <asp:HiddenField ID="txtFirstYZID" runat="server" />
     <asp:HiddenField ID="AdjustItemListField" runat="server" />
+    <asp:HiddenField ID="AdjustItemValuesField" runat="server" />
 </asp:Content>

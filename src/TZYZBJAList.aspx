@@ -4,15 +4,31 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtButton ID="btnRefresh1" runat="server" Text="btnRefresh1" OnClick="btnRefresh1_Click" />
     <gt:gtButton ID="btnRefresh2" runat="server" Text="btnRefresh2" OnClick="btnRefresh2_Click" />
+    <gt:gtToolButton ID="btnPLSZ" runat="server" Text="btnPLSZ" OnClick="btnPLSZ_Click" />
     <gt:gtToolButton ID="btnDRWJ" runat="server" Text="btnDRWJ" OnClick="btnDRWJ_Click" OnMenuItemClick="btnDRWJ_MenuItemClick" />
+    <gt:gtToolButton ID="btnTBSJ" runat="server" Text="btnTBSJ" OnClick="btnTBSJ_Click" />
     <gt:gtToolButton ID="btnXHJDDZKC" runat="server" Text="btnXHJDDZKC" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">
     </asp:Table>
+    <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
+        <Columns>
+            <asp:BoundField DataField="XLXSBJYLZDMX_XLXHID" HeaderText="线缆型号" />
+            <asp:BoundField DataField="XLXSBJYLZDMX_XLGGID" HeaderText="线缆规格" />
+            <asp:BoundField DataField="XLXSBJYLZDMX_XLBZID" HeaderText="线缆标准" />
+            <asp:BoundField DataField="XLXSBJYLZDMX_DYDJID" HeaderText="电压等级" />
+            <asp:BoundField DataField="XLXSBJDYZZA_JGBID" HeaderText="调价表编号" />
+            <asp:BoundField DataField="XLXSBJDYZZA_YZID" HeaderText="调价因子编码" />
+            <asp:BoundField DataField="XLXSBJDYZZA_YZZ" HeaderText="因子值" />
+            <asp:BoundField DataField="XLXSBJDYZZA_TJDH" HeaderText="调价代号" />
+        </Columns>
+    </gt:gtGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
     <asp:HiddenField ID="txtFirstYZID" runat="server" />
+    <asp:HiddenField ID="txtTJYZList" runat="server" />
     <asp:HiddenField ID="txtTJYZValue" runat="server" />
 </asp:Content>

@@ -4,17 +4,42 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="btnGXBJD" runat="server" Text="btnGXBJD" OnClick="btnGXBJD_Click" />
     <gt:gtButton ID="btnRefresh2" runat="server" Text="btnRefresh2" OnClick="btnRefresh2_Click" />
+    <gt:gtButton ID="btnRefresh3" runat="server" Text="btnRefresh3" OnClick="btnRefresh3_Click" />
     <gt:gtButton ID="btnYZZTZ" runat="server" Text="btnYZZTZ" OnClick="btnYZZTZ_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">
     </asp:Table>
+    <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
+        <Columns>
+            <asp:BoundField DataField="XLXSBJDYZZC_JGBID" HeaderText="XLXSBJDYZZC_JGBID" />
+            <asp:BoundField DataField="XLXSBJDYZZC_BJDID" HeaderText="XLXSBJDYZZC_BJDID" />
+            <asp:BoundField DataField="XLXSBJDYZZC_CPMLID" HeaderText="XLXSBJDYZZC_CPMLID" />
+            <asp:BoundField DataField="XLXSBJDYZZC_ZXJMSX" HeaderText="XLXSBJDYZZC_ZXJMSX" />
+            <asp:BoundField DataField="XLXSBJDYZZC_ZXJMXX" HeaderText="XLXSBJDYZZC_ZXJMXX" />
+            <asp:BoundField DataField="XLXSBJDYZZC_YZID" HeaderText="XLXSBJDYZZC_YZID" />
+            <asp:BoundField DataField="XLXSBJDYZZC_CPMLYZZ" HeaderText="XLXSBJDYZZC_CPMLYZZ" />
+            <asp:BoundField DataField="XLXSBJDYZZC_RDTYZZ" HeaderText="XLXSBJDYZZC_RDTYZZ" />
+            <asp:BoundField DataField="XLXSBJDYZZC_PBYZZ" HeaderText="XLXSBJDYZZC_PBYZZ" />
+            <asp:BoundField DataField="XLXSBJDYZZC_NHYZZ" HeaderText="XLXSBJDYZZC_NHYZZ" />
+            <asp:BoundField DataField="XLXSBJDYZZC_BZ" HeaderText="XLXSBJDYZZC_BZ" />
+            <asp:BoundField DataField="XLXSBJDYZZC_WHR" HeaderText="XLXSBJDYZZC_WHR" />
+            <asp:BoundField DataField="XLXSBJDYZZC_WHRID" HeaderText="XLXSBJDYZZC_WHRID" />
+            <asp:BoundField DataField="XLXSBJDYZZC_WHSJ" HeaderText="XLXSBJDYZZC_WHSJ" />
+        </Columns>
+    </gt:gtGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
     <asp:HiddenField ID="txtFirstYZID" runat="server" />
+    <asp:HiddenField ID="txtTJYZList" runat="server" />
     <asp:HiddenField ID="txtTJYZValue" runat="server" />
+    <asp:HiddenField ID="txtBJDID" runat="server" />
     <asp:HiddenField ID="txtYZZ_JGBID" runat="server" />
+    <asp:HiddenField ID="txtYZZ_CPMLID" runat="server" />
     <asp:HiddenField ID="txtYZZ_ZXJMSX" runat="server" />
+    <asp:HiddenField ID="txtYZZ_ZXJMXX" runat="server" />
     <asp:HiddenField ID="txtTZZ" runat="server" />
+    <asp:HiddenField ID="txtPLSZAll" runat="server" />
 </asp:Content>

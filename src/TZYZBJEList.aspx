@@ -4,13 +4,29 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtButton ID="btnRefresh1" runat="server" Text="btnRefresh1" />
     <gt:gtToolButton ID="GtToolButton1" runat="server" Text="GtToolButton1" />
+    <gt:gtToolButton ID="btnBJEBSY" runat="server" Text="btnBJEBSY" OnMenuItemClick="btnBJEBSY_MenuItemClick" />
     <gt:gtToolButton ID="btnTBSJ" runat="server" Text="btnTBSJ" OnClick="btnTBSJ_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="Table1" runat="server">
     </asp:Table>
+    <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
+        <Columns>
+            <asp:BoundField DataField="XLXSBJDYZZE_JGBID" HeaderText="调价表编号" />
+            <asp:BoundField DataField="XLXSBJDYZZE_XLXHID" HeaderText="型号" />
+            <asp:BoundField DataField="XLXSBJDYZZE_ZXJMSX" HeaderText="主芯截面上限" />
+            <asp:BoundField DataField="XLXSBJDYZZE_ZXJMXX" HeaderText="主芯截面下限" />
+            <asp:BoundField DataField="XLXSBJDYZZE_BJSLSX" HeaderText="报价数量上限" />
+            <asp:BoundField DataField="XLXSBJDYZZE_BJSLXX" HeaderText="报价数量下限" />
+            <asp:BoundField DataField="XLXSBJDYZZE_DYDJID" HeaderText="电压等级" />
+            <asp:BoundField DataField="XLXSBJDYZZE_YZID" HeaderText="调价因子编码" />
+            <asp:BoundField DataField="pFirstYZID" HeaderText="pFirstYZID" />
+        </Columns>
+    </gt:gtGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
     <asp:HiddenField ID="txtFirstYZID" runat="server" />
+    <asp:HiddenField ID="txtTJYZList" runat="server" />
 </asp:Content>

@@ -4,14 +4,19 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="btnQD" runat="server" Text="btnQD" OnClick="btnQD_Click" />
     <gt:gtToolButton ID="btnQX" runat="server" Text="btnQX" OnClick="btnQX_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="tbl1" runat="server">
+        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel3</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">调价因子编码</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxYZID" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">lblTB</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblTB" runat="server" Text="lblTB" /></asp:TableCell></asp:TableRow>
     </asp:Table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
     <asp:HiddenField ID="txtJGBID" runat="server" />
+    <asp:HiddenField ID="txtYZID" runat="server" />
     <asp:HiddenField ID="txtYZMC" runat="server" />
+    <asp:HiddenField ID="txtLY" runat="server" />
 </asp:Content>

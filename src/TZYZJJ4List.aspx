@@ -4,15 +4,31 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtButton ID="btnRefresh1" runat="server" Text="btnRefresh1" OnClick="btnRefresh1_Click" />
     <gt:gtButton ID="btnRefresh2" runat="server" Text="btnRefresh2" />
+    <gt:gtToolButton ID="GtToolButton1" runat="server" Text="GtToolButton1" />
     <gt:gtToolButton ID="BatchSetButton" runat="server" Text="BatchSetButton" />
+    <gt:gtToolButton ID="SyncToPriceTableButton" runat="server" Text="SyncToPriceTableButton" />
     <gt:gtToolButton ID="SyncFactorDataButton" runat="server" Text="SyncFactorDataButton" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="Table1" runat="server">
     </asp:Table>
+    <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False" OnRowDoubleClick="grdContentGrid_RowDoubleClick">
+        <Columns>
+            <asp:BoundField DataField="XLXSJGBYZZ4_JGBID" HeaderText="调价表编号" />
+            <asp:BoundField DataField="XLXSJGBYZZ4_XLXHID" HeaderText="型号" />
+            <asp:BoundField DataField="XLXSJGBYZZ4_XXJGID" HeaderText="芯线结构" />
+            <asp:BoundField DataField="XLXSJGBYZZ4_ZXJMSX" HeaderText="主芯截面止" />
+            <asp:BoundField DataField="XLXSJGBYZZ4_ZXJMXX" HeaderText="主芯截面始" />
+            <asp:BoundField DataField="XLXSJGBYZZ4_DYDJID" HeaderText="电压等级" />
+            <asp:BoundField DataField="XLXSJGBYZZ4_YZID" HeaderText="调价因子编码" />
+            <asp:BoundField DataField="pFirstYZID" HeaderText="pFirstYZID" />
+        </Columns>
+    </gt:gtGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
     <asp:HiddenField ID="txtFirstYZID" runat="server" />
+    <asp:HiddenField ID="txtTJYZList" runat="server" />
     <asp:HiddenField ID="txtTJYZValue" runat="server" />
 </asp:Content>

@@ -4,15 +4,30 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtButton ID="btnRefresh1" runat="server" Text="btnRefresh1" OnClick="btnRefresh1_Click" />
     <gt:gtButton ID="btnRefresh2" runat="server" Text="btnRefresh2" />
+    <gt:gtToolButton ID="BatchSetButton" runat="server" Text="BatchSetButton" />
     <gt:gtToolButton ID="BatchSetOtherButton" runat="server" Text="BatchSetOtherButton" />
+    <gt:gtToolButton ID="ImportButton" runat="server" Text="ImportButton" />
     <gt:gtToolButton ID="SyncPriceTableButton" runat="server" Text="SyncPriceTableButton" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">
     </asp:Table>
+    <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="False" OnRowDoubleClick="ContentGrid_RowDoubleClick">
+        <Columns>
+            <asp:BoundField DataField="XLXSJGBYZZ8_JGBID" HeaderText="调价表" />
+            <asp:BoundField DataField="XLXSJGBYZZ8_XLXHID" HeaderText="型号" />
+            <asp:BoundField DataField="XLXSJGBYZZ8_XLGGID" HeaderText="规格" />
+            <asp:BoundField DataField="XLXSJGBYZZ8_XLBZID" HeaderText="标准" />
+            <asp:BoundField DataField="XLXSJGBYZZ8_DYDJID" HeaderText="电压等级" />
+            <asp:BoundField DataField="XLXSJGBYZZ8_YZID" HeaderText="调价因子编码" />
+            <asp:BoundField DataField="XLXSJGBYZZ8_YZZ" HeaderText="XLXSJGBYZZ8_YZZ" />
+        </Columns>
+    </gt:gtGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
     <asp:HiddenField ID="txtFirstYZID" runat="server" />
+    <asp:HiddenField ID="txtTJYZList" runat="server" />
     <asp:HiddenField ID="txtTJYZValue" runat="server" />
 </asp:Content>

@@ -8,9 +8,13 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
-    <gt:gtPageControl ID="Tab" runat="server" />
+    <gt:gtAjaxGridView ID="FactorGrid" runat="server" AutoGenerateColumns="True" />
+    <gt:gtPageControl ID="Tab" runat="server">
+            <gt:gtPagePanel ID="ListPagePanel" runat="server" />
+        </gt:gtPageControl>
     <asp:UpdatePanel ID="UPSHD" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
     <asp:HiddenField ID="HiddenCableModelId" runat="server" />
+    <asp:HiddenField ID="HiddenPriceLevelId" runat="server" />
 </asp:Content>

@@ -4,13 +4,27 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="btnDR" runat="server" Text="btnDR" OnClick="btnDR_Click" />
     <gt:gtButton ID="btnRefresh2" runat="server" Text="btnRefresh2" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">
     </asp:Table>
+    <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="False" OnRowDoubleClick="ContentGrid_RowDoubleClick">
+        <Columns>
+            <asp:BoundField DataField="XLXSJGBYZZA_JGBID" HeaderText="调价表" />
+            <asp:BoundField DataField="XLXSJGBYZZA_CPMLID" HeaderText="产品目录" />
+            <asp:BoundField DataField="XLXSJGBYZZA_XLGGID" HeaderText="规格" />
+            <asp:BoundField DataField="XLXSJGBYZZA_YZID" HeaderText="调价因子编码" />
+            <asp:BoundField DataField="XLXSJGBYZZA_YZZ" HeaderText="XLXSJGBYZZA_YZZ" />
+            <asp:BoundField DataField="XLXSJGBYZZA_WHR" HeaderText="维护人" />
+            <asp:BoundField DataField="XLXSJGBYZZA_WHRID" HeaderText="维护人工号" />
+            <asp:BoundField DataField="XLXSJGBYZZA_WHSJ" HeaderText="维护时间" />
+        </Columns>
+    </gt:gtGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
     <asp:HiddenField ID="txtFirstYZID" runat="server" />
+    <asp:HiddenField ID="txtTJYZList" runat="server" />
     <asp:HiddenField ID="txtTJYZValue" runat="server" />
 </asp:Content>

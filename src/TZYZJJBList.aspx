@@ -8,8 +8,21 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">
     </asp:Table>
+    <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="False" OnRowDoubleClick="ContentGrid_RowDoubleClick">
+        <Columns>
+            <asp:BoundField DataField="XLXSJGBYZZB_JGBID" HeaderText="调价表" />
+            <asp:BoundField DataField="XLXSJGBYZZB_ZXJMS" HeaderText="主芯截面始" />
+            <asp:BoundField DataField="XLXSJGBYZZB_ZXJMZ" HeaderText="主芯截面止" />
+            <asp:BoundField DataField="XLXSJGBYZZB_YZID" HeaderText="调价因子编码" />
+            <asp:BoundField DataField="XLXSJGBYZZB_YZZ" HeaderText="XLXSJGBYZZB_YZZ" />
+            <asp:BoundField DataField="XLXSJGBYZZB_WHR" HeaderText="维护人" />
+            <asp:BoundField DataField="XLXSJGBYZZB_WHRID" HeaderText="维护人工号" />
+            <asp:BoundField DataField="XLXSJGBYZZB_WHSJ" HeaderText="维护时间" />
+        </Columns>
+    </gt:gtGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
     <asp:HiddenField ID="txtFirstYZID" runat="server" />
+    <asp:HiddenField ID="txtTJYZList" runat="server" />
     <asp:HiddenField ID="txtTJYZValue" runat="server" />
 </asp:Content>

@@ -20,5 +20,6 @@
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
     <asp:HiddenField ID="txtFirstYZID" runat="server" />
+    <asp:HiddenField ID="txtTJYZList" runat="server" />
     <asp:HiddenField ID="txtTJYZValue" runat="server" />
 </asp:Content>

@@ -4,7 +4,9 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtButton ID="btnGRWJGRefer" runat="server" Text="btnGRWJGRefer" OnClick="btnGRWJGRefer_Click" />
     <gt:gtButton ID="btnJGBTZ" runat="server" Text="btnJGBTZ" OnClick="btnJGBTZ_Click" />
+    <gt:gtToolButton ID="btnTJB" runat="server" Text="btnTJB" OnClick="btnTJB_Click" OnMenuItemClick="btnTJB_MenuItemClick" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">
@@ -33,6 +35,8 @@
     </gt:gtGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <asp:HiddenField ID="txtJGBID" runat="server" />
     <asp:HiddenField ID="txtTJYS" runat="server" />
+    <asp:HiddenField ID="txtTJYZID" runat="server" />
     <asp:HiddenField ID="txtCLQDTX" runat="server" />
 </asp:Content>

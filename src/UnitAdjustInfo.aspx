@@ -4,17 +4,21 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="btnConfirm" runat="server" Text="btnConfirm" />
     <gt:gtToolButton ID="btnCancel" runat="server" Text="btnCancel" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="MainTable" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblAdjustPrice</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblAdjustPrice" runat="server" Text="lblAdjustPrice" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblListPrice</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblListPrice" runat="server" Text="lblListPrice" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblAdjustPrice" runat="server" Text="lblAdjustPrice" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="AdjustPrice" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblListPrice" runat="server" Text="lblListPrice" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="ListPrice" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">lblScope</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblScope" runat="server" Text="lblScope" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">cbxAdjustScope</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxAdjustScope" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">cbxUnit</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxUnit" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblUnit" runat="server" Text="lblUnit" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxUnit" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
     <table>
+        <tr id="AdjustPriceRow" runat="server"><td runat="server"></td></tr>
         <tr id="UnitRow1" runat="server"><td runat="server"></td></tr>
+        <tr id="UnitRow3" runat="server"><td runat="server"></td></tr>
         <tr id="UnitRow2" runat="server"><td runat="server"></td></tr>
     </table>
 </asp:Content>

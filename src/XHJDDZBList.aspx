@@ -5,8 +5,11 @@
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
     <gt:gtToolButton ID="btnDR" runat="server" Text="btnDR" />
+    <gt:gtToolButton ID="btnDXKCB" runat="server" Text="btnDXKCB" OnClick="btnDXKCB_Click" />
     <gt:gtToolButton ID="btnFZZXH" runat="server" Text="btnFZZXH" OnClick="btnFZZXH_Click" />
+    <gt:gtToolButton ID="btnSCSC" runat="server" Text="btnSCSC" OnClick="btnSCSC_Click" />
     <gt:gtToolButton ID="btnSCSY" runat="server" Text="btnSCSY" OnClick="btnSCSY_Click" />
+    <gt:gtButton ID="btnRefresh" runat="server" Text="btnRefresh" OnClick="btnRefresh_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <gt:gtGridView ID="grdXLXSJGBXHDZB" runat="server" AutoGenerateColumns="True" />

@@ -5,17 +5,25 @@
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
     <gt:gtToolButton ID="btnSubQuoteList" runat="server" Text="btnSubQuoteList" />
+    <gt:gtToolButton ID="btnTraceLink" runat="server" Text="btnTraceLink" />
     <gt:gtToolButton ID="btnMainQuoteSelect" runat="server" Text="btnMainQuoteSelect" />
+    <gt:gtToolButton ID="btnDBBJD" runat="server" Text="btnDBBJD" OnClick="btnDBBJD_Click" OnDropDown="btnDBBJD_DropDown" OnMenuItemClick="btnDBBJD_MenuItemClick" />
     <gt:gtButton ID="btnOPEN" runat="server" Text="btnOPEN" OnClick="btnOPEN_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="tblToolButton" runat="server">
+        <asp:TableRow ID="TableRow1" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
     </asp:Table>
+    <gt:gtGridView ID="grdGrid" runat="server" AutoGenerateColumns="True" />
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
     <asp:HiddenField ID="XJYFlag" runat="server" />
+    <asp:HiddenField ID="SJYFlag" runat="server" />
     <asp:HiddenField ID="HJYFlag" runat="server" />
+    <asp:HiddenField ID="compareQuoteIdsField" runat="server" />
     <asp:HiddenField ID="mainQuoteIdField" runat="server" />
+    <asp:HiddenField ID="txtBJFLID" runat="server" />
     <asp:HiddenField ID="customerCodeField" runat="server" />
+    <asp:HiddenField ID="txtXM" runat="server" />
     <asp:HiddenField ID="txtOPEN" runat="server" />
 </asp:Content>

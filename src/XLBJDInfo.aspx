@@ -4,119 +4,198 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="btnWJGL" runat="server" Text="btnWJGL" OnClick="btnWJGL_Click" />
     <gt:gtToolButton ID="btnBJSM" runat="server" Text="btnBJSM" OnClick="btnBJSM_Click" />
+    <gt:gtToolButton ID="btnDZ" runat="server" Text="btnDZ" OnClick="btnDZ_Click" />
     <gt:gtToolButton ID="btnMXOper" runat="server" Text="btnMXOper" OnDropDown="btnMXOper_DropDown" OnMenuItemClick="btnMXOper_MenuItemClick" OnClick="btnMXOper_Click" />
+    <gt:gtToolButton ID="btnAIZXQK" runat="server" Text="btnAIZXQK" />
     <gt:gtToolButton ID="btnPLTJNEW" runat="server" Text="btnPLTJNEW" />
+    <gt:gtToolButton ID="btnDRCS" runat="server" Text="btnDRCS" OnClick="btnDRCS_Click" />
     <gt:gtToolButton ID="btnBJCPJX" runat="server" Text="btnBJCPJX" />
+    <gt:gtToolButton ID="btnTBSJKSLR" runat="server" Text="btnTBSJKSLR" />
     <gt:gtToolButton ID="btnBJLR" runat="server" Text="btnBJLR" OnClick="btnBJLR_Click" />
+    <gt:gtToolButton ID="btnAGXJLUHZ" runat="server" Text="btnAGXJLUHZ" OnClick="btnAGXJLUHZ_Click" />
     <gt:gtToolButton ID="btnCLCB" runat="server" Text="btnCLCB" OnClick="btnCLCB_Click" OnDropDown="btnCLCB_DropDown" OnMenuItemClick="btnCLCB_MenuItemClick" />
+    <gt:gtToolButton ID="btnLJ" runat="server" Text="btnLJ" OnClick="btnLJ_Click" OnDropDown="btnLJ_DropDown" OnMenuItemClick="btnLJ_MenuItemClick" />
     <gt:gtToolButton ID="btnFZGX" runat="server" Text="btnFZGX" />
+    <gt:gtToolButton ID="btnBJ" runat="server" Text="btnBJ" OnClick="btnBJ_Click" OnDropDown="btnBJ_DropDown" OnMenuItemClick="btnBJ_MenuItemClick" />
     <gt:gtToolButton ID="btnBDBJ" runat="server" Text="btnBDBJ" OnDropDown="btnBDBJ_DropDown" OnMenuItemClick="btnBDBJ_MenuItemClick" />
+    <gt:gtButton ID="btnRefresh1" runat="server" Text="btnRefresh1" />
     <gt:gtToolButton ID="btnCLCYZD" runat="server" Text="btnCLCYZD" OnDropDown="btnCLCYZD_DropDown" OnMenuItemClick="btnCLCYZD_MenuItemClick" OnClick="btnCLCYZD_Click" />
+    <gt:gtToolButton ID="btnYLZDFP" runat="server" Text="btnYLZDFP" OnDropDown="btnYLZDFP_DropDown" OnMenuItemClick="btnYLZDFP_MenuItemClick" OnClick="btnYLZDFP_Click" />
     <gt:gtToolButton ID="btnZDFX" runat="server" Text="btnZDFX" OnClick="btnZDFX_Click" />
+    <gt:gtToolButton ID="btnBJFK" runat="server" Text="btnBJFK" OnClick="btnBJFK_Click" />
     <gt:gtToolButton ID="btnSend" runat="server" Text="btnSend" OnClick="btnSend_Click" />
+    <gt:gtToolButton ID="btnQXSend" runat="server" Text="btnQXSend" OnClick="btnQXSend_Click" />
     <gt:gtToolButton ID="btnKHWL" runat="server" Text="btnKHWL" OnClick="btnKHWL_Click" />
+    <gt:gtToolButton ID="btnCXJS" runat="server" Text="btnCXJS" OnClick="btnCXJS_Click" />
     <gt:gtToolButton ID="btnJSCQFJ" runat="server" Text="btnJSCQFJ" OnClick="btnJSCQFJ_Click" />
+    <gt:gtToolButton ID="btnZCJH" runat="server" Text="btnZCJH" OnClick="btnZCJH_Click" />
     <gt:gtButton ID="txtKHChange" runat="server" Text="txtKHChange" />
+    <gt:gtButton ID="btnReLoad" runat="server" Text="btnReLoad" OnClick="btnReLoad_Click" />
     <gt:gtButton ID="btnRefreshOper" runat="server" Text="btnRefreshOper" OnClick="btnRefreshOper_Click" />
+    <gt:gtButton ID="btnRefreshGLBJD" runat="server" Text="btnRefreshGLBJD" OnClick="btnRefreshGLBJD_Click" />
     <gt:gtButton ID="btnRefreshCLHQTZ" runat="server" Text="btnRefreshCLHQTZ" />
+    <gt:gtButton ID="btnRefreshWBBJD" runat="server" Text="btnRefreshWBBJD" OnClick="btnRefreshWBBJD_Click" />
     <gt:gtButton ID="btnRefreshBJDYZ" runat="server" Text="btnRefreshBJDYZ" OnClick="btnRefreshBJDYZ_Click" />
+    <gt:gtButton ID="btnRefreshYFYZ1" runat="server" Text="btnRefreshYFYZ1" OnClick="btnRefreshYFYZ1_Click" />
     <gt:gtButton ID="btnRefreshYFYZ2" runat="server" Text="btnRefreshYFYZ2" OnClick="btnRefreshYFYZ2_Click" />
+    <gt:gtButton ID="btnRefreshYFYZ3" runat="server" Text="btnRefreshYFYZ3" OnClick="btnRefreshYFYZ3_Click" />
     <gt:gtButton ID="btnRefreshBJSL" runat="server" Text="btnRefreshBJSL" OnClick="btnRefreshBJSL_Click" />
+    <gt:gtButton ID="btnRefreshJGBBJTZ" runat="server" Text="btnRefreshJGBBJTZ" OnClick="btnRefreshJGBBJTZ_Click" />
     <gt:gtButton ID="btnRefreshJGBBJSC" runat="server" Text="btnRefreshJGBBJSC" OnClick="btnRefreshJGBBJSC_Click" />
+    <gt:gtButton ID="btnRefreshBJSF" runat="server" Text="btnRefreshBJSF" OnClick="btnRefreshBJSF_Click" />
     <gt:gtButton ID="btnRefreshBJXF" runat="server" Text="btnRefreshBJXF" OnClick="btnRefreshBJXF_Click" />
+    <gt:gtButton ID="btnRefreshBJJCL" runat="server" Text="btnRefreshBJJCL" OnClick="btnRefreshBJJCL_Click" />
     <gt:gtButton ID="btnRefreshLJJCL" runat="server" Text="btnRefreshLJJCL" OnClick="btnRefreshLJJCL_Click" />
+    <gt:gtButton ID="btnRefreshBJXJ" runat="server" Text="btnRefreshBJXJ" OnClick="btnRefreshBJXJ_Click" />
     <gt:gtButton ID="btnRefreshBJPLTJ" runat="server" Text="btnRefreshBJPLTJ" OnClick="btnRefreshBJPLTJ_Click" />
+    <gt:gtButton ID="btnRefreshPLTZBZ" runat="server" Text="btnRefreshPLTZBZ" OnClick="btnRefreshPLTZBZ_Click" />
     <gt:gtButton ID="btnRefreshKHWL" runat="server" Text="btnRefreshKHWL" OnClick="btnRefreshKHWL_Click" />
+    <gt:gtButton ID="btnCODECLASS" runat="server" Text="btnCODECLASS" OnClick="btnCODECLASS_Click" />
     <gt:gtButton ID="btnRefreshYZZCheck" runat="server" Text="btnRefreshYZZCheck" OnClick="btnRefreshYZZCheck_Click" />
+    <gt:gtButton ID="btnRefTLJ" runat="server" Text="btnRefTLJ" OnClick="btnRefTLJ_Click" />
     <gt:gtButton ID="btnPFZP" runat="server" Text="btnPFZP" OnClick="btnPFZP_Click" />
+    <gt:gtButton ID="btnPFJE" runat="server" Text="btnPFJE" OnClick="btnPFJE_Click" />
     <gt:gtButton ID="btnShowFJXX" runat="server" Text="btnShowFJXX" OnClick="btnShowFJXX_Click" />
+    <gt:gtButton ID="btnRefreshFKQXTJB" runat="server" Text="btnRefreshFKQXTJB" OnClick="btnRefreshFKQXTJB_Click" />
     <gt:gtButton ID="btnZDBZ" runat="server" Text="btnZDBZ" OnClick="btnZDBZ_Click" />
     <gt:gtButton ID="lblBJDID" runat="server" Text="lblBJDID" />
+    <asp:LinkButton ID="lblJGBID" runat="server" Text="lblJGBID" OnClick="lblJGBID_Click" />
     <asp:LinkButton ID="lblTJ" runat="server" Text="lblTJ" OnClick="lblTJ_Click" />
+    <asp:LinkButton ID="lblLJ" runat="server" Text="lblLJ" />
+    <asp:LinkButton ID="lblZJE" runat="server" Text="lblZJE" OnClick="lblZJE_Click" />
     <asp:LinkButton ID="linkZZL" runat="server" Text="linkZZL" OnClick="linkZZL_Click" />
+    <gt:gtButton ID="lblZLGZCLS" runat="server" Text="lblZLGZCLS" OnClick="lblZLGZCLS_Click" />
     <asp:LinkButton ID="linkSYDWID" runat="server" Text="linkSYDWID" OnClick="linkSYDWID_Click" />
+    <asp:LinkButton ID="linkKH" runat="server" Text="linkKH" OnClick="linkKH_Click" />
     <asp:LinkButton ID="linkFKQXNR" runat="server" Text="linkFKQXNR" OnClick="linkFKQXNR_Click" />
     <gt:gtButton ID="lblFKQXTJB" runat="server" Text="lblFKQXTJB" />
     <asp:LinkButton ID="linkKHDH" runat="server" Text="linkKHDH" OnClick="linkKHDH_Click" />
     <asp:LinkButton ID="linkXM" runat="server" Text="linkXM" OnClick="linkXM_Click" />
     <asp:LinkButton ID="lblPJLX" runat="server" Text="lblPJLX" OnClick="lblPJLX_Click" />
     <asp:LinkButton ID="lblFKSM" runat="server" Text="lblFKSM" OnClick="lblFKSM_Click" />
+    <asp:LinkButton ID="lblBZ" runat="server" Text="lblBZ" OnClick="lblBZ_Click" />
     <gt:gtToolButton ID="btnCostCalc" runat="server" Text="btnCostCalc" />
+    <asp:LinkButton ID="lblTopLink" runat="server" Text="lblTopLink" />
     <asp:LinkButton ID="lblLowLink" runat="server" Text="lblLowLink" />
     <gt:gtToolButton ID="btnCopy" runat="server" Text="btnCopy" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">
+        <asp:TableRow runat="server"><asp:TableCell runat="server">hidCustomerList</asp:TableCell><asp:TableCell runat="server"><asp:TextBox ID="hidCustomerList" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">hidProjectList</asp:TableCell><asp:TableCell runat="server"><asp:TextBox ID="hidProjectList" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">hidAddressList</asp:TableCell><asp:TableCell runat="server"><asp:TextBox ID="hidAddressList" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel1</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">报价单ID</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBJDID" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">lblBJRQ</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblBJRQ" runat="server" Text="lblBJRQ" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">datQuotationDate</asp:TableCell><asp:TableCell runat="server"><gt:gtDateTimeTextBox ID="datQuotationDate" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblJGBIDMH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblJGBIDMH" runat="server" Text="lblJGBIDMH" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">调价表</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxJGBID" runat="server" OnSelectedIndexChanged="cbxJGBID_SelectedIndexChanged" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">lblTJMH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblTJMH" runat="server" Text="lblTJMH" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">txtTJ</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtTJ" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblLJMH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblLJMH" runat="server" Text="lblLJMH" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">txtLJ</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtLJ" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">lblBJFL</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblBJFL" runat="server" Text="lblBJFL" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">CategoryCombo</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="CategoryCombo" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">销售区域</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxXSQYID" runat="server" OnSelectedIndexChanged="cbxXSQYID_SelectedIndexChanged" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblXSQYID" runat="server" Text="销售区域" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxXSQYID" runat="server" OnSelectedIndexChanged="cbxXSQYID_SelectedIndexChanged" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lbllblZJEMH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lbllblZJEMH" runat="server" Text="lbllblZJEMH" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtZZL</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtZZL" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">txtZJE</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtZJE" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">LinkZZLMH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="LinkZZLMH" runat="server" Text="LinkZZLMH" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblZZL" runat="server" Text="lblZZL" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtZZL" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblKB1</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblKB1" runat="server" Text="lblKB1" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">销售单位ID</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxSYDWID" runat="server" OnSelectedIndexChanged="cbxSYDWID_SelectedIndexChanged" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">linkSYDWIDMH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="linkSYDWIDMH" runat="server" Text="linkSYDWIDMH" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblSYDWID" runat="server" Text="销售单位ID" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxSYDWID" runat="server" OnSelectedIndexChanged="cbxSYDWID_SelectedIndexChanged" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">cbxKHID</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxKHID" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblXSJL</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblXSJL" runat="server" Text="lblXSJL" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">cbxXSJLMC</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxXSJLMC" runat="server" OnSelectedIndexChanged="cbxXSJLMC_SelectedIndexChanged" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblKH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblKH" runat="server" Text="lblKH" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">linkKHMH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="linkKHMH" runat="server" Text="linkKHMH" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">客户ID</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtKHID" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">txtCustomer</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtCustomer" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">销售部门</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxXSBMID" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">销售员</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxTXY" runat="server" OnSelectedIndexChanged="cbxTXY_SelectedIndexChanged" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblKHLXR</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblKHLXR" runat="server" Text="lblKHLXR" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblLXDH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblLXDH" runat="server" Text="lblLXDH" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblXSBMID" runat="server" Text="销售部门" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxXSBMID" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblTXY" runat="server" Text="销售员" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxTXY" runat="server" OnSelectedIndexChanged="cbxTXY_SelectedIndexChanged" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">acbxTXY</asp:TableCell><asp:TableCell runat="server"><gt:gtAjaxComboBox ID="acbxTXY" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblKHLXR" runat="server" Text="lblKHLXR" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtKHLXR" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblLXDH" runat="server" Text="lblLXDH" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtLXDH" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">chkYZB</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkYZB" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblYZBRQ</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblYZBRQ" runat="server" Text="lblYZBRQ" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">datYZBRQ</asp:TableCell><asp:TableCell runat="server"><gt:gtDateTimeTextBox ID="datYZBRQ" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblJHJHRQS</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblJHJHRQS" runat="server" Text="lblJHJHRQS" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">datJHJHRQS</asp:TableCell><asp:TableCell runat="server"><gt:gtDateTimeTextBox ID="datJHJHRQS" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblJHJHRQZ</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblJHJHRQZ" runat="server" Text="lblJHJHRQZ" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">datJHJHRQZ</asp:TableCell><asp:TableCell runat="server"><gt:gtDateTimeTextBox ID="datJHJHRQZ" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">chkZCJH</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkZCJH" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">付款期限</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtFKQXNR" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtKHDH</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtKHDH" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">linkFKQXNRMH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="linkFKQXNRMH" runat="server" Text="linkFKQXNRMH" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblFKQXNR" runat="server" Text="付款期限" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtFKQXNR" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">cbxFKQXNR</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxFKQXNR" runat="server" OnSelectedIndexChanged="cbxFKQXNR_SelectedIndexChanged" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">linkKHDHMH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="linkKHDHMH" runat="server" Text="linkKHDHMH" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblKHDH" runat="server" Text="lblKHDH" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtKHDH" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">linkXMMH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="linkXMMH" runat="server" Text="linkXMMH" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">cbxKHSZDPRO</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxKHSZDPRO" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">cbxKHSZDCITY</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxKHSZDCITY" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">cbxKHSZDCOUNTY</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxKHSZDCOUNTY" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblXM" runat="server" Text="项目" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtXM" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">lblPJLXMH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblPJLXMH" runat="server" Text="lblPJLXMH" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">lblFKSMMH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblFKSMMH" runat="server" Text="lblFKSMMH" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">cbxPJLX</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxPJLX" runat="server" OnSelectedIndexChanged="cbxPJLX_SelectedIndexChanged" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">付款说明</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtFKSM" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblXXDZ</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblXXDZ" runat="server" Text="lblXXDZ" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">txtDetailAddress</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtDetailAddress" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblWPID</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblWPID" runat="server" Text="lblWPID" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblLRL</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblLRL" runat="server" Text="lblLRL" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">cbxYSJDID</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxYSJDID" runat="server" OnSelectedIndexChanged="cbxYSJDID_SelectedIndexChanged" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">cbxGYSID</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxGYSID" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtYSFY</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtYSFY" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">txtLCZT</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtLCZT" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblLRL" runat="server" Text="lblLRL" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtLRL" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblYSJDID" runat="server" Text="lblYSJDID" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxYSJDID" runat="server" OnSelectedIndexChanged="cbxYSJDID_SelectedIndexChanged" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblGYSID" runat="server" Text="lblGYSID" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxGYSID" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblYSFY" runat="server" Text="lblYSFY" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtYSFY" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblBZMH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblBZMH" runat="server" Text="lblBZMH" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblCZJSXY</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblCZJSXY" runat="server" Text="lblCZJSXY" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">备注</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBZ" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblCZJSXY" runat="server" Text="有无技术协议" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxCZJSXY" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">chkKQZYZDBS</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkKQZYZDBS" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">附件数</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtFJS" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblWHR</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblWHR" runat="server" Text="lblWHR" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblWHSJ</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblWHSJ" runat="server" Text="lblWHSJ" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblHJXX</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblHJXX" runat="server" Text="lblHJXX" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtJZBJHS</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtJZBJHS" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">基价(出厂价)</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtJGBIDS" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtBJLY</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBJLY" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtJGBTJYS</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtJGBTJYS" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtReadOnlyYZ</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtReadOnlyYZ" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtXSJEYZ</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtXSJEYZ" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtZDWPIDList</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtZDWPIDList" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtTZBJDHQLJ</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtTZBJDHQLJ" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtLJJCL</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtLJJCL" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtBZPFYZID</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBZPFYZID" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtFirstBJSL</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtFirstBJSL" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">IsKHChange</asp:TableCell><asp:TableCell runat="server"><input type="text" id="IsKHChange" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblFJS" runat="server" Text="附件数" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtFJS" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">TaxInclusiveCheck</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="TaxInclusiveCheck" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblWHR" runat="server" Text="维护人" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtWHR" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">lblWHSJ</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblWHSJ" runat="server" Text="lblWHSJ" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">维护时间</asp:TableCell><asp:TableCell runat="server"><gt:gtDateTime ID="datWHSJ" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">txtBJDYZ</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBJDYZ" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">txtJZBJHS</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtJZBJHS" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">txtTJYSList</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtTJYSList" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">基价(出厂价)</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtJGBIDS" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">txtJGCIDS</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtJGCIDS" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">报价单ID</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBJDID" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">调价表</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxJGBID" runat="server" OnSelectedIndexChanged="cbxJGBID_SelectedIndexChanged" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtLJ</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtLJ" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">txtBJLY</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBJLY" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">txtYZWPIDList</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtYZWPIDList" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">txtJGBTJYS</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtJGBTJYS" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">txtJSBLFS</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtJSBLFS" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">txtReadOnlyYZ</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtReadOnlyYZ" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">txtBTYZ</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBTYZ" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">txtXSJEYZ</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtXSJEYZ" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">txtFSYZ</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtFSYZ" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">txtZDWPIDList</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtZDWPIDList" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">txtTZJGBBJ</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtTZJGBBJ" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">txtTZBJDHQLJ</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtTZBJDHQLJ" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">txtZDXJJCL</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtZDXJJCL" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">txtLJJCL</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtLJJCL" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">txtPFYZID</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtPFYZID" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">txtBZPFYZID</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBZPFYZID" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">txtDRSJ</asp:TableCell><asp:TableCell runat="server"><gt:gtDateTime ID="txtDRSJ" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">txtFirstBJSL</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtFirstBJSL" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">txtFirstJLDW</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtFirstJLDW" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">lblFJXX</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblFJXX" runat="server" Text="lblFJXX" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblHJXX" runat="server" Text="lblHJXX" /></asp:TableCell><asp:TableCell runat="server"><gt:gtHTMLEditor ID="txtHJXX" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">IsKHChange</asp:TableCell><asp:TableCell runat="server"><input type="text" id="IsKHChange" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">PriceGroupBox</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="PriceGroupBox" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblTopLabel</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblTopLabel" runat="server" Text="lblTopLabel" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">AdjustmentBox</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="AdjustmentBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">lblLowLabel</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblLowLabel" runat="server" Text="lblLowLabel" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">LeftoverNumBox</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="LeftoverNumBox" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">AcceptanceStageBox</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="AcceptanceStageBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">SupplierBox</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="SupplierBox" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
     <table>
+        <tr id="trHQJCJY" runat="server"><td runat="server"><gt:gtLabel ID="lblHQJCJY" runat="server" Text="lblHQJCJY" /></td></tr>
         <tr id="trST" runat="server"><td runat="server"></td></tr>
         <tr id="trYSDW" runat="server"><td runat="server"></td></tr>
-        <tr id="trHQJCJY" runat="server"><td runat="server"><gt:gtLabel ID="lblHQJCJY" runat="server" Text="lblHQJCJY" /></td></tr>
+        <tr id="rowSupplierUnit" runat="server"><td runat="server"></td></tr>
         <tr><td id="Td1" runat="server"></td></tr>
     </table>
     <gt:gtAjaxGridView ID="grdQuotationItems" runat="server" AutoGenerateColumns="False">
@@ -186,42 +265,78 @@
     <a id="aRefTLJ" runat="server"></a>
     <div id="divFJXXLabel" runat="server"></div>
     <div id="divFJXX" runat="server"></div>
+    <gt:gtPager ID="pgBar" runat="server" />
     <div id="divBarQY" runat="server"></div>
+    <div id="divAiButton" runat="server"></div>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <asp:HiddenField ID="txtWHRID" runat="server" />
     <asp:HiddenField ID="txtZDZDLX" runat="server" />
+    <asp:HiddenField ID="txtWFID" runat="server" />
     <asp:HiddenField ID="txtWPID" runat="server" />
+    <asp:HiddenField ID="txtWFINST" runat="server" />
     <asp:HiddenField ID="txtHANDLER" runat="server" />
+    <asp:HiddenField ID="txtAWAITER" runat="server" />
     <asp:HiddenField ID="maxXH" runat="server" />
+    <asp:HiddenField ID="ctrlState" runat="server" />
     <asp:HiddenField ID="txtCLHQJGBID" runat="server" />
+    <asp:HiddenField ID="txtNEWBJDID" runat="server" />
     <asp:HiddenField ID="txtJSCQDOCGRPID" runat="server" />
+    <asp:HiddenField ID="txtJSCQFJS" runat="server" />
     <asp:HiddenField ID="IsXJY" runat="server" />
+    <asp:HiddenField ID="IsSJY" runat="server" />
     <asp:HiddenField ID="IsHJY" runat="server" />
+    <asp:HiddenField ID="CanCopyMX" runat="server" />
     <asp:HiddenField ID="txtXSSXFilter" runat="server" />
+    <asp:HiddenField ID="txtXLXHIDFilter" runat="server" />
     <asp:HiddenField ID="txtXLGGIDFilter" runat="server" />
+    <asp:HiddenField ID="txtXLBZIDFilter" runat="server" />
     <asp:HiddenField ID="txtDYDJIDFilter" runat="server" />
+    <asp:HiddenField ID="txtXLYSIDFilter" runat="server" />
     <asp:HiddenField ID="txtBJCPFilter" runat="server" />
+    <asp:HiddenField ID="txtCPMLFilter" runat="server" />
     <asp:HiddenField ID="txtZHCPMLFilter" runat="server" />
+    <asp:HiddenField ID="txtBJU074" runat="server" />
     <asp:HiddenField ID="txtJGBBJFilter" runat="server" />
+    <asp:HiddenField ID="txtZDXJJCLFilter" runat="server" />
     <asp:HiddenField ID="txtBZFilter" runat="server" />
+    <asp:HiddenField ID="txtPLSZYZList" runat="server" />
     <asp:HiddenField ID="txtPLSZAll" runat="server" />
+    <asp:HiddenField ID="txtPLSZJMBGS" runat="server" />
     <asp:HiddenField ID="txtBJSL" runat="server" />
+    <asp:HiddenField ID="txtJGBBJTZ" runat="server" />
     <asp:HiddenField ID="txtBJSF" runat="server" />
+    <asp:HiddenField ID="txtBJXF" runat="server" />
     <asp:HiddenField ID="txtTZZ" runat="server" />
+    <asp:HiddenField ID="txtOLDTJ" runat="server" />
     <asp:HiddenField ID="txtOLDLJ" runat="server" />
+    <asp:HiddenField ID="txtOLDBJDID" runat="server" />
     <asp:HiddenField ID="txtOLDBJDID2" runat="server" />
+    <asp:HiddenField ID="txtPLSZBZID" runat="server" />
     <asp:HiddenField ID="txtPLSZKHWLID" runat="server" />
+    <asp:HiddenField ID="txtMRBZID" runat="server" />
     <asp:HiddenField ID="txtXZQHID" runat="server" />
+    <asp:HiddenField ID="txtXMID" runat="server" />
     <asp:HiddenField ID="txtOLDXM" runat="server" />
+    <asp:HiddenField ID="txtZDM" runat="server" />
     <asp:HiddenField ID="txtSMID" runat="server" />
+    <asp:HiddenField ID="txtSQR" runat="server" />
     <asp:HiddenField ID="txtSQRGH" runat="server" />
+    <asp:HiddenField ID="txtZDQRRGH" runat="server" />
     <asp:HiddenField ID="txtSQRID" runat="server" />
+    <asp:HiddenField ID="txtSQRQ" runat="server" />
     <asp:HiddenField ID="txtYBJDIDS" runat="server" />
+    <asp:HiddenField ID="txtZT" runat="server" />
     <asp:HiddenField ID="txtLogicValid" runat="server" />
+    <asp:HiddenField ID="txtOldJGBID" runat="server" />
     <asp:HiddenField ID="txtRefOldJGBBJ" runat="server" />
+    <asp:HiddenField ID="txtPTBB" runat="server" />
     <asp:HiddenField ID="txtBGQKHID" runat="server" />
+    <asp:HiddenField ID="txtBGQKH" runat="server" />
     <asp:HiddenField ID="txtFZBZ" runat="server" />
+    <asp:HiddenField ID="txtBJSQDH" runat="server" />
     <asp:HiddenField ID="txtHidKHID" runat="server" />
+    <asp:HiddenField ID="txtIsWebCtrl" runat="server" />
     <asp:HiddenField ID="txtDOCGRPID" runat="server" />
     <asp:HiddenField ID="txtCustomize" runat="server" />
 </asp:Content>

@@ -4,13 +4,18 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="CostPriceButton" runat="server" Text="CostPriceButton" />
     <gt:gtToolButton ID="MaterialRateButton" runat="server" Text="MaterialRateButton" />
+    <gt:gtToolButton ID="TableRateButton" runat="server" Text="TableRateButton" />
     <gt:gtToolButton ID="BatchRecoveryButton" runat="server" Text="BatchRecoveryButton" />
+    <gt:gtToolButton ID="CompareButton" runat="server" Text="CompareButton" />
     <gt:gtButton ID="AdjustPriceButton" runat="server" Text="AdjustPriceButton" />
+    <gt:gtButton ID="btnRecovery" runat="server" Text="btnRecovery" OnClick="btnRecovery_Click" />
     <gt:gtButton ID="btnRefresh" runat="server" Text="btnRefresh" OnClick="btnRefresh_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="AddTable" runat="server">
+        <asp:TableRow runat="server"><asp:TableCell runat="server">txtScrollTop</asp:TableCell><asp:TableCell runat="server"><input type="text" id="txtScrollTop" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
     <gt:gtGridView ID="grdGrid" runat="server" AutoGenerateColumns="False">
         <Columns>
@@ -64,7 +69,11 @@
     </gt:gtGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <asp:HiddenField ID="txtFLAG" runat="server" />
     <asp:HiddenField ID="txtVALUE" runat="server" />
+    <asp:HiddenField ID="txtBJDID" runat="server" />
     <asp:HiddenField ID="quoteSeqField" runat="server" />
+    <asp:HiddenField ID="txtBDBJDID" runat="server" />
     <asp:HiddenField ID="refQuoteSeqField" runat="server" />
+    <asp:HiddenField ID="columnSpecField" runat="server" />
 </asp:Content>

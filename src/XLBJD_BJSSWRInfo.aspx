@@ -4,10 +4,12 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="RoundButton" runat="server" Text="RoundButton" />
     <gt:gtToolButton ID="CloseButton" runat="server" Text="CloseButton" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="ItemTable" runat="server">
+        <asp:TableRow runat="server"><asp:TableCell runat="server">DecimalPlacesLabel</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="DecimalPlacesLabel" runat="server" Text="DecimalPlacesLabel" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">DecimalPlacesSpin</asp:TableCell><asp:TableCell runat="server"><gt:gtSpinEdit ID="DecimalPlacesSpin" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
 </asp:Content>

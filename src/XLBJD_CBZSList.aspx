@@ -9,5 +9,7 @@
     <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="True" />
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <asp:HiddenField ID="txtBJCLID" runat="server" />
     <asp:HiddenField ID="txtBJCLMC" runat="server" />
+    <asp:HiddenField ID="txtWLXX" runat="server" />
 </asp:Content>

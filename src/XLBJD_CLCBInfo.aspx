@@ -4,8 +4,11 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="btnHSJJ" runat="server" Text="btnHSJJ" OnClick="btnHSJJ_Click" />
     <gt:gtToolButton ID="btnSJDC" runat="server" Text="btnSJDC" OnClick="btnSJDC_Click" />
+    <gt:gtToolButton ID="btnPLTJ" runat="server" Text="btnPLTJ" OnMenuItemClick="btnPLTJ_MenuItemClick" />
     <gt:gtButton ID="btnRefresh" runat="server" Text="btnRefresh" OnClick="btnRefresh_Click" />
+    <gt:gtButton ID="btnRefresh2" runat="server" Text="btnRefresh2" OnClick="btnRefresh2_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">
@@ -13,5 +16,7 @@
     <gt:gtGridView ID="grdXLBJDMX" runat="server" AutoGenerateColumns="True" />
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <asp:HiddenField ID="txtPLSZYZList" runat="server" />
     <asp:HiddenField ID="txtTZZ" runat="server" />
+    <asp:HiddenField ID="txtPLSZAll" runat="server" />
 </asp:Content>

@@ -1,16 +1,23 @@
 <%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/OperationMasterPage.master" AutoEventWireup="true" CodeBehind="XLBJD_CLYLBLList.aspx.cs" Inherits="BraraRia.CableSalesQuote.XLBJD_CLYLBLList" %>
+<%@ Register Assembly="System.Web.Extensions" Namespace="System.Web.UI" TagPrefix="asp" %>
 <asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
 </asp:Content>
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="btnPLSZ" runat="server" Text="btnPLSZ" OnClick="btnPLSZ_Click" />
     <gt:gtButton ID="btnCallBack" runat="server" Text="btnCallBack" OnClick="btnCallBack_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <asp:Table ID="CustomButton" runat="server">
     </asp:Table>
     <gt:gtAjaxGridView ID="grdSHD" runat="server" AutoGenerateColumns="True" />
-    <gt:gtPagePanel ID="pagSHD" runat="server" />
+    <gt:gtPageControl ID="Tab" runat="server">
+            <gt:gtPagePanel ID="pagSHD" runat="server" />
+        </gt:gtPageControl>
+    <asp:UpdatePanel ID="UPSHD" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <asp:HiddenField ID="txtCLYLBL" runat="server" />
 </asp:Content>

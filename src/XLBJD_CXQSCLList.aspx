@@ -9,8 +9,10 @@
     <table>
         <tr><td colspan="2"><gt:gtLabel ID="lblBJCP" runat="server" Text="lblBJCP" /></td></tr>
     </table>
+    <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="True" />
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
     <asp:HiddenField ID="txtBJCLID" runat="server" />
+    <asp:HiddenField ID="txtBJCLMC" runat="server" />
     <asp:HiddenField ID="txtWLXX" runat="server" />
 </asp:Content>

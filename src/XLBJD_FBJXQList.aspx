@@ -4,6 +4,7 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtButton ID="CostQueryButton" runat="server" Text="CostQueryButton" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="AddTable" runat="server">
@@ -24,6 +25,9 @@
     </gt:gtGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <asp:HiddenField ID="SeriesIdField" runat="server" />
     <asp:HiddenField ID="SpecIdField" runat="server" />
+    <asp:HiddenField ID="StandardIdField" runat="server" />
     <asp:HiddenField ID="VoltageIdField" runat="server" />
+    <asp:HiddenField ID="SerialNoField" runat="server" />
 </asp:Content>

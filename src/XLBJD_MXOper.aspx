@@ -6,23 +6,35 @@
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
     <gt:gtButton ID="btnRefreshCPYT" runat="server" Text="btnRefreshCPYT" OnClick="btnRefreshCPYT_Click" />
+    <gt:gtToolButton ID="ProductCategoryButton" runat="server" Text="ProductCategoryButton" />
     <gt:gtToolButton ID="RefreshCatalogButton" runat="server" Text="RefreshCatalogButton" />
+    <gt:gtToolButton ID="BatchUpdateButton" runat="server" Text="BatchUpdateButton" />
     <gt:gtToolButton ID="btnPLLR" runat="server" Text="btnPLLR" OnClick="btnPLLR_Click" />
+    <gt:gtButton ID="btnInsMX" runat="server" Text="btnInsMX" OnClick="btnInsMX_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <table>
         <tr><td>txtScrollTop</td><td><input type="text" id="txtScrollTop" runat="server" /></td></tr>
-        <tr><td>ModelCodeBox</td><td><gt:gtTextBox ID="ModelCodeBox" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="SpecLabel" runat="server" Text="SpecLabel" /></td></tr>
+        <tr><td><gt:gtLabel ID="ModelCodeLabel" runat="server" Text="ModelCodeLabel" /></td><td><gt:gtTextBox ID="ModelCodeBox" runat="server" /></td></tr>
+        <tr><td>ModelCodeRoundCheck</td><td><gt:gtCheckBox ID="ModelCodeRoundCheck" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="SpecLabel" runat="server" Text="SpecLabel" /></td><td><gt:gtTextBox ID="SpecBox" runat="server" /></td></tr>
         <tr><td>SpecRoundCheck</td><td><gt:gtCheckBox ID="SpecRoundCheck" runat="server" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="StandardLabel" runat="server" Text="StandardLabel" /></td></tr>
         <tr><td>StandardCombo</td><td><gt:gtComboBox ID="StandardCombo" runat="server" /></td></tr>
+        <tr><td>TaxIncludedBox</td><td><gt:gtTextBox ID="TaxIncludedBox" runat="server" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></td></tr>
+        <tr><td>PriceLevelCombo</td><td><gt:gtComboBox ID="PriceLevelCombo" runat="server" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td></tr>
+        <tr><td>PriceCodeBox</td><td><gt:gtTextBox ID="PriceCodeBox" runat="server" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td></tr>
+        <tr><td>ZjmBox</td><td><gt:gtTextBox ID="ZjmBox" runat="server" /></td></tr>
         <tr><td>StockCheck</td><td><gt:gtCheckBox ID="StockCheck" runat="server" /></td></tr>
+        <tr><td>chkSELDR</td><td><gt:gtCheckBox ID="chkSELDR" runat="server" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="ElectricStandardLabel" runat="server" Text="ElectricStandardLabel" /></td></tr>
+        <tr><td>ElectricStandardCombo</td><td><gt:gtCheckedDropDownList ID="ElectricStandardCombo" runat="server" /></td></tr>
     </table>
+    <gt:gtAjaxTreeView ID="LeftQueryTree" runat="server" OnSelectedNodeChanged="LeftQueryTree_SelectedNodeChanged" OnTreeNodePopulate="LeftQueryTree_TreeNodePopulate" OnTreeNodeMenuClick="LeftQueryTree_TreeNodeMenuClick" />
     <gt:gtAjaxGridView ID="QueryGrid" runat="server" AutoGenerateColumns="False" OnCalculateField="QueryGrid_CalculateField">
         <Columns>
             <asp:BoundField DataField="WLID" HeaderText="WLID" />
@@ -98,11 +110,19 @@
     </gt:gtAjaxGridView>
     <asp:UpdatePanel ID="UPQueryTree" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <gt:gtPager ID="pgBar" runat="server" />
-    <gt:gtPagePanel ID="DetailTab" runat="server" />
+    <gt:gtPageControl ID="Tab" runat="server">
+            <gt:gtPagePanel ID="DetailTab" runat="server" />
+        </gt:gtPageControl>
+    <asp:UpdatePanel ID="DetailPanel" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <asp:HiddenField ID="txtCURMX" runat="server" />
     <asp:HiddenField ID="CurrentDetailSort" runat="server" />
+    <asp:HiddenField ID="txtSelXHID" runat="server" />
     <asp:HiddenField ID="txtPLSZYZList" runat="server" />
+    <asp:HiddenField ID="QuoteAdjustFlag" runat="server" />
     <asp:HiddenField ID="QuoteDeductFlag" runat="server" />
+    <asp:HiddenField ID="txtTZZ" runat="server" />
     <asp:HiddenField ID="QuoteRefPath" runat="server" />
+    <asp:HiddenField ID="PriceGroupSearch" runat="server" />
 </asp:Content>

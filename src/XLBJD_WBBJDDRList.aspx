@@ -4,13 +4,21 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="btnQR" runat="server" Text="btnQR" OnClick="btnQR_Click" />
     <gt:gtToolButton ID="btnFZNRDR" runat="server" Text="btnFZNRDR" OnClick="btnFZNRDR_Click" />
+    <gt:gtToolButton ID="btnDR" runat="server" Text="btnDR" />
     <gt:gtToolButton ID="btnWBBJDNR" runat="server" Text="btnWBBJDNR" OnClick="btnWBBJDNR_Click" />
+    <gt:gtToolButton ID="btnWBBJDMX" runat="server" Text="btnWBBJDMX" OnClick="btnWBBJDMX_Click" />
     <gt:gtToolButton ID="btnSCDRNR" runat="server" Text="btnSCDRNR" OnClick="btnSCDRNR_Click" />
+    <gt:gtToolButton ID="btnXHTH" runat="server" Text="btnXHTH" OnClick="btnXHTH_Click" />
     <gt:gtButton ID="btnCallBack" runat="server" Text="btnCallBack" OnClick="btnCallBack_Click" />
+    <gt:gtButton ID="btnCallBack1" runat="server" Text="btnCallBack1" />
     <gt:gtButton ID="btnCallBack2" runat="server" Text="btnCallBack2" OnClick="btnCallBack2_Click" />
+    <gt:gtButton ID="btnOpen" runat="server" Text="btnOpen" OnClick="btnOpen_Click" />
     <gt:gtButton ID="btnOpenMXByFZNR" runat="server" Text="btnOpenMXByFZNR" OnClick="btnOpenMXByFZNR_Click" />
+    <gt:gtButton ID="btnOpenMXJL" runat="server" Text="btnOpenMXJL" OnClick="btnOpenMXJL_Click" />
     <gt:gtButton ID="btnAutoClose" runat="server" Text="btnAutoClose" OnClick="btnAutoClose_Click" />
+    <gt:gtButton ID="btnOpenFZR" runat="server" Text="btnOpenFZR" OnClick="btnOpenFZR_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="ButtonTable" runat="server">
@@ -32,6 +40,8 @@
     </gt:gtGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <asp:HiddenField ID="txtOpen" runat="server" />
     <asp:HiddenField ID="txtSource" runat="server" />
+    <asp:HiddenField ID="txtTimeSpan" runat="server" />
     <asp:HiddenField ID="txtIsWebCtrl" runat="server" />
 </asp:Content>

@@ -8,7 +8,10 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
-    <gt:gtPageControl ID="Tab" runat="server" />
+    <gt:gtAjaxGridView ID="QueryGrid" runat="server" AutoGenerateColumns="True" OnCalculateField="QueryGrid_CalculateField" />
+    <gt:gtPageControl ID="Tab" runat="server">
+            <gt:gtPagePanel ID="DetailPanel" runat="server" />
+        </gt:gtPageControl>
     <asp:UpdatePanel ID="DetailUpdatePanel" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

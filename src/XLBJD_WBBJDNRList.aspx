@@ -4,12 +4,15 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="AutoColumnsButton" runat="server" Text="AutoColumnsButton" />
     <gt:gtToolButton ID="GenerateDetailButton" runat="server" Text="GenerateDetailButton" />
+    <gt:gtToolButton ID="btnDELETE" runat="server" Text="btnDELETE" OnClick="btnDELETE_Click" />
     <gt:gtButton ID="btnRefresh" runat="server" Text="btnRefresh" OnClick="btnRefresh_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">
     </asp:Table>
+    <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="True" />
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
 </asp:Content>

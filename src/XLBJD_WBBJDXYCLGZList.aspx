@@ -4,12 +4,14 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="btnYclTy" runat="server" Text="btnYclTy" OnClick="btnYclTy_Click" />
     <gt:gtToolButton ID="btnYclQy" runat="server" Text="btnYclQy" OnClick="btnYclQy_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="tblYclToolbar" runat="server">
         <asp:TableRow runat="server"><asp:TableCell runat="server">chkYclQy</asp:TableCell><asp:TableCell runat="server"><asp:CheckBox ID="chkYclQy" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
+    <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="True" OnRowDoubleClick="grdContentGrid_RowDoubleClick" />
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
 </asp:Content>

@@ -5,13 +5,20 @@
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
     <gt:gtToolButton ID="btnDR" runat="server" Text="btnDR" />
+    <gt:gtToolButton ID="btnWBBJDNR" runat="server" Text="btnWBBJDNR" OnClick="btnWBBJDNR_Click" OnMenuItemClick="btnWBBJDNR_MenuItemClick" />
     <gt:gtToolButton ID="btnWBBJDMX" runat="server" Text="btnWBBJDMX" OnClick="btnWBBJDMX_Click" />
+    <gt:gtToolButton ID="btnSCDRNR" runat="server" Text="btnSCDRNR" OnClick="btnSCDRNR_Click" />
     <gt:gtButton ID="btnCallBack" runat="server" Text="btnCallBack" OnClick="btnCallBack_Click" />
+    <gt:gtButton ID="btnOpen" runat="server" Text="btnOpen" OnClick="btnOpen_Click" />
     <gt:gtButton ID="btnOpenMXJL" runat="server" Text="btnOpenMXJL" OnClick="btnOpenMXJL_Click" />
+    <gt:gtButton ID="btnAutoClose" runat="server" Text="btnAutoClose" OnClick="btnAutoClose_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <asp:Table ID="ButtonTable" runat="server">
+    </asp:Table>
     <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="True" OnRowDoubleClick="ContentGrid_RowDoubleClick" />
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <asp:HiddenField ID="txtOpen" runat="server" />
     <asp:HiddenField ID="txtSource" runat="server" />
 </asp:Content>

@@ -4,10 +4,15 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="btnDR" runat="server" Text="btnDR" OnClick="btnDR_Click" OnMenuItemClick="btnDR_MenuItemClick" />
     <gt:gtToolButton ID="btnOpenDetail" runat="server" Text="btnOpenDetail" OnClick="btnOpenDetail_Click" OnMenuItemClick="btnOpenDetail_MenuItemClick" />
+    <gt:gtToolButton ID="btnDeleteImport" runat="server" Text="btnDeleteImport" OnClick="btnDeleteImport_Click" />
     <gt:gtButton ID="btnCallBack" runat="server" Text="btnCallBack" OnClick="btnCallBack_Click" />
+    <gt:gtButton ID="btnOpen" runat="server" Text="btnOpen" OnClick="btnOpen_Click" />
     <gt:gtButton ID="btnOpenDetailByContent" runat="server" Text="btnOpenDetailByContent" OnClick="btnOpenDetailByContent_Click" />
+    <gt:gtButton ID="btnOpenRecord" runat="server" Text="btnOpenRecord" OnClick="btnOpenRecord_Click" />
     <gt:gtButton ID="btnAutoClose" runat="server" Text="btnAutoClose" OnClick="btnAutoClose_Click" />
+    <gt:gtButton ID="btnOpenFZR" runat="server" Text="btnOpenFZR" OnClick="btnOpenFZR_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="ButtonTable" runat="server">
@@ -15,5 +20,7 @@
     <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="True" OnRowDoubleClick="ContentGrid_RowDoubleClick" />
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <asp:HiddenField ID="txtOpen" runat="server" />
     <asp:HiddenField ID="txtSource" runat="server" />
+    <asp:HiddenField ID="txtTimeSpan" runat="server" />
 </asp:Content>

@@ -4,16 +4,19 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="btnQR" runat="server" Text="btnQR" OnClick="btnQR_Click" />
     <gt:gtToolButton ID="btnQX" runat="server" Text="btnQX" OnClick="btnQX_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="layoutTable" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblSYDWID</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblSYDWID" runat="server" Text="lblSYDWID" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">cbxFKQXNR</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxFKQXNR" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblPJLX</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblPJLX" runat="server" Text="lblPJLX" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblSYDWID" runat="server" Text="销售单位ID" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxSYDWID" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblFKQXNR" runat="server" Text="lblFKQXNR" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxFKQXNR" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblPJLX" runat="server" Text="lblPJLX" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxPJLX" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
     <table>
+        <tr id="rowSalesUnit" runat="server"><td runat="server"></td></tr>
         <tr id="rowPaymentTerm" runat="server"><td runat="server"></td></tr>
+        <tr id="rowReceiptType" runat="server"><td runat="server"></td></tr>
     </table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

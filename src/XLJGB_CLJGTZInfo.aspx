@@ -9,9 +9,13 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <asp:Table ID="CustomButton" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server">含税基价</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtCLCB" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblCLCB" runat="server" Text="含税基价" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtCLCB" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">lblDW</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblDW" runat="server" Text="lblDW" /></asp:TableCell></asp:TableRow>
     </asp:Table>
-    <gt:gtPageControl ID="Tab" runat="server" />
+    <gt:gtAjaxGridView ID="grdSHD" runat="server" AutoGenerateColumns="True" />
+    <gt:gtPageControl ID="Tab" runat="server">
+            <gt:gtPagePanel ID="pagSHD" runat="server" />
+        </gt:gtPageControl>
     <asp:UpdatePanel ID="UPSHD" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

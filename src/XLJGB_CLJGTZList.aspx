@@ -5,13 +5,31 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="SetMarketButton" runat="server" Text="SetMarketButton" />
     <gt:gtToolButton ID="UpdateMarketButton" runat="server" Text="UpdateMarketButton" />
+    <gt:gtButton ID="btnCallBack" runat="server" Text="btnCallBack" OnClick="btnCallBack_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <asp:Table ID="CustomButton" runat="server">
     </asp:Table>
-    <gt:gtPageControl ID="Tab" runat="server" />
+    <gt:gtAjaxGridView ID="DetailGrid" runat="server" AutoGenerateColumns="False">
+        <Columns>
+            <asp:BoundField DataField="XLXSCLHQ_BJCLID" HeaderText="材料编码" />
+            <asp:BoundField DataField="XLXSCLHQ_WSJG" HeaderText="材料价格（元/Kg）" />
+            <asp:BoundField DataField="XLXSCLHQ_HSJG" HeaderText="材料价格（元/Kg）" />
+            <asp:BoundField DataField="XLXSCLHQ_HSJGF" HeaderText="含税加工费" />
+            <asp:BoundField DataField="XLXSCLHQ_WSJGF" HeaderText="无税加工费" />
+            <asp:BoundField DataField="XLXSCLHQ_JGYBJCLID1" HeaderText="加工原报价材料1" />
+            <asp:BoundField DataField="XLXSCLHQ_HSJG1" HeaderText="加工原料含税价格1" />
+            <asp:BoundField DataField="XLXSCLHQ_WSJG1" HeaderText="加工原料无税价格1" />
+            <asp:BoundField DataField="XLXSCLHQ_JGBL1" HeaderText="价格比例1" />
+            <asp:BoundField DataField="XLXSCLHQ_BZ" HeaderText="备注" />
+        </Columns>
+    </gt:gtAjaxGridView>
+    <gt:gtPageControl ID="Tab" runat="server">
+            <gt:gtPagePanel ID="DetailPanel" runat="server" />
+        </gt:gtPageControl>
     <asp:UpdatePanel ID="UPSHD" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

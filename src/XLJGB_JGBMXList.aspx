@@ -4,12 +4,19 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="btnPLSZ" runat="server" Text="btnPLSZ" OnMenuItemClick="btnPLSZ_MenuItemClick" OnClick="btnPLSZ_Click" />
     <gt:gtToolButton ID="btnXHJDDZKC" runat="server" Text="btnXHJDDZKC" OnClick="btnXHJDDZKC_Click" />
+    <gt:gtToolButton ID="btnCLJJ" runat="server" Text="btnCLJJ" OnMenuItemClick="btnCLJJ_MenuItemClick" />
     <gt:gtToolButton ID="btnDR" runat="server" Text="btnDR" OnMenuItemClick="btnDR_MenuItemClick" OnDropDown="btnDR_DropDown" OnClick="btnDR_Click" />
+    <gt:gtToolButton ID="btnBJZSDC" runat="server" Text="btnBJZSDC" OnClick="btnBJZSDC_Click" />
     <gt:gtToolButton ID="ReviseProductButton" runat="server" Text="ReviseProductButton" />
+    <gt:gtToolButton ID="PriceBindingButton" runat="server" Text="PriceBindingButton" />
     <gt:gtToolButton ID="btnSJDC" runat="server" Text="btnSJDC" OnClick="btnSJDC_Click" />
+    <gt:gtToolButton ID="btnPDFDC" runat="server" Text="btnPDFDC" OnClick="btnPDFDC_Click" />
     <gt:gtToolButton ID="btnTZJLDW" runat="server" Text="btnTZJLDW" OnClick="btnTZJLDW_Click" />
+    <gt:gtToolButton ID="sortModeButton" runat="server" Text="sortModeButton" />
     <gt:gtButton ID="btnRefresh" runat="server" Text="btnRefresh" OnClick="btnRefresh_Click" />
+    <gt:gtButton ID="btnRefreshTB" runat="server" Text="btnRefreshTB" OnClick="btnRefreshTB_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">
@@ -55,10 +62,17 @@
     </gt:gtGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <asp:HiddenField ID="txtYZIDList" runat="server" />
     <asp:HiddenField ID="txtJGBID" runat="server" />
+    <asp:HiddenField ID="txtJGBMC" runat="server" />
     <asp:HiddenField ID="DetailCodeField" runat="server" />
+    <asp:HiddenField ID="CategoryIds" runat="server" />
     <asp:HiddenField ID="txtBJLY" runat="server" />
+    <asp:HiddenField ID="ValidFrom" runat="server" />
     <asp:HiddenField ID="ValidTo" runat="server" />
+    <asp:HiddenField ID="txtJGCZBID" runat="server" />
     <asp:HiddenField ID="txtJGCZBBBID" runat="server" />
+    <asp:HiddenField ID="txtTJYS" runat="server" />
     <asp:HiddenField ID="PriceSource" runat="server" />
+    <asp:HiddenField ID="txtJGBIDS" runat="server" />
 </asp:Content>

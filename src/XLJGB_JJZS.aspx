@@ -9,9 +9,14 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <asp:Table ID="CustomButton" runat="server">
+        <asp:TableRow runat="server"><asp:TableCell runat="server">LabelMaterialCost</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="LabelMaterialCost" runat="server" Text="LabelMaterialCost" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">TextMaterialCost</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="TextMaterialCost" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">LabelUnit</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="LabelUnit" runat="server" Text="LabelUnit" /></asp:TableCell></asp:TableRow>
     </asp:Table>
-    <gt:gtPageControl ID="Tab" runat="server" />
+    <gt:gtAjaxGridView ID="ShdGrid" runat="server" AutoGenerateColumns="True" />
+    <gt:gtPageControl ID="Tab" runat="server">
+            <gt:gtPagePanel ID="ShdPanel" runat="server" />
+        </gt:gtPageControl>
     <asp:UpdatePanel ID="UPSHD" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

@@ -5,15 +5,20 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtButton ID="btnRefresh" runat="server" Text="btnRefresh" OnClick="btnRefresh_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <asp:Table ID="CustomButton" runat="server">
     </asp:Table>
-    <gt:gtPageControl ID="Tab" runat="server" />
+    <gt:gtAjaxGridView ID="FactorGrid" runat="server" AutoGenerateColumns="True" />
+    <gt:gtPageControl ID="Tab" runat="server">
+            <gt:gtPagePanel ID="FactorPagePanel" runat="server" />
+        </gt:gtPageControl>
     <asp:UpdatePanel ID="UPSHD" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
     <asp:HiddenField ID="XlxHiddenField" runat="server" />
+    <asp:HiddenField ID="DydjHiddenField" runat="server" />
     <asp:HiddenField ID="ConfirmStatusHiddenField" runat="server" />
 </asp:Content>

@@ -4,13 +4,16 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="OkButton" runat="server" Text="OkButton" />
     <gt:gtToolButton ID="CancelButton" runat="server" Text="CancelButton" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="MainTable" runat="server">
+        <asp:TableRow runat="server"><asp:TableCell runat="server">StandardLabel</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="StandardLabel" runat="server" Text="StandardLabel" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">StandardComboBox</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="StandardComboBox" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
     <table>
+        <tr id="FirstRow" runat="server"><td runat="server"></td></tr>
         <tr id="SecondRow" runat="server"><td runat="server"></td></tr>
     </table>
 </asp:Content>

@@ -4,13 +4,16 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="btnHBBJ" runat="server" Text="btnHBBJ" OnClick="btnHBBJ_Click" />
     <gt:gtToolButton ID="btnCFBJ" runat="server" Text="btnCFBJ" OnClick="btnCFBJ_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">
     </asp:Table>
+    <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="True" />
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
     <asp:HiddenField ID="IsXJY" runat="server" />
+    <asp:HiddenField ID="IsSJY" runat="server" />
     <asp:HiddenField ID="IsHJY" runat="server" />
 </asp:Content>

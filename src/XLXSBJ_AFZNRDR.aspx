@@ -6,6 +6,7 @@
 </head>
 <body>
 <form id="form1" runat="server">
+    <asp:Button ID="btnSubmit" runat="server" Text="btnSubmit" OnClick="btnSubmit_Click" />
     <asp:HiddenField ID="hdnTableData" runat="server" />
 </form>
 </body>

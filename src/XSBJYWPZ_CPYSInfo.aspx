@@ -8,14 +8,21 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
         <tr><td colspan="2"><gt:gtLabel ID="ProductTypeLabel" runat="server" Text="ProductTypeLabel" /></td></tr>
+        <tr><td>产品用途</td><td><gt:gtComboBox ID="ProductTypeComboBox" runat="server" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="BasicModelLabel" runat="server" Text="BasicModelLabel" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="StructureLabel" runat="server" Text="StructureLabel" /></td></tr>
+        <tr><td>线缆基本型号</td><td><gt:gtComboBox ID="BasicModelComboBox" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="StructureLabel" runat="server" Text="芯线结构" /></td><td><gt:gtTextBox ID="StructureTextBox" runat="server" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td></tr>
+        <tr><td>颜色</td><td><gt:gtComboBox ID="ColorComboBox" runat="server" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="GtLabel18" runat="server" Text="GtLabel18" /></td></tr>
+        <tr><td>维护人</td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="GtLabel5" runat="server" Text="GtLabel5" /></td></tr>
+        <tr><td>维护时间</td><td><gt:gtDateTime ID="MaintainTimeBox" runat="server" /></td></tr>
     </table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
     <asp:HiddenField ID="txtWHRID" runat="server" />
+    <asp:HiddenField ID="OldProductTypeField" runat="server" />
     <asp:HiddenField ID="OldBasicModelField" runat="server" />
+    <asp:HiddenField ID="txtOLDXXJGID" runat="server" />
 </asp:Content>

@@ -4,11 +4,14 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="btnConfirm" runat="server" Text="btnConfirm" />
     <gt:gtToolButton ID="btnCancel" runat="server" Text="btnCancel" />
+    <gt:gtToolButton ID="btnUn" runat="server" Text="btnUn" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="ImportTable" runat="server">
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblFile</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblFile" runat="server" Text="lblFile" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">fupdPost</asp:TableCell><asp:TableCell runat="server"><gt:gtAsyncFileUpload ID="fupdPost" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblTitle</asp:TableCell><asp:TableCell runat="server"><asp:Label ID="lblTitle" runat="server" Text="lblTitle" /></asp:TableCell></asp:TableRow>
     </asp:Table>
 </asp:Content>

@@ -7,28 +7,49 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="QueryTalbe" runat="server">
+        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel7</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">cbxZDLX</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckedDropDownList ID="cbxZDLX" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel3</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">txtBZBJDH</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBZBJDH" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel1</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">txtZCBJDH</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtZCBJDH" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel10</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel10" runat="server" Text="GtLabel10" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">cbxWFState</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckedDropDownList ID="cbxWFState" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">lblJ</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblJ" runat="server" Text="lblJ" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">txtND</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtND" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">lblN</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblN" runat="server" Text="lblN" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel2</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">datBJRQS</asp:TableCell><asp:TableCell runat="server"><gt:gtDateTimeTextBox ID="datBJRQS" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel4</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel4" runat="server" Text="GtLabel4" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">datBJRQZ</asp:TableCell><asp:TableCell runat="server"><gt:gtDateTimeTextBox ID="datBJRQZ" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel5</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel5" runat="server" Text="GtLabel5" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">客户</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtKH" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel11</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel11" runat="server" Text="GtLabel11" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">txtKHLXR</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtKHLXR" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel13</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel13" runat="server" Text="GtLabel13" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">txtKHDH</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtKHDH" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel6</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">项目</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtXM" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel8</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel8" runat="server" Text="GtLabel8" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">销售员姓名</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtTXY" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel12</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel12" runat="server" Text="GtLabel12" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtBAXMKH</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBAXMKH" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">cbxBJFL</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxBJFL" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblBAXMKH" runat="server" Text="lblBAXMKH" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBAXMKH" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblBACKRQ</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblBACKRQ" runat="server" Text="lblBACKRQ" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtBAXMTXY</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBAXMTXY" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">datBACKRQ</asp:TableCell><asp:TableCell runat="server"><gt:gtDateTimeTextBox ID="datBACKRQ" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblBAXMTXY" runat="server" Text="lblBAXMTXY" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBAXMTXY" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">chkPCXTBJD</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkPCXTBJD" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel9</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel9" runat="server" Text="GtLabel9" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">chkBJY</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckedDropDownList ID="chkBJY" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">chkBJRQDX</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkBJRQDX" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel14</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel14" runat="server" Text="GtLabel14" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">chkPXYXJ</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckedDropDownList ID="chkPXYXJ" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">chkYFK</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkYFK" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblSFYXXG</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblSFYXXG" runat="server" Text="lblSFYXXG" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblZDYY</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblZDYY" runat="server" Text="lblZDYY" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">HidBJDSFYXXG</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="HidBJDSFYXXG" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblZDYY" runat="server" Text="lblZDYY" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="HidZDYY" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow ID="tdBAXMKH" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
+        <asp:TableRow ID="tdBACKRQ" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
         <asp:TableRow ID="tdBAXMXSY" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
     </asp:Table>
 </asp:Content>
