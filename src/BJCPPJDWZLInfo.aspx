@@ -7,19 +7,14 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
-        <tr><td colspan="2"><gt:gtLabel ID="lblXLBJPJDWZL_XLXHID" runat="server" Text="lblXLBJPJDWZL_XLXHID" /></td></tr>
-        <tr><td>型号</td><td><gt:gtComboBox ID="cbxXLXHID" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="lblXLBJPJDWZL_DYDJID" runat="server" Text="lblXLBJPJDWZL_DYDJID" /></td></tr>
-        <tr><td>电压等级</td><td><gt:gtComboBox ID="cbxDYDJID" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="lblXLBJPJDWZL_XLGGID" runat="server" Text="lblXLBJPJDWZL_XLGGID" /></td></tr>
-        <tr><td>规格</td><td><gt:gtTextBox ID="txtXLGGID" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="lblXLBJPJDWZL_XLBZID" runat="server" Text="lblXLBJPJDWZL_XLBZID" /></td></tr>
-        <tr><td>标准</td><td><gt:gtComboBox ID="cbxXLBZID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblXLBJPJDWZL_XLXHID" runat="server" Text="型号" /></td><td><gt:gtComboBox ID="cbxXLXHID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblXLBJPJDWZL_DYDJID" runat="server" Text="电压等级" /></td><td><gt:gtComboBox ID="cbxDYDJID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblXLBJPJDWZL_XLGGID" runat="server" Text="规格" /></td><td><gt:gtTextBox ID="txtXLGGID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblXLBJPJDWZL_XLBZID" runat="server" Text="标准" /></td><td><gt:gtComboBox ID="cbxXLBZID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblDWZL" runat="server" Text="lblDWZL" /></td><td><gt:gtNumTextBox ID="txtDWZL" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblBJCPJLDW" runat="server" Text="lblBJCPJLDW" /></td><td><gt:gtTextBox ID="txtBJCPJLDW" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblWHR" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="lblWHSJ" runat="server" Text="lblWHSJ" /></td></tr>
-        <tr><td>维护时间</td><td><gt:gtDateTime ID="datWHSJ" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblWHSJ" runat="server" Text="维护时间" /></td><td><gt:gtDateTime ID="datWHSJ" runat="server" /></td></tr>
     </table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

@@ -7,17 +7,12 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td></tr>
-        <tr><td>客户ID</td><td><gt:gtTextBox ID="txtKHID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="客户ID" /></td><td><gt:gtTextBox ID="txtKHID" runat="server" /></td></tr>
         <tr><td>旧客户ID</td><td><gt:gtTextBox ID="txtOLDKHID" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel5" runat="server" Text="GtLabel5" /></td></tr>
-        <tr><td>客户名称</td><td><gt:gtTextBox ID="txtKHMC" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel18" runat="server" Text="GtLabel18" /></td></tr>
-        <tr><td>备注</td><td><gt:gtTextBox ID="txtBZ" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel12" runat="server" Text="GtLabel12" /></td></tr>
-        <tr><td>维护人</td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel13" runat="server" Text="GtLabel13" /></td></tr>
-        <tr><td>维护时间</td><td><gt:gtDateTime ID="datWHSJ" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="客户名称" /></td><td><gt:gtTextBox ID="txtKHMC" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel18" runat="server" Text="备注" /></td><td><gt:gtTextBox ID="txtBZ" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel12" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel13" runat="server" Text="维护时间" /></td><td><gt:gtDateTime ID="datWHSJ" runat="server" /></td></tr>
     </table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

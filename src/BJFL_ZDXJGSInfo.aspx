@@ -45,8 +45,7 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CalcTable" runat="server">
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel24</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel24" runat="server" Text="GtLabel24" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">MinPriceLabel</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="MinPriceLabel" runat="server" Text="MinPriceLabel" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">FormulaTextBox</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="FormulaTextBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="MinPriceLabel" runat="server" Text="MinPriceLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="FormulaTextBox" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel2</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel1</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></asp:TableCell></asp:TableRow>
     </asp:Table>

@@ -11,10 +11,8 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server">ModelCheckBox</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="ModelCheckBox" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="SpecLabel" runat="server" Text="SpecLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="SpecTextBox" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">SpecCheckBox</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="SpecCheckBox" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel9</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel9" runat="server" Text="GtLabel9" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">GradeDropDown</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckedDropDownList ID="GradeDropDown" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">TypeLabel</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="TypeLabel" runat="server" Text="TypeLabel" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">TypeComboBox</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="TypeComboBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel9" runat="server" Text="GtLabel9" /></asp:TableCell><asp:TableCell runat="server"><gt:gtCheckedDropDownList ID="GradeDropDown" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="TypeLabel" runat="server" Text="TypeLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="TypeComboBox" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell ID="TableCell3" runat="server" /><asp:TableCell ID="TableCell2" runat="server" /></asp:TableRow>
     </asp:Table>
 </asp:Content>

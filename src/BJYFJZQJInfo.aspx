@@ -9,22 +9,15 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="FreightTable" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel1</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">ZoneCodeBox</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="ZoneCodeBox" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel3</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">ZoneNameBox</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="ZoneNameBox" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel8</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel8" runat="server" Text="GtLabel8" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">MinWeightBox</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="MinWeightBox" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabelWeight</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabelWeight" runat="server" Text="GtLabelWeight" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">MaxWeightBox</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="MaxWeightBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="ZoneCodeBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="ZoneNameBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel8" runat="server" Text="GtLabel8" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="MinWeightBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabelWeight" runat="server" Text="GtLabelWeight" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="MaxWeightBox" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel7</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel10</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel10" runat="server" Text="GtLabel10" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">PriceFormulaBox</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="PriceFormulaBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel10" runat="server" Text="GtLabel10" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="PriceFormulaBox" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">DistanceFormulaBox</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="DistanceFormulaBox" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel5</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel5" runat="server" Text="GtLabel5" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">维护人</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtWHR" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel6</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">UpdateTimeBox</asp:TableCell><asp:TableCell runat="server"><gt:gtDateTime ID="UpdateTimeBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel5" runat="server" Text="维护人" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtWHR" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></asp:TableCell><asp:TableCell runat="server"><gt:gtDateTime ID="UpdateTimeBox" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

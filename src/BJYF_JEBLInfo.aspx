@@ -7,22 +7,16 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td></tr>
-        <tr><td>cbxKHSZDPRO</td><td><gt:gtComboBox ID="cbxKHSZDPRO" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td><td><gt:gtComboBox ID="cbxKHSZDPRO" runat="server" /></td></tr>
         <tr><td>cbxKHSZDCITY</td><td><gt:gtComboBox ID="cbxKHSZDCITY" runat="server" /></td></tr>
         <tr><td>cbxKHSZDCOUNTY</td><td><gt:gtComboBox ID="cbxKHSZDCOUNTY" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></td></tr>
-        <tr><td>运费计算方式</td><td><gt:gtCheckedDropDownList ID="cbxYFJSFS" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel8" runat="server" Text="GtLabel8" /></td></tr>
-        <tr><td>铜产品(%)</td><td><gt:gtNumTextBox ID="txtTCPBL" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel3" runat="server" Text="运费计算方式" /></td><td><gt:gtCheckedDropDownList ID="cbxYFJSFS" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel8" runat="server" Text="铜产品(%)" /></td><td><gt:gtNumTextBox ID="txtTCPBL" runat="server" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel4" runat="server" Text="GtLabel4" /></td></tr>
-        <tr><td>铝产品(%)</td><td><gt:gtNumTextBox ID="txtLCPBL" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel4" runat="server" Text="铝产品(%)" /></td><td><gt:gtNumTextBox ID="txtLCPBL" runat="server" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel5" runat="server" Text="GtLabel5" /></td></tr>
-        <tr><td>维护人</td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></td></tr>
-        <tr><td>维护时间</td><td><gt:gtDateTime ID="datWHSJ" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="维护时间" /></td><td><gt:gtDateTime ID="datWHSJ" runat="server" /></td></tr>
     </table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

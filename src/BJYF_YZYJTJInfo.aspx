@@ -11,11 +11,10 @@
     <asp:Table ID="LayoutTable" runat="server">
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblZDYF" runat="server" Text="自动撞单月份" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtZDYF" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblZDYFDW</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblZDYFDW" runat="server" Text="lblZDYFDW" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtXZQHTL</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtXZQHTL" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblDQTL" runat="server" Text="lblDQTL" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtXZQHTL" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblYSJLTL</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblYSJLTL" runat="server" Text="lblYSJLTL" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel1</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblDQ</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblDQ" runat="server" Text="lblDQ" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtXZQH</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtXZQH" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblDQ" runat="server" Text="lblDQ" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtXZQH" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblYSJL</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblYSJL" runat="server" Text="lblYSJL" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblYF_DW</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblYF_DW" runat="server" Text="lblYF_DW" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblTCPYF" runat="server" Text="lblTCPYF" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtTCPYF" runat="server" /></asp:TableCell></asp:TableRow>
@@ -37,28 +36,22 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblLCPYF" runat="server" Text="lblLCPYF" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtLCPYF" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel5</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel5" runat="server" Text="GtLabel5" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel7</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel12</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel12" runat="server" Text="GtLabel12" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtLCPYL</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtLCPYL" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel12" runat="server" Text="GtLabel12" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtLCPYL" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel13</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel13" runat="server" Text="GtLabel13" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel8</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel8" runat="server" Text="GtLabel8" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtLCPYZ</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtLCPYZ" runat="server" OnTextChanged="txtLCPYZ_TextChanged" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel8" runat="server" Text="GtLabel8" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtLCPYZ" runat="server" OnTextChanged="txtLCPYZ_TextChanged" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel9</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel9" runat="server" Text="GtLabel9" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel14</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel14" runat="server" Text="GtLabel14" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtLCPCLZZL</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtLCPCLZZL" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel14" runat="server" Text="GtLabel14" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtLCPCLZZL" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel15</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel15" runat="server" Text="GtLabel15" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblLCPPJZL" runat="server" Text="lblLCPPJZL" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtLCPPJZL" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblLCPPJZL_DW</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblLCPPJZL_DW" runat="server" Text="lblLCPPJZL_DW" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel10</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel10" runat="server" Text="GtLabel10" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtLCPYJ</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtLCPYJ" runat="server" OnTextChanged="txtLCPYJ_TextChanged" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel10" runat="server" Text="GtLabel10" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtLCPYJ" runat="server" OnTextChanged="txtLCPYJ_TextChanged" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel11</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel11" runat="server" Text="GtLabel11" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel16</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel16" runat="server" Text="GtLabel16" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtLCPYFJE</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtLCPYFJE" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblLBJZJE</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblLBJZJE" runat="server" Text="lblLBJZJE" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtLCPBJZJE</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtLCPBJZJE" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel16" runat="server" Text="GtLabel16" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtLCPYFJE" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblLBJZJE" runat="server" Text="lblLBJZJE" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtLCPBJZJE" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
     <table>
         <tr id="trXDYF" runat="server"><td runat="server"></td></tr>
-        <tr id="trDQTL" runat="server"><td runat="server"><gt:gtLabel ID="lblDQTL" runat="server" Text="lblDQTL" /></td></tr>
+        <tr id="trDQTL" runat="server"><td runat="server"></td></tr>
         <tr id="RowFreightBase" runat="server"><td runat="server"></td></tr>
         <tr id="trTCP" runat="server"><td runat="server"></td></tr>
         <tr id="trYF" runat="server"><td runat="server"><gt:gtLabel ID="lblYF" runat="server" Text="lblYF" /></td><td runat="server"><gt:gtNumTextBox ID="txtYF" runat="server" /></td></tr>

@@ -8,35 +8,27 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
         <tr><td><gt:gtLabel ID="lblHQBDPL" runat="server" Text="lblHQBDPL" /></td><td><asp:TextBox ID="hidHQBDPL" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td></tr>
-        <tr><td>材料编码</td><td><gt:gtTextBox ID="txtBJCLID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="材料编码" /></td><td><gt:gtTextBox ID="txtBJCLID" runat="server" /></td></tr>
         <tr><td>chkQR</td><td><gt:gtCheckBox ID="chkQR" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td></tr>
-        <tr><td>cbxBJHQ</td><td><gt:gtComboBox ID="cbxBJHQ" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td><td><gt:gtComboBox ID="cbxBJHQ" runat="server" /></td></tr>
         <tr><td>chkCLHQFD</td><td><gt:gtCheckBox ID="chkCLHQFD" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblBJCLMC" runat="server" Text="lblBJCLMC" /></td><td><gt:gtTextBox ID="txtBJCLMC" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblZZSL" runat="server" Text="lblZZSL" /></td><td><gt:gtNumTextBox ID="txtZZSL" runat="server" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="lblZZSLTag" runat="server" Text="lblZZSLTag" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="lblJGYL" runat="server" Text="lblJGYL" /></td></tr>
-        <tr><td>cbxJGYBJCLID</td><td><gt:gtComboBox ID="cbxJGYBJCLID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblJGYL" runat="server" Text="lblJGYL" /></td><td><gt:gtComboBox ID="cbxJGYBJCLID" runat="server" /></td></tr>
         <tr><td>chkBJJZ</td><td><gt:gtCheckBox ID="chkBJJZ" runat="server" OnCheckedChanged="chkBJJZ_CheckedChanged" /></td></tr>
         <tr><td>chkJTZ</td><td><gt:gtCheckBox ID="chkJTZ" runat="server" OnCheckedChanged="chkJTZ_CheckedChanged" /></td></tr>
         <tr><td>chkJLZ</td><td><gt:gtCheckBox ID="chkJLZ" runat="server" OnCheckedChanged="chkJLZ_CheckedChanged" /></td></tr>
         <tr><td><gt:gtLabel ID="lblCGY" runat="server" Text="lblCGY" /></td><td><gt:gtTextBox ID="txtCGY" runat="server" /></td></tr>
         <tr><td>txtHQBDPL</td><td><gt:gtTextBox ID="txtHQBDPL" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></td></tr>
-        <tr><td>cbxZCSC</td><td><gt:gtComboBox ID="cbxZCSC" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel4" runat="server" Text="GtLabel4" /></td></tr>
-        <tr><td>cbxZCSCPZ</td><td><gt:gtComboBox ID="cbxZCSCPZ" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel12" runat="server" Text="GtLabel12" /></td></tr>
-        <tr><td>启用日期</td><td><gt:gtDateTimeTextBox ID="datQYRQ" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></td><td><gt:gtComboBox ID="cbxZCSC" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel4" runat="server" Text="GtLabel4" /></td><td><gt:gtComboBox ID="cbxZCSCPZ" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel12" runat="server" Text="启用日期" /></td><td><gt:gtDateTimeTextBox ID="datQYRQ" runat="server" /></td></tr>
         <tr><td>停用标志</td><td><gt:gtCheckBox ID="chkTYBZ" runat="server" OnCheckedChanged="chkTYBZ_CheckedChanged" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel19" runat="server" Text="GtLabel19" /></td></tr>
-        <tr><td>停用日期</td><td><gt:gtDateTimeTextBox ID="datTYRQ" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel19" runat="server" Text="停用日期" /></td><td><gt:gtDateTimeTextBox ID="datTYRQ" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblBZ" runat="server" Text="备注" /></td><td><gt:gtTextBox ID="txtBZ" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblWHR" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="lblWHSJ" runat="server" Text="lblWHSJ" /></td></tr>
-        <tr><td>维护时间</td><td><gt:gtDateTime ID="datWHSJ" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblWHSJ" runat="server" Text="维护时间" /></td><td><gt:gtDateTime ID="datWHSJ" runat="server" /></td></tr>
     </table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

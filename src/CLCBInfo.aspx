@@ -9,19 +9,15 @@
     <table>
         <tr><td><gt:gtLabel ID="lblXLXHID" runat="server" Text="型号" /></td><td><gt:gtComboBox ID="cbxXLXHID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblXLGGID" runat="server" Text="规格" /></td><td><gt:gtTextBox ID="txtXLGGID" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td></tr>
-        <tr><td>含税基价</td><td><gt:gtNumTextBox ID="txtCLCB" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="含税基价" /></td><td><gt:gtNumTextBox ID="txtCLCB" runat="server" /></td></tr>
         <tr><td>显示顺序</td><td><gt:gtNumTextBox ID="txtXH" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td></tr>
-        <tr><td>电压等级</td><td><gt:gtComboBox ID="cbxDYDJID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="电压等级" /></td><td><gt:gtComboBox ID="cbxDYDJID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblST" runat="server" Text="标准" /></td><td><gt:gtComboBox ID="cbxST" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblCLZL" runat="server" Text="材料重量" /></td><td><gt:gtNumTextBox ID="txtCLZL" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></td></tr>
-        <tr><td>cbxJGCZB</td><td><gt:gtComboBox ID="cbxJGCZB" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></td><td><gt:gtComboBox ID="cbxJGCZB" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblBZ" runat="server" Text="备注" /></td><td><gt:gtTextBox ID="txtBZ" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblWHR" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="lblWHSJ" runat="server" Text="lblWHSJ" /></td></tr>
-        <tr><td>维护时间</td><td><gt:gtDateTime ID="datWHSJ" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblWHSJ" runat="server" Text="维护时间" /></td><td><gt:gtDateTime ID="datWHSJ" runat="server" /></td></tr>
     </table>
     <gt:gtAjaxGridView ID="grdCLQDMX" runat="server" AutoGenerateColumns="True" />
 </asp:Content>

@@ -7,16 +7,11 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></td></tr>
-        <tr><td>型号</td><td><gt:gtComboBox ID="cbxXLXHID" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" /></td></tr>
-        <tr><td>规格</td><td><gt:gtTextBox ID="txtXLGGID" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel8" runat="server" Text="GtLabel8" /></td></tr>
-        <tr><td>标准</td><td><gt:gtComboBox ID="cbxST" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel9" runat="server" Text="GtLabel9" /></td></tr>
-        <tr><td>电压等级</td><td><gt:gtComboBox ID="cbxDYDJID" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td></tr>
-        <tr><td>调价代号</td><td><gt:gtTextBox ID="txtTJDH" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel3" runat="server" Text="型号" /></td><td><gt:gtComboBox ID="cbxXLXHID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel7" runat="server" Text="规格" /></td><td><gt:gtTextBox ID="txtXLGGID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel8" runat="server" Text="标准" /></td><td><gt:gtComboBox ID="cbxST" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel9" runat="server" Text="电压等级" /></td><td><gt:gtComboBox ID="cbxDYDJID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="调价代号" /></td><td><gt:gtTextBox ID="txtTJDH" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="adjustFactor1Label" runat="server" Text="adjustFactor1Label" /></td><td><gt:gtNumTextBox ID="adjustFactor1Box" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="adjustFactor2Label" runat="server" Text="adjustFactor2Label" /></td><td><gt:gtNumTextBox ID="adjustFactor2Box" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="adjustFactor3Label" runat="server" Text="adjustFactor3Label" /></td><td><gt:gtNumTextBox ID="adjustFactor3Box" runat="server" /></td></tr>
@@ -27,10 +22,8 @@
         <tr><td><gt:gtLabel ID="adjustFactor8Label" runat="server" Text="adjustFactor8Label" /></td><td><gt:gtNumTextBox ID="adjustFactor8Box" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="adjustFactor9Label" runat="server" Text="adjustFactor9Label" /></td><td><gt:gtNumTextBox ID="adjustFactor9Box" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="adjustFactor10Label" runat="server" Text="adjustFactor10Label" /></td><td><gt:gtNumTextBox ID="adjustFactor10Box" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel5" runat="server" Text="GtLabel5" /></td></tr>
-        <tr><td>维护人</td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></td></tr>
-        <tr><td>维护时间</td><td><gt:gtDateTime ID="datWHSJ" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="维护时间" /></td><td><gt:gtDateTime ID="datWHSJ" runat="server" /></td></tr>
     </table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

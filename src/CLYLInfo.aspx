@@ -14,18 +14,13 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
         <tr><td><gt:gtLabel ID="lblXLXHID" runat="server" Text="型号" /></td><td><gt:gtComboBox ID="cbxXLXHID" runat="server" OnSelectedIndexChanged="cbxXLXHID_SelectedIndexChanged" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel8" runat="server" Text="GtLabel8" /></td></tr>
-        <tr><td>txtLCZT</td><td><gt:gtTextBox ID="txtLCZT" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel8" runat="server" Text="GtLabel8" /></td><td><gt:gtTextBox ID="txtLCZT" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblXLGGID" runat="server" Text="规格" /></td><td><gt:gtTextBox ID="txtXLGGID" runat="server" OnTextChanged="txtXLGGID_TextChanged" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="lbllblXLBZIDMH" runat="server" Text="lbllblXLBZIDMH" /></td></tr>
-        <tr><td>标准</td><td><gt:gtComboBox ID="cbxXLBZID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lbllblXLBZIDMH" runat="server" Text="标准" /></td><td><gt:gtComboBox ID="cbxXLBZID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblDYDJID" runat="server" Text="电压等级" /></td><td><gt:gtComboBox ID="cbxDYDJID" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td></tr>
-        <tr><td>cbxJGCZB</td><td><gt:gtComboBox ID="cbxJGCZB" runat="server" OnSelectedIndexChanged="cbxJGCZB_SelectedIndexChanged" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td></tr>
-        <tr><td>产品目录</td><td><gt:gtComboBox ID="cbxCPMLID" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="lblWLID" runat="server" Text="lblWLID" /></td></tr>
-        <tr><td>物料编码</td><td><gt:gtTextBox ID="txtXLWLID" runat="server" OnTextChanged="txtXLWLID_TextChanged" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td><td><gt:gtComboBox ID="cbxJGCZB" runat="server" OnSelectedIndexChanged="cbxJGCZB_SelectedIndexChanged" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="产品目录" /></td><td><gt:gtComboBox ID="cbxCPMLID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblWLID" runat="server" Text="物料编码" /></td><td><gt:gtTextBox ID="txtXLWLID" runat="server" OnTextChanged="txtXLWLID_TextChanged" /></td></tr>
         <tr><td><gt:gtLabel ID="lblGCID" runat="server" Text="工厂" /></td><td><gt:gtComboBox ID="cbxGCID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblWLMC" runat="server" Text="物料名称" /></td><td><gt:gtTextBox ID="txtWLMC" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblWLGG" runat="server" Text="规格型号" /></td><td><gt:gtTextBox ID="txtWLGG" runat="server" /></td></tr>
@@ -34,8 +29,7 @@
         <tr><td><gt:gtLabel ID="lblJLDW" runat="server" Text="计量单位" /></td><td><gt:gtTextBox ID="txtJLDW" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblBZ" runat="server" Text="备注" /></td><td><gt:gtTextBox ID="txtBZ" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblWHR" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="lblWHSJ" runat="server" Text="lblWHSJ" /></td></tr>
-        <tr><td>维护时间</td><td><gt:gtDateTime ID="datWHSJ" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblWHSJ" runat="server" Text="维护时间" /></td><td><gt:gtDateTime ID="datWHSJ" runat="server" /></td></tr>
     </table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

@@ -24,38 +24,34 @@
         <tr><td><gt:gtLabel ID="lblSQDH" runat="server" Text="申请单号" /></td><td><gt:gtTextBox ID="txtSQDH" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblLCZT" runat="server" Text="lblLCZT" /></td><td><gt:gtTextBox ID="txtLCZT" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblSQRGH" runat="server" Text="申请人" /></td><td><gt:gtComboBox ID="cbxSQRGH" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="lblSQSJ" runat="server" Text="lblSQSJ" /></td></tr>
-        <tr><td>申请时间</td><td><gt:gtDateTime ID="datSQSJ" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="lblBJDIDMH" runat="server" Text="lblBJDIDMH" /></td></tr>
-        <tr><td>报价单号</td><td><gt:gtTextBox ID="txtBJDID" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="lblWCSJ" runat="server" Text="lblWCSJ" /></td></tr>
-        <tr><td>完成时间</td><td><gt:gtDateTime ID="datWCSJ" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblSQSJ" runat="server" Text="申请时间" /></td><td><gt:gtDateTime ID="datSQSJ" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblBJDIDMH" runat="server" Text="报价单号" /></td><td><gt:gtTextBox ID="txtBJDID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblWCSJ" runat="server" Text="完成时间" /></td><td><gt:gtDateTime ID="datWCSJ" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblTXY" runat="server" Text="销售员" /></td><td><gt:gtComboBox ID="cbxTXY" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblFJS" runat="server" Text="附件数" /></td><td><gt:gtNumTextBox ID="txtFJS" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblBZ" runat="server" Text="备注" /></td><td><gt:gtTextBox ID="txtBZ" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblWHR" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="lblWHSJ" runat="server" Text="lblWHSJ" /></td></tr>
-        <tr><td>维护时间</td><td><gt:gtDateTime ID="datWHSJ" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblWHSJ" runat="server" Text="维护时间" /></td><td><gt:gtDateTime ID="datWHSJ" runat="server" /></td></tr>
     </table>
     <gt:gtAjaxGridView ID="grdXLXSBJYLZDMX" runat="server" AutoGenerateColumns="False" OnCalculateField="grdXLXSBJYLZDMX_CalculateField">
         <Columns>
-            <asp:BoundField DataField="XLXSBJYLZDMX_SQDH" HeaderText="申请单号" />
-            <asp:BoundField DataField="XLXSBJYLZDMX_XH" HeaderText="序号" />
-            <asp:BoundField DataField="XLXSBJYLZDMX_BJDXH" HeaderText="报价单序号" />
-            <asp:BoundField DataField="XLXSBJYLZD_BJDID" HeaderText="报价单号" />
-            <asp:BoundField DataField="XLXSBJYLZDMX_BJDXLXHID" HeaderText="线缆型号" />
-            <asp:BoundField DataField="XLXSBJYLZDMX_BJDXLGGID" HeaderText="线缆规格" />
-            <asp:BoundField DataField="XLXSBJYLZDMX_BJDXLBZID" HeaderText="线缆标准" />
-            <asp:BoundField DataField="XLXSBJYLZDMX_BJDDYDJID" HeaderText="电压等级" />
-            <asp:BoundField DataField="XLXSBJYLZDMX_ZDRGH" HeaderText="制定人" />
-            <asp:BoundField DataField="XLXSBJYLZDMX_XLXHID" HeaderText="线缆型号" />
-            <asp:BoundField DataField="XLXSBJYLZDMX_XLGGID" HeaderText="线缆规格" />
-            <asp:BoundField DataField="XLXSBJYLZDMX_XLBZID" HeaderText="线缆标准" />
-            <asp:BoundField DataField="XLXSBJYLZDMX_DYDJID" HeaderText="电压等级" />
-            <asp:BoundField DataField="XLXSBJYLZDMX_BZ" HeaderText="备注" />
-            <asp:BoundField DataField="XLXSBJYLZDMX_WHR" HeaderText="维护人" />
-            <asp:BoundField DataField="XLXSBJYLZDMX_WHRID" HeaderText="维护人ID" />
-            <asp:BoundField DataField="XLXSBJYLZDMX_WHSJ" HeaderText="维护时间" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJYLZDMX_SQDH" HeaderText="申请单号" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJYLZDMX_XH" HeaderText="序号" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJYLZDMX_BJDXH" HeaderText="报价单序号" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJYLZD_BJDID" HeaderText="报价单号" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJYLZDMX_BJDXLXHID" HeaderText="线缆型号" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJYLZDMX_BJDXLGGID" HeaderText="线缆规格" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJYLZDMX_BJDXLBZID" HeaderText="线缆标准" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJYLZDMX_BJDDYDJID" HeaderText="电压等级" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJYLZDMX_ZDRGH" HeaderText="制定人" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJYLZDMX_XLXHID" HeaderText="线缆型号" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJYLZDMX_XLGGID" HeaderText="线缆规格" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJYLZDMX_XLBZID" HeaderText="线缆标准" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJYLZDMX_DYDJID" HeaderText="电压等级" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJYLZDMX_BZ" HeaderText="备注" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJYLZDMX_WHR" HeaderText="维护人" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJYLZDMX_WHRID" HeaderText="维护人ID" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJYLZDMX_WHSJ" HeaderText="维护时间" />
         </Columns>
     </gt:gtAjaxGridView>
 </asp:Content>

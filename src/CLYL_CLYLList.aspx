@@ -14,15 +14,15 @@
     </asp:Table>
     <gt:gtAjaxGridView ID="DetailGrid" runat="server" AutoGenerateColumns="False">
         <Columns>
-            <asp:BoundField DataField="XLXSBJCL_BJCLID" HeaderText="XLXSBJCL_BJCLID" />
-            <asp:BoundField DataField="XLXSBJCL_BJCLMC" HeaderText="XLXSBJCL_BJCLMC" />
-            <asp:BoundField DataField="BJHQ" HeaderText="BJHQ" />
-            <asp:BoundField DataField="CLWL" HeaderText="CLWL" />
-            <asp:BoundField DataField="CZBYL" HeaderText="CZBYL" />
-            <asp:BoundField DataField="SL" HeaderText="SL" />
-            <asp:BoundField DataField="CLJGBL" HeaderText="材料用量比例" />
-            <asp:BoundField DataField="SHL" HeaderText="材料损耗率(%)" />
-            <asp:BoundField DataField="XLJGCZBLM_CLQDL" HeaderText="XLJGCZBLM_CLQDL" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJCL_BJCLID" HeaderText="XLXSBJCL_BJCLID" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJCL_BJCLMC" HeaderText="XLXSBJCL_BJCLMC" />
+            <gt:gtAjaxGridViewColumn DataField="BJHQ" HeaderText="BJHQ" />
+            <gt:gtAjaxGridViewColumn DataField="CLWL" HeaderText="CLWL" />
+            <gt:gtAjaxGridViewColumn DataField="CZBYL" HeaderText="CZBYL" />
+            <gt:gtAjaxGridViewColumn DataField="SL" HeaderText="SL" />
+            <gt:gtAjaxGridViewColumn DataField="CLJGBL" HeaderText="材料用量比例" />
+            <gt:gtAjaxGridViewColumn DataField="SHL" HeaderText="材料损耗率(%)" />
+            <gt:gtAjaxGridViewColumn DataField="XLJGCZBLM_CLQDL" HeaderText="XLJGCZBLM_CLQDL" />
         </Columns>
     </gt:gtAjaxGridView>
     <gt:gtPageControl ID="Tab" runat="server">

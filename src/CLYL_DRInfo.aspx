@@ -9,32 +9,19 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <table>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></td></tr>
-        <tr><td>cbxPIID</td><td><gt:gtCheckedDropDownList ID="cbxPIID" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel16" runat="server" Text="GtLabel16" /></td></tr>
-        <tr><td>物料编码</td><td><gt:gtTextBox ID="txtXLWLID" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel17" runat="server" Text="GtLabel17" /></td></tr>
-        <tr><td>物料名称</td><td><gt:gtTextBox ID="txtWLMC" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" /></td></tr>
-        <tr><td>txtGGXH</td><td><gt:gtTextBox ID="txtGGXH" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel18" runat="server" Text="GtLabel18" /></td></tr>
-        <tr><td>txtTH</td><td><gt:gtTextBox ID="txtTH" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel19" runat="server" Text="GtLabel19" /></td></tr>
-        <tr><td>txtCZ</td><td><gt:gtTextBox ID="txtCZ" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel20" runat="server" Text="GtLabel20" /></td></tr>
-        <tr><td>型号</td><td><gt:gtComboBox ID="cbxXLXHID" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel21" runat="server" Text="GtLabel21" /></td></tr>
-        <tr><td>规格</td><td><gt:gtTextBox ID="txtXLGGID" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel22" runat="server" Text="GtLabel22" /></td></tr>
-        <tr><td>标准</td><td><gt:gtComboBox ID="cbxXLBZID" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel8" runat="server" Text="GtLabel8" /></td></tr>
-        <tr><td>电压等级</td><td><gt:gtComboBox ID="cbxDYDJID" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></td></tr>
-        <tr><td>工厂</td><td><gt:gtComboBox ID="cbxGCID" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td></tr>
-        <tr><td>产品目录</td><td><gt:gtComboBox ID="cbxCPMLID" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td></tr>
-        <tr><td>cbxJGCZB</td><td><gt:gtComboBox ID="cbxJGCZB" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></td><td><gt:gtCheckedDropDownList ID="cbxPIID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel16" runat="server" Text="物料编码" /></td><td><gt:gtTextBox ID="txtXLWLID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel17" runat="server" Text="物料名称" /></td><td><gt:gtTextBox ID="txtWLMC" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" /></td><td><gt:gtTextBox ID="txtGGXH" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel18" runat="server" Text="GtLabel18" /></td><td><gt:gtTextBox ID="txtTH" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel19" runat="server" Text="GtLabel19" /></td><td><gt:gtTextBox ID="txtCZ" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel20" runat="server" Text="型号" /></td><td><gt:gtComboBox ID="cbxXLXHID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel21" runat="server" Text="规格" /></td><td><gt:gtTextBox ID="txtXLGGID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel22" runat="server" Text="标准" /></td><td><gt:gtComboBox ID="cbxXLBZID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel8" runat="server" Text="电压等级" /></td><td><gt:gtComboBox ID="cbxDYDJID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel3" runat="server" Text="工厂" /></td><td><gt:gtComboBox ID="cbxGCID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="产品目录" /></td><td><gt:gtComboBox ID="cbxCPMLID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td><td><gt:gtComboBox ID="cbxJGCZB" runat="server" /></td></tr>
     </table>
     <gt:gtAjaxGridView ID="grdSHD" runat="server" AutoGenerateColumns="True" />
     <gt:gtPageControl ID="Tab" runat="server">

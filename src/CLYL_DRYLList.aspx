@@ -10,20 +10,13 @@
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <table>
         <tr><td>工厂</td><td><gt:gtComboBox ID="cbxGCID" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" /></td></tr>
-        <tr><td>cbxPIID</td><td><gt:gtCheckedDropDownList ID="cbxPIID" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel16" runat="server" Text="GtLabel16" /></td></tr>
-        <tr><td>txtCP_WLID</td><td><gt:gtTextBox ID="txtCP_WLID" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td></tr>
-        <tr><td>txtCPWLMC</td><td><gt:gtTextBox ID="txtCPWLMC" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></td></tr>
-        <tr><td>txtCPWLGG</td><td><gt:gtTextBox ID="txtCPWLGG" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td></tr>
-        <tr><td>物料ID</td><td><gt:gtTextBox ID="txtWLID" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel4" runat="server" Text="GtLabel4" /></td></tr>
-        <tr><td>物料名称</td><td><gt:gtTextBox ID="txtWLMC" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel5" runat="server" Text="GtLabel5" /></td></tr>
-        <tr><td>规格型号</td><td><gt:gtTextBox ID="txtWLGG" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" /></td><td><gt:gtCheckedDropDownList ID="cbxPIID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel16" runat="server" Text="GtLabel16" /></td><td><gt:gtTextBox ID="txtCP_WLID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td><td><gt:gtTextBox ID="txtCPWLMC" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></td><td><gt:gtTextBox ID="txtCPWLGG" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="物料ID" /></td><td><gt:gtTextBox ID="txtWLID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel4" runat="server" Text="物料名称" /></td><td><gt:gtTextBox ID="txtWLMC" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="规格型号" /></td><td><gt:gtTextBox ID="txtWLGG" runat="server" /></td></tr>
     </table>
     <gt:gtAjaxGridView ID="MaterialGrid" runat="server" AutoGenerateColumns="True" />
     <gt:gtPageControl ID="Tab" runat="server">

@@ -7,16 +7,11 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td></tr>
-        <tr><td>目录编码</td><td><gt:gtTextBox ID="txtXLXSCPWLML_CPWLMLID" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td></tr>
-        <tr><td>目录名称</td><td><gt:gtTextBox ID="txtXLXSCPWLML_CPWLMLMC" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></td></tr>
-        <tr><td>备注</td><td><gt:gtTextBox ID="txtXLXSCPWLML_BZ" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel16" runat="server" Text="GtLabel16" /></td></tr>
-        <tr><td>维护人</td><td><gt:gtTextBox ID="txtXLXSCPWLML_WHR" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel12" runat="server" Text="GtLabel12" /></td></tr>
-        <tr><td>维护时间</td><td><gt:gtDateTime ID="datXLXSCPWLML_WHSJ" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="目录编码" /></td><td><gt:gtTextBox ID="txtXLXSCPWLML_CPWLMLID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="目录名称" /></td><td><gt:gtTextBox ID="txtXLXSCPWLML_CPWLMLMC" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel3" runat="server" Text="备注" /></td><td><gt:gtTextBox ID="txtXLXSCPWLML_BZ" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel16" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtXLXSCPWLML_WHR" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel12" runat="server" Text="维护时间" /></td><td><gt:gtDateTime ID="datXLXSCPWLML_WHSJ" runat="server" /></td></tr>
     </table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

@@ -9,8 +9,7 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="tbl1" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblCPBJ</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblCPBJ" runat="server" Text="lblCPBJ" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">cbxSZFW</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxSZFW" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblCPBJ" runat="server" Text="lblCPBJ" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxSZFW" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblXDXH" runat="server" Text="lblXDXH" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxXDXH" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
 </asp:Content>

@@ -19,20 +19,14 @@
         <tr><td>查询条件</td><td><gt:gtCheckBox ID="chkCXTJ" runat="server" /></td></tr>
         <tr><td>在列表中显示</td><td><gt:gtCheckBox ID="chkLBXS" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblWIDTH" runat="server" Text="显示宽度" /></td><td><gt:gtNumTextBox ID="txtWIDTH" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td></tr>
-        <tr><td>显示行数</td><td><gt:gtNumTextBox ID="txtROWS" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="显示行数" /></td><td><gt:gtNumTextBox ID="txtROWS" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblJLDW" runat="server" Text="计量单位" /></td><td><gt:gtTextBox ID="txtJLDW" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></td></tr>
-        <tr><td>编辑顺序</td><td><gt:gtNumTextBox ID="txtBJSX" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel5" runat="server" Text="GtLabel5" /></td></tr>
-        <tr><td>适用报价分类</td><td><gt:gtCheckedDropDownList ID="cbxSYBJFL" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td></tr>
-        <tr><td>维护步骤</td><td><gt:gtCheckedDropDownList ID="cbxWHBZ" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel4" runat="server" Text="GtLabel4" /></td></tr>
-        <tr><td>显示步骤</td><td><gt:gtCheckedDropDownList ID="cbxXSBZ" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel3" runat="server" Text="编辑顺序" /></td><td><gt:gtNumTextBox ID="txtBJSX" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="适用报价分类" /></td><td><gt:gtCheckedDropDownList ID="cbxSYBJFL" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="维护步骤" /></td><td><gt:gtCheckedDropDownList ID="cbxWHBZ" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel4" runat="server" Text="显示步骤" /></td><td><gt:gtCheckedDropDownList ID="cbxXSBZ" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblWHR" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="lblWHSJ" runat="server" Text="lblWHSJ" /></td></tr>
-        <tr><td>维护时间</td><td><gt:gtDateTime ID="datWHSJ" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblWHSJ" runat="server" Text="维护时间" /></td><td><gt:gtDateTime ID="datWHSJ" runat="server" /></td></tr>
     </table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

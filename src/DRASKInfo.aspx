@@ -8,8 +8,7 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
         <tr><td colspan="2"><gt:gtLabel ID="WarningLabel" runat="server" Text="WarningLabel" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="MissingListLabel" runat="server" Text="MissingListLabel" /></td></tr>
-        <tr><td>txtSM</td><td><gt:gtTextBox ID="txtSM" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="MissingListLabel" runat="server" Text="MissingListLabel" /></td><td><gt:gtTextBox ID="txtSM" runat="server" /></td></tr>
     </table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

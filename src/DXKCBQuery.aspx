@@ -7,11 +7,9 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel8" runat="server" Text="GtLabel8" /></td></tr>
-        <tr><td>ModelIdTextBox</td><td><gt:gtTextBox ID="ModelIdTextBox" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel8" runat="server" Text="GtLabel8" /></td><td><gt:gtTextBox ID="ModelIdTextBox" runat="server" /></td></tr>
         <tr><td>ShowPointsCheckBox</td><td><gt:gtCheckBox ID="ShowPointsCheckBox" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel4" runat="server" Text="GtLabel4" /></td></tr>
-        <tr><td>SortOrderComboBox</td><td><gt:gtComboBox ID="SortOrderComboBox" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel4" runat="server" Text="GtLabel4" /></td><td><gt:gtComboBox ID="SortOrderComboBox" runat="server" /></td></tr>
     </table>
     <asp:Table runat="server">
         <asp:TableRow runat="server"><asp:TableCell ID="TableCell3" runat="server" /></asp:TableRow>

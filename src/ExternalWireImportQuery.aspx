@@ -7,10 +7,8 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="QueryTalbe" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lbl1</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lbl1" runat="server" Text="lbl1" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">预处理类型</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtYCLLX" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lbl2</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lbl2" runat="server" Text="lbl2" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">预处理规则</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtYCLGZ" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lbl1" runat="server" Text="预处理类型" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtYCLLX" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lbl2" runat="server" Text="预处理规则" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtYCLGZ" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

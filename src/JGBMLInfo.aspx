@@ -15,51 +15,35 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="layoutTable" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel2</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">价格表编号</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtJGBID" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel9</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel9" runat="server" Text="GtLabel9" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">产品目录</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxCPMLID" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel6</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">价格表名称</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtJGBMC" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblTBJCLIDMH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblTBJCLIDMH" runat="server" Text="lblTBJCLIDMH" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtTBJCLID</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtTBJCLID" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel2" runat="server" Text="价格表编号" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtJGBID" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel9" runat="server" Text="产品目录" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxCPMLID" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel6" runat="server" Text="价格表名称" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtJGBMC" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblTBJCLIDMH" runat="server" Text="lblTBJCLIDMH" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtTBJCLID" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblTBJCLIDDW</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblTBJCLIDDW" runat="server" Text="lblTBJCLIDDW" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblLBJCLIDMH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblLBJCLIDMH" runat="server" Text="lblLBJCLIDMH" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtLBJCLID</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtLBJCLID" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblLBJCLIDMH" runat="server" Text="lblLBJCLIDMH" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtLBJCLID" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblLBJCLIDDW</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblLBJCLIDDW" runat="server" Text="lblLBJCLIDDW" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">有效期始</asp:TableCell><asp:TableCell runat="server"><gt:gtDateTimeTextBox ID="datYXQS" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblJBR</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblJBR" runat="server" Text="lblJBR" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">有效期止</asp:TableCell><asp:TableCell runat="server"><gt:gtDateTimeTextBox ID="datYXQZ" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel4</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel4" runat="server" Text="GtLabel4" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">调价因素</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxTJYS" runat="server" OnSelectedIndexChanged="cbxTJYS_SelectedIndexChanged" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel8</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel8" runat="server" Text="GtLabel8" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">基价来源</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxJJLY" runat="server" OnSelectedIndexChanged="cbxJJLY_SelectedIndexChanged" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel5</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel5" runat="server" Text="GtLabel5" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">表价来源</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxBJLY" runat="server" OnSelectedIndexChanged="cbxBJLY_SelectedIndexChanged" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel7</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">计算保留方式</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxJSBLFS" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="有效期始" /></asp:TableCell><asp:TableCell runat="server"><gt:gtDateTimeTextBox ID="datYXQS" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblJBR" runat="server" Text="有效期止" /></asp:TableCell><asp:TableCell runat="server"><gt:gtDateTimeTextBox ID="datYXQZ" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel4" runat="server" Text="调价因素" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxTJYS" runat="server" OnSelectedIndexChanged="cbxTJYS_SelectedIndexChanged" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel8" runat="server" Text="基价来源" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxJJLY" runat="server" OnSelectedIndexChanged="cbxJJLY_SelectedIndexChanged" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel5" runat="server" Text="表价来源" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxBJLY" runat="server" OnSelectedIndexChanged="cbxBJLY_SelectedIndexChanged" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel7" runat="server" Text="计算保留方式" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxJSBLFS" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblSL" runat="server" Text="税率" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtSL" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblFH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblFH" runat="server" Text="lblFH" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblTJZT" runat="server" Text="调价状态" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxTJZT" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblTJKSSJ</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblTJKSSJ" runat="server" Text="lblTJKSSJ" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">调价开始时间</asp:TableCell><asp:TableCell runat="server"><gt:gtDateTime ID="datTJKSSJ" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblTJWCSJ</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblTJWCSJ" runat="server" Text="lblTJWCSJ" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">调价完成时间</asp:TableCell><asp:TableCell runat="server"><gt:gtDateTime ID="datTJWCSJ" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblTJKSSJ" runat="server" Text="调价开始时间" /></asp:TableCell><asp:TableCell runat="server"><gt:gtDateTime ID="datTJKSSJ" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblTJWCSJ" runat="server" Text="调价完成时间" /></asp:TableCell><asp:TableCell runat="server"><gt:gtDateTime ID="datTJWCSJ" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblDRZT" runat="server" Text="导入状态" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxDRZT" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel10</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel10" runat="server" Text="GtLabel10" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">明细排序方式</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxMXPXFS" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel3</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">备注</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBZ" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel42</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel42" runat="server" Text="GtLabel42" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">维护人</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtWHR" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel43</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel43" runat="server" Text="GtLabel43" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">维护时间</asp:TableCell><asp:TableCell runat="server"><gt:gtDateTime ID="datWHSJ" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel10" runat="server" Text="明细排序方式" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxMXPXFS" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel3" runat="server" Text="备注" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBZ" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel42" runat="server" Text="维护人" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtWHR" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel43" runat="server" Text="维护时间" /></asp:TableCell><asp:TableCell runat="server"><gt:gtDateTime ID="datWHSJ" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
     <table>
         <tr id="trWSJGLY" runat="server"><td runat="server"><gt:gtLabel ID="lblWSJGLY" runat="server" Text="无税价格来源" /></td><td runat="server"><gt:gtComboBox ID="cbxWSJGLY" runat="server" /></td></tr>
         <tr id="trTJR" runat="server"><td runat="server"><gt:gtLabel ID="lblTJR" runat="server" Text="调价人" /></td><td runat="server"><gt:gtComboBox ID="cbxTJR" runat="server" /></td></tr>
         <tr id="trTJSJ" runat="server"><td runat="server"></td></tr>
-        <tr id="tr1" runat="server"><td runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td></tr>
+        <tr id="tr1" runat="server"><td runat="server"></td></tr>
     </table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

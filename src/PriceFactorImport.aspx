@@ -9,10 +9,8 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td></tr>
-        <tr><td>VoltageFactorComboBox</td><td><gt:gtComboBox ID="VoltageFactorComboBox" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="FileLabel" runat="server" Text="FileLabel" /></td></tr>
-        <tr><td>fupdPost</td><td><gt:gtAsyncFileUpload ID="fupdPost" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td><td><gt:gtComboBox ID="VoltageFactorComboBox" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="FileLabel" runat="server" Text="FileLabel" /></td><td><gt:gtAsyncFileUpload ID="fupdPost" runat="server" /></td></tr>
         <tr><td>InsertCheckBox</td><td><gt:gtCheckBox ID="InsertCheckBox" runat="server" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td></tr>
         <tr><td colspan="2"><asp:Label ID="lblTitle" runat="server" Text="lblTitle" /></td></tr>

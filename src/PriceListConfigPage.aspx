@@ -7,22 +7,14 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
-        <tr><td colspan="2"><gt:gtLabel ID="LABEL" runat="server" Text="LABEL" /></td></tr>
-        <tr><td>PriceListCode</td><td><gt:gtTextBox ID="PriceListCode" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td></tr>
-        <tr><td>PriceTableKind</td><td><gt:gtComboBox ID="PriceTableKind" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></td></tr>
-        <tr><td>PricingRule</td><td><gt:gtComboBox ID="PricingRule" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" /></td></tr>
-        <tr><td>ProductCatalog</td><td><gt:gtComboBox ID="ProductCatalog" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></td></tr>
-        <tr><td>MaterialIds</td><td><gt:gtCheckedDropDownList ID="MaterialIds" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel11" runat="server" Text="GtLabel11" /></td></tr>
-        <tr><td>Remark</td><td><gt:gtTextBox ID="Remark" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel18" runat="server" Text="GtLabel18" /></td></tr>
-        <tr><td>维护人</td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel5" runat="server" Text="GtLabel5" /></td></tr>
-        <tr><td>MaintainTime</td><td><gt:gtDateTime ID="MaintainTime" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="LABEL" runat="server" Text="LABEL" /></td><td><gt:gtTextBox ID="PriceListCode" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td><td><gt:gtComboBox ID="PriceTableKind" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></td><td><gt:gtComboBox ID="PricingRule" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" /></td><td><gt:gtComboBox ID="ProductCatalog" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></td><td><gt:gtCheckedDropDownList ID="MaterialIds" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel11" runat="server" Text="GtLabel11" /></td><td><gt:gtTextBox ID="Remark" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel18" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="GtLabel5" /></td><td><gt:gtDateTime ID="MaintainTime" runat="server" /></td></tr>
     </table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

@@ -9,10 +9,8 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td></tr>
-        <tr><td>cbxImportContent</td><td><gt:gtComboBox ID="cbxImportContent" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="lblFileName" runat="server" Text="lblFileName" /></td></tr>
-        <tr><td>fupdPost</td><td><gt:gtAsyncFileUpload ID="fupdPost" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td><td><gt:gtComboBox ID="cbxImportContent" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblFileName" runat="server" Text="lblFileName" /></td><td><gt:gtAsyncFileUpload ID="fupdPost" runat="server" /></td></tr>
         <tr><td>chkSheet</td><td><gt:gtCheckBox ID="chkSheet" runat="server" OnCheckedChanged="chkSheet_CheckedChanged" /></td></tr>
         <tr><td>cbxSheetList</td><td><gt:gtComboBox ID="cbxSheetList" runat="server" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td></tr>

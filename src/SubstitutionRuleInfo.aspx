@@ -7,18 +7,12 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td></tr>
-        <tr><td>序号</td><td><gt:gtNumTextBox ID="txtXH" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td></tr>
-        <tr><td>替换前</td><td><gt:gtTextBox ID="txtTHQ" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></td></tr>
-        <tr><td>替换后</td><td><gt:gtTextBox ID="txtTHH" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel4" runat="server" Text="GtLabel4" /></td></tr>
-        <tr><td>备注</td><td><gt:gtTextBox ID="txtBZ" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel12" runat="server" Text="GtLabel12" /></td></tr>
-        <tr><td>维护人</td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel13" runat="server" Text="GtLabel13" /></td></tr>
-        <tr><td>维护时间</td><td><gt:gtDateTime ID="datWHSJ" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="序号" /></td><td><gt:gtNumTextBox ID="txtXH" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="替换前" /></td><td><gt:gtTextBox ID="txtTHQ" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel3" runat="server" Text="替换后" /></td><td><gt:gtTextBox ID="txtTHH" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel4" runat="server" Text="备注" /></td><td><gt:gtTextBox ID="txtBZ" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel12" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel13" runat="server" Text="维护时间" /></td><td><gt:gtDateTime ID="datWHSJ" runat="server" /></td></tr>
     </table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

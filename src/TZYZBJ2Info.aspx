@@ -7,62 +7,35 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td></tr>
-        <tr><td>ConductorTypeBox</td><td><gt:gtComboBox ID="ConductorTypeBox" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></td></tr>
-        <tr><td>VoltageLowerInput</td><td><gt:gtNumTextBox ID="VoltageLowerInput" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td></tr>
-        <tr><td>VoltageUpperInput</td><td><gt:gtNumTextBox ID="VoltageUpperInput" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td><td><gt:gtComboBox ID="ConductorTypeBox" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></td><td><gt:gtNumTextBox ID="VoltageLowerInput" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td><td><gt:gtNumTextBox ID="VoltageUpperInput" runat="server" /></td></tr>
         <tr><td>VoltageUnitBox</td><td><gt:gtComboBox ID="VoltageUnitBox" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel4" runat="server" Text="GtLabel4" /></td></tr>
-        <tr><td>QuantityLowerInput</td><td><gt:gtNumTextBox ID="QuantityLowerInput" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel10" runat="server" Text="GtLabel10" /></td></tr>
-        <tr><td>QuantityUpperInput</td><td><gt:gtNumTextBox ID="QuantityUpperInput" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel4" runat="server" Text="GtLabel4" /></td><td><gt:gtNumTextBox ID="QuantityLowerInput" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel10" runat="server" Text="GtLabel10" /></td><td><gt:gtNumTextBox ID="QuantityUpperInput" runat="server" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="QuantityUnitLabel" runat="server" Text="QuantityUnitLabel" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="FactorLabel1" runat="server" Text="FactorLabel1" /></td></tr>
-        <tr><td>FactorInput1</td><td><gt:gtNumTextBox ID="FactorInput1" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="FactorLabel11" runat="server" Text="FactorLabel11" /></td></tr>
-        <tr><td>FactorInput11</td><td><gt:gtNumTextBox ID="FactorInput11" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="FactorLabel2" runat="server" Text="FactorLabel2" /></td></tr>
-        <tr><td>FactorInput2</td><td><gt:gtNumTextBox ID="FactorInput2" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="FactorLabel12" runat="server" Text="FactorLabel12" /></td></tr>
-        <tr><td>FactorInput12</td><td><gt:gtNumTextBox ID="FactorInput12" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="FactorLabel3" runat="server" Text="FactorLabel3" /></td></tr>
-        <tr><td>FactorInput3</td><td><gt:gtNumTextBox ID="FactorInput3" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="FactorLabel13" runat="server" Text="FactorLabel13" /></td></tr>
-        <tr><td>FactorInput13</td><td><gt:gtNumTextBox ID="FactorInput13" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="FactorLabel4" runat="server" Text="FactorLabel4" /></td></tr>
-        <tr><td>FactorInput4</td><td><gt:gtNumTextBox ID="FactorInput4" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="FactorLabel14" runat="server" Text="FactorLabel14" /></td></tr>
-        <tr><td>FactorInput14</td><td><gt:gtNumTextBox ID="FactorInput14" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="FactorLabel5" runat="server" Text="FactorLabel5" /></td></tr>
-        <tr><td>FactorInput5</td><td><gt:gtNumTextBox ID="FactorInput5" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="FactorLabel15" runat="server" Text="FactorLabel15" /></td></tr>
-        <tr><td>FactorInput15</td><td><gt:gtNumTextBox ID="FactorInput15" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="FactorLabel6" runat="server" Text="FactorLabel6" /></td></tr>
-        <tr><td>FactorInput6</td><td><gt:gtNumTextBox ID="FactorInput6" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="FactorLabel16" runat="server" Text="FactorLabel16" /></td></tr>
-        <tr><td>FactorInput16</td><td><gt:gtNumTextBox ID="FactorInput16" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="FactorLabel7" runat="server" Text="FactorLabel7" /></td></tr>
-        <tr><td>FactorInput7</td><td><gt:gtNumTextBox ID="FactorInput7" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="FactorLabel17" runat="server" Text="FactorLabel17" /></td></tr>
-        <tr><td>FactorInput17</td><td><gt:gtNumTextBox ID="FactorInput17" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="FactorLabel8" runat="server" Text="FactorLabel8" /></td></tr>
-        <tr><td>FactorInput8</td><td><gt:gtNumTextBox ID="FactorInput8" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="FactorLabel18" runat="server" Text="FactorLabel18" /></td></tr>
-        <tr><td>FactorInput18</td><td><gt:gtNumTextBox ID="FactorInput18" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="FactorLabel9" runat="server" Text="FactorLabel9" /></td></tr>
-        <tr><td>FactorInput9</td><td><gt:gtNumTextBox ID="FactorInput9" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="FactorLabel19" runat="server" Text="FactorLabel19" /></td></tr>
-        <tr><td>FactorInput19</td><td><gt:gtNumTextBox ID="FactorInput19" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="FactorLabel10" runat="server" Text="FactorLabel10" /></td></tr>
-        <tr><td>FactorInput10</td><td><gt:gtNumTextBox ID="FactorInput10" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="FactorLabel20" runat="server" Text="FactorLabel20" /></td></tr>
-        <tr><td>FactorInput20</td><td><gt:gtNumTextBox ID="FactorInput20" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel5" runat="server" Text="GtLabel5" /></td></tr>
-        <tr><td>维护人</td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></td></tr>
-        <tr><td>ModifiedTimeBox</td><td><gt:gtDateTime ID="ModifiedTimeBox" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="FactorLabel1" runat="server" Text="FactorLabel1" /></td><td><gt:gtNumTextBox ID="FactorInput1" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="FactorLabel11" runat="server" Text="FactorLabel11" /></td><td><gt:gtNumTextBox ID="FactorInput11" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="FactorLabel2" runat="server" Text="FactorLabel2" /></td><td><gt:gtNumTextBox ID="FactorInput2" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="FactorLabel12" runat="server" Text="FactorLabel12" /></td><td><gt:gtNumTextBox ID="FactorInput12" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="FactorLabel3" runat="server" Text="FactorLabel3" /></td><td><gt:gtNumTextBox ID="FactorInput3" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="FactorLabel13" runat="server" Text="FactorLabel13" /></td><td><gt:gtNumTextBox ID="FactorInput13" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="FactorLabel4" runat="server" Text="FactorLabel4" /></td><td><gt:gtNumTextBox ID="FactorInput4" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="FactorLabel14" runat="server" Text="FactorLabel14" /></td><td><gt:gtNumTextBox ID="FactorInput14" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="FactorLabel5" runat="server" Text="FactorLabel5" /></td><td><gt:gtNumTextBox ID="FactorInput5" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="FactorLabel15" runat="server" Text="FactorLabel15" /></td><td><gt:gtNumTextBox ID="FactorInput15" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="FactorLabel6" runat="server" Text="FactorLabel6" /></td><td><gt:gtNumTextBox ID="FactorInput6" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="FactorLabel16" runat="server" Text="FactorLabel16" /></td><td><gt:gtNumTextBox ID="FactorInput16" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="FactorLabel7" runat="server" Text="FactorLabel7" /></td><td><gt:gtNumTextBox ID="FactorInput7" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="FactorLabel17" runat="server" Text="FactorLabel17" /></td><td><gt:gtNumTextBox ID="FactorInput17" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="FactorLabel8" runat="server" Text="FactorLabel8" /></td><td><gt:gtNumTextBox ID="FactorInput8" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="FactorLabel18" runat="server" Text="FactorLabel18" /></td><td><gt:gtNumTextBox ID="FactorInput18" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="FactorLabel9" runat="server" Text="FactorLabel9" /></td><td><gt:gtNumTextBox ID="FactorInput9" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="FactorLabel19" runat="server" Text="FactorLabel19" /></td><td><gt:gtNumTextBox ID="FactorInput19" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="FactorLabel10" runat="server" Text="FactorLabel10" /></td><td><gt:gtNumTextBox ID="FactorInput10" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="FactorLabel20" runat="server" Text="FactorLabel20" /></td><td><gt:gtNumTextBox ID="FactorInput20" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></td><td><gt:gtDateTime ID="ModifiedTimeBox" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblTJYZ1" runat="server" Text="lblTJYZ1" /></td><td><gt:gtNumTextBox ID="txtTJYZ1" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblTJYZ2" runat="server" Text="lblTJYZ2" /></td><td><gt:gtNumTextBox ID="txtTJYZ2" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblTJYZ3" runat="server" Text="lblTJYZ3" /></td><td><gt:gtNumTextBox ID="txtTJYZ3" runat="server" /></td></tr>

@@ -7,10 +7,8 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel4" runat="server" Text="GtLabel4" /></td></tr>
-        <tr><td>AdjustTableSelect</td><td><gt:gtComboBox ID="AdjustTableSelect" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel16" runat="server" Text="GtLabel16" /></td></tr>
-        <tr><td>OrderNoText</td><td><gt:gtTextBox ID="OrderNoText" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel4" runat="server" Text="GtLabel4" /></td><td><gt:gtComboBox ID="AdjustTableSelect" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel16" runat="server" Text="GtLabel16" /></td><td><gt:gtTextBox ID="OrderNoText" runat="server" /></td></tr>
     </table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

@@ -7,10 +7,8 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" /></td></tr>
-        <tr><td>报价数量下限</td><td><gt:gtNumTextBox ID="txtBJSLXX" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="lblBJSL" runat="server" Text="lblBJSL" /></td></tr>
-        <tr><td>报价数量上限</td><td><gt:gtNumTextBox ID="txtBJSLSX" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel7" runat="server" Text="报价数量下限" /></td><td><gt:gtNumTextBox ID="txtBJSLXX" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblBJSL" runat="server" Text="报价数量上限" /></td><td><gt:gtNumTextBox ID="txtBJSLSX" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblTJYZ1" runat="server" Text="lblTJYZ1" /></td><td><gt:gtNumTextBox ID="txtTJYZ1" runat="server" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="lblYZDW1" runat="server" Text="lblYZDW1" /></td></tr>
         <tr><td><gt:gtLabel ID="lblTJYZ11" runat="server" Text="lblTJYZ11" /></td><td><gt:gtNumTextBox ID="txtTJYZ11" runat="server" /></td></tr>
@@ -51,10 +49,8 @@
         <tr><td colspan="2"><gt:gtLabel ID="lblYZDW10" runat="server" Text="lblYZDW10" /></td></tr>
         <tr><td><gt:gtLabel ID="lblTJYZ20" runat="server" Text="lblTJYZ20" /></td><td><gt:gtNumTextBox ID="txtTJYZ20" runat="server" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="lblYZDW20" runat="server" Text="lblYZDW20" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel5" runat="server" Text="GtLabel5" /></td></tr>
-        <tr><td>维护人</td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></td></tr>
-        <tr><td>维护时间</td><td><gt:gtDateTime ID="datWHSJ" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="维护时间" /></td><td><gt:gtDateTime ID="datWHSJ" runat="server" /></td></tr>
     </table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

@@ -7,16 +7,11 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" /></td></tr>
-        <tr><td>ModelComboBox</td><td><gt:gtComboBox ID="ModelComboBox" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel9" runat="server" Text="GtLabel9" /></td></tr>
-        <tr><td>VoltageComboBox</td><td><gt:gtComboBox ID="VoltageComboBox" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td></tr>
-        <tr><td>CoreStructureTextBox</td><td><gt:gtTextBox ID="CoreStructureTextBox" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td></tr>
-        <tr><td>MainCoreMinBox</td><td><gt:gtNumTextBox ID="MainCoreMinBox" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel10" runat="server" Text="GtLabel10" /></td></tr>
-        <tr><td>MainCoreMaxBox</td><td><gt:gtNumTextBox ID="MainCoreMaxBox" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" /></td><td><gt:gtComboBox ID="ModelComboBox" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel9" runat="server" Text="GtLabel9" /></td><td><gt:gtComboBox ID="VoltageComboBox" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td><td><gt:gtTextBox ID="CoreStructureTextBox" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td><td><gt:gtNumTextBox ID="MainCoreMinBox" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel10" runat="server" Text="GtLabel10" /></td><td><gt:gtNumTextBox ID="MainCoreMaxBox" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="ConditionLabel1" runat="server" Text="ConditionLabel1" /></td><td><gt:gtNumTextBox ID="ConditionValue1" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="ConditionLabel11" runat="server" Text="ConditionLabel11" /></td><td><gt:gtNumTextBox ID="ConditionValue11" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="ConditionLabel2" runat="server" Text="ConditionLabel2" /></td><td><gt:gtNumTextBox ID="ConditionValue2" runat="server" /></td></tr>
@@ -37,10 +32,8 @@
         <tr><td><gt:gtLabel ID="ConditionLabel19" runat="server" Text="ConditionLabel19" /></td><td><gt:gtNumTextBox ID="ConditionValue19" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="ConditionLabel10" runat="server" Text="ConditionLabel10" /></td><td><gt:gtNumTextBox ID="ConditionValue10" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="ConditionLabel20" runat="server" Text="ConditionLabel20" /></td><td><gt:gtNumTextBox ID="ConditionValue20" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel5" runat="server" Text="GtLabel5" /></td></tr>
-        <tr><td>维护人</td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></td></tr>
-        <tr><td>WriteTimeBox</td><td><gt:gtDateTime ID="WriteTimeBox" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></td><td><gt:gtDateTime ID="WriteTimeBox" runat="server" /></td></tr>
     </table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

@@ -7,27 +7,17 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="QueryTalbe" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel4</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel4" runat="server" Text="GtLabel4" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">PriceTableDropDown</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="PriceTableDropDown" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel14</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel14" runat="server" Text="GtLabel14" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">ProductCategoryDropDown</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="ProductCategoryDropDown" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel1</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">ModelDropDown</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="ModelDropDown" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel2</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">VoltageDropDown</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="VoltageDropDown" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel4" runat="server" Text="GtLabel4" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="PriceTableDropDown" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel14" runat="server" Text="GtLabel14" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="ProductCategoryDropDown" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="ModelDropDown" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="VoltageDropDown" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">NoMaterialListCheck</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="NoMaterialListCheck" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel16</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel16" runat="server" Text="GtLabel16" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">MaterialListNoBox</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="MaterialListNoBox" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel3</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">ConductorStructureBox</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="ConductorStructureBox" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel5</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel5" runat="server" Text="GtLabel5" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">CoreAreaMinStartBox</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="CoreAreaMinStartBox" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel6</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">CoreAreaMaxStartBox</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="CoreAreaMaxStartBox" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel7</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">CoreAreaMinEndBox</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="CoreAreaMinEndBox" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel8</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel8" runat="server" Text="GtLabel8" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">CoreAreaMaxEndBox</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="CoreAreaMaxEndBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel16" runat="server" Text="GtLabel16" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="MaterialListNoBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="ConductorStructureBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel5" runat="server" Text="GtLabel5" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="CoreAreaMinStartBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="CoreAreaMaxStartBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="CoreAreaMinEndBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel8" runat="server" Text="GtLabel8" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="CoreAreaMaxEndBox" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

@@ -9,10 +9,8 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="ContentTable" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server">ModelLabel</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="ModelLabel" runat="server" Text="ModelLabel" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">ModelDropDown</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckedDropDownList ID="ModelDropDown" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel1</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">VoltageDropDown</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckedDropDownList ID="VoltageDropDown" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="ModelLabel" runat="server" Text="ModelLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtCheckedDropDownList ID="ModelDropDown" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></asp:TableCell><asp:TableCell runat="server"><gt:gtCheckedDropDownList ID="VoltageDropDown" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

@@ -7,7 +7,7 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
-        <tr><td>销售单位ID</td><td><gt:gtComboBox ID="cbxSYDWID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel7" runat="server" Text="销售单位ID" /></td><td><gt:gtComboBox ID="cbxSYDWID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblMINCTJYZ1" runat="server" Text="lblMINCTJYZ1" /></td><td><gt:gtTextBox ID="txtMINCTJYZ1" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblMAXCTJYZ1" runat="server" Text="lblMAXCTJYZ1" /></td><td><gt:gtTextBox ID="txtMAXCTJYZ1" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblMINCTJYZ2" runat="server" Text="lblMINCTJYZ2" /></td><td><gt:gtTextBox ID="txtMINCTJYZ2" runat="server" /></td></tr>
@@ -48,8 +48,8 @@
         <tr><td><gt:gtLabel ID="lblMAXCTJYZ19" runat="server" Text="lblMAXCTJYZ19" /></td><td><gt:gtTextBox ID="txtMAXCTJYZ19" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblMINCTJYZ20" runat="server" Text="lblMINCTJYZ20" /></td><td><gt:gtTextBox ID="txtMINCTJYZ20" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblMAXCTJYZ20" runat="server" Text="lblMAXCTJYZ20" /></td><td><gt:gtTextBox ID="txtMAXCTJYZ20" runat="server" /></td></tr>
-        <tr><td>维护人</td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
-        <tr><td>维护时间</td><td><gt:gtDateTime ID="datWHSJ" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="维护时间" /></td><td><gt:gtDateTime ID="datWHSJ" runat="server" /></td></tr>
     </table>
     <table id="tableYZ" runat="server">
         <tr runat="server"><td runat="server"></td></tr>
@@ -64,11 +64,11 @@
         <tr id="trTJYZ3" runat="server"><td runat="server"><gt:gtLabel ID="lblTJYZ3" runat="server" Text="lblTJYZ3" /></td><td runat="server"><gt:gtNumTextBox ID="txtTJYZ3" runat="server" /></td></tr>
         <tr id="tr4" runat="server"><td runat="server"></td></tr>
         <tr id="trTJYZ4" runat="server"><td runat="server"><gt:gtLabel ID="lblTJYZ4" runat="server" Text="lblTJYZ4" /></td><td runat="server"><gt:gtNumTextBox ID="txtTJYZ4" runat="server" /></td></tr>
-        <tr id="tr5" runat="server"><td runat="server"><gt:gtLabel ID="GtLabel5" runat="server" Text="GtLabel5" /></td></tr>
+        <tr id="tr5" runat="server"><td runat="server"></td></tr>
         <tr id="trTJYZ5" runat="server"><td runat="server"><gt:gtLabel ID="lblTJYZ5" runat="server" Text="lblTJYZ5" /></td><td runat="server"><gt:gtNumTextBox ID="txtTJYZ5" runat="server" /></td></tr>
-        <tr id="tr6" runat="server"><td runat="server"><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></td></tr>
+        <tr id="tr6" runat="server"><td runat="server"></td></tr>
         <tr id="trTJYZ6" runat="server"><td runat="server"><gt:gtLabel ID="lblTJYZ6" runat="server" Text="lblTJYZ6" /></td><td runat="server"><gt:gtNumTextBox ID="txtTJYZ6" runat="server" /></td></tr>
-        <tr id="tr7" runat="server"><td runat="server"><gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" /></td></tr>
+        <tr id="tr7" runat="server"><td runat="server"></td></tr>
         <tr id="trTJYZ7" runat="server"><td runat="server"><gt:gtLabel ID="lblTJYZ7" runat="server" Text="lblTJYZ7" /></td><td runat="server"><gt:gtNumTextBox ID="txtTJYZ7" runat="server" /></td></tr>
         <tr id="tr8" runat="server"><td runat="server"></td></tr>
         <tr id="trTJYZ8" runat="server"><td runat="server"><gt:gtLabel ID="lblTJYZ8" runat="server" Text="lblTJYZ8" /></td><td runat="server"><gt:gtNumTextBox ID="txtTJYZ8" runat="server" /></td></tr>

@@ -7,12 +7,9 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" /></td></tr>
-        <tr><td>允许查看的产品目录</td><td><gt:gtComboBox ID="cbxCPML" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td></tr>
-        <tr><td>主芯截面下限</td><td><gt:gtNumTextBox ID="txtZXJMXX" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel10" runat="server" Text="GtLabel10" /></td></tr>
-        <tr><td>主芯截面上限</td><td><gt:gtNumTextBox ID="txtZXJMSX" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel7" runat="server" Text="允许查看的产品目录" /></td><td><gt:gtComboBox ID="cbxCPML" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="主芯截面下限" /></td><td><gt:gtNumTextBox ID="txtZXJMXX" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel10" runat="server" Text="主芯截面上限" /></td><td><gt:gtNumTextBox ID="txtZXJMSX" runat="server" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="lblTJYZ1" runat="server" Text="lblTJYZ1" /></td></tr>
         <tr><td><gt:gtLabel ID="lblCPML1" runat="server" Text="lblCPML1" /></td><td><gt:gtNumTextBox ID="txtCPML1" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblRDT1" runat="server" Text="lblRDT1" /></td><td><gt:gtNumTextBox ID="txtRDT1" runat="server" /></td></tr>
@@ -113,12 +110,9 @@
         <tr><td><gt:gtLabel ID="lblRDT20" runat="server" Text="lblRDT20" /></td><td><gt:gtNumTextBox ID="txtRDT20" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblPB20" runat="server" Text="lblPB20" /></td><td><gt:gtNumTextBox ID="txtPB20" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblNH20" runat="server" Text="lblNH20" /></td><td><gt:gtNumTextBox ID="txtNH20" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel4" runat="server" Text="GtLabel4" /></td></tr>
-        <tr><td>备注</td><td><gt:gtTextBox ID="txtBZ" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel5" runat="server" Text="GtLabel5" /></td></tr>
-        <tr><td>维护人</td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></td></tr>
-        <tr><td>维护时间</td><td><gt:gtDateTime ID="datWHSJ" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel4" runat="server" Text="备注" /></td><td><gt:gtTextBox ID="txtBZ" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="维护时间" /></td><td><gt:gtDateTime ID="datWHSJ" runat="server" /></td></tr>
     </table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

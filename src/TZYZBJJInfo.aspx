@@ -8,12 +8,9 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
         <tr><td>特征类型</td><td><gt:gtComboBox ID="cbxTZLX" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel11" runat="server" Text="GtLabel11" /></td></tr>
-        <tr><td>特征</td><td><gt:gtComboBox ID="cbxTZ" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td></tr>
-        <tr><td>工艺分类</td><td><gt:gtComboBox ID="cbxGYFL" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel8" runat="server" Text="GtLabel8" /></td></tr>
-        <tr><td>型号不包含</td><td><gt:gtTextBox ID="txtXHBBHZF" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel11" runat="server" Text="特征" /></td><td><gt:gtComboBox ID="cbxTZ" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="工艺分类" /></td><td><gt:gtComboBox ID="cbxGYFL" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel8" runat="server" Text="型号不包含" /></td><td><gt:gtTextBox ID="txtXHBBHZF" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblTJYZ1" runat="server" Text="lblTJYZ1" /></td><td><gt:gtNumTextBox ID="txtTJYZ1" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblTJYZ11" runat="server" Text="lblTJYZ11" /></td><td><gt:gtNumTextBox ID="txtTJYZ11" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblTJYZ2" runat="server" Text="lblTJYZ2" /></td><td><gt:gtNumTextBox ID="txtTJYZ2" runat="server" /></td></tr>
@@ -34,10 +31,8 @@
         <tr><td><gt:gtLabel ID="lblTJYZ19" runat="server" Text="lblTJYZ19" /></td><td><gt:gtNumTextBox ID="txtTJYZ19" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblTJYZ10" runat="server" Text="lblTJYZ10" /></td><td><gt:gtNumTextBox ID="txtTJYZ10" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblTJYZ20" runat="server" Text="lblTJYZ20" /></td><td><gt:gtNumTextBox ID="txtTJYZ20" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel5" runat="server" Text="GtLabel5" /></td></tr>
-        <tr><td>维护人</td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></td></tr>
-        <tr><td>维护时间</td><td><gt:gtDateTime ID="datWHSJ" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="维护时间" /></td><td><gt:gtDateTime ID="datWHSJ" runat="server" /></td></tr>
     </table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

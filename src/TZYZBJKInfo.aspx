@@ -7,10 +7,8 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel9" runat="server" Text="GtLabel9" /></td></tr>
-        <tr><td>ConductorTypeBox</td><td><gt:gtComboBox ID="ConductorTypeBox" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel11" runat="server" Text="GtLabel11" /></td></tr>
-        <tr><td>VoltageLevelBox</td><td><gt:gtComboBox ID="VoltageLevelBox" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel9" runat="server" Text="GtLabel9" /></td><td><gt:gtComboBox ID="ConductorTypeBox" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel11" runat="server" Text="GtLabel11" /></td><td><gt:gtComboBox ID="VoltageLevelBox" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="AdjustLabel1" runat="server" Text="AdjustLabel1" /></td><td><gt:gtNumTextBox ID="AdjustValue1" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="AdjustLabel11" runat="server" Text="AdjustLabel11" /></td><td><gt:gtNumTextBox ID="AdjustValue11" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="AdjustLabel2" runat="server" Text="AdjustLabel2" /></td><td><gt:gtNumTextBox ID="AdjustValue2" runat="server" /></td></tr>
@@ -31,10 +29,8 @@
         <tr><td><gt:gtLabel ID="AdjustLabel19" runat="server" Text="AdjustLabel19" /></td><td><gt:gtNumTextBox ID="AdjustValue19" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="AdjustLabel10" runat="server" Text="AdjustLabel10" /></td><td><gt:gtNumTextBox ID="AdjustValue10" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="AdjustLabel20" runat="server" Text="AdjustLabel20" /></td><td><gt:gtNumTextBox ID="AdjustValue20" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel5" runat="server" Text="GtLabel5" /></td></tr>
-        <tr><td>维护人</td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></td></tr>
-        <tr><td>UpdateTime</td><td><gt:gtDateTime ID="UpdateTime" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></td><td><gt:gtDateTime ID="UpdateTime" runat="server" /></td></tr>
     </table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

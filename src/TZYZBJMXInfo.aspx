@@ -7,8 +7,7 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" /></td></tr>
-        <tr><td>cbxPJLX</td><td><gt:gtComboBox ID="cbxPJLX" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" /></td><td><gt:gtComboBox ID="cbxPJLX" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblTJYZ1" runat="server" Text="lblTJYZ1" /></td><td><gt:gtNumTextBox ID="txtTJYZ1" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblTJYZ11" runat="server" Text="lblTJYZ11" /></td><td><gt:gtNumTextBox ID="txtTJYZ11" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblTJYZ2" runat="server" Text="lblTJYZ2" /></td><td><gt:gtNumTextBox ID="txtTJYZ2" runat="server" /></td></tr>
@@ -29,10 +28,8 @@
         <tr><td><gt:gtLabel ID="lblTJYZ19" runat="server" Text="lblTJYZ19" /></td><td><gt:gtNumTextBox ID="txtTJYZ19" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblTJYZ10" runat="server" Text="lblTJYZ10" /></td><td><gt:gtNumTextBox ID="txtTJYZ10" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblTJYZ20" runat="server" Text="lblTJYZ20" /></td><td><gt:gtNumTextBox ID="txtTJYZ20" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel5" runat="server" Text="GtLabel5" /></td></tr>
-        <tr><td>维护人</td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></td></tr>
-        <tr><td>维护时间</td><td><gt:gtDateTime ID="datWHSJ" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="维护时间" /></td><td><gt:gtDateTime ID="datWHSJ" runat="server" /></td></tr>
     </table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

@@ -8,18 +8,13 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
         <tr><td>调价因子编码</td><td><gt:gtTextBox ID="txtYZID" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" /></td></tr>
-        <tr><td>调价因子名称</td><td><gt:gtTextBox ID="txtYZMC" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel7" runat="server" Text="调价因子名称" /></td><td><gt:gtTextBox ID="txtYZMC" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblJJFS" runat="server" Text="调价方式" /></td><td><gt:gtComboBox ID="cbxJJFS" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel8" runat="server" Text="GtLabel8" /></td></tr>
-        <tr><td>综合加点</td><td><gt:gtNumTextBox ID="txtYZZ" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel8" runat="server" Text="综合加点" /></td><td><gt:gtNumTextBox ID="txtYZZ" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblMINC" runat="server" Text="最小值" /></td><td><gt:gtTextBox ID="txtMINC" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td></tr>
-        <tr><td>最大值</td><td><gt:gtTextBox ID="txtMAXC" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel5" runat="server" Text="GtLabel5" /></td></tr>
-        <tr><td>维护人</td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></td></tr>
-        <tr><td>维护时间</td><td><gt:gtDateTime ID="datWHSJ" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="最大值" /></td><td><gt:gtTextBox ID="txtMAXC" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="维护时间" /></td><td><gt:gtDateTime ID="datWHSJ" runat="server" /></td></tr>
     </table>
     <table>
         <tr id="rowMinMaxC" runat="server"><td runat="server"></td></tr>

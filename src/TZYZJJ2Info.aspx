@@ -11,27 +11,24 @@
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <table>
         <tr><td>chkFromJGCZB</td><td><gt:gtCheckBox ID="chkFromJGCZB" runat="server" OnCheckedChanged="chkFromJGCZB_CheckedChanged" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></td></tr>
-        <tr><td>产品用途</td><td><gt:gtComboBox ID="cbxCPYT" runat="server" OnSelectedIndexChanged="cbxCPYT_SelectedIndexChanged" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td></tr>
-        <tr><td>电压等级分类</td><td><gt:gtComboBox ID="cbxDYDJFL" runat="server" OnSelectedIndexChanged="cbxDYDJFL_SelectedIndexChanged" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td></tr>
-        <tr><td>导体材料</td><td><gt:gtComboBox ID="cbxDTCLID" runat="server" OnSelectedIndexChanged="cbxDTCLID_SelectedIndexChanged" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel3" runat="server" Text="产品用途" /></td><td><gt:gtComboBox ID="cbxCPYT" runat="server" OnSelectedIndexChanged="cbxCPYT_SelectedIndexChanged" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="电压等级分类" /></td><td><gt:gtComboBox ID="cbxDYDJFL" runat="server" OnSelectedIndexChanged="cbxDYDJFL_SelectedIndexChanged" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="导体材料" /></td><td><gt:gtComboBox ID="cbxDTCLID" runat="server" OnSelectedIndexChanged="cbxDTCLID_SelectedIndexChanged" /></td></tr>
     </table>
     <gt:gtAjaxGridView ID="grdSHD" runat="server" AutoGenerateColumns="False">
         <Columns>
-            <asp:BoundField DataField="XLXSBJCL_BJCLID" HeaderText="XLXSBJCL_BJCLID" />
-            <asp:BoundField DataField="XLXSBJCL_BJCLMC" HeaderText="XLXSBJCL_BJCLMC" />
-            <asp:BoundField DataField="TZYZ_JZ01" HeaderText="TZYZ_JZ01" />
-            <asp:BoundField DataField="TZYZ_JZ02" HeaderText="TZYZ_JZ02" />
-            <asp:BoundField DataField="TZYZ_JZ03" HeaderText="TZYZ_JZ03" />
-            <asp:BoundField DataField="TZYZ_JZ04" HeaderText="TZYZ_JZ04" />
-            <asp:BoundField DataField="TZYZ_JZ05" HeaderText="TZYZ_JZ05" />
-            <asp:BoundField DataField="TZYZ_JZ06" HeaderText="TZYZ_JZ06" />
-            <asp:BoundField DataField="TZYZ_JZ07" HeaderText="TZYZ_JZ07" />
-            <asp:BoundField DataField="TZYZ_JZ08" HeaderText="TZYZ_JZ08" />
-            <asp:BoundField DataField="TZYZ_JZ09" HeaderText="TZYZ_JZ09" />
-            <asp:BoundField DataField="TZYZ_JZ10" HeaderText="TZYZ_JZ10" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJCL_BJCLID" HeaderText="XLXSBJCL_BJCLID" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJCL_BJCLMC" HeaderText="XLXSBJCL_BJCLMC" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ01" HeaderText="TZYZ_JZ01" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ02" HeaderText="TZYZ_JZ02" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ03" HeaderText="TZYZ_JZ03" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ04" HeaderText="TZYZ_JZ04" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ05" HeaderText="TZYZ_JZ05" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ06" HeaderText="TZYZ_JZ06" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ07" HeaderText="TZYZ_JZ07" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ08" HeaderText="TZYZ_JZ08" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ09" HeaderText="TZYZ_JZ09" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ10" HeaderText="TZYZ_JZ10" />
         </Columns>
     </gt:gtAjaxGridView>
     <gt:gtPageControl ID="Tab" runat="server">

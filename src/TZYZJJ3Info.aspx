@@ -7,14 +7,10 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></td></tr>
-        <tr><td>SalesAreaComboBox</td><td><gt:gtComboBox ID="SalesAreaComboBox" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td></tr>
-        <tr><td>ConductorMaterialComboBox</td><td><gt:gtComboBox ID="ConductorMaterialComboBox" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel8" runat="server" Text="GtLabel8" /></td></tr>
-        <tr><td>ModelComboBox</td><td><gt:gtComboBox ID="ModelComboBox" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel9" runat="server" Text="GtLabel9" /></td></tr>
-        <tr><td>CoreSectionBox</td><td><gt:gtNumTextBox ID="CoreSectionBox" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></td><td><gt:gtComboBox ID="SalesAreaComboBox" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td><td><gt:gtComboBox ID="ConductorMaterialComboBox" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel8" runat="server" Text="GtLabel8" /></td><td><gt:gtComboBox ID="ModelComboBox" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel9" runat="server" Text="GtLabel9" /></td><td><gt:gtNumTextBox ID="CoreSectionBox" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="PriceAdjustLabel1" runat="server" Text="PriceAdjustLabel1" /></td><td><gt:gtNumTextBox ID="PriceAdjustBox1" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="PriceAdjustLabel2" runat="server" Text="PriceAdjustLabel2" /></td><td><gt:gtNumTextBox ID="PriceAdjustBox2" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="PriceAdjustLabel3" runat="server" Text="PriceAdjustLabel3" /></td><td><gt:gtNumTextBox ID="PriceAdjustBox3" runat="server" /></td></tr>
@@ -25,10 +21,8 @@
         <tr><td><gt:gtLabel ID="PriceAdjustLabel8" runat="server" Text="PriceAdjustLabel8" /></td><td><gt:gtNumTextBox ID="PriceAdjustBox8" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="PriceAdjustLabel9" runat="server" Text="PriceAdjustLabel9" /></td><td><gt:gtNumTextBox ID="PriceAdjustBox9" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="PriceAdjustLabel10" runat="server" Text="PriceAdjustLabel10" /></td><td><gt:gtNumTextBox ID="PriceAdjustBox10" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel5" runat="server" Text="GtLabel5" /></td></tr>
-        <tr><td>维护人</td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></td></tr>
-        <tr><td>ModifiedTimeBox</td><td><gt:gtDateTime ID="ModifiedTimeBox" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></td><td><gt:gtDateTime ID="ModifiedTimeBox" runat="server" /></td></tr>
     </table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

@@ -8,16 +8,11 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
         <tr><td>ModelComboBox</td><td><gt:gtComboBox ID="ModelComboBox" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel9" runat="server" Text="GtLabel9" /></td></tr>
-        <tr><td>VoltageGradeComboBox</td><td><gt:gtComboBox ID="VoltageGradeComboBox" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td></tr>
-        <tr><td>MainCoreMinBox</td><td><gt:gtNumTextBox ID="MainCoreMinBox" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel10" runat="server" Text="GtLabel10" /></td></tr>
-        <tr><td>MainCoreMaxBox</td><td><gt:gtNumTextBox ID="MainCoreMaxBox" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td></tr>
-        <tr><td>TotalCoreMinBox</td><td><gt:gtNumTextBox ID="TotalCoreMinBox" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></td></tr>
-        <tr><td>TotalCoreMaxBox</td><td><gt:gtNumTextBox ID="TotalCoreMaxBox" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel9" runat="server" Text="GtLabel9" /></td><td><gt:gtComboBox ID="VoltageGradeComboBox" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td><td><gt:gtNumTextBox ID="MainCoreMinBox" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel10" runat="server" Text="GtLabel10" /></td><td><gt:gtNumTextBox ID="MainCoreMaxBox" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td><td><gt:gtNumTextBox ID="TotalCoreMinBox" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></td><td><gt:gtNumTextBox ID="TotalCoreMaxBox" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="FactorLabel1" runat="server" Text="FactorLabel1" /></td><td><gt:gtNumTextBox ID="FactorBox1" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="FactorLabel2" runat="server" Text="FactorLabel2" /></td><td><gt:gtNumTextBox ID="FactorBox2" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="FactorLabel3" runat="server" Text="FactorLabel3" /></td><td><gt:gtNumTextBox ID="FactorBox3" runat="server" /></td></tr>
@@ -28,10 +23,8 @@
         <tr><td><gt:gtLabel ID="FactorLabel8" runat="server" Text="FactorLabel8" /></td><td><gt:gtNumTextBox ID="FactorBox8" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="FactorLabel9" runat="server" Text="FactorLabel9" /></td><td><gt:gtNumTextBox ID="FactorBox9" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="FactorLabel10" runat="server" Text="FactorLabel10" /></td><td><gt:gtNumTextBox ID="FactorBox10" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel5" runat="server" Text="GtLabel5" /></td></tr>
-        <tr><td>维护人</td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></td></tr>
-        <tr><td>ModifiedTime</td><td><gt:gtDateTime ID="ModifiedTime" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></td><td><gt:gtDateTime ID="ModifiedTime" runat="server" /></td></tr>
     </table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

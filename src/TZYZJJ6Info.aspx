@@ -11,25 +11,23 @@
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <asp:Table ID="CustomButton" runat="server">
         <asp:TableRow runat="server"><asp:TableCell runat="server">FromCostSheetCheckBox</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="FromCostSheetCheckBox" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel3</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">ModelComboBox</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="ModelComboBox" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel1</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">VoltageLevelDropDown</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckedDropDownList ID="VoltageLevelDropDown" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="ModelComboBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></asp:TableCell><asp:TableCell runat="server"><gt:gtCheckedDropDownList ID="VoltageLevelDropDown" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
     <gt:gtAjaxGridView ID="LossGrid" runat="server" AutoGenerateColumns="False">
         <Columns>
-            <asp:BoundField DataField="XLXSBJCL_BJCLID" HeaderText="XLXSBJCL_BJCLID" />
-            <asp:BoundField DataField="XLXSBJCL_BJCLMC" HeaderText="XLXSBJCL_BJCLMC" />
-            <asp:BoundField DataField="TZYZ_JZ01" HeaderText="TZYZ_JZ01" />
-            <asp:BoundField DataField="TZYZ_JZ02" HeaderText="TZYZ_JZ02" />
-            <asp:BoundField DataField="TZYZ_JZ03" HeaderText="TZYZ_JZ03" />
-            <asp:BoundField DataField="TZYZ_JZ04" HeaderText="TZYZ_JZ04" />
-            <asp:BoundField DataField="TZYZ_JZ05" HeaderText="TZYZ_JZ05" />
-            <asp:BoundField DataField="TZYZ_JZ06" HeaderText="TZYZ_JZ06" />
-            <asp:BoundField DataField="TZYZ_JZ07" HeaderText="TZYZ_JZ07" />
-            <asp:BoundField DataField="TZYZ_JZ08" HeaderText="TZYZ_JZ08" />
-            <asp:BoundField DataField="TZYZ_JZ09" HeaderText="TZYZ_JZ09" />
-            <asp:BoundField DataField="TZYZ_JZ10" HeaderText="TZYZ_JZ10" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJCL_BJCLID" HeaderText="XLXSBJCL_BJCLID" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJCL_BJCLMC" HeaderText="XLXSBJCL_BJCLMC" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ01" HeaderText="TZYZ_JZ01" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ02" HeaderText="TZYZ_JZ02" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ03" HeaderText="TZYZ_JZ03" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ04" HeaderText="TZYZ_JZ04" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ05" HeaderText="TZYZ_JZ05" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ06" HeaderText="TZYZ_JZ06" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ07" HeaderText="TZYZ_JZ07" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ08" HeaderText="TZYZ_JZ08" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ09" HeaderText="TZYZ_JZ09" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ10" HeaderText="TZYZ_JZ10" />
         </Columns>
     </gt:gtAjaxGridView>
     <gt:gtPageControl ID="Tab" runat="server">

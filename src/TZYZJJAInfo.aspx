@@ -7,10 +7,8 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></td></tr>
-        <tr><td>CatalogCombo</td><td><gt:gtComboBox ID="CatalogCombo" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" /></td></tr>
-        <tr><td>SpecTextBox</td><td><gt:gtTextBox ID="SpecTextBox" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></td><td><gt:gtComboBox ID="CatalogCombo" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" /></td><td><gt:gtTextBox ID="SpecTextBox" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="LblAdjustFactor1" runat="server" Text="LblAdjustFactor1" /></td><td><gt:gtNumTextBox ID="AdjustFactor1" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="LblAdjustFactor2" runat="server" Text="LblAdjustFactor2" /></td><td><gt:gtNumTextBox ID="AdjustFactor2" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="LblAdjustFactor3" runat="server" Text="LblAdjustFactor3" /></td><td><gt:gtNumTextBox ID="AdjustFactor3" runat="server" /></td></tr>
@@ -21,10 +19,8 @@
         <tr><td><gt:gtLabel ID="LblAdjustFactor8" runat="server" Text="LblAdjustFactor8" /></td><td><gt:gtNumTextBox ID="AdjustFactor8" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="LblAdjustFactor9" runat="server" Text="LblAdjustFactor9" /></td><td><gt:gtNumTextBox ID="AdjustFactor9" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="LblAdjustFactor10" runat="server" Text="LblAdjustFactor10" /></td><td><gt:gtNumTextBox ID="AdjustFactor10" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel5" runat="server" Text="GtLabel5" /></td></tr>
-        <tr><td>维护人</td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></td></tr>
-        <tr><td>MaintainTime</td><td><gt:gtDateTime ID="MaintainTime" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></td><td><gt:gtDateTime ID="MaintainTime" runat="server" /></td></tr>
     </table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

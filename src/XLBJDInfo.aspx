@@ -86,32 +86,23 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server">hidCustomerList</asp:TableCell><asp:TableCell runat="server"><asp:TextBox ID="hidCustomerList" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">hidProjectList</asp:TableCell><asp:TableCell runat="server"><asp:TextBox ID="hidProjectList" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">hidAddressList</asp:TableCell><asp:TableCell runat="server"><asp:TextBox ID="hidAddressList" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel1</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">报价单ID</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBJDID" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblBJRQ</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblBJRQ" runat="server" Text="lblBJRQ" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">datQuotationDate</asp:TableCell><asp:TableCell runat="server"><gt:gtDateTimeTextBox ID="datQuotationDate" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblJGBIDMH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblJGBIDMH" runat="server" Text="lblJGBIDMH" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">调价表</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxJGBID" runat="server" OnSelectedIndexChanged="cbxJGBID_SelectedIndexChanged" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblTJMH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblTJMH" runat="server" Text="lblTJMH" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtTJ</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtTJ" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblLJMH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblLJMH" runat="server" Text="lblLJMH" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtLJ</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtLJ" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblBJFL</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblBJFL" runat="server" Text="lblBJFL" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">CategoryCombo</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="CategoryCombo" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="报价单ID" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBJDID" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblBJRQ" runat="server" Text="lblBJRQ" /></asp:TableCell><asp:TableCell runat="server"><gt:gtDateTimeTextBox ID="datQuotationDate" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblJGBIDMH" runat="server" Text="调价表" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxJGBID" runat="server" OnSelectedIndexChanged="cbxJGBID_SelectedIndexChanged" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblTJMH" runat="server" Text="lblTJMH" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtTJ" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblLJMH" runat="server" Text="lblLJMH" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtLJ" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblBJFL" runat="server" Text="lblBJFL" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="CategoryCombo" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblXSQYID" runat="server" Text="销售区域" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxXSQYID" runat="server" OnSelectedIndexChanged="cbxXSQYID_SelectedIndexChanged" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lbllblZJEMH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lbllblZJEMH" runat="server" Text="lbllblZJEMH" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtZJE</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtZJE" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lbllblZJEMH" runat="server" Text="lbllblZJEMH" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtZJE" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">LinkZZLMH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="LinkZZLMH" runat="server" Text="LinkZZLMH" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblZZL" runat="server" Text="lblZZL" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtZZL" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblKB1</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblKB1" runat="server" Text="lblKB1" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">linkSYDWIDMH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="linkSYDWIDMH" runat="server" Text="linkSYDWIDMH" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblSYDWID" runat="server" Text="销售单位ID" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxSYDWID" runat="server" OnSelectedIndexChanged="cbxSYDWID_SelectedIndexChanged" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">cbxKHID</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxKHID" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblXSJL</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblXSJL" runat="server" Text="lblXSJL" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">cbxXSJLMC</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxXSJLMC" runat="server" OnSelectedIndexChanged="cbxXSJLMC_SelectedIndexChanged" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblXSJL" runat="server" Text="lblXSJL" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxXSJLMC" runat="server" OnSelectedIndexChanged="cbxXSJLMC_SelectedIndexChanged" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblKH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblKH" runat="server" Text="lblKH" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">linkKHMH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="linkKHMH" runat="server" Text="linkKHMH" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">客户ID</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtKHID" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="linkKHMH" runat="server" Text="客户ID" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtKHID" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">txtCustomer</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtCustomer" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblXSBMID" runat="server" Text="销售部门" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxXSBMID" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblTXY" runat="server" Text="销售员" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxTXY" runat="server" OnSelectedIndexChanged="cbxTXY_SelectedIndexChanged" /></asp:TableCell></asp:TableRow>
@@ -119,44 +110,35 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblKHLXR" runat="server" Text="lblKHLXR" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtKHLXR" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblLXDH" runat="server" Text="lblLXDH" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtLXDH" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">chkYZB</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkYZB" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblYZBRQ</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblYZBRQ" runat="server" Text="lblYZBRQ" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">datYZBRQ</asp:TableCell><asp:TableCell runat="server"><gt:gtDateTimeTextBox ID="datYZBRQ" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblJHJHRQS</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblJHJHRQS" runat="server" Text="lblJHJHRQS" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">datJHJHRQS</asp:TableCell><asp:TableCell runat="server"><gt:gtDateTimeTextBox ID="datJHJHRQS" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblJHJHRQZ</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblJHJHRQZ" runat="server" Text="lblJHJHRQZ" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">datJHJHRQZ</asp:TableCell><asp:TableCell runat="server"><gt:gtDateTimeTextBox ID="datJHJHRQZ" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblYZBRQ" runat="server" Text="lblYZBRQ" /></asp:TableCell><asp:TableCell runat="server"><gt:gtDateTimeTextBox ID="datYZBRQ" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblJHJHRQS" runat="server" Text="lblJHJHRQS" /></asp:TableCell><asp:TableCell runat="server"><gt:gtDateTimeTextBox ID="datJHJHRQS" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblJHJHRQZ" runat="server" Text="lblJHJHRQZ" /></asp:TableCell><asp:TableCell runat="server"><gt:gtDateTimeTextBox ID="datJHJHRQZ" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">chkZCJH</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkZCJH" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">linkFKQXNRMH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="linkFKQXNRMH" runat="server" Text="linkFKQXNRMH" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblFKQXNR" runat="server" Text="付款期限" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtFKQXNR" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">cbxFKQXNR</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxFKQXNR" runat="server" OnSelectedIndexChanged="cbxFKQXNR_SelectedIndexChanged" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">linkKHDHMH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="linkKHDHMH" runat="server" Text="linkKHDHMH" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblKHDH" runat="server" Text="lblKHDH" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtKHDH" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">linkXMMH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="linkXMMH" runat="server" Text="linkXMMH" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">cbxKHSZDPRO</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxKHSZDPRO" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="linkXMMH" runat="server" Text="linkXMMH" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxKHSZDPRO" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">cbxKHSZDCITY</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxKHSZDCITY" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">cbxKHSZDCOUNTY</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxKHSZDCOUNTY" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblXM" runat="server" Text="项目" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtXM" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblPJLXMH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblPJLXMH" runat="server" Text="lblPJLXMH" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblFKSMMH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblFKSMMH" runat="server" Text="lblFKSMMH" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">cbxPJLX</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxPJLX" runat="server" OnSelectedIndexChanged="cbxPJLX_SelectedIndexChanged" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblFKSMMH" runat="server" Text="lblFKSMMH" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxPJLX" runat="server" OnSelectedIndexChanged="cbxPJLX_SelectedIndexChanged" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">付款说明</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtFKSM" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblXXDZ</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblXXDZ" runat="server" Text="lblXXDZ" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtDetailAddress</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtDetailAddress" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblWPID</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblWPID" runat="server" Text="lblWPID" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtLCZT</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtLCZT" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblXXDZ" runat="server" Text="lblXXDZ" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtDetailAddress" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblWPID" runat="server" Text="lblWPID" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtLCZT" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblLRL" runat="server" Text="lblLRL" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtLRL" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblYSJDID" runat="server" Text="lblYSJDID" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxYSJDID" runat="server" OnSelectedIndexChanged="cbxYSJDID_SelectedIndexChanged" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblGYSID" runat="server" Text="lblGYSID" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxGYSID" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblYSFY" runat="server" Text="lblYSFY" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtYSFY" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblBZMH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblBZMH" runat="server" Text="lblBZMH" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">备注</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBZ" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblBZMH" runat="server" Text="备注" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBZ" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblCZJSXY" runat="server" Text="有无技术协议" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxCZJSXY" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">chkKQZYZDBS</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkKQZYZDBS" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblFJS" runat="server" Text="附件数" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtFJS" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">TaxInclusiveCheck</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="TaxInclusiveCheck" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblWHR" runat="server" Text="维护人" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtWHR" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblWHSJ</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblWHSJ" runat="server" Text="lblWHSJ" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">维护时间</asp:TableCell><asp:TableCell runat="server"><gt:gtDateTime ID="datWHSJ" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblWHSJ" runat="server" Text="维护时间" /></asp:TableCell><asp:TableCell runat="server"><gt:gtDateTime ID="datWHSJ" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">txtBJDYZ</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBJDYZ" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">txtJZBJHS</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtJZBJHS" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">txtTJYSList</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtTJYSList" runat="server" /></asp:TableCell></asp:TableRow>
@@ -184,10 +166,8 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblHJXX" runat="server" Text="lblHJXX" /></asp:TableCell><asp:TableCell runat="server"><gt:gtHTMLEditor ID="txtHJXX" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">IsKHChange</asp:TableCell><asp:TableCell runat="server"><input type="text" id="IsKHChange" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">PriceGroupBox</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="PriceGroupBox" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblTopLabel</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblTopLabel" runat="server" Text="lblTopLabel" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">AdjustmentBox</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="AdjustmentBox" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblLowLabel</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblLowLabel" runat="server" Text="lblLowLabel" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">LeftoverNumBox</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="LeftoverNumBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblTopLabel" runat="server" Text="lblTopLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="AdjustmentBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblLowLabel" runat="server" Text="lblLowLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="LeftoverNumBox" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">AcceptanceStageBox</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="AcceptanceStageBox" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">SupplierBox</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="SupplierBox" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
@@ -200,66 +180,66 @@
     </table>
     <gt:gtAjaxGridView ID="grdQuotationItems" runat="server" AutoGenerateColumns="False">
         <Columns>
-            <asp:BoundField DataField="XLXSBJDMX_BJDID" HeaderText="报价单号" />
-            <asp:BoundField DataField="XLXSBJDMX_XH" HeaderText="序号" />
-            <asp:BoundField DataField="OLD_XLXSBJDMX_XH" HeaderText="OLD_XLXSBJDMX_XH" />
-            <asp:BoundField DataField="XLXSBJDMX_XSSX" HeaderText="XLXSBJDMX_XSSX" />
-            <asp:BoundField DataField="XLXSBJDMX_XLXHID" HeaderText="型号" />
-            <asp:BoundField DataField="XLXSBJDMX_XLGGID" HeaderText="规格" />
-            <asp:BoundField DataField="XLXSBJDMX_XLBZID" HeaderText="标准" />
-            <asp:BoundField DataField="XLBZ_XLBZMS" HeaderText="XLBZ_XLBZMS" />
-            <asp:BoundField DataField="XLXSBJDMX_DYDJID" HeaderText="XLXSBJDMX_DYDJID" />
-            <asp:BoundField DataField="XLXSBJDMX_XLYSID" HeaderText="颜色" />
-            <asp:BoundField DataField="XLXSBJDMX_WLID" HeaderText="XLXSBJDMX_WLID" />
-            <asp:BoundField DataField="XLXSBJDMX_CPMLMC" HeaderText="XLXSBJDMX_CPMLMC" />
-            <asp:BoundField DataField="HasCPMLID" HeaderText="HasCPMLID" />
-            <asp:BoundField DataField="XLXSBJDMX_BJCP" HeaderText="报价产品" />
-            <asp:BoundField DataField="XLWLXX" HeaderText="XLWLXX" />
-            <asp:BoundField DataField="XLXSBJDMX_WGCPBZ" HeaderText="XLXSBJDMX_WGCPBZ" />
-            <asp:BoundField DataField="XLXSBJDMX_JLDW" HeaderText="计量单位" />
-            <asp:BoundField DataField="XLXSBJDMX_BJSL" HeaderText="报价数量" />
-            <asp:BoundField DataField="XLXSBJDMX_BJDHQCLCB" HeaderText="XLXSBJDMX_BJDHQCLCB" />
-            <asp:BoundField DataField="XLXSBJDMX_CLCB" HeaderText="线缆材料成本" />
-            <asp:BoundField DataField="XLXSBJDMX_JGBJJ" HeaderText="XLXSBJDMX_JGBJJ" />
-            <asp:BoundField DataField="XLXSBJDMX_JGBBJ" HeaderText="价格表表价" />
-            <asp:BoundField DataField="TZYZ_BJ01" HeaderText="TZYZ_BJ01" />
-            <asp:BoundField DataField="TZYZ_BJ02" HeaderText="TZYZ_BJ02" />
-            <asp:BoundField DataField="TZYZ_BJ03" HeaderText="TZYZ_BJ03" />
-            <asp:BoundField DataField="TZYZ_BJ04" HeaderText="TZYZ_BJ04" />
-            <asp:BoundField DataField="TZYZ_BJ05" HeaderText="TZYZ_BJ05" />
-            <asp:BoundField DataField="TZYZ_BJ06" HeaderText="TZYZ_BJ06" />
-            <asp:BoundField DataField="TZYZ_BJ07" HeaderText="TZYZ_BJ07" />
-            <asp:BoundField DataField="TZYZ_BJ08" HeaderText="TZYZ_BJ08" />
-            <asp:BoundField DataField="TZYZ_BJ09" HeaderText="TZYZ_BJ09" />
-            <asp:BoundField DataField="TZYZ_BJ10" HeaderText="TZYZ_BJ10" />
-            <asp:BoundField DataField="XLXSBJDMX_TZQCPBJ" HeaderText="XLXSBJDMX_TZQCPBJ" />
-            <asp:BoundField DataField="XLXSBJDMX_TZCPBJ" HeaderText="XLXSBJDMX_TZCPBJ" />
-            <asp:BoundField DataField="XLXSBJDMX_CPBJ" HeaderText="报价" />
-            <asp:BoundField DataField="XLXSBJDMX_TZQBJJE" HeaderText="XLXSBJDMX_TZQBJJE" />
-            <asp:BoundField DataField="XLXSBJDMX_TZBJJE" HeaderText="XLXSBJDMX_TZBJJE" />
-            <asp:BoundField DataField="XLXSBJDMX_BJJE" HeaderText="报价金额" />
-            <asp:BoundField DataField="TZHDJ" HeaderText="TZHDJ" />
-            <asp:BoundField DataField="XLXSBJDMX_CLZL" HeaderText="XLXSBJDMX_CLZL" />
-            <asp:BoundField DataField="XLXSBJDMX_CLCBJCL" HeaderText="XLXSBJDMX_CLCBJCL" />
-            <asp:BoundField DataField="XLXSBJDMX_JGBBJLJJCL" HeaderText="XLXSBJDMX_JGBBJLJJCL" />
-            <asp:BoundField DataField="XLXSBJDMX_JGBBJJCL" HeaderText="价格表表价价差率(%)" />
-            <asp:BoundField DataField="XLXSBJDMX_JGBBJJCE" HeaderText="价格表表价价差额" />
-            <asp:BoundField DataField="XLXSBJDMX_ZDXJ" HeaderText="XLXSBJDMX_ZDXJ" />
-            <asp:BoundField DataField="XLXSBJDMX_ZDXJJCL" HeaderText="XLXSBJDMX_ZDXJJCL" />
-            <asp:BoundField DataField="XLXSBJDMX_BZ" HeaderText="备注" />
-            <asp:BoundField DataField="XLXSBJDMX_BJCPSD" HeaderText="XLXSBJDMX_BJCPSD" />
-            <asp:BoundField DataField="XLXSBJDMX_BJSDBZ" HeaderText="XLXSBJDMX_BJSDBZ" />
-            <asp:BoundField DataField="XLXSBJDMX_CLCBJCLSDBZ" HeaderText="XLXSBJDMX_CLCBJCLSDBZ" />
-            <asp:BoundField DataField="XLXSBJDMX_WHRID" HeaderText="维护人工号" />
-            <asp:BoundField DataField="XLXSBJDMX_WHR" HeaderText="维护人" />
-            <asp:BoundField DataField="XLXSBJDMX_WHSJ" HeaderText="维护时间" />
-            <asp:BoundField DataField="HasCLQD" HeaderText="有无清单" />
-            <asp:BoundField DataField="HasYLDZSQ" HeaderText="HasYLDZSQ" />
-            <asp:BoundField DataField="UpdJJYZList" HeaderText="UpdJJYZList" />
-            <asp:BoundField DataField="XLXSBJDMX_BJLY" HeaderText="XLXSBJDMX_BJLY" />
-            <asp:BoundField DataField="XLXSBJDMX_BJTJCZ" HeaderText="XLXSBJDMX_BJTJCZ" />
-            <asp:BoundField DataField="PFYSQKBZ" HeaderText="PFYSQKBZ" />
-            <asp:BoundField DataField="HasFDJL" HeaderText="HasFDJL" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJDID" HeaderText="报价单号" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_XH" HeaderText="序号" />
+            <gt:gtAjaxGridViewColumn DataField="OLD_XLXSBJDMX_XH" HeaderText="OLD_XLXSBJDMX_XH" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_XSSX" HeaderText="XLXSBJDMX_XSSX" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_XLXHID" HeaderText="型号" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_XLGGID" HeaderText="规格" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_XLBZID" HeaderText="标准" />
+            <gt:gtAjaxGridViewColumn DataField="XLBZ_XLBZMS" HeaderText="XLBZ_XLBZMS" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_DYDJID" HeaderText="XLXSBJDMX_DYDJID" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_XLYSID" HeaderText="颜色" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_WLID" HeaderText="XLXSBJDMX_WLID" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_CPMLMC" HeaderText="XLXSBJDMX_CPMLMC" />
+            <gt:gtAjaxGridViewColumn DataField="HasCPMLID" HeaderText="HasCPMLID" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJCP" HeaderText="报价产品" />
+            <gt:gtAjaxGridViewColumn DataField="XLWLXX" HeaderText="XLWLXX" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_WGCPBZ" HeaderText="XLXSBJDMX_WGCPBZ" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_JLDW" HeaderText="计量单位" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJSL" HeaderText="报价数量" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJDHQCLCB" HeaderText="XLXSBJDMX_BJDHQCLCB" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_CLCB" HeaderText="线缆材料成本" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_JGBJJ" HeaderText="XLXSBJDMX_JGBJJ" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_JGBBJ" HeaderText="价格表表价" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ01" HeaderText="TZYZ_BJ01" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ02" HeaderText="TZYZ_BJ02" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ03" HeaderText="TZYZ_BJ03" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ04" HeaderText="TZYZ_BJ04" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ05" HeaderText="TZYZ_BJ05" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ06" HeaderText="TZYZ_BJ06" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ07" HeaderText="TZYZ_BJ07" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ08" HeaderText="TZYZ_BJ08" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ09" HeaderText="TZYZ_BJ09" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ10" HeaderText="TZYZ_BJ10" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_TZQCPBJ" HeaderText="XLXSBJDMX_TZQCPBJ" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_TZCPBJ" HeaderText="XLXSBJDMX_TZCPBJ" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_CPBJ" HeaderText="报价" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_TZQBJJE" HeaderText="XLXSBJDMX_TZQBJJE" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_TZBJJE" HeaderText="XLXSBJDMX_TZBJJE" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJJE" HeaderText="报价金额" />
+            <gt:gtAjaxGridViewColumn DataField="TZHDJ" HeaderText="TZHDJ" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_CLZL" HeaderText="XLXSBJDMX_CLZL" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_CLCBJCL" HeaderText="XLXSBJDMX_CLCBJCL" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_JGBBJLJJCL" HeaderText="XLXSBJDMX_JGBBJLJJCL" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_JGBBJJCL" HeaderText="价格表表价价差率(%)" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_JGBBJJCE" HeaderText="价格表表价价差额" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_ZDXJ" HeaderText="XLXSBJDMX_ZDXJ" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_ZDXJJCL" HeaderText="XLXSBJDMX_ZDXJJCL" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BZ" HeaderText="备注" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJCPSD" HeaderText="XLXSBJDMX_BJCPSD" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJSDBZ" HeaderText="XLXSBJDMX_BJSDBZ" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_CLCBJCLSDBZ" HeaderText="XLXSBJDMX_CLCBJCLSDBZ" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_WHRID" HeaderText="维护人工号" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_WHR" HeaderText="维护人" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_WHSJ" HeaderText="维护时间" />
+            <gt:gtAjaxGridViewColumn DataField="HasCLQD" HeaderText="有无清单" />
+            <gt:gtAjaxGridViewColumn DataField="HasYLDZSQ" HeaderText="HasYLDZSQ" />
+            <gt:gtAjaxGridViewColumn DataField="UpdJJYZList" HeaderText="UpdJJYZList" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJLY" HeaderText="XLXSBJDMX_BJLY" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJTJCZ" HeaderText="XLXSBJDMX_BJTJCZ" />
+            <gt:gtAjaxGridViewColumn DataField="PFYSQKBZ" HeaderText="PFYSQKBZ" />
+            <gt:gtAjaxGridViewColumn DataField="HasFDJL" HeaderText="HasFDJL" />
         </Columns>
     </gt:gtAjaxGridView>
     <a id="aRefTLJ" runat="server"></a>

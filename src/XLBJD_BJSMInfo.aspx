@@ -12,8 +12,7 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
-        <tr><td colspan="2"><gt:gtLabel ID="HeaderLabel" runat="server" Text="HeaderLabel" /></td></tr>
-        <tr><td>CommonRemarkCombo</td><td><gt:gtComboBox ID="CommonRemarkCombo" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="HeaderLabel" runat="server" Text="HeaderLabel" /></td><td><gt:gtComboBox ID="CommonRemarkCombo" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="RemarkLabel" runat="server" Text="RemarkLabel" /></td><td><gt:gtTextBox ID="RemarkTextBox" runat="server" /></td></tr>
     </table>
 </asp:Content>

@@ -10,40 +10,40 @@
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <gt:gtAjaxGridView ID="grdCLHQ" runat="server" AutoGenerateColumns="False">
         <Columns>
-            <asp:BoundField DataField="BJCLID" HeaderText="材料名称" />
-            <asp:BoundField DataField="BJCLMC" HeaderText="BJCLMC" />
-            <asp:BoundField DataField="BJJLDW" HeaderText="BJJLDW" />
-            <asp:BoundField DataField="BJDWSJG" HeaderText="BJDWSJG" />
-            <asp:BoundField DataField="BJDHSJG" HeaderText="BJDHSJG" />
-            <asp:BoundField DataField="BJRQWSJG" HeaderText="BJRQWSJG" />
-            <asp:BoundField DataField="BJRQHSJG" HeaderText="BJRQHSJG" />
-            <asp:BoundField DataField="BJDBJRHQJCL" HeaderText="BJDBJRHQJCL" />
-            <asp:BoundField DataField="JGBWSJG" HeaderText="JGBWSJG" />
-            <asp:BoundField DataField="JGBHSJG" HeaderText="JGBHSJG" />
-            <asp:BoundField DataField="JRJWSJG" HeaderText="JRJWSJG" />
-            <asp:BoundField DataField="JRJHSJG" HeaderText="JRJHSJG" />
-            <asp:BoundField DataField="JRJWHR" HeaderText="JRJWHR" />
-            <asp:BoundField DataField="JRJWHSJ" HeaderText="JRJWHSJ" />
-            <asp:BoundField DataField="px" HeaderText="px" />
+            <gt:gtAjaxGridViewColumn DataField="BJCLID" HeaderText="材料名称" />
+            <gt:gtAjaxGridViewColumn DataField="BJCLMC" HeaderText="BJCLMC" />
+            <gt:gtAjaxGridViewColumn DataField="BJJLDW" HeaderText="BJJLDW" />
+            <gt:gtAjaxGridViewColumn DataField="BJDWSJG" HeaderText="BJDWSJG" />
+            <gt:gtAjaxGridViewColumn DataField="BJDHSJG" HeaderText="BJDHSJG" />
+            <gt:gtAjaxGridViewColumn DataField="BJRQWSJG" HeaderText="BJRQWSJG" />
+            <gt:gtAjaxGridViewColumn DataField="BJRQHSJG" HeaderText="BJRQHSJG" />
+            <gt:gtAjaxGridViewColumn DataField="BJDBJRHQJCL" HeaderText="BJDBJRHQJCL" />
+            <gt:gtAjaxGridViewColumn DataField="JGBWSJG" HeaderText="JGBWSJG" />
+            <gt:gtAjaxGridViewColumn DataField="JGBHSJG" HeaderText="JGBHSJG" />
+            <gt:gtAjaxGridViewColumn DataField="JRJWSJG" HeaderText="JRJWSJG" />
+            <gt:gtAjaxGridViewColumn DataField="JRJHSJG" HeaderText="JRJHSJG" />
+            <gt:gtAjaxGridViewColumn DataField="JRJWHR" HeaderText="JRJWHR" />
+            <gt:gtAjaxGridViewColumn DataField="JRJWHSJ" HeaderText="JRJWHSJ" />
+            <gt:gtAjaxGridViewColumn DataField="px" HeaderText="px" />
         </Columns>
     </gt:gtAjaxGridView>
     <gt:gtAjaxGridView ID="grdWLHQ" runat="server" AutoGenerateColumns="False">
         <Columns>
-            <asp:BoundField DataField="BJCLID" HeaderText="材料名称" />
-            <asp:BoundField DataField="BJCLMC" HeaderText="BJCLMC" />
-            <asp:BoundField DataField="BJJLDW" HeaderText="BJJLDW" />
-            <asp:BoundField DataField="BJDWSJG" HeaderText="BJDWSJG" />
-            <asp:BoundField DataField="BJDHSJG" HeaderText="BJDHSJG" />
-            <asp:BoundField DataField="BJRQWSJG" HeaderText="BJRQWSJG" />
-            <asp:BoundField DataField="BJRQHSJG" HeaderText="BJRQHSJG" />
-            <asp:BoundField DataField="BJDBJRHQJCL" HeaderText="BJDBJRHQJCL" />
-            <asp:BoundField DataField="JGBWSJG" HeaderText="JGBWSJG" />
-            <asp:BoundField DataField="JGBHSJG" HeaderText="JGBHSJG" />
-            <asp:BoundField DataField="JRJWSJG" HeaderText="JRJWSJG" />
-            <asp:BoundField DataField="JRJHSJG" HeaderText="JRJHSJG" />
-            <asp:BoundField DataField="JRJWHR" HeaderText="JRJWHR" />
-            <asp:BoundField DataField="JRJWHSJ" HeaderText="JRJWHSJ" />
-            <asp:BoundField DataField="px" HeaderText="px" />
+            <gt:gtAjaxGridViewColumn DataField="BJCLID" HeaderText="材料名称" />
+            <gt:gtAjaxGridViewColumn DataField="BJCLMC" HeaderText="BJCLMC" />
+            <gt:gtAjaxGridViewColumn DataField="BJJLDW" HeaderText="BJJLDW" />
+            <gt:gtAjaxGridViewColumn DataField="BJDWSJG" HeaderText="BJDWSJG" />
+            <gt:gtAjaxGridViewColumn DataField="BJDHSJG" HeaderText="BJDHSJG" />
+            <gt:gtAjaxGridViewColumn DataField="BJRQWSJG" HeaderText="BJRQWSJG" />
+            <gt:gtAjaxGridViewColumn DataField="BJRQHSJG" HeaderText="BJRQHSJG" />
+            <gt:gtAjaxGridViewColumn DataField="BJDBJRHQJCL" HeaderText="BJDBJRHQJCL" />
+            <gt:gtAjaxGridViewColumn DataField="JGBWSJG" HeaderText="JGBWSJG" />
+            <gt:gtAjaxGridViewColumn DataField="JGBHSJG" HeaderText="JGBHSJG" />
+            <gt:gtAjaxGridViewColumn DataField="JRJWSJG" HeaderText="JRJWSJG" />
+            <gt:gtAjaxGridViewColumn DataField="JRJHSJG" HeaderText="JRJHSJG" />
+            <gt:gtAjaxGridViewColumn DataField="JRJWHR" HeaderText="JRJWHR" />
+            <gt:gtAjaxGridViewColumn DataField="JRJWHSJ" HeaderText="JRJWHSJ" />
+            <gt:gtAjaxGridViewColumn DataField="px" HeaderText="px" />
         </Columns>
     </gt:gtAjaxGridView>
     <gt:gtPageControl ID="Tab" runat="server">

@@ -9,12 +9,10 @@
     <table>
         <tr><td><gt:gtLabel ID="lblSMID" runat="server" Text="意见编号" /></td><td><gt:gtTextBox ID="txtSMID" runat="server" /></td></tr>
         <tr><td>DefaultCheckBox</td><td><gt:gtCheckBox ID="DefaultCheckBox" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td></tr>
-        <tr><td>SubjectBox</td><td><gt:gtTextBox ID="SubjectBox" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td><td><gt:gtTextBox ID="SubjectBox" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="ContentLabel" runat="server" Text="ContentLabel" /></td><td><gt:gtTextBox ID="ContentBox" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="CustomerLabel" runat="server" Text="CustomerLabel" /></td><td><gt:gtTextBox ID="CustomerBox" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="MaintainerLabel" runat="server" Text="MaintainerLabel" /></td></tr>
-        <tr><td>维护人</td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="MaintainerLabel" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="MaintainTimeLabel" runat="server" Text="维护时间" /></td><td><gt:gtDateTime ID="MaintainTimeBox" runat="server" /></td></tr>
     </table>
 </asp:Content>

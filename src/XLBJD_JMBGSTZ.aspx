@@ -9,15 +9,11 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="PriceTable" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server">RangeLabel</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="RangeLabel" runat="server" Text="RangeLabel" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">RangeComboBox</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="RangeComboBox" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">AdjustItemLabel</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="AdjustItemLabel" runat="server" Text="AdjustItemLabel" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">AdjustItemComboBox</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="AdjustItemComboBox" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">ValueLabel</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="ValueLabel" runat="server" Text="ValueLabel" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">综合加点</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtYZZ" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="RangeLabel" runat="server" Text="RangeLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="RangeComboBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="AdjustItemLabel" runat="server" Text="AdjustItemLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="AdjustItemComboBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="ValueLabel" runat="server" Text="综合加点" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtYZZ" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">FormulaTextBox</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="FormulaTextBox" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">UnitLabel</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="UnitLabel" runat="server" Text="UnitLabel" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">CostTypeComboBox</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="CostTypeComboBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="UnitLabel" runat="server" Text="UnitLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="CostTypeComboBox" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">txtYZZ2</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtYZZ2" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">TotalLimitCheckBox</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="TotalLimitCheckBox" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">QuotedPriceCheckBox</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="QuotedPriceCheckBox" runat="server" /></asp:TableCell></asp:TableRow>

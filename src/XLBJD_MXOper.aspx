@@ -20,92 +20,87 @@
         <tr><td>ModelCodeRoundCheck</td><td><gt:gtCheckBox ID="ModelCodeRoundCheck" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="SpecLabel" runat="server" Text="SpecLabel" /></td><td><gt:gtTextBox ID="SpecBox" runat="server" /></td></tr>
         <tr><td>SpecRoundCheck</td><td><gt:gtCheckBox ID="SpecRoundCheck" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="StandardLabel" runat="server" Text="StandardLabel" /></td></tr>
-        <tr><td>StandardCombo</td><td><gt:gtComboBox ID="StandardCombo" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="StandardLabel" runat="server" Text="StandardLabel" /></td><td><gt:gtComboBox ID="StandardCombo" runat="server" /></td></tr>
         <tr><td>TaxIncludedBox</td><td><gt:gtTextBox ID="TaxIncludedBox" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></td></tr>
-        <tr><td>PriceLevelCombo</td><td><gt:gtComboBox ID="PriceLevelCombo" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td></tr>
-        <tr><td>PriceCodeBox</td><td><gt:gtTextBox ID="PriceCodeBox" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td></tr>
-        <tr><td>ZjmBox</td><td><gt:gtTextBox ID="ZjmBox" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></td><td><gt:gtComboBox ID="PriceLevelCombo" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td><td><gt:gtTextBox ID="PriceCodeBox" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td><td><gt:gtTextBox ID="ZjmBox" runat="server" /></td></tr>
         <tr><td>StockCheck</td><td><gt:gtCheckBox ID="StockCheck" runat="server" /></td></tr>
         <tr><td>chkSELDR</td><td><gt:gtCheckBox ID="chkSELDR" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="ElectricStandardLabel" runat="server" Text="ElectricStandardLabel" /></td></tr>
-        <tr><td>ElectricStandardCombo</td><td><gt:gtCheckedDropDownList ID="ElectricStandardCombo" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="ElectricStandardLabel" runat="server" Text="ElectricStandardLabel" /></td><td><gt:gtCheckedDropDownList ID="ElectricStandardCombo" runat="server" /></td></tr>
     </table>
     <gt:gtAjaxTreeView ID="LeftQueryTree" runat="server" OnSelectedNodeChanged="LeftQueryTree_SelectedNodeChanged" OnTreeNodePopulate="LeftQueryTree_TreeNodePopulate" OnTreeNodeMenuClick="LeftQueryTree_TreeNodeMenuClick" />
     <gt:gtAjaxGridView ID="QueryGrid" runat="server" AutoGenerateColumns="False" OnCalculateField="QueryGrid_CalculateField">
         <Columns>
-            <asp:BoundField DataField="WLID" HeaderText="WLID" />
-            <asp:BoundField DataField="WL_MC" HeaderText="物料名称" />
-            <asp:BoundField DataField="WLID" HeaderText="WLID" />
-            <asp:BoundField DataField="WL_MC" HeaderText="物料名称" />
-            <asp:BoundField DataField="XLXHID" HeaderText="XLXHID" />
-            <asp:BoundField DataField="XLGGID" HeaderText="XLGGID" />
-            <asp:BoundField DataField="XLBZID" HeaderText="XLBZID" />
-            <asp:BoundField DataField="DYDJID" HeaderText="DYDJID" />
-            <asp:BoundField DataField="XLYSID" HeaderText="XLYSID" />
-            <asp:BoundField DataField="OLDJLDW" HeaderText="OLDJLDW" />
-            <asp:BoundField DataField="JLDW" HeaderText="JLDW" />
-            <asp:BoundField DataField="XLXSBJDMX_BJCP" HeaderText="报价产品" />
-            <asp:BoundField DataField="XLXSBJDMX_WGCPBZ" HeaderText="XLXSBJDMX_WGCPBZ" />
-            <asp:BoundField DataField="XLXSBJDMX_BJSL" HeaderText="报价数量" />
-            <asp:BoundField DataField="XLXSBJDMX_JGBBJ" HeaderText="价格表表价" />
-            <asp:BoundField DataField="XLXSBJDMX_TZQCPBJ" HeaderText="XLXSBJDMX_TZQCPBJ" />
-            <asp:BoundField DataField="XLXSBJDMX_TZCPBJ" HeaderText="XLXSBJDMX_TZCPBJ" />
-            <asp:BoundField DataField="XLXSBJDMX_CPBJ" HeaderText="报价" />
-            <asp:BoundField DataField="XLXSBJDMX_TZQBJJE" HeaderText="XLXSBJDMX_TZQBJJE" />
-            <asp:BoundField DataField="XLXSBJDMX_TZBJJE" HeaderText="XLXSBJDMX_TZBJJE" />
-            <asp:BoundField DataField="XLXSBJDMX_BJJE" HeaderText="报价金额" />
-            <asp:BoundField DataField="TZHDJ" HeaderText="TZHDJ" />
-            <asp:BoundField DataField="XLXSBJDMX_JGBJJ" HeaderText="XLXSBJDMX_JGBJJ" />
-            <asp:BoundField DataField="XLXSBJDMX_CLCB" HeaderText="线缆材料成本" />
-            <asp:BoundField DataField="XLXSBJDMX_JGBBJJCL" HeaderText="价格表表价价差率(%)" />
-            <asp:BoundField DataField="XLXSBJDMX_JGBBJJCE" HeaderText="价格表表价价差额" />
-            <asp:BoundField DataField="XLXSBJDMX_CLZL" HeaderText="XLXSBJDMX_CLZL" />
-            <asp:BoundField DataField="XLXSBJDMX_TZQZDXJ" HeaderText="XLXSBJDMX_TZQZDXJ" />
-            <asp:BoundField DataField="XLXSBJDMX_TZZDXJ" HeaderText="XLXSBJDMX_TZZDXJ" />
-            <asp:BoundField DataField="XLXSBJDMX_ZDXJ" HeaderText="XLXSBJDMX_ZDXJ" />
-            <asp:BoundField DataField="XLXSBJDMX_ZDXJJCL" HeaderText="XLXSBJDMX_ZDXJJCL" />
-            <asp:BoundField DataField="XLXSBJDMX_BZ" HeaderText="备注" />
-            <asp:BoundField DataField="XLXSBJDMX_WHRID" HeaderText="维护人工号" />
-            <asp:BoundField DataField="XLXSBJDMX_WHR" HeaderText="维护人" />
-            <asp:BoundField DataField="XLXSBJDMX_WHSJ" HeaderText="维护时间" />
-            <asp:BoundField DataField="XLXSBJDMX_XH" HeaderText="序号" />
-            <asp:BoundField DataField="XLXSBJDMX_XSSX" HeaderText="XLXSBJDMX_XSSX" />
-            <asp:BoundField DataField="SELDR" HeaderText="SELDR" />
-            <asp:BoundField DataField="XLXSBJDMX_JSJG" HeaderText="XLXSBJDMX_JSJG" />
-            <asp:BoundField DataField="HasCLQD" HeaderText="有无清单" />
-            <asp:BoundField DataField="XLXSBJDMX_JGFBZ" HeaderText="XLXSBJDMX_JGFBZ" />
-            <asp:BoundField DataField="XLXSBJDMX_ZDXJBJDID" HeaderText="XLXSBJDMX_ZDXJBJDID" />
-            <asp:BoundField DataField="XLXSBJDMX_BJDHQCLCB" HeaderText="XLXSBJDMX_BJDHQCLCB" />
-            <asp:BoundField DataField="XLXSBJDMX_CLCBJCL" HeaderText="XLXSBJDMX_CLCBJCL" />
-            <asp:BoundField DataField="XLXSBJDMX_JGBBJLJJCL" HeaderText="XLXSBJDMX_JGBBJLJJCL" />
-            <asp:BoundField DataField="MAXKYSL" HeaderText="MAXKYSL" />
-            <asp:BoundField DataField="KYSL" HeaderText="KYSL" />
-            <asp:BoundField DataField="MAXKYSL" HeaderText="MAXKYSL" />
-            <asp:BoundField DataField="KYSL" HeaderText="KYSL" />
-            <asp:BoundField DataField="TZYZ_BJ01" HeaderText="TZYZ_BJ01" />
-            <asp:BoundField DataField="TZYZ_BJ02" HeaderText="TZYZ_BJ02" />
-            <asp:BoundField DataField="TZYZ_BJ03" HeaderText="TZYZ_BJ03" />
-            <asp:BoundField DataField="TZYZ_BJ04" HeaderText="TZYZ_BJ04" />
-            <asp:BoundField DataField="TZYZ_BJ05" HeaderText="TZYZ_BJ05" />
-            <asp:BoundField DataField="TZYZ_BJ06" HeaderText="TZYZ_BJ06" />
-            <asp:BoundField DataField="TZYZ_BJ07" HeaderText="TZYZ_BJ07" />
-            <asp:BoundField DataField="TZYZ_BJ08" HeaderText="TZYZ_BJ08" />
-            <asp:BoundField DataField="TZYZ_BJ09" HeaderText="TZYZ_BJ09" />
-            <asp:BoundField DataField="TZYZ_BJ10" HeaderText="TZYZ_BJ10" />
-            <asp:BoundField DataField="TZYZ_BJ11" HeaderText="TZYZ_BJ11" />
-            <asp:BoundField DataField="TZYZ_BJ12" HeaderText="TZYZ_BJ12" />
-            <asp:BoundField DataField="TZYZ_BJ13" HeaderText="TZYZ_BJ13" />
-            <asp:BoundField DataField="TZYZ_BJ14" HeaderText="TZYZ_BJ14" />
-            <asp:BoundField DataField="TZYZ_BJ15" HeaderText="TZYZ_BJ15" />
-            <asp:BoundField DataField="TZYZ_BJ16" HeaderText="TZYZ_BJ16" />
-            <asp:BoundField DataField="TZYZ_BJ17" HeaderText="TZYZ_BJ17" />
-            <asp:BoundField DataField="TZYZ_BJ18" HeaderText="TZYZ_BJ18" />
-            <asp:BoundField DataField="TZYZ_BJ19" HeaderText="TZYZ_BJ19" />
-            <asp:BoundField DataField="TZYZ_BJ20" HeaderText="TZYZ_BJ20" />
+            <gt:gtAjaxGridViewColumn DataField="WLID" HeaderText="WLID" />
+            <gt:gtAjaxGridViewColumn DataField="WL_MC" HeaderText="物料名称" />
+            <gt:gtAjaxGridViewColumn DataField="WLID" HeaderText="WLID" />
+            <gt:gtAjaxGridViewColumn DataField="WL_MC" HeaderText="物料名称" />
+            <gt:gtAjaxGridViewColumn DataField="XLXHID" HeaderText="XLXHID" />
+            <gt:gtAjaxGridViewColumn DataField="XLGGID" HeaderText="XLGGID" />
+            <gt:gtAjaxGridViewColumn DataField="XLBZID" HeaderText="XLBZID" />
+            <gt:gtAjaxGridViewColumn DataField="DYDJID" HeaderText="DYDJID" />
+            <gt:gtAjaxGridViewColumn DataField="XLYSID" HeaderText="XLYSID" />
+            <gt:gtAjaxGridViewColumn DataField="OLDJLDW" HeaderText="OLDJLDW" />
+            <gt:gtAjaxGridViewColumn DataField="JLDW" HeaderText="JLDW" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJCP" HeaderText="报价产品" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_WGCPBZ" HeaderText="XLXSBJDMX_WGCPBZ" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJSL" HeaderText="报价数量" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_JGBBJ" HeaderText="价格表表价" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_TZQCPBJ" HeaderText="XLXSBJDMX_TZQCPBJ" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_TZCPBJ" HeaderText="XLXSBJDMX_TZCPBJ" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_CPBJ" HeaderText="报价" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_TZQBJJE" HeaderText="XLXSBJDMX_TZQBJJE" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_TZBJJE" HeaderText="XLXSBJDMX_TZBJJE" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJJE" HeaderText="报价金额" />
+            <gt:gtAjaxGridViewColumn DataField="TZHDJ" HeaderText="TZHDJ" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_JGBJJ" HeaderText="XLXSBJDMX_JGBJJ" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_CLCB" HeaderText="线缆材料成本" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_JGBBJJCL" HeaderText="价格表表价价差率(%)" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_JGBBJJCE" HeaderText="价格表表价价差额" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_CLZL" HeaderText="XLXSBJDMX_CLZL" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_TZQZDXJ" HeaderText="XLXSBJDMX_TZQZDXJ" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_TZZDXJ" HeaderText="XLXSBJDMX_TZZDXJ" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_ZDXJ" HeaderText="XLXSBJDMX_ZDXJ" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_ZDXJJCL" HeaderText="XLXSBJDMX_ZDXJJCL" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BZ" HeaderText="备注" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_WHRID" HeaderText="维护人工号" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_WHR" HeaderText="维护人" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_WHSJ" HeaderText="维护时间" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_XH" HeaderText="序号" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_XSSX" HeaderText="XLXSBJDMX_XSSX" />
+            <gt:gtAjaxGridViewColumn DataField="SELDR" HeaderText="SELDR" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_JSJG" HeaderText="XLXSBJDMX_JSJG" />
+            <gt:gtAjaxGridViewColumn DataField="HasCLQD" HeaderText="有无清单" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_JGFBZ" HeaderText="XLXSBJDMX_JGFBZ" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_ZDXJBJDID" HeaderText="XLXSBJDMX_ZDXJBJDID" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJDHQCLCB" HeaderText="XLXSBJDMX_BJDHQCLCB" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_CLCBJCL" HeaderText="XLXSBJDMX_CLCBJCL" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_JGBBJLJJCL" HeaderText="XLXSBJDMX_JGBBJLJJCL" />
+            <gt:gtAjaxGridViewColumn DataField="MAXKYSL" HeaderText="MAXKYSL" />
+            <gt:gtAjaxGridViewColumn DataField="KYSL" HeaderText="KYSL" />
+            <gt:gtAjaxGridViewColumn DataField="MAXKYSL" HeaderText="MAXKYSL" />
+            <gt:gtAjaxGridViewColumn DataField="KYSL" HeaderText="KYSL" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ01" HeaderText="TZYZ_BJ01" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ02" HeaderText="TZYZ_BJ02" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ03" HeaderText="TZYZ_BJ03" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ04" HeaderText="TZYZ_BJ04" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ05" HeaderText="TZYZ_BJ05" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ06" HeaderText="TZYZ_BJ06" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ07" HeaderText="TZYZ_BJ07" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ08" HeaderText="TZYZ_BJ08" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ09" HeaderText="TZYZ_BJ09" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ10" HeaderText="TZYZ_BJ10" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ11" HeaderText="TZYZ_BJ11" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ12" HeaderText="TZYZ_BJ12" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ13" HeaderText="TZYZ_BJ13" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ14" HeaderText="TZYZ_BJ14" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ15" HeaderText="TZYZ_BJ15" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ16" HeaderText="TZYZ_BJ16" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ17" HeaderText="TZYZ_BJ17" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ18" HeaderText="TZYZ_BJ18" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ19" HeaderText="TZYZ_BJ19" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ20" HeaderText="TZYZ_BJ20" />
         </Columns>
     </gt:gtAjaxGridView>
     <asp:UpdatePanel ID="UPQueryTree" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>

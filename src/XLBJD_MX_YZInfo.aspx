@@ -9,15 +9,11 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
-        <tr><td colspan="2"><gt:gtLabel ID="ScopeLabel" runat="server" Text="ScopeLabel" /></td></tr>
-        <tr><td>ScopeComboBox</td><td><gt:gtComboBox ID="ScopeComboBox" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="AdjustItemLabel" runat="server" Text="AdjustItemLabel" /></td></tr>
-        <tr><td>AdjustItemComboBox</td><td><gt:gtComboBox ID="AdjustItemComboBox" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="ValueLabel" runat="server" Text="ValueLabel" /></td></tr>
-        <tr><td>综合加点</td><td><gt:gtNumTextBox ID="txtYZZ" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="ScopeLabel" runat="server" Text="ScopeLabel" /></td><td><gt:gtComboBox ID="ScopeComboBox" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="AdjustItemLabel" runat="server" Text="AdjustItemLabel" /></td><td><gt:gtComboBox ID="AdjustItemComboBox" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="ValueLabel" runat="server" Text="综合加点" /></td><td><gt:gtNumTextBox ID="txtYZZ" runat="server" /></td></tr>
         <tr><td>FormulaTextBox</td><td><gt:gtTextBox ID="FormulaTextBox" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="UnitLabel" runat="server" Text="UnitLabel" /></td></tr>
-        <tr><td>CostTypeComboBox</td><td><gt:gtComboBox ID="CostTypeComboBox" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="UnitLabel" runat="server" Text="UnitLabel" /></td><td><gt:gtComboBox ID="CostTypeComboBox" runat="server" /></td></tr>
         <tr><td>txtYZZ2</td><td><gt:gtNumTextBox ID="txtYZZ2" runat="server" /></td></tr>
         <tr><td>OverLimitCheckBox</td><td><gt:gtCheckBox ID="OverLimitCheckBox" runat="server" /></td></tr>
         <tr><td>QuoteCheckBox</td><td><gt:gtCheckBox ID="QuoteCheckBox" runat="server" /></td></tr>

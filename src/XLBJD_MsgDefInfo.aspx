@@ -9,10 +9,8 @@
     <table>
         <tr><td><gt:gtLabel ID="lblSMID" runat="server" Text="信息编号" /></td><td><gt:gtTextBox ID="txtSMID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="ContentLabel" runat="server" Text="ContentLabel" /></td><td><gt:gtTextBox ID="ContentTextBox" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel18" runat="server" Text="GtLabel18" /></td></tr>
-        <tr><td>维护人</td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel5" runat="server" Text="GtLabel5" /></td></tr>
-        <tr><td>WriteTimeBox</td><td><gt:gtDateTime ID="WriteTimeBox" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel18" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="GtLabel5" /></td><td><gt:gtDateTime ID="WriteTimeBox" runat="server" /></td></tr>
     </table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

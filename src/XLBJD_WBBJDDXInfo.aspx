@@ -7,24 +7,15 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
-        <tr><td colspan="2"><gt:gtLabel ID="lbTHQX" runat="server" Text="lbTHQX" /></td></tr>
-        <tr><td>替换前型号</td><td><gt:gtTextBox ID="txtTHQXHZF" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="lbTHHX" runat="server" Text="lbTHHX" /></td></tr>
-        <tr><td>替换后型号</td><td><gt:gtTextBox ID="txtTHHXHZF" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="lbTHQGG" runat="server" Text="lbTHQGG" /></td></tr>
-        <tr><td>替换前规格</td><td><gt:gtTextBox ID="txtTHQGGZF" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="lbTHHGG" runat="server" Text="lbTHHGG" /></td></tr>
-        <tr><td>替换后规格</td><td><gt:gtTextBox ID="txtTHHGGZF" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="lbTHQDY" runat="server" Text="lbTHQDY" /></td></tr>
-        <tr><td>替换前电压等级</td><td><gt:gtTextBox ID="txtTHQDYDJZF" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="lbTHHDY" runat="server" Text="lbTHHDY" /></td></tr>
-        <tr><td>替换后电压等级</td><td><gt:gtTextBox ID="txtTHHDYDJZF" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="lbBZ" runat="server" Text="lbBZ" /></td></tr>
-        <tr><td>备注</td><td><gt:gtTextBox ID="txtBZ" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="lbWHR" runat="server" Text="lbWHR" /></td></tr>
-        <tr><td>维护人</td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="lbWHSJ" runat="server" Text="lbWHSJ" /></td></tr>
-        <tr><td>维护时间</td><td><gt:gtDateTime ID="datWHSJ" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lbTHQX" runat="server" Text="替换前型号" /></td><td><gt:gtTextBox ID="txtTHQXHZF" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lbTHHX" runat="server" Text="替换后型号" /></td><td><gt:gtTextBox ID="txtTHHXHZF" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lbTHQGG" runat="server" Text="替换前规格" /></td><td><gt:gtTextBox ID="txtTHQGGZF" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lbTHHGG" runat="server" Text="替换后规格" /></td><td><gt:gtTextBox ID="txtTHHGGZF" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lbTHQDY" runat="server" Text="替换前电压等级" /></td><td><gt:gtTextBox ID="txtTHQDYDJZF" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lbTHHDY" runat="server" Text="替换后电压等级" /></td><td><gt:gtTextBox ID="txtTHHDYDJZF" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lbBZ" runat="server" Text="备注" /></td><td><gt:gtTextBox ID="txtBZ" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lbWHR" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lbWHSJ" runat="server" Text="维护时间" /></td><td><gt:gtDateTime ID="datWHSJ" runat="server" /></td></tr>
     </table>
     <table>
         <tr id="trSpTHQX" runat="server"><td runat="server"></td></tr>

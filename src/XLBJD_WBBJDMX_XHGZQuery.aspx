@@ -7,10 +7,8 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="QueryTalbe" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblWBXH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblWBXH" runat="server" Text="lblWBXH" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">替换前</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtTHQ" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblNBXH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblNBXH" runat="server" Text="lblNBXH" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">替换后</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtTHH" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblWBXH" runat="server" Text="替换前" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtTHQ" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblNBXH" runat="server" Text="替换后" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtTHH" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

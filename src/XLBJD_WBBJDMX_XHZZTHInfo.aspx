@@ -7,14 +7,10 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabelTHQ" runat="server" Text="GtLabelTHQ" /></td></tr>
-        <tr><td>txtBeforeModel</td><td><gt:gtTextBox ID="txtBeforeModel" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabelTHH" runat="server" Text="GtLabelTHH" /></td></tr>
-        <tr><td>txtAfterModel</td><td><gt:gtTextBox ID="txtAfterModel" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel12" runat="server" Text="GtLabel12" /></td></tr>
-        <tr><td>维护人</td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel13" runat="server" Text="GtLabel13" /></td></tr>
-        <tr><td>datMaintainTime</td><td><gt:gtDateTime ID="datMaintainTime" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabelTHQ" runat="server" Text="GtLabelTHQ" /></td><td><gt:gtTextBox ID="txtBeforeModel" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabelTHH" runat="server" Text="GtLabelTHH" /></td><td><gt:gtTextBox ID="txtAfterModel" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel12" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel13" runat="server" Text="GtLabel13" /></td><td><gt:gtDateTime ID="datMaintainTime" runat="server" /></td></tr>
     </table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

@@ -11,16 +11,12 @@
         <tr><td>chkXLXHIDJQPP</td><td><gt:gtCheckBox ID="chkXLXHIDJQPP" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblXLGGID" runat="server" Text="规格" /></td><td><gt:gtTextBox ID="txtXLGGID" runat="server" /></td></tr>
         <tr><td>chkXLGGIDJQPP</td><td><gt:gtCheckBox ID="chkXLGGIDJQPP" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel4" runat="server" Text="GtLabel4" /></td></tr>
-        <tr><td>产品目录</td><td><gt:gtComboBox ID="cbxCPMLID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel4" runat="server" Text="产品目录" /></td><td><gt:gtComboBox ID="cbxCPMLID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblST" runat="server" Text="标准" /></td><td><gt:gtComboBox ID="cbxST" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblBZMC" runat="server" Text="lblBZMC" /></td><td><gt:gtTextBox ID="txtBZMC" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td></tr>
-        <tr><td>电压等级</td><td><gt:gtComboBox ID="cbxDYDJID" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel5" runat="server" Text="GtLabel5" /></td></tr>
-        <tr><td>cbxGYFLSSGC</td><td><gt:gtComboBox ID="cbxGYFLSSGC" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td></tr>
-        <tr><td>cbxJGCZB</td><td><gt:gtCheckedDropDownList ID="cbxJGCZB" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="电压等级" /></td><td><gt:gtComboBox ID="cbxDYDJID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="GtLabel5" /></td><td><gt:gtComboBox ID="cbxGYFLSSGC" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td><td><gt:gtCheckedDropDownList ID="cbxJGCZB" runat="server" /></td></tr>
         <tr><td>chkFJDDZB</td><td><gt:gtCheckBox ID="chkFJDDZB" runat="server" /></td></tr>
         <tr><td>chkJCXFDZBZ</td><td><gt:gtCheckBox ID="chkJCXFDZBZ" runat="server" /></td></tr>
     </table>

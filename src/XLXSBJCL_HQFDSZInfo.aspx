@@ -9,17 +9,12 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
-        <tr><td colspan="2"><asp:Label ID="GtLabel1" runat="server" Text="GtLabel1" /></td></tr>
-        <tr><td>txtHSJGS</td><td><gt:gtNumTextBox ID="txtHSJGS" runat="server" OnTextChanged="txtHSJGS_TextChanged" /></td></tr>
-        <tr><td colspan="2"><asp:Label ID="GtLabel7" runat="server" Text="GtLabel7" /></td></tr>
-        <tr><td>txtHSJGZ</td><td><gt:gtNumTextBox ID="txtHSJGZ" runat="server" OnTextChanged="txtHSJGZ_TextChanged" /></td></tr>
-        <tr><td colspan="2"><asp:Label ID="GtLabel4" runat="server" Text="GtLabel4" /></td></tr>
-        <tr><td>税率</td><td><gt:gtNumTextBox ID="txtSL" runat="server" /></td></tr>
+        <tr><td><asp:Label ID="GtLabel1" runat="server" Text="GtLabel1" /></td><td><gt:gtNumTextBox ID="txtHSJGS" runat="server" OnTextChanged="txtHSJGS_TextChanged" /></td></tr>
+        <tr><td><asp:Label ID="GtLabel7" runat="server" Text="GtLabel7" /></td><td><gt:gtNumTextBox ID="txtHSJGZ" runat="server" OnTextChanged="txtHSJGZ_TextChanged" /></td></tr>
+        <tr><td><asp:Label ID="GtLabel4" runat="server" Text="税率" /></td><td><gt:gtNumTextBox ID="txtSL" runat="server" /></td></tr>
         <tr><td colspan="2"><asp:Label ID="Gtlabel5" runat="server" Text="Gtlabel5" /></td></tr>
-        <tr><td colspan="2"><asp:Label ID="GtLabel3" runat="server" Text="GtLabel3" /></td></tr>
-        <tr><td>txtCLJGS</td><td><gt:gtNumTextBox ID="txtCLJGS" runat="server" OnTextChanged="txtCLJGS_TextChanged" /></td></tr>
-        <tr><td colspan="2"><asp:Label ID="GtLabel8" runat="server" Text="GtLabel8" /></td></tr>
-        <tr><td>txtCLJGZ</td><td><gt:gtNumTextBox ID="txtCLJGZ" runat="server" OnTextChanged="txtCLJGZ_TextChanged" /></td></tr>
+        <tr><td><asp:Label ID="GtLabel3" runat="server" Text="GtLabel3" /></td><td><gt:gtNumTextBox ID="txtCLJGS" runat="server" OnTextChanged="txtCLJGS_TextChanged" /></td></tr>
+        <tr><td><asp:Label ID="GtLabel8" runat="server" Text="GtLabel8" /></td><td><gt:gtNumTextBox ID="txtCLJGZ" runat="server" OnTextChanged="txtCLJGZ_TextChanged" /></td></tr>
         <tr><td><asp:Label ID="lblFDS" runat="server" Text="lblFDS" /></td><td><gt:gtNumTextBox ID="txtFDS" runat="server" /></td></tr>
     </table>
 </asp:Content>

@@ -13,26 +13,26 @@
     </table>
     <gt:gtAjaxGridView ID="grdXLBJDMX" runat="server" AutoGenerateColumns="False" OnGetDropDownColumnItems="grdXLBJDMX_GetDropDownColumnItems">
         <Columns>
-            <asp:BoundField DataField="XLXSBJDMX_BJDID" HeaderText="报价单号" />
-            <asp:BoundField DataField="XLXSBJDMX_XH" HeaderText="序号" />
-            <asp:BoundField DataField="OLD_XLXSBJDMX_XH" HeaderText="OLD_XLXSBJDMX_XH" />
-            <asp:BoundField DataField="XLXSBJDMX_XSSX" HeaderText="XLXSBJDMX_XSSX" />
-            <asp:BoundField DataField="XLXSBJDMX_XLXHID" HeaderText="型号" />
-            <asp:BoundField DataField="XLXSBJDMX_XLGGID" HeaderText="规格" />
-            <asp:BoundField DataField="XLXSBJDMX_XLBZID" HeaderText="标准" />
-            <asp:BoundField DataField="XLXSBJDMX_DYDJID" HeaderText="XLXSBJDMX_DYDJID" />
-            <asp:BoundField DataField="XLXSBJDMX_XLYSID" HeaderText="颜色" />
-            <asp:BoundField DataField="XLXSBJDMX_WLID" HeaderText="XLXSBJDMX_WLID" />
-            <asp:BoundField DataField="XLXSBJDMX_CPMLMC" HeaderText="XLXSBJDMX_CPMLMC" />
-            <asp:BoundField DataField="HasCPMLID" HeaderText="HasCPMLID" />
-            <asp:BoundField DataField="XLXSBJDMX_BJCP" HeaderText="报价产品" />
-            <asp:BoundField DataField="XLWLXX" HeaderText="XLWLXX" />
-            <asp:BoundField DataField="XLXSBJDMX_WGCPBZ" HeaderText="XLXSBJDMX_WGCPBZ" />
-            <asp:BoundField DataField="XLXSBJDMX_JLDW" HeaderText="计量单位" />
-            <asp:BoundField DataField="XLXSBJDMX_BJSL" HeaderText="报价数量" />
-            <asp:BoundField DataField="CPCF" HeaderText="CPCF" />
-            <asp:BoundField DataField="CPSLCF" HeaderText="CPSLCF" />
-            <asp:BoundField DataField="GGSLCF" HeaderText="GGSLCF" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJDID" HeaderText="报价单号" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_XH" HeaderText="序号" />
+            <gt:gtAjaxGridViewColumn DataField="OLD_XLXSBJDMX_XH" HeaderText="OLD_XLXSBJDMX_XH" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_XSSX" HeaderText="XLXSBJDMX_XSSX" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_XLXHID" HeaderText="型号" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_XLGGID" HeaderText="规格" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_XLBZID" HeaderText="标准" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_DYDJID" HeaderText="XLXSBJDMX_DYDJID" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_XLYSID" HeaderText="颜色" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_WLID" HeaderText="XLXSBJDMX_WLID" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_CPMLMC" HeaderText="XLXSBJDMX_CPMLMC" />
+            <gt:gtAjaxGridViewColumn DataField="HasCPMLID" HeaderText="HasCPMLID" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJCP" HeaderText="报价产品" />
+            <gt:gtAjaxGridViewColumn DataField="XLWLXX" HeaderText="XLWLXX" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_WGCPBZ" HeaderText="XLXSBJDMX_WGCPBZ" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_JLDW" HeaderText="计量单位" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJSL" HeaderText="报价数量" />
+            <gt:gtAjaxGridViewColumn DataField="CPCF" HeaderText="CPCF" />
+            <gt:gtAjaxGridViewColumn DataField="CPSLCF" HeaderText="CPSLCF" />
+            <gt:gtAjaxGridViewColumn DataField="GGSLCF" HeaderText="GGSLCF" />
         </Columns>
     </gt:gtAjaxGridView>
     <gt:gtPageControl ID="Tab" runat="server">

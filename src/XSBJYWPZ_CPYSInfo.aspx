@@ -7,17 +7,12 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
-        <tr><td colspan="2"><gt:gtLabel ID="ProductTypeLabel" runat="server" Text="ProductTypeLabel" /></td></tr>
-        <tr><td>产品用途</td><td><gt:gtComboBox ID="ProductTypeComboBox" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="BasicModelLabel" runat="server" Text="BasicModelLabel" /></td></tr>
-        <tr><td>线缆基本型号</td><td><gt:gtComboBox ID="BasicModelComboBox" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="ProductTypeLabel" runat="server" Text="产品用途" /></td><td><gt:gtComboBox ID="ProductTypeComboBox" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="BasicModelLabel" runat="server" Text="线缆基本型号" /></td><td><gt:gtComboBox ID="BasicModelComboBox" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="StructureLabel" runat="server" Text="芯线结构" /></td><td><gt:gtTextBox ID="StructureTextBox" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td></tr>
-        <tr><td>颜色</td><td><gt:gtComboBox ID="ColorComboBox" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel18" runat="server" Text="GtLabel18" /></td></tr>
-        <tr><td>维护人</td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel5" runat="server" Text="GtLabel5" /></td></tr>
-        <tr><td>维护时间</td><td><gt:gtDateTime ID="MaintainTimeBox" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="颜色" /></td><td><gt:gtComboBox ID="ColorComboBox" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel18" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="维护时间" /></td><td><gt:gtDateTime ID="MaintainTimeBox" runat="server" /></td></tr>
     </table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

@@ -7,10 +7,8 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="QueryTalbe" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server">SeriesLabel</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="SeriesLabel" runat="server" Text="SeriesLabel" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">SeriesComboBox</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="SeriesComboBox" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">SalesRepLabel</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="SalesRepLabel" runat="server" Text="SalesRepLabel" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">SalesRepComboBox</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="SalesRepComboBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="SeriesLabel" runat="server" Text="SeriesLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="SeriesComboBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="SalesRepLabel" runat="server" Text="SalesRepLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="SalesRepComboBox" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="SellingPriceLabel" runat="server" Text="SellingPriceLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="SellingPriceTextBox" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
 </asp:Content>
