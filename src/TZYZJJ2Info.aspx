@@ -1,0 +1,43 @@
+<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/OperationMasterPage.master" AutoEventWireup="true" CodeBehind="TZYZJJ2.aspx.cs" Inherits="BraraRia.CableSalesQuote.TZYZJJ2Info" %>
+<%@ Register Assembly="System.Web.Extensions" Namespace="System.Web.UI" TagPrefix="asp" %>
+<asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
+</asp:Content>
+<asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="btnDel" runat="server" Text="btnDel" OnClick="btnDel_Click" />
+</asp:Content>
+<asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <asp:ScriptManager ID="ScriptManager1" runat="server" />
+    <table>
+        <tr><td>chkFromJGCZB</td><td><gt:gtCheckBox ID="chkFromJGCZB" runat="server" OnCheckedChanged="chkFromJGCZB_CheckedChanged" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel3" runat="server" Text="产品用途" /></td><td><gt:gtComboBox ID="cbxCPYT" runat="server" OnSelectedIndexChanged="cbxCPYT_SelectedIndexChanged" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="电压等级分类" /></td><td><gt:gtComboBox ID="cbxDYDJFL" runat="server" OnSelectedIndexChanged="cbxDYDJFL_SelectedIndexChanged" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="导体材料" /></td><td><gt:gtComboBox ID="cbxDTCLID" runat="server" OnSelectedIndexChanged="cbxDTCLID_SelectedIndexChanged" /></td></tr>
+    </table>
+    <gt:gtAjaxGridView ID="grdSHD" runat="server" AutoGenerateColumns="False">
+        <Columns>
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJCL_BJCLID" HeaderText="XLXSBJCL_BJCLID" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJCL_BJCLMC" HeaderText="XLXSBJCL_BJCLMC" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ01" HeaderText="TZYZ_JZ01" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ02" HeaderText="TZYZ_JZ02" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ03" HeaderText="TZYZ_JZ03" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ04" HeaderText="TZYZ_JZ04" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ05" HeaderText="TZYZ_JZ05" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ06" HeaderText="TZYZ_JZ06" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ07" HeaderText="TZYZ_JZ07" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ08" HeaderText="TZYZ_JZ08" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ09" HeaderText="TZYZ_JZ09" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ10" HeaderText="TZYZ_JZ10" />
+        </Columns>
+    </gt:gtAjaxGridView>
+    <gt:gtPageControl ID="Tab" runat="server">
+            <gt:gtPagePanel ID="pagSHD" runat="server" />
+        </gt:gtPageControl>
+    <asp:UpdatePanel ID="UPSHD" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+</asp:Content>
+<asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <asp:HiddenField ID="txtOLD_CPYT" runat="server" />
+    <asp:HiddenField ID="txtOLD_DYDJFL" runat="server" />
+    <asp:HiddenField ID="txtOLD_DTCLID" runat="server" />
+</asp:Content>

@@ -1,0 +1,25 @@
+<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleGridMasterPage.master" AutoEventWireup="true" CodeBehind="TZYZJJCList.aspx.cs" Inherits="BraraRia.CableSalesQuote.TZYZJJCList" %>
+<asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
+</asp:Content>
+<asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="False" OnRowDoubleClick="ContentGrid_RowDoubleClick">
+        <Columns>
+            <asp:BoundField DataField="XLXSJGBYZZC_JGBID" HeaderText="XLXSJGBYZZC_JGBID" />
+            <asp:BoundField DataField="XLXSJGBYZZC_CPTX" HeaderText="XLXSJGBYZZC_CPTX" />
+            <asp:BoundField DataField="XLXSJGBYZZC_YZID" HeaderText="XLXSJGBYZZC_YZID" />
+            <asp:BoundField DataField="XLXSJGBYZZC_YZZ" HeaderText="XLXSJGBYZZC_YZZ" />
+            <asp:BoundField DataField="XLXSJGBYZZC_WHR" HeaderText="XLXSJGBYZZC_WHR" />
+            <asp:BoundField DataField="XLXSJGBYZZC_WHRID" HeaderText="XLXSJGBYZZC_WHRID" />
+            <asp:BoundField DataField="XLXSJGBYZZC_WHSJ" HeaderText="XLXSJGBYZZC_WHSJ" />
+        </Columns>
+    </gt:gtGridView>
+</asp:Content>
+<asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <asp:HiddenField ID="txtFirstYZID" runat="server" />
+    <asp:HiddenField ID="txtTJYZList" runat="server" />
+    <asp:HiddenField ID="txtTJYZValue" runat="server" />
+</asp:Content>
