@@ -7,7 +7,7 @@ using BraraRia.N_MISPRO;
 using BraraRia.N_MISPRO.Data;
 using BraraRia.N_MISPRO.Interface;
 using BraraRia.N_MODEL.ModelBase;
-using Mac;
+using static BraraRia.CableSalesQuote.Mac;
 using BraraRia.N_PUBLIC2;
 
 namespace BraraRia.CableSalesQuote

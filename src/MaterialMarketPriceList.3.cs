@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Mac;
+using static BraraRia.CableSalesQuote.Mac;
 using System.Data;
 using System.Web;
 using System.Web.UI;

@@ -13,7 +13,7 @@ using BraraRia.N_PUBLIC.Data;
 using BraraRia.N_PUBLIC.Pager;
 using BraraRia.N_MODEL;
 using BraraRia.N_MODEL.Page;
-using Mac;
+using static BraraRia.CableSalesQuote.Mac;
 using BraraRia.N_MISPRO.Utility;
 
 namespace BraraRia.CableSalesQuote

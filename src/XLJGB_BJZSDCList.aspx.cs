@@ -12,7 +12,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Xml.Linq;
 using System.Data;
 
-using Mac;
+using static BraraRia.CableSalesQuote.Mac;
 using BraraRia.N_MODEL.Page;
 using BraraRia.N_MISPRO;
 using BraraRia.N_MISPRO.Data;

@@ -9,7 +9,7 @@ using BraraRia.N_CONTROL;
 using BraraRia.N_WORKFLOW;
 using BraraRia.N_MODEL.Page;
 using BraraRia.N_MISPRO.WinControl;
-using Mac;
+using static BraraRia.CableSalesQuote.Mac;
 
 namespace BraraRia.CableSalesQuote
 {

@@ -7,7 +7,7 @@ using BraraRia.N_PUBLIC;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 using BraraRia.N_MISPRO.Utility;
-using Mac;
+using static BraraRia.CableSalesQuote.Mac;
 
 namespace BraraRia.CableSalesQuote
 {

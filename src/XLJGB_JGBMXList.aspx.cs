@@ -15,7 +15,7 @@ using BraraRia.N_MODEL.Page;
 using BraraRia.N_MISPRO.Security;
 using BraraRia.N_MODEL.Xml;
 using BraraRia.N_MISPROAS.Schedule;
-using Mac;
+using static BraraRia.CableSalesQuote.Mac;
 
 namespace BraraRia.CableSalesQuote
 {

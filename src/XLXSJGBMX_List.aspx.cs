@@ -16,7 +16,7 @@ using BraraRia.N_MODEL.Page;
 using BraraRia.N_PUBLIC;
 using BraraRia.N_PUBLIC2;
 using BraraRia.N_MISPROAS;
-using Mac;
+using static BraraRia.CableSalesQuote.Mac;
 
 namespace BraraRia.CableSalesQuote
 {

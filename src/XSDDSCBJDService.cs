@@ -6,7 +6,7 @@ using BraraRia.N_MISPRO;
 using BraraRia.N_MISPRO.Data;
 using BraraRia.N_MISPRO.Utility;
 using BraraRia.N_PUBLIC;
-using Mac;
+using static BraraRia.CableSalesQuote.Mac;
 namespace BraraRia.CableSalesQuote
 {
     public class XSDDSCBJDService

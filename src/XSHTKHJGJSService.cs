@@ -1,4 +1,4 @@
-using Mac;
+using static BraraRia.CableSalesQuote.Mac;
 using BraraRia.N_MISPRO;
 using BraraRia.N_MISPRO.Data;
 using BraraRia.N_MISPROAS.Web.AjaxServices;

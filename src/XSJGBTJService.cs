@@ -8,7 +8,7 @@ using BraraRia.N_MISPROAS;
 using BraraRia.N_MISPRO;
 using BraraRia.N_MISPRO.Data;
 using BraraRia.N_MISPRO.Utility;
-using Mac;
+using static BraraRia.CableSalesQuote.Mac;
 using BraraRia.N_MISPRO.Caching;
 
 namespace BraraRia.CableSalesQuote

@@ -1,6 +1,5 @@
 // Stand-in for the platform's logging: a module's logger (LogManager.GetMacLogger) appends
-// its trace lines to a file per module under the application's App_Data/Log folder; MacLog is
-// the shared trace log of code that imports namespace Mac.
+// its trace lines to a file per module under the application's App_Data/Log folder.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -50,22 +49,6 @@ namespace BraraRia.N_MISPROAS.Logging
                     File.AppendAllText(path, line, Encoding.UTF8);
                 }
             }
-        }
-    }
-}
-
-namespace Mac
-{
-    /// <summary>Stand-in for the platform's shared module trace log (code with "using Mac;" calls
-    /// MacLog.TraceFormat directly); it writes through LogManager like a module's logger.</summary>
-    public static class MacLog
-    {
-        private static readonly BraraRia.N_MISPROAS.Logging.ILog log =
-            BraraRia.N_MISPROAS.Logging.LogManager.GetMacLogger("MAC", "MacLog", "");
-
-        public static void TraceFormat(string format, params object[] args)
-        {
-            log.TraceFormat(format, args);
         }
     }
 }
