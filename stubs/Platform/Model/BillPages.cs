@@ -16,7 +16,7 @@ namespace BraraRia.N_MODEL.Page
     /// <summary>A detail list of a page: the entity whose query rows the grid shows.</summary>
     public class ListSet
     {
-        public ListSet(string pagerId, object filter, System.Web.UI.Control grid, EntityObject entity, System.Web.UI.Control updatePanel)
+        public ListSet(string pagerId, object filter, System.Web.UI.Control grid, EntityObject entity, System.Web.UI.Control updatePanel = null)
         {
             PagerId = pagerId;
             Filter = filter;
@@ -134,6 +134,7 @@ namespace BraraRia.N_MODEL.Page
                 m.OnStandardCancel -= Master_BackClick; m.OnStandardCancel += Master_BackClick;
                 m.OnStandardBack -= Master_BackClick; m.OnStandardBack += Master_BackClick;
             }
+            InitQueryString();
             if (!IsPostBack)
             {
                 string r = ReturnUrl;
@@ -197,8 +198,9 @@ namespace BraraRia.N_MODEL.Page
         {
             if (CurMaster == null) return;
             bool browse = ControlState == TControlState.Browse || !CurMaster.CanEdit;
-            if (browse) CurMaster.EnableSaveBtn = false;
-            if (IsNewBill) CurMaster.EnableDeleteBtn = false;
+            CurMaster.ClearStateHidden();
+            if (browse) CurMaster.HideForState("Save");
+            if (IsNewBill) CurMaster.HideForState("Delete");
             if (browse && CurEntity != null)
                 foreach (EntityColumn c in CurEntity.Columns)
                 {
@@ -221,8 +223,8 @@ namespace BraraRia.N_MODEL.Page
         protected virtual bool SaveRecord(object sender, EventArgs e)
         {
             if (CurEntity == null) return false;
-            CurEntity.GetControlValues(this);
             if (!Master_BeforeSaveAction(sender, e)) return false;
+            CurEntity.GetControlValues(this);
             string msg = CurEntity.CheckData(this);
             if (msg.Length > 0) { ShowMessage(msg); return false; }
             if (!DataLogicValid()) return false;
@@ -258,6 +260,7 @@ namespace BraraRia.N_MODEL.Page
         private void Master_DeleteClick(object sender, EventArgs e)
         {
             if (CurEntity == null || IsNewBill) return;
+            CurEntity.GetControlValues(this);
             if (!Master_BeforeDeleteAction(sender, e)) return;
             TDatabase db = CurEntity.Database;
             db.BeginTrans();

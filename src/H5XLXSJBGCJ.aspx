@@ -1,0 +1,14 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="H5XLXSJBGCJ.aspx.cs" Inherits="BraraRia.CableSalesQuote.H5XLXSJBGCJ" %>
+<%@ Register Assembly="System.Web.Extensions" Namespace="System.Web.UI" TagPrefix="asp" %>
+<!DOCTYPE html>
+<html>
+<head runat="server" id="Head1">
+    <title>H5XLXSJBGCJ</title>
+</head>
+<body>
+<form id="form1" runat="server">
+    <asp:ScriptManager ID="ScriptManager1" runat="server" />
+    <asp:HiddenField ID="txtGH" runat="server" />
+</form>
+</body>
+</html>

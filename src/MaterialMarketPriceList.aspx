@@ -1,0 +1,37 @@
+<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/OperationMasterPage.master" AutoEventWireup="true" CodeBehind="MaterialMarketPriceList.aspx.cs" Inherits="BraraRia.CableSalesQuote.MaterialMarketPriceList" %>
+<%@ Register Assembly="System.Web.Extensions" Namespace="System.Web.UI" TagPrefix="asp" %>
+<asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
+</asp:Content>
+<asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="SetMarketButton" runat="server" Text="SetMarketButton" />
+    <gt:gtToolButton ID="UpdateMarketButton" runat="server" Text="UpdateMarketButton" />
+    <gt:gtButton ID="btnCallBack" runat="server" Text="btnCallBack" OnClick="btnCallBack_Click" />
+</asp:Content>
+<asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <asp:ScriptManager ID="ScriptManager1" runat="server" />
+    <asp:Table ID="CustomButton" runat="server">
+    </asp:Table>
+    <gt:gtAjaxGridView ID="DetailGrid" runat="server" AutoGenerateColumns="False">
+        <Columns>
+            <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_BJCLID" HeaderText="材料编码" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_WSJG" HeaderText="材料价格（元/Kg）" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_HSJG" HeaderText="材料价格（元/Kg）" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_HSJGF" HeaderText="含税加工费" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_WSJGF" HeaderText="无税加工费" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_JGYBJCLID1" HeaderText="加工原报价材料1" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_HSJG1" HeaderText="加工原料含税价格1" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_WSJG1" HeaderText="加工原料无税价格1" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_JGBL1" HeaderText="价格比例1" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_BZ" HeaderText="备注" />
+        </Columns>
+    </gt:gtAjaxGridView>
+    <gt:gtPageControl ID="Tab" runat="server">
+            <gt:gtPagePanel ID="DetailPanel" runat="server" />
+        </gt:gtPageControl>
+    <asp:UpdatePanel ID="UPSHD" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+</asp:Content>
+<asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <asp:HiddenField ID="MarketQuoteIdField" runat="server" />
+</asp:Content>

@@ -1,0 +1,47 @@
+<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleGridMasterPage.master" AutoEventWireup="true" CodeBehind="XLBJD_WBBJDDRList.aspx.cs" Inherits="BraraRia.CableSalesQuote.XLBJD_WBBJDDRList" %>
+<asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
+</asp:Content>
+<asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtToolButton ID="btnQR" runat="server" Text="btnQR" OnClick="btnQR_Click" />
+    <gt:gtToolButton ID="btnFZNRDR" runat="server" Text="btnFZNRDR" OnClick="btnFZNRDR_Click" />
+    <gt:gtToolButton ID="btnDR" runat="server" Text="btnDR" />
+    <gt:gtToolButton ID="btnWBBJDNR" runat="server" Text="btnWBBJDNR" OnClick="btnWBBJDNR_Click" />
+    <gt:gtToolButton ID="btnWBBJDMX" runat="server" Text="btnWBBJDMX" OnClick="btnWBBJDMX_Click" />
+    <gt:gtToolButton ID="btnSCDRNR" runat="server" Text="btnSCDRNR" OnClick="btnSCDRNR_Click" />
+    <gt:gtToolButton ID="btnXHTH" runat="server" Text="btnXHTH" OnClick="btnXHTH_Click" />
+    <gt:gtButton ID="btnCallBack" runat="server" Text="btnCallBack" OnClick="btnCallBack_Click" />
+    <gt:gtButton ID="btnCallBack1" runat="server" Text="btnCallBack1" />
+    <gt:gtButton ID="btnCallBack2" runat="server" Text="btnCallBack2" OnClick="btnCallBack2_Click" />
+    <gt:gtButton ID="btnOpen" runat="server" Text="btnOpen" OnClick="btnOpen_Click" />
+    <gt:gtButton ID="btnOpenMXByFZNR" runat="server" Text="btnOpenMXByFZNR" OnClick="btnOpenMXByFZNR_Click" />
+    <gt:gtButton ID="btnOpenMXJL" runat="server" Text="btnOpenMXJL" OnClick="btnOpenMXJL_Click" />
+    <gt:gtButton ID="btnAutoClose" runat="server" Text="btnAutoClose" OnClick="btnAutoClose_Click" />
+    <gt:gtButton ID="btnOpenFZR" runat="server" Text="btnOpenFZR" OnClick="btnOpenFZR_Click" />
+</asp:Content>
+<asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <asp:Table ID="ButtonTable" runat="server">
+    </asp:Table>
+    <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="False" OnRowDoubleClick="ContentGrid_RowDoubleClick">
+        <Columns>
+            <asp:BoundField DataField="XLWBBJDML_WBBJDID" HeaderText="XLWBBJDML_WBBJDID" />
+            <asp:BoundField DataField="XLWBBJDML_BJDID" HeaderText="XLWBBJDML_BJDID" />
+            <asp:BoundField DataField="XLWBBJDML_WBBJDMC" HeaderText="XLWBBJDML_WBBJDMC" />
+            <asp:BoundField DataField="XLWBBJDML_EXCEL" HeaderText="XLWBBJDML_EXCEL" />
+            <asp:BoundField DataField="XLWBBJDML_SHEET" HeaderText="XLWBBJDML_SHEET" />
+            <asp:BoundField DataField="XLWBBJDML_DRSJ" HeaderText="XLWBBJDML_DRSJ" />
+            <asp:BoundField DataField="HTBH" HeaderText="HTBH" />
+            <asp:BoundField DataField="HTMC" HeaderText="HTMC" />
+            <asp:BoundField DataField="XLWBBJDML_HTBH" HeaderText="XLWBBJDML_HTBH" />
+            <asp:BoundField DataField="XLWBBJDML_WHR" HeaderText="XLWBBJDML_WHR" />
+            <asp:BoundField DataField="XLWBBJDML_WHSJ" HeaderText="XLWBBJDML_WHSJ" />
+        </Columns>
+    </gt:gtGridView>
+</asp:Content>
+<asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <asp:HiddenField ID="txtOpen" runat="server" />
+    <asp:HiddenField ID="txtSource" runat="server" />
+    <asp:HiddenField ID="txtTimeSpan" runat="server" />
+    <asp:HiddenField ID="txtIsWebCtrl" runat="server" />
+</asp:Content>
