@@ -80,6 +80,17 @@ namespace BraraRia.CableSalesQuote.Tests
         }
 
         [Fact]
+        public void AFailedStatementInsideATransactionLeavesTheRestToCommit()
+        {
+            db.BeginTrans();
+            Insert("A", 1);
+            Assert.Throws<TDatabaseException>(() => Insert("A", 2));
+            Insert("B", 3);
+            db.CommitTrans();
+            Assert.Equal(2, db.OpenDataSet("select T_ID from T_DATATEST").Tables[0].Rows.Count);
+        }
+
+        [Fact]
         public void SelectTopInSubqueryAndConvertWithDateStyleAreRewritten()
         {
             Insert("A", 1);

@@ -221,15 +221,28 @@ namespace BraraRia.N_MISPRO.Data
 
         public DbDataReader OpenReader(string sql) => OpenReader(new SqlBuilder(this) { Text = sql });
 
+        private const string StatementSavepoint = "tdatabase_statement";
+
+        /// <summary>
+        /// Runs one statement. Inside a transaction a failed statement is undone alone and the
+        /// transaction stays usable, as on SQL Server, where one failing statement does not end
+        /// the transaction around it.
+        /// </summary>
         private T Run<T>(SqlBuilder sql, Func<NpgsqlCommand, T> action)
         {
             NpgsqlCommand cmd = CreateCommand(sql);
+            NpgsqlTransaction trans = _trans;
             try
             {
-                using (cmd) return action(cmd);
+                trans?.Save(StatementSavepoint);
+                T result;
+                using (cmd) result = action(cmd);
+                trans?.Release(StatementSavepoint);
+                return result;
             }
             catch (PostgresException ex)
             {
+                if (trans != null) trans.Rollback(StatementSavepoint);
                 throw new TDatabaseException(ex.MessageText, cmd.CommandText, ex);
             }
             finally
