@@ -1,9 +1,15 @@
 #!/usr/bin/env bash
-# Builds everything and runs the tests under mono; prints "P passed, F failed" from the xunit
+# Starts PostgreSQL and creates the database if it is not there, builds everything and runs the
+# tests under mono; prints "P passed, F failed" from the xunit
 # summary and exits non-zero on any failure or error.
 set -euo pipefail
 ROOT="$(cd "$(dirname "$0")/.." && pwd)"
 BIN="$ROOT/tests/bin/Debug"
+
+if ! pg_lsclusters -h 2>/dev/null | awk '$1 == 15 && $2 == "main" { print $4 }' | grep -q online; then
+    pg_ctlcluster 15 main start || service postgresql start
+fi
+bash "$ROOT/db/create.sh"
 
 dotnet build "$ROOT/tests/BraraRia.CableSalesQuote.Tests.csproj" -nologo -v q
 
