@@ -1,0 +1,65 @@
+// Stand-in for the platform's dialog operation script: a page opened as a dialog collects what
+// it does to the page that opened it (set a control's value, click a button, close) and sends it
+// to the browser with Execute. A page opened in place (no opener) goes back instead of closing.
+using System.Text;
+using System.Web;
+
+namespace BraraRia.N_MODEL.Page
+{
+    public class DialogOperationScript
+    {
+        private readonly System.Web.UI.Page _page;
+        private readonly StringBuilder _script = new StringBuilder();
+        private string _callbackArgument;
+
+        public DialogOperationScript(System.Web.UI.Page page) { _page = page; }
+
+        private static string Js(string s) { return HttpUtility.JavaScriptStringEncode(s ?? ""); }
+
+        /// <summary>Sets the value of the opener's control clientId.</summary>
+        public void SetOwnerControlValue(string clientId, string value)
+        {
+            _script.Append("if(window.opener&&!window.opener.closed){var c=window.opener.document.getElementById('").Append(Js(clientId))
+                .Append("');if(c){c.value='").Append(Js(value)).Append("';}}");
+        }
+
+        /// <summary>Clicks the opener's button clientId (it posts back there).</summary>
+        public void ClickOwnerButton(string clientId)
+        {
+            _script.Append("if(window.opener&&!window.opener.closed){var b=window.opener.document.getElementById('").Append(Js(clientId))
+                .Append("');if(b){b.click();}}");
+        }
+
+        /// <summary>The argument the opener's callback (named in the dialog's CallBack parameter) gets when this closes.</summary>
+        public void SetCallbackArgument(string argument) { _callbackArgument = argument; }
+
+        public void AddScript(string script) { _script.Append(script); }
+
+        public void ShowMessage(string message) { _script.Append("alert('").Append(Js(message)).Append("');"); }
+
+        /// <summary>Closes this dialog (calling the opener's callback first); in place it goes back.</summary>
+        public void CloseSelf()
+        {
+            string cb = _page.Request.QueryString["CallBack"] ?? "";
+            string back = _page.Request.QueryString["ReturnUrl"] ?? "";
+            _script.Append("if(window.opener&&!window.opener.closed){");
+            if (cb.Length > 0)
+                _script.Append("try{window.opener['").Append(Js(cb)).Append("'](").Append(_callbackArgument == null ? "" : "'" + Js(_callbackArgument) + "'").Append(");}catch(e){}");
+            _script.Append("window.close();}else{")
+                .Append(back.Length > 0 ? "location.href='" + Js(back) + "';" : "history.back();").Append("}");
+        }
+
+        /// <summary>Closes the window that opened this dialog.</summary>
+        public void CloseOwner()
+        {
+            _script.Append("if(window.opener&&!window.opener.closed){window.opener.close();}");
+        }
+
+        /// <summary>Sends the collected script to the browser.</summary>
+        public void Execute()
+        {
+            _page.ClientScript.RegisterStartupScript(typeof(DialogOperationScript), "dlg" + _page.GetHashCode() + "_" + _script.GetHashCode(), _script.ToString(), true);
+            _script.Clear();
+        }
+    }
+}
