@@ -32,6 +32,9 @@ namespace BraraRia.N_MISPRO.Data
         public object Value { get; set; }
         public DbColumnType DataType { get; set; }
         public int Size { get; set; }
+
+        /// <summary>Drops the value: the parameter is bound as NULL.</summary>
+        public void Clear() => Value = null;
     }
 
     /// <summary>Parameters of a SqlBuilder by name (case-insensitive).</summary>
@@ -280,6 +283,8 @@ namespace BraraRia.N_MISPRO.Data
             if (value == null || value is DBNull) { np.Value = DBNull.Value; return np; }
             switch (value)
             {
+                case byte[] bytes:
+                    return new NpgsqlParameter(name, NpgsqlDbType.Bytea) { Value = bytes };
                 case DateTime d:
                     np.Value = d.ToString("yyyy-MM-dd HH:mm:ss.fff", System.Globalization.CultureInfo.InvariantCulture);
                     break;

@@ -1,0 +1,36 @@
+<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleGridMasterPage.master" AutoEventWireup="true" CodeBehind="CLQDYZList.aspx.cs" Inherits="BraraRia.CableSalesQuote.CLQDYZList" %>
+<asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
+</asp:Content>
+<asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtButton ID="btnRefresh1" runat="server" Text="btnRefresh1" OnClick="btnRefresh1_Click" />
+    <gt:gtButton ID="btnRefresh2" runat="server" Text="btnRefresh2" />
+    <gt:gtToolButton ID="BatchSetButton" runat="server" Text="BatchSetButton" />
+    <gt:gtToolButton ID="ImportFileButton" runat="server" Text="ImportFileButton" />
+    <gt:gtToolButton ID="SyncToPriceListButton" runat="server" Text="SyncToPriceListButton" />
+    <gt:gtToolButton ID="SyncDataButton" runat="server" Text="SyncDataButton" />
+    <gt:gtToolButton ID="StockExpandButton" runat="server" Text="StockExpandButton" />
+</asp:Content>
+<asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <asp:Table ID="CustomButton" runat="server">
+    </asp:Table>
+    <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="False" OnRowDoubleClick="ContentGrid_RowDoubleClick">
+        <Columns>
+            <asp:BoundField DataField="XLXSJGBYZZ1_JGBID" HeaderText="调价表" />
+            <asp:BoundField DataField="XLXSJGBYZZ1_XLXHID" HeaderText="型号" />
+            <asp:BoundField DataField="XLXSJGBYZZ1_XLGGID" HeaderText="规格" />
+            <asp:BoundField DataField="XLXSJGBYZZ1_XLBZID" HeaderText="标准" />
+            <asp:BoundField DataField="XLXSJGBYZZ1_DYDJID" HeaderText="电压等级" />
+            <asp:BoundField DataField="XLXSJGBYZZ1_YZID" HeaderText="调价因子编码" />
+            <asp:BoundField DataField="XLXSJGBYZZ1_YZZ" HeaderText="XLXSJGBYZZ1_YZZ" />
+            <asp:BoundField DataField="XLXSCLQD_XH" HeaderText="显示顺序" />
+            <asp:BoundField DataField="pFirstYZID" HeaderText="pFirstYZID" />
+        </Columns>
+    </gt:gtGridView>
+</asp:Content>
+<asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <asp:HiddenField ID="txtFirstYZID" runat="server" />
+    <asp:HiddenField ID="txtTJYZList" runat="server" />
+    <asp:HiddenField ID="txtTJYZValue" runat="server" />
+</asp:Content>

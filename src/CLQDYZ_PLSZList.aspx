@@ -1,0 +1,20 @@
+<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/OperationMasterPage.master" AutoEventWireup="true" CodeBehind="BSVC_XLXSBJ.cs" Inherits="BraraRia.CableSalesQuote.CLQDYZ_PLSZList" %>
+<%@ Register Assembly="System.Web.Extensions" Namespace="System.Web.UI" TagPrefix="asp" %>
+<asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
+</asp:Content>
+<asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <asp:ScriptManager ID="ScriptManager1" runat="server" />
+    <gt:gtAjaxGridView ID="ResultGrid" runat="server" AutoGenerateColumns="True" />
+    <gt:gtPageControl ID="Tab" runat="server">
+            <gt:gtPagePanel ID="ResultPager" runat="server" />
+        </gt:gtPageControl>
+    <asp:UpdatePanel ID="UPSHD" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+</asp:Content>
+<asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <asp:HiddenField ID="ModelIdField" runat="server" />
+    <asp:HiddenField ID="VoltageLevelIdField" runat="server" />
+</asp:Content>

@@ -1,0 +1,24 @@
+<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleGridMasterPage.master" AutoEventWireup="true" CodeBehind="PaymentTermQuoteListPage.aspx.cs" Inherits="BraraRia.CableSalesQuote.PaymentTermQuoteListPage" %>
+<asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
+</asp:Content>
+<asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+</asp:Content>
+<asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
+        <Columns>
+            <asp:BoundField DataField="XLXSBJDYZZ1_JGBID" HeaderText="XLXSBJDYZZ1_JGBID" />
+            <asp:BoundField DataField="XLXSBJDYZZ1_YZID" HeaderText="XLXSBJDYZZ1_YZID" />
+            <asp:BoundField DataField="XLXSBJDYZZ1_PJLX" HeaderText="XLXSBJDYZZ1_PJLX" />
+            <asp:BoundField DataField="XLXSBJDYZZ1_YZZ" HeaderText="XLXSBJDYZZ1_YZZ" />
+            <asp:BoundField DataField="XLXSBJDYZZ1_WHR" HeaderText="XLXSBJDYZZ1_WHR" />
+            <asp:BoundField DataField="XLXSBJDYZZ1_WHRID" HeaderText="XLXSBJDYZZ1_WHRID" />
+            <asp:BoundField DataField="XLXSBJDYZZ1_WHSJ" HeaderText="XLXSBJDYZZ1_WHSJ" />
+        </Columns>
+    </gt:gtGridView>
+</asp:Content>
+<asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <asp:HiddenField ID="txtFirstYZID" runat="server" />
+    <asp:HiddenField ID="adjustFactorListField" runat="server" />
+</asp:Content>
