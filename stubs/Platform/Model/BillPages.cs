@@ -174,6 +174,19 @@ namespace BraraRia.N_MODEL.Page
 
         protected virtual void OnNullRecorder() { ShowMessage("记录不存在或已被删除！"); }
 
+        /// <summary>The bill's own workflow instance (its …_WFINST column), else WorkFlowInst.</summary>
+        protected override double BillWorkFlowInst()
+        {
+            if (CurEntity != null)
+            {
+                CurEntity.GetControlValues(this);
+                EntityColumn c = CurEntity.Columns.Find(x => x.DbField.EndsWith("_WFINST", StringComparison.OrdinalIgnoreCase));
+                double inst;
+                if (c != null && double.TryParse(c.GetText(CurEntity), out inst) && inst != 0) return inst;
+            }
+            return WorkFlowInst;
+        }
+
         /// <summary>Shows the bill again as stored.</summary>
         public override void RefreshForm()
         {

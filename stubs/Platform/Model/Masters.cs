@@ -32,6 +32,7 @@ namespace BraraRia.N_MODEL.Page
         public event EventHandler OnStandardPrint;
         public event EventHandler OnStandardAttach;
         public event EventHandler OnStandardWorkflow;
+        public event EventHandler OnStandardWorkflowReturn;
         public event EventHandler OnStandardOK;
         public event EventHandler OnStandardBack;
 
@@ -48,13 +49,14 @@ namespace BraraRia.N_MODEL.Page
             AddButton("Refresh", "刷新", (s, e) => Raise(OnStandardRefresh, s, e));
             AddButton("Print", "打印", (s, e) => Raise(OnStandardPrint, s, e));
             AddButton("Attach", "附件", (s, e) => Raise(OnStandardAttach, s, e));
-            AddButton("Workflow", "流程", (s, e) => Raise(OnStandardWorkflow, s, e));
+            AddButton("Workflow", "提交", (s, e) => Raise(OnStandardWorkflow, s, e));
+            AddButton("WFReturn", "退回", (s, e) => Raise(OnStandardWorkflowReturn, s, e));
             AddButton("OK", "确定", (s, e) => Raise(OnStandardOK, s, e));
             AddButton("Back", "返回", (s, e) => Raise(OnStandardBack, s, e));
             AddButton("Help", "帮助", (s, e) => { });
             _buttons["Help"].Nodes.Add(new gtTreeNode("1", "帮助"));
             _buttons["Delete"].OnClientClick = "if(!confirm('确定要删除吗？'))return false;";
-            foreach (string n in new[] { "Save", "Cancel", "OK", "Workflow", "Print", "Attach", "View", "Refresh", "Help" })
+            foreach (string n in new[] { "Save", "Cancel", "OK", "Workflow", "WFReturn", "Print", "Attach", "View", "Refresh", "Help" })
                 _buttons[n].Visible = false;
             _pnlQuery = new Panel { ID = "PnlQuery" };
             _pnlBill = new Panel { ID = "PnlBill" };
@@ -136,7 +138,8 @@ namespace BraraRia.N_MODEL.Page
         public bool EnableRefreshBtn { get { return Vis("Refresh"); } set { SetVis("Refresh", value); } }
         public bool EnablePrintBtn { get { return Vis("Print"); } set { SetVis("Print", value); } }
         public bool EnableAttachBtn { get { return Vis("Attach"); } set { SetVis("Attach", value); } }
-        public bool EnableWorkflowBtn { get { return Vis("Workflow"); } set { SetVis("Workflow", value); } }
+        /// <summary>The workflow buttons: submit to the next step, send back.</summary>
+        public bool EnableWorkflowBtn { get { return Vis("Workflow"); } set { SetVis("Workflow", value); SetVis("WFReturn", value); } }
         public bool EnableBackBtn { get { return Vis("Back"); } set { SetVis("Back", value); } }
 
         public bool BtnQueryVisible { get { return Vis("Query"); } set { SetVis("Query", value); } }

@@ -299,6 +299,44 @@ namespace BraraRia.N_MODEL.Page
         protected virtual void Master_wfOnGetParamName(ref List<string> ParamList) { }
         protected virtual void Master_wfOnGetParamEvent(TWorkflow Sender, string ParamName, ref string Value, ref bool Succeess) { }
 
+        /// <summary>The workflow instance of the page's bill (WorkFlowInst unless the page's record carries one).</summary>
+        protected virtual double BillWorkFlowInst() { return WorkFlowInst; }
+
+        private void Master_WorkflowSubmitClick(object sender, EventArgs e) { RunWorkflow(TWFAction.Submit); }
+        private void Master_WorkflowReturnClick(object sender, EventArgs e) { RunWorkflow(TWFAction.Back); }
+
+        /// <summary>Submits the bill to its next step or sends it back: the page's checks
+        /// (CanSubmit, ConfirmWFAction), then the workflow action, whose events reach the page's
+        /// Master_BeforeAction, Master_wfOnGetParamEvent and Master_wfAfterActionEvent.</summary>
+        protected void RunWorkflow(TWFAction action)
+        {
+            if (action == TWFAction.Submit && !CanSubmit()) return;
+            if (!ConfirmWFAction(action)) return;
+            TWorkflow wf = _curWorkFlow;
+            if (!_wfWired)
+            {
+                wf.OnBeforeAction += (TWorkflow s, TWFAction a, ref bool can) => Master_BeforeAction(s, a, ref can);
+                wf.OnAfterAction += (s, a, done) => Master_wfAfterActionEvent(s, a, done);
+                wf.OnGetParam += (TWorkflow s, string n, ref string v, ref bool ok) => Master_wfOnGetParamEvent(s, n, ref v, ref ok);
+                _wfWired = true;
+            }
+            bool done;
+            try
+            {
+                wf.WFInfo(WorkFlowId, BillWorkFlowInst(), tSession.UserId);
+                done = action == TWFAction.Submit ? wf.Submit("", "", "") : wf.Return("", "", "");
+            }
+            catch (Exception ex)
+            {
+                ShowMessage(ex.Message);
+                return;
+            }
+            if (!done) { ShowMessage(wf.ErrorMessage); return; }
+            WorkFlowInst = wf.WFInst;
+            ShowMessage(action == TWFAction.Submit ? "提交成功！" : "退回成功！");
+        }
+        private bool _wfWired;
+
         // ---- print: the page adds its data sets, which are shown as tables to print ----
 
         private readonly List<KeyValuePair<string, DataSet>> _reportSets = new List<KeyValuePair<string, DataSet>>();
@@ -391,6 +429,10 @@ namespace BraraRia.N_MODEL.Page
                 CurMaster.OnStandardPrint += Master_PrintClick;
                 CurMaster.OnStandardAttach -= Master_AttachClick;
                 CurMaster.OnStandardAttach += Master_AttachClick;
+                CurMaster.OnStandardWorkflow -= Master_WorkflowSubmitClick;
+                CurMaster.OnStandardWorkflow += Master_WorkflowSubmitClick;
+                CurMaster.OnStandardWorkflowReturn -= Master_WorkflowReturnClick;
+                CurMaster.OnStandardWorkflowReturn += Master_WorkflowReturnClick;
             }
         }
 

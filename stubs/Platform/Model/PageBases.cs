@@ -519,6 +519,19 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
 
         protected virtual void OnNullRecorder() { }
 
+        /// <summary>The record's own workflow instance (its …_WFINST column), else WorkFlowInst.</summary>
+        protected override double BillWorkFlowInst()
+        {
+            if (CurEntity != null)
+            {
+                CurEntity.GetControlValues(this);
+                EntityColumn c = CurEntity.Columns.FirstOrDefault(x => x.DbField.EndsWith("_WFINST", StringComparison.OrdinalIgnoreCase));
+                double inst;
+                if (c != null && double.TryParse(c.GetText(CurEntity), out inst) && inst != 0) return inst;
+            }
+            return WorkFlowInst;
+        }
+
         /// <summary>Shows the record again as stored.</summary>
         public override void RefreshForm()
         {
