@@ -1,10 +1,13 @@
-// Tests of the service gateway other programs call the program's services through, and of a
-// quote's workflow, against the local PostgreSQL with db/workflow.sql loaded.
+// Tests of a quote's workflow (the material usage request raised from a quote, submitted and sent
+// back through its business object as its Ajax service does) and of the service gateway other
+// programs call the program's services through, against the local PostgreSQL with
+// db/workflow.sql loaded.
 using System;
 using System.Data;
 using BraraRia.N_MISPRO;
 using BraraRia.N_MISPRO.Data;
 using BraraRia.N_MISPROAS;
+using BraraRia.N_WORKFLOW;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -14,6 +17,7 @@ namespace BraraRia.CableSalesQuote.Tests
     {
         private readonly TDatabase db = TContextDatabases.GetDatabase("DBERP");
         private readonly BraraRia.N_MISPRO.Mac mac = new BraraRia.N_MISPRO.Mac();
+        private double inst;
 
         public WorkflowTests()
         {
@@ -21,11 +25,83 @@ namespace BraraRia.CableSalesQuote.Tests
             mac.AddAjaxService(100860000, "XLBJDUtils", typeof(XLBJDUtils));
             db.ExecSQL("delete from XLXHB where XLXHB_XLXHID = 'T-WF-YJV'");
             db.ExecSQL("insert into XLXHB (XLXHB_XLXHID, XLXHB_XLXHMC, XLXHB_DTCLID) values ('T-WF-YJV', '试验型号', 'CU')");
+            db.ExecSQL("delete from XLXSBJYLZD where XLXSBJYLZD_SQDH = 'T-WF-01'");
         }
 
         public void Dispose()
         {
             db.ExecSQL("delete from XLXHB where XLXHB_XLXHID = 'T-WF-YJV'");
+            db.ExecSQL("delete from XLXSBJYLZD where XLXSBJYLZD_SQDH = 'T-WF-01'");
+            if (inst != 0) new TWorkflow(CMISproSessionManager.GetCurrentSession(), null).WFDelete("XLXSBJYLZD", inst, "");
+            CMISproSessionManager.SignIn(null);
+        }
+
+        /// <summary>A request as the request page leaves it: saved with a new workflow instance at
+        /// its first step, waiting for the quote clerk who made it.</summary>
+        private void NewRequest()
+        {
+            CMISproSession s = CMISproSessionManager.SignIn("BJY01");
+            var wf = new TWorkflow(s, null);
+            wf.WFNewInst(wf.GetWFID("XLXSBJYLZD"), s.UserId);
+            inst = wf.WFInst;
+            SqlBuilder sql = new SqlBuilder(db);
+            sql.Add("insert into XLXSBJYLZD (XLXSBJYLZD_SQDH, XLXSBJYLZD_WFID, XLXSBJYLZD_WFINST, XLXSBJYLZD_WPID, XLXSBJYLZD_WFAWAITER)");
+            sql.Add(" values ('T-WF-01', :pWFID, :pINST, :pWPID, :pAWAITER)");
+            sql.ParamByName("pWFID").Value = wf.WFID;
+            sql.ParamByName("pINST").Value = wf.WFInst;
+            sql.ParamByName("pWPID").Value = wf.WPID;
+            sql.ParamByName("pAWAITER").Value = wf.Awaiter;
+            db.ExecSQL(sql);
+        }
+
+        /// <summary>What CLYLZDSQService.WFSubmit / WFReturn do for the signed-in user.</summary>
+        private WorkFlowResult Act(string user, bool submit)
+        {
+            CMISproSessionManager.SignIn(user);
+            var bo = new MaterialUsageRequestBO();
+            bo.SetModel(new CLYLZDSQModel("XLXSBJYLZD", inst));
+            return submit ? bo.Submit("", "", "请处理") : bo.Return("", "", "退回重做");
+        }
+
+        private DataRow Request()
+        {
+            return db.OpenDataSet("select * from XLXSBJYLZD where XLXSBJYLZD_SQDH = 'T-WF-01'").Tables[0].Rows[0];
+        }
+
+        [Fact]
+        public void SubmittedRequestMovesToTheNextStepAndTheBillRecordsIt()
+        {
+            NewRequest();
+            WorkFlowResult r = Act("BJY01", true);
+            Assert.True(r.Success, r.ErrorMessage);
+            DataRow row = Request();
+            Assert.Equal("0020", row["XLXSBJYLZD_WPID"].ToString().Trim());
+            Assert.Equal(",ADMIN,", row["XLXSBJYLZD_WFAWAITER"].ToString().Trim());
+            Assert.Equal(",BJY01,", row["XLXSBJYLZD_WFHANDLER"].ToString().Trim());
+            Assert.Equal("提交", row["XLXSBJYLZD_ACTNAME"].ToString().Trim());
+        }
+
+        [Fact]
+        public void RequestSentBackByItsReviewerWaitsForItsMakerAgain()
+        {
+            NewRequest();
+            Assert.True(Act("BJY01", true).Success);
+            WorkFlowResult r = Act("ADMIN", false);
+            Assert.True(r.Success, r.ErrorMessage);
+            DataRow row = Request();
+            Assert.Equal("0010", row["XLXSBJYLZD_WPID"].ToString().Trim());
+            Assert.Equal(",BJY01,", row["XLXSBJYLZD_WFAWAITER"].ToString().Trim());
+            Assert.Equal("退回", row["XLXSBJYLZD_ACTNAME"].ToString().Trim());
+        }
+
+        [Fact]
+        public void OnlyTheUserTheRequestWaitsForCanSubmitIt()
+        {
+            NewRequest();
+            WorkFlowResult r = Act("XSY01", true);
+            Assert.False(r.Success);
+            Assert.NotEqual("", r.ErrorMessage);
+            Assert.Equal("0010", Request()["XLXSBJYLZD_WPID"].ToString().Trim());
         }
 
         [Fact]
