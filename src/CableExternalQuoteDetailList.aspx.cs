@@ -77,7 +77,7 @@ namespace BraraRia.CableSalesQuote
             DataSet ds = DBERP.OpenDataSet(SQL);
 
 
-            this.GetXLXHIDList(DBERP, SQL, ref lstXLXHID);
+            GetXLXHIDList(DBERP, SQL, ref lstXLXHID);
             GetXLGGIDList(DBERP, SQL, ref lstXLGGID);
             GetDYDJIDList(DBERP, SQL, ref lstDYDJID);
             string XLWBBJDMX_DRHH = "";
