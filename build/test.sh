@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
-# Starts PostgreSQL and creates the database if it is not there, builds everything and runs the
-# tests under mono; prints "P passed, F failed" from the xunit
+# Starts PostgreSQL and creates the database if it is not there, builds everything and lays out the
+# web root site/ (build/site.sh; the job tests start the program on it) and runs the tests under mono; prints "P passed, F failed" from the xunit
 # summary and exits non-zero on any failure or error.
 set -euo pipefail
 ROOT="$(cd "$(dirname "$0")/.." && pwd)"
@@ -11,7 +11,7 @@ if ! pg_lsclusters -h 2>/dev/null | awk '$1 == 15 && $2 == "main" { print $4 }' 
 fi
 bash "$ROOT/db/create.sh"
 
-dotnet build "$ROOT/tests/BraraRia.CableSalesQuote.Tests.csproj" -nologo -v q
+bash "$ROOT/build/site.sh"
 
 set +e
 OUT="$(cd "$BIN" && mono xunit.console.exe BraraRia.CableSalesQuote.Tests.dll 2>&1)"

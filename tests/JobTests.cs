@@ -1,0 +1,149 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using Newtonsoft.Json.Linq;
+using Xunit;
+using Xunit.Abstractions;
+using ModuleSet = BraraRia.N_MISPRO.Mac;
+
+namespace BraraRia.CableSalesQuote.Tests
+{
+    /// <summary>
+    /// One test a job: every module the program's Mac registers, reached as a signed-in user reaches it
+    /// from the start page, and every service, called through the service gateway. Modules whose code
+    /// does not compile yet are listed as skipped rows.
+    /// </summary>
+    [Collection("Site")]
+    public class JobTests
+    {
+        private readonly SiteFixture site;
+        private readonly ITestOutputHelper output;
+
+        public JobTests(SiteFixture site, ITestOutputHelper output)
+        {
+            this.site = site;
+            this.output = output;
+        }
+
+        [Theory]
+        [MemberData(nameof(Pages))]
+        [MemberData(nameof(PendingPages), Skip = "its module set or entry page class does not compile yet")]
+        public void Page(int umid, string entry)
+        {
+            Assert.Contains("href=\"" + entry + "\"", site.StartPage);
+            SiteFixture.Response r = site.Get(entry);
+            output.WriteLine("{0} {1}: HTTP {2}\n{3}", umid, entry, r.Status, Text(r.Body));
+            Assert.Equal(200, r.Status);
+            Assert.EndsWith("/" + entry, new Uri(r.Url).AbsolutePath, StringComparison.OrdinalIgnoreCase);
+            Assert.DoesNotContain("Server Error", r.Body);
+            Assert.DoesNotContain("Exception", r.Body);
+            // The page shows its own controls (those its markup declares), not only its master page's.
+            string[] ids = DeclaredIds(Markup(entry));
+            Assert.True(ids.Any(id => Regex.IsMatch(r.Body, "id=\"([^\"]*_)?" + Regex.Escape(id) + "\"")),
+                "none of the page's own controls is shown: " + string.Join(", ", ids));
+        }
+
+        [Theory]
+        [MemberData(nameof(Services))]
+        [MemberData(nameof(PendingServices), Skip = "the module set does not compile yet")]
+        public void Service(int umid, string method, string args)
+        {
+            Assert.Contains("ServiceGateway.ashx?service=" + umid + "&amp;", site.StartPage);
+            SiteFixture.Response r = site.Send(site.BaseUrl + "ServiceGateway.ashx?service=" + umid + "&method=" + method, args, "application/json");
+            output.WriteLine("{0} {1}: HTTP {2}\n{3}", umid, method, r.Status, r.Body);
+            JObject answer = JObject.Parse(r.Body);
+            Assert.Equal(200, r.Status);
+            Assert.True((bool)answer["ok"], (string)answer["error"]);
+        }
+
+        /// <summary>The call each service is reached with: a method it has, with arguments.</summary>
+        private static readonly Dictionary<string, (string Method, string Args)> ServiceCalls = new Dictionary<string, (string, string)>
+        {
+            ["XSBJCXService"] = ("GetCPYTInfoList", "{}"),
+            ["XSBJBJService"] = ("GetBJFLlist", "{}"),
+            ["XSYBJSPService"] = ("OnNewRecorder", "{}"),
+            ["QuoteAttachmentService"] = ("GetIFJXXList", "{\"iNUM\":1,\"iRec\":20}"),
+            ["CLYLZDSQService"] = ("GetWCLYLZDSQList", "{\"iNUM\":1,\"iRec\":20}"),
+            ["XSDDSCBJDService"] = ("DelteXLXSBJD", "{\"sBJDID\":\"NONE\"}"),
+            ["XSHTSCBJDService"] = ("DelteXLXSBJD", "{\"sBJDID\":\"NONE\"}"),
+            ["XSHTKHJGJSService"] = ("DelteXLXSBJD", "{\"sBJDID\":\"NONE\"}"),
+            ["XSJGBTJService"] = ("AsyncDoJGBTJ", "{\"objJGB\":null}"),
+            ["FWMSMService"] = ("GetFWMYZList", "{\"Key\":\"NONE\"}"),
+        };
+
+        public static IEnumerable<object[]> Pages() { return PageModules(true); }
+        public static IEnumerable<object[]> PendingPages() { return PageModules(false); }
+
+        public static IEnumerable<object[]> Services()
+        {
+            ModuleSet mac = Program();
+            if (mac == null) yield break;
+            foreach (ModuleSet.ModuleInfo m in mac.Modules.Where(m => m.ServiceType != null))
+            {
+                (string method, string args) = ServiceCalls.TryGetValue(m.ServiceType.Name, out var c) ? c : ("(no call chosen)", "{}");
+                yield return new object[] { m.UMID, method, args };
+            }
+        }
+
+        public static IEnumerable<object[]> PendingServices()
+        {
+            if (Program() == null) yield return new object[] { 0, "Mac.cs", "" };
+        }
+
+        /// <summary>The page modules of the program's Mac whose entry page class is built (or is not).</summary>
+        private static IEnumerable<object[]> PageModules(bool built)
+        {
+            ModuleSet mac = Program();
+            if (mac == null)
+            {
+                if (!built) yield return new object[] { 0, "Mac.cs" };
+                yield break;
+            }
+            foreach (ModuleSet.ModuleInfo m in mac.Modules.Where(m => m.EntryPage != null))
+                if (EntryClassBuilt(m.EntryPage) == built)
+                    yield return new object[] { m.UMID, m.EntryPage };
+        }
+
+        private static ModuleSet Program()
+        {
+            Type t = Type.GetType(ModuleSet.ProgramMacType, false);
+            return t == null ? null : (ModuleSet)Activator.CreateInstance(t);
+        }
+
+        private static bool EntryClassBuilt(string entry)
+        {
+            string markup = Markup(entry);
+            if (markup == null) return false;
+            string cls = Regex.Match(markup, "Inherits=\"([^\"]+)\"", RegexOptions.IgnoreCase).Groups[1].Value;
+            // A class of several files is built only in part while some of its files are pending: it is a
+            // page only once the file that names its base class compiles.
+            Type t = Assembly.Load("BraraRia.CableSalesQuote").GetType(cls) ?? typeof(ModuleSet).Assembly.GetType(cls);
+            return t != null && typeof(System.Web.UI.Page).IsAssignableFrom(t);
+        }
+
+        /// <summary>The page's .aspx markup in src/ (names as the web server finds them: any case).</summary>
+        private static string Markup(string entry)
+        {
+            string dir = Path.Combine(SiteFixture.Root, "src");
+            string file = Directory.GetFiles(dir, "*.aspx").FirstOrDefault(f => string.Equals(Path.GetFileName(f), entry, StringComparison.OrdinalIgnoreCase));
+            return file == null ? null : File.ReadAllText(file);
+        }
+
+        /// <summary>The page's text without markup, styles and scripts: what an error page says.</summary>
+        private static string Text(string html)
+        {
+            string t = Regex.Replace(html, "<(style|script)[^>]*>.*?</\\1>", " ", RegexOptions.Singleline | RegexOptions.IgnoreCase);
+            t = Regex.Replace(System.Net.WebUtility.HtmlDecode(Regex.Replace(t, "<[^>]+>", " ")), "\\s+", " ").Trim();
+            return t.Length > 1500 ? t.Substring(0, 1500) : t;
+        }
+
+        private static string[] DeclaredIds(string markup)
+        {
+            return Regex.Matches(markup, "<(?!asp:Content\\b)[a-z0-9]+:[a-z0-9]+\\b[^>]*\\bID=\"([^\"]+)\"", RegexOptions.IgnoreCase)
+                .Cast<Match>().Select(m => m.Groups[1].Value).Distinct().ToArray();
+        }
+    }
+}

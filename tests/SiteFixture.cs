@@ -1,0 +1,164 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading;
+using Xunit;
+
+namespace BraraRia.CableSalesQuote.Tests
+{
+    /// <summary>
+    /// Starts the program as run.sh does, on ports of its own: fastcgi-mono-server4 on the web root
+    /// site/ (laid out by build/site.sh) behind nginx (build/nginx.conf), against the database the
+    /// test script creates; signs in as ADMIN through the sign-in page and keeps the session cookie.
+    /// Stops both processes at the end.
+    /// </summary>
+    public sealed class SiteFixture : IDisposable
+    {
+        public const int Port = 18080;
+        public const int FcgiPort = 19000;
+        public const string User = "ADMIN";
+
+        public static readonly string Root = FindRoot();
+        public string BaseUrl { get { return "http://127.0.0.1:" + Port + "/"; } }
+        public CookieContainer Cookies { get; } = new CookieContainer();
+        /// <summary>The start page as the signed-in user sees it.</summary>
+        public string StartPage { get; }
+
+        private readonly Process fastcgi;
+        private readonly Process nginx;
+
+        public SiteFixture()
+        {
+            string site = Path.Combine(Root, "site");
+            string run = Path.Combine(Root, ".run", "tests");
+            if (!File.Exists(Path.Combine(site, "Web.config")))
+                throw new InvalidOperationException("no web root in " + site + ": run build/site.sh first");
+            Directory.CreateDirectory(run);
+
+            fastcgi = Start("fastcgi-mono-server4", "/applications=/:" + site + " /socket=tcp:127.0.0.1:" + FcgiPort,
+                site, Path.Combine(run, "fastcgi.log"));
+            string conf = File.ReadAllText(Path.Combine(Root, "build", "nginx.conf"))
+                .Replace("@SITE@", site).Replace("@RUN@", run)
+                .Replace("@PORT@", Port.ToString()).Replace("@FCGI_PORT@", FcgiPort.ToString());
+            File.WriteAllText(Path.Combine(run, "nginx.conf"), conf);
+            nginx = Start("nginx", "-e " + Path.Combine(run, "nginx-error.log") + " -c " + Path.Combine(run, "nginx.conf"),
+                site, Path.Combine(run, "nginx.log"));
+
+            try { StartPage = SignIn(); }
+            catch { Dispose(); throw; }
+        }
+
+        private string SignIn()
+        {
+            // Sign in the way a browser does: the start page sends an unknown session to the sign-in
+            // page, whose form is posted back (with its hidden fields, if any) with the chosen user.
+            Response login = Get("Default.aspx");
+            Assert.Contains("Login.aspx", login.Url);
+            string form = login.Body;
+            var fields = new StringBuilder();
+            foreach (Match m in Regex.Matches(form, "<input[^>]*type=\"hidden\"[^>]*>", RegexOptions.IgnoreCase))
+            {
+                string name = Regex.Match(m.Value, "name=\"([^\"]*)\"").Groups[1].Value;
+                string value = Regex.Match(m.Value, "value=\"([^\"]*)\"").Groups[1].Value;
+                fields.Append(Uri.EscapeDataString(name)).Append('=').Append(Uri.EscapeDataString(WebUtility.HtmlDecode(value))).Append('&');
+            }
+            Assert.Contains("value=\"" + User + "\"", form);
+            fields.Append("UserId=").Append(Uri.EscapeDataString(User));
+            Response start = Send(login.Url, fields.ToString());
+            Assert.EndsWith("/Default.aspx", new Uri(start.Url).AbsolutePath);
+            Assert.Contains("Signed in as " + User, start.Body);
+            return start.Body;
+        }
+
+        public sealed class Response
+        {
+            public int Status;
+            public string Url;
+            public string Body;
+        }
+
+        public Response Get(string path) { return Send(new Uri(new Uri(BaseUrl), path).ToString(), null); }
+
+        /// <summary>GET (or POST the form fields) with the session's cookies, following redirects.
+        /// The first request of a page compiles it, hence the long timeout.</summary>
+        public Response Send(string url, string form, string contentType = "application/x-www-form-urlencoded")
+        {
+            var req = (HttpWebRequest)WebRequest.Create(url);
+            req.CookieContainer = Cookies;
+            req.Timeout = req.ReadWriteTimeout = 120000;
+            if (form != null)
+            {
+                req.Method = "POST";
+                req.ContentType = contentType;
+                byte[] data = Encoding.UTF8.GetBytes(form);
+                using (Stream s = req.GetRequestStream()) s.Write(data, 0, data.Length);
+            }
+            HttpWebResponse resp;
+            try { resp = (HttpWebResponse)req.GetResponse(); }
+            catch (WebException e) when (e.Response != null) { resp = (HttpWebResponse)e.Response; }
+            using (resp)
+            using (var reader = new StreamReader(resp.GetResponseStream(), Encoding.UTF8))
+                return new Response { Status = (int)resp.StatusCode, Url = resp.ResponseUri.ToString(), Body = reader.ReadToEnd() };
+        }
+
+        private Process Start(string file, string args, string dir, string log)
+        {
+            var p = new Process();
+            p.StartInfo = new ProcessStartInfo(file, args)
+            {
+                WorkingDirectory = dir,
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+            };
+            if (file.StartsWith("fastcgi")) p.StartInfo.EnvironmentVariables["MONO_IOMAP"] = "all";
+            var w = new StreamWriter(log, false) { AutoFlush = true };
+            p.OutputDataReceived += (s, e) => { if (e.Data != null) lock (w) w.WriteLine(e.Data); };
+            p.ErrorDataReceived += (s, e) => { if (e.Data != null) lock (w) w.WriteLine(e.Data); };
+            p.Start();
+            p.BeginOutputReadLine();
+            p.BeginErrorReadLine();
+            WaitForPort(file.StartsWith("nginx") ? Port : FcgiPort, p, log);
+            return p;
+        }
+
+        private static void WaitForPort(int port, Process p, string log)
+        {
+            for (int i = 0; i < 300; i++)
+            {
+                if (p.HasExited) throw new InvalidOperationException(p.StartInfo.FileName + " stopped; see " + log);
+                try
+                {
+                    using (var c = new System.Net.Sockets.TcpClient()) { c.Connect("127.0.0.1", port); return; }
+                }
+                catch (System.Net.Sockets.SocketException) { Thread.Sleep(100); }
+            }
+            throw new TimeoutException(p.StartInfo.FileName + " does not listen on " + port + "; see " + log);
+        }
+
+        public void Dispose()
+        {
+            foreach (Process p in new[] { nginx, fastcgi })
+            {
+                if (p == null || p.HasExited) continue;
+                // SIGTERM lets nginx stop its workers too.
+                using (Process.Start("kill", p.Id.ToString())) { }
+                if (!p.WaitForExit(10000)) p.Kill();
+            }
+        }
+
+        private static string FindRoot()
+        {
+            for (var d = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); d != null; d = d.Parent)
+                if (File.Exists(Path.Combine(d.FullName, "run.sh")) && Directory.Exists(Path.Combine(d.FullName, "src")))
+                    return d.FullName;
+            throw new DirectoryNotFoundException("repository root above " + AppDomain.CurrentDomain.BaseDirectory);
+        }
+    }
+
+    [CollectionDefinition("Site")]
+    public class SiteCollection : ICollectionFixture<SiteFixture> { }
+}
