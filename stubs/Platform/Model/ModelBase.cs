@@ -67,6 +67,8 @@ namespace BraraRia.N_MODEL.ModelBase
         public BOBase()
         {
             WorkFlowResult = new WorkFlowResult();
+            // The workflow exists from the start: business objects set its module before acting.
+            Workflow();
         }
 
         public CMISproSession tSession
@@ -322,6 +324,7 @@ namespace BraraRia.N_MODEL.ModelBase
                 _curWorkFlow.OnAfterAction += (s, a, done) => WFAfterActionEvent(s, a, done);
                 _curWorkFlow.OnGetParam += (TWorkflow s, string n, ref string v, ref bool ok) => WFOnGetParamEvent(s, n, ref v, ref ok);
             }
+            if (_curWorkFlow.UMID == 0) _curWorkFlow.UMID = UMID;
             return _curWorkFlow;
         }
 
