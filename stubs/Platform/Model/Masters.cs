@@ -81,8 +81,7 @@ namespace BraraRia.N_MODEL.Page
             if (_toolbar == null)
             {
                 _toolbar = new Panel { ID = "pnlToolbar", CssClass = "toolbar" };
-                System.Web.UI.Control form = ContentFormControl;
-                form.Controls.AddAt(0, _toolbar);
+                FormControl.Controls.AddAt(0, _toolbar);
             }
             int i = 0;
             foreach (gtToolButton b in _buttons.Values) _toolbar.Controls.AddAt(i++, b);
@@ -90,8 +89,8 @@ namespace BraraRia.N_MODEL.Page
             _pnlBill = FindControl("PnlBill") as Panel ?? _pnlBill;
         }
 
-        /// <summary>The form holding the pages' content.</summary>
-        public System.Web.UI.Control ContentFormControl
+        /// <summary>The form of the page (the master's form1, or the one a simple master's page brings).</summary>
+        private System.Web.UI.Control FormControl
         {
             get
             {
@@ -99,6 +98,42 @@ namespace BraraRia.N_MODEL.Page
                 if (f != null) return f;
                 foreach (System.Web.UI.Control c in Controls) if (c is HtmlForm) return c;
                 return this;
+            }
+        }
+
+        /// <summary>The pages' content: FindControl on it finds a control of any content
+        /// placeholder (each placeholder is a naming container of its own).</summary>
+        public System.Web.UI.Control ContentFormControl
+        {
+            get { return _content ?? (_content = new ContentFinder(this)); }
+        }
+        private System.Web.UI.Control _content;
+
+        private sealed class ContentFinder : System.Web.UI.Control
+        {
+            private readonly MasterBase _master;
+
+            public ContentFinder(MasterBase master) { _master = master; }
+
+            public override System.Web.UI.Control FindControl(string id)
+            {
+                System.Web.UI.Control c = _master.FindControl(id);
+                if (c != null) return c;
+                foreach (ContentPlaceHolder ph in Holders(_master))
+                {
+                    c = ph.FindControl(id);
+                    if (c != null) return c;
+                }
+                return EntityValues.FindControlDeep(_master, id);
+            }
+
+            private static IEnumerable<ContentPlaceHolder> Holders(System.Web.UI.Control root)
+            {
+                foreach (System.Web.UI.Control c in root.Controls)
+                {
+                    if (c is ContentPlaceHolder) yield return (ContentPlaceHolder)c;
+                    foreach (ContentPlaceHolder inner in Holders(c)) yield return inner;
+                }
             }
         }
 
@@ -247,7 +282,7 @@ namespace BraraRia.N_MODEL.Page
         protected override void OnInit(EventArgs e)
         {
             base.OnInit(e);
-            System.Web.UI.Control left = FindControl("pnlLeft") ?? ContentFormControl;
+            System.Web.UI.Control left = FindControl("pnlLeft") ?? (System.Web.UI.Control)FindControl("form1") ?? this;
             left.Controls.Add(_tree);
         }
     }
