@@ -357,7 +357,7 @@ namespace BraraRia.N_MODEL.Page
         public virtual int Delete(TDatabase db) { return db.ExecSQL(BuildSql(db, _table.DeleteSql)); }
 
         /// <summary>Narrows QuerySelSql by a query form's conditions: each filled condition whose
-        /// name ends a column's DbField (…_NAME) adds "and DbField = :qc_NAME", before any order by.</summary>
+        /// name is or ends a column's DbField (…_NAME) adds "and DbField = :qc_NAME", before any order by.</summary>
         public void ApplyQueryConditions(TBaseNamedQuery query)
         {
             string sql = _table.QuerySelSql ?? "";
@@ -365,7 +365,8 @@ namespace BraraRia.N_MODEL.Page
             foreach (TNamedQueryField f in query.Fields)
             {
                 if (f.IsEmpty) continue;
-                EntityColumn col = Columns.FirstOrDefault(c => c.DbField.EndsWith("_" + f.FieldName, StringComparison.OrdinalIgnoreCase)
+                EntityColumn col = Columns.FirstOrDefault(c => (string.Equals(c.DbField, f.FieldName, StringComparison.OrdinalIgnoreCase)
+                    || c.DbField.EndsWith("_" + f.FieldName, StringComparison.OrdinalIgnoreCase))
                     && !c.DbField.StartsWith("old", StringComparison.OrdinalIgnoreCase));
                 if (col == null) continue;
                 string p = "qc_" + f.FieldName;

@@ -53,11 +53,15 @@ namespace BraraRia.N_MODEL.Page
         protected System.Web.UI.Control QueryControl(string fieldName)
         {
             System.Web.UI.Control root = (System.Web.UI.Control)CurQueryTable ?? this;
-            foreach (string prefix in Prefixes)
-            {
-                System.Web.UI.Control c = EntityValues.FindControlDeep(root, prefix + fieldName);
-                if (c != null && EntityValues.GetControlText(c) != null) return c;
-            }
+            // A condition named after its column (TABLE_FIELD) has the control of FIELD.
+            int us = fieldName.IndexOf('_');
+            string[] names = us > 0 && us < fieldName.Length - 1 ? new[] { fieldName, fieldName.Substring(us + 1) } : new[] { fieldName };
+            foreach (string name in names)
+                foreach (string prefix in Prefixes)
+                {
+                    System.Web.UI.Control c = EntityValues.FindControlDeep(root, prefix + name);
+                    if (c != null && EntityValues.GetControlText(c) != null) return c;
+                }
             return FindBySuffix(root, fieldName);
         }
 
