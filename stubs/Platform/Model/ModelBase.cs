@@ -67,6 +67,7 @@ namespace BraraRia.N_MODEL.ModelBase
         public BOBase()
         {
             WorkFlowResult = new WorkFlowResult();
+            Workflow();
         }
 
         public CMISproSession tSession
@@ -317,7 +318,7 @@ namespace BraraRia.N_MODEL.ModelBase
         {
             if (_curWorkFlow == null)
             {
-                _curWorkFlow = new TWorkflow(tSession, null) { UMID = UMID };
+                _curWorkFlow = new TWorkflow(CMISproSessionManager.GetCurrentSession(), null) { UMID = UMID };
                 _curWorkFlow.OnBeforeAction += (TWorkflow s, TWFAction a, ref bool can) => WFBeforeActionEvent(s, a, ref can);
                 _curWorkFlow.OnAfterAction += (s, a, done) => WFAfterActionEvent(s, a, done);
                 _curWorkFlow.OnGetParam += (TWorkflow s, string n, ref string v, ref bool ok) => WFOnGetParamEvent(s, n, ref v, ref ok);
