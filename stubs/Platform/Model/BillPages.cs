@@ -133,6 +133,7 @@ namespace BraraRia.N_MODEL.Page
                 m.OnStandardDelete -= Master_DeleteClick; m.OnStandardDelete += Master_DeleteClick;
                 m.OnStandardCancel -= Master_BackClick; m.OnStandardCancel += Master_BackClick;
                 m.OnStandardBack -= Master_BackClick; m.OnStandardBack += Master_BackClick;
+                m.OnStandardRefresh -= Master_RefreshClick; m.OnStandardRefresh += Master_RefreshClick;
             }
             InitQueryString();
             if (!IsPostBack)
@@ -299,6 +300,8 @@ namespace BraraRia.N_MODEL.Page
         }
 
         private void Master_BackClick(object sender, EventArgs e) { GoBack(); }
+
+        private void Master_RefreshClick(object sender, EventArgs e) { RefreshForm(); }
     }
 
     /// <summary>An operation page: its lists are queried into grids, OK runs the page's operation.</summary>

@@ -241,6 +241,8 @@ namespace BraraRia.N_MODEL.Page
         public MasterSingleGrid()
         {
             Btn("Back").Visible = false;
+            Btn("View").Visible = true;
+            Btn("Refresh").Visible = true;
         }
     }
 
@@ -253,6 +255,7 @@ namespace BraraRia.N_MODEL.Page
             Btn("Edit").Visible = false;
             Btn("Save").Visible = true;
             Btn("Cancel").Visible = true;
+            Btn("Refresh").Visible = true;
         }
     }
 

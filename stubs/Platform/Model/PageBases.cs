@@ -467,6 +467,7 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
                 m.OnStandardCopy -= Master_CopyClick; m.OnStandardCopy += Master_CopyClick;
                 m.OnStandardCancel -= Master_BackClick; m.OnStandardCancel += Master_BackClick;
                 m.OnStandardBack -= Master_BackClick; m.OnStandardBack += Master_BackClick;
+                m.OnStandardRefresh -= Master_RefreshClick; m.OnStandardRefresh += Master_RefreshClick;
             }
             InitQueryString();
             if (!IsPostBack)
@@ -693,5 +694,7 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
         }
 
         private void Master_BackClick(object sender, EventArgs e) { GoBack(); }
+
+        private void Master_RefreshClick(object sender, EventArgs e) { RefreshForm(); }
     }
 }
