@@ -106,12 +106,20 @@ namespace BraraRia.N_MISPROAS
                 return Error(500, (e.InnerException ?? e).Message);
             }
 
-            var answer = new JObject { ["ok"] = true, ["result"] = result == null ? JValue.CreateNull() : JToken.FromObject(result) };
+            var answer = new JObject { ["ok"] = true, ["result"] = ToJson(result) };
             var outs = new JObject();
             for (int i = 0; i < ps.Length; i++)
-                if (ps[i].ParameterType.IsByRef) outs[ps[i].Name] = values[i] == null ? JValue.CreateNull() : JToken.FromObject(values[i]);
+                if (ps[i].ParameterType.IsByRef) outs[ps[i].Name] = ToJson(values[i]);
             if (outs.Count > 0) answer["out"] = outs;
             return new GatewayAnswer { Status = 200, Json = answer.ToString(Formatting.None) };
+        }
+
+        /// <summary>Answers leave out back references (a model that points to its parent) rather than fail.</summary>
+        private static readonly JsonSerializer Serializer = JsonSerializer.Create(new JsonSerializerSettings { ReferenceLoopHandling = ReferenceLoopHandling.Ignore });
+
+        private static JToken ToJson(object value)
+        {
+            return value == null ? JValue.CreateNull() : JToken.FromObject(value, Serializer);
         }
 
         private static Type FindService(BraraRia.N_MISPRO.Mac mac, string key)
