@@ -389,18 +389,7 @@ namespace BraraRia.N_WORKFLOW
                 || last["WFLOG_WPID"].ToString().Trim() == "" || IsFinished)
                 return Fail("只有刚提交的人可以取回");
             string back = last["WFLOG_WPID"].ToString().Trim();
-            bool can = true;
-            OnBeforeAction?.Invoke(this, TWFAction.Pullback, ref can);
-            if (!can) return Fail("");
-            bool done = false;
-            try
-            {
-                string err = Go(back, user, sOpinion, TWFAction.Pullback, "0");
-                done = err == "";
-                if (!done) ErrorMessage = err;
-            }
-            finally { OnAfterAction?.Invoke(this, TWFAction.Pullback, done); }
-            return done;
+            return Perform(TWFAction.Pullback, () => Go(back, user, sOpinion, TWFAction.Pullback, "0"));
         }
 
         /// <summary>Dispatch (指派): the current step goes to other users, or to another step.</summary>
@@ -429,18 +418,37 @@ namespace BraraRia.N_WORKFLOW
             if (WPID == "") return Fail("单据还没有流程");
             if (IsFinished) return Fail("流程已经结束");
             if (!IsAwaiter(CurUserID)) return Fail("当前环节不在等待您处理");
+            return Perform(action, body);
+        }
+
+        /// <summary>Runs an action between the before and after events, in one transaction on dbe
+        /// with what the after event writes (unless the caller has one open): an after event that
+        /// throws undoes the move, and the action fails with its message.</summary>
+        private bool Perform(TWFAction action, Func<string> body)
+        {
             bool can = true;
             OnBeforeAction?.Invoke(this, action, ref can);
             if (!can) return Fail(ErrorMessage);
-            bool done = false;
+            string wfid = WFID;
+            double inst = WFInst;
+            bool own = !dbe.InTransaction;
+            if (own) dbe.BeginTrans();
             try
             {
                 string err = body();
-                done = err == "";
-                if (!done) ErrorMessage = err;
+                bool done = err == "";
+                OnAfterAction?.Invoke(this, action, done);
+                if (own) dbe.CommitTrans();
+                ErrorMessage = err;
+                return done;
             }
-            finally { OnAfterAction?.Invoke(this, action, done); }
-            return done;
+            catch (Exception e)
+            {
+                if (!own) throw;
+                dbe.RollbackTrans();
+                WFInfo(wfid, inst, CurUserID);
+                return Fail((e is System.Reflection.TargetInvocationException && e.InnerException != null ? e.InnerException : e).Message);
+            }
         }
 
         /// <summary>Moves the loaded instance to wpid; "" when done, else the reason.</summary>
