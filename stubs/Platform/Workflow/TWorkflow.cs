@@ -731,3 +731,12 @@ namespace BraraRia.N_WORKFLOW
         }
     }
 }
+
+namespace BraraRia.N_WORKFLOW
+{
+    /// <summary>The workflow engine under the name the customer request page uses for it.</summary>
+    public class gtWorkflow : TWorkflow
+    {
+        public gtWorkflow(BraraRia.N_MISPRO.CMISproSession session, System.Web.Caching.Cache cache) : base(session, cache) { }
+    }
+}
