@@ -29,7 +29,7 @@
         <tr><td>chkSELDR</td><td><gt:gtCheckBox ID="chkSELDR" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="ElectricStandardLabel" runat="server" Text="ElectricStandardLabel" /></td><td><gt:gtCheckedDropDownList ID="ElectricStandardCombo" runat="server" /></td></tr>
     </table>
-    <gt:gtAjaxTreeView ID="LeftQueryTree" runat="server" OnSelectedNodeChanged="LeftQueryTree_SelectedNodeChanged" OnTreeNodePopulate="LeftQueryTree_TreeNodePopulate" OnTreeNodeMenuClick="LeftQueryTree_TreeNodeMenuClick" />
+    <gt:gtAjaxTreeView ID="LeftQueryTree" runat="server" OnTreeNodeMenuClick="LeftQueryTree_TreeNodeMenuClick" />
     <gt:gtAjaxGridView ID="QueryGrid" runat="server" AutoGenerateColumns="False" OnCalculateField="QueryGrid_CalculateField">
         <Columns>
             <gt:gtAjaxGridViewColumn DataField="WLID" HeaderText="WLID" />
