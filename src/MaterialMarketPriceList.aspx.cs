@@ -323,7 +323,7 @@ namespace BraraRia.CableSalesQuote
                          //成本结价法
                          XLBJDCalcUtils.UpdateJGBTJYS_3(dberp, tsql, sJGBID, iXSWS, PageParam.GetRTrimString("JSBLFS"), CurSession.UserId, CurSession.UserName, sJGBIDS, "",0);
                         //重新计算产品基价
-                         SaveOrderDetail(dberp, PageParam.GetRTrimString("MXBH"), sJGBID, false, "", "", iXSWS, PageParam.GetRTrimString("JSBLFS"), CurSession.UserId, CurSession.UserName, 0, sBJU003);
+                         DoCPJJ(dberp, PageParam.GetRTrimString("MXBH"), sJGBID, false, "", "", iXSWS, PageParam.GetRTrimString("JSBLFS"), CurSession.UserId, CurSession.UserName, 0, sBJU003);
                      }
                      else if (sTJYS.Equals("0") || sTJYS.Equals("1"))
                      {
@@ -668,7 +668,7 @@ namespace BraraRia.CableSalesQuote
         {
             // Reads the allocation flag from quotation config 100860018. The page and save checks
             // use it to decide whether references from other lists lock editing.
-            return XLBJDUtils.GetQuotationConfig(100860018).NeedJGBJJFP();
+            return XLBJDUtils.GetQuotationConfig(100860018).RequiresInvoiceSplit();
         }
 
         /// <summary>

@@ -5,14 +5,6 @@ using System.Linq;
 using System.Security.Cryptography;
 using GSN = BraraRia;
 using BraraRia;
-using BraraRia.Common;
-using BraraRia.Common.Data;
-using BraraRia.Common.Archive;
-using BraraRia.Common.HTTP;
-using BraraRia.Common.Security;
-using BraraRia.Common.Net;
-using BraraRia.Common.LINQ;
-using BraraRia.Common.ExcelAccess;
 
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Xml.Serialization;
@@ -23,14 +15,9 @@ using Newtonsoft.Json;
 using System.Web;
 using System.Web.UI;
 using BraraRia.N_MODEL;
-using BraraRia.N_LICENSE;
 using BraraRia.N_PUBLIC;
 using BraraRia.N_PUBLIC2;
-using BraraRia.N_NETGRID;
-using BraraRia.N_COMMON;
 
-using BraraRia.N_EXPIMP;
-using BraraRia.N_IMPORT;
 using BraraRia.N_MISPRO;
 using BraraRia.N_MISPRO.Data;
 using BraraRia.N_MISPROAS;
@@ -61,7 +48,7 @@ namespace BraraRia.CableSalesQuote
                     sBJFLID = dsBJD.Tables[0].Rows[0]["XLXSBJD_BJFLID"].ToString().Trim();
                 }
                 string sJGBJSGS = XLBJDUtils.GetJGBJSGS(sJGBID);
-                string sJJLY = XLBJDUtils.GetPriceRecordById(sJGBID).XLXSJGB_JJLY;
+                string sJJLY = XLBJDUtils.GetPriceRecordById(sJGBID).ReferenceSource;
                 //一体化取价方式
                 string sABJDHQJSBJ = XLBJDUtils.GetBJFLXX(sBJFLID).XLXSBJFL_ABJDHQJSBJ;
                 //基价取值充集合

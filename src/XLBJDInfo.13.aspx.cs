@@ -14,31 +14,6 @@ namespace BraraRia.CableSalesQuote
     public partial class XLBJDInfo : BDOBillBase
     {
         #region 可视化设计器生成的代码
-        protected gtButton btnRefreshCLHQTZ;
-        protected gtTextBox txtBJDID;
-        protected gtDateTimeTextBox datQuotationDate;
-        protected gtComboBox cbxJGBID;
-        protected gtNumTextBox txtTJ;
-        protected gtNumTextBox txtLJ;
-        protected gtComboBox CategoryCombo;
-        protected gtComboBox cbxXSQYID;
-        protected gtNumTextBox txtZJE;
-        protected gtNumTextBox txtZZL;
-        protected gtComboBox cbxSYDWID;
-        protected gtTextBox txtCustomer;
-        protected gtComboBox cbxFKQXNR;
-        protected gtComboBox cbxPJLX;
-        protected gtNumTextBox txtLRL;
-        protected gtComboBox cbxYSJDID;
-        protected gtComboBox cbxGYSID;
-        protected gtNumTextBox txtYSFY;
-        protected gtCheckBox TaxInclusiveCheck;
-        protected gtTextBox txtJGCIDS;
-        protected gtTextBox txtBJLY;
-        protected gtTextBox txtJSBLFS;
-        protected gtNumTextBox txtZDXJJCL;
-        protected gtNumTextBox txtLJJCL;
-        protected HiddenField txtMRBZID;
         #endregion
 
         /// <summary>
@@ -635,7 +610,7 @@ namespace BraraRia.CableSalesQuote
             SQL.Add(" where XLXSBJD_BJDID=:pBJDID ");
             // The PJZJE sum is added to the displayed total only after all rates have been
             // computed, so it never affects any rate.
-            if (XLBJDUtils.GetQuotationConfig(100860000).XLXSBJPZ_PFBJRBJ == "Y")
+            if (XLBJDUtils.GetQuotationConfig(100860000).WholesaleBidPrice == "Y")
                 txtZJE.Value += PJZJE;
             // The stored total includes freight when XLXSBJFL_BJHYF is "Y". The displayed total
             // never includes freight.

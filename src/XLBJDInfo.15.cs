@@ -18,7 +18,6 @@ using BraraRia.N_MISPROAS;
 using BraraRia.N_MISPRO;
 using BraraRia.N_CONTROL;
 using BraraRia.N_PUBLIC.N_EXCELLIB;
-using BraraRia.PDFLib;
 
 namespace BraraRia.CableSalesQuote
 {
@@ -36,7 +35,7 @@ namespace BraraRia.CableSalesQuote
             ComponentCategoryInfo modelBJFLXX = XLBJDUtils.GetBJFLXX(this.CategoryCombo.SelectedValue.Trim());
             // Evaluated on every menu click, even though only the WLDR, WBBJD and WBPIC cases send
             // the result, as YXLRBJCP.
-            bool isContainWH = this.YXLRBJCP(modelBJFLXX.XLXSBJFL_LRBJCPWPID,this.txtWPID.Value.Trim());
+            bool isContainWH = YXLRBJCP(modelBJFLXX.XLXSBJFL_LRBJCPWPID,this.txtWPID.Value.Trim());
             switch (value)
             {
                 case "ZJBJ":

@@ -17,7 +17,6 @@ namespace BraraRia.CableSalesQuote
     public partial class XLBJDInfo : BDOBillBase
     {
         protected gtToolButton btnCostCalc;
-        protected gtDateTimeTextBox datQuotationDate;
         protected gtComboBox PriceGroupBox;
         protected LinkButton lblTopLink;
         protected gtLabel lblTopLabel;
@@ -25,19 +24,12 @@ namespace BraraRia.CableSalesQuote
         protected LinkButton lblLowLink;
         protected gtLabel lblLowLabel;
         protected gtNumTextBox LeftoverNumBox;
-        protected HtmlAnchor aRefTLJ;
-        protected gtComboBox CategoryCombo;
         protected HtmlTableRow rowSupplierUnit;
         protected gtComboBox AcceptanceStageBox;
         protected gtComboBox SupplierBox;
-        protected gtNumTextBox txtYSFY;
-        protected gtCheckBox TaxInclusiveCheck;
-        protected gtAjaxGridView grdQuotationItems;
-        protected HiddenField txtWPID;
 
-        public static int DecimalPlaces;
         //重建价格列
-        private void RebuildColumnsByQuoteType(string sTZJGBBJ, string sTZBJDHQLJ, int iXSWS, string sHidJSLMList)
+        private void ReBuildJJColByBJFL(string sTZJGBBJ, string sTZBJDHQLJ, int iXSWS, string sHidJSLMList)
         {
             // Sets visibility, editability, decimals and captions of the price fields and detail
             // grid columns from the chosen category and the system config. sTZJGBBJ and sTZBJDHQLJ

@@ -9,7 +9,7 @@ using BraraRia.N_CONTROL;
 using BraraRia.N_WORKFLOW;
 using BraraRia.N_MODEL.Page;
 using BraraRia.N_MISPRO.WinControl;
-using Mac;
+using static BraraRia.CableSalesQuote.Mac;
 
 namespace BraraRia.CableSalesQuote
 {
@@ -311,7 +311,7 @@ namespace BraraRia.CableSalesQuote
             string sCellDYDJID = "";
             string sCellJLDW = "";
             int iMaxXH = 1;
-            bool bCheckJLDW = XLBJDUtils.GetQuotationConfig(100860018).QYFCDJLDW();
+            bool bCheckJLDW = XLBJDUtils.GetQuotationConfig(100860018).IsSplitUnitEnabled();
             Dictionary<string, Double> dicJLDWTD = XLBJDUtils.GetLenJLDWTD();
 
             string sYXQS = PageParam.GetRTrimString("YXQS");

@@ -1,0 +1,32 @@
+#!/usr/bin/env bash
+# Starts PostgreSQL and creates the database if it is not there, builds everything and lays out the
+# web root site/ (build/site.sh; the job tests start the program on it) and runs the tests under mono; prints "P passed, F failed" from the xunit
+# summary and exits non-zero on any failure or error.
+set -euo pipefail
+ROOT="$(cd "$(dirname "$0")/.." && pwd)"
+BIN="$ROOT/tests/bin/Debug"
+
+if ! pg_lsclusters -h 2>/dev/null | awk '$1 == 15 && $2 == "main" { print $4 }' | grep -q online; then
+    pg_ctlcluster 15 main start || service postgresql start
+fi
+bash "$ROOT/db/create.sh"
+
+bash "$ROOT/build/site.sh"
+
+set +e
+OUT="$(cd "$BIN" && mono xunit.console.exe BraraRia.CableSalesQuote.Tests.dll 2>&1)"
+RC=$?
+set -e
+echo "$OUT"
+
+SUMMARY="$(echo "$OUT" | grep -oE 'Total: [0-9]+, Errors: [0-9]+, Failed: [0-9]+, Skipped: [0-9]+' | tail -1 || true)"
+if [ -z "$SUMMARY" ]; then
+    echo "0 passed, 0 failed (no xunit summary; runner exit code $RC)"
+    exit 1
+fi
+read -r N E F S <<<"$(echo "$SUMMARY" | grep -oE '[0-9]+' | tr '\n' ' ')"
+P=$((N - F - E - S))
+echo "$P passed, $((F + E)) failed"
+if [ "$F" -ne 0 ] || [ "$E" -ne 0 ] || [ "$RC" -ne 0 ]; then
+    exit 1
+fi
