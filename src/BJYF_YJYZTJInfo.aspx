@@ -15,7 +15,7 @@
         <tr><td colspan="2"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td></tr>
         <tr><td><gt:gtLabel ID="lblPJZPZ" runat="server" Text="lblPJZPZ" /></td><td><gt:gtNumTextBox ID="txtPJZPZ" runat="server" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="lblPJZPZ_DW" runat="server" Text="lblPJZPZ_DW" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></td><td><gt:gtNumTextBox ID="txtZZL" runat="server" OnTextChanged="txtZZL_TextChanged" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel3" runat="server" Text="总重量" /></td><td><gt:gtNumTextBox ID="txtZZL" runat="server" OnTextChanged="txtZZL_TextChanged" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="GtLabel9" runat="server" Text="GtLabel9" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="lblOLDZZL" runat="server" Text="lblOLDZZL" /></td></tr>
         <tr><td><gt:gtLabel ID="linkYJMH" runat="server" Text="linkYJMH" /></td><td><gt:gtNumTextBox ID="txtYFDJ" runat="server" /></td></tr>

@@ -18,8 +18,6 @@
             <asp:BoundField DataField="XLXSCLQD_DYDJID" HeaderText="电压等级" />
             <asp:BoundField DataField="WLID" HeaderText="WLID" />
             <asp:BoundField DataField="WLXX" HeaderText="物料信息" />
-            <asp:BoundField DataField="WLID" HeaderText="WLID" />
-            <asp:BoundField DataField="WLXX" HeaderText="物料信息" />
             <asp:BoundField DataField="JLDW" HeaderText="JLDW" />
             <asp:BoundField DataField="XLXSCLQD_CLZL" HeaderText="材料重量" />
             <asp:BoundField DataField="XLXSCLQD_SL01" HeaderText="XLXSCLQD_SL01" />

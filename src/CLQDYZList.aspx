@@ -21,11 +21,13 @@
             <asp:BoundField DataField="XLXSJGBYZZ1_XLXHID" HeaderText="型号" />
             <asp:BoundField DataField="XLXSJGBYZZ1_XLGGID" HeaderText="规格" />
             <asp:BoundField DataField="XLXSJGBYZZ1_XLBZID" HeaderText="标准" />
+            <asp:BoundField DataField="XLBZ" HeaderText="标准" />
             <asp:BoundField DataField="XLXSJGBYZZ1_DYDJID" HeaderText="电压等级" />
-            <asp:BoundField DataField="XLXSJGBYZZ1_YZID" HeaderText="调价因子编码" />
-            <asp:BoundField DataField="XLXSJGBYZZ1_YZZ" HeaderText="XLXSJGBYZZ1_YZZ" />
-            <asp:BoundField DataField="XLXSCLQD_XH" HeaderText="显示顺序" />
-            <asp:BoundField DataField="pFirstYZID" HeaderText="pFirstYZID" />
+            <asp:BoundField DataField="XLXSJGBYZZ1_TJDH" HeaderText="调价代号" />
+            <asp:BoundField DataField="CPMLMC" HeaderText="CPMLMC" />
+            <asp:BoundField DataField="minYZID" HeaderText="minYZID" />
+            <asp:BoundField DataField="WHR" HeaderText="WHR" />
+            <asp:BoundField DataField="WHSJ" HeaderText="WHSJ" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

@@ -17,16 +17,10 @@
             <asp:BoundField DataField="XLJGCZBLM_BJCLID" HeaderText="XLJGCZBLM_BJCLID" />
             <asp:BoundField DataField="XLXSBJCL_BJCLMC" HeaderText="XLXSBJCL_BJCLMC" />
             <asp:BoundField DataField="WLXX" HeaderText="物料信息" />
-            <asp:BoundField DataField="WLXX" HeaderText="物料信息" />
-            <asp:BoundField DataField="CLJG" HeaderText="材料价格" />
             <asp:BoundField DataField="CLJG" HeaderText="材料价格" />
             <asp:BoundField DataField="CLSL" HeaderText="材料用量(Kg)" />
-            <asp:BoundField DataField="CLSL" HeaderText="材料用量(Kg)" />
-            <asp:BoundField DataField="px0" HeaderText="px0" />
             <asp:BoundField DataField="px0" HeaderText="px0" />
             <asp:BoundField DataField="SHL" HeaderText="材料损耗率(%)" />
-            <asp:BoundField DataField="SHL" HeaderText="材料损耗率(%)" />
-            <asp:BoundField DataField="CLJGBL" HeaderText="材料用量比例" />
             <asp:BoundField DataField="CLJGBL" HeaderText="材料用量比例" />
             <asp:BoundField DataField="CLCB" HeaderText="CLCB" />
         </Columns>

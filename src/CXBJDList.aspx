@@ -62,8 +62,6 @@
             <asp:BoundField DataField="XMD" HeaderText="XMD" />
             <asp:BoundField DataField="WLID" HeaderText="WLID" />
             <asp:BoundField DataField="WLXX" HeaderText="物料信息" />
-            <asp:BoundField DataField="WLID" HeaderText="WLID" />
-            <asp:BoundField DataField="WLXX" HeaderText="物料信息" />
             <asp:BoundField DataField="XLBZ" HeaderText="标准" />
             <asp:BoundField DataField="XLXSBJDMX_XDXLXHID" HeaderText="XLXSBJDMX_XDXLXHID" />
             <asp:BoundField DataField="XLXSBJDMX_XDXLBZID" HeaderText="XLXSBJDMX_XDXLBZID" />
@@ -73,7 +71,6 @@
             <asp:BoundField DataField="SOTH_THDID" HeaderText="SOTH_THDID" />
             <asp:BoundField DataField="XLXSBJD_XSBMID" HeaderText="销售部门" />
             <asp:BoundField DataField="Y" HeaderText="Y" />
-            <asp:BoundField DataField="XLXSBJFKCFMX_CFXH" HeaderText="XLXSBJFKCFMX_CFXH" />
             <asp:BoundField DataField="XLXSBJFKCFMX_CFXH" HeaderText="XLXSBJFKCFMX_CFXH" />
         </Columns>
     </gt:gtGridView>

@@ -4,8 +4,14 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
+    <gt:gtButton ID="ImportDetailButton" runat="server" Text="ImportDetailButton" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <table>
+        <tr><td>txtWBBJDID</td><td><gt:gtTextBox ID="txtWBBJDID" runat="server" /></td></tr>
+    </table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <asp:HiddenField ID="txtCloseFlag" runat="server" />
+    <asp:HiddenField ID="ImportQueryFlag" runat="server" />
 </asp:Content>

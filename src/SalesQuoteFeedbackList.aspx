@@ -16,10 +16,10 @@
             <asp:BoundField DataField="XLXSBJD_BJFLID" HeaderText="报价分类" />
             <asp:BoundField DataField="XLXSBJD_TXY" HeaderText="销售员" />
             <asp:BoundField DataField="XLXSBJD_XSBMID" HeaderText="销售部门" />
-            <asp:BoundField DataField="XLXSBJD_XSQYID" HeaderText="XLXSBJD_XSQYID" />
+            <asp:BoundField DataField="XLXSBJD_XSQYID" HeaderText="销售区域" />
             <asp:BoundField DataField="XLXSBJD_KH" HeaderText="客户" />
             <asp:BoundField DataField="XLXSBJD_XMMC" HeaderText="项目" />
-            <asp:BoundField DataField="XLXSBJD_ZJE" HeaderText="XLXSBJD_ZJE" />
+            <asp:BoundField DataField="XLXSBJD_ZJE" HeaderText="总金额" />
             <asp:BoundField DataField="XLXSBJD_ZBJE" HeaderText="XLXSBJD_ZBJE" />
             <asp:BoundField DataField="HTJE" HeaderText="HTJE" />
             <asp:BoundField DataField="DDJE" HeaderText="DDJE" />

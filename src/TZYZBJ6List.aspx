@@ -9,6 +9,9 @@
     <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
         <Columns>
             <asp:BoundField DataField="XLXSBJDYZZ6_JGBID" HeaderText="XLXSBJDYZZ6_JGBID" />
+            <asp:BoundField DataField="XLXSBJDYZZ6_BJSLSX" HeaderText="XLXSBJDYZZ6_BJSLSX" />
+            <asp:BoundField DataField="XLXSBJDYZZ6_BJSLXX" HeaderText="XLXSBJDYZZ6_BJSLXX" />
+            <asp:BoundField DataField="minYZID" HeaderText="minYZID" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

@@ -16,14 +16,18 @@
     </asp:Table>
     <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
         <Columns>
-            <asp:BoundField DataField="XLXSBJYLZDMX_XLXHID" HeaderText="线缆型号" />
-            <asp:BoundField DataField="XLXSBJYLZDMX_XLGGID" HeaderText="线缆规格" />
-            <asp:BoundField DataField="XLXSBJYLZDMX_XLBZID" HeaderText="线缆标准" />
-            <asp:BoundField DataField="XLXSBJYLZDMX_DYDJID" HeaderText="电压等级" />
             <asp:BoundField DataField="XLXSBJDYZZA_JGBID" HeaderText="调价表编号" />
-            <asp:BoundField DataField="XLXSBJDYZZA_YZID" HeaderText="调价因子编码" />
-            <asp:BoundField DataField="XLXSBJDYZZA_YZZ" HeaderText="因子值" />
-            <asp:BoundField DataField="XLXSBJDYZZA_TJDH" HeaderText="调价代号" />
+            <asp:BoundField DataField="XLXHID" HeaderText="XLXHID" />
+            <asp:BoundField DataField="XLGGID" HeaderText="XLGGID" />
+            <asp:BoundField DataField="XLBZID" HeaderText="XLBZID" />
+            <asp:BoundField DataField="DYDJID" HeaderText="DYDJID" />
+            <asp:BoundField DataField="XLXSBJDYZZA_XLXHID" HeaderText="线缆型号ID" />
+            <asp:BoundField DataField="XLXSBJDYZZA_XLGGID" HeaderText="线缆规格ID" />
+            <asp:BoundField DataField="XLXSBJDYZZA_XLBZID" HeaderText="线缆标准ID" />
+            <asp:BoundField DataField="XLXSBJDYZZA_DYDJID" HeaderText="电压等级ID" />
+            <asp:BoundField DataField="TJDH" HeaderText="TJDH" />
+            <asp:BoundField DataField="CPMLMC" HeaderText="CPMLMC" />
+            <asp:BoundField DataField="minYZID" HeaderText="minYZID" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

@@ -9,14 +9,12 @@
     <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
         <Columns>
             <asp:BoundField DataField="XLXSBJDYZZD_JGBID" HeaderText="调价表编号" />
-            <asp:BoundField DataField="XLXSBJDYZZD_YZID" HeaderText="调价因子编码" />
+            <asp:BoundField DataField="XLYSID" HeaderText="XLYSID" />
+            <asp:BoundField DataField="XLYSMC" HeaderText="XLYSMC" />
             <asp:BoundField DataField="XLXSBJDYZZD_XLYSID" HeaderText="线缆颜色ID" />
             <asp:BoundField DataField="XLXSBJDYZZD_ZXJMSX" HeaderText="主芯截面上限" />
             <asp:BoundField DataField="XLXSBJDYZZD_ZXJMXX" HeaderText="主芯截面下限" />
-            <asp:BoundField DataField="XLXSBJDYZZD_YZZ" HeaderText="因子值" />
-            <asp:BoundField DataField="XLXSBJDYZZD_WHR" HeaderText="维护人" />
-            <asp:BoundField DataField="XLXSBJDYZZD_WHRID" HeaderText="维护人工号" />
-            <asp:BoundField DataField="XLXSBJDYZZD_WHSJ" HeaderText="维护时间" />
+            <asp:BoundField DataField="minYZID" HeaderText="minYZID" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

@@ -15,14 +15,20 @@
     <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
         <Columns>
             <asp:BoundField DataField="XLXSBJDYZZE_JGBID" HeaderText="调价表编号" />
+            <asp:BoundField DataField="XLXHID" HeaderText="XLXHID" />
+            <asp:BoundField DataField="DYDJID" HeaderText="DYDJID" />
+            <asp:BoundField DataField="ZXJMSX" HeaderText="ZXJMSX" />
+            <asp:BoundField DataField="ZXJMXX" HeaderText="ZXJMXX" />
+            <asp:BoundField DataField="BJSLSX" HeaderText="BJSLSX" />
+            <asp:BoundField DataField="BJSLXX" HeaderText="BJSLXX" />
             <asp:BoundField DataField="XLXSBJDYZZE_XLXHID" HeaderText="型号" />
+            <asp:BoundField DataField="XLXSBJDYZZE_DYDJID" HeaderText="电压等级" />
             <asp:BoundField DataField="XLXSBJDYZZE_ZXJMSX" HeaderText="主芯截面上限" />
             <asp:BoundField DataField="XLXSBJDYZZE_ZXJMXX" HeaderText="主芯截面下限" />
             <asp:BoundField DataField="XLXSBJDYZZE_BJSLSX" HeaderText="报价数量上限" />
             <asp:BoundField DataField="XLXSBJDYZZE_BJSLXX" HeaderText="报价数量下限" />
-            <asp:BoundField DataField="XLXSBJDYZZE_DYDJID" HeaderText="电压等级" />
-            <asp:BoundField DataField="XLXSBJDYZZE_YZID" HeaderText="调价因子编码" />
-            <asp:BoundField DataField="pFirstYZID" HeaderText="pFirstYZID" />
+            <asp:BoundField DataField="CPMLMC" HeaderText="CPMLMC" />
+            <asp:BoundField DataField="minYZID" HeaderText="minYZID" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

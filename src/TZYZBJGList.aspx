@@ -9,19 +9,21 @@
     <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
         <Columns>
             <asp:BoundField DataField="XLXSBJDYZZG_JGBID" HeaderText="调价表编号" />
-            <asp:BoundField DataField="XLXSBJDYZZG_YZID" HeaderText="调价因子编码" />
-            <asp:BoundField DataField="XLXSTZYZ_JJFS" HeaderText="调价方式" />
+            <asp:BoundField DataField="DTCLID" HeaderText="DTCLID" />
+            <asp:BoundField DataField="DYDJID" HeaderText="DYDJID" />
+            <asp:BoundField DataField="XXJGID" HeaderText="XXJGID" />
+            <asp:BoundField DataField="ZXJMSX" HeaderText="ZXJMSX" />
+            <asp:BoundField DataField="ZXJMXX" HeaderText="ZXJMXX" />
+            <asp:BoundField DataField="BJSLSX" HeaderText="BJSLSX" />
+            <asp:BoundField DataField="BJSLXX" HeaderText="BJSLXX" />
             <asp:BoundField DataField="XLXSBJDYZZG_DTCLID" HeaderText="导体材料" />
-            <asp:BoundField DataField="XLXSBJDYZZG_XXJGID" HeaderText="芯线结构" />
             <asp:BoundField DataField="XLXSBJDYZZG_DYDJID" HeaderText="电压等级" />
+            <asp:BoundField DataField="XLXSBJDYZZG_XXJGID" HeaderText="芯线结构" />
             <asp:BoundField DataField="XLXSBJDYZZG_ZXJMSX" HeaderText="主芯截面上限" />
             <asp:BoundField DataField="XLXSBJDYZZG_ZXJMXX" HeaderText="主芯截面下限" />
             <asp:BoundField DataField="XLXSBJDYZZG_BJSLSX" HeaderText="报价数量上限" />
             <asp:BoundField DataField="XLXSBJDYZZG_BJSLXX" HeaderText="报价数量下限" />
-            <asp:BoundField DataField="XLXSBJDYZZG_YZZ" HeaderText="因子值" />
-            <asp:BoundField DataField="XLXSBJDYZZG_WHR" HeaderText="维护人" />
-            <asp:BoundField DataField="XLXSBJDYZZG_WHRID" HeaderText="维护人工号" />
-            <asp:BoundField DataField="XLXSBJDYZZG_WHSJ" HeaderText="维护时间" />
+            <asp:BoundField DataField="minYZID" HeaderText="minYZID" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

@@ -14,14 +14,19 @@
     <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
         <Columns>
             <asp:BoundField DataField="XLXSJGBYZZ5_JGBID" HeaderText="XLXSJGBYZZ5_JGBID" />
+            <asp:BoundField DataField="XLXHID" HeaderText="XLXHID" />
+            <asp:BoundField DataField="DYDJID" HeaderText="DYDJID" />
+            <asp:BoundField DataField="ZXJMSX" HeaderText="ZXJMSX" />
+            <asp:BoundField DataField="ZXJMXX" HeaderText="ZXJMXX" />
+            <asp:BoundField DataField="ZXSSX" HeaderText="ZXSSX" />
+            <asp:BoundField DataField="ZXSXX" HeaderText="ZXSXX" />
             <asp:BoundField DataField="XLXSJGBYZZ5_XLXHID" HeaderText="XLXSJGBYZZ5_XLXHID" />
             <asp:BoundField DataField="XLXSJGBYZZ5_DYDJID" HeaderText="XLXSJGBYZZ5_DYDJID" />
             <asp:BoundField DataField="XLXSJGBYZZ5_ZXJMSX" HeaderText="XLXSJGBYZZ5_ZXJMSX" />
             <asp:BoundField DataField="XLXSJGBYZZ5_ZXJMXX" HeaderText="XLXSJGBYZZ5_ZXJMXX" />
             <asp:BoundField DataField="XLXSJGBYZZ5_ZXSSX" HeaderText="XLXSJGBYZZ5_ZXSSX" />
             <asp:BoundField DataField="XLXSJGBYZZ5_ZXSXX" HeaderText="XLXSJGBYZZ5_ZXSXX" />
-            <asp:BoundField DataField="XLXSJGBYZZ5_YZID" HeaderText="XLXSJGBYZZ5_YZID" />
-            <asp:BoundField DataField="XLXSJGBYZZ5_YZZ" HeaderText="XLXSJGBYZZ5_YZZ" />
+            <asp:BoundField DataField="minYZID" HeaderText="minYZID" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

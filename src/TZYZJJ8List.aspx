@@ -20,9 +20,11 @@
             <asp:BoundField DataField="XLXSJGBYZZ8_XLXHID" HeaderText="型号" />
             <asp:BoundField DataField="XLXSJGBYZZ8_XLGGID" HeaderText="规格" />
             <asp:BoundField DataField="XLXSJGBYZZ8_XLBZID" HeaderText="标准" />
+            <asp:BoundField DataField="XLBZ" HeaderText="标准" />
             <asp:BoundField DataField="XLXSJGBYZZ8_DYDJID" HeaderText="电压等级" />
-            <asp:BoundField DataField="XLXSJGBYZZ8_YZID" HeaderText="调价因子编码" />
-            <asp:BoundField DataField="XLXSJGBYZZ8_YZZ" HeaderText="XLXSJGBYZZ8_YZZ" />
+            <asp:BoundField DataField="minYZID" HeaderText="minYZID" />
+            <asp:BoundField DataField="WHR" HeaderText="WHR" />
+            <asp:BoundField DataField="WHSJ" HeaderText="WHSJ" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

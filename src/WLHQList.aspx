@@ -36,7 +36,6 @@
             <asp:BoundField DataField="XLXSBJCL_TYBZ" HeaderText="停用标志" />
             <asp:BoundField DataField="HQJCL" HeaderText="HQJCL" />
             <asp:BoundField DataField="XLXSBJCL_QYRQ" HeaderText="XLXSBJCL_QYRQ" />
-            <asp:BoundField DataField="XLXSBJCL_TYBZ" HeaderText="停用标志" />
             <asp:BoundField DataField="XLXSBJCL_TYRQ" HeaderText="XLXSBJCL_TYRQ" />
         </Columns>
     </gt:gtGridView>

@@ -12,35 +12,33 @@
     </asp:Table>
     <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="False">
         <Columns>
-            <asp:BoundField DataField="XLXSBJD_BJDID" HeaderText="报价单ID" />
+            <asp:BoundField DataField="XLXSBJD_BJDID" HeaderText="报价单号" />
             <asp:BoundField DataField="XLXSBJD_BJFLID" HeaderText="报价分类" />
             <asp:BoundField DataField="XSJGB" HeaderText="XSJGB" />
-            <asp:BoundField DataField="XLXSBJD_TJ" HeaderText="XLXSBJD_TJ" />
-            <asp:BoundField DataField="XLXSBJD_LJ" HeaderText="XLXSBJD_LJ" />
-            <asp:BoundField DataField="XLXSBJD_CLHQJGBID" HeaderText="材料清单价格表ID" />
-            <asp:BoundField DataField="XHDW" HeaderText="XHDW" />
+            <asp:BoundField DataField="XLXSBJD_TJ" HeaderText="铜价" />
+            <asp:BoundField DataField="XLXSBJD_LJ" HeaderText="铝价" />
+            <asp:BoundField DataField="XLXSBJD_CLHQJGBID" HeaderText="材料行情价格表" />
             <asp:BoundField DataField="XHDW" HeaderText="XHDW" />
             <asp:BoundField DataField="XSBM" HeaderText="XSBM" />
             <asp:BoundField DataField="XLXSBJD_FKSM" HeaderText="付款说明" />
             <asp:BoundField DataField="XSQY" HeaderText="XSQY" />
-            <asp:BoundField DataField="XLXSBJD_TXY" HeaderText="销售员" />
+            <asp:BoundField DataField="XLXSBJD_TXY" HeaderText="业务员" />
             <asp:BoundField DataField="XLXSBJD_KH" HeaderText="客户" />
-            <asp:BoundField DataField="XLXSBJD_KHLXR" HeaderText="XLXSBJD_KHLXR" />
-            <asp:BoundField DataField="XLXSBJD_LXDH" HeaderText="XLXSBJD_LXDH" />
+            <asp:BoundField DataField="XLXSBJD_KHLXR" HeaderText="客户联系人" />
+            <asp:BoundField DataField="XLXSBJD_LXDH" HeaderText="联系电话" />
             <asp:BoundField DataField="XLXSBJD_CZ" HeaderText="XLXSBJD_CZ" />
             <asp:BoundField DataField="XLXSBJD_XMMC" HeaderText="项目" />
             <asp:BoundField DataField="XLXSBJD_XXDZ" HeaderText="XLXSBJD_XXDZ" />
-            <asp:BoundField DataField="XLXSBJD_BZ" HeaderText="报价备注" />
-            <asp:BoundField DataField="XLXSBJD_ZJE" HeaderText="XLXSBJD_ZJE" />
-            <asp:BoundField DataField="XLXSBJD_LRL" HeaderText="XLXSBJD_LRL" />
+            <asp:BoundField DataField="XLXSBJD_BZ" HeaderText="备注" />
+            <asp:BoundField DataField="XLXSBJD_ZJE" HeaderText="总金额" />
+            <asp:BoundField DataField="XLXSBJD_LRL" HeaderText="利润率" />
             <asp:BoundField DataField="XLXSBJD_BJRQ" HeaderText="报价日期" />
-            <asp:BoundField DataField="XLXSBJD_XSJLMC" HeaderText="XLXSBJD_XSJLMC" />
-            <asp:BoundField DataField="XLXSBJD_CZJSXY" HeaderText="有无技术协议" />
-            <asp:BoundField DataField="XLXSBJD_KHDH" HeaderText="XLXSBJD_KHDH" />
-            <asp:BoundField DataField="XLXSBJD_LRL" HeaderText="XLXSBJD_LRL" />
-            <asp:BoundField DataField="XLXSBJD_ZDXJJCL" HeaderText="XLXSBJD_ZDXJJCL" />
+            <asp:BoundField DataField="XLXSBJD_XSJLMC" HeaderText="销售经理" />
+            <asp:BoundField DataField="XLXSBJD_CZJSXY" HeaderText="承兑结算协议" />
+            <asp:BoundField DataField="XLXSBJD_KHDH" HeaderText="客户单号" />
+            <asp:BoundField DataField="XLXSBJD_ZDXJJCL" HeaderText="最低限价价差率" />
             <asp:BoundField DataField="XLXSBJD_SQR" HeaderText="申请人" />
-            <asp:BoundField DataField="XLXSBJD_FKQXNR" HeaderText="XLXSBJD_FKQXNR" />
+            <asp:BoundField DataField="XLXSBJD_FKQXNR" HeaderText="付款期限" />
             <asp:BoundField DataField="XLXSBJD_FKRQ" HeaderText="XLXSBJD_FKRQ" />
             <asp:BoundField DataField="ZDFXYQR" HeaderText="ZDFXYQR" />
             <asp:BoundField DataField="FKJG" HeaderText="FKJG" />
@@ -72,7 +70,7 @@
             <asp:BoundField DataField="XLXSBJD_DOCGRPID" HeaderText="文档分组号" />
             <asp:BoundField DataField="XLXSBJD_FJS" HeaderText="附件数" />
             <asp:BoundField DataField="XLXSBJD_WHR" HeaderText="维护人" />
-            <asp:BoundField DataField="XLXSBJD_WHRID" HeaderText="维护人工号" />
+            <asp:BoundField DataField="XLXSBJD_WHRID" HeaderText="维护人ID" />
             <asp:BoundField DataField="XLXSBJD_WHSJ" HeaderText="维护时间" />
             <asp:BoundField DataField="XLXSBJD_WFID" HeaderText="工作流号" />
             <asp:BoundField DataField="XLXSBJD_WFINST" HeaderText="工作流实例号" />

@@ -34,8 +34,6 @@
         <Columns>
             <gt:gtAjaxGridViewColumn DataField="WLID" HeaderText="WLID" />
             <gt:gtAjaxGridViewColumn DataField="WL_MC" HeaderText="物料名称" />
-            <gt:gtAjaxGridViewColumn DataField="WLID" HeaderText="WLID" />
-            <gt:gtAjaxGridViewColumn DataField="WL_MC" HeaderText="物料名称" />
             <gt:gtAjaxGridViewColumn DataField="XLXHID" HeaderText="XLXHID" />
             <gt:gtAjaxGridViewColumn DataField="XLGGID" HeaderText="XLGGID" />
             <gt:gtAjaxGridViewColumn DataField="XLBZID" HeaderText="XLBZID" />
@@ -77,8 +75,6 @@
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJDHQCLCB" HeaderText="XLXSBJDMX_BJDHQCLCB" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_CLCBJCL" HeaderText="XLXSBJDMX_CLCBJCL" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_JGBBJLJJCL" HeaderText="XLXSBJDMX_JGBBJLJJCL" />
-            <gt:gtAjaxGridViewColumn DataField="MAXKYSL" HeaderText="MAXKYSL" />
-            <gt:gtAjaxGridViewColumn DataField="KYSL" HeaderText="KYSL" />
             <gt:gtAjaxGridViewColumn DataField="MAXKYSL" HeaderText="MAXKYSL" />
             <gt:gtAjaxGridViewColumn DataField="KYSL" HeaderText="KYSL" />
             <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ01" HeaderText="TZYZ_BJ01" />

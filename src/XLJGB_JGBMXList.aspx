@@ -38,10 +38,6 @@
             <asp:BoundField DataField="XLXSJGBMX_HSJJ" HeaderText="含税基价" />
             <asp:BoundField DataField="XLXSJGBMX_HSBJ" HeaderText="含税表价" />
             <asp:BoundField DataField="XLXSJGBMX_WSBJ" HeaderText="无税表价" />
-            <asp:BoundField DataField="XLXSJGBMX_WSJJ" HeaderText="无税基价" />
-            <asp:BoundField DataField="XLXSJGBMX_HSJJ" HeaderText="含税基价" />
-            <asp:BoundField DataField="XLXSJGBMX_HSBJ" HeaderText="含税表价" />
-            <asp:BoundField DataField="XLXSJGBMX_WSBJ" HeaderText="无税表价" />
             <asp:BoundField DataField="XLXSJGBMX_SYXH" HeaderText="所依序号" />
             <asp:BoundField DataField="XLXSJGBMX_BZ" HeaderText="备注" />
             <asp:BoundField DataField="XLXSJGBMX_WHR" HeaderText="维护人" />
