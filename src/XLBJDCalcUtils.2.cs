@@ -207,7 +207,7 @@ namespace BraraRia.CableSalesQuote
                     || sZDXJGS.Contains("BJ20")
                     || sZDXJGS.Contains("CPBJ") || sXSTZZDXJ.Equals("Y"))
                 {
-                    XLBJDUtils.UpdateMinPriceFormula(dberp, SQL,
+                    XLBJDUtils.UpdateZDXJGS(dberp, SQL,
                            sBJDID, sBJFLID,
                            sBJU002,
                            sBJDXHList, startBJDXH,
@@ -451,7 +451,7 @@ namespace BraraRia.CableSalesQuote
                     // When such factors exist, price-item relations are rebuilt and the full
                     // factor recalculation runs. That recalculation itself redoes line prices,
                     // both formulas and the totals.
-                    XLBJDUtils.InsertPriceItemRelations(dberp, sBJDID, sBJFLID, sBJU003, dicTJYZ2, false,
+                    XLBJDUtils.AddXLXSBJDYZZ0(dberp, sBJDID, sBJFLID, sBJU003, dicTJYZ2, false,
                           sBJDXHList, startBJDXH - 1, bYBJ, bWG, bFWG, ref sErrMsg);
 
                     Check_UpdBJSLYZZ(dberp, SQL, sBJDID, sBJFLID, sBJU002, sBJU003);

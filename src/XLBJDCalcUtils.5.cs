@@ -258,11 +258,11 @@ namespace BraraRia.CableSalesQuote
                             // precision instead of sBJU002.
                             if (sBJU018.Equals("Y") && XLBJDUtils.CastUnitList.Contains(sJGBJLDW.ToUpper()))
                             {
-                                XLBJDUtils.LoadPricingFromStructure(sXLXHID, sXLGGID, sXLBZID, sDYDJID, sJGBID, sJGCIDS, sBJRQ, bHSBZ, XLBJDUtils.CalcDecimalDigits.ToString(), sBJFLID, sJGBJLDW, sBJU003, ref sJGBBJ, ref sJGBJJ, ref sCLCB, ref bCLCBFS);
+                                XLBJDUtils.GetFromJGB_BJRHQ(sXLXHID, sXLGGID, sXLBZID, sDYDJID, sJGBID, sJGCIDS, sBJRQ, bHSBZ, XLBJDUtils.CalcDecimalDigits.ToString(), sBJFLID, sJGBJLDW, sBJU003, ref sJGBBJ, ref sJGBJJ, ref sCLCB, ref bCLCBFS);
                             }
                             else
                             {
-                                XLBJDUtils.LoadPricingFromStructure(sXLXHID, sXLGGID, sXLBZID, sDYDJID, sJGBID, sJGCIDS, sBJRQ, bHSBZ, sBJU002, sBJFLID, sJGBJLDW, sBJU003, ref sJGBBJ, ref sJGBJJ, ref sCLCB, ref bCLCBFS);
+                                XLBJDUtils.GetFromJGB_BJRHQ(sXLXHID, sXLGGID, sXLBZID, sDYDJID, sJGBID, sJGCIDS, sBJRQ, bHSBZ, sBJU002, sBJFLID, sJGBJLDW, sBJU003, ref sJGBBJ, ref sJGBJJ, ref sCLCB, ref bCLCBFS);
                             }
                             // Material cost is filled only when BJDHQLY is '1'. It copies CLCB,
                             // negated when bCLCBFS is set (35.2 becomes -35.2). Otherwise it is
@@ -849,7 +849,7 @@ namespace BraraRia.CableSalesQuote
 
                             #region 件格计算
                             // When the list has JGE rows, the JGE calculation runs and the 'JJ'
-                            // columns are collected. Otherwise AddQuoteAdjustments runs.
+                            // columns are collected. Otherwise AddXLXSBJDJJYZ runs.
                             DataSet dsJGE = new DataSet();
                             XLBJDUtils.GetdsJGBYZ_JGE(sJGBID, ref dsJGE);
                             if (dsJGE.Tables[0].Rows.Count > 0)
@@ -869,7 +869,7 @@ namespace BraraRia.CableSalesQuote
                             }
                             else
                             {
-                                AddQuoteAdjustments(dberp, SQL, Id, sBJDID, sMXBH, sJGBID, sJGBIDS, "", "", "", "", "", "");
+                                AddXLXSBJDJJYZ(dberp, SQL, Id, sBJDID, sMXBH, sJGBID, sJGBIDS, "", "", "", "", "", "");
                             }
                             #endregion
 
@@ -1293,7 +1293,7 @@ namespace BraraRia.CableSalesQuote
                     DataSet dsJGE = new DataSet();
                     XLBJDUtils.GetdsJGBYZ_JGE(sJGBID, ref dsJGE);
                     // The JGE step runs only when rows exist and sJGBTJYSS is '1'. Otherwise
-                    // AddQuoteAdjustments runs instead.
+                    // AddXLXSBJDJJYZ runs instead.
                     if ((dsJGE.Tables[0].Rows.Count > 0) && sJGBTJYSS.Equals("1"))
                     {
                         CalcUpdateJGBBJ_JGE(dberp, SQL, dsJGE, Id, sBJDID, sMXBH, sJGBID, 5, sJSBLFS, sWHRID, sWHR, "");
@@ -1309,7 +1309,7 @@ namespace BraraRia.CableSalesQuote
                     }
                     else
                     {
-                        AddQuoteAdjustments(dberp, SQL, Id, sBJDID, sMXBH, sJGBID, sJGBIDS, "", "", "", "", "", "");
+                        AddXLXSBJDJJYZ(dberp, SQL, Id, sBJDID, sMXBH, sJGBID, sJGBIDS, "", "", "", "", "", "");
                     }
                     #endregion
                 }

@@ -1,17 +1,10 @@
 using N_MISPro = BraraRia.N_MISPRO;
-using MISProCData = BraraRia.N_MISPRO.Utility.CMISproData;
 using MISProCDataBase = BraraRia.N_MISPRO.Utility.CMISproDataBase;
 using MISProCConvert = BraraRia.N_MISPRO.Utility.CMISproConvert;
-using MISProCPublic = BraraRia.N_MISPRO.Utility.CMISproPublic;
-using MISProCString = BraraRia.N_MISPRO.Utility.CMISproString;
-using MISProCInput = BraraRia.N_MISPRO.Utility.CMISproInput;
-using MISProCiTi83 = BraraRia.N_MISPRO.Utility.CMISproiTi83;
-using MISProCResGen = BraraRia.N_MISPRO.Utility.CMISproResGen;
 using System;
 using System.Data;
 using System.Collections.Generic;
 using MISProCControlManager = BraraRia.F8Control.Manager.CControlManager;
-using N_CPublic = BraraRia.N_MISPRO.Utility.CPublic;
 using BraraRia.N_MISPRO.Utility;
 using BraraRia.N_MISPRO.Export;
 using BraraRia.N_MISPRO.Data;

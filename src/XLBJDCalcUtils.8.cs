@@ -125,7 +125,7 @@ namespace BraraRia.CableSalesQuote
                 }
                 else
                 {
-                    AddQuoteAdjustments(dberp, SQL, VnewID, sBJDID, sMXBH, sJGBID, sJGBIDS, YZ_JJ, YZ_JD, YZ_KD_SX, YZ_JG, YZ_SX, YZ_KG);
+                    AddXLXSBJDJJYZ(dberp, SQL, VnewID, sBJDID, sMXBH, sJGBID, sJGBIDS, YZ_JJ, YZ_JD, YZ_KD_SX, YZ_JG, YZ_SX, YZ_KG);
                 }
                 //更新表格
                 string JDYZZ = "1";
@@ -448,7 +448,7 @@ namespace BraraRia.CableSalesQuote
             {
                 // With no factors, only the adjustment rows are written with empty lists, and
                 // prices are not recalculated.
-                AddQuoteAdjustments(dberp, SQL, VnewID, sBJDID, sMXBH, sJGBID, sJGBIDS, "", "", "", "", "", "");
+                AddXLXSBJDJJYZ(dberp, SQL, VnewID, sBJDID, sMXBH, sJGBID, sJGBIDS, "", "", "", "", "", "");
             }
         }
     }

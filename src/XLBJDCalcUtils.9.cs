@@ -13,7 +13,7 @@ namespace BraraRia.CableSalesQuote
         /// lines. Each sTJYSList argument is a comma-separated list of factor ids. An id minus its
         /// "JZ" text gives the column suffix, so "JZ03" writes XLXSBJDJJYZ_YZZ03.
         /// </summary>
-        public static void AddQuoteAdjustments(TDatabase dberp, SqlBuilder SQL, int VnewID, string sBJDID, string sMXBH,
+        public static void AddXLXSBJDJJYZ(TDatabase dberp, SqlBuilder SQL, int VnewID, string sBJDID, string sMXBH,
             string sJGBID, string sJGBIDS, string sTJYSList_, string sTJYSList1, string sTJYSList3, string sTJYSList4, string sTJYSList5, string sTJYSList8)
         {
             #region 先删除已有因子值

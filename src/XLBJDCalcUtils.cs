@@ -83,7 +83,7 @@ namespace BraraRia.CableSalesQuote
                 XLBJDUtils.GetDicTJYZList(dberp, SQL, sBJFLID, sJMBGSYZID, ref DicYSList);
                 // startBJDXH - 1 is the last existing line number, so only lines after it get
                 // relations.
-                XLBJDUtils.InsertPriceItemRelations(dberp, sBJDID, sBJFLID, sBJU003, DicYSList, true, "", startBJDXH - 1, ref sErrMsg);
+                XLBJDUtils.AddXLXSBJDYZZ0(dberp, sBJDID, sBJFLID, sBJU003, DicYSList, true, "", startBJDXH - 1, ref sErrMsg);
                 // Only for these two system Ids, YZZ02 is rewritten as YZZ01 minus YZZ03 on the
                 // rows just inserted. With startBJDXH = 3 the filter is XH > 2, so rows 3 onward.
                 if (SystemInfoUtils.GetSystem().Id.Trim().Equals("0574000503") || SystemInfoUtils.GetSystem().Id.Trim().Equals("0574000504"))
@@ -94,7 +94,7 @@ namespace BraraRia.CableSalesQuote
                     SQL.ParamByName("pBJDXH").Value = startBJDXH - 1;
                     dberp.ExecSQL(SQL);
                 }
-                // Checks the message left by InsertPriceItemRelations. The system-specific update
+                // Checks the message left by AddXLXSBJDYZZ0. The system-specific update
                 // above runs before this check.
                 if (!sErrMsg.Equals(""))
                 {
@@ -121,7 +121,7 @@ namespace BraraRia.CableSalesQuote
                 XLBJDInfo.InsertCostLinesAndPriceItems(dberp, SQL, sBJDID, sJGBID, sJGBIDS, CMISproSessionManager.GetCurrentSession());
                 if (XLBJDUtils.ExistXSCPML())
                 {
-                    XLBJDUtils.UpdateQuoteCategoryNames(sBJDID, "", startBJDXH - 1, true, ref sErrMsg);
+                    XLBJDUtils.UpdateBJDMX_CPMLMC(sBJDID, "", startBJDXH - 1, true, ref sErrMsg);
                     if (!sErrMsg.Equals(""))
                     {
                         throw new Exception(sErrMsg);

@@ -22,7 +22,7 @@ namespace BraraRia.CableSalesQuote
         /// Returns CLCB (tax-included cost), WSCLCB (cost before tax) and JgIsZero (1 or 0). When
         /// no bill-of-materials row matches, both costs stay 0.
         /// </summary>
-        public static Dictionary<string, double> GetMaterialCosts(
+        public static Dictionary<string, double> GetCLCB_BJHQ(
             string sBJFLID,
             string sJGBID,
             string sBJRQ,
@@ -319,7 +319,7 @@ namespace BraraRia.CableSalesQuote
         #endregion
 
         #region 根据成本求产品报价
-        public static double GetProductPriceFromCost(double dCLCB,string sJGBID,string sJGCIDS,string sXLXHID,string sXLGGID,string sST,string sDYDJ)
+        public static double GetCPJJbyCLCB(double dCLCB,string sJGBID,string sJGCIDS,string sXLXHID,string sXLGGID,string sST,string sDYDJ)
         {
             TDatabase db = TContextDatabases.GetDatabase("DBERP");
             SqlBuilder tsql = new SqlBuilder(db);

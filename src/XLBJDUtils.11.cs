@@ -14,7 +14,7 @@ namespace BraraRia.CableSalesQuote
         /// Fills the ref outputs with the product price, the price and the material cost as
         /// strings. JgIsZero is written only when a pricing path runs.
         /// </summary>
-        public static void LoadPricingFromStructure(string sXLXHID, string sXLGGID, string sST, string sDYDJ, string sJGBID, string sJGCIDS, string sBJRQ, bool bHSBZ, string sBJU002, string sBJFLID, string sJGBJLDW,string sBJU003, ref string sCPJJ,ref string sJJ, ref string sCLCB, ref bool JgIsZero)
+        public static void GetFromJGB_BJRHQ(string sXLXHID, string sXLGGID, string sST, string sDYDJ, string sJGBID, string sJGCIDS, string sBJRQ, bool bHSBZ, string sBJU002, string sBJFLID, string sJGBJLDW,string sBJU003, ref string sCPJJ,ref string sJJ, ref string sCLCB, ref bool JgIsZero)
         {
             TDatabase pDBERP = TContextDatabases.GetDatabase("DBERP");
             SqlBuilder pSQLERP = new SqlBuilder(pDBERP);
@@ -50,14 +50,14 @@ namespace BraraRia.CableSalesQuote
                     // uses the untaxed cost and sCLCB the taxed one.
                     if (bHSBZ)// 含税标志
                     {
-                        dic = GetMaterialCosts(sBJFLID, sJGBID, sBJRQ, sXLXHID, sXLGGID, sST, sDYDJ, sJGBJLDW,  sBJU003);
+                        dic = GetCLCB_BJHQ(sBJFLID, sJGBID, sBJRQ, sXLXHID, sXLGGID, sST, sDYDJ, sJGBJLDW,  sBJU003);
                         dblBJJ = dic["CLCB"];
                         dblHSBJJ = dic["CLCB"];
                         JgIsZero = dic["JgIsZero"] == 1 ? true : false;
                     }
                     else
                     {
-                        dic = GetMaterialCosts(sBJFLID, sJGBID, sBJRQ, sXLXHID, sXLGGID, sST, sDYDJ, sJGBJLDW,  sBJU003);
+                        dic = GetCLCB_BJHQ(sBJFLID, sJGBID, sBJRQ, sXLXHID, sXLGGID, sST, sDYDJ, sJGBJLDW,  sBJU003);
                         dblBJJ = dic["WSCLCB"];
                         dblHSBJJ = dic["CLCB"];
                         JgIsZero = dic["JgIsZero"] == 1 ? true : false;
@@ -65,7 +65,7 @@ namespace BraraRia.CableSalesQuote
                     // Costs are rounded before pricing, so the price builds on the rounded figure.
                     dblHSBJJ = NumberUtils.RoundX(dblHSBJJ, iZSXS);//重量成本
                     dblBJJ = NumberUtils.RoundX(dblBJJ, iZSXS);//未税总成本
-                    dblCPJJ = GetProductPriceFromCost(dblBJJ, sJGBID, sJGCIDS, sXLXHID, sXLGGID, sST, sDYDJ);
+                    dblCPJJ = GetCPJJbyCLCB(dblBJJ, sJGBID, sJGCIDS, sXLXHID, sXLGGID, sST, sDYDJ);
                 }
                 else if (DSJGB.Tables[0].Rows[0]["XLXSJGB_TJYS"].ToString().Trim().Equals("2"))
                 {
@@ -92,7 +92,7 @@ namespace BraraRia.CableSalesQuote
                         Dictionary<string, double> dic;
                         if (bHSBZ)// 含税标志
                         {
-                            dic = GetMaterialCosts(sBJFLID, sJGBIDMX, sBJRQ, sXLXHID, sXLGGID, sST, sDYDJ, sJGBJLDW, sBJU003);
+                            dic = GetCLCB_BJHQ(sBJFLID, sJGBIDMX, sBJRQ, sXLXHID, sXLGGID, sST, sDYDJ, sJGBJLDW, sBJU003);
 
                             dblBJJMX = dic["CLCB"];
                             dblHSBJJ = dic["CLCB"];
@@ -101,7 +101,7 @@ namespace BraraRia.CableSalesQuote
                         else
                         {
                             // In this branch, without tax both values come from the untaxed cost.
-                            dic = GetMaterialCosts(sBJFLID, sJGBIDMX, sBJRQ, sXLXHID, sXLGGID, sST, sDYDJ, sJGBJLDW,  sBJU003);
+                            dic = GetCLCB_BJHQ(sBJFLID, sJGBIDMX, sBJRQ, sXLXHID, sXLGGID, sST, sDYDJ, sJGBJLDW,  sBJU003);
 
 
                             dblBJJMX = dic["WSCLCB"];
@@ -112,9 +112,9 @@ namespace BraraRia.CableSalesQuote
                         // Pricing takes two steps. The cost becomes a price through the detail
                         // table and is rounded, and that price then serves as the cost for the
                         // main table. JGCIDS is passed in neither step.
-                        dblBJJ = GetProductPriceFromCost(dblBJJMX, sJGBIDMX, "", sXLXHID, sXLGGID, sST, sDYDJ);
+                        dblBJJ = GetCPJJbyCLCB(dblBJJMX, sJGBIDMX, "", sXLXHID, sXLGGID, sST, sDYDJ);
                         dblBJJ = NumberUtils.RoundX(dblBJJ, iZSXS);
-                        dblCPJJ = GetProductPriceFromCost(dblBJJ, sJGBID, "", sXLXHID, sXLGGID, sST, sDYDJ);
+                        dblCPJJ = GetCPJJbyCLCB(dblBJJ, sJGBID, "", sXLXHID, sXLGGID, sST, sDYDJ);
 
                     }
                 }
@@ -131,14 +131,14 @@ namespace BraraRia.CableSalesQuote
         /// This overload passes no tooling table, so quote-sheet prices are used as they are and a
         /// missing price negates the result.
         /// </summary>
-        public static Dictionary<string, double> GetMaterialCostForBom(string sBJDID, string sBJRQ, string sXLXHID, string sXLGGID, string sXLBZID, string sDYDJID)
+        public static Dictionary<string, double> GetCLCB_BJDHQ(string sBJDID, string sBJRQ, string sXLXHID, string sXLGGID, string sXLBZID, string sDYDJID)
         {
-            return GetMaterialCostForBom(sBJDID, sBJRQ, sXLXHID, sXLGGID, sXLBZID, sDYDJID, "");
+            return GetCLCB_BJDHQ(sBJDID, sBJRQ, sXLXHID, sXLGGID, sXLBZID, sDYDJID, "");
         }
         /// <summary>
         /// 报价单重量成本
         /// </summary>
-        public static Dictionary<string, double> GetMaterialCostForBom(string sBJDID, string sBJRQ, string sXLXHID, string sXLGGID, string sXLBZID, string sDYDJID, string sJGBID1)
+        public static Dictionary<string, double> GetCLCB_BJDHQ(string sBJDID, string sBJRQ, string sXLXHID, string sXLGGID, string sXLBZID, string sDYDJID, string sJGBID1)
         {
             // Returns CLCB (taxed) and WSCLCB (untaxed). Both are 0 when no BOM row matches.
             double dblWSCLCB = 0;

@@ -35,7 +35,7 @@ namespace BraraRia.CableSalesQuote
         /// <param name="sXLBZID">线标准ID</param>
         /// <param name="sDYDJID">电压等级ID</param>
         /// <returns>{CLCB:成本含税材料成本,WSCLCB:成本不含税材料成本,JgIsZero:材料含税价格是否存在为0(1是,0否)}</returns>
-        public static Dictionary<string, double> GetMaterialCosts(string sBJRQ, string sXLXHID, string sXLGGID, string sXLBZID, string sDYDJID)
+        public static Dictionary<string, double> GetCLCB_BJRHQ(string sBJRQ, string sXLXHID, string sXLGGID, string sXLBZID, string sDYDJID)
         {
           
 

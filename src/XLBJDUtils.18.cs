@@ -459,7 +459,27 @@ namespace BraraRia.CableSalesQuote
         public static void UpdateSpecifiedPrices(TDatabase dberp, SqlBuilder SQL, string sBJDID, string sBJFLID, string sBJU002,string sBJDXHList, int minBJDXH,bool bYBJ,bool bWBJ,bool bWG,bool bFWG,string sTLcpList)
         {
             // DateTime.MinValue is passed as the date argument.
-            UpdateMinPriceFormula(dberp, SQL, sBJDID, sBJFLID, sBJU002, sBJDXHList, minBJDXH, bYBJ, bWBJ, bWG, bFWG, sTLcpList, DateTime.MinValue);
+            UpdateZDXJGS(dberp, SQL, sBJDID, sBJFLID, sBJU002, sBJDXHList, minBJDXH, bYBJ, bWBJ, bWG, bFWG, sTLcpList, DateTime.MinValue);
         }
+
+        #region 最低限价公式
+        /// <summary>更新最低限价公式：自开DBERP，全部明细</summary>
+        public static void UpdateZDXJGS(string sBJDID, string sBJFLID, string sBJU002)
+        {
+            UpdateSpecifiedPrices(sBJDID, sBJFLID, sBJU002);
+        }
+
+        /// <summary>更新最低限价公式：自开DBERP，sBJDXHList/minBJDXH 限定明细</summary>
+        public static void UpdateZDXJGS(string sBJDID, string sBJFLID, string sBJU002, string sBJDXHList, int minBJDXH)
+        {
+            UpdateSpecifiedPrices(sBJDID, sBJFLID, sBJU002, sBJDXHList, minBJDXH);
+        }
+
+        /// <summary>更新最低限价公式：在调用方的数据库与事务中</summary>
+        public static void UpdateZDXJGS(TDatabase dberp, SqlBuilder SQL, string sBJDID, string sBJFLID, string sBJU002, string sBJDXHList, int minBJDXH)
+        {
+            UpdateSpecifiedPrices(dberp, SQL, sBJDID, sBJFLID, sBJU002, sBJDXHList, minBJDXH);
+        }
+        #endregion
     }
 }

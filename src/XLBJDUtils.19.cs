@@ -12,7 +12,7 @@ namespace BraraRia.CableSalesQuote
     /// </summary>
     public partial class XLBJDUtils
     {
-        public static void UpdateMinPriceFormula(TDatabase dberp, SqlBuilder SQL, string sBJDID, string sBJFLID, string sBJU002,
+        public static void UpdateZDXJGS(TDatabase dberp, SqlBuilder SQL, string sBJDID, string sBJFLID, string sBJU002,
           string sBJDXHList, int minBJDXH, bool bYBJ, bool bWBJ, bool bWG, bool bFWG, string sTLcpList, DateTime tWHSJCondition)
         {
             // SQL为SQL字符串

@@ -632,30 +632,210 @@ namespace BraraRia.CableSalesQuote
         /// <param name="sBJDXHList"></param>
         /// <param name="minBJDXH"></param>
         /// <param name="sErrorNum"></param>
-        public static void InsertPriceItemRelations(TDatabase dberp, string sBJDID, string sBJFLID, string sBJU003, Dictionary<string, string> dicTJYZList,
+        public static void AddXLXSBJDYZZ0(TDatabase dberp, string sBJDID, string sBJFLID, string sBJU003, Dictionary<string, string> dicTJYZList,
                                           bool bInsertXLXSBJDYZZ0, string sBJDXHList, double minBJDXH, ref string sErrorNum)
         {
             // Defaults: VnewID 0, the three flags false, and DateTime.MinValue for tWHSJCondition.
-            InsertPriceItemRelations(dberp, sBJDID, sBJFLID, sBJU003, dicTJYZList, bInsertXLXSBJDYZZ0, sBJDXHList, minBJDXH, false, false, false, ref sErrorNum);
+            AddXLXSBJDYZZ0(dberp, sBJDID, sBJFLID, sBJU003, dicTJYZList, bInsertXLXSBJDYZZ0, sBJDXHList, minBJDXH, false, false, false, ref sErrorNum);
         }
 
-        public static void InsertPriceItemRelations(TDatabase dberp, string sBJDID, string sBJFLID, string sBJU003, Dictionary<string, string> dicTJYZList,
+        public static void AddXLXSBJDYZZ0(TDatabase dberp, string sBJDID, string sBJFLID, string sBJU003, Dictionary<string, string> dicTJYZList,
                                           bool bInsertXLXSBJDYZZ0, string sBJDXHList, double minBJDXH, bool bYBJ, bool bWG, bool bFWG, ref string sErrorNum)
         {
             // Defaults: VnewID 0 and DateTime.MinValue for tWHSJCondition.
-            InsertPriceItemRelations(dberp, sBJDID, sBJFLID, sBJU003, dicTJYZList, bInsertXLXSBJDYZZ0, sBJDXHList, minBJDXH, 0, bYBJ, bWG, bFWG, DateTime.MinValue, ref sErrorNum);
+            AddXLXSBJDYZZ0(dberp, sBJDID, sBJFLID, sBJU003, dicTJYZList, bInsertXLXSBJDYZZ0, sBJDXHList, minBJDXH, 0, bYBJ, bWG, bFWG, DateTime.MinValue, ref sErrorNum);
         }
-        public static void InsertPriceItemRelations(TDatabase dberp, string sBJDID, string sBJFLID, string sBJU003, Dictionary<string, string> dicTJYZList,
+        public static void AddXLXSBJDYZZ0(TDatabase dberp, string sBJDID, string sBJFLID, string sBJU003, Dictionary<string, string> dicTJYZList,
                                             bool bInsertXLXSBJDYZZ0, string sBJDXHList, double minBJDXH, int VnewID, bool bYBJ, bool bWG, bool bFWG, ref string sErrorNum)
         {
             // Default: DateTime.MinValue for tWHSJCondition.
-            InsertPriceItemRelations(dberp, sBJDID, sBJFLID, sBJU003, dicTJYZList, bInsertXLXSBJDYZZ0, sBJDXHList, minBJDXH, VnewID, bYBJ, bWG, bFWG, DateTime.MinValue, ref sErrorNum);
+            AddXLXSBJDYZZ0(dberp, sBJDID, sBJFLID, sBJU003, dicTJYZList, bInsertXLXSBJDYZZ0, sBJDXHList, minBJDXH, VnewID, bYBJ, bWG, bFWG, DateTime.MinValue, ref sErrorNum);
         }
-        public static void InsertPriceItemRelations(TDatabase dberp, string sBJDID, string sBJFLID, string sBJU003, Dictionary<string, string> dicTJYZList,
+        public static void AddXLXSBJDYZZ0(TDatabase dberp, string sBJDID, string sBJFLID, string sBJU003, Dictionary<string, string> dicTJYZList,
                                            bool bInsertXLXSBJDYZZ0, string sBJDXHList, double minBJDXH, bool bYBJ, bool bWG, bool bFWG, DateTime tWHSJCondition, ref string sErrorNum)
         {
             // Default: VnewID 0.
-            InsertPriceItemRelations(dberp, sBJDID, sBJFLID, sBJU003, dicTJYZList, bInsertXLXSBJDYZZ0, sBJDXHList, minBJDXH, 0, bYBJ, bWG, bFWG, tWHSJCondition, ref sErrorNum);
+            AddXLXSBJDYZZ0(dberp, sBJDID, sBJFLID, sBJU003, dicTJYZList, bInsertXLXSBJDYZZ0, sBJDXHList, minBJDXH, 0, bYBJ, bWG, bFWG, tWHSJCondition, ref sErrorNum);
         }
+
+        #region 报价单因子值按调价条件重算
+        /// <summary>
+        /// 按调价条件集合重算报价单明细的因子值XLXSBJDYZZ0。dicTJYZList 由 GetDicTJYZList 得到：
+        /// 键 "sTJYSList"+条件(0-9、A-Z，空条件为"_") 对应逗号分隔的因子ID，只重算其中列出的因子；
+        /// "sTJYSListPFBZ"/"sTJYSListPFCPWJ" 对应标准盘费/产品外径盘费因子ID。
+        /// bInsertXLXSBJDYZZ0 为真时给没有因子行的明细先插入空行；明细按 sBJDXHList（序号列表）、
+        /// 序号大于 minBJDXH、计算集 VnewID、已报价/外购/非外购与维护时间过滤。出错时写 sErrorNum。
+        /// </summary>
+        public static void AddXLXSBJDYZZ0(TDatabase dberp, string sBJDID, string sBJFLID, string sBJU003, Dictionary<string, string> dicTJYZList,
+                                          bool bInsertXLXSBJDYZZ0, string sBJDXHList, double minBJDXH, int VnewID, bool bYBJ, bool bWG, bool bFWG, DateTime tWHSJCondition, ref string sErrorNum)
+        {
+            try
+            {
+                SqlBuilder SQL = new SqlBuilder(dberp);
+                SQL.Clear();
+                SQL.Add("select XLXSBJDMX_XH,XLXSBJDMX_BJSL,XLXSBJDMX_XLXHID,XLXSBJDMX_XLGGID,XLXSBJDMX_XLBZID,XLXSBJDMX_DYDJID,");
+                SQL.Add("       XLXSBJDMX_JLDW,XLXSBJDMX_WGCPBZ,XLXSBJDMX_XLYSID,XLXSBJD_XSQYID,XLXSBJD_PJLX,XLXSBJD_FKQXNR,XLXSBJD_SYDWID");
+                SQL.Add("  from XLXSBJDMX");
+                SQL.Add("  left join XLXSBJD on XLXSBJD_BJDID = XLXSBJDMX_BJDID");
+                SQL.Add(" where XLXSBJDMX_BJDID = :pBJDID");
+                AddBJDMXFilter(SQL, sBJDID, sBJDXHList, minBJDXH, VnewID, bYBJ, bWG, bFWG, tWHSJCondition);
+                SQL.Add(" order by XLXSBJDMX_XH");
+                DataSet dsMX = dberp.OpenDataSet(SQL);
+                if (dsMX.Tables[0].Rows.Count == 0) return;
+
+                if (bInsertXLXSBJDYZZ0)
+                {
+                    SQL.Clear();
+                    SQL.Add("insert into XLXSBJDYZZ0(XLXSBJDYZZ0_BJDID,XLXSBJDYZZ0_XH)");
+                    SQL.Add("select XLXSBJDMX_BJDID,XLXSBJDMX_XH from XLXSBJDMX where XLXSBJDMX_BJDID = :pBJDID");
+                    AddBJDMXFilter(SQL, sBJDID, sBJDXHList, minBJDXH, VnewID, bYBJ, bWG, bFWG, tWHSJCondition);
+                    SQL.Add("   and not exists(select 1 from XLXSBJDYZZ0 where XLXSBJDYZZ0_BJDID = XLXSBJDMX_BJDID and XLXSBJDYZZ0_XH = XLXSBJDMX_XH)");
+                    dberp.ExecSQL(SQL);
+                }
+
+                foreach (DataRow dr in dsMX.Tables[0].Rows)
+                {
+                    // 一个因子只属于一个调价条件；盘费因子与其他条件同名时以后列出的为准
+                    Dictionary<string, double> dicYZZ = new Dictionary<string, double>();
+                    foreach (string sKey in dicTJYZList.Keys)
+                    {
+                        if (!sKey.StartsWith("sTJYSList")) continue;
+                        string sTJYS = sKey.Substring("sTJYSList".Length);
+                        Dictionary<string, double> dicTJ = GetBJDYZZByTJYS(sTJYS, dicTJYZList[sKey], sBJFLID, sBJDID, sBJU003, dr);
+                        foreach (string sYZID in dicTJ.Keys)
+                            dicYZZ[sYZID] = dicTJ[sYZID];
+                    }
+                    if (dicYZZ.Count == 0) continue;
+
+                    SQL.Clear();
+                    SQL.Add("update XLXSBJDYZZ0 set ");
+                    int iCol = 0;
+                    foreach (string sYZID in dicYZZ.Keys)
+                    {
+                        // 因子 "BJ12" 写 XLXSBJDYZZ0_YZZ12；不是 BJ+数字 的因子没有对应列
+                        string sCol = sYZID.Trim().Replace("BJ", "");
+                        if (!System.Text.RegularExpressions.Regex.IsMatch(sCol, "^[0-9]+$")) continue;
+                        SQL.Add((iCol == 0 ? "" : ",") + "XLXSBJDYZZ0_YZZ" + sCol + " = :pYZZ" + sCol);
+                        SQL.ParamByName("pYZZ" + sCol).Value = dicYZZ[sYZID];
+                        iCol++;
+                    }
+                    if (iCol == 0) continue;
+                    SQL.Add(" where XLXSBJDYZZ0_BJDID = :pBJDID and XLXSBJDYZZ0_XH = :pXH");
+                    SQL.ParamByName("pBJDID").Value = sBJDID;
+                    SQL.ParamByName("pXH").Value = CMISproConvert.StrToFloat(dr["XLXSBJDMX_XH"].ToString());
+                    dberp.ExecSQL(SQL);
+                }
+            }
+            catch (Exception ex)
+            {
+                sErrorNum = "AddXLXSBJDYZZ0_Error:" + ex.Message;
+            }
+        }
+
+        /// <summary>报价单明细的过滤条件（参数 pBJDID 由此赋值）</summary>
+        private static void AddBJDMXFilter(SqlBuilder SQL, string sBJDID, string sBJDXHList, double minBJDXH, int VnewID,
+                                           bool bYBJ, bool bWG, bool bFWG, DateTime tWHSJCondition)
+        {
+            SQL.ParamByName("pBJDID").Value = sBJDID;
+            if (!sBJDXHList.Trim().Equals(""))
+                SQL.Add(" and " + CMISproDataBase.GetWhereEqual("XLXSBJDMX_XH", sBJDXHList.Trim().Trim(',')));
+            if (minBJDXH != 0)
+            {
+                SQL.Add(" and XLXSBJDMX_XH > :pMinXH");
+                SQL.ParamByName("pMinXH").Value = minBJDXH;
+            }
+            if (VnewID != 0)
+            {
+                SQL.Add(" and exists(select 1 from V_XSBJJSJGB where V_XSBJJSJGB_ID = :pID and V_XSBJJSJGB_BJDID = XLXSBJDMX_BJDID and V_XSBJJSJGB_BJDXH = XLXSBJDMX_XH)");
+                SQL.ParamByName("pID").Value = VnewID;
+            }
+            if (bYBJ) SQL.Add(" and XLXSBJDMX_JGBBJ <> 0.0");
+            if (bWG) SQL.Add(" and XLXSBJDMX_WGCPBZ = 'Y'");
+            if (bFWG) SQL.Add(" and isnull(XLXSBJDMX_WGCPBZ,' ') <> 'Y'");
+            if (tWHSJCondition != DateTime.MinValue)
+            {
+                SQL.Add(" and XLXSBJDMX_WHSJ = :pWHSJ");
+                SQL.ParamByName("pWHSJ").Value = tWHSJCondition;
+            }
+        }
+
+        /// <summary>
+        /// 一行明细某一调价条件下的因子值，只保留 sYZIDList 中列出的因子（盘费因子除外）
+        /// </summary>
+        private static Dictionary<string, double> GetBJDYZZByTJYS(string sTJYS, string sYZIDList, string sBJFLID, string sBJDID, string sBJU003, DataRow dr)
+        {
+            string sXLXHID = dr["XLXSBJDMX_XLXHID"].ToString().Trim();
+            string sXLGGID = dr["XLXSBJDMX_XLGGID"].ToString().Trim();
+            string sXLBZID = dr["XLXSBJDMX_XLBZID"].ToString().Trim();
+            string sDYDJID = dr["XLXSBJDMX_DYDJID"].ToString().Trim();
+            string sJLDW = dr["XLXSBJDMX_JLDW"].ToString().Trim();
+            string sXLYSID = dr["XLXSBJDMX_XLYSID"].ToString().Trim();
+            double fBJSL = CMISproConvert.StrToFloat(dr["XLXSBJDMX_BJSL"].ToString());
+            // 数量换算成结算单位
+            double fBJSLJS = fBJSL * GetJLDWHSBL_SL(sJLDW, sBJU003);
+            Dictionary<string, double> dic = new Dictionary<string, double>();
+
+            if (sTJYS.Equals("PFBZ") || sTJYS.Equals("PFCPWJ"))
+            {
+                string sPFYZID = sYZIDList.Split('|')[0].Trim();
+                if (sPFYZID.Equals("")) return dic;
+                return sTJYS.Equals("PFBZ")
+                    ? GetBJDBZPFYZZ(sPFYZID, sXLXHID, sXLGGID, sXLBZID, sDYDJID, sJLDW, sBJU003, sBJDID)
+                    : GetBJDCPWJPFYZZ(sPFYZID, sXLXHID, sXLGGID, sXLBZID, sDYDJID, sJLDW, sBJU003, sBJDID, fBJSL);
+            }
+
+            Dictionary<string, string> dicXXJG = null;
+            switch (sTJYS)
+            {
+                case "_":
+                    dic = GetBJDYZZ0(sBJFLID, dr["XLXSBJDMX_WGCPBZ"].ToString().Trim().Equals("Y"), false, sJLDW, sBJU003, sXLXHID, sXLGGID, sXLBZID, sDYDJID, sBJDID); break;
+                case "1":
+                    dic = GetBJDYZZ1(sBJFLID, dr["XLXSBJD_PJLX"].ToString().Trim(), sJLDW, sBJU003, sXLXHID, sXLGGID, sXLBZID, sDYDJID, sBJDID); break;
+                case "2":
+                    dic = GetBJDYZZ2(sBJFLID, sDYDJID, fBJSLJS, sXLXHID, sJLDW, sBJU003, sXLGGID, sXLBZID, sBJDID); break;
+                case "3":
+                    dic = GetBJDYZZ3(sBJFLID, fBJSLJS, sXLXHID, sXLGGID, sXLBZID, sDYDJID, sJLDW, sBJU003, sBJDID); break;
+                case "4":
+                    dic = GetBJDYZZ4(sBJFLID, sXLXHID, sJLDW, sBJU003, sXLGGID, sXLBZID, sDYDJID, sBJDID); break;
+                case "6":
+                    dic = GetBJDYZZ6(sBJFLID, fBJSLJS, sJLDW, sBJU003, sBJDID); break;
+                case "8":
+                    dic = GetBJDYZZ8(sBJFLID, dr["XLXSBJD_FKQXNR"].ToString().Trim(), sJLDW, sBJU003, sXLXHID, sXLGGID, sXLBZID, sDYDJID, sBJDID); break;
+                case "9":
+                    dic = GetBJDYZZ9(sBJFLID, sXLXHID, sDYDJID, sJLDW, sBJU003, sXLGGID, sXLBZID, sBJDID); break;
+                case "A":
+                    dic = GetBJDYZZA(sBJFLID, sXLXHID, sXLGGID, sXLBZID, sDYDJID, sJLDW, sBJU003, sBJDID); break;
+                case "B":
+                    dic = GetBJDYZZB(sBJFLID, dr["XLXSBJD_SYDWID"].ToString().Trim(), sJLDW, sBJU003, sXLXHID, sXLGGID, sXLBZID, sDYDJID, sBJDID); break;
+                case "D":
+                    dic = GetBJDYZZD(sBJFLID, sXLYSID, sJLDW, sBJU003, sXLXHID, sXLGGID, sXLBZID, sDYDJID, sBJDID); break;
+                case "K":
+                    dic = GetBJDYZZK(sBJFLID, fBJSLJS, sJLDW, sBJU003, sXLXHID, sXLGGID, sXLBZID, sDYDJID, sBJDID); break;
+                case "5": case "7": case "C": case "E": case "F": case "G": case "H":
+                    // 这些条件按规格的最小截面/线芯结构取值
+                    dicXXJG = GetXXJGIDByXLGGID(sXLGGID, sXLXHID);
+                    double fZXJM = CMISproConvert.StrToFloat(dicXXJG["ZXJM"]);
+                    string sXXJGID = dicXXJG["XXJGID"];
+                    if (sTJYS.Equals("5")) dic = GetBJDYZZ5(sBJFLID, dr["XLXSBJD_XSQYID"].ToString().Trim(), sXLXHID, sXLBZID, sDYDJID, fZXJM, sJLDW, sBJU003, sXLGGID, sBJDID);
+                    else if (sTJYS.Equals("7")) dic = GetBJDYZZ7(sBJFLID, sXLXHID, sDYDJID, sXXJGID, fZXJM, sJLDW, sBJU003, sXLGGID, sXLBZID, sBJDID);
+                    else if (sTJYS.Equals("C")) dic = GetBJDYZZC(sBJDID, sBJFLID, sXLXHID, sDYDJID, fZXJM, sJLDW, sBJU003, sXLGGID, sXLBZID);
+                    else if (sTJYS.Equals("E")) dic = GetBJDYZZE(sBJFLID, sXLXHID, sDYDJID, fZXJM, fBJSLJS, sJLDW, sBJU003, sXLGGID, sXLBZID, sBJDID);
+                    else if (sTJYS.Equals("F")) dic = GetBJDYZZF(sBJFLID, sXLXHID, sDYDJID, sXXJGID, fBJSLJS, sJLDW, sBJU003, sBJDID);
+                    else if (sTJYS.Equals("G")) dic = GetBJDYZZG(sBJFLID, sXLXHID, sDYDJID, sXXJGID, fZXJM, fBJSLJS, sJLDW, sBJU003, sBJDID);
+                    else dic = GetBJDYZZH(sBJFLID, sXLXHID, sDYDJID, sXLYSID, fZXJM, fBJSLJS, sJLDW, sBJU003, sBJDID);
+                    break;
+            }
+
+            // 只留下本条件列出的因子
+            string sList = "," + sYZIDList.Replace(" ", "") + ",";
+            Dictionary<string, double> dicRet = new Dictionary<string, double>();
+            foreach (string sYZID in dic.Keys)
+            {
+                if (sList.Contains("," + sYZID.Trim() + ","))
+                    dicRet[sYZID.Trim()] = dic[sYZID];
+            }
+            return dicRet;
+        }
+        #endregion
     }
 }

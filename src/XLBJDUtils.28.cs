@@ -35,7 +35,7 @@ namespace BraraRia.CableSalesQuote
             ComponentCategoryInfo modelBJFLXX = GetBJFLXX(sBJFLID);
             string sJGBJJLY = GetPriceRecordById(sJGBID).ReferenceSource;
             // This decides whether the category has BJRHQ materials. If it does, structure pricing
-            // (LoadPricingFromStructure) is used instead of a plain price table read.
+            // (GetFromJGB_BJRHQ) is used instead of a plain price table read.
             bool bBJRHQESISet = CMISproDataBase.ExistsRecord("DBERP", string.Format("select top 1 XLXSBJFLBJRHQCL_BJCLID from XLXSBJFLBJRHQCL where XLXSBJFLBJRHQCL_BJFLID='{0}'", EscapeSqlLiteral(sBJFLID)));
 
             bool bJGIsZero = false;
@@ -152,7 +152,7 @@ namespace BraraRia.CableSalesQuote
 
                                 // The returned dictionary must contain JgIsZero, CLCB and WSCLCB.
                                 // bJZBJHS picks CLCB, otherwise WSCLCB.
-                                Dictionary<string, Double> dic = GetMaterialCosts(sBJFLID, sJGBID, sBJRQ, sXLXHID, sXLGGID, sXLBZID, sDYDJID, sJGBJLDW, sBJU003);
+                                Dictionary<string, Double> dic = GetCLCB_BJHQ(sBJFLID, sJGBID, sBJRQ, sXLXHID, sXLGGID, sXLBZID, sDYDJID, sJGBJLDW, sBJU003);
                                 bJGIsZero = dic["JgIsZero"] == 1;
 
                                 if (bIsSYJGBMX)
@@ -179,12 +179,12 @@ namespace BraraRia.CableSalesQuote
                                     // convert-then-round branch at the end, and iXSWS otherwise.
                                     if (sBJU018.Equals("Y") && CastUnitList.Contains(sJGBJLDW.ToUpper()))
                                     {
-                                        LoadPricingFromStructure(sXLXHID, sXLGGID, sXLBZID, sDYDJID, sJGBID, sJGCIDS, sBJRQ, bJZBJHS, CalcDecimalDigits.ToString()
+                                        GetFromJGB_BJRHQ(sXLXHID, sXLGGID, sXLBZID, sDYDJID, sJGBID, sJGCIDS, sBJRQ, bJZBJHS, CalcDecimalDigits.ToString()
                                                 , sBJFLID, sJGBJLDW, sBJU003, ref sJGBBJ, ref sJGBJJ, ref sCLCB, ref bJGIsZero);
                                     }
                                     else
                                     {
-                                        LoadPricingFromStructure(sXLXHID, sXLGGID, sXLBZID, sDYDJID, sJGBID, sJGCIDS, sBJRQ, bJZBJHS, iXSWS.ToString()
+                                        GetFromJGB_BJRHQ(sXLXHID, sXLGGID, sXLBZID, sDYDJID, sJGBID, sJGCIDS, sBJRQ, bJZBJHS, iXSWS.ToString()
                                                 , sBJFLID, sJGBJLDW, sBJU003, ref sJGBBJ, ref sJGBJJ, ref sCLCB, ref bJGIsZero);
                                     }
                                 }
@@ -235,7 +235,7 @@ namespace BraraRia.CableSalesQuote
                         }
                         else
                         {
-                            Dictionary<string, Double> dic = GetMaterialCosts(sBJRQ, sXLXHID, sXLGGID, sXLBZID, sDYDJID);
+                            Dictionary<string, Double> dic = GetCLCB_BJRHQ(sBJRQ, sXLXHID, sXLGGID, sXLBZID, sDYDJID);
                             bJGIsZero = dic["JgIsZero"] == 1;
 
                             if (bJGIsZero)
@@ -265,7 +265,7 @@ namespace BraraRia.CableSalesQuote
                             {
                                 if (CMISproDataBase.ExistsRecord("DBERP", string.Format("select top 1 XLXSBJDCLHQ_BJCLID from XLXSBJDCLHQ where XLXSBJDCLHQ_BJDID='{0}'", EscapeSqlLiteral(sBJDID))))
                                 {
-                                    Dictionary<string, Double> dic = GetMaterialCostForBom(sBJDID, sBJRQ, sXLXHID, sXLGGID, sXLBZID, sDYDJID);
+                                    Dictionary<string, Double> dic = GetCLCB_BJDHQ(sBJDID, sBJRQ, sXLXHID, sXLGGID, sXLBZID, sDYDJID);
 
                                     if (bJZBJHS)
                                     {
@@ -295,7 +295,7 @@ namespace BraraRia.CableSalesQuote
                                             // dXLBZCPIP is applied. For example, cost 10.456 with
                                             // iXSWS 2 enters as 10.46.
                                             sJGBBJ = Convert.ToString(
-                                                 NumberUtils.RoundX(GetProductPriceFromCost(
+                                                 NumberUtils.RoundX(GetCPJJbyCLCB(
                                                     NumberUtils.RoundX(CMISproConvert.StrToFloat(sJGBJJ),
                                                     iXSWS)
                                                 , sJGBID, sJGCIDS, sXLXHID, sXLGGID, sXLBZID, sDYDJID)
@@ -517,7 +517,7 @@ namespace BraraRia.CableSalesQuote
             Double sBJDHQCLCB_Double = CMISproConvert.StrToFloat(sBJDHQCLCB, 0);
             // Convert first, then round. With 1.234, ratio 1000 and iXSWS 2 this gives 1234.00,
             // where rounding first would give 1.23 * 1000 = 1230. The condition matches the one
-            // that chooses CalcDecimalDigits over iXSWS in LoadPricingFromStructure.
+            // that chooses CalcDecimalDigits over iXSWS in GetFromJGB_BJRHQ.
             if (sBJU018.Equals("Y") && CastUnitList.Contains(sJGBJLDW.ToUpper()))  //键前采单键前产生报价单行
             {
                 //先转再四舍五入
@@ -661,7 +661,7 @@ namespace BraraRia.CableSalesQuote
         /// <param name="sBJDXHList">报价单明细序号列表，不传时，取MinXH以上的明细;</param>
         /// <param name="minBJDXH">报价单明细序号必须大于 minBJDXH; </param>
         /// <param name="CPMLMCisNULL">CPMLMC为NULL</param>
-        public static void UpdateQuoteCategoryNames(string sBJDID, string sBJDXHList, Double minBJDXH, bool CPMLMCisNULL, ref string sErrorNum)
+        public static void UpdateBJDMX_CPMLMC(string sBJDID, string sBJDXHList, Double minBJDXH, bool CPMLMCisNULL, ref string sErrorNum)
         {
             TDatabase dberp = TContextDatabases.GetDatabase("DBERP");
             SqlBuilder SQL = new SqlBuilder(dberp);
@@ -750,6 +750,83 @@ namespace BraraRia.CableSalesQuote
         {
             // This passes 0 for the extra argument of the wider overload.
             UpdateXDXLBZID(dberp, SQL, sBJDID, sBJDXHList, minBJDXH, 0, ref sErrorNum);
+        }
+        #endregion
+
+        #region 报价单明细基价、行情
+        /// <summary>按表头与报价分类的当前设置重取一行明细的价格表报价、价格表基价、材料成本与报价单行情材料成本</summary>
+        public static Dictionary<string, double> GetBJDMXBaseJG(string sBJDID, string sBJRQ, bool bJZBJHS, int iXSWS, string sTJ, string sLJ, string sBJU003, string sBJU018,
+                                    string sJGBID, string sBJLY, string sJGCIDS, string sBJFLID, string sBJDHQLY, string sTZCLHQ, string sTBJCLID, string sLBJCLID,
+                                    string sXLXHID, string sXLGGID, string sXLBZID, string sDYDJID, string sJLDW, string sBJDBJLY, string sWGCPBZ,
+                                    string sOldJGBBJ, string sOldJGBJJ, string sOldCLCB, string sOldBJDHQCLCB)
+        {
+            return GetQuoteItemBasePrices(sBJDID, sBJRQ, bJZBJHS, iXSWS, sTJ, sLJ, sBJU003, sBJU018, sJGBID, sBJLY, sJGCIDS, sBJFLID, sBJDHQLY, sTZCLHQ,
+                sTBJCLID, sLBJCLID, sXLXHID, sXLGGID, sXLBZID, sDYDJID, sJLDW, sBJDBJLY, sWGCPBZ, sOldJGBBJ, sOldJGBJJ, sOldCLCB, sOldBJDHQCLCB);
+        }
+
+        /// <summary>按报价单表头填写的铜价、铝价更新报价单的铜、铝材料行情</summary>
+        public static void UpdateBJDHQByTLJ(TDatabase dberp, SqlBuilder SQL, string sBJDID, string sTBJCLID, string sLBJCLID, double fTJ, double fLJ, bool bHSBZ, string sWHRID, string sWHR)
+        {
+            UpdateQuotePrices(dberp, SQL, sBJDID, sTBJCLID, sLBJCLID, fTJ, fLJ, bHSBZ, sWHRID, sWHR);
+        }
+
+        /// <summary>按报价日期与价格表生成报价单材料行情、物料行情</summary>
+        public static void InsertXLXSBJDCLHQ_WLHQ_WithJGBHQ(TDatabase dberp, SqlBuilder SQL, string sBJDHQLY, string sBJDID, string sBJRQ, string sWHR, string sWHRID, string sJGBID)
+        {
+            InsertQuoteMaterialPricesWithOrgPrices(dberp, SQL, sBJDHQLY, sBJDID, sBJRQ, sWHR, sWHRID, sJGBID);
+        }
+        #endregion
+
+        #region 报价分类产品目录的报价材料
+        /// <summary>
+        /// 报价分类产品目录（XLXSBJFL_CPMLID）下结构表用到的报价材料，逗号分隔；分类没有产品目录时为空
+        /// </summary>
+        public static string GetCPMLBJCL(string sBJFLID)
+        {
+            TDatabase dberp = TContextDatabases.GetDatabase("DBERP");
+            SqlBuilder SQL = new SqlBuilder(dberp);
+            SQL.Add("select distinct XLJGCZBLM_BJCLID from XLJGCZBLM");
+            SQL.Add("  join XLJGCZBML on XLJGCZBML_JGCZBID = XLJGCZBLM_JGCZBID and XLJGCZBML_JGCZBBBID = XLJGCZBLM_JGCZBBBID");
+            SQL.Add("  join XLXSBJFL on XLXSBJFL_CPMLID = XLJGCZBML_CPMLID");
+            SQL.Add(" where XLXSBJFL_BJFLID = :pBJFLID and isnull(XLXSBJFL_CPMLID,' ') <> ' ' and isnull(XLJGCZBLM_BJCLID,' ') <> ' '");
+            SQL.Add(" order by XLJGCZBLM_BJCLID");
+            SQL.ParamByName("pBJFLID").Value = sBJFLID.Trim();
+            DataSet ds = dberp.OpenDataSet(SQL);
+            string sList = "";
+            foreach (DataRow dr in ds.Tables[0].Rows)
+                sList += (sList.Equals("") ? "" : ",") + dr[0].ToString().Trim();
+            return sList;
+        }
+
+        /// <summary>
+        /// 报价分类的报价日行情材料（XLXSBJFLBJRHQCL）在报价日期的基础行情（含税价），键为报价材料ID；
+        /// 分类有产品目录时只取目录结构表用到的材料
+        /// </summary>
+        public static Dictionary<string, double> GetCPMLBJCL_BJRCLHQ(string sBJFLID, string sBJRQ)
+        {
+            Dictionary<string, double> dic = new Dictionary<string, double>();
+            DateTime tBJRQ;
+            if (!DateTime.TryParse(sBJRQ, out tBJRQ)) return dic;
+            string sCPMLBJCL = "," + GetCPMLBJCL(sBJFLID) + ",";
+
+            TDatabase dberp = TContextDatabases.GetDatabase("DBERP");
+            SqlBuilder SQL = new SqlBuilder(dberp);
+            SQL.Add("select XLXSCLHQ_BJCLID,XLXSCLHQ_HSJG from XLXSCLHQ,");
+            SQL.Add(" (select XLXSCLHQ_BJCLID as BJCLID,max(XLXSCLHQ_YXQS) as maxYXQS from XLXSCLHQ");
+            SQL.Add("   where XLXSCLHQ_JGBID = 'ZZZZZZZZ' and XLXSCLHQ_YXQS <= :pBJRQ and (XLXSCLHQ_YXQZ >= :pBJRQ or XLXSCLHQ_YXQZ is null)");
+            SQL.Add("     and exists(select 1 from XLXSBJFLBJRHQCL where XLXSBJFLBJRHQCL_BJFLID = :pBJFLID and XLXSBJFLBJRHQCL_BJCLID = XLXSCLHQ_BJCLID)");
+            SQL.Add("   group by XLXSCLHQ_BJCLID) x");
+            SQL.Add(" where XLXSCLHQ_JGBID = 'ZZZZZZZZ' and XLXSCLHQ_BJCLID = BJCLID and XLXSCLHQ_YXQS = maxYXQS");
+            SQL.ParamByName("pBJRQ").Value = tBJRQ;
+            SQL.ParamByName("pBJFLID").Value = sBJFLID.Trim();
+            DataSet ds = dberp.OpenDataSet(SQL);
+            foreach (DataRow dr in ds.Tables[0].Rows)
+            {
+                string sBJCLID = dr["XLXSCLHQ_BJCLID"].ToString().Trim();
+                if (!sCPMLBJCL.Equals(",,") && !sCPMLBJCL.Contains("," + sBJCLID + ",")) continue;
+                dic[sBJCLID] = CMISproConvert.StrToFloat(dr["XLXSCLHQ_HSJG"].ToString());
+            }
+            return dic;
         }
         #endregion
     }
