@@ -4398,3 +4398,20 @@ create view n_xsy as select * from xsy;
 
 -- An empty table some pages select from to get an empty result.
 create table system (system_id integer);
+
+-- Quote review records (XLBJD_BDOBill.InsBJPS / DispatchtoZZZZ): one per completed quote.
+create table xlxsbjps (
+  xlxsbjps_bjpsid varchar(40) primary key,
+  xlxsbjps_bjdid varchar(40),
+  xlxsbjps_umid varchar(20),
+  xlxsbjps_wfid varchar(10),
+  xlxsbjps_wfinst numeric(18,0),
+  xlxsbjps_actname varchar(100),
+  xlxsbjps_wpid varchar(4),
+  xlxsbjps_psr varchar(30),
+  xlxsbjps_psrid varchar(10),
+  xlxsbjps_pssj timestamp,
+  xlxsbjps_whr varchar(30),
+  xlxsbjps_whrid varchar(10),
+  xlxsbjps_whsj timestamp
+);

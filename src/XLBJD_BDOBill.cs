@@ -4,6 +4,8 @@ using System.Data;
 using BraraRia.N_MISPRO.Data;
 using BraraRia.N_MISPRO.Utility;
 using BraraRia.N_MODEL.Page;
+using BraraRia.N_MISPRO;
+using BraraRia.N_WORKFLOW;
 
 namespace BraraRia.CableSalesQuote
 {
@@ -200,6 +202,179 @@ namespace BraraRia.CableSalesQuote
             sXSSXList = "";
             foreach (DataRow row in ds.Tables[0].Rows)
                 sXSSXList += (sXSSXList.Equals("") ? "" : ",") + row["XLXSBJDMX_XSSX"].ToString().Trim();
+        }
+
+        /// <summary>
+        /// 报价单总金额与明细不一致：总金额应为明细报价金额合计（批发报价时加配件金额，报价含运费时加运费），
+        /// 相差超过0.01时返回提示，否则为空
+        /// </summary>
+        public static void JudgeDifBJZJE(string sBJDID, ref string sMsg)
+        {
+            sMsg = "";
+            TDatabase db = TContextDatabases.GetDatabase("DBERP");
+            SqlBuilder SQL = new SqlBuilder(db);
+            SQL.Add("select XLXSBJD_ZJE,XLXSBJD_PJZJE,XLXSBJD_YSFY,XLXSBJFL_BJHYF,");
+            SQL.Add("       (select sum(XLXSBJDMX_BJJE) from XLXSBJDMX where XLXSBJDMX_BJDID = XLXSBJD_BJDID) as MXZJE,");
+            SQL.Add("       (select max(XLXSBJPZ_PFBJRBJ) from XLXSBJPZ where XLXSBJPZ_MDID = :pMDID) as PFBJRBJ");
+            SQL.Add("  from XLXSBJD left join XLXSBJFL on XLXSBJFL_BJFLID = XLXSBJD_BJFLID");
+            SQL.Add(" where XLXSBJD_BJDID = :pBJDID");
+            SQL.ParamByName("pMDID").Value = 100860000;
+            SQL.ParamByName("pBJDID").Value = sBJDID;
+            DataSet ds = db.OpenDataSet(SQL);
+            if (ds.Tables[0].Rows.Count == 0) return;
+            DataRow dr = ds.Tables[0].Rows[0];
+            double dZJE = CMISproConvert.StrToFloat(dr["XLXSBJD_ZJE"].ToString(), 0);
+            double dMXZJE = NumberUtils.RoundX(CMISproConvert.StrToFloat(dr["MXZJE"].ToString(), 0), 2);
+            if (dr["PFBJRBJ"].ToString().Trim().Equals("Y"))
+                dMXZJE += CMISproConvert.StrToFloat(dr["XLXSBJD_PJZJE"].ToString(), 0);
+            if (dr["XLXSBJFL_BJHYF"].ToString().Trim().Equals("Y"))
+                dMXZJE += CMISproConvert.StrToFloat(dr["XLXSBJD_YSFY"].ToString(), 0);
+            if (Math.Abs(NumberUtils.RoundX(dZJE, 2) - NumberUtils.RoundX(dMXZJE, 2)) > 0.01)
+                sMsg = string.Format("报价单总金额【{0}】与明细金额合计【{1}】不一致，请重新计算后再提交！",
+                    NumberUtils.RoundX(dZJE, 2), NumberUtils.RoundX(dMXZJE, 2));
+        }
+
+        /// <summary>
+        /// 自动撞单类型：报价业务配置（模块100860068）勾选的撞单类型中，本单与撞单月份内其他报价单相撞的类型代码，逗号分隔；
+        /// 1客户+销售员、2客户名称、3项目名称、5产品、6产品+数量、7仅型号规格、B项目与客户名称、C客户联系人、D客户电话、F客户名称+项目名称
+        /// </summary>
+        public static string getZDZDLX(string sBJDID)
+        {
+            TDatabase db = TContextDatabases.GetDatabase("DBERP");
+            SqlBuilder SQL = new SqlBuilder(db);
+            SQL.Add("select XLXSBJPZ_ZDZDLX,XLXSBJPZ_ZDZDYF from XLXSBJPZ where XLXSBJPZ_MDID = :pMDID");
+            SQL.ParamByName("pMDID").Value = 100860068;
+            DataSet ds = db.OpenDataSet(SQL);
+            if (ds.Tables[0].Rows.Count == 0) return "";
+            string sZDZDLX = ds.Tables[0].Rows[0]["XLXSBJPZ_ZDZDLX"].ToString().Trim();
+            int iZDZDYF = CMISproConvert.StrToInt(ds.Tables[0].Rows[0]["XLXSBJPZ_ZDZDYF"].ToString().Trim());
+            if (sZDZDLX.Equals("")) return "";
+
+            // 本单与另一张报价单（撞单月份内）的比较条件，A为本单、B为他单
+            Dictionary<string, string> dicTJ = new Dictionary<string, string>();
+            dicTJ.Add("1", "isnull(A.XLXSBJD_KHID,' ') <> ' ' and B.XLXSBJD_KHID = A.XLXSBJD_KHID and B.XLXSBJD_TXY = A.XLXSBJD_TXY");
+            dicTJ.Add("2", "isnull(A.XLXSBJD_KH,' ') <> ' ' and B.XLXSBJD_KH = A.XLXSBJD_KH");
+            dicTJ.Add("3", "isnull(A.XLXSBJD_XMMC,' ') <> ' ' and B.XLXSBJD_XMMC = A.XLXSBJD_XMMC");
+            dicTJ.Add("5", "exists(select 1 from XLXSBJDMX MA, XLXSBJDMX MB where MA.XLXSBJDMX_BJDID = A.XLXSBJD_BJDID and MB.XLXSBJDMX_BJDID = B.XLXSBJD_BJDID"
+                + " and MB.XLXSBJDMX_XLXHID = MA.XLXSBJDMX_XLXHID and MB.XLXSBJDMX_XLGGID = MA.XLXSBJDMX_XLGGID"
+                + " and isnull(MB.XLXSBJDMX_XLBZID,' ') = isnull(MA.XLXSBJDMX_XLBZID,' ') and isnull(MB.XLXSBJDMX_DYDJID,' ') = isnull(MA.XLXSBJDMX_DYDJID,' '))");
+            dicTJ.Add("6", "exists(select 1 from XLXSBJDMX MA, XLXSBJDMX MB where MA.XLXSBJDMX_BJDID = A.XLXSBJD_BJDID and MB.XLXSBJDMX_BJDID = B.XLXSBJD_BJDID"
+                + " and MB.XLXSBJDMX_XLXHID = MA.XLXSBJDMX_XLXHID and MB.XLXSBJDMX_XLGGID = MA.XLXSBJDMX_XLGGID"
+                + " and isnull(MB.XLXSBJDMX_XLBZID,' ') = isnull(MA.XLXSBJDMX_XLBZID,' ') and isnull(MB.XLXSBJDMX_DYDJID,' ') = isnull(MA.XLXSBJDMX_DYDJID,' ')"
+                + " and MB.XLXSBJDMX_BJSL = MA.XLXSBJDMX_BJSL)");
+            dicTJ.Add("7", "exists(select 1 from XLXSBJDMX MA, XLXSBJDMX MB where MA.XLXSBJDMX_BJDID = A.XLXSBJD_BJDID and MB.XLXSBJDMX_BJDID = B.XLXSBJD_BJDID"
+                + " and MB.XLXSBJDMX_XLXHID = MA.XLXSBJDMX_XLXHID and MB.XLXSBJDMX_XLGGID = MA.XLXSBJDMX_XLGGID)");
+            dicTJ.Add("B", "((isnull(A.XLXSBJD_XMMC,' ') <> ' ' and B.XLXSBJD_KH = A.XLXSBJD_XMMC) or (isnull(A.XLXSBJD_KH,' ') <> ' ' and B.XLXSBJD_XMMC = A.XLXSBJD_KH))");
+            dicTJ.Add("C", "isnull(A.XLXSBJD_KHLXR,' ') <> ' ' and B.XLXSBJD_KHLXR = A.XLXSBJD_KHLXR");
+            dicTJ.Add("D", "isnull(A.XLXSBJD_KHDH,' ') <> ' ' and B.XLXSBJD_KHDH = A.XLXSBJD_KHDH");
+            dicTJ.Add("F", "isnull(A.XLXSBJD_KH,' ') <> ' ' and isnull(A.XLXSBJD_XMMC,' ') <> ' ' and B.XLXSBJD_KH = A.XLXSBJD_KH and B.XLXSBJD_XMMC = A.XLXSBJD_XMMC");
+
+            string sResult = "";
+            foreach (string sLX in sZDZDLX.Split(','))
+            {
+                string sCode = sLX.Trim();
+                if (!dicTJ.ContainsKey(sCode)) continue;
+                SQL.Clear();
+                SQL.Add("select count(*) from XLXSBJD A, XLXSBJD B");
+                SQL.Add(" where A.XLXSBJD_BJDID = :pBJDID and B.XLXSBJD_BJDID <> A.XLXSBJD_BJDID");
+                if (iZDZDYF > 0)
+                {
+                    SQL.Add(" and B.XLXSBJD_BJRQ >= A.XLXSBJD_BJRQ - :pYF * interval '1 month'");
+                    SQL.ParamByName("pYF").Value = iZDZDYF;
+                }
+                SQL.Add(" and " + dicTJ[sCode]);
+                SQL.ParamByName("pBJDID").Value = sBJDID;
+                if (CMISproConvert.StrToInt(db.OpenDataSet(SQL).Tables[0].Rows[0][0].ToString()) > 0)
+                    sResult += (sResult.Equals("") ? "" : ",") + sCode;
+            }
+            return sResult;
+        }
+
+        /// <summary>
+        /// 报价完成时生成报价评审记录XLXSBJPS（每张报价单一条，评审号即报价单号）。
+        /// 评审还没有指派到结束环节时 bNeedSend 为真，由 DispatchtoZZZZ 指派
+        /// </summary>
+        public static void InsBJPS(SqlBuilder SQL, TDatabase db, TWorkflow Sender, TWFAction Action, string sBJDID, CMISproSession tSession, string sUMID,
+                                   ref string sBJPSID, ref bool bNeedSend)
+        {
+            sBJPSID = sBJDID.Trim();
+            bNeedSend = false;
+            SQL.Clear();
+            SQL.Add("select XLXSBJPS_WPID from XLXSBJPS where XLXSBJPS_BJPSID = :pBJPSID");
+            SQL.ParamByName("pBJPSID").Value = sBJPSID;
+            DataSet ds = db.OpenDataSet(SQL);
+            if (ds.Tables[0].Rows.Count > 0)
+            {
+                bNeedSend = !ds.Tables[0].Rows[0]["XLXSBJPS_WPID"].ToString().Trim().Equals(TWorkflow.EndWPID);
+                return;
+            }
+            SQL.Clear();
+            SQL.Add("insert into XLXSBJPS(XLXSBJPS_BJPSID,XLXSBJPS_BJDID,XLXSBJPS_UMID,XLXSBJPS_WFID,XLXSBJPS_WFINST,XLXSBJPS_ACTNAME,XLXSBJPS_WPID,XLXSBJPS_WHR,XLXSBJPS_WHRID,XLXSBJPS_WHSJ)");
+            SQL.Add(" values(:pBJPSID,:pBJDID,:pUMID,:pWFID,:pWFINST,:pACTNAME,' ',:pWHR,:pWHRID,:pWHSJ)");
+            SQL.ParamByName("pBJPSID").Value = sBJPSID;
+            SQL.ParamByName("pBJDID").Value = sBJDID.Trim();
+            SQL.ParamByName("pUMID").Value = sUMID;
+            SQL.ParamByName("pWFID").Value = Sender.WFID;
+            SQL.ParamByName("pWFINST").Value = Sender.WFInst;
+            SQL.ParamByName("pACTNAME").Value = Sender.GetWFActionName(Action);
+            SQL.ParamByName("pWHR").Value = tSession.UserName;
+            SQL.ParamByName("pWHRID").Value = tSession.UserId;
+            SQL.ParamByName("pWHSJ").Value = DateTime.Now;
+            db.ExecSQL(SQL);
+            bNeedSend = true;
+        }
+
+        /// <summary>报价评审指派到结束环节ZZZZ，评审人为当前用户</summary>
+        public static void DispatchtoZZZZ(string sBJPSID, CMISproSession tSession)
+        {
+            TDatabase db = TContextDatabases.GetDatabase("DBERP");
+            SqlBuilder SQL = new SqlBuilder(db);
+            SQL.Add("update XLXSBJPS set XLXSBJPS_WPID = :pWPID,XLXSBJPS_PSR = :pPSR,XLXSBJPS_PSRID = :pPSRID,XLXSBJPS_PSSJ = :pPSSJ");
+            SQL.Add(" where XLXSBJPS_BJPSID = :pBJPSID");
+            SQL.ParamByName("pWPID").Value = TWorkflow.EndWPID;
+            SQL.ParamByName("pPSR").Value = tSession.UserName;
+            SQL.ParamByName("pPSRID").Value = tSession.UserId;
+            SQL.ParamByName("pPSSJ").Value = DateTime.Now;
+            SQL.ParamByName("pBJPSID").Value = sBJPSID.Trim();
+            db.ExecSQL(SQL);
+        }
+
+        /// <summary>
+        /// 报价完成后把报价申请（申请单号即其报价单记录XLXSBJD）的流程指派到环节 sWPID，
+        /// 由申请当前的处理人执行；申请已在该环节或流程已结束时不处理
+        /// </summary>
+        public static void DispatchXLBJSQ(string sSQID, string sWPID, CMISproSession tSession)
+        {
+            TDatabase db = TContextDatabases.GetDatabase("DBERP");
+            SqlBuilder SQL = new SqlBuilder(db);
+            SQL.Add("select XLXSBJD_WFID,XLXSBJD_WFINST from XLXSBJD where XLXSBJD_BJDID = :pBJDID");
+            SQL.ParamByName("pBJDID").Value = sSQID.Trim();
+            DataSet ds = db.OpenDataSet(SQL);
+            if (ds.Tables[0].Rows.Count == 0) return;
+            string sWFID = ds.Tables[0].Rows[0]["XLXSBJD_WFID"].ToString().Trim();
+            double dWFINST = CMISproConvert.StrToFloat(ds.Tables[0].Rows[0]["XLXSBJD_WFINST"].ToString(), 0);
+            if (sWFID.Equals("") || dWFINST == 0) return;
+
+            TWorkflow wf = new TWorkflow(tSession, null);
+            if (!wf.WFInfo(sWFID, dWFINST, tSession.UserId) || wf.IsFinished || wf.WPID.Equals(sWPID)) return;
+            // 由申请当前的第一个处理人执行指派
+            string[] sAwaiters = wf.Awaiter.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+            if (sAwaiters.Length > 0 && !wf.IsAwaiter(tSession.UserId))
+                wf.WFInfo(sWFID, dWFINST, sAwaiters[0].Trim());
+            string sNextAwaiter = wf.WFGetNextAwaiter(wf.WFID, sWPID);
+            if (sNextAwaiter.Equals("")) sNextAwaiter = wf.Creater.Equals("") ? tSession.UserId : wf.Creater;
+            if (!wf.Dispatch(sWPID, sNextAwaiter, "报价单已完成，报价申请自动指派"))
+                throw new Exception(wf.ErrorMessage);
+
+            SQL.Clear();
+            SQL.Add("update XLXSBJD set XLXSBJD_WPID = :pWPID,XLXSBJD_WFAWAITER = :pAWAITER,XLXSBJD_WFHANDLER = :pHANDLER,XLXSBJD_ACTNAME = :pACTNAME");
+            SQL.Add(" where XLXSBJD_BJDID = :pBJDID");
+            SQL.ParamByName("pWPID").Value = wf.WPID;
+            SQL.ParamByName("pAWAITER").Value = wf.Awaiter;
+            SQL.ParamByName("pHANDLER").Value = wf.Handler;
+            SQL.ParamByName("pACTNAME").Value = wf.GetWFActionName(TWFAction.Dispatch);
+            SQL.ParamByName("pBJDID").Value = sSQID.Trim();
+            db.ExecSQL(SQL);
         }
     }
 
