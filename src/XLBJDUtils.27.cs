@@ -787,7 +787,7 @@ namespace BraraRia.CableSalesQuote
             Dictionary<string, string> dicXXJG = null;
             switch (sTJYS)
             {
-                case "_":
+                case "_": case "0":
                     dic = GetBJDYZZ0(sBJFLID, dr["XLXSBJDMX_WGCPBZ"].ToString().Trim().Equals("Y"), false, sJLDW, sBJU003, sXLXHID, sXLGGID, sXLBZID, sDYDJID, sBJDID); break;
                 case "1":
                     dic = GetBJDYZZ1(sBJFLID, dr["XLXSBJD_PJLX"].ToString().Trim(), sJLDW, sBJU003, sXLXHID, sXLGGID, sXLBZID, sDYDJID, sBJDID); break;
