@@ -135,9 +135,9 @@ namespace BraraRia.CableSalesQuote
                     }
                 }
                 //废单价风险
-                XLXSBJPZXX oXLXSBJPZXX = XLBJDUtils.GetQuotationConfig(100860000);
+                BidFormConfig oXLXSBJPZXX = XLBJDUtils.GetQuotationConfig(100860000);
 
-                if (oXLXSBJPZXX.XLXSBJPZ_PFBJRBJ == "Y")
+                if (oXLXSBJPZXX.WholesaleBidPrice == "Y")
                 {
                     if ((grdQuotationItems.GetCellByFieldName("HasFDJL", e.Row).Text.Trim().Equals("Y")))
                     {

@@ -27,7 +27,7 @@ namespace BraraRia.CableSalesQuote
             aTDB = TContextDatabases.GetDatabase("DBERP");
             aTSQL = new SqlBuilder(aTDB);
 
-            XLBJD_BDOBill entity = (XLBJD_BDOBill)this.Entity;
+            XLBJD_BDOBill entity = this.entity;
             if (this.cbxJGBID.SelectedValue.Trim().Equals(""))
             {
                 this.ShowMessage("价格表--不允许为空！");
@@ -402,7 +402,7 @@ namespace BraraRia.CableSalesQuote
                 SetXssxBeforeSave(this.txtBJDID.Text.Trim(), this.pgBar.CurrentPageIndex, this.pgBar.PageSize);
             }
 
-            XLBJD_BDOBill BillEntity = (XLBJD_BDOBill)this.Entity;
+            XLBJD_BDOBill BillEntity = this.entity;
             string WarnMessage = "";
 
             // When prices may be reset, the copper and aluminium prices must be non-zero only if

@@ -193,7 +193,7 @@ namespace BraraRia.CableSalesQuote
             else if (jzfs.Equals("JJ"))
             {
                 //根据源折ID取该源折信息
-                XLXSTZYZ_Info ytzView = XLBJDUtils.GetYZXXByYZID(PageParam.GetRTrimString("YZID"));
+                AdjustFactorInfo ytzView = XLBJDUtils.GetYZXXByYZID(PageParam.GetRTrimString("YZID"));
 
                 //1.通过金额 2.通过比例
                 if (ytzView.XLXSTZYZ_TJLX == "1")
