@@ -28,6 +28,11 @@ namespace BraraRia.CableSalesQuote
         /// Query page that picks the price table used for this price-adjustment query.
         /// </summary>
         protected Table QueryTalbe;
+        /// <summary>
+        /// 调价方式“因子加价”：价格表不按分组设置调价因子（XLXSJGB_TJYS 为空），因子值按价格表维护在
+        /// XLXSJGBYZZ，对应因子的 XLXSTZYZ_TJYS 也为空（见 TZYZJJ_YZZList）
+        /// </summary>
+        private const string JGFS_YZJJ = "";
 
         protected gtLabel GtLabel4;
 
