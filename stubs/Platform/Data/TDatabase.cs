@@ -152,10 +152,23 @@ namespace BraraRia.N_MISPRO.Data
         {
             if (_trans == null) return;
             try { _trans.Commit(); } finally { EndTrans(); }
+            Action committed = _committed;
+            _committed = null;
+            committed?.Invoke();
+        }
+
+        private Action _committed;
+
+        /// <summary>Runs an action once the open transaction commits (dropped on rollback); at once when none is open.</summary>
+        internal void AfterCommit(Action action)
+        {
+            if (_trans == null) action();
+            else _committed += action;
         }
 
         public void RollbackTrans()
         {
+            _committed = null;
             if (_trans == null) return;
             try { _trans.Rollback(); } finally { EndTrans(); }
         }
@@ -208,15 +221,28 @@ namespace BraraRia.N_MISPRO.Data
 
         public DbDataReader OpenReader(string sql) => OpenReader(new SqlBuilder(this) { Text = sql });
 
+        private const string StatementSavepoint = "tdatabase_statement";
+
+        /// <summary>
+        /// Runs one statement. Inside a transaction a failed statement is undone alone and the
+        /// transaction stays usable, as on SQL Server, where one failing statement does not end
+        /// the transaction around it.
+        /// </summary>
         private T Run<T>(SqlBuilder sql, Func<NpgsqlCommand, T> action)
         {
             NpgsqlCommand cmd = CreateCommand(sql);
+            NpgsqlTransaction trans = _trans;
             try
             {
-                using (cmd) return action(cmd);
+                trans?.Save(StatementSavepoint);
+                T result;
+                using (cmd) result = action(cmd);
+                trans?.Release(StatementSavepoint);
+                return result;
             }
             catch (PostgresException ex)
             {
+                if (trans != null) trans.Rollback(StatementSavepoint);
                 throw new TDatabaseException(ex.MessageText, cmd.CommandText, ex);
             }
             finally
@@ -243,11 +269,13 @@ namespace BraraRia.N_MISPRO.Data
         {
             string text = SqlDialect.TypeInsertSelectParameters(SqlDialect.Rewrite(sql.Text), ColumnTypes);
             text = SqlDialect.SeparateParameterUses(text, out var bindings);
+            HashSet<string> columns = SqlDialect.ParametersNamedAsColumns(text);
             NpgsqlCommand cmd = new NpgsqlCommand(text, Connection(), _trans) { CommandTimeout = CommandTimeout };
             foreach (var b in bindings)
             {
                 SqlParam p = sql.Params.Find(b.Value);
-                cmd.Parameters.Add(ToNpgsql(b.Key, p == null ? null : p.Value));
+                object value = p == null ? null : p.Value;
+                cmd.Parameters.Add(columns.Contains(b.Key) ? Typed(b.Key, value) : ToNpgsql(b.Key, value));
             }
             return cmd;
         }
@@ -299,6 +327,21 @@ namespace BraraRia.N_MISPRO.Data
                     break;
             }
             return np;
+        }
+
+        /// <summary>A date or number sent with the type of its .NET value; anything else as untyped text.</summary>
+        internal static NpgsqlParameter Typed(string name, object value)
+        {
+            switch (value)
+            {
+                case null: case DBNull _: return ToNpgsql(name, value);
+                case DateTime d: return new NpgsqlParameter(name, NpgsqlDbType.Timestamp) { Value = d };
+                case int _: case short _: case byte _: return new NpgsqlParameter(name, NpgsqlDbType.Integer) { Value = Convert.ToInt32(value) };
+                case long l: return new NpgsqlParameter(name, NpgsqlDbType.Bigint) { Value = l };
+                case decimal m: return new NpgsqlParameter(name, NpgsqlDbType.Numeric) { Value = m };
+                case double _: case float _: return new NpgsqlParameter(name, NpgsqlDbType.Double) { Value = Convert.ToDouble(value) };
+                default: return ToNpgsql(name, value);
+            }
         }
 
         /// <summary>Names PostgreSQL folded to lower case are given back in upper case, as the program writes them.</summary>
