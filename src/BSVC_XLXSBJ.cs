@@ -463,7 +463,7 @@ namespace BraraRia.CableSalesQuote
                         sZHXZIDS = sZHXZIDS + sYZID + "|" + sYZZ + "|" + sXDZ + ",";
                     }
 
-                    this.Mac.MacLog.TraceFormat(String.Format("{0}于{1}批量设置了{2}的因子值为{3}，相对值勾选状态为{4}", this.CurSession.UserName, DateTime.Now.ToString(), sYZID, sYZZ, sXDZ));
+                    Mac.MacLog.TraceFormat(String.Format("{0}于{1}批量设置了{2}的因子值为{3}，相对值勾选状态为{4}", this.CurSession.UserName, DateTime.Now.ToString(), sYZID, sYZZ, sXDZ));
                 }
                 // Only the last comma is removed; with no kept rows the result is an empty string,
                 // which is still written to the calling page.

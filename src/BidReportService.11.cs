@@ -602,7 +602,7 @@ namespace BraraRia.CableSalesQuote
                         else
                         {
 
-                            Stream stream = null;
+                            MemoryStream stream = null;
                             stream = new MemoryStream(_imgByte);
 
                             ValueType = "S";

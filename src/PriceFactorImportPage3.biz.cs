@@ -314,7 +314,7 @@ namespace BraraRia.CableSalesQuote
             string msg = "";
             // Any non-empty message from the reader is treated as a failure even if data came
             // back.
-            aDataExcel = TExcelData.ReadExcel(sPath.Trim(), "", "", false, out msg);
+            aDataExcel = TExcelData.ReadExcel(sPath.Trim(), "", "", false, ref msg);
 
             if (!msg.Trim().Equals(""))
             {

@@ -101,7 +101,7 @@ namespace BraraRia.CableSalesQuote
             bool b3 = false;
             // b1 is the right that gates both batch buttons. The meaning of the other flags is not
             // used here.
-            this.tSession.GetRights(this.UMID, ref b0, ref b1, ref b2, ref b3);
+            this.tSession.GetRights(this.UMID, out b0, out b1, out b2, out b3);
             string SUP_PriSourceType = GetOption("BJU013");
             btnUpdatePrice.Enabled = false;
             // Refreshing purchase prices from buying prices is disabled when BJU013 is "1",

@@ -253,7 +253,7 @@ namespace BraraRia.CableSalesQuote
 
             string path = FileService.CombineTempPath(tempfilename + ".xlsx");
             string MMessage = string.Empty;
-            TExcelData.CreateExcel_XLSX_NPOI(path, excelDS, true, null, sheetData, out MMessage);
+            TExcelData.CreateExcel_XLSX_NPOI(path, excelDS, true, null, sheetData, ref MMessage);
             if (MMessage.Equals(""))
             {
                 FileInfo myFileInfo = new FileInfo(path);
@@ -561,7 +561,7 @@ namespace BraraRia.CableSalesQuote
 
             string path = FileService.CombineTempPath(tempfilename + ".xlsx");
             string MMessage = string.Empty;
-            TExcelData.CreateExcel_XLSX_NPOI(path, excelDS, true, null, sheetData, out MMessage);
+            TExcelData.CreateExcel_XLSX_NPOI(path, excelDS, true, null, sheetData, ref MMessage);
             if (MMessage.Equals(""))
             {
                 FileInfo myFileInfo = new FileInfo(path);
