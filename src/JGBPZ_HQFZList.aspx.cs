@@ -58,7 +58,7 @@ namespace BraraRia.CableSalesQuote
             InitPage();
 
             // Double-click is suppressed because the standard edit and view actions are disabled.
-            moduleGV.OnClientDblClick = "return false;";                            //双击执行的函数
+            ModuleGV.OnClientDblClick = "return false;";                            //双击执行的函数
             // On postbacks the grid is rebuilt by the query, paging or refresh handlers instead.
             if (!IsPostBack)
             {
