@@ -336,10 +336,10 @@ namespace BraraRia.CableSalesQuote
             ForEachValue(ds, "XLWBBJDMX_XLGGID", "OLD_XLGGID", s => MergeSameCores(s, "*"));
         }
 
-        /// <summary>去除非数值字符（保留数字、小数点及 * × + /）</summary>
+        /// <summary>去除非数值字符（保留数字、小数点及 * × + /）；单位 mm2、mm 整个去掉，不留下其中的 2</summary>
         public static void TZGG_1(ref DataSet ds)
         {
-            ForEachValue(ds, "XLWBBJDMX_XLGGID", "OLD_XLGGID", s => Regex.Replace(s, "[^0-9.*×+/]", ""));
+            ForEachValue(ds, "XLWBBJDMX_XLGGID", "OLD_XLGGID", s => Regex.Replace(RemoveMM(s), "[^0-9.*×+/]", ""));
         }
 
         /// <summary>1*截面：只有截面的规格前补 1*（格式 A 为 1×）</summary>
