@@ -337,8 +337,8 @@ namespace BraraRia.CableSalesQuote
                             sSQL.ParamByName("XLXSBJDYZZ7_ZXJMXX").Value = aSMinNum;
                             sSQL.ParamByName("XLXSBJDYZZ7_YZID").Value = VoltageFactorComboBox.SelectedValue.Trim();
                             sSQL.ParamByName("XLXSBJDYZZ7_YZZ").Value = aYZZ;
-                            sSQL.ParamByName("XLXSBJDYZZ7_WHR").Value = BraraRia.N_MISPRO.Utility.tSession.UserName;
-                            sSQL.ParamByName("XLXSBJDYZZ7_WHRID").Value = BraraRia.N_MISPRO.Utility.tSession.UserId;
+                            sSQL.ParamByName("XLXSBJDYZZ7_WHR").Value = tSession.UserName;
+                            sSQL.ParamByName("XLXSBJDYZZ7_WHRID").Value = tSession.UserId;
                             sSQL.ParamByName("XLXSBJDYZZ7_WHSJ").Value = System.DateTime.Now;
                             dberp.ExecSQL(sSQL);
                         }
@@ -363,8 +363,8 @@ namespace BraraRia.CableSalesQuote
                         sSQL.ParamByName("XLXSBJDYZZ7_ZXJMXX").Value = aSMinNum;
                         sSQL.ParamByName("XLXSBJDYZZ7_YZID").Value = VoltageFactorComboBox.SelectedValue.Trim();
                         sSQL.ParamByName("pYZZ").Value = aYZZ;
-                        sSQL.ParamByName("pWHR").Value = BraraRia.N_MISPRO.Utility.tSession.UserName;
-                        sSQL.ParamByName("pWHRID").Value = BraraRia.N_MISPRO.Utility.tSession.UserId;
+                        sSQL.ParamByName("pWHR").Value = tSession.UserName;
+                        sSQL.ParamByName("pWHRID").Value = tSession.UserId;
                         sSQL.ParamByName("pWHSJ").Value = System.DateTime.Now;
                         dberp.ExecSQL(sSQL);
 
@@ -521,8 +521,8 @@ namespace BraraRia.CableSalesQuote
                                     sSQL.ParamByName("XLXSBJDYZZ7_ZXJMXX").Value = aSMinNum;
                                     sSQL.ParamByName("XLXSBJDYZZ7_YZID").Value = VoltageFactorComboBox.SelectedValue.Trim();
                                     sSQL.ParamByName("XLXSBJDYZZ7_YZZ").Value = aYZZ;
-                                    sSQL.ParamByName("XLXSBJDYZZ7_WHR").Value = BraraRia.N_MISPRO.Utility.tSession.UserName;
-                                    sSQL.ParamByName("XLXSBJDYZZ7_WHRID").Value = BraraRia.N_MISPRO.Utility.tSession.UserId;
+                                    sSQL.ParamByName("XLXSBJDYZZ7_WHR").Value = tSession.UserName;
+                                    sSQL.ParamByName("XLXSBJDYZZ7_WHRID").Value = tSession.UserId;
                                     sSQL.ParamByName("XLXSBJDYZZ7_WHSJ").Value = System.DateTime.Now;
                                     dberp.ExecSQL(sSQL);
                                 }
@@ -547,8 +547,8 @@ namespace BraraRia.CableSalesQuote
                                 sSQL.ParamByName("XLXSBJDYZZ7_ZXJMXX").Value = aSMinNum;
                                 sSQL.ParamByName("XLXSBJDYZZ7_YZID").Value = VoltageFactorComboBox.SelectedValue.Trim();
                                 sSQL.ParamByName("pYZZ").Value = aYZZ;
-                                sSQL.ParamByName("pWHR").Value = BraraRia.N_MISPRO.Utility.tSession.UserName;
-                                sSQL.ParamByName("pWHRID").Value = BraraRia.N_MISPRO.Utility.tSession.UserId;
+                                sSQL.ParamByName("pWHR").Value = tSession.UserName;
+                                sSQL.ParamByName("pWHRID").Value = tSession.UserId;
                                 sSQL.ParamByName("pWHSJ").Value = System.DateTime.Now;
                                 dberp.ExecSQL(sSQL);
 
@@ -720,8 +720,8 @@ namespace BraraRia.CableSalesQuote
                                     sSQL.ParamByName("XLXSBJDYZZ7_ZXJMXX").Value = aSMinNum;
                                     sSQL.ParamByName("XLXSBJDYZZ7_YZID").Value = VoltageFactorComboBox.SelectedValue.Trim();
                                     sSQL.ParamByName("XLXSBJDYZZ7_YZZ").Value = aYZZ;
-                                    sSQL.ParamByName("XLXSBJDYZZ7_WHR").Value = BraraRia.N_MISPRO.Utility.tSession.UserName;
-                                    sSQL.ParamByName("XLXSBJDYZZ7_WHRID").Value = BraraRia.N_MISPRO.Utility.tSession.UserId;
+                                    sSQL.ParamByName("XLXSBJDYZZ7_WHR").Value = tSession.UserName;
+                                    sSQL.ParamByName("XLXSBJDYZZ7_WHRID").Value = tSession.UserId;
                                     sSQL.ParamByName("XLXSBJDYZZ7_WHSJ").Value = System.DateTime.Now;
                                     dberp.ExecSQL(sSQL);
                                 }
@@ -746,8 +746,8 @@ namespace BraraRia.CableSalesQuote
                                 sSQL.ParamByName("XLXSBJDYZZ7_ZXJMXX").Value = aSMinNum;
                                 sSQL.ParamByName("XLXSBJDYZZ7_YZID").Value = VoltageFactorComboBox.SelectedValue.Trim();
                                 sSQL.ParamByName("pYZZ").Value = aYZZ;
-                                sSQL.ParamByName("pWHR").Value = BraraRia.N_MISPRO.Utility.tSession.UserName;
-                                sSQL.ParamByName("pWHRID").Value = BraraRia.N_MISPRO.Utility.tSession.UserId;
+                                sSQL.ParamByName("pWHR").Value = tSession.UserName;
+                                sSQL.ParamByName("pWHRID").Value = tSession.UserId;
                                 sSQL.ParamByName("pWHSJ").Value = System.DateTime.Now;
                                 dberp.ExecSQL(sSQL);
 
