@@ -114,7 +114,12 @@ namespace BraraRia.CableSalesQuote.Tests
                 RedirectStandardOutput = true,
                 RedirectStandardError = true,
             };
-            if (file.StartsWith("fastcgi")) p.StartInfo.EnvironmentVariables["MONO_IOMAP"] = "all";
+            if (file.StartsWith("fastcgi"))
+            {
+                p.StartInfo.EnvironmentVariables["MONO_IOMAP"] = "all";
+                // Error pages then name the file and line that failed.
+                p.StartInfo.EnvironmentVariables["MONO_OPTIONS"] = "--debug";
+            }
             var w = new StreamWriter(log, false) { AutoFlush = true };
             p.OutputDataReceived += (s, e) => { if (e.Data != null) lock (w) w.WriteLine(e.Data); };
             p.ErrorDataReceived += (s, e) => { if (e.Data != null) lock (w) w.WriteLine(e.Data); };
