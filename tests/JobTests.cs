@@ -60,6 +60,9 @@ namespace BraraRia.CableSalesQuote.Tests
             JObject answer = JObject.Parse(r.Body);
             Assert.Equal(200, r.Status);
             Assert.True((bool)answer["ok"], (string)answer["error"]);
+            // Services that catch their own failure answer Success = false with the message.
+            if (answer["result"] is JObject result && result["Success"] != null)
+                Assert.True((bool)result["Success"], (string)result["ErrorMessage"]);
         }
 
         /// <summary>The call each service is reached with: a method it has, with arguments.</summary>
@@ -73,7 +76,7 @@ namespace BraraRia.CableSalesQuote.Tests
             ["XSDDSCBJDService"] = ("DelteXLXSBJD", "{\"sBJDID\":\"NONE\"}"),
             ["XSHTSCBJDService"] = ("DelteXLXSBJD", "{\"sBJDID\":\"NONE\"}"),
             ["XSHTKHJGJSService"] = ("DelteXLXSBJD", "{\"sBJDID\":\"NONE\"}"),
-            ["XSJGBTJService"] = ("AsyncDoJGBTJ", "{\"objJGB\":null}"),
+            ["XSJGBTJService"] = ("AsyncDoJGBTJ", "{\"objJGB\":{\"JGBID\":\"0\",\"DetailNo\":\"0\",\"AdjustSource\":\"C\"}}"),
             ["FWMSMService"] = ("GetFWMYZList", "{\"Key\":\"NONE\"}"),
         };
 
