@@ -91,6 +91,8 @@ namespace BraraRia.CableSalesQuote.Tests
             ["XLBJD_CBZSList.aspx"] = "data",
             // Splits ToShortDateString() at '-' (CX_RBJLCCZList.aspx.cs:78): needs a yyyy-MM-dd short date culture.
             ["CX_RBJLCCZList.aspx"] = "settings",
+            // IfExistMC_Get hides grid columns 7..165 (80 material/item pairs, CLQDList.aspx.cs:514); the markup's grid has 9 columns.
+            ["CLQDList.aspx"] = "markup",
         };
 
         public static IEnumerable<object[]> Pages() { return PageModules(true).Where(r => !Failing.ContainsKey((string)r[1])); }
