@@ -17,8 +17,9 @@ namespace BraraRia.CableSalesQuote.Tests
     /// </summary>
     public sealed class SiteFixture : IDisposable
     {
-        public const int Port = 18080;
-        public const int FcgiPort = 19000;
+        // Free ports of their own, so that a test run beside run.sh or another test run does not clash.
+        public static readonly int Port = FreePort();
+        public static readonly int FcgiPort = FreePort();
         public const string User = "ADMIN";
 
         public static readonly string Root = FindRoot();
@@ -44,7 +45,8 @@ namespace BraraRia.CableSalesQuote.Tests
                 .Replace("@SITE@", site).Replace("@RUN@", run)
                 .Replace("@PORT@", Port.ToString()).Replace("@FCGI_PORT@", FcgiPort.ToString());
             File.WriteAllText(Path.Combine(run, "nginx.conf"), conf);
-            nginx = Start("nginx", "-e " + Path.Combine(run, "nginx-error.log") + " -c " + Path.Combine(run, "nginx.conf"),
+            // nginx lives in /usr/sbin, which a user's PATH may leave out.
+            nginx = Start(File.Exists("/usr/sbin/nginx") ? "/usr/sbin/nginx" : "nginx", "-e " + Path.Combine(run, "nginx-error.log") + " -c " + Path.Combine(run, "nginx.conf"),
                 site, Path.Combine(run, "nginx.log"));
 
             try { StartPage = SignIn(); }
@@ -126,7 +128,7 @@ namespace BraraRia.CableSalesQuote.Tests
             p.Start();
             p.BeginOutputReadLine();
             p.BeginErrorReadLine();
-            WaitForPort(file.StartsWith("nginx") ? Port : FcgiPort, p, log);
+            WaitForPort(file.EndsWith("nginx") ? Port : FcgiPort, p, log);
             return p;
         }
 
@@ -153,6 +155,15 @@ namespace BraraRia.CableSalesQuote.Tests
                 using (Process.Start("kill", p.Id.ToString())) { }
                 if (!p.WaitForExit(10000)) p.Kill();
             }
+        }
+
+        private static int FreePort()
+        {
+            var l = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            return port;
         }
 
         private static string FindRoot()
