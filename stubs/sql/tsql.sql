@@ -141,3 +141,27 @@ do $$ begin
     create operator + (leftarg = text, rightarg = text, function = tsql_concat);
 exception when duplicate_function then null;
 end $$;
+
+-- A code column compared with a number (XLXSJGBMX_SYXH = 0): T-SQL converts the text to the
+-- number; a blank one counts as 0.
+create or replace function tsql_text_number(text) returns numeric
+    language sql immutable strict as $$ select coalesce(nullif(trim($1), ''), '0')::numeric $$;
+create or replace function tsql_text_eq_int(text, integer) returns boolean
+    language sql immutable strict as 'select tsql_text_number($1) = $2';
+create or replace function tsql_text_ne_int(text, integer) returns boolean
+    language sql immutable strict as 'select tsql_text_number($1) <> $2';
+do $$ begin
+    create operator = (leftarg = text, rightarg = integer, function = tsql_text_eq_int);
+exception when duplicate_function then null;
+end $$;
+do $$ begin
+    create operator <> (leftarg = text, rightarg = integer, function = tsql_text_ne_int);
+exception when duplicate_function then null;
+end $$;
+
+-- NE(a, b) and GT(a, b): the comparisons "not equal" and "greater than" the code writes as
+-- functions in its where clauses (NE(BJDMX_ZBSL,0), GT(KCHZ_KCSL - KCHZ_FPSL, 0)).
+create or replace function ne(numeric, numeric) returns boolean
+    language sql immutable as 'select $1 <> $2';
+create or replace function gt(numeric, numeric) returns boolean
+    language sql immutable as 'select $1 > $2';
