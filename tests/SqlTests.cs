@@ -1,0 +1,112 @@
+// The program's own T-SQL statements run on PostgreSQL (db/schema.sql, stubs/sql/tsql.sql and the
+// data layer's rewrite), each through the src/ method that issues it.
+using System;
+using System.Data;
+using BraraRia.N_MISPRO.Data;
+using Xunit;
+
+namespace BraraRia.CableSalesQuote.Tests
+{
+    public class SqlTests : IDisposable
+    {
+        private readonly TDatabase db = TContextDatabases.GetDatabase("DBERP");
+
+        private static readonly string[] Cleanup =
+        {
+            "delete from XLXSCLQD where XLXSCLQD_XLXHID like 'SQLT%'",
+            "delete from XLXHB where XLXHB_XLXHID like 'SQLT%'",
+            "delete from XLJGCZBLM where XLJGCZBLM_JGCZBID like 'SQLT%'",
+            "delete from XLXSTZYZ where XLXSTZYZ_YZID like 'SQLT%'",
+            "delete from XLXSJGBYZZ2 where XLXSJGBYZZ2_YZID like 'SQLT%'",
+            "delete from XLWBBJDMX where XLWBBJDMX_BJDID like 'SQLT%'",
+            "delete from XLXSBJCL where XLXSBJCL_BJCLID like 'SQLT%'",
+            "delete from XLXSCLHQ where XLXSCLHQ_BJCLID like 'SQLT%'",
+            "delete from XLXSBJKZXXSZ where XLXSBJKZXXSZ_BH like 'SQLT%'",
+            "delete from XLXSBJKZXX where XLXSBJKZXX_BJDID like 'SQLT%'",
+        };
+
+        public SqlTests() => Dispose();
+
+        public void Dispose()
+        {
+            foreach (string sql in Cleanup) db.ExecSQL(sql);
+        }
+
+        /// <summary>Runs a statement of the test's own set-up, its values bound as :p0, :p1, ...</summary>
+        private void Exec(string text, params object[] values)
+        {
+            SqlBuilder sql = new SqlBuilder(db);
+            sql.Add(text);
+            for (int i = 0; i < values.Length; i++) sql.ParamByName("p" + i).Value = values[i];
+            db.ExecSQL(sql);
+        }
+
+        [Fact]
+        public void MergeSetsTheLossRatesOfTheMaterialsList()
+        {
+            Exec("insert into XLXSCLQD (XLXSCLQD_XLXHID, XLXSCLQD_XLGGID, XLXSCLQD_XLBZID, XLXSCLQD_DYDJID, XLXSCLQD_WPID, XLXSCLQD_JGCZBID, XLXSCLQD_JGCZBBBID, XLXSCLQD_SHL01)"
+                + " values (:p0, :p1, :p1, :p1, 'ZZZZ', :p2, '1', 9)", "SQLTX", " ", "SQLT1");
+            Exec("insert into XLXHB (XLXHB_XLXHID, XLXHB_CPYT) values (:p0, 'SQT')", "SQLTX");
+            Exec("insert into XLJGCZBLM (XLJGCZBLM_JGCZBID, XLJGCZBLM_JGCZBBBID, XLJGCZBLM_CLQDL, XLJGCZBLM_BJCLID) values (:p0, '1', :p1, :p2)", "SQLT1", "第03列", "SQLTC");
+            Exec("insert into XLXSTZYZ (XLXSTZYZ_MXBH, XLXSTZYZ_YZID, XLXSTZYZ_TJYS, XLXSTZYZ_JGBID) values ('JZJ', :p0, '2', :p1)", "SQLTY", "SQLTJ");
+            Exec("insert into XLXSJGBYZZ2 (XLXSJGBYZZ2_JGBID, XLXSJGBYZZ2_YZID, XLXSJGBYZZ2_CPYT, XLXSJGBYZZ2_DYDJFL, XLXSJGBYZZ2_DTCLID, XLXSJGBYZZ2_BJCLID, XLXSJGBYZZ2_YZZ)"
+                + " values (:p0, :p1, 'SQT', :p2, :p2, :p3, 1.5)", "SQLTJ", "SQLTY", " ", "SQLTC");
+
+            CLQDList.UpdateSHL(db, new SqlBuilder(db), "SQLT1", "1", "2");
+
+            DataRow r = db.OpenDataSet("select XLXSCLQD_SHL01, XLXSCLQD_SHL03, XLXSCLQD_SHL80 from XLXSCLQD where XLXSCLQD_XLXHID = 'SQLTX'").Tables[0].Rows[0];
+            Assert.Equal(0m, r["XLXSCLQD_SHL01"]);
+            Assert.Equal(1.5m, r["XLXSCLQD_SHL03"]);
+            Assert.Equal(0m, r["XLXSCLQD_SHL80"]);
+        }
+
+        [Fact]
+        public void SelectTopOneFindsALineOfTheOutsideQuote()
+        {
+            QuotePicture quote = new QuotePicture();
+            quote.SetField("XLWBBJDML_BJDID", "SQLT1");
+            quote.SetField("XLWBBJDML_WBBJDID", "T1");
+            Assert.True(quote.CanEdit());
+
+            Exec("insert into XLWBBJDMX (XLWBBJDMX_BJDID, XLWBBJDMX_WBBJDID, XLWBBJDMX_DRHH) values (:p0, :p1, 1)", "SQLT1", "T1");
+            Assert.False(quote.CanEdit());
+        }
+
+        [Fact]
+        public void ConvertKeepsAPriceWithoutEndDateInForce()
+        {
+            Exec("insert into XLXSBJCL (XLXSBJCL_BJCLID, XLXSBJCL_BJCLMC) values (:p0, :p1)", "SQLTC", "Copper");
+            // No end date: isnull(XLXSCLHQ_YXQZ, convert(datetime, '9999-12-31')) keeps the price in force.
+            Exec("insert into XLXSCLHQ (XLXSCLHQ_JGBID, XLXSCLHQ_BJCLID, XLXSCLHQ_YXQS, XLXSCLHQ_WSJG, XLXSCLHQ_HSJG, XLXSCLHQ_JGBL1) values ('ZZZZZZZZ', :p0, :p1, 10, 11.3, 0.5)",
+                "SQLTC", new DateTime(2020, 1, 1));
+
+            DataRow[] rows = new MaterialPriceQuery { sJGBID = "SQLTJ", sVID = "1" }.Query().Select("XLXSCLHQ_BJCLID = 'SQLTC'");
+
+            Assert.Single(rows);
+            Assert.Equal(11.3m, rows[0]["XLXSCLHQ_HSJG"]);
+            Assert.Equal(0.5m, rows[0]["XLXSCLHQ_JGBL1"]);
+        }
+
+        [Fact]
+        public void IsnullCountsANullNumberAsZero()
+        {
+            Exec("insert into XLXSBJKZXXSZ (XLXSBJKZXXSZ_BH, XLXSBJKZXXSZ_DYZD) values (:p0, 'KZSZ05')", "SQLTS");
+            Exec("insert into XLXSBJKZXX (XLXSBJKZXX_BJDID) values (:p0)", "SQLT1");
+            Assert.False(XSYBJSQFJXX.bUsed("SQLTS"));
+
+            Exec("update XLXSBJKZXX set XLXSBJKZXX_KZSZ05 = 2.5 where XLXSBJKZXX_BJDID = :p0", "SQLT1");
+            Assert.True(XSYBJSQFJXX.bUsed("SQLTS"));
+        }
+
+        [Fact]
+        public void IsnullCountsANullTextAsBlank()
+        {
+            Exec("insert into XLXSBJKZXXSZ (XLXSBJKZXXSZ_BH, XLXSBJKZXXSZ_DYZD) values (:p0, 'KZZF10')", "SQLTS");
+            Exec("insert into XLXSBJKZXX (XLXSBJKZXX_BJDID) values (:p0)", "SQLT1");
+            Assert.False(XSYBJSQFJXX.bUsed("SQLTS"));
+
+            Exec("update XLXSBJKZXX set XLXSBJKZXX_KZZF10 = :p0 where XLXSBJKZXX_BJDID = :p1", "A", "SQLT1");
+            Assert.True(XSYBJSQFJXX.bUsed("SQLTS"));
+        }
+    }
+}
