@@ -29,11 +29,9 @@
         <tr><td>chkSELDR</td><td><gt:gtCheckBox ID="chkSELDR" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="ElectricStandardLabel" runat="server" Text="ElectricStandardLabel" /></td><td><gt:gtCheckedDropDownList ID="ElectricStandardCombo" runat="server" /></td></tr>
     </table>
-    <gt:gtAjaxTreeView ID="LeftQueryTree" runat="server" OnSelectedNodeChanged="LeftQueryTree_SelectedNodeChanged" OnTreeNodePopulate="LeftQueryTree_TreeNodePopulate" OnTreeNodeMenuClick="LeftQueryTree_TreeNodeMenuClick" />
+    <gt:gtAjaxTreeView ID="LeftQueryTree" runat="server" OnTreeNodeMenuClick="LeftQueryTree_TreeNodeMenuClick" />
     <gt:gtAjaxGridView ID="QueryGrid" runat="server" AutoGenerateColumns="False" OnCalculateField="QueryGrid_CalculateField">
         <Columns>
-            <gt:gtAjaxGridViewColumn DataField="WLID" HeaderText="WLID" />
-            <gt:gtAjaxGridViewColumn DataField="WL_MC" HeaderText="物料名称" />
             <gt:gtAjaxGridViewColumn DataField="WLID" HeaderText="WLID" />
             <gt:gtAjaxGridViewColumn DataField="WL_MC" HeaderText="物料名称" />
             <gt:gtAjaxGridViewColumn DataField="XLXHID" HeaderText="XLXHID" />
@@ -77,8 +75,6 @@
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJDHQCLCB" HeaderText="XLXSBJDMX_BJDHQCLCB" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_CLCBJCL" HeaderText="XLXSBJDMX_CLCBJCL" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_JGBBJLJJCL" HeaderText="XLXSBJDMX_JGBBJLJJCL" />
-            <gt:gtAjaxGridViewColumn DataField="MAXKYSL" HeaderText="MAXKYSL" />
-            <gt:gtAjaxGridViewColumn DataField="KYSL" HeaderText="KYSL" />
             <gt:gtAjaxGridViewColumn DataField="MAXKYSL" HeaderText="MAXKYSL" />
             <gt:gtAjaxGridViewColumn DataField="KYSL" HeaderText="KYSL" />
             <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ01" HeaderText="TZYZ_BJ01" />

@@ -67,7 +67,6 @@ namespace BraraRia.N_MODEL.ModelBase
         public BOBase()
         {
             WorkFlowResult = new WorkFlowResult();
-            // The workflow exists from the start: business objects set its module before acting.
             Workflow();
         }
 
@@ -319,12 +318,11 @@ namespace BraraRia.N_MODEL.ModelBase
         {
             if (_curWorkFlow == null)
             {
-                _curWorkFlow = new TWorkflow(tSession, null) { UMID = UMID };
+                _curWorkFlow = new TWorkflow(CMISproSessionManager.GetCurrentSession(), null) { UMID = UMID };
                 _curWorkFlow.OnBeforeAction += (TWorkflow s, TWFAction a, ref bool can) => WFBeforeActionEvent(s, a, ref can);
                 _curWorkFlow.OnAfterAction += (s, a, done) => WFAfterActionEvent(s, a, done);
                 _curWorkFlow.OnGetParam += (TWorkflow s, string n, ref string v, ref bool ok) => WFOnGetParamEvent(s, n, ref v, ref ok);
             }
-            if (_curWorkFlow.UMID == 0) _curWorkFlow.UMID = UMID;
             return _curWorkFlow;
         }
 
