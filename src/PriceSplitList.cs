@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using BraraRia.N_MODEL.Page;
 
 namespace BraraRia.CableSalesQuote
 {

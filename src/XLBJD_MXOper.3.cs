@@ -1,4 +1,5 @@
 using System;
+using BraraRia.N_CONTROL;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web;

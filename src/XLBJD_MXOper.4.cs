@@ -1,4 +1,5 @@
 using System;
+using BraraRia.N_CONTROL;
 using System.Data;
 using System.Collections.Generic;
 using System.Web;

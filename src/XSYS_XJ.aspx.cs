@@ -1,6 +1,7 @@
 namespace BraraRia.CableSalesQuote
 {
 	using System;
+	using BraraRia.N_CONTROL;
 	using System.Data;
 	using System.Web.UI;
 	using System.Web.UI.WebControls;
