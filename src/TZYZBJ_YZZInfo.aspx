@@ -35,7 +35,7 @@
                         </td>
                         <td  class="tCells" colspan="3">
                           <cc1:gtDropDownList AutoCommit="true" ID="cbxYZID" runat="server" Width="350px" 
-                          OnSelectedIndexChanged="cbxYZID_SelectedIndexChanged">
+                         >
                           </cc1:gtDropDownList>
                           <cc1:gtTextBox ID="txtOLD_YZID" IsNull="true" DataType="String" DbField="OLD_YZID" ShowRedFlag="false"
                                 Visible="false" runat="server"></cc1:gtTextBox>&nbsp;
@@ -48,7 +48,7 @@
                         </td>
                         <td  class="tCells">
                            <cc1:gtDropDownList AutoCommit="true" ID="cbxPJLX" runat="server" AutoPostBack="true" 
-                           OnSelectedIndexChanged='cbxPJLX_SelectedIndexChanged' Width="120px">
+                           Width="120px">
                            </cc1:gtDropDownList>
                            <cc1:gtTextBox ID="txtOLD_PJLX" IsNull="true" DataType="String" DbField="OLD_PJLX" ShowRedFlag="false"
                                 Visible="False" runat="server"></cc1:gtTextBox>&nbsp;
@@ -91,5 +91,22 @@
             </td>
         </tr>
     </table>
-    </form>
+        <gt:gtTextBox ID="txtYZID" runat="server" />
+    <gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" />
+    <gt:gtTextBox ID="txtYZMC" runat="server" />
+    <gt:gtLabel ID="lblJJFS" runat="server" Text="lblJJFS" />
+    <gt:gtComboBox ID="cbxJJFS" runat="server" />
+    <gt:gtLabel ID="GtLabel8" runat="server" Text="GtLabel8" />
+    <gt:gtLabel ID="lblMINC" runat="server" Text="lblMINC" />
+    <gt:gtTextBox ID="txtMINC" runat="server" />
+    <gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" />
+    <gt:gtTextBox ID="txtMAXC" runat="server" />
+    <gt:gtLabel ID="GtLabel5" runat="server" Text="GtLabel5" />
+    <gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" />
+    <asp:HiddenField ID="txtJGBID" runat="server" />
+    <table>
+        <tr id="rowMinMaxC" runat="server"><td runat="server"></td></tr>
+        <tr id="rowWhrWhsj" runat="server"><td runat="server"></td></tr>
+    </table>
+</form>
 </asp:Content>
