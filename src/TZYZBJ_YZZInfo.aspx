@@ -60,10 +60,10 @@
                             ：<span class="require">*</span>
                         </td>
                         <td colspan="3" class="tCells">
-                        <cc1:gtTextBox ID="txtYZZ" runat="server" Text="<%# Bind('XLXSBJDYZZ_YZZ') %>" 
+                        <cc1:gtNumTextBox ID="txtYZZ" runat="server" Text="<%# Bind('XLXSBJDYZZ_YZZ') %>" 
                                  IsNull="False" DB="DbDataTable" DBErrorMessage="因子值不能为空." DataType="String" DbField="XLXSBJDYZZ_YZZ"
                                 DefaultValue="0" DisplayName="因子值" DisplayType="8" Enable="true" IsDBNullValue="False"
-                                Limit="0" RegularExpErrorMessage="计价浮动范围为0到100之间的整数" RegularExpression="" Width="180px"></cc1:gtTextBox>&nbsp;
+                                Limit="0" RegularExpErrorMessage="计价浮动范围为0到100之间的整数" RegularExpression="" Width="180px"></cc1:gtNumTextBox>&nbsp;
                        </td>
                     </tr>
                        <tr style="display: none">
@@ -75,10 +75,7 @@
                                 DB="DbDataTable" DBErrorMessage="" DataType="String" DbField="XLXSBJDYZZ_WHR" DefaultValue=""
                                 DisplayName="维护人" DisplayType="14" Enable="false" IsDBNullValue="False" Limit="0"
                                  Width="60px"></cc1:gtTextBox>&nbsp;
-                            <cc1:gtTextBox ID="txtWHRID" runat="server" Text="<%# Bind('XLXSBJDYZZ_WHRID') %>" IsNull="True"
-                                DB="DbDataTable" DBErrorMessage="" DataType="String" DbField="XLXSBJDYZZ_WHRID"
-                                DefaultValue="" DisplayName="维护人工号" DisplayType="14" Enable="false" IsDBNullValue="False" Visible="false"
-                                Limit="0" Width="60px"></cc1:gtTextBox>&nbsp;
+                            <asp:HiddenField ID="txtWHRID" runat="server" />&nbsp;
                             维护时间:<cc1:gtDateTextBox ID="datWHSJ" runat="server" Text="<%# Bind('XLXSBJDYZZ_WHSJ') %>" IsNull="True"
                                 DB="DbDataTable" DBErrorMessage="" DataType="String" DbField="XLXSBJDYZZ_WHSJ"
                                  DefaultValue=""  DisplayName="维护时间" DisplayType="14" Enable="false" IsDBNullValue="False"  Width="70px"></cc1:gtDateTextBox>&nbsp;
