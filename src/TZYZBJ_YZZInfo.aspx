@@ -35,7 +35,7 @@
                         </td>
                         <td  class="tCells" colspan="3">
                           <cc1:gtDropDownList AutoCommit="true" ID="cbxYZID" runat="server" Width="350px" 
-                          OnSelectedIndexChanged="cbxYZID_SelectedIndexChanged">
+                         >
                           </cc1:gtDropDownList>
                           <cc1:gtTextBox ID="txtOLD_YZID" IsNull="true" DataType="String" DbField="OLD_YZID" ShowRedFlag="false"
                                 Visible="false" runat="server"></cc1:gtTextBox>&nbsp;
@@ -48,7 +48,7 @@
                         </td>
                         <td  class="tCells">
                            <cc1:gtDropDownList AutoCommit="true" ID="cbxPJLX" runat="server" AutoPostBack="true" 
-                           OnSelectedIndexChanged='cbxPJLX_SelectedIndexChanged' Width="120px">
+                           Width="120px">
                            </cc1:gtDropDownList>
                            <cc1:gtTextBox ID="txtOLD_PJLX" IsNull="true" DataType="String" DbField="OLD_PJLX" ShowRedFlag="false"
                                 Visible="False" runat="server"></cc1:gtTextBox>&nbsp;
@@ -60,10 +60,10 @@
                             ：<span class="require">*</span>
                         </td>
                         <td colspan="3" class="tCells">
-                        <cc1:gtTextBox ID="txtYZZ" runat="server" Text="<%# Bind('XLXSBJDYZZ_YZZ') %>" 
+                        <cc1:gtNumTextBox ID="txtYZZ" runat="server" Text="<%# Bind('XLXSBJDYZZ_YZZ') %>" 
                                  IsNull="False" DB="DbDataTable" DBErrorMessage="因子值不能为空." DataType="String" DbField="XLXSBJDYZZ_YZZ"
                                 DefaultValue="0" DisplayName="因子值" DisplayType="8" Enable="true" IsDBNullValue="False"
-                                Limit="0" RegularExpErrorMessage="计价浮动范围为0到100之间的整数" RegularExpression="" Width="180px"></cc1:gtTextBox>&nbsp;
+                                Limit="0" RegularExpErrorMessage="计价浮动范围为0到100之间的整数" RegularExpression="" Width="180px"></cc1:gtNumTextBox>&nbsp;
                        </td>
                     </tr>
                        <tr style="display: none">
@@ -75,10 +75,7 @@
                                 DB="DbDataTable" DBErrorMessage="" DataType="String" DbField="XLXSBJDYZZ_WHR" DefaultValue=""
                                 DisplayName="维护人" DisplayType="14" Enable="false" IsDBNullValue="False" Limit="0"
                                  Width="60px"></cc1:gtTextBox>&nbsp;
-                            <cc1:gtTextBox ID="txtWHRID" runat="server" Text="<%# Bind('XLXSBJDYZZ_WHRID') %>" IsNull="True"
-                                DB="DbDataTable" DBErrorMessage="" DataType="String" DbField="XLXSBJDYZZ_WHRID"
-                                DefaultValue="" DisplayName="维护人工号" DisplayType="14" Enable="false" IsDBNullValue="False" Visible="false"
-                                Limit="0" Width="60px"></cc1:gtTextBox>&nbsp;
+                            <asp:HiddenField ID="txtWHRID" runat="server" />&nbsp;
                             维护时间:<cc1:gtDateTextBox ID="datWHSJ" runat="server" Text="<%# Bind('XLXSBJDYZZ_WHSJ') %>" IsNull="True"
                                 DB="DbDataTable" DBErrorMessage="" DataType="String" DbField="XLXSBJDYZZ_WHSJ"
                                  DefaultValue=""  DisplayName="维护时间" DisplayType="14" Enable="false" IsDBNullValue="False"  Width="70px"></cc1:gtDateTextBox>&nbsp;
@@ -91,5 +88,22 @@
             </td>
         </tr>
     </table>
-    </form>
+        <gt:gtTextBox ID="txtYZID" runat="server" />
+    <gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" />
+    <gt:gtTextBox ID="txtYZMC" runat="server" />
+    <gt:gtLabel ID="lblJJFS" runat="server" Text="lblJJFS" />
+    <gt:gtComboBox ID="cbxJJFS" runat="server" />
+    <gt:gtLabel ID="GtLabel8" runat="server" Text="GtLabel8" />
+    <gt:gtLabel ID="lblMINC" runat="server" Text="lblMINC" />
+    <gt:gtTextBox ID="txtMINC" runat="server" />
+    <gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" />
+    <gt:gtTextBox ID="txtMAXC" runat="server" />
+    <gt:gtLabel ID="GtLabel5" runat="server" Text="GtLabel5" />
+    <gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" />
+    <asp:HiddenField ID="txtJGBID" runat="server" />
+    <table>
+        <tr id="rowMinMaxC" runat="server"><td runat="server"></td></tr>
+        <tr id="rowWhrWhsj" runat="server"><td runat="server"></td></tr>
+    </table>
+</form>
 </asp:Content>
