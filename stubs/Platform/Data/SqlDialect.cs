@@ -1,6 +1,7 @@
 // Stand-in for the platform's SQL dialect handling: rewrites the little T-SQL that no
 // PostgreSQL function can take (select top N, convert(type, x[, style]), [name], with(nolock),
-// the bare date-part keyword of dateadd/datediff/datepart, the type of isnull(:param, number))
+// the bare date-part keyword of dateadd/datediff/datepart, the type of isnull(:param, number),
+// the target alias in merge's update set list)
 // before a statement is sent.
 using System;
 using System.Collections.Generic;
@@ -61,6 +62,7 @@ namespace BraraRia.N_MISPRO.Data
             foreach (var rule in Rules) text = rule.Pattern.Replace(text, rule.Replace);
             text = RewriteTop(text);
             text = RewriteConvert(text);
+            text = RewriteMergeSet(text);
             return Masked.Replace(text, m => literals[int.Parse(m.Groups[1].Value)]);
         }
 
@@ -207,6 +209,44 @@ namespace BraraRia.N_MISPRO.Data
         private static string Mask(string sql, List<string> literals)
         {
             return Literal.Replace(sql, m => { literals.Add(m.Value); return LitOpen + (literals.Count - 1).ToString() + LitClose; });
+        }
+
+        private static readonly Regex MergeTarget = new Regex(@"\bmerge\s+(?:into\s+)?([A-Za-z_][A-Za-z0-9_]*)(?:\s+(?:as\s+)?(?!using\b)([A-Za-z_][A-Za-z0-9_]*))?", RegexOptions.IgnoreCase | RegexOptions.Compiled);
+        private static readonly Regex MatchedUpdateSet = new Regex(@"\bwhen\s+matched\b[^;]*?\bthen\s+update\s+set\b", RegexOptions.IgnoreCase | RegexOptions.Compiled);
+
+        /// <summary>
+        /// merge into T alias ... when matched then update set alias.C = ...: PostgreSQL takes the
+        /// columns of that SET list without the target's alias (or table name), so it is dropped there.
+        /// </summary>
+        private static string RewriteMergeSet(string text)
+        {
+            Match target = MergeTarget.Match(text);
+            if (!target.Success) return text;
+            List<string> names = new List<string> { target.Groups[1].Value };
+            if (target.Groups[2].Success) names.Add(target.Groups[2].Value);
+            Regex qualified = new Regex(@"^(\s*)(?:" + string.Join("|", names) + @")\s*\.\s*(?=[A-Za-z_])", RegexOptions.IgnoreCase);
+            Match set = MatchedUpdateSet.Match(text, target.Index + target.Length);
+            while (set.Success)
+            {
+                int depth = 0, start = set.Index + set.Length, i = start;
+                List<string> items = new List<string>();
+                for (; i < text.Length; i++)
+                {
+                    char c = text[i];
+                    if (c == '(') depth++;
+                    else if (c == ')') { if (depth-- == 0) break; }
+                    else if (c == ';' && depth == 0) break;
+                    else if (c == ',' && depth == 0) { items.Add(text.Substring(start, i - start)); start = i + 1; }
+                    else if (depth == 0 && (c == 'w' || c == 'W') && !char.IsLetterOrDigit(text[i - 1]) && text[i - 1] != '_'
+                        && Regex.IsMatch(text.Substring(i, Math.Min(5, text.Length - i)), @"^when\b", RegexOptions.IgnoreCase)) break;
+                }
+                items.Add(text.Substring(start, i - start));
+                string list = string.Join(",", items.ConvertAll(item => qualified.Replace(item, "$1")));
+                int from = set.Index + set.Length;
+                text = text.Substring(0, from) + list + text.Substring(i);
+                set = MatchedUpdateSet.Match(text, from + list.Length);
+            }
+            return text;
         }
 
         /// <summary>select [distinct] top N ... -> select [distinct] ... limit N, at the end of that select's scope.</summary>

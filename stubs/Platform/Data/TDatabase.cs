@@ -1,5 +1,5 @@
-// Stand-in for the platform's database access layer (TDatabase, TContextDatabases, SqlBuilder,
-// DbColumnType): runs the program's SQL on PostgreSQL through Npgsql, `:name` parameters bound
+// Stand-in for the platform's database access layer (TDatabase, TContextDatabases, SqlBuilder
+// and its older name TSQL, DbColumnType): runs the program's SQL on PostgreSQL through Npgsql, `:name` parameters bound
 // by name, every database name mapped to the one connection setting.
 using System;
 using System.Collections.Generic;
@@ -37,6 +37,12 @@ namespace BraraRia.N_MISPRO.Data
         public void Clear() => Value = null;
     }
 
+    /// <summary>The older name of a SqlBuilder parameter; every parameter a SqlBuilder makes is one.</summary>
+    public class TSQLParameter : SqlParam
+    {
+        public TSQLParameter(string name) : base(name) { }
+    }
+
     /// <summary>Parameters of a SqlBuilder by name (case-insensitive).</summary>
     public class SqlParams : IEnumerable<SqlParam>
     {
@@ -55,7 +61,7 @@ namespace BraraRia.N_MISPRO.Data
         public SqlParam Get(string name)
         {
             SqlParam p = Find(name);
-            if (p == null) { p = new SqlParam(name); _list.Add(p); }
+            if (p == null) { p = new TSQLParameter(name); _list.Add(p); }
             return p;
         }
 
@@ -112,6 +118,13 @@ namespace BraraRia.N_MISPRO.Data
         public override string ToString() => Text;
 
         public static implicit operator SqlBuilder(string sql) => new SqlBuilder { Text = sql };
+    }
+
+    /// <summary>The older name of SqlBuilder.</summary>
+    public class TSQL : SqlBuilder
+    {
+        public TSQL() { }
+        public TSQL(TDatabase database) : base(database) { }
     }
 
     /// <summary>One database of the program: commands, data sets, readers and a transaction on PostgreSQL.</summary>
@@ -234,21 +247,68 @@ namespace BraraRia.N_MISPRO.Data
             NpgsqlTransaction trans = _trans;
             try
             {
-                trans?.Save(StatementSavepoint);
-                T result;
-                using (cmd) result = action(cmd);
-                trans?.Release(StatementSavepoint);
-                return result;
-            }
-            catch (PostgresException ex)
-            {
-                if (trans != null) trans.Rollback(StatementSavepoint);
-                throw new TDatabaseException(ex.MessageText, cmd.CommandText, ex);
+                for (bool retried = false; ; retried = true)
+                {
+                    try
+                    {
+                        trans?.Save(StatementSavepoint);
+                        T result = action(cmd);
+                        trans?.Release(StatementSavepoint);
+                        return result;
+                    }
+                    catch (PostgresException ex)
+                    {
+                        if (trans != null) trans.Rollback(StatementSavepoint);
+                        if (retried || !IsBadInput(ex) || !BlankValuesAsSqlServerTakesThem(cmd))
+                            throw new TDatabaseException(ex.MessageText, cmd.CommandText, ex);
+                    }
+                }
             }
             finally
             {
+                cmd.Dispose();
                 CloseIdle();
             }
+        }
+
+        /// <summary>A text value the server could not read as a number or a date.</summary>
+        private static bool IsBadInput(PostgresException ex) =>
+            ex.SqlState == "22P02" || ex.SqlState == "22007" || ex.SqlState == "22008";
+
+        /// <summary>
+        /// SQL Server reads an empty (or blank) text as 0 where a number is wanted and as
+        /// 1900-01-01 where a date is wanted; PostgreSQL rejects it. When a statement failed on
+        /// such input, the server is asked the type of each placeholder, and the blank values in
+        /// number and date places are given as SQL Server takes them. False when there is none.
+        /// </summary>
+        private bool BlankValuesAsSqlServerTakesThem(NpgsqlCommand cmd)
+        {
+            List<NpgsqlParameter> blanks = new List<NpgsqlParameter>();
+            foreach (NpgsqlParameter p in cmd.Parameters)
+                if (p.NpgsqlDbType == NpgsqlDbType.Unknown && p.Value is string v && v.Trim().Length == 0) blanks.Add(p);
+            if (blanks.Count == 0) return false;
+            NpgsqlTransaction trans = _trans;
+            bool changed = false;
+            using (NpgsqlCommand probe = new NpgsqlCommand(cmd.CommandText, Connection(), trans))
+            {
+                trans?.Save(StatementSavepoint);
+                try { NpgsqlCommandBuilder.DeriveParameters(probe); }
+                catch (PostgresException) { if (trans != null) trans.Rollback(StatementSavepoint); return false; }
+                trans?.Release(StatementSavepoint);
+                foreach (NpgsqlParameter p in blanks)
+                {
+                    if (!probe.Parameters.Contains(p.ParameterName)) continue;
+                    switch (probe.Parameters[p.ParameterName].NpgsqlDbType)
+                    {
+                        case NpgsqlDbType.Smallint: case NpgsqlDbType.Integer: case NpgsqlDbType.Bigint:
+                        case NpgsqlDbType.Numeric: case NpgsqlDbType.Real: case NpgsqlDbType.Double: case NpgsqlDbType.Money:
+                            p.Value = "0"; changed = true; break;
+                        case NpgsqlDbType.Timestamp: case NpgsqlDbType.TimestampTz: case NpgsqlDbType.Date:
+                            p.Value = "1900-01-01"; changed = true; break;
+                    }
+                }
+            }
+            return changed;
         }
 
         private NpgsqlConnection Connection()
