@@ -61,4 +61,12 @@ namespace BraraRia.N_CONTROL
         None = 0, csNone = None, NoSaveData = None, DATA_NODATA = None,
         Insert = 1, DataOld = 2, ALL = 3,
     }
+
+    /// <summary>Where a tree's drag and drop is handled: not at all, in the browser only, or posted back.</summary>
+    public enum DDropMode
+    {
+        ddmNone = 0,
+        ddmClient = 1,
+        ddmServer = 2,
+    }
 }

@@ -59,11 +59,16 @@ namespace BraraRia.N_CONTROL
         /// <summary>Groups the integer digits of a number column by thousands.</summary>
         public bool ShowSubBit { get; set; }
 
+        /// <summary>Names shown for the column's codes (code -> name); a code not listed shows as it is.</summary>
+        public Dictionary<string, string> Items { get; } = new Dictionary<string, string>();
+
         /// <summary>The cell text of a bound value.</summary>
         internal string FormatValue(string text)
         {
             string s = (text ?? "").Trim();
             if (s == "&nbsp;") s = "";
+            string name;
+            if (Items.Count > 0 && Items.TryGetValue(s, out name)) return name;
             switch (EditType)
             {
                 case TEditType.Number:
@@ -266,9 +271,16 @@ namespace BraraRia.N_CONTROL
             get { return columnsEx ?? (columnsEx = new List<gtGridView_Column>()); }
         }
 
+        /// <summary>How the column of fieldName shows its values (added for the field when it has none yet).</summary>
         public gtGridView_Column FindColumnExByFieldName(string fieldName)
         {
-            return ColumnsEx.FirstOrDefault(c => string.Equals(c.DataField, fieldName, StringComparison.OrdinalIgnoreCase));
+            gtGridView_Column c = ColumnsEx.FirstOrDefault(x => string.Equals(x.DataField, fieldName, StringComparison.OrdinalIgnoreCase));
+            if (c == null)
+            {
+                c = new gtGridView_Column { DataField = fieldName ?? "" };
+                ColumnsEx.Add(c);
+            }
+            return c;
         }
 
         /// <summary>Back colour of the cells of the column being added (import layouts shade alternate columns).</summary>

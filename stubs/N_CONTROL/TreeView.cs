@@ -84,6 +84,31 @@ namespace BraraRia.N_CONTROL
             set { ViewState["UseContextMenu"] = value; }
         }
 
+        /// <summary>Where dragging a node is handled, and whether nodes may be dropped at all.</summary>
+        public DDropMode DropMode
+        {
+            get { return (DDropMode)(ViewState["DropMode"] ?? DDropMode.ddmNone); }
+            set { ViewState["DropMode"] = value; }
+        }
+
+        public bool CanDrop
+        {
+            get { return (bool)(ViewState["CanDrop"] ?? false); }
+            set { ViewState["CanDrop"] = value; }
+        }
+
+        /// <summary>Which events the tree raises on the server: choosing a node, populating a node
+        /// on demand, the node menu, and dropping a node.</summary>
+        public void InitEvents(bool nodeChanged, bool nodePopulate, bool nodeMenu, bool nodeDrop)
+        {
+            ViewState["EvChanged"] = nodeChanged;
+            ViewState["EvPopulate"] = nodePopulate;
+            UseContextMenu = nodeMenu;
+            if (!nodeDrop) CanDrop = false;
+        }
+
+        private bool RaisesEvent(string key) { return (bool)(ViewState[key] ?? true); }
+
         protected override WC.TreeNode CreateNode()
         {
             return new gtTreeViewNode();
@@ -120,13 +145,13 @@ namespace BraraRia.N_CONTROL
         protected override void OnSelectedNodeChanged(EventArgs e)
         {
             base.OnSelectedNodeChanged(e);
-            if (SelectedNodeChanged != null) SelectedNodeChanged(this, new gtTreeViewNodeEventArgs(SelectedNode));
+            if (SelectedNodeChanged != null && RaisesEvent("EvChanged")) SelectedNodeChanged(this, new gtTreeViewNodeEventArgs(SelectedNode));
         }
 
         protected override void OnTreeNodePopulate(WC.TreeNodeEventArgs e)
         {
             base.OnTreeNodePopulate(e);
-            if (TreeNodePopulate != null) TreeNodePopulate(this, new gtTreeViewNodeEventArgs(e.Node as gtTreeViewNode));
+            if (TreeNodePopulate != null && RaisesEvent("EvPopulate")) TreeNodePopulate(this, new gtTreeViewNodeEventArgs(e.Node as gtTreeViewNode));
         }
 
         void IPostBackEventHandler.RaisePostBackEvent(string eventArgument)

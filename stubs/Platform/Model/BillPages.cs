@@ -123,6 +123,10 @@ namespace BraraRia.N_MODEL.Page
 
         public bool IsNewBill { get { return ControlState == TControlState.Add || ControlState == TControlState.Copy; } }
 
+        /// <summary>Whether the detail grids keep the rows the user deleted (marked "D") after the
+        /// bill is saved; when false a save drops them from the grids.</summary>
+        public bool KeepDeletedRows { get; set; }
+
         public override void InitPage()
         {
             base.InitPage();
@@ -264,6 +268,12 @@ namespace BraraRia.N_MODEL.Page
             }
             ControlState = TControlState.Edit;
             CurEntity.NewRecord = "N";
+            if (!KeepDeletedRows)
+                foreach (ListSet set in ListSets)
+                {
+                    gtAjaxGridView g = set.Grid as gtAjaxGridView;
+                    if (g != null) g.CommitEdit();
+                }
             SetControlState();
             GridDataBind();
             return Master_AfterSaveAction(sender, e);
@@ -387,6 +397,25 @@ namespace BraraRia.N_MODEL.Page
         protected virtual void Master_OnStandardTreeNodePopulate(object sender, gtTreeViewNodeEventArgs e) { }
         protected virtual void Master_OnStandardTreeNodeBeforeChanged(object sender, gtTreeViewNodeEventArgs e) { }
         protected virtual void Master_OnStandardTreeNodeChanged(object sender, gtTreeViewNodeEventArgs e) { }
+
+        /// <summary>Adds a node to the tree (under parent, at the top when null): text shown,
+        /// value kept; a leaf has no children to populate; the node may show a check box.</summary>
+        protected gtTreeViewNode TreeViewAddNode(gtTreeViewNode parent, string text, string value, string imageUrl, bool isLeaf, bool showCheckBox, bool isChecked)
+        {
+            gtTreeViewNode node = new gtTreeViewNode(text, value, imageUrl ?? "");
+            node.PopulateOnDemand = false;
+            node.SelectAction = TreeNodeSelectAction.Select;
+            node.ShowCheckBox = showCheckBox;
+            node.Checked = isChecked;
+            if (!isLeaf) node.Expanded = true;
+            if (parent != null) parent.ChildNodes.Add(node);
+            else
+            {
+                MasterTreeGrid m = CurMaster as MasterTreeGrid;
+                if (m != null) m.LeftTreeView.Nodes.Add(node);
+            }
+            return node;
+        }
 
         /// <summary>A node was dragged onto another (raised by trees that allow dropping).</summary>
         protected virtual void Master_OnStandardTreeNodeDragDrop(object sender, gtTreeViewDragEventArgs e) { }

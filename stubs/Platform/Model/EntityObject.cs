@@ -50,6 +50,23 @@ namespace BraraRia.N_MODEL.Page
 
         public void SetField(string name, object value) { _fields[name] = value; }
 
+        /// <summary>The row of Entites the entity's values are read from: setting it takes that
+        /// row's columns into the fields (a detail list is checked row by row this way).</summary>
+        public int ActIndex
+        {
+            get { return _actIndex; }
+            set
+            {
+                _actIndex = value;
+                if (value < 0 || Entites == null || value >= Entites.Rows.Count) return;
+                DataRow row = Entites.Rows[value];
+                if (row.RowState == DataRowState.Deleted || row.RowState == DataRowState.Detached) return;
+                foreach (DataColumn dc in Entites.Columns)
+                    SetField(dc.ColumnName, row[dc] is string ? ((string)row[dc]).TrimEnd() : row[dc]);
+            }
+        }
+        private int _actIndex = -1;
+
         public void ClearFields()
         {
             _fields.Clear();

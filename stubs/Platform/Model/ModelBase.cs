@@ -27,6 +27,25 @@ namespace BraraRia.N_MODEL.ModelBase
         public string WHR { get; set; } = "";
         public string WHRID { get; set; } = "";
         public string WHSJ { get; set; } = "";
+        /// <summary>Attachment count and document group id of the record.</summary>
+        public int FJS { get; set; }
+        public double DOCGRPID { get; set; }
+
+        /// <summary>Copies each public property of MO into this object's property of the same
+        /// name (an Info built from its Model takes the model's values).</summary>
+        public void CopyModelProperty(ModelBase MO)
+        {
+            if (MO == null) return;
+            System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance;
+            foreach (System.Reflection.PropertyInfo src in MO.GetType().GetProperties(flags))
+            {
+                if (!src.CanRead || src.GetIndexParameters().Length > 0) continue;
+                System.Reflection.PropertyInfo dst = GetType().GetProperty(src.Name, flags);
+                if (dst == null || !dst.CanWrite || dst.GetIndexParameters().Length > 0) continue;
+                if (!dst.PropertyType.IsAssignableFrom(src.PropertyType)) continue;
+                dst.SetValue(this, src.GetValue(MO, null), null);
+            }
+        }
     }
 
     /// <summary>A page of records and what the user may do with them.</summary>
@@ -36,6 +55,9 @@ namespace BraraRia.N_MODEL.ModelBase
         public List<T> Infos { get; set; } = new List<T>();
         public int TotalInfos { get; set; }
         public bool CanInsert { get; set; }
+        /// <summary>Whether the records' workflow steps may be dispatched (指派) or delivered (传递).</summary>
+        public bool CanDispatch { get; set; }
+        public bool CanDeliver { get; set; }
     }
 
     /// <summary>The query scheme a report or list opens with by default.</summary>
@@ -288,6 +310,18 @@ namespace BraraRia.N_MODEL.ModelBase
         public virtual WorkFlowResult Return(string sNWPID, string sNAWAITER, string sCLYJ)
         {
             return Act(wf => wf.Return(sNWPID, sNAWAITER, sCLYJ));
+        }
+
+        /// <summary>Dispatches CurMO's step to the awaiters sNAWAITER (at step sNWPID, else the same step).</summary>
+        public virtual WorkFlowResult Dispatch(string sNWPID, string sNAWAITER, string sCLYJ)
+        {
+            return Act(wf => wf.Dispatch(sNWPID, sNAWAITER, sCLYJ));
+        }
+
+        /// <summary>Delivers CurMO's step to the awaiters sNAWAITER, who handle it at the same step.</summary>
+        public virtual WorkFlowResult Deliver(string sNWPID, string sNAWAITER, string sCLYJ)
+        {
+            return Act(wf => wf.Deliver(sNWPID, sNAWAITER, sCLYJ));
         }
 
         /// <summary>Takes CurMO's bill back from the step it was submitted to.</summary>

@@ -86,11 +86,39 @@ namespace BraraRia.N_MODEL.Page
             RunScript("n" + (++_messages), script);
         }
 
+        /// <summary>Client id of the page's refresh button: a dialog opened with OpenDialog clicks
+        /// it when it closes, so the page shows what the dialog changed.</summary>
+        public string sRefreshClientID { get; set; } = "";
+
+        /// <summary>The page's title as shown in the browser (UMName unless the page sets another).</summary>
+        public string PageName
+        {
+            get { return string.IsNullOrEmpty(Title) ? UMName : Title; }
+            set { Title = value; }
+        }
+
+        /// <summary>Whether the signed-in user is the system administrator (ADMIN), who may set
+        /// things for every user (e.g. the public page size of a pager).</summary>
+        public bool isSupervisorUser
+        {
+            get { return tSession != null && string.Equals((tSession.UserId ?? "").Trim(), "ADMIN", StringComparison.OrdinalIgnoreCase); }
+        }
+
+        /// <summary>The text shown for a label: the site has one language, so the text itself.</summary>
+        public string T(string text) { return text ?? ""; }
+
+        /// <summary>True on a control's own callback request (the page is not rebuilt for it).</summary>
+        public bool IsGtPostBack { get { return IsCallback; } }
+
+        /// <summary>Shows a message (an error the user has to read) in the browser.</summary>
+        public void ShowAboutInfo(string message) { ShowMessage(message); }
+
         /// <summary>Opens the page pp names in a new window with its parameters; the opened page's
         /// back button returns here.</summary>
         public void OpenDialog(TPageParams pp)
         {
             string full = PageUrl(pp) + "&ReturnUrl=" + HttpUtility.UrlEncode(Request.RawUrl);
+            if (!string.IsNullOrEmpty(sRefreshClientID)) full += "&ClickBtn=" + HttpUtility.UrlEncode(sRefreshClientID);
             RunScript("window.open('" + HttpUtility.JavaScriptStringEncode(full) + "','_blank','resizable=yes,scrollbars=yes');");
         }
 
@@ -205,6 +233,8 @@ namespace BraraRia.N_MODEL.Page
         public void FormAreaUpdate() { }
         public void MenuAreaUpdate() { }
         public void BillAreaUpdate() { }
+        public void QueryAreaUpdate() { }
+        public void TreeAreaUpdate() { }
 
         /// <summary>Opens a page as a dialog; when it closes it clicks the button btnClientId here.</summary>
         public void OpenDialogClickBtn(TPageParams pp, string btnClientId)
@@ -231,6 +261,20 @@ namespace BraraRia.N_MODEL.Page
             OpenWindow(ModuleUrl(umid, pp) + "&CallBack=" + HttpUtility.UrlEncode(callBack));
         }
 
+        /// <summary>Opens module umid as a dialog; when it closes it calls function callBack here.</summary>
+        public void OpenModuleDialogWithCallBack(int umid, TPageParams pp, string callBack, string script)
+        {
+            OpenFuncModuleDialogWithCallBack(umid, pp, callBack, script);
+        }
+
+        /// <summary>Opens the page pp names as a dialog; when it closes it calls function callBack
+        /// here (script defines it) with the value the dialog hands back.</summary>
+        public void OpenDialogWithCallBack(TPageParams pp, string callBack, string script)
+        {
+            ClientScript.RegisterClientScriptBlock(typeof(PageBase), "cb_" + callBack, script, true);
+            OpenWindow(PageUrl(pp) + "&CallBack=" + HttpUtility.UrlEncode(callBack) + "&ReturnUrl=" + HttpUtility.UrlEncode(Request.RawUrl));
+        }
+
         private string ModuleUrl(int umid, TPageParams pp)
         {
             if (string.IsNullOrEmpty(pp.UrlPath))
@@ -252,6 +296,8 @@ namespace BraraRia.N_MODEL.Page
         public void AjaxRunScript(string key, string script) { RunScript(key, script); }
         public void AjaxRunScript(System.Web.UI.Page page, string key, string script) { RunScript(key, script); }
         public void AJAXRunScript(System.Web.UI.Page page, string key, string script) { RunScript(key, script); }
+        /// <summary>Runs a script in the browser for control ctl (keyed by the control, so each control's script runs once).</summary>
+        public void AJAXRunScript(System.Web.UI.Control ctl, string key, string script) { RunScript(ctl.ClientID + "_" + key, script); }
 
         private void RunScript(string key, string script)
         {
@@ -294,6 +340,8 @@ namespace BraraRia.N_MODEL.Page
 
         protected virtual bool CanSubmit() { return true; }
         protected virtual bool ConfirmWFAction(TWFAction Action) { return true; }
+        /// <summary>Before a workflow action the page runs itself (outside the master's buttons).</summary>
+        protected virtual void Master_wfBeforeAction(TWFAction Action) { }
         protected virtual void Master_BeforeAction(TWorkflow Sender, TWFAction Action, ref bool CanAction) { }
         protected virtual void Master_wfAfterActionEvent(TWorkflow Sender, TWFAction Action, bool ActionIsDone) { }
         protected virtual void Master_wfOnGetParamName(ref List<string> ParamList) { }

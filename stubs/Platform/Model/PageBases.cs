@@ -221,6 +221,21 @@ namespace BraraRia.N_MODEL.Page
             ClientScript.RegisterHiddenField("__LISTNEWURL", CardUrl("Add", _newFormParam));
         }
 
+        /// <summary>Takes the conditions the list was last queried with (kept over postbacks, else
+        /// handed on by the query form) into CurQueryEntity.</summary>
+        protected void LoadQueryCondition()
+        {
+            if (CurQueryEntity == null) return;
+            string kept = ViewState["__Condition"] as string ?? Request.QueryString["Condition"];
+            if (!string.IsNullOrEmpty(kept)) CurQueryEntity.UnSerializeCondition(kept);
+        }
+
+        /// <summary>Keeps CurQueryEntity's conditions as the list's conditions for the next requests.</summary>
+        protected void UpdateQueryCondition()
+        {
+            if (CurQueryEntity != null) ViewState["__Condition"] = CurQueryEntity.SerializeCondition();
+        }
+
         /// <summary>The list has no condition controls of its own: the conditions handed on by the
         /// query form (or kept from the last request) were taken into CurQueryEntity by InitPage.</summary>
         public virtual void InitEntityByCondition() { }
