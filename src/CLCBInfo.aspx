@@ -19,7 +19,27 @@
         <tr><td><gt:gtLabel ID="lblWHR" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblWHSJ" runat="server" Text="维护时间" /></td><td><gt:gtDateTime ID="datWHSJ" runat="server" /></td></tr>
     </table>
-    <gt:gtAjaxGridView ID="grdCLQDMX" runat="server" AutoGenerateColumns="True" />
+    <gt:gtAjaxGridView ID="grdCLQDMX" runat="server" AutoGenerateColumns="False">
+        <Columns>
+            <gt:gtAjaxGridViewColumn DataField="XLXSCLQD_XLXHID" HeaderText="型号" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSCLQD_XLGGID" HeaderText="规格" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSCLQD_XLBZID" HeaderText="标准" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSCLQD_DYDJ" HeaderText="XLXSCLQD_DYDJ" />
+            <gt:gtAjaxGridViewColumn DataField="CLQDL" HeaderText="CLQDL" />
+            <gt:gtAjaxGridViewColumn DataField="BJCLID" HeaderText="材料名称" />
+            <gt:gtAjaxGridViewColumn DataField="CLMC" HeaderText="CLMC" />
+            <gt:gtAjaxGridViewColumn DataField="WLXX" HeaderText="物料信息" />
+            <gt:gtAjaxGridViewColumn DataField="CLJGBL" HeaderText="材料用量比例" />
+            <gt:gtAjaxGridViewColumn DataField="CLSL" HeaderText="材料用量(Kg)" />
+            <gt:gtAjaxGridViewColumn DataField="SHL" HeaderText="材料损耗率(%)" />
+            <gt:gtAjaxGridViewColumn DataField="CLJG" HeaderText="材料价格" />
+            <gt:gtAjaxGridViewColumn DataField="CLJE" HeaderText="材料金额" />
+            <gt:gtAjaxGridViewColumn DataField="px" HeaderText="px" />
+            <gt:gtAjaxGridViewColumn DataField="XLJGCZBLM_CLQDL" HeaderText="XLJGCZBLM_CLQDL" />
+            <gt:gtAjaxGridViewColumn DataField="XLJGCZBLM_BJCLID" HeaderText="XLJGCZBLM_BJCLID" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJCL_BJHQ" HeaderText="XLXSBJCL_BJHQ" />
+        </Columns>
+    </gt:gtAjaxGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
     <asp:HiddenField ID="txtWHRID" runat="server" />

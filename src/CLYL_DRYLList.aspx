@@ -18,7 +18,15 @@
         <tr><td><gt:gtLabel ID="GtLabel4" runat="server" Text="物料名称" /></td><td><gt:gtTextBox ID="txtWLMC" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="规格型号" /></td><td><gt:gtTextBox ID="txtWLGG" runat="server" /></td></tr>
     </table>
-    <gt:gtAjaxGridView ID="MaterialGrid" runat="server" AutoGenerateColumns="True" />
+    <gt:gtAjaxGridView ID="MaterialGrid" runat="server" AutoGenerateColumns="False">
+        <Columns>
+            <gt:gtAjaxGridViewColumn DataField="BJCL" HeaderText="BJCL" />
+            <gt:gtAjaxGridViewColumn DataField="CLYLJSJG_CPWLID" HeaderText="CLYLJSJG_CPWLID" />
+            <gt:gtAjaxGridViewColumn DataField="CLYLJSJG_WLID" HeaderText="CLYLJSJG_WLID" />
+            <gt:gtAjaxGridViewColumn DataField="CPWLXX" HeaderText="CPWLXX" />
+            <gt:gtAjaxGridViewColumn DataField="WLXX" HeaderText="物料信息" />
+        </Columns>
+    </gt:gtAjaxGridView>
     <gt:gtPageControl ID="Tab" runat="server">
             <gt:gtPagePanel ID="MaterialPage" runat="server" />
         </gt:gtPageControl>

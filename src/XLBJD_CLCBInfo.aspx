@@ -13,7 +13,11 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">
     </asp:Table>
-    <gt:gtGridView ID="grdXLBJDMX" runat="server" AutoGenerateColumns="True" />
+    <gt:gtGridView ID="grdXLBJDMX" runat="server" AutoGenerateColumns="False">
+        <Columns>
+            <asp:BoundField DataField="XLXSBJDMX_JSYCBZ" HeaderText="XLXSBJDMX_JSYCBZ" />
+        </Columns>
+    </gt:gtGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
     <asp:HiddenField ID="txtPLSZYZList" runat="server" />

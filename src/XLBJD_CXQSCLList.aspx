@@ -9,7 +9,11 @@
     <table>
         <tr><td colspan="2"><gt:gtLabel ID="lblBJCP" runat="server" Text="lblBJCP" /></td></tr>
     </table>
-    <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="True" />
+    <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
+        <Columns>
+            <asp:BoundField DataField="px0" HeaderText="px0" />
+        </Columns>
+    </gt:gtGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
     <asp:HiddenField ID="txtBJCLID" runat="server" />

@@ -12,7 +12,14 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblCLCB" runat="server" Text="含税基价" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtCLCB" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblDW</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblDW" runat="server" Text="lblDW" /></asp:TableCell></asp:TableRow>
     </asp:Table>
-    <gt:gtAjaxGridView ID="grdSHD" runat="server" AutoGenerateColumns="True" />
+    <gt:gtAjaxGridView ID="grdSHD" runat="server" AutoGenerateColumns="False">
+        <Columns>
+            <gt:gtAjaxGridViewColumn DataField="CLCB" HeaderText="CLCB" />
+            <gt:gtAjaxGridViewColumn DataField="CLJG" HeaderText="材料价格" />
+            <gt:gtAjaxGridViewColumn DataField="CLZL" HeaderText="CLZL" />
+            <gt:gtAjaxGridViewColumn DataField="WLJG" HeaderText="WLJG" />
+        </Columns>
+    </gt:gtAjaxGridView>
     <gt:gtPageControl ID="Tab" runat="server">
             <gt:gtPagePanel ID="pagSHD" runat="server" />
         </gt:gtPageControl>

@@ -12,7 +12,14 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="LabelMaterialCost" runat="server" Text="LabelMaterialCost" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="TextMaterialCost" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">LabelUnit</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="LabelUnit" runat="server" Text="LabelUnit" /></asp:TableCell></asp:TableRow>
     </asp:Table>
-    <gt:gtAjaxGridView ID="ShdGrid" runat="server" AutoGenerateColumns="True" />
+    <gt:gtAjaxGridView ID="ShdGrid" runat="server" AutoGenerateColumns="False">
+        <Columns>
+            <gt:gtAjaxGridViewColumn DataField="CLCB" HeaderText="CLCB" />
+            <gt:gtAjaxGridViewColumn DataField="CLJG" HeaderText="材料价格" />
+            <gt:gtAjaxGridViewColumn DataField="CLSL" HeaderText="材料用量(Kg)" />
+            <gt:gtAjaxGridViewColumn DataField="WLJG" HeaderText="WLJG" />
+        </Columns>
+    </gt:gtAjaxGridView>
     <gt:gtPageControl ID="Tab" runat="server">
             <gt:gtPagePanel ID="ShdPanel" runat="server" />
         </gt:gtPageControl>
