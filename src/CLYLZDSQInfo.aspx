@@ -20,19 +20,19 @@
     <asp:LinkButton ID="lblBJDID" runat="server" Text="lblBJDID" OnClick="lblBJDID_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
-    <table>
-        <tr><td><gt:gtLabel ID="lblSQDH" runat="server" Text="申请单号" /></td><td><gt:gtTextBox ID="txtSQDH" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="lblLCZT" runat="server" Text="lblLCZT" /></td><td><gt:gtTextBox ID="txtLCZT" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="lblSQRGH" runat="server" Text="申请人" /></td><td><gt:gtComboBox ID="cbxSQRGH" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="lblSQSJ" runat="server" Text="申请时间" /></td><td><gt:gtDateTime ID="datSQSJ" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="lblBJDIDMH" runat="server" Text="报价单号" /></td><td><gt:gtTextBox ID="txtBJDID" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="lblWCSJ" runat="server" Text="完成时间" /></td><td><gt:gtDateTime ID="datWCSJ" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="lblTXY" runat="server" Text="销售员" /></td><td><gt:gtComboBox ID="cbxTXY" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="lblFJS" runat="server" Text="附件数" /></td><td><gt:gtNumTextBox ID="txtFJS" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="lblBZ" runat="server" Text="备注" /></td><td><gt:gtTextBox ID="txtBZ" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="lblWHR" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="lblWHSJ" runat="server" Text="维护时间" /></td><td><gt:gtDateTime ID="datWHSJ" runat="server" /></td></tr>
-    </table>
+    <asp:Table ID="CustomButton" runat="server">
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblSQDH" runat="server" Text="申请单号" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtSQDH" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblLCZT" runat="server" Text="lblLCZT" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtLCZT" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblSQRGH" runat="server" Text="申请人" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxSQRGH" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblSQSJ" runat="server" Text="申请时间" /></asp:TableCell><asp:TableCell runat="server"><gt:gtDateTime ID="datSQSJ" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblBJDIDMH" runat="server" Text="报价单号" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBJDID" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblWCSJ" runat="server" Text="完成时间" /></asp:TableCell><asp:TableCell runat="server"><gt:gtDateTime ID="datWCSJ" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblTXY" runat="server" Text="销售员" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxTXY" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblFJS" runat="server" Text="附件数" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtFJS" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblBZ" runat="server" Text="备注" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBZ" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblWHR" runat="server" Text="维护人" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtWHR" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblWHSJ" runat="server" Text="维护时间" /></asp:TableCell><asp:TableCell runat="server"><gt:gtDateTime ID="datWHSJ" runat="server" /></asp:TableCell></asp:TableRow>
+    </asp:Table>
     <gt:gtAjaxGridView ID="grdXLXSBJYLZDMX" runat="server" AutoGenerateColumns="False" OnCalculateField="grdXLXSBJYLZDMX_CalculateField">
         <Columns>
             <gt:gtAjaxGridViewColumn DataField="XLXSBJYLZDMX_SQDH" HeaderText="申请单号" />

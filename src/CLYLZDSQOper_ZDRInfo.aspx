@@ -8,12 +8,12 @@
     <gt:gtToolButton ID="CancelButton" runat="server" Text="CancelButton" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
-    <table>
-        <tr><td>ScopeComboBox</td><td><gt:gtComboBox ID="ScopeComboBox" runat="server" /></td></tr>
-        <tr><td>MakerComboBox</td><td><gt:gtComboBox ID="MakerComboBox" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="ScopeLabel" runat="server" Text="ScopeLabel" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="MakerLabel" runat="server" Text="MakerLabel" /></td></tr>
-    </table>
+    <asp:Table ID="LayoutTable" runat="server">
+        <asp:TableRow runat="server"><asp:TableCell runat="server">ScopeComboBox</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="ScopeComboBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">MakerComboBox</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="MakerComboBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">ScopeLabel</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="ScopeLabel" runat="server" Text="ScopeLabel" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">MakerLabel</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="MakerLabel" runat="server" Text="MakerLabel" /></asp:TableCell></asp:TableRow>
+    </asp:Table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
 </asp:Content>

@@ -9,7 +9,7 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <table>
-        <tr><td>工厂</td><td><gt:gtComboBox ID="cbxGCID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="工厂" /></td><td><gt:gtComboBox ID="cbxGCID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" /></td><td><gt:gtCheckedDropDownList ID="cbxPIID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel16" runat="server" Text="GtLabel16" /></td><td><gt:gtTextBox ID="txtCP_WLID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td><td><gt:gtTextBox ID="txtCPWLMC" runat="server" /></td></tr>

@@ -6,10 +6,10 @@
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
-    <table>
-        <tr><td colspan="2"><gt:gtLabel ID="WarningLabel" runat="server" Text="WarningLabel" /></td></tr>
-        <tr><td><gt:gtLabel ID="MissingListLabel" runat="server" Text="MissingListLabel" /></td><td><gt:gtTextBox ID="txtSM" runat="server" /></td></tr>
-    </table>
+    <asp:Table ID="ContentTable" runat="server">
+        <asp:TableRow runat="server"><asp:TableCell runat="server">WarningLabel</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="WarningLabel" runat="server" Text="WarningLabel" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="MissingListLabel" runat="server" Text="MissingListLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtSM" runat="server" /></asp:TableCell></asp:TableRow>
+    </asp:Table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
 </asp:Content>

@@ -8,13 +8,13 @@
     <gt:gtToolButton ID="CancelButton" runat="server" Text="CancelButton" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
-    <table>
-        <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td><td><gt:gtComboBox ID="VoltageFactorComboBox" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="FileLabel" runat="server" Text="FileLabel" /></td><td><gt:gtAsyncFileUpload ID="fupdPost" runat="server" /></td></tr>
-        <tr><td>InsertCheckBox</td><td><gt:gtCheckBox ID="InsertCheckBox" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td></tr>
-        <tr><td colspan="2"><asp:Label ID="lblTitle" runat="server" Text="lblTitle" /></td></tr>
-    </table>
+    <asp:Table ID="ContentTable" runat="server">
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="VoltageFactorComboBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="FileLabel" runat="server" Text="FileLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtAsyncFileUpload ID="fupdPost" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">InsertCheckBox</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="InsertCheckBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel1</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">lblTitle</asp:TableCell><asp:TableCell runat="server"><asp:Label ID="lblTitle" runat="server" Text="lblTitle" /></asp:TableCell></asp:TableRow>
+    </asp:Table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
     <asp:HiddenField ID="txtJGBID" runat="server" />

@@ -6,10 +6,10 @@
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
-    <table>
-        <tr><td><gt:gtLabel ID="GtLabel4" runat="server" Text="GtLabel4" /></td><td><gt:gtComboBox ID="AdjustTableSelect" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel16" runat="server" Text="GtLabel16" /></td><td><gt:gtTextBox ID="OrderNoText" runat="server" /></td></tr>
-    </table>
+    <asp:Table ID="QueryTalbe" runat="server">
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel4" runat="server" Text="GtLabel4" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="AdjustTableSelect" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel16" runat="server" Text="GtLabel16" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="OrderNoText" runat="server" /></asp:TableCell></asp:TableRow>
+    </asp:Table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
 </asp:Content>

@@ -105,5 +105,6 @@
         <tr id="rowMinMaxC" runat="server"><td runat="server"></td></tr>
         <tr id="rowWhrWhsj" runat="server"><td runat="server"></td></tr>
     </table>
+    <gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" />
 </form>
 </asp:Content>

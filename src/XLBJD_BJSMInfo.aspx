@@ -11,10 +11,10 @@
     <asp:LinkButton ID="lblCYSM" runat="server" Text="lblCYSM" OnClick="lblCYSM_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
-    <table>
-        <tr><td><gt:gtLabel ID="HeaderLabel" runat="server" Text="HeaderLabel" /></td><td><gt:gtComboBox ID="CommonRemarkCombo" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="RemarkLabel" runat="server" Text="RemarkLabel" /></td><td><gt:gtTextBox ID="RemarkTextBox" runat="server" /></td></tr>
-    </table>
+    <asp:Table ID="LayoutTable" runat="server">
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="HeaderLabel" runat="server" Text="HeaderLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="CommonRemarkCombo" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="RemarkLabel" runat="server" Text="RemarkLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="RemarkTextBox" runat="server" /></asp:TableCell></asp:TableRow>
+    </asp:Table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
 </asp:Content>

@@ -14,21 +14,21 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
-    <table>
-        <tr><td>txtScrollTop</td><td><input type="text" id="txtScrollTop" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="ModelCodeLabel" runat="server" Text="ModelCodeLabel" /></td><td><gt:gtTextBox ID="ModelCodeBox" runat="server" /></td></tr>
-        <tr><td>ModelCodeRoundCheck</td><td><gt:gtCheckBox ID="ModelCodeRoundCheck" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="SpecLabel" runat="server" Text="SpecLabel" /></td><td><gt:gtTextBox ID="SpecBox" runat="server" /></td></tr>
-        <tr><td>SpecRoundCheck</td><td><gt:gtCheckBox ID="SpecRoundCheck" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="StandardLabel" runat="server" Text="StandardLabel" /></td><td><gt:gtComboBox ID="StandardCombo" runat="server" /></td></tr>
-        <tr><td>TaxIncludedBox</td><td><gt:gtTextBox ID="TaxIncludedBox" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></td><td><gt:gtComboBox ID="PriceLevelCombo" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td><td><gt:gtTextBox ID="PriceCodeBox" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td><td><gt:gtTextBox ID="ZjmBox" runat="server" /></td></tr>
-        <tr><td>StockCheck</td><td><gt:gtCheckBox ID="StockCheck" runat="server" /></td></tr>
-        <tr><td>chkSELDR</td><td><gt:gtCheckBox ID="chkSELDR" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="ElectricStandardLabel" runat="server" Text="ElectricStandardLabel" /></td><td><gt:gtCheckedDropDownList ID="ElectricStandardCombo" runat="server" /></td></tr>
-    </table>
+    <asp:Table ID="CustomButton" runat="server">
+        <asp:TableRow runat="server"><asp:TableCell runat="server">txtScrollTop</asp:TableCell><asp:TableCell runat="server"><input type="text" id="txtScrollTop" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="ModelCodeLabel" runat="server" Text="ModelCodeLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="ModelCodeBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">ModelCodeRoundCheck</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="ModelCodeRoundCheck" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="SpecLabel" runat="server" Text="SpecLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="SpecBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">SpecRoundCheck</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="SpecRoundCheck" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="StandardLabel" runat="server" Text="StandardLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="StandardCombo" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">TaxIncludedBox</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="TaxIncludedBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="PriceLevelCombo" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="PriceCodeBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="ZjmBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">StockCheck</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="StockCheck" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">chkSELDR</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkSELDR" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="ElectricStandardLabel" runat="server" Text="ElectricStandardLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtCheckedDropDownList ID="ElectricStandardCombo" runat="server" /></asp:TableCell></asp:TableRow>
+    </asp:Table>
     <gt:gtAjaxTreeView ID="LeftQueryTree" runat="server" OnTreeNodeMenuClick="LeftQueryTree_TreeNodeMenuClick" />
     <gt:gtAjaxGridView ID="QueryGrid" runat="server" AutoGenerateColumns="False" OnCalculateField="QueryGrid_CalculateField">
         <Columns>

@@ -8,18 +8,18 @@
     <gt:gtToolButton ID="CancelButton" runat="server" Text="CancelButton" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
-    <table>
-        <tr><td><gt:gtLabel ID="ScopeLabel" runat="server" Text="ScopeLabel" /></td><td><gt:gtComboBox ID="ScopeComboBox" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="AdjustItemLabel" runat="server" Text="AdjustItemLabel" /></td><td><gt:gtComboBox ID="AdjustItemComboBox" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="ValueLabel" runat="server" Text="综合加点" /></td><td><gt:gtNumTextBox ID="txtYZZ" runat="server" /></td></tr>
-        <tr><td>FormulaTextBox</td><td><gt:gtTextBox ID="FormulaTextBox" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="UnitLabel" runat="server" Text="UnitLabel" /></td><td><gt:gtComboBox ID="CostTypeComboBox" runat="server" /></td></tr>
-        <tr><td>txtYZZ2</td><td><gt:gtNumTextBox ID="txtYZZ2" runat="server" /></td></tr>
-        <tr><td>OverLimitCheckBox</td><td><gt:gtCheckBox ID="OverLimitCheckBox" runat="server" /></td></tr>
-        <tr><td>QuoteCheckBox</td><td><gt:gtCheckBox ID="QuoteCheckBox" runat="server" /></td></tr>
-        <tr><td>OutsourcedCheckBox</td><td><gt:gtCheckBox ID="OutsourcedCheckBox" runat="server" /></td></tr>
-        <tr><td>NonOutsourcedCheckBox</td><td><gt:gtCheckBox ID="NonOutsourcedCheckBox" runat="server" /></td></tr>
-    </table>
+    <asp:Table ID="PriceTable" runat="server">
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="ScopeLabel" runat="server" Text="ScopeLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="ScopeComboBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="AdjustItemLabel" runat="server" Text="AdjustItemLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="AdjustItemComboBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="ValueLabel" runat="server" Text="综合加点" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtYZZ" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">FormulaTextBox</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="FormulaTextBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="UnitLabel" runat="server" Text="UnitLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="CostTypeComboBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">txtYZZ2</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtYZZ2" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">OverLimitCheckBox</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="OverLimitCheckBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">QuoteCheckBox</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="QuoteCheckBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">OutsourcedCheckBox</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="OutsourcedCheckBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">NonOutsourcedCheckBox</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="NonOutsourcedCheckBox" runat="server" /></asp:TableCell></asp:TableRow>
+    </asp:Table>
     <table>
         <tr id="ThirdRow" runat="server"><td runat="server"></td></tr>
         <tr id="SecondRow" runat="server"><td runat="server"></td></tr>

@@ -6,15 +6,15 @@
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
-    <table>
-        <tr><td><gt:gtLabel ID="lblTHQXH" runat="server" Text="lblTHQXH" /></td><td><gt:gtTextBox ID="txtTHQXH" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="lblTHHXH" runat="server" Text="lblTHHXH" /></td><td><gt:gtTextBox ID="txtTHHXH" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="lblTHQGG" runat="server" Text="lblTHQGG" /></td><td><gt:gtTextBox ID="txtTHQGG" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="lblTHHGG" runat="server" Text="lblTHHGG" /></td><td><gt:gtTextBox ID="txtTHHGG" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="lblTHQDYDJ" runat="server" Text="lblTHQDYDJ" /></td><td><gt:gtTextBox ID="txtTHQDYDJ" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="lblTHHDYDJ" runat="server" Text="lblTHHDYDJ" /></td><td><gt:gtTextBox ID="txtTHHDYDJ" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="lblTHBZ" runat="server" Text="lblTHBZ" /></td><td><gt:gtTextBox ID="txtTHBZ" runat="server" /></td></tr>
-    </table>
+    <asp:Table ID="QueryTalbe" runat="server">
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblTHQXH" runat="server" Text="lblTHQXH" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtTHQXH" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblTHHXH" runat="server" Text="lblTHHXH" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtTHHXH" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblTHQGG" runat="server" Text="lblTHQGG" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtTHQGG" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblTHHGG" runat="server" Text="lblTHHGG" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtTHHGG" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblTHQDYDJ" runat="server" Text="lblTHQDYDJ" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtTHQDYDJ" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblTHHDYDJ" runat="server" Text="lblTHHDYDJ" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtTHHDYDJ" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblTHBZ" runat="server" Text="lblTHBZ" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtTHBZ" runat="server" /></asp:TableCell></asp:TableRow>
+    </asp:Table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
 </asp:Content>

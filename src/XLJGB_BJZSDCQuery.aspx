@@ -6,13 +6,11 @@
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
-    <table>
-        <tr><td>chkZSBJZC</td><td><gt:gtCheckBox ID="chkZSBJZC" runat="server" /></td></tr>
-        <tr><td>chkZSJJZC</td><td><gt:gtCheckBox ID="chkZSJJZC" runat="server" /></td></tr>
-        <tr><td>chkBXSCLCB</td><td><gt:gtCheckBox ID="chkBXSCLCB" runat="server" /></td></tr>
-        <tr><td>chkHSBJ</td><td><gt:gtCheckBox ID="chkHSBJ" runat="server" /></td></tr>
-    </table>
-    <asp:Table runat="server">
+    <asp:Table ID="QueryTalbe" runat="server">
+        <asp:TableRow runat="server"><asp:TableCell runat="server">chkZSBJZC</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkZSBJZC" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">chkZSJJZC</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkZSJJZC" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">chkBXSCLCB</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkBXSCLCB" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">chkHSBJ</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkHSBJ" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell ID="TableCell1" runat="server" /><asp:TableCell ID="lblZSJJZC" runat="server" /><asp:TableCell ID="TableCell3" runat="server" /><asp:TableCell ID="TableCell2" runat="server" /></asp:TableRow>
     </asp:Table>
 </asp:Content>
