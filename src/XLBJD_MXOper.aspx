@@ -29,7 +29,7 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server">chkSELDR</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkSELDR" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="ElectricStandardLabel" runat="server" Text="ElectricStandardLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtCheckedDropDownList ID="ElectricStandardCombo" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
-    <gt:gtAjaxTreeView ID="LeftQueryTree" runat="server" OnTreeNodeMenuClick="LeftQueryTree_TreeNodeMenuClick" />
+    <gt:gtAjaxTreeView ID="LeftQueryTree" runat="server" OnSelectedNodeChanged="LeftQueryTree_SelectedNodeChanged" OnTreeNodePopulate="LeftQueryTree_TreeNodePopulate" OnTreeNodeMenuClick="LeftQueryTree_TreeNodeMenuClick" />
     <gt:gtAjaxGridView ID="QueryGrid" runat="server" AutoGenerateColumns="False" OnCalculateField="QueryGrid_CalculateField">
         <Columns>
             <gt:gtAjaxGridViewColumn DataField="WLID" HeaderText="WLID" />
