@@ -83,16 +83,12 @@ namespace BraraRia.CableSalesQuote.Tests
         /// <summary>Built pages that fail at run time for a reason outside the tests (markup, data, settings).</summary>
         private static readonly Dictionary<string, string> Failing = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
         {
-            // Page_Load hides grid column "XLYSID" (XLXSBJ8.cs:148); the markup's grid has no such column.
-            ["TZYZBJDList.aspx"] = "markup",
             // Page_Load sets ModuleGV (grdContentGrid) events (CableModelPriceList.aspx.cs:80); the markup declares no grdContentGrid.
             ["CXJGB_XLXHList.aspx"] = "markup",
             // Opened from a quotation (BJDID); without material cost rows (XLXSBJDCLCB) GetTable has no table (XLBJD_JGQSCL.aspx.cs:74).
             ["XLBJD_CBZSList.aspx"] = "data",
             // Splits ToShortDateString() at '-' (CX_RBJLCCZList.aspx.cs:78): needs a yyyy-MM-dd short date culture.
             ["CX_RBJLCCZList.aspx"] = "settings",
-            // IfExistMC_Get hides grid columns 7..165 (80 material/item pairs, CLQDList.aspx.cs:514); the markup's grid has 9 columns.
-            ["CLQDList.aspx"] = "markup",
         };
 
         public static IEnumerable<object[]> Pages() { return PageModules(true).Where(r => !Failing.ContainsKey((string)r[1])); }
