@@ -8,6 +8,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Collections.Generic;
 using BraraRia.N_MODEL.ModelBase;
+using BraraRia.N_MISPRO.Data;
 
 namespace BraraRia.CableSalesQuote
 {

@@ -12,7 +12,6 @@ using BraraRia.N_CONTROL;
 using BraraRia.N_MISPRO.Data;
 using BraraRia.N_MISPRO;
 using BraraRia.N_MISPRO.ERROR;
-using BraraRia.N_MISPROAS.MISproAS;
 using BraraRia.N_MISPRO.MISPROAS;
 
 namespace BraraRia.CableSalesQuote

@@ -17,6 +17,7 @@ namespace BraraRia.CableSalesQuote
     using BraraRia.N_MISPRO.MISPROAS;
     using BraraRia.N_MISPRO.Utility;
     using BraraRia.N_WORKFLOW.TWorkflow;
+    using Newtonsoft.Json;
 
 
     public partial class XLBJDInfo : BraraRia.N_MODEL.Page.BDOBillBase

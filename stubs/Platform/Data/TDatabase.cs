@@ -450,6 +450,14 @@ namespace BraraRia.N_MISPRO.Data
             return db;
         }
 
+        /// <summary>Ends the databases of the current thread (work outside a request), as ReleaseRequest does for a request.</summary>
+        public static void ReleaseThread()
+        {
+            Dictionary<string, TDatabase> map = _threadDatabases;
+            _threadDatabases = null;
+            if (map != null) foreach (TDatabase db in map.Values) db.Dispose();
+        }
+
         private static Dictionary<string, TDatabase> Current()
         {
             HttpContext ctx = HttpContext.Current;

@@ -262,7 +262,7 @@ namespace BraraRia.N_MISPRO.Utility
             return NextNumber(dbName, table, field, "", width);
         }
 
-        private static string NextNumber(string dbName, string table, string field, string prefix, int width)
+        internal static string NextNumber(string dbName, string table, string field, string prefix, int width)
         {
             TDatabase db = TContextDatabases.GetDatabase(dbName);
             SqlBuilder sql = new SqlBuilder(db);
