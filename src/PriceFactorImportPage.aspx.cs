@@ -12,6 +12,7 @@ using System.Data.SqlClient;
 using BraraRia.N_MISPRO;
 using BraraRia.N_MISPRO.Data;
 using BraraRia.N_MISPRO.Utility;
+using BraraRia.N_MISPROAS;
 using BraraRia.N_MODEL.Onlines;
 using BraraRia.N_WORKFLOW;
 using BraraRia.N_MODEL.Page;
