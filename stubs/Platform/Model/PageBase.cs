@@ -489,16 +489,21 @@ namespace BraraRia.N_MODEL.Page
         /// <summary>The attachment window of the platform's file service.</summary>
         public const string AttachPage = "~/N_PUBLIC/AttachList.aspx";
 
-        /// <summary>Attach: the page sets where the files go (BeforeAttach), then the attachment window opens.</summary>
+        /// <summary>Attach: the page sets where the files go (BeforeAttach), then the attachment
+        /// window opens on the bill's row (its WorkTableName_DOCGRPID group).</summary>
         private void Master_AttachClick(object sender, EventArgs e)
         {
             BeforeAttach();
-            TPageParams pp = new TPageParams { UrlPath = AttachPage };
-            pp.AddString("WorkTableName", _AttDoc.WorkTableName);
-            pp.AddString("UpdCondition", _AttDoc.UpdCondition);
-            pp.AddString("FJSFieldName", _AttDoc.FJSFieldName);
-            pp.AddString("Filter", _AttDoc.Filter);
-            OpenDialog(pp);
+            BraraRia.N_MODEL.Dialog.TAttachDocDlg dlg = new BraraRia.N_MODEL.Dialog.TAttachDocDlg
+            {
+                WorkTableName = _AttDoc.WorkTableName ?? "",
+                UpdCondition = _AttDoc.UpdCondition ?? "",
+                FJSFieldName = _AttDoc.FJSFieldName ?? "",
+                FJSComponentName = _AttDoc.FJSComponentName ?? "",
+                Filter = _AttDoc.Filter ?? "",
+                control = this,
+            };
+            dlg.Invoke();
         }
 
         /// <summary>Whether the running page overrides the named virtual method of its base.</summary>
