@@ -246,8 +246,13 @@ namespace BraraRia.N_MODEL.Page
         }
     }
 
+    /// <summary>Base of the masters of pages that show one current record (cards and bills).</summary>
+    public class IDBCurBase : MasterBase
+    {
+    }
+
     /// <summary>Master of the record cards: new, copy, save, delete, cancel, back.</summary>
-    public class MasterSingleCard : MasterBase
+    public class MasterSingleCard : IDBCurBase
     {
         public MasterSingleCard()
         {

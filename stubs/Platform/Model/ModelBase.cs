@@ -76,6 +76,18 @@ namespace BraraRia.N_MODEL.ModelBase
     {
         /// <summary>The signed-in user's session.</summary>
         public static CMISproSession tSession { get { return CMISproSessionManager.GetCurrentSession(); } }
+
+        /// <summary>The module the call comes from: the logic context's RefUmId, else the request's
+        /// refumid, UMID or (numeric) service value; 0 when none is known.</summary>
+        protected static int GetNetMdIdOfRefMdId()
+        {
+            int umid = TLogicContext.Current.RefUmId;
+            System.Web.HttpContext ctx = System.Web.HttpContext.Current;
+            if (umid != 0 || ctx == null) return umid;
+            foreach (string key in new[] { "refumid", "UMID", "service" })
+                if (int.TryParse(ctx.Request[key], out umid) && umid != 0) return umid;
+            return 0;
+        }
     }
 
     /// <summary>A business object: lists its records through CurNameQuery (PreQuerySQL builds

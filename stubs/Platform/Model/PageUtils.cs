@@ -1,6 +1,6 @@
 // Stand-in for the platform's page helpers of the page model: Utils (the address of a module's
 // page with its parameters, and the workflow step lookups pages reach under this name) and
-// CM_WorkSpace (module numbers of the work space by name).
+// CM_WorkSpace and enumUM (module numbers by name).
 using System.Web;
 using BraraRia.N_MISPRO;
 
@@ -41,5 +41,11 @@ namespace BraraRia.N_MODEL.Page
             /// <summary>调价因子加点扩充表</summary>
             TJYZJDKCB = 100860130,
         }
+    }
+
+    /// <summary>Module numbers by the module's name.</summary>
+    public static class enumUM
+    {
+        public const int 按产品目录规格调表价 = 100860164;
     }
 }
