@@ -1,8 +1,12 @@
 // Stand-in for the platform's page helpers of the page model: Utils (the address of a module's
-// page with its parameters, and the workflow step lookups pages reach under this name) and
-// CM_WorkSpace and enumUM (module numbers by name).
+// page with its parameters, and the workflow step lookups pages reach under this name, on the
+// WFDEF/WFPROC tables of db/workflow.sql), CM_WorkSpace and enumUM (module numbers by name).
+using System;
+using System.Collections.Generic;
+using System.Data;
 using System.Web;
 using BraraRia.N_MISPRO;
+using BraraRia.N_MISPRO.Data;
 
 namespace BraraRia.N_MODEL.Page
 {
@@ -23,14 +27,47 @@ namespace BraraRia.N_MODEL.Page
             return path + (path.Contains("?") ? "&" : "?") + (query.Length > 0 ? query + "&" : "") + "UMID=" + umid;
         }
 
-        /// <summary>The standard step code of step sWPID of workflow sWFID.</summary>
-        public static string WFGetBZSWID(string sWFID, string sWPID) { return BraraRia.N_WORKFLOW.TWorkflow.Utils.WFGetBZSWID(sWFID, sWPID); }
+        /// <summary>The standard step code (WFPBZSWID) of step sWPID of workflow sWFID (an id or
+        /// business code); the step id itself when it has none.</summary>
+        public static string WFGetBZSWID(string sWFID, string sWPID)
+        {
+            string wpid = (sWPID ?? "").Trim();
+            SqlBuilder sql = new SqlBuilder(Db);
+            sql.Add("select WFPBZSWID from WFPROC where WFPWFID = " + FlowOf + " and WFPWPID = :pWPID");
+            sql.ParamByName("pWF").Value = (sWFID ?? "").Trim();
+            sql.ParamByName("pWPID").Value = wpid;
+            object code = Db.ExecScalar(sql);
+            string c = code == null ? "" : code.ToString().Trim();
+            return c.Length > 0 ? c : wpid;
+        }
 
-        /// <summary>The step id of workflow sWFID with standard step code sBZSWID.</summary>
-        public static string WFGetYHSWID(string sWFID, string sBZSWID) { return BraraRia.N_WORKFLOW.TWorkflow.Utils.WFGetYHSWID(sWFID, sBZSWID); }
+        /// <summary>The ids of the steps of workflow sWFID with standard step code sBZSWID, in
+        /// step order, comma separated; the code itself when no step has it.</summary>
+        public static string WFGetYHSWID(string sWFID, string sBZSWID)
+        {
+            string code = (sBZSWID ?? "").Trim();
+            SqlBuilder sql = new SqlBuilder(Db);
+            sql.Add("select WFPWPID from WFPROC where WFPWFID = " + FlowOf + " and WFPBZSWID = :pCODE order by WFPXH, WFPWPID");
+            sql.ParamByName("pWF").Value = (sWFID ?? "").Trim();
+            sql.ParamByName("pCODE").Value = code;
+            List<string> ids = new List<string>();
+            foreach (DataRow r in Db.OpenDataSet(sql).Tables[0].Rows) ids.Add(r[0].ToString().Trim());
+            return ids.Count > 0 ? string.Join(",", ids.ToArray()) : code;
+        }
 
         /// <summary>Whether a workflow of business code sWFVID is defined and in use.</summary>
-        public static bool QYWFByWFVID(string sWFVID) { return BraraRia.N_WORKFLOW.TWorkflow.Utils.QYWFByWFVID(sWFVID); }
+        public static bool QYWFByWFVID(string sWFVID)
+        {
+            SqlBuilder sql = new SqlBuilder(Db);
+            sql.Add("select count(*) from WFDEF where WFDEF_WFVID = :pVID and coalesce(WFDEF_QY,'Y') = 'Y'");
+            sql.ParamByName("pVID").Value = (sWFVID ?? "").Trim();
+            return Convert.ToInt32(Db.ExecScalar(sql)) > 0;
+        }
+
+        /// <summary>The workflow :pWF names, by its id or else its business code.</summary>
+        private const string FlowOf = "coalesce((select max(WFDEF_WFID) from WFDEF where WFDEF_WFID = :pWF), (select max(WFDEF_WFID) from WFDEF where WFDEF_WFVID = :pWF), :pWF)";
+
+        private static TDatabase Db { get { return TContextDatabases.GetDatabase("DBERP"); } }
     }
 
     public static class CM_WorkSpace
