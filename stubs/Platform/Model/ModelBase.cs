@@ -40,11 +40,23 @@ namespace BraraRia.N_MODEL.ModelBase
             foreach (System.Reflection.PropertyInfo src in MO.GetType().GetProperties(flags))
             {
                 if (!src.CanRead || src.GetIndexParameters().Length > 0) continue;
-                System.Reflection.PropertyInfo dst = GetType().GetProperty(src.Name, flags);
+                System.Reflection.PropertyInfo dst = MostDerived(GetType(), src.Name);
                 if (dst == null || !dst.CanWrite || dst.GetIndexParameters().Length > 0) continue;
                 if (!dst.PropertyType.IsAssignableFrom(src.PropertyType)) continue;
                 dst.SetValue(this, src.GetValue(MO, null), null);
             }
+        }
+
+        /// <summary>The public instance property of that name declared nearest to type t (a
+        /// property a subclass hides with "new" is not the one set).</summary>
+        private static System.Reflection.PropertyInfo MostDerived(Type t, string name)
+        {
+            for (; t != null; t = t.BaseType)
+            {
+                System.Reflection.PropertyInfo p = t.GetProperty(name, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.DeclaredOnly);
+                if (p != null) return p;
+            }
+            return null;
         }
     }
 
