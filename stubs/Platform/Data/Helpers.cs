@@ -30,12 +30,6 @@ namespace BraraRia.N_MISPRO.Utility
         /// <summary>Most rows an export writes: an .xls sheet holds 65,536 rows, one of them the heading.</summary>
         public const int ExportRecords = 65535;
     }
-
-    /// <summary>Module ids by module name, as the program's Mac registers them.</summary>
-    public static class enumUM
-    {
-        public const int 按产品目录规格调表价 = 100860164;
-    }
 }
 
 namespace BraraRia.N_PUBLIC2
