@@ -1,7 +1,6 @@
 // Tests of a quote's workflow (the material usage request raised from a quote, submitted and sent
-// back through its business object as its Ajax service does) and of the service gateway other
-// programs call the program's services through, against the local PostgreSQL with
-// db/workflow.sql loaded.
+// back through its Ajax service CLYLZDSQService) and of the service gateway other programs call
+// the program's services through, against the local PostgreSQL with db/workflow.sql loaded.
 using System;
 using System.Data;
 using BraraRia.N_MISPRO;
@@ -21,16 +20,13 @@ namespace BraraRia.CableSalesQuote.Tests
 
         public WorkflowTests()
         {
-            // The registration src/Mac.cs makes for the quote utilities' Ajax service.
-            mac.AddAjaxService(100860000, "XLBJDUtils", typeof(XLBJDUtils));
-            db.ExecSQL("delete from XLXHB where XLXHB_XLXHID = 'T-WF-YJV'");
-            db.ExecSQL("insert into XLXHB (XLXHB_XLXHID, XLXHB_XLXHMC, XLXHB_DTCLID) values ('T-WF-YJV', '试验型号', 'CU')");
+            // The registration src/Mac.cs makes for the material usage request service.
+            mac.AddAjaxService(100860074, "", typeof(CLYLZDSQService));
             db.ExecSQL("delete from XLXSBJYLZD where XLXSBJYLZD_SQDH = 'T-WF-01'");
         }
 
         public void Dispose()
         {
-            db.ExecSQL("delete from XLXHB where XLXHB_XLXHID = 'T-WF-YJV'");
             db.ExecSQL("delete from XLXSBJYLZD where XLXSBJYLZD_SQDH = 'T-WF-01'");
             if (inst != 0) new TWorkflow(CMISproSessionManager.GetCurrentSession(), null).WFDelete("XLXSBJYLZD", inst, "");
             CMISproSessionManager.SignIn(null);
@@ -54,13 +50,12 @@ namespace BraraRia.CableSalesQuote.Tests
             db.ExecSQL(sql);
         }
 
-        /// <summary>What CLYLZDSQService.WFSubmit / WFReturn do for the signed-in user.</summary>
+        /// <summary>The request's service, called by the given signed-in user.</summary>
         private WorkFlowResult Act(string user, bool submit)
         {
             CMISproSessionManager.SignIn(user);
-            var bo = new MaterialUsageRequestBO();
-            bo.SetModel(new CLYLZDSQModel("XLXSBJYLZD", inst));
-            return submit ? bo.Submit("", "", "请处理") : bo.Return("", "", "退回重做");
+            return submit ? CLYLZDSQService.WFSubmit("XLXSBJYLZD", inst, "", "", "请处理")
+                : CLYLZDSQService.WFReturn("XLXSBJYLZD", inst, "", "", "退回重做");
         }
 
         private DataRow Request()
@@ -69,11 +64,15 @@ namespace BraraRia.CableSalesQuote.Tests
         }
 
         [Fact]
-        public void SubmittedRequestMovesToTheNextStepAndTheBillRecordsIt()
+        public void RequestSubmittedThroughTheGatewayMovesToTheNextStepAndTheBillRecordsIt()
         {
             NewRequest();
-            WorkFlowResult r = Act("BJY01", true);
-            Assert.True(r.Success, r.ErrorMessage);
+            string args = "{\"sWFID\":\"XLXSBJYLZD\",\"dWFINST\":" + inst + ",\"sNextWPID\":\"\",\"sNextAwaiter\":\"\",\"sCLYJ\":\"请制定\"}";
+            ServiceGateway.GatewayAnswer a = ServiceGateway.Call(mac, "100860074", "WFSubmit", args, true);
+            Assert.Equal(200, a.Status);
+            JObject result = (JObject)JObject.Parse(a.Json)["result"];
+            Assert.True((bool)result["Success"], (string)result["ErrorMessage"]);
+            Assert.Equal("0020", (string)result["WPID"]);
             DataRow row = Request();
             Assert.Equal("0020", row["XLXSBJYLZD_WPID"].ToString().Trim());
             Assert.Equal(",ADMIN,", row["XLXSBJYLZD_WFAWAITER"].ToString().Trim());
@@ -105,21 +104,13 @@ namespace BraraRia.CableSalesQuote.Tests
         }
 
         [Fact]
-        public void GatewayCallsTheRegisteredServiceMethodWithJsonArguments()
-        {
-            ServiceGateway.GatewayAnswer a = ServiceGateway.Call(mac, "XLBJDUtils", "GetDTCLIDByXLXHID", "{\"sXLXHID\":\"T-WF-YJV\"}", true);
-            Assert.Equal(200, a.Status);
-            JObject o = JObject.Parse(a.Json);
-            Assert.True((bool)o["ok"]);
-            Assert.Equal("CU", (string)o["result"]);
-        }
-
-        [Fact]
         public void GatewayRefusesACallerWhoIsNotSignedIn()
         {
-            ServiceGateway.GatewayAnswer a = ServiceGateway.Call(mac, "100860000", "GetDTCLIDByXLXHID", "[\"T-WF-YJV\"]", false);
+            NewRequest();
+            ServiceGateway.GatewayAnswer a = ServiceGateway.Call(mac, "100860074", "WFSubmit", "[\"XLXSBJYLZD\"," + inst + ",\"\",\"\",\"\"]", false);
             Assert.Equal(401, a.Status);
             Assert.False((bool)JObject.Parse(a.Json)["ok"]);
+            Assert.Equal("0010", Request()["XLXSBJYLZD_WPID"].ToString().Trim());
         }
     }
 }
