@@ -10,7 +10,7 @@ using BraraRia.N_MODEL.Page;
 using BraraRia.N_MISPRO.RefClass;
 using BraraRia.N_MISPRO.Data;
 using mispro = BraraRia.N_MISPRO.MISPROAS;
-using BraraRia.N_WORKFLOW.TWorkflow;
+using BraraRia.N_WORKFLOW;
 using BraraRia.N_MODEL.Entity;
 using BraraRia.N_MISPRO;
 using BraraRia.N_CONTROL;

@@ -8,7 +8,7 @@ using BraraRia.N_CONTROL;
 using System.Web.UI.WebControls;
 using BraraRia.N_MISPRO.Utility;
 using BraraRia.N_MISPRO;
-using BraraRia.N_WORKFLOW.TWorkflow;
+using BraraRia.N_WORKFLOW;
 
 namespace BraraRia.CableSalesQuote
 {

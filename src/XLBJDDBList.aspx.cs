@@ -15,7 +15,7 @@ using BraraRia.N_MISPRO;
 using BraraRia.N_MISPRO.FormLayout;
 using BraraRia.N_MISPRO.Data;
 using System.Drawing;
-using BraraRia.N_WORKFLOW.TWorkflow;
+using BraraRia.N_WORKFLOW;
 using BraraRia.N_CONTROL;
 using BraraRia.N_MISPRO.Utility;
 

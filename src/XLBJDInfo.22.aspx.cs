@@ -4,7 +4,7 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Data;
-using BraraRia.N_WORKFLOW.TWorkflow;
+using BraraRia.N_WORKFLOW;
 using BraraRia.N_MODEL.Login;
 using BraraRia.N_MODEL.Page;
 using BraraRia.N_MODEL.Menu;

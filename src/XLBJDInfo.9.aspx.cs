@@ -12,7 +12,7 @@ using BraraRia.N_MISPRO.DB;
 using BraraRia.N_MISPRO.AP;
 using System.Web.UI.HtmlControls;
 using BraraRia.N_PUBLIC.Utility;
-using BraraRia.N_WORKFLOW.TWorkflow;
+using BraraRia.N_WORKFLOW;
 using BraraRia.N_MODEL.APP;
 using BraraRia.CableSalesQuote;
 using BraraRia.N_MISPRO.Utility;

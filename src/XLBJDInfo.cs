@@ -16,7 +16,7 @@ namespace BraraRia.CableSalesQuote
     using BraraRia.N_MISPRO.Data;
     using BraraRia.N_MISPRO.MISPROAS;
     using BraraRia.N_MISPRO.Utility;
-    using BraraRia.N_WORKFLOW.TWorkflow;
+    using BraraRia.N_WORKFLOW;
     using Newtonsoft.Json;
 
 

@@ -13,15 +13,12 @@ using BraraRia.N_MISPRO;
 using BraraRia.N_MISPRO.Utility;
 using BraraRia.N_MISPRO.DAO;
 using BraraRia.N_MISPRO.TableCache; 
-using BraraRia.N_WORKFLOW.TWorkflow;
+using BraraRia.N_WORKFLOW;
 using BraraRia.N_MISPRO.Data; 
 using BraraRia.N_MISPROAS;
 using BraraRia.N_PUBLIC;
 using BraraRia.N_CONTROL;
 using BraraRia.N_MODEL.MISDAO;
-using BraraRia.N_WORKFLOW.TWorkflow.Utils;
-using BraraRia.N_WORKFLOW.TWorkflow.BO;
-using BraraRia.N_WORKFLOW.TWorkflow.DAO;
 using BraraRia.CableSalesQuote; 
 using BraraRia.N_MODEL.Page;
 

@@ -64,6 +64,24 @@ namespace BraraRia.N_MODEL.Page
             return Convert.ToInt32(Db.ExecScalar(sql)) > 0;
         }
 
+        /// <summary>The steps (WFPWPID, WFPNAME) of workflow sWFID (an id or business code) in step
+        /// order; the module's flow when sWFID is empty and umid is given.</summary>
+        internal static DataTable Steps(string sWFID, double umid = 0)
+        {
+            SqlBuilder sql = new SqlBuilder(Db);
+            if ((sWFID ?? "").Trim().Length > 0)
+            {
+                sql.Add("select WFPWPID, WFPNAME from WFPROC where WFPWFID = " + FlowOf + " order by WFPXH, WFPWPID");
+                sql.ParamByName("pWF").Value = sWFID.Trim();
+            }
+            else
+            {
+                sql.Add("select WFPWPID, WFPNAME from WFPROC where WFPMDID = :pUMID order by WFPXH, WFPWPID");
+                sql.ParamByName("pUMID").Value = (int)umid;
+            }
+            return Db.OpenDataSet(sql).Tables[0];
+        }
+
         /// <summary>The workflow :pWF names, by its id or else its business code.</summary>
         private const string FlowOf = "coalesce((select max(WFDEF_WFID) from WFDEF where WFDEF_WFID = :pWF), (select max(WFDEF_WFID) from WFDEF where WFDEF_WFVID = :pWF), :pWF)";
 
