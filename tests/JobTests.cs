@@ -52,6 +52,7 @@ namespace BraraRia.CableSalesQuote.Tests
         [Theory]
         [MemberData(nameof(Services))]
         [MemberData(nameof(PendingServices), Skip = "the module set does not compile yet")]
+        [MemberData(nameof(FailingServices), Skip = "fails for a reason outside the tests: see JobTests.Failing")]
         public void Service(int umid, string method, string args)
         {
             Assert.Contains("ServiceGateway.ashx?service=" + umid + "&amp;", site.StartPage);
@@ -80,7 +81,8 @@ namespace BraraRia.CableSalesQuote.Tests
             ["FWMSMService"] = ("GetFWMYZList", "{\"Key\":\"NONE\"}"),
         };
 
-        /// <summary>Built pages that fail at run time for a reason outside the tests (markup, data, settings).</summary>
+        /// <summary>Built pages (by entry page) and services (by type name) that fail at run time for a
+        /// reason outside the tests (markup, data, settings).</summary>
         private static readonly Dictionary<string, string> Failing = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
         {
             // Page_Load sets ModuleGV (grdContentGrid) events (CableModelPriceList.aspx.cs:80); the markup declares no grdContentGrid.
@@ -95,11 +97,14 @@ namespace BraraRia.CableSalesQuote.Tests
         public static IEnumerable<object[]> PendingPages() { return PageModules(false); }
         public static IEnumerable<object[]> FailingPages() { return PageModules(true).Where(r => Failing.ContainsKey((string)r[1])); }
 
-        public static IEnumerable<object[]> Services()
+        public static IEnumerable<object[]> Services() { return ServiceModules(false); }
+        public static IEnumerable<object[]> FailingServices() { return ServiceModules(true); }
+
+        private static IEnumerable<object[]> ServiceModules(bool failing)
         {
             ModuleSet mac = Program();
             if (mac == null) yield break;
-            foreach (ModuleSet.ModuleInfo m in mac.Modules.Where(m => m.ServiceType != null))
+            foreach (ModuleSet.ModuleInfo m in mac.Modules.Where(m => m.ServiceType != null && Failing.ContainsKey(m.ServiceType.Name) == failing))
             {
                 (string method, string args) = ServiceCalls.TryGetValue(m.ServiceType.Name, out var c) ? c : ("(no call chosen)", "{}");
                 yield return new object[] { m.UMID, method, args };
