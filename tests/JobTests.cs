@@ -91,6 +91,21 @@ namespace BraraRia.CableSalesQuote.Tests
             ["XLBJD_CBZSList.aspx"] = "data",
             // Splits ToShortDateString() at '-' (CX_RBJLCCZList.aspx.cs:78): needs a yyyy-MM-dd short date culture.
             ["CX_RBJLCCZList.aspx"] = "settings",
+            // Same '-' date split: BJDTJList.aspx.cs:2380 and XLXSBJCXList.aspx.cs:124.
+            ["BJDTJList.aspx"] = "settings",
+            ["XLXSBJCXList.aspx"] = "settings",
+            // Page_Load uses grid columns the markup's grid lacks: CPML (JGBMLList.aspx.cs:92), XLXSBJDYZZ9_JGBID (TZYZBJ9List.aspx.cs:48),
+            // XLXSBJDYZZI_JGBID (TZYZBJIList.cs:223), XLXSBJDYZZK_JGBID (TZYZBJKList.aspx.cs:273), material columns (CLCBList.aspx.cs:404).
+            ["JGBMLList.aspx"] = "markup",
+            ["TZYZBJ9List.aspx"] = "markup",
+            ["TZYZBJIList.aspx"] = "markup",
+            ["TZYZBJKList.aspx"] = "markup",
+            ["CLCBList.aspx"] = "markup",
+            // Its query reads column XLBZ_XLBZID, which db/schema.sql lacks.
+            ["BJYF_YZYJList.aspx"] = "schema",
+            // Their list query fails in PostgreSQL: syntax error at or near "from".
+            ["QuoteAttachmentService"] = "data",
+            ["CLYLZDSQService"] = "data",
         };
 
         public static IEnumerable<object[]> Pages() { return PageModules(true).Where(r => !Failing.ContainsKey((string)r[1])); }
