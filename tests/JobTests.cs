@@ -101,11 +101,11 @@ namespace BraraRia.CableSalesQuote.Tests
             ["TZYZBJIList.aspx"] = "markup",
             ["TZYZBJKList.aspx"] = "markup",
             ["CLCBList.aspx"] = "markup",
-            // Its query reads column XLBZ_XLBZID, which db/schema.sql lacks.
-            ["BJYF_YZYJList.aspx"] = "schema",
-            // Their list query fails in PostgreSQL: syntax error at or near "from".
-            ["QuoteAttachmentService"] = "data",
-            ["CLYLZDSQService"] = "data",
+            // Opened from a quotation (BJDID, YFJSFS); opened bare, its SQL selects XLBZ columns it joins only for YFJSFS 4 (BJYF_YZYJ.aspx.cs:280-312).
+            ["BJYF_YZYJList.aspx"] = "data",
+            // Their PreQuerySQL adds the column list after the base's start, which the stand-in leaves without "select" (and the count without "select count(*)").
+            ["QuoteAttachmentService"] = "model stand-in",
+            ["CLYLZDSQService"] = "model stand-in",
         };
 
         public static IEnumerable<object[]> Pages() { return PageModules(true).Where(r => !Failing.ContainsKey((string)r[1])); }
