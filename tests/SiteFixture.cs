@@ -45,11 +45,13 @@ namespace BraraRia.CableSalesQuote.Tests
                 .Replace("@SITE@", site).Replace("@RUN@", run)
                 .Replace("@PORT@", Port.ToString()).Replace("@FCGI_PORT@", FcgiPort.ToString());
             File.WriteAllText(Path.Combine(run, "nginx.conf"), conf);
-            // nginx lives in /usr/sbin, which a user's PATH may leave out.
-            nginx = Start(File.Exists("/usr/sbin/nginx") ? "/usr/sbin/nginx" : "nginx", "-e " + Path.Combine(run, "nginx-error.log") + " -c " + Path.Combine(run, "nginx.conf"),
-                site, Path.Combine(run, "nginx.log"));
-
-            try { StartPage = SignIn(); }
+            try
+            {
+                // nginx lives in /usr/sbin, which a user's PATH may leave out.
+                nginx = Start(File.Exists("/usr/sbin/nginx") ? "/usr/sbin/nginx" : "nginx", "-e " + Path.Combine(run, "nginx-error.log") + " -c " + Path.Combine(run, "nginx.conf"),
+                    site, Path.Combine(run, "nginx.log"));
+                StartPage = SignIn();
+            }
             catch { Dispose(); throw; }
         }
 
