@@ -22,30 +22,23 @@
         <Columns>
             <asp:BoundField DataField="XLXSJGB_MXBH" HeaderText="模型编号" />
             <asp:BoundField DataField="XLXSJGB_JGBID" HeaderText="价格表编号" />
-            <asp:BoundField DataField="OLD_XLXSJGB_JGBID" HeaderText="原价格表编号" />
             <asp:BoundField DataField="XLXSJGB_JGBMC" HeaderText="价格表名称" />
             <asp:BoundField DataField="XLXSJGB_YXQS" HeaderText="有效期始" />
             <asp:BoundField DataField="XLXSJGB_YXQZ" HeaderText="有效期止" />
             <asp:BoundField DataField="XLXSJGB_BZ" HeaderText="备注" />
+            <asp:BoundField DataField="WXYKJ" HeaderText="微信游客价" />
+            <asp:BoundField DataField="WXHYJ" HeaderText="微信会员价" />
+            <asp:BoundField DataField="TBJCLID" HeaderText="铜材料价" />
+            <asp:BoundField DataField="LBJCLID" HeaderText="铝材料价" />
+            <asp:BoundField DataField="pCOUNT" HeaderText="pCOUNT" />
             <asp:BoundField DataField="XLXSJGB_WHR" HeaderText="维护人" />
             <asp:BoundField DataField="XLXSJGB_WHRID" HeaderText="维护人工号" />
             <asp:BoundField DataField="XLXSJGB_WHSJ" HeaderText="维护时间" />
-            <asp:BoundField DataField="XLXSJGB_JSGS" HeaderText="计算公式" />
             <asp:BoundField DataField="XLXSJGB_TJYS" HeaderText="调价因素" />
             <asp:BoundField DataField="XLXSJGB_JJLY" HeaderText="基价来源" />
             <asp:BoundField DataField="XLXSJGB_BJLY" HeaderText="表价来源" />
             <asp:BoundField DataField="XLXSJGB_JSBLFS" HeaderText="计算保留方式" />
-            <asp:BoundField DataField="XLXSJGB_JGBIDS" HeaderText="基价(出厂价)" />
-            <asp:BoundField DataField="XLXSJGB_XSQYIDS" HeaderText="适用销售区域" />
-            <asp:BoundField DataField="XLXSJGB_TJRGH" HeaderText="调价人" />
-            <asp:BoundField DataField="XLXSJGB_TJZT" HeaderText="调价状态" />
-            <asp:BoundField DataField="XLXSJGB_TJKSSJ" HeaderText="调价开始时间" />
-            <asp:BoundField DataField="XLXSJGB_TJWCSJ" HeaderText="调价完成时间" />
-            <asp:BoundField DataField="XLXSJGB_DRZT" HeaderText="导入状态" />
-            <asp:BoundField DataField="XLXSJGB_CPMLID" HeaderText="产品目录" />
-            <asp:BoundField DataField="XLXSJGB_MXPXFS" HeaderText="明细排序方式" />
-            <asp:BoundField DataField="XLXSJGB_WSJGJSLY" HeaderText="无税价格来源" />
-            <asp:BoundField DataField="XLXSJGB_ZZSL" HeaderText="税率" />
+            <asp:BoundField DataField="CPML" HeaderText="产品目录" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

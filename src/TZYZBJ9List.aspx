@@ -6,6 +6,20 @@
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
+        <Columns>
+            <asp:BoundField DataField="XLXSBJDYZZ9_JGBID" HeaderText="调价表编号" />
+            <asp:BoundField DataField="DTCLID" HeaderText="DTCLID" />
+            <asp:BoundField DataField="CPYT" HeaderText="CPYT" />
+            <asp:BoundField DataField="DYDJFL" HeaderText="DYDJFL" />
+            <asp:BoundField DataField="XLTXID" HeaderText="XLTXID" />
+            <asp:BoundField DataField="XLXSBJDYZZ9_DTCLID" HeaderText="导体材料" />
+            <asp:BoundField DataField="XLXSBJDYZZ9_CPYT" HeaderText="产品用途" />
+            <asp:BoundField DataField="XLXSBJDYZZ9_DYDJFL" HeaderText="电压等级分类" />
+            <asp:BoundField DataField="XLXSBJDYZZ9_XLTXID" HeaderText="线缆特性" />
+            <asp:BoundField DataField="minYZID" HeaderText="minYZID" />
+        </Columns>
+    </gt:gtGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
     <asp:HiddenField ID="txtFirstYZID" runat="server" />

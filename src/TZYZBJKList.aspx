@@ -6,6 +6,15 @@
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
+    <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
+        <Columns>
+            <asp:BoundField DataField="XLXSBJDYZZK_JGBID" HeaderText="调价表编号" />
+            <asp:BoundField DataField="DTLX" HeaderText="DTLX" />
+            <asp:BoundField DataField="XLXSBJDYZZK_DYDJID" HeaderText="电压等级" />
+            <asp:BoundField DataField="XLXSBJDYZZK_DTLX" HeaderText="导体类型" />
+            <asp:BoundField DataField="minYZID" HeaderText="minYZID" />
+        </Columns>
+    </gt:gtGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
     <asp:HiddenField ID="txtFirstYZID" runat="server" />
