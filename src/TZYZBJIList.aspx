@@ -16,14 +16,14 @@
             <asp:BoundField DataField="ZXJMXX" HeaderText="ZXJMXX" />
             <asp:BoundField DataField="XHBHZF1" HeaderText="XHBHZF1" />
             <asp:BoundField DataField="XHBHZF2" HeaderText="XHBHZF2" />
-            <asp:BoundField DataField="XLXSBJDYZZI_GYFLBM" HeaderText="工艺分类编码" />
+            <asp:BoundField DataField="XLXSBJDYZZI_GYFLBM" HeaderText="工艺分类" />
             <asp:BoundField DataField="XLXSBJDYZZI_DTLX" HeaderText="导体类型" />
             <asp:BoundField DataField="XLXSBJDYZZI_DYDJID" HeaderText="电压等级" />
             <asp:BoundField DataField="XLXSBJDYZZI_ZXJMSX" HeaderText="主芯截面上限" />
             <asp:BoundField DataField="XLXSBJDYZZI_ZXJMXX" HeaderText="主芯截面下限" />
-            <asp:BoundField DataField="XLXSBJDYZZI_XHBHZF1" HeaderText="型号包含" />
-            <asp:BoundField DataField="XLXSBJDYZZI_XHBHZF2" HeaderText="型号包含" />
-            <asp:BoundField DataField="XLXSBJDYZZI_XHBBHZF" HeaderText="型号不包含" />
+            <asp:BoundField DataField="XLXSBJDYZZI_XHBHZF1" HeaderText="型号包含字符1" />
+            <asp:BoundField DataField="XLXSBJDYZZI_XHBHZF2" HeaderText="型号包含字符2" />
+            <asp:BoundField DataField="XLXSBJDYZZI_XHBBHZF" HeaderText="型号不包含字符" />
             <asp:BoundField DataField="minYZID" HeaderText="minYZID" />
         </Columns>
     </gt:gtGridView>
