@@ -411,6 +411,8 @@ namespace BraraRia.CableSalesQuote
                 else
                 {
                     // Modes other than 3 and 4 list no line items.
+                    sSQL += " left join XLBZ on XLBZ_XLBZID = XLXSBJDMX_XLBZID " +
+                            " left join XLXSBJDMXFD on XLXSBJDMXFD_BJDID = XLXSBJDMX_BJDID and XLXSBJDMXFD_BJDXH = XLXSBJDMX_XH ";
                     sSQL += " where 1 <> 1 ";
                 }
             }

@@ -153,10 +153,12 @@ namespace BraraRia.N_MODEL.ModelBase
             if (QueryCountSQL != null) BindParams(QueryCountSQL);
         }
 
-        /// <summary>Starts QueryFunctionSQL; subclasses add the statement and sCondition.</summary>
+        /// <summary>Starts QueryFunctionSQL with "select top maxRecords" (all rows when maxRecords &lt;= 0);
+        /// subclasses add the column list, from clause and sCondition, and the from clause of QueryCountSQL.</summary>
         protected virtual void PreQuerySQL(int maxRecords, string sCondition)
         {
             QueryFunctionSQL = new SqlBuilder(BODB);
+            QueryFunctionSQL.Add(maxRecords > 0 ? "select top " + maxRecords + " " : "select ");
             QueryCountSQL = new SqlBuilder(BODB);
             _param.Clear();
         }
@@ -176,16 +178,22 @@ namespace BraraRia.N_MODEL.ModelBase
         /// <summary>The number of rows: QueryCountSQL when the object built one, else the rows QueryFunctionSQL gives.</summary>
         public int OpenQueryCountSQL()
         {
-            if (QueryCountSQL != null && QueryCountSQL.ToString().Trim().Length > 0)
+            SqlBuilder count = new SqlBuilder(BODB);
+            string counted = QueryCountSQL == null ? "" : QueryCountSQL.ToString().Trim();
+            if (counted.Length > 0)
             {
-                BindParams(QueryCountSQL);
-                object c = BODB.ExecScalar(QueryCountSQL);
+                // The subclass writes the from and where clauses; the count of them is asked here.
+                if (!counted.StartsWith("select ", StringComparison.OrdinalIgnoreCase)) counted = "select count(*) " + counted;
+                count.Add(counted);
+                BindParams(count);
+                object c = BODB.ExecScalar(count);
                 return c == null ? 0 : Convert.ToInt32(c);
             }
-            SqlBuilder count = new SqlBuilder(BODB);
             string text = QueryFunctionSQL.ToString();
             int order = text.LastIndexOf(" order by ", StringComparison.OrdinalIgnoreCase);
             if (order >= 0) text = text.Substring(0, order);
+            // Without its own count, the rows of the whole statement (no top) are counted.
+            text = System.Text.RegularExpressions.Regex.Replace(text, @"^\s*select\s+top\s+\d+\s", "select ", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
             count.Add("select count(*) from (" + text + ") cnt");
             BindParams(count);
             object n = BODB.ExecScalar(count);
