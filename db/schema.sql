@@ -2137,7 +2137,7 @@ create table xlxsbjdmxzp (
   xlxsbjdmxzp_bjdid varchar(40),
   xlxsbjdmxzp_bjdxh integer,
   xlxsbjdmxzp_dc varchar(100),
-  xlxsbjdmxzp_ds varchar(100),
+  xlxsbjdmxzp_ds numeric,
   xlxsbjdmxzp_pjcz varchar(30),
   xlxsbjdmxzp_pjhs varchar(100),
   xlxsbjdmxzp_pjje numeric(18,4),

@@ -76,3 +76,7 @@ insert into xldydjb (xldydjb_dydjid, xldydjb_dydjfl, xldydjb_acdc, xldydjb_tybz,
 
 -- Row numbers 1..1000 that queries join to number their output.
 insert into idx (idx_id) select generate_series(1, 1000);
+
+-- The first freight band: its formula (allocated rate times pieces, as the band card proposes)
+-- is the one the by-item freight list sums.
+insert into xlxsbjyfjjqj (xlxsbjyfjjqj_yfjjqh, xlxsbjyfjjqj_yfjjqjmc, xlxsbjyfjjqj_yfjsgs) values ('01', '区间1', '运率*运件');

@@ -212,7 +212,10 @@ namespace BraraRia.N_MODEL.ModelBase
             {
                 if (aField != null && Array.IndexOf(aField, c.ColumnName) < 0) continue;
                 System.Reflection.PropertyInfo p = MO.GetType().GetProperty(c.ColumnName, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.IgnoreCase);
-                if (p != null && p.CanWrite) p.SetValue(MO, EntityValues.ConvertTo(dr[c], p.PropertyType), null);
+                if (p != null && p.CanWrite) { p.SetValue(MO, EntityValues.ConvertTo(dr[c], p.PropertyType), null); continue; }
+                // A model whose property carries another name keeps the column in its field "_NAME".
+                System.Reflection.FieldInfo f = MO.GetType().GetField("_" + c.ColumnName, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.IgnoreCase);
+                if (f != null) f.SetValue(MO, EntityValues.ConvertTo(dr[c], f.FieldType));
             }
         }
         public virtual void SetModel(ModelBase Model) { CurMO = Model; }
