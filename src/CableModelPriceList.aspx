@@ -14,6 +14,7 @@
         <tr><td colspan="2"><gt:gtLabel ID="lblDYDJ" runat="server" Text="lblDYDJ" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="txtDYDJ" runat="server" Text="电压等级" /></td></tr>
     </table>
+    <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False" />
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
     <asp:HiddenField ID="txtFirstYZID" runat="server" />

@@ -83,12 +83,9 @@ namespace BraraRia.CableSalesQuote.Tests
         /// <summary>Built pages that fail at run time for a reason outside the tests (markup, data, settings).</summary>
         private static readonly Dictionary<string, string> Failing = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
         {
-            // Page_Load sets ModuleGV (grdContentGrid) events (CableModelPriceList.aspx.cs:80); the markup declares no grdContentGrid.
-            ["CXJGB_XLXHList.aspx"] = "markup",
-            // Opened from a quotation (BJDID); without material cost rows (XLXSBJDCLCB) GetTable has no table (XLBJD_JGQSCL.aspx.cs:74).
-            ["XLBJD_CBZSList.aspx"] = "data",
-            // Splits ToShortDateString() at '-' (CX_RBJLCCZList.aspx.cs:78): needs a yyyy-MM-dd short date culture.
-            ["CX_RBJLCCZList.aspx"] = "settings",
+            // No cost-trace class of its own in src: the markup borrows XLBJD_JGQSCLList (same UMID), which needs a
+            // quotation's BJDID with material cost rows (XLXSBJDCLCB), else GetTable has no table (XLBJD_JGQSCL.aspx.cs:74).
+            ["XLBJD_CBZSList.aspx"] = "no class",
         };
 
         public static IEnumerable<object[]> Pages() { return PageModules(true).Where(r => !Failing.ContainsKey((string)r[1])); }

@@ -1,0 +1,25 @@
+// Stand-in for the server's regional settings: the program is run on a Chinese server (culture
+// zh-CN, short date yyyy-MM-dd), and its pages split DateTime.ToShortDateString() at '-'.
+// A host setting, not program logic: each request runs in the culture Web.config names
+// (<globalization culture="zh-CN">) with the short date pattern such a server shows.
+using System.Globalization;
+using System.Threading;
+using System.Web;
+
+namespace BraraRia.Host
+{
+    public class ServerCultureModule : IHttpModule
+    {
+        public void Init(HttpApplication app)
+        {
+            app.PreRequestHandlerExecute += (sender, e) =>
+            {
+                CultureInfo c = (CultureInfo)Thread.CurrentThread.CurrentCulture.Clone();
+                c.DateTimeFormat.ShortDatePattern = "yyyy-MM-dd";
+                Thread.CurrentThread.CurrentCulture = c;
+            };
+        }
+
+        public void Dispose() { }
+    }
+}
