@@ -1,4 +1,5 @@
-// Tests of a quote's workflow (the material usage request raised from a quote, submitted and sent
+// Tests of a quote's workflow (a quote submitted through the salesman quote approval service
+// XSYBJSPService; the material usage request raised from a quote, submitted and sent
 // back through its Ajax service CLYLZDSQService) and of the service gateway other programs call
 // the program's services through, against the local PostgreSQL with db/workflow.sql loaded.
 using System;
@@ -101,6 +102,37 @@ namespace BraraRia.CableSalesQuote.Tests
             Assert.False(r.Success);
             Assert.NotEqual("", r.ErrorMessage);
             Assert.Equal("0010", Request()["XLXSBJYLZD_WPID"].ToString().Trim());
+        }
+
+        [Fact]
+        public void QuoteSubmittedThroughTheApprovalServiceWaitsForItsReviewer()
+        {
+            CMISproSession s = CMISproSessionManager.SignIn("BJY01");
+            var wf = new TWorkflow(s, null);
+            wf.WFNewInst(wf.GetWFID("XLXSBJ_BJD"), s.UserId);
+            double bill = wf.WFInst;
+            try
+            {
+                SqlBuilder sql = new SqlBuilder(db);
+                sql.Add("insert into XLXSBJD (XLXSBJD_BJDID, XLXSBJD_WFID, XLXSBJD_WFINST, XLXSBJD_WPID, XLXSBJD_WFAWAITER)");
+                sql.Add(" values ('T-WF-BJ1', :pWFID, :pINST, :pWPID, :pAWAITER)");
+                sql.ParamByName("pWFID").Value = wf.WFID;
+                sql.ParamByName("pINST").Value = wf.WFInst.ToString();
+                sql.ParamByName("pWPID").Value = wf.WPID;
+                sql.ParamByName("pAWAITER").Value = wf.Awaiter;
+                db.ExecSQL(sql);
+                WorkFlowResult r = XSYBJSPService.WFSubmit(wf.WFID, bill, "", "", "请审核");
+                Assert.True(r.Success, r.ErrorMessage);
+                DataRow row = db.OpenDataSet("select * from XLXSBJD where XLXSBJD_BJDID = 'T-WF-BJ1'").Tables[0].Rows[0];
+                Assert.Equal("0030", row["XLXSBJD_WPID"].ToString().Trim());
+                Assert.Equal(",ADMIN,", row["XLXSBJD_WFAWAITER"].ToString().Trim());
+                Assert.Equal(",BJY01,", row["XLXSBJD_WFHANDLER"].ToString().Trim());
+            }
+            finally
+            {
+                db.ExecSQL("delete from XLXSBJD where XLXSBJD_BJDID = 'T-WF-BJ1'");
+                wf.WFDelete(wf.WFID, bill, "");
+            }
         }
 
         [Fact]
