@@ -216,7 +216,7 @@ namespace BraraRia.N_CONTROL
             get { return true; }
         }
 
-        private string TickBox(int rowIndex, HashSet<string> ticked)
+        internal string TickBox(int rowIndex, HashSet<string> ticked)
         {
             return "<input type=\"checkbox\" name=\"" + CheckBoxFieldName + "\" value=\"" + rowIndex + "\""
                 + (ticked.Contains(rowIndex.ToString()) ? " checked=\"checked\"" : "") + " />";
