@@ -129,6 +129,22 @@ namespace BraraRia.N_CONTROL
             set { ViewState["OnClientDblClick"] = value; }
         }
 
+        /// <summary>Mono names each row's DataKey entries by the column's own spelling; pages read
+        /// them by the spelling of DataKeyNames (as ASP.NET does), so those columns take it first.</summary>
+        protected override void PerformDataBinding(System.Collections.IEnumerable data)
+        {
+            System.Data.DataView view = data as System.Data.DataView;
+            if (view != null && DataKeyNames != null)
+            {
+                foreach (string k in DataKeyNames)
+                {
+                    System.Data.DataColumn c = view.Table.Columns[k];
+                    if (c != null && c.ColumnName != k) c.ColumnName = k;
+                }
+            }
+            base.PerformDataBinding(data);
+        }
+
         public event RowDoubleClickEventHandler RowDoubleClick
         {
             add { Events.AddHandler(EventRowDoubleClick, value); }
