@@ -83,9 +83,6 @@ namespace BraraRia.CableSalesQuote.Tests
         /// <summary>Built pages that fail at run time for a reason outside the tests (markup, data, settings).</summary>
         private static readonly Dictionary<string, string> Failing = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
         {
-            // No cost-trace class of its own in src: the markup borrows XLBJD_JGQSCLList (same UMID), which needs a
-            // quotation's BJDID with material cost rows (XLXSBJDCLCB), else GetTable has no table (XLBJD_JGQSCL.aspx.cs:74).
-            ["XLBJD_CBZSList.aspx"] = "no class",
         };
 
         public static IEnumerable<object[]> Pages() { return PageModules(true).Where(r => !Failing.ContainsKey((string)r[1])); }
