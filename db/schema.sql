@@ -4579,3 +4579,27 @@ create table xlxsbjps (
   xlxsbjps_whrid varchar(10),
   xlxsbjps_whsj timestamp
 );
+
+-- Cable price-check deals (OuterCableMaster, listed by WXXLCJDList) and their lines (OuterCableDetail).
+create table wxxlcjd (
+  wxxlcjd_cjbh varchar(20) primary key,
+  wxxlcjd_cjrq timestamp,
+  wxxlcjd_gh varchar(10),
+  wxxlcjd_cjhy varchar(100),
+  wxxlcjd_zt varchar(1),
+  wxxlcjd_drbz varchar(1),
+  wxxlcjd_whr varchar(30),
+  wxxlcjd_whrid varchar(10),
+  wxxlcjd_whsj timestamp
+);
+
+create table wxxlcjdmx (
+  wxxlcjdmx_cjbh varchar(20),
+  wxxlcjdmx_xh integer,
+  wxxlcjdmx_xlxhid varchar(40),
+  wxxlcjdmx_xlggid varchar(60),
+  wxxlcjdmx_dydjid varchar(40),
+  wxxlcjdmx_sl numeric(18,4),
+  wxxlcjdmx_dj numeric(18,4),
+  primary key (wxxlcjdmx_cjbh, wxxlcjdmx_xh)
+);
