@@ -31,7 +31,6 @@
             <gt:gtAjaxGridViewColumn DataField="CLMC" HeaderText="CLMC" />
             <gt:gtAjaxGridViewColumn DataField="CLJGBL" HeaderText="材料用量比例" />
             <gt:gtAjaxGridViewColumn DataField="CLSL" HeaderText="材料用量(Kg)" />
-            <gt:gtAjaxGridViewColumn DataField="SHL" HeaderText="材料损耗率(%)" />
         </Columns>
     </gt:gtAjaxGridView>
 </asp:Content>

@@ -93,24 +93,6 @@
             <gt:gtAjaxGridViewColumn DataField="19" HeaderText="19" />
             <gt:gtAjaxGridViewColumn DataField="20_TJDH" HeaderText="20_TJDH" />
             <gt:gtAjaxGridViewColumn DataField="20" HeaderText="20" />
-            <gt:gtAjaxGridViewColumn DataField="1_TJDH" HeaderText="1_TJDH" />
-            <gt:gtAjaxGridViewColumn DataField="1" HeaderText="1" />
-            <gt:gtAjaxGridViewColumn DataField="2_TJDH" HeaderText="2_TJDH" />
-            <gt:gtAjaxGridViewColumn DataField="2" HeaderText="2" />
-            <gt:gtAjaxGridViewColumn DataField="3_TJDH" HeaderText="3_TJDH" />
-            <gt:gtAjaxGridViewColumn DataField="3" HeaderText="3" />
-            <gt:gtAjaxGridViewColumn DataField="4_TJDH" HeaderText="4_TJDH" />
-            <gt:gtAjaxGridViewColumn DataField="4" HeaderText="4" />
-            <gt:gtAjaxGridViewColumn DataField="5_TJDH" HeaderText="5_TJDH" />
-            <gt:gtAjaxGridViewColumn DataField="5" HeaderText="5" />
-            <gt:gtAjaxGridViewColumn DataField="6_TJDH" HeaderText="6_TJDH" />
-            <gt:gtAjaxGridViewColumn DataField="6" HeaderText="6" />
-            <gt:gtAjaxGridViewColumn DataField="7_TJDH" HeaderText="7_TJDH" />
-            <gt:gtAjaxGridViewColumn DataField="7" HeaderText="7" />
-            <gt:gtAjaxGridViewColumn DataField="8_TJDH" HeaderText="8_TJDH" />
-            <gt:gtAjaxGridViewColumn DataField="8" HeaderText="8" />
-            <gt:gtAjaxGridViewColumn DataField="9_TJDH" HeaderText="9_TJDH" />
-            <gt:gtAjaxGridViewColumn DataField="9" HeaderText="9" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJYLZDMX_YZZWSZ" HeaderText="因子值未设置" />
             <gt:gtAjaxGridViewColumn DataField="HSBJ" HeaderText="含税表价" />
             <gt:gtAjaxGridViewColumn DataField="WSBJ" HeaderText="无税表价" />

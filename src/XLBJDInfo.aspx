@@ -184,6 +184,7 @@
     </table>
     <gt:gtAjaxGridView ID="grdQuotationItems" runat="server" AutoGenerateColumns="False">
         <Columns>
+            <gt:gtAjaxGridViewColumn DataField="RNum" HeaderText="RNum" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJDID" HeaderText="报价单号" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_XH" HeaderText="序号" />
             <gt:gtAjaxGridViewColumn DataField="OLD_XLXSBJDMX_XH" HeaderText="OLD_XLXSBJDMX_XH" />
@@ -216,6 +217,16 @@
             <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ08" HeaderText="TZYZ_BJ08" />
             <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ09" HeaderText="TZYZ_BJ09" />
             <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ10" HeaderText="TZYZ_BJ10" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ11" HeaderText="TZYZ_BJ11" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ12" HeaderText="TZYZ_BJ12" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ13" HeaderText="TZYZ_BJ13" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ14" HeaderText="TZYZ_BJ14" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ15" HeaderText="TZYZ_BJ15" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ16" HeaderText="TZYZ_BJ16" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ17" HeaderText="TZYZ_BJ17" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ18" HeaderText="TZYZ_BJ18" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ19" HeaderText="TZYZ_BJ19" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ20" HeaderText="TZYZ_BJ20" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_TZQCPBJ" HeaderText="XLXSBJDMX_TZQCPBJ" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_TZCPBJ" HeaderText="XLXSBJDMX_TZCPBJ" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_CPBJ" HeaderText="报价" />
@@ -242,7 +253,6 @@
             <gt:gtAjaxGridViewColumn DataField="UpdJJYZList" HeaderText="UpdJJYZList" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJLY" HeaderText="XLXSBJDMX_BJLY" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJTJCZ" HeaderText="XLXSBJDMX_BJTJCZ" />
-            <gt:gtAjaxGridViewColumn DataField="PFYSQKBZ" HeaderText="PFYSQKBZ" />
             <gt:gtAjaxGridViewColumn DataField="HasFDJL" HeaderText="HasFDJL" />
         </Columns>
     </gt:gtAjaxGridView>

@@ -36,6 +36,10 @@
             <asp:BoundField DataField="XLWBBJDML_HTBH" HeaderText="XLWBBJDML_HTBH" />
             <asp:BoundField DataField="XLWBBJDML_WHR" HeaderText="XLWBBJDML_WHR" />
             <asp:BoundField DataField="XLWBBJDML_WHSJ" HeaderText="XLWBBJDML_WHSJ" />
+            <asp:BoundField DataField="BlueFlag" HeaderText="BlueFlag" />
+            <asp:BoundField DataField="XLWBBJDML_MLFZH" HeaderText="XLWBBJDML_MLFZH" />
+            <asp:BoundField DataField="XLWBBJDML_FS" HeaderText="XLWBBJDML_FS" />
+            <asp:BoundField DataField="XLWBBJDML_FSXH" HeaderText="XLWBBJDML_FSXH" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>
