@@ -2,7 +2,6 @@
 // tick-all box and each row's tick box, named as the grid reads them back (CheckedRowIndexs).
 using System.Collections.Generic;
 using System.Linq;
-using System.Web.UI;
 
 namespace BraraRia.N_CONTROL
 {
@@ -16,9 +15,9 @@ namespace BraraRia.N_CONTROL
         }
 
         /// <summary>The tick box of row rowIndex of the grid that holds container.</summary>
-        public static string GridViewMultiCheckBoxRender(Control container, int rowIndex)
+        public static string GridViewMultiCheckBoxRender(System.Web.UI.Control container, int rowIndex)
         {
-            Control c = container;
+            System.Web.UI.Control c = container;
             while (c != null && !(c is TGridViewEx)) c = c.Parent;
             TGridViewEx grid = (TGridViewEx)c;
             return grid.TickBox(rowIndex, new HashSet<string>(grid.CheckedRowIndexs.Split(',').Select(s => s.Trim())));
