@@ -328,3 +328,20 @@ namespace BraraRia.N_CONTROL
         }
     }
 }
+
+namespace BraraRia.N_CONTROL
+{
+    /// <summary>A grid column bound to a field (DbFieldName names the field in the database; ControlType
+    /// is the edit control the platform's column editor would use), aligned as HorizontalAlign says.</summary>
+    public class gtFieldEx : WC.BoundField
+    {
+        public string DbFieldName { get; set; }
+        public int ControlType { get; set; }
+
+        public WC.HorizontalAlign HorizontalAlign
+        {
+            get { return ItemStyle.HorizontalAlign; }
+            set { ItemStyle.HorizontalAlign = value; }
+        }
+    }
+}
