@@ -196,9 +196,13 @@
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_DYDJID" HeaderText="XLXSBJDMX_DYDJID" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_XLYSID" HeaderText="颜色" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_WLID" HeaderText="XLXSBJDMX_WLID" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_ZHCPMLMC" HeaderText="组合产品目录" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_CPMLMC" HeaderText="XLXSBJDMX_CPMLMC" />
-            <gt:gtAjaxGridViewColumn DataField="HasCPMLID" HeaderText="HasCPMLID" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJCP" HeaderText="报价产品" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_GYKH" HeaderText="工艺卡号" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_PWQDID" HeaderText="配网清单" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_PWQDWLMC" HeaderText="配网清单物料名称" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_PWQDMS" HeaderText="配网清单描述" />
             <gt:gtAjaxGridViewColumn DataField="XLWLXX" HeaderText="XLWLXX" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_WGCPBZ" HeaderText="XLXSBJDMX_WGCPBZ" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_JLDW" HeaderText="计量单位" />
@@ -207,53 +211,9 @@
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_CLCB" HeaderText="线缆材料成本" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_JGBJJ" HeaderText="XLXSBJDMX_JGBJJ" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_JGBBJ" HeaderText="价格表表价" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ01" HeaderText="TZYZ_BJ01" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ02" HeaderText="TZYZ_BJ02" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ03" HeaderText="TZYZ_BJ03" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ04" HeaderText="TZYZ_BJ04" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ05" HeaderText="TZYZ_BJ05" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ06" HeaderText="TZYZ_BJ06" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ07" HeaderText="TZYZ_BJ07" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ08" HeaderText="TZYZ_BJ08" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ09" HeaderText="TZYZ_BJ09" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ10" HeaderText="TZYZ_BJ10" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ11" HeaderText="TZYZ_BJ11" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ12" HeaderText="TZYZ_BJ12" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ13" HeaderText="TZYZ_BJ13" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ14" HeaderText="TZYZ_BJ14" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ15" HeaderText="TZYZ_BJ15" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ16" HeaderText="TZYZ_BJ16" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ17" HeaderText="TZYZ_BJ17" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ18" HeaderText="TZYZ_BJ18" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ19" HeaderText="TZYZ_BJ19" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ20" HeaderText="TZYZ_BJ20" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_TZQCPBJ" HeaderText="XLXSBJDMX_TZQCPBJ" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_TZCPBJ" HeaderText="XLXSBJDMX_TZCPBJ" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_CPBJ" HeaderText="报价" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_TZQBJJE" HeaderText="XLXSBJDMX_TZQBJJE" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_TZBJJE" HeaderText="XLXSBJDMX_TZBJJE" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJJE" HeaderText="报价金额" />
-            <gt:gtAjaxGridViewColumn DataField="TZHDJ" HeaderText="TZHDJ" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_CLZL" HeaderText="XLXSBJDMX_CLZL" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_CLCBJCL" HeaderText="XLXSBJDMX_CLCBJCL" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_JGBBJLJJCL" HeaderText="XLXSBJDMX_JGBBJLJJCL" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_JGBBJJCL" HeaderText="价格表表价价差率(%)" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_JGBBJJCE" HeaderText="价格表表价价差额" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_ZDXJ" HeaderText="XLXSBJDMX_ZDXJ" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_ZDXJJCL" HeaderText="XLXSBJDMX_ZDXJJCL" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BZ" HeaderText="备注" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJCPSD" HeaderText="XLXSBJDMX_BJCPSD" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJSDBZ" HeaderText="XLXSBJDMX_BJSDBZ" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_CLCBJCLSDBZ" HeaderText="XLXSBJDMX_CLCBJCLSDBZ" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_WHRID" HeaderText="维护人工号" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_WHR" HeaderText="维护人" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_WHSJ" HeaderText="维护时间" />
-            <gt:gtAjaxGridViewColumn DataField="HasCLQD" HeaderText="有无清单" />
-            <gt:gtAjaxGridViewColumn DataField="HasYLDZSQ" HeaderText="HasYLDZSQ" />
-            <gt:gtAjaxGridViewColumn DataField="UpdJJYZList" HeaderText="UpdJJYZList" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJLY" HeaderText="XLXSBJDMX_BJLY" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJTJCZ" HeaderText="XLXSBJDMX_BJTJCZ" />
-            <gt:gtAjaxGridViewColumn DataField="HasFDJL" HeaderText="HasFDJL" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_LSJGBBJ" HeaderText="历史价格表表价" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_JGBBJGXSJ" HeaderText="表价更新时间" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_JMBGS" HeaderText="截面表格式" />
         </Columns>
     </gt:gtAjaxGridView>
     <a id="aRefTLJ" runat="server"></a>
