@@ -79,7 +79,6 @@
     <gt:gtToolButton ID="btnCostCalc" runat="server" Text="btnCostCalc" />
     <asp:LinkButton ID="lblTopLink" runat="server" Text="lblTopLink" />
     <asp:LinkButton ID="lblLowLink" runat="server" Text="lblLowLink" />
-    <gt:gtToolButton ID="btnCopy" runat="server" Text="btnCopy" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">

@@ -64,7 +64,8 @@ namespace BraraRia.N_MODEL.Page
 
         private void AddButton(string name, string text, EventHandler click)
         {
-            gtToolButton b = new gtToolButton { ID = "btnStd" + name, Text = text, CssClass = "toolbutton", CausesValidation = false };
+            // The copy button is the master's "btnCopy": a bill page finds it by that ID to hook its own copy.
+            gtToolButton b = new gtToolButton { ID = name == "Copy" ? "btnCopy" : "btnStd" + name, Text = text, CssClass = "toolbutton", CausesValidation = false };
             b.Click += click;
             _buttons[name] = b;
         }
