@@ -386,7 +386,7 @@ namespace BraraRia.CableSalesQuote
     public class XLBJD_BDOBillMX : EntityObject
     {
         public string BJDID = "";
-        /// <summary>当前页（从0开始）和每页行数；行数为0时不分页</summary>
+        /// <summary>当前页（从1开始，同分页控件）和每页行数；行数为0时不分页</summary>
         public int curPageIndex = 0;
         public int curPageSize = 0;
         public string sXSSXFilter = "";
@@ -466,8 +466,8 @@ namespace BraraRia.CableSalesQuote
             if (curPageSize > 0)
             {
                 sql.Add(" where RNum between :pStartRow and :pEndRow ");
-                sql.ParamByName("pStartRow").Value = curPageSize * curPageIndex + 1;
-                sql.ParamByName("pEndRow").Value = curPageSize * (curPageIndex + 1);
+                sql.ParamByName("pStartRow").Value = curPageSize * (curPageIndex - 1) + 1;
+                sql.ParamByName("pEndRow").Value = curPageSize * curPageIndex;
             }
             sql.Add(" order by RNum ");
             return sql;

@@ -20,6 +20,15 @@ namespace BraraRia.N_CONTROL
     /// <summary>A column of the editable grid.</summary>
     public class gtAjaxGridViewColumn : WC.BoundField
     {
+        /// <summary>A field the bound rows do not carry shows blank (the grid holds columns the
+        /// page fills in itself, e.g. computed amounts), as the grid's own row values do.</summary>
+        protected override object GetValue(System.Web.UI.Control controlContainer)
+        {
+            DataRowView row = DataBinder.GetDataItem(controlContainer) as DataRowView;
+            if (row != null && !string.IsNullOrEmpty(DataField) && !row.Row.Table.Columns.Contains(DataField)) return null;
+            return base.GetValue(controlContainer);
+        }
+
         public TEditType EditType
         {
             get { return (TEditType)(ViewState["EditType"] ?? TEditType.Text); }
