@@ -9,16 +9,15 @@
     <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
         <Columns>
             <asp:BoundField DataField="XLXSBJDYZZ9_JGBID" HeaderText="XLXSBJDYZZ9_JGBID" />
-            <asp:BoundField DataField="XLXSBJDYZZ9_YZID" HeaderText="XLXSBJDYZZ9_YZID" />
-            <asp:BoundField DataField="XLXSTZYZ_JJFS" HeaderText="调价方式" />
+            <asp:BoundField DataField="DTCLID" HeaderText="DTCLID" />
+            <asp:BoundField DataField="CPYT" HeaderText="CPYT" />
+            <asp:BoundField DataField="DYDJFL" HeaderText="DYDJFL" />
+            <asp:BoundField DataField="XLTXID" HeaderText="XLTXID" />
             <asp:BoundField DataField="XLXSBJDYZZ9_DTCLID" HeaderText="XLXSBJDYZZ9_DTCLID" />
             <asp:BoundField DataField="XLXSBJDYZZ9_CPYT" HeaderText="XLXSBJDYZZ9_CPYT" />
             <asp:BoundField DataField="XLXSBJDYZZ9_DYDJFL" HeaderText="XLXSBJDYZZ9_DYDJFL" />
             <asp:BoundField DataField="XLXSBJDYZZ9_XLTXID" HeaderText="XLXSBJDYZZ9_XLTXID" />
-            <asp:BoundField DataField="XLXSBJDYZZ9_YZZ" HeaderText="XLXSBJDYZZ9_YZZ" />
-            <asp:BoundField DataField="XLXSBJDYZZ9_WHR" HeaderText="XLXSBJDYZZ9_WHR" />
-            <asp:BoundField DataField="XLXSBJDYZZ9_WHRID" HeaderText="XLXSBJDYZZ9_WHRID" />
-            <asp:BoundField DataField="XLXSBJDYZZ9_WHSJ" HeaderText="XLXSBJDYZZ9_WHSJ" />
+            <asp:BoundField DataField="minYZID" HeaderText="minYZID" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

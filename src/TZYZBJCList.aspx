@@ -15,23 +15,12 @@
     <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
         <Columns>
             <asp:BoundField DataField="XLXSBJDYZZC_JGBID" HeaderText="XLXSBJDYZZC_JGBID" />
-            <asp:BoundField DataField="XLXSBJDYZZC_BJDID" HeaderText="XLXSBJDYZZC_BJDID" />
             <asp:BoundField DataField="XLXSBJDYZZC_CPMLID" HeaderText="XLXSBJDYZZC_CPMLID" />
-            <asp:BoundField DataField="OLD_XLXSBJDYZZC_CPMLID" HeaderText="OLD_XLXSBJDYZZC_CPMLID" />
             <asp:BoundField DataField="XLXSBJDYZZC_ZXJMSX" HeaderText="XLXSBJDYZZC_ZXJMSX" />
-            <asp:BoundField DataField="OLD_XLXSBJDYZZC_ZXJMSX" HeaderText="OLD_XLXSBJDYZZC_ZXJMSX" />
             <asp:BoundField DataField="XLXSBJDYZZC_ZXJMXX" HeaderText="XLXSBJDYZZC_ZXJMXX" />
-            <asp:BoundField DataField="OLD_XLXSBJDYZZC_ZXJMXX" HeaderText="OLD_XLXSBJDYZZC_ZXJMXX" />
-            <asp:BoundField DataField="XLXSBJDYZZC_YZID" HeaderText="XLXSBJDYZZC_YZID" />
-            <asp:BoundField DataField="XLXSBJDYZZC_CPMLYZZ" HeaderText="XLXSBJDYZZC_CPMLYZZ" />
-            <asp:BoundField DataField="XLXSBJDYZZC_RDTYZZ" HeaderText="XLXSBJDYZZC_RDTYZZ" />
-            <asp:BoundField DataField="XLXSTZYZ_JJFS" HeaderText="调价方式" />
-            <asp:BoundField DataField="XLXSBJDYZZC_NHYZZ" HeaderText="XLXSBJDYZZC_NHYZZ" />
-            <asp:BoundField DataField="XLXSBJDYZZC_PBYZZ" HeaderText="XLXSBJDYZZC_PBYZZ" />
-            <asp:BoundField DataField="XLXSBJDYZZC_BZ" HeaderText="XLXSBJDYZZC_BZ" />
-            <asp:BoundField DataField="XLXSBJDYZZC_WHR" HeaderText="XLXSBJDYZZC_WHR" />
-            <asp:BoundField DataField="XLXSBJDYZZC_WHRID" HeaderText="XLXSBJDYZZC_WHRID" />
-            <asp:BoundField DataField="XLXSBJDYZZC_WHSJ" HeaderText="XLXSBJDYZZC_WHSJ" />
+            <asp:BoundField DataField="BZ" HeaderText="BZ" />
+            <asp:BoundField DataField="XLXSBJDYZZC_XSQYID" HeaderText="XLXSBJDYZZC_XSQYID" />
+            <asp:BoundField DataField="minYZID" HeaderText="minYZID" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

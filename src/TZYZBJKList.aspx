@@ -9,14 +9,10 @@
     <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
         <Columns>
             <asp:BoundField DataField="XLXSBJDYZZK_JGBID" HeaderText="XLXSBJDYZZK_JGBID" />
-            <asp:BoundField DataField="XLXSBJDYZZK_YZID" HeaderText="XLXSBJDYZZK_YZID" />
-            <asp:BoundField DataField="XLXSTZYZ_JJFS" HeaderText="调价方式" />
-            <asp:BoundField DataField="XLXSBJDYZZK_DTLX" HeaderText="XLXSBJDYZZK_DTLX" />
+            <asp:BoundField DataField="DTLX" HeaderText="DTLX" />
             <asp:BoundField DataField="XLXSBJDYZZK_DYDJID" HeaderText="XLXSBJDYZZK_DYDJID" />
-            <asp:BoundField DataField="XLXSBJDYZZK_YZZ" HeaderText="XLXSBJDYZZK_YZZ" />
-            <asp:BoundField DataField="XLXSBJDYZZK_WHR" HeaderText="XLXSBJDYZZK_WHR" />
-            <asp:BoundField DataField="XLXSBJDYZZK_WHRID" HeaderText="XLXSBJDYZZK_WHRID" />
-            <asp:BoundField DataField="XLXSBJDYZZK_WHSJ" HeaderText="XLXSBJDYZZK_WHSJ" />
+            <asp:BoundField DataField="XLXSBJDYZZK_DTLX" HeaderText="XLXSBJDYZZK_DTLX" />
+            <asp:BoundField DataField="minYZID" HeaderText="minYZID" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

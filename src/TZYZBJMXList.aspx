@@ -9,13 +9,9 @@
     <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
         <Columns>
             <asp:BoundField DataField="XLXSBJDYZZ1_JGBID" HeaderText="XLXSBJDYZZ1_JGBID" />
-            <asp:BoundField DataField="XLXSBJDYZZ1_YZID" HeaderText="XLXSBJDYZZ1_YZID" />
-            <asp:BoundField DataField="XLXSTZYZ_JJFS" HeaderText="调价方式" />
+            <asp:BoundField DataField="PJLX" HeaderText="PJLX" />
             <asp:BoundField DataField="XLXSBJDYZZ1_PJLX" HeaderText="XLXSBJDYZZ1_PJLX" />
-            <asp:BoundField DataField="XLXSBJDYZZ1_YZZ" HeaderText="XLXSBJDYZZ1_YZZ" />
-            <asp:BoundField DataField="XLXSBJDYZZ1_WHR" HeaderText="XLXSBJDYZZ1_WHR" />
-            <asp:BoundField DataField="XLXSBJDYZZ1_WHRID" HeaderText="XLXSBJDYZZ1_WHRID" />
-            <asp:BoundField DataField="XLXSBJDYZZ1_WHSJ" HeaderText="XLXSBJDYZZ1_WHSJ" />
+            <asp:BoundField DataField="minYZID" HeaderText="minYZID" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

@@ -10,8 +10,6 @@
         <Columns>
             <asp:BoundField DataField="XLXSJGBYZZ_JGBID" HeaderText="调价表编号" />
             <asp:BoundField DataField="XLXSJGBYZZ_YZID" HeaderText="调价因子编码" />
-            <asp:BoundField DataField="XLXSTZYZ_YZMC" HeaderText="调价因子名称" />
-            <asp:BoundField DataField="XLXSTZYZ_JJFS" HeaderText="调价方式" />
             <asp:BoundField DataField="XLXSJGBYZZ_YZZ" HeaderText="因子值" />
             <asp:BoundField DataField="XLXSJGBYZZ_WHR" HeaderText="维护人" />
             <asp:BoundField DataField="XLXSJGBYZZ_WHRID" HeaderText="维护人工号" />

@@ -13,7 +13,6 @@
             <gt:gtAjaxGridViewColumn DataField="BJCLID" HeaderText="材料名称" />
             <gt:gtAjaxGridViewColumn DataField="BJCLMC" HeaderText="BJCLMC" />
             <gt:gtAjaxGridViewColumn DataField="BJJLDW" HeaderText="BJJLDW" />
-            <gt:gtAjaxGridViewColumn DataField="BJHQ" HeaderText="BJHQ" />
             <gt:gtAjaxGridViewColumn DataField="BJDWSJG" HeaderText="BJDWSJG" />
             <gt:gtAjaxGridViewColumn DataField="BJDHSJG" HeaderText="BJDHSJG" />
             <gt:gtAjaxGridViewColumn DataField="BJRQWSJG" HeaderText="BJRQWSJG" />
@@ -33,7 +32,6 @@
             <gt:gtAjaxGridViewColumn DataField="BJCLID" HeaderText="材料名称" />
             <gt:gtAjaxGridViewColumn DataField="BJCLMC" HeaderText="BJCLMC" />
             <gt:gtAjaxGridViewColumn DataField="BJJLDW" HeaderText="BJJLDW" />
-            <gt:gtAjaxGridViewColumn DataField="BJHQ" HeaderText="BJHQ" />
             <gt:gtAjaxGridViewColumn DataField="BJDWSJG" HeaderText="BJDWSJG" />
             <gt:gtAjaxGridViewColumn DataField="BJDHSJG" HeaderText="BJDHSJG" />
             <gt:gtAjaxGridViewColumn DataField="BJRQWSJG" HeaderText="BJRQWSJG" />

@@ -32,7 +32,6 @@
     <gt:gtAjaxTreeView ID="LeftQueryTree" runat="server" OnSelectedNodeChanged="LeftQueryTree_SelectedNodeChanged" OnTreeNodePopulate="LeftQueryTree_TreeNodePopulate" OnTreeNodeMenuClick="LeftQueryTree_TreeNodeMenuClick" />
     <gt:gtAjaxGridView ID="QueryGrid" runat="server" AutoGenerateColumns="False" OnCalculateField="QueryGrid_CalculateField">
         <Columns>
-            <gt:gtAjaxGridViewColumn DataField="XLXSJGBMX_XH" HeaderText="序号" />
             <gt:gtAjaxGridViewColumn DataField="WLID" HeaderText="WLID" />
             <gt:gtAjaxGridViewColumn DataField="WL_MC" HeaderText="物料名称" />
             <gt:gtAjaxGridViewColumn DataField="XLXHID" HeaderText="XLXHID" />
@@ -62,7 +61,6 @@
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_TZZDXJ" HeaderText="XLXSBJDMX_TZZDXJ" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_ZDXJ" HeaderText="XLXSBJDMX_ZDXJ" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_ZDXJJCL" HeaderText="XLXSBJDMX_ZDXJJCL" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_JSJG" HeaderText="XLXSBJDMX_JSJG" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BZ" HeaderText="备注" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_WHRID" HeaderText="维护人工号" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_WHR" HeaderText="维护人" />
@@ -70,6 +68,7 @@
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_XH" HeaderText="序号" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_XSSX" HeaderText="XLXSBJDMX_XSSX" />
             <gt:gtAjaxGridViewColumn DataField="SELDR" HeaderText="SELDR" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_JSJG" HeaderText="XLXSBJDMX_JSJG" />
             <gt:gtAjaxGridViewColumn DataField="HasCLQD" HeaderText="有无清单" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_JGFBZ" HeaderText="XLXSBJDMX_JGFBZ" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_ZDXJBJDID" HeaderText="XLXSBJDMX_ZDXJBJDID" />

@@ -15,25 +15,16 @@
     </asp:Table>
     <gt:gtAjaxGridView ID="DetailGrid" runat="server" AutoGenerateColumns="False">
         <Columns>
-            <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_JGBID" HeaderText="价格表" />
             <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_BJCLID" HeaderText="材料编码" />
             <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_WSJG" HeaderText="材料价格（元/Kg）" />
             <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_HSJG" HeaderText="材料价格（元/Kg）" />
             <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_HSJGF" HeaderText="含税加工费" />
             <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_WSJGF" HeaderText="无税加工费" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_HSCGJG" HeaderText="含税采购价格" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_WSCGJG" HeaderText="无税采购价格" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_YXQS" HeaderText="有效期始" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_YXQZ" HeaderText="有效期止" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJCL_TYBZ" HeaderText="停用标志" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_BZ" HeaderText="备注" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_WHR" HeaderText="维护人" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_WHRID" HeaderText="维护人工号" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_WHSJ" HeaderText="维护时间" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_WSJG1" HeaderText="加工原料无税价格1" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_HSJG1" HeaderText="加工原料含税价格1" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_JGBL1" HeaderText="价格比例1" />
             <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_JGYBJCLID1" HeaderText="加工原报价材料1" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_HSJG1" HeaderText="加工原料含税价格1" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_WSJG1" HeaderText="加工原料无税价格1" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_JGBL1" HeaderText="价格比例1" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_BZ" HeaderText="备注" />
         </Columns>
     </gt:gtAjaxGridView>
     <gt:gtPageControl ID="Tab" runat="server">

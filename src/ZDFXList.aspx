@@ -13,7 +13,6 @@
     </table>
     <gt:gtAjaxGridView ID="grdXLBJDMX" runat="server" AutoGenerateColumns="False" OnGetDropDownColumnItems="grdXLBJDMX_GetDropDownColumnItems">
         <Columns>
-            <gt:gtAjaxGridViewColumn DataField="RNum" HeaderText="RNum" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJDID" HeaderText="报价单号" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_XH" HeaderText="序号" />
             <gt:gtAjaxGridViewColumn DataField="OLD_XLXSBJDMX_XH" HeaderText="OLD_XLXSBJDMX_XH" />
