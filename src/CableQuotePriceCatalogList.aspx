@@ -6,7 +6,15 @@
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
-    <gt:gtGridView ID="QuoteGrid" runat="server" AutoGenerateColumns="True" />
+    <gt:gtGridView ID="QuoteGrid" runat="server" AutoGenerateColumns="False">
+        <Columns>
+            <asp:BoundField DataField="XLXSCLHQFD_CLHQDH" HeaderText="XLXSCLHQFD_CLHQDH" />
+            <asp:BoundField DataField="XLXSCLHQFD_HSJGS" HeaderText="XLXSCLHQFD_HSJGS" />
+            <asp:BoundField DataField="XLXSCLHQFD_HSJGZ" HeaderText="XLXSCLHQFD_HSJGZ" />
+            <asp:BoundField DataField="XLXSCLHQFD_CLJGS" HeaderText="XLXSCLHQFD_CLJGS" />
+            <asp:BoundField DataField="XLXSCLHQFD_CLJGZ" HeaderText="XLXSCLHQFD_CLJGZ" />
+        </Columns>
+    </gt:gtGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
 </asp:Content>

@@ -254,6 +254,35 @@
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJLY" HeaderText="XLXSBJDMX_BJLY" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJTJCZ" HeaderText="XLXSBJDMX_BJTJCZ" />
             <gt:gtAjaxGridViewColumn DataField="HasFDJL" HeaderText="HasFDJL" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ" HeaderText="TZYZ_BJ" />
+            <gt:gtAjaxGridViewColumn DataField="WLXX" HeaderText="物料信息" />
+            <gt:gtAjaxGridViewColumn DataField="XJBJCE" HeaderText="XJBJCE" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJJEXJ" HeaderText="XLXSBJDMX_BJJEXJ" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJXJJJ" HeaderText="XLXSBJDMX_BJXJJJ" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJXJKD" HeaderText="XLXSBJDMX_BJXJKD" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_CPBJXJ" HeaderText="XLXSBJDMX_CPBJXJ" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_FBH" HeaderText="XLXSBJDMX_FBH" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_GYKH" HeaderText="XLXSBJDMX_GYKH" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_JMBGS" HeaderText="XLXSBJDMX_JMBGS" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_JSJG" HeaderText="XLXSBJDMX_JSJG" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_JSJJCL" HeaderText="XLXSBJDMX_JSJJCL" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_JSJJE" HeaderText="XLXSBJDMX_JSJJE" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_KHWLID" HeaderText="XLXSBJDMX_KHWLID" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_LSJGBBJ" HeaderText="XLXSBJDMX_LSJGBBJ" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_PWQDID" HeaderText="XLXSBJDMX_PWQDID" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_PWQDMS" HeaderText="XLXSBJDMX_PWQDMS" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_PWQDWLMC" HeaderText="XLXSBJDMX_PWQDWLMC" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_TZQZDXJ" HeaderText="XLXSBJDMX_TZQZDXJ" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_TZZDXJ" HeaderText="XLXSBJDMX_TZZDXJ" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_YSCP" HeaderText="XLXSBJDMX_YSCP" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_YXJG" HeaderText="XLXSBJDMX_YXJG" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_YXJJCL" HeaderText="XLXSBJDMX_YXJJCL" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_YZ" HeaderText="XLXSBJDMX_YZ" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_ZB" HeaderText="XLXSBJDMX_ZB" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_ZBJE" HeaderText="XLXSBJDMX_ZBJE" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_ZBSL" HeaderText="XLXSBJDMX_ZBSL" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_ZDXJJE" HeaderText="XLXSBJDMX_ZDXJJE" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_ZHCPMLMC" HeaderText="XLXSBJDMX_ZHCPMLMC" />
         </Columns>
     </gt:gtAjaxGridView>
     <a id="aRefTLJ" runat="server"></a>

@@ -11,6 +11,7 @@
     </table>
     <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
         <Columns>
+            <asp:BoundField DataField="CLJG" HeaderText="材料价格" />
             <asp:BoundField DataField="px0" HeaderText="px0" />
         </Columns>
     </gt:gtGridView>

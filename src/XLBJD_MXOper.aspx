@@ -97,6 +97,7 @@
             <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ18" HeaderText="TZYZ_BJ18" />
             <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ19" HeaderText="TZYZ_BJ19" />
             <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ20" HeaderText="TZYZ_BJ20" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ" HeaderText="TZYZ_BJ" />
         </Columns>
     </gt:gtAjaxGridView>
     <asp:UpdatePanel ID="UPQueryTree" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>

@@ -9,7 +9,16 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">
     </asp:Table>
-    <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="True" />
+    <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="False">
+        <Columns>
+            <asp:BoundField DataField="XLXSBJDMX_BJDID" HeaderText="报价单号" />
+            <asp:BoundField DataField="XLXSBJDMX_XH" HeaderText="序号" />
+            <asp:BoundField DataField="XLXSBJDMX_BJCP" HeaderText="报价产品" />
+            <asp:BoundField DataField="XLXSBJDMX_BJSL" HeaderText="报价数量" />
+            <asp:BoundField DataField="XLXSBJDMX_CPBJ" HeaderText="报价" />
+            <asp:BoundField DataField="XLXSBJDMX_TZQBJJE" HeaderText="XLXSBJDMX_TZQBJJE" />
+        </Columns>
+    </gt:gtGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
 </asp:Content>
