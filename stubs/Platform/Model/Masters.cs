@@ -96,6 +96,8 @@ namespace BraraRia.N_MODEL.Page
             {
                 System.Web.UI.Control f = FindControl("form1");
                 if (f != null) return f;
+                // A simple master's page brings its own form inside its content.
+                if (Page != null && Page.Form != null) return Page.Form;
                 foreach (System.Web.UI.Control c in Controls) if (c is HtmlForm) return c;
                 return this;
             }
