@@ -10,18 +10,16 @@
     <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
         <Columns>
             <asp:BoundField DataField="XLXSBJDYZZ2_JGBID" HeaderText="调价表编号" />
-            <asp:BoundField DataField="XLXSBJDYZZ2_YZID" HeaderText="调价因子" />
-            <asp:BoundField DataField="XLXSTZYZ_JJFS" HeaderText="调价方式" />
-            <asp:BoundField DataField="XLXSBJDYZZ2_DTCLID" HeaderText="导体材料" />
             <asp:BoundField DataField="XLXSBJDYZZ2_DYSX" HeaderText="电压上限" />
             <asp:BoundField DataField="XLXSBJDYZZ2_DYXX" HeaderText="电压下限" />
             <asp:BoundField DataField="XLXSBJDYZZ2_DYJLDW" HeaderText="电压计量单位" />
             <asp:BoundField DataField="XLXSBJDYZZ2_BJSLSX" HeaderText="报价数量上限" />
             <asp:BoundField DataField="XLXSBJDYZZ2_BJSLXX" HeaderText="报价数量下限" />
-            <asp:BoundField DataField="XLXSBJDYZZ2_YZZ" HeaderText="因子值" />
-            <asp:BoundField DataField="XLXSBJDYZZ2_WHR" HeaderText="维护人" />
-            <asp:BoundField DataField="XLXSBJDYZZ2_WHRID" HeaderText="维护人工号" />
-            <asp:BoundField DataField="XLXSBJDYZZ2_WHSJ" HeaderText="维护时间" />
+            <asp:BoundField DataField="XLXSBJDYZZ2_DTCLID" HeaderText="导体材料" />
+            <asp:BoundField DataField="DTCL" HeaderText="DTCL" />
+            <asp:BoundField DataField="DYSX" HeaderText="DYSX" />
+            <asp:BoundField DataField="DYXX" HeaderText="DYXX" />
+            <asp:BoundField DataField="minYZID" HeaderText="minYZID" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

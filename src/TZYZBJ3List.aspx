@@ -10,18 +10,13 @@
     <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
         <Columns>
             <asp:BoundField DataField="XLXSBJDYZZ3_JGBID" HeaderText="调价表编号" />
-            <asp:BoundField DataField="XLXSBJDYZZ3_YZID" HeaderText="调价因子" />
+            <asp:BoundField DataField="CPYT" HeaderText="CPYT" />
+            <asp:BoundField DataField="DYDJFL" HeaderText="DYDJFL" />
             <asp:BoundField DataField="XLXSBJDYZZ3_CPYT" HeaderText="产品用途" />
-            <asp:BoundField DataField="OLDXLXSBJDYZZ3_CPYT" HeaderText="原产品用途" />
             <asp:BoundField DataField="XLXSBJDYZZ3_DYDJFL" HeaderText="电压等级分类" />
-            <asp:BoundField DataField="OLDXLXSBJDYZZ3_DYDJFL" HeaderText="原电压等级分类" />
             <asp:BoundField DataField="XLXSBJDYZZ3_BJSLSX" HeaderText="报价数量上限" />
             <asp:BoundField DataField="XLXSBJDYZZ3_BJSLXX" HeaderText="报价数量下限" />
-            <asp:BoundField DataField="XLXSTZYZ_JJFS" HeaderText="调价方式" />
-            <asp:BoundField DataField="XLXSBJDYZZ3_YZZ" HeaderText="因子值" />
-            <asp:BoundField DataField="XLXSBJDYZZ3_WHR" HeaderText="维护人" />
-            <asp:BoundField DataField="XLXSBJDYZZ3_WHRID" HeaderText="维护人工号" />
-            <asp:BoundField DataField="XLXSBJDYZZ3_WHSJ" HeaderText="维护时间" />
+            <asp:BoundField DataField="minYZID" HeaderText="minYZID" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

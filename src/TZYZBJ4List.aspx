@@ -9,13 +9,9 @@
     <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
         <Columns>
             <asp:BoundField DataField="XLXSBJDYZZ4_JGBID" HeaderText="调价表编号" />
-            <asp:BoundField DataField="XLXSBJDYZZ4_YZID" HeaderText="调价因子编码" />
-            <asp:BoundField DataField="XLXSTZYZ_JJFS" HeaderText="调价方式" />
+            <asp:BoundField DataField="XLXHID" HeaderText="XLXHID" />
             <asp:BoundField DataField="XLXSBJDYZZ4_XLXHID" HeaderText="线缆型号ID" />
-            <asp:BoundField DataField="XLXSBJDYZZ4_YZZ" HeaderText="因子值" />
-            <asp:BoundField DataField="XLXSBJDYZZ4_WHR" HeaderText="维护人" />
-            <asp:BoundField DataField="XLXSBJDYZZ4_WHRID" HeaderText="维护人工号" />
-            <asp:BoundField DataField="XLXSBJDYZZ4_WHSJ" HeaderText="维护时间" />
+            <asp:BoundField DataField="minYZID" HeaderText="minYZID" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

@@ -9,13 +9,9 @@
     <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
         <Columns>
             <asp:BoundField DataField="XLXSBJDYZZ8_JGBID" HeaderText="调价表编号" />
-            <asp:BoundField DataField="XLXSBJDYZZ8_YZID" HeaderText="调价因子编码" />
+            <asp:BoundField DataField="FKQX" HeaderText="FKQX" />
             <asp:BoundField DataField="XLXSBJDYZZ8_FKQXNR" HeaderText="付款期限" />
-            <asp:BoundField DataField="XLXSTZYZ_JJFS" HeaderText="调价方式" />
-            <asp:BoundField DataField="XLXSBJDYZZ8_YZZ" HeaderText="因子值" />
-            <asp:BoundField DataField="XLXSBJDYZZ8_WHR" HeaderText="维护人" />
-            <asp:BoundField DataField="XLXSBJDYZZ8_WHRID" HeaderText="维护人工号" />
-            <asp:BoundField DataField="XLXSBJDYZZ8_WHSJ" HeaderText="维护时间" />
+            <asp:BoundField DataField="minYZID" HeaderText="minYZID" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

@@ -9,15 +9,9 @@
     <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
         <Columns>
             <asp:BoundField DataField="XLXSBJDYZZB_JGBID" HeaderText="调价表编号" />
-            <asp:BoundField DataField="XLXSBJDYZZB_YZID" HeaderText="调价因子编码" />
+            <asp:BoundField DataField="SYDWID" HeaderText="SYDWID" />
             <asp:BoundField DataField="XLXSBJDYZZB_SYDWID" HeaderText="销售单位ID" />
-            <asp:BoundField DataField="XLXSTZYZ_JJFS" HeaderText="调价方式" />
-            <asp:BoundField DataField="XLXSBJDYZZB_YZZ" HeaderText="因子值" />
-            <asp:BoundField DataField="XLXSBJDYZZB_MINC" HeaderText="最小值" />
-            <asp:BoundField DataField="XLXSBJDYZZB_MAXC" HeaderText="最大值" />
-            <asp:BoundField DataField="XLXSBJDYZZB_WHR" HeaderText="维护人" />
-            <asp:BoundField DataField="XLXSBJDYZZB_WHRID" HeaderText="维护人工号" />
-            <asp:BoundField DataField="XLXSBJDYZZB_WHSJ" HeaderText="维护时间" />
+            <asp:BoundField DataField="minYZID" HeaderText="minYZID" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

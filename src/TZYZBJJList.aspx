@@ -9,16 +9,11 @@
     <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
         <Columns>
             <asp:BoundField DataField="XLXSBJDYZZJ_JGBID" HeaderText="调价表编号" />
-            <asp:BoundField DataField="XLXSBJDYZZJ_YZID" HeaderText="调价因子编码" />
-            <asp:BoundField DataField="XLXSTZYZ_JJFS" HeaderText="调价方式" />
-            <asp:BoundField DataField="XLXSBJDYZZJ_TZLX" HeaderText="特征类型" />
-            <asp:BoundField DataField="XLXSBJDYZZJ_TZ" HeaderText="特征" />
-            <asp:BoundField DataField="XLXSBJDYZZJ_GYFLBM" HeaderText="工艺分类" />
-            <asp:BoundField DataField="XLXSBJDYZZJ_YZZ" HeaderText="因子值" />
+            <asp:BoundField DataField="TZLX" HeaderText="特征类型" />
+            <asp:BoundField DataField="TZ" HeaderText="特征" />
             <asp:BoundField DataField="XLXSBJDYZZJ_XHBBH" HeaderText="型号不包含" />
-            <asp:BoundField DataField="XLXSBJDYZZJ_WHR" HeaderText="维护人" />
-            <asp:BoundField DataField="XLXSBJDYZZJ_WHRID" HeaderText="维护人工号" />
-            <asp:BoundField DataField="XLXSBJDYZZJ_WHSJ" HeaderText="维护时间" />
+            <asp:BoundField DataField="GYFL" HeaderText="工艺分类" />
+            <asp:BoundField DataField="minYZID" HeaderText="minYZID" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

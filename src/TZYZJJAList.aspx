@@ -15,11 +15,7 @@
             <asp:BoundField DataField="XLXSJGBYZZA_JGBID" HeaderText="调价表" />
             <asp:BoundField DataField="XLXSJGBYZZA_CPMLID" HeaderText="产品目录" />
             <asp:BoundField DataField="XLXSJGBYZZA_XLGGID" HeaderText="规格" />
-            <asp:BoundField DataField="XLXSJGBYZZA_YZID" HeaderText="调价因子编码" />
-            <asp:BoundField DataField="XLXSJGBYZZA_YZZ" HeaderText="XLXSJGBYZZA_YZZ" />
-            <asp:BoundField DataField="XLXSJGBYZZA_WHR" HeaderText="维护人" />
-            <asp:BoundField DataField="XLXSJGBYZZA_WHRID" HeaderText="维护人工号" />
-            <asp:BoundField DataField="XLXSJGBYZZA_WHSJ" HeaderText="维护时间" />
+            <asp:BoundField DataField="minYZID" HeaderText="minYZID" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

@@ -13,11 +13,7 @@
             <asp:BoundField DataField="XLXSJGBYZZB_JGBID" HeaderText="调价表" />
             <asp:BoundField DataField="XLXSJGBYZZB_ZXJMS" HeaderText="主芯截面始" />
             <asp:BoundField DataField="XLXSJGBYZZB_ZXJMZ" HeaderText="主芯截面止" />
-            <asp:BoundField DataField="XLXSJGBYZZB_YZID" HeaderText="调价因子编码" />
-            <asp:BoundField DataField="XLXSJGBYZZB_YZZ" HeaderText="XLXSJGBYZZB_YZZ" />
-            <asp:BoundField DataField="XLXSJGBYZZB_WHR" HeaderText="维护人" />
-            <asp:BoundField DataField="XLXSJGBYZZB_WHRID" HeaderText="维护人工号" />
-            <asp:BoundField DataField="XLXSJGBYZZB_WHSJ" HeaderText="维护时间" />
+            <asp:BoundField DataField="minYZID" HeaderText="minYZID" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

@@ -12,11 +12,7 @@
         <Columns>
             <asp:BoundField DataField="XLXSJGBYZZC_JGBID" HeaderText="XLXSJGBYZZC_JGBID" />
             <asp:BoundField DataField="XLXSJGBYZZC_CPTX" HeaderText="XLXSJGBYZZC_CPTX" />
-            <asp:BoundField DataField="XLXSJGBYZZC_YZID" HeaderText="XLXSJGBYZZC_YZID" />
-            <asp:BoundField DataField="XLXSJGBYZZC_YZZ" HeaderText="XLXSJGBYZZC_YZZ" />
-            <asp:BoundField DataField="XLXSJGBYZZC_WHR" HeaderText="XLXSJGBYZZC_WHR" />
-            <asp:BoundField DataField="XLXSJGBYZZC_WHRID" HeaderText="XLXSJGBYZZC_WHRID" />
-            <asp:BoundField DataField="XLXSJGBYZZC_WHSJ" HeaderText="XLXSJGBYZZC_WHSJ" />
+            <asp:BoundField DataField="minYZID" HeaderText="minYZID" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>
