@@ -53,46 +53,6 @@
             <gt:gtAjaxGridViewColumn DataField="XLXSBJYLZDMX_DYDJID" HeaderText="电压等级" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJYLZDMX_XDXLBZID" HeaderText="下单线缆标准" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJYLZDMX_HSCLCB" HeaderText="含税材料成本" />
-            <gt:gtAjaxGridViewColumn DataField="01_TJDH" HeaderText="01_TJDH" />
-            <gt:gtAjaxGridViewColumn DataField="01" HeaderText="01" />
-            <gt:gtAjaxGridViewColumn DataField="02_TJDH" HeaderText="02_TJDH" />
-            <gt:gtAjaxGridViewColumn DataField="02" HeaderText="02" />
-            <gt:gtAjaxGridViewColumn DataField="03_TJDH" HeaderText="03_TJDH" />
-            <gt:gtAjaxGridViewColumn DataField="03" HeaderText="03" />
-            <gt:gtAjaxGridViewColumn DataField="04_TJDH" HeaderText="04_TJDH" />
-            <gt:gtAjaxGridViewColumn DataField="04" HeaderText="04" />
-            <gt:gtAjaxGridViewColumn DataField="05_TJDH" HeaderText="05_TJDH" />
-            <gt:gtAjaxGridViewColumn DataField="05" HeaderText="05" />
-            <gt:gtAjaxGridViewColumn DataField="06_TJDH" HeaderText="06_TJDH" />
-            <gt:gtAjaxGridViewColumn DataField="06" HeaderText="06" />
-            <gt:gtAjaxGridViewColumn DataField="07_TJDH" HeaderText="07_TJDH" />
-            <gt:gtAjaxGridViewColumn DataField="07" HeaderText="07" />
-            <gt:gtAjaxGridViewColumn DataField="08_TJDH" HeaderText="08_TJDH" />
-            <gt:gtAjaxGridViewColumn DataField="08" HeaderText="08" />
-            <gt:gtAjaxGridViewColumn DataField="09_TJDH" HeaderText="09_TJDH" />
-            <gt:gtAjaxGridViewColumn DataField="09" HeaderText="09" />
-            <gt:gtAjaxGridViewColumn DataField="10_TJDH" HeaderText="10_TJDH" />
-            <gt:gtAjaxGridViewColumn DataField="10" HeaderText="10" />
-            <gt:gtAjaxGridViewColumn DataField="11_TJDH" HeaderText="11_TJDH" />
-            <gt:gtAjaxGridViewColumn DataField="11" HeaderText="11" />
-            <gt:gtAjaxGridViewColumn DataField="12_TJDH" HeaderText="12_TJDH" />
-            <gt:gtAjaxGridViewColumn DataField="12" HeaderText="12" />
-            <gt:gtAjaxGridViewColumn DataField="13_TJDH" HeaderText="13_TJDH" />
-            <gt:gtAjaxGridViewColumn DataField="13" HeaderText="13" />
-            <gt:gtAjaxGridViewColumn DataField="14_TJDH" HeaderText="14_TJDH" />
-            <gt:gtAjaxGridViewColumn DataField="14" HeaderText="14" />
-            <gt:gtAjaxGridViewColumn DataField="15_TJDH" HeaderText="15_TJDH" />
-            <gt:gtAjaxGridViewColumn DataField="15" HeaderText="15" />
-            <gt:gtAjaxGridViewColumn DataField="16_TJDH" HeaderText="16_TJDH" />
-            <gt:gtAjaxGridViewColumn DataField="16" HeaderText="16" />
-            <gt:gtAjaxGridViewColumn DataField="17_TJDH" HeaderText="17_TJDH" />
-            <gt:gtAjaxGridViewColumn DataField="17" HeaderText="17" />
-            <gt:gtAjaxGridViewColumn DataField="18_TJDH" HeaderText="18_TJDH" />
-            <gt:gtAjaxGridViewColumn DataField="18" HeaderText="18" />
-            <gt:gtAjaxGridViewColumn DataField="19_TJDH" HeaderText="19_TJDH" />
-            <gt:gtAjaxGridViewColumn DataField="19" HeaderText="19" />
-            <gt:gtAjaxGridViewColumn DataField="20_TJDH" HeaderText="20_TJDH" />
-            <gt:gtAjaxGridViewColumn DataField="20" HeaderText="20" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJYLZDMX_YZZWSZ" HeaderText="因子值未设置" />
             <gt:gtAjaxGridViewColumn DataField="HSBJ" HeaderText="含税表价" />
             <gt:gtAjaxGridViewColumn DataField="WSBJ" HeaderText="无税表价" />

@@ -15,39 +15,29 @@
     <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
         <Columns>
             <asp:BoundField DataField="XLXSTZYZ_MXBH" HeaderText="模型编号" />
-            <asp:BoundField DataField="OLD_XLXSTZYZ_MXBH" HeaderText="原模型编号" />
             <asp:BoundField DataField="XLXSTZYZ_YZID" HeaderText="调价因子编码" />
-            <asp:BoundField DataField="OLD_XLXSTZYZ_YZID" HeaderText="原调价因子编码" />
             <asp:BoundField DataField="XLXSTZYZ_YZMC" HeaderText="调价因子名称" />
-            <asp:BoundField DataField="XLXSTZYZ_JJFS" HeaderText="调价方式" />
-            <asp:BoundField DataField="XLXSTZYZ_YZZBT" HeaderText="因子值不为0" />
-            <asp:BoundField DataField="XLXSTZYZ_FGQCP" HeaderText="覆盖全产品" />
-            <asp:BoundField DataField="XLXSTZYZ_TJMDID" HeaderText="调价模块" />
+            <asp:BoundField DataField="CLQDTX" HeaderText="CLQDTX" />
+            <asp:BoundField DataField="JJFS" HeaderText="JJFS" />
             <asp:BoundField DataField="XLXSTZYZ_BCYTJ" HeaderText="不参与调价" />
             <asp:BoundField DataField="XLXSTZYZ_XSXH" HeaderText="显示序号" />
-            <asp:BoundField DataField="XLXSTZYZ_ABJCPJYYZZ" HeaderText="按报价产品校验因子值" />
             <asp:BoundField DataField="XLXSTZYZ_BZ" HeaderText="备注" />
             <asp:BoundField DataField="XLXSTZYZ_WHRID" HeaderText="维护人工号" />
             <asp:BoundField DataField="XLXSTZYZ_WHR" HeaderText="维护人" />
-            <asp:BoundField DataField="XLXSTZYZ_XSYZJE" HeaderText="显示因子金额" />
             <asp:BoundField DataField="XLXSTZYZ_WHSJ" HeaderText="维护时间" />
-            <asp:BoundField DataField="XLXSTZYZ_MINC" HeaderText="最小值" />
             <asp:BoundField DataField="XLXSTZYZ_TJYS" HeaderText="调价因素" />
-            <asp:BoundField DataField="XLXSTZYZ_QYGYGXXD" HeaderText="启用工艺工序导航" />
             <asp:BoundField DataField="XLXSTZYZ_JGBID" HeaderText="调价表" />
-            <asp:BoundField DataField="XLXSTZYZ_BJCLID" HeaderText="报价材料" />
-            <asp:BoundField DataField="XLXSTZYZ_TJYZID" HeaderText="调价因子ID" />
+            <asp:BoundField DataField="XLXSJGB_YXQS" HeaderText="XLXSJGB_YXQS" />
+            <asp:BoundField DataField="XLXSJGB_YXQZ" HeaderText="XLXSJGB_YXQZ" />
+            <asp:BoundField DataField="XLXSJGB_BZ" HeaderText="XLXSJGB_BZ" />
+            <asp:BoundField DataField="XLXSJGB_JGBMC" HeaderText="XLXSJGB_JGBMC" />
             <asp:BoundField DataField="XLXSTZYZ_WPIDLIST" HeaderText="工作流事务" />
             <asp:BoundField DataField="XLXSTZYZ_ZDWPIDLIST" HeaderText="只读事务" />
             <asp:BoundField DataField="XLXSTZYZ_HCBZ" HeaderText="互斥" />
             <asp:BoundField DataField="XLXSTZYZ_TJLX" HeaderText="调价类型" />
             <asp:BoundField DataField="XLXSTZYZ_TYZZYZID" HeaderText="调因子值方式" />
             <asp:BoundField DataField="XLXSTZYZ_YZZZD" HeaderText="因子值只读" />
-            <asp:BoundField DataField="XLXSTZYZ_MRTJFW" HeaderText="默认调价范围" />
-            <asp:BoundField DataField="XLXSTZYZ_BJSDTZFSYZZ" HeaderText="报价手动调整反算因子值" />
-            <asp:BoundField DataField="XLXSTZYZ_TJBZXYZZ" HeaderText="最小因子值" />
-            <asp:BoundField DataField="XLXSTZYZ_TJBZDYZZ" HeaderText="最大因子值" />
-            <asp:BoundField DataField="XLXSTZYZ_MRTBYZ" HeaderText="默认同步因子" />
+            <asp:BoundField DataField="XLXSTZYZ_ABJCPJYYZZ" HeaderText="按报价产品校验因子值" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

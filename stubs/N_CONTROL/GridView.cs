@@ -141,6 +141,21 @@ namespace BraraRia.N_CONTROL
                     System.Data.DataColumn c = view.Table.Columns[k];
                     if (c != null && c.ColumnName != k) c.ColumnName = k;
                 }
+                // A workflow table's rows also carry their flow and instance (TABLE_WFID,
+                // TABLE_WFINST) as keys when the data has them; the lists read them by name.
+                List<string> keys = new List<string>(DataKeyNames);
+                foreach (string k in DataKeyNames)
+                {
+                    int us = k.IndexOf('_');
+                    if (us <= 0) continue;
+                    foreach (string wf in new[] { "_WFID", "_WFINST" })
+                    {
+                        string name = k.Substring(0, us) + wf;
+                        if (view.Table.Columns.Contains(name) && !keys.Exists(x => string.Equals(x, name, StringComparison.OrdinalIgnoreCase)))
+                            keys.Add(name);
+                    }
+                }
+                if (keys.Count != DataKeyNames.Length) DataKeyNames = keys.ToArray();
             }
             base.PerformDataBinding(data);
         }
