@@ -16,8 +16,6 @@
             <asp:BoundField DataField="XLXSJGBYZZA_CPMLID" HeaderText="产品目录" />
             <asp:BoundField DataField="XLXSJGBYZZA_XLGGID" HeaderText="规格" />
             <asp:BoundField DataField="minYZID" HeaderText="minYZID" />
-            <asp:BoundField DataField="WHR" HeaderText="WHR" />
-            <asp:BoundField DataField="WHSJ" HeaderText="WHSJ" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

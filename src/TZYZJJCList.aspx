@@ -13,8 +13,6 @@
             <asp:BoundField DataField="XLXSJGBYZZC_JGBID" HeaderText="XLXSJGBYZZC_JGBID" />
             <asp:BoundField DataField="XLXSJGBYZZC_CPTX" HeaderText="XLXSJGBYZZC_CPTX" />
             <asp:BoundField DataField="minYZID" HeaderText="minYZID" />
-            <asp:BoundField DataField="WHR" HeaderText="WHR" />
-            <asp:BoundField DataField="WHSJ" HeaderText="WHSJ" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>
