@@ -11,7 +11,8 @@ namespace BraraRia.N_CONTROL
 {
     /// <summary>
     /// A drop-down list. Setting a value that is not among the items clears the selection instead
-    /// of failing (the pages set values before, or without, filling the items).
+    /// of failing (the pages set values before, or without, filling the items); the value outlives
+    /// ClearItems until new items are there.
     /// </summary>
     public class gtComboBox : WC.DropDownList
     {
@@ -28,7 +29,11 @@ namespace BraraRia.N_CONTROL
 
         public override string SelectedValue
         {
-            get { return pendingValue ?? base.SelectedValue; }
+            get
+            {
+                ApplyPending();
+                return pendingValue ?? base.SelectedValue;
+            }
             set
             {
                 string v = value ?? "";
@@ -71,10 +76,12 @@ namespace BraraRia.N_CONTROL
             get { return Items.Count; }
         }
 
+        /// <summary>Removes the items; the value stays and is selected again when the new items hold it.</summary>
         public void ClearItems()
         {
+            string v = SelectedValue;
             Items.Clear();
-            pendingValue = null;
+            pendingValue = string.IsNullOrEmpty(v) ? null : v;
         }
 
         /// <summary>When true each item shows its value before its text.</summary>
@@ -188,6 +195,11 @@ namespace BraraRia.N_CONTROL
         {
             get
             {
+                if (pendingValue != null && Items.Count > 0)
+                {
+                    Check(pendingValue);
+                    pendingValue = null;
+                }
                 if (pendingValue != null) return pendingValue;
                 return string.Join(",", Items.Cast<WC.ListItem>().Where(i => i.Selected).Select(i => i.Value));
             }
@@ -226,10 +238,12 @@ namespace BraraRia.N_CONTROL
             get { return Items.Count; }
         }
 
+        /// <summary>Removes the items; the checked values stay and are checked again in the new items.</summary>
         public void ClearItems()
         {
+            string v = SelectedValue;
             Items.Clear();
-            pendingValue = null;
+            pendingValue = string.IsNullOrEmpty(v) ? null : v;
         }
 
         public bool ShowValue

@@ -226,6 +226,12 @@ namespace BraraRia.N_MODEL.Page
             if (c is ListControl)
             {
                 ListControl l = (ListControl)c;
+                // A combo not filled yet keeps the value until its items are there.
+                if (l.Items.Count == 0 && (l is BraraRia.N_CONTROL.gtComboBox || l is BraraRia.N_CONTROL.gtCheckedDropDownList))
+                {
+                    l.SelectedValue = text;
+                    return;
+                }
                 if (l is ListBox || l is CheckBoxList)
                 {
                     HashSet<string> vals = new HashSet<string>(text.Split(',').Select(x => x.Trim()));

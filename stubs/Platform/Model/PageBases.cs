@@ -489,13 +489,15 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
             {
                 string r = ReturnUrl;
                 ControlState = ControlState;
-                SetComboxItems();
                 if (ControlState == TControlState.Add) OnNewRecorder();
                 else
                 {
                     LoadRecord();
                     if (ControlState == TControlState.Copy) OnCopyRecorder();
                 }
+                // The combos are filled for the record shown: the pages' SetComboxItems read the
+                // values OnNewRecorder/LoadRecord set (a view keeps only the current value).
+                SetComboxItems();
             }
             SetControlState();
         }
