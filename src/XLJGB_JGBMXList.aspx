@@ -6,7 +6,15 @@
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
     <gt:gtToolButton ID="btnPLSZ" runat="server" Text="btnPLSZ" OnMenuItemClick="btnPLSZ_MenuItemClick" OnClick="btnPLSZ_Click" />
     <gt:gtToolButton ID="btnXHJDDZKC" runat="server" Text="btnXHJDDZKC" OnClick="btnXHJDDZKC_Click" />
-    <gt:gtToolButton ID="btnCLJJ" runat="server" Text="btnCLJJ" OnMenuItemClick="btnCLJJ_MenuItemClick" />
+    <gt:gtToolButton ID="btnCLJJ" runat="server" Text="btnCLJJ" OnMenuItemClick="btnCLJJ_MenuItemClick">
+        <Nodes>
+            <gt:gtTreeNode Value="1" Text="材料同步" />
+            <gt:gtTreeNode Value="2" Text="从文件导入材料单价" />
+            <gt:gtTreeNode Value="3" Text="检查所依价格表表价" />
+            <gt:gtTreeNode Value="4" Text="按差值表同步" />
+            <gt:gtTreeNode Value="5" Text="线缆报价价格表导入" />
+        </Nodes>
+    </gt:gtToolButton>
     <gt:gtToolButton ID="btnDR" runat="server" Text="btnDR" OnMenuItemClick="btnDR_MenuItemClick" OnDropDown="btnDR_DropDown" OnClick="btnDR_Click" />
     <gt:gtToolButton ID="btnBJZSDC" runat="server" Text="btnBJZSDC" OnClick="btnBJZSDC_Click" />
     <gt:gtToolButton ID="ReviseProductButton" runat="server" Text="ReviseProductButton" />

@@ -58,8 +58,11 @@ namespace BraraRia.N_CONTROL
     /// <summary>
     /// A toolbar button: an image and a caption that post back to Click. DropDown is raised before
     /// the button is drawn so that its handler can fill Nodes; the items are drawn as a menu and the
-    /// chosen one is raised as MenuItemClick.
+    /// chosen one is raised as MenuItemClick. The markup may give the items:
+    /// &lt;Nodes&gt;&lt;gt:gtTreeNode Value="1" Text="..." /&gt;&lt;/Nodes&gt;.
     /// </summary>
+    [ParseChildren(true)]
+    [PersistChildren(false)]
     public class gtToolButton : WC.LinkButton
     {
         private const string MenuPrefix = "menu:";
@@ -80,6 +83,7 @@ namespace BraraRia.N_CONTROL
         }
 
         /// <summary>The menu items; kept in view state so a posted choice finds its item.</summary>
+        [PersistenceMode(PersistenceMode.InnerProperty)]
         public gtTreeNodeCollection Nodes
         {
             get

@@ -1,7 +1,8 @@
 // Stand-in for the platform's edit controls (BraraRia.N_CONTROL): label, text box, number box,
-// date boxes, spin edit, HTML editor and check box. Each is the matching ASP.NET control; the
+// date boxes, spin edit, HTML editor, check box and hidden field. Each is the matching ASP.NET control; the
 // posted value comes back through the base control's postback handling and is read as Value.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Web.UI;
 using WC = System.Web.UI.WebControls;
@@ -11,6 +12,21 @@ namespace BraraRia.N_CONTROL
     /// <summary>A label.</summary>
     public class gtLabel : WC.Label
     {
+    }
+
+    /// <summary>A hidden field that keeps the markup's other attributes (not rendered), such as the
+    /// name the page model looks it up by (CtrlName).</summary>
+    public class gtHiddenField : WC.HiddenField, IAttributeAccessor
+    {
+        private readonly Dictionary<string, string> attributes = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+
+        public string GetAttribute(string key)
+        {
+            string v;
+            return attributes.TryGetValue(key, out v) ? v : null;
+        }
+
+        public void SetAttribute(string key, string value) { attributes[key] = value; }
     }
 
     /// <summary>A text box; Value is its text.</summary>

@@ -188,12 +188,31 @@ namespace BraraRia.N_MODEL.Page
         public static System.Web.UI.Control FindControlDeep(System.Web.UI.Control root, string id)
         {
             if (root == null || string.IsNullOrEmpty(id)) return null;
+            return FindById(root, id) ?? FindByCtrlName(root, id);
+        }
+
+        private static System.Web.UI.Control FindById(System.Web.UI.Control root, string id)
+        {
             System.Web.UI.Control c = root.FindControl(id);
             if (c != null) return c;
             foreach (System.Web.UI.Control child in root.Controls)
             {
                 if (string.Equals(child.ID, id, StringComparison.Ordinal)) return child;
-                c = FindControlDeep(child, id);
+                c = FindById(child, id);
+                if (c != null) return c;
+            }
+            return null;
+        }
+
+        /// <summary>A control the page's code names otherwise than the entity or the named query
+        /// does: the markup gives it the name they look for (CtrlName="txtCJBH").</summary>
+        private static System.Web.UI.Control FindByCtrlName(System.Web.UI.Control root, string id)
+        {
+            foreach (System.Web.UI.Control child in root.Controls)
+            {
+                IAttributeAccessor a = child as IAttributeAccessor;
+                if (a != null && string.Equals(a.GetAttribute("CtrlName"), id, StringComparison.Ordinal)) return child;
+                System.Web.UI.Control c = FindByCtrlName(child, id);
                 if (c != null) return c;
             }
             return null;
