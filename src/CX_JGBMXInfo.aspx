@@ -14,8 +14,8 @@
         <tr><td><gt:gtLabel ID="GtLabel9" runat="server" Text="电压等级" /></td><td><gt:gtTextBox ID="txtDYDJ" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel12" runat="server" Text="有效期始" /></td><td><gt:gtDateTimeTextBox ID="datYXQS" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel19" runat="server" Text="有效期止" /></td><td><gt:gtDateTimeTextBox ID="datYXQZ" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel10" runat="server" Text="无税表价" /></td><td><gt:gtNumTextBox ID="txtWSCPJJ" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel11" runat="server" Text="含税表价" /></td><td><gt:gtNumTextBox ID="txtCPJJ" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel10" runat="server" Text="无税表价" /></td><td><gt:gtNumTextBox ID="txtWSCPJJ" runat="server" CtrlName="txtWSBJ" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel11" runat="server" Text="含税表价" /></td><td><gt:gtNumTextBox ID="txtCPJJ" runat="server" CtrlName="txtHSBJ" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel4" runat="server" Text="备注" /></td><td><gt:gtTextBox ID="txtBZ" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="维护时间" /></td><td><gt:gtDateTime ID="datWHSJ" runat="server" /></td></tr>
