@@ -144,11 +144,18 @@ namespace BraraRia.N_MODEL.Page
             {
                 string r = ReturnUrl;
                 ControlState = ControlState;
-                SetComboxItems();
-                if (ControlState == TControlState.Add) OnNewRecorder();
+                // The bill's values come first: its combos list what fits them (the category and
+                // date of a new bill, the stored values of an existing one).
+                if (ControlState == TControlState.Add)
+                {
+                    OnNewRecorder();
+                    SetComboxItems();
+                }
                 else
                 {
                     LoadRecord();
+                    SetComboxItems();
+                    if (_recordShown) CurEntity.SetControlValues(this);
                     if (ControlState == TControlState.Copy) OnCopyRecorder();
                 }
             }
@@ -174,8 +181,10 @@ namespace BraraRia.N_MODEL.Page
             TakeKeysFromParams();
             if (!CurEntity.QueryByKey()) { OnNullRecorder(); return; }
             CurEntity.SetControlValues(this);
+            _recordShown = true;
             GridDataBind();
         }
+        private bool _recordShown;
 
         protected virtual void OnNullRecorder() { ShowMessage("记录不存在或已被删除！"); }
 
