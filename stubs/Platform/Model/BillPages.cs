@@ -5,6 +5,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using BraraRia.N_MISPRO;
@@ -264,6 +265,7 @@ namespace BraraRia.N_MODEL.Page
                 BeforeSave(db, ref done);
                 if (!done) { db.RollbackTrans(); return false; }
                 if (insert) CurEntity.Insert(db); else CurEntity.Update(db);
+                SaveDetailRows(db);
                 done = true;
                 AfterSave(db, ref done);
                 if (!done) { db.RollbackTrans(); return false; }
@@ -289,6 +291,91 @@ namespace BraraRia.N_MODEL.Page
         }
 
         private void Master_SaveClick(object sender, EventArgs e) { SaveRecord(sender, e); }
+
+        /// <summary>Writes the rows the user appended (A), edited (E) or deleted (D) in each detail
+        /// grid into its entity's table: the grid's fields that are columns of that table, the link
+        /// to the bill (the detail column named like the bill's key) from the bill, a line number
+        /// key left blank numbered after the bill's last line. An edited row is found by its key
+        /// as loaded (the grid's OLD_ field where it has one).</summary>
+        protected void SaveDetailRows(TDatabase db)
+        {
+            foreach (ListSet set in ListSets)
+            {
+                gtAjaxGridView grid = set.Grid as gtAjaxGridView;
+                string table = set.Entity == null || set.Entity.EntityType == null ? null : set.Entity.EntityType.Table;
+                if (grid == null || string.IsNullOrEmpty(table)) continue;
+                List<gtAjaxGridViewRow> rows = grid.NewRows.Where(r => r.Attributes["EditAction"] == "A" || r.Attributes["EditAction"] == "E" || r.Attributes["EditAction"] == "D").ToList();
+                if (rows.Count == 0) continue;
+
+                DataTable shape = db.OpenDataSet(new SqlBuilder(db) { Text = "select * from " + table + " where 1=0" }).Tables[0];
+                SqlBuilder keySql = new SqlBuilder(db) { Text = "select a.attname from pg_index i join pg_attribute a on a.attrelid = i.indrelid and a.attnum = any(i.indkey) where i.indisprimary and i.indrelid = cast(:pTable as regclass)" };
+                keySql.ParamByName("pTable").Value = table.ToLowerInvariant();
+                List<string> keys = db.OpenDataSet(keySql).Tables[0].Rows.Cast<DataRow>().Select(r => r[0].ToString()).ToList();
+                if (keys.Count == 0) continue;
+                List<string> fields = shape.Columns.Cast<DataColumn>().Select(c => c.ColumnName)
+                    .Where(f => grid.FindColumnByFieldName(f) != null).ToList();
+
+                // The link to the bill: a detail column with the suffix of a key column of the bill.
+                Dictionary<string, string> link = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+                string billTable = CurEntity.EntityType.Table + "_";
+                foreach (EntityColumn c in CurEntity.Columns.Where(c => c.IsKey && c.DbField.StartsWith(billTable, StringComparison.OrdinalIgnoreCase)))
+                {
+                    string detail = table + "_" + c.DbField.Substring(billTable.Length);
+                    if (shape.Columns.Contains(detail)) link[shape.Columns[detail].ColumnName] = c.GetText(CurEntity);
+                }
+
+                foreach (gtAjaxGridViewRow row in rows)
+                {
+                    string action = row.Attributes["EditAction"];
+                    Func<string, string> value = f => link.ContainsKey(f) ? link[f] : grid.GetValueByFieldName(f, row).Trim();
+                    Func<string, string> oldValue = f => grid.FindColumnByFieldName("OLD_" + f) != null && grid.GetValueByFieldName("OLD_" + f, row).Trim().Length > 0
+                        ? grid.GetValueByFieldName("OLD_" + f, row).Trim() : value(f);
+                    SqlBuilder sql = new SqlBuilder(db);
+                    string where = string.Join(" and ", keys.Select(k => k + " = :k_" + k).ToArray());
+                    if (action == "D")
+                    {
+                        sql.Add("delete from " + table + " where " + where);
+                    }
+                    else if (action == "E")
+                    {
+                        List<string> set2 = fields.Concat(link.Keys).Distinct(StringComparer.OrdinalIgnoreCase).ToList();
+                        sql.Add("update " + table + " set " + string.Join(",", set2.Select(f => f + " = :v_" + f).ToArray()) + " where " + where);
+                        foreach (string f in set2) sql.ParamByName("v_" + f).Value = DetailValue(shape.Columns[f], value(f));
+                    }
+                    else
+                    {
+                        List<string> cols = fields.Concat(link.Keys).Concat(keys).Distinct(StringComparer.OrdinalIgnoreCase).ToList();
+                        foreach (string k in keys.Where(k => !link.ContainsKey(k) && value(k).Length == 0))
+                        {
+                            // A blank line number: the next after the bill's lines.
+                            SqlBuilder next = new SqlBuilder(db) { Text = "select coalesce(max(" + k + "),0)+1 from " + table + " where 1=1" };
+                            foreach (KeyValuePair<string, string> l in link) { next.Add(" and " + l.Key + " = :l_" + l.Key); next.ParamByName("l_" + l.Key).Value = l.Value; }
+                            string n = Convert.ToString(db.ExecScalar(next), System.Globalization.CultureInfo.InvariantCulture);
+                            grid.EditRow(row, k, n);
+                        }
+                        sql.Add("insert into " + table + " (" + string.Join(",", cols.ToArray()) + ") values (" + string.Join(",", cols.Select(f => ":v_" + f).ToArray()) + ")");
+                        foreach (string f in cols) sql.ParamByName("v_" + f).Value = DetailValue(shape.Columns[f], value(f));
+                        db.ExecSQL(sql);
+                        continue;
+                    }
+                    foreach (string k in keys) sql.ParamByName("k_" + k).Value = DetailValue(shape.Columns[k], action == "D" || action == "E" ? oldValue(k) : value(k));
+                    db.ExecSQL(sql);
+                }
+            }
+        }
+
+        /// <summary>A grid text as the value of a detail column (blank: null for other than text).</summary>
+        private static object DetailValue(DataColumn column, string text)
+        {
+            Type t = column.DataType;
+            if (t == typeof(string)) return text;
+            if (text.Length == 0) return DBNull.Value;
+            System.Globalization.CultureInfo inv = System.Globalization.CultureInfo.InvariantCulture;
+            if (t == typeof(DateTime)) return DateTime.Parse(text);
+            if (t == typeof(decimal) || t == typeof(double) || t == typeof(float)) return Convert.ChangeType(decimal.Parse(text, System.Globalization.NumberStyles.Any, inv), t, inv);
+            if (t == typeof(int) || t == typeof(long) || t == typeof(short)) return Convert.ChangeType(decimal.Parse(text, System.Globalization.NumberStyles.Any, inv), t, inv);
+            return text;
+        }
 
         private void Master_DeleteClick(object sender, EventArgs e)
         {
