@@ -70,7 +70,7 @@
             <asp:BoundField DataField="SO_SOID" HeaderText="SO_SOID" />
             <asp:BoundField DataField="SOTH_THDID" HeaderText="SOTH_THDID" />
             <asp:BoundField DataField="XLXSBJD_XSBMID" HeaderText="销售部门" />
-            <asp:BoundField DataField="Y" HeaderText="Y" />
+            <asp:BoundField DataField="XLXSBJD_XSQYID" HeaderText="销售区域" />
             <asp:BoundField DataField="XLXSBJFKCFMX_CFXH" HeaderText="XLXSBJFKCFMX_CFXH" />
         </Columns>
     </gt:gtGridView>
