@@ -43,7 +43,7 @@ namespace BraraRia.CableSalesQuote
         // Staff code; other staff rows point at it through XSY_SJXSYBH, so changing it detaches
         // any subordinates whose superior link holds the old code.
         private string _XSY_XSYBH;
-        [ColumnMap(DbField = "XSY_XSYBH", CtrlName = "txtXSYBH", DbTitle = "销售员编码",
+        [ColumnMap(DbField = "XSY_XSYBH", CtrlName = "RepCodeBox", DbTitle = "销售员编码",
             Type = FieldType.TString, DefaultValue = "", IsAllowNull = false, IsKey = false, Length = 10)]
         public string XSY_XSYBH
         {
@@ -75,7 +75,7 @@ Type = FieldType.TInt, DefaultValue = "", IsAllowNull = true, IsKey = false, Len
         }
 
         private string _XSY_ZJM;
-        [ColumnMap(DbField = "XSY_ZJM", CtrlName = "txtZJM", DbTitle = "助记码", Type = FieldType.TString,
+        [ColumnMap(DbField = "XSY_ZJM", CtrlName = "MnemonicBox", DbTitle = "助记码", Type = FieldType.TString,
             DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 8)]
         public string XSY_ZJM
         {
@@ -93,7 +93,7 @@ Type = FieldType.TInt, DefaultValue = "", IsAllowNull = true, IsKey = false, Len
         }
 
         private string _XSY_SJ;
-        [ColumnMap(DbField = "XSY_SJ", CtrlName = "txtSJ", DbTitle = "移动电话", Type = FieldType.TString,
+        [ColumnMap(DbField = "XSY_SJ", CtrlName = "MobileBox", DbTitle = "移动电话", Type = FieldType.TString,
             DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 20)]
         public string XSY_SJ
         {
@@ -102,7 +102,7 @@ Type = FieldType.TInt, DefaultValue = "", IsAllowNull = true, IsKey = false, Len
         }
 
         private string _XSY_DH;
-        [ColumnMap(DbField = "XSY_DH", CtrlName = "txtDH", DbTitle = "固定电话", Type = FieldType.TString,
+        [ColumnMap(DbField = "XSY_DH", CtrlName = "PhoneBox", DbTitle = "固定电话", Type = FieldType.TString,
             DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 20)]
         public string XSY_DH
         {
@@ -111,7 +111,7 @@ Type = FieldType.TInt, DefaultValue = "", IsAllowNull = true, IsKey = false, Len
         }
 
         private string _XSY_BMID;
-        [ColumnMap(DbField = "XSY_BMID", CtrlName = "cbxBMID", DbTitle = "销售部门",
+        [ColumnMap(DbField = "XSY_BMID", CtrlName = "DepartmentList", DbTitle = "销售部门",
             Type = FieldType.TList, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 8)]
         public string XSY_BMID
         {
@@ -120,7 +120,7 @@ Type = FieldType.TInt, DefaultValue = "", IsAllowNull = true, IsKey = false, Len
         }
 
         private string _XSY_DQ;
-        [ColumnMap(DbField = "XSY_DQ", CtrlName = "cbxDQ", DbTitle = "地区",
+        [ColumnMap(DbField = "XSY_DQ", CtrlName = "RegionList", DbTitle = "地区",
             Type = FieldType.tSingleList, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 250)]
         public string XSY_DQ
         {
@@ -129,7 +129,7 @@ Type = FieldType.TInt, DefaultValue = "", IsAllowNull = true, IsKey = false, Len
         }
 
         private string _XSY_XSQYID;
-        [ColumnMap(DbField = "XSY_XSQYID", CtrlName = "cbxQY", DbTitle = "区域", Type = FieldType.TList,
+        [ColumnMap(DbField = "XSY_XSQYID", CtrlName = "AreaList", DbTitle = "区域", Type = FieldType.TList,
             DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 250)]
         public string XSY_XSQYID
         {
@@ -138,7 +138,7 @@ Type = FieldType.TInt, DefaultValue = "", IsAllowNull = true, IsKey = false, Len
         }
 
         private string _XSY_RSGWMC;
-        [ColumnMap(DbField = "XSY_RSGWMC", CtrlName = "txtRSGWMC", DbTitle = "岗位",
+        [ColumnMap(DbField = "XSY_RSGWMC", CtrlName = "PositionNameBox", DbTitle = "岗位",
             Type = FieldType.TString, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 50)]
         public string XSY_RSGWMC
         {
@@ -149,7 +149,7 @@ Type = FieldType.TInt, DefaultValue = "", IsAllowNull = true, IsKey = false, Len
         // Superior's staff code; the self join in the select statements turns it into SJXSYMC,
         // which stays empty when no row has that code.
         private string _XSY_SJXSYBH;
-        [ColumnMap(DbField = "XSY_SJXSYBH", CtrlName = "txtSJXSYBH", DbTitle = "上级销售员编码", Type = FieldType.TString,
+        [ColumnMap(DbField = "XSY_SJXSYBH", CtrlName = "SuperiorCodeBox", DbTitle = "上级销售员编码", Type = FieldType.TString,
             DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public string XSY_SJXSYBH
         {
@@ -159,7 +159,7 @@ Type = FieldType.TInt, DefaultValue = "", IsAllowNull = true, IsKey = false, Len
 
         // Read only value from the self join on XSY_XSYBH; neither insert nor update writes it.
         private string _SJXSYMC;
-        [ColumnMap(DbField = "SJXSYMC", CtrlName = "txtSJXSYMC", DbTitle = "上级销售员姓名", Type = FieldType.TString,
+        [ColumnMap(DbField = "SJXSYMC", CtrlName = "SuperiorNameBox", DbTitle = "上级销售员姓名", Type = FieldType.TString,
             DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
         public string SJXSYMC
         {
@@ -168,7 +168,7 @@ Type = FieldType.TInt, DefaultValue = "", IsAllowNull = true, IsKey = false, Len
         }
 
         private string _XSY_QYRQ;
-        [ColumnMap(DbField = "XSY_QYRQ", CtrlName = "datQYRQ",
+        [ColumnMap(DbField = "XSY_QYRQ", CtrlName = "StartDateBox",
             Type = FieldType.TDate, DbTitle = "启用日期", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 0)]
         public string XSY_QYRQ
         {
@@ -178,7 +178,7 @@ Type = FieldType.TInt, DefaultValue = "", IsAllowNull = true, IsKey = false, Len
 
         // Stop flag stored as one character, defaulting to "N".
         private string _XSY_TYBZ;
-        [ColumnMap(DbField = "XSY_TYBZ", CtrlName = "chkTYBZ",
+        [ColumnMap(DbField = "XSY_TYBZ", CtrlName = "DisabledCheck",
             Type = FieldType.TBoolean, DbTitle = "停用", DefaultValue = "N", IsAllowNull = true, IsKey = false, Length = 1)]
         public string XSY_TYBZ
         {
@@ -187,7 +187,7 @@ Type = FieldType.TInt, DefaultValue = "", IsAllowNull = true, IsKey = false, Len
         }
 
         private string _XSY_TYRQ;
-        [ColumnMap(DbField = "XSY_TYRQ", CtrlName = "datTYRQ",
+        [ColumnMap(DbField = "XSY_TYRQ", CtrlName = "EndDateBox",
             Type = FieldType.TDate, DbTitle = "停用日期", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 0)]
         public string XSY_TYRQ
         {
@@ -207,7 +207,7 @@ Type = FieldType.TInt, DefaultValue = "", IsAllowNull = true, IsKey = false, Len
         }
 
         private string _XSY_GH;
-        [ColumnMap(DbField = "XSY_GH", CtrlName = "cbxGH", DbTitle = "用户工号",
+        [ColumnMap(DbField = "XSY_GH", CtrlName = "EmployeeList", DbTitle = "用户工号",
             Type = FieldType.TList, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public string XSY_GH
         {
@@ -245,7 +245,7 @@ Type = FieldType.TInt, DefaultValue = "", IsAllowNull = true, IsKey = false, Len
         }
 
         private string _XSY_WHSJ;
-        [ColumnMap(DbField = "XSY_WHSJ", CtrlName = "datWHSJ", DbTitle = "维护时间",
+        [ColumnMap(DbField = "XSY_WHSJ", CtrlName = "ModifiedTimeBox", DbTitle = "维护时间",
             Type = FieldType.TDateTime, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 0)]
         public string XSY_WHSJ
         {

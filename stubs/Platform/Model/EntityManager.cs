@@ -157,11 +157,13 @@ namespace BraraRia.N_MODEL.Page
         {
             foreach (EntityColumn c in columns)
             {
-                if (string.IsNullOrEmpty(c.CtrlName) || FindControlDeep(root, c.CtrlName) == null) continue;
+                System.Web.UI.Control ctl = string.IsNullOrEmpty(c.CtrlName) ? null : FindControlDeep(root, c.CtrlName);
+                if (ctl == null) continue;
                 string v = c.GetText(owner);
                 if (!c.IsAllowNull && v.Trim().Length == 0) return c.DbTitle + "--不允许为空！";
                 if (!c.IsNumber && !c.IsDate && c.Length > 0 && v.TrimEnd().Length > c.Length) return c.DbTitle + "--长度不能超过" + c.Length + "！";
-                if (c.IsNumber && v.Trim().Length > 0)
+                // Only what the user types is checked as a number: a hidden field holds what the page put there.
+                if (c.IsNumber && v.Trim().Length > 0 && !(ctl is HiddenField))
                 {
                     decimal d;
                     if (!decimal.TryParse(v.Replace(",", "").Trim(), NumberStyles.Any, CultureInfo.InvariantCulture, out d)) return c.DbTitle + "--必须是数字！";
