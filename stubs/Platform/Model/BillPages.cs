@@ -303,15 +303,16 @@ namespace BraraRia.N_MODEL.Page
             {
                 gtAjaxGridView grid = set.Grid as gtAjaxGridView;
                 string table = set.Entity == null || set.Entity.EntityType == null ? null : set.Entity.EntityType.Table;
-                if (grid == null || string.IsNullOrEmpty(table)) continue;
+                // A detail list of the bill's own table (its row shown as lines) is the page's to write.
+                if (grid == null || string.IsNullOrEmpty(table) || string.Equals(table, CurEntity.EntityType.Table, StringComparison.OrdinalIgnoreCase)) continue;
                 List<gtAjaxGridViewRow> rows = grid.NewRows.Where(r => r.Attributes["EditAction"] == "A" || r.Attributes["EditAction"] == "E" || r.Attributes["EditAction"] == "D").ToList();
                 if (rows.Count == 0) continue;
 
-                DataTable shape = db.OpenDataSet(new SqlBuilder(db) { Text = "select * from " + table + " where 1=0" }).Tables[0];
-                SqlBuilder keySql = new SqlBuilder(db) { Text = "select a.attname from pg_index i join pg_attribute a on a.attrelid = i.indrelid and a.attnum = any(i.indkey) where i.indisprimary and i.indrelid = cast(:pTable as regclass)" };
+                SqlBuilder keySql = new SqlBuilder(db) { Text = "select a.attname from pg_index i join pg_attribute a on a.attrelid = i.indrelid and a.attnum = any(i.indkey) where i.indisprimary and i.indrelid = to_regclass(:pTable)" };
                 keySql.ParamByName("pTable").Value = table.ToLowerInvariant();
                 List<string> keys = db.OpenDataSet(keySql).Tables[0].Rows.Cast<DataRow>().Select(r => r[0].ToString()).ToList();
                 if (keys.Count == 0) continue;
+                DataTable shape = db.OpenDataSet(new SqlBuilder(db) { Text = "select * from " + table + " where 1=0" }).Tables[0];
                 List<string> fields = shape.Columns.Cast<DataColumn>().Select(c => c.ColumnName)
                     .Where(f => grid.FindColumnByFieldName(f) != null).ToList();
 
@@ -323,6 +324,9 @@ namespace BraraRia.N_MODEL.Page
                     string detail = table + "_" + c.DbField.Substring(billTable.Length);
                     if (shape.Columns.Contains(detail)) link[shape.Columns[detail].ColumnName] = c.GetText(CurEntity);
                 }
+
+                // Only a grid of the table's rows: it carries each key the bill does not give.
+                if (keys.Any(k => !link.ContainsKey(k) && !fields.Contains(k, StringComparer.OrdinalIgnoreCase))) continue;
 
                 foreach (gtAjaxGridViewRow row in rows)
                 {
@@ -345,7 +349,7 @@ namespace BraraRia.N_MODEL.Page
                     else
                     {
                         List<string> cols = fields.Concat(link.Keys).Concat(keys).Distinct(StringComparer.OrdinalIgnoreCase).ToList();
-                        foreach (string k in keys.Where(k => !link.ContainsKey(k) && value(k).Length == 0))
+                        foreach (string k in keys.Where(k => !link.ContainsKey(k) && value(k).Length == 0 && shape.Columns[k].DataType != typeof(string)))
                         {
                             // A blank line number: the next after the bill's lines.
                             SqlBuilder next = new SqlBuilder(db) { Text = "select coalesce(max(" + k + "),0)+1 from " + table + " where 1=1" };
