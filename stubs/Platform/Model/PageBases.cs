@@ -89,7 +89,9 @@ namespace BraraRia.N_MODEL.Page
             {
                 System.Web.UI.Control c = QueryControl(f.FieldName);
                 if (c == null) continue;
-                f.Value = EntityValues.GetControlText(c) ?? "";
+                // A ticked box is the condition "True" (the lists compare with "True"), else "False".
+                CheckBox box = c as CheckBox;
+                f.Value = box != null ? box.Checked.ToString() : EntityValues.GetControlText(c) ?? "";
                 ListControl l = c as ListControl;
                 f.DisplayText = l != null && l.SelectedItem != null ? l.SelectedItem.Text : f.Value;
             }
