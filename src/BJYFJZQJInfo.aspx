@@ -9,18 +9,18 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="FreightTable" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="ZoneCodeBox" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="ZoneNameBox" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel8" runat="server" Text="GtLabel8" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="MinWeightBox" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabelWeight" runat="server" Text="GtLabelWeight" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="MaxWeightBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="ZoneCodeBox" CtrlName="txtYFJZQH" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="ZoneNameBox" CtrlName="txtYFJZQJMC" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel8" runat="server" Text="GtLabel8" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="MinWeightBox" CtrlName="txtYFJZXX" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabelWeight" runat="server" Text="GtLabelWeight" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="MaxWeightBox" CtrlName="txtYFJZSX" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel7</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel10" runat="server" Text="GtLabel10" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="PriceFormulaBox" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">DistanceFormulaBox</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="DistanceFormulaBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel10" runat="server" Text="GtLabel10" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="PriceFormulaBox" CtrlName="txtYFJSGS" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">DistanceFormulaBox</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="DistanceFormulaBox" CtrlName="txtYFJSGS3" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel5" runat="server" Text="维护人" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtWHR" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></asp:TableCell><asp:TableCell runat="server"><gt:gtDateTime ID="UpdateTimeBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></asp:TableCell><asp:TableCell runat="server"><gt:gtDateTime ID="UpdateTimeBox" CtrlName="datWHSJ" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
     <asp:HiddenField ID="txtWHRID" runat="server" />
-    <asp:HiddenField ID="OldZoneCodeField" runat="server" />
+    <asp:HiddenField ID="OldZoneCodeField" CtrlName="txtOLD_YFJZQH" runat="server" />
 </asp:Content>
