@@ -22,5 +22,5 @@
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
     <asp:HiddenField ID="txtWHRID" runat="server" />
-    <asp:HiddenField ID="OldZoneCodeField" CtrlName="txtOLD_YFJZQH" runat="server" />
+    <gt:gtHiddenField ID="OldZoneCodeField" CtrlName="txtOLD_YFJZQH" runat="server" />
 </asp:Content>

@@ -41,8 +41,8 @@
     <asp:HiddenField ID="txtJGYLHSJG1" runat="server" />
     <asp:HiddenField ID="txtJGYLWSCGJG" runat="server" />
     <asp:HiddenField ID="txtJGYLHSCGJG" runat="server" />
-    <asp:HiddenField ID="DisabledFlagField" CtrlName="txtTYBZ" runat="server" />
+    <gt:gtHiddenField ID="DisabledFlagField" CtrlName="txtTYBZ" runat="server" />
     <asp:HiddenField ID="StatusField" runat="server" />
     <asp:HiddenField ID="txtJGYBJCLID1" runat="server" />
-    <asp:HiddenField ID="ProportionField" CtrlName="txtJGBL1" runat="server" />
+    <gt:gtHiddenField ID="ProportionField" CtrlName="txtJGBL1" runat="server" />
 </asp:Content>

@@ -16,6 +16,6 @@
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
     <asp:HiddenField ID="txtWHRID" runat="server" />
-    <asp:HiddenField ID="OldModelId" CtrlName="txtOLDXLXHID" runat="server" />
+    <gt:gtHiddenField ID="OldModelId" CtrlName="txtOLDXLXHID" runat="server" />
     <asp:HiddenField ID="txtOLDXXJGID" runat="server" />
 </asp:Content>

@@ -17,9 +17,9 @@
     </table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
-    <asp:HiddenField ID="OldOuterDiameterMin" CtrlName="txtOLDCPWJXX" runat="server" />
-    <asp:HiddenField ID="OldOuterDiameterMax" CtrlName="txtOLDCPWJSX" runat="server" />
-    <asp:HiddenField ID="OldQuantityMin" CtrlName="txtOLDBJSLXX" runat="server" />
-    <asp:HiddenField ID="OldQuantityMax" CtrlName="txtOLDBJSLSX" runat="server" />
+    <gt:gtHiddenField ID="OldOuterDiameterMin" CtrlName="txtOLDCPWJXX" runat="server" />
+    <gt:gtHiddenField ID="OldOuterDiameterMax" CtrlName="txtOLDCPWJSX" runat="server" />
+    <gt:gtHiddenField ID="OldQuantityMin" CtrlName="txtOLDBJSLXX" runat="server" />
+    <gt:gtHiddenField ID="OldQuantityMax" CtrlName="txtOLDBJSLSX" runat="server" />
     <asp:HiddenField ID="txtWHRID" runat="server" />
 </asp:Content>
