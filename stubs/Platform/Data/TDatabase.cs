@@ -379,6 +379,11 @@ namespace BraraRia.N_MISPRO.Data
                 case bool b:
                     np.Value = b ? "1" : "0";
                     break;
+                case decimal m:
+                    // Without the trailing zeros a parsed text keeps ("1.00"), so a whole number
+                    // also goes into an integer column.
+                    np.Value = m.ToString("0.############################", System.Globalization.CultureInfo.InvariantCulture);
+                    break;
                 case IFormattable f:
                     np.Value = f.ToString(null, System.Globalization.CultureInfo.InvariantCulture);
                     break;
