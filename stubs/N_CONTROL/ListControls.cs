@@ -71,10 +71,10 @@ namespace BraraRia.N_CONTROL
             get { return Items.Count; }
         }
 
+        /// <summary>Removes the items; a value set before there were items stays wanted for the next ones.</summary>
         public void ClearItems()
         {
             Items.Clear();
-            pendingValue = null;
         }
 
         /// <summary>When true each item shows its value before its text.</summary>
@@ -226,10 +226,10 @@ namespace BraraRia.N_CONTROL
             get { return Items.Count; }
         }
 
+        /// <summary>Removes the items; a value set before there were items stays wanted for the next ones.</summary>
         public void ClearItems()
         {
             Items.Clear();
-            pendingValue = null;
         }
 
         public bool ShowValue

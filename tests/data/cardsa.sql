@@ -13,3 +13,25 @@ insert into xlxsbjfl (xlxsbjfl_abjdhqjsbj, xlxsbjfl_babzfgdy, xlxsbjfl_bjbm, xlx
 -- BJCPXDList: quote product revision, under the fixed request number the list shows (saved by its card)
 delete from xlxsbjylzdmx where xlxsbjylzdmx_sqdh='0000000000' and xlxsbjylzdmx_xh=1;
 insert into xlxsbjylzdmx (xlxsbjylzdmx_bjddydjid, xlxsbjylzdmx_bjdxh, xlxsbjylzdmx_bjdxlbzid, xlxsbjylzdmx_bjdxlggid, xlxsbjylzdmx_bjdxlxhid, xlxsbjylzdmx_bz, xlxsbjylzdmx_dydjid, xlxsbjylzdmx_dzsc, xlxsbjylzdmx_sqdh, xlxsbjylzdmx_whr, xlxsbjylzdmx_whrid, xlxsbjylzdmx_whsj, xlxsbjylzdmx_xh, xlxsbjylzdmx_xlbzid, xlxsbjylzdmx_xlggid, xlxsbjylzdmx_xlxhid) values ('0.6/1kV', '1', 'GB', '3x95', 'SA-YJV22', '测试修订', '0.6/1kV', 'N', '0000000000', '系统管理员', 'ADMIN', '2026-12-13T13:15:00', '1.0000', 'GB', '3x120', 'SA-YJV22');
+
+-- TJYZJDKCYZList: a material price factor (model JZJ, adjustment kind 1) the list shows; its card sets the factor value calculation
+delete from xlxstzyz where xlxstzyz_mxbh='JZJ' and xlxstzyz_yzid='SAJ1';
+insert into xlxstzyz (xlxstzyz_jjfs, xlxstzyz_mxbh, xlxstzyz_tjlx, xlxstzyz_tjys, xlxstzyz_tjyzid, xlxstzyz_xsxh, xlxstzyz_yzid, xlxstzyz_yzmc, xlxstzyz_yzzjdkcjsfs) values ('JD', 'JZJ', '1.0000', '1', 'SAJ1', '1.0000', 'SAJ1', '铜价加点', 'M');
+
+-- CLWLList: an item and the quote material it prices (code rows), then the material item the card saved
+delete from wl where wl_wlid = 'SAWL0001';
+insert into wl (wl_wlid, wl_mc, wl_gg, wl_tz, wl_cl, wl_jldw, wl_tybz) values ('SAWL0001', '无氧铜杆', '8mm', ' ', '铜', 'kg', 'N');
+delete from xlxsbjcl where xlxsbjcl_bjclid = 'SABJCL01';
+insert into xlxsbjcl (xlxsbjcl_bjclid, xlxsbjcl_bjclmc, xlxsbjcl_bjhq, xlxsbjcl_tybz, xlxsbjcl_zzsl, xlxsbjcl_qyrq) values ('SABJCL01', '铜', '2', 'N', 13, '2026-01-01');
+
+delete from xlxsbjclwl where xlxsbjclwl_wlid = 'SAWL0001';
+insert into xlxsbjclwl (xlxsbjclwl_bjclid, xlxsbjclwl_bz, xlxsbjclwl_whr, xlxsbjclwl_whrid, xlxsbjclwl_whsj, xlxsbjclwl_wlid) values ('SABJCL01', '测试', '系统管理员', 'ADMIN', '2026-12-13T13:15:32', 'SAWL0001');
+
+-- CLQDList, CLCBList, CLYLList: a structure-weight table with one material column (code rows), and
+-- the material list of the model SA-YJV22 3x95 made from it (the list's rows come from its import tools)
+delete from xljgczbml where xljgczbml_jgczbid = 'SAJG01';
+insert into xljgczbml (xljgczbml_jgczbid, xljgczbml_jgczbbbid, xljgczbml_jgczbmc, xljgczbml_czblx, xljgczbml_whr, xljgczbml_whrid, xljgczbml_whsj) values ('SAJG01', '1', '电力电缆尺重表', 'Z', '系统管理员', 'ADMIN', '2026-12-13 13:00:00');
+delete from xljgczblm where xljgczblm_jgczbid = 'SAJG01';
+insert into xljgczblm (xljgczblm_jgczbid, xljgczblm_jgczbbbid, xljgczblm_czblmbh, xljgczblm_czblmmc, xljgczblm_clqdl, xljgczblm_bjclid) values ('SAJG01', '1', '1', '导体铜', '第01列', 'SABJCL01');
+delete from xlxsclqd where xlxsclqd_xlxhid = 'SA-YJV22';
+insert into xlxsclqd (xlxsclqd_xlxhid, xlxsclqd_xlggid, xlxsclqd_xlbzid, xlxsclqd_dydjid, xlxsclqd_wpid, xlxsclqd_jgczbid, xlxsclqd_jgczbbbid, xlxsclqd_jgczbxh, xlxsclqd_drhh, xlxsclqd_xh, xlxsclqd_clzl, xlxsclqd_sl01, xlxsclqd_shl01, xlxsclqd_cljgbl01, xlxsclqd_whr, xlxsclqd_whrid, xlxsclqd_whsj) values ('SA-YJV22', '3x95', 'GB', '0.6/1kV', 'ZZZZ', 'SAJG01', '1', 1, 1, 1, 2600, 2600, 0.5, 1, '系统管理员', 'ADMIN', '2026-12-13 13:00:00');

@@ -232,6 +232,8 @@ namespace BraraRia.N_MODEL.Page
                     foreach (ListItem i in l.Items) i.Selected = vals.Contains(i.Value.Trim());
                     return;
                 }
+                // A combo not yet filled keeps the value for the items the page adds next.
+                if (l is BraraRia.N_CONTROL.gtComboBox && l.Items.Count == 0) { l.SelectedValue = text.Trim(); return; }
                 l.ClearSelection();
                 ListItem item = l.Items.Cast<ListItem>().FirstOrDefault(i => i.Value.Trim() == text.Trim());
                 if (item != null) item.Selected = true;

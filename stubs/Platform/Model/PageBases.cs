@@ -489,11 +489,23 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
             {
                 string r = ReturnUrl;
                 ControlState = ControlState;
-                SetComboxItems();
-                if (ControlState == TControlState.Add) OnNewRecorder();
+                if (ControlState == TControlState.Add)
+                {
+                    SetComboxItems();
+                    OnNewRecorder();
+                }
                 else
                 {
+                    // The stored record comes first: the lists of an existing record are narrowed
+                    // to (or keep) the values it holds, which they show again once filled.
                     LoadRecord();
+                    SetComboxItems();
+                    if (_recordShown)
+                        foreach (EntityColumn c in CurEntity.Columns)
+                        {
+                            System.Web.UI.WebControls.ListControl l = EntityValues.FindControlDeep(this, c.CtrlName) as System.Web.UI.WebControls.ListControl;
+                            if (l != null) EntityValues.SetControlText(l, c.GetText(CurEntity));
+                        }
                     if (ControlState == TControlState.Copy) OnCopyRecorder();
                 }
             }
@@ -523,7 +535,9 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
                 return;
             }
             CurEntity.SetControlValues(this);
+            _recordShown = true;
         }
+        private bool _recordShown;
 
         /// <summary>Shows a new record: defaults, then the values handed in the URL.</summary>
         protected virtual void OnNewRecorder()
