@@ -4,7 +4,7 @@ insert into xlxhb (xlxhb_xlxhid, xlxhb_xlxhmc, xlxhb_xlxhbh, xlxhb_tybz) values 
 
 -- BJCPPJDWZLList: reel unit weight (saved by its card)
 delete from xlbjpjdwzl where xlbjpjdwzl_xlxhid='SA-YJV22';
-insert into xlbjpjdwzl (xlbjpjdwzl_bjcpjldw, xlbjpjdwzl_dydjid, xlbjpjdwzl_pjdwzl, xlbjpjdwzl_whr, xlbjpjdwzl_whrid, xlbjpjdwzl_whsj, xlbjpjdwzl_xlbzid, xlbjpjdwzl_xlggid, xlbjpjdwzl_xlxhid) values ('km', '0.6/1kV', '13.0000', '系统管理员', 'ADMIN', '2026-12-13T13:12:40', 'GB', '3x95', 'SA-YJV22');
+insert into xlbjpjdwzl (xlbjpjdwzl_bjcpjldw, xlbjpjdwzl_dydjid, xlbjpjdwzl_pjdwzl, xlbjpjdwzl_whr, xlbjpjdwzl_whrid, xlbjpjdwzl_whsj, xlbjpjdwzl_xlbzid, xlbjpjdwzl_xlggid, xlbjpjdwzl_xlxhid) values ('km', '0.6/1kV', '13.0000', '系统管理员', 'ADMIN', '2026-12-13T13:12:40', 'GB', '3×95', 'SA-YJV22');
 
 -- BJFLList: quote category (saved by its card)
 delete from xlxsbjfl where xlxsbjfl_bjflid='SA01';
@@ -12,11 +12,14 @@ insert into xlxsbjfl (xlxsbjfl_abjdhqjsbj, xlxsbjfl_babzfgdy, xlxsbjfl_bjbm, xlx
 
 -- BJCPXDList: quote product revision, under the fixed request number the list shows (saved by its card)
 delete from xlxsbjylzdmx where xlxsbjylzdmx_sqdh='0000000000' and xlxsbjylzdmx_xh=1;
-insert into xlxsbjylzdmx (xlxsbjylzdmx_bjddydjid, xlxsbjylzdmx_bjdxh, xlxsbjylzdmx_bjdxlbzid, xlxsbjylzdmx_bjdxlggid, xlxsbjylzdmx_bjdxlxhid, xlxsbjylzdmx_bz, xlxsbjylzdmx_dydjid, xlxsbjylzdmx_dzsc, xlxsbjylzdmx_sqdh, xlxsbjylzdmx_whr, xlxsbjylzdmx_whrid, xlxsbjylzdmx_whsj, xlxsbjylzdmx_xh, xlxsbjylzdmx_xlbzid, xlxsbjylzdmx_xlggid, xlxsbjylzdmx_xlxhid) values ('0.6/1kV', '1', 'GB', '3x95', 'SA-YJV22', '测试修订', '0.6/1kV', 'N', '0000000000', '系统管理员', 'ADMIN', '2026-12-13T13:15:00', '1.0000', 'GB', '3x120', 'SA-YJV22');
+insert into xlxsbjylzdmx (xlxsbjylzdmx_bjddydjid, xlxsbjylzdmx_bjdxh, xlxsbjylzdmx_bjdxlbzid, xlxsbjylzdmx_bjdxlggid, xlxsbjylzdmx_bjdxlxhid, xlxsbjylzdmx_bz, xlxsbjylzdmx_dydjid, xlxsbjylzdmx_dzsc, xlxsbjylzdmx_sqdh, xlxsbjylzdmx_whr, xlxsbjylzdmx_whrid, xlxsbjylzdmx_whsj, xlxsbjylzdmx_xh, xlxsbjylzdmx_xlbzid, xlxsbjylzdmx_xlggid, xlxsbjylzdmx_xlxhid) values ('0.6/1kV', '1', 'GB', '3×95', 'SA-YJV22', '测试修订', '0.6/1kV', 'N', '0000000000', '系统管理员', 'ADMIN', '2026-12-13T13:15:00', '1.0000', 'GB', '3×120', 'SA-YJV22');
 
--- TJYZJDKCYZList: a material price factor (model JZJ, adjustment kind 1) the list shows; its card sets the factor value calculation
-delete from xlxstzyz where xlxstzyz_mxbh='JZJ' and xlxstzyz_yzid='SAJ1';
-insert into xlxstzyz (xlxstzyz_jjfs, xlxstzyz_mxbh, xlxstzyz_tjlx, xlxstzyz_tjys, xlxstzyz_tjyzid, xlxstzyz_xsxh, xlxstzyz_yzid, xlxstzyz_yzmc, xlxstzyz_yzzjdkcjsfs) values ('JD', 'JZJ', '1.0000', '1', 'SAJ1', '1.0000', 'SAJ1', '铜价加点', 'M');
+-- TJYZJDKCYZList: a material price factor (model JZJ, adjustment kind 1, of the price table by model, size,
+-- voltage and standard) the list shows; its card sets the factor value calculation
+delete from xlxsjgb where xlxsjgb_jgbid='10000001' and xlxsjgb_mxbh='JZJ';
+insert into xlxsjgb (xlxsjgb_jgbid, xlxsjgb_jgbmc, xlxsjgb_mxbh, xlxsjgb_tjys, xlxsjgb_whr, xlxsjgb_whrid, xlxsjgb_whsj) values ('10000001', '价格表调价因子价格表-型号&规格&电压&标准', 'JZJ', '1', '系统管理员', 'ADMIN', '2026-12-13T13:00:00');
+delete from xlxstzyz where xlxstzyz_mxbh='JZJ' and xlxstzyz_yzid='JZ10';
+insert into xlxstzyz (xlxstzyz_jgbid, xlxstzyz_jjfs, xlxstzyz_mxbh, xlxstzyz_tjlx, xlxstzyz_tjys, xlxstzyz_tjyzid, xlxstzyz_xsxh, xlxstzyz_yzid, xlxstzyz_yzmc, xlxstzyz_yzzjdkcjsfs) values ('10000001', 'JD', 'JZJ', '1.0000', '1', 'JZ10', '1.0000', 'JZ10', '铜价加点', 'M');
 
 -- CLWLList: an item and the quote material it prices (code rows), then the material item the card saved
 delete from wl where wl_wlid = 'SAWL0001';
@@ -28,10 +31,19 @@ delete from xlxsbjclwl where xlxsbjclwl_wlid = 'SAWL0001';
 insert into xlxsbjclwl (xlxsbjclwl_bjclid, xlxsbjclwl_bz, xlxsbjclwl_whr, xlxsbjclwl_whrid, xlxsbjclwl_whsj, xlxsbjclwl_wlid) values ('SABJCL01', '测试', '系统管理员', 'ADMIN', '2026-12-13T13:15:32', 'SAWL0001');
 
 -- CLQDList, CLCBList, CLYLList: a structure-weight table with one material column (code rows), and
--- the material list of the model SA-YJV22 3x95 made from it (the list's rows come from its import tools)
+-- the material list of the model SA-YJV22 3×95 made from it (the list's rows come from its import tools)
 delete from xljgczbml where xljgczbml_jgczbid = 'SAJG01';
-insert into xljgczbml (xljgczbml_jgczbid, xljgczbml_jgczbbbid, xljgczbml_jgczbmc, xljgczbml_czblx, xljgczbml_whr, xljgczbml_whrid, xljgczbml_whsj) values ('SAJG01', '1', '电力电缆尺重表', 'Z', '系统管理员', 'ADMIN', '2026-12-13 13:00:00');
+insert into xljgczbml (xljgczbml_jgczbid, xljgczbml_jgczbbbid, xljgczbml_jgczbmc, xljgczbml_czblx, xljgczbml_whr, xljgczbml_whrid, xljgczbml_whsj) values ('SAJG01', '1', '电力电缆尺重表', 'A', '系统管理员', 'ADMIN', '2026-12-13 13:00:00');
 delete from xljgczblm where xljgczblm_jgczbid = 'SAJG01';
 insert into xljgczblm (xljgczblm_jgczbid, xljgczblm_jgczbbbid, xljgczblm_czblmbh, xljgczblm_czblmmc, xljgczblm_clqdl, xljgczblm_bjclid) values ('SAJG01', '1', '1', '导体铜', '第01列', 'SABJCL01');
 delete from xlxsclqd where xlxsclqd_xlxhid = 'SA-YJV22';
-insert into xlxsclqd (xlxsclqd_xlxhid, xlxsclqd_xlggid, xlxsclqd_xlbzid, xlxsclqd_dydjid, xlxsclqd_wpid, xlxsclqd_jgczbid, xlxsclqd_jgczbbbid, xlxsclqd_jgczbxh, xlxsclqd_drhh, xlxsclqd_xh, xlxsclqd_clzl, xlxsclqd_sl01, xlxsclqd_shl01, xlxsclqd_cljgbl01, xlxsclqd_whr, xlxsclqd_whrid, xlxsclqd_whsj) values ('SA-YJV22', '3x95', 'GB', '0.6/1kV', 'ZZZZ', 'SAJG01', '1', 1, 1, 1, 2600, 2600, 0.5, 1, '系统管理员', 'ADMIN', '2026-12-13 13:00:00');
+insert into xlxsclqd (xlxsclqd_xlxhid, xlxsclqd_xlggid, xlxsclqd_xlbzid, xlxsclqd_dydjid, xlxsclqd_wpid, xlxsclqd_jgczbid, xlxsclqd_jgczbbbid, xlxsclqd_jgczbxh, xlxsclqd_drhh, xlxsclqd_xh, xlxsclqd_clzl, xlxsclqd_sl01, xlxsclqd_shl01, xlxsclqd_cljgbl01, xlxsclqd_whr, xlxsclqd_whrid, xlxsclqd_whsj) values ('SA-YJV22', '3×95', 'GB', '0.6/1kV', 'ZZZZ', 'SAJG01', '1', 1, 1, 1, 2600, 2600, 0.5, 1, '系统管理员', 'ADMIN', '2026-12-13 13:00:00');
+
+-- CLQDYZList: the price adjustment of SA-YJV22 3×95 in the price table 10000001 (saved by its card)
+delete from xlxsjgbyzz1 where xlxsjgbyzz1_xlxhid='SA-YJV22' and xlxsjgbyzz1_jgbid='10000001';
+insert into xlxsjgbyzz1 (xlxsjgbyzz1_dydjid, xlxsjgbyzz1_jgbid, xlxsjgbyzz1_tjdh, xlxsjgbyzz1_whr, xlxsjgbyzz1_whrid, xlxsjgbyzz1_whsj, xlxsjgbyzz1_xlbzid, xlxsjgbyzz1_xlggid, xlxsjgbyzz1_xlxhid, xlxsjgbyzz1_yzid, xlxsjgbyzz1_yzz) values ('0.6/1kV', '10000001', '', '系统管理员', 'ADMIN', '2026-12-13T13:24:33.349', 'GB', '3×95', 'SA-YJV22', 'JZ01', '0.0000');
+insert into xlxsjgbyzz1 (xlxsjgbyzz1_dydjid, xlxsjgbyzz1_jgbid, xlxsjgbyzz1_tjdh, xlxsjgbyzz1_whr, xlxsjgbyzz1_whrid, xlxsjgbyzz1_whsj, xlxsjgbyzz1_xlbzid, xlxsjgbyzz1_xlggid, xlxsjgbyzz1_xlxhid, xlxsjgbyzz1_yzid, xlxsjgbyzz1_yzz) values ('0.6/1kV', '10000001', '', '系统管理员', 'ADMIN', '2026-12-13T13:24:33.349', 'GB', '3×95', 'SA-YJV22', 'JZ10', '3.0000');
+
+-- CLYLList: the material usage of SA-YJV22 3×120 in its workflow, at the review step awaiting ADMIN
+delete from xlxsclqd where xlxsclqd_xlxhid = 'SA-YJV22' and xlxsclqd_xlggid = '3×120';
+insert into xlxsclqd (xlxsclqd_xlxhid, xlxsclqd_xlggid, xlxsclqd_xlbzid, xlxsclqd_dydjid, xlxsclqd_jgczbid, xlxsclqd_jgczbbbid, xlxsclqd_gcid, xlxsclqd_wfid, xlxsclqd_wpid, xlxsclqd_wfinst, xlxsclqd_wfawaiter, xlxsclqd_wfhandler, xlxsclqd_actname, xlxsclqd_whr, xlxsclqd_whrid, xlxsclqd_whsj) values ('SA-YJV22', '3×120', 'GB', '0.6/1kV', 'SAJG01', '1', ' ', 'XLXSBJCLYL', '0030', 0, ',ADMIN,', ',ADMIN,', '提交', '系统管理员', 'ADMIN', '2026-12-13 13:00:00');
