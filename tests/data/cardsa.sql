@@ -47,3 +47,7 @@ insert into xlxsjgbyzz1 (xlxsjgbyzz1_dydjid, xlxsjgbyzz1_jgbid, xlxsjgbyzz1_tjdh
 -- CLYLList: the material usage of SA-YJV22 3×120 in its workflow, at the review step awaiting ADMIN
 delete from xlxsclqd where xlxsclqd_xlxhid = 'SA-YJV22' and xlxsclqd_xlggid = '3×120';
 insert into xlxsclqd (xlxsclqd_xlxhid, xlxsclqd_xlggid, xlxsclqd_xlbzid, xlxsclqd_dydjid, xlxsclqd_jgczbid, xlxsclqd_jgczbbbid, xlxsclqd_gcid, xlxsclqd_wfid, xlxsclqd_wpid, xlxsclqd_wfinst, xlxsclqd_wfawaiter, xlxsclqd_wfhandler, xlxsclqd_actname, xlxsclqd_whr, xlxsclqd_whrid, xlxsclqd_whsj) values ('SA-YJV22', '3×120', 'GB', '0.6/1kV', 'SAJG01', '1', ' ', 'XLXSBJCLYL', '0030', 0, ',ADMIN,', ',ADMIN,', '提交', '系统管理员', 'ADMIN', '2026-12-13 13:00:00');
+
+-- CLYLZDSQList: a material usage request (as its card saves it) submitted to the step awaiting ADMIN
+delete from xlxsbjylzd where xlxsbjylzd_sqdh = 'SA00000001';
+insert into xlxsbjylzd (xlxsbjylzd_bjdid, xlxsbjylzd_bz, xlxsbjylzd_docgrpid, xlxsbjylzd_fjs, xlxsbjylzd_sqdh, xlxsbjylzd_sqrgh, xlxsbjylzd_sqsj, xlxsbjylzd_whr, xlxsbjylzd_whrid, xlxsbjylzd_whsj, xlxsbjylzd_wfid, xlxsbjylzd_wpid, xlxsbjylzd_wfinst, xlxsbjylzd_wfawaiter, xlxsbjylzd_wfhandler, xlxsbjylzd_actname) values (' ', '测试申请', '0', '0.0000', 'SA00000001', ' ', '2026-12-13 13:00:00', '系统管理员', 'ADMIN', '2026-12-13T13:26:43', 'XLXSBJYLZD', '0020', 0, ',ADMIN,', ',ADMIN,', '提交');

@@ -283,9 +283,17 @@ namespace BraraRia.N_MODEL.Page
                 foreach (ColumnMapAttribute a in m.GetCustomAttributes(typeof(ColumnMapAttribute), true))
                     list.Add(new EntityColumn { DbField = a.DbField, CtrlName = a.CtrlName, DbTitle = a.DbTitle, Type = a.Type, DefaultValue = a.DefaultValue, IsAllowNull = a.IsAllowNull, IsKey = a.IsKey, Length = a.Length, PrintVisible = a.PrintVisible, Member = m });
                 foreach (DataMemberAttribute a in m.GetCustomAttributes(typeof(DataMemberAttribute), true))
-                    list.Add(new EntityColumn { DbField = a.DbField, CtrlName = a.CtlName, DbTitle = a.DbTitle, Type = a.CtlType, DefaultValue = a.DefValue, IsAllowNull = a.IsNullable, IsKey = a.IsKey, Length = a.Len, PrintVisible = a.PrintVisible, Member = m });
+                    list.Add(new EntityColumn { DbField = a.DbField, CtrlName = a.CtlName, DbTitle = a.DbTitle, Type = DataMemberType(a), DefaultValue = a.DefValue, IsAllowNull = a.IsNullable, IsKey = a.IsKey, Length = a.Len, PrintVisible = a.PrintVisible, Member = m });
             }
             return list;
+        }
+
+        /// <summary>A data member's column kind is its control type, but the number edit control also
+        /// edits code columns (workflow, step, maintainer id): those are numbers only where DbType says so.</summary>
+        private static FieldType DataMemberType(DataMemberAttribute a)
+        {
+            if (a.CtlType != FieldType.CT_NUMBEREDIT || a.DbType == DbColumnType.Number || a.DbType == DbColumnType.Integer) return a.CtlType;
+            return FieldType.CT_TEXT;
         }
 
         /// <summary>The columns by DbField.</summary>
