@@ -51,3 +51,12 @@ insert into xlxsclqd (xlxsclqd_xlxhid, xlxsclqd_xlggid, xlxsclqd_xlbzid, xlxsclq
 -- CLYLZDSQList: a material usage request (as its card saves it) submitted to the step awaiting ADMIN
 delete from xlxsbjylzd where xlxsbjylzd_sqdh = 'SA00000001';
 insert into xlxsbjylzd (xlxsbjylzd_bjdid, xlxsbjylzd_bz, xlxsbjylzd_docgrpid, xlxsbjylzd_fjs, xlxsbjylzd_sqdh, xlxsbjylzd_sqrgh, xlxsbjylzd_sqsj, xlxsbjylzd_whr, xlxsbjylzd_whrid, xlxsbjylzd_whsj, xlxsbjylzd_wfid, xlxsbjylzd_wpid, xlxsbjylzd_wfinst, xlxsbjylzd_wfawaiter, xlxsbjylzd_wfhandler, xlxsbjylzd_actname) values (' ', '测试申请', '0', '0.0000', 'SA00000001', ' ', '2026-12-13 13:00:00', '系统管理员', 'ADMIN', '2026-12-13T13:26:43', 'XLXSBJYLZD', '0020', 0, ',ADMIN,', ',ADMIN,', '提交');
+
+-- BJPF_FDList (opened from the quote card with p.BJDID and p.BJFLID): a quote of category SA01 with one line
+-- in Km; its reel fee (the card's calculation) is made again by the card
+delete from xlxsbjd where xlxsbjd_bjdid = 'SABJD00001';
+insert into xlxsbjd (xlxsbjd_bjdid, xlxsbjd_bjflid, xlxsbjd_bjrq, xlxsbjd_khid, xlxsbjd_xzqhid, xlxsbjd_whr, xlxsbjd_whrid, xlxsbjd_whsj) values ('SABJD00001', 'SA01', '2026-12-13', ' ', ' ', '系统管理员', 'ADMIN', '2026-12-13 13:00:00');
+delete from xlxsbjdmxfd where xlxsbjdmxfd_bjdid = 'SABJD00001';
+delete from xlxsbjdmxzp where xlxsbjdmxzp_bjdid = 'SABJD00001';
+delete from xlxsbjdmx where xlxsbjdmx_bjdid = 'SABJD00001';
+insert into xlxsbjdmx (xlxsbjdmx_bjdid, xlxsbjdmx_xh, xlxsbjdmx_xssx, xlxsbjdmx_xlxhid, xlxsbjdmx_xlggid, xlxsbjdmx_xlbzid, xlxsbjdmx_dydjid, xlxsbjdmx_jldw, xlxsbjdmx_bjsl) values ('SABJD00001', 1, 1, 'SA-YJV22', '3×95', 'GB', '0.6/1kV', 'Km', 2);

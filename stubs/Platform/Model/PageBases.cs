@@ -264,7 +264,8 @@ namespace BraraRia.N_MODEL.Page
         /// this), else by its own query, else by the entity's query and conditions.</summary>
         protected virtual void moduleGV_PageIndexChanging(object sender, GridViewPageEventArgs e)
         {
-            ModuleGV.PageIndex = e.NewPageIndex;
+            // Without an event (the pages call it to refresh) the current page is shown again.
+            if (e != null) ModuleGV.PageIndex = e.NewPageIndex;
             ModuleGV.SelectedIndex = -1;
             if (CurEntity == null) return;
             if (Overrides("moduleGV_PageIndexChanging", typeof(SingleGridBase))) CurEntity.GridDataBind(ModuleGV, tSession);
