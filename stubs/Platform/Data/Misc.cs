@@ -20,7 +20,7 @@ namespace BraraRia.N_MISPRO.Utility
         /// </summary>
         public static void SetComboBox(string dbName, ListControl combo, string sql, bool addEmpty)
         {
-            string selected = combo.SelectedIndex >= 0 ? combo.SelectedValue : null;
+            string selected = combo.SelectedValue; // also a value set while the combo had no items
             TDatabase db = TContextDatabases.GetDatabase(dbName);
             DataTable t = db.OpenDataSet(new SqlBuilder(db) { Text = sql }).Tables[0];
             combo.Items.Clear();

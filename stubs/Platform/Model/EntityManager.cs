@@ -157,11 +157,13 @@ namespace BraraRia.N_MODEL.Page
         {
             foreach (EntityColumn c in columns)
             {
-                if (string.IsNullOrEmpty(c.CtrlName) || FindControlDeep(root, c.CtrlName) == null) continue;
+                System.Web.UI.Control ctl = string.IsNullOrEmpty(c.CtrlName) ? null : FindControlDeep(root, c.CtrlName);
+                if (ctl == null) continue;
                 string v = c.GetText(owner);
                 if (!c.IsAllowNull && v.Trim().Length == 0) return c.DbTitle + "--不允许为空！";
                 if (!c.IsNumber && !c.IsDate && c.Length > 0 && v.TrimEnd().Length > c.Length) return c.DbTitle + "--长度不能超过" + c.Length + "！";
-                if (c.IsNumber && v.Trim().Length > 0)
+                // Only what the user types is checked as a number: a hidden field holds what the page put there.
+                if (c.IsNumber && v.Trim().Length > 0 && !(ctl is HiddenField))
                 {
                     decimal d;
                     if (!decimal.TryParse(v.Replace(",", "").Trim(), NumberStyles.Any, CultureInfo.InvariantCulture, out d)) return c.DbTitle + "--必须是数字！";
@@ -232,8 +234,8 @@ namespace BraraRia.N_MODEL.Page
                     foreach (ListItem i in l.Items) i.Selected = vals.Contains(i.Value.Trim());
                     return;
                 }
-                // A combo not yet filled keeps the value for the items the page adds next.
-                if (l is BraraRia.N_CONTROL.gtComboBox && l.Items.Count == 0) { l.SelectedValue = text.Trim(); return; }
+                // A combo not listed yet keeps the value until its items are there.
+                if (l.Items.Count == 0 && l is BraraRia.N_CONTROL.gtComboBox) { l.SelectedValue = text.Trim(); return; }
                 l.ClearSelection();
                 ListItem item = l.Items.Cast<ListItem>().FirstOrDefault(i => i.Value.Trim() == text.Trim());
                 if (item != null) item.Selected = true;
@@ -283,17 +285,9 @@ namespace BraraRia.N_MODEL.Page
                 foreach (ColumnMapAttribute a in m.GetCustomAttributes(typeof(ColumnMapAttribute), true))
                     list.Add(new EntityColumn { DbField = a.DbField, CtrlName = a.CtrlName, DbTitle = a.DbTitle, Type = a.Type, DefaultValue = a.DefaultValue, IsAllowNull = a.IsAllowNull, IsKey = a.IsKey, Length = a.Length, PrintVisible = a.PrintVisible, Member = m });
                 foreach (DataMemberAttribute a in m.GetCustomAttributes(typeof(DataMemberAttribute), true))
-                    list.Add(new EntityColumn { DbField = a.DbField, CtrlName = a.CtlName, DbTitle = a.DbTitle, Type = DataMemberType(a), DefaultValue = a.DefValue, IsAllowNull = a.IsNullable, IsKey = a.IsKey, Length = a.Len, PrintVisible = a.PrintVisible, Member = m });
+                    list.Add(new EntityColumn { DbField = a.DbField, CtrlName = a.CtlName, DbTitle = a.DbTitle, Type = a.CtlType, DefaultValue = a.DefValue, IsAllowNull = a.IsNullable, IsKey = a.IsKey, Length = a.Len, PrintVisible = a.PrintVisible, Member = m });
             }
             return list;
-        }
-
-        /// <summary>A data member's column kind is its control type, but the number edit control also
-        /// edits code columns (workflow, step, maintainer id): those are numbers only where DbType says so.</summary>
-        private static FieldType DataMemberType(DataMemberAttribute a)
-        {
-            if (a.CtlType != FieldType.CT_NUMBEREDIT || a.DbType == DbColumnType.Number || a.DbType == DbColumnType.Integer) return a.CtlType;
-            return FieldType.CT_TEXT;
         }
 
         /// <summary>The columns by DbField.</summary>
