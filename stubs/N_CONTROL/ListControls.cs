@@ -99,7 +99,9 @@ namespace BraraRia.N_CONTROL
 
         private void ApplyPending()
         {
-            if (pendingValue == null || Items.Count == 0) return;
+            if (pendingValue == null) return;
+            // A combo the page never filled still shows the value it was given.
+            if (Items.Count == 0 && pendingValue.Trim().Length > 0) Items.Add(new WC.ListItem(pendingValue, pendingValue));
             WC.ListItem item = Items.FindByValue(pendingValue);
             ClearSelection();
             if (item != null) item.Selected = true;
