@@ -36,7 +36,7 @@ delete from xljgczbml where xljgczbml_jgczbid = 'SAJG01';
 insert into xljgczbml (xljgczbml_jgczbid, xljgczbml_jgczbbbid, xljgczbml_jgczbmc, xljgczbml_czblx, xljgczbml_whr, xljgczbml_whrid, xljgczbml_whsj) values ('SAJG01', '1', '电力电缆尺重表', 'A', '系统管理员', 'ADMIN', '2026-12-13 13:00:00');
 delete from xljgczblm where xljgczblm_jgczbid = 'SAJG01';
 insert into xljgczblm (xljgczblm_jgczbid, xljgczblm_jgczbbbid, xljgczblm_czblmbh, xljgczblm_czblmmc, xljgczblm_clqdl, xljgczblm_bjclid) values ('SAJG01', '1', '1', '导体铜', '第01列', 'SABJCL01');
-delete from xlxsclqd where xlxsclqd_xlxhid = 'SA-YJV22';
+delete from xlxsclqd where xlxsclqd_xlxhid = 'SA-YJV22' and xlxsclqd_xlggid = '3×95';
 insert into xlxsclqd (xlxsclqd_xlxhid, xlxsclqd_xlggid, xlxsclqd_xlbzid, xlxsclqd_dydjid, xlxsclqd_wpid, xlxsclqd_jgczbid, xlxsclqd_jgczbbbid, xlxsclqd_jgczbxh, xlxsclqd_drhh, xlxsclqd_xh, xlxsclqd_clzl, xlxsclqd_sl01, xlxsclqd_shl01, xlxsclqd_cljgbl01, xlxsclqd_whr, xlxsclqd_whrid, xlxsclqd_whsj) values ('SA-YJV22', '3×95', 'GB', '0.6/1kV', 'ZZZZ', 'SAJG01', '1', 1, 1, 1, 2600, 2600, 0.5, 1, '系统管理员', 'ADMIN', '2026-12-13 13:00:00');
 
 -- CLQDYZList: the price adjustment of SA-YJV22 3×95 in the price table 10000001 (saved by its card)
