@@ -24,7 +24,7 @@ namespace BraraRia.CableSalesQuote
     {
     }
 
-    public class CLYL : EntityManager
+    public class CLYL : CableQuoteItemTable
     {
         private string _XLXSCLQD_BJDID;
         [ColumnMap(DbField = "XLXSCLQD_BJDID", CtrlName = "txtBJDID", Type = FieldType.T_String, DbTitle = "报价单ID", DefaultValue = "",
