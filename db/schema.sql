@@ -1381,7 +1381,7 @@ create table xlxhcptxwh (
   xlxhcptxwh_whr varchar(30),
   xlxhcptxwh_whrid varchar(10),
   xlxhcptxwh_whsj timestamp,
-  xlxhcptxwh_xlxhfjsx numeric(18,4),
+  xlxhcptxwh_xlxhfjsx varchar(50),
   xlxhcptxwh_xlxhid varchar(40),
   primary key (xlxhcptxwh_xlxhfjsx, xlxhcptxwh_xlxhid)
 );
@@ -4105,7 +4105,7 @@ create table xlxswlhq (
   xlxswlhq_wsjgf numeric(18,4),
   xlxswlhq_yxqs timestamp,
   xlxswlhq_yxqz timestamp,
-  primary key (xlxswlhq_jgbid, xlxswlhq_wlid)
+  primary key (xlxswlhq_jgbid, xlxswlhq_wlid, xlxswlhq_yxqs)
 );
 
 create table xlxsywy (

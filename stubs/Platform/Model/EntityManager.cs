@@ -244,12 +244,21 @@ namespace BraraRia.N_MODEL.Page
         }
     }
 
+    /// <summary>An entity's parameter values by name: adding a name again replaces its value
+    /// (a card reloads its record after a save with the same keys it loaded it with).</summary>
+    public class TEntityParams : Dictionary<string, object>
+    {
+        public TEntityParams() : base(StringComparer.OrdinalIgnoreCase) { }
+
+        public new void Add(string name, object value) { this[name] = value; }
+    }
+
     /// <summary>Base of the table entities a card, list or query page works on.</summary>
     public class EntityManager
     {
         private TableMapAttribute _table;
         private List<EntityColumn> _columns;
-        private Dictionary<string, object> _param = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+        private TEntityParams _param = new TEntityParams();
 
         public EntityManager()
         {
@@ -261,7 +270,7 @@ namespace BraraRia.N_MODEL.Page
         public TableMapAttribute EntityTable { get { return _table; } set { _table = value; } }
 
         /// <summary>Extra parameter values, bound before the column values.</summary>
-        public Dictionary<string, object> Param { get { return _param; } }
+        public TEntityParams Param { get { return _param; } }
 
         public List<EntityColumn> Columns
         {
