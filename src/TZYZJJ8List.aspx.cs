@@ -566,7 +566,7 @@ namespace BraraRia.CableSalesQuote
             TDatabase DataBase = TContextDatabases.GetDatabase("DBERP");
             SqlBuilder SQL = new SqlBuilder(DataBase);
 
-            SQL.Add("SELECT XLXSJGB_JGBID from XLXSJGB where XLXSJGB_MXBH='JZJ' and XLXSJGB_TJYS='1' order by XLXSJGB_JGBID");
+            SQL.Add("SELECT XLXSJGB_JGBID from XLXSJGB where XLXSJGB_MXBH='JZJ' and XLXSJGB_TJYS='8' order by XLXSJGB_JGBID");
             DataSet DataSet = DataBase.OpenDataSet(SQL);
             if (DataSet.Tables[0].Rows.Count > 0)
             {
