@@ -342,6 +342,15 @@ namespace BraraRia.N_MISPRO.Data
 
         private static readonly Dictionary<string, IDictionary<string, string>> TableColumns = new Dictionary<string, IDictionary<string, string>>();
 
+        /// <summary>The type of a table's column as format_type writes it ("character varying(10)",
+        /// "numeric(18,4)"), null when the table or the column is not there.</summary>
+        public string ColumnType(string table, string column)
+        {
+            if (string.IsNullOrEmpty(table) || string.IsNullOrEmpty(column)) return null;
+            IDictionary<string, string> types = ColumnTypes(table.ToLowerInvariant());
+            return types != null && types.TryGetValue(column.ToLowerInvariant(), out string t) ? t : null;
+        }
+
         /// <summary>Column types of a table (lower-case names, as format_type writes them), null when there is no such table.</summary>
         private IDictionary<string, string> ColumnTypes(string table)
         {

@@ -152,16 +152,19 @@ namespace BraraRia.N_MODEL.Page
         }
 
         /// <summary>Required columns shown on the page must be filled, texts fit their length,
-        /// numbers parse; the message of the first failure, or "".</summary>
-        public static string Check(object owner, List<EntityColumn> columns, System.Web.UI.Control root)
+        /// numbers parse; the message of the first failure, or "". A column of a number kind that
+        /// the table keeps as text (storesText) is checked as text: the program maps some text
+        /// columns with a number kind (XLXSBJDYZZE_JGBID 'E0000001', XLXSBJDYZZ7_WHR).</summary>
+        public static string Check(object owner, List<EntityColumn> columns, System.Web.UI.Control root, Func<EntityColumn, bool> storesText = null)
         {
             foreach (EntityColumn c in columns)
             {
                 if (string.IsNullOrEmpty(c.CtrlName) || FindControlDeep(root, c.CtrlName) == null) continue;
                 string v = c.GetText(owner);
+                bool number = c.IsNumber && (storesText == null || !storesText(c));
                 if (!c.IsAllowNull && v.Trim().Length == 0) return c.DbTitle + "--不允许为空！";
-                if (!c.IsNumber && !c.IsDate && c.Length > 0 && v.TrimEnd().Length > c.Length) return c.DbTitle + "--长度不能超过" + c.Length + "！";
-                if (c.IsNumber && v.Trim().Length > 0)
+                if (!number && !c.IsDate && c.Length > 0 && v.TrimEnd().Length > c.Length) return c.DbTitle + "--长度不能超过" + c.Length + "！";
+                if (number && v.Trim().Length > 0)
                 {
                     decimal d;
                     if (!decimal.TryParse(v.Replace(",", "").Trim(), NumberStyles.Any, CultureInfo.InvariantCulture, out d)) return c.DbTitle + "--必须是数字！";
@@ -350,7 +353,15 @@ namespace BraraRia.N_MODEL.Page
         public virtual void GetControlValues(System.Web.UI.Control root) { EntityValues.GetControls(this, Columns, root); }
 
         /// <summary>Checks required columns and lengths; returns the message for the first failure, or "".</summary>
-        public virtual string CheckData(System.Web.UI.Control root) { return EntityValues.Check(this, Columns, root); }
+        public virtual string CheckData(System.Web.UI.Control root)
+        {
+            TDatabase db = Database;
+            return EntityValues.Check(this, Columns, root, c =>
+            {
+                string t = db.ColumnType(_table.DbTableName, c.DbField);
+                return t != null && (t.StartsWith("character") || t == "text");
+            });
+        }
 
         public virtual int Insert(TDatabase db) { return db.ExecSQL(BuildSql(db, _table.InsertSql)); }
         public virtual int Update(TDatabase db) { return db.ExecSQL(BuildSql(db, _table.UpdateSql)); }
