@@ -4010,7 +4010,7 @@ create table xlxsjgbyzz9 (
   xlxsjgbyzz9_yzz numeric(18,4),
   xlxsjgbyzz9_zxjmsx numeric(18,4),
   xlxsjgbyzz9_zxjmxx numeric(18,4),
-  primary key (xlxsjgbyzz9_dydjid, xlxsjgbyzz9_jgbid, xlxsjgbyzz9_xlggid, xlxsjgbyzz9_xlxhid, xlxsjgbyzz9_zxjmsx, xlxsjgbyzz9_zxjmxx)
+  primary key (xlxsjgbyzz9_jgbid, xlxsjgbyzz9_xlxhid, xlxsjgbyzz9_xlggid, xlxsjgbyzz9_dydjid, xlxsjgbyzz9_yzid)
 );
 
 create table xlxsjgbyzza (
