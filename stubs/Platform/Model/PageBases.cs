@@ -156,11 +156,10 @@ namespace BraraRia.N_MODEL.Page
         /// <summary>Extra values for the current row's card link, added in RowDataBound.</summary>
         public TPageParams LinkPageParam { get { return _linkParam; } }
 
-        /// <summary>Whether the list queries when it opens: the module's "query on open" setting,
-        /// which every module has unless it is turned off (none is turned off here).</summary>
+        /// <summary>Whether the list queries when it opens: conditions were handed on, or it has no query form.</summary>
         public bool IsDefaultExecute
         {
-            get { return true; }
+            get { return Request.QueryString["Condition"] != null || string.IsNullOrEmpty(sQueryURLTarget); }
         }
 
         /// <summary>Values handed to the card when a record is added.</summary>
