@@ -7,10 +7,10 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
-        <tr><td><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></td><td><gt:gtComboBox ID="SalesAreaComboBox" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td><td><gt:gtComboBox ID="ConductorMaterialComboBox" runat="server" OnSelectedIndexChanged="cbxDTCLID_SelectedIndexChanged" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel8" runat="server" Text="GtLabel8" /></td><td><gt:gtComboBox ID="ModelComboBox" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel9" runat="server" Text="GtLabel9" /></td><td><gt:gtNumTextBox ID="CoreSectionBox" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></td><td><gt:gtComboBox ID="SalesAreaComboBox" CtrlName="cbxXSQYID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td><td><gt:gtComboBox ID="ConductorMaterialComboBox" CtrlName="cbxDTCLID" runat="server" OnSelectedIndexChanged="cbxDTCLID_SelectedIndexChanged" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel8" runat="server" Text="GtLabel8" /></td><td><gt:gtComboBox ID="ModelComboBox" CtrlName="cbxXLXHID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel9" runat="server" Text="GtLabel9" /></td><td><gt:gtNumTextBox ID="CoreSectionBox" CtrlName="txtZXJM" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="PriceAdjustLabel1" runat="server" Text="PriceAdjustLabel1" /></td><td><gt:gtNumTextBox ID="PriceAdjustBox1" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="PriceAdjustLabel2" runat="server" Text="PriceAdjustLabel2" /></td><td><gt:gtNumTextBox ID="PriceAdjustBox2" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="PriceAdjustLabel3" runat="server" Text="PriceAdjustLabel3" /></td><td><gt:gtNumTextBox ID="PriceAdjustBox3" runat="server" /></td></tr>
@@ -22,7 +22,7 @@
         <tr><td><gt:gtLabel ID="PriceAdjustLabel9" runat="server" Text="PriceAdjustLabel9" /></td><td><gt:gtNumTextBox ID="PriceAdjustBox9" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="PriceAdjustLabel10" runat="server" Text="PriceAdjustLabel10" /></td><td><gt:gtNumTextBox ID="PriceAdjustBox10" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></td><td><gt:gtDateTime ID="ModifiedTimeBox" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></td><td><gt:gtDateTime ID="ModifiedTimeBox" CtrlName="datWHSJ" runat="server" /></td></tr>
     </table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

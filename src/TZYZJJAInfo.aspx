@@ -7,8 +7,8 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
-        <tr><td><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></td><td><gt:gtComboBox ID="CatalogCombo" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" /></td><td><gt:gtTextBox ID="SpecTextBox" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></td><td><gt:gtComboBox ID="CatalogCombo" CtrlName="cbxCPMLID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" /></td><td><gt:gtTextBox ID="SpecTextBox" CtrlName="txtXLGGID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="LblAdjustFactor1" runat="server" Text="LblAdjustFactor1" /></td><td><gt:gtNumTextBox ID="AdjustFactor1" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="LblAdjustFactor2" runat="server" Text="LblAdjustFactor2" /></td><td><gt:gtNumTextBox ID="AdjustFactor2" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="LblAdjustFactor3" runat="server" Text="LblAdjustFactor3" /></td><td><gt:gtNumTextBox ID="AdjustFactor3" runat="server" /></td></tr>
@@ -20,7 +20,7 @@
         <tr><td><gt:gtLabel ID="LblAdjustFactor9" runat="server" Text="LblAdjustFactor9" /></td><td><gt:gtNumTextBox ID="AdjustFactor9" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="LblAdjustFactor10" runat="server" Text="LblAdjustFactor10" /></td><td><gt:gtNumTextBox ID="AdjustFactor10" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></td><td><gt:gtDateTime ID="MaintainTime" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></td><td><gt:gtDateTime ID="MaintainTime" CtrlName="datWHSJ" runat="server" /></td></tr>
     </table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
