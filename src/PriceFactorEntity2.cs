@@ -82,7 +82,7 @@ namespace BraraRia.CableSalesQuote
         private string _XLXSBJDYZZ4_XLXHID;
         [ColumnMap(
             DbField = "XLXSBJDYZZ4_XLXHID",
-            CtrlName = "cbxXLXHID",
+            CtrlName = "CableModelCombo",
             DbTitle = "线缆型号ID",
             Type = FieldType.Select,
             DefaultValue = "",
@@ -194,7 +194,7 @@ namespace BraraRia.CableSalesQuote
         private string _XLXSBJDYZZ4_WHSJ;
         [ColumnMap(
             DbField = "XLXSBJDYZZ4_WHSJ",
-            CtrlName = "datWHSJ",
+            CtrlName = "MakeTimeBox",
             DbTitle = "维护时间",
             Type = FieldType.DateTime,
             DefaultValue = "",

@@ -58,7 +58,7 @@ namespace BraraRia.CableSalesQuote
             set { this._OLD_XLXSBJDYZZ3_YZID = value; }
             get { return this._OLD_XLXSBJDYZZ3_YZID; }
         }
-        [ColumnMap(DbField = "XLXSBJDYZZ3_CPYT", CtrlName = "cbxCPYT", DbTitle = "产品用途", Type = FieldType.MemoString,
+        [ColumnMap(DbField = "XLXSBJDYZZ3_CPYT", CtrlName = "ProductUsageComboBox", DbTitle = "产品用途", Type = FieldType.MemoString,
             DefaultValue = "", IsAllowNull = true, Length = 4, IsKey = true)]
         public string XLXSBJDYZZ3_CPYT
         {
@@ -72,7 +72,7 @@ namespace BraraRia.CableSalesQuote
             set { this._OLDXLXSBJDYZZ3_CPYT = value; }
             get { return this._OLDXLXSBJDYZZ3_CPYT; }
         }
-        [ColumnMap(DbField = "XLXSBJDYZZ3_DYDJFL", CtrlName = "cbxDYDJFL", DbTitle = "电压等级分类", Type = FieldType.MemoString,
+        [ColumnMap(DbField = "XLXSBJDYZZ3_DYDJFL", CtrlName = "VoltageClassComboBox", DbTitle = "电压等级分类", Type = FieldType.MemoString,
             DefaultValue = "", IsAllowNull = true, Length = 10, IsKey = true)]
         public string XLXSBJDYZZ3_DYDJFL
         {
@@ -88,7 +88,7 @@ namespace BraraRia.CableSalesQuote
         }
         // Both quantity limits are keys and may not be null. Two rows for the same product use and
         // voltage class differ by their quantity range.
-        [ColumnMap(DbField = "XLXSBJDYZZ3_BJSLSX", CtrlName = "txtBJSLSX", DbTitle = "报价数量上限", Type = FieldType.Numberic,
+        [ColumnMap(DbField = "XLXSBJDYZZ3_BJSLSX", CtrlName = "QuoteQuantityMaxBox", DbTitle = "报价数量上限", Type = FieldType.Numberic,
             DefaultValue = "0", IsAllowNull = false, IsKey = true, Length = 0)]
         public string XLXSBJDYZZ3_BJSLSX
         {
@@ -102,7 +102,7 @@ namespace BraraRia.CableSalesQuote
             set { this._OLD_XLXSBJDYZZ3_BJSLSX = value; }
             get { return this._OLD_XLXSBJDYZZ3_BJSLSX; }
         }
-        [ColumnMap(DbField = "XLXSBJDYZZ3_BJSLXX", CtrlName = "txtBJSLXX", DbTitle = "报价数量下限", Type = FieldType.Numberic,
+        [ColumnMap(DbField = "XLXSBJDYZZ3_BJSLXX", CtrlName = "QuoteQuantityMinBox", DbTitle = "报价数量下限", Type = FieldType.Numberic,
             DefaultValue = "0", IsAllowNull = false, IsKey = true, Length = 0)]
         public string XLXSBJDYZZ3_BJSLXX
         {
@@ -146,7 +146,7 @@ namespace BraraRia.CableSalesQuote
             set { this._XLXSBJDYZZ3_WHRID = value; }
             get { return this._XLXSBJDYZZ3_WHRID; }
         }
-        [ColumnMap(DbField = "XLXSBJDYZZ3_WHSJ", CtrlName = "datWHSJ", DbTitle = "维护时间", Type = FieldType.DateTime,
+        [ColumnMap(DbField = "XLXSBJDYZZ3_WHSJ", CtrlName = "OperateTimeBox", DbTitle = "维护时间", Type = FieldType.DateTime,
             DefaultValue = "", IsAllowNull = true, Length = 10)]
         public string XLXSBJDYZZ3_WHSJ
         {

@@ -54,7 +54,7 @@ DeleteSql = @" delete from XLXSBJDYZZK where XLXSBJDYZZK_JGBID =:XLXSBJDYZZK_JGB
         private string _XLXSBJDYZZK_DTLX;
         // This is a key chosen from a list. The SET writes the new value, while
         // OLD_XLXSBJDYZZK_DTLX finds the row.
-        [ColumnMapAttribute(DbField = "XLXSBJDYZZK_DTLX", CtrlName = "cbxDTLX", DbTitle = "导体类型", Type = FieldType.SelectColumn, DefaultValue = "", IsAllowNull = true, IsKey = true, Length = 10)]
+        [ColumnMapAttribute(DbField = "XLXSBJDYZZK_DTLX", CtrlName = "ConductorTypeBox", DbTitle = "导体类型", Type = FieldType.SelectColumn, DefaultValue = "", IsAllowNull = true, IsKey = true, Length = 10)]
         public string XLXSBJDYZZK_DTLX
         {
             get
@@ -87,7 +87,7 @@ DeleteSql = @" delete from XLXSBJDYZZK where XLXSBJDYZZK_JGBID =:XLXSBJDYZZK_JGB
         private string _XLXSBJDYZZK_DYDJID;
         // This is a key chosen from a list. It is replaced on update and located through
         // OLD_XLXSBJDYZZK_DYDJID.
-        [ColumnMapAttribute(DbField = "XLXSBJDYZZK_DYDJID", CtrlName = "cbxDYDJID", DbTitle = "电压等级", Type = FieldType.SelectColumn, DefaultValue = "", IsAllowNull = true, IsKey = true, Length = 20)]
+        [ColumnMapAttribute(DbField = "XLXSBJDYZZK_DYDJID", CtrlName = "VoltageLevelBox", DbTitle = "电压等级", Type = FieldType.SelectColumn, DefaultValue = "", IsAllowNull = true, IsKey = true, Length = 20)]
         public string XLXSBJDYZZK_DYDJID
         {
             get
@@ -217,7 +217,7 @@ DeleteSql = @" delete from XLXSBJDYZZK where XLXSBJDYZZK_JGBID =:XLXSBJDYZZK_JGB
         private string _XLXSBJDYZZK_WHSJ;
         // The time is kept as a string of up to 10 characters, even though the field type is
         // dstime.
-        [ColumnMapAttribute(DbField = "XLXSBJDYZZK_WHSJ", CtrlName = "datWHSJ", DbTitle = "维护时间", Type = FieldType.dstime, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+        [ColumnMapAttribute(DbField = "XLXSBJDYZZK_WHSJ", CtrlName = "UpdateTime", DbTitle = "维护时间", Type = FieldType.dstime, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public string XLXSBJDYZZK_WHSJ
         {
             get

@@ -79,7 +79,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _ConductorMaterialId;
-        [ColumnMap(DbField = "XLXSBJDYZZ2_DTCLID", DbTitle = "导体材料", CtrlName = "cbxDTCLID", Type = FieldType.选择类型, IsKey = true, DefaultValue = "", Length = 10, IsAllowNull = true)]
+        [ColumnMap(DbField = "XLXSBJDYZZ2_DTCLID", DbTitle = "导体材料", CtrlName = "ConductorTypeBox", Type = FieldType.选择类型, IsKey = true, DefaultValue = "", Length = 10, IsAllowNull = true)]
         public string ConductorMaterialId
         {
             get { return _ConductorMaterialId; }
@@ -94,7 +94,7 @@ namespace BraraRia.CableSalesQuote
             set { _OLD_XLXSBJDYZZ2_DTCLID = value; }
         }
         private string _VoltageUpperLimit;
-        [ColumnMap(DbField = "XLXSBJDYZZ2_DYSX", DbTitle = "电压上限", CtrlName = "txtDYSX", Type = FieldType.文本类型, IsKey = true, DefaultValue = "0", Length = 0, IsAllowNull = false)]
+        [ColumnMap(DbField = "XLXSBJDYZZ2_DYSX", DbTitle = "电压上限", CtrlName = "VoltageUpperValueField", Type = FieldType.文本类型, IsKey = true, DefaultValue = "0", Length = 0, IsAllowNull = false)]
         public string VoltageUpperLimit
         {
             get { return _VoltageUpperLimit; }
@@ -110,7 +110,7 @@ namespace BraraRia.CableSalesQuote
             set { _OldVoltageUpperLimit = value; }
         }
         private string _VoltageLowerLimit;
-        [ColumnMap(DbField = "XLXSBJDYZZ2_DYXX", DbTitle = "电压下限", CtrlName = "txtDYXX", Type = FieldType.文本类型, IsKey = true, DefaultValue = "0", Length = 0, IsAllowNull = false)]
+        [ColumnMap(DbField = "XLXSBJDYZZ2_DYXX", DbTitle = "电压下限", CtrlName = "VoltageLowerValueField", Type = FieldType.文本类型, IsKey = true, DefaultValue = "0", Length = 0, IsAllowNull = false)]
         public string VoltageLowerLimit
         {
             get { return _VoltageLowerLimit; }
@@ -124,14 +124,14 @@ namespace BraraRia.CableSalesQuote
             set { _OldVoltageLowerLimit = value; }
         }
         private string _VoltageUnit;
-        [ColumnMap(DbField = "XLXSBJDYZZ2_DYJLDW", DbTitle = "电压计量单位", CtrlName = "cbxDYJLDW", Type = FieldType.选择类型, IsKey = false, DefaultValue = "", Length = 8, IsAllowNull = false)]
+        [ColumnMap(DbField = "XLXSBJDYZZ2_DYJLDW", DbTitle = "电压计量单位", CtrlName = "VoltageUnitBox", Type = FieldType.选择类型, IsKey = false, DefaultValue = "", Length = 8, IsAllowNull = false)]
         public string VoltageUnit
         {
             get { return _VoltageUnit; }
             set { _VoltageUnit = value; }
         }
         private string _QuoteQuantityUpperLimit;
-        [ColumnMap(DbField = "XLXSBJDYZZ2_BJSLSX", DbTitle = "报价数量上限", CtrlName = "txtBJSLSX", Type = FieldType.数值类型, IsKey = true, DefaultValue = "0", Length = 0, IsAllowNull = false)]
+        [ColumnMap(DbField = "XLXSBJDYZZ2_BJSLSX", DbTitle = "报价数量上限", CtrlName = "QuantityUpperInput", Type = FieldType.数值类型, IsKey = true, DefaultValue = "0", Length = 0, IsAllowNull = false)]
         public string QuoteQuantityUpperLimit
         {
             get { return _QuoteQuantityUpperLimit; }
@@ -145,7 +145,7 @@ namespace BraraRia.CableSalesQuote
             set { _OldQuoteQuantityUpperLimit = value; }
         }
         private string _QuoteQuantityLowerLimit;
-        [ColumnMap(DbField = "XLXSBJDYZZ2_BJSLXX", DbTitle = "报价数量下限", CtrlName = "txtBJSLXX", Type = FieldType.数值类型, IsKey = true, DefaultValue = "0", Length = 0, IsAllowNull = false)]
+        [ColumnMap(DbField = "XLXSBJDYZZ2_BJSLXX", DbTitle = "报价数量下限", CtrlName = "QuantityLowerInput", Type = FieldType.数值类型, IsKey = true, DefaultValue = "0", Length = 0, IsAllowNull = false)]
         public string QuoteQuantityLowerLimit
         {
             get { return _QuoteQuantityLowerLimit; }
@@ -190,7 +190,7 @@ namespace BraraRia.CableSalesQuote
             set { _MaintainerId = value; }
         }
         private string _MaintainedTime;
-        [ColumnMap(DbField = "XLXSBJDYZZ2_WHSJ", DbTitle = "维护时间", CtrlName = "datWHSJ", Type = FieldType.日期类型, IsKey = false, DefaultValue = "", Length = 10, IsAllowNull = true)]
+        [ColumnMap(DbField = "XLXSBJDYZZ2_WHSJ", DbTitle = "维护时间", CtrlName = "ModifiedTimeBox", Type = FieldType.日期类型, IsKey = false, DefaultValue = "", Length = 10, IsAllowNull = true)]
         public string MaintainedTime
         {
             get { return _MaintainedTime; }

@@ -69,7 +69,7 @@ namespace BraraRia.CableSalesQuote
         private string _ModelId;
         [ColumnMap(
          DbField = "XLXSBJDYZZ7_XLXHID",
-         CtrlName = "cbxXLXHID",
+         CtrlName = "ModelComboBox",
          DbTitle = "型号",
          Length = 40,
          IsKey = true,
@@ -108,7 +108,7 @@ namespace BraraRia.CableSalesQuote
         private string _VoltageLevelId;
         [ColumnMap(
          DbField = "XLXSBJDYZZ7_DYDJID",
-         CtrlName = "cbxDYDJID",
+         CtrlName = "VoltageComboBox",
          DbTitle = "电压等级",
          Length = 20,
          IsKey = false,
@@ -145,7 +145,7 @@ namespace BraraRia.CableSalesQuote
         private string _CoreStructureId;
         [ColumnMap(
          DbField = "XLXSBJDYZZ7_XXJGID",
-         CtrlName = "txtXXJGID",
+         CtrlName = "CoreStructureTextBox",
          DbTitle = "芯线结构",
          Length = 20,
          IsKey = false,
@@ -182,7 +182,7 @@ namespace BraraRia.CableSalesQuote
         private string _MainCoreSectionEnd;
         [ColumnMap(
          DbField = "XLXSBJDYZZ7_ZXJMSX",
-         CtrlName = "txtZXJMSX",
+         CtrlName = "MainCoreMaxBox",
          DbTitle = "主芯截面止",
          Length = 0,
          IsKey = true,
@@ -201,7 +201,7 @@ namespace BraraRia.CableSalesQuote
         private string _OldMainCoreSectionUpper;
         [ColumnMap(
          DbField = "OLD_XLXSBJDYZZ7_ZXJMSX",
-         CtrlName = "txtOLD_ZXJMSX",
+         CtrlName = "OldMainCoreMaxField",
          DbTitle = "原主芯截面上限",
          Length = 0,
          IsKey = false,
@@ -220,7 +220,7 @@ namespace BraraRia.CableSalesQuote
         private string _MainCoreSectionStart;
         [ColumnMap(
          DbField = "XLXSBJDYZZ7_ZXJMXX",
-         CtrlName = "txtZXJMXX",
+         CtrlName = "MainCoreMinBox",
          DbTitle = "主芯截面始",
          Length = 0,
          IsKey = true,
@@ -238,7 +238,7 @@ namespace BraraRia.CableSalesQuote
         private string _OldMainCoreSectionLower;
         [ColumnMap(
          DbField = "OLD_XLXSBJDYZZ7_ZXJMXX",
-         CtrlName = "txtOLD_ZXJMXX",
+         CtrlName = "OldMainCoreMinField",
          DbTitle = "原主芯截面下限",
          Length = 0,
          IsKey = false,
@@ -362,7 +362,7 @@ namespace BraraRia.CableSalesQuote
         private string _MaintainTime;
         [ColumnMap(
          DbField = "XLXSBJDYZZ7_WHSJ",
-         CtrlName = "datWHSJ",
+         CtrlName = "WriteTimeBox",
          DbTitle = "维护时间",
          Length = 10,
          IsKey = false,

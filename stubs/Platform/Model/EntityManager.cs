@@ -358,7 +358,9 @@ namespace BraraRia.N_MODEL.Page
             TDatabase db = Database;
             return EntityValues.Check(this, Columns, root, c =>
             {
-                string t = db.ColumnType(_table.DbTableName, c.DbField);
+                // An OLD_ copy (the loaded value an update finds its row by) is of its column's kind.
+                string field = Regex.Replace(c.DbField, "^old_?", "", RegexOptions.IgnoreCase);
+                string t = db.ColumnType(_table.DbTableName, field);
                 return t != null && (t.StartsWith("character") || t == "text");
             });
         }
