@@ -17,7 +17,7 @@ namespace BraraRia.CableSalesQuote
     {
         protected Table QueryTalbe;
         protected gtLabel GtLabel4;
-        protected gtComboBox PriceTableCombo;
+        protected gtComboBox cbxJGBID;
         PriceTableEntity queryentity = new PriceTableEntity();
         protected void Page_Load(object sender, EventArgs e)
         {
@@ -44,7 +44,7 @@ namespace BraraRia.CableSalesQuote
         {
             // An empty or whitespace-only selection blocks the query; base checks run only after a
             // table is chosen.
-            if (PriceTableCombo.SelectedValue.Trim().Equals(""))
+            if (cbxJGBID.SelectedValue.Trim().Equals(""))
             {
                 ShowMessage("调价表--不允许为空！");
                 return false;
@@ -60,7 +60,7 @@ namespace BraraRia.CableSalesQuote
                 " from XLXSJGB where XLXSJGB_MXBH='BJD' and XLXSJGB_TJYS='6' " +
                 " order by XLXSJGB_JGBID	 ");
             DataSet ds = database.OpenDataSet(sql);
-            PriceTableCombo.ClearItems();
+            cbxJGBID.ClearItems();
             // Items are cleared first so this fill replaces any earlier list rather than appending
             // duplicates.
             for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
@@ -82,9 +82,9 @@ namespace BraraRia.CableSalesQuote
                 // The table name is appended only when present, avoiding a trailing "|"; the item
                 // value is always the bare table ID.
                 if (text.Equals(""))
-                    PriceTableCombo.Items.Add(new ListItem(xh + "|" + rq + "至" + rq1, xh));
+                    cbxJGBID.Items.Add(new ListItem(xh + "|" + rq + "至" + rq1, xh));
                 else
-                    PriceTableCombo.Items.Add(new ListItem(xh + "|" + rq + "至" + rq1 + "|" + text, xh));
+                    cbxJGBID.Items.Add(new ListItem(xh + "|" + rq + "至" + rq1 + "|" + text, xh));
             }
         }
         public MasterSingleQuery Master

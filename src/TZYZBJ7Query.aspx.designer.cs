@@ -22,13 +22,13 @@ namespace BraraRia.CableSalesQuote {
         protected global::BraraRia.N_CONTROL.gtLabel GtLabel4;
         
         /// <summary>
-        /// PriceTableDropDown control.
+        /// cbxJGBID control.
         /// </summary>
         /// <remarks>
         /// Auto-generated field.
         /// To modify move field declaration from designer file to code-behind file.
         /// </remarks>
-        protected global::BraraRia.N_CONTROL.gtComboBox PriceTableDropDown;
+        protected global::BraraRia.N_CONTROL.gtComboBox cbxJGBID;
         
         /// <summary>
         /// GtLabel14 control.
@@ -40,13 +40,13 @@ namespace BraraRia.CableSalesQuote {
         protected global::BraraRia.N_CONTROL.gtLabel GtLabel14;
         
         /// <summary>
-        /// ProductCategoryDropDown control.
+        /// cbxCPMLID control.
         /// </summary>
         /// <remarks>
         /// Auto-generated field.
         /// To modify move field declaration from designer file to code-behind file.
         /// </remarks>
-        protected global::BraraRia.N_CONTROL.gtComboBox ProductCategoryDropDown;
+        protected global::BraraRia.N_CONTROL.gtComboBox cbxCPMLID;
         
         /// <summary>
         /// GtLabel1 control.
@@ -58,13 +58,13 @@ namespace BraraRia.CableSalesQuote {
         protected global::BraraRia.N_CONTROL.gtLabel GtLabel1;
         
         /// <summary>
-        /// ModelDropDown control.
+        /// cbxXLXHID control.
         /// </summary>
         /// <remarks>
         /// Auto-generated field.
         /// To modify move field declaration from designer file to code-behind file.
         /// </remarks>
-        protected global::BraraRia.N_CONTROL.gtComboBox ModelDropDown;
+        protected global::BraraRia.N_CONTROL.gtComboBox cbxXLXHID;
         
         /// <summary>
         /// GtLabel2 control.
@@ -76,22 +76,22 @@ namespace BraraRia.CableSalesQuote {
         protected global::BraraRia.N_CONTROL.gtLabel GtLabel2;
         
         /// <summary>
-        /// VoltageDropDown control.
+        /// cbxDYDJID control.
         /// </summary>
         /// <remarks>
         /// Auto-generated field.
         /// To modify move field declaration from designer file to code-behind file.
         /// </remarks>
-        protected global::BraraRia.N_CONTROL.gtComboBox VoltageDropDown;
+        protected global::BraraRia.N_CONTROL.gtComboBox cbxDYDJID;
         
         /// <summary>
-        /// NoMaterialListCheck control.
+        /// chkYCLQDCXWSZ control.
         /// </summary>
         /// <remarks>
         /// Auto-generated field.
         /// To modify move field declaration from designer file to code-behind file.
         /// </remarks>
-        protected global::BraraRia.N_CONTROL.gtCheckBox NoMaterialListCheck;
+        protected global::BraraRia.N_CONTROL.gtCheckBox chkYCLQDCXWSZ;
         
         /// <summary>
         /// GtLabel16 control.
@@ -103,13 +103,13 @@ namespace BraraRia.CableSalesQuote {
         protected global::BraraRia.N_CONTROL.gtLabel GtLabel16;
         
         /// <summary>
-        /// MaterialListNoBox control.
+        /// txtCLYLZDDH control.
         /// </summary>
         /// <remarks>
         /// Auto-generated field.
         /// To modify move field declaration from designer file to code-behind file.
         /// </remarks>
-        protected global::BraraRia.N_CONTROL.gtTextBox MaterialListNoBox;
+        protected global::BraraRia.N_CONTROL.gtTextBox txtCLYLZDDH;
         
         /// <summary>
         /// GtLabel3 control.
@@ -121,13 +121,13 @@ namespace BraraRia.CableSalesQuote {
         protected global::BraraRia.N_CONTROL.gtLabel GtLabel3;
         
         /// <summary>
-        /// ConductorStructureBox control.
+        /// txtXLJGID control.
         /// </summary>
         /// <remarks>
         /// Auto-generated field.
         /// To modify move field declaration from designer file to code-behind file.
         /// </remarks>
-        protected global::BraraRia.N_CONTROL.gtTextBox ConductorStructureBox;
+        protected global::BraraRia.N_CONTROL.gtTextBox txtXLJGID;
         
         /// <summary>
         /// GtLabel5 control.
@@ -139,13 +139,13 @@ namespace BraraRia.CableSalesQuote {
         protected global::BraraRia.N_CONTROL.gtLabel GtLabel5;
         
         /// <summary>
-        /// CoreAreaMinStartBox control.
+        /// txtZXJMSDY control.
         /// </summary>
         /// <remarks>
         /// Auto-generated field.
         /// To modify move field declaration from designer file to code-behind file.
         /// </remarks>
-        protected global::BraraRia.N_CONTROL.gtNumTextBox CoreAreaMinStartBox;
+        protected global::BraraRia.N_CONTROL.gtNumTextBox txtZXJMSDY;
         
         /// <summary>
         /// GtLabel6 control.
@@ -157,13 +157,13 @@ namespace BraraRia.CableSalesQuote {
         protected global::BraraRia.N_CONTROL.gtLabel GtLabel6;
         
         /// <summary>
-        /// CoreAreaMaxStartBox control.
+        /// txtZXJMSXY control.
         /// </summary>
         /// <remarks>
         /// Auto-generated field.
         /// To modify move field declaration from designer file to code-behind file.
         /// </remarks>
-        protected global::BraraRia.N_CONTROL.gtNumTextBox CoreAreaMaxStartBox;
+        protected global::BraraRia.N_CONTROL.gtNumTextBox txtZXJMSXY;
         
         /// <summary>
         /// GtLabel7 control.
@@ -175,13 +175,13 @@ namespace BraraRia.CableSalesQuote {
         protected global::BraraRia.N_CONTROL.gtLabel GtLabel7;
         
         /// <summary>
-        /// CoreAreaMinEndBox control.
+        /// txtZXJMZDY control.
         /// </summary>
         /// <remarks>
         /// Auto-generated field.
         /// To modify move field declaration from designer file to code-behind file.
         /// </remarks>
-        protected global::BraraRia.N_CONTROL.gtNumTextBox CoreAreaMinEndBox;
+        protected global::BraraRia.N_CONTROL.gtNumTextBox txtZXJMZDY;
         
         /// <summary>
         /// GtLabel8 control.
@@ -193,12 +193,12 @@ namespace BraraRia.CableSalesQuote {
         protected global::BraraRia.N_CONTROL.gtLabel GtLabel8;
         
         /// <summary>
-        /// CoreAreaMaxEndBox control.
+        /// txtZXJMZXY control.
         /// </summary>
         /// <remarks>
         /// Auto-generated field.
         /// To modify move field declaration from designer file to code-behind file.
         /// </remarks>
-        protected global::BraraRia.N_CONTROL.gtNumTextBox CoreAreaMaxEndBox;
+        protected global::BraraRia.N_CONTROL.gtNumTextBox txtZXJMZXY;
     }
 }

@@ -64,12 +64,12 @@ namespace BraraRia.CableSalesQuote
 
         protected override bool QueryLogicValid()
         {
-            if (PriceTableDropDown.SelectedValue.Trim().Equals(""))
+            if (cbxJGBID.SelectedValue.Trim().Equals(""))
             {
                 ShowMessage("调价表--不允许为空！");
                 return false;
             }
-            else if (CoreAreaMinStartBox.Value < 0 || CoreAreaMaxStartBox.Value < 0 || CoreAreaMinEndBox.Value < 0 || CoreAreaMaxEndBox.Value < 0)
+            else if (txtZXJMSDY.Value < 0 || txtZXJMSXY.Value < 0 || txtZXJMZDY.Value < 0 || txtZXJMZXY.Value < 0)
             {
                 ShowMessage("主芯截面查询不允许小于0！");
                 return false;
@@ -91,7 +91,7 @@ namespace BraraRia.CableSalesQuote
             TSQL1.Add("SELECT XLXSJGB_JGBID,XLXSJGB_YXQS,XLXSJGB_YXQZ,XLXSJGB_JGBMC from XLXSJGB where XLXSJGB_MXBH='BJD' and XLXSJGB_TJYS='7' order by XLXSJGB_JGBID");
             DataSet DataSet1 = DB.OpenDataSet(TSQL1);
 
-            PriceTableDropDown.ClearItems();
+            cbxJGBID.ClearItems();
             for (int i = 0; i < DataSet1.Tables[0].Rows.Count; i++)
             {
                 String sMXBH = DataSet1.Tables[0].Rows[i]["XLXSJGB_JGBID"].ToString().Trim();
@@ -101,9 +101,9 @@ namespace BraraRia.CableSalesQuote
                 if (sYXQS.Equals("")) sYXQS = "--"; else sYXQS = CMISproConvert.ConvertDate(sYXQS);
                 if (sYXQZ.Equals("")) sYXQZ = "--"; else sYXQZ = CMISproConvert.ConvertDate(sYXQZ);
                 if (sMXMC.Equals(""))
-                    PriceTableDropDown.Items.Add(new ListItem(sMXBH + "|" + sYXQS + "至" + sYXQZ, sMXBH));
+                    cbxJGBID.Items.Add(new ListItem(sMXBH + "|" + sYXQS + "至" + sYXQZ, sMXBH));
                 else
-                    PriceTableDropDown.Items.Add(new ListItem(sMXBH + "|" + sYXQS + "至" + sYXQZ + "|" + sMXMC, sMXBH));
+                    cbxJGBID.Items.Add(new ListItem(sMXBH + "|" + sYXQS + "至" + sYXQZ + "|" + sMXMC, sMXBH));
             }
 
 
@@ -112,8 +112,8 @@ namespace BraraRia.CableSalesQuote
             cbxJGBID_SelectedIndexChanged(null, null);
           
 
-            TComboBox.SetComboBox("DBERP", ModelDropDown, @"select XLXHB_XLXHID as ID,XLXHB_XLXHID as Name from XLXHB where isnull(XLXHB_TYBZ,'N')<>'Y' order by ID ", true);
-            TComboBox.SetComboBox("DBERP", VoltageDropDown, @"select XLDYDJB_DYDJID as ID,XLDYDJB_DYDJID as Name from XLDYDJB where isnull(XLDYDJB_TYBZ,'N')<>'Y' order by XLDYDJB_XH ", true);
+            TComboBox.SetComboBox("DBERP", cbxXLXHID, @"select XLXHB_XLXHID as ID,XLXHB_XLXHID as Name from XLXHB where isnull(XLXHB_TYBZ,'N')<>'Y' order by ID ", true);
+            TComboBox.SetComboBox("DBERP", cbxDYDJID, @"select XLDYDJB_DYDJID as ID,XLDYDJB_DYDJID as Name from XLDYDJB where isnull(XLDYDJB_TYBZ,'N')<>'Y' order by XLDYDJB_XH ", true);
         }
 
         protected void cbxJGBID_SelectedIndexChanged(object sender, EventArgs e)
@@ -131,18 +131,18 @@ namespace BraraRia.CableSalesQuote
             TSQL1.Add(" LEFT JOIN XLXSCPML ON XLXSCPML_CPMLID = case when AA.XLXSBJTJXHML_CPMLID is not null then AA.XLXSBJTJXHML_CPMLID else BB.XLXSBJTJXHML_CPMLID end");
             TSQL1.Add(" where XLXSBJDYZZ7_JGBID=:pJGBID and ISNULL(XLXSCPML_CPMLID, ' ') <>' '");
             TSQL1.Add(" ORDER BY XLXSCPML_CPMLID");
-            TSQL1.ParamByName("pJGBID").Value = PriceTableDropDown.SelectedValue.Trim();
+            TSQL1.ParamByName("pJGBID").Value = cbxJGBID.SelectedValue.Trim();
             DataSet DataSet1 = DB.OpenDataSet(TSQL1);
-            ProductCategoryDropDown.ClearItems();
+            cbxCPMLID.ClearItems();
             // The blank entry means no category filter. The "空" entry is a separate option for
             // filtering on an empty category, which the query excludes from the real list.
-            ProductCategoryDropDown.Items.Add(new ListItem("", ""));
-            ProductCategoryDropDown.Items.Add(new ListItem("空", "空"));
+            cbxCPMLID.Items.Add(new ListItem("", ""));
+            cbxCPMLID.Items.Add(new ListItem("空", "空"));
             for (int i = 0; i < DataSet1.Tables[0].Rows.Count; i++)
             {
                 String sMXBH = DataSet1.Tables[0].Rows[i]["XLXSCPML_CPMLID"].ToString().Trim();
                 String sMXMC = DataSet1.Tables[0].Rows[i]["XLXSCPML_CPMLMC"].ToString().Trim();
-                if (!sMXBH.Equals(""))  ProductCategoryDropDown.Items.Add(new ListItem(sMXMC, sMXBH));
+                if (!sMXBH.Equals(""))  cbxCPMLID.Items.Add(new ListItem(sMXMC, sMXBH));
             }
         }
 
@@ -153,20 +153,20 @@ namespace BraraRia.CableSalesQuote
         /// </summary>
         protected void txtCLYLZDDH_OnTextChanged(object Sender, EventArgs e)
         {
-            if (!String.IsNullOrEmpty(MaterialListNoBox.Text.Trim()))
+            if (!String.IsNullOrEmpty(txtCLYLZDDH.Text.Trim()))
             {
-                NoMaterialListCheck.Checked = false;
-                NoMaterialListCheck.Enabled = false;
+                chkYCLQDCXWSZ.Checked = false;
+                chkYCLQDCXWSZ.Enabled = false;
             }
             else
             {
-                NoMaterialListCheck.Enabled = true;
+                chkYCLQDCXWSZ.Enabled = true;
             }
         }
 
         protected void chkYCLQDCXWSZ_OnCheckedChanged(object Sender, EventArgs e)
         {
-            if (NoMaterialListCheck.Checked) MaterialListNoBox.Text = "";
+            if (chkYCLQDCXWSZ.Checked) txtCLYLZDDH.Text = "";
         }
         #region Web Form Designer generated code
 

@@ -37,7 +37,7 @@ namespace BraraRia.CableSalesQuote
         {
             // A table must be chosen before the query runs; a blank selection stops the query with
             // a message before the base checks run.
-            if (PriceGroupId.SelectedValue.Trim().Equals(""))
+            if (cbxJGBID.SelectedValue.Trim().Equals(""))
             {
                 ShowMessage("调价表--不允许为空！");
                 return false;   
@@ -50,7 +50,7 @@ namespace BraraRia.CableSalesQuote
             SqlBuilder queryDataSql = new SqlBuilder(ADatabase);
             queryDataSql.Add(@"SELECT XLXSJGB_JGBID,XLXSJGB_YXQS,XLXSJGB_YXQZ,XLXSJGB_JGBMC from XLXSJGB where XLXSJGB_MXBH='BJD' and XLXSJGB_TJYS='B' order by XLXSJGB_JGBID");
             DataSet adsResult = ADatabase.OpenDataSet(queryDataSql);
-            PriceGroupId.ClearItems();
+            cbxJGBID.ClearItems();
             for (int i = 0; i < adsResult.Tables[0].Rows.Count; i++)
             {
                 string strValue = adsResult.Tables[0].Rows[i]["XLXSJGB_JGBID"].ToString().Trim();
@@ -66,10 +66,10 @@ namespace BraraRia.CableSalesQuote
                 // The name segment is appended only when present, so no trailing "|" is shown; the
                 // item value is always the bare table ID.
                 if (strJGBMC.Equals("")) { 
-                              PriceGroupId.Items.Add(new ListItem(strValue + "|" + strStartDate + "至" + strEnDate, strValue));
+                              cbxJGBID.Items.Add(new ListItem(strValue + "|" + strStartDate + "至" + strEnDate, strValue));
                 }
                 else {
-                PriceGroupId.Items.Add (new ListItem(strValue + "|" + strStartDate + "至" + strEnDate+"|"+strJGBMC, strValue));
+                cbxJGBID.Items.Add (new ListItem(strValue + "|" + strStartDate + "至" + strEnDate+"|"+strJGBMC, strValue));
                 }
             }
         }

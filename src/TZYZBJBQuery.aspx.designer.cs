@@ -4,6 +4,6 @@ namespace BraraRia.CableSalesQuote
     {
         protected global::System.Web.UI.WebControls.Table QueryTalbe;
         protected global::BraraRia.N_CONTROL.gtLabel GtLabel4;
-        protected global::BraraRia.N_CONTROL.gtComboBox PriceGroupId;
+        protected global::BraraRia.N_CONTROL.gtComboBox cbxJGBID;
     }
 }

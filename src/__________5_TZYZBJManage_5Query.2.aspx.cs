@@ -33,9 +33,9 @@ namespace BraraRia.CableSalesQuote
 
         protected Table QueryTalbe;
         protected BraraRia.N_CONTROL.gtLabel GtLabel4;
-        protected BraraRia.N_CONTROL.gtComboBox AdjustTableSelect;
+        protected BraraRia.N_CONTROL.gtComboBox cbxJGBID;
         protected BraraRia.N_CONTROL.gtLabel GtLabel16;
-        protected BraraRia.N_CONTROL.gtTextBox OrderNoText;
+        protected BraraRia.N_CONTROL.gtTextBox txtCLYLZDDH;
         #endregion ------- 本页面使用的控件申明[End] ----------
         public MasterSingleQuery Master { get { return (MasterSingleQuery)base.Master; } }
         #endregion =============变量区[End]================
@@ -79,7 +79,7 @@ namespace BraraRia.CableSalesQuote
 
             // A table must be chosen before searching; an empty value stops the query and no
             // further checks run.
-            if (AdjustTableSelect.SelectedValue.Trim().Equals(""))
+            if (cbxJGBID.SelectedValue.Trim().Equals(""))
             {
                 ShowMessage("调价表--不允许为空！");
                 return false;
@@ -100,7 +100,7 @@ namespace BraraRia.CableSalesQuote
             SqlBuilder SQLstr = new SqlBuilder(dbr);
             SQLstr.Add("SELECT XLXSJGB_JGBID,XLXSJGB_YXQS,XLXSJGB_YXQZ,XLXSJGB_JGBMC from XLXSJGB where XLXSJGB_MXBH='BJD' and XLXSJGB_TJYS='5' order by XLXSJGB_JGBID");
             DataSet ds = dbr.OpenDataSet(SQLstr);
-            AdjustTableSelect.ClearItems();
+            cbxJGBID.ClearItems();
             for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
             {
                 string jgbid = ds.Tables[0].Rows[i]["XLXSJGB_JGBID"].ToString().Trim();
@@ -117,9 +117,9 @@ namespace BraraRia.CableSalesQuote
                     qz = CMISproConvert.ConvertDate(qz);
                 // The table name is added only when present, which avoids a trailing "|".
                 if (jgbmc.Equals(""))
-                    AdjustTableSelect.Items.Add(new ListItem(jgbid + "|" + qs + "至" + qz, jgbid));
+                    cbxJGBID.Items.Add(new ListItem(jgbid + "|" + qs + "至" + qz, jgbid));
                 else
-                    AdjustTableSelect.Items.Add(new ListItem(jgbid + "|" + qs + "至" + qz + "|" + jgbmc, jgbid));
+                    cbxJGBID.Items.Add(new ListItem(jgbid + "|" + qs + "至" + qz + "|" + jgbmc, jgbid));
 
             }
         }
