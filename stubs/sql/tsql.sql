@@ -159,6 +159,21 @@ do $$ begin
 exception when duplicate_function then null;
 end $$;
 
+-- Two texts are compared as SQL Server compares them: trailing blanks do not count, so a key
+-- kept as ' ' (the tables' "none") is found by '' and the other way round.
+create or replace function tsql_varchar_eq(varchar, varchar) returns boolean
+    language sql immutable strict as 'select rtrim($1) = rtrim($2)';
+create or replace function tsql_varchar_ne(varchar, varchar) returns boolean
+    language sql immutable strict as 'select rtrim($1) <> rtrim($2)';
+do $$ begin
+    create operator = (leftarg = varchar, rightarg = varchar, function = tsql_varchar_eq);
+exception when duplicate_function then null;
+end $$;
+do $$ begin
+    create operator <> (leftarg = varchar, rightarg = varchar, function = tsql_varchar_ne);
+exception when duplicate_function then null;
+end $$;
+
 -- NE(a, b) and GT(a, b): the comparisons "not equal" and "greater than" the code writes as
 -- functions in its where clauses (NE(BJDMX_ZBSL,0), GT(KCHZ_KCSL - KCHZ_FPSL, 0)).
 create or replace function ne(numeric, numeric) returns boolean

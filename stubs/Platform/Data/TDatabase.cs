@@ -372,10 +372,7 @@ namespace BraraRia.N_MISPRO.Data
 
         /// <summary>
         /// Values go to the server as untyped text, like a literal in the statement, so the server
-        /// converts them to the column or operand type as SQL Server would convert them. An empty
-        /// text goes as the single space the tables keep for "none": SQL Server compares without
-        /// trailing blanks, so there a key written as '' and one looked up as ' ' (or the other way)
-        /// are the same row.
+        /// converts them to the column or operand type as SQL Server would convert them.
         /// </summary>
         internal static NpgsqlParameter ToNpgsql(string name, object value)
         {
@@ -396,7 +393,6 @@ namespace BraraRia.N_MISPRO.Data
                     break;
                 default:
                     np.Value = value.ToString();
-                    if (((string)np.Value).Length == 0) np.Value = " ";
                     break;
             }
             return np;
