@@ -2462,8 +2462,8 @@ create table xlxsbjdyzza (
 
 create table xlxsbjdyzzb (
   xlxsbjdyzzb_jgbid varchar(8),
-  xlxsbjdyzzb_maxc numeric(18,4),
-  xlxsbjdyzzb_minc numeric(18,4),
+  xlxsbjdyzzb_maxc varchar(10),
+  xlxsbjdyzzb_minc varchar(10),
   xlxsbjdyzzb_sydwid varchar(4),
   xlxsbjdyzzb_whr varchar(30),
   xlxsbjdyzzb_whrid varchar(10),

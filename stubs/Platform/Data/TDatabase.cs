@@ -7,6 +7,7 @@ using System.Configuration;
 using System.Data;
 using System.Data.Common;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Web;
 using Npgsql;
 using NpgsqlTypes;
@@ -259,7 +260,7 @@ namespace BraraRia.N_MISPRO.Data
                     catch (PostgresException ex)
                     {
                         if (trans != null) trans.Rollback(StatementSavepoint);
-                        if (retried || !IsBadInput(ex) || !BlankValuesAsSqlServerTakesThem(cmd))
+                        if (retried || !(IsBadInput(ex) ? BlankValuesAsSqlServerTakesThem(cmd) : TextCaseWithZeroElse(ex, cmd)))
                             throw new TDatabaseException(ex.MessageText, cmd.CommandText, ex);
                     }
                 }
@@ -269,6 +270,21 @@ namespace BraraRia.N_MISPRO.Data
                 cmd.Dispose();
                 CloseIdle();
             }
+        }
+
+        /// <summary>
+        /// A CASE whose branches give a text column and the number 0 (MAX(CASE .. THEN
+        /// XLXSBJDYZZB_MINC ELSE 0 END)): SQL Server settles the types itself, PostgreSQL rejects
+        /// the CASE. When a statement failed so, its "ELSE 0 END" is given as "ELSE '0' END", which
+        /// takes the type of the other branches. False when the statement has none.
+        /// </summary>
+        private static bool TextCaseWithZeroElse(PostgresException ex, NpgsqlCommand cmd)
+        {
+            if (ex.SqlState != "42804" || !ex.MessageText.StartsWith("CASE types", StringComparison.Ordinal)) return false;
+            string text = Regex.Replace(cmd.CommandText, @"\bELSE\s+0\s+END\b", "ELSE '0' END", RegexOptions.IgnoreCase);
+            if (text == cmd.CommandText) return false;
+            cmd.CommandText = text;
+            return true;
         }
 
         /// <summary>A text value the server could not read as a number or a date.</summary>
