@@ -106,7 +106,7 @@ insert into xlxsbjdyzz9 (xlxsbjdyzz9_cpyt, xlxsbjdyzz9_dtclid, xlxsbjdyzz9_dydjf
 delete from xlxsbjdyzza where xlxsbjdyzza_jgbid = 'A0000001';
 insert into xlxsbjdyzza (xlxsbjdyzza_dydjid, xlxsbjdyzza_jgbid, xlxsbjdyzza_tjdh, xlxsbjdyzza_whr, xlxsbjdyzza_whrid, xlxsbjdyzza_whsj, xlxsbjdyzza_xlbzid, xlxsbjdyzza_xlggid, xlxsbjdyzza_xlxhid, xlxsbjdyzza_yzid, xlxsbjdyzza_yzz) values ('8.7/15kV', 'A0000001', '', '系统管理员', 'ADMIN', '2026-12-13T13:41:03.321', 'GB', '3×999', 'SA-YJV22', 'BJ11', 5.0);
 delete from xlxsbjdyzzb where xlxsbjdyzzb_jgbid = 'B0000001';
-insert into xlxsbjdyzzb (xlxsbjdyzzb_jgbid, xlxsbjdyzzb_maxc, xlxsbjdyzzb_minc, xlxsbjdyzzb_sydwid, xlxsbjdyzzb_whr, xlxsbjdyzzb_whrid, xlxsbjdyzzb_whsj, xlxsbjdyzzb_yzid, xlxsbjdyzzb_yzz) values ('B0000001', 100.0, 1.0, '01', '系统管理员', 'ADMIN', '2026-12-13T13:41:05.971', 'BJ12', 5.0);
+insert into xlxsbjdyzzb (xlxsbjdyzzb_jgbid, xlxsbjdyzzb_maxc, xlxsbjdyzzb_minc, xlxsbjdyzzb_sydwid, xlxsbjdyzzb_whr, xlxsbjdyzzb_whrid, xlxsbjdyzzb_whsj, xlxsbjdyzzb_yzid, xlxsbjdyzzb_yzz) values ('B0000001', '100', '', '01', '系统管理员', 'ADMIN', '2026-12-13T13:44:41.771', 'BJ12', 5.0);
 delete from xlxsbjdyzzc where xlxsbjdyzzc_jgbid = 'C0000001';
 insert into xlxsbjdyzzc (xlxsbjdyzzc_bjdid, xlxsbjdyzzc_bz, xlxsbjdyzzc_cpmlid, xlxsbjdyzzc_cpmlyzz, xlxsbjdyzzc_jgbid, xlxsbjdyzzc_nhyzz, xlxsbjdyzzc_pbyzz, xlxsbjdyzzc_rdtyzz, xlxsbjdyzzc_whr, xlxsbjdyzzc_whrid, xlxsbjdyzzc_whsj, xlxsbjdyzzc_yzid, xlxsbjdyzzc_zxjmsx, xlxsbjdyzzc_zxjmxx) values (' ', '', 'T9', 5.0, 'C0000001', 1.0, 1.0, 1.0, '系统管理员', 'ADMIN', '2026-12-13T13:41:08.685', 'BJ13', 999.0, 900.0);
 delete from xlxsbjdyzzd where xlxsbjdyzzd_jgbid = 'D0000001';
