@@ -92,19 +92,19 @@ insert into xlxsbjdyzz2 (xlxsbjdyzz2_bjslsx, xlxsbjdyzz2_bjslxx, xlxsbjdyzz2_dtc
 delete from xlxsbjdyzz3 where xlxsbjdyzz3_jgbid = '30000001';
 insert into xlxsbjdyzz3 (xlxsbjdyzz3_bjslsx, xlxsbjdyzz3_bjslxx, xlxsbjdyzz3_cpyt, xlxsbjdyzz3_dydjfl, xlxsbjdyzz3_jgbid, xlxsbjdyzz3_whr, xlxsbjdyzz3_whrid, xlxsbjdyzz3_whsj, xlxsbjdyzz3_yzid, xlxsbjdyzz3_yzz) values (999999.0, 900000.0, ' ', 'ZY', '30000001', '系统管理员', 'ADMIN', '2026-12-13T13:40:46.808', 'BJ04', 5.0);
 delete from xlxsbjdyzz4 where xlxsbjdyzz4_jgbid = '40000001';
-insert into xlxsbjdyzz4 (xlxsbjdyzz4_jgbid, xlxsbjdyzz4_whr, xlxsbjdyzz4_whrid, xlxsbjdyzz4_whsj, xlxsbjdyzz4_xlxhid, xlxsbjdyzz4_yzid, xlxsbjdyzz4_yzz) values ('40000001', '系统管理员', 'ADMIN', '2026-12-13T13:40:49.017', 'SA-YJV22', 'BJ05', 5.0);
+insert into xlxsbjdyzz4 (xlxsbjdyzz4_jgbid, xlxsbjdyzz4_whr, xlxsbjdyzz4_whrid, xlxsbjdyzz4_whsj, xlxsbjdyzz4_xlxhid, xlxsbjdyzz4_yzid, xlxsbjdyzz4_yzz) values ('40000001', '系统管理员', 'ADMIN', '2026-12-13T13:50:21.034', 'TZB-YJV', 'BJ05', 5.0);
 delete from xlxsbjdyzz5 where xlxsbjdyzz5_jgbid = '50000001';
-insert into xlxsbjdyzz5 (xlxsbjdyzz5_dydjid, xlxsbjdyzz5_jgbid, xlxsbjdyzz5_whr, xlxsbjdyzz5_whrid, xlxsbjdyzz5_whsj, xlxsbjdyzz5_xlbzid, xlxsbjdyzz5_xlxhid, xlxsbjdyzz5_xsqyid, xlxsbjdyzz5_yzid, xlxsbjdyzz5_yzz, xlxsbjdyzz5_zxjmsx, xlxsbjdyzz5_zxjmxx) values ('8.7/15kV', '50000001', '系统管理员', 'ADMIN', '2026-12-13T13:40:51.265', ' ', 'SA-YJV22', ' ', 'BJ06', 5.0, 999.0, 900.0);
+insert into xlxsbjdyzz5 (xlxsbjdyzz5_dydjid, xlxsbjdyzz5_jgbid, xlxsbjdyzz5_whr, xlxsbjdyzz5_whrid, xlxsbjdyzz5_whsj, xlxsbjdyzz5_xlbzid, xlxsbjdyzz5_xlxhid, xlxsbjdyzz5_xsqyid, xlxsbjdyzz5_yzid, xlxsbjdyzz5_yzz, xlxsbjdyzz5_zxjmsx, xlxsbjdyzz5_zxjmxx) values ('8.7/15kV', '50000001', '系统管理员', 'ADMIN', '2026-12-13T13:50:21.197', ' ', 'TZB-YJV', ' ', 'BJ06', 5.0, 999.0, 900.0);
 delete from xlxsbjdyzz6 where xlxsbjdyzz6_jgbid = '60000001';
 insert into xlxsbjdyzz6 (xlxsbjdyzz6_bjslsx, xlxsbjdyzz6_bjslxx, xlxsbjdyzz6_jgbid, xlxsbjdyzz6_whr, xlxsbjdyzz6_whrid, xlxsbjdyzz6_whsj, xlxsbjdyzz6_yzid, xlxsbjdyzz6_yzz) values (999999.0, 900000.0, '60000001', '系统管理员', 'ADMIN', '2026-12-13T13:40:53.567', 'BJ07', 5.0);
 delete from xlxsbjdyzz7 where xlxsbjdyzz7_jgbid = '70000001';
-insert into xlxsbjdyzz7 (xlxsbjdyzz7_dydjid, xlxsbjdyzz7_jgbid, xlxsbjdyzz7_whr, xlxsbjdyzz7_whrid, xlxsbjdyzz7_whsj, xlxsbjdyzz7_xlxhid, xlxsbjdyzz7_xxjgid, xlxsbjdyzz7_yzid, xlxsbjdyzz7_yzz, xlxsbjdyzz7_zxjmsx, xlxsbjdyzz7_zxjmxx) values ('8.7/15kV', '70000001', '系统管理员', 'ADMIN', '2026-12-13T13:40:56.011', 'SA-YJV22', '3', 'BJ08', 5.0, 999.0, 900.0);
+insert into xlxsbjdyzz7 (xlxsbjdyzz7_dydjid, xlxsbjdyzz7_jgbid, xlxsbjdyzz7_whr, xlxsbjdyzz7_whrid, xlxsbjdyzz7_whsj, xlxsbjdyzz7_xlxhid, xlxsbjdyzz7_xxjgid, xlxsbjdyzz7_yzid, xlxsbjdyzz7_yzz, xlxsbjdyzz7_zxjmsx, xlxsbjdyzz7_zxjmxx) values ('8.7/15kV', '70000001', '系统管理员', 'ADMIN', '2026-12-13T13:50:21.363', 'TZB-YJV', '3', 'BJ08', 5.0, 999.0, 900.0);
 delete from xlxsbjdyzz8 where xlxsbjdyzz8_jgbid = '80000001';
 insert into xlxsbjdyzz8 (xlxsbjdyzz8_fkqxnr, xlxsbjdyzz8_jgbid, xlxsbjdyzz8_whr, xlxsbjdyzz8_whrid, xlxsbjdyzz8_whsj, xlxsbjdyzz8_yzid, xlxsbjdyzz8_yzz) values ('999', '80000001', '系统管理员', 'ADMIN', '2026-12-13T13:40:58.406', 'BJ09', 5.0);
 delete from xlxsbjdyzz9 where xlxsbjdyzz9_jgbid = '90000001';
 insert into xlxsbjdyzz9 (xlxsbjdyzz9_cpyt, xlxsbjdyzz9_dtclid, xlxsbjdyzz9_dydjfl, xlxsbjdyzz9_jgbid, xlxsbjdyzz9_whr, xlxsbjdyzz9_whrid, xlxsbjdyzz9_whsj, xlxsbjdyzz9_xltxid, xlxsbjdyzz9_yzid, xlxsbjdyzz9_yzz) values (' ', 'TCU', 'ZY', '90000001', '系统管理员', 'ADMIN', '2026-12-13T13:41:00.766', ' ', 'BJ10', 5.0);
 delete from xlxsbjdyzza where xlxsbjdyzza_jgbid = 'A0000001';
-insert into xlxsbjdyzza (xlxsbjdyzza_dydjid, xlxsbjdyzza_jgbid, xlxsbjdyzza_tjdh, xlxsbjdyzza_whr, xlxsbjdyzza_whrid, xlxsbjdyzza_whsj, xlxsbjdyzza_xlbzid, xlxsbjdyzza_xlggid, xlxsbjdyzza_xlxhid, xlxsbjdyzza_yzid, xlxsbjdyzza_yzz) values ('8.7/15kV', 'A0000001', '', '系统管理员', 'ADMIN', '2026-12-13T13:41:03.321', 'GB', '3×999', 'SA-YJV22', 'BJ11', 5.0);
+insert into xlxsbjdyzza (xlxsbjdyzza_dydjid, xlxsbjdyzza_jgbid, xlxsbjdyzza_tjdh, xlxsbjdyzza_whr, xlxsbjdyzza_whrid, xlxsbjdyzza_whsj, xlxsbjdyzza_xlbzid, xlxsbjdyzza_xlggid, xlxsbjdyzza_xlxhid, xlxsbjdyzza_yzid, xlxsbjdyzza_yzz) values ('8.7/15kV', 'A0000001', '', '系统管理员', 'ADMIN', '2026-12-13T13:50:21.573', 'GB', '3×999', 'TZB-YJV', 'BJ11', 5.0);
 delete from xlxsbjdyzzb where xlxsbjdyzzb_jgbid = 'B0000001';
 insert into xlxsbjdyzzb (xlxsbjdyzzb_jgbid, xlxsbjdyzzb_maxc, xlxsbjdyzzb_minc, xlxsbjdyzzb_sydwid, xlxsbjdyzzb_whr, xlxsbjdyzzb_whrid, xlxsbjdyzzb_whsj, xlxsbjdyzzb_yzid, xlxsbjdyzzb_yzz) values ('B0000001', '100', '', '01', '系统管理员', 'ADMIN', '2026-12-13T13:44:41.771', 'BJ12', 5.0);
 delete from xlxsbjdyzzc where xlxsbjdyzzc_jgbid = 'C0000001';
@@ -112,22 +112,22 @@ insert into xlxsbjdyzzc (xlxsbjdyzzc_bjdid, xlxsbjdyzzc_bz, xlxsbjdyzzc_cpmlid, 
 delete from xlxsbjdyzzd where xlxsbjdyzzd_jgbid = 'D0000001';
 insert into xlxsbjdyzzd (xlxsbjdyzzd_jgbid, xlxsbjdyzzd_whr, xlxsbjdyzzd_whrid, xlxsbjdyzzd_whsj, xlxsbjdyzzd_xlysid, xlxsbjdyzzd_yzid, xlxsbjdyzzd_yzz, xlxsbjdyzzd_zxjmsx, xlxsbjdyzzd_zxjmxx) values ('D0000001', '系统管理员', 'ADMIN', '2026-12-13T13:41:11.142', 'TZB', 'BJ14', 5.0, 999.0, 900.0);
 delete from xlxsbjdyzze where xlxsbjdyzze_jgbid = 'E0000001';
-insert into xlxsbjdyzze (xlxsbjdyzze_bjslsx, xlxsbjdyzze_bjslxx, xlxsbjdyzze_dydjid, xlxsbjdyzze_jgbid, xlxsbjdyzze_whr, xlxsbjdyzze_whrid, xlxsbjdyzze_whsj, xlxsbjdyzze_xlxhid, xlxsbjdyzze_yzid, xlxsbjdyzze_yzz, xlxsbjdyzze_zxjmsx, xlxsbjdyzze_zxjmxx) values (999999.0, 900000.0, '8.7/15kV', 'E0000001', '系统管理员', 'ADMIN', '2026-12-13T13:41:14.149', 'SA-YJV22', 'BJ15', 5.0, 999.0, 900.0);
+insert into xlxsbjdyzze (xlxsbjdyzze_bjslsx, xlxsbjdyzze_bjslxx, xlxsbjdyzze_dydjid, xlxsbjdyzze_jgbid, xlxsbjdyzze_whr, xlxsbjdyzze_whrid, xlxsbjdyzze_whsj, xlxsbjdyzze_xlxhid, xlxsbjdyzze_yzid, xlxsbjdyzze_yzz, xlxsbjdyzze_zxjmsx, xlxsbjdyzze_zxjmxx) values (999999.0, 900000.0, '8.7/15kV', 'E0000001', '系统管理员', 'ADMIN', '2026-12-13T13:50:21.804', 'TZB-YJV', 'BJ15', 5.0, 999.0, 900.0);
 delete from xlxsbjdyzzf where xlxsbjdyzzf_jgbid = 'F0000001';
 insert into xlxsbjdyzzf (xlxsbjdyzzf_bjslsx, xlxsbjdyzzf_bjslxx, xlxsbjdyzzf_dtclid, xlxsbjdyzzf_dydjid, xlxsbjdyzzf_jgbid, xlxsbjdyzzf_whr, xlxsbjdyzzf_whrid, xlxsbjdyzzf_whsj, xlxsbjdyzzf_xxjgid, xlxsbjdyzzf_yzid, xlxsbjdyzzf_yzz) values (999999.0, 900000.0, 'TCU', '8.7/15kV', 'F0000001', '系统管理员', 'ADMIN', '2026-12-13T13:41:16.872', '3', 'BJ16', 5.0);
 delete from xlxsbjdyzzg where xlxsbjdyzzg_jgbid = 'G0000001';
 insert into xlxsbjdyzzg (xlxsbjdyzzg_bjslsx, xlxsbjdyzzg_bjslxx, xlxsbjdyzzg_dtclid, xlxsbjdyzzg_dydjid, xlxsbjdyzzg_jgbid, xlxsbjdyzzg_whr, xlxsbjdyzzg_whrid, xlxsbjdyzzg_whsj, xlxsbjdyzzg_xxjgid, xlxsbjdyzzg_yzid, xlxsbjdyzzg_yzz, xlxsbjdyzzg_zxjmsx, xlxsbjdyzzg_zxjmxx) values (999999.0, 900000.0, 'TCU', '8.7/15kV', 'G0000001', '系统管理员', 'ADMIN', '2026-12-13T13:41:19.341', '3', 'BJ17', 5.0, 999.0, 900.0);
 delete from xlxsbjdyzzh where xlxsbjdyzzh_jgbid = 'H0000001';
-insert into xlxsbjdyzzh (xlxsbjdyzzh_bjslsx, xlxsbjdyzzh_bjslxx, xlxsbjdyzzh_dydjid, xlxsbjdyzzh_jgbid, xlxsbjdyzzh_whr, xlxsbjdyzzh_whrid, xlxsbjdyzzh_whsj, xlxsbjdyzzh_xlxhid, xlxsbjdyzzh_xlysid, xlxsbjdyzzh_yzid, xlxsbjdyzzh_yzz, xlxsbjdyzzh_zxjmsx, xlxsbjdyzzh_zxjmxx) values (999999.0, 900000.0, '8.7/15kV', 'H0000001', '系统管理员', 'ADMIN', '2026-12-13T13:41:19.528', 'SA-YJV22', '', 'BJ18', 5.0, 999.0, 900.0);
+insert into xlxsbjdyzzh (xlxsbjdyzzh_bjslsx, xlxsbjdyzzh_bjslxx, xlxsbjdyzzh_dydjid, xlxsbjdyzzh_jgbid, xlxsbjdyzzh_whr, xlxsbjdyzzh_whrid, xlxsbjdyzzh_whsj, xlxsbjdyzzh_xlxhid, xlxsbjdyzzh_xlysid, xlxsbjdyzzh_yzid, xlxsbjdyzzh_yzz, xlxsbjdyzzh_zxjmsx, xlxsbjdyzzh_zxjmxx) values (999999.0, 900000.0, '8.7/15kV', 'H0000001', '系统管理员', 'ADMIN', '2026-12-13T13:50:21.968', 'TZB-YJV', '', 'BJ18', 5.0, 999.0, 900.0);
 delete from xlxsbjdyzzi where xlxsbjdyzzi_jgbid = 'I0000001';
 delete from xlxsbjdyzzj where xlxsbjdyzzj_jgbid = 'J0000001';
-insert into xlxsbjdyzzj (xlxsbjdyzzj_gyflbm, xlxsbjdyzzj_jgbid, xlxsbjdyzzj_tz, xlxsbjdyzzj_tzlx, xlxsbjdyzzj_whr, xlxsbjdyzzj_whrid, xlxsbjdyzzj_whsj, xlxsbjdyzzj_xhbbh, xlxsbjdyzzj_yzid, xlxsbjdyzzj_yzz) values (' ', 'J0000001', 'NH-', '线缆特性', '系统管理员', 'ADMIN', '2026-12-13T13:41:24.731', 'TZB', 'BJ20', 0.0);
+insert into xlxsbjdyzzj (xlxsbjdyzzj_gyflbm, xlxsbjdyzzj_jgbid, xlxsbjdyzzj_tz, xlxsbjdyzzj_tzlx, xlxsbjdyzzj_whr, xlxsbjdyzzj_whrid, xlxsbjdyzzj_whsj, xlxsbjdyzzj_xhbbh, xlxsbjdyzzj_yzid, xlxsbjdyzzj_yzz) values (' ', 'J0000001', 'NH-', '线缆特性', '系统管理员', 'ADMIN', '2026-12-13T13:48:52.992', 'TZB', 'BJ20', 5.0);
 delete from xlxsbjdyzzk where xlxsbjdyzzk_jgbid = 'K0000001';
 insert into xlxsbjdyzzk (xlxsbjdyzzk_dtlx, xlxsbjdyzzk_dydjid, xlxsbjdyzzk_jgbid, xlxsbjdyzzk_whr, xlxsbjdyzzk_whrid, xlxsbjdyzzk_whsj, xlxsbjdyzzk_yzid, xlxsbjdyzzk_yzz) values ('TCU', '8.7/15kV', 'K0000001', '系统管理员', 'ADMIN', '2026-12-13T13:41:26.957', 'BJ19', 5.0);
 delete from xlxsbjpjwjslqj where xlxsbjpjwjslqj_pjwlid = 'TZBPJ' and xlxsbjpjwjslqj_cpwjxx = 900 and xlxsbjpjwjslqj_cpwjsx = 999 and xlxsbjpjwjslqj_bjslxx = 900000.0 and xlxsbjpjwjslqj_bjslsx = 999999.0;
 insert into xlxsbjpjwjslqj (xlxsbjpjwjslqj_bjslsx, xlxsbjpjwjslqj_bjslxx, xlxsbjpjwjslqj_cpwjsx, xlxsbjpjwjslqj_cpwjxx, xlxsbjpjwjslqj_pjwlid, xlxsbjpjwjslqj_whr, xlxsbjpjwjslqj_whrid, xlxsbjpjwjslqj_whsj) values (999999.0, 900000.0, 999, 900, 'TZBPJ', '系统管理员', 'ADMIN', '2026-12-13T13:41:30');
 -- Code rows the rule cards offer: a colour (rule D), a product catalogue (rule C), a payment bill type
--- (rule 1), a reel material (the reel fee list).
+-- (rule 1), a reel material (the reel fee list), a cable model (rules 4, 5, 7, A, E, H).
 delete from xlysb where xlysb_xlysid = 'TZB';
 insert into xlysb (xlysb_xlysid, xlysb_xlysmc, xlysb_xsxh) values ('TZB', '测试颜色', 99);
 delete from xlxscpml where xlxscpml_cpmlid = 'T9';
@@ -138,6 +138,8 @@ delete from wl where wl_wlid = 'TZBPJ';
 insert into wl (wl_wlid, wl_mc, wl_tybz) values ('TZBPJ', '测试盘具', 'N');
 delete from xlzppj where xlzppj_pjwlid = 'TZBPJ';
 insert into xlzppj (xlzppj_pjwlid, xlzppj_pjwj, xlzppj_pjkd, xlzppj_pjnj, xlzppj_tybz) values ('TZBPJ', 1000, 500, 400, 'N');
+delete from xlxhb where xlxhb_xlxhid = 'TZB-YJV';
+insert into xlxhb (xlxhb_xlxhid, xlxhb_xlxhmc, xlxhb_tybz) values ('TZB-YJV', '测试调价型号', 'N');
 -- Rule I's card offers only the process classes of registered module sets (none is registered
 -- here), so its value row is written directly, as the card would write it for the medium-voltage class.
 delete from xlxsbjdyzzi where xlxsbjdyzzi_jgbid = 'I0000001';
