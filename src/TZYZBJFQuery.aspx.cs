@@ -53,7 +53,7 @@ namespace BraraRia.CableSalesQuote
         {
             //设置页头
             //设置功能UMID与窗体名称
-            UMID = 100860086;
+            UMID = 100860089;
             UMName = "按电压芯线结构报价数量区间加价/报价数量";
 
 
