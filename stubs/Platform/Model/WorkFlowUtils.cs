@@ -1,6 +1,6 @@
 // Stand-in for the platform's workflow list helpers of the page dialogs: they fill a list control
 // or item list with the steps of a workflow (id = step id, text = step name), read from the WFPROC
-// table of db/workflow.sql through Utils.Steps.
+// table of db/workflow.sql through Utils.Steps, or with the scopes of a workflow list's query.
 using System.Data;
 using System.Web.UI.WebControls;
 using BraraRia.N_MISPRO;
@@ -25,13 +25,14 @@ namespace BraraRia.N_MODEL.Dialog
             SetListItemCollection_WFYWSW(sWFVID, list.Items, false);
         }
 
-        /// <summary>The steps of module umid's workflow as the choices of a combo box, an empty choice first.</summary>
+        /// <summary>The scopes of a workflow list's query (its SW condition): waiting for the user
+        /// ("W"), handled by the user ("H"), all ("A").</summary>
         public static void SetCombox_WFSW(double umid, CMISproSession session, ListControl combo)
         {
             combo.Items.Clear();
-            combo.Items.Add(new ListItem("", ""));
-            foreach (DataRow r in Utils.Steps("", umid).Rows)
-                combo.Items.Add(new ListItem(r["WFPNAME"].ToString().Trim(), r["WFPWPID"].ToString().Trim()));
+            combo.Items.Add(new ListItem("待我处理", "W"));
+            combo.Items.Add(new ListItem("我已处理", "H"));
+            combo.Items.Add(new ListItem("全部", "A"));
         }
     }
 }
