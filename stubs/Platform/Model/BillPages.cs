@@ -170,11 +170,18 @@ namespace BraraRia.N_MODEL.Page
             }
         }
 
-        /// <summary>Loads the bill the URL's keys name, shows it and lists its details.</summary>
+        /// <summary>Loads the bill the URL's keys name (on a postback: the keys its controls hold,
+        /// e.g. a copy's new number once saved), shows it and lists its details.</summary>
         protected virtual void LoadRecord()
         {
             if (CurEntity == null) return;
             TakeKeysFromParams();
+            if (IsPostBack)
+                foreach (EntityColumn c in CurEntity.Columns.Where(x => x.IsKey))
+                {
+                    string v = EntityValues.GetControlText(EntityValues.FindControlDeep(this, c.CtrlName));
+                    if (!string.IsNullOrEmpty(v) && v.Trim().Length > 0) c.SetValue(CurEntity, v.Trim());
+                }
             if (!CurEntity.QueryByKey()) { OnNullRecorder(); return; }
             CurEntity.SetControlValues(this);
             GridDataBind();
@@ -212,7 +219,18 @@ namespace BraraRia.N_MODEL.Page
             CurEntity.SetControlValues(this);
         }
 
-        protected virtual void OnCopyRecorder() { if (CurEntity != null) CurEntity.NewRecord = "Y"; }
+        /// <summary>A copy is a new bill: it is saved as a new one, and its key columns are cleared
+        /// (in the entity and their controls) so the page numbers it anew when it is saved.</summary>
+        protected virtual void OnCopyRecorder()
+        {
+            if (CurEntity == null) return;
+            CurEntity.NewRecord = "Y";
+            foreach (EntityColumn c in CurEntity.Columns.Where(x => x.IsKey))
+            {
+                c.SetValue(CurEntity, "");
+                EntityValues.SetControlText(EntityValues.FindControlDeep(this, c.CtrlName), "");
+            }
+        }
 
         /// <summary>Browsing leaves the header read-only and hides save.</summary>
         protected override void SetControlState()
