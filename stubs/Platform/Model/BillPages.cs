@@ -11,6 +11,7 @@ using System.Web.UI.WebControls;
 using BraraRia.N_MISPRO;
 using BraraRia.N_MISPRO.Data;
 using BraraRia.N_CONTROL;
+using BraraRia.N_WORKFLOW;
 
 namespace BraraRia.N_MODEL.Page
 {
@@ -198,8 +199,71 @@ namespace BraraRia.N_MODEL.Page
                 EntityColumn c = CurEntity.Columns.Find(x => x.DbField.EndsWith("_WFINST", StringComparison.OrdinalIgnoreCase));
                 double inst;
                 if (c != null && double.TryParse(c.GetText(CurEntity), out inst) && inst != 0) return inst;
+                // A workflow bill (EntityType IsWf) keeps its instance in its table's _WFINST column.
+                List<EntityColumn> keys = BillKeys();
+                if (keys != null && WorkflowColumns(CurEntity.Database).Contains("WFINST"))
+                {
+                    SqlBuilder sql = new SqlBuilder(CurEntity.Database);
+                    sql.Add("select " + CurEntity.EntityType.Table + "_WFINST from " + CurEntity.EntityType.Table + " where "
+                        + string.Join(" and ", keys.Select(k => k.DbField + " = :" + k.DbField).ToArray()));
+                    foreach (EntityColumn k in keys) sql.ParamByName(k.DbField).Value = k.GetText(CurEntity);
+                    DataTable t = CurEntity.Database.OpenDataSet(sql).Tables[0];
+                    if (t.Rows.Count > 0 && double.TryParse(t.Rows[0][0].ToString(), out inst) && inst != 0) return inst;
+                }
             }
             return WorkFlowInst;
+        }
+
+        /// <summary>The key columns of a workflow bill (EntityType IsWf) of its own table; null for
+        /// another bill or one without keys.</summary>
+        private List<EntityColumn> BillKeys()
+        {
+            if (CurEntity == null || !CurEntity.EntityType.IsWf || string.IsNullOrEmpty(CurEntity.EntityType.Table)) return null;
+            string prefix = CurEntity.EntityType.Table + "_";
+            List<EntityColumn> keys = CurEntity.Columns.Where(c => c.IsKey && c.DbField.StartsWith(prefix, StringComparison.OrdinalIgnoreCase))
+                .GroupBy(c => c.DbField.ToUpperInvariant()).Select(g => g.First()).ToList();
+            return keys.Count == 0 ? null : keys;
+        }
+
+        /// <summary>The workflow columns (WFID, WFINST, WPID, WFAWAITER, WFHANDLER, ACTNAME) the
+        /// bill's table has, by their names after the table prefix.</summary>
+        private List<string> WorkflowColumns(TDatabase db)
+        {
+            DataTable shape = WorkflowShape(db);
+            return new[] { "WFID", "WFINST", "WPID", "WFAWAITER", "WFHANDLER", "ACTNAME" }
+                .Where(n => shape.Columns.Contains(CurEntity.EntityType.Table + "_" + n)).ToList();
+        }
+
+        private DataTable WorkflowShape(TDatabase db)
+        {
+            return db.OpenDataSet(new SqlBuilder(db) { Text = "select * from " + CurEntity.EntityType.Table + " where 1=0" }).Tables[0];
+        }
+
+        /// <summary>A workflow bill (EntityType IsWf) records where its workflow stands in its own
+        /// row: the instance, step, awaiters, handlers and last action go to its table's workflow
+        /// columns after each action, in the action's transaction (lists filter bills by them).</summary>
+        protected override void AfterWorkflowAction(TWorkflow Sender, TWFAction Action)
+        {
+            List<EntityColumn> keys = BillKeys();
+            if (keys == null) return;
+            CurEntity.GetControlValues(this);
+            List<string> cols = WorkflowColumns(Sender.dbe);
+            if (cols.Count == 0) return;
+            string table = CurEntity.EntityType.Table;
+            SqlBuilder sql = new SqlBuilder(Sender.dbe);
+            sql.Add("update " + table + " set " + string.Join(", ", cols.Select(n => table + "_" + n + " = :p" + n).ToArray())
+                + " where " + string.Join(" and ", keys.Select(k => k.DbField + " = :" + k.DbField).ToArray()));
+            Dictionary<string, object> values = new Dictionary<string, object>
+            {
+                { "WFID", Sender.WFID }, { "WFINST", Sender.WFInst }, { "WPID", Sender.WPID }, { "WFAWAITER", Sender.Awaiter },
+                { "WFHANDLER", Sender.Handler }, { "ACTNAME", Sender.GetWFActionName(Action) }
+            };
+            DataTable shape = WorkflowShape(Sender.dbe);
+            // A text column (an instance kept as varchar) takes the value as text.
+            foreach (string n in cols)
+                sql.ParamByName("p" + n).Value = shape.Columns[table + "_" + n].DataType == typeof(string) ? Convert.ToString(values[n]) : values[n];
+            foreach (EntityColumn k in keys) sql.ParamByName(k.DbField).Value = k.GetText(CurEntity);
+            Sender.dbe.ExecSQL(sql);
         }
 
         /// <summary>Shows the bill again as stored.</summary>

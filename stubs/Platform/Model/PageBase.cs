@@ -350,6 +350,10 @@ namespace BraraRia.N_MODEL.Page
         /// <summary>The workflow instance of the page's bill (WorkFlowInst unless the page's record carries one).</summary>
         protected virtual double BillWorkFlowInst() { return WorkFlowInst; }
 
+        /// <summary>After a workflow action the page ran went through (after the page's
+        /// Master_wfAfterActionEvent, in the action's transaction): the base's own bookkeeping.</summary>
+        protected virtual void AfterWorkflowAction(TWorkflow Sender, TWFAction Action) { }
+
         private void Master_WorkflowSubmitClick(object sender, EventArgs e) { RunWorkflow(TWFAction.Submit); }
         private void Master_WorkflowReturnClick(object sender, EventArgs e) { RunWorkflow(TWFAction.Back); }
 
@@ -364,7 +368,7 @@ namespace BraraRia.N_MODEL.Page
             if (!_wfWired)
             {
                 wf.OnBeforeAction += (TWorkflow s, TWFAction a, ref bool can) => Master_BeforeAction(s, a, ref can);
-                wf.OnAfterAction += (s, a, done) => Master_wfAfterActionEvent(s, a, done);
+                wf.OnAfterAction += (s, a, done) => { Master_wfAfterActionEvent(s, a, done); if (done) AfterWorkflowAction(s, a); };
                 wf.OnGetParam += (TWorkflow s, string n, ref string v, ref bool ok) => Master_wfOnGetParamEvent(s, n, ref v, ref ok);
                 _wfWired = true;
             }
