@@ -86,12 +86,12 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server">hidProjectList</asp:TableCell><asp:TableCell runat="server"><asp:TextBox ID="hidProjectList" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">hidAddressList</asp:TableCell><asp:TableCell runat="server"><asp:TextBox ID="hidAddressList" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="报价单ID" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBJDID" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblBJRQ" runat="server" Text="报价日期" /></asp:TableCell><asp:TableCell runat="server"><gt:gtDateTimeTextBox ID="datQuotationDate" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblBJRQ" runat="server" Text="报价日期" /></asp:TableCell><asp:TableCell runat="server"><gt:gtDateTimeTextBox ID="datQuotationDate" runat="server" CtrlName="datBJRQ" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblJGBIDMH" runat="server" Text="价格表" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxJGBID" runat="server" OnSelectedIndexChanged="cbxJGBID_SelectedIndexChanged" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblTJMH" runat="server" Text="铜价" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtTJ" runat="server" OnTextChanged="txtTJ_TextChanged" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblLJMH" runat="server" Text="铝价" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtLJ" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">txtJY</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtJY" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblBJFL" runat="server" Text="报价分类" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="CategoryCombo" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblBJFL" runat="server" Text="报价分类" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="CategoryCombo" runat="server" CtrlName="cbxBJFLID" OnSelectedIndexChanged="cbxBJFLID_SelectedIndexChanged" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblXSQYID" runat="server" Text="销售区域" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxXSQYID" runat="server" OnSelectedIndexChanged="cbxXSQYID_SelectedIndexChanged" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lbllblZJEMH" runat="server" Text="总金额" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtZJE" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">LinkZZLMH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="LinkZZLMH" runat="server" Text="LinkZZLMH" /></asp:TableCell></asp:TableRow>
@@ -103,7 +103,7 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblXSJL" runat="server" Text="销售经理" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxXSJLMC" runat="server" OnSelectedIndexChanged="cbxXSJLMC_SelectedIndexChanged" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblKH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblKH" runat="server" Text="lblKH" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="linkKHMH" runat="server" Text="客户编号" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtKHID" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">客户</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtCustomer" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">客户</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtCustomer" runat="server" CtrlName="txtKH" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblXSBMID" runat="server" Text="销售部门" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxXSBMID" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblTXY" runat="server" Text="业务员" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxTXY" runat="server" OnSelectedIndexChanged="cbxTXY_SelectedIndexChanged" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">acbxTXY</asp:TableCell><asp:TableCell runat="server"><gt:gtAjaxComboBox ID="acbxTXY" runat="server" /></asp:TableCell></asp:TableRow>
@@ -181,7 +181,7 @@
         <tr id="rowSupplierUnit" runat="server"><td runat="server"></td></tr>
         <tr><td id="Td1" runat="server"></td></tr>
     </table>
-    <gt:gtAjaxGridView ID="grdQuotationItems" runat="server" AutoGenerateColumns="False">
+    <gt:gtAjaxGridView ID="grdQuotationItems" runat="server" AutoGenerateColumns="False" OnNewRecord="grdXLBJDMX_NewRecord" OnCopyRecord="grdXLBJDMX_CopyRecord" OnGetDropDownColumnItems="grdXLBJDMX_GetDropDownColumnItems" OnGetDropListColumnItems="grdXLBJDMX_GetDropListColumnItems">
         <Columns>
             <gt:gtAjaxGridViewColumn DataField="RNum" HeaderText="RNum" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJDID" HeaderText="报价单号" />

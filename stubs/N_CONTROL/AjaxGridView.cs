@@ -581,18 +581,21 @@ namespace BraraRia.N_CONTROL
             return e;
         }
 
-        /// <summary>The values of the page's input controls, by control ID.</summary>
+        /// <summary>The values of the page's input controls, by control ID (and by the other name
+        /// the markup gives a control the code knows under that name: CtrlName="cbxBJFLID").</summary>
         private void CollectInputs(System.Web.UI.Control parent, Dictionary<string, string> into)
         {
             foreach (System.Web.UI.Control c in parent.Controls)
             {
                 if (c == this) continue;
-                if (!string.IsNullOrEmpty(c.ID) && !into.ContainsKey(c.ID))
+                IAttributeAccessor a = c as IAttributeAccessor;
+                foreach (string name in new[] { c.ID, a != null ? a.GetAttribute("CtrlName") : null })
                 {
-                    if (c is WC.CheckBox) into[c.ID] = ((WC.CheckBox)c).Checked ? "Y" : "N";
-                    else if (c is WC.ListControl) into[c.ID] = ((WC.ListControl)c).SelectedValue ?? "";
-                    else if (c is WC.HiddenField) into[c.ID] = ((WC.HiddenField)c).Value ?? "";
-                    else if (c is WC.TextBox) into[c.ID] = ((WC.TextBox)c).Text ?? "";
+                    if (string.IsNullOrEmpty(name) || into.ContainsKey(name)) continue;
+                    if (c is WC.CheckBox) into[name] = ((WC.CheckBox)c).Checked ? "Y" : "N";
+                    else if (c is WC.ListControl) into[name] = ((WC.ListControl)c).SelectedValue ?? "";
+                    else if (c is WC.HiddenField) into[name] = ((WC.HiddenField)c).Value ?? "";
+                    else if (c is WC.TextBox) into[name] = ((WC.TextBox)c).Text ?? "";
                 }
                 if (c.HasControls()) CollectInputs(c, into);
             }
