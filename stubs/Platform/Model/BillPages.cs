@@ -370,7 +370,7 @@ namespace BraraRia.N_MODEL.Page
         /// <summary>Writes the rows the user appended (A), edited (E) or deleted (D) in each detail
         /// grid into its entity's table: the grid's fields that are columns of that table, the link
         /// to the bill (the detail column named like the bill's key) from the bill, a line number
-        /// key left blank numbered after the bill's last line. An edited row is found by its key
+        /// key left blank (or 0) numbered after the bill's last line. An edited row is found by its key
         /// as loaded (the grid's OLD_ field where it has one).</summary>
         protected void SaveDetailRows(TDatabase db)
         {
@@ -424,9 +424,11 @@ namespace BraraRia.N_MODEL.Page
                     else
                     {
                         List<string> cols = fields.Concat(link.Keys).Concat(keys).Distinct(StringComparer.OrdinalIgnoreCase).ToList();
-                        foreach (string k in keys.Where(k => !link.ContainsKey(k) && value(k).Length == 0 && shape.Columns[k].DataType != typeof(string)))
+                        double given;
+                        foreach (string k in keys.Where(k => !link.ContainsKey(k) && shape.Columns[k].DataType != typeof(string)
+                            && (value(k).Length == 0 || double.TryParse(value(k), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out given) && given == 0)))
                         {
-                            // A blank line number: the next after the bill's lines.
+                            // A blank (or 0, as a copied line is given) line number: the next after the bill's lines.
                             SqlBuilder next = new SqlBuilder(db) { Text = "select coalesce(max(" + k + "),0)+1 from " + table + " where 1=1" };
                             foreach (KeyValuePair<string, string> l in link) { next.Add(" and " + l.Key + " = :l_" + l.Key); next.ParamByName("l_" + l.Key).Value = l.Value; }
                             string n = Convert.ToString(db.ExecScalar(next), System.Globalization.CultureInfo.InvariantCulture);
