@@ -11,6 +11,7 @@ using System.Web.UI.WebControls;
 using BraraRia.N_MISPRO;
 using BraraRia.N_MISPRO.Data;
 using BraraRia.N_CONTROL;
+using BraraRia.N_WORKFLOW;
 
 namespace BraraRia.N_MODEL.Page
 {
@@ -170,11 +171,18 @@ namespace BraraRia.N_MODEL.Page
             }
         }
 
-        /// <summary>Loads the bill the URL's keys name, shows it and lists its details.</summary>
+        /// <summary>Loads the bill the URL's keys name (on a postback: the keys its controls hold,
+        /// e.g. a copy's new number once saved), shows it and lists its details.</summary>
         protected virtual void LoadRecord()
         {
             if (CurEntity == null) return;
             TakeKeysFromParams();
+            if (IsPostBack)
+                foreach (EntityColumn c in CurEntity.Columns.Where(x => x.IsKey))
+                {
+                    string v = EntityValues.GetControlText(EntityValues.FindControlDeep(this, c.CtrlName));
+                    if (!string.IsNullOrEmpty(v) && v.Trim().Length > 0) c.SetValue(CurEntity, v.Trim());
+                }
             if (!CurEntity.QueryByKey()) { OnNullRecorder(); return; }
             CurEntity.SetControlValues(this);
             GridDataBind();
@@ -191,8 +199,71 @@ namespace BraraRia.N_MODEL.Page
                 EntityColumn c = CurEntity.Columns.Find(x => x.DbField.EndsWith("_WFINST", StringComparison.OrdinalIgnoreCase));
                 double inst;
                 if (c != null && double.TryParse(c.GetText(CurEntity), out inst) && inst != 0) return inst;
+                // A workflow bill (EntityType IsWf) keeps its instance in its table's _WFINST column.
+                List<EntityColumn> keys = BillKeys();
+                if (keys != null && WorkflowColumns(CurEntity.Database).Contains("WFINST"))
+                {
+                    SqlBuilder sql = new SqlBuilder(CurEntity.Database);
+                    sql.Add("select " + CurEntity.EntityType.Table + "_WFINST from " + CurEntity.EntityType.Table + " where "
+                        + string.Join(" and ", keys.Select(k => k.DbField + " = :" + k.DbField).ToArray()));
+                    foreach (EntityColumn k in keys) sql.ParamByName(k.DbField).Value = k.GetText(CurEntity);
+                    DataTable t = CurEntity.Database.OpenDataSet(sql).Tables[0];
+                    if (t.Rows.Count > 0 && double.TryParse(t.Rows[0][0].ToString(), out inst) && inst != 0) return inst;
+                }
             }
             return WorkFlowInst;
+        }
+
+        /// <summary>The key columns of a workflow bill (EntityType IsWf) of its own table; null for
+        /// another bill or one without keys.</summary>
+        private List<EntityColumn> BillKeys()
+        {
+            if (CurEntity == null || !CurEntity.EntityType.IsWf || string.IsNullOrEmpty(CurEntity.EntityType.Table)) return null;
+            string prefix = CurEntity.EntityType.Table + "_";
+            List<EntityColumn> keys = CurEntity.Columns.Where(c => c.IsKey && c.DbField.StartsWith(prefix, StringComparison.OrdinalIgnoreCase))
+                .GroupBy(c => c.DbField.ToUpperInvariant()).Select(g => g.First()).ToList();
+            return keys.Count == 0 ? null : keys;
+        }
+
+        /// <summary>The workflow columns (WFID, WFINST, WPID, WFAWAITER, WFHANDLER, ACTNAME) the
+        /// bill's table has, by their names after the table prefix.</summary>
+        private List<string> WorkflowColumns(TDatabase db)
+        {
+            DataTable shape = WorkflowShape(db);
+            return new[] { "WFID", "WFINST", "WPID", "WFAWAITER", "WFHANDLER", "ACTNAME" }
+                .Where(n => shape.Columns.Contains(CurEntity.EntityType.Table + "_" + n)).ToList();
+        }
+
+        private DataTable WorkflowShape(TDatabase db)
+        {
+            return db.OpenDataSet(new SqlBuilder(db) { Text = "select * from " + CurEntity.EntityType.Table + " where 1=0" }).Tables[0];
+        }
+
+        /// <summary>A workflow bill (EntityType IsWf) records where its workflow stands in its own
+        /// row: the instance, step, awaiters, handlers and last action go to its table's workflow
+        /// columns after each action, in the action's transaction (lists filter bills by them).</summary>
+        protected override void AfterWorkflowAction(TWorkflow Sender, TWFAction Action)
+        {
+            List<EntityColumn> keys = BillKeys();
+            if (keys == null) return;
+            CurEntity.GetControlValues(this);
+            List<string> cols = WorkflowColumns(Sender.dbe);
+            if (cols.Count == 0) return;
+            string table = CurEntity.EntityType.Table;
+            SqlBuilder sql = new SqlBuilder(Sender.dbe);
+            sql.Add("update " + table + " set " + string.Join(", ", cols.Select(n => table + "_" + n + " = :p" + n).ToArray())
+                + " where " + string.Join(" and ", keys.Select(k => k.DbField + " = :" + k.DbField).ToArray()));
+            Dictionary<string, object> values = new Dictionary<string, object>
+            {
+                { "WFID", Sender.WFID }, { "WFINST", Sender.WFInst }, { "WPID", Sender.WPID }, { "WFAWAITER", Sender.Awaiter },
+                { "WFHANDLER", Sender.Handler }, { "ACTNAME", Sender.GetWFActionName(Action) }
+            };
+            DataTable shape = WorkflowShape(Sender.dbe);
+            // A text column (an instance kept as varchar) takes the value as text.
+            foreach (string n in cols)
+                sql.ParamByName("p" + n).Value = shape.Columns[table + "_" + n].DataType == typeof(string) ? Convert.ToString(values[n]) : values[n];
+            foreach (EntityColumn k in keys) sql.ParamByName(k.DbField).Value = k.GetText(CurEntity);
+            Sender.dbe.ExecSQL(sql);
         }
 
         /// <summary>Shows the bill again as stored.</summary>
@@ -212,7 +283,18 @@ namespace BraraRia.N_MODEL.Page
             CurEntity.SetControlValues(this);
         }
 
-        protected virtual void OnCopyRecorder() { if (CurEntity != null) CurEntity.NewRecord = "Y"; }
+        /// <summary>A copy is a new bill: it is saved as a new one, and its key columns are cleared
+        /// (in the entity and their controls) so the page numbers it anew when it is saved.</summary>
+        protected virtual void OnCopyRecorder()
+        {
+            if (CurEntity == null) return;
+            CurEntity.NewRecord = "Y";
+            foreach (EntityColumn c in CurEntity.Columns.Where(x => x.IsKey))
+            {
+                c.SetValue(CurEntity, "");
+                EntityValues.SetControlText(EntityValues.FindControlDeep(this, c.CtrlName), "");
+            }
+        }
 
         /// <summary>Browsing leaves the header read-only and hides save.</summary>
         protected override void SetControlState()
@@ -288,7 +370,7 @@ namespace BraraRia.N_MODEL.Page
         /// <summary>Writes the rows the user appended (A), edited (E) or deleted (D) in each detail
         /// grid into its entity's table: the grid's fields that are columns of that table, the link
         /// to the bill (the detail column named like the bill's key) from the bill, a line number
-        /// key left blank numbered after the bill's last line. An edited row is found by its key
+        /// key left blank (or 0) numbered after the bill's last line. An edited row is found by its key
         /// as loaded (the grid's OLD_ field where it has one).</summary>
         protected void SaveDetailRows(TDatabase db)
         {
@@ -342,9 +424,11 @@ namespace BraraRia.N_MODEL.Page
                     else
                     {
                         List<string> cols = fields.Concat(link.Keys).Concat(keys).Distinct(StringComparer.OrdinalIgnoreCase).ToList();
-                        foreach (string k in keys.Where(k => !link.ContainsKey(k) && value(k).Length == 0 && shape.Columns[k].DataType != typeof(string)))
+                        double given;
+                        foreach (string k in keys.Where(k => !link.ContainsKey(k) && shape.Columns[k].DataType != typeof(string)
+                            && (value(k).Length == 0 || double.TryParse(value(k), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out given) && given == 0)))
                         {
-                            // A blank line number: the next after the bill's lines.
+                            // A blank (or 0, as a copied line is given) line number: the next after the bill's lines.
                             SqlBuilder next = new SqlBuilder(db) { Text = "select coalesce(max(" + k + "),0)+1 from " + table + " where 1=1" };
                             foreach (KeyValuePair<string, string> l in link) { next.Add(" and " + l.Key + " = :l_" + l.Key); next.ParamByName("l_" + l.Key).Value = l.Value; }
                             string n = Convert.ToString(db.ExecScalar(next), System.Globalization.CultureInfo.InvariantCulture);
