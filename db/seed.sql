@@ -7,6 +7,12 @@ insert into sysuser (sysuser_userid, sysuser_username, sysuser_ryid, sysuser_bmi
   ('BJY01', '报价员一', 'BJY01', '01', 'DBERP'),
   ('XSY01', '销售员一', 'XSY01', '02', 'DBERP');
 
+-- The users as staff (staff number = the user's RYID): the awaiter and staff lists.
+insert into rsryjbxx (rsryjbxx_gh, rsryjbxx_ryid, rsryjbxx_rymc, rsryjbxx_rzbm, rsryjbxx_sydwid, rsryjbxx_tybz, rsryjbxx_user) values
+  ('ADMIN', 'ADMIN', '系统管理员', '01', '01', 'N', 'Y'),
+  ('BJY01', 'BJY01', '报价员一', '01', '01', 'N', 'Y'),
+  ('XSY01', 'XSY01', '销售员一', '02', '01', 'N', 'Y');
+
 insert into role (roid, roname, rotybz, rozyjs) values
   ('XJY', '下级审核员', 'N', 'N'),
   ('SJY', '上级审核员', 'N', 'N'),
