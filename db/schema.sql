@@ -1381,7 +1381,7 @@ create table xlxhcptxwh (
   xlxhcptxwh_whr varchar(30),
   xlxhcptxwh_whrid varchar(10),
   xlxhcptxwh_whsj timestamp,
-  xlxhcptxwh_xlxhfjsx numeric(18,4),
+  xlxhcptxwh_xlxhfjsx varchar(50),
   xlxhcptxwh_xlxhid varchar(40),
   primary key (xlxhcptxwh_xlxhfjsx, xlxhcptxwh_xlxhid)
 );
@@ -4010,7 +4010,7 @@ create table xlxsjgbyzz9 (
   xlxsjgbyzz9_yzz numeric(18,4),
   xlxsjgbyzz9_zxjmsx numeric(18,4),
   xlxsjgbyzz9_zxjmxx numeric(18,4),
-  primary key (xlxsjgbyzz9_dydjid, xlxsjgbyzz9_jgbid, xlxsjgbyzz9_xlggid, xlxsjgbyzz9_xlxhid, xlxsjgbyzz9_zxjmsx, xlxsjgbyzz9_zxjmxx)
+  primary key (xlxsjgbyzz9_jgbid, xlxsjgbyzz9_xlxhid, xlxsjgbyzz9_xlggid, xlxsjgbyzz9_dydjid, xlxsjgbyzz9_yzid)
 );
 
 create table xlxsjgbyzza (
@@ -4105,7 +4105,7 @@ create table xlxswlhq (
   xlxswlhq_wsjgf numeric(18,4),
   xlxswlhq_yxqs timestamp,
   xlxswlhq_yxqz timestamp,
-  primary key (xlxswlhq_jgbid, xlxswlhq_wlid)
+  primary key (xlxswlhq_jgbid, xlxswlhq_wlid, xlxswlhq_yxqs)
 );
 
 create table xlxsywy (
