@@ -7,12 +7,12 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
-        <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td><td><gt:gtComboBox ID="ConductorTypeBox" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td><td><gt:gtComboBox ID="ConductorTypeBox" CtrlName="cbxDTCLID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></td><td><gt:gtNumTextBox ID="VoltageLowerInput" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td><td><gt:gtNumTextBox ID="VoltageUpperInput" runat="server" /></td></tr>
-        <tr><td>VoltageUnitBox</td><td><gt:gtComboBox ID="VoltageUnitBox" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel4" runat="server" Text="GtLabel4" /></td><td><gt:gtNumTextBox ID="QuantityLowerInput" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel10" runat="server" Text="GtLabel10" /></td><td><gt:gtNumTextBox ID="QuantityUpperInput" runat="server" /></td></tr>
+        <tr><td>VoltageUnitBox</td><td><gt:gtComboBox ID="VoltageUnitBox" CtrlName="cbxDYJLDW" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel4" runat="server" Text="GtLabel4" /></td><td><gt:gtNumTextBox ID="QuantityLowerInput" CtrlName="txtBJSLXX" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel10" runat="server" Text="GtLabel10" /></td><td><gt:gtNumTextBox ID="QuantityUpperInput" CtrlName="txtBJSLSX" runat="server" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="QuantityUnitLabel" runat="server" Text="QuantityUnitLabel" /></td></tr>
         <tr><td><gt:gtLabel ID="FactorLabel1" runat="server" Text="FactorLabel1" /></td><td><gt:gtNumTextBox ID="FactorInput1" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="FactorLabel11" runat="server" Text="FactorLabel11" /></td><td><gt:gtNumTextBox ID="FactorInput11" runat="server" /></td></tr>
@@ -35,7 +35,7 @@
         <tr><td><gt:gtLabel ID="FactorLabel10" runat="server" Text="FactorLabel10" /></td><td><gt:gtNumTextBox ID="FactorInput10" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="FactorLabel20" runat="server" Text="FactorLabel20" /></td><td><gt:gtNumTextBox ID="FactorInput20" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></td><td><gt:gtDateTime ID="ModifiedTimeBox" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></td><td><gt:gtDateTime ID="ModifiedTimeBox" CtrlName="datWHSJ" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblTJYZ1" runat="server" Text="lblTJYZ1" /></td><td><gt:gtNumTextBox ID="txtTJYZ1" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblTJYZ2" runat="server" Text="lblTJYZ2" /></td><td><gt:gtNumTextBox ID="txtTJYZ2" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblTJYZ3" runat="server" Text="lblTJYZ3" /></td><td><gt:gtNumTextBox ID="txtTJYZ3" runat="server" /></td></tr>
@@ -62,8 +62,8 @@
     <asp:HiddenField ID="txtWHRID" runat="server" />
     <asp:HiddenField ID="txtJGBID" runat="server" />
     <asp:HiddenField ID="txtYZID" runat="server" />
-    <asp:HiddenField ID="VoltageLowerValueField" runat="server" />
-    <asp:HiddenField ID="VoltageUpperValueField" runat="server" />
+    <gt:gtHiddenField ID="VoltageLowerValueField" CtrlName="txtDYXX" runat="server" />
+    <gt:gtHiddenField ID="VoltageUpperValueField" CtrlName="txtDYSX" runat="server" />
     <asp:HiddenField ID="txtOLD_YZID" runat="server" />
     <asp:HiddenField ID="txtOLD_DTCLID" runat="server" />
     <asp:HiddenField ID="txtOLD_DYXX" runat="server" />

@@ -7,10 +7,10 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
-        <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td><td><gt:gtComboBox ID="ProductUsageComboBox" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel9" runat="server" Text="GtLabel9" /></td><td><gt:gtComboBox ID="VoltageClassComboBox" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" /></td><td><gt:gtNumTextBox ID="QuoteQuantityMinBox" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel10" runat="server" Text="GtLabel10" /></td><td><gt:gtNumTextBox ID="QuoteQuantityMaxBox" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td><td><gt:gtComboBox ID="ProductUsageComboBox" CtrlName="cbxCPYT" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel9" runat="server" Text="GtLabel9" /></td><td><gt:gtComboBox ID="VoltageClassComboBox" CtrlName="cbxDYDJFL" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" /></td><td><gt:gtNumTextBox ID="QuoteQuantityMinBox" CtrlName="txtBJSLXX" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel10" runat="server" Text="GtLabel10" /></td><td><gt:gtNumTextBox ID="QuoteQuantityMaxBox" CtrlName="txtBJSLSX" runat="server" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="QuoteQuantityUnitLabel" runat="server" Text="QuoteQuantityUnitLabel" /></td></tr>
         <tr><td><gt:gtLabel ID="lblTJYZ1" runat="server" Text="lblTJYZ1" /></td><td><gt:gtNumTextBox ID="txtTJYZ1" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblTJYZ11" runat="server" Text="lblTJYZ11" /></td><td><gt:gtNumTextBox ID="txtTJYZ11" runat="server" /></td></tr>
@@ -33,7 +33,7 @@
         <tr><td><gt:gtLabel ID="lblTJYZ10" runat="server" Text="lblTJYZ10" /></td><td><gt:gtNumTextBox ID="txtTJYZ10" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblTJYZ20" runat="server" Text="lblTJYZ20" /></td><td><gt:gtNumTextBox ID="txtTJYZ20" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></td><td><gt:gtDateTime ID="OperateTimeBox" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></td><td><gt:gtDateTime ID="OperateTimeBox" CtrlName="datWHSJ" runat="server" /></td></tr>
     </table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

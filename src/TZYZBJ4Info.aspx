@@ -7,7 +7,7 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
-        <tr><td><gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" /></td><td><gt:gtComboBox ID="CableModelCombo" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" /></td><td><gt:gtComboBox ID="CableModelCombo" CtrlName="cbxXLXHID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="PriceFactorLabel1" runat="server" Text="PriceFactorLabel1" /></td><td><gt:gtNumTextBox ID="PriceFactorText1" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="PriceFactorLabel11" runat="server" Text="PriceFactorLabel11" /></td><td><gt:gtNumTextBox ID="PriceFactorText11" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="PriceFactorLabel2" runat="server" Text="PriceFactorLabel2" /></td><td><gt:gtNumTextBox ID="PriceFactorText2" runat="server" /></td></tr>
@@ -29,7 +29,7 @@
         <tr><td><gt:gtLabel ID="PriceFactorLabel10" runat="server" Text="PriceFactorLabel10" /></td><td><gt:gtNumTextBox ID="PriceFactorText10" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="PriceFactorLabel20" runat="server" Text="PriceFactorLabel20" /></td><td><gt:gtNumTextBox ID="PriceFactorText20" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></td><td><gt:gtDateTime ID="MakeTimeBox" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></td><td><gt:gtDateTime ID="MakeTimeBox" CtrlName="datWHSJ" runat="server" /></td></tr>
     </table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

@@ -7,11 +7,11 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
-        <tr><td><gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" /></td><td><gt:gtComboBox ID="ModelComboBox" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel9" runat="server" Text="GtLabel9" /></td><td><gt:gtComboBox ID="VoltageComboBox" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td><td><gt:gtTextBox ID="CoreStructureTextBox" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td><td><gt:gtNumTextBox ID="MainCoreMinBox" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel10" runat="server" Text="GtLabel10" /></td><td><gt:gtNumTextBox ID="MainCoreMaxBox" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" /></td><td><gt:gtComboBox ID="ModelComboBox" CtrlName="cbxXLXHID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel9" runat="server" Text="GtLabel9" /></td><td><gt:gtComboBox ID="VoltageComboBox" CtrlName="cbxDYDJID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td><td><gt:gtTextBox ID="CoreStructureTextBox" CtrlName="txtXXJGID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td><td><gt:gtNumTextBox ID="MainCoreMinBox" CtrlName="txtZXJMXX" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel10" runat="server" Text="GtLabel10" /></td><td><gt:gtNumTextBox ID="MainCoreMaxBox" CtrlName="txtZXJMSX" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="ConditionLabel1" runat="server" Text="ConditionLabel1" /></td><td><gt:gtNumTextBox ID="ConditionValue1" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="ConditionLabel11" runat="server" Text="ConditionLabel11" /></td><td><gt:gtNumTextBox ID="ConditionValue11" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="ConditionLabel2" runat="server" Text="ConditionLabel2" /></td><td><gt:gtNumTextBox ID="ConditionValue2" runat="server" /></td></tr>
@@ -33,7 +33,7 @@
         <tr><td><gt:gtLabel ID="ConditionLabel10" runat="server" Text="ConditionLabel10" /></td><td><gt:gtNumTextBox ID="ConditionValue10" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="ConditionLabel20" runat="server" Text="ConditionLabel20" /></td><td><gt:gtNumTextBox ID="ConditionValue20" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></td><td><gt:gtDateTime ID="WriteTimeBox" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></td><td><gt:gtDateTime ID="WriteTimeBox" CtrlName="datWHSJ" runat="server" /></td></tr>
     </table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
@@ -44,6 +44,6 @@
     <asp:HiddenField ID="txtOLD_XLXHID" runat="server" />
     <asp:HiddenField ID="txtOLD_DYDJID" runat="server" />
     <asp:HiddenField ID="txtOLD_XXJGID" runat="server" />
-    <asp:HiddenField ID="OldMainCoreMaxField" runat="server" />
-    <asp:HiddenField ID="OldMainCoreMinField" runat="server" />
+    <gt:gtHiddenField ID="OldMainCoreMaxField" CtrlName="txtOLD_ZXJMSX" runat="server" />
+    <gt:gtHiddenField ID="OldMainCoreMinField" CtrlName="txtOLD_ZXJMXX" runat="server" />
 </asp:Content>

@@ -7,19 +7,19 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
-        <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td><td><gt:gtNumTextBox ID="OuterDiameterMin" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td><td><gt:gtNumTextBox ID="OuterDiameterMax" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></td><td><gt:gtNumTextBox ID="QuantityMin" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel4" runat="server" Text="GtLabel4" /></td><td><gt:gtNumTextBox ID="QuantityMax" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="GtLabel5" /></td><td><gt:gtComboBox ID="ReelMaterialSelect" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td><td><gt:gtNumTextBox ID="OuterDiameterMin" CtrlName="txtCPWJXX" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td><td><gt:gtNumTextBox ID="OuterDiameterMax" CtrlName="txtCPWJSX" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></td><td><gt:gtNumTextBox ID="QuantityMin" CtrlName="txtBJSLXX" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel4" runat="server" Text="GtLabel4" /></td><td><gt:gtNumTextBox ID="QuantityMax" CtrlName="txtBJSLSX" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="GtLabel5" /></td><td><gt:gtComboBox ID="ReelMaterialSelect" CtrlName="cbxPJWLID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" /></td><td><gt:gtDateTime ID="ModifiedTime" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" /></td><td><gt:gtDateTime ID="ModifiedTime" CtrlName="datWHSJ" runat="server" /></td></tr>
     </table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
-    <asp:HiddenField ID="OldOuterDiameterMin" runat="server" />
-    <asp:HiddenField ID="OldOuterDiameterMax" runat="server" />
-    <asp:HiddenField ID="OldQuantityMin" runat="server" />
-    <asp:HiddenField ID="OldQuantityMax" runat="server" />
+    <gt:gtHiddenField ID="OldOuterDiameterMin" CtrlName="txtOLDCPWJXX" runat="server" />
+    <gt:gtHiddenField ID="OldOuterDiameterMax" CtrlName="txtOLDCPWJSX" runat="server" />
+    <gt:gtHiddenField ID="OldQuantityMin" CtrlName="txtOLDBJSLXX" runat="server" />
+    <gt:gtHiddenField ID="OldQuantityMax" CtrlName="txtOLDBJSLSX" runat="server" />
     <asp:HiddenField ID="txtWHRID" runat="server" />
 </asp:Content>

@@ -29,5 +29,5 @@
     <asp:HiddenField ID="txtJGBID" runat="server" />
     <asp:HiddenField ID="txtYZID" runat="server" />
     <asp:HiddenField ID="txtOLD_ZXJMS" runat="server" />
-    <asp:HiddenField ID="txtOldCoreSectionEnd" runat="server" />
+    <gt:gtHiddenField ID="txtOldCoreSectionEnd" CtrlName="txtOLD_ZXJMZ" runat="server" />
 </asp:Content>
