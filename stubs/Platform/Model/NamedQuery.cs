@@ -62,12 +62,16 @@ namespace BraraRia.N_MODEL.Page
             foreach (TNamedQueryField f in _fields) { f.Value = ""; f.DisplayText = ""; }
         }
 
-        /// <summary>The non-empty conditions as "NAME=value^text" items joined by "|".</summary>
+        /// <summary>The non-empty conditions as "NAME=value^text" items joined by "|" (a '|', '^' or
+        /// '%' of a value or text written as %7C, %5E, %25: values such as "id|version" keep their parts).</summary>
         public string SerializeCondition()
         {
             return string.Join("|", _fields.Where(f => !f.IsEmpty)
-                .Select(f => f.FieldName + "=" + f.Value.Replace("|", " ").Replace("^", " ") + "^" + (f.DisplayText ?? "").Replace("|", " ").Replace("^", " ")).ToArray());
+                .Select(f => f.FieldName + "=" + Escape(f.Value) + "^" + Escape(f.DisplayText ?? "")).ToArray());
         }
+
+        private static string Escape(string s) { return s.Replace("%", "%25").Replace("|", "%7C").Replace("^", "%5E"); }
+        private static string Unescape(string s) { return s.Replace("%7C", "|").Replace("%5E", "^").Replace("%25", "%"); }
 
         /// <summary>Sets the fields from text SerializeCondition made; fields not named are cleared.</summary>
         public void UnSerializeCondition(string condition)
@@ -82,8 +86,8 @@ namespace BraraRia.N_MODEL.Page
                 string rest = item.Substring(eq + 1);
                 int caret = rest.IndexOf('^');
                 TNamedQueryField f = FieldByName(name);
-                f.Value = caret >= 0 ? rest.Substring(0, caret) : rest;
-                f.DisplayText = caret >= 0 ? rest.Substring(caret + 1) : "";
+                f.Value = Unescape(caret >= 0 ? rest.Substring(0, caret) : rest);
+                f.DisplayText = caret >= 0 ? Unescape(rest.Substring(caret + 1)) : "";
             }
         }
 
