@@ -342,6 +342,13 @@ namespace BraraRia.N_MISPRO.Data
 
         private static readonly Dictionary<string, IDictionary<string, string>> TableColumns = new Dictionary<string, IDictionary<string, string>>();
 
+        /// <summary>Names of a table's columns (lower-case), null when there is no such table.</summary>
+        internal ICollection<string> TableColumnNames(string table)
+        {
+            try { return ColumnTypes(table.ToLowerInvariant())?.Keys; }
+            finally { CloseIdle(); }
+        }
+
         /// <summary>Column types of a table (lower-case names, as format_type writes them), null when there is no such table.</summary>
         private IDictionary<string, string> ColumnTypes(string table)
         {

@@ -1,8 +1,9 @@
 // Stand-in for the platform's table entity (EntityManager): the TableMap attribute gives the
 // table and its SQL, the ColumnMap attributes give the columns and the controls showing them.
 // The entity loads its row with EntitySelSql, shows it in the controls, reads the controls back
-// and writes through InsertSql/UpdateSql/DeleteSql; each ":name" parameter is bound from Param,
-// else from the column whose DbField is that name. Lists run QuerySelSql.
+// and writes through InsertSql/UpdateSql/DeleteSql (where the map gives none, they are built from
+// its table and the columns of that table); each ":name" parameter is bound from Param, else from
+// the column whose DbField is that name. Lists run QuerySelSql.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -349,10 +350,41 @@ namespace BraraRia.N_MODEL.Page
             return sql;
         }
 
-        /// <summary>Fills the columns from the row EntitySelSql returns; false when there is none.</summary>
+        /// <summary>The mapped columns of the entity's own table (no OLD_ copies, no columns of joined tables).</summary>
+        private List<EntityColumn> TableColumns(TDatabase db) { return TableStatements.Columns(db, _table.DbTableName, Columns); }
+
+        /// <summary>The column keeping a key as loaded: OLD_KEY, OLDKEY, or OLD and the key without its table prefix.</summary>
+        private EntityColumn OldColumn(EntityColumn key)
+        {
+            string shortName = key.DbField.Substring(key.DbField.IndexOf('_') + 1);
+            return Columns.FirstOrDefault(c => c != key && c.DbField.StartsWith("old", StringComparison.OrdinalIgnoreCase)
+                && (string.Equals(c.DbField.Substring(3).TrimStart('_'), key.DbField, StringComparison.OrdinalIgnoreCase)
+                    || string.Equals(c.DbField.Substring(3).TrimStart('_'), shortName, StringComparison.OrdinalIgnoreCase)));
+        }
+
+        /// <summary>The parameter an update or delete finds its row by, per key: the key as loaded
+        /// where the card keeps it in OLD_ columns (so the key itself may be changed), else the key.</summary>
+        private Func<EntityColumn, string> KeyParam(List<EntityColumn> keys)
+        {
+            bool loaded = keys.Any(k => { EntityColumn o = OldColumn(k); return o != null && o.GetText(this).Trim().Length > 0; });
+            return k => { EntityColumn o = loaded ? OldColumn(k) : null; return o != null ? o.DbField : k.DbField; };
+        }
+
+        private static bool Given(string sql) { return !string.IsNullOrWhiteSpace(sql); }
+
+        /// <summary>Fills the columns from the row EntitySelSql (by default the table's row with the
+        /// key columns' values) returns; false when there is none.</summary>
         public virtual bool LoadEntity(TDatabase db)
         {
-            DataSet ds = db.OpenDataSet(BuildSql(db, _table.EntitySelSql));
+            string sqlText = _table.EntitySelSql;
+            if (!Given(sqlText))
+            {
+                List<EntityColumn> cols = TableColumns(db);
+                List<EntityColumn> keys = cols.Where(c => c.IsKey).ToList();
+                if (keys.Count == 0) return false;
+                sqlText = TableStatements.Select(_table.DbTableName, cols, keys, k => k.DbField);
+            }
+            DataSet ds = db.OpenDataSet(BuildSql(db, sqlText));
             if (ds == null || ds.Tables.Count == 0 || ds.Tables[0].Rows.Count == 0) return false;
             LoadFromRow(ds.Tables[0].Rows[0]);
             return true;
@@ -379,9 +411,30 @@ namespace BraraRia.N_MODEL.Page
         /// <summary>Checks required columns and lengths; returns the message for the first failure, or "".</summary>
         public virtual string CheckData(System.Web.UI.Control root) { return EntityValues.Check(this, Columns, root); }
 
-        public virtual int Insert(TDatabase db) { return db.ExecSQL(BuildSql(db, _table.InsertSql)); }
-        public virtual int Update(TDatabase db) { return db.ExecSQL(BuildSql(db, _table.UpdateSql)); }
-        public virtual int Delete(TDatabase db) { return db.ExecSQL(BuildSql(db, _table.DeleteSql)); }
+        /// <summary>Inserts the record: InsertSql, or the table's columns by default.</summary>
+        public virtual int Insert(TDatabase db)
+        {
+            string sqlText = Given(_table.InsertSql) ? _table.InsertSql : TableStatements.Insert(_table.DbTableName, TableColumns(db));
+            return db.ExecSQL(BuildSql(db, sqlText));
+        }
+
+        /// <summary>Updates the record: UpdateSql, or the table's columns by the key (as loaded).</summary>
+        public virtual int Update(TDatabase db)
+        {
+            if (Given(_table.UpdateSql)) return db.ExecSQL(BuildSql(db, _table.UpdateSql));
+            List<EntityColumn> cols = TableColumns(db);
+            List<EntityColumn> keys = cols.Where(c => c.IsKey).ToList();
+            Func<EntityColumn, string> key = KeyParam(keys);
+            return db.ExecSQL(BuildSql(db, TableStatements.Update(_table.DbTableName, cols.Where(c => !c.IsKey || key(c) != c.DbField), keys, key)));
+        }
+
+        /// <summary>Deletes the record: DeleteSql, or the table's row by the key (as loaded).</summary>
+        public virtual int Delete(TDatabase db)
+        {
+            if (Given(_table.DeleteSql)) return db.ExecSQL(BuildSql(db, _table.DeleteSql));
+            List<EntityColumn> keys = TableColumns(db).Where(c => c.IsKey).ToList();
+            return db.ExecSQL(BuildSql(db, TableStatements.Delete(_table.DbTableName, keys, KeyParam(keys))));
+        }
 
         /// <summary>Narrows QuerySelSql by a query form's conditions: each filled condition whose
         /// name is or ends a column's DbField (…_NAME) adds "and DbField = :qc_NAME", before any order by.</summary>
@@ -439,6 +492,49 @@ namespace BraraRia.N_MODEL.Page
                 grid.RowDataBound += footer;
             }
             grid.DataBind();
+        }
+    }
+
+    /// <summary>The statements of a table an entity's map gives none of, built from the table and
+    /// its mapped columns (EntityManager and EntityObject).</summary>
+    internal static class TableStatements
+    {
+        /// <summary>The mapped columns that are columns of the table, one per name: those the
+        /// database knows the table has, else those named after it (TABLE_...).</summary>
+        public static List<EntityColumn> Columns(TDatabase db, string table, IEnumerable<EntityColumn> columns)
+        {
+            if (string.IsNullOrEmpty(table)) return new List<EntityColumn>();
+            ICollection<string> known = db.TableColumnNames(table);
+            return columns.Where(c => known != null ? known.Contains(c.DbField.ToLowerInvariant()) : c.DbField.StartsWith(table + "_", StringComparison.OrdinalIgnoreCase))
+                .GroupBy(c => c.DbField.ToUpperInvariant()).Select(g => g.First()).ToList();
+        }
+
+        /// <summary>" where KEY = :param and ..." (nothing without keys: the statement fails rather than touch every row).</summary>
+        private static string Where(List<EntityColumn> keys, Func<EntityColumn, string> param)
+        {
+            if (keys.Count == 0) throw new InvalidOperationException("没有主键，找不到记录！");
+            return " where " + string.Join(" and ", keys.Select(k => k.DbField + " = :" + param(k)).ToArray());
+        }
+
+        public static string Select(string table, List<EntityColumn> cols, List<EntityColumn> keys, Func<EntityColumn, string> param)
+        {
+            return "select " + string.Join(",", cols.Select(c => c.DbField).ToArray()) + " from " + table + Where(keys, param);
+        }
+
+        public static string Insert(string table, List<EntityColumn> cols)
+        {
+            return "insert into " + table + " (" + string.Join(",", cols.Select(c => c.DbField).ToArray()) + ") values ("
+                + string.Join(",", cols.Select(c => ":" + c.DbField).ToArray()) + ")";
+        }
+
+        public static string Update(string table, IEnumerable<EntityColumn> set, List<EntityColumn> keys, Func<EntityColumn, string> param)
+        {
+            return "update " + table + " set " + string.Join(",", set.Select(c => c.DbField + " = :" + c.DbField).ToArray()) + Where(keys, param);
+        }
+
+        public static string Delete(string table, List<EntityColumn> keys, Func<EntityColumn, string> param)
+        {
+            return "delete from " + table + Where(keys, param);
         }
     }
 }

@@ -102,11 +102,7 @@ namespace BraraRia.N_MODEL.Page
             }
         }
 
-        private List<EntityColumn> TableColumns()
-        {
-            string prefix = _type.Table + "_";
-            return Columns.Where(c => c.DbField.StartsWith(prefix, StringComparison.OrdinalIgnoreCase)).ToList();
-        }
+        private List<EntityColumn> TableColumns(TDatabase db) { return TableStatements.Columns(db, _type.Table, Columns); }
 
         /// <summary>Runs SetQuerySql into Entites.</summary>
         public virtual DataTable Query()
@@ -128,11 +124,10 @@ namespace BraraRia.N_MODEL.Page
             SqlBuilder sql = SetQuerySqlByKey();
             if (sql.ToString().Trim().Length == 0)
             {
-                List<EntityColumn> cols = TableColumns();
+                List<EntityColumn> cols = TableColumns(Database);
                 List<EntityColumn> keys = cols.Where(c => c.IsKey).ToList();
                 if (keys.Count == 0) return false;
-                sql.Add("select " + string.Join(",", cols.Select(c => c.DbField).Distinct().ToArray()) + " from " + _type.Table
-                    + " where " + string.Join(" and ", keys.Select(c => c.DbField + " = :" + c.DbField).ToArray()));
+                sql.Add(TableStatements.Select(_type.Table, cols, keys, k => k.DbField));
             }
             if (!QueryingByKey(sql)) return false;
             BindColumns(sql);
@@ -159,9 +154,7 @@ namespace BraraRia.N_MODEL.Page
             SqlBuilder sql = SetInsertSql();
             if (sql.ToString().Trim().Length == 0)
             {
-                List<EntityColumn> cols = TableColumns().GroupBy(c => c.DbField.ToUpperInvariant()).Select(g => g.First()).ToList();
-                sql.Add("insert into " + _type.Table + " (" + string.Join(",", cols.Select(c => c.DbField).ToArray()) + ") values ("
-                    + string.Join(",", cols.Select(c => ":" + c.DbField).ToArray()) + ")");
+                sql.Add(TableStatements.Insert(_type.Table, TableColumns(db)));
             }
             return Run(db, sql, Inserting, Inserted);
         }
@@ -172,11 +165,10 @@ namespace BraraRia.N_MODEL.Page
             SqlBuilder sql = SetUpdateSql();
             if (sql.ToString().Trim().Length == 0)
             {
-                List<EntityColumn> cols = TableColumns().GroupBy(c => c.DbField.ToUpperInvariant()).Select(g => g.First()).ToList();
+                List<EntityColumn> cols = TableColumns(db);
                 List<EntityColumn> keys = cols.Where(c => c.IsKey).ToList();
                 if (keys.Count == 0) return 0;
-                sql.Add("update " + _type.Table + " set " + string.Join(",", cols.Where(c => !c.IsKey).Select(c => c.DbField + " = :" + c.DbField).ToArray())
-                    + " where " + string.Join(" and ", keys.Select(c => c.DbField + " = :" + c.DbField).ToArray()));
+                sql.Add(TableStatements.Update(_type.Table, cols.Where(c => !c.IsKey), keys, k => k.DbField));
             }
             return Run(db, sql, Updating, Updated);
         }
@@ -187,9 +179,9 @@ namespace BraraRia.N_MODEL.Page
             SqlBuilder sql = SetDeleteSql();
             if (sql.ToString().Trim().Length == 0)
             {
-                List<EntityColumn> keys = TableColumns().Where(c => c.IsKey).GroupBy(c => c.DbField.ToUpperInvariant()).Select(g => g.First()).ToList();
+                List<EntityColumn> keys = TableColumns(db).Where(c => c.IsKey).ToList();
                 if (keys.Count == 0) return 0;
-                sql.Add("delete from " + _type.Table + " where " + string.Join(" and ", keys.Select(c => c.DbField + " = :" + c.DbField).ToArray()));
+                sql.Add(TableStatements.Delete(_type.Table, keys, k => k.DbField));
             }
             return Run(db, sql, Deleting, Deleted);
         }
