@@ -424,6 +424,7 @@ namespace BraraRia.N_MODEL.Page
             if (Given(_table.UpdateSql)) return db.ExecSQL(BuildSql(db, _table.UpdateSql));
             List<EntityColumn> cols = TableColumns(db);
             List<EntityColumn> keys = cols.Where(c => c.IsKey).ToList();
+            if (keys.Count == 0) return 0;
             Func<EntityColumn, string> key = KeyParam(keys);
             return db.ExecSQL(BuildSql(db, TableStatements.Update(_table.DbTableName, cols.Where(c => !c.IsKey || key(c) != c.DbField), keys, key)));
         }
@@ -433,6 +434,7 @@ namespace BraraRia.N_MODEL.Page
         {
             if (Given(_table.DeleteSql)) return db.ExecSQL(BuildSql(db, _table.DeleteSql));
             List<EntityColumn> keys = TableColumns(db).Where(c => c.IsKey).ToList();
+            if (keys.Count == 0) return 0;
             return db.ExecSQL(BuildSql(db, TableStatements.Delete(_table.DbTableName, keys, KeyParam(keys))));
         }
 
@@ -509,10 +511,9 @@ namespace BraraRia.N_MODEL.Page
                 .GroupBy(c => c.DbField.ToUpperInvariant()).Select(g => g.First()).ToList();
         }
 
-        /// <summary>" where KEY = :param and ..." (nothing without keys: the statement fails rather than touch every row).</summary>
+        /// <summary>" where KEY = :param and ..." (the callers write nothing without keys).</summary>
         private static string Where(List<EntityColumn> keys, Func<EntityColumn, string> param)
         {
-            if (keys.Count == 0) throw new InvalidOperationException("没有主键，找不到记录！");
             return " where " + string.Join(" and ", keys.Select(k => k.DbField + " = :" + param(k)).ToArray());
         }
 
