@@ -153,18 +153,21 @@ namespace BraraRia.N_MODEL.Page
         }
 
         /// <summary>Required columns shown on the page must be filled, texts fit their length,
-        /// numbers parse; the message of the first failure, or "".</summary>
-        public static string Check(object owner, List<EntityColumn> columns, System.Web.UI.Control root)
+        /// numbers parse; the message of the first failure, or "". A column of a number kind that
+        /// the table keeps as text (storesText) is checked as text: the program maps some text
+        /// columns with a number kind (XLXSBJDYZZE_JGBID 'E0000001', XLXSBJDYZZ7_WHR).</summary>
+        public static string Check(object owner, List<EntityColumn> columns, System.Web.UI.Control root, Func<EntityColumn, bool> storesText = null)
         {
             foreach (EntityColumn c in columns)
             {
                 System.Web.UI.Control ctl = string.IsNullOrEmpty(c.CtrlName) ? null : FindControlDeep(root, c.CtrlName);
                 if (ctl == null) continue;
                 string v = c.GetText(owner);
+                bool number = c.IsNumber && (storesText == null || !storesText(c));
                 if (!c.IsAllowNull && v.Trim().Length == 0) return c.DbTitle + "--不允许为空！";
-                if (!c.IsNumber && !c.IsDate && c.Length > 0 && v.TrimEnd().Length > c.Length) return c.DbTitle + "--长度不能超过" + c.Length + "！";
+                if (!number && !c.IsDate && c.Length > 0 && v.TrimEnd().Length > c.Length) return c.DbTitle + "--长度不能超过" + c.Length + "！";
                 // Only what the user types is checked as a number: a hidden field holds what the page put there.
-                if (c.IsNumber && v.Trim().Length > 0 && !(ctl is HiddenField))
+                if (number && v.Trim().Length > 0 && !(ctl is HiddenField))
                 {
                     decimal d;
                     if (!decimal.TryParse(v.Replace(",", "").Trim(), NumberStyles.Any, CultureInfo.InvariantCulture, out d)) return c.DbTitle + "--必须是数字！";
@@ -272,12 +275,21 @@ namespace BraraRia.N_MODEL.Page
         }
     }
 
+    /// <summary>An entity's parameter values by name: adding a name again replaces its value
+    /// (a card reloads its record after a save with the same keys it loaded it with).</summary>
+    public class TEntityParams : Dictionary<string, object>
+    {
+        public TEntityParams() : base(StringComparer.OrdinalIgnoreCase) { }
+
+        public new void Add(string name, object value) { this[name] = value; }
+    }
+
     /// <summary>Base of the table entities a card, list or query page works on.</summary>
     public class EntityManager
     {
         private TableMapAttribute _table;
         private List<EntityColumn> _columns;
-        private Dictionary<string, object> _param = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+        private TEntityParams _param = new TEntityParams();
 
         public EntityManager()
         {
@@ -289,7 +301,7 @@ namespace BraraRia.N_MODEL.Page
         public TableMapAttribute EntityTable { get { return _table; } set { _table = value; } }
 
         /// <summary>Extra parameter values, bound before the column values.</summary>
-        public Dictionary<string, object> Param { get { return _param; } }
+        public TEntityParams Param { get { return _param; } }
 
         public List<EntityColumn> Columns
         {
@@ -409,7 +421,17 @@ namespace BraraRia.N_MODEL.Page
         public virtual void GetControlValues(System.Web.UI.Control root) { EntityValues.GetControls(this, Columns, root); }
 
         /// <summary>Checks required columns and lengths; returns the message for the first failure, or "".</summary>
-        public virtual string CheckData(System.Web.UI.Control root) { return EntityValues.Check(this, Columns, root); }
+        public virtual string CheckData(System.Web.UI.Control root)
+        {
+            TDatabase db = Database;
+            return EntityValues.Check(this, Columns, root, c =>
+            {
+                // An OLD_ copy (the loaded value an update finds its row by) is of its column's kind.
+                string field = Regex.Replace(c.DbField, "^old_?", "", RegexOptions.IgnoreCase);
+                string t = db.ColumnType(_table.DbTableName, field);
+                return t != null && (t.StartsWith("character") || t == "text");
+            });
+        }
 
         /// <summary>Inserts the record: InsertSql, or the table's columns by default.</summary>
         public virtual int Insert(TDatabase db)
