@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
@@ -13,7 +14,8 @@ namespace BraraRia.CableSalesQuote.Tests
 {
     /// <summary>
     /// One test a job: every module the program's Mac registers, reached as a signed-in user reaches it
-    /// from the start page, and every service, called through the service gateway. Modules whose code
+    /// from the start page, with the cards it opens for a new and an existing record, and every
+    /// service, called through the service gateway. Modules whose code
     /// does not compile yet are listed as skipped rows.
     /// </summary>
     [Collection("Site")]
@@ -47,6 +49,28 @@ namespace BraraRia.CableSalesQuote.Tests
             string[] ids = DeclaredIds(Markup(entry));
             Assert.True(ids.Length == 0 || ids.Any(id => Regex.IsMatch(r.Body, "id=\"([^\"]*_)?" + Regex.Escape(id) + "\"")),
                 "none of the page's own controls is shown: " + string.Join(", ", ids));
+
+            // A list that opens a card opens it for a new record, and (tests/data/*.sql give each such
+            // list a row) for the record of its first row, as the list's own script builds the URLs.
+            string newUrl = WebUtility.HtmlDecode(Regex.Match(r.Body, "name=\"__LISTNEWURL\"[^>]*value=\"([^\"]*)\"").Groups[1].Value);
+            if (newUrl.Length == 0) return;
+            OpenCard(newUrl);
+            string keys = WebUtility.HtmlDecode(Regex.Match(r.Body, "data-keys=\"([^\"]*)\"").Groups[1].Value);
+            Assert.True(keys.Length > 0, "the list shows no row to open");
+            string card = Regex.Unescape(Regex.Match(r.Body, "function OpenCardForm\\(action\\)\\{var url='([^']*)'").Groups[1].Value);
+            foreach (string action in new[] { "Edit", "View" })
+                OpenCard(card + (card.Contains("?") ? "&" : "?") + keys + "&_action=" + action + "&UMID=" + umid);
+        }
+
+        private void OpenCard(string url)
+        {
+            SiteFixture.Response c = site.Get(url);
+            output.WriteLine("{0}: HTTP {1}\n{2}", url, c.Status, Text(c.Body));
+            Assert.Equal(200, c.Status);
+            Assert.DoesNotContain("Server Error", c.Body);
+            Assert.DoesNotContain("Exception", c.Body);
+            Assert.DoesNotContain("记录不存在或已被删除", c.Body);
+            Assert.Contains("<form ", c.Body);
         }
 
         [Theory]

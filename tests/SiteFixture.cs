@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -12,7 +13,7 @@ namespace BraraRia.CableSalesQuote.Tests
     /// <summary>
     /// Starts the program as run.sh does, on ports of its own: fastcgi-mono-server4 on the web root
     /// site/ (laid out by build/site.sh) behind nginx (build/nginx.conf), against the database the
-    /// test script creates; signs in as ADMIN through the sign-in page and keeps the session cookie.
+    /// test script creates, with the records of tests/data; signs in as ADMIN through the sign-in page and keeps the session cookie.
     /// Stops both processes at the end.
     /// </summary>
     public sealed class SiteFixture : IDisposable
@@ -38,6 +39,7 @@ namespace BraraRia.CableSalesQuote.Tests
             if (!File.Exists(Path.Combine(site, "Web.config")))
                 throw new InvalidOperationException("no web root in " + site + ": run build/site.sh first");
             Directory.CreateDirectory(run);
+            LoadRecords();
 
             fastcgi = Start("fastcgi-mono-server4", "/applications=/:" + site + " /socket=tcp:127.0.0.1:" + FcgiPort,
                 site, Path.Combine(run, "fastcgi.log"));
@@ -53,6 +55,18 @@ namespace BraraRia.CableSalesQuote.Tests
                 StartPage = SignIn();
             }
             catch { Dispose(); throw; }
+        }
+
+        /// <summary>Runs tests/data/*.sql: a record for each list that opens a card (each file deletes
+        /// its rows before it inserts them, so it runs again on the same database).</summary>
+        private static void LoadRecords()
+        {
+            using (var c = new Npgsql.NpgsqlConnection(BraraRia.N_MISPRO.Data.TDatabase.ResolveConnectionString()))
+            {
+                c.Open();
+                foreach (string f in Directory.GetFiles(Path.Combine(Root, "tests", "data"), "*.sql").OrderBy(f => f, StringComparer.Ordinal))
+                    using (var cmd = new Npgsql.NpgsqlCommand(File.ReadAllText(f), c)) cmd.ExecuteNonQuery();
+            }
         }
 
         private string SignIn()
