@@ -157,11 +157,13 @@ namespace BraraRia.N_MODEL.Page
         {
             foreach (EntityColumn c in columns)
             {
-                if (string.IsNullOrEmpty(c.CtrlName) || FindControlDeep(root, c.CtrlName) == null) continue;
+                System.Web.UI.Control ctl = string.IsNullOrEmpty(c.CtrlName) ? null : FindControlDeep(root, c.CtrlName);
+                if (ctl == null) continue;
                 string v = c.GetText(owner);
                 if (!c.IsAllowNull && v.Trim().Length == 0) return c.DbTitle + "--不允许为空！";
                 if (!c.IsNumber && !c.IsDate && c.Length > 0 && v.TrimEnd().Length > c.Length) return c.DbTitle + "--长度不能超过" + c.Length + "！";
-                if (c.IsNumber && v.Trim().Length > 0)
+                // Only what the user types is checked as a number: a hidden field holds what the page put there.
+                if (c.IsNumber && v.Trim().Length > 0 && !(ctl is HiddenField))
                 {
                     decimal d;
                     if (!decimal.TryParse(v.Replace(",", "").Trim(), NumberStyles.Any, CultureInfo.InvariantCulture, out d)) return c.DbTitle + "--必须是数字！";
@@ -188,12 +190,31 @@ namespace BraraRia.N_MODEL.Page
         public static System.Web.UI.Control FindControlDeep(System.Web.UI.Control root, string id)
         {
             if (root == null || string.IsNullOrEmpty(id)) return null;
+            return FindById(root, id) ?? FindByCtrlName(root, id);
+        }
+
+        private static System.Web.UI.Control FindById(System.Web.UI.Control root, string id)
+        {
             System.Web.UI.Control c = root.FindControl(id);
             if (c != null) return c;
             foreach (System.Web.UI.Control child in root.Controls)
             {
                 if (string.Equals(child.ID, id, StringComparison.Ordinal)) return child;
-                c = FindControlDeep(child, id);
+                c = FindById(child, id);
+                if (c != null) return c;
+            }
+            return null;
+        }
+
+        /// <summary>A control the page's code names otherwise than the entity or the named query
+        /// does: the markup gives it the name they look for (CtrlName="txtCJBH").</summary>
+        private static System.Web.UI.Control FindByCtrlName(System.Web.UI.Control root, string id)
+        {
+            foreach (System.Web.UI.Control child in root.Controls)
+            {
+                IAttributeAccessor a = child as IAttributeAccessor;
+                if (a != null && string.Equals(a.GetAttribute("CtrlName"), id, StringComparison.Ordinal)) return child;
+                System.Web.UI.Control c = FindByCtrlName(child, id);
                 if (c != null) return c;
             }
             return null;
@@ -226,6 +247,12 @@ namespace BraraRia.N_MODEL.Page
             if (c is ListControl)
             {
                 ListControl l = (ListControl)c;
+                // A combo not filled yet keeps the value until its items are there.
+                if (l.Items.Count == 0 && (l is BraraRia.N_CONTROL.gtComboBox || l is BraraRia.N_CONTROL.gtCheckedDropDownList))
+                {
+                    l.SelectedValue = text;
+                    return;
+                }
                 if (l is ListBox || l is CheckBoxList)
                 {
                     HashSet<string> vals = new HashSet<string>(text.Split(',').Select(x => x.Trim()));
