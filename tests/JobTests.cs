@@ -55,11 +55,28 @@ namespace BraraRia.CableSalesQuote.Tests
             string newUrl = WebUtility.HtmlDecode(Regex.Match(r.Body, "name=\"__LISTNEWURL\"[^>]*value=\"([^\"]*)\"").Groups[1].Value);
             if (newUrl.Length == 0) return;
             OpenCard(newUrl);
-            string keys = WebUtility.HtmlDecode(Regex.Match(r.Body, "data-keys=\"([^\"]*)\"").Groups[1].Value);
+            string keys = Keys(r);
+            if (keys.Length == 0)
+            {
+                // A list with a query form queries once the form hands on its conditions: query
+                // opens the form, whose query (its defaults) comes back to the list.
+                SiteFixture.Response form = site.PostBack(r, "ctl00$btnStdQuery");
+                output.WriteLine("query form {0}: HTTP {1}", form.Url, form.Status);
+                Assert.NotEqual(r.Url, form.Url);
+                r = site.PostBack(form, "ctl00$btnStdQuery");
+                output.WriteLine("list {0}: HTTP {1}\n{2}", r.Url, r.Status, Text(r.Body));
+                Assert.DoesNotContain("Exception", r.Body);
+                keys = Keys(r);
+            }
             Assert.True(keys.Length > 0, "the list shows no row to open");
             string card = Regex.Unescape(Regex.Match(r.Body, "function OpenCardForm\\(action\\)\\{var url='([^']*)'").Groups[1].Value);
             foreach (string action in new[] { "Edit", "View" })
                 OpenCard(card + (card.Contains("?") ? "&" : "?") + keys + "&_action=" + action + "&UMID=" + umid);
+        }
+
+        private static string Keys(SiteFixture.Response list)
+        {
+            return WebUtility.HtmlDecode(Regex.Match(list.Body, "data-keys=\"([^\"]*)\"").Groups[1].Value);
         }
 
         private void OpenCard(string url)
