@@ -56,6 +56,12 @@ namespace BraraRia.CableSalesQuote.Tests
             if (newUrl.Length == 0) return;
             OpenCard(newUrl);
             string keys = Keys(r);
+            if (keys.Length == 0 && OpenedFrom.TryGetValue(entry, out string param))
+            {
+                // A list of one record's lines, opened by that record's card with its keys.
+                r = site.Get(entry + "?" + param);
+                keys = Keys(r);
+            }
             if (keys.Length == 0)
             {
                 // A list with a query form queries once the form hands on its conditions: query
@@ -119,6 +125,14 @@ namespace BraraRia.CableSalesQuote.Tests
             ["XSHTKHJGJSService"] = ("DelteXLXSBJD", "{\"sBJDID\":\"NONE\"}"),
             ["XSJGBTJService"] = ("AsyncDoJGBTJ", "{\"objJGB\":{\"JGBID\":\"0\",\"DetailNo\":\"0\",\"AdjustSource\":\"C\"}}"),
             ["FWMSMService"] = ("GetFWMYZList", "{\"Key\":\"NONE\"}"),
+        };
+
+        /// <summary>Lists that show the lines of one record, with the parameters that record's card
+        /// opens them with (the record is in tests/data).</summary>
+        private static readonly Dictionary<string, string> OpenedFrom = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
+        {
+            // XLBJDInfo's reel-fee factor (PFJE).
+            ["BJPF_FDList.aspx"] = "p.BJDID=SABJD00001&p.BJFLID=SA01&p.YZID=&p.YZMC=&p.XTCPBJYZ=N",
         };
 
         /// <summary>Built pages that fail at run time for a reason outside the tests (markup, data, settings).</summary>
