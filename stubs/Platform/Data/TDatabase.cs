@@ -358,6 +358,13 @@ namespace BraraRia.N_MISPRO.Data
 
         private static readonly Dictionary<string, IDictionary<string, string>> TableColumns = new Dictionary<string, IDictionary<string, string>>();
 
+        /// <summary>Names of a table's columns (lower-case), null when there is no such table.</summary>
+        internal ICollection<string> TableColumnNames(string table)
+        {
+            try { return ColumnTypes(table.ToLowerInvariant())?.Keys; }
+            finally { CloseIdle(); }
+        }
+
         /// <summary>The type of a table's column as format_type writes it ("character varying(10)",
         /// "numeric(18,4)"), null when the table or the column is not there.</summary>
         public string ColumnType(string table, string column)
