@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -12,7 +13,7 @@ namespace BraraRia.CableSalesQuote.Tests
     /// <summary>
     /// Starts the program as run.sh does, on ports of its own: fastcgi-mono-server4 on the web root
     /// site/ (laid out by build/site.sh) behind nginx (build/nginx.conf), against the database the
-    /// test script creates; signs in as ADMIN through the sign-in page and keeps the session cookie.
+    /// test script creates, with the records of tests/data; signs in as ADMIN through the sign-in page and keeps the session cookie.
     /// Stops both processes at the end.
     /// </summary>
     public sealed class SiteFixture : IDisposable
@@ -38,6 +39,7 @@ namespace BraraRia.CableSalesQuote.Tests
             if (!File.Exists(Path.Combine(site, "Web.config")))
                 throw new InvalidOperationException("no web root in " + site + ": run build/site.sh first");
             Directory.CreateDirectory(run);
+            LoadRecords();
 
             fastcgi = Start("fastcgi-mono-server4", "/applications=/:" + site + " /socket=tcp:127.0.0.1:" + FcgiPort,
                 site, Path.Combine(run, "fastcgi.log"));
@@ -53,6 +55,18 @@ namespace BraraRia.CableSalesQuote.Tests
                 StartPage = SignIn();
             }
             catch { Dispose(); throw; }
+        }
+
+        /// <summary>Runs tests/data/*.sql: a record for each list that opens a card (each file deletes
+        /// its rows before it inserts them, so it runs again on the same database).</summary>
+        private static void LoadRecords()
+        {
+            using (var c = new Npgsql.NpgsqlConnection(BraraRia.N_MISPRO.Data.TDatabase.ResolveConnectionString()))
+            {
+                c.Open();
+                foreach (string f in Directory.GetFiles(Path.Combine(Root, "tests", "data"), "*.sql").OrderBy(f => f, StringComparer.Ordinal))
+                    using (var cmd = new Npgsql.NpgsqlCommand(File.ReadAllText(f), c)) cmd.ExecuteNonQuery();
+            }
         }
 
         private string SignIn()
@@ -75,6 +89,34 @@ namespace BraraRia.CableSalesQuote.Tests
             Assert.EndsWith("/Default.aspx", new Uri(start.Url).AbsolutePath);
             Assert.Contains("Signed in as " + User, start.Body);
             return start.Body;
+        }
+
+        /// <summary>Posts a page's form back as a browser does when a control posts back (eventTarget):
+        /// its inputs with their values (checked boxes only), each list's selected items (else the
+        /// first of a drop-down) and text areas.</summary>
+        public Response PostBack(Response page, string eventTarget)
+        {
+            var fields = new StringBuilder("__EVENTTARGET=" + WebUtility.UrlEncode(eventTarget) + "&__EVENTARGUMENT=");
+            Action<string, string> add = (n, v) => fields.Append('&').Append(WebUtility.UrlEncode(WebUtility.HtmlDecode(n)))
+                .Append('=').Append(WebUtility.UrlEncode(WebUtility.HtmlDecode(v)));
+            Func<string, string, string> attr = (tag, a) => Regex.Match(tag, "\\s" + a + "=\"([^\"]*)\"").Groups[1].Value;
+            foreach (Match m in Regex.Matches(page.Body, "<input[^>]*>", RegexOptions.IgnoreCase))
+            {
+                string type = attr(m.Value, "type").ToLowerInvariant(), name = attr(m.Value, "name");
+                if (name.Length == 0 || name.StartsWith("__EVENT") || type == "submit" || type == "button" || type == "image" || type == "file") continue;
+                if ((type == "checkbox" || type == "radio") && !m.Value.Contains("checked")) continue;
+                add(name, type == "checkbox" && attr(m.Value, "value").Length == 0 ? "on" : attr(m.Value, "value"));
+            }
+            foreach (Match m in Regex.Matches(page.Body, "<select([^>]*)>(.*?)</select>", RegexOptions.IgnoreCase | RegexOptions.Singleline))
+            {
+                MatchCollection options = Regex.Matches(m.Groups[2].Value, "<option[^>]*>", RegexOptions.IgnoreCase);
+                var chosen = options.Cast<Match>().Where(o => o.Value.Contains("selected")).ToList();
+                if (chosen.Count == 0 && options.Count > 0 && !m.Groups[1].Value.Contains("multiple")) chosen.Add(options[0]);
+                foreach (Match o in chosen) add(attr(m.Groups[1].Value, "name"), attr(o.Value, "value"));
+            }
+            foreach (Match m in Regex.Matches(page.Body, "<textarea([^>]*)>(.*?)</textarea>", RegexOptions.IgnoreCase | RegexOptions.Singleline))
+                add(attr(m.Groups[1].Value, "name"), m.Groups[2].Value.TrimStart('\r', '\n'));
+            return Send(page.Url, fields.ToString());
         }
 
         public sealed class Response
