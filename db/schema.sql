@@ -4059,7 +4059,7 @@ create table xlxstzyz (
   xlxstzyz_jgbid varchar(8),
   xlxstzyz_jjfs varchar(2),
   xlxstzyz_minc varchar(250),
-  xlxstzyz_mrtbyz numeric(18,4),
+  xlxstzyz_mrtbyz varchar(10),
   xlxstzyz_mrtjfw varchar(10),
   xlxstzyz_mrz varchar(100),
   xlxstzyz_mxbh varchar(3),

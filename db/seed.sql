@@ -88,4 +88,4 @@ insert into idx (idx_id) select generate_series(1, 1000);
 -- is the one the by-item freight list sums.
 insert into xlxsbjyfjjqj (xlxsbjyfjjqj_yfjjqh, xlxsbjyfjjqj_yfjjqjmc, xlxsbjyfjjqj_yfjsgs) values ('01', '区间1', '运率*运件');
 -- One quote price factor (model BJD): the quote card builds its factor grid columns from these rows.
-insert into xlxstzyz (xlxstzyz_mxbh, xlxstzyz_yzid, xlxstzyz_yzmc, xlxstzyz_jjfs, xlxstzyz_xsxh, xlxstzyz_mrtbyz, xlxstzyz_tjbzdyzz, xlxstzyz_tjbzxyzz, xlxstzyz_tjlx) values ('BJD', 'BJ01', '调整因子1', 'JJ', 1, 0, 0, 0, 0);
+insert into xlxstzyz (xlxstzyz_mxbh, xlxstzyz_yzid, xlxstzyz_yzmc, xlxstzyz_jjfs, xlxstzyz_xsxh, xlxstzyz_mrtbyz, xlxstzyz_tjbzdyzz, xlxstzyz_tjbzxyzz, xlxstzyz_tjlx) values ('BJD', 'BJ01', '调整因子1', 'JJ', 1, ' ', 0, 0, 0);
