@@ -201,7 +201,7 @@ namespace BraraRia.N_MODEL.Page
                 if (c != null && double.TryParse(c.GetText(CurEntity), out inst) && inst != 0) return inst;
                 // A workflow bill (EntityType IsWf) keeps its instance in its table's _WFINST column.
                 List<EntityColumn> keys = BillKeys();
-                if (keys != null && WorkflowColumns(CurEntity.Database).Contains("WFINST"))
+                if (keys != null && WorkflowColumns(WorkflowShape(CurEntity.Database)).Contains("WFINST"))
                 {
                     SqlBuilder sql = new SqlBuilder(CurEntity.Database);
                     sql.Add("select " + CurEntity.EntityType.Table + "_WFINST from " + CurEntity.EntityType.Table + " where "
@@ -227,9 +227,8 @@ namespace BraraRia.N_MODEL.Page
 
         /// <summary>The workflow columns (WFID, WFINST, WPID, WFAWAITER, WFHANDLER, ACTNAME) the
         /// bill's table has, by their names after the table prefix.</summary>
-        private List<string> WorkflowColumns(TDatabase db)
+        private List<string> WorkflowColumns(DataTable shape)
         {
-            DataTable shape = WorkflowShape(db);
             return new[] { "WFID", "WFINST", "WPID", "WFAWAITER", "WFHANDLER", "ACTNAME" }
                 .Where(n => shape.Columns.Contains(CurEntity.EntityType.Table + "_" + n)).ToList();
         }
@@ -247,7 +246,8 @@ namespace BraraRia.N_MODEL.Page
             List<EntityColumn> keys = BillKeys();
             if (keys == null) return;
             CurEntity.GetControlValues(this);
-            List<string> cols = WorkflowColumns(Sender.dbe);
+            DataTable shape = WorkflowShape(Sender.dbe);
+            List<string> cols = WorkflowColumns(shape);
             if (cols.Count == 0) return;
             string table = CurEntity.EntityType.Table;
             SqlBuilder sql = new SqlBuilder(Sender.dbe);
@@ -258,7 +258,6 @@ namespace BraraRia.N_MODEL.Page
                 { "WFID", Sender.WFID }, { "WFINST", Sender.WFInst }, { "WPID", Sender.WPID }, { "WFAWAITER", Sender.Awaiter },
                 { "WFHANDLER", Sender.Handler }, { "ACTNAME", Sender.GetWFActionName(Action) }
             };
-            DataTable shape = WorkflowShape(Sender.dbe);
             // A text column (an instance kept as varchar) takes the value as text.
             foreach (string n in cols)
                 sql.ParamByName("p" + n).Value = shape.Columns[table + "_" + n].DataType == typeof(string) ? Convert.ToString(values[n]) : values[n];
