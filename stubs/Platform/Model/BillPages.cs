@@ -185,6 +185,7 @@ namespace BraraRia.N_MODEL.Page
                 }
             if (!CurEntity.QueryByKey()) { OnNullRecorder(); return; }
             CurEntity.SetControlValues(this);
+            LoadWorkflowState();
             GridDataBind();
         }
 
@@ -200,16 +201,8 @@ namespace BraraRia.N_MODEL.Page
                 double inst;
                 if (c != null && double.TryParse(c.GetText(CurEntity), out inst) && inst != 0) return inst;
                 // A workflow bill (EntityType IsWf) keeps its instance in its table's _WFINST column.
-                List<EntityColumn> keys = BillKeys();
-                if (keys != null && WorkflowColumns(WorkflowShape(CurEntity.Database)).Contains("WFINST"))
-                {
-                    SqlBuilder sql = new SqlBuilder(CurEntity.Database);
-                    sql.Add("select " + CurEntity.EntityType.Table + "_WFINST from " + CurEntity.EntityType.Table + " where "
-                        + string.Join(" and ", keys.Select(k => k.DbField + " = :" + k.DbField).ToArray()));
-                    foreach (EntityColumn k in keys) sql.ParamByName(k.DbField).Value = k.GetText(CurEntity);
-                    DataTable t = CurEntity.Database.OpenDataSet(sql).Tables[0];
-                    if (t.Rows.Count > 0 && double.TryParse(t.Rows[0][0].ToString(), out inst) && inst != 0) return inst;
-                }
+                inst = StoredWorkFlowInst(CurEntity.Database, CurEntity.EntityType.IsWf ? CurEntity.EntityType.Table : "", CurEntity, CurEntity.Columns);
+                if (inst != 0) return inst;
             }
             return WorkFlowInst;
         }
@@ -302,7 +295,7 @@ namespace BraraRia.N_MODEL.Page
             bool browse = ControlState == TControlState.Browse || !CurMaster.CanEdit;
             CurMaster.ClearStateHidden();
             if (browse) CurMaster.HideForState("Save");
-            if (IsNewBill) CurMaster.HideForState("Delete");
+            if (IsNewBill) { CurMaster.HideForState("Delete"); CurMaster.HideForState("Workflow"); }
             if (browse && CurEntity != null)
                 foreach (EntityColumn c in CurEntity.Columns)
                 {
@@ -462,6 +455,7 @@ namespace BraraRia.N_MODEL.Page
             if (CurEntity == null || IsNewBill) return;
             CurEntity.GetControlValues(this);
             if (!Master_BeforeDeleteAction(sender, e)) return;
+            double inst = WorkFlowId != "" ? BillWorkFlowInst() : 0;
             TDatabase db = CurEntity.Database;
             db.BeginTrans();
             try
@@ -471,6 +465,7 @@ namespace BraraRia.N_MODEL.Page
                 if (done)
                 {
                     CurEntity.Delete(db);
+                    DeleteWorkflowInst(inst);
                     AfterDelete(db, ref done);
                 }
                 if (!done) { db.RollbackTrans(); return; }

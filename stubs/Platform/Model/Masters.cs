@@ -198,7 +198,10 @@ namespace BraraRia.N_MODEL.Page
 
         /// <summary>Whether the card may be edited (save shown, inputs enabled).</summary>
         public bool CanEdit { get; set; } = true;
+        /// <summary>A module's workflow page: its 提交 and 退回 show as the bill's workflow allows.</summary>
         public bool IsWorkFlow { get; set; }
+        /// <summary>The workflow of the bill a workflow page shows (its state loaded with the bill).</summary>
+        public BraraRia.N_WORKFLOW.TWorkflow Workflow { get; set; }
 
         private readonly HashSet<string> _stateHidden = new HashSet<string>();
 
@@ -223,6 +226,14 @@ namespace BraraRia.N_MODEL.Page
             if (!RightEditBtn) _buttons["Edit"].Visible = false;
             if (!RightViewBtn) _buttons["View"].Visible = false;
             if (!RightDeleteBtn) _buttons["Delete"].Visible = false;
+            if (IsWorkFlow && Workflow != null)
+            {
+                // 提交 and 退回 to the bill's current awaiter (退回 past the first step), 提交 also
+                // while the bill has no instance yet: submitting starts one.
+                bool awaiting = Workflow.WPID != "" && Workflow.IsAwaiter(Workflow.CurUserID) && !Workflow.IsFinished;
+                _buttons["Workflow"].Visible = awaiting || Workflow.WPID == "";
+                _buttons["WFReturn"].Visible = awaiting && Workflow.WFRights.HasRight(BraraRia.N_WORKFLOW.TWFRight.BACK);
+            }
             foreach (string n in _stateHidden) _buttons[n].Visible = false;
             base.Render(writer);
             foreach (KeyValuePair<string, bool> b in shown) _buttons[b.Key].Visible = b.Value;

@@ -350,6 +350,50 @@ namespace BraraRia.N_MODEL.Page
         /// <summary>The workflow instance of the page's bill (WorkFlowInst unless the page's record carries one).</summary>
         protected virtual double BillWorkFlowInst() { return WorkFlowInst; }
 
+        /// <summary>The instance a workflow bill's row keeps in its table's …_WFINST column (0 when
+        /// it has none): the row of the entity's key columns of that table.</summary>
+        protected static double StoredWorkFlowInst(TDatabase db, string table, object entity, IEnumerable<EntityColumn> columns)
+        {
+            if (string.IsNullOrEmpty(table) || db.ColumnType(table, table + "_WFINST") == null) return 0;
+            List<EntityColumn> keys = new List<EntityColumn>();
+            foreach (EntityColumn c in columns)
+                if (c.IsKey && c.DbField.StartsWith(table + "_", StringComparison.OrdinalIgnoreCase) && !keys.Exists(k => string.Equals(k.DbField, c.DbField, StringComparison.OrdinalIgnoreCase)))
+                    keys.Add(c);
+            if (keys.Count == 0) return 0;
+            SqlBuilder sql = new SqlBuilder(db);
+            sql.Add("select " + table + "_WFINST from " + table + " where " + string.Join(" and ", keys.ConvertAll(k => k.DbField + " = :" + k.DbField).ToArray()));
+            foreach (EntityColumn k in keys) sql.ParamByName(k.DbField).Value = k.GetText(entity);
+            DataTable t = db.OpenDataSet(sql).Tables[0];
+            double inst;
+            return t.Rows.Count > 0 && double.TryParse(t.Rows[0][0].ToString(), out inst) ? inst : 0;
+        }
+
+        /// <summary>The workflow a page runs when the program registers it as its module's workflow
+        /// page (Mac.AddModulePage kind "W", the workflow's code last); "" for another page.</summary>
+        private string RegisteredWorkflow()
+        {
+            string file = VirtualPathUtility.GetFileName(Request.AppRelativeCurrentExecutionFilePath ?? "");
+            Mac.ModulePage p = Mac.Current.Pages.Find(x => x.UMID == UMID && x.Kind == "W" && string.Equals(x.Page, file, StringComparison.OrdinalIgnoreCase));
+            return p != null ? p.Table ?? "" : "";
+        }
+
+        /// <summary>A loaded bill's workflow state: its instance (the one the page was opened with,
+        /// WFINST, when the bill names none) and what the signed-in user may do on it.</summary>
+        protected void LoadWorkflowState()
+        {
+            if (WorkFlowId == "") return;
+            double inst = BillWorkFlowInst();
+            if (inst == 0) double.TryParse(PageParam.GetString("WFINST"), out inst);
+            WorkFlowInst = inst;
+            _curWorkFlow.WFInfo(WorkFlowId, inst, tSession.UserId);
+        }
+
+        /// <summary>Ends the workflow instance of a bill being deleted (in the delete's transaction).</summary>
+        protected void DeleteWorkflowInst(double inst)
+        {
+            if (WorkFlowId != "" && inst != 0) _curWorkFlow.WFDelete(WorkFlowId, inst, "");
+        }
+
         /// <summary>After a workflow action the page ran went through (after the page's
         /// Master_wfAfterActionEvent, in the action's transaction): the base's own bookkeeping.</summary>
         protected virtual void AfterWorkflowAction(TWorkflow Sender, TWFAction Action) { }
@@ -474,6 +518,14 @@ namespace BraraRia.N_MODEL.Page
             if (CurMaster == null) CurMaster = Master as MasterBase;
             if (_curWorkFlow == null) _curWorkFlow = _CurWorkFlow ?? new TWorkflow(tSession, null) { UMID = UMID };
             if (_CurWorkFlow == null) _CurWorkFlow = _curWorkFlow;
+            string registered = RegisteredWorkflow();
+            if (registered != "")
+            {
+                if (WorkFlowId == "") WorkFlowId = _curWorkFlow.GetWFID(registered);
+                if (CurMaster != null) { CurMaster.IsWorkFlow = true; CurMaster.Workflow = _curWorkFlow; }
+                // The bill's state for this request (a first request loads it with the record).
+                if (IsPostBack && WorkFlowInst != 0) _curWorkFlow.WFInfo(WorkFlowId, WorkFlowInst, tSession.UserId);
+            }
             if (!string.IsNullOrEmpty(UMName) && string.IsNullOrEmpty(Title)) Title = UMName;
             if (CurMaster != null)
             {

@@ -530,6 +530,7 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
                 return;
             }
             CurEntity.SetControlValues(this);
+            LoadWorkflowState();
         }
 
         /// <summary>Shows a new record: defaults, then the values handed in the URL.</summary>
@@ -546,15 +547,14 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
 
         protected virtual void OnNullRecorder() { }
 
-        /// <summary>The record's own workflow instance (its …_WFINST column), else WorkFlowInst.</summary>
+        /// <summary>The record's own workflow instance (its table's …_WFINST column), else WorkFlowInst.</summary>
         protected override double BillWorkFlowInst()
         {
             if (CurEntity != null)
             {
                 CurEntity.GetControlValues(this);
-                EntityColumn c = CurEntity.Columns.FirstOrDefault(x => x.DbField.EndsWith("_WFINST", StringComparison.OrdinalIgnoreCase));
-                double inst;
-                if (c != null && double.TryParse(c.GetText(CurEntity), out inst) && inst != 0) return inst;
+                double inst = StoredWorkFlowInst(CurEntity.Database, CurEntity.EntityTable.DbTableName, CurEntity, CurEntity.Columns);
+                if (inst != 0) return inst;
             }
             return WorkFlowInst;
         }
@@ -574,7 +574,7 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
             bool edit = !IsView && CurMaster.CanEdit;
             CurMaster.ClearStateHidden();
             if (!edit) CurMaster.HideForState("Save");
-            if (IsInsert) CurMaster.HideForState("Delete");
+            if (IsInsert) { CurMaster.HideForState("Delete"); CurMaster.HideForState("Workflow"); }
             if (!edit && CurEntity != null)
                 foreach (EntityColumn c in CurEntity.Columns)
                 {
@@ -677,6 +677,7 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
             if (CurEntity == null || IsInsert) return;
             CurEntity.GetControlValues(this);
             if (!Master_BeforeDeleteAction(sender, e)) return;
+            double inst = WorkFlowId != "" ? BillWorkFlowInst() : 0;
             TDatabase db = CurEntity.Database;
             db.BeginTrans();
             try
@@ -686,6 +687,7 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
                 if (done)
                 {
                     CurEntity.Delete(db);
+                    DeleteWorkflowInst(inst);
                     AfterDelete(db, ref done);
                 }
                 if (!done) { db.RollbackTrans(); return; }
