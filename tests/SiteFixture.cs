@@ -93,29 +93,32 @@ namespace BraraRia.CableSalesQuote.Tests
 
         /// <summary>Posts a page's form back as a browser does when a control posts back (eventTarget):
         /// its inputs with their values (checked boxes only), each list's selected items (else the
-        /// first of a drop-down) and text areas.</summary>
+        /// first of a drop-down) and text areas, but for disabled ones (as browsers leave them out, and
+        /// event validation refuses them).</summary>
         public Response PostBack(Response page, string eventTarget)
         {
             var fields = new StringBuilder("__EVENTTARGET=" + WebUtility.UrlEncode(eventTarget) + "&__EVENTARGUMENT=");
             Action<string, string> add = (n, v) => fields.Append('&').Append(WebUtility.UrlEncode(WebUtility.HtmlDecode(n)))
                 .Append('=').Append(WebUtility.UrlEncode(WebUtility.HtmlDecode(v)));
             Func<string, string, string> attr = (tag, a) => Regex.Match(tag, "\\s" + a + "=\"([^\"]*)\"").Groups[1].Value;
+            Func<string, bool> disabled = tag => Regex.IsMatch(tag, "\\sdisabled(=|\\s|/|>)");
             foreach (Match m in Regex.Matches(page.Body, "<input[^>]*>", RegexOptions.IgnoreCase))
             {
                 string type = attr(m.Value, "type").ToLowerInvariant(), name = attr(m.Value, "name");
-                if (name.Length == 0 || name.StartsWith("__EVENT") || type == "submit" || type == "button" || type == "image" || type == "file") continue;
+                if (name.Length == 0 || disabled(m.Value) || name == "__EVENTTARGET" || name == "__EVENTARGUMENT" || type == "submit" || type == "button" || type == "image" || type == "file") continue;
                 if ((type == "checkbox" || type == "radio") && !m.Value.Contains("checked")) continue;
                 add(name, type == "checkbox" && attr(m.Value, "value").Length == 0 ? "on" : attr(m.Value, "value"));
             }
             foreach (Match m in Regex.Matches(page.Body, "<select([^>]*)>(.*?)</select>", RegexOptions.IgnoreCase | RegexOptions.Singleline))
             {
+                if (disabled(m.Groups[1].Value + ">")) continue;
                 MatchCollection options = Regex.Matches(m.Groups[2].Value, "<option[^>]*>", RegexOptions.IgnoreCase);
                 var chosen = options.Cast<Match>().Where(o => o.Value.Contains("selected")).ToList();
                 if (chosen.Count == 0 && options.Count > 0 && !m.Groups[1].Value.Contains("multiple")) chosen.Add(options[0]);
                 foreach (Match o in chosen) add(attr(m.Groups[1].Value, "name"), attr(o.Value, "value"));
             }
             foreach (Match m in Regex.Matches(page.Body, "<textarea([^>]*)>(.*?)</textarea>", RegexOptions.IgnoreCase | RegexOptions.Singleline))
-                add(attr(m.Groups[1].Value, "name"), m.Groups[2].Value.TrimStart('\r', '\n'));
+                if (!disabled(m.Groups[1].Value + ">")) add(attr(m.Groups[1].Value, "name"), m.Groups[2].Value.TrimStart('\r', '\n'));
             return Send(page.Url, fields.ToString());
         }
 

@@ -145,4 +145,69 @@ namespace BraraRia.CableSalesQuote.Tests
             Assert.Equal("0010", Request()["XLXSBJYLZD_WPID"].ToString().Trim());
         }
     }
+
+    /// <summary>The approval job as users do it from the salesman quote request's card (a module's
+    /// workflow page): its maker submits it, the reviewer sends it back, its maker submits it again
+    /// and the reviewer approves it, each by the card's own button; deleting it ends its workflow.</summary>
+    [Collection("Site")]
+    public class WorkflowJobTests
+    {
+        private const string Card = "XSYBJSQInfo.aspx?p.XLXSBJD_BJDID=T-WF-JOB&_action=Edit&UMID=100860061";
+        private readonly SiteFixture site;
+        private readonly TDatabase db = TContextDatabases.GetDatabase("DBERP");
+
+        public WorkflowJobTests(SiteFixture site) { this.site = site; }
+
+        /// <summary>Signs the fixture's browser session in as another user, as the sign-in page does.</summary>
+        private void SignIn(string user)
+        {
+            Assert.Contains("Signed in as " + user, site.Send(site.BaseUrl + "Login.aspx", "UserId=" + user).Body);
+        }
+
+        /// <summary>As user, opens the card and clicks the toolbar button; the answer shows the message.</summary>
+        private void Click(string user, string button, string message)
+        {
+            SignIn(user);
+            SiteFixture.Response card = site.Get(Card);
+            Assert.Contains("id=\"ctl00_" + button + "\"", card.Body);
+            Assert.Contains(message, site.PostBack(card, "ctl00$" + button).Body);
+        }
+
+        private string Step()
+        {
+            DataRow r = db.OpenDataSet("select XLXSBJD_WPID, XLXSBJD_WFAWAITER from XLXSBJD where XLXSBJD_BJDID = 'T-WF-JOB'").Tables[0].Rows[0];
+            return r[0].ToString().Trim() + r[1].ToString().Trim();
+        }
+
+        [Fact]
+        public void RequestIsSubmittedReturnedAndApprovedFromItsCardAndItsDeleteEndsTheWorkflow()
+        {
+            db.ExecSQL("delete from XLXSBJD where XLXSBJD_BJDID = 'T-WF-JOB'");
+            db.ExecSQL("insert into XLXSBJD (XLXSBJD_BJDID, XLXSBJD_BJFLID, XLXSBJD_BJRQ, XLXSBJD_KH, XLXSBJD_TXY, XLXSBJD_WHRID) values ('T-WF-JOB', 'SA01', current_date, '测试客户', 'XSY01', 'XSY01')");
+            double inst = 0;
+            try
+            {
+                Click("XSY01", "btnStdWorkflow", "提交成功");
+                Assert.Equal("0030,ADMIN,", Step());
+                inst = Convert.ToDouble(db.OpenDataSet("select XLXSBJD_WFINST from XLXSBJD where XLXSBJD_BJDID = 'T-WF-JOB'").Tables[0].Rows[0][0]);
+                SignIn("ADMIN");
+                Assert.Contains("T-WF-JOB", site.Get("XSYBJSQList.aspx").Body);
+                Click("ADMIN", "btnStdWFReturn", "退回成功");
+                Assert.Equal("0010,XSY01,", Step());
+                Click("XSY01", "btnStdWorkflow", "提交成功");
+                Click("ADMIN", "btnStdWorkflow", "提交成功");
+                Assert.Equal("ZZZZ", Step());
+                SignIn("ADMIN");
+                site.PostBack(site.Get(Card), "ctl00$btnStdDelete");
+                Assert.Equal(0, db.OpenDataSet("select 1 from XLXSBJD where XLXSBJD_BJDID = 'T-WF-JOB'").Tables[0].Rows.Count);
+                Assert.Equal(0, db.OpenDataSet("select 1 from WFINST where WFINST_WFID = 'XLXSBJ_BJD' and WFINST_WFINST = " + inst).Tables[0].Rows.Count);
+            }
+            finally
+            {
+                SignIn(SiteFixture.User);
+                db.ExecSQL("delete from XLXSBJD where XLXSBJD_BJDID = 'T-WF-JOB'");
+                if (inst != 0) new TWorkflow(CMISproSessionManager.GetCurrentSession(), null).WFDelete("XLXSBJ_BJD", inst, "");
+            }
+        }
+    }
 }
