@@ -209,5 +209,14 @@ namespace BraraRia.CableSalesQuote.Tests
                 if (inst != 0) new TWorkflow(CMISproSessionManager.GetCurrentSession(), null).WFDelete("XLXSBJ_BJD", inst, "");
             }
         }
+
+        [Fact]
+        public void QuoteCardOpenedByItsAwaiterEnablesItsQuoteMenuAndLineOperations()
+        {
+            // The test quote QTBJD0001 waits for ADMIN at its first step.
+            string card = site.Get("XLBJDInfo.aspx?p.XLXSBJD_BJDID=QTBJD0001&_action=View&UMID=100860000").Body;
+            Assert.Contains("id=\"ctl00_MasterLargeToolbar_btnBJ\" href=", card);
+            Assert.Contains("id=\"ctl00_MasterLargeToolbar_btnMXOper\" href=", card);
+        }
     }
 }
