@@ -388,6 +388,22 @@ namespace BraraRia.N_MODEL.Page
             _curWorkFlow.WFInfo(WorkFlowId, inst, tSession.UserId);
         }
 
+        /// <summary>Ends the workflow instance of the row an entity's delete statement ("delete from
+        /// TABLE where ...") is about to remove, as its table's …_WFID and …_WFINST columns name it
+        /// (in the delete's transaction); a list deletes its bills this way.</summary>
+        protected void DeleteWorkflowOf(EntityManager entity, TDatabase db)
+        {
+            System.Text.RegularExpressions.Match m = System.Text.RegularExpressions.Regex.Match(entity.EntityTable.DeleteSql ?? "",
+                @"^\s*delete\s+from\s+(\w+)\s+(where\s[^;]*)$", System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Singleline);
+            string table = m.Groups[1].Value;
+            if (!m.Success || db.ColumnType(table, table + "_WFID") == null || db.ColumnType(table, table + "_WFINST") == null) return;
+            foreach (DataRow r in db.OpenDataSet(entity.BuildSql(db, "select " + table + "_WFID, " + table + "_WFINST from " + table + " " + m.Groups[2].Value)).Tables[0].Rows)
+            {
+                double inst;
+                if (double.TryParse(r[1].ToString(), out inst) && inst != 0 && r[0].ToString().Trim() != "") _curWorkFlow.WFDelete(r[0].ToString().Trim(), inst, "");
+            }
+        }
+
         /// <summary>Ends the workflow instance of a bill being deleted (in the delete's transaction).</summary>
         protected void DeleteWorkflowInst(double inst)
         {

@@ -401,6 +401,7 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
                     BeforeDelete(db, ref done);
                     if (done)
                     {
+                        DeleteWorkflowOf(CurEntity, db);
                         CurEntity.Delete(db);
                         AfterDelete(db, ref done);
                     }
