@@ -232,7 +232,8 @@ namespace BraraRia.N_MODEL.Page
             if (c is ListControl)
             {
                 ListControl l = (ListControl)c;
-                if (l is ListBox || l is CheckBoxList)
+                // A checked list refilled by the page keeps its checked values (SelectedValue) until they are checked again.
+                if ((l is ListBox || l is CheckBoxList) && !(l is BraraRia.N_CONTROL.gtCheckedDropDownList))
                     return string.Join(",", l.Items.Cast<ListItem>().Where(i => i.Selected).Select(i => i.Value).ToArray());
                 return l.SelectedValue;
             }
