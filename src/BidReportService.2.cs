@@ -285,7 +285,7 @@ WHERE XLXSBJD_BJDID = :XLXSBJD_BJDID
 
 
         /// <summary>
-        /// Runs before each save: stamps the maintainer, resolves the region, and on insert or edit
+        /// Runs before each save: stamps the maintainer, resolves the region, and on insert
         /// assigns the workflow and generates a new quote number. Returning false stops the save
         /// and leaves the reason in StateMessage.
         /// </summary>
@@ -304,10 +304,9 @@ WHERE XLXSBJD_BJDID = :XLXSBJD_BJDID
             else
                 ((XSYBJSPModel)CurMO).AdminDistrictId = "";
 
-            // Both edit and insert get a fresh quote number. Because the UPDATE sets XLXSBJD_BJDID
-            // and also filters on :XLXSBJD_BJDID, an edit with a changed number matches no row
-            // unless the key parameter still carries the stored value.
-            if (ControlState == TControlState.dsEdit || ControlState == TControlState.dsInsert)
+            // Only an insert gets a fresh quote number: the UPDATE sets XLXSBJD_BJDID and also
+            // filters on :XLXSBJD_BJDID, so an edit keeps the stored number.
+            if (ControlState == TControlState.dsInsert)
             {
                 TLogicContext context = TLogicContext.Current;
                 _curWorkFlow.UMID = context.RefUmId;
