@@ -287,19 +287,23 @@ namespace BraraRia.CableSalesQuote
             // holds exactly one item.
             if (ds1.Tables[0].Rows.Count > 0)
             {
-                // Each name in field must be both a column alias of the select and a property of
-                // the model, or the lookup fails.
+                // Each name in field is a column alias of the select and a property of the model,
+                // or (the extension columns) the model's field "_" + name behind its ExtraText01 ...
                 foreach (string s in field.Split(','))
                 {
                     // The type is chosen by name: names containing "SZ" are numbers and names
                     // containing "RQ" are dates; BJDID, KZZF, KZWB, WHR and WHSJ contain neither
                     // and are set as trimmed text.
+                    object v;
                     if (s.IndexOf("SZ") >= 0)
-                        wfjxxmo.GetType().GetProperty(s).SetValue(wfjxxmo, CMISproConvert.StrToFloat(ds1.Tables[0].Rows[0][s].ToString().Trim()), null);
+                        v = CMISproConvert.StrToFloat(ds1.Tables[0].Rows[0][s].ToString().Trim());
                     else if (s.IndexOf("RQ") >= 0)
-                        wfjxxmo.GetType().GetProperty(s).SetValue(wfjxxmo, CMISproConvert.ConvertDate(ds1.Tables[0].Rows[0][s].ToString().Trim()), null);
+                        v = CMISproConvert.ConvertDate(ds1.Tables[0].Rows[0][s].ToString().Trim());
                     else
-                        wfjxxmo.GetType().GetProperty(s).SetValue(wfjxxmo, ds1.Tables[0].Rows[0][s].ToString().Trim(), null);
+                        v = ds1.Tables[0].Rows[0][s].ToString().Trim();
+                    PropertyInfo p = wfjxxmo.GetType().GetProperty(s);
+                    if (p != null) p.SetValue(wfjxxmo, v, null);
+                    else wfjxxmo.GetType().GetField("_" + s, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(wfjxxmo, v);
                 }
             }
             wfjxxList.Add(wfjxxmo);
@@ -383,7 +387,7 @@ namespace BraraRia.CableSalesQuote
             // The count clauses are added only when more than one record is requested.
             if (maxRecords > 1)
             {
-                QueryCountSQL.Add("  from XLXSBJD ");
+                QueryCountSQL.Add("  from XLXSBJKZXX ");
                 QueryCountSQL.Add(" where 1=1 ");
             }
 
