@@ -31,14 +31,15 @@ namespace BraraRia.CableSalesQuote
                             XLXHCPTXWH_WHR,XLXHCPTXWH_WHRID,XLXHCPTXWH_WHSJ
                      from   XLXHCPTXWH
                      where 1=1",
-        EntitySelSql = @" select XLXHCPTXWH_XLXHID,XLXHCPTXWH_XLXHFJSX,
+        EntitySelSql = @" select XLXHCPTXWH_XLXHID,XLXHCPTXWH_XLXHFJSX,XLXHCPTXWH_XLXHFJSX as OLD_XLXHCPTXWH_XLXHFJSX,
                              XLXHCPTXWH_WHR,XLXHCPTXWH_WHRID,XLXHCPTXWH_WHSJ
                       from   XLXHCPTXWH
                       where XLXHCPTXWH_XLXHID=:XLXHCPTXWH_XLXHID and XLXHCPTXWH_XLXHFJSX=:XLXHCPTXWH_XLXHFJSX ",
-        UpdateSql = @" update XLXHCPTXWH set XLXHCPTXWH_WHR=:XLXHCPTXWH_WHR,
+        UpdateSql = @" update XLXHCPTXWH set XLXHCPTXWH_XLXHFJSX=:XLXHCPTXWH_XLXHFJSX,
+                                           XLXHCPTXWH_WHR=:XLXHCPTXWH_WHR,
                                            XLXHCPTXWH_WHRID=:XLXHCPTXWH_WHRID,
                                            XLXHCPTXWH_WHSJ=:XLXHCPTXWH_WHSJ
-                            where XLXHCPTXWH_XLXHID=:XLXHCPTXWH_XLXHID and XLXHCPTXWH_XLXHFJSX=:XLXHCPTXWH_XLXHFJSX ",
+                            where XLXHCPTXWH_XLXHID=:XLXHCPTXWH_XLXHID and XLXHCPTXWH_XLXHFJSX=:OLD_XLXHCPTXWH_XLXHFJSX ",
         InsertSql = @" insert into  XLXHCPTXWH(XLXHCPTXWH_XLXHID,XLXHCPTXWH_XLXHFJSX,
                                            XLXHCPTXWH_WHR,XLXHCPTXWH_WHRID,XLXHCPTXWH_WHSJ)
                           values(:XLXHCPTXWH_XLXHID,:XLXHCPTXWH_XLXHFJSX,
@@ -87,6 +88,12 @@ namespace BraraRia.CableSalesQuote
                 _XLXHCPTXWH_XLXHFJSX = value;
             }
         }
+
+        /// <summary>
+        /// 附加属性 as loaded: an edit finds its row by it (the model is locked in edit).
+        /// </summary>
+        [ColumnMapAttribute(DbField = "OLD_XLXHCPTXWH_XLXHFJSX", CtrlName = "txtOLD_XLXHFJSX", DbTitle = "原附加属性", Type = FieldType.Enum_string, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 50)]
+        public string OLD_XLXHCPTXWH_XLXHFJSX { get; set; }
 
         private string _XLXHCPTXWH_WHR;
         /// <summary>

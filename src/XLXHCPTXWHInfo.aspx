@@ -15,4 +15,5 @@
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
     <asp:HiddenField ID="txtWHRID" runat="server" />
+    <asp:HiddenField ID="txtOLD_XLXHFJSX" runat="server" />
 </asp:Content>

@@ -35,6 +35,7 @@ namespace BraraRia.CableSalesQuote
         protected gtLabel GtLabel4;
         protected gtDateTime datWHSJ;
         protected HiddenField txtWHRID;
+        protected HiddenField txtOLD_XLXHFJSX;
 
         private ProductModelAttribute entity = new ProductModelAttribute();
 
@@ -97,9 +98,9 @@ namespace BraraRia.CableSalesQuote
 
 		protected override bool DataLogicValid()
 		{
-			// The duplicate check runs in every mode except read-only. In edit mode an unchanged
-			// pair matches its own row, so the save is refused.
-			if(this.ControlState!=TControlState.ReadOnly)
+			// The duplicate check runs in every mode except read-only, but not for an edit that
+			// keeps its pair, which would find its own row.
+			if(this.ControlState!=TControlState.ReadOnly && !(this.ControlState==TControlState.Edit && txtXLXHFJSX.Text.Trim()==txtOLD_XLXHFJSX.Value.Trim()))
 			{
                 TDatabase dberp = TContextDatabases.GetDatabase("DBERP");
                 SqlBuilder SQL = new SqlBuilder(dberp);
