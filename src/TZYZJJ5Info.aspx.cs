@@ -378,9 +378,9 @@ namespace BraraRia.CableSalesQuote
             for (int j = 0; j < YZArr.Length; j++)
             {
                 #region 
-                // New and Update compare against all rows. The other state, Copy, excludes the row
+                // New and Copy compare against all rows. The other state, Update, excludes the row
                 // identified by the old key so the record does not clash with itself.
-                if (this.ControlState == TControlState.New || this.ControlState == TControlState.Update)
+                if (this.ControlState == TControlState.New || this.ControlState == TControlState.Copy)
                 {
                     mySqlText.Clear();
                     mySqlText.Add("select XLXSJGBYZZ5_XLXHID, XLXSJGBYZZ5_DYDJID, XLXSJGBYZZ5_ZXJMXX,XLXSJGBYZZ5_ZXJMSX, XLXSJGBYZZ5_ZXSXX,XLXSJGBYZZ5_ZXSSX  ");
