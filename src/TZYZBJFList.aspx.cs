@@ -50,7 +50,7 @@ namespace BraraRia.CableSalesQuote
             if (!IsPostBack)
             {
                 // The table id must be on the query entity before InitPage. A JGBID page parameter
-                // wins. Otherwise the first table with MXBH 'BJD' and TJYS 'E' is used, or "" if
+                // wins. Otherwise the first table with MXBH 'BJD' and TJYS 'F' is used, or "" if
                 // there is none.
                 if (!PageParam.GetRTrimString("JGBID").Equals(""))
                     CurQueryEntity.FieldByName("JGBID").Value = PageParam.GetRTrimString("JGBID");
@@ -194,14 +194,14 @@ namespace BraraRia.CableSalesQuote
         }
 
         /// <summary>
-        /// Returns the lowest-ordered table id with MXBH 'BJD' and TJYS 'E', or "" when no such
+        /// Returns the lowest-ordered table id with MXBH 'BJD' and TJYS 'F', or "" when no such
         /// table exists.
         /// </summary>
         private string GetDefaultJGBID()
         {
             TDatabase db = TContextDatabases.GetDatabase("DBERP");
             SqlBuilder sql = new SqlBuilder(db);
-            sql.Add("SELECT XLXSJGB_JGBID from XLXSJGB where XLXSJGB_MXBH='BJD' and XLXSJGB_TJYS='E' order by XLXSJGB_JGBID");
+            sql.Add("SELECT XLXSJGB_JGBID from XLXSJGB where XLXSJGB_MXBH='BJD' and XLXSJGB_TJYS='F' order by XLXSJGB_JGBID");
             DataSet ds = db.OpenDataSet(sql);
             if (ds.Tables[0].Rows.Count > 0)
             {
