@@ -108,7 +108,7 @@ namespace BraraRia.CableSalesQuote
                 string urldecTxT = HttpUtility.UrlDecode(toDecryptCde);
 
                 // 使用相同密钥解密
-                string s = AttachDocDlg.DecryptString(urldecTxT, "DECRYPTION_KEY_PLACEHOLDER");
+                string s = AttachDocDlg.DecryptString(urldecTxT, "ENCRYPTION_KEY_PLACEHOLDER");
 
                 // 格式：报价单ID,申请人,报价日期
                 string[] parts = s.Split(',');
