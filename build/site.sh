@@ -18,4 +18,9 @@ cp -r "$ROOT/stubs/Web/." "$SITE/"
     done)
 cp "$ROOT"/src/bin/Debug/*.dll "$SITE/bin/"
 cp "$ROOT"/src/bin/Debug/*.pdb "$SITE/bin/" 2>/dev/null || true
+# The price-list PDF export loads its fonts msyh.ttf and msyhBold.ttf from Components/N_XLXSBJ/images:
+# a CJK font of the machine's fonts-wqy-zenhei package takes their place.
+FONT=/usr/share/fonts/truetype/wqy/wqy-zenhei.ttc
+mkdir -p "$SITE/Components/N_XLXSBJ/images"
+for f in msyh.ttf msyhBold.ttf; do cp "$FONT" "$SITE/Components/N_XLXSBJ/images/$f"; done
 echo "site: $SITE"

@@ -131,6 +131,11 @@ namespace PdfSharp.Drawing
 
         internal readonly CoreDrawing.XFont Core;
 
+        static XFont()
+        {
+            PdfSharpCore.Fonts.GlobalFontSettings.FontResolver = new CollectionFontResolver();
+        }
+
         public XFont(System.Drawing.FontFamily family, double emSize, XFontStyle style, XPdfFontOptions options)
             : this(family.Name, emSize, style, options) { }
 
@@ -139,6 +144,73 @@ namespace PdfSharp.Drawing
             var coreStyle = (CoreDrawing.XFontStyle)(int)style;
             try { Core = new CoreDrawing.XFont(familyName, emSize, coreStyle, options.Core); }
             catch (Exception) { Core = new CoreDrawing.XFont(FallbackFamily, emSize, coreStyle, options.Core); }
+        }
+    }
+
+    /// <summary>
+    /// PdfSharpCore's font lookup, which reads no TrueType collection (.ttc): a family installed
+    /// only in a collection (the CJK fonts, such as WenQuanYi Zen Hei) is found through fontconfig
+    /// (fc-list) and its face taken out of the collection as a font of its own.
+    /// </summary>
+    internal class CollectionFontResolver : Core.Fonts.IFontResolver
+    {
+        private readonly Core.Fonts.IFontResolver system = new Core.Utils.FontResolver();
+        private static System.Collections.Generic.Dictionary<string, string> faces;
+
+        public string DefaultFontName { get { return system.DefaultFontName; } }
+
+        public Core.Fonts.FontResolverInfo ResolveTypeface(string familyName, bool isBold, bool isItalic)
+        {
+            string face;
+            if (Faces().TryGetValue(familyName, out face)) return new Core.Fonts.FontResolverInfo(face, isBold, isItalic);
+            return system.ResolveTypeface(familyName, isBold, isItalic);
+        }
+
+        public byte[] GetFont(string faceName)
+        {
+            int at = faceName.LastIndexOf('#');
+            if (at > 0 && faceName.Substring(0, at).EndsWith(".ttc", StringComparison.OrdinalIgnoreCase))
+                return Face(System.IO.File.ReadAllBytes(faceName.Substring(0, at)), int.Parse(faceName.Substring(at + 1)));
+            return system.GetFont(faceName);
+        }
+
+        /// <summary>Each family name of the installed collections' faces: "file#index".</summary>
+        private static System.Collections.Generic.Dictionary<string, string> Faces()
+        {
+            if (faces != null) return faces;
+            var found = new System.Collections.Generic.Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+            try
+            {
+                var p = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("fc-list", "--format \"%{file}\\t%{index}\\t%{family}\\n\"") { UseShellExecute = false, RedirectStandardOutput = true });
+                string line;
+                while ((line = p.StandardOutput.ReadLine()) != null)
+                {
+                    string[] f = line.Split('\t');
+                    if (f.Length < 3 || !f[0].EndsWith(".ttc", StringComparison.OrdinalIgnoreCase)) continue;
+                    foreach (string family in f[2].Split(',')) if (!found.ContainsKey(family)) found[family] = f[0] + "#" + f[1];
+                }
+                p.WaitForExit();
+            }
+            catch (System.ComponentModel.Win32Exception) { }
+            return faces = found;
+        }
+
+        /// <summary>Face index of a collection as a TrueType font: its table directory and tables.</summary>
+        private static byte[] Face(byte[] ttc, int index)
+        {
+            Func<int, int> u32 = o => ttc[o] << 24 | ttc[o + 1] << 16 | ttc[o + 2] << 8 | ttc[o + 3];
+            int start = u32(12 + 4 * index), n = ttc[start + 4] << 8 | ttc[start + 5], head = 12 + 16 * n, size = head;
+            for (int i = 0; i < n; i++) size += (u32(start + 12 + 16 * i + 12) + 3) & ~3;
+            byte[] ttf = new byte[size];
+            Array.Copy(ttc, start, ttf, 0, head);
+            for (int i = 0, at = head; i < n; i++)
+            {
+                int rec = 12 + 16 * i, len = u32(start + rec + 12);
+                Array.Copy(ttc, u32(start + rec + 8), ttf, at, len);
+                for (int b = 0; b < 4; b++) ttf[rec + 8 + b] = (byte)(at >> (24 - 8 * b));
+                at += (len + 3) & ~3;
+            }
+            return ttf;
         }
     }
 
