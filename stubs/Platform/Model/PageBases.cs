@@ -137,7 +137,6 @@ namespace BraraRia.N_MODEL.Page
     {
         private const string SelField = "__LISTSEL";
         private TPageParams _linkParam = new TPageParams();
-        private TPageParams _newFormParam = new TPageParams();
         private bool _queried;
 
         public TGridViewEx ModuleGV { get; set; }
@@ -164,8 +163,13 @@ namespace BraraRia.N_MODEL.Page
             get { return Request.QueryString["Condition"] != null || string.IsNullOrEmpty(sQueryURLTarget); }
         }
 
-        /// <summary>Values handed to the card when a record is added.</summary>
-        public void SetNewFormParam(TPageParams pp) { _newFormParam = pp ?? new TPageParams(); }
+        /// <summary>Values handed to the card when a record is added (kept over postbacks).</summary>
+        public void SetNewFormParam(TPageParams pp) { ViewState["__NewFormParam"] = (pp ?? new TPageParams()).ToQueryString(); }
+
+        private TPageParams NewFormParam
+        {
+            get { return TPageParams.FromQueryString(HttpUtility.ParseQueryString(ViewState["__NewFormParam"] as string ?? "")); }
+        }
 
         public override void InitPage()
         {
@@ -180,6 +184,15 @@ namespace BraraRia.N_MODEL.Page
                 m.OnStandardEdit -= Master_EditClick; m.OnStandardEdit += Master_EditClick;
                 m.OnStandardView -= Master_ViewClick; m.OnStandardView += Master_ViewClick;
                 m.OnStandardDelete -= Master_DeleteClick; m.OnStandardDelete += Master_DeleteClick;
+                // The toolbar opens the card on the client, with the selected row's link; a page
+                // that clears a button's script takes that button's postback over.
+                if (!IsPostBack && !string.IsNullOrEmpty(sURLTarget))
+                    foreach (KeyValuePair<gtToolButton, string> b in ListButtons(m))
+                        if (string.IsNullOrEmpty(b.Key.OnClientClick))
+                        {
+                            b.Key.OnClientClick = "OpenCardForm('" + b.Value + "');return false;";
+                            ViewState["__Script" + b.Value] = true;
+                        }
             }
             if (ModuleGV != null)
             {
@@ -220,7 +233,7 @@ namespace BraraRia.N_MODEL.Page
             base.OnPreRender(e);
             if (CurQueryEntity != null) ViewState["__Condition"] = CurQueryEntity.SerializeCondition();
             ClientScript.RegisterHiddenField(SelField, ModuleGV != null ? ModuleGV.SelectedIndex.ToString() : "-1");
-            ClientScript.RegisterHiddenField("__LISTNEWURL", CardUrl("Add", _newFormParam));
+            ClientScript.RegisterHiddenField("__LISTNEWURL", CardUrl("Add", NewFormParam));
         }
 
         /// <summary>Takes the conditions the list was last queried with (kept over postbacks, else
@@ -298,6 +311,12 @@ namespace BraraRia.N_MODEL.Page
             _linkParam = new TPageParams();
             string link = string.Join("&", pp.Select(kv => "p." + HttpUtility.UrlEncode(kv.Key) + "=" + HttpUtility.UrlEncode(kv.Value)).ToArray());
             e.Row.Attributes["data-keys"] = link;
+            // Kept for the toolbar's and the double click's postbacks, which open the same card.
+            System.Collections.ArrayList links = e.Row.RowIndex == 0 ? null : ViewState["__RowLinks"] as System.Collections.ArrayList;
+            if (links == null) links = new System.Collections.ArrayList();
+            while (links.Count <= e.Row.RowIndex) links.Add("");
+            links[e.Row.RowIndex] = link;
+            ViewState["__RowLinks"] = links;
             e.Row.Attributes["onclick"] = "SelectListRow(this," + e.Row.RowIndex + ");";
             e.Row.Style["cursor"] = "pointer";
         }
@@ -337,10 +356,14 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
                 + "&UMID=" + UMID + "&ReturnUrl=" + HttpUtility.UrlEncode(Request.RawUrl);
         }
 
-        /// <summary>The selected row's keys as parameters.</summary>
+        /// <summary>The selected row's link as parameters: its keys and the values the page added
+        /// in RowDataBound (LinkPageParam).</summary>
         protected TPageParams SelectedKeys()
         {
             if (ModuleGV == null || ModuleGV.SelectedIndex < 0 || ModuleGV.SelectedDataKey == null) return null;
+            System.Collections.ArrayList links = ViewState["__RowLinks"] as System.Collections.ArrayList;
+            if (links != null && ModuleGV.SelectedIndex < links.Count)
+                return TPageParams.FromQueryString(HttpUtility.ParseQueryString((string)links[ModuleGV.SelectedIndex]));
             TPageParams pp = new TPageParams();
             foreach (string k in ModuleGV.DataKeyNames) pp.AddString(k, Convert.ToString(ModuleGV.SelectedDataKey[k]).Trim());
             return pp;
@@ -358,11 +381,25 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
             Context.ApplicationInstance.CompleteRequest();
         }
 
+        private static Dictionary<gtToolButton, string> ListButtons(MasterBase m)
+        {
+            return new Dictionary<gtToolButton, string> { { m.StandardNewButton, "INSERT" }, { m.StandardCopyButton, "COPY" },
+                { m.StandardEditButton, "EDIT" }, { m.StandardViewButton, "VIEW" } };
+        }
+
+        /// <summary>Whether the page cleared the script the list gave the button (its own handler
+        /// then acts on the click).</summary>
+        private bool PageHandles(object button, string action)
+        {
+            gtToolButton b = button as gtToolButton;
+            return b != null && ViewState["__Script" + action] != null && string.IsNullOrEmpty(b.OnClientClick);
+        }
+
         private void Master_RefreshClick(object sender, EventArgs e) { Master_OnStandardQuery(sender, e); }
-        private void Master_NewClick(object sender, EventArgs e) { Go(CardUrl("Add", _newFormParam)); }
-        private void Master_CopyClick(object sender, EventArgs e) { OpenSelected("Copy"); }
-        private void Master_EditClick(object sender, EventArgs e) { OpenSelected("Edit"); }
-        private void Master_ViewClick(object sender, EventArgs e) { OpenSelected("View"); }
+        private void Master_NewClick(object sender, EventArgs e) { if (!PageHandles(sender, "INSERT")) Go(CardUrl("Add", NewFormParam)); }
+        private void Master_CopyClick(object sender, EventArgs e) { if (!PageHandles(sender, "COPY")) OpenSelected("Copy"); }
+        private void Master_EditClick(object sender, EventArgs e) { if (!PageHandles(sender, "EDIT")) OpenSelected("Edit"); }
+        private void Master_ViewClick(object sender, EventArgs e) { if (!PageHandles(sender, "VIEW")) OpenSelected("View"); }
 
         private void OpenSelected(string action)
         {
