@@ -117,6 +117,7 @@ namespace BraraRia.N_MODEL.Page
                 if (v != null) return (TControlState)v;
                 TPageCallAction a = PageParam.CallAction;
                 if (a == TPageCallAction.Add) return Request.QueryString["Copy"] == "Y" ? TControlState.Copy : TControlState.Add;
+                if (a == TPageCallAction.TransitReport) return TControlState.Copy;
                 if (a == TPageCallAction.View) return TControlState.Browse;
                 return TControlState.Edit;
             }
@@ -137,6 +138,8 @@ namespace BraraRia.N_MODEL.Page
             {
                 m.OnStandardSave -= Master_SaveClick; m.OnStandardSave += Master_SaveClick;
                 m.OnStandardDelete -= Master_DeleteClick; m.OnStandardDelete += Master_DeleteClick;
+                m.OnStandardNew -= Master_NewClick; m.OnStandardNew += Master_NewClick;
+                m.OnStandardCopy -= Master_CopyClick; m.OnStandardCopy += Master_CopyClick;
                 m.OnStandardCancel -= Master_BackClick; m.OnStandardCancel += Master_BackClick;
                 m.OnStandardBack -= Master_BackClick; m.OnStandardBack += Master_BackClick;
                 m.OnStandardRefresh -= Master_RefreshClick; m.OnStandardRefresh += Master_RefreshClick;
@@ -483,6 +486,24 @@ namespace BraraRia.N_MODEL.Page
                 return;
             }
             Master_AfterDeleteAction(sender, e);
+        }
+
+        private void Master_NewClick(object sender, EventArgs e)
+        {
+            ControlState = TControlState.Add;
+            OnNewRecorder();
+            SetControlState();
+        }
+
+        /// <summary>The bill shown becomes a new one with its values (the page's own copy handler
+        /// of the button then runs).</summary>
+        private void Master_CopyClick(object sender, EventArgs e)
+        {
+            if (CurEntity == null) return;
+            CurEntity.GetControlValues(this);
+            ControlState = TControlState.Copy;
+            OnCopyRecorder();
+            SetControlState();
         }
 
         private void Master_BackClick(object sender, EventArgs e) { GoBack(); }

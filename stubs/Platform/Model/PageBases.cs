@@ -501,6 +501,7 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
                 if (v != null) return (TControlState)v;
                 TPageCallAction a = PageParam.CallAction;
                 if (a == TPageCallAction.Add) return Request.QueryString["Copy"] == "Y" ? TControlState.Copy : TControlState.Add;
+                if (a == TPageCallAction.TransitReport) return TControlState.Copy;
                 if (a == TPageCallAction.View) return TControlState.Browse;
                 return TControlState.Edit;
             }
