@@ -539,8 +539,11 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
                 // The combos are filled for the record shown: the pages' SetComboxItems read the
                 // values OnNewRecorder/LoadRecord set (a view keeps only the current value).
                 SetComboxItems();
+                SetControlState();
             }
-            SetControlState();
+            // The state's inputs were set when it began (they keep over postbacks); its toolbar
+            // is set again each request.
+            else ToolbarState();
         }
 
 
@@ -609,10 +612,7 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
         protected override void SetControlState()
         {
             if (CurMaster == null) return;
-            bool edit = !IsView && CurMaster.CanEdit;
-            CurMaster.ClearStateHidden();
-            if (!edit) CurMaster.HideForState("Save");
-            if (IsInsert) CurMaster.HideForState("Delete");
+            bool edit = ToolbarState();
             if (!edit && CurEntity != null)
                 foreach (EntityColumn c in CurEntity.Columns)
                 {
@@ -621,6 +621,17 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
                 }
         }
 
+
+        /// <summary>Hides save when the card is not edited, delete for a new record; true when edited.</summary>
+        private bool ToolbarState()
+        {
+            if (CurMaster == null) return false;
+            bool edit = !IsView && CurMaster.CanEdit;
+            CurMaster.ClearStateHidden();
+            if (!edit) CurMaster.HideForState("Save");
+            if (IsInsert) CurMaster.HideForState("Delete");
+            return edit;
+        }
 
         protected virtual bool Master_BeforeSaveAction(object sender, EventArgs e) { return true; }
 
