@@ -537,7 +537,7 @@ namespace BraraRia.N_MODEL.Page
             if (QueryValid()) GridDataBind();
         }
 
-        /// <summary>The page's check before OK; false stops it.</summary>
+        /// <summary>The page's check before OK (then its DataLogicValid); false stops it.</summary>
         protected virtual bool Master_OnBeforeOK(object sender, EventArgs e) { return true; }
 
         /// <summary>The operation OK runs; true closes the page.</summary>
@@ -547,7 +547,7 @@ namespace BraraRia.N_MODEL.Page
 
         private void Master_OKClick(object sender, EventArgs e)
         {
-            if (!Master_OnBeforeOK(sender, e)) return;
+            if (!Master_OnBeforeOK(sender, e) || !DataLogicValid()) return;
             if (Master_OnOK()) GoBack();
         }
 
