@@ -187,6 +187,13 @@ namespace BraraRia.N_CONTROL
     /// <summary>A date box whose text is the date.</summary>
     public class gtDateTimeTextBox : gtDateTime
     {
+        /// <summary>A date given with its time ("2026-12-13 0:00:00", DateTime.ToString()) shows as the
+        /// box's kind writes it: the date alone.</summary>
+        public override string Text
+        {
+            get { return base.Text; }
+            set { base.Text = Normalize(value, DateTimeEditKind); }
+        }
     }
 
     /// <summary>A date box of the older pages' markup.</summary>
