@@ -191,7 +191,12 @@ namespace BraraRia.N_CONTROL
             SelectionMode = WC.ListSelectionMode.Multiple;
         }
 
-        private string pendingValue;
+        /// <summary>A value set before the items are there (kept over postbacks until they are).</summary>
+        private string pendingValue
+        {
+            get { return (string)ViewState["PendingValue"]; }
+            set { ViewState["PendingValue"] = value; }
+        }
 
         public override string SelectedValue
         {
