@@ -93,7 +93,7 @@ namespace BraraRia.CableSalesQuote.Tests
 
         /// <summary>Posts a page's form back as a browser does when a control posts back (eventTarget):
         /// its inputs with their values (checked boxes only), each list's selected items (else the
-        /// first of a drop-down) and text areas.</summary>
+        /// first of a drop-down) and text areas; disabled ones are not posted.</summary>
         public Response PostBack(Response page, string eventTarget)
         {
             var fields = new StringBuilder("__EVENTTARGET=" + WebUtility.UrlEncode(eventTarget) + "&__EVENTARGUMENT=");
@@ -103,12 +103,13 @@ namespace BraraRia.CableSalesQuote.Tests
             foreach (Match m in Regex.Matches(page.Body, "<input[^>]*>", RegexOptions.IgnoreCase))
             {
                 string type = attr(m.Value, "type").ToLowerInvariant(), name = attr(m.Value, "name");
-                if (name.Length == 0 || name.StartsWith("__EVENT") || type == "submit" || type == "button" || type == "image" || type == "file") continue;
+                if (name.Length == 0 || name == "__EVENTTARGET" || name == "__EVENTARGUMENT" || m.Value.Contains(" disabled=") || type == "submit" || type == "button" || type == "image" || type == "file") continue;
                 if ((type == "checkbox" || type == "radio") && !m.Value.Contains("checked")) continue;
                 add(name, type == "checkbox" && attr(m.Value, "value").Length == 0 ? "on" : attr(m.Value, "value"));
             }
             foreach (Match m in Regex.Matches(page.Body, "<select([^>]*)>(.*?)</select>", RegexOptions.IgnoreCase | RegexOptions.Singleline))
             {
+                if (m.Groups[1].Value.Contains(" disabled=")) continue;
                 MatchCollection options = Regex.Matches(m.Groups[2].Value, "<option[^>]*>", RegexOptions.IgnoreCase);
                 var chosen = options.Cast<Match>().Where(o => o.Value.Contains("selected")).ToList();
                 if (chosen.Count == 0 && options.Count > 0 && !m.Groups[1].Value.Contains("multiple")) chosen.Add(options[0]);

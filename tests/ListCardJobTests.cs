@@ -1,0 +1,124 @@
+// Jobs of the lists, cards and dialogs as a user does them through the site (tests/data records):
+// the toolbar opens the selected row's card, 新增 keeps the list's parameters over postbacks, a
+// quote copied from the list keeps its lines, a market price is edited twice the same day, and a
+// dialog's OK runs its checks first.
+using System;
+using System.Net;
+using System.Text.RegularExpressions;
+using BraraRia.N_MISPRO.Data;
+using Xunit;
+
+namespace BraraRia.CableSalesQuote.Tests
+{
+    [Collection("Site")]
+    public class ListCardJobTests
+    {
+        private readonly SiteFixture site;
+        private readonly TDatabase db = TContextDatabases.GetDatabase("DBERP");
+
+        public ListCardJobTests(SiteFixture site) { this.site = site; }
+
+        /// <summary>The page with the input named …name given another value, as a user types it.</summary>
+        private static SiteFixture.Response Type(SiteFixture.Response page, string name, string value)
+        {
+            string body = Regex.Replace(page.Body, "<input[^>]*name=\"([^\"]*\\$)?" + Regex.Escape(name) + "\"[^>]*>",
+                m => Regex.Replace(m.Value, "\\svalue=\"[^\"]*\"", "").Replace("<input", "<input value=\"" + WebUtility.HtmlEncode(value) + "\""));
+            return new SiteFixture.Response { Status = page.Status, Url = page.Url, Body = body };
+        }
+
+        /// <summary>The list with a row selected (clicked), queried first through its query form when it shows none.</summary>
+        private SiteFixture.Response ListWithRow(string list, string keyPart)
+        {
+            SiteFixture.Response r = site.Get(list);
+            if (!r.Body.Contains("data-keys=")) r = site.PostBack(site.PostBack(r, "ctl00$btnStdQuery"), "ctl00$btnStdQuery");
+            MatchCollection rows = Regex.Matches(r.Body, "data-keys=\"([^\"]*)\"");
+            for (int i = 0; i < rows.Count; i++)
+                if (WebUtility.HtmlDecode(rows[i].Groups[1].Value).Contains(keyPart)) return Type(r, "__LISTSEL", i.ToString());
+            throw new InvalidOperationException(list + " shows no row of " + keyPart);
+        }
+
+        /// <summary>The address of the dialog a page opened (window.open of its answer).</summary>
+        private static string Opened(SiteFixture.Response page)
+        {
+            Match m = Regex.Match(page.Body, "window\\.open\\('([^']*)'");
+            Assert.True(m.Success, "no dialog opened: " + page.Url);
+            return Regex.Unescape(m.Groups[1].Value);
+        }
+
+        [Fact]
+        public void EditFromToolbarOpensTheRowsRecord()
+        {
+            // The factor list adds the table's factor list (TJYZList) to each row's link; the card needs it.
+            SiteFixture.Response card = site.PostBack(ListWithRow("TZYZBJ6List.aspx", "XLXSBJDYZZ6_JGBID=60000001"), "ctl00$btnStdEdit");
+            Assert.Contains("TZYZBJ6Info.aspx", card.Url);
+            Assert.Contains("p.TJYZList=BJ07", card.Url);
+            Assert.DoesNotContain("记录不存在或已被删除", card.Body);
+        }
+
+        [Fact]
+        public void NewAfterDeleteKeepsTheListsParameters()
+        {
+            SiteFixture.Response list = site.Get("JGBMLList.aspx");
+            Assert.Contains("p.FLID=", WebUtility.HtmlDecode(list.Body));
+            // A delete with no row chosen is refused, and the list is not queried again.
+            list = site.PostBack(list, "ctl00$btnStdDelete");
+            Assert.Contains("请先选择一条记录", list.Body);
+            SiteFixture.Response card = site.PostBack(list, "ctl00$btnStdNew");
+            Assert.Contains("JGBMLInfo.aspx", card.Url);
+            Assert.Contains("p.FLID=", card.Url);
+        }
+
+        [Fact]
+        public void QuoteCopiedFromTheListHasItsLines()
+        {
+            SiteFixture.Response copy = site.Get(Opened(site.PostBack(ListWithRow("XLBJDList.aspx", "XLXSBJD_BJDID=QTBJD0001"), "ctl00$btnCopy")));
+            SiteFixture.Response saved = site.PostBack(Type(copy, "txtJY", "1"), "ctl00$btnStdSave");
+            Assert.Contains("保存成功", saved.Body);
+            string id = Regex.Match(Regex.Match(saved.Body, "<input[^>]*name=\"[^\"]*\\$txtBJDID\"[^>]*>").Value, "\\svalue=\"([^\"]*)\"").Groups[1].Value;
+            try
+            {
+                Assert.NotEqual("", id);
+                Assert.NotEqual("QTBJD0001", id);
+                Assert.Equal("1", db.ExecScalar(new SqlBuilder(db) { Text = "select count(*) from XLXSBJDMX where XLXSBJDMX_BJDID = '" + id + "'" }).ToString());
+            }
+            finally
+            {
+                db.ExecSQL(new SqlBuilder(db) { Text = "delete from XLXSBJDMX where XLXSBJDMX_BJDID = '" + id + "'" });
+                db.ExecSQL(new SqlBuilder(db) { Text = "delete from XLXSBJD where XLXSBJD_BJDID = '" + id + "'" });
+            }
+        }
+
+        [Fact]
+        public void MarketPriceEditedTwiceTheSameDayKeepsTheLast()
+        {
+            const string clear = "delete from XLXSWLHQ where XLXSWLHQ_WLID = 'SAWL0001'";
+            db.ExecSQL(new SqlBuilder(db) { Text = clear });
+            try
+            {
+                SiteFixture.Response list = ListWithRow("WLHQList.aspx", "SAWL0001");
+                foreach (string price in new[] { "70000", "71000" })
+                {
+                    SiteFixture.Response card = site.Get(Opened(site.PostBack(list, "ctl00$btnStdEdit")));
+                    Assert.Contains("保存成功", site.PostBack(Type(card, "txtHSJG", price), "ctl00$btnStdSave").Body);
+                }
+                Assert.Equal(71000m, Convert.ToDecimal(db.ExecScalar(new SqlBuilder(db) { Text = "select XLXSWLHQ_HSJG from XLXSWLHQ where XLXSWLHQ_WLID = 'SAWL0001' and XLXSWLHQ_YXQS = current_date" })));
+            }
+            finally { db.ExecSQL(new SqlBuilder(db) { Text = clear }); }
+        }
+
+        [Fact]
+        public void DialogOkAsksBeforeReplacingTheRows()
+        {
+            const string rows = "select count(*) from XLXSJGBYZZ2 where XLXSJGBYZZ2_JGBID = '20000001'";
+            string before = db.ExecScalar(new SqlBuilder(db) { Text = rows }).ToString();
+            SiteFixture.Response list = site.Get("TZYZJJ2List.aspx");
+            if (!list.Body.Contains("data-keys=")) list = site.PostBack(site.PostBack(list, "ctl00$btnStdQuery"), "ctl00$btnStdQuery");
+            SiteFixture.Response dialog = site.PostBack(list, "ctl00$btnStdNew");
+            Assert.Contains("TZYZJJ2Info.aspx", dialog.Url);
+            // Blank voltage class and conductor replace every row of the product use: the check asks first.
+            SiteFixture.Response ok = site.PostBack(dialog, "ctl00$btnStdOK");
+            Assert.Contains("将替换当前产品用途下所有已经设置的记录", WebUtility.HtmlDecode(Regex.Unescape(ok.Body)));
+            Assert.Equal(before, db.ExecScalar(new SqlBuilder(db) { Text = rows }).ToString());
+        }
+    }
+}
