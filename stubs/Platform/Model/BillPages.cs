@@ -291,6 +291,11 @@ namespace BraraRia.N_MODEL.Page
         {
             if (CurEntity == null) return;
             CurEntity.NewRecord = "Y";
+            ClearKeys();
+        }
+
+        private void ClearKeys()
+        {
             foreach (EntityColumn c in CurEntity.Columns.Where(x => x.IsKey))
             {
                 c.SetValue(CurEntity, "");
@@ -488,10 +493,14 @@ namespace BraraRia.N_MODEL.Page
             Master_AfterDeleteAction(sender, e);
         }
 
+        /// <summary>A new bill in place of the one shown (whose keys the URL gave: they are cleared,
+        /// so the page numbers the new bill when it is saved).</summary>
         private void Master_NewClick(object sender, EventArgs e)
         {
+            if (CurEntity == null) return;
             ControlState = TControlState.Add;
             OnNewRecorder();
+            ClearKeys();
             SetControlState();
         }
 
