@@ -117,6 +117,7 @@ namespace BraraRia.N_MODEL.Page
                 if (v != null) return (TControlState)v;
                 TPageCallAction a = PageParam.CallAction;
                 if (a == TPageCallAction.Add) return Request.QueryString["Copy"] == "Y" ? TControlState.Copy : TControlState.Add;
+                if (a == TPageCallAction.TransitReport) return TControlState.Copy;
                 if (a == TPageCallAction.View) return TControlState.Browse;
                 return TControlState.Edit;
             }
@@ -137,6 +138,8 @@ namespace BraraRia.N_MODEL.Page
             {
                 m.OnStandardSave -= Master_SaveClick; m.OnStandardSave += Master_SaveClick;
                 m.OnStandardDelete -= Master_DeleteClick; m.OnStandardDelete += Master_DeleteClick;
+                m.OnStandardNew -= Master_NewClick; m.OnStandardNew += Master_NewClick;
+                m.OnStandardCopy -= Master_CopyClick; m.OnStandardCopy += Master_CopyClick;
                 m.OnStandardCancel -= Master_BackClick; m.OnStandardCancel += Master_BackClick;
                 m.OnStandardBack -= Master_BackClick; m.OnStandardBack += Master_BackClick;
                 m.OnStandardRefresh -= Master_RefreshClick; m.OnStandardRefresh += Master_RefreshClick;
@@ -281,6 +284,11 @@ namespace BraraRia.N_MODEL.Page
         {
             if (CurEntity == null) return;
             CurEntity.NewRecord = "Y";
+            ClearKeys();
+        }
+
+        private void ClearKeys()
+        {
             foreach (EntityColumn c in CurEntity.Columns.Where(x => x.IsKey))
             {
                 c.SetValue(CurEntity, "");
@@ -480,6 +488,28 @@ namespace BraraRia.N_MODEL.Page
             Master_AfterDeleteAction(sender, e);
         }
 
+        /// <summary>A new bill in place of the one shown (whose keys the URL gave: they are cleared,
+        /// so the page numbers the new bill when it is saved).</summary>
+        private void Master_NewClick(object sender, EventArgs e)
+        {
+            if (CurEntity == null) return;
+            ControlState = TControlState.Add;
+            OnNewRecorder();
+            ClearKeys();
+            SetControlState();
+        }
+
+        /// <summary>The bill shown becomes a new one with its values (the page's own copy handler
+        /// of the button then runs).</summary>
+        private void Master_CopyClick(object sender, EventArgs e)
+        {
+            if (CurEntity == null) return;
+            CurEntity.GetControlValues(this);
+            ControlState = TControlState.Copy;
+            OnCopyRecorder();
+            SetControlState();
+        }
+
         private void Master_BackClick(object sender, EventArgs e) { GoBack(); }
 
         private void Master_RefreshClick(object sender, EventArgs e) { RefreshForm(); }
@@ -511,7 +541,7 @@ namespace BraraRia.N_MODEL.Page
             if (QueryValid()) GridDataBind();
         }
 
-        /// <summary>The page's check before OK; false stops it.</summary>
+        /// <summary>The page's check before OK (then its DataLogicValid); false stops it.</summary>
         protected virtual bool Master_OnBeforeOK(object sender, EventArgs e) { return true; }
 
         /// <summary>The operation OK runs; true closes the page.</summary>
@@ -521,7 +551,7 @@ namespace BraraRia.N_MODEL.Page
 
         private void Master_OKClick(object sender, EventArgs e)
         {
-            if (!Master_OnBeforeOK(sender, e)) return;
+            if (!Master_OnBeforeOK(sender, e) || !DataLogicValid()) return;
             if (Master_OnOK()) GoBack();
         }
 
