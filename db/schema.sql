@@ -2162,7 +2162,7 @@ create table xlxsbjdqyfb (
   xlxsbjdqyfb_yfdj numeric(18,4),
   xlxsbjdqyfb_yfjzqh varchar(10),
   xlxsbjdqyfb_ysfl numeric(18,4),
-  primary key (xlxsbjdqyfb_xzqhid)
+  primary key (xlxsbjdqyfb_xzqhid, xlxsbjdqyfb_yfjzqh)
 );
 
 create table xlxsbjdqyfb4 (
@@ -2191,7 +2191,7 @@ create table xlxsbjdqyfzb (
   xlxsbjdqyfzb_whrid varchar(10),
   xlxsbjdqyfzb_whsj timestamp,
   xlxsbjdqyfzb_xzqhid varchar(10),
-  xlxsbjdqyfzb_yfjsfs numeric(18,4),
+  xlxsbjdqyfzb_yfjsfs varchar(10),
   xlxsbjdqyfzb_ysjl numeric(18,4),
   primary key (xlxsbjdqyfzb_xzqhid, xlxsbjdqyfzb_yfjsfs)
 );

@@ -24,8 +24,6 @@
             <asp:BoundField DataField="XLXSBJDQYFZB_WHRID" HeaderText="维护人ID" />
             <asp:BoundField DataField="XLXSBJDQYFZB_WHSJ" HeaderText="维护时间" />
             <asp:BoundField DataField="XLXSBJDQYFZB_DQYFXX" HeaderText="地区运费下限" />
-            <asp:BoundField DataField="2" HeaderText="2" />
-            <asp:BoundField DataField="01" HeaderText="01" />
             <asp:BoundField DataField="XLXSBJDQYFB_YFJZQH" HeaderText="XLXSBJDQYFB_YFJZQH" />
         </Columns>
     </gt:gtGridView>

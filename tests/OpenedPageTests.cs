@@ -1,0 +1,72 @@
+using System.Text.RegularExpressions;
+using BraraRia.N_MISPRO.Data;
+using Xunit;
+
+namespace BraraRia.CableSalesQuote.Tests
+{
+    /// <summary>
+    /// Pages that other modules open, reached as their callers open them (tests/data/opened.sql
+    /// gives their records), with the rows they save and the lists that show them.
+    /// </summary>
+    [Collection("Site")]
+    public class OpenedPageTests
+    {
+        private readonly SiteFixture site;
+        private readonly TDatabase db = TContextDatabases.GetDatabase("DBERP");
+
+        public OpenedPageTests(SiteFixture site) { this.site = site; }
+
+        /// <summary>The page with the input (or text area) name holding value, as a user types it.</summary>
+        private static SiteFixture.Response Type(SiteFixture.Response page, string name, string value)
+        {
+            string n = Regex.Escape(name);
+            string body = Regex.Replace(page.Body, "<input[^>]*name=\"" + n + "\"[^>]*>", m =>
+                "<input value=\"" + value + "\"" + Regex.Replace(m.Value.Substring(6), "\\svalue=\"[^\"]*\"", ""));
+            body = Regex.Replace(body, "(<textarea[^>]*name=\"" + n + "\"[^>]*>)[^<]*", m => m.Groups[1].Value + value);
+            return new SiteFixture.Response { Status = page.Status, Url = page.Url, Body = body };
+        }
+
+        /// <summary>The page with option value chosen in list name.</summary>
+        private static SiteFixture.Response Choose(SiteFixture.Response page, string name, string value)
+        {
+            string body = Regex.Replace(page.Body, "(<select[^>]*name=\"" + Regex.Escape(name) + "\"[^>]*>)(.*?)(</select>)", m =>
+                m.Groups[1].Value + Regex.Replace(m.Groups[2].Value.Replace(" selected=\"selected\"", ""),
+                    "<option value=\"" + Regex.Escape(value) + "\"", "$0 selected=\"selected\"") + m.Groups[3].Value, RegexOptions.Singleline);
+            return new SiteFixture.Response { Status = page.Status, Url = page.Url, Body = body };
+        }
+
+        /// <summary>The name of the input of a weight band's rate (column) in the freight card's band grid.</summary>
+        private static string Band(SiteFixture.Response card, string band, int column)
+        {
+            string row = Regex.Match(card.Body, "name=\"ctl00\\$MasterCenter\\$grdSHD\\$v(\\d+)_0\"[^>]*value=\"" + band + "\"").Groups[1].Value;
+            return "ctl00$MasterCenter$grdSHD$v" + row + "_" + column;
+        }
+
+        private string Scalar(string sql) { return System.Convert.ToString(db.ExecScalar(new SqlBuilder(db) { Text = sql })); }
+
+        [Fact]
+        public void FreightRulesOfMethodsOneAndThreeAreSavedAndListed()
+        {
+            // BJYFList's new button: method 1 (运价运重), a rate a ton for each weight band and a floor.
+            SiteFixture.Response card = site.Get("BJYF_YJYZInfo.aspx?p.XLXSBJDQYFZB_YFJSFS=1&_action=ADD&UMID=100860071");
+            card = Choose(card, "ctl00$MasterCenter$cbxKHSZDPRO", "110000");
+            card = Type(Type(Type(card, "ctl00$MasterCenter$txtDQYFXX", "500"), Band(card, "T1", 2), "120"), Band(card, "T2", 2), "100");
+            site.PostBack(card, "ctl00$btnStdOK");
+            Assert.Equal("120.0000", Scalar("select xlxsbjdqyfb_yfdj from xlxsbjdqyfb where xlxsbjdqyfb_xzqhid = '110000' and xlxsbjdqyfb_yfjzqh = 'T1'"));
+            Assert.Equal("500.0000", Scalar("select xlxsbjdqyfzb_dqyfxx from xlxsbjdqyfzb where xlxsbjdqyfzb_xzqhid = '110000' and xlxsbjdqyfzb_yfjsfs = '1'"));
+            SiteFixture.Response list = site.Get("BJYFList.aspx");
+            Assert.Contains(">120.00<", list.Body);
+
+            // Method 3 (运距运重): a distance, and a rate a ton and kilometre for each band.
+            card = site.Get("BJYF_YJYZInfo.aspx?p.XLXSBJDQYFZB_YFJSFS=3&_action=ADD&UMID=100860071");
+            card = Choose(card, "ctl00$MasterCenter$cbxKHSZDPRO", "310000");
+            card = Type(Type(Type(card, "ctl00$MasterCenter$txtYJ", "300"), Band(card, "T1", 3), "8"), Band(card, "T2", 3), "6");
+            site.PostBack(card, "ctl00$btnStdOK");
+            Assert.Equal("6.0000", Scalar("select xlxsbjdqyfb_ysfl from xlxsbjdqyfb where xlxsbjdqyfb_xzqhid = '310000' and xlxsbjdqyfb_yfjzqh = 'T2'"));
+            SiteFixture.Response form = site.PostBack(list, "ctl00$btnStdQuery");
+            list = site.PostBack(Choose(form, "ctl00$MasterCenter$cbxYFJSFS", "3"), "ctl00$btnStdQuery");
+            Assert.Contains(">6.00<", list.Body);
+            Assert.Contains(">300.0000<", list.Body);
+        }
+    }
+}
