@@ -2783,6 +2783,10 @@ create table xlxsbjflyz (
   xlxsbjflyz_yzid varchar(10)
 );
 
+create table xlxsbjgwwl (
+  xlxsbjgwwl_gwwlbm varchar(100)
+);
+
 create table xlxsbjkzxx (
   xlxsbjkzxx_bjdid varchar(40),
   xlxsbjkzxx_kzrq timestamp,

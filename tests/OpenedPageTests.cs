@@ -68,5 +68,24 @@ namespace BraraRia.CableSalesQuote.Tests
             Assert.Contains(">6.00<", list.Body);
             Assert.Contains(">300.0000<", list.Body);
         }
+    
+        [Fact]
+        public void PastedContentImportReachesTheOutsideQuoteLines()
+        {
+            // Module 100860043's 复制内容导入 keeps the import's user|time in the list and opens the
+            // dialog with it, which writes the import under it.
+            SiteFixture.Response list = site.PostBack(site.Get("XLBJD_WBBJDDRList.aspx"), "ctl00$MasterLargeToolbar$btnFZNRDR");
+            string stamp = Regex.Unescape(Regex.Match(list.Body, "txtTimeSpan'\\).value = '([^']*)'").Groups[1].Value);
+            SiteFixture.Response dialog = site.Get(Regex.Unescape(Regex.Match(list.Body, "window.open\\('/?([^']*)'").Groups[1].Value));
+            Assert.Contains("报价产品 | 型号/型号-电压", dialog.Body);
+            dialog = Type(dialog, "ctl00$MasterCenter$txtFZNR", "YJV 3×95\tYJV\t3×95\tGB\t0.6/1kV\t\tkm\t2\t100.5\t\tN\nVV 4×25\tVV\t4×25\tGB\t0.6/1kV\t\tkm\t3\t50\t\tN");
+            site.PostBack(dialog, "ctl00$MasterLargeToolbar$btnQD");
+            string ml = " from xlwbbjdml where xlwbbjdml_drsj = '" + stamp.Split('|')[1] + "' and xlwbbjdml_whrid = '" + SiteFixture.User + "'";
+            string wbbjdid = Scalar("select xlwbbjdml_wbbjdid" + ml);
+            Assert.Equal("100.5000", Scalar("select xlwbbjdmx_cpbj from xlwbbjdmx where xlwbbjdmx_wbbjdid = '" + wbbjdid + "' and xlwbbjdmx_xlxhid = 'YJV'"));
+            Assert.Equal("3.0000", Scalar("select xlwbbjdmx_bjsl from xlwbbjdmx where xlwbbjdmx_wbbjdid = '" + wbbjdid + "' and xlwbbjdmx_xlggid = '4×25'"));
+            // The list lists the import the dialog made.
+            Assert.Contains(">" + wbbjdid + "<", site.Get("XLBJD_WBBJDDRList.aspx").Body);
+        }
     }
 }

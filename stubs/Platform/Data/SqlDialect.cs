@@ -72,7 +72,8 @@ namespace BraraRia.N_MISPRO.Data
         /// <summary>
         /// insert into T (c1, ...) select e1, ...: a select-list item that holds a parameter is cast
         /// to its target column's type (columnTypes gives a table's column types by lower-case
-        /// name, or null), since the server would otherwise take the parameter there as text.
+        /// name, or null), since the server would otherwise take the parameter there as text; so is
+        /// an item going to a number column, which SQL Server converts from text on insert.
         /// </summary>
         public static string TypeInsertSelectParameters(string sql, Func<string, IDictionary<string, string>> columnTypes)
         {
@@ -99,6 +100,7 @@ namespace BraraRia.N_MISPRO.Data
             return Masked.Replace(text, mm => literals[int.Parse(mm.Groups[1].Value)]);
         }
 
+        private static readonly Regex NumberType = new Regex(@"^(numeric|integer|smallint|bigint|real|double precision)\b", RegexOptions.Compiled);
         private static readonly Regex UnionSelect = new Regex(@"\G\s*union\s+(all\s+)?select\s+(distinct\s+)?", RegexOptions.IgnoreCase | RegexOptions.Compiled);
 
         /// <summary>Casts the parameter items of the select list at from; returns the index after that select (its from/where clauses).</summary>
@@ -110,7 +112,7 @@ namespace BraraRia.N_MISPRO.Data
             for (int i = 0; i < items.Count; i++)
             {
                 string item = items[i];
-                if (Parameter.IsMatch(item) && types.TryGetValue(columns[i].Trim().ToLowerInvariant(), out string type))
+                if (types.TryGetValue(columns[i].Trim().ToLowerInvariant(), out string type) && (Parameter.IsMatch(item) || NumberType.IsMatch(type)))
                 {
                     Match alias = Regex.Match(item, @"^(.*?)(\s+as\s+[A-Za-z_][A-Za-z0-9_]*\s*)?$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
                     item = " cast(" + alias.Groups[1].Value.Trim() + " as " + type + ")" + alias.Groups[2].Value;
