@@ -12,7 +12,6 @@ namespace BraraRia.CableSalesQuote.Tests
     public class OpenedPageTests
     {
         private readonly SiteFixture site;
-        private readonly TDatabase db = TContextDatabases.GetDatabase("DBERP");
 
         public OpenedPageTests(SiteFixture site) { this.site = site; }
 
@@ -35,6 +34,13 @@ namespace BraraRia.CableSalesQuote.Tests
             return new SiteFixture.Response { Status = page.Status, Url = page.Url, Body = body };
         }
 
+        /// <summary>The page with check box name ticked.</summary>
+        private static SiteFixture.Response Tick(SiteFixture.Response page, string name)
+        {
+            string body = Regex.Replace(page.Body, "<input[^>]*name=\"" + Regex.Escape(name) + "\"[^>]*>", m => m.Value.Insert(6, " checked=\"checked\""));
+            return new SiteFixture.Response { Status = page.Status, Url = page.Url, Body = body };
+        }
+
         /// <summary>The name of the input of a weight band's rate (column) in the freight card's band grid.</summary>
         private static string Band(SiteFixture.Response card, string band, int column)
         {
@@ -42,7 +48,15 @@ namespace BraraRia.CableSalesQuote.Tests
             return "ctl00$MasterCenter$grdSHD$v" + row + "_" + column;
         }
 
-        private string Scalar(string sql) { return System.Convert.ToString(db.ExecScalar(new SqlBuilder(db) { Text = sql })); }
+        /// <summary>A value as the database holds it now (on a connection of its own: other test classes run transactions beside).</summary>
+        private static string Scalar(string sql)
+        {
+            using (var c = new Npgsql.NpgsqlConnection(TDatabase.ResolveConnectionString()))
+            {
+                c.Open();
+                using (var cmd = new Npgsql.NpgsqlCommand(sql, c)) return System.Convert.ToString(cmd.ExecuteScalar());
+            }
+        }
 
         [Fact]
         public void FreightRulesOfMethodsOneAndThreeAreSavedAndListed()
@@ -86,6 +100,28 @@ namespace BraraRia.CableSalesQuote.Tests
             Assert.Equal("3.0000", Scalar("select xlwbbjdmx_bjsl from xlwbbjdmx where xlwbbjdmx_wbbjdid = '" + wbbjdid + "' and xlwbbjdmx_xlggid = '4×25'"));
             // The list lists the import the dialog made.
             Assert.Contains(">" + wbbjdid + "<", site.Get("XLBJD_WBBJDDRList.aspx").Body);
+        }
+    
+        [Fact]
+        public void PriceDifferenceOfAQuoteIsListed()
+        {
+            // The quote card's 报价录入 (btnBJLR) with its category's difference kinds and display flags.
+            SiteFixture.Response list = site.Get("XLBJD_BJLRList.aspx?p.BJDID=OPBJD00001&p.JCLLX=1&p.LJJCLLX=1&p.XSJCL=Y&p.XSJGBBJJCE=Y&p.XSLJ=Y&p.XSLJJCL=Y&UMID=100860008");
+            // All lines: quoted 265 against the table price 250, 15 over, 5.66% of the quoted amount.
+            Assert.Contains(">265.00<", list.Body);
+            Assert.Contains(">15.00<", list.Body);
+            Assert.Contains(">5.66<", list.Body);
+            // Its query form (the module's XLBJD_BJLRInfo): the lines, bought-in products apart, subtotals.
+            SiteFixture.Response form = site.PostBack(list, "ctl00$btnStdQuery");
+            Assert.Contains("XLBJD_BJLRInfo.aspx", form.Url);
+            form = Choose(form, "ctl00$MasterCenter$cbxHZFS", "4");
+            foreach (string box in new[] { "chkXSMX", "chkXSXJ", "chkWGXJ" }) form = Tick(form, "ctl00$MasterCenter$" + box);
+            list = site.PostBack(form, "ctl00$btnStdQuery");
+            Assert.Contains("XLBJD_BJLRList.aspx", list.Url);
+            Assert.Contains("外购产品(小计)", list.Body);
+            Assert.Contains("外购小计", list.Body);
+            Assert.Contains(">9.09<", list.Body);
+            Assert.Contains(">-5.00<", list.Body);
         }
     }
 }

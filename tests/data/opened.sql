@@ -6,3 +6,11 @@ delete from xlxsbjdqyfzb where xlxsbjdqyfzb_xzqhid in ('110000', '310000');
 insert into xlxsbjyfjzqj (xlxsbjyfjzqj_yfjzqh, xlxsbjyfjzqj_yfjzqjmc, xlxsbjyfjzqj_yfjzxx, xlxsbjyfjzqj_yfjzsx, xlxsbjyfjzqj_yfjsgs) values
   ('T1', '0-5吨', 0, 5, '运价*运重'), ('T2', '5吨以上', 5, 0, '运价*运重');
 
+
+-- A quote of two lines (one bought in) whose price difference to the table price XLBJD_BJLRList lists.
+delete from xlxsbjdmx where xlxsbjdmx_bjdid = 'OPBJD00001';
+delete from xlxsbjd where xlxsbjd_bjdid = 'OPBJD00001';
+insert into xlxsbjd (xlxsbjd_bjdid, xlxsbjd_bjflid, xlxsbjd_bjrq, xlxsbjd_whr, xlxsbjd_whrid, xlxsbjd_whsj) values ('OPBJD00001', 'SA01', '2026-12-13', '系统管理员', 'ADMIN', '2026-12-13 13:00:00');
+insert into xlxsbjdmx (xlxsbjdmx_bjdid, xlxsbjdmx_xh, xlxsbjdmx_xssx, xlxsbjdmx_bjcp, xlxsbjdmx_xlxhid, xlxsbjdmx_xlggid, xlxsbjdmx_jldw, xlxsbjdmx_bjsl, xlxsbjdmx_cpbj, xlxsbjdmx_bjje, xlxsbjdmx_jgbbj, xlxsbjdmx_clcb, xlxsbjdmx_bjdhqclcb, xlxsbjdmx_wgcpbz) values
+  ('OPBJD00001', 1, 1, 'YJV 3×95', 'YJV', '3×95', 'Km', 2, 110, 220, 100, 80, 80, 'N'),
+  ('OPBJD00001', 2, 2, 'VV 4×25', 'VV', '4×25', 'Km', 1, 45, 45, 50, 40, 40, 'Y');
