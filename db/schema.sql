@@ -1482,7 +1482,7 @@ create table xlxsbjaiwdjxrw (
 );
 
 create table xlxsbjbztxs (
-  xlxsbjbztxs_txs numeric(18,4),
+  xlxsbjbztxs_txs varchar(10),
   xlxsbjbztxs_whr varchar(30),
   xlxsbjbztxs_whrid varchar(10),
   xlxsbjbztxs_whsj timestamp,

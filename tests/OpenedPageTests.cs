@@ -123,5 +123,20 @@ namespace BraraRia.CableSalesQuote.Tests
             Assert.Contains(">9.09<", list.Body);
             Assert.Contains(">-5.00<", list.Body);
         }
+    
+        [Fact]
+        public void StandardColourIsSavedAndListed()
+        {
+            // StandardColorListPage (opened by XSBJYWPZInfo) opens its card for a new record and for a row.
+            SiteFixture.Response list = site.Get("StandardColorListPage.aspx");
+            SiteFixture.Response card = site.Get(System.Net.WebUtility.HtmlDecode(Regex.Match(list.Body, "name=\"__LISTNEWURL\"[^>]*value=\"([^\"]*)\"").Groups[1].Value));
+            card = Type(Choose(card, "ctl00$MasterCenter$cbxXLBZID", "GB"), "ctl00$MasterCenter$txtTXS", "#FF0000");
+            site.PostBack(card, "ctl00$btnStdSave");
+            Assert.Equal("#FF0000", Scalar("select xlxsbjbztxs_txs from xlxsbjbztxs where xlxsbjbztxs_xlbzid = 'GB'"));
+            list = site.Get("StandardColorListPage.aspx");
+            Assert.Contains(">#FF0000<", list.Body);
+            card = site.Get("XSBJYWPZ_BZYSInfo.aspx?p.XLXSBJBZTXS_XLBZID=GB&_action=Edit&UMID=100860062");
+            Assert.Matches("<input[^>]*value=\"#FF0000\"[^>]*txtTXS|txtTXS[^>]*value=\"#FF0000\"", card.Body);
+        }
     }
 }

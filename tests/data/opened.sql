@@ -14,3 +14,6 @@ insert into xlxsbjd (xlxsbjd_bjdid, xlxsbjd_bjflid, xlxsbjd_bjrq, xlxsbjd_whr, x
 insert into xlxsbjdmx (xlxsbjdmx_bjdid, xlxsbjdmx_xh, xlxsbjdmx_xssx, xlxsbjdmx_bjcp, xlxsbjdmx_xlxhid, xlxsbjdmx_xlggid, xlxsbjdmx_jldw, xlxsbjdmx_bjsl, xlxsbjdmx_cpbj, xlxsbjdmx_bjje, xlxsbjdmx_jgbbj, xlxsbjdmx_clcb, xlxsbjdmx_bjdhqclcb, xlxsbjdmx_wgcpbz) values
   ('OPBJD00001', 1, 1, 'YJV 3×95', 'YJV', '3×95', 'Km', 2, 110, 220, 100, 80, 80, 'N'),
   ('OPBJD00001', 2, 2, 'VV 4×25', 'VV', '4×25', 'Km', 1, 45, 45, 50, 40, 40, 'Y');
+
+-- The alert colour of standard GB, which the standard colour card saves.
+delete from xlxsbjbztxs where xlxsbjbztxs_xlbzid = 'GB';
