@@ -138,5 +138,27 @@ namespace BraraRia.CableSalesQuote.Tests
             card = site.Get("XSBJYWPZ_BZYSInfo.aspx?p.XLXSBJBZTXS_XLBZID=GB&_action=Edit&UMID=100860062");
             Assert.Matches("<input[^>]*value=\"#FF0000\"[^>]*txtTXS|txtTXS[^>]*value=\"#FF0000\"", card.Body);
         }
+    
+        [Fact]
+        public void OutsideQuoteLinesGoToTheSalesContract()
+        {
+            // CableExternalQuoteDetailList's 导入销售合同线缆标的 with the outside quote and the contract.
+            SiteFixture.Response card = site.Get("XLBJD_WBBJDMX_HTBDInfo.aspx?p.WBBJDID=OPWB1&p.SELBJDID=&p.HTBH=OPHT0001");
+            Assert.Contains("测试销售合同", card.Body);
+            site.PostBack(card, "ctl00$MasterLargeToolbar$OkButton");
+            Assert.Equal("3×95", Scalar("select xshtbdxl_lmnr02 from xshtbdxl where xshtbdxl_htbh = 'OPHT0001'"));
+        }
+
+        [Fact]
+        public void ModelReplacementsAreQueried()
+        {
+            // The outside quote import's 型号替换 list and its query form.
+            SiteFixture.Response list = site.Get("XLBJD_WBBJDMX_XHTHList.aspx?p.WBBJDID=&p.SELBJDID=&p.SFYC=Y");
+            SiteFixture.Response form = site.PostBack(list, "ctl00$btnStdQuery");
+            Assert.Contains("XLBJD_WBBJDMX_XHTHQuery.aspx", form.Url);
+            list = site.PostBack(Type(form, "ctl00$MasterCenter$txtWBXLXHID", "OP-WB2"), "ctl00$btnStdQuery");
+            Assert.Contains(">OP-WB2<", list.Body);
+            Assert.DoesNotContain(">OP-WB1<", list.Body);
+        }
     }
 }

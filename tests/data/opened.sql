@@ -17,3 +17,17 @@ insert into xlxsbjdmx (xlxsbjdmx_bjdid, xlxsbjdmx_xh, xlxsbjdmx_xssx, xlxsbjdmx_
 
 -- The alert colour of standard GB, which the standard colour card saves.
 delete from xlxsbjbztxs where xlxsbjbztxs_xlbzid = 'GB';
+
+-- An outside quote of no quote with one line, for the sales contract OPHT0001 its lines go to,
+-- and two outside-model replacements (型号替换).
+delete from xshtbdxl where xshtbdxl_htbh = 'OPHT0001';
+delete from ht where ht_htbh = 'OPHT0001';
+delete from xlwbbjdmx where xlwbbjdmx_wbbjdid = 'OPWB1';
+delete from xlwbbjdml where xlwbbjdml_wbbjdid = 'OPWB1';
+insert into ht (ht_htbh, ht_mc, ht_htbg) values ('OPHT0001', '测试销售合同', 'N');
+insert into xlwbbjdml (xlwbbjdml_bjdid, xlwbbjdml_wbbjdid, xlwbbjdml_wbbjdmc, xlwbbjdml_sjly) values (' ', 'OPWB1', '测试外部报价单', 'XSHT');
+insert into xlwbbjdmx (xlwbbjdmx_bjdid, xlwbbjdmx_wbbjdid, xlwbbjdmx_drhh, xlwbbjdmx_xlxhid, xlwbbjdmx_xlggid, xlwbbjdmx_dydjid, xlwbbjdmx_xlbzid, xlwbbjdmx_jldw, xlwbbjdmx_bjsl, xlwbbjdmx_cpbj) values
+  (' ', 'OPWB1', 1, 'YJV', '3×95', '0.6/1kV', 'GB', 'Km', 2, 100.5);
+delete from xlwbbjdxhdzb where xlwbbjdxhdzb_wbxlxhid in ('OP-WB1', 'OP-WB2');
+insert into xlwbbjdxhdzb (xlwbbjdxhdzb_wbxlxhid, xlwbbjdxhdzb_xlxhid) values ('OP-WB1', 'YJV'), ('OP-WB2', 'VV');
+
