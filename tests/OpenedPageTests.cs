@@ -160,5 +160,16 @@ namespace BraraRia.CableSalesQuote.Tests
             Assert.Contains(">OP-WB2<", list.Body);
             Assert.DoesNotContain(">OP-WB1<", list.Body);
         }
+    
+        [Fact]
+        public void PictureImportContentMakesTheLines()
+        {
+            // XLBJD_WBPICDRList's 查看导入内容: the content under its columns; 生成明细 answers OPEN.
+            SiteFixture.Response card = site.Get("XLBJD_WBPICNRInfo.aspx?p.XLWBBJDML_BJDID=OPBJD00001&p.XLWBBJDML_WBBJDID=OPWB2&_action=Edit&UMID=100860053&CallBack=CallBackOpenMXFun");
+            Assert.Contains(">3×95<", System.Net.WebUtility.HtmlDecode(card.Body));
+            card = site.PostBack(card, "ctl00$MasterLargeToolbar$btnSCMX");
+            Assert.Contains("CallBackOpenMXFun']('OPEN')", card.Body);
+            Assert.Equal("88.8000", Scalar("select xlwbbjdmx_cpbj from xlwbbjdmx where xlwbbjdmx_wbbjdid = 'OPWB2' and xlwbbjdmx_bjdid = 'OPBJD00001'"));
+        }
     }
 }

@@ -31,3 +31,14 @@ insert into xlwbbjdmx (xlwbbjdmx_bjdid, xlwbbjdmx_wbbjdid, xlwbbjdmx_drhh, xlwbb
 delete from xlwbbjdxhdzb where xlwbbjdxhdzb_wbxlxhid in ('OP-WB1', 'OP-WB2');
 insert into xlwbbjdxhdzb (xlwbbjdxhdzb_wbxlxhid, xlwbbjdxhdzb_xlxhid) values ('OP-WB1', 'YJV'), ('OP-WB2', 'VV');
 
+-- A picture import of quote OPBJD00001: its content of one row under four columns.
+delete from xlwbbjdmx where xlwbbjdmx_wbbjdid = 'OPWB2';
+delete from xlwbbjdnr where xlwbbjdnr_wbbjdid = 'OPWB2';
+delete from xlwbbjdlm where xlwbbjdlm_wbbjdid = 'OPWB2';
+delete from xlwbbjdml where xlwbbjdml_wbbjdid = 'OPWB2';
+insert into xlwbbjdml (xlwbbjdml_bjdid, xlwbbjdml_wbbjdid, xlwbbjdml_wbbjdmc, xlwbbjdml_picname, xlwbbjdml_sjly, xlwbbjdml_nrhhs, xlwbbjdml_nrhhz) values ('OPBJD00001', 'OPWB2', '图片导入', 'quote.png', 'BJCP', '1', '1');
+insert into xlwbbjdlm (xlwbbjdlm_bjdid, xlwbbjdlm_wbbjdid, xlwbbjdlm_lmbh, xlwbbjdlm_lmmc, xlwbbjdlm_zdlmlx) values
+  ('OPBJD00001', 'OPWB2', '01', '型号', '8'), ('OPBJD00001', 'OPWB2', '02', '规格', '9'),
+  ('OPBJD00001', 'OPWB2', '03', '数量', '5'), ('OPBJD00001', 'OPWB2', '04', '单价', '6');
+insert into xlwbbjdnr (xlwbbjdnr_bjdid, xlwbbjdnr_wbbjdid, xlwbbjdnr_drhh, xlwbbjdnr_lmnr01, xlwbbjdnr_lmnr02, xlwbbjdnr_lmnr03, xlwbbjdnr_lmnr04) values
+  ('OPBJD00001', 'OPWB2', 1, 'YJV', '3×95', '2', '88.8');
