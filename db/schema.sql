@@ -1483,7 +1483,7 @@ create table xlxsbjaiwdjxrw (
 );
 
 create table xlxsbjbztxs (
-  xlxsbjbztxs_txs numeric(18,4),
+  xlxsbjbztxs_txs varchar(10),
   xlxsbjbztxs_whr varchar(30),
   xlxsbjbztxs_whrid varchar(10),
   xlxsbjbztxs_whsj timestamp,
@@ -2163,7 +2163,7 @@ create table xlxsbjdqyfb (
   xlxsbjdqyfb_yfdj numeric(18,4),
   xlxsbjdqyfb_yfjzqh varchar(10),
   xlxsbjdqyfb_ysfl numeric(18,4),
-  primary key (xlxsbjdqyfb_xzqhid)
+  primary key (xlxsbjdqyfb_xzqhid, xlxsbjdqyfb_yfjzqh)
 );
 
 create table xlxsbjdqyfb4 (
@@ -2192,7 +2192,7 @@ create table xlxsbjdqyfzb (
   xlxsbjdqyfzb_whrid varchar(10),
   xlxsbjdqyfzb_whsj timestamp,
   xlxsbjdqyfzb_xzqhid varchar(10),
-  xlxsbjdqyfzb_yfjsfs numeric(18,4),
+  xlxsbjdqyfzb_yfjsfs varchar(10),
   xlxsbjdqyfzb_ysjl numeric(18,4),
   primary key (xlxsbjdqyfzb_xzqhid, xlxsbjdqyfzb_yfjsfs)
 );
@@ -2782,6 +2782,10 @@ create table xlxsbjflyz (
   xlxsbjflyz_whrid varchar(10),
   xlxsbjflyz_whsj timestamp,
   xlxsbjflyz_yzid varchar(10)
+);
+
+create table xlxsbjgwwl (
+  xlxsbjgwwl_gwwlbm varchar(100)
 );
 
 create table xlxsbjkzxx (

@@ -1,0 +1,175 @@
+using System.Text.RegularExpressions;
+using BraraRia.N_MISPRO.Data;
+using Xunit;
+
+namespace BraraRia.CableSalesQuote.Tests
+{
+    /// <summary>
+    /// Pages that other modules open, reached as their callers open them (tests/data/opened.sql
+    /// gives their records), with the rows they save and the lists that show them.
+    /// </summary>
+    [Collection("Site")]
+    public class OpenedPageTests
+    {
+        private readonly SiteFixture site;
+
+        public OpenedPageTests(SiteFixture site) { this.site = site; }
+
+        /// <summary>The page with the input (or text area) name holding value, as a user types it.</summary>
+        private static SiteFixture.Response Type(SiteFixture.Response page, string name, string value)
+        {
+            string n = Regex.Escape(name);
+            string body = Regex.Replace(page.Body, "<input[^>]*name=\"" + n + "\"[^>]*>", m =>
+                "<input value=\"" + value + "\"" + Regex.Replace(m.Value.Substring(6), "\\svalue=\"[^\"]*\"", ""));
+            body = Regex.Replace(body, "(<textarea[^>]*name=\"" + n + "\"[^>]*>)[^<]*", m => m.Groups[1].Value + value);
+            return new SiteFixture.Response { Status = page.Status, Url = page.Url, Body = body };
+        }
+
+        /// <summary>The page with option value chosen in list name.</summary>
+        private static SiteFixture.Response Choose(SiteFixture.Response page, string name, string value)
+        {
+            string body = Regex.Replace(page.Body, "(<select[^>]*name=\"" + Regex.Escape(name) + "\"[^>]*>)(.*?)(</select>)", m =>
+                m.Groups[1].Value + Regex.Replace(m.Groups[2].Value.Replace(" selected=\"selected\"", ""),
+                    "<option value=\"" + Regex.Escape(value) + "\"", "$0 selected=\"selected\"") + m.Groups[3].Value, RegexOptions.Singleline);
+            return new SiteFixture.Response { Status = page.Status, Url = page.Url, Body = body };
+        }
+
+        /// <summary>The page with check box name ticked.</summary>
+        private static SiteFixture.Response Tick(SiteFixture.Response page, string name)
+        {
+            string body = Regex.Replace(page.Body, "<input[^>]*name=\"" + Regex.Escape(name) + "\"[^>]*>", m => m.Value.Insert(6, " checked=\"checked\""));
+            return new SiteFixture.Response { Status = page.Status, Url = page.Url, Body = body };
+        }
+
+        /// <summary>The name of the input of a weight band's rate (column) in the freight card's band grid.</summary>
+        private static string Band(SiteFixture.Response card, string band, int column)
+        {
+            string row = Regex.Match(card.Body, "name=\"ctl00\\$MasterCenter\\$grdSHD\\$v(\\d+)_0\"[^>]*value=\"" + band + "\"").Groups[1].Value;
+            return "ctl00$MasterCenter$grdSHD$v" + row + "_" + column;
+        }
+
+        /// <summary>A value as the database holds it now (on a connection of its own: other test classes run transactions beside).</summary>
+        private static string Scalar(string sql)
+        {
+            using (var c = new Npgsql.NpgsqlConnection(TDatabase.ResolveConnectionString()))
+            {
+                c.Open();
+                using (var cmd = new Npgsql.NpgsqlCommand(sql, c)) return System.Convert.ToString(cmd.ExecuteScalar());
+            }
+        }
+
+        [Fact]
+        public void FreightRulesOfMethodsOneAndThreeAreSavedAndListed()
+        {
+            // BJYFList's new button: method 1 (运价运重), a rate a ton for each weight band and a floor.
+            SiteFixture.Response card = site.Get("BJYF_YJYZInfo.aspx?p.XLXSBJDQYFZB_YFJSFS=1&_action=ADD&UMID=100860071");
+            card = Choose(card, "ctl00$MasterCenter$cbxKHSZDPRO", "110000");
+            card = Type(Type(Type(card, "ctl00$MasterCenter$txtDQYFXX", "500"), Band(card, "T1", 2), "120"), Band(card, "T2", 2), "100");
+            site.PostBack(card, "ctl00$btnStdOK");
+            Assert.Equal("120.0000", Scalar("select xlxsbjdqyfb_yfdj from xlxsbjdqyfb where xlxsbjdqyfb_xzqhid = '110000' and xlxsbjdqyfb_yfjzqh = 'T1'"));
+            Assert.Equal("500.0000", Scalar("select xlxsbjdqyfzb_dqyfxx from xlxsbjdqyfzb where xlxsbjdqyfzb_xzqhid = '110000' and xlxsbjdqyfzb_yfjsfs = '1'"));
+            SiteFixture.Response list = site.Get("BJYFList.aspx");
+            Assert.Contains(">120.00<", list.Body);
+
+            // Method 3 (运距运重): a distance, and a rate a ton and kilometre for each band.
+            card = site.Get("BJYF_YJYZInfo.aspx?p.XLXSBJDQYFZB_YFJSFS=3&_action=ADD&UMID=100860071");
+            card = Choose(card, "ctl00$MasterCenter$cbxKHSZDPRO", "310000");
+            card = Type(Type(Type(card, "ctl00$MasterCenter$txtYJ", "300"), Band(card, "T1", 3), "8"), Band(card, "T2", 3), "6");
+            site.PostBack(card, "ctl00$btnStdOK");
+            Assert.Equal("6.0000", Scalar("select xlxsbjdqyfb_ysfl from xlxsbjdqyfb where xlxsbjdqyfb_xzqhid = '310000' and xlxsbjdqyfb_yfjzqh = 'T2'"));
+            SiteFixture.Response form = site.PostBack(list, "ctl00$btnStdQuery");
+            list = site.PostBack(Choose(form, "ctl00$MasterCenter$cbxYFJSFS", "3"), "ctl00$btnStdQuery");
+            Assert.Contains(">6.00<", list.Body);
+            Assert.Contains(">300.0000<", list.Body);
+        }
+    
+        [Fact]
+        public void PastedContentImportReachesTheOutsideQuoteLines()
+        {
+            // Module 100860043's 复制内容导入 keeps the import's user|time in the list and opens the
+            // dialog with it, which writes the import under it.
+            SiteFixture.Response list = site.PostBack(site.Get("XLBJD_WBBJDDRList.aspx"), "ctl00$MasterLargeToolbar$btnFZNRDR");
+            string stamp = Regex.Unescape(Regex.Match(list.Body, "txtTimeSpan'\\).value = '([^']*)'").Groups[1].Value);
+            SiteFixture.Response dialog = site.Get(Regex.Unescape(Regex.Match(list.Body, "window.open\\('/?([^']*)'").Groups[1].Value));
+            Assert.Contains("报价产品 | 型号/型号-电压", dialog.Body);
+            dialog = Type(dialog, "ctl00$MasterCenter$txtFZNR", "YJV 3×95\tYJV\t3×95\tGB\t0.6/1kV\t\tkm\t2\t100.5\t\tN\nVV 4×25\tVV\t4×25\tGB\t0.6/1kV\t\tkm\t3\t50\t\tN");
+            site.PostBack(dialog, "ctl00$MasterLargeToolbar$btnQD");
+            string ml = " from xlwbbjdml where xlwbbjdml_drsj = '" + stamp.Split('|')[1] + "' and xlwbbjdml_whrid = '" + SiteFixture.User + "'";
+            string wbbjdid = Scalar("select xlwbbjdml_wbbjdid" + ml);
+            Assert.Equal("100.5000", Scalar("select xlwbbjdmx_cpbj from xlwbbjdmx where xlwbbjdmx_wbbjdid = '" + wbbjdid + "' and xlwbbjdmx_xlxhid = 'YJV'"));
+            Assert.Equal("3.0000", Scalar("select xlwbbjdmx_bjsl from xlwbbjdmx where xlwbbjdmx_wbbjdid = '" + wbbjdid + "' and xlwbbjdmx_xlggid = '4×25'"));
+            // The list lists the import the dialog made.
+            Assert.Contains(">" + wbbjdid + "<", site.Get("XLBJD_WBBJDDRList.aspx").Body);
+        }
+    
+        [Fact]
+        public void PriceDifferenceOfAQuoteIsListed()
+        {
+            // The quote card's 报价录入 (btnBJLR) with its category's difference kinds and display flags.
+            SiteFixture.Response list = site.Get("XLBJD_BJLRList.aspx?p.BJDID=OPBJD00001&p.JCLLX=1&p.LJJCLLX=1&p.XSJCL=Y&p.XSJGBBJJCE=Y&p.XSLJ=Y&p.XSLJJCL=Y&UMID=100860008");
+            // All lines: quoted 265 against the table price 250, 15 over, 5.66% of the quoted amount.
+            Assert.Contains(">265.00<", list.Body);
+            Assert.Contains(">15.00<", list.Body);
+            Assert.Contains(">5.66<", list.Body);
+            // Its query form (the module's XLBJD_BJLRInfo): the lines, bought-in products apart, subtotals.
+            SiteFixture.Response form = site.PostBack(list, "ctl00$btnStdQuery");
+            Assert.Contains("XLBJD_BJLRInfo.aspx", form.Url);
+            form = Choose(form, "ctl00$MasterCenter$cbxHZFS", "4");
+            foreach (string box in new[] { "chkXSMX", "chkXSXJ", "chkWGXJ" }) form = Tick(form, "ctl00$MasterCenter$" + box);
+            list = site.PostBack(form, "ctl00$btnStdQuery");
+            Assert.Contains("XLBJD_BJLRList.aspx", list.Url);
+            Assert.Contains("外购产品(小计)", list.Body);
+            Assert.Contains("外购小计", list.Body);
+            Assert.Contains(">9.09<", list.Body);
+            Assert.Contains(">-5.00<", list.Body);
+        }
+    
+        [Fact]
+        public void StandardColourIsSavedAndListed()
+        {
+            // StandardColorListPage (opened by XSBJYWPZInfo) opens its card for a new record and for a row.
+            SiteFixture.Response list = site.Get("StandardColorListPage.aspx");
+            SiteFixture.Response card = site.Get(System.Net.WebUtility.HtmlDecode(Regex.Match(list.Body, "name=\"__LISTNEWURL\"[^>]*value=\"([^\"]*)\"").Groups[1].Value));
+            card = Type(Choose(card, "ctl00$MasterCenter$cbxXLBZID", "GB"), "ctl00$MasterCenter$txtTXS", "#FF0000");
+            site.PostBack(card, "ctl00$btnStdSave");
+            Assert.Equal("#FF0000", Scalar("select xlxsbjbztxs_txs from xlxsbjbztxs where xlxsbjbztxs_xlbzid = 'GB'"));
+            list = site.Get("StandardColorListPage.aspx");
+            Assert.Contains(">#FF0000<", list.Body);
+            card = site.Get("XSBJYWPZ_BZYSInfo.aspx?p.XLXSBJBZTXS_XLBZID=GB&_action=Edit&UMID=100860062");
+            Assert.Matches("<input[^>]*value=\"#FF0000\"[^>]*txtTXS|txtTXS[^>]*value=\"#FF0000\"", card.Body);
+        }
+    
+        [Fact]
+        public void OutsideQuoteLinesGoToTheSalesContract()
+        {
+            // CableExternalQuoteDetailList's 导入销售合同线缆标的 with the outside quote and the contract.
+            SiteFixture.Response card = site.Get("XLBJD_WBBJDMX_HTBDInfo.aspx?p.WBBJDID=OPWB1&p.SELBJDID=&p.HTBH=OPHT0001");
+            Assert.Contains("测试销售合同", card.Body);
+            site.PostBack(card, "ctl00$MasterLargeToolbar$OkButton");
+            Assert.Equal("3×95", Scalar("select xshtbdxl_lmnr02 from xshtbdxl where xshtbdxl_htbh = 'OPHT0001'"));
+        }
+
+        [Fact]
+        public void ModelReplacementsAreQueried()
+        {
+            // The outside quote import's 型号替换 list and its query form.
+            SiteFixture.Response list = site.Get("XLBJD_WBBJDMX_XHTHList.aspx?p.WBBJDID=&p.SELBJDID=&p.SFYC=Y");
+            SiteFixture.Response form = site.PostBack(list, "ctl00$btnStdQuery");
+            Assert.Contains("XLBJD_WBBJDMX_XHTHQuery.aspx", form.Url);
+            list = site.PostBack(Type(form, "ctl00$MasterCenter$txtWBXLXHID", "OP-WB2"), "ctl00$btnStdQuery");
+            Assert.Contains(">OP-WB2<", list.Body);
+            Assert.DoesNotContain(">OP-WB1<", list.Body);
+        }
+    
+        [Fact]
+        public void PictureImportContentMakesTheLines()
+        {
+            // XLBJD_WBPICDRList's 查看导入内容: the content under its columns; 生成明细 answers OPEN.
+            SiteFixture.Response card = site.Get("XLBJD_WBPICNRInfo.aspx?p.XLWBBJDML_BJDID=OPBJD00001&p.XLWBBJDML_WBBJDID=OPWB2&_action=Edit&UMID=100860053&CallBack=CallBackOpenMXFun");
+            Assert.Contains(">3×95<", System.Net.WebUtility.HtmlDecode(card.Body));
+            card = site.PostBack(card, "ctl00$MasterLargeToolbar$btnSCMX");
+            Assert.Contains("CallBackOpenMXFun']('OPEN')", card.Body);
+            Assert.Equal("88.8000", Scalar("select xlwbbjdmx_cpbj from xlwbbjdmx where xlwbbjdmx_wbbjdid = 'OPWB2' and xlwbbjdmx_bjdid = 'OPBJD00001'"));
+        }
+    }
+}
