@@ -112,6 +112,12 @@ namespace BraraRia.N_MODEL.Page
                 BraraRia.N_MISPRO.Mac.ModuleInfo m = BraraRia.N_MISPRO.Mac.Current.Modules.Find(x => x.UMID == UMID && x.EntryPage != null);
                 if (m == null) { ShowMessage("未找到模块的列表页面！"); return; }
                 back = ResolveUrl(m.EntryPage);
+                // A module whose entry is this query form lists in the list page of its name (XLBJD_BJLRInfo -> XLBJD_BJLRList).
+                string self = System.IO.Path.GetFileNameWithoutExtension(m.EntryPage);
+                string list = System.Text.RegularExpressions.Regex.Replace(self, "(Info|Query)$", "List") + ".aspx";
+                if (string.Equals(self + ".aspx", System.IO.Path.GetFileName(Request.Path), StringComparison.OrdinalIgnoreCase)
+                    && System.Web.Hosting.HostingEnvironment.VirtualPathProvider.FileExists("~/" + list))
+                    back = ResolveUrl("~/" + list);
             }
             string url = RemoveParam(back, "Condition");
             url += (url.Contains("?") ? "&" : "?") + "Condition=" + HttpUtility.UrlEncode(cond);
