@@ -200,6 +200,20 @@ namespace BraraRia.CableSalesQuote
             FormAreaUpdate();
         }
         /// <summary>
+        /// 批量调价、线缆报价深度解析导入、投标数据快速录入：打开各自的模块，带上报价单ID，关闭后刷新明细
+        /// </summary>
+        protected void btnPLTJNEW_Click(object sender, EventArgs e) { OpenBJDModule(100860156); }
+        protected void btnBJCPJX_Click(object sender, EventArgs e) { OpenBJDModule(100860140); }
+        protected void btnTBSJKSLR_Click(object sender, EventArgs e) { OpenBJDModule(100860154); }
+
+        private void OpenBJDModule(int iUMID)
+        {
+            TPageParams yTPageParams = new TPageParams();
+            yTPageParams.AddString("BJDID", txtBJDID.Text.Trim());
+            OpenModuleDialog(iUMID, yTPageParams, btnRefreshCLHQTZ.ClientID);
+        }
+
+        /// <summary>
         /// 报价按钮单击事件
         /// </summary>
         /// <param name="sender"></param>

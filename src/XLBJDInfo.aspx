@@ -9,10 +9,10 @@
     <gt:gtToolButton ID="btnDZ" runat="server" Text="btnDZ" OnClick="btnDZ_Click" />
     <gt:gtToolButton ID="btnMXOper" runat="server" Text="btnMXOper" OnDropDown="btnMXOper_DropDown" OnMenuItemClick="btnMXOper_MenuItemClick" OnClick="btnMXOper_Click" />
     <gt:gtToolButton ID="btnAIZXQK" runat="server" Text="btnAIZXQK" />
-    <gt:gtToolButton ID="btnPLTJNEW" runat="server" Text="btnPLTJNEW" />
+    <gt:gtToolButton ID="btnPLTJNEW" runat="server" Text="btnPLTJNEW" OnClick="btnPLTJNEW_Click" />
     <gt:gtToolButton ID="btnDRCS" runat="server" Text="btnDRCS" OnClick="btnDRCS_Click" />
-    <gt:gtToolButton ID="btnBJCPJX" runat="server" Text="btnBJCPJX" />
-    <gt:gtToolButton ID="btnTBSJKSLR" runat="server" Text="btnTBSJKSLR" />
+    <gt:gtToolButton ID="btnBJCPJX" runat="server" Text="btnBJCPJX" OnClick="btnBJCPJX_Click" />
+    <gt:gtToolButton ID="btnTBSJKSLR" runat="server" Text="btnTBSJKSLR" OnClick="btnTBSJKSLR_Click" />
     <gt:gtToolButton ID="btnBJLR" runat="server" Text="btnBJLR" OnClick="btnBJLR_Click" />
     <gt:gtToolButton ID="btnAGXJLUHZ" runat="server" Text="btnAGXJLUHZ" OnClick="btnAGXJLUHZ_Click" />
     <gt:gtToolButton ID="btnCLCB" runat="server" Text="btnCLCB" OnClick="btnCLCB_Click" OnDropDown="btnCLCB_DropDown" OnMenuItemClick="btnCLCB_MenuItemClick" />
@@ -20,7 +20,7 @@
     <gt:gtToolButton ID="btnFZGX" runat="server" Text="btnFZGX" />
     <gt:gtToolButton ID="btnBJ" runat="server" Text="btnBJ" OnClick="btnBJ_Click" OnDropDown="btnBJ_DropDown" OnMenuItemClick="btnBJ_MenuItemClick" />
     <gt:gtToolButton ID="btnBDBJ" runat="server" Text="btnBDBJ" OnDropDown="btnBDBJ_DropDown" OnMenuItemClick="btnBDBJ_MenuItemClick" />
-    <gt:gtButton ID="btnRefresh1" runat="server" Text="btnRefresh1" />
+    <gt:gtButton ID="btnRefresh1" runat="server" Text="btnRefresh1" OnClick="btnOnlyRefresh_Click" />
     <gt:gtToolButton ID="btnCLCYZD" runat="server" Text="btnCLCYZD" OnDropDown="btnCLCYZD_DropDown" OnMenuItemClick="btnCLCYZD_MenuItemClick" OnClick="btnCLCYZD_Click" />
     <gt:gtToolButton ID="btnYLZDFP" runat="server" Text="btnYLZDFP" OnDropDown="btnYLZDFP_DropDown" OnMenuItemClick="btnYLZDFP_MenuItemClick" OnClick="btnYLZDFP_Click" />
     <gt:gtToolButton ID="btnZDFX" runat="server" Text="btnZDFX" OnClick="btnZDFX_Click" />
@@ -35,7 +35,7 @@
     <gt:gtButton ID="btnReLoad" runat="server" Text="btnReLoad" OnClick="btnReLoad_Click" />
     <gt:gtButton ID="btnRefreshOper" runat="server" Text="btnRefreshOper" OnClick="btnRefreshOper_Click" />
     <gt:gtButton ID="btnRefreshGLBJD" runat="server" Text="btnRefreshGLBJD" OnClick="btnRefreshGLBJD_Click" />
-    <gt:gtButton ID="btnRefreshCLHQTZ" runat="server" Text="btnRefreshCLHQTZ" />
+    <gt:gtButton ID="btnRefreshCLHQTZ" runat="server" Text="btnRefreshCLHQTZ" OnClick="btnRefreshDRBJDMX_Click" />
     <gt:gtButton ID="btnRefreshWBBJD" runat="server" Text="btnRefreshWBBJD" OnClick="btnRefreshWBBJD_Click" />
     <gt:gtButton ID="btnRefreshBJDYZ" runat="server" Text="btnRefreshBJDYZ" OnClick="btnRefreshBJDYZ_Click" />
     <gt:gtButton ID="btnRefreshYFYZ1" runat="server" Text="btnRefreshYFYZ1" OnClick="btnRefreshYFYZ1_Click" />
@@ -76,7 +76,7 @@
     <asp:LinkButton ID="lblPJLX" runat="server" Text="lblPJLX" OnClick="lblPJLX_Click" />
     <asp:LinkButton ID="lblFKSM" runat="server" Text="lblFKSM" OnClick="lblFKSM_Click" />
     <asp:LinkButton ID="lblBZ" runat="server" Text="lblBZ" OnClick="lblBZ_Click" />
-    <gt:gtToolButton ID="btnCostCalc" runat="server" Text="btnCostCalc" />
+    <gt:gtToolButton ID="btnCostCalc" runat="server" Text="btnCostCalc" OnClick="btnCLCB_Click" />
     <asp:LinkButton ID="lblTopLink" runat="server" Text="lblTopLink" />
     <asp:LinkButton ID="lblLowLink" runat="server" Text="lblLowLink" />
 </asp:Content>
@@ -181,7 +181,7 @@
         <tr id="rowSupplierUnit" runat="server"><td runat="server"></td></tr>
         <tr><td id="Td1" runat="server"></td></tr>
     </table>
-    <gt:gtAjaxGridView ID="grdQuotationItems" runat="server" AutoGenerateColumns="False" OnNewRecord="grdXLBJDMX_NewRecord" OnCopyRecord="grdXLBJDMX_CopyRecord" OnGetDropDownColumnItems="grdXLBJDMX_GetDropDownColumnItems" OnGetDropListColumnItems="grdXLBJDMX_GetDropListColumnItems">
+    <gt:gtAjaxGridView ID="grdQuotationItems" runat="server" AutoGenerateColumns="False" OnNewRecord="grdXLBJDMX_NewRecord" OnCopyRecord="grdXLBJDMX_CopyRecord" OnGetDropDownColumnItems="grdXLBJDMX_GetDropDownColumnItems" OnGetDropListColumnItems="grdXLBJDMX_GetDropListColumnItems" OnCalculateField="grdXLBJDMX_CalculateField">
         <Columns>
             <gt:gtAjaxGridViewColumn DataField="RNum" HeaderText="RNum" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJDID" HeaderText="报价单号" />
@@ -205,7 +205,7 @@
             <gt:gtAjaxGridViewColumn DataField="XLWLXX" HeaderText="XLWLXX" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_WGCPBZ" HeaderText="XLXSBJDMX_WGCPBZ" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_JLDW" HeaderText="计量单位" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJSL" HeaderText="报价数量" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJSL" HeaderText="报价数量" CalculateField="True" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJDHQCLCB" HeaderText="XLXSBJDMX_BJDHQCLCB" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_CLCB" HeaderText="线缆材料成本" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_JGBJJ" HeaderText="XLXSBJDMX_JGBJJ" />

@@ -650,6 +650,48 @@ namespace BraraRia.CableSalesQuote
 
         #region//――――――明细行计算
         /// <summary>
+        /// 明细行计算列改动（报价数量、调整比例、产品报价……）：没有表价的行先取价格表报价，再按 CalcRow 重算该行，
+        /// 手输产品报价的行记为报价手动；总金额按各行报价金额重算
+        /// </summary>
+        protected void grdXLBJDMX_CalculateField(object sender, CalculateFieldEventArgs e)
+        {
+            Dictionary<string, string> dicRow = new Dictionary<string, string>(e.RowData, StringComparer.OrdinalIgnoreCase);
+            Func<string, string> Val = f => dicRow.ContainsKey(f) ? dicRow[f].Trim() : "";
+            if (e.EventFieldName.Equals("XLXSBJDMX_CPBJ"))
+                dicRow["XLXSBJDMX_BJSDBZ"] = "Y";
+            ComponentCategoryInfo bjflxx = XLBJDUtils.GetBJFLXX(CategoryCombo.SelectedValue.Trim());
+            if (CMISproConvert.StrToFloat(Val("XLXSBJDMX_JGBBJ"), 0) == 0 && !Val("XLXSBJDMX_XLXHID").Equals(""))
+            {
+                Dictionary<string, double> dicBase = XLBJDUtils.GetBJDMXBaseJG("", datQuotationDate.Text.Trim(), TaxInclusiveCheck.Checked, DecimalPlaces,
+                    txtTJ.Value.ToString().Trim(), txtLJ.Value.ToString().Trim(), GetOption("BJU003"), GetOption("BJU018"),
+                    cbxJGBID.SelectedValue.Trim(), txtBJLY.Text.Trim(), txtJGCIDS.Text.Trim(), CategoryCombo.SelectedValue.Trim(),
+                    bjflxx.XLXSBJFL_BJDHQLY, bjflxx.XLXSBJFL_TZCLHQ, bjflxx.XLXSBJFL_TBJCLID, bjflxx.XLXSBJFL_LBJCLID,
+                    Val("XLXSBJDMX_XLXHID"), Val("XLXSBJDMX_XLGGID"), Val("XLXSBJDMX_XLBZID").Split('|')[0].Trim(), Val("XLXSBJDMX_DYDJID").Split('|')[0].Trim(),
+                    Val("XLXSBJDMX_JLDW"), Val("XLXSBJDMX_BJLY"), Val("XLXSBJDMX_WGCPBZ"), Val("XLXSBJDMX_JGBBJ"), Val("XLXSBJDMX_JGBJJ"),
+                    Val("XLXSBJDMX_CLCB"), Val("XLXSBJDMX_BJDHQCLCB"));
+                foreach (string sField in new[] { "XLXSBJDMX_JGBBJ", "XLXSBJDMX_JGBJJ", "XLXSBJDMX_CLCB", "XLXSBJDMX_BJDHQCLCB" })
+                {
+                    dicRow[sField] = dicBase[sField].ToString();
+                    e.ResultPairs[sField] = dicBase[sField].ToString();
+                }
+            }
+            Dictionary<string, double> dic = CalcRow(Val, XLBJDUtils.GetTJYZIDXX("BJD"), XLBJDUtils.GetTYZZYZIDXX("BJD"), bjflxx.XLXSBJFL_CPBJMRXSWS);
+            foreach (KeyValuePair<string, double> kv in dic)
+                e.ResultPairs[kv.Key] = kv.Key.Equals("XLXSBJDMX_TZCPBJ") ? kv.Value.ToString("F6") : kv.Value.ToString();
+            e.ResultPairs["XLXSBJDMX_BJSDBZ"] = Val("XLXSBJDMX_BJSDBZ");
+            e.ResultPairs["XLXSBJDMX_BJTJCZ"] = "TJYZJS";
+            e.ResultPairs["XLXSBJDMX_CLCBJCLSDBZ"] = "N";
+
+            double dZJE = dic["XLXSBJDMX_BJJE"];
+            foreach (GridViewRow row in grdQuotationItems.NewRows)
+            {
+                if (row.RowIndex != e.RowIndex && row.Attributes["EditAction"] != "D")
+                    dZJE += CMISproConvert.StrToFloat(grdQuotationItems.GetValueByFieldName("XLXSBJDMX_BJJE", row).Trim(), 0);
+            }
+            txtZJE.Value = NumberUtils.RoundX(dZJE, 2);
+        }
+
+        /// <summary>
         /// 按报价单调整因子重算一行明细（表格中的行），见 CalcRow(Func, ...)
         /// </summary>
         private Dictionary<string, double> CalcRow(GridViewRow row, Dictionary<string, string> dicTJYZIDXX,
