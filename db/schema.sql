@@ -35,7 +35,8 @@ create table userrole (
 
 create table activemodule (
   amid integer primary key,
-  amname varchar(100)
+  amname varchar(100),
+  amstdmd integer
 );
 
 create table namedquery (

@@ -156,7 +156,25 @@ namespace BraraRia.N_MODEL.Page
                 // values OnNewRecorder/LoadRecord set (a view keeps only the current value).
                 SetComboxItems();
             }
+            LoadBillWorkflow();
             SetControlState();
+        }
+
+        /// <summary>The bill's workflow instance (a workflow bill, EntityType IsWf: its table's
+        /// _WFID/_WFINST) as stored: its step, awaiters and the user's rights, which the page's
+        /// control state reads.</summary>
+        private void LoadBillWorkflow()
+        {
+            List<EntityColumn> keys = BillKeys();
+            if (_curWorkFlow == null || keys == null || !WorkflowColumns(WorkflowShape(CurEntity.Database)).Contains("WFID")) return;
+            double inst = BillWorkFlowInst();
+            SqlBuilder sql = new SqlBuilder(CurEntity.Database);
+            sql.Add("select " + CurEntity.EntityType.Table + "_WFID from " + CurEntity.EntityType.Table + " where "
+                + string.Join(" and ", keys.Select(k => k.DbField + " = :" + k.DbField).ToArray()));
+            foreach (EntityColumn k in keys) sql.ParamByName(k.DbField).Value = k.GetText(CurEntity);
+            DataTable t = CurEntity.Database.OpenDataSet(sql).Tables[0];
+            if (inst != 0 && t.Rows.Count > 0 && t.Rows[0][0].ToString().Trim().Length > 0)
+                _curWorkFlow.WFInfo(t.Rows[0][0].ToString().Trim(), inst, tSession.UserId);
         }
 
 
