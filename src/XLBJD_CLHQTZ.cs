@@ -28,7 +28,7 @@ namespace BraraRia.CableSalesQuote
     /// <summary>
     /// 材料行情调整后，报价单明细的禁超额与禁超比例按新的成本重算
     /// </summary>
-    public class XLBJD_CLHQTZList
+    public partial class XLBJD_CLHQTZList
     {
         /// <summary>
         /// 重算报价单明细的价格表报价禁超额、禁超比例（类型 sJCLLX）和料价禁超比例（类型 sLJJCLLX，手动设定的行不变），
