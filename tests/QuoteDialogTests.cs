@@ -1,0 +1,104 @@
+using System;
+using System.Net;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace BraraRia.CableSalesQuote.Tests
+{
+    /// <summary>
+    /// The quote card's line jobs on quote QTBJD0017 (tests/data/pltj.sql): the lines grid's
+    /// quantity recalculation and the dialogs its menus open, each opened as the card opens it.
+    /// </summary>
+    [Collection("Site")]
+    public class QuoteDialogTests
+    {
+        private const string Card = "XLBJDInfo.aspx?p.XLXSBJD_BJDID=QTBJD0017&UMID=100860000&_action=";
+        private readonly SiteFixture site;
+
+        public QuoteDialogTests(SiteFixture site)
+        {
+            this.site = site;
+        }
+
+        private static string Scalar(string sql)
+        {
+            using (var c = new Npgsql.NpgsqlConnection(BraraRia.N_MISPRO.Data.TDatabase.ResolveConnectionString()))
+            {
+                c.Open();
+                using (var cmd = new Npgsql.NpgsqlCommand(sql, c)) return Convert.ToString(cmd.ExecuteScalar());
+            }
+        }
+
+        /// <summary>The quote's lines as tests/data/pltj.sql gives them: 200 and 100 metres at 50.</summary>
+        private static void ResetLines()
+        {
+            Scalar("update XLXSBJDMX set XLXSBJDMX_BJSL=case when XLXSBJDMX_XH=1 then 200 else 100 end, XLXSBJDMX_TZCPBJ=0, XLXSBJDMX_CPBJ=50,"
+                + " XLXSBJDMX_BJJE=case when XLXSBJDMX_XH=1 then 10000 else 5000 end where XLXSBJDMX_BJDID='QTBJD0017'");
+        }
+
+        /// <summary>The page with the input named name holding value (as a user types it).</summary>
+        private static SiteFixture.Response Typed(SiteFixture.Response page, string name, string value)
+        {
+            string body = Regex.Replace(page.Body, "<input[^>]*name=\"" + Regex.Escape(name) + "\"[^>]*>",
+                m => "<input value=\"" + value + "\"" + Regex.Replace(m.Value, "\\svalue=\"[^\"]*\"", "").Substring(6));
+            return new SiteFixture.Response { Status = page.Status, Url = page.Url, Body = body };
+        }
+
+        /// <summary>Chooses a tool button's menu item on the card and opens the dialog it opens.</summary>
+        private SiteFixture.Response OpenFromMenu(string button, string item)
+        {
+            SiteFixture.Response card = site.Get(Card + "View");
+            SiteFixture.Response r = site.PostBack(card, "ctl00$MasterLargeToolbar$" + button, "menu:" + item);
+            string url = Regex.Unescape(Regex.Match(r.Body, "window\\.open\\('([^']*)'").Groups[1].Value);
+            Assert.True(url.Length > 0, "the card opens no dialog: " + Regex.Match(r.Body, "Exception[^<]{0,400}").Value);
+            SiteFixture.Response dialog = site.Get(url);
+            Assert.Equal(200, dialog.Status);
+            Assert.DoesNotContain("Exception", dialog.Body);
+            return dialog;
+        }
+
+        [Fact]
+        public void QuantityEditRecalculatesTheLineAndTheTotal()
+        {
+            ResetLines();
+            SiteFixture.Response card = site.Get(Card + "Edit");
+            string cell = Regex.Match(card.Body, "name=\"([^\"]*grdQuotationItems\\$v0_\\d+)\" value=\"200\\.0000\"").Groups[1].Value;
+            SiteFixture.Response saved = site.PostBack(Typed(Typed(card, cell, "300"), "ctl00$MasterCenter$txtJY", "0"), "ctl00$btnStdSave");
+            Assert.True(saved.Body.Contains("保存成功"), Regex.Match(saved.Body, "alert\\([^)]*\\)").Value);
+            // 300 × 50 for the line, and the other line's 5000 in the total.
+            Assert.Equal(15000m, decimal.Parse(Scalar("select XLXSBJDMX_BJJE from XLXSBJDMX where XLXSBJDMX_BJDID='QTBJD0017' and XLXSBJDMX_XH=1")));
+            Assert.Equal(20000m, decimal.Parse(Scalar("select XLXSBJD_ZJE from XLXSBJD where XLXSBJD_BJDID='QTBJD0017'")));
+        }
+
+        [Fact]
+        public void BatchPriceAdjustmentChangesTheLinePricesAndReloadsTheCard()
+        {
+            ResetLines();
+            SiteFixture.Response dialog = OpenFromMenu("btnBJ", "BJPLTJ");
+            Assert.Contains("ClickBtn=ctl00_MasterLargeToolbar_btnRefresh1", dialog.Url);
+            SiteFixture.Response adjusted = site.PostBack(Typed(dialog, "ctl00$MasterCenter$txtTZBL", "10"), "ctl00$MasterCenter$btnTZ");
+            SiteFixture.Response closed = site.PostBack(adjusted, "ctl00$btnStdOK");
+            Assert.Contains("btnRefresh1", closed.Body);
+            // 50 raised by 10% on both lines (200 and 100 metres).
+            Assert.Equal("2", Scalar("select count(*) from XLXSBJDMX where XLXSBJDMX_BJDID='QTBJD0017' and XLXSBJDMX_CPBJ=55"));
+            Assert.Equal(16500m, decimal.Parse(Scalar("select XLXSBJD_ZJE from XLXSBJD where XLXSBJD_BJDID='QTBJD0017'")));
+            SiteFixture.Response card = site.Get(Card + "View");
+            SiteFixture.Response reloaded = site.PostBack(card, "ctl00$MasterLargeToolbar$btnRefresh1");
+            Assert.Matches("value=\"16500\\.0+\" name=\"ctl00\\$MasterCenter\\$txtZJE\"", reloaded.Body);
+        }
+
+        [Fact]
+        public void LineDialogsOpenFromTheCardsMenus()
+        {
+            // The line standard, handed back to the card, which sets it on the lines.
+            SiteFixture.Response standard = OpenFromMenu("btnMXOper", "TZBZ");
+            SiteFixture.Response chosen = site.PostBack(standard, "ctl00$MasterLargeToolbar$btnQD");
+            Assert.Contains("btnRefreshPLTZBZ", chosen.Body);
+            // The quote's material market prices start from the market's at the quote date.
+            Assert.Contains("PJCU", OpenFromMenu("btnLJ", "CLHQTZ").Body);
+            SiteFixture.Response trace = site.Get("XLBJD_JGECBZSList.aspx?p.BJDID=QTBJD0017&p.XH=1&p.JGBID=QT260001&p.XLXHID=YJV&p.XLGGID=3*95&p.XLBZID=GB&UMID=100860044");
+            Assert.Equal(200, trace.Status);
+            Assert.DoesNotContain("Exception", trace.Body);
+        }
+    }
+}
