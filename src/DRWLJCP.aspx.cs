@@ -79,32 +79,7 @@ namespace BraraRia.CableSalesQuote
                     double dBJ = CMISproConvert.StrToFloat(dr["表价"].ToString().Trim(), 0);
                     if (dXH == 0 || (dLJ == 0 && dBJ == 0))
                         continue;
-                    SQL.Clear();
-                    SQL.Add("select XLXSBJDMX_BJSL,XLXSBJDMX_TZCPBJ,XLXSBJDMX_TZBJJE from XLXSBJDMX ");
-                    SQL.Add(" where XLXSBJDMX_BJDID=:pBJDID and XLXSBJDMX_XH=:pXH and XLXSBJDMX_JGBBJ=0 and XLXSBJDMX_CLCB=0 and XLXSBJDMX_BJDHQCLCB=0 ");
-                    SQL.ParamByName("pBJDID").Value = sBJDID;
-                    SQL.ParamByName("pXH").Value = dXH;
-                    DataSet ds = db.OpenDataSet(SQL);
-                    if (ds.Tables[0].Rows.Count == 0)
-                        continue;
-                    DataRow mx = ds.Tables[0].Rows[0];
-                    double dCPBJ = XLBJDUtils.RoundSZ(dBJ * (1 + CMISproConvert.StrToFloat(mx["XLXSBJDMX_TZCPBJ"].ToString(), 0) / 100), iCPBJXSWS);
-                    double dTZQBJJE = NumberUtils.RoundX(CMISproConvert.StrToFloat(mx["XLXSBJDMX_BJSL"].ToString(), 0) * dCPBJ, 2);
-                    SQL.Clear();
-                    SQL.Add("update XLXSBJDMX set XLXSBJDMX_CLCB=:pLJ,XLXSBJDMX_BJDHQCLCB=:pLJ,XLXSBJDMX_JGBBJ=:pBJ,XLXSBJDMX_TZQCPBJ=:pBJ,XLXSBJDMX_CPBJ=:pCPBJ,");
-                    SQL.Add("       XLXSBJDMX_TZQBJJE=:pTZQBJJE,XLXSBJDMX_BJJE=:pBJJE,XLXSBJDMX_WHR=:pWHR,XLXSBJDMX_WHRID=:pWHRID,XLXSBJDMX_WHSJ=:pWHSJ ");
-                    SQL.Add(" where XLXSBJDMX_BJDID=:pBJDID and XLXSBJDMX_XH=:pXH ");
-                    SQL.ParamByName("pLJ").Value = dLJ;
-                    SQL.ParamByName("pBJ").Value = dBJ;
-                    SQL.ParamByName("pCPBJ").Value = dCPBJ;
-                    SQL.ParamByName("pTZQBJJE").Value = dTZQBJJE;
-                    SQL.ParamByName("pBJJE").Value = dTZQBJJE + CMISproConvert.StrToFloat(mx["XLXSBJDMX_TZBJJE"].ToString(), 0);
-                    SQL.ParamByName("pWHR").Value = CurSession.UserName;
-                    SQL.ParamByName("pWHRID").Value = CurSession.UserId;
-                    SQL.ParamByName("pWHSJ").Value = DateTime.Now;
-                    SQL.ParamByName("pBJDID").Value = sBJDID;
-                    SQL.ParamByName("pXH").Value = dXH;
-                    db.ExecSQL(SQL);
+                    SetLinePrice(db, SQL, sBJDID, dXH, dLJ, dBJ, iCPBJXSWS, CurSession.UserName, CurSession.UserId, true);
                 }
                 XLBJD_CLHQTZList.UpdateLJJCL(db, SQL, sBJDID, bjflxx.XLXSBJFL_BJJCLLX, bjflxx.XLXSBJFL_LJJCLLX, bjflxx.XLXSBJFL_CPBJMRXSWS, GetOption("BJU002"));
                 XLBJDUtils.UpdateXLXSBJD(db, SQL, sBJDID, bjflxx.XLXSBJFL_BJJCLLX, bjflxx.XLXSBJFL_LJJCLLX, bjflxx.XLXSBJFL_ZDXJJCLLX, bjflxx.XLXSBJFL_JYF,
@@ -121,6 +96,42 @@ namespace BraraRia.CableSalesQuote
             s.ClickOwnerButton(PageParam.GetRTrimString("btnRefreshCID"));
             s.CloseSelf();
             s.Execute();
+        }
+
+        /// <summary>
+        /// 一条明细的料价（材料成本）与表价：产品报价 = 表价 × (1 + 调整比例/100)，按报价分类的小数位数取整，
+        /// 金额 = 数量 × 产品报价 + 调整金额；bUnpricedOnly 时只给仍无表价、无料价的明细
+        /// </summary>
+        public static void SetLinePrice(TDatabase db, SqlBuilder SQL, string sBJDID, double dXH, double dLJ, double dBJ, int iCPBJXSWS,
+            string sWHR, string sWHRID, bool bUnpricedOnly)
+        {
+            SQL.Clear();
+            SQL.Add("select XLXSBJDMX_BJSL,XLXSBJDMX_TZCPBJ,XLXSBJDMX_TZBJJE from XLXSBJDMX ");
+            SQL.Add(" where XLXSBJDMX_BJDID=:pBJDID and XLXSBJDMX_XH=:pXH ");
+            if (bUnpricedOnly) SQL.Add(" and XLXSBJDMX_JGBBJ=0 and XLXSBJDMX_CLCB=0 and XLXSBJDMX_BJDHQCLCB=0 ");
+            SQL.ParamByName("pBJDID").Value = sBJDID;
+            SQL.ParamByName("pXH").Value = dXH;
+            DataSet ds = db.OpenDataSet(SQL);
+            if (ds.Tables[0].Rows.Count == 0)
+                return;
+            DataRow mx = ds.Tables[0].Rows[0];
+            double dCPBJ = XLBJDUtils.RoundSZ(dBJ * (1 + CMISproConvert.StrToFloat(mx["XLXSBJDMX_TZCPBJ"].ToString(), 0) / 100), iCPBJXSWS);
+            double dTZQBJJE = NumberUtils.RoundX(CMISproConvert.StrToFloat(mx["XLXSBJDMX_BJSL"].ToString(), 0) * dCPBJ, 2);
+            SQL.Clear();
+            SQL.Add("update XLXSBJDMX set XLXSBJDMX_CLCB=:pLJ,XLXSBJDMX_BJDHQCLCB=:pLJ,XLXSBJDMX_JGBBJ=:pBJ,XLXSBJDMX_TZQCPBJ=:pBJ,XLXSBJDMX_CPBJ=:pCPBJ,");
+            SQL.Add("       XLXSBJDMX_TZQBJJE=:pTZQBJJE,XLXSBJDMX_BJJE=:pBJJE,XLXSBJDMX_WHR=:pWHR,XLXSBJDMX_WHRID=:pWHRID,XLXSBJDMX_WHSJ=:pWHSJ ");
+            SQL.Add(" where XLXSBJDMX_BJDID=:pBJDID and XLXSBJDMX_XH=:pXH ");
+            SQL.ParamByName("pLJ").Value = dLJ;
+            SQL.ParamByName("pBJ").Value = dBJ;
+            SQL.ParamByName("pCPBJ").Value = dCPBJ;
+            SQL.ParamByName("pTZQBJJE").Value = dTZQBJJE;
+            SQL.ParamByName("pBJJE").Value = dTZQBJJE + CMISproConvert.StrToFloat(mx["XLXSBJDMX_TZBJJE"].ToString(), 0);
+            SQL.ParamByName("pWHR").Value = sWHR;
+            SQL.ParamByName("pWHRID").Value = sWHRID;
+            SQL.ParamByName("pWHSJ").Value = DateTime.Now;
+            SQL.ParamByName("pBJDID").Value = sBJDID;
+            SQL.ParamByName("pXH").Value = dXH;
+            db.ExecSQL(SQL);
         }
 
         protected void btnQX_Click(object sender, EventArgs e)

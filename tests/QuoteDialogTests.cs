@@ -96,8 +96,10 @@ namespace BraraRia.CableSalesQuote.Tests
             Assert.Contains("btnRefreshPLTZBZ", chosen.Body);
             // The quote's material market prices start from the market's at the quote date.
             Assert.Contains("PJCU", OpenFromMenu("btnLJ", "CLHQTZ").Body);
-            // The import of the filled-in export of lines without a material price.
+            // The import of the filled-in export of lines without a material price, and the price
+            // entry of the outsourced lines.
             Assert.Contains("type=\"file\"", OpenFromMenu("btnCLCB", "WLJCPBJ-DR").Body);
+            OpenFromMenu("btnCLCB", "WGCPBJ");
             SiteFixture.Response trace = site.Get("XLBJD_JGECBZSList.aspx?p.BJDID=QTBJD0017&p.XH=1&p.JGBID=QT260001&p.XLXHID=YJV&p.XLGGID=3*95&p.XLBZID=GB&UMID=100860044");
             Assert.Equal(200, trace.Status);
             Assert.DoesNotContain("Exception", trace.Body);
