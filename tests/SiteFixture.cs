@@ -91,13 +91,13 @@ namespace BraraRia.CableSalesQuote.Tests
             return start.Body;
         }
 
-        /// <summary>Posts a page's form back as a browser does when a control posts back (eventTarget):
-        /// its inputs with their values (checked boxes only), each list's selected items (else the
-        /// first of a drop-down) and text areas, but for disabled ones (as browsers leave them out, and
-        /// event validation refuses them).</summary>
-        public Response PostBack(Response page, string eventTarget)
+        /// <summary>Posts a page's form back as a browser does when a control posts back (eventTarget,
+        /// with eventArgument, e.g. "menu:VALUE" for a tool button's menu item):
+        /// its enabled inputs with their values (checked boxes only), each enabled list's selected items (else the
+        /// first of a drop-down) and text areas.</summary>
+        public Response PostBack(Response page, string eventTarget, string eventArgument = "")
         {
-            var fields = new StringBuilder("__EVENTTARGET=" + WebUtility.UrlEncode(eventTarget) + "&__EVENTARGUMENT=");
+            var fields = new StringBuilder("__EVENTTARGET=" + WebUtility.UrlEncode(eventTarget) + "&__EVENTARGUMENT=" + WebUtility.UrlEncode(eventArgument));
             Action<string, string> add = (n, v) => fields.Append('&').Append(WebUtility.UrlEncode(WebUtility.HtmlDecode(n)))
                 .Append('=').Append(WebUtility.UrlEncode(WebUtility.HtmlDecode(v)));
             Func<string, string, string> attr = (tag, a) => Regex.Match(tag, "\\s" + a + "=\"([^\"]*)\"").Groups[1].Value;
