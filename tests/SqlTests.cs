@@ -108,5 +108,21 @@ namespace BraraRia.CableSalesQuote.Tests
             Exec("update XLXSBJKZXX set XLXSBJKZXX_KZZF10 = :p0 where XLXSBJKZXX_BJDID = :p1", "A", "SQLT1");
             Assert.True(XSYBJSQFJXX.bUsed("SQLTS"));
         }
+
+        [Fact]
+        public void MaterialCostOfASpecComesBackWithinDecimalRange()
+        {
+            // Quantity * price * (1 + loss / 100) * ratio: PostgreSQL gives it 32 decimals.
+            Exec("insert into XLXSCLQD (XLXSCLQD_XLXHID, XLXSCLQD_XLGGID, XLXSCLQD_XLBZID, XLXSCLQD_DYDJID, XLXSCLQD_WPID, XLXSCLQD_JGCZBID, XLXSCLQD_JGCZBBBID, XLXSCLQD_SL01, XLXSCLQD_SHL01, XLXSCLQD_CLJGBL01)"
+                + " values (:p0, '3x95', 'GB', ' ', 'ZZZZ', :p1, '1', 2.5, 3, 1)", "SQLTX", "SQLT1");
+            Exec("insert into XLJGCZBLM (XLJGCZBLM_JGCZBID, XLJGCZBLM_JGCZBBBID, XLJGCZBLM_CLQDL, XLJGCZBLM_BJCLID) values (:p0, '1', :p1, :p2)", "SQLT1", "第01列", "SQLTC");
+            Exec("insert into XLXSBJCL (XLXSBJCL_BJCLID, XLXSBJCL_BJCLMC) values (:p0, 'Copper')", "SQLTC");
+            Exec("insert into XLXSCLHQ (XLXSCLHQ_JGBID, XLXSCLHQ_BJCLID, XLXSCLHQ_YXQS, XLXSCLHQ_WSJG, XLXSCLHQ_HSJG) values ('SQLTJ', :p0, :p1, 10, 11.3)", "SQLTC", new DateTime(2020, 1, 1));
+
+            var cost = XLBJDUtils.GetCLCB("SQLTJ", "SQLTX", "3x95", "GB", "");
+
+            Assert.Equal(29.0975, cost["CLCB"], 6);
+            Assert.Equal(25.75, cost["WSCLCB"], 6);
+        }
     }
 }

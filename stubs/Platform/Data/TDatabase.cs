@@ -10,6 +10,11 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Web;
 using Npgsql;
+using Npgsql.BackendMessages;
+using Npgsql.PostgresTypes;
+using Npgsql.TypeHandlers.NumericHandlers;
+using Npgsql.TypeHandling;
+using Npgsql.TypeMapping;
 using NpgsqlTypes;
 
 namespace BraraRia.N_MISPRO.Data
@@ -136,6 +141,8 @@ namespace BraraRia.N_MISPRO.Data
 
         private NpgsqlConnection _conn;
         private NpgsqlTransaction _trans;
+
+        static TDatabase() { DecimalNumericHandler.Register(); }
 
         public TDatabase(string name) : this(name, ResolveConnectionString()) { }
         public TDatabase(string name, string connectionString) { Name = name; ConnectionString = connectionString; }
@@ -461,6 +468,67 @@ namespace BraraRia.N_MISPRO.Data
             }
             CloseIdle();
         }
+    }
+
+    /// <summary>
+    /// Reads a numeric result as a decimal the way SQL Server keeps it within range: PostgreSQL
+    /// gives products and quotients with 30 and more decimals (164860.000...), where SQL Server
+    /// cuts the scale of such a result (to no less than 6 places). Npgsql's own reader stops in the
+    /// middle of such a value, which leaves the connection out of step with the server (the next
+    /// read waits for bytes that never come); this one reads the whole value and rounds it to the
+    /// places a decimal holds.
+    /// </summary>
+    internal sealed class DecimalNumericHandler : NumericHandler
+    {
+        private DecimalNumericHandler(PostgresType type) : base(type) { }
+
+        private sealed class Factory : NpgsqlTypeHandlerFactory<decimal>
+        {
+            public override NpgsqlTypeHandler<decimal> Create(PostgresType type, NpgsqlConnection conn) => new DecimalNumericHandler(type);
+        }
+
+        internal static void Register()
+        {
+            NpgsqlConnection.GlobalTypeMapper.AddMapping(new NpgsqlTypeMappingBuilder
+            {
+                PgTypeName = "numeric",
+                NpgsqlDbType = NpgsqlDbType.Numeric,
+                DbTypes = new[] { DbType.Decimal, DbType.VarNumeric },
+                ClrTypes = new[] { typeof(decimal) },
+                InferredDbType = DbType.Decimal,
+                TypeHandlerFactory = new Factory(),
+            }.Build());
+        }
+
+        public override decimal Read(NpgsqlReadBuffer buf, int len, FieldDescription fieldDescription = null)
+        {
+            int groups = buf.ReadInt16(), weight = buf.ReadInt16();
+            ushort sign = buf.ReadUInt16();
+            int scale = buf.ReadInt16();
+            short[] digits = new short[groups];
+            for (int i = 0; i < groups; i++) digits[i] = buf.ReadInt16();
+            if (sign == 0xC000) throw new NpgsqlSafeReadException(new InvalidCastException("Numeric NaN not supported by System.Decimal"));
+
+            // Digits in groups of four from the highest (weight: its power of 10000).
+            StringBuilder text = new StringBuilder(sign == 0x4000 ? "-" : "");
+            if (weight < 0) text.Append('0');
+            for (int i = 0; i <= weight; i++) text.Append((i < groups ? digits[i] : 0).ToString(i == 0 ? "D1" : "D4"));
+            if (scale > 0)
+            {
+                StringBuilder fraction = new StringBuilder();
+                for (int i = weight + 1; fraction.Length < scale; i++) fraction.Append((i >= 0 && i < groups ? digits[i] : 0).ToString("D4"));
+                text.Append('.').Append(fraction.ToString(0, scale));
+            }
+            decimal value;
+            try { value = decimal.Parse(text.ToString(), System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture); }
+            catch (OverflowException ex) { throw new NpgsqlSafeReadException(ex); }
+            // Rounded: the zeros it leaves at the end go, down to 6 places.
+            if (Scale(value) < scale)
+                for (int s = Scale(value); s > 6 && decimal.Round(value, s - 1) == value; s--) value = decimal.Round(value, s - 1);
+            return value;
+        }
+
+        private static int Scale(decimal value) => (decimal.GetBits(value)[3] >> 16) & 0xFF;
     }
 
     /// <summary>A statement failed; carries the statement as sent.</summary>
