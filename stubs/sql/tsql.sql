@@ -142,7 +142,7 @@ do $$ begin
 exception when duplicate_function then null;
 end $$;
 
--- A code column compared with a number (XLXSJGBMX_SYXH = 0): T-SQL converts the text to the
+-- A code column compared with a number (XLXSJGBYZZ_YZZ > 0): T-SQL converts the text to the
 -- number; a blank one counts as 0.
 create or replace function tsql_text_number(text) returns numeric
     language sql immutable strict as $$ select coalesce(nullif(trim($1), ''), '0')::numeric $$;
@@ -150,12 +150,36 @@ create or replace function tsql_text_eq_int(text, integer) returns boolean
     language sql immutable strict as 'select tsql_text_number($1) = $2';
 create or replace function tsql_text_ne_int(text, integer) returns boolean
     language sql immutable strict as 'select tsql_text_number($1) <> $2';
+create or replace function tsql_text_gt_int(text, integer) returns boolean
+    language sql immutable strict as 'select tsql_text_number($1) > $2';
+create or replace function tsql_text_lt_int(text, integer) returns boolean
+    language sql immutable strict as 'select tsql_text_number($1) < $2';
+create or replace function tsql_text_ge_int(text, integer) returns boolean
+    language sql immutable strict as 'select tsql_text_number($1) >= $2';
+create or replace function tsql_text_le_int(text, integer) returns boolean
+    language sql immutable strict as 'select tsql_text_number($1) <= $2';
 do $$ begin
     create operator = (leftarg = text, rightarg = integer, function = tsql_text_eq_int);
 exception when duplicate_function then null;
 end $$;
 do $$ begin
     create operator <> (leftarg = text, rightarg = integer, function = tsql_text_ne_int);
+exception when duplicate_function then null;
+end $$;
+do $$ begin
+    create operator > (leftarg = text, rightarg = integer, function = tsql_text_gt_int);
+exception when duplicate_function then null;
+end $$;
+do $$ begin
+    create operator < (leftarg = text, rightarg = integer, function = tsql_text_lt_int);
+exception when duplicate_function then null;
+end $$;
+do $$ begin
+    create operator >= (leftarg = text, rightarg = integer, function = tsql_text_ge_int);
+exception when duplicate_function then null;
+end $$;
+do $$ begin
+    create operator <= (leftarg = text, rightarg = integer, function = tsql_text_le_int);
 exception when duplicate_function then null;
 end $$;
 
@@ -171,6 +195,32 @@ exception when duplicate_function then null;
 end $$;
 do $$ begin
     create operator <> (leftarg = varchar, rightarg = varchar, function = tsql_varchar_ne);
+exception when duplicate_function then null;
+end $$;
+-- The same between a column and a text expression (XLXSBJDYZZC_BJDID = isnull(:pBJDID, ' ')),
+-- which PostgreSQL would otherwise compare as two texts, blanks counted.
+create or replace function tsql_varchar_text_eq(varchar, text) returns boolean
+    language sql immutable strict as 'select rtrim($1) = rtrim($2)';
+create or replace function tsql_varchar_text_ne(varchar, text) returns boolean
+    language sql immutable strict as 'select rtrim($1) <> rtrim($2)';
+create or replace function tsql_text_varchar_eq(text, varchar) returns boolean
+    language sql immutable strict as 'select rtrim($1) = rtrim($2)';
+create or replace function tsql_text_varchar_ne(text, varchar) returns boolean
+    language sql immutable strict as 'select rtrim($1) <> rtrim($2)';
+do $$ begin
+    create operator = (leftarg = varchar, rightarg = text, function = tsql_varchar_text_eq);
+exception when duplicate_function then null;
+end $$;
+do $$ begin
+    create operator <> (leftarg = varchar, rightarg = text, function = tsql_varchar_text_ne);
+exception when duplicate_function then null;
+end $$;
+do $$ begin
+    create operator = (leftarg = text, rightarg = varchar, function = tsql_text_varchar_eq);
+exception when duplicate_function then null;
+end $$;
+do $$ begin
+    create operator <> (leftarg = text, rightarg = varchar, function = tsql_text_varchar_ne);
 exception when duplicate_function then null;
 end $$;
 
