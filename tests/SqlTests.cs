@@ -23,6 +23,10 @@ namespace BraraRia.CableSalesQuote.Tests
             "delete from XLXSCLHQ where XLXSCLHQ_BJCLID like 'SQLT%'",
             "delete from XLXSBJKZXXSZ where XLXSBJKZXXSZ_BH like 'SQLT%'",
             "delete from XLXSBJKZXX where XLXSBJKZXX_BJDID like 'SQLT%'",
+            "delete from XLXSBJDYZZC where XLXSBJDYZZC_JGBID like 'SQLT%'",
+            "delete from XLXSJGBMX where XLXSJGBMX_JGBID like 'SQLT%'",
+            "delete from XLXSJGBXHDZB where XLXSJGBXHDZB_JGBXLXHID like 'SQLT%'",
+            "delete from XLXSBJXLGGTHB where XLXSBJXLGGTHB_XLGGID like 'SQLT%'",
         };
 
         public SqlTests() => Dispose();
@@ -123,6 +127,42 @@ namespace BraraRia.CableSalesQuote.Tests
 
             Assert.Equal(29.0975, cost["CLCB"], 6);
             Assert.Equal(25.75, cost["WSCLCB"], 6);
+        }
+
+        [Fact]
+        public void AFactorRowOfAllQuotesIsDeletedByTheListsBlankQuoteId()
+        {
+            // The list keeps "all quotes" as ' ' and deletes with the quote id box's '' (TZYZBJCList.BeforeDelete).
+            Exec("insert into XLXSBJDYZZC (XLXSBJDYZZC_JGBID, XLXSBJDYZZC_BJDID, XLXSBJDYZZC_CPMLID, XLXSBJDYZZC_ZXJMSX, XLXSBJDYZZC_ZXJMXX, XLXSBJDYZZC_YZID) values (:p0, ' ', 'T1', 0, 0, 'SQLTY')", "SQLTJ");
+            var entity = new QuoteFactorEntity();
+            entity.Param.Add("XLXSBJDYZZC_JGBID", "SQLTJ");
+            entity.Param.Add("XLXSBJDYZZC_BJDID", "");
+            entity.Param.Add("XLXSBJDYZZC_CPMLID", "T1");
+            entity.Param.Add("XLXSBJDYZZC_ZXJMSX", "0");
+            entity.Param.Add("XLXSBJDYZZC_ZXJMXX", "0");
+
+            Assert.Equal(1, entity.Delete(db));
+        }
+
+        [Fact]
+        public void ModelPointExpansionReplacesTheRowsOfAnEarlierExpansion()
+        {
+            foreach (var (xh, xlxhid, syxh) in new[] { (1, "SQLTA", 0), (2, "SQLTB", 1) })
+                Exec("insert into XLXSJGBMX (XLXSJGBMX_JGBID, XLXSJGBMX_XH, XLXSJGBMX_XLXHID, XLXSJGBMX_XLGGID, XLXSJGBMX_XLBZID, XLXSJGBMX_DYDJID, XLXSJGBMX_YXQS,"
+                    + " XLXSJGBMX_WSBJ, XLXSJGBMX_HSBJ, XLXSJGBMX_WSBJM, XLXSJGBMX_HSBJM, XLXSJGBMX_SYXH) values ('SQLTJ', :p0, :p1, 'SQLT3x95', 'GB', ' ', :p2, 100, 113, 100, 113, :p3)",
+                    xh, xlxhid, new DateTime(2020, 1, 1), syxh);
+            Exec("insert into XLXSJGBXHDZB (XLXSJGBXHDZB_JGBXLXHID, XLXSJGBXHDZB_BJDXLXHID, XLXSJGBXHDZB_DYDJID, XLXSJGBXHDZB_DZHDYDJID, XLXSJGBXHDZB_XXJGID, XLXSJGBXHDZB_ZXJMXX, XLXSJGBXHDZB_ZXJMSX, XLXSJGBXHDZB_YZZ)"
+                + " values (:p0, :p1, ' ', ' ', ' ', 0, 0, 1.1)", "SQLTA", "SQLTB");
+            string dxkc = "", xhjdkc = "";
+
+            PriceDetailList.ExpandModelPoints(db, new SqlBuilder(db), "SQLTJ", "", "2", "测试员", "T_U1", ref dxkc, ref xhjdkc, "");
+
+            Assert.Equal("", xhjdkc);
+            DataRow[] rows = db.OpenDataSet("select XLXSJGBMX_XLXHID, XLXSJGBMX_SYXH, XLXSJGBMX_WSBJ, XLXSJGBMX_HSBJM from XLXSJGBMX where XLXSJGBMX_JGBID = 'SQLTJ' order by XLXSJGBMX_XH").Tables[0].Select();
+            Assert.Equal(2, rows.Length);
+            Assert.Equal("SQLTB", rows[1]["XLXSJGBMX_XLXHID"].ToString().Trim());
+            Assert.Equal(1m, rows[1]["XLXSJGBMX_SYXH"]);
+            Assert.Equal(124.3m, (decimal)rows[1]["XLXSJGBMX_HSBJM"]);
         }
     }
 }

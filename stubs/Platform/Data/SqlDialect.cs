@@ -66,13 +66,16 @@ namespace BraraRia.N_MISPRO.Data
             return Masked.Replace(text, m => literals[int.Parse(m.Groups[1].Value)]);
         }
 
-        private static readonly Regex InsertSelect = new Regex(@"\binsert\s+into\s+([A-Za-z_][A-Za-z0-9_]*)\s*\(([^()]*)\)\s*select\s+(distinct\s+)?", RegexOptions.IgnoreCase | RegexOptions.Compiled);
+        private static readonly Regex InsertSelect = new Regex(@"\binsert\s+into\s+([A-Za-z_][A-Za-z0-9_]*)\s*\(([^()]*)\)\s*(?:select\s+(distinct\s+)?|(values)\s*\()", RegexOptions.IgnoreCase | RegexOptions.Compiled);
+        private static readonly Regex IsnullOfParameter = new Regex(@"^\s*isnull\s*\(\s*(:[A-Za-z_][A-Za-z0-9_]*)\s*,", RegexOptions.IgnoreCase | RegexOptions.Compiled);
         private static readonly Regex ListEnd = new Regex(@"^\s*(from|where|union|order|group)\b", RegexOptions.IgnoreCase | RegexOptions.Compiled);
 
         /// <summary>
         /// insert into T (c1, ...) select e1, ...: a select-list item that holds a parameter is cast
         /// to its target column's type (columnTypes gives a table's column types by lower-case
         /// name, or null), since the server would otherwise take the parameter there as text.
+        /// In a values list only isnull(:p, default) is typed, through its parameter: isnull of a
+        /// text parameter and ' ' gives text, which a number column does not take.
         /// </summary>
         public static string TypeInsertSelectParameters(string sql, Func<string, IDictionary<string, string>> columnTypes)
         {
@@ -87,6 +90,7 @@ namespace BraraRia.N_MISPRO.Data
                 IDictionary<string, string> types = columnTypes(m.Groups[1].Value.ToLowerInvariant());
                 if (types == null) continue;
                 string[] columns = m.Groups[2].Value.Split(',');
+                if (m.Groups[4].Success) { from = TypeSelectList(ref text, from, columns, types, true); continue; }
                 // The first select list, then those after each "union [all] select" of the same level.
                 while (true)
                 {
@@ -102,7 +106,7 @@ namespace BraraRia.N_MISPRO.Data
         private static readonly Regex UnionSelect = new Regex(@"\G\s*union\s+(all\s+)?select\s+(distinct\s+)?", RegexOptions.IgnoreCase | RegexOptions.Compiled);
 
         /// <summary>Casts the parameter items of the select list at from; returns the index after that select (its from/where clauses).</summary>
-        private static int TypeSelectList(ref string text, int from, string[] columns, IDictionary<string, string> types)
+        private static int TypeSelectList(ref string text, int from, string[] columns, IDictionary<string, string> types, bool values = false)
         {
             List<string> items = SelectList(text, from, out int end);
             if (items.Count != columns.Length) return SelectEnd(text, end);
@@ -110,9 +114,15 @@ namespace BraraRia.N_MISPRO.Data
             for (int i = 0; i < items.Count; i++)
             {
                 string item = items[i];
-                if (Parameter.IsMatch(item) && types.TryGetValue(columns[i].Trim().ToLowerInvariant(), out string type))
+                if (values)
                 {
-                    Match alias = Regex.Match(item, @"^(.*?)(\s+as\s+[A-Za-z_][A-Za-z0-9_]*\s*)?$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+                    Match isnull = IsnullOfParameter.Match(item);
+                    if (isnull.Success && types.TryGetValue(columns[i].Trim().ToLowerInvariant(), out string t))
+                        item = item.Substring(0, isnull.Groups[1].Index) + "cast(" + isnull.Groups[1].Value + " as " + t + ")" + item.Substring(isnull.Groups[1].Index + isnull.Groups[1].Length);
+                }
+                else if (Parameter.IsMatch(item) && types.TryGetValue(columns[i].Trim().ToLowerInvariant(), out string type))
+                {
+                    Match alias = Regex.Match(item, @"^(.*?)((?:\s+|(?<=\)))as\s+[A-Za-z_][A-Za-z0-9_]*\s*)?$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
                     item = " cast(" + alias.Groups[1].Value.Trim() + " as " + type + ")" + alias.Groups[2].Value;
                 }
                 sb.Append(i == 0 ? "" : ",").Append(item);
