@@ -35,7 +35,8 @@ create table userrole (
 
 create table activemodule (
   amid integer primary key,
-  amname varchar(100)
+  amname varchar(100),
+  amstdmd integer
 );
 
 create table namedquery (
@@ -122,11 +123,11 @@ create table bbys (
 
 create table bjcpxx (
   bjcpxx_dydjid varchar(40),
-  bjcpxx_wj varchar(100),
+  bjcpxx_wj numeric(18,4),
   bjcpxx_xlbzid varchar(40),
   bjcpxx_xlggid varchar(60),
   bjcpxx_xlxhid varchar(40),
-  bjcpxx_zxwqbs varchar(100)
+  bjcpxx_zxwqbs numeric(18,4)
 );
 
 create table bjcsycrz (

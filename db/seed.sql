@@ -47,11 +47,17 @@ insert into sysoption (sysoption_umid, sysoption_opid, sysoption_value, sysoptio
   (102579008, 'BJU003', 'Km', '报价计量单位(M/Km)'),
   (102579000, 'XLJGU007', 'A', '规格乘号规范(A为×)'),
   (100860020, 'XLJGU007', 'A', '规格乘号规范(A为×)'),
-  (100486007, 'CGU009', '0', '行情采购最低价来源(0全部采购)');
+  (100486007, 'CGU009', '0', '行情采购最低价来源(0全部采购)'),
+  (100860043, 'BJU069', '500', '外部报价导入每页行数'),
+  (100860161, 'BJU061', '', '材料成本查询选项');
 
 -- Quotation settings of the main module.
 insert into xlxsbjpz (xlxsbjpz_mdid, xlxsbjpz_mrxlbzid, xlxsbjpz_whr, xlxsbjpz_whrid, xlxsbjpz_whsj) values
   ('100860000', 'GB', '系统管理员', 'ADMIN', localtimestamp);
+-- Material usage settings (module 100860014): requests are offered for the quote lines without a
+-- materials list or without a price-table price (method "2,3").
+insert into xlxsbjpz (xlxsbjpz_mdid, xlxsbjpz_clylzjfs, xlxsbjpz_whr, xlxsbjpz_whrid, xlxsbjpz_whsj) values
+  ('100860014', '2,3', '系统管理员', 'ADMIN', localtimestamp);
 
 -- Companies, departments, salesmen, customers, regions.
 insert into gs (gs_sydwid, gs_gsmc, gs_tybz) values ('01', '本公司', 'N');
@@ -89,3 +95,9 @@ insert into idx (idx_id) select generate_series(1, 1000);
 insert into xlxsbjyfjjqj (xlxsbjyfjjqj_yfjjqh, xlxsbjyfjjqj_yfjjqjmc, xlxsbjyfjjqj_yfjsgs) values ('01', '区间1', '运率*运件');
 -- One quote price factor (model BJD): the quote card builds its factor grid columns from these rows.
 insert into xlxstzyz (xlxstzyz_mxbh, xlxstzyz_yzid, xlxstzyz_yzmc, xlxstzyz_jjfs, xlxstzyz_xsxh, xlxstzyz_mrtbyz, xlxstzyz_tjbzdyzz, xlxstzyz_tjbzxyzz, xlxstzyz_tjlx) values ('BJD', 'BJ01', '调整因子1', 'JJ', 1, ' ', 0, 0, 0);
+-- Reels (material, flange and barrel diameter, width in mm) and their prices in force: a reel fee
+-- picks the reels a cable's diameter and bending radius fit.
+insert into xlzppj (xlzppj_pjcz, xlzppj_pjwj, xlzppj_pjnj, xlzppj_pjkd, xlzppj_tybz) values
+  ('铁木', 1400, 710, 710, 'N'), ('铁木', 1600, 800, 900, 'N');
+insert into xlzppjjg (xlzppjjg_pjcz, xlzppjjg_pjwj, xlzppjjg_pjnj, xlzppjjg_pjkd, xlzppjjg_pjjg, xlzppjjg_yxqs) values
+  ('铁木', 1400, 710, 710, 900, '2026-01-01'), ('铁木', 1600, 800, 900, 1200, '2026-01-01');
