@@ -74,8 +74,8 @@ namespace BraraRia.N_MISPRO.Data
         /// insert into T (c1, ...) select e1, ...: a select-list item that holds a parameter is cast
         /// to its target column's type (columnTypes gives a table's column types by lower-case
         /// name, or null), since the server would otherwise take the parameter there as text.
-        /// In a values list only isnull(:p, default) is typed, through its parameter: isnull of a
-        /// text parameter and ' ' gives text, which a number column does not take.
+        /// In a values list only isnull(:p, default) for a number or date column is typed, through
+        /// its parameter: isnull of a text parameter and ' ' gives text, which such a column does not take.
         /// </summary>
         public static string TypeInsertSelectParameters(string sql, Func<string, IDictionary<string, string>> columnTypes)
         {
@@ -117,7 +117,7 @@ namespace BraraRia.N_MISPRO.Data
                 if (values)
                 {
                     Match isnull = IsnullOfParameter.Match(item);
-                    if (isnull.Success && types.TryGetValue(columns[i].Trim().ToLowerInvariant(), out string t))
+                    if (isnull.Success && types.TryGetValue(columns[i].Trim().ToLowerInvariant(), out string t) && !t.StartsWith("character") && t != "text")
                         item = item.Substring(0, isnull.Groups[1].Index) + "cast(" + isnull.Groups[1].Value + " as " + t + ")" + item.Substring(isnull.Groups[1].Index + isnull.Groups[1].Length);
                 }
                 else if (Parameter.IsMatch(item) && types.TryGetValue(columns[i].Trim().ToLowerInvariant(), out string type))
