@@ -23,6 +23,10 @@ namespace BraraRia.CableSalesQuote.Tests
             "delete from XLXSCLHQ where XLXSCLHQ_BJCLID like 'SQLT%'",
             "delete from XLXSBJKZXXSZ where XLXSBJKZXXSZ_BH like 'SQLT%'",
             "delete from XLXSBJKZXX where XLXSBJKZXX_BJDID like 'SQLT%'",
+            "delete from XLXSBJDYZZC where XLXSBJDYZZC_JGBID like 'SQLT%'",
+            "delete from XLXSJGBMX where XLXSJGBMX_JGBID like 'SQLT%'",
+            "delete from XLXSJGBXHDZB where XLXSJGBXHDZB_JGBXLXHID like 'SQLT%'",
+            "delete from XLXSBJXLGGTHB where XLXSBJXLGGTHB_XLGGID like 'SQLT%'",
         };
 
         public SqlTests() => Dispose();
@@ -107,6 +111,58 @@ namespace BraraRia.CableSalesQuote.Tests
 
             Exec("update XLXSBJKZXX set XLXSBJKZXX_KZZF10 = :p0 where XLXSBJKZXX_BJDID = :p1", "A", "SQLT1");
             Assert.True(XSYBJSQFJXX.bUsed("SQLTS"));
+        }
+
+        [Fact]
+        public void MaterialCostOfASpecComesBackWithinDecimalRange()
+        {
+            // Quantity * price * (1 + loss / 100) * ratio: PostgreSQL gives it 32 decimals.
+            Exec("insert into XLXSCLQD (XLXSCLQD_XLXHID, XLXSCLQD_XLGGID, XLXSCLQD_XLBZID, XLXSCLQD_DYDJID, XLXSCLQD_WPID, XLXSCLQD_JGCZBID, XLXSCLQD_JGCZBBBID, XLXSCLQD_SL01, XLXSCLQD_SHL01, XLXSCLQD_CLJGBL01)"
+                + " values (:p0, '3x95', 'GB', ' ', 'ZZZZ', :p1, '1', 2.5, 3, 1)", "SQLTX", "SQLT1");
+            Exec("insert into XLJGCZBLM (XLJGCZBLM_JGCZBID, XLJGCZBLM_JGCZBBBID, XLJGCZBLM_CLQDL, XLJGCZBLM_BJCLID) values (:p0, '1', :p1, :p2)", "SQLT1", "第01列", "SQLTC");
+            Exec("insert into XLXSBJCL (XLXSBJCL_BJCLID, XLXSBJCL_BJCLMC) values (:p0, 'Copper')", "SQLTC");
+            Exec("insert into XLXSCLHQ (XLXSCLHQ_JGBID, XLXSCLHQ_BJCLID, XLXSCLHQ_YXQS, XLXSCLHQ_WSJG, XLXSCLHQ_HSJG) values ('SQLTJ', :p0, :p1, 10, 11.3)", "SQLTC", new DateTime(2020, 1, 1));
+
+            var cost = XLBJDUtils.GetCLCB("SQLTJ", "SQLTX", "3x95", "GB", "");
+
+            Assert.Equal(29.0975, cost["CLCB"], 6);
+            Assert.Equal(25.75, cost["WSCLCB"], 6);
+        }
+
+        [Fact]
+        public void AFactorRowOfAllQuotesIsDeletedByTheListsBlankQuoteId()
+        {
+            // The list keeps "all quotes" as ' ' and deletes with the quote id box's '' (TZYZBJCList.BeforeDelete).
+            Exec("insert into XLXSBJDYZZC (XLXSBJDYZZC_JGBID, XLXSBJDYZZC_BJDID, XLXSBJDYZZC_CPMLID, XLXSBJDYZZC_ZXJMSX, XLXSBJDYZZC_ZXJMXX, XLXSBJDYZZC_YZID) values (:p0, ' ', 'T1', 0, 0, 'SQLTY')", "SQLTJ");
+            var entity = new QuoteFactorEntity();
+            entity.Param.Add("XLXSBJDYZZC_JGBID", "SQLTJ");
+            entity.Param.Add("XLXSBJDYZZC_BJDID", "");
+            entity.Param.Add("XLXSBJDYZZC_CPMLID", "T1");
+            entity.Param.Add("XLXSBJDYZZC_ZXJMSX", "0");
+            entity.Param.Add("XLXSBJDYZZC_ZXJMXX", "0");
+
+            Assert.Equal(1, entity.Delete(db));
+        }
+
+        [Fact]
+        public void ModelPointExpansionReplacesTheRowsOfAnEarlierExpansion()
+        {
+            foreach (var (xh, xlxhid, syxh) in new[] { (1, "SQLTA", 0), (2, "SQLTB", 1) })
+                Exec("insert into XLXSJGBMX (XLXSJGBMX_JGBID, XLXSJGBMX_XH, XLXSJGBMX_XLXHID, XLXSJGBMX_XLGGID, XLXSJGBMX_XLBZID, XLXSJGBMX_DYDJID, XLXSJGBMX_YXQS,"
+                    + " XLXSJGBMX_WSBJ, XLXSJGBMX_HSBJ, XLXSJGBMX_WSBJM, XLXSJGBMX_HSBJM, XLXSJGBMX_SYXH) values ('SQLTJ', :p0, :p1, 'SQLT3x95', 'GB', ' ', :p2, 100, 113, 100, 113, :p3)",
+                    xh, xlxhid, new DateTime(2020, 1, 1), syxh);
+            Exec("insert into XLXSJGBXHDZB (XLXSJGBXHDZB_JGBXLXHID, XLXSJGBXHDZB_BJDXLXHID, XLXSJGBXHDZB_DYDJID, XLXSJGBXHDZB_DZHDYDJID, XLXSJGBXHDZB_XXJGID, XLXSJGBXHDZB_ZXJMXX, XLXSJGBXHDZB_ZXJMSX, XLXSJGBXHDZB_YZZ)"
+                + " values (:p0, :p1, ' ', ' ', ' ', 0, 0, 1.1)", "SQLTA", "SQLTB");
+            string dxkc = "", xhjdkc = "";
+
+            PriceDetailList.ExpandModelPoints(db, new SqlBuilder(db), "SQLTJ", "", "2", "测试员", "T_U1", ref dxkc, ref xhjdkc, "");
+
+            Assert.Equal("", xhjdkc);
+            DataRow[] rows = db.OpenDataSet("select XLXSJGBMX_XLXHID, XLXSJGBMX_SYXH, XLXSJGBMX_WSBJ, XLXSJGBMX_HSBJM from XLXSJGBMX where XLXSJGBMX_JGBID = 'SQLTJ' order by XLXSJGBMX_XH").Tables[0].Select();
+            Assert.Equal(2, rows.Length);
+            Assert.Equal("SQLTB", rows[1]["XLXSJGBMX_XLXHID"].ToString().Trim());
+            Assert.Equal(1m, rows[1]["XLXSJGBMX_SYXH"]);
+            Assert.Equal(124.3m, (decimal)rows[1]["XLXSJGBMX_HSBJM"]);
         }
     }
 }
