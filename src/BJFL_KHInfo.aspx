@@ -7,7 +7,7 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
-        <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="客户ID" /></td><td><gt:gtTextBox ID="txtKHID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="客户ID" /></td><td><gt:gtTextBox ID="txtKHID" runat="server" OnTextChanged="txtKHID_OnTextChanged" AutoPostBack="true" /></td></tr>
         <tr><td>旧客户ID</td><td><gt:gtTextBox ID="txtOLDKHID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="客户名称" /></td><td><gt:gtTextBox ID="txtKHMC" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel18" runat="server" Text="备注" /></td><td><gt:gtTextBox ID="txtBZ" runat="server" /></td></tr>

@@ -19,7 +19,7 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblDW_M</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblDW_M" runat="server" Text="lblDW_M" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblTS</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblTS" runat="server" Text="lblTS" /></asp:TableCell></asp:TableRow>
     </asp:Table>
-    <gt:gtAjaxGridView ID="QueryGrid" runat="server" AutoGenerateColumns="True" OnCalculateField="QueryGrid_CalculateField" />
+    <gt:gtAjaxGridView ID="QueryGrid" runat="server" AutoGenerateColumns="True" OnCalculateField="QueryGrid_CalculateField" OnGetDropDownColumnItems="QueryGrid_OnGetDropDownColumnItems" />
     <gt:gtPageControl ID="Tab" runat="server">
             <gt:gtPagePanel ID="YFJJZP" runat="server" />
         </gt:gtPageControl>

@@ -7,7 +7,7 @@
     <gt:gtToolButton ID="AutoSizeTableButton" runat="server" Text="AutoSizeTableButton" />
     <gt:gtToolButton ID="BatchSubmitButton" runat="server" Text="BatchSubmitButton" />
     <gt:gtToolButton ID="CalculateMaterialWeightButton" runat="server" Text="CalculateMaterialWeightButton" />
-    <gt:gtToolButton ID="btnDR" runat="server" Text="btnDR" />
+    <gt:gtToolButton ID="btnDR" runat="server" Text="btnDR" OnClick="btnDR_OnClick" />
     <gt:gtToolButton ID="btnCLYL" runat="server" Text="btnCLYL" OnMenuItemClick="btnCLYL_MenuItemClick" />
     <gt:gtToolButton ID="ExportMaterialUsageButton" runat="server" Text="ExportMaterialUsageButton" />
     <gt:gtToolButton ID="NotifyByEmailButton" runat="server" Text="NotifyByEmailButton" />

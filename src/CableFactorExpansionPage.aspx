@@ -7,16 +7,16 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
-        <tr><td><gt:gtLabel ID="GtLabel45" runat="server" Text="GtLabel45" /></td><td><gt:gtTextBox ID="txtKCQXLXHID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel45" runat="server" Text="GtLabel45" /></td><td><gt:gtTextBox ID="txtKCQXLXHID" runat="server" OnTextChanged="txtKCQXLXHID_OnTextChanged" AutoPostBack="true" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="GtLabel46" runat="server" Text="GtLabel46" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel44" runat="server" Text="GtLabel44" /></td><td><gt:gtTextBox ID="txtKCHXLXHID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel44" runat="server" Text="GtLabel44" /></td><td><gt:gtTextBox ID="txtKCHXLXHID" runat="server" OnTextChanged="txtKCHXLXHID_OnTextChanged" AutoPostBack="true" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="GtLabel47" runat="server" Text="GtLabel47" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel7" runat="server" Text="扩充前线缆型号" /></td><td><gt:gtComboBox ID="cbxKCQXLXHID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel9" runat="server" Text="扩充后线缆型号" /></td><td><gt:gtComboBox ID="cbxKCHXLXHID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel43" runat="server" Text="芯线结构" /></td><td><gt:gtTextBox ID="txtXXJGID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel13" runat="server" Text="主芯截面下限" /></td><td><gt:gtNumTextBox ID="txtZXJMXX" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel14" runat="server" Text="主芯截面上限" /></td><td><gt:gtNumTextBox ID="txtZXJMSX" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel15" runat="server" Text="电压等级ID" /></td><td><gt:gtComboBox ID="cbxDYDJID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel15" runat="server" Text="电压等级ID" /></td><td><gt:gtComboBox ID="cbxDYDJID" runat="server" OnSelectedIndexChanged="cbxDYDJID_OnSelectedIndexChanged" AutoPostBack="true" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel26" runat="server" Text="扩充后电压等级ID" /></td><td><gt:gtComboBox ID="cbxKCHDYDJID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblYZZJD" runat="server" Text="综合加点" /></td><td><gt:gtNumTextBox ID="txtJDZ" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>

@@ -52,11 +52,11 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblBJFLID" runat="server" Text="报价分类" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxBJFLID" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblXLXHID" runat="server" Text="系统型号" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtXLXHID" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblBJFLID" runat="server" Text="报价分类" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxBJFLID" runat="server" OnSelectedIndexChanged="cbxBJFLID_OnSelectedIndexChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblXLXHID" runat="server" Text="系统型号" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtXLXHID" runat="server" OnTextChanged="txtXLXHID_OnTextChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblXHJDDZ</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblXHJDDZ" runat="server" Text="lblXHJDDZ" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblJGB</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblJGB" runat="server" Text="lblJGB" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblMH" runat="server" Text="lblMH" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxBJJGB" runat="server" OnSelectedIndexChanged="cbxBJJGB_SelectedIndexChanged" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblMH" runat="server" Text="lblMH" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxBJJGB" runat="server" OnSelectedIndexChanged="cbxBJJGB_SelectedIndexChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblJGBTJYZ</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblJGBTJYZ" runat="server" Text="lblJGBTJYZ" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblSYJGB</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblSYJGB" runat="server" Text="lblSYJGB" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblBJDTJYZ</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblBJDTJYZ" runat="server" Text="lblBJDTJYZ" /></asp:TableCell></asp:TableRow>

@@ -7,7 +7,7 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="QueryTalbe" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel3" runat="server" Text="模型编号" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxMXBH" runat="server" OnSelectedIndexChanged="cbxMXBH_SelectedIndexChanged" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel3" runat="server" Text="模型编号" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxMXBH" runat="server" OnSelectedIndexChanged="cbxMXBH_SelectedIndexChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblYSJGBID" runat="server" Text="lblYSJGBID" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxYSJGBID" CtrlName="cbxYSJGB" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblBDJGBID" runat="server" Text="lblBDJGBID" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxBDJGBID" CtrlName="cbxBDJGB" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblBDJG" runat="server" Text="lblBDJG" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxBDJG" CtrlName="cbxBDJGLX" runat="server" /></asp:TableCell></asp:TableRow>

@@ -7,7 +7,7 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
-        <tr><td><gt:gtLabel ID="GtLabel9" runat="server" Text="特征类型" /></td><td><gt:gtComboBox ID="cbxTZLX" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel9" runat="server" Text="特征类型" /></td><td><gt:gtComboBox ID="cbxTZLX" runat="server" OnSelectedIndexChanged="cbxTZLX_OnSelectedIndexChanged" AutoPostBack="true" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel11" runat="server" Text="特征" /></td><td><gt:gtComboBox ID="cbxTZ" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="工艺分类" /></td><td><gt:gtComboBox ID="cbxGYFL" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel8" runat="server" Text="型号不包含" /></td><td><gt:gtTextBox ID="txtXHBBHZF" runat="server" /></td></tr>

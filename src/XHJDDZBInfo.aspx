@@ -7,16 +7,16 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
-        <tr><td><gt:gtLabel ID="GtLabel45" runat="server" Text="GtLabel45" /></td><td><gt:gtTextBox ID="txtJGBXLXHID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel45" runat="server" Text="GtLabel45" /></td><td><gt:gtTextBox ID="txtJGBXLXHID" runat="server" OnTextChanged="txtJGBXLXHID_OnTextChanged" AutoPostBack="true" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="GtLabel46" runat="server" Text="GtLabel46" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel44" runat="server" Text="GtLabel44" /></td><td><gt:gtTextBox ID="txtBJDXLXHID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel44" runat="server" Text="GtLabel44" /></td><td><gt:gtTextBox ID="txtBJDXLXHID" runat="server" OnTextChanged="txtBJDXLXHID_OnTextChanged" AutoPostBack="true" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="GtLabel47" runat="server" Text="GtLabel47" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel7" runat="server" Text="价格表线缆型号" /></td><td><gt:gtComboBox ID="cbxJGBXLXHID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel9" runat="server" Text="报价单线缆型号" /></td><td><gt:gtComboBox ID="cbxBJDXLXHID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel43" runat="server" Text="芯线结构" /></td><td><gt:gtTextBox ID="txtXXJGID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel13" runat="server" Text="主芯截面下限" /></td><td><gt:gtNumTextBox ID="txtZXJMXX" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel14" runat="server" Text="主芯截面上限" /></td><td><gt:gtNumTextBox ID="txtZXJMSX" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel15" runat="server" Text="电压等级ID" /></td><td><gt:gtComboBox ID="cbxDYDJID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel15" runat="server" Text="电压等级ID" /></td><td><gt:gtComboBox ID="cbxDYDJID" runat="server" OnSelectedIndexChanged="cbxDYDJID_OnSelectedIndexChanged" AutoPostBack="true" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel26" runat="server" Text="对照后电压等级ID" /></td><td><gt:gtComboBox ID="cbxDZHDYDJID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel27" runat="server" Text="B1/B2" /></td><td><gt:gtNumTextBox ID="txtB1B2" runat="server" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="GtLabel28" runat="server" Text="GtLabel28" /></td></tr>

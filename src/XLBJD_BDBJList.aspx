@@ -17,7 +17,7 @@
     <asp:Table ID="AddTable" runat="server">
         <asp:TableRow runat="server"><asp:TableCell runat="server">txtScrollTop</asp:TableCell><asp:TableCell runat="server"><input type="text" id="txtScrollTop" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
-    <gt:gtGridView ID="grdGrid" runat="server" AutoGenerateColumns="False">
+    <gt:gtGridView ID="grdGrid" runat="server" AutoGenerateColumns="False" OnRowDoubleClick="grdGrid_OnRowDoubleClick">
         <Columns>
             <asp:BoundField DataField="BJDID" HeaderText="BJDID" />
             <asp:BoundField DataField="BJDXH" HeaderText="BJDXH" />

@@ -6,8 +6,8 @@
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
     <gt:gtToolButton ID="ConfirmButton" runat="server" Text="ConfirmButton" />
     <gt:gtToolButton ID="CancelButton" runat="server" Text="CancelButton" />
-    <asp:Button ID="btnOK" runat="server" Text="btnOK" />
-    <asp:Button ID="btnRefresh" runat="server" Text="btnRefresh" />
+    <asp:Button ID="btnOK" runat="server" Text="btnOK" OnClick="btnOK_OnClick" />
+    <asp:Button ID="btnRefresh" runat="server" Text="btnRefresh" OnClick="btnRefresh_OnClick" />
     <asp:LinkButton ID="lblCYSM" runat="server" Text="lblCYSM" OnClick="lblCYSM_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">

@@ -6,7 +6,7 @@
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
     <gt:gtToolButton ID="btnHSJJ" runat="server" Text="btnHSJJ" OnClick="btnHSJJ_Click" />
     <gt:gtToolButton ID="btnSJDC" runat="server" Text="btnSJDC" OnClick="btnSJDC_Click" />
-    <gt:gtToolButton ID="btnPLTJ" runat="server" Text="btnPLTJ" OnMenuItemClick="btnPLTJ_MenuItemClick" />
+    <gt:gtToolButton ID="btnPLTJ" runat="server" Text="btnPLTJ" OnMenuItemClick="btnPLTJ_MenuItemClick" OnDropDown="btnPLTJ_OnDropDown" />
     <gt:gtButton ID="btnRefresh" runat="server" Text="btnRefresh" OnClick="btnRefresh_Click" />
     <gt:gtButton ID="btnRefresh2" runat="server" Text="btnRefresh2" OnClick="btnRefresh2_Click" />
 </asp:Content>

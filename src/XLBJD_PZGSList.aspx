@@ -4,7 +4,7 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnMX" runat="server" Text="btnMX" OnClick="btnMX_Click" OnMenuItemClick="btnMX_MenuItemClick" />
+    <gt:gtToolButton ID="btnMX" runat="server" Text="btnMX" OnClick="btnMX_Click" OnMenuItemClick="btnMX_MenuItemClick" OnDropDown="btnMX_OnDropDown" />
     <gt:gtToolButton ID="btnDR" runat="server" Text="btnDR" OnClick="btnDR_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">

@@ -8,7 +8,7 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
-    <gt:gtAjaxGridView ID="QueryGrid" runat="server" AutoGenerateColumns="True" OnCalculateField="QueryGrid_CalculateField" />
+    <gt:gtAjaxGridView ID="QueryGrid" runat="server" AutoGenerateColumns="True" OnCalculateField="QueryGrid_CalculateField" OnGetDropDownColumnItems="QueryGrid_OnGetDropDownColumnItems" />
     <gt:gtPageControl ID="Tab" runat="server">
             <gt:gtPagePanel ID="DetailPanel" runat="server" />
         </gt:gtPageControl>

@@ -4,8 +4,8 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnDR" runat="server" Text="btnDR" OnClick="btnDR_Click" OnMenuItemClick="btnDR_MenuItemClick" />
-    <gt:gtToolButton ID="btnOpenDetail" runat="server" Text="btnOpenDetail" OnClick="btnOpenDetail_Click" OnMenuItemClick="btnOpenDetail_MenuItemClick" />
+    <gt:gtToolButton ID="btnDR" runat="server" Text="btnDR" OnClick="btnDR_Click" OnMenuItemClick="btnDR_MenuItemClick" OnDropDown="btnDR_OnDropDown" />
+    <gt:gtToolButton ID="btnOpenDetail" runat="server" Text="btnOpenDetail" OnClick="btnOpenDetail_Click" OnMenuItemClick="btnOpenDetail_MenuItemClick" OnDropDown="btnOpenDetail_OnDropDown" />
     <gt:gtToolButton ID="btnDeleteImport" runat="server" Text="btnDeleteImport" OnClick="btnDeleteImport_Click" />
     <gt:gtButton ID="btnCallBack" runat="server" Text="btnCallBack" OnClick="btnCallBack_Click" />
     <gt:gtButton ID="btnOpen" runat="server" Text="btnOpen" OnClick="btnOpen_Click" />

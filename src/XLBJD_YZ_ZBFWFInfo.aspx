@@ -10,7 +10,7 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="ButtonTable" runat="server">
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblSZFW" runat="server" Text="lblSZFW" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxSZFW" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblZBFWFXFBL" runat="server" Text="lblZBFWFXFBL" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtZKBL" runat="server" OnTextChanged="txtZKBL_TextChanged" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblZBFWFXFBL" runat="server" Text="lblZBFWFXFBL" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtZKBL" runat="server" OnTextChanged="txtZKBL_TextChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel1</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblBJJE" runat="server" Text="lblBJJE" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtBJJE" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel3</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></asp:TableCell></asp:TableRow>
@@ -19,8 +19,8 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblYZID" runat="server" Text="综合加点" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtYZZ" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblDW</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblDW" runat="server" Text="lblDW" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblJSGS" runat="server" Text="lblJSGS" /></asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkYBJ" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">chkWG</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkWG" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">chkFWG</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkFWG" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">chkWG</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkWG" runat="server" OnCheckedChanged="chkWG_OnCheckedChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">chkFWG</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkFWG" runat="server" OnCheckedChanged="chkFWG_OnCheckedChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
     </asp:Table>
     <table>
         <tr id="DiscountRatioRow" runat="server"><td runat="server"></td></tr>

@@ -4,9 +4,9 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnPLSZ" runat="server" Text="btnPLSZ" OnMenuItemClick="btnPLSZ_MenuItemClick" OnClick="btnPLSZ_Click" />
+    <gt:gtToolButton ID="btnPLSZ" runat="server" Text="btnPLSZ" OnMenuItemClick="btnPLSZ_MenuItemClick" OnClick="btnPLSZ_Click" OnDropDown="btnPLSZ_OnDropDown" />
     <gt:gtToolButton ID="btnXHJDDZKC" runat="server" Text="btnXHJDDZKC" OnClick="btnXHJDDZKC_Click" />
-    <gt:gtToolButton ID="btnCLJJ" runat="server" Text="btnCLJJ" OnMenuItemClick="btnCLJJ_MenuItemClick">
+    <gt:gtToolButton ID="btnCLJJ" runat="server" Text="btnCLJJ" OnMenuItemClick="btnCLJJ_MenuItemClick" OnClick="btnCLJJ_OnClick">
         <Nodes>
             <gt:gtTreeNode Value="1" Text="材料同步" />
             <gt:gtTreeNode Value="2" Text="从文件导入材料单价" />

@@ -16,15 +16,15 @@
         <tr><td><gt:gtLabel ID="lblZZSL" runat="server" Text="lblZZSL" /></td><td><gt:gtNumTextBox ID="txtZZSL" runat="server" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="lblZZSLTag" runat="server" Text="lblZZSLTag" /></td></tr>
         <tr><td><gt:gtLabel ID="lblJGYL" runat="server" Text="lblJGYL" /></td><td><gt:gtComboBox ID="cbxJGYBJCLID" runat="server" /></td></tr>
-        <tr><td>chkBJJZ</td><td><gt:gtCheckBox ID="chkBJJZ" runat="server" OnCheckedChanged="chkBJJZ_CheckedChanged" /></td></tr>
-        <tr><td>chkJTZ</td><td><gt:gtCheckBox ID="chkJTZ" runat="server" OnCheckedChanged="chkJTZ_CheckedChanged" /></td></tr>
-        <tr><td>chkJLZ</td><td><gt:gtCheckBox ID="chkJLZ" runat="server" OnCheckedChanged="chkJLZ_CheckedChanged" /></td></tr>
+        <tr><td>chkBJJZ</td><td><gt:gtCheckBox ID="chkBJJZ" runat="server" OnCheckedChanged="chkBJJZ_CheckedChanged" AutoPostBack="true" /></td></tr>
+        <tr><td>chkJTZ</td><td><gt:gtCheckBox ID="chkJTZ" runat="server" OnCheckedChanged="chkJTZ_CheckedChanged" AutoPostBack="true" /></td></tr>
+        <tr><td>chkJLZ</td><td><gt:gtCheckBox ID="chkJLZ" runat="server" OnCheckedChanged="chkJLZ_CheckedChanged" AutoPostBack="true" /></td></tr>
         <tr><td><gt:gtLabel ID="lblCGY" runat="server" Text="lblCGY" /></td><td><gt:gtTextBox ID="txtCGY" runat="server" /></td></tr>
         <tr><td>txtHQBDPL</td><td><gt:gtTextBox ID="txtHQBDPL" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></td><td><gt:gtComboBox ID="cbxZCSC" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel4" runat="server" Text="GtLabel4" /></td><td><gt:gtComboBox ID="cbxZCSCPZ" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel12" runat="server" Text="启用日期" /></td><td><gt:gtDateTimeTextBox ID="datQYRQ" runat="server" /></td></tr>
-        <tr><td>停用标志</td><td><gt:gtCheckBox ID="chkTYBZ" runat="server" OnCheckedChanged="chkTYBZ_CheckedChanged" /></td></tr>
+        <tr><td>停用标志</td><td><gt:gtCheckBox ID="chkTYBZ" runat="server" OnCheckedChanged="chkTYBZ_CheckedChanged" AutoPostBack="true" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel19" runat="server" Text="停用日期" /></td><td><gt:gtDateTimeTextBox ID="datTYRQ" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblBZ" runat="server" Text="备注" /></td><td><gt:gtTextBox ID="txtBZ" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblWHR" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>

@@ -20,7 +20,7 @@
         <tr><td>售前项目备案管理</td><td><gt:gtCheckBox ID="chkSQXMBAGL" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblMRXLBZ" runat="server" Text="默认线缆标准ID" /></td><td><gt:gtComboBox ID="cbxMRXLBZID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblMRDYDJ" runat="server" Text="默认电压等级" /></td><td><gt:gtComboBox ID="cbxMRDYDJ" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabelJCJLDWS" runat="server" Text="计量单位" /></td><td><gt:gtCheckedDropDownList ID="cbxJCJLDWS" runat="server" OnSelectedIndexChanged="cbxJCJLDWS_SelectedIndexChanged" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabelJCJLDWS" runat="server" Text="计量单位" /></td><td><gt:gtCheckedDropDownList ID="cbxJCJLDWS" runat="server" OnSelectedIndexChanged="cbxJCJLDWS_SelectedIndexChanged" AutoPostBack="true" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabelZDYJLDWS" runat="server" Text="自定义计量单位" /></td><td><gt:gtTextBox ID="txtZDYJLDWS" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabelBJSFTJFS" runat="server" Text="报价上浮" /></td><td><gt:gtComboBox ID="cbxBJSFTJFS" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel25" runat="server" Text="报价下浮" /></td><td><gt:gtComboBox ID="cbxBJXFTJFS" runat="server" /></td></tr>
@@ -29,21 +29,21 @@
         <tr><td>不清空调整最低限价</td><td><gt:gtCheckBox ID="chkBQKTZZDXJ" runat="server" /></td></tr>
         <tr><td>不清空调整报价</td><td><gt:gtCheckBox ID="chkBQKTZBJ" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblFZCZYZ" runat="server" Text="复制重置因子值" /></td><td><gt:gtComboBox ID="cbxFZCHYZZ" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="lblMXKXX" runat="server" Text="lblMXKXX" /></td><td><gt:gtCheckBox ID="chkZJBJ" runat="server" /></td></tr>
-        <tr><td>chkWJDR</td><td><gt:gtCheckBox ID="chkWJDR" runat="server" /></td></tr>
-        <tr><td>chkFZDR</td><td><gt:gtCheckBox ID="chkFZDR" runat="server" /></td></tr>
-        <tr><td>chkQDDR</td><td><gt:gtCheckBox ID="chkQDDR" runat="server" /></td></tr>
-        <tr><td>chkWLDR</td><td><gt:gtCheckBox ID="chkWLDR" runat="server" /></td></tr>
-        <tr><td>chkWBBJD</td><td><gt:gtCheckBox ID="chkWBBJD" runat="server" /></td></tr>
-        <tr><td>chkWBPIC</td><td><gt:gtCheckBox ID="chkWBPIC" runat="server" /></td></tr>
-        <tr><td>chkGSDR</td><td><gt:gtCheckBox ID="chkGSDR" runat="server" /></td></tr>
-        <tr><td>chkHTDR</td><td><gt:gtCheckBox ID="chkHTDR" runat="server" /></td></tr>
-        <tr><td>chkWXCJD</td><td><gt:gtCheckBox ID="chkWXCJD" runat="server" /></td></tr>
-        <tr><td>chkGWCP</td><td><gt:gtCheckBox ID="chkGWCP" runat="server" /></td></tr>
-        <tr><td>chkBYDCP</td><td><gt:gtCheckBox ID="chkBYDCP" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="lblPLTJKXX" runat="server" Text="lblPLTJKXX" /></td><td><gt:gtCheckBox ID="chkBJSSWR" runat="server" /></td></tr>
-        <tr><td>chkBJXF</td><td><gt:gtCheckBox ID="chkBJXF" runat="server" /></td></tr>
-        <tr><td>chkBJSF</td><td><gt:gtCheckBox ID="chkBJSF" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblMXKXX" runat="server" Text="lblMXKXX" /></td><td><gt:gtCheckBox ID="chkZJBJ" runat="server" OnCheckedChanged="chkZJBJ_Changed" AutoPostBack="true" /></td></tr>
+        <tr><td>chkWJDR</td><td><gt:gtCheckBox ID="chkWJDR" runat="server" OnCheckedChanged="chkWJDR_Changed" AutoPostBack="true" /></td></tr>
+        <tr><td>chkFZDR</td><td><gt:gtCheckBox ID="chkFZDR" runat="server" OnCheckedChanged="chkFZDR_Changed" AutoPostBack="true" /></td></tr>
+        <tr><td>chkQDDR</td><td><gt:gtCheckBox ID="chkQDDR" runat="server" OnCheckedChanged="chkQDDR_Changed" AutoPostBack="true" /></td></tr>
+        <tr><td>chkWLDR</td><td><gt:gtCheckBox ID="chkWLDR" runat="server" OnCheckedChanged="chkWLDR_Changed" AutoPostBack="true" /></td></tr>
+        <tr><td>chkWBBJD</td><td><gt:gtCheckBox ID="chkWBBJD" runat="server" OnCheckedChanged="chkWBBJD_Changed" AutoPostBack="true" /></td></tr>
+        <tr><td>chkWBPIC</td><td><gt:gtCheckBox ID="chkWBPIC" runat="server" OnCheckedChanged="chkWBPIC_Changed" AutoPostBack="true" /></td></tr>
+        <tr><td>chkGSDR</td><td><gt:gtCheckBox ID="chkGSDR" runat="server" OnCheckedChanged="chkGSDR_Changed" AutoPostBack="true" /></td></tr>
+        <tr><td>chkHTDR</td><td><gt:gtCheckBox ID="chkHTDR" runat="server" OnCheckedChanged="chkHTDR_Changed" AutoPostBack="true" /></td></tr>
+        <tr><td>chkWXCJD</td><td><gt:gtCheckBox ID="chkWXCJD" runat="server" OnCheckedChanged="chkWXCJD_Changed" AutoPostBack="true" /></td></tr>
+        <tr><td>chkGWCP</td><td><gt:gtCheckBox ID="chkGWCP" runat="server" OnCheckedChanged="chkGWCP_Changed" AutoPostBack="true" /></td></tr>
+        <tr><td>chkBYDCP</td><td><gt:gtCheckBox ID="chkBYDCP" runat="server" OnCheckedChanged="chkBYDCP_Changed" AutoPostBack="true" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblPLTJKXX" runat="server" Text="lblPLTJKXX" /></td><td><gt:gtCheckBox ID="chkBJSSWR" runat="server" OnCheckedChanged="chkBJSSWR_Changed" AutoPostBack="true" /></td></tr>
+        <tr><td>chkBJXF</td><td><gt:gtCheckBox ID="chkBJXF" runat="server" OnCheckedChanged="chkBJXF_Changed" AutoPostBack="true" /></td></tr>
+        <tr><td>chkBJSF</td><td><gt:gtCheckBox ID="chkBJSF" runat="server" OnCheckedChanged="chkBJSF_Changed" AutoPostBack="true" /></td></tr>
         <tr><td><gt:gtLabel ID="lblZCFJGS" runat="server" Text="附件上传格式" /></td><td><gt:gtTextBox ID="txtZCFJGS" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblAJGBLR" runat="server" Text="型号精确筛选" /></td><td><gt:gtCheckBox ID="chkXHJQSX" runat="server" /></td></tr>
         <tr><td>规格精确筛选</td><td><gt:gtCheckBox ID="chkGGJQSX" runat="server" /></td></tr>
@@ -69,7 +69,7 @@
         <tr><td><gt:gtLabel ID="GtLabelDZBM" runat="server" Text="制定部门IDS" /></td><td><gt:gtCheckedDropDownList ID="cbxZDBMIDS" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblZDR" runat="server" Text="制定人工号S" /></td><td><gt:gtCheckedDropDownList ID="cbxZDRGHS" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel41" runat="server" Text="默认制定人" /></td><td><gt:gtComboBox ID="cbxMRZDR" runat="server" /></td></tr>
-        <tr><td>报价分类IDS</td><td><gt:gtComboBox ID="cbxBJFLIDS" runat="server" OnSelectedIndexChanged="cbxBJFLIDS_SelectedIndexChanged" /></td></tr>
+        <tr><td>报价分类IDS</td><td><gt:gtComboBox ID="cbxBJFLIDS" runat="server" OnSelectedIndexChanged="cbxBJFLIDS_SelectedIndexChanged" AutoPostBack="true" /></td></tr>
         <tr><td>自动撞单</td><td><gt:gtCheckBox ID="chkZDZD" runat="server" /></td></tr>
         <tr><td>隐藏价格相关栏目</td><td><gt:gtCheckBox ID="chkYCJGXGLM" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel42" runat="server" Text="自动撞单类型" /></td><td><gt:gtCheckedDropDownList ID="cbxZDZDLX" runat="server" /></td></tr>

@@ -8,7 +8,7 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
         <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="销售员编码" /></td><td><gt:gtTextBox ID="RepCodeBox" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="销售员姓名" /></td><td><gt:gtTextBox ID="txtTXY" runat="server" OnTextChanged="txtTXY_TextChanged" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="销售员姓名" /></td><td><gt:gtTextBox ID="txtTXY" runat="server" OnTextChanged="txtTXY_TextChanged" AutoPostBack="true" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel3" runat="server" Text="移动电话" /></td><td><gt:gtTextBox ID="MobileBox" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel7" runat="server" Text="助记码" /></td><td><gt:gtTextBox ID="MnemonicBox" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel8" runat="server" Text="固定电话" /></td><td><gt:gtTextBox ID="PhoneBox" runat="server" /></td></tr>
