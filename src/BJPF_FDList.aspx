@@ -5,7 +5,7 @@
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
     <gt:gtToolButton ID="btnCalcByMaxLength" runat="server" Text="btnCalcByMaxLength" OnClick="btnCalcByMaxLength_Click" />
-    <gt:gtToolButton ID="btnRecycleAllReels" runat="server" Text="btnRecycleAllReels" />
+    <gt:gtToolButton ID="btnRecycleAllReels" runat="server" Text="btnRecycleAllReels" OnClick="btnHSSYPJ_Click" />
     <gt:gtButton ID="btnRefresh" runat="server" Text="btnRefresh" OnClick="btnRefresh_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">

@@ -4,12 +4,12 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnAppendMaterial" runat="server" Text="btnAppendMaterial" />
-    <gt:gtToolButton ID="btnCalcMaterialWeight" runat="server" Text="btnCalcMaterialWeight" />
-    <gt:gtToolButton ID="btnCalcLossRate" runat="server" Text="btnCalcLossRate" />
-    <gt:gtButton ID="btnRefresh1" runat="server" Text="btnRefresh1" />
-    <gt:gtToolButton ID="btnSetMaterialRate" runat="server" Text="btnSetMaterialRate" />
-    <gt:gtToolButton ID="btnSort" runat="server" Text="btnSort" />
+    <gt:gtToolButton ID="btnAppendMaterial" runat="server" Text="btnAppendMaterial" OnDropDown="btnZJCLLM_DropDown" OnMenuItemClick="btnZJCLLM_MenuItemClick" />
+    <gt:gtToolButton ID="btnCalcMaterialWeight" runat="server" Text="btnCalcMaterialWeight" OnClick="btnJSCLZL_OnClick" />
+    <gt:gtToolButton ID="btnCalcLossRate" runat="server" Text="btnCalcLossRate" OnClick="btnJSSHL_OnClick" />
+    <gt:gtButton ID="btnRefresh1" runat="server" Text="btnRefresh1" OnClick="btnRefreshDR_Click" />
+    <gt:gtToolButton ID="btnSetMaterialRate" runat="server" Text="btnSetMaterialRate" OnClick="btnSZCLJGBL_Click" />
+    <gt:gtToolButton ID="btnSort" runat="server" Text="btnSort" OnMenuItemClick="btnPX_MenuItemClick" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">

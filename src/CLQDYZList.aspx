@@ -5,12 +5,12 @@
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
     <gt:gtButton ID="btnRefresh1" runat="server" Text="btnRefresh1" OnClick="btnRefresh1_Click" />
-    <gt:gtButton ID="btnRefresh2" runat="server" Text="btnRefresh2" />
-    <gt:gtToolButton ID="BatchSetButton" runat="server" Text="BatchSetButton" />
-    <gt:gtToolButton ID="ImportFileButton" runat="server" Text="ImportFileButton" />
-    <gt:gtToolButton ID="SyncToPriceListButton" runat="server" Text="SyncToPriceListButton" />
-    <gt:gtToolButton ID="SyncDataButton" runat="server" Text="SyncDataButton" />
-    <gt:gtToolButton ID="StockExpandButton" runat="server" Text="StockExpandButton" />
+    <gt:gtButton ID="btnRefresh2" runat="server" Text="btnRefresh2" OnClick="btnRefreshDRJGBMX_Click" />
+    <gt:gtToolButton ID="BatchSetButton" runat="server" Text="BatchSetButton" OnClick="btnPLSZ_Click" />
+    <gt:gtToolButton ID="ImportFileButton" runat="server" Text="ImportFileButton" OnClick="btnDRWJ_Click" OnMenuItemClick="btnDRWJ_MenuItemClick" />
+    <gt:gtToolButton ID="SyncToPriceListButton" runat="server" Text="SyncToPriceListButton" OnClick="btnTBZJGB_Click" />
+    <gt:gtToolButton ID="SyncDataButton" runat="server" Text="SyncDataButton" OnClick="btnTBSJ_Click" />
+    <gt:gtToolButton ID="StockExpandButton" runat="server" Text="StockExpandButton" OnClick="ExpandByFactor_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">

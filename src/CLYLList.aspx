@@ -4,13 +4,13 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="AutoSizeTableButton" runat="server" Text="AutoSizeTableButton" />
-    <gt:gtToolButton ID="BatchSubmitButton" runat="server" Text="BatchSubmitButton" />
-    <gt:gtToolButton ID="CalculateMaterialWeightButton" runat="server" Text="CalculateMaterialWeightButton" />
+    <gt:gtToolButton ID="AutoSizeTableButton" runat="server" Text="AutoSizeTableButton" OnClick="btnZDJGCZB_OnClick" />
+    <gt:gtToolButton ID="BatchSubmitButton" runat="server" Text="BatchSubmitButton" OnClick="btnPLTJ_OnClick" OnMenuItemClick="btnPLTJ_MenuItemClick" />
+    <gt:gtToolButton ID="CalculateMaterialWeightButton" runat="server" Text="CalculateMaterialWeightButton" OnClick="btnJSCLZL_OnClick" />
     <gt:gtToolButton ID="btnDR" runat="server" Text="btnDR" OnClick="btnDR_OnClick" />
     <gt:gtToolButton ID="btnCLYL" runat="server" Text="btnCLYL" OnMenuItemClick="btnCLYL_MenuItemClick" />
-    <gt:gtToolButton ID="ExportMaterialUsageButton" runat="server" Text="ExportMaterialUsageButton" />
-    <gt:gtToolButton ID="NotifyByEmailButton" runat="server" Text="NotifyByEmailButton" />
+    <gt:gtToolButton ID="ExportMaterialUsageButton" runat="server" Text="ExportMaterialUsageButton" OnMenuItemClick="btnDCWLYL_MenuItemClick" />
+    <gt:gtToolButton ID="NotifyByEmailButton" runat="server" Text="NotifyByEmailButton" OnClick="btnYJGT_OnClick" />
     <gt:gtButton ID="btnRefresh" runat="server" Text="btnRefresh" OnClick="btnRefresh_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">

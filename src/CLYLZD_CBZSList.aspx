@@ -4,8 +4,8 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtButton ID="btnRefreshCost" runat="server" Text="btnRefreshCost" />
-    <asp:LinkButton ID="lblProductInfo" runat="server" Text="lblProductInfo" />
+    <gt:gtButton ID="btnRefreshCost" runat="server" Text="btnRefreshCost" OnClick="btnRefreshCLHQTZ_Click" />
+    <asp:LinkButton ID="lblProductInfo" runat="server" Text="lblProductInfo" OnClick="lblBJCP_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="AddTable" runat="server">

@@ -12,7 +12,7 @@
     <asp:Table ID="CustomButton" runat="server">
         <asp:TableRow runat="server"><asp:TableCell runat="server">LblQuoteProduct</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="LblQuoteProduct" runat="server" Text="LblQuoteProduct" /></asp:TableCell></asp:TableRow>
     </asp:Table>
-    <gt:gtAjaxGridView ID="DetailGrid" runat="server" AutoGenerateColumns="False">
+    <gt:gtAjaxGridView ID="DetailGrid" runat="server" AutoGenerateColumns="False" OnGetDropDownColumnItems="grdSHD_GetDropDownColumnItems" OnCalculateField="grdSHD_CalculateField">
         <Columns>
             <gt:gtAjaxGridViewColumn DataField="XLXSBJCL_BJCLID" HeaderText="XLXSBJCL_BJCLID" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJCL_BJCLMC" HeaderText="XLXSBJCL_BJCLMC" />

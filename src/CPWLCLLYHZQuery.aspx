@@ -5,7 +5,7 @@
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
     <gt:gtButton ID="btnRefresh" runat="server" Text="btnRefresh" OnClick="btnRefresh_Click" />
-    <asp:LinkButton ID="lblCPWLML" runat="server" Text="lblCPWLML" />
+    <asp:LinkButton ID="lblCPWLML" runat="server" Text="lblCPWLML" OnClick="btnCPWLML_OnClick" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="QueryTalbe" runat="server">

@@ -4,20 +4,20 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnBatchSet" runat="server" Text="btnBatchSet" />
-    <gt:gtToolButton ID="btnQuoteConfirm" runat="server" Text="btnQuoteConfirm" />
+    <gt:gtToolButton ID="btnBatchSet" runat="server" Text="btnBatchSet" OnClick="btnPLSZ_Click" OnDropDown="btnPLSZ_OnDropDown" OnMenuItemClick="btnPLSZ_MenuItemClick" />
+    <gt:gtToolButton ID="btnQuoteConfirm" runat="server" Text="btnQuoteConfirm" OnClick="btnBJDQR_Click" OnDropDown="btnBJDQR_OnDropDown" OnMenuItemClick="btnBJDQR_MenuItemClick" />
     <gt:gtToolButton ID="btnCF" runat="server" Text="btnCF" OnClick="btnCF_Click" />
-    <gt:gtToolButton ID="btnCancelSplit" runat="server" Text="btnCancelSplit" />
-    <gt:gtButton ID="btnQuoteFeedback" runat="server" Text="btnQuoteFeedback" />
-    <gt:gtButton ID="btnSetOrderModel" runat="server" Text="btnSetOrderModel" />
-    <gt:gtButton ID="btnSetOrderStandard" runat="server" Text="btnSetOrderStandard" />
-    <gt:gtButton ID="btnSetProductionType" runat="server" Text="btnSetProductionType" />
-    <gt:gtButton ID="btnColorAdjust" runat="server" Text="btnColorAdjust" />
-    <gt:gtButton ID="btnMaterialAdjust" runat="server" Text="btnMaterialAdjust" />
+    <gt:gtToolButton ID="btnCancelSplit" runat="server" Text="btnCancelSplit" OnClick="btnQXCF_Click" />
+    <gt:gtButton ID="btnQuoteFeedback" runat="server" Text="btnQuoteFeedback" OnClick="btnBJFK_Click" />
+    <gt:gtButton ID="btnSetOrderModel" runat="server" Text="btnSetOrderModel" OnClick="btnXDXH_Click" />
+    <gt:gtButton ID="btnSetOrderStandard" runat="server" Text="btnSetOrderStandard" OnClick="btnXDBZ_Click" />
+    <gt:gtButton ID="btnSetProductionType" runat="server" Text="btnSetProductionType" OnClick="btnDZSC_Click" />
+    <gt:gtButton ID="btnColorAdjust" runat="server" Text="btnColorAdjust" OnClick="btnYSTZ_Click" />
+    <gt:gtButton ID="btnMaterialAdjust" runat="server" Text="btnMaterialAdjust" OnClick="btnWLTZ_Click" />
     <gt:gtButton ID="btnRefresh" runat="server" Text="btnRefresh" OnClick="btnRefresh_Click" />
     <gt:gtButton ID="btnRefreshAndQR" runat="server" Text="btnRefreshAndQR" OnClick="btnRefreshAndQR_Click" />
     <gt:gtButton ID="btnRefreshZT" runat="server" Text="btnRefreshZT" OnClick="btnRefreshZT_Click" />
-    <gt:gtButton ID="btnSetOrderModelBatch" runat="server" Text="btnSetOrderModelBatch" />
+    <gt:gtButton ID="btnSetOrderModelBatch" runat="server" Text="btnSetOrderModelBatch" OnClick="btnXDXLXHSZ_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">

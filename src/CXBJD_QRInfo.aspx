@@ -4,8 +4,8 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="FeedbackButton" runat="server" Text="FeedbackButton" />
-    <gt:gtToolButton ID="CloseButton" runat="server" Text="CloseButton" />
+    <gt:gtToolButton ID="FeedbackButton" runat="server" Text="FeedbackButton" OnClick="btnQR_Click" />
+    <gt:gtToolButton ID="CloseButton" runat="server" Text="CloseButton" OnClick="btnQX_Click" />
     <asp:LinkButton ID="linkKHID" runat="server" Text="linkKHID" OnClick="linkKHID_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">

@@ -5,8 +5,8 @@
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
     <gt:gtToolButton ID="OkButton" runat="server" Text="OkButton" />
-    <gt:gtToolButton ID="CancelButton" runat="server" Text="CancelButton" />
-    <gt:gtToolButton ID="btnUn" runat="server" Text="btnUn" />
+    <gt:gtToolButton ID="CancelButton" runat="server" Text="CancelButton" OnClick="btnQX_Click" />
+    <gt:gtToolButton ID="btnUn" runat="server" Text="btnUn" OnClick="btnUnDis_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="ImportTable" runat="server">

@@ -7,7 +7,7 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
-        <tr><td><gt:gtLabel ID="ProductTypeLabel" runat="server" Text="产品用途" /></td><td><gt:gtComboBox ID="ProductTypeComboBox" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="ProductTypeLabel" runat="server" Text="产品用途" /></td><td><gt:gtComboBox ID="ProductTypeComboBox" runat="server" OnSelectedIndexChanged="cbxCPYT_OnSelectedIndexChanged" AutoPostBack="true" /></td></tr>
         <tr><td><gt:gtLabel ID="BasicModelLabel" runat="server" Text="线缆基本型号" /></td><td><gt:gtComboBox ID="BasicModelComboBox" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="StructureLabel" runat="server" Text="芯线结构" /></td><td><gt:gtTextBox ID="StructureTextBox" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="颜色" /></td><td><gt:gtComboBox ID="ColorComboBox" runat="server" /></td></tr>

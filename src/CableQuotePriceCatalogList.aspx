@@ -6,7 +6,7 @@
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
-    <gt:gtGridView ID="QuoteGrid" runat="server" AutoGenerateColumns="False">
+    <gt:gtGridView ID="QuoteGrid" runat="server" AutoGenerateColumns="False" OnRowDoubleClick="grdHQFD_RowDoubleClick">
         <Columns>
             <asp:BoundField DataField="XLXSCLHQFD_CLHQDH" HeaderText="XLXSCLHQFD_CLHQDH" />
             <asp:BoundField DataField="XLXSCLHQFD_HSJGS" HeaderText="XLXSCLHQFD_HSJGS" />

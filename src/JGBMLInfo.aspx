@@ -10,7 +10,7 @@
     <gt:gtToolButton ID="btnCOPY3" runat="server" Text="btnCOPY3" OnClick="btnCOPY3_Click" />
     <gt:gtToolButton ID="btnTBZXSJGB" runat="server" Text="btnTBZXSJGB" OnClick="btnTBZXSJGB_Click" />
     <gt:gtButton ID="btnLoarRecord" runat="server" Text="btnLoarRecord" OnClick="btnLoarRecord_Click" />
-    <asp:LinkButton ID="lblTBJCLID" runat="server" Text="lblTBJCLID" />
+    <asp:LinkButton ID="lblTBJCLID" runat="server" Text="lblTBJCLID" OnClick="llblTBJCLID_Click" />
     <asp:LinkButton ID="lblLBJCLID" runat="server" Text="lblLBJCLID" OnClick="lblLBJCLID_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">

@@ -4,17 +4,17 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="ConfirmButton" runat="server" Text="ConfirmButton" />
-    <gt:gtToolButton ID="CancelButton" runat="server" Text="CancelButton" />
+    <gt:gtToolButton ID="ConfirmButton" runat="server" Text="ConfirmButton" OnClick="btnQR_Click" />
+    <gt:gtToolButton ID="CancelButton" runat="server" Text="CancelButton" OnClick="btnQX_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="ResultTable" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="PriceListCodeLabel" runat="server" Text="PriceListCodeLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="PriceListCodeBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="PriceListCodeLabel" runat="server" Text="PriceListCodeLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="PriceListCodeBox" runat="server" OnTextChanged="OntxtJGBBM_Changed" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="PriceListNameLabel" runat="server" Text="PriceListNameLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="PriceListNameBox" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="PeriodLabel" runat="server" Text="PeriodLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="PeriodBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="PeriodLabel" runat="server" Text="PeriodLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="PeriodBox" runat="server" OnTextChanged="OntxtQH_Changed" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">PeriodCodeBox</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="PeriodCodeBox" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="CurrencyLabel" runat="server" Text="CurrencyLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="CurrencyCombo" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblKHID" runat="server" Text="客户ID" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtKHID" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblKHID" runat="server" Text="客户ID" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtKHID" runat="server" OnTextChanged="OntxtKHID_Changed" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="CustomerNameLabel" runat="server" Text="CustomerNameLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="CustomerNameBox" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">ReturnExchangeCheck</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="ReturnExchangeCheck" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>

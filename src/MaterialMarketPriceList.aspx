@@ -5,15 +5,15 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="SetMarketButton" runat="server" Text="SetMarketButton" />
-    <gt:gtToolButton ID="UpdateMarketButton" runat="server" Text="UpdateMarketButton" />
+    <gt:gtToolButton ID="SetMarketButton" runat="server" Text="SetMarketButton" OnClick="btnSZHQ_Click" />
+    <gt:gtToolButton ID="UpdateMarketButton" runat="server" Text="UpdateMarketButton" OnClick="btnUpdCLHQ_Click" />
     <gt:gtButton ID="btnCallBack" runat="server" Text="btnCallBack" OnClick="btnCallBack_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <asp:Table ID="CustomButton" runat="server">
     </asp:Table>
-    <gt:gtAjaxGridView ID="DetailGrid" runat="server" AutoGenerateColumns="False">
+    <gt:gtAjaxGridView ID="DetailGrid" runat="server" AutoGenerateColumns="False" OnCalculateField="grdSHD_CalculateField">
         <Columns>
             <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_BJCLID" HeaderText="材料编码" />
             <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_WSJG" HeaderText="材料价格（元/Kg）" />

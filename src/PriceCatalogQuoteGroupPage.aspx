@@ -4,9 +4,9 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="DeriveCatalogButton" runat="server" Text="DeriveCatalogButton" />
-    <gt:gtToolButton ID="ReferenceCatalogButton" runat="server" Text="ReferenceCatalogButton" />
-    <gt:gtToolButton ID="MaterialQuoteAdjustButton" runat="server" Text="MaterialQuoteAdjustButton" />
+    <gt:gtToolButton ID="DeriveCatalogButton" runat="server" Text="DeriveCatalogButton" OnClick="btnPSJGB_Click" />
+    <gt:gtToolButton ID="ReferenceCatalogButton" runat="server" Text="ReferenceCatalogButton" OnClick="btnYYJGB_Click" />
+    <gt:gtToolButton ID="MaterialQuoteAdjustButton" runat="server" Text="MaterialQuoteAdjustButton" OnDropDown="btnCLHQTZ_DropDown" OnMenuItemClick="btnCLHQTZ_MenuItemClick" />
     <gt:gtButton ID="btnRefresh" runat="server" Text="btnRefresh" OnClick="btnRefresh_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">

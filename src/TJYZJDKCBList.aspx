@@ -5,8 +5,8 @@
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
     <gt:gtToolButton ID="btnDR" runat="server" Text="btnDR" OnClick="btnDR_Click" />
-    <gt:gtToolButton ID="btnSyncQuote" runat="server" Text="btnSyncQuote" />
-    <gt:gtToolButton ID="btnBatchAdjust" runat="server" Text="btnBatchAdjust" />
+    <gt:gtToolButton ID="btnSyncQuote" runat="server" Text="btnSyncQuote" OnClick="btnTBZDZB_Click" />
+    <gt:gtToolButton ID="btnBatchAdjust" runat="server" Text="btnBatchAdjust" OnClick="btnPLTZ_Click" />
     <gt:gtButton ID="btnRefresh" runat="server" Text="btnRefresh" OnClick="btnRefresh_Click" />
     <gt:gtButton ID="btnRefreshPLTZ" runat="server" Text="btnRefreshPLTZ" OnClick="btnRefreshPLTZ_Click" />
 </asp:Content>

@@ -5,15 +5,15 @@
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
     <gt:gtButton ID="btnRefresh1" runat="server" Text="btnRefresh1" OnClick="btnRefresh1_Click" />
-    <gt:gtButton ID="btnRefresh2" runat="server" Text="btnRefresh2" />
-    <gt:gtToolButton ID="GtToolButton1" runat="server" Text="GtToolButton1" />
-    <gt:gtToolButton ID="BatchSetButton" runat="server" Text="BatchSetButton" />
-    <gt:gtToolButton ID="SyncPriceButton" runat="server" Text="SyncPriceButton" />
+    <gt:gtButton ID="btnRefresh2" runat="server" Text="btnRefresh2" OnClick="btnRefreshDRJGBMX_Click" />
+    <gt:gtToolButton ID="GtToolButton1" runat="server" Text="GtToolButton1" OnClick="btnSCSC_Click" />
+    <gt:gtToolButton ID="BatchSetButton" runat="server" Text="BatchSetButton" OnClick="btnPLSZ_Click" OnMenuItemClick="btnPLSZ_MenuItemClick" />
+    <gt:gtToolButton ID="SyncPriceButton" runat="server" Text="SyncPriceButton" OnClick="btnTBSJ_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="Table1" runat="server">
     </asp:Table>
-    <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
+    <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False" OnRowDoubleClick="ContentGrid_RowDoubleClick">
         <Columns>
             <asp:BoundField DataField="XLXSBJDYZZ7_JGBID" HeaderText="调价表编号" />
             <asp:BoundField DataField="XLXHID" HeaderText="XLXHID" />

@@ -9,12 +9,12 @@
     <gt:gtToolButton ID="btnPLSZ" runat="server" Text="btnPLSZ" OnClick="btnPLSZ_Click" />
     <gt:gtToolButton ID="btnDRWJ" runat="server" Text="btnDRWJ" OnClick="btnDRWJ_Click" OnMenuItemClick="btnDRWJ_MenuItemClick" />
     <gt:gtToolButton ID="btnTBSJ" runat="server" Text="btnTBSJ" OnClick="btnTBSJ_Click" />
-    <gt:gtToolButton ID="btnXHJDDZKC" runat="server" Text="btnXHJDDZKC" />
+    <gt:gtToolButton ID="btnXHJDDZKC" runat="server" Text="btnXHJDDZKC" OnClick="btnTJYZJDKC_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">
     </asp:Table>
-    <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
+    <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False" OnRowDoubleClick="ContentGrid_RowDoubleClick">
         <Columns>
             <asp:BoundField DataField="XLXSBJDYZZA_JGBID" HeaderText="调价表编号" />
             <asp:BoundField DataField="XLXHID" HeaderText="XLXHID" />

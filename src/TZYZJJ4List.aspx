@@ -5,11 +5,11 @@
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
     <gt:gtButton ID="btnRefresh1" runat="server" Text="btnRefresh1" OnClick="btnRefresh1_Click" />
-    <gt:gtButton ID="btnRefresh2" runat="server" Text="btnRefresh2" />
-    <gt:gtToolButton ID="GtToolButton1" runat="server" Text="GtToolButton1" />
-    <gt:gtToolButton ID="BatchSetButton" runat="server" Text="BatchSetButton" />
-    <gt:gtToolButton ID="SyncToPriceTableButton" runat="server" Text="SyncToPriceTableButton" />
-    <gt:gtToolButton ID="SyncFactorDataButton" runat="server" Text="SyncFactorDataButton" />
+    <gt:gtButton ID="btnRefresh2" runat="server" Text="btnRefresh2" OnClick="btnRefreshDRJGBMX_Click" />
+    <gt:gtToolButton ID="GtToolButton1" runat="server" Text="GtToolButton1" OnClick="btnSCSC_Click" />
+    <gt:gtToolButton ID="BatchSetButton" runat="server" Text="BatchSetButton" OnClick="btnPLSZ_Click" OnMenuItemClick="btnPLSZ_MenuItemClick" />
+    <gt:gtToolButton ID="SyncToPriceTableButton" runat="server" Text="SyncToPriceTableButton" OnClick="btnTBZJGB_Click" />
+    <gt:gtToolButton ID="SyncFactorDataButton" runat="server" Text="SyncFactorDataButton" OnClick="btnTBSJ_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="Table1" runat="server">

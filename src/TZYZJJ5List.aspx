@@ -5,13 +5,13 @@
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
     <gt:gtButton ID="btnRefresh" runat="server" Text="btnRefresh" OnClick="btnRefresh_Click" />
-    <gt:gtToolButton ID="btnOpenAxhkcInfo" runat="server" Text="btnOpenAxhkcInfo" />
-    <gt:gtToolButton ID="btnSyncToPriceTable" runat="server" Text="btnSyncToPriceTable" />
+    <gt:gtToolButton ID="btnOpenAxhkcInfo" runat="server" Text="btnOpenAxhkcInfo" OnClick="btnAXHKC_Click" />
+    <gt:gtToolButton ID="btnSyncToPriceTable" runat="server" Text="btnSyncToPriceTable" OnClick="btnTBZJGB_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="Table1" runat="server">
     </asp:Table>
-    <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
+    <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False" OnRowDoubleClick="ContentGrid_RowDoubleClick">
         <Columns>
             <asp:BoundField DataField="XLXSJGBYZZ5_JGBID" HeaderText="XLXSJGBYZZ5_JGBID" />
             <asp:BoundField DataField="XLXHID" HeaderText="XLXHID" />

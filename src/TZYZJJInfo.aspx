@@ -10,12 +10,12 @@
         <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td><td><gt:gtComboBox ID="DetailCodeBox" CtrlName="cbxMXBH" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel3" runat="server" Text="调价因子编码" /></td><td><gt:gtTextBox ID="txtYZID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" /></td><td><gt:gtTextBox ID="FactorNameBox" CtrlName="txtYZMC" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel8" runat="server" Text="GtLabel8" /></td><td><gt:gtComboBox ID="AdjustTypeBox" CtrlName="cbxTJLX" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel12" runat="server" Text="GtLabel12" /></td><td><gt:gtCheckedDropDownList ID="TargetFactorBox" CtrlName="cbxTYZZYZID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel8" runat="server" Text="GtLabel8" /></td><td><gt:gtComboBox ID="AdjustTypeBox" CtrlName="cbxTJLX" runat="server" OnSelectedIndexChanged="cbxTJLX_SelectedIndexChanged" AutoPostBack="true" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel12" runat="server" Text="GtLabel12" /></td><td><gt:gtCheckedDropDownList ID="TargetFactorBox" CtrlName="cbxTYZZYZID" runat="server" OnSelectedIndexChanged="cbxTYZZYZID_SelectedIndexChanged" AutoPostBack="true" /></td></tr>
         <tr><td>TargetFactorMethodBox</td><td><gt:gtComboBox ID="TargetFactorMethodBox" runat="server" /></td></tr>
         <tr><td>AdjustFactorBox</td><td><gt:gtComboBox ID="AdjustFactorBox" CtrlName="cbxTJYZID" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="AdjustMethodLabel" runat="server" Text="AdjustMethodLabel" /></td><td><gt:gtComboBox ID="AdjustMethodBox" CtrlName="cbxJJFS" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel11" runat="server" Text="GtLabel11" /></td><td><gt:gtComboBox ID="AdjustFactorTypeBox" CtrlName="cbxTJYS" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="AdjustMethodLabel" runat="server" Text="AdjustMethodLabel" /></td><td><gt:gtComboBox ID="AdjustMethodBox" CtrlName="cbxJJFS" runat="server" OnSelectedIndexChanged="cbxJJFS_SelectedIndexChanged" AutoPostBack="true" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel11" runat="server" Text="GtLabel11" /></td><td><gt:gtComboBox ID="AdjustFactorTypeBox" CtrlName="cbxTJYS" runat="server" OnSelectedIndexChanged="cbxTJYS_SelectedIndexChanged" AutoPostBack="true" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel10" runat="server" Text="GtLabel10" /></td><td><gt:gtComboBox ID="PriceTableBox" CtrlName="cbxJGBID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td><td><gt:gtComboBox ID="QuoteMaterialBox" CtrlName="cbxBJCLID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel17" runat="server" Text="GtLabel17" /></td><td><gt:gtComboBox ID="DefaultFactorBox" CtrlName="cbxMRTBYZ" runat="server" /></td></tr>

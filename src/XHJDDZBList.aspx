@@ -4,7 +4,7 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnDR" runat="server" Text="btnDR" />
+    <gt:gtToolButton ID="btnDR" runat="server" Text="btnDR" OnClick="btnDRXHJDDZB_Click" />
     <gt:gtToolButton ID="btnDXKCB" runat="server" Text="btnDXKCB" OnClick="btnDXKCB_Click" />
     <gt:gtToolButton ID="btnFZZXH" runat="server" Text="btnFZZXH" OnClick="btnFZZXH_Click" />
     <gt:gtToolButton ID="btnSCSC" runat="server" Text="btnSCSC" OnClick="btnSCSC_Click" />

@@ -4,9 +4,9 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnSubQuoteList" runat="server" Text="btnSubQuoteList" />
-    <gt:gtToolButton ID="btnTraceLink" runat="server" Text="btnTraceLink" />
-    <gt:gtToolButton ID="btnMainQuoteSelect" runat="server" Text="btnMainQuoteSelect" />
+    <gt:gtToolButton ID="btnSubQuoteList" runat="server" Text="btnSubQuoteList" OnClick="btnZJEDB_Click" />
+    <gt:gtToolButton ID="btnTraceLink" runat="server" Text="btnTraceLink" OnClick="btnLJZS_Click" />
+    <gt:gtToolButton ID="btnMainQuoteSelect" runat="server" Text="btnMainQuoteSelect" OnClick="btnZBJD_Click" OnDropDown="btnZBJD_DropDown" OnMenuItemClick="btnZBJD_MenuItemClick" />
     <gt:gtToolButton ID="btnDBBJD" runat="server" Text="btnDBBJD" OnClick="btnDBBJD_Click" OnDropDown="btnDBBJD_DropDown" OnMenuItemClick="btnDBBJD_MenuItemClick" />
     <gt:gtButton ID="btnOPEN" runat="server" Text="btnOPEN" OnClick="btnOPEN_Click" />
 </asp:Content>

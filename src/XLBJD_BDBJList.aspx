@@ -4,12 +4,12 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="CostPriceButton" runat="server" Text="CostPriceButton" />
-    <gt:gtToolButton ID="MaterialRateButton" runat="server" Text="MaterialRateButton" />
-    <gt:gtToolButton ID="TableRateButton" runat="server" Text="TableRateButton" />
-    <gt:gtToolButton ID="BatchRecoveryButton" runat="server" Text="BatchRecoveryButton" />
-    <gt:gtToolButton ID="CompareButton" runat="server" Text="CompareButton" />
-    <gt:gtButton ID="AdjustPriceButton" runat="server" Text="AdjustPriceButton" />
+    <gt:gtToolButton ID="CostPriceButton" runat="server" Text="CostPriceButton" OnClick="btnCPBJ_Click" OnMenuItemClick="btnCPBJ_MenuItemClick" />
+    <gt:gtToolButton ID="MaterialRateButton" runat="server" Text="MaterialRateButton" OnClick="btnCLCBLRL_Click" OnMenuItemClick="btnCLCBLRL_MenuItemClick" />
+    <gt:gtToolButton ID="TableRateButton" runat="server" Text="TableRateButton" OnClick="btnLRL_Click" OnMenuItemClick="btnLRL_MenuItemClick" />
+    <gt:gtToolButton ID="BatchRecoveryButton" runat="server" Text="BatchRecoveryButton" OnClick="btnPLHF_Click" />
+    <gt:gtToolButton ID="CompareButton" runat="server" Text="CompareButton" OnClick="btnDBFX_Click" />
+    <gt:gtButton ID="AdjustPriceButton" runat="server" Text="AdjustPriceButton" OnClick="btnTZJG_Click" />
     <gt:gtButton ID="btnRecovery" runat="server" Text="btnRecovery" OnClick="btnRecovery_Click" />
     <gt:gtButton ID="btnRefresh" runat="server" Text="btnRefresh" OnClick="btnRefresh_Click" />
 </asp:Content>

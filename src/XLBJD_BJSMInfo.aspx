@@ -4,15 +4,15 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="ConfirmButton" runat="server" Text="ConfirmButton" />
-    <gt:gtToolButton ID="CancelButton" runat="server" Text="CancelButton" />
+    <gt:gtToolButton ID="ConfirmButton" runat="server" Text="ConfirmButton" OnClick="btnQR_Click" />
+    <gt:gtToolButton ID="CancelButton" runat="server" Text="CancelButton" OnClick="btnQX_Click" />
     <asp:Button ID="btnOK" runat="server" Text="btnOK" OnClick="btnOK_OnClick" />
     <asp:Button ID="btnRefresh" runat="server" Text="btnRefresh" OnClick="btnRefresh_OnClick" />
     <asp:LinkButton ID="lblCYSM" runat="server" Text="lblCYSM" OnClick="lblCYSM_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="LayoutTable" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="HeaderLabel" runat="server" Text="HeaderLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="CommonRemarkCombo" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="HeaderLabel" runat="server" Text="HeaderLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="CommonRemarkCombo" runat="server" OnSelectedIndexChanged="cbxCYSM_OnSelectedIndexChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="RemarkLabel" runat="server" Text="RemarkLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="RemarkTextBox" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
 </asp:Content>

@@ -4,8 +4,8 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="OkButton" runat="server" Text="OkButton" />
-    <gt:gtToolButton ID="CancelButton" runat="server" Text="CancelButton" />
+    <gt:gtToolButton ID="OkButton" runat="server" Text="OkButton" OnClick="btnOK_Click" />
+    <gt:gtToolButton ID="CancelButton" runat="server" Text="CancelButton" OnClick="btnQX_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="PriceTable" runat="server">
@@ -17,8 +17,8 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server">txtYZZ2</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtYZZ2" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">OverLimitCheckBox</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="OverLimitCheckBox" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">QuoteCheckBox</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="QuoteCheckBox" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">OutsourcedCheckBox</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="OutsourcedCheckBox" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">NonOutsourcedCheckBox</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="NonOutsourcedCheckBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">OutsourcedCheckBox</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="OutsourcedCheckBox" runat="server" OnCheckedChanged="chkWG_OnCheckedChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">NonOutsourcedCheckBox</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="NonOutsourcedCheckBox" runat="server" OnCheckedChanged="chkFWG_OnCheckedChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
     </asp:Table>
     <table>
         <tr id="ThirdRow" runat="server"><td runat="server"></td></tr>

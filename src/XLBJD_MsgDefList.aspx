@@ -8,7 +8,7 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="tblToolButton" runat="server">
     </asp:Table>
-    <gt:gtGridView ID="MsgDefGrid" runat="server" AutoGenerateColumns="True" />
+    <gt:gtGridView ID="MsgDefGrid" runat="server" AutoGenerateColumns="True" OnRowDoubleClick="grdXLXSBJSM_RowDoubleClick" />
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
 </asp:Content>

@@ -4,8 +4,8 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="AutoColumnsButton" runat="server" Text="AutoColumnsButton" />
-    <gt:gtToolButton ID="GenerateDetailButton" runat="server" Text="GenerateDetailButton" />
+    <gt:gtToolButton ID="AutoColumnsButton" runat="server" Text="AutoColumnsButton" OnClick="btnZDBJDLM_Click" />
+    <gt:gtToolButton ID="GenerateDetailButton" runat="server" Text="GenerateDetailButton" OnClick="btnWBBJDMX_Click" OnMenuItemClick="btnWBBJDMX_MenuItemClick" />
     <gt:gtToolButton ID="btnDELETE" runat="server" Text="btnDELETE" OnClick="btnDELETE_Click" />
     <gt:gtButton ID="btnRefresh" runat="server" Text="btnRefresh" OnClick="btnRefresh_Click" />
 </asp:Content>

@@ -6,8 +6,8 @@
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
     <gt:gtToolButton ID="btnPrevious" runat="server" Text="btnPrevious" OnClick="btnPrevious_Click" />
     <gt:gtToolButton ID="btnNEXT" runat="server" Text="btnNEXT" OnClick="btnNEXT_Click" />
-    <asp:LinkButton ID="linkWSCLCB" runat="server" Text="linkWSCLCB" />
-    <asp:LinkButton ID="linkCLCB" runat="server" Text="linkCLCB" />
+    <asp:LinkButton ID="linkWSCLCB" runat="server" Text="linkWSCLCB" OnClick="btnWSCLCB_Click" />
+    <asp:LinkButton ID="linkCLCB" runat="server" Text="linkCLCB" OnClick="btnCLCB_Click" />
     <asp:LinkButton ID="linkWSCPJJ" runat="server" Text="linkWSCPJJ" />
     <asp:LinkButton ID="linkCPJJ" runat="server" Text="linkCPJJ" />
 </asp:Content>

@@ -17,12 +17,12 @@
     </gt:gtToolButton>
     <gt:gtToolButton ID="btnDR" runat="server" Text="btnDR" OnMenuItemClick="btnDR_MenuItemClick" OnDropDown="btnDR_DropDown" OnClick="btnDR_Click" />
     <gt:gtToolButton ID="btnBJZSDC" runat="server" Text="btnBJZSDC" OnClick="btnBJZSDC_Click" />
-    <gt:gtToolButton ID="ReviseProductButton" runat="server" Text="ReviseProductButton" />
-    <gt:gtToolButton ID="PriceBindingButton" runat="server" Text="PriceBindingButton" />
+    <gt:gtToolButton ID="ReviseProductButton" runat="server" Text="ReviseProductButton" OnClick="btnBJCPXD_Click" />
+    <gt:gtToolButton ID="PriceBindingButton" runat="server" Text="PriceBindingButton" OnClick="btnJGBBD_Click" />
     <gt:gtToolButton ID="btnSJDC" runat="server" Text="btnSJDC" OnClick="btnSJDC_Click" />
     <gt:gtToolButton ID="btnPDFDC" runat="server" Text="btnPDFDC" OnClick="btnPDFDC_Click" />
     <gt:gtToolButton ID="btnTZJLDW" runat="server" Text="btnTZJLDW" OnClick="btnTZJLDW_Click" />
-    <gt:gtToolButton ID="sortModeButton" runat="server" Text="sortModeButton" />
+    <gt:gtToolButton ID="sortModeButton" runat="server" Text="sortModeButton" OnDropDown="btnPXFS_DropDown" OnMenuItemClick="btnPXFS_MenuItemClick" />
     <gt:gtButton ID="btnRefresh" runat="server" Text="btnRefresh" OnClick="btnRefresh_Click" />
     <gt:gtButton ID="btnRefreshTB" runat="server" Text="btnRefreshTB" OnClick="btnRefreshTB_Click" />
 </asp:Content>

@@ -66,7 +66,7 @@
         <tr><td><gt:gtLabel ID="lblKSDREJCD" runat="server" Text="快速导入二级菜单" /></td><td><gt:gtComboBox ID="cbxKSDREJCD" runat="server" /></td></tr>
         <tr><td>启用报价产品辅助检索</td><td><gt:gtCheckBox ID="chkQYBJCPFZJS" runat="server" /></td></tr>
         <tr><td>通用型号替换是否跳过可报型号</td><td><gt:gtCheckBox ID="chkTHSFTGKBXH" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabelDZBM" runat="server" Text="制定部门IDS" /></td><td><gt:gtCheckedDropDownList ID="cbxZDBMIDS" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabelDZBM" runat="server" Text="制定部门IDS" /></td><td><gt:gtCheckedDropDownList ID="cbxZDBMIDS" runat="server" OnSelectedIndexChanged="OncbxZDBMIDS_SelectChanged" AutoPostBack="true" /></td></tr>
         <tr><td><gt:gtLabel ID="lblZDR" runat="server" Text="制定人工号S" /></td><td><gt:gtCheckedDropDownList ID="cbxZDRGHS" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel41" runat="server" Text="默认制定人" /></td><td><gt:gtComboBox ID="cbxMRZDR" runat="server" /></td></tr>
         <tr><td>报价分类IDS</td><td><gt:gtComboBox ID="cbxBJFLIDS" runat="server" OnSelectedIndexChanged="cbxBJFLIDS_SelectedIndexChanged" AutoPostBack="true" /></td></tr>
@@ -110,7 +110,7 @@
         <tr><td>备案项目名称+销售员重复</td><td><gt:gtCheckBox ID="chkBAXMXSY" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel22" runat="server" Text="GtLabel22" /></td><td><gt:gtTextBox ID="diyWHR" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel23" runat="server" Text="GtLabel23" /></td><td><gt:gtDateTime ID="diyWHSJ" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel24" runat="server" Text="APP查价筛选方式" /></td><td><gt:gtComboBox ID="cbxXSFS" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel24" runat="server" Text="APP查价筛选方式" /></td><td><gt:gtComboBox ID="cbxXSFS" runat="server" OnSelectedIndexChanged="OncbxXSFS_SelectChanged" AutoPostBack="true" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel17" runat="server" Text="允许查看的产品目录" /></td><td><gt:gtCheckedDropDownList ID="cbxCPML" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="Gtlabel20" runat="server" Text="铜导体归属材料ID" /></td><td><gt:gtCheckedDropDownList ID="cbxTDTGSCLID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="Gtlabel21" runat="server" Text="铝导体归属材料ID" /></td><td><gt:gtCheckedDropDownList ID="cbxLDTGSCLID" runat="server" /></td></tr>
@@ -127,9 +127,9 @@
         <tr><td><gt:gtLabel ID="lblKSDYZZLX" runat="server" Text="扣税点因子值" /></td><td><gt:gtComboBox ID="cbxKSDYZZLX" runat="server" /></td></tr>
         <tr><td>同步反馈至3版本</td><td><gt:gtCheckBox ID="chkTBFKZ3BB" runat="server" /></td></tr>
         <tr><td>反馈时自动生成工程项目</td><td><gt:gtCheckBox ID="chkFKSZDSCGCXM" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="lblWLQSTZBM" runat="server" Text="物料缺失通知部门" /></td><td><gt:gtCheckedDropDownList ID="cbxWLQSTZBM" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblWLQSTZBM" runat="server" Text="物料缺失通知部门" /></td><td><gt:gtCheckedDropDownList ID="cbxWLQSTZBM" runat="server" OnSelectedIndexChanged="OncbxWLQSTZBM_SelectChanged" AutoPostBack="true" /></td></tr>
         <tr><td><gt:gtLabel ID="lblWLQSTZR" runat="server" Text="物料缺失通知人" /></td><td><gt:gtCheckedDropDownList ID="cbxWLQSTZR" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="lblJGPSTZBM" runat="server" Text="物料缺失通知部门" /></td><td><gt:gtCheckedDropDownList ID="cbxJGPSTZBM" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblJGPSTZBM" runat="server" Text="物料缺失通知部门" /></td><td><gt:gtCheckedDropDownList ID="cbxJGPSTZBM" runat="server" OnSelectedIndexChanged="OncbxJGPSTZBM_SelectChanged" AutoPostBack="true" /></td></tr>
         <tr><td><gt:gtLabel ID="lblJGPSTZR" runat="server" Text="结构派生通知人" /></td><td><gt:gtCheckedDropDownList ID="cbxJGPSTZR" runat="server" /></td></tr>
         <tr><td>优先通知尺重表负责人</td><td><gt:gtCheckBox ID="chkYXTZCZBFZR" runat="server" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="GtLabel18" runat="server" Text="GtLabel18" /></td></tr>
