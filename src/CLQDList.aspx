@@ -9,7 +9,11 @@
     <gt:gtToolButton ID="btnCalcLossRate" runat="server" Text="btnCalcLossRate" OnClick="btnJSSHL_OnClick" />
     <gt:gtButton ID="btnRefresh1" runat="server" Text="btnRefresh1" OnClick="btnRefreshDR_Click" />
     <gt:gtToolButton ID="btnSetMaterialRate" runat="server" Text="btnSetMaterialRate" OnClick="btnSZCLJGBL_Click" />
-    <gt:gtToolButton ID="btnSort" runat="server" Text="btnSort" OnMenuItemClick="btnPX_MenuItemClick" />
+    <gt:gtToolButton ID="btnSort" runat="server" Text="btnSort" OnMenuItemClick="btnPX_MenuItemClick">
+        <Nodes>
+            <gt:gtTreeNode Value="0" Text="型号+标准+规格+电压等级" />
+        </Nodes>
+    </gt:gtToolButton>
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">

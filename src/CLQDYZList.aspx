@@ -7,7 +7,11 @@
     <gt:gtButton ID="btnRefresh1" runat="server" Text="btnRefresh1" OnClick="btnRefresh1_Click" />
     <gt:gtButton ID="btnRefresh2" runat="server" Text="btnRefresh2" OnClick="btnRefreshDRJGBMX_Click" />
     <gt:gtToolButton ID="BatchSetButton" runat="server" Text="BatchSetButton" OnClick="btnPLSZ_Click" />
-    <gt:gtToolButton ID="ImportFileButton" runat="server" Text="ImportFileButton" OnClick="btnDRWJ_Click" OnMenuItemClick="btnDRWJ_MenuItemClick" />
+    <gt:gtToolButton ID="ImportFileButton" runat="server" Text="ImportFileButton" OnClick="btnDRWJ_Click" OnMenuItemClick="btnDRWJ_MenuItemClick">
+        <Nodes>
+            <gt:gtTreeNode Value="DRCLQD" Text="导入材料清单数据" />
+        </Nodes>
+    </gt:gtToolButton>
     <gt:gtToolButton ID="SyncToPriceListButton" runat="server" Text="SyncToPriceListButton" OnClick="btnTBZJGB_Click" />
     <gt:gtToolButton ID="SyncDataButton" runat="server" Text="SyncDataButton" OnClick="btnTBSJ_Click" />
     <gt:gtToolButton ID="StockExpandButton" runat="server" Text="StockExpandButton" OnClick="ExpandByFactor_Click" />

@@ -5,11 +5,21 @@
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
     <gt:gtToolButton ID="AutoSizeTableButton" runat="server" Text="AutoSizeTableButton" OnClick="btnZDJGCZB_OnClick" />
-    <gt:gtToolButton ID="BatchSubmitButton" runat="server" Text="BatchSubmitButton" OnClick="btnPLTJ_OnClick" OnMenuItemClick="btnPLTJ_MenuItemClick" />
+    <gt:gtToolButton ID="BatchSubmitButton" runat="server" Text="BatchSubmitButton" OnClick="btnPLTJ_OnClick" OnMenuItemClick="btnPLTJ_MenuItemClick">
+        <Nodes>
+            <gt:gtTreeNode Value="0" Text="整单提交" />
+        </Nodes>
+    </gt:gtToolButton>
     <gt:gtToolButton ID="CalculateMaterialWeightButton" runat="server" Text="CalculateMaterialWeightButton" OnClick="btnJSCLZL_OnClick" />
     <gt:gtToolButton ID="btnDR" runat="server" Text="btnDR" OnClick="btnDR_OnClick" />
     <gt:gtToolButton ID="btnCLYL" runat="server" Text="btnCLYL" OnMenuItemClick="btnCLYL_MenuItemClick" />
-    <gt:gtToolButton ID="ExportMaterialUsageButton" runat="server" Text="ExportMaterialUsageButton" OnMenuItemClick="btnDCWLYL_MenuItemClick" />
+    <gt:gtToolButton ID="ExportMaterialUsageButton" runat="server" Text="ExportMaterialUsageButton" OnMenuItemClick="btnDCWLYL_MenuItemClick">
+        <Nodes>
+            <gt:gtTreeNode Value="BROWSE" Text="查看" />
+            <gt:gtTreeNode Value="EDIT" Text="修改" />
+            <gt:gtTreeNode Value="INSERT" Text="导入" />
+        </Nodes>
+    </gt:gtToolButton>
     <gt:gtToolButton ID="NotifyByEmailButton" runat="server" Text="NotifyByEmailButton" OnClick="btnYJGT_OnClick" />
     <gt:gtButton ID="btnRefresh" runat="server" Text="btnRefresh" OnClick="btnRefresh_Click" />
 </asp:Content>

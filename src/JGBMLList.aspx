@@ -5,7 +5,12 @@
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
     <gt:gtToolButton ID="btnTJYZ" runat="server" Text="btnTJYZ" OnClick="btnTJYZ_Click" />
-    <gt:gtToolButton ID="btnJGB" runat="server" Text="btnJGB" OnMenuItemClick="btnJGB_MenuItemClick" />
+    <gt:gtToolButton ID="btnJGB" runat="server" Text="btnJGB" OnMenuItemClick="btnJGB_MenuItemClick">
+        <Nodes>
+            <gt:gtTreeNode Value="JGBIDS" Text="出厂价" />
+            <gt:gtTreeNode Value="JGCIDS" Text="基价" />
+        </Nodes>
+    </gt:gtToolButton>
     <gt:gtToolButton ID="btnSYQY" runat="server" Text="btnSYQY" OnClick="btnSYQY_Click" />
     <gt:gtToolButton ID="btnCLHQFD" runat="server" Text="btnCLHQFD" OnClick="btnCLHQFD_Click" />
     <gt:gtToolButton ID="btnXLXSJGBMX" runat="server" Text="btnXLXSJGBMX" OnClick="btnXLXSJGBMX_Click" />

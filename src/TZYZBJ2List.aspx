@@ -4,7 +4,11 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnBJ2BSY" runat="server" Text="btnBJ2BSY" OnMenuItemClick="btnBJ2BSY_MenuItemClick" />
+    <gt:gtToolButton ID="btnBJ2BSY" runat="server" Text="btnBJ2BSY" OnMenuItemClick="btnBJ2BSY_MenuItemClick">
+        <Nodes>
+            <gt:gtTreeNode Value="1" Text="按产品用途" />
+        </Nodes>
+    </gt:gtToolButton>
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">

@@ -4,7 +4,13 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnBJ3BSY" runat="server" Text="btnBJ3BSY" OnMenuItemClick="btnBJ3BSY_MenuItemClick" />
+    <gt:gtToolButton ID="btnBJ3BSY" runat="server" Text="btnBJ3BSY" OnMenuItemClick="btnBJ3BSY_MenuItemClick">
+        <Nodes>
+            <gt:gtTreeNode Value="0" Text="按产品用途" />
+            <gt:gtTreeNode Value="1" Text="按型号规格" />
+            <gt:gtTreeNode Value="2" Text="按简报型号ID" />
+        </Nodes>
+    </gt:gtToolButton>
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">

@@ -7,7 +7,14 @@
     <gt:gtButton ID="btnRefresh1" runat="server" Text="btnRefresh1" OnClick="btnRefresh1_Click" />
     <gt:gtButton ID="btnRefresh2" runat="server" Text="btnRefresh2" OnClick="btnRefreshDRJGBMX_Click" />
     <gt:gtToolButton ID="GtToolButton1" runat="server" Text="GtToolButton1" OnClick="btnSCSC_Click" />
-    <gt:gtToolButton ID="BatchSetButton" runat="server" Text="BatchSetButton" OnClick="btnPLSZ_Click" OnMenuItemClick="btnPLSZ_MenuItemClick" />
+    <gt:gtToolButton ID="BatchSetButton" runat="server" Text="BatchSetButton" OnClick="btnPLSZ_Click" OnMenuItemClick="btnPLSZ_MenuItemClick">
+        <Nodes>
+            <gt:gtTreeNode Value="DRWJ" Text="导入Excel文件" />
+            <gt:gtTreeNode Value="LMDR" Text="从列表导入" />
+            <gt:gtTreeNode Value="LMFW" Text="从列表复制明细范围" />
+            <gt:gtTreeNode Value="XHDYDR" Text="从型号电压元素页面导入" />
+        </Nodes>
+    </gt:gtToolButton>
     <gt:gtToolButton ID="SyncToPriceTableButton" runat="server" Text="SyncToPriceTableButton" OnClick="btnTBZJGB_Click" />
     <gt:gtToolButton ID="SyncFactorDataButton" runat="server" Text="SyncFactorDataButton" OnClick="btnTBSJ_Click" />
 </asp:Content>

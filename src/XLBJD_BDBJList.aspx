@@ -4,9 +4,21 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="CostPriceButton" runat="server" Text="CostPriceButton" OnClick="btnCPBJ_Click" OnMenuItemClick="btnCPBJ_MenuItemClick" />
-    <gt:gtToolButton ID="MaterialRateButton" runat="server" Text="MaterialRateButton" OnClick="btnCLCBLRL_Click" OnMenuItemClick="btnCLCBLRL_MenuItemClick" />
-    <gt:gtToolButton ID="TableRateButton" runat="server" Text="TableRateButton" OnClick="btnLRL_Click" OnMenuItemClick="btnLRL_MenuItemClick" />
+    <gt:gtToolButton ID="CostPriceButton" runat="server" Text="CostPriceButton" OnClick="btnCPBJ_Click" OnMenuItemClick="btnCPBJ_MenuItemClick">
+        <Nodes>
+            <gt:gtTreeNode Value="0" Text="后台自动取得默认值" />
+        </Nodes>
+    </gt:gtToolButton>
+    <gt:gtToolButton ID="MaterialRateButton" runat="server" Text="MaterialRateButton" OnClick="btnCLCBLRL_Click" OnMenuItemClick="btnCLCBLRL_MenuItemClick">
+        <Nodes>
+            <gt:gtTreeNode Value="0" Text="后台自动取得默认值" />
+        </Nodes>
+    </gt:gtToolButton>
+    <gt:gtToolButton ID="TableRateButton" runat="server" Text="TableRateButton" OnClick="btnLRL_Click" OnMenuItemClick="btnLRL_MenuItemClick">
+        <Nodes>
+            <gt:gtTreeNode Value="0" Text="后台自动取得默认值" />
+        </Nodes>
+    </gt:gtToolButton>
     <gt:gtToolButton ID="BatchRecoveryButton" runat="server" Text="BatchRecoveryButton" OnClick="btnPLHF_Click" />
     <gt:gtToolButton ID="CompareButton" runat="server" Text="CompareButton" OnClick="btnDBFX_Click" />
     <gt:gtButton ID="AdjustPriceButton" runat="server" Text="AdjustPriceButton" OnClick="btnTZJG_Click" />

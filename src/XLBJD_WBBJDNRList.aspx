@@ -5,7 +5,11 @@
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
     <gt:gtToolButton ID="AutoColumnsButton" runat="server" Text="AutoColumnsButton" OnClick="btnZDBJDLM_Click" />
-    <gt:gtToolButton ID="GenerateDetailButton" runat="server" Text="GenerateDetailButton" OnClick="btnWBBJDMX_Click" OnMenuItemClick="btnWBBJDMX_MenuItemClick" />
+    <gt:gtToolButton ID="GenerateDetailButton" runat="server" Text="GenerateDetailButton" OnClick="btnWBBJDMX_Click" OnMenuItemClick="btnWBBJDMX_MenuItemClick">
+        <Nodes>
+            <gt:gtTreeNode Value="0" Text="重新生成" />
+        </Nodes>
+    </gt:gtToolButton>
     <gt:gtToolButton ID="btnDELETE" runat="server" Text="btnDELETE" OnClick="btnDELETE_Click" />
     <gt:gtButton ID="btnRefresh" runat="server" Text="btnRefresh" OnClick="btnRefresh_Click" />
 </asp:Content>

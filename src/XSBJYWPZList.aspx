@@ -4,8 +4,16 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnBJCPYS" runat="server" Text="btnBJCPYS" OnMenuItemClick="btnBJCPYS_MenuItemClick" />
-    <gt:gtToolButton ID="btnMRJLDW" runat="server" Text="btnMRJLDW" OnMenuItemClick="btnMRJLDW_MenuItemClick" />
+    <gt:gtToolButton ID="btnBJCPYS" runat="server" Text="btnBJCPYS" OnMenuItemClick="btnBJCPYS_MenuItemClick">
+        <Nodes>
+            <gt:gtTreeNode Value="CPYT" Text="产品用途颜色" />
+        </Nodes>
+    </gt:gtToolButton>
+    <gt:gtToolButton ID="btnMRJLDW" runat="server" Text="btnMRJLDW" OnMenuItemClick="btnMRJLDW_MenuItemClick">
+        <Nodes>
+            <gt:gtTreeNode Value="JBXHSZ" Text="按基本型号设置计量单位" />
+        </Nodes>
+    </gt:gtToolButton>
     <gt:gtToolButton ID="btnBJXDBZ" runat="server" Text="btnBJXDBZ" OnMenuItemClick="btnBJXDBZ_MenuItemClick" />
     <gt:gtToolButton ID="btnBJCPWL" runat="server" Text="btnBJCPWL" OnClick="btnBJCPWL_Click" />
     <gt:gtToolButton ID="btnBJCPMRBZDY" runat="server" Text="btnBJCPMRBZDY" OnClick="btnBJCPMRBZDY_Click" />
