@@ -76,6 +76,35 @@
     </gt:gtGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <script type="text/javascript">
+    function PageCtrl(id) { return document.getElementById(id) || document.querySelector('[id$="_' + id + '"]'); }
+    function SelectLine(sBJDID, sBJDXH) {
+        PageCtrl('txtSelBJDID').value = sBJDID;
+        PageCtrl('txtSelBJDXH').value = sBJDXH;
+    }
+    // Order model (XDXH), order standard (XDBZ), production type (DZSC) and colour (YS) links of a quote line.
+    function CellClick(sKind, sBJDID, sBJDXH) {
+        SelectLine(sBJDID, sBJDXH);
+        var buttons = { XDXH: 'btnSetOrderModel', XDBZ: 'btnSetOrderStandard', DZSC: 'btnSetProductionType', YS: 'btnColorAdjust' };
+        if (buttons[sKind]) PageCtrl(buttons[sKind]).click();
+        return false;
+    }
+    // Bid state, bid quantity and bid amount links (ZB, ZBSL, ZBJE): the line's feedback.
+    function CellClickZB(sKind, sBJDID, sBJDXH, sCFXH) {
+        SelectLine(sBJDID, sBJDXH);
+        PageCtrl('txtSelSplitNo').value = sCFXH;
+        PageCtrl('btnQuoteFeedback').click();
+        return false;
+    }
+    // Material link (WLID): the line's material adjustment.
+    function WLTZClick(sKind, sBJDID, sBJDXH, sWLID, sCFXH) {
+        SelectLine(sBJDID, sBJDXH);
+        PageCtrl('txtSelWLID').value = sWLID;
+        PageCtrl('txtSelSplitNo').value = sCFXH;
+        PageCtrl('btnMaterialAdjust').click();
+        return false;
+    }
+    </script>
     <asp:HiddenField ID="txtInfo" runat="server" />
     <asp:HiddenField ID="txtSelBJDID" runat="server" />
     <asp:HiddenField ID="txtSelBJDXH" runat="server" />

@@ -34,8 +34,8 @@
     <asp:HiddenField ID="txtOLD_YZID" runat="server" />
     <asp:HiddenField ID="txtOLD_XLXHID" runat="server" />
     <asp:HiddenField ID="txtOLD_DYDJID" runat="server" />
-    <asp:HiddenField ID="OldMainCoreMax" runat="server" />
-    <asp:HiddenField ID="OldMainCoreMin" runat="server" />
+    <gt:gtHiddenField ID="OldMainCoreMax" CtrlName="txtOLD_ZXJMSX" runat="server" />
+    <gt:gtHiddenField ID="OldMainCoreMin" CtrlName="txtOLD_ZXJMXX" runat="server" />
     <asp:HiddenField ID="txtOLD_ZXSSX" runat="server" />
     <asp:HiddenField ID="txtOLD_ZXSXX" runat="server" />
 </asp:Content>

@@ -17,13 +17,13 @@
             <asp:BoundField DataField="XLXSTZYZ_YZID" HeaderText="调价因子编码" />
             <asp:BoundField DataField="XLXSTZYZ_YZMC" HeaderText="调价因子名称" />
             <asp:BoundField DataField="JJFS" HeaderText="JJFS" />
+            <asp:BoundField DataField="XLXSTZYZ_JGBID" HeaderText="调价表" />
             <asp:BoundField DataField="XLXSTZYZ_XSXH" HeaderText="显示序号" />
             <asp:BoundField DataField="XLXSTZYZ_BZ" HeaderText="备注" />
             <asp:BoundField DataField="XLXSTZYZ_WHRID" HeaderText="维护人工号" />
             <asp:BoundField DataField="XLXSTZYZ_WHR" HeaderText="维护人" />
             <asp:BoundField DataField="XLXSTZYZ_WHSJ" HeaderText="维护时间" />
             <asp:BoundField DataField="XLXSTZYZ_TJYS" HeaderText="调价因素" />
-            <asp:BoundField DataField="XLXSTZYZ_JGBID" HeaderText="调价表" />
             <asp:BoundField DataField="BJCLMC" HeaderText="BJCLMC" />
             <asp:BoundField DataField="XLXSJGB_YXQS" HeaderText="有效期始" />
             <asp:BoundField DataField="XLXSJGB_YXQZ" HeaderText="有效期止" />
@@ -35,6 +35,18 @@
     </gt:gtGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <script type="text/javascript">
+    function PageCtrl(id) { return document.getElementById(id) || document.querySelector('[id$="_' + id + '"]'); }
+    // A price table link of the grid: its table, adjust rule, factor and list flag go to the hidden fields, then btnJGBTZ opens the table.
+    function CellClick(sJGBID, sTJYS, sTJYZID, sCLQDTX) {
+        PageCtrl('txtJGBID').value = sJGBID;
+        PageCtrl('txtTJYS').value = sTJYS;
+        PageCtrl('txtTJYZID').value = sTJYZID;
+        PageCtrl('txtCLQDTX').value = sCLQDTX;
+        PageCtrl('btnJGBTZ').click();
+        return false;
+    }
+    </script>
     <asp:HiddenField ID="txtJGBID" runat="server" />
     <asp:HiddenField ID="txtTJYS" runat="server" />
     <asp:HiddenField ID="txtTJYZID" runat="server" />

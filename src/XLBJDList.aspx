@@ -12,6 +12,7 @@
     </asp:Table>
     <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="False">
         <Columns>
+            <asp:BoundField DataField="XLXSBJD_WPID" HeaderText="流程步骤" />
             <asp:BoundField DataField="XLXSBJD_BJDID" HeaderText="报价单号" />
             <asp:BoundField DataField="XLXSBJD_BJFLID" HeaderText="报价分类" />
             <asp:BoundField DataField="XSJGB" HeaderText="XSJGB" />
@@ -69,6 +70,8 @@
             <asp:BoundField DataField="KZWB05" HeaderText="KZWB05" />
             <asp:BoundField DataField="XLXSBJD_DOCGRPID" HeaderText="文档分组号" />
             <asp:BoundField DataField="XLXSBJD_FJS" HeaderText="附件数" />
+            <asp:BoundField DataField="XLXSBJD_WFAWAITER" HeaderText="待处理人" />
+            <asp:BoundField DataField="XLXSBJD_WFHANDLER" HeaderText="已处理人" />
             <asp:BoundField DataField="XLXSBJD_WHR" HeaderText="维护人" />
             <asp:BoundField DataField="XLXSBJD_WHRID" HeaderText="维护人ID" />
             <asp:BoundField DataField="XLXSBJD_WHSJ" HeaderText="维护时间" />

@@ -15,7 +15,13 @@
     </asp:Table>
     <gt:gtGridView ID="grdXLBJDMX" runat="server" AutoGenerateColumns="False">
         <Columns>
-            <asp:BoundField DataField="XLXSBJDMX_JSYCBZ" HeaderText="XLXSBJDMX_JSYCBZ" />
+            <asp:BoundField DataField="XLXSBJDMX_XH" HeaderText="序号" />
+            <asp:BoundField DataField="XLXSBJDMX_XLXHID" HeaderText="型号" />
+            <asp:BoundField DataField="XLXSBJDMX_XLGGID" HeaderText="规格" />
+            <asp:BoundField DataField="XLBZ" HeaderText="标准" />
+            <asp:BoundField DataField="XLXSBJDMX_DYDJID" HeaderText="电压等级" />
+            <asp:BoundField DataField="XLYS" HeaderText="颜色" />
+            <asp:BoundField DataField="XLXSBJDMX_BJCP" HeaderText="报价产品" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

@@ -6,8 +6,23 @@
 </head>
 <body>
 <form id="form1" runat="server">
-    <asp:Button ID="btnSubmit" runat="server" Text="btnSubmit" OnClick="btnSubmit_Click" />
+    <textarea id="txtPasteContent" rows="20" cols="100"></textarea>
+    <asp:Button ID="btnSubmit" runat="server" Text="btnSubmit" OnClick="btnSubmit_Click" OnClientClick="return FillTableData();" />
     <asp:HiddenField ID="hdnTableData" runat="server" />
+    <script type="text/javascript">
+    // The pasted rows (copied cells: model, spec, voltage level, quantity, tab separated) go to hdnTableData as the JSON list of quote items.
+    function FillTableData() {
+        var lines = document.getElementById('txtPasteContent').value.split(/\r?\n/);
+        var items = [];
+        for (var i = 0; i < lines.length; i++) {
+            if (lines[i].replace(/\s/g, '') === '') continue;
+            var cells = lines[i].split('\t');
+            items.push({ ModelId: (cells[0] || '').trim(), SpecId: (cells[1] || '').trim(), PriceLevelId: (cells[2] || '').trim(), QuoteQuantity: (cells[3] || '').trim() });
+        }
+        document.getElementById('hdnTableData').value = items.length > 0 ? JSON.stringify(items) : '';
+        return true;
+    }
+    </script>
 </form>
 </body>
 </html>

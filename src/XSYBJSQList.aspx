@@ -8,6 +8,7 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="False">
         <Columns>
+            <asp:BoundField DataField="XLXSBJD_WPID" HeaderText="流程状态" />
             <asp:BoundField DataField="XLXSBJD_BJDID" HeaderText="报价单ID" />
             <asp:BoundField DataField="XLXSBJD_BJFLID" HeaderText="报价分类" />
             <asp:BoundField DataField="XLXSBJD_JGBID" HeaderText="价格表ID" />
@@ -56,10 +57,9 @@
             <asp:BoundField DataField="XLXSBJD_WHRID" HeaderText="维护人工号" />
             <asp:BoundField DataField="XLXSBJD_WHSJ" HeaderText="维护时间" />
             <asp:BoundField DataField="XLXSBJD_WFID" HeaderText="工作流号" />
-            <asp:BoundField DataField="XLXSBJD_WFINST" HeaderText="工作流实例号" />
-            <asp:BoundField DataField="XLXSBJD_WPID" HeaderText="流程状态" />
             <asp:BoundField DataField="XLXSBJD_WFAWAITER" HeaderText="待处理人" />
             <asp:BoundField DataField="XLXSBJD_WFHANDLER" HeaderText="XLXSBJD_WFHANDLER" />
+            <asp:BoundField DataField="XLXSBJD_WFINST" HeaderText="工作流实例号" />
             <asp:BoundField DataField="XLXSBJD_ACTNAME" HeaderText="XLXSBJD_ACTNAME" />
         </Columns>
     </gt:gtGridView>
