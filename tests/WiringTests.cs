@@ -1,0 +1,76 @@
+// Jobs that stand on the markup joining a control to its code-behind handler: a card whose combos
+// post back to fill its lines before it saves, and a query form whose combos fill each other.
+using System.Data;
+using System.Text.RegularExpressions;
+using BraraRia.N_MISPRO.Data;
+using Xunit;
+
+namespace BraraRia.CableSalesQuote.Tests
+{
+    [Collection("Site")]
+    public class WiringTests
+    {
+        private readonly SiteFixture site;
+
+        public WiringTests(SiteFixture site)
+        {
+            this.site = site;
+        }
+
+        /// <summary>The page as the browser has it once the user picks that value of the list.</summary>
+        private static SiteFixture.Response Choose(SiteFixture.Response page, string name, string value)
+        {
+            string body = Regex.Replace(page.Body, "(<select[^>]*name=\"" + Regex.Escape(name) + "\"[^>]*>)(.*?)(</select>)", m =>
+                m.Groups[1].Value + Regex.Replace(m.Groups[2].Value.Replace(" selected=\"selected\"", ""),
+                    "<option value=\"" + Regex.Escape(value) + "\"", "<option selected=\"selected\" value=\"" + value + "\"") + m.Groups[3].Value,
+                RegexOptions.Singleline);
+            return new SiteFixture.Response { Status = page.Status, Url = page.Url, Body = body };
+        }
+
+        /// <summary>The choice posted back as the list's change does (the list posts back on change).</summary>
+        private SiteFixture.Response Pick(SiteFixture.Response page, string name, string value)
+        {
+            Assert.Matches("<select[^>]*name=\"" + Regex.Escape(name) + "\"[^>]*onchange=\"[^\"]*__doPostBack", page.Body);
+            SiteFixture.Response r = site.PostBack(Choose(page, name, value), name);
+            Assert.Equal(200, r.Status);
+            Assert.DoesNotContain("Server Error", r.Body);
+            return r;
+        }
+
+        [Fact]
+        public void RuleOfProductUseVoltageClassAndConductorIsSavedFromItsCard()
+        {
+            TDatabase db = TContextDatabases.GetDatabase("DBERP");
+            db.ExecSQL("delete from XLXSJGBYZZ2 where XLXSJGBYZZ2_JGBID='20000001' and XLXSJGBYZZ2_DYDJFL='ZY'");
+            SiteFixture.Response card = site.Get("TZYZJJ2Info.aspx?p.XLXSJGBYZZ2_JGBID=20000001&p.TJYZList=JZ02%7cLoss(%25)&_action=ADD&UMID=100860025");
+            card = Pick(card, "ctl00$MasterCenter$cbxCPYT", "TJ01");
+            card = Pick(card, "ctl00$MasterCenter$cbxDYDJFL", "ZY");
+            card = Pick(card, "ctl00$MasterCenter$cbxDTCLID", "TZJJCU");
+            // The conductor's materials are the card's lines: the first gets a loss rate.
+            Assert.Contains("BJCL009901", card.Body);
+            card.Body = Regex.Replace(card.Body, "(name=\"ctl00\\$MasterCenter\\$grdSHD\\$v0_3\"[^>]*value=\")[^\"]*\"", "${1}1.75\"");
+            SiteFixture.Response saved = site.PostBack(card, "ctl00$btnStdOK");
+            Assert.DoesNotContain("Server Error", saved.Body);
+
+            DataTable rows = db.OpenDataSet("select XLXSJGBYZZ2_BJCLID, XLXSJGBYZZ2_YZZ from XLXSJGBYZZ2 where XLXSJGBYZZ2_JGBID='20000001' and XLXSJGBYZZ2_CPYT='TJ01' and XLXSJGBYZZ2_DYDJFL='ZY' and XLXSJGBYZZ2_DTCLID='TZJJCU' and XLXSJGBYZZ2_BJCLID='BJCL009901'").Tables[0];
+            Assert.Equal(1, rows.Rows.Count);
+            Assert.Equal(1.75m, System.Convert.ToDecimal(rows.Rows[0]["XLXSJGBYZZ2_YZZ"]));
+        }
+
+        [Fact]
+        public void ModelPriceListIsQueriedThroughItsCascadingForm()
+        {
+            SiteFixture.Response form = site.Get("CablePriceQuery.aspx?ReturnUrl=%2fCXJGB_XLXHList.aspx&UMID=100860037");
+            form = Pick(form, "ctl00$MasterCenter$cbxFL", "JGC");
+            form = Pick(form, "ctl00$MasterCenter$cbxFL", "JGB");
+            form = Pick(form, "ctl00$MasterCenter$cbxJGB", "QT260001");
+            form = Pick(form, "ctl00$MasterCenter$cbxJGB", "26120001");
+            Assert.Contains("<option value=\"TZJJ-YJV\"", form.Body);
+            form = Pick(form, "ctl00$MasterCenter$cbxXH", "TZJJ-YJV");
+            SiteFixture.Response list = site.PostBack(form, "ctl00$btnStdQuery");
+            Assert.Contains("CXJGB_XLXHList.aspx", list.Url);
+            Assert.DoesNotContain("Exception", list.Body);
+            Assert.Contains("3*120", list.Body);
+        }
+    }
+}
