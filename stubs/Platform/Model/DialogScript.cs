@@ -16,18 +16,30 @@ namespace BraraRia.N_MODEL.Page
 
         private static string Js(string s) { return HttpUtility.JavaScriptStringEncode(s ?? ""); }
 
+        /// <summary>The opener's control of that client id. Pages name the platform's form area
+        /// in it (ctl00_CPHForm_txtBJCLID); the stand-in's masters hold the control in another
+        /// placeholder, so the control of that id in any placeholder of the opener is taken.</summary>
+        private static string OwnerControl(string clientId)
+        {
+            const string FormArea = "ctl00_CPHForm_";
+            string js = "window.opener.document.getElementById('" + Js(clientId) + "')";
+            if (clientId != null && clientId.StartsWith(FormArea, System.StringComparison.Ordinal))
+                js = "(" + js + "||window.opener.document.querySelector('[id^=\\'ctl00_\\'][id$=\\'_" + Js(clientId.Substring(FormArea.Length)) + "\\']'))";
+            return js;
+        }
+
         /// <summary>Sets the value of the opener's control clientId.</summary>
         public void SetOwnerControlValue(string clientId, string value)
         {
-            _script.Append("if(window.opener&&!window.opener.closed){var c=window.opener.document.getElementById('").Append(Js(clientId))
-                .Append("');if(c){c.value='").Append(Js(value)).Append("';}}");
+            _script.Append("if(window.opener&&!window.opener.closed){var c=").Append(OwnerControl(clientId))
+                .Append(";if(c){c.value='").Append(Js(value)).Append("';}}");
         }
 
         /// <summary>Clicks the opener's button clientId (it posts back there).</summary>
         public void ClickOwnerButton(string clientId)
         {
-            _script.Append("if(window.opener&&!window.opener.closed){var b=window.opener.document.getElementById('").Append(Js(clientId))
-                .Append("');if(b){b.click();}}");
+            _script.Append("if(window.opener&&!window.opener.closed){var b=").Append(OwnerControl(clientId))
+                .Append(";if(b){b.click();}}");
         }
 
         /// <summary>The argument the opener's callback (named in the dialog's CallBack parameter) gets when this closes.</summary>
