@@ -10,7 +10,7 @@
     <asp:LinkButton ID="newXLWJ" runat="server" Text="newXLWJ" OnClick="newXLWJ_Click" />
     <asp:LinkButton ID="lblBJMS" runat="server" Text="lblBJMS" OnClick="lblBJMS_Click" />
     <asp:LinkButton ID="newZXWQBS" runat="server" Text="newZXWQBS" />
-    <asp:LinkButton ID="lblZDZPCD" runat="server" Text="lblZDZPCD" />
+    <asp:LinkButton ID="lblZDZPCD" runat="server" Text="lblZDZPCD" OnClick="lblZDZP_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">

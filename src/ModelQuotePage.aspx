@@ -9,46 +9,46 @@
     <asp:LinkButton ID="lblTJ" runat="server" Text="lblTJ" OnClick="lblTJ_Click" />
     <asp:LinkButton ID="lblXHJDDZB" runat="server" Text="lblXHJDDZB" OnClick="lblXHJDDZB_Click" />
     <asp:LinkButton ID="lblBJJGB" runat="server" Text="lblBJJGB" OnClick="lblBJJGB_Click" />
-    <asp:LinkButton ID="lblJJYZ01" runat="server" Text="lblJJYZ01" />
-    <asp:LinkButton ID="lblJJYZ02" runat="server" Text="lblJJYZ02" />
-    <asp:LinkButton ID="lblJJYZ03" runat="server" Text="lblJJYZ03" />
-    <asp:LinkButton ID="lblJJYZ04" runat="server" Text="lblJJYZ04" />
-    <asp:LinkButton ID="lblJJYZ05" runat="server" Text="lblJJYZ05" />
-    <asp:LinkButton ID="lblJJYZ06" runat="server" Text="lblJJYZ06" />
-    <asp:LinkButton ID="lblJJYZ07" runat="server" Text="lblJJYZ07" />
-    <asp:LinkButton ID="lblJJYZ08" runat="server" Text="lblJJYZ08" />
-    <asp:LinkButton ID="lblJJYZ09" runat="server" Text="lblJJYZ09" />
-    <asp:LinkButton ID="lblJJYZ10" runat="server" Text="lblJJYZ10" />
-    <asp:LinkButton ID="lblSY01" runat="server" Text="lblSY01" />
-    <asp:LinkButton ID="lblSY02" runat="server" Text="lblSY02" />
-    <asp:LinkButton ID="lblSY03" runat="server" Text="lblSY03" />
-    <asp:LinkButton ID="lblSY04" runat="server" Text="lblSY04" />
-    <asp:LinkButton ID="lblSY05" runat="server" Text="lblSY05" />
-    <asp:LinkButton ID="lblSY06" runat="server" Text="lblSY06" />
-    <asp:LinkButton ID="lblSY07" runat="server" Text="lblSY07" />
-    <asp:LinkButton ID="lblSY08" runat="server" Text="lblSY08" />
-    <asp:LinkButton ID="lblSY09" runat="server" Text="lblSY09" />
-    <asp:LinkButton ID="lblSY10" runat="server" Text="lblSY10" />
-    <asp:LinkButton ID="lblSY11" runat="server" Text="lblSY11" />
-    <asp:LinkButton ID="lblSY12" runat="server" Text="lblSY12" />
-    <asp:LinkButton ID="lblSY13" runat="server" Text="lblSY13" />
-    <asp:LinkButton ID="lblSY14" runat="server" Text="lblSY14" />
-    <asp:LinkButton ID="lblSY15" runat="server" Text="lblSY15" />
-    <asp:LinkButton ID="lblSY16" runat="server" Text="lblSY16" />
-    <asp:LinkButton ID="lblSY17" runat="server" Text="lblSY17" />
-    <asp:LinkButton ID="lblSY18" runat="server" Text="lblSY18" />
-    <asp:LinkButton ID="lblSY19" runat="server" Text="lblSY19" />
-    <asp:LinkButton ID="lblSY20" runat="server" Text="lblSY20" />
-    <asp:LinkButton ID="lblBJYZ01" runat="server" Text="lblBJYZ01" />
-    <asp:LinkButton ID="lblBJYZ02" runat="server" Text="lblBJYZ02" />
-    <asp:LinkButton ID="lblBJYZ03" runat="server" Text="lblBJYZ03" />
-    <asp:LinkButton ID="lblBJYZ04" runat="server" Text="lblBJYZ04" />
-    <asp:LinkButton ID="lblBJYZ05" runat="server" Text="lblBJYZ05" />
-    <asp:LinkButton ID="lblBJYZ06" runat="server" Text="lblBJYZ06" />
-    <asp:LinkButton ID="lblBJYZ07" runat="server" Text="lblBJYZ07" />
-    <asp:LinkButton ID="lblBJYZ08" runat="server" Text="lblBJYZ08" />
-    <asp:LinkButton ID="lblBJYZ09" runat="server" Text="lblBJYZ09" />
-    <asp:LinkButton ID="lblBJYZ10" runat="server" Text="lblBJYZ10" />
+    <asp:LinkButton ID="lblJJYZ01" runat="server" Text="lblJJYZ01" OnCommand="lblJJYZ_command" />
+    <asp:LinkButton ID="lblJJYZ02" runat="server" Text="lblJJYZ02" OnCommand="lblJJYZ_command" />
+    <asp:LinkButton ID="lblJJYZ03" runat="server" Text="lblJJYZ03" OnCommand="lblJJYZ_command" />
+    <asp:LinkButton ID="lblJJYZ04" runat="server" Text="lblJJYZ04" OnCommand="lblJJYZ_command" />
+    <asp:LinkButton ID="lblJJYZ05" runat="server" Text="lblJJYZ05" OnCommand="lblJJYZ_command" />
+    <asp:LinkButton ID="lblJJYZ06" runat="server" Text="lblJJYZ06" OnCommand="lblJJYZ_command" />
+    <asp:LinkButton ID="lblJJYZ07" runat="server" Text="lblJJYZ07" OnCommand="lblJJYZ_command" />
+    <asp:LinkButton ID="lblJJYZ08" runat="server" Text="lblJJYZ08" OnCommand="lblJJYZ_command" />
+    <asp:LinkButton ID="lblJJYZ09" runat="server" Text="lblJJYZ09" OnCommand="lblJJYZ_command" />
+    <asp:LinkButton ID="lblJJYZ10" runat="server" Text="lblJJYZ10" OnCommand="lblJJYZ_command" />
+    <asp:LinkButton ID="lblSY01" runat="server" Text="lblSY01" OnCommand="lblSY_command" />
+    <asp:LinkButton ID="lblSY02" runat="server" Text="lblSY02" OnCommand="lblSY_command" />
+    <asp:LinkButton ID="lblSY03" runat="server" Text="lblSY03" OnCommand="lblSY_command" />
+    <asp:LinkButton ID="lblSY04" runat="server" Text="lblSY04" OnCommand="lblSY_command" />
+    <asp:LinkButton ID="lblSY05" runat="server" Text="lblSY05" OnCommand="lblSY_command" />
+    <asp:LinkButton ID="lblSY06" runat="server" Text="lblSY06" OnCommand="lblSY_command" />
+    <asp:LinkButton ID="lblSY07" runat="server" Text="lblSY07" OnCommand="lblSY_command" />
+    <asp:LinkButton ID="lblSY08" runat="server" Text="lblSY08" OnCommand="lblSY_command" />
+    <asp:LinkButton ID="lblSY09" runat="server" Text="lblSY09" OnCommand="lblSY_command" />
+    <asp:LinkButton ID="lblSY10" runat="server" Text="lblSY10" OnCommand="lblSY_command" />
+    <asp:LinkButton ID="lblSY11" runat="server" Text="lblSY11" OnCommand="lblSY_command" />
+    <asp:LinkButton ID="lblSY12" runat="server" Text="lblSY12" OnCommand="lblSY_command" />
+    <asp:LinkButton ID="lblSY13" runat="server" Text="lblSY13" OnCommand="lblSY_command" />
+    <asp:LinkButton ID="lblSY14" runat="server" Text="lblSY14" OnCommand="lblSY_command" />
+    <asp:LinkButton ID="lblSY15" runat="server" Text="lblSY15" OnCommand="lblSY_command" />
+    <asp:LinkButton ID="lblSY16" runat="server" Text="lblSY16" OnCommand="lblSY_command" />
+    <asp:LinkButton ID="lblSY17" runat="server" Text="lblSY17" OnCommand="lblSY_command" />
+    <asp:LinkButton ID="lblSY18" runat="server" Text="lblSY18" OnCommand="lblSY_command" />
+    <asp:LinkButton ID="lblSY19" runat="server" Text="lblSY19" OnCommand="lblSY_command" />
+    <asp:LinkButton ID="lblSY20" runat="server" Text="lblSY20" OnCommand="lblSY_command" />
+    <asp:LinkButton ID="lblBJYZ01" runat="server" Text="lblBJYZ01" OnCommand="lblBJYZ_command" />
+    <asp:LinkButton ID="lblBJYZ02" runat="server" Text="lblBJYZ02" OnCommand="lblBJYZ_command" />
+    <asp:LinkButton ID="lblBJYZ03" runat="server" Text="lblBJYZ03" OnCommand="lblBJYZ_command" />
+    <asp:LinkButton ID="lblBJYZ04" runat="server" Text="lblBJYZ04" OnCommand="lblBJYZ_command" />
+    <asp:LinkButton ID="lblBJYZ05" runat="server" Text="lblBJYZ05" OnCommand="lblBJYZ_command" />
+    <asp:LinkButton ID="lblBJYZ06" runat="server" Text="lblBJYZ06" OnCommand="lblBJYZ_command" />
+    <asp:LinkButton ID="lblBJYZ07" runat="server" Text="lblBJYZ07" OnCommand="lblBJYZ_command" />
+    <asp:LinkButton ID="lblBJYZ08" runat="server" Text="lblBJYZ08" OnCommand="lblBJYZ_command" />
+    <asp:LinkButton ID="lblBJYZ09" runat="server" Text="lblBJYZ09" OnCommand="lblBJYZ_command" />
+    <asp:LinkButton ID="lblBJYZ10" runat="server" Text="lblBJYZ10" OnCommand="lblBJYZ_command" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">

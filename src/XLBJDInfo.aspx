@@ -17,7 +17,7 @@
     <gt:gtToolButton ID="btnAGXJLUHZ" runat="server" Text="btnAGXJLUHZ" OnClick="btnAGXJLUHZ_Click" />
     <gt:gtToolButton ID="btnCLCB" runat="server" Text="btnCLCB" OnClick="btnCLCB_Click" OnDropDown="btnCLCB_DropDown" OnMenuItemClick="btnCLCB_MenuItemClick" />
     <gt:gtToolButton ID="btnLJ" runat="server" Text="btnLJ" OnClick="btnLJ_Click" OnDropDown="btnLJ_DropDown" OnMenuItemClick="btnLJ_MenuItemClick" />
-    <gt:gtToolButton ID="btnFZGX" runat="server" Text="btnFZGX" />
+    <gt:gtToolButton ID="btnFZGX" runat="server" Text="btnFZGX" OnClick="btnBZGX_Click" />
     <gt:gtToolButton ID="btnBJ" runat="server" Text="btnBJ" OnClick="btnBJ_Click" OnDropDown="btnBJ_DropDown" OnMenuItemClick="btnBJ_MenuItemClick" />
     <gt:gtToolButton ID="btnBDBJ" runat="server" Text="btnBDBJ" OnDropDown="btnBDBJ_DropDown" OnMenuItemClick="btnBDBJ_MenuItemClick" />
     <gt:gtButton ID="btnRefresh1" runat="server" Text="btnRefresh1" />
@@ -139,7 +139,7 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblCZJSXY" runat="server" Text="承兑结算协议" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxCZJSXY" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">chkKQZYZDBS</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkKQZYZDBS" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblFJS" runat="server" Text="附件数" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtFJS" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">TaxInclusiveCheck</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="TaxInclusiveCheck" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">TaxInclusiveCheck</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="TaxInclusiveCheck" runat="server" OnCheckedChanged="chkJZBJHS_CheckedChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblWHR" runat="server" Text="维护人" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtWHR" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblWHSJ" runat="server" Text="维护时间" /></asp:TableCell><asp:TableCell runat="server"><gt:gtDateTime ID="datWHSJ" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">txtBJDYZ</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBJDYZ" runat="server" /></asp:TableCell></asp:TableRow>

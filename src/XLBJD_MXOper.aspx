@@ -7,8 +7,8 @@
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
     <gt:gtButton ID="btnRefreshCPYT" runat="server" Text="btnRefreshCPYT" OnClick="btnRefreshCPYT_Click" />
     <gt:gtToolButton ID="ProductCategoryButton" runat="server" Text="ProductCategoryButton" />
-    <gt:gtToolButton ID="RefreshCatalogButton" runat="server" Text="RefreshCatalogButton" />
-    <gt:gtToolButton ID="BatchUpdateButton" runat="server" Text="BatchUpdateButton" />
+    <gt:gtToolButton ID="RefreshCatalogButton" runat="server" Text="RefreshCatalogButton" OnClick="btnSXSJD_Click" />
+    <gt:gtToolButton ID="BatchUpdateButton" runat="server" Text="BatchUpdateButton" OnClick="btnPLSXXX_Click" />
     <gt:gtToolButton ID="btnPLLR" runat="server" Text="btnPLLR" OnClick="btnPLLR_Click" />
     <gt:gtButton ID="btnInsMX" runat="server" Text="btnInsMX" OnClick="btnInsMX_Click" />
 </asp:Content>
@@ -25,12 +25,12 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="PriceLevelCombo" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="PriceCodeBox" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="ZjmBox" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">StockCheck</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="StockCheck" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">StockCheck</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="StockCheck" runat="server" OnCheckedChanged="chkCKC_CheckedChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">chkSELDR</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkSELDR" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="ElectricStandardLabel" runat="server" Text="ElectricStandardLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtCheckedDropDownList ID="ElectricStandardCombo" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
     <gt:gtAjaxTreeView ID="LeftQueryTree" runat="server" OnSelectedNodeChanged="LeftQueryTree_SelectedNodeChanged" OnTreeNodePopulate="LeftQueryTree_TreeNodePopulate" OnTreeNodeMenuClick="LeftQueryTree_TreeNodeMenuClick" />
-    <gt:gtAjaxGridView ID="QueryGrid" runat="server" AutoGenerateColumns="False" OnCalculateField="QueryGrid_CalculateField">
+    <gt:gtAjaxGridView ID="QueryGrid" runat="server" AutoGenerateColumns="False" OnCalculateField="QueryGrid_CalculateField" OnGetDropDownColumnItems="grdXLBJDMX_GetDropDownColumnItems">
         <Columns>
             <gt:gtAjaxGridViewColumn DataField="WLID" HeaderText="WLID" />
             <gt:gtAjaxGridViewColumn DataField="WL_MC" HeaderText="物料名称" />

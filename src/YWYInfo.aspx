@@ -17,11 +17,11 @@
         <tr><td><gt:gtLabel ID="GtLabel11" runat="server" Text="地区" /></td><td><gt:gtCheckedDropDownList ID="RegionList" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel13" runat="server" Text="区域" /></td><td><gt:gtComboBox ID="AreaList" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel14" runat="server" Text="岗位" /></td><td><gt:gtTextBox ID="PositionNameBox" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel4" runat="server" Text="用户工号" /></td><td><gt:gtComboBox ID="EmployeeList" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel15" runat="server" Text="上级销售员编码" /></td><td><gt:gtTextBox ID="SuperiorCodeBox" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel4" runat="server" Text="用户工号" /></td><td><gt:gtComboBox ID="EmployeeList" runat="server" OnSelectedIndexChanged="cbxGH_SelectChanged" AutoPostBack="true" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel15" runat="server" Text="上级销售员编码" /></td><td><gt:gtTextBox ID="SuperiorCodeBox" runat="server" OnTextChanged="txtSJXSYBH_TextChanged" AutoPostBack="true" /></td></tr>
         <tr><td>上级销售员姓名</td><td><gt:gtTextBox ID="SuperiorNameBox" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel12" runat="server" Text="启用日期" /></td><td><gt:gtDateTimeTextBox ID="StartDateBox" runat="server" /></td></tr>
-        <tr><td>停用</td><td><gt:gtCheckBox ID="DisabledCheck" runat="server" /></td></tr>
+        <tr><td>停用</td><td><gt:gtCheckBox ID="DisabledCheck" runat="server" OnCheckedChanged="chkTYBZ_CheckedChanged" AutoPostBack="true" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel19" runat="server" Text="停用日期" /></td><td><gt:gtDateTimeTextBox ID="EndDateBox" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="维护时间" /></td><td><gt:gtDateTime ID="ModifiedTimeBox" runat="server" /></td></tr>
