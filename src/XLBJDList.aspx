@@ -12,7 +12,7 @@
     </asp:Table>
     <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="False">
         <Columns>
-            <asp:BoundField DataField="XLXSBJD_WPID" HeaderText="流程步骤" />
+            <asp:BoundField DataField="XLXSBJD_WPID" HeaderText="流程状态" />
             <asp:BoundField DataField="XLXSBJD_BJDID" HeaderText="报价单号" />
             <asp:BoundField DataField="XLXSBJD_BJFLID" HeaderText="报价分类" />
             <asp:BoundField DataField="XSJGB" HeaderText="XSJGB" />
@@ -70,16 +70,13 @@
             <asp:BoundField DataField="KZWB05" HeaderText="KZWB05" />
             <asp:BoundField DataField="XLXSBJD_DOCGRPID" HeaderText="文档分组号" />
             <asp:BoundField DataField="XLXSBJD_FJS" HeaderText="附件数" />
-            <asp:BoundField DataField="XLXSBJD_WFAWAITER" HeaderText="待处理人" />
-            <asp:BoundField DataField="XLXSBJD_WFHANDLER" HeaderText="已处理人" />
             <asp:BoundField DataField="XLXSBJD_WHR" HeaderText="维护人" />
             <asp:BoundField DataField="XLXSBJD_WHRID" HeaderText="维护人ID" />
             <asp:BoundField DataField="XLXSBJD_WHSJ" HeaderText="维护时间" />
-            <asp:BoundField DataField="XLXSBJD_WFID" HeaderText="工作流号" />
-            <asp:BoundField DataField="XLXSBJD_WFINST" HeaderText="工作流实例号" />
-            <asp:BoundField DataField="XLXSBJD_WPID" HeaderText="流程状态" />
             <asp:BoundField DataField="XLXSBJD_WFAWAITER" HeaderText="待处理人" />
             <asp:BoundField DataField="XLXSBJD_WFHANDLER" HeaderText="XLXSBJD_WFHANDLER" />
+            <asp:BoundField DataField="XLXSBJD_WFID" HeaderText="工作流号" />
+            <asp:BoundField DataField="XLXSBJD_WFINST" HeaderText="工作流实例号" />
             <asp:BoundField DataField="XLXSBJD_ACTNAME" HeaderText="XLXSBJD_ACTNAME" />
         </Columns>
     </gt:gtGridView>
