@@ -10,19 +10,19 @@
     <asp:LinkButton ID="newXLWJ" runat="server" Text="newXLWJ" OnClick="newXLWJ_Click" />
     <asp:LinkButton ID="lblBJMS" runat="server" Text="lblBJMS" OnClick="lblBJMS_Click" />
     <asp:LinkButton ID="newZXWQBS" runat="server" Text="newZXWQBS" />
-    <asp:LinkButton ID="lblZDZPCD" runat="server" Text="lblZDZPCD" />
+    <asp:LinkButton ID="lblZDZPCD" runat="server" Text="lblZDZPCD" OnClick="lblZDZP_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblXSSX</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblXSSX" runat="server" Text="lblXSSX" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblXSSXMH" runat="server" Text="lblXSSXMH" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBJCP" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblXLWJ" runat="server" Text="lblXLWJ" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtXLWJ" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblXLWJ" runat="server" Text="lblXLWJ" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtXLWJ" runat="server" OnTextChanged="OntxtXLWJ_Changed" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblDW_HM</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblDW_HM" runat="server" Text="lblDW_HM" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblBJMSMH" runat="server" Text="lblBJMSMH" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtBJMS" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblDW_M</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblDW_M" runat="server" Text="lblDW_M" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblPFYZ" runat="server" Text="lblPFYZ" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtPFYZZ" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblDW_PFYZ</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblDW_PFYZ" runat="server" Text="lblDW_PFYZ" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblZXWQBS" runat="server" Text="lblZXWQBS" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtZXWQBS" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblZXWQBS" runat="server" Text="lblZXWQBS" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtZXWQBS" runat="server" OnTextChanged="OntxtZXWQBS_Changed" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel1</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblZDZPCDMH" runat="server" Text="lblZDZPCDMH" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtZDZPCD" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblDW_ZDM</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblDW_ZDM" runat="server" Text="lblDW_ZDM" /></asp:TableCell></asp:TableRow>

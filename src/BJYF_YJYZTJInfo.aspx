@@ -4,8 +4,8 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="ConfirmButton" runat="server" Text="ConfirmButton" />
-    <gt:gtToolButton ID="CancelButton" runat="server" Text="CancelButton" />
+    <gt:gtToolButton ID="ConfirmButton" runat="server" Text="ConfirmButton" OnClick="btnOK_Click" />
+    <gt:gtToolButton ID="CancelButton" runat="server" Text="CancelButton" OnClick="btnQX_Click" />
     <gt:gtButton ID="btnRefresh" runat="server" Text="btnRefresh" OnClick="btnRefresh_Click" />
     <asp:LinkButton ID="linkYJ" runat="server" Text="linkYJ" OnClick="linkYJ_Click" />
 </asp:Content>
@@ -15,12 +15,12 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel2</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblPJZPZ" runat="server" Text="lblPJZPZ" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtPJZPZ" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblPJZPZ_DW</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblPJZPZ_DW" runat="server" Text="lblPJZPZ_DW" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel3" runat="server" Text="总重量" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtZZL" runat="server" OnTextChanged="txtZZL_TextChanged" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel3" runat="server" Text="总重量" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtZZL" runat="server" OnTextChanged="txtZZL_TextChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel9</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel9" runat="server" Text="GtLabel9" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblOLDZZL</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblOLDZZL" runat="server" Text="lblOLDZZL" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="linkYJMH" runat="server" Text="linkYJMH" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtYFDJ" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel4</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel4" runat="server" Text="GtLabel4" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel5" runat="server" Text="GtLabel5" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtYFJE" runat="server" OnTextChanged="txtYFJE_TextChanged" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel5" runat="server" Text="GtLabel5" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtYFJE" runat="server" OnTextChanged="txtYFJE_TextChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel6</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblYFJSGS</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblYFJSGS" runat="server" Text="lblYFJSGS" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblOLDYFJE</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblOLDYFJE" runat="server" Text="lblOLDYFJE" /></asp:TableCell></asp:TableRow>

@@ -10,7 +10,7 @@
     <gt:gtToolButton ID="btnCOPY3" runat="server" Text="btnCOPY3" OnClick="btnCOPY3_Click" />
     <gt:gtToolButton ID="btnTBZXSJGB" runat="server" Text="btnTBZXSJGB" OnClick="btnTBZXSJGB_Click" />
     <gt:gtButton ID="btnLoarRecord" runat="server" Text="btnLoarRecord" OnClick="btnLoarRecord_Click" />
-    <asp:LinkButton ID="lblTBJCLID" runat="server" Text="lblTBJCLID" />
+    <asp:LinkButton ID="lblTBJCLID" runat="server" Text="lblTBJCLID" OnClick="llblTBJCLID_Click" />
     <asp:LinkButton ID="lblLBJCLID" runat="server" Text="lblLBJCLID" OnClick="lblLBJCLID_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
@@ -24,9 +24,9 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblLBJCLIDDW</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblLBJCLIDDW" runat="server" Text="lblLBJCLIDDW" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="有效期始" /></asp:TableCell><asp:TableCell runat="server"><gt:gtDateTimeTextBox ID="datYXQS" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblJBR" runat="server" Text="有效期止" /></asp:TableCell><asp:TableCell runat="server"><gt:gtDateTimeTextBox ID="datYXQZ" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel4" runat="server" Text="调价因素" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxTJYS" runat="server" OnSelectedIndexChanged="cbxTJYS_SelectedIndexChanged" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel8" runat="server" Text="基价来源" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxJJLY" runat="server" OnSelectedIndexChanged="cbxJJLY_SelectedIndexChanged" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel5" runat="server" Text="表价来源" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxBJLY" runat="server" OnSelectedIndexChanged="cbxBJLY_SelectedIndexChanged" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel4" runat="server" Text="调价因素" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxTJYS" runat="server" OnSelectedIndexChanged="cbxTJYS_SelectedIndexChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel8" runat="server" Text="基价来源" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxJJLY" runat="server" OnSelectedIndexChanged="cbxJJLY_SelectedIndexChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel5" runat="server" Text="表价来源" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxBJLY" runat="server" OnSelectedIndexChanged="cbxBJLY_SelectedIndexChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel7" runat="server" Text="计算保留方式" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxJSBLFS" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblSL" runat="server" Text="税率" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtSL" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblFH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblFH" runat="server" Text="lblFH" /></asp:TableCell></asp:TableRow>

@@ -6,7 +6,7 @@
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
     <gt:gtButton ID="btnGRWJGRefer" runat="server" Text="btnGRWJGRefer" OnClick="btnGRWJGRefer_Click" />
     <gt:gtButton ID="btnJGBTZ" runat="server" Text="btnJGBTZ" OnClick="btnJGBTZ_Click" />
-    <gt:gtToolButton ID="btnTJB" runat="server" Text="btnTJB" OnClick="btnTJB_Click" OnMenuItemClick="btnTJB_MenuItemClick" />
+    <gt:gtToolButton ID="btnTJB" runat="server" Text="btnTJB" OnClick="btnTJB_Click" OnMenuItemClick="btnTJB_MenuItemClick" OnDropDown="btnTJB_OnDropDown" />
     <gt:gtToolButton ID="btnBJFL" runat="server" Text="btnBJFL" OnMenuItemClick="btnBJFL_MenuItemClick" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
@@ -42,6 +42,18 @@
     </gt:gtGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <script type="text/javascript">
+    function PageCtrl(id) { return document.getElementById(id) || document.querySelector('[id$="_' + id + '"]'); }
+    // A price table link of the grid: its table, adjust rule, factor and list flag go to the hidden fields, then btnJGBTZ opens the table.
+    function CellClick(sJGBID, sTJYS, sTJYZID, sCLQDTX) {
+        PageCtrl('txtJGBID').value = sJGBID;
+        PageCtrl('txtTJYS').value = sTJYS;
+        PageCtrl('txtTJYZID').value = sTJYZID;
+        PageCtrl('txtCLQDTX').value = sCLQDTX;
+        PageCtrl('btnJGBTZ').click();
+        return false;
+    }
+    </script>
     <asp:HiddenField ID="txtJGBID" runat="server" />
     <asp:HiddenField ID="txtTJYS" runat="server" />
     <asp:HiddenField ID="txtTJYZID" runat="server" />

@@ -4,9 +4,9 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnSubQuoteList" runat="server" Text="btnSubQuoteList" />
-    <gt:gtToolButton ID="btnTraceLink" runat="server" Text="btnTraceLink" />
-    <gt:gtToolButton ID="btnMainQuoteSelect" runat="server" Text="btnMainQuoteSelect" />
+    <gt:gtToolButton ID="btnSubQuoteList" runat="server" Text="btnSubQuoteList" OnClick="btnZJEDB_Click" />
+    <gt:gtToolButton ID="btnTraceLink" runat="server" Text="btnTraceLink" OnClick="btnLJZS_Click" />
+    <gt:gtToolButton ID="btnMainQuoteSelect" runat="server" Text="btnMainQuoteSelect" OnClick="btnZBJD_Click" OnDropDown="btnZBJD_DropDown" OnMenuItemClick="btnZBJD_MenuItemClick" />
     <gt:gtToolButton ID="btnDBBJD" runat="server" Text="btnDBBJD" OnClick="btnDBBJD_Click" OnDropDown="btnDBBJD_DropDown" OnMenuItemClick="btnDBBJD_MenuItemClick" />
     <gt:gtButton ID="btnOPEN" runat="server" Text="btnOPEN" OnClick="btnOPEN_Click" />
 </asp:Content>
@@ -14,7 +14,14 @@
     <asp:Table ID="tblToolButton" runat="server">
         <asp:TableRow ID="TableRow1" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
     </asp:Table>
-    <gt:gtGridView ID="grdGrid" runat="server" AutoGenerateColumns="True" />
+    <gt:gtGridView ID="grdGrid" runat="server" AutoGenerateColumns="False">
+        <Columns>
+            <asp:BoundField DataField="XLXSBJDMX_XLXHID" HeaderText="型号" />
+            <asp:BoundField DataField="XLXSBJDMX_XLGGID" HeaderText="规格" />
+            <asp:BoundField DataField="XLBZID" HeaderText="标准" />
+            <asp:BoundField DataField="XLXSBJDMX_DYDJID" HeaderText="电压等级" />
+        </Columns>
+    </gt:gtGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
     <asp:HiddenField ID="XJYFlag" runat="server" />

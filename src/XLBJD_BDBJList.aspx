@@ -4,12 +4,24 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="CostPriceButton" runat="server" Text="CostPriceButton" />
-    <gt:gtToolButton ID="MaterialRateButton" runat="server" Text="MaterialRateButton" />
-    <gt:gtToolButton ID="TableRateButton" runat="server" Text="TableRateButton" />
-    <gt:gtToolButton ID="BatchRecoveryButton" runat="server" Text="BatchRecoveryButton" />
-    <gt:gtToolButton ID="CompareButton" runat="server" Text="CompareButton" />
-    <gt:gtButton ID="AdjustPriceButton" runat="server" Text="AdjustPriceButton" />
+    <gt:gtToolButton ID="CostPriceButton" runat="server" Text="CostPriceButton" OnClick="btnCPBJ_Click" OnMenuItemClick="btnCPBJ_MenuItemClick">
+        <Nodes>
+            <gt:gtTreeNode Value="0" Text="后台自动取得默认值" />
+        </Nodes>
+    </gt:gtToolButton>
+    <gt:gtToolButton ID="MaterialRateButton" runat="server" Text="MaterialRateButton" OnClick="btnCLCBLRL_Click" OnMenuItemClick="btnCLCBLRL_MenuItemClick">
+        <Nodes>
+            <gt:gtTreeNode Value="0" Text="后台自动取得默认值" />
+        </Nodes>
+    </gt:gtToolButton>
+    <gt:gtToolButton ID="TableRateButton" runat="server" Text="TableRateButton" OnClick="btnLRL_Click" OnMenuItemClick="btnLRL_MenuItemClick">
+        <Nodes>
+            <gt:gtTreeNode Value="0" Text="后台自动取得默认值" />
+        </Nodes>
+    </gt:gtToolButton>
+    <gt:gtToolButton ID="BatchRecoveryButton" runat="server" Text="BatchRecoveryButton" OnClick="btnPLHF_Click" />
+    <gt:gtToolButton ID="CompareButton" runat="server" Text="CompareButton" OnClick="btnDBFX_Click" />
+    <gt:gtButton ID="AdjustPriceButton" runat="server" Text="AdjustPriceButton" OnClick="btnTZJG_Click" />
     <gt:gtButton ID="btnRecovery" runat="server" Text="btnRecovery" OnClick="btnRecovery_Click" />
     <gt:gtButton ID="btnRefresh" runat="server" Text="btnRefresh" OnClick="btnRefresh_Click" />
 </asp:Content>
@@ -17,7 +29,7 @@
     <asp:Table ID="AddTable" runat="server">
         <asp:TableRow runat="server"><asp:TableCell runat="server">txtScrollTop</asp:TableCell><asp:TableCell runat="server"><input type="text" id="txtScrollTop" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
-    <gt:gtGridView ID="grdGrid" runat="server" AutoGenerateColumns="False">
+    <gt:gtGridView ID="grdGrid" runat="server" AutoGenerateColumns="False" OnRowDoubleClick="grdGrid_OnRowDoubleClick">
         <Columns>
             <asp:BoundField DataField="BJDID" HeaderText="BJDID" />
             <asp:BoundField DataField="BJDXH" HeaderText="BJDXH" />

@@ -6,7 +6,7 @@
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
     <gt:gtToolButton ID="btnHSJJ" runat="server" Text="btnHSJJ" OnClick="btnHSJJ_Click" />
     <gt:gtToolButton ID="btnSJDC" runat="server" Text="btnSJDC" OnClick="btnSJDC_Click" />
-    <gt:gtToolButton ID="btnPLTJ" runat="server" Text="btnPLTJ" OnMenuItemClick="btnPLTJ_MenuItemClick" />
+    <gt:gtToolButton ID="btnPLTJ" runat="server" Text="btnPLTJ" OnMenuItemClick="btnPLTJ_MenuItemClick" OnDropDown="btnPLTJ_OnDropDown" />
     <gt:gtButton ID="btnRefresh" runat="server" Text="btnRefresh" OnClick="btnRefresh_Click" />
     <gt:gtButton ID="btnRefresh2" runat="server" Text="btnRefresh2" OnClick="btnRefresh2_Click" />
 </asp:Content>
@@ -15,7 +15,13 @@
     </asp:Table>
     <gt:gtGridView ID="grdXLBJDMX" runat="server" AutoGenerateColumns="False">
         <Columns>
-            <asp:BoundField DataField="XLXSBJDMX_JSYCBZ" HeaderText="XLXSBJDMX_JSYCBZ" />
+            <asp:BoundField DataField="XLXSBJDMX_XH" HeaderText="序号" />
+            <asp:BoundField DataField="XLXSBJDMX_XLXHID" HeaderText="型号" />
+            <asp:BoundField DataField="XLXSBJDMX_XLGGID" HeaderText="规格" />
+            <asp:BoundField DataField="XLBZ" HeaderText="标准" />
+            <asp:BoundField DataField="XLXSBJDMX_DYDJID" HeaderText="电压等级" />
+            <asp:BoundField DataField="XLYS" HeaderText="颜色" />
+            <asp:BoundField DataField="XLXSBJDMX_BJCP" HeaderText="报价产品" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

@@ -6,7 +6,7 @@
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
     <gt:gtToolButton ID="btnPLSZ" runat="server" Text="btnPLSZ" OnMenuItemClick="btnPLSZ_MenuItemClick" OnClick="btnPLSZ_Click" />
     <gt:gtToolButton ID="btnXHJDDZKC" runat="server" Text="btnXHJDDZKC" OnClick="btnXHJDDZKC_Click" />
-    <gt:gtToolButton ID="btnCLJJ" runat="server" Text="btnCLJJ" OnMenuItemClick="btnCLJJ_MenuItemClick">
+    <gt:gtToolButton ID="btnCLJJ" runat="server" Text="btnCLJJ" OnMenuItemClick="btnCLJJ_MenuItemClick" OnClick="btnCLJJ_OnClick">
         <Nodes>
             <gt:gtTreeNode Value="1" Text="材料同步" />
             <gt:gtTreeNode Value="2" Text="从文件导入材料单价" />
@@ -17,12 +17,12 @@
     </gt:gtToolButton>
     <gt:gtToolButton ID="btnDR" runat="server" Text="btnDR" OnMenuItemClick="btnDR_MenuItemClick" OnDropDown="btnDR_DropDown" OnClick="btnDR_Click" />
     <gt:gtToolButton ID="btnBJZSDC" runat="server" Text="btnBJZSDC" OnClick="btnBJZSDC_Click" />
-    <gt:gtToolButton ID="ReviseProductButton" runat="server" Text="ReviseProductButton" />
-    <gt:gtToolButton ID="PriceBindingButton" runat="server" Text="PriceBindingButton" />
+    <gt:gtToolButton ID="ReviseProductButton" runat="server" Text="ReviseProductButton" OnClick="btnBJCPXD_Click" />
+    <gt:gtToolButton ID="PriceBindingButton" runat="server" Text="PriceBindingButton" OnClick="btnJGBBD_Click" />
     <gt:gtToolButton ID="btnSJDC" runat="server" Text="btnSJDC" OnClick="btnSJDC_Click" />
     <gt:gtToolButton ID="btnPDFDC" runat="server" Text="btnPDFDC" OnClick="btnPDFDC_Click" />
     <gt:gtToolButton ID="btnTZJLDW" runat="server" Text="btnTZJLDW" OnClick="btnTZJLDW_Click" />
-    <gt:gtToolButton ID="sortModeButton" runat="server" Text="sortModeButton" />
+    <gt:gtToolButton ID="sortModeButton" runat="server" Text="sortModeButton" OnDropDown="btnPXFS_DropDown" OnMenuItemClick="btnPXFS_MenuItemClick" />
     <gt:gtButton ID="btnRefresh" runat="server" Text="btnRefresh" OnClick="btnRefresh_Click" />
     <gt:gtButton ID="btnRefreshTB" runat="server" Text="btnRefreshTB" OnClick="btnRefreshTB_Click" />
 </asp:Content>
