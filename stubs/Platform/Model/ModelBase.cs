@@ -214,12 +214,23 @@ namespace BraraRia.N_MODEL.ModelBase
                 System.Reflection.PropertyInfo p = MO.GetType().GetProperty(c.ColumnName, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.IgnoreCase);
                 if (p != null && p.CanWrite) { p.SetValue(MO, EntityValues.ConvertTo(dr[c], p.PropertyType), null); continue; }
                 // A model whose property carries another name keeps the column in its field "_NAME".
-                System.Reflection.FieldInfo f = MO.GetType().GetField("_" + c.ColumnName, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.IgnoreCase);
+                System.Reflection.FieldInfo f = NameField(MO, c.ColumnName);
                 if (f != null) f.SetValue(MO, EntityValues.ConvertTo(dr[c], f.FieldType));
             }
         }
+
+        /// <summary>The model's field "_NAME" (declared by the model or a model it derives from).</summary>
+        private static System.Reflection.FieldInfo NameField(ModelBase MO, string name)
+        {
+            for (Type t = MO.GetType(); t != null; t = t.BaseType)
+            {
+                System.Reflection.FieldInfo f = t.GetField("_" + name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.IgnoreCase | System.Reflection.BindingFlags.DeclaredOnly);
+                if (f != null) return f;
+            }
+            return null;
+        }
         public virtual void SetModel(ModelBase Model) { CurMO = Model; }
-        /// <summary>Binds each ":name" of the statement from MO's property of that name.</summary>
+        /// <summary>Binds each ":name" of the statement from MO's property of that name (else its field "_NAME").</summary>
         public virtual void SetSqlParamWithMO(SqlBuilder SQL, ModelBase MO)
         {
             if (MO == null) return;
@@ -227,8 +238,9 @@ namespace BraraRia.N_MODEL.ModelBase
             {
                 if (SQL.Params.Find(name) != null) continue;
                 System.Reflection.PropertyInfo p = MO.GetType().GetProperty(name, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.IgnoreCase);
-                if (p == null) { object v; if (_param.TryGetValue(name, out v)) SQL.ParamByName(name).Value = v; continue; }
-                object value = p.GetValue(MO, null);
+                System.Reflection.FieldInfo f = p == null ? NameField(MO, name) : null;
+                if (p == null && f == null) { object v; if (_param.TryGetValue(name, out v)) SQL.ParamByName(name).Value = v; continue; }
+                object value = p != null ? p.GetValue(MO, null) : f.GetValue(MO);
                 if (value is string && ((string)value).Trim().Length == 0) value = " ";
                 SQL.ParamByName(name).Value = value;
             }
