@@ -1,7 +1,8 @@
 // Jobs that rest on the platform's own parts, driven over HTTP as a signed-in user: the services'
-// saving of a model's values.
+// saving of a model's values, an export's download, a page's charset.
 using System;
 using System.Data;
+using System.Text.RegularExpressions;
 using BraraRia.N_MISPRO.Data;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -25,6 +26,28 @@ namespace BraraRia.CableSalesQuote.Tests
             JObject answer = JObject.Parse(r.Body);
             Assert.True((bool)answer["ok"], r.Body);
             return answer;
+        }
+
+        [Fact]
+        public void AnExportOfTheListIsDownloaded()
+        {
+            // The material cost list, queried with its form's defaults (the first size-weight table).
+            SiteFixture.Response list = site.Get("CLCBList.aspx");
+            list = site.PostBack(site.PostBack(list, "ctl00$btnStdQuery"), "ctl00$btnStdQuery");
+            SiteFixture.Response page = site.PostBack(list, "ctl00$MasterLargeToolbar$btnSJDC");
+            string src = Regex.Match(page.Body, "iJLDCfrm.src = '([^']*)'").Groups[1].Value;
+            Assert.Contains("TempFileDownload.ashx", src);
+            SiteFixture.Response file = site.Send(new Uri(new Uri(page.Url), src).ToString(), null);
+            Assert.Equal(200, file.Status);
+            Assert.StartsWith("PK", file.Body);
+        }
+
+        [Fact]
+        public void APageWithoutMasterSaysItIsUtf8()
+        {
+            SiteFixture.Response r = site.Get("BJCPJXDR.aspx");
+            Assert.Equal(200, r.Status);
+            Assert.Contains("charset=utf-8", r.ContentType);
         }
 
         [Fact]

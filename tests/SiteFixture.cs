@@ -124,6 +124,7 @@ namespace BraraRia.CableSalesQuote.Tests
             public int Status;
             public string Url;
             public string Body;
+            public string ContentType;
         }
 
         public Response Get(string path) { return Send(new Uri(new Uri(BaseUrl), path).ToString(), null); }
@@ -147,7 +148,7 @@ namespace BraraRia.CableSalesQuote.Tests
             catch (WebException e) when (e.Response != null) { resp = (HttpWebResponse)e.Response; }
             using (resp)
             using (var reader = new StreamReader(resp.GetResponseStream(), Encoding.UTF8))
-                return new Response { Status = (int)resp.StatusCode, Url = resp.ResponseUri.ToString(), Body = reader.ReadToEnd() };
+                return new Response { Status = (int)resp.StatusCode, Url = resp.ResponseUri.ToString(), Body = reader.ReadToEnd(), ContentType = resp.ContentType };
         }
 
         private Process Start(string file, string args, string dir, string log)

@@ -525,13 +525,17 @@ namespace BraraRia.N_MISPRO.Data
     /// <summary>
     /// Releases each request's databases when the request ends (registered in Web.config under
     /// system.web/httpModules), so that a request that failed inside a transaction leaves no
-    /// transaction open.
+    /// transaction open; then starts the background jobs the request queued.
     /// </summary>
     public class TContextDatabasesModule : IHttpModule
     {
         public void Init(HttpApplication app)
         {
-            app.EndRequest += (s, e) => TContextDatabases.ReleaseRequest(((HttpApplication)s).Context);
+            app.EndRequest += (s, e) =>
+            {
+                TContextDatabases.ReleaseRequest(((HttpApplication)s).Context);
+                BraraRia.N_MISPROAS.Services.AsyncService.StartQueued(((HttpApplication)s).Context);
+            };
         }
 
         public void Dispose() { }

@@ -125,8 +125,22 @@ namespace BraraRia.N_MODEL.Page
         /// <summary>The address of the page pp names, with its parameters and this module's id.</summary>
         public string PageUrl(TPageParams pp)
         {
-            string url = ResolveUrl(pp.UrlPath);
+            string url = SiteUrl(pp.UrlPath);
             return url + (url.Contains("?") ? "&" : "?") + pp.ToQueryString() + "&UMID=" + UMID;
+        }
+
+        /// <summary>The address of a page the program names from its pages' own folder
+        /// ("../N_MODEL/Dialog/X.aspx", "../Components/N_XLJC/X.aspx"): taken from the site's root,
+        /// where the platform's folders are and the program's pages lie (by their file name).</summary>
+        private string SiteUrl(string path)
+        {
+            path = path ?? "";
+            if (!path.StartsWith("../")) return ResolveUrl(path);
+            while (path.StartsWith("../")) path = path.Substring(3);
+            int q = path.IndexOf('?');
+            string file = q < 0 ? path : path.Substring(0, q);
+            if (!System.IO.File.Exists(Server.MapPath("~/" + file))) path = System.IO.Path.GetFileName(file) + path.Substring(file.Length);
+            return ResolveUrl("~/" + path);
         }
 
         /// <summary>Goes to another page of the module with the parameters of pp.</summary>
@@ -282,7 +296,7 @@ namespace BraraRia.N_MODEL.Page
                 BraraRia.N_MISPRO.Mac.ModuleInfo m = BraraRia.N_MISPRO.Mac.Current.Modules.Find(x => x.UMID == umid && x.EntryPage != null);
                 if (m != null) pp.UrlPath = m.EntryPage;
             }
-            string url = ResolveUrl(pp.UrlPath ?? "");
+            string url = SiteUrl(pp.UrlPath);
             return url + (url.Contains("?") ? "&" : "?") + pp.ToQueryString() + "&UMID=" + umid
                 + "&ReturnUrl=" + HttpUtility.UrlEncode(Request.RawUrl);
         }

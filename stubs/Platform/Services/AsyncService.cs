@@ -52,8 +52,27 @@ namespace BraraRia.N_MISPROAS.Services
             string userId = CMISproSessionManager.GetCurrentSession()?.UserId;
             ServiceProgress progress = new ServiceProgress { Service = type.Name, Method = m.Name };
             Thread t = new Thread(() => Run(progress, m, type, values, userId)) { IsBackground = true, Name = "AsyncService " + m.Name };
-            t.Start();
+            // Queued by a request, the job starts once that request has ended (what the request
+            // writes after queueing it, e.g. the job's waiting state, is then written).
+            System.Web.HttpContext context = System.Web.HttpContext.Current;
+            if (context == null) t.Start();
+            else
+            {
+                List<Thread> queued = context.Items[QueuedKey] as List<Thread>;
+                if (queued == null) context.Items[QueuedKey] = queued = new List<Thread>();
+                queued.Add(t);
+            }
             return progress;
+        }
+
+        private const string QueuedKey = "AsyncService.Queued";
+
+        /// <summary>Starts the jobs the ended request queued.</summary>
+        public static void StartQueued(System.Web.HttpContext context)
+        {
+            List<Thread> queued = context.Items[QueuedKey] as List<Thread>;
+            context.Items.Remove(QueuedKey);
+            if (queued != null) foreach (Thread t in queued) t.Start();
         }
 
         private static void Run(ServiceProgress progress, MethodInfo m, Type type, object[] values, string userId)
