@@ -476,6 +476,16 @@ namespace BraraRia.N_MODEL.Page
         }
         private bool _printed;
 
+        /// <summary>Print is offered on pages that supply report data (their own ReportDataSetAdd or
+        /// ReportRecordSetAdd); the page may still hide it.</summary>
+        protected override void OnInit(EventArgs e)
+        {
+            base.OnInit(e);
+            MasterBase m = Master as MasterBase;
+            if (m != null && (Overrides("ReportDataSetAdd", typeof(PageBase)) || Overrides("ReportRecordSetAdd", typeof(PageBase))))
+                m.EnablePrintBtn = true;
+        }
+
         protected override void Render(HtmlTextWriter writer)
         {
             if (!_printed) base.Render(writer);
