@@ -1,5 +1,6 @@
 // Jobs that rest on the platform's own parts, driven over HTTP as a signed-in user: the services'
-// saving of a model's values, an export's download, a page's charset.
+// saving of a model's values, an export's download, a page's charset, the editable grids' row
+// selection, header menu and generated columns.
 using System;
 using System.Data;
 using System.Text.RegularExpressions;
@@ -40,6 +41,39 @@ namespace BraraRia.CableSalesQuote.Tests
             SiteFixture.Response file = site.Send(new Uri(new Uri(page.Url), src).ToString(), null);
             Assert.Equal(200, file.Status);
             Assert.StartsWith("PK", file.Body);
+        }
+
+        [Fact]
+        public void TheQuoteLinesGridCopiesAndDeletesTheClickedLineAndExportsTheLines()
+        {
+            const string grid = "ctl00$MasterCenter$grdQuotationItems";
+            SiteFixture.Response card = site.Get("XLBJDInfo.aspx?p.XLXSBJD_BJDID=SABJD00001&_action=Edit&UMID=100860003");
+            // A click on a row selects it; the browser posts no disabled input.
+            Func<SiteFixture.Response, int, SiteFixture.Response> click = (page, row) => new SiteFixture.Response
+            {
+                Url = page.Url,
+                Body = Regex.Replace(Regex.Replace(page.Body, "<input[^>]*disabled[^>]*>", ""),
+                    "name=\"" + Regex.Escape(grid) + "\\$sel\" value=\"[^\"]*\"", "name=\"" + grid + "$sel\" value=\"" + row + "\""),
+            };
+            SiteFixture.Response copied = site.PostBack(click(card, 0), grid, "Copy");
+            Assert.Contains("name=\"" + grid + "$a1\" value=\"A\"", copied.Body);
+            Assert.Contains("name=\"" + grid + "$v1_5\" value=\"SA-YJV22\"", copied.Body);
+            SiteFixture.Response deleted = site.PostBack(click(copied, 1), grid, "Delete");
+            Assert.Contains("name=\"" + grid + "$a1\" value=\"D\"", deleted.Body);
+            Assert.Contains("name=\"" + grid + "$a0\" value=\"N\"", deleted.Body);
+
+            SiteFixture.Response exported = site.PostBack(click(card, -1), grid, "HeaderMenu$$Excel");
+            Assert.Contains("TempFileDownload.ashx", exported.Body);
+        }
+
+        [Fact]
+        public void ADialogsGeneratedGridTicksRowsAndEditsTheValuesToSet()
+        {
+            SiteFixture.Response dialog = site.Get("TZYZBJA_PLSZList.aspx?p.JGBID=10000001&p.TJYS=1&p.YZID=&UMID=100860041");
+            Assert.Contains("name=\"ctl00$MasterCenter$SpecPriceGrid$chk\" value=\"0\"", dialog.Body);
+            // YZZ (the 4th field) is an input, the factor's id (the 1st) is not.
+            Assert.Contains("name=\"ctl00$MasterCenter$SpecPriceGrid$v0_3\"", dialog.Body);
+            Assert.DoesNotContain("name=\"ctl00$MasterCenter$SpecPriceGrid$v0_0\"", dialog.Body);
         }
 
         [Fact]

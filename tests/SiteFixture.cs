@@ -91,19 +91,19 @@ namespace BraraRia.CableSalesQuote.Tests
             return start.Body;
         }
 
-        /// <summary>Posts a page's form back as a browser does when a control posts back (eventTarget):
+        /// <summary>Posts a page's form back as a browser does when a control posts back (eventTarget, eventArgument):
         /// its inputs with their values (checked boxes only), each list's selected items (else the
         /// first of a drop-down) and text areas.</summary>
-        public Response PostBack(Response page, string eventTarget)
+        public Response PostBack(Response page, string eventTarget, string eventArgument = "")
         {
-            var fields = new StringBuilder("__EVENTTARGET=" + WebUtility.UrlEncode(eventTarget) + "&__EVENTARGUMENT=");
+            var fields = new StringBuilder("__EVENTTARGET=" + WebUtility.UrlEncode(eventTarget) + "&__EVENTARGUMENT=" + WebUtility.UrlEncode(eventArgument));
             Action<string, string> add = (n, v) => fields.Append('&').Append(WebUtility.UrlEncode(WebUtility.HtmlDecode(n)))
                 .Append('=').Append(WebUtility.UrlEncode(WebUtility.HtmlDecode(v)));
             Func<string, string, string> attr = (tag, a) => Regex.Match(tag, "\\s" + a + "=\"([^\"]*)\"").Groups[1].Value;
             foreach (Match m in Regex.Matches(page.Body, "<input[^>]*>", RegexOptions.IgnoreCase))
             {
                 string type = attr(m.Value, "type").ToLowerInvariant(), name = attr(m.Value, "name");
-                if (name.Length == 0 || name.StartsWith("__EVENT") || type == "submit" || type == "button" || type == "image" || type == "file") continue;
+                if (name.Length == 0 || name == "__EVENTTARGET" || name == "__EVENTARGUMENT" || type == "submit" || type == "button" || type == "image" || type == "file") continue;
                 if ((type == "checkbox" || type == "radio") && !m.Value.Contains("checked")) continue;
                 add(name, type == "checkbox" && attr(m.Value, "value").Length == 0 ? "on" : attr(m.Value, "value"));
             }

@@ -2,7 +2,10 @@
 // kept per row in view state, drawn as input boxes, and taken back when posted. Each row carries an
 // edit action (N unchanged, E edited, A appended, D deleted) that the pages read through NewRows.
 // A changed cell of a CalculateField column raises CalculateField, whose ResultPairs are written
-// back into the row; the toolbar appends (NewRecord), copies (CopyRecord) and deletes rows.
+// back into the row; the toolbar appends (NewRecord), copies (CopyRecord) and deletes rows (the
+// clicked row is the selected row). The header menu's export raises HeaderMenuClick with the
+// grid's column layout in the master's txtCustomize. An ajax grid that generates its columns takes
+// them from the bound data, with a tick box before each row.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -209,7 +212,7 @@ namespace BraraRia.N_CONTROL
     public class gtAjaxGridView : TGridViewEx
     {
         private const string ActionInsert = "Insert", ActionCopy = "Copy", ActionDelete = "Delete", ActionDeleteAll = "DeleteAll", ActionFilter = "Filter";
-        private const string CellDoubleClickPrefix = "CellDbl$";
+        private const string CellDoubleClickPrefix = "CellDbl$", HeaderMenuPrefix = "HeaderMenu$";
 
         private List<string[]> values;
         private List<string> actions;
@@ -334,6 +337,7 @@ namespace BraraRia.N_CONTROL
 
         protected override void OnDataBinding(EventArgs e)
         {
+            if (!rebinding && AutoGenerateColumns) GenerateColumns();
             if (!rebinding)
             {
                 EnsureStore();
@@ -364,6 +368,31 @@ namespace BraraRia.N_CONTROL
                 actions.Add("N");
             }
             base.OnRowDataBound(e);
+        }
+
+        /// <summary>The columns of the bound data as the grid's own (kept over postbacks): the
+        /// values the query adds for the user to set, numbers and Y/N (a tick box), are editable;
+        /// the record's own fields (TABLE_FIELD) and texts are shown. Each row gets a tick box.</summary>
+        private void GenerateColumns()
+        {
+            DataTable t = DataSource as DataTable ?? (DataSource as DataView)?.Table
+                ?? ((DataSource as DataSet)?.Tables.Count > 0 ? ((DataSet)DataSource).Tables[0] : null);
+            if (t == null) return;
+            AutoGenerateColumns = false;
+            CheckBox = true;
+            foreach (DataColumn c in t.Columns)
+            {
+                bool number = c.DataType != typeof(string) && c.DataType != typeof(DateTime) && c.DataType != typeof(bool) && c.DataType.IsPrimitive || c.DataType == typeof(decimal);
+                bool yesNo = c.DataType == typeof(string) && t.Rows.Count > 0
+                    && t.Rows.Cast<DataRow>().All(r => { string v = Convert.ToString(r[c]).Trim(); return v == "Y" || v == "N"; });
+                Columns.Add(new gtAjaxGridViewColumn
+                {
+                    DataField = c.ColumnName,
+                    HeaderText = c.Caption,
+                    ReadOnly = c.ColumnName.Contains("_") || !number && !yesNo,
+                    EditType = number ? TEditType.Number : yesNo ? TEditType.CheckBox : TEditType.Text,
+                });
+            }
         }
 
         /// <summary>Binds the grid to the rows it holds (after rows were appended).</summary>
@@ -510,13 +539,16 @@ namespace BraraRia.N_CONTROL
 
         private string CellName(int row, int field) { return UniqueID + "$v" + row + "_" + field; }
         private string ActionName(int row) { return UniqueID + "$a" + row; }
+        private string SelectedName { get { return UniqueID + "$sel"; } }
 
         protected override bool LoadPostData(string postDataKey, NameValueCollection postCollection)
         {
             base.LoadPostData(postDataKey, postCollection);
             TakeFilterTexts(postCollection);
-            if (SkipPostDataProcessing) return false;
             EnsureStore();
+            int selected;
+            if (int.TryParse(postCollection[SelectedName], out selected) && selected < values.Count) SelectedIndex = selected;
+            if (SkipPostDataProcessing) return false;
             WC.BoundField[] bound = Columns.OfType<WC.BoundField>().ToArray();
             for (int r = 0; r < values.Count; r++)
             {
@@ -661,6 +693,13 @@ namespace BraraRia.N_CONTROL
                 if (ColumnFilter != null) ColumnFilter(this, new ColumnFilterEventArgs(filterRow));
                 return;
             }
+            if (eventArgument != null && eventArgument.StartsWith(HeaderMenuPrefix, StringComparison.Ordinal))
+            {
+                string[] parts = eventArgument.Substring(HeaderMenuPrefix.Length).Split('$');
+                WriteLayout();
+                if (HeaderMenuClick != null) HeaderMenuClick(this, new AjaxGridViewMenuClickEventArgs(parts[0], parts.Length > 1 ? parts[1] : ""));
+                return;
+            }
             if (eventArgument != null && eventArgument.StartsWith(CellDoubleClickPrefix, StringComparison.Ordinal))
             {
                 string[] parts = eventArgument.Substring(CellDoubleClickPrefix.Length).Split('$');
@@ -681,6 +720,25 @@ namespace BraraRia.N_CONTROL
             base.RaisePostBackEvent(eventArgument);
         }
 
+        /// <summary>Writes the grid's column layout into the master's txtCustomize, as the pages
+        /// read it: {"grid": {"V": "[{F: field, C: caption, W: width (0: not set), V: Y|N visible}, ...]"}}.</summary>
+        private void WriteLayout()
+        {
+            WC.HiddenField customize = (Page != null && Page.Master != null ? Page.Master.FindControl("txtCustomize") : null) as WC.HiddenField;
+            if (customize == null) return;
+            StringBuilder cols = new StringBuilder("[");
+            foreach (WC.BoundField c in Columns.OfType<WC.BoundField>().Where(c => !string.IsNullOrEmpty(c.DataField)))
+            {
+                if (cols.Length > 1) cols.Append(',');
+                cols.Append("{\"F\":\"").Append(HttpUtility.JavaScriptStringEncode(c.DataField))
+                    .Append("\",\"C\":\"").Append(HttpUtility.JavaScriptStringEncode(c.HeaderText ?? ""))
+                    .Append("\",\"W\":\"").Append(c.ItemStyle.Width.Value.ToString(CultureInfo.InvariantCulture))
+                    .Append("\",\"V\":\"").Append(c.Visible ? "Y" : "N").Append("\"}");
+            }
+            cols.Append(']');
+            customize.Value = "{\"" + HttpUtility.JavaScriptStringEncode(ID ?? "") + "\":{\"V\":\"" + HttpUtility.JavaScriptStringEncode(cols.ToString()) + "\"}}";
+        }
+
         // ---- drawing --------------------------------------------------------------------------
 
         protected override bool PostsRowDoubleClick
@@ -692,6 +750,15 @@ namespace BraraRia.N_CONTROL
         {
             EnsureStore();
             if (EnabledToolBar && !ReadOnly) RenderToolBar(writer);
+            if (HeaderMenuClick != null)
+            {
+                writer.Write("<div class=\"gridHeaderMenu\">");
+                ToolLink(writer, HeaderMenuPrefix + "$Excel", "导出Excel");
+                writer.Write("</div>");
+            }
+            writer.Write("<input type=\"hidden\" name=\"" + SelectedName + "\" value=\"" + SelectedIndex + "\" />");
+            string select = "document.getElementsByName('" + SelectedName + "')[0].value=this.getAttribute('data-row');"
+                + "var rs=this.parentNode.rows;for(var i=0;i<rs.length;i++)rs[i].style.backgroundColor='';this.style.backgroundColor='#cde';";
             if (EnabledFilterRow) RenderFilterRow(writer);
             WC.BoundField[] bound = Columns.OfType<WC.BoundField>().ToArray();
             int offset = CheckBox ? 1 : 0;
@@ -702,6 +769,9 @@ namespace BraraRia.N_CONTROL
                 int r = row.RowIndex;
                 if (row.RowType != WC.DataControlRowType.DataRow || r < 0 || r >= values.Count) continue;
                 if (actions[r] == "D") row.Style["display"] = "none";
+                row.Attributes["data-row"] = r.ToString();
+                row.Attributes["onclick"] = select;
+                if (r == SelectedIndex) row.Style["background-color"] = "#cde";
                 for (int f = 0; f < bound.Length && f < values[r].Length; f++)
                 {
                     int cellIndex = Columns.IndexOf(bound[f]) + offset;
@@ -714,10 +784,11 @@ namespace BraraRia.N_CONTROL
                     else if (actions[r] != "N") cell.Text = HttpUtility.HtmlEncode(v);
                     if (dblClick) cell.Attributes["ondblclick"] = Page.ClientScript.GetPostBackEventReference(this, CellDoubleClickPrefix + r + "$" + f) + ";";
                 }
-                if (row.Cells.Count > 0)
-                    row.Cells[row.Cells.Count - 1].Text += "<input type=\"hidden\" name=\"" + ActionName(r) + "\" value=\"" + actions[r] + "\" />";
             }
             base.Render(writer);
+            // Each row's edit action (beside the table: a row's last cell may be a hidden column's).
+            for (int r = 0; r < actions.Count; r++)
+                writer.Write("<input type=\"hidden\" name=\"" + ActionName(r) + "\" value=\"" + actions[r] + "\" />");
             if (ShowRecordCount)
                 writer.Write("<div class=\"gridRecordCount\">" + actions.Count(a => a != "D") + "</div>");
         }

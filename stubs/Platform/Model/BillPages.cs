@@ -72,7 +72,8 @@ namespace BraraRia.N_MODEL.Page
                 g.RowDataBound += Grid_RowDataBound;
             }
             gtAjaxGridView a = set.Grid as gtAjaxGridView;
-            if (a != null)
+            // The grid offers its header menu where the page handles it.
+            if (a != null && (Overrides("Grid_BeforeHeaderMenuClick", typeof(ListSetPage)) || Overrides("Grid_OnHeaderMenuClick", typeof(ListSetPage))))
             {
                 a.HeaderMenuClick -= Grid_HeaderMenuClick;
                 a.HeaderMenuClick += Grid_HeaderMenuClick;

@@ -86,6 +86,8 @@ namespace BraraRia.N_MODEL.Page
             }
             int i = 0;
             foreach (gtToolButton b in _buttons.Values) _toolbar.Controls.AddAt(i++, b);
+            // The column layout of the page's grids (an editable grid writes its own there).
+            if (FindControl("txtCustomize") == null) _toolbar.Controls.Add(new HiddenField { ID = "txtCustomize" });
             _pnlQuery = FindControl("PnlQuery") as Panel ?? _pnlQuery;
             _pnlBill = FindControl("PnlBill") as Panel ?? _pnlBill;
         }
