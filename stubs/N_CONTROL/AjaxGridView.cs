@@ -4,8 +4,8 @@
 // A changed cell of a CalculateField column raises CalculateField, whose ResultPairs are written
 // back into the row; the toolbar appends (NewRecord), copies (CopyRecord) and deletes rows (the
 // clicked row is the selected row). The header menu's export raises HeaderMenuClick with the
-// grid's column layout in the master's txtCustomize. An ajax grid that generates its columns takes
-// them from the bound data, with a tick box before each row.
+// grid's column layout in the master's txtCustomize. An ajax grid that generates its columns (and
+// has none of its own) takes them from the bound data, with a tick box before each row.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -337,7 +337,7 @@ namespace BraraRia.N_CONTROL
 
         protected override void OnDataBinding(EventArgs e)
         {
-            if (!rebinding && AutoGenerateColumns) GenerateColumns();
+            if (!rebinding && AutoGenerateColumns && Columns.Count == 0) GenerateColumns();
             if (!rebinding)
             {
                 EnsureStore();
