@@ -88,7 +88,9 @@ namespace BraraRia.CableSalesQuote.Tests
         public void TheAttachmentServiceSavesAQuotesNumberDateAndMemoValues()
         {
             db.ExecSQL("delete from XLXSBJKZXX where XLXSBJKZXX_BJDID = '0000PJT1'");
-            const string info = "{\"BJDID\":\"0000PJT1\",\"ExtraNumber01\":3.25,\"ExtraDate01\":\"2026-12-01\",\"ExtraMemo01\":\"memo\"";
+            // A blank (not empty) last text, so that the row does not count as using that field
+            // for the tests that run beside this one.
+            const string info = "{\"BJDID\":\"0000PJT1\",\"ExtraNumber01\":3.25,\"ExtraDate01\":\"2026-12-01\",\"ExtraMemo01\":\"memo\",\"ExtraText10\":\" \"";
             Call(100860083, "InsertRecord", "{\"info\":" + info + "}}");
             Call(100860083, "UpdateRecord", "{\"info\":" + info + ",\"ExtraNumber02\":7}}");
             DataRow row = db.OpenDataSet("select XLXSBJKZXX_KZSZ01, XLXSBJKZXX_KZSZ02, XLXSBJKZXX_KZRQ01, XLXSBJKZXX_KZWB01 from XLXSBJKZXX where XLXSBJKZXX_BJDID = '0000PJT1'").Tables[0].Rows[0];
