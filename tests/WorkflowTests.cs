@@ -4,6 +4,7 @@
 // the program's services through, against the local PostgreSQL with db/workflow.sql loaded.
 using System;
 using System.Data;
+using System.Text.RegularExpressions;
 using BraraRia.N_MISPRO;
 using BraraRia.N_MISPRO.Data;
 using BraraRia.N_MISPROAS;
@@ -173,9 +174,9 @@ namespace BraraRia.CableSalesQuote.Tests
             Assert.Contains(message, site.PostBack(card, "ctl00$" + button).Body);
         }
 
-        private string Step()
+        private string Step(string bill = "T-WF-JOB")
         {
-            DataRow r = db.OpenDataSet("select XLXSBJD_WPID, XLXSBJD_WFAWAITER from XLXSBJD where XLXSBJD_BJDID = 'T-WF-JOB'").Tables[0].Rows[0];
+            DataRow r = db.OpenDataSet("select XLXSBJD_WPID, XLXSBJD_WFAWAITER from XLXSBJD where XLXSBJD_BJDID = '" + bill + "'").Tables[0].Rows[0];
             return r[0].ToString().Trim() + r[1].ToString().Trim();
         }
 
@@ -207,6 +208,42 @@ namespace BraraRia.CableSalesQuote.Tests
                 SignIn(SiteFixture.User);
                 db.ExecSQL("delete from XLXSBJD where XLXSBJD_BJDID = 'T-WF-JOB'");
                 if (inst != 0) new TWorkflow(CMISproSessionManager.GetCurrentSession(), null).WFDelete("XLXSBJ_BJD", inst, "");
+            }
+        }
+
+        /// <summary>As user, opens the list, picks the row of quote T-WF-LST (the list's SelectListRow keeps
+        /// its index in __LISTSEL) and clicks the toolbar button; the answer shows the message.</summary>
+        private string ListAction(string user, string list, string button)
+        {
+            SignIn(user);
+            SiteFixture.Response page = site.Get(list);
+            string row = Regex.Match(Regex.Match(page.Body, "<tr[^>]*T-WF-LST[^>]*>").Value, "SelectListRow\\(this,(\\d+)\\)").Groups[1].Value;
+            Assert.NotEqual("", row);
+            page.Body = Regex.Replace(page.Body, "(name=\"__LISTSEL\"[^>]*value=\")-1", "${1}" + row);
+            return site.PostBack(page, "ctl00$" + button).Body;
+        }
+
+        [Fact]
+        public void NewQuoteSubmittedFromItsListGetsAnInstanceWaitingForItsReviewer()
+        {
+            db.ExecSQL("delete from XLXSBJD where XLXSBJD_BJDID = 'T-WF-LST'");
+            db.ExecSQL("insert into XLXSBJD (XLXSBJD_BJDID, XLXSBJD_BJFLID, XLXSBJD_BJRQ, XLXSBJD_KH, XLXSBJD_TXY, XLXSBJD_SQRGH) values ('T-WF-LST', 'SA01', current_date, '测试客户', 'XSY01', 'XSY01')");
+            string inst = "";
+            try
+            {
+                Assert.Contains("提交成功", ListAction("XSY01", "XLBJDList.aspx?Condition=" + Uri.EscapeDataString("SW=A^"), "btnStdWorkflow"));
+                inst = db.OpenDataSet("select XLXSBJD_WFINST from XLXSBJD where XLXSBJD_BJDID = 'T-WF-LST'").Tables[0].Rows[0][0].ToString().Trim();
+                Assert.Equal("0030,ADMIN,", Step("T-WF-LST"));
+                Assert.Equal(1, db.OpenDataSet("select 1 from WFINST where WFINST_WFID = 'XLXSBJ_BJD' and WFINST_WFINST = " + inst + " and WFINST_AWAITER = ',ADMIN,'").Tables[0].Rows.Count);
+                // Its reviewer finds it awaiting them and sends back that instance from the list.
+                Assert.Contains("退回成功", ListAction("ADMIN", "XLBJDList.aspx", "btnStdWFReturn"));
+                Assert.Equal("0010,XSY01,", Step("T-WF-LST"));
+            }
+            finally
+            {
+                SignIn(SiteFixture.User);
+                db.ExecSQL("delete from XLXSBJD where XLXSBJD_BJDID = 'T-WF-LST'");
+                if (inst != "") new TWorkflow(CMISproSessionManager.GetCurrentSession(), null).WFDelete("XLXSBJ_BJD", Convert.ToDouble(inst), "");
             }
         }
 

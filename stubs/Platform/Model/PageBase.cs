@@ -368,12 +368,17 @@ namespace BraraRia.N_MODEL.Page
             return t.Rows.Count > 0 && double.TryParse(t.Rows[0][0].ToString(), out inst) ? inst : 0;
         }
 
-        /// <summary>The workflow a page runs when the program registers it as its module's workflow
-        /// page (Mac.AddModulePage kind "W", the workflow's code last); "" for another page.</summary>
-        private string RegisteredWorkflow()
+        /// <summary>The page's file name (the name Mac registers it under).</summary>
+        protected string PageFile
         {
-            string file = VirtualPathUtility.GetFileName(Request.AppRelativeCurrentExecutionFilePath ?? "");
-            Mac.ModulePage p = Mac.Current.Pages.Find(x => x.UMID == UMID && x.Kind == "W" && string.Equals(x.Page, file, StringComparison.OrdinalIgnoreCase));
+            get { return VirtualPathUtility.GetFileName(Request.AppRelativeCurrentExecutionFilePath ?? ""); }
+        }
+
+        /// <summary>The workflow of the module's workflow page (Mac.AddModulePage kind "W", the
+        /// workflow's code last): the page named file, or any page of the module when file is null; "" for none.</summary>
+        protected string RegisteredWorkflow(string file)
+        {
+            Mac.ModulePage p = Mac.Current.Pages.Find(x => x.UMID == UMID && x.Kind == "W" && (file == null || string.Equals(x.Page, file, StringComparison.OrdinalIgnoreCase)));
             return p != null ? p.Table ?? "" : "";
         }
 
@@ -420,10 +425,10 @@ namespace BraraRia.N_MODEL.Page
         /// <summary>Submits the bill to its next step or sends it back: the page's checks
         /// (CanSubmit, ConfirmWFAction), then the workflow action, whose events reach the page's
         /// Master_BeforeAction, Master_wfOnGetParamEvent and Master_wfAfterActionEvent.</summary>
-        protected void RunWorkflow(TWFAction action)
+        protected virtual bool RunWorkflow(TWFAction action)
         {
-            if (action == TWFAction.Submit && !CanSubmit()) return;
-            if (!ConfirmWFAction(action)) return;
+            if (action == TWFAction.Submit && !CanSubmit()) return false;
+            if (!ConfirmWFAction(action)) return false;
             TWorkflow wf = _curWorkFlow;
             if (!_wfWired)
             {
@@ -441,11 +446,12 @@ namespace BraraRia.N_MODEL.Page
             catch (Exception ex)
             {
                 ShowMessage(ex.Message);
-                return;
+                return false;
             }
-            if (!done) { ShowMessage(wf.ErrorMessage); return; }
+            if (!done) { ShowMessage(wf.ErrorMessage); return false; }
             WorkFlowInst = wf.WFInst;
             ShowMessage(action == TWFAction.Submit ? "提交成功！" : "退回成功！");
+            return true;
         }
         private bool _wfWired;
 
@@ -534,7 +540,7 @@ namespace BraraRia.N_MODEL.Page
             if (CurMaster == null) CurMaster = Master as MasterBase;
             if (_curWorkFlow == null) _curWorkFlow = _CurWorkFlow ?? new TWorkflow(tSession, null) { UMID = UMID };
             if (_CurWorkFlow == null) _CurWorkFlow = _curWorkFlow;
-            string registered = RegisteredWorkflow();
+            string registered = RegisteredWorkflow(PageFile);
             if (registered != "")
             {
                 if (WorkFlowId == "") WorkFlowId = _curWorkFlow.GetWFID(registered);

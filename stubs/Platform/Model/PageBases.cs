@@ -181,9 +181,17 @@ namespace BraraRia.N_MODEL.Page
                 m.OnStandardView -= Master_ViewClick; m.OnStandardView += Master_ViewClick;
                 m.OnStandardDelete -= Master_DeleteClick; m.OnStandardDelete += Master_DeleteClick;
             }
+            // The module's list (its entry page) runs the workflow of the module's workflow page on
+            // its selected rows: 提交 and 退回 show for every row, the action answers for the row.
+            if (WorkFlowId == "" && BraraRia.N_MISPRO.Mac.Current.Modules.Exists(x => x.UMID == UMID && string.Equals(x.EntryPage, PageFile, StringComparison.OrdinalIgnoreCase)))
+                WorkFlowId = _curWorkFlow.GetWFID(RegisteredWorkflow(null));
+            if (WorkFlowId != "" && m != null) m.EnableWorkflowBtn = true;
             if (ModuleGV != null)
             {
-                if (DataKeyNames != null) ModuleGV.DataKeyNames = DataKeyNames;
+                // A postback keeps the names the rows were bound with (the page's, then the rows'
+                // workflow keys …_WFID, …_WFINST), by which the grid gives back each row's keys.
+                if (DataKeyNames != null && !(IsPostBack && ModuleGV.DataKeyNames != null && ModuleGV.DataKeyNames.Take(DataKeyNames.Length).SequenceEqual(DataKeyNames)))
+                    ModuleGV.DataKeyNames = DataKeyNames;
                 ModuleGV.PageIndexChanging -= moduleGV_PageIndexChanging; ModuleGV.PageIndexChanging += moduleGV_PageIndexChanging;
                 ModuleGV.RowDataBound -= moduleGV_RowDataBound; ModuleGV.RowDataBound += moduleGV_RowDataBound;
                 ModuleGV.Sorting -= moduleGV_Sorting; ModuleGV.Sorting += moduleGV_Sorting;
@@ -417,6 +425,41 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
             }
             if (ModuleGV != null) { ModuleGV.SelectedIndex = -1; ModuleGV.CheckedRowIndexs = ""; }
             Master_AfterDeleteAction(sender, e);
+        }
+
+        /// <summary>The selected row's workflow instance (its …_WFINST key); 0 for a bill that has
+        /// none yet, whose submit starts one.</summary>
+        protected override double BillWorkFlowInst()
+        {
+            double inst = 0;
+            string key = ModuleGV == null || ModuleGV.DataKeyNames == null ? null
+                : ModuleGV.DataKeyNames.FirstOrDefault(k => k.EndsWith("_WFINST", StringComparison.OrdinalIgnoreCase));
+            if (key != null && ModuleGV.SelectedDataKey != null) double.TryParse(Convert.ToString(ModuleGV.SelectedDataKey[key]), out inst);
+            return inst;
+        }
+
+        /// <summary>A list runs a workflow action on each ticked row (else the selected row) in turn,
+        /// as the card does on its bill, then lists again to show the rows' new state.</summary>
+        protected override bool RunWorkflow(TWFAction action)
+        {
+            List<int> rows = new List<int>();
+            if (ModuleGV != null && ModuleGV.CheckBox)
+                foreach (string s in ModuleGV.CheckedRowIndexs.Split(','))
+                {
+                    int i;
+                    if (int.TryParse(s.Trim(), out i) && i >= 0 && i < ModuleGV.Rows.Count) rows.Add(i);
+                }
+            if (rows.Count == 0 && ModuleGV != null && ModuleGV.SelectedIndex >= 0) rows.Add(ModuleGV.SelectedIndex);
+            if (rows.Count == 0) { ShowMessage("请先选择一条记录！"); return false; }
+            bool done = false;
+            foreach (int row in rows)
+            {
+                ModuleGV.SelectedIndex = row;
+                if (!base.RunWorkflow(action)) break;
+                done = true;
+            }
+            if (done) Master_RefreshClick(null, EventArgs.Empty);
+            return done;
         }
 
         /// <summary>The page's check before a delete; false stops it.</summary>
