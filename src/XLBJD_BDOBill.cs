@@ -176,6 +176,18 @@ namespace BraraRia.CableSalesQuote
         [DataMember(DbField = "XLXSBJD_FJS", DbTitle = "附件数", DbType = DbColumnType.Decimal, DefValue = "0", CtlName = "txtFJS", CtlType = FieldType.Decimal)]
         public string FJS { get { return GetField("XLXSBJD_FJS").ToString().Trim(); } set { SetField("XLXSBJD_FJS", value); } }
 
+        [DataMember(DbField = "XLXSBJD_SQR", DbTitle = "申请人", DbType = DbColumnType.varChar, Len = 10, CtlName = "txtSQR", CtlType = FieldType.varChar)]
+        public string SQR { get { return GetField("XLXSBJD_SQR").ToString().Trim(); } set { SetField("XLXSBJD_SQR", value); } }
+
+        [DataMember(DbField = "XLXSBJD_SQRGH", DbTitle = "申请人工号", DbType = DbColumnType.varChar, Len = 10, CtlName = "txtSQRGH", CtlType = FieldType.varChar)]
+        public string SQRGH { get { return GetField("XLXSBJD_SQRGH").ToString().Trim(); } set { SetField("XLXSBJD_SQRGH", value); } }
+
+        [DataMember(DbField = "XLXSBJD_SQRID", DbTitle = "申请人ID", DbType = DbColumnType.varChar, Len = 10, CtlName = "txtSQRID", CtlType = FieldType.varChar)]
+        public string SQRID { get { return GetField("XLXSBJD_SQRID").ToString().Trim(); } set { SetField("XLXSBJD_SQRID", value); } }
+
+        [DataMember(DbField = "XLXSBJD_SQRQ", DbTitle = "申请日期", DbType = DbColumnType.DateTime, CtlName = "txtSQRQ", CtlType = FieldType.DateTime)]
+        public string SQRQ { get { return GetField("XLXSBJD_SQRQ").ToString().Trim(); } set { SetField("XLXSBJD_SQRQ", value); } }
+
         [DataMember(DbField = "XLXSBJD_WHR", DbTitle = "维护人", DbType = DbColumnType.varChar, Len = 50, CtlName = "txtWHR", CtlType = FieldType.varChar)]
         public string WHR { get { return GetField("XLXSBJD_WHR").ToString().Trim(); } set { SetField("XLXSBJD_WHR", value); } }
 

@@ -184,10 +184,13 @@ namespace BraraRia.CableSalesQuote.Tests
         public void RequestIsSubmittedReturnedAndApprovedFromItsCardAndItsDeleteEndsTheWorkflow()
         {
             db.ExecSQL("delete from XLXSBJD where XLXSBJD_BJDID = 'T-WF-JOB'");
-            db.ExecSQL("insert into XLXSBJD (XLXSBJD_BJDID, XLXSBJD_BJFLID, XLXSBJD_BJRQ, XLXSBJD_KH, XLXSBJD_TXY, XLXSBJD_WHRID) values ('T-WF-JOB', 'SA01', current_date, '测试客户', 'XSY01', 'XSY01')");
+            db.ExecSQL("insert into XLXSBJD (XLXSBJD_BJDID, XLXSBJD_BJFLID, XLXSBJD_BJRQ, XLXSBJD_KH, XLXSBJD_TXY, XLXSBJD_WHRID, XLXSBJD_SQRGH) values ('T-WF-JOB', 'SA01', current_date, '测试客户', 'XSY01', 'XSY01', 'XSY01')");
             double inst = 0;
             try
             {
+                // Before its first submit the request is its maker's to submit.
+                SignIn("ADMIN");
+                Assert.DoesNotContain("id=\"ctl00_btnStdWorkflow\"", site.Get(Card).Body);
                 Click("XSY01", "btnStdWorkflow", "提交成功");
                 Assert.Equal("0030,ADMIN,", Step());
                 inst = Convert.ToDouble(db.OpenDataSet("select XLXSBJD_WFINST from XLXSBJD where XLXSBJD_BJDID = 'T-WF-JOB'").Tables[0].Rows[0][0]);

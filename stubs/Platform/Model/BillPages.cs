@@ -207,6 +207,11 @@ namespace BraraRia.N_MODEL.Page
             return WorkFlowInst;
         }
 
+        protected override string BillMaker()
+        {
+            return CurEntity == null ? "" : StoredBillValue(CurEntity.Database, CurEntity.EntityType.IsWf ? CurEntity.EntityType.Table : "", CurEntity, CurEntity.Columns, "SQRGH");
+        }
+
         /// <summary>The key columns of a workflow bill (EntityType IsWf) of its own table; null for
         /// another bill or one without keys.</summary>
         private List<EntityColumn> BillKeys()

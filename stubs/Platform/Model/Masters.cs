@@ -202,6 +202,8 @@ namespace BraraRia.N_MODEL.Page
         public bool IsWorkFlow { get; set; }
         /// <summary>The workflow of the bill a workflow page shows (its state loaded with the bill).</summary>
         public BraraRia.N_WORKFLOW.TWorkflow Workflow { get; set; }
+        /// <summary>The maker of a workflow page's bill that has no instance yet ("" when it records none).</summary>
+        public string BillMaker { get { return (string)ViewState["BillMaker"] ?? ""; } set { ViewState["BillMaker"] = value ?? ""; } }
 
         private readonly HashSet<string> _stateHidden = new HashSet<string>();
 
@@ -229,9 +231,10 @@ namespace BraraRia.N_MODEL.Page
             if (IsWorkFlow && Workflow != null)
             {
                 // 提交 and 退回 to the bill's current awaiter (退回 past the first step), 提交 also
-                // while the bill has no instance yet: submitting starts one.
+                // to its maker while the bill has no instance yet: submitting starts one.
                 bool awaiting = Workflow.WPID != "" && Workflow.IsAwaiter(Workflow.CurUserID) && !Workflow.IsFinished;
-                _buttons["Workflow"].Visible = awaiting || Workflow.WPID == "";
+                bool maker = BillMaker == "" || string.Equals(BillMaker, Workflow.CurUserID, StringComparison.OrdinalIgnoreCase);
+                _buttons["Workflow"].Visible = awaiting || Workflow.WPID == "" && maker;
                 _buttons["WFReturn"].Visible = awaiting && Workflow.WFRights.HasRight(BraraRia.N_WORKFLOW.TWFRight.BACK);
             }
             foreach (string n in _stateHidden) _buttons[n].Visible = false;

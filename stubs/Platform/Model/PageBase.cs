@@ -354,19 +354,30 @@ namespace BraraRia.N_MODEL.Page
         /// it has none): the row of the entity's key columns of that table.</summary>
         protected static double StoredWorkFlowInst(TDatabase db, string table, object entity, IEnumerable<EntityColumn> columns)
         {
-            if (string.IsNullOrEmpty(table) || db.ColumnType(table, table + "_WFINST") == null) return 0;
+            double inst;
+            return double.TryParse(StoredBillValue(db, table, entity, columns, "WFINST"), out inst) ? inst : 0;
+        }
+
+        /// <summary>A workflow bill's row's value of its table's …_FIELD column ("" when the table
+        /// has no such column or no such row): the row of the entity's key columns of that table.</summary>
+        protected static string StoredBillValue(TDatabase db, string table, object entity, IEnumerable<EntityColumn> columns, string field)
+        {
+            if (string.IsNullOrEmpty(table) || db.ColumnType(table, table + "_" + field) == null) return "";
             List<EntityColumn> keys = new List<EntityColumn>();
             foreach (EntityColumn c in columns)
                 if (c.IsKey && c.DbField.StartsWith(table + "_", StringComparison.OrdinalIgnoreCase) && !keys.Exists(k => string.Equals(k.DbField, c.DbField, StringComparison.OrdinalIgnoreCase)))
                     keys.Add(c);
-            if (keys.Count == 0) return 0;
+            if (keys.Count == 0) return "";
             SqlBuilder sql = new SqlBuilder(db);
-            sql.Add("select " + table + "_WFINST from " + table + " where " + string.Join(" and ", keys.ConvertAll(k => k.DbField + " = :" + k.DbField).ToArray()));
+            sql.Add("select " + table + "_" + field + " from " + table + " where " + string.Join(" and ", keys.ConvertAll(k => k.DbField + " = :" + k.DbField).ToArray()));
             foreach (EntityColumn k in keys) sql.ParamByName(k.DbField).Value = k.GetText(entity);
             DataTable t = db.OpenDataSet(sql).Tables[0];
-            double inst;
-            return t.Rows.Count > 0 && double.TryParse(t.Rows[0][0].ToString(), out inst) ? inst : 0;
+            return t.Rows.Count > 0 ? t.Rows[0][0].ToString().Trim() : "";
         }
+
+        /// <summary>Who made the page's bill: its table's …_SQRGH column (the maker's user id, written
+        /// when the bill is made); "" when the bill records none.</summary>
+        protected virtual string BillMaker() { return ""; }
 
         /// <summary>The page's file name (the name Mac registers it under).</summary>
         protected string PageFile
@@ -391,6 +402,8 @@ namespace BraraRia.N_MODEL.Page
             if (inst == 0) double.TryParse(PageParam.GetString("WFINST"), out inst);
             WorkFlowInst = inst;
             _curWorkFlow.WFInfo(WorkFlowId, inst, tSession.UserId);
+            // A bill without an instance yet is its maker's to submit.
+            if (CurMaster != null) CurMaster.BillMaker = inst == 0 ? BillMaker() : "";
         }
 
         /// <summary>Ends the workflow instance of the row an entity's delete statement ("delete from

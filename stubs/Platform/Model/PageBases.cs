@@ -603,6 +603,11 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
             return WorkFlowInst;
         }
 
+        protected override string BillMaker()
+        {
+            return CurEntity == null ? "" : StoredBillValue(CurEntity.Database, CurEntity.EntityTable.DbTableName, CurEntity, CurEntity.Columns, "SQRGH");
+        }
+
         /// <summary>Shows the record again as stored.</summary>
         public override void RefreshForm()
         {
