@@ -368,26 +368,42 @@ namespace BraraRia.N_MODEL.Page
         /// it has none): the row of the entity's key columns of that table.</summary>
         protected static double StoredWorkFlowInst(TDatabase db, string table, object entity, IEnumerable<EntityColumn> columns)
         {
-            if (string.IsNullOrEmpty(table) || db.ColumnType(table, table + "_WFINST") == null) return 0;
+            double inst;
+            return double.TryParse(StoredBillValue(db, table, entity, columns, "WFINST"), out inst) ? inst : 0;
+        }
+
+        /// <summary>A workflow bill's row's value of its table's …_FIELD column ("" when the table
+        /// has no such column or no such row): the row of the entity's key columns of that table.</summary>
+        protected static string StoredBillValue(TDatabase db, string table, object entity, IEnumerable<EntityColumn> columns, string field)
+        {
+            if (string.IsNullOrEmpty(table) || db.ColumnType(table, table + "_" + field) == null) return "";
             List<EntityColumn> keys = new List<EntityColumn>();
             foreach (EntityColumn c in columns)
                 if (c.IsKey && c.DbField.StartsWith(table + "_", StringComparison.OrdinalIgnoreCase) && !keys.Exists(k => string.Equals(k.DbField, c.DbField, StringComparison.OrdinalIgnoreCase)))
                     keys.Add(c);
-            if (keys.Count == 0) return 0;
+            if (keys.Count == 0) return "";
             SqlBuilder sql = new SqlBuilder(db);
-            sql.Add("select " + table + "_WFINST from " + table + " where " + string.Join(" and ", keys.ConvertAll(k => k.DbField + " = :" + k.DbField).ToArray()));
+            sql.Add("select " + table + "_" + field + " from " + table + " where " + string.Join(" and ", keys.ConvertAll(k => k.DbField + " = :" + k.DbField).ToArray()));
             foreach (EntityColumn k in keys) sql.ParamByName(k.DbField).Value = k.GetText(entity);
             DataTable t = db.OpenDataSet(sql).Tables[0];
-            double inst;
-            return t.Rows.Count > 0 && double.TryParse(t.Rows[0][0].ToString(), out inst) ? inst : 0;
+            return t.Rows.Count > 0 ? t.Rows[0][0].ToString().Trim() : "";
         }
 
-        /// <summary>The workflow a page runs when the program registers it as its module's workflow
-        /// page (Mac.AddModulePage kind "W", the workflow's code last); "" for another page.</summary>
-        private string RegisteredWorkflow()
+        /// <summary>Who made the page's bill: its table's …_SQRGH column (the maker's user id, written
+        /// when the bill is made); "" when the bill records none.</summary>
+        protected virtual string BillMaker() { return ""; }
+
+        /// <summary>The page's file name (the name Mac registers it under).</summary>
+        protected string PageFile
         {
-            string file = VirtualPathUtility.GetFileName(Request.AppRelativeCurrentExecutionFilePath ?? "");
-            Mac.ModulePage p = Mac.Current.Pages.Find(x => x.UMID == UMID && x.Kind == "W" && string.Equals(x.Page, file, StringComparison.OrdinalIgnoreCase));
+            get { return VirtualPathUtility.GetFileName(Request.AppRelativeCurrentExecutionFilePath ?? ""); }
+        }
+
+        /// <summary>The workflow of the module's workflow page (Mac.AddModulePage kind "W", the
+        /// workflow's code last): the page named file, or any page of the module when file is null; "" for none.</summary>
+        protected string RegisteredWorkflow(string file)
+        {
+            Mac.ModulePage p = Mac.Current.Pages.Find(x => x.UMID == UMID && x.Kind == "W" && (file == null || string.Equals(x.Page, file, StringComparison.OrdinalIgnoreCase)));
             return p != null ? p.Table ?? "" : "";
         }
 
@@ -400,6 +416,8 @@ namespace BraraRia.N_MODEL.Page
             if (inst == 0) double.TryParse(PageParam.GetString("WFINST"), out inst);
             WorkFlowInst = inst;
             _curWorkFlow.WFInfo(WorkFlowId, inst, tSession.UserId);
+            // A bill without an instance yet is its maker's to submit.
+            if (CurMaster != null) CurMaster.BillMaker = inst == 0 ? BillMaker() : "";
         }
 
         /// <summary>Ends the workflow instance of the row an entity's delete statement ("delete from
@@ -434,10 +452,10 @@ namespace BraraRia.N_MODEL.Page
         /// <summary>Submits the bill to its next step or sends it back: the page's checks
         /// (CanSubmit, ConfirmWFAction), then the workflow action, whose events reach the page's
         /// Master_BeforeAction, Master_wfOnGetParamEvent and Master_wfAfterActionEvent.</summary>
-        protected void RunWorkflow(TWFAction action)
+        protected virtual bool RunWorkflow(TWFAction action)
         {
-            if (action == TWFAction.Submit && !CanSubmit()) return;
-            if (!ConfirmWFAction(action)) return;
+            if (action == TWFAction.Submit && !CanSubmit()) return false;
+            if (!ConfirmWFAction(action)) return false;
             TWorkflow wf = _curWorkFlow;
             if (!_wfWired)
             {
@@ -455,11 +473,12 @@ namespace BraraRia.N_MODEL.Page
             catch (Exception ex)
             {
                 ShowMessage(ex.Message);
-                return;
+                return false;
             }
-            if (!done) { ShowMessage(wf.ErrorMessage); return; }
+            if (!done) { ShowMessage(wf.ErrorMessage); return false; }
             WorkFlowInst = wf.WFInst;
             ShowMessage(action == TWFAction.Submit ? "提交成功！" : "退回成功！");
+            return true;
         }
         private bool _wfWired;
 
@@ -558,7 +577,7 @@ namespace BraraRia.N_MODEL.Page
             if (CurMaster == null) CurMaster = Master as MasterBase;
             if (_curWorkFlow == null) _curWorkFlow = _CurWorkFlow ?? new TWorkflow(tSession, null) { UMID = UMID };
             if (_CurWorkFlow == null) _CurWorkFlow = _curWorkFlow;
-            string registered = RegisteredWorkflow();
+            string registered = RegisteredWorkflow(PageFile);
             if (registered != "")
             {
                 if (WorkFlowId == "") WorkFlowId = _curWorkFlow.GetWFID(registered);
