@@ -32,6 +32,7 @@ namespace BraraRia.CableSalesQuote.Tests
         /// <summary>The quote's lines as tests/data/pltj.sql gives them: 200 and 100 metres at 50.</summary>
         private static void ResetLines()
         {
+            Scalar("delete from XLXSBJDMX where XLXSBJDMX_BJDID='QTBJD0017' and XLXSBJDMX_XH>2");
             Scalar("update XLXSBJDMX set XLXSBJDMX_BJSL=case when XLXSBJDMX_XH=1 then 200 else 100 end, XLXSBJDMX_TZCPBJ=0, XLXSBJDMX_CPBJ=50,"
                 + " XLXSBJDMX_BJJE=case when XLXSBJDMX_XH=1 then 10000 else 5000 end where XLXSBJDMX_BJDID='QTBJD0017'");
         }
@@ -85,6 +86,58 @@ namespace BraraRia.CableSalesQuote.Tests
             SiteFixture.Response card = site.Get(Card + "View");
             SiteFixture.Response reloaded = site.PostBack(card, "ctl00$MasterLargeToolbar$btnRefresh1");
             Assert.Matches("value=\"16500\\.0+\" name=\"ctl00\\$MasterCenter\\$txtZJE\"", reloaded.Body);
+        }
+
+        /// <summary>The quote's line of model and spec as spec|price|amount.</summary>
+        private static string Line(string xlxhid, string xlggid)
+        {
+            return Scalar("select XLXSBJDMX_XLGGID||'|'||round(XLXSBJDMX_CPBJ,2)||'|'||round(XLXSBJDMX_BJJE,2) from XLXSBJDMX where XLXSBJDMX_BJDID='QTBJD0017'"
+                + " and XLXSBJDMX_XLXHID='" + xlxhid + "' and XLXSBJDMX_XLGGID like '" + xlggid + "'");
+        }
+
+        [Fact]
+        public void PastedLinesAreAddedPricedAndTheCardRefreshed()
+        {
+            ResetLines();
+            try
+            {
+                SiteFixture.Response dialog = OpenFromMenu("btnMXOper", "FZDR");
+                Assert.Contains("ClickBtn=ctl00_MasterLargeToolbar_btnRefreshCLHQTZ", dialog.Url);
+                // The rows as the page's paste area hands them on: titles, then a row each.
+                string rows = "[{\"0\":\"序号\",\"1\":\"型号\",\"2\":\"规格\",\"3\":\"标准\",\"4\":\"电压等级\",\"5\":\"计量单位\",\"6\":\"报价数量\",\"7\":\"报价\"},"
+                    + "{\"序号\":\"1\",\"型号\":\"YJV\",\"规格\":\"3*120\",\"标准\":\"GB\",\"电压等级\":\"0.6/1kV\",\"计量单位\":\"米\",\"报价数量\":\"300\",\"报价\":\"\"},"
+                    + "{\"序号\":\"2\",\"型号\":\"VV\",\"规格\":\"4*35\",\"标准\":\"GB\",\"电压等级\":\"0.6/1kV\",\"计量单位\":\"米\",\"报价数量\":\"50\",\"报价\":\"60\"}]";
+                SiteFixture.Response closed = site.PostBack(Typed(dialog, "ctl00$MasterInfo$txttabledata", WebUtility.HtmlEncode(rows)), "ctl00$MasterLargeToolbar$SubmitButton");
+                Assert.True(closed.Body.Contains("btnRefreshCLHQTZ');if(b)b.click()"), Regex.Match(closed.Body, "alert\\([^)]*\\)").Value);
+                // The price table's 80 for YJV 3×120 (spec written in the configured style), the pasted 60 for VV.
+                Assert.Equal("3×120|80.00|24000.00", Line("YJV", "3_120"));
+                Assert.Equal("4×35|60.00|3000.00", Line("VV", "4_35"));
+                Assert.Equal(42000m, decimal.Parse(Scalar("select XLXSBJD_ZJE from XLXSBJD where XLXSBJD_BJDID='QTBJD0017'")));
+            }
+            finally { ResetLines(); }
+        }
+
+        [Fact]
+        public void FileImportAddsLinesPricedByThePriceTable()
+        {
+            ResetLines();
+            try
+            {
+                SiteFixture.Response dialog = OpenFromMenu("btnMXOper", "WJDR");
+                var sheet = new System.Data.DataTable();
+                foreach (string c in new[] { "型号", "规格", "标准", "电压等级", "计量单位", "报价数量", "报价产品" }) sheet.Columns.Add(c);
+                sheet.Rows.Add("YJV", "3*120", "GB", "0.6/1kV", "米", "100", "");
+                var ds = new System.Data.DataSet();
+                ds.Tables.Add(sheet);
+                string path = System.IO.Path.GetTempFileName() + ".xls", message = "";
+                BraraRia.N_MISPRO.Data.TExcelData.CreateExcel_NPOI(path, ds, ref message);
+                SiteFixture.Response closed = site.PostBack(dialog, "ctl00$MasterLargeToolbar$ImportButton", "",
+                    "ctl00$MasterCenter$fupdPost", "lines.xls", System.IO.File.ReadAllBytes(path));
+                Assert.True(closed.Body.Contains("导入成功"), Regex.Match(closed.Body, "alert\\([^)]*\\)").Value);
+                Assert.Equal("3×120|80.00|8000.00", Line("YJV", "3_120"));
+                Assert.Equal(23000m, decimal.Parse(Scalar("select XLXSBJD_ZJE from XLXSBJD where XLXSBJD_BJDID='QTBJD0017'")));
+            }
+            finally { ResetLines(); }
         }
 
         [Fact]

@@ -94,8 +94,9 @@ namespace BraraRia.CableSalesQuote.Tests
         /// <summary>Posts a page's form back as a browser does when a control posts back (eventTarget,
         /// with eventArgument, e.g. "menu:VALUE" for a tool button's menu item):
         /// its enabled inputs with their values (checked boxes only), each enabled list's selected items (else the
-        /// first of a drop-down) and text areas.</summary>
-        public Response PostBack(Response page, string eventTarget, string eventArgument = "")
+        /// first of a drop-down) and text areas; with a file (its input's name, the file's name and bytes) as a
+        /// multipart form.</summary>
+        public Response PostBack(Response page, string eventTarget, string eventArgument = "", string fileInput = null, string fileName = null, byte[] file = null)
         {
             var fields = new StringBuilder("__EVENTTARGET=" + WebUtility.UrlEncode(eventTarget) + "&__EVENTARGUMENT=" + WebUtility.UrlEncode(eventArgument));
             Action<string, string> add = (n, v) => fields.Append('&').Append(WebUtility.UrlEncode(WebUtility.HtmlDecode(n)))
@@ -119,7 +120,16 @@ namespace BraraRia.CableSalesQuote.Tests
             }
             foreach (Match m in Regex.Matches(page.Body, "<textarea([^>]*)>(.*?)</textarea>", RegexOptions.IgnoreCase | RegexOptions.Singleline))
                 if (!disabled(m.Groups[1].Value + ">")) add(attr(m.Groups[1].Value, "name"), m.Groups[2].Value.TrimStart('\r', '\n'));
-            return Send(page.Url, fields.ToString());
+            if (file == null) return Send(page.Url, fields.ToString());
+            string boundary = "----cq" + Guid.NewGuid().ToString("N");
+            var body = new MemoryStream();
+            Action<string> write = t => { byte[] b = Encoding.UTF8.GetBytes(t); body.Write(b, 0, b.Length); };
+            foreach (string[] nv in fields.ToString().Split('&').Select(f => f.Split(new[] { '=' }, 2)))
+                write("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + WebUtility.UrlDecode(nv[0]) + "\"\r\n\r\n" + WebUtility.UrlDecode(nv[1]) + "\r\n");
+            write("--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + fileInput + "\"; filename=\"" + fileName + "\"\r\nContent-Type: application/octet-stream\r\n\r\n");
+            body.Write(file, 0, file.Length);
+            write("\r\n--" + boundary + "--\r\n");
+            return Send(page.Url, body.ToArray(), "multipart/form-data; boundary=" + boundary);
         }
 
         public sealed class Response
@@ -135,14 +145,18 @@ namespace BraraRia.CableSalesQuote.Tests
         /// The first request of a page compiles it, hence the long timeout.</summary>
         public Response Send(string url, string form, string contentType = "application/x-www-form-urlencoded")
         {
+            return Send(url, form == null ? null : Encoding.UTF8.GetBytes(form), contentType);
+        }
+
+        public Response Send(string url, byte[] data, string contentType)
+        {
             var req = (HttpWebRequest)WebRequest.Create(url);
             req.CookieContainer = Cookies;
             req.Timeout = req.ReadWriteTimeout = 120000;
-            if (form != null)
+            if (data != null)
             {
                 req.Method = "POST";
                 req.ContentType = contentType;
-                byte[] data = Encoding.UTF8.GetBytes(form);
                 using (Stream s = req.GetRequestStream()) s.Write(data, 0, data.Length);
             }
             HttpWebResponse resp;

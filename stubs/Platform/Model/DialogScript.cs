@@ -11,6 +11,7 @@ namespace BraraRia.N_MODEL.Page
         private readonly System.Web.UI.Page _page;
         private readonly StringBuilder _script = new StringBuilder();
         private string _callbackArgument;
+        private bool _ownerButtonClicked;
 
         public DialogOperationScript(System.Web.UI.Page page) { _page = page; }
 
@@ -26,6 +27,7 @@ namespace BraraRia.N_MODEL.Page
         /// <summary>Clicks the opener's button clientId (it posts back there).</summary>
         public void ClickOwnerButton(string clientId)
         {
+            _ownerButtonClicked = true;
             _script.Append("if(window.opener&&!window.opener.closed){var b=window.opener.document.getElementById('").Append(Js(clientId))
                 .Append("');if(b){b.click();}}");
         }
@@ -37,14 +39,18 @@ namespace BraraRia.N_MODEL.Page
 
         public void ShowMessage(string message) { _script.Append("alert('").Append(Js(message)).Append("');"); }
 
-        /// <summary>Closes this dialog (calling the opener's callback first); in place it goes back.</summary>
+        /// <summary>Closes this dialog (calling the opener's callback first, else clicking the opener's
+        /// button it was opened with when the script clicks none itself); in place it goes back.</summary>
         public void CloseSelf()
         {
             string cb = _page.Request.QueryString["CallBack"] ?? "";
+            string btn = _page.Request.QueryString["ClickBtn"] ?? "";
             string back = _page.Request.QueryString["ReturnUrl"] ?? "";
             _script.Append("if(window.opener&&!window.opener.closed){");
             if (cb.Length > 0)
                 _script.Append("try{window.opener['").Append(Js(cb)).Append("'](").Append(_callbackArgument == null ? "" : "'" + Js(_callbackArgument) + "'").Append(");}catch(e){}");
+            else if (btn.Length > 0 && !_ownerButtonClicked)
+                _script.Append("var b=window.opener.document.getElementById('").Append(Js(btn)).Append("');if(b)b.click();");
             _script.Append("window.close();}else{")
                 .Append(back.Length > 0 ? "location.href='" + Js(back) + "';" : "history.back();").Append("}");
         }
