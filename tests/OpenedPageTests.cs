@@ -63,7 +63,7 @@ namespace BraraRia.CableSalesQuote.Tests
         {
             // BJYFList's new button: method 1 (运价运重), a rate a ton for each weight band and a floor.
             SiteFixture.Response card = site.Get("BJYF_YJYZInfo.aspx?p.XLXSBJDQYFZB_YFJSFS=1&_action=ADD&UMID=100860071");
-            card = Choose(card, "ctl00$MasterCenter$cbxKHSZDPRO", "110000");
+            card = site.PostBack(Choose(card, "ctl00$MasterCenter$cbxKHSZDPRO", "110000"), "ctl00$MasterCenter$cbxKHSZDPRO");
             card = Type(Type(Type(card, "ctl00$MasterCenter$txtDQYFXX", "500"), Band(card, "T1", 2), "120"), Band(card, "T2", 2), "100");
             site.PostBack(card, "ctl00$btnStdOK");
             Assert.Equal("120.0000", Scalar("select xlxsbjdqyfb_yfdj from xlxsbjdqyfb where xlxsbjdqyfb_xzqhid = '110000' and xlxsbjdqyfb_yfjzqh = 'T1'"));
@@ -73,7 +73,7 @@ namespace BraraRia.CableSalesQuote.Tests
 
             // Method 3 (运距运重): a distance, and a rate a ton and kilometre for each band.
             card = site.Get("BJYF_YJYZInfo.aspx?p.XLXSBJDQYFZB_YFJSFS=3&_action=ADD&UMID=100860071");
-            card = Choose(card, "ctl00$MasterCenter$cbxKHSZDPRO", "310000");
+            card = site.PostBack(Choose(card, "ctl00$MasterCenter$cbxKHSZDPRO", "310000"), "ctl00$MasterCenter$cbxKHSZDPRO");
             card = Type(Type(Type(card, "ctl00$MasterCenter$txtYJ", "300"), Band(card, "T1", 3), "8"), Band(card, "T2", 3), "6");
             site.PostBack(card, "ctl00$btnStdOK");
             Assert.Equal("6.0000", Scalar("select xlxsbjdqyfb_ysfl from xlxsbjdqyfb where xlxsbjdqyfb_xzqhid = '310000' and xlxsbjdqyfb_yfjzqh = 'T2'"));
