@@ -4,7 +4,7 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnPLSZ" runat="server" Text="btnPLSZ" OnMenuItemClick="btnPLSZ_MenuItemClick" OnClick="btnPLSZ_Click" />
+    <gt:gtToolButton ID="btnPLSZ" runat="server" Text="btnPLSZ" OnMenuItemClick="btnPLSZ_MenuItemClick" OnClick="btnPLSZ_Click" OnDropDown="btnPLSZ_OnDropDown" />
     <gt:gtToolButton ID="btnXHJDDZKC" runat="server" Text="btnXHJDDZKC" OnClick="btnXHJDDZKC_Click" />
     <gt:gtToolButton ID="btnCLJJ" runat="server" Text="btnCLJJ" OnMenuItemClick="btnCLJJ_MenuItemClick" OnClick="btnCLJJ_OnClick">
         <Nodes>

@@ -1,6 +1,8 @@
 // Jobs that stand on the markup joining a control to its code-behind handler: a card whose combos
-// post back to fill its lines before it saves, and a query form whose combos fill each other.
+// post back to fill its lines before it saves, a query form whose combos fill each other, and a menu
+// its handler fills when it is opened.
 using System.Data;
+using System.Linq;
 using System.Text.RegularExpressions;
 using BraraRia.N_MISPRO.Data;
 using Xunit;
@@ -71,6 +73,22 @@ namespace BraraRia.CableSalesQuote.Tests
             Assert.Contains("CXJGB_XLXHList.aspx", list.Url);
             Assert.DoesNotContain("Exception", list.Body);
             Assert.Contains("3*120", list.Body);
+        }
+
+        [Fact]
+        public void CategoryMenuOfAFactorIsFilledWhenOpenedNotOnLoad()
+        {
+            TDatabase db = TContextDatabases.GetDatabase("DBERP");
+            db.ExecSQL("delete from XLXSBJFLYZ where XLXSBJFLYZ_YZID='BJ01'");
+            db.ExecSQL("insert into XLXSBJFLYZ (XLXSBJFLYZ_BJFLID, XLXSBJFLYZ_YZID) values ('QT01', 'BJ01')");
+            SiteFixture.Response list = site.Get("TZYZBJList.aspx?UMID=100860005");
+            // A plain load neither warns that no row is chosen nor shows the menu.
+            Assert.DoesNotContain("alert('请选择一条记录！')", list.Body);
+            Assert.DoesNotContain("btnBJFL_menu", list.Body);
+            int row = Regex.Matches(list.Body, "data-keys=\"([^\"]*)\"").Cast<Match>().ToList().FindIndex(m => m.Groups[1].Value.Contains("XLXSTZYZ_YZID=BJ01"));
+            list.Body = Regex.Replace(list.Body, "(name=\"__LISTSEL\"[^>]*value=\")-1\"", "${1}" + row + "\"");
+            SiteFixture.Response opened = site.PostBack(list, "ctl00$MasterLargeToolbar$btnBJFL", "dropdown");
+            Assert.Matches("btnBJFL_menu[^>]*>\\s*<option value=\"QT01\"", opened.Body);
         }
     }
 }

@@ -1,6 +1,7 @@
 // Stand-in for the platform's buttons (BraraRia.N_CONTROL): the push button and the toolbar button.
 // A toolbar button posts back to its Click handler; given menu items (Nodes) it also shows them as a
-// menu whose choice posts back to MenuItemClick with the item's value.
+// menu whose choice posts back to MenuItemClick with the item's value. A button with a DropDown
+// handler has a drop arrow: opening it posts back to DropDown, and the menu it fills is then shown.
 using System;
 using System.Collections.Generic;
 using System.Web;
@@ -56,9 +57,10 @@ namespace BraraRia.N_CONTROL
     public delegate void MenuItemClickEventHandler(object sender, string value);
 
     /// <summary>
-    /// A toolbar button: an image and a caption that post back to Click. DropDown is raised before
-    /// the button is drawn so that its handler can fill Nodes; the items are drawn as a menu and the
-    /// chosen one is raised as MenuItemClick. The markup may give the items:
+    /// A toolbar button: an image and a caption that post back to Click. DropDown is raised when the
+    /// user opens the button's menu (its drop arrow posts back) so that its handler can fill Nodes;
+    /// the items are then drawn as an open menu and the chosen one is raised as MenuItemClick.
+    /// Without a DropDown handler the items are always drawn as a menu. The markup may give the items:
     /// &lt;Nodes&gt;&lt;gt:gtTreeNode Value="1" Text="..." /&gt;&lt;/Nodes&gt;.
     /// </summary>
     [ParseChildren(true)]
@@ -66,6 +68,8 @@ namespace BraraRia.N_CONTROL
     public class gtToolButton : WC.LinkButton
     {
         private const string MenuPrefix = "menu:";
+        private const string DropDownArgument = "dropdown";
+        private bool dropped;
         private static readonly object EventDropDown = new object();
         private static readonly object EventMenuItemClick = new object();
 
@@ -122,11 +126,25 @@ namespace BraraRia.N_CONTROL
             if (handler != null) handler(this, value);
         }
 
+        private bool HasDropDown
+        {
+            get { return Events[EventDropDown] != null; }
+        }
+
         protected override void RaisePostBackEvent(string eventArgument)
         {
+            if (eventArgument == DropDownArgument)
+            {
+                if (!Enabled) return;
+                OnDropDown(EventArgs.Empty);
+                dropped = true;
+                return;
+            }
             if (eventArgument != null && eventArgument.StartsWith(MenuPrefix, StringComparison.Ordinal))
             {
                 string value = eventArgument.Substring(MenuPrefix.Length);
+                // A choice posted without the menu's items at hand: the menu was opened, so fill it.
+                if (!Nodes.Exists(n => n.Value == value) && HasDropDown && Enabled) OnDropDown(EventArgs.Empty);
                 gtTreeNode node = Nodes.Find(n => n.Value == value);
                 if (node != null && node.Enabled) OnMenuItemClick(value);
                 return;
@@ -134,10 +152,12 @@ namespace BraraRia.N_CONTROL
             base.RaisePostBackEvent(eventArgument);
         }
 
-        protected override void OnPreRender(EventArgs e)
+        protected override object SaveViewState()
         {
-            if (Visible && Enabled) OnDropDown(EventArgs.Empty);
-            base.OnPreRender(e);
+            // Items added after the list was first read are kept too.
+            gtTreeNodeCollection nodes = ViewState["Nodes"] as gtTreeNodeCollection;
+            if (nodes != null && nodes.Count > 0) ViewState.SetItemDirty("Nodes", true);
+            return base.SaveViewState();
         }
 
         protected override void RenderContents(HtmlTextWriter writer)
@@ -156,19 +176,35 @@ namespace BraraRia.N_CONTROL
         public override void RenderControl(HtmlTextWriter writer)
         {
             base.RenderControl(writer);
-            if (!Visible || Nodes.Count == 0) return;
-            // The menu: a list whose choice posts the item's value back to this button.
+            if (!Visible) return;
             string postBack = Page == null ? "" : Page.ClientScript.GetPostBackEventReference(this, "__VALUE__");
+            if (HasDropDown)
+            {
+                // The drop arrow: opening the menu posts back to DropDown.
+                writer.AddAttribute(HtmlTextWriterAttribute.Id, ClientID + "_drop");
+                if (Enabled) writer.AddAttribute(HtmlTextWriterAttribute.Href, "javascript:" + postBack.Replace("'__VALUE__'", "'" + DropDownArgument + "'"));
+                writer.RenderBeginTag(HtmlTextWriterTag.A);
+                writer.Write("&#9660;");
+                writer.RenderEndTag();
+                if (!dropped) return;
+            }
+            if (Nodes.Count == 0) return;
+            // The menu: a list whose choice posts the item's value back to this button; opened by
+            // the drop arrow, it is shown open.
             writer.AddAttribute(HtmlTextWriterAttribute.Id, ClientID + "_menu");
             writer.AddAttribute(HtmlTextWriterAttribute.Onchange,
-                "if(this.value!=''){var v=this.value;this.selectedIndex=0;" +
+                "if(this.value!=''){var v=this.value;this.selectedIndex=" + (dropped ? "-1" : "0") + ";" +
                 postBack.Replace("'__VALUE__'", "'" + MenuPrefix + "'+v") + ";}");
+            if (dropped) writer.AddAttribute(HtmlTextWriterAttribute.Size, Math.Max(2, Nodes.Count).ToString());
             if (!Enabled) writer.AddAttribute(HtmlTextWriterAttribute.Disabled, "disabled");
             writer.RenderBeginTag(HtmlTextWriterTag.Select);
-            writer.AddAttribute(HtmlTextWriterAttribute.Value, "");
-            writer.RenderBeginTag(HtmlTextWriterTag.Option);
-            writer.Write("&#9660;");
-            writer.RenderEndTag();
+            if (!dropped)
+            {
+                writer.AddAttribute(HtmlTextWriterAttribute.Value, "");
+                writer.RenderBeginTag(HtmlTextWriterTag.Option);
+                writer.Write("&#9660;");
+                writer.RenderEndTag();
+            }
             foreach (gtTreeNode node in Nodes)
             {
                 writer.AddAttribute(HtmlTextWriterAttribute.Value, node.Value);

@@ -125,7 +125,7 @@ namespace BraraRia.N_MODEL.Page
         /// <summary>The address of the page pp names, with its parameters and this module's id.</summary>
         public string PageUrl(TPageParams pp)
         {
-            string url = ResolveUrl(pp.UrlPath);
+            string url = SiteUrl(pp.UrlPath);
             return url + (url.Contains("?") ? "&" : "?") + pp.ToQueryString() + "&UMID=" + UMID;
         }
 
@@ -275,6 +275,20 @@ namespace BraraRia.N_MODEL.Page
             OpenWindow(PageUrl(pp) + "&CallBack=" + HttpUtility.UrlEncode(callBack) + "&ReturnUrl=" + HttpUtility.UrlEncode(Request.RawUrl));
         }
 
+        /// <summary>A page named by its place among the platform's components
+        /// (../Components/N_XLBJPZ/BJFLInfo.aspx) is found at the site's root, where all pages are.</summary>
+        private string SiteUrl(string path)
+        {
+            const string components = "Components/";
+            int i = path.IndexOf(components, StringComparison.OrdinalIgnoreCase);
+            if (path.StartsWith("..") && i >= 0)
+            {
+                int folder = path.IndexOf('/', i + components.Length);
+                path = "~/" + path.Substring(folder >= 0 ? folder + 1 : i + components.Length);
+            }
+            return ResolveUrl(path);
+        }
+
         private string ModuleUrl(int umid, TPageParams pp)
         {
             if (string.IsNullOrEmpty(pp.UrlPath))
@@ -282,7 +296,7 @@ namespace BraraRia.N_MODEL.Page
                 BraraRia.N_MISPRO.Mac.ModuleInfo m = BraraRia.N_MISPRO.Mac.Current.Modules.Find(x => x.UMID == umid && x.EntryPage != null);
                 if (m != null) pp.UrlPath = m.EntryPage;
             }
-            string url = ResolveUrl(pp.UrlPath ?? "");
+            string url = SiteUrl(pp.UrlPath ?? "");
             return url + (url.Contains("?") ? "&" : "?") + pp.ToQueryString() + "&UMID=" + umid
                 + "&ReturnUrl=" + HttpUtility.UrlEncode(Request.RawUrl);
         }
