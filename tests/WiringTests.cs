@@ -1,6 +1,6 @@
 // Jobs that stand on the markup joining a control to its code-behind handler: a card whose combos
-// post back to fill its lines before it saves, a query form whose combos fill each other, and a menu
-// its handler fills when it is opened.
+// post back to fill its lines before it saves, a query form whose combos fill each other, a menu
+// its handler fills when it is opened, and a list that adds its factor columns at each query.
 using System.Data;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -89,6 +89,18 @@ namespace BraraRia.CableSalesQuote.Tests
             list.Body = Regex.Replace(list.Body, "(name=\"__LISTSEL\"[^>]*value=\")-1\"", "${1}" + row + "\"");
             SiteFixture.Response opened = site.PostBack(list, "ctl00$MasterLargeToolbar$btnBJFL", "dropdown");
             Assert.Matches("btnBJFL_menu[^>]*>\\s*<option value=\"QT01\"", opened.Body);
+        }
+
+        [Fact]
+        public void FactorListRefreshedTwiceShowsItsFactorColumnOnce()
+        {
+            TDatabase db = TContextDatabases.GetDatabase("DBERP");
+            db.ExecSQL("delete from XLXSBJDYZZ1 where XLXSBJDYZZ1_JGBID='10000001'");
+            db.ExecSQL("insert into XLXSBJDYZZ1 (XLXSBJDYZZ1_JGBID, XLXSBJDYZZ1_PJLX, XLXSBJDYZZ1_YZID, XLXSBJDYZZ1_YZZ) values ('10000001', '99', 'BJ02', 5)");
+            SiteFixture.Response list = site.Get("TZYZBJMXList.aspx?p.JGBID=10000001&UMID=100860019");
+            list = site.PostBack(list, "ctl00$MasterCenter$grdContentGrid", "Page$1");
+            list = site.PostBack(list, "ctl00$MasterCenter$grdContentGrid", "Page$1");
+            Assert.Single(Regex.Matches(list.Body, "<th[^>]*>规则1调价因子\\(元\\)</th>").Cast<Match>());
         }
     }
 }

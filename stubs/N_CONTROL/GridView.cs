@@ -207,10 +207,35 @@ namespace BraraRia.N_CONTROL
             return rowIndex >= 0 && rowIndex < Rows.Count ? GetCellByFieldName(fieldName, Rows[rowIndex]) : new WC.TableCell();
         }
 
+        // Columns the code adds at run time come back from view state, so that a postback that
+        // does not build them again still shows them; when the code builds its columns again (a
+        // query, a refresh, a page change), the new ones take the place of those carried over.
+        private int declaredColumns;
+        private List<WC.DataControlField> loadedColumns;
+        private List<WC.DataControlField> carriedColumns;
+
         protected override void OnInit(EventArgs e)
         {
             base.OnInit(e);
             if (Page != null) Page.RegisterRequiresPostBack(this);
+            declaredColumns = Columns.Count;
+            Columns.FieldsChanged += OnColumnsChanged;
+        }
+
+        protected override void LoadViewState(object savedState)
+        {
+            base.LoadViewState(savedState);
+            loadedColumns = Columns.Cast<WC.DataControlField>().ToList();
+            carriedColumns = loadedColumns.Skip(declaredColumns).ToList();
+        }
+
+        private void OnColumnsChanged(object sender, EventArgs e)
+        {
+            if (carriedColumns == null || carriedColumns.Count == 0) return;
+            if (!Columns.Cast<WC.DataControlField>().Any(f => !loadedColumns.Contains(f))) return;
+            List<WC.DataControlField> carried = carriedColumns;
+            carriedColumns = null;
+            foreach (WC.DataControlField field in carried) Columns.Remove(field);
         }
 
         protected override void OnRowCreated(WC.GridViewRowEventArgs e)
