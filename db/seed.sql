@@ -49,7 +49,8 @@ insert into sysoption (sysoption_umid, sysoption_opid, sysoption_value, sysoptio
   (100860020, 'XLJGU007', 'A', '规格乘号规范(A为×)'),
   (100486007, 'CGU009', '0', '行情采购最低价来源(0全部采购)'),
   (100860043, 'BJU069', '500', '外部报价导入每页行数'),
-  (100860161, 'BJU061', '', '材料成本查询选项');
+  (100860161, 'BJU061', '', '材料成本查询选项'),
+  (100384006, 'XSU100', 'N', '按什么物料进行销售报价(N按正式物料)');
 
 -- Quotation settings of the main module.
 insert into xlxsbjpz (xlxsbjpz_mdid, xlxsbjpz_mrxlbzid, xlxsbjpz_whr, xlxsbjpz_whrid, xlxsbjpz_whsj) values

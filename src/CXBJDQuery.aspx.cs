@@ -128,7 +128,7 @@ namespace BraraRia.CableSalesQuote
                 }
             }
 
-            TComboBox.SetComboBox("DBERP", Status, "select XLBZ_XLBZID,XLBZ_XLBZLXMC from XLBZ where 1=1 order by XLBZ_PX,XLBZ_XLBZID", false);
+            TComboBox.SetComboBox("DBERP", Status, "select XLBZ_XLBZID,XLBZ_XLBZLXMC from XLBZ where 1=1 order by XLBZ_PX,XLBZ_XLBZID", true);
 
             l_sql.Clear(); podissSource.Clear();
             // ID and Name are the same column, so each grade shows its own ID. Rows with
