@@ -286,7 +286,7 @@ create table bjdljzsbjrcblm (
 
 create table bjdmx (
   bjdmx_bjdid varchar(40),
-  bjdmx_bjdxh integer,
+  bjdmx_bjdxh numeric(18,4),
   bjdmx_bjsl numeric(18,4),
   bjdmx_bjws varchar(100),
   bjdmx_bz varchar(2000),
@@ -841,10 +841,10 @@ create table tbbjfk (
 create table tbbjfkmx (
   tbbjfkmx_bjdh varchar(100),
   tbbjfkmx_bjdid varchar(40),
-  tbbjfkmx_bjdxh integer,
+  tbbjfkmx_bjdxh numeric(18,4),
   tbbjfkmx_tbsid varchar(100),
   tbbjfkmx_xh numeric(18,4),
-  tbbjfkmx_zb numeric(18,4),
+  tbbjfkmx_zb varchar(8),
   tbbjfkmx_zbdj numeric(18,4),
   tbbjfkmx_zbje numeric(18,4),
   tbbjfkmx_zbsl numeric(18,4)
