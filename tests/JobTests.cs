@@ -122,7 +122,7 @@ namespace BraraRia.CableSalesQuote.Tests
             ["CLYLZDSQService"] = ("GetWCLYLZDSQList", "{\"iNUM\":1,\"iRec\":20}"),
             ["XSDDSCBJDService"] = ("DelteXLXSBJD", "{\"sBJDID\":\"NONE\"}"),
             ["XSHTSCBJDService"] = ("DelteXLXSBJD", "{\"sBJDID\":\"NONE\"}"),
-            ["XSHTKHJGJSService"] = ("DelteXLXSBJD", "{\"sBJDID\":\"NONE\"}"),
+            ["XSHTKHJGJSService"] = ("CreateXLXSBJD", "{\"sJJDID\":\"HTT01\",\"sRQ\":\"2026-12-13\",\"fTJ\":72000,\"fLJ\":20000,\"sUserID\":\"ADMIN\"}"),
             ["XSJGBTJService"] = ("AsyncDoJGBTJ", "{\"objJGB\":{\"JGBID\":\"0\",\"DetailNo\":\"0\",\"AdjustSource\":\"C\"}}"),
             ["FWMSMService"] = ("GetFWMYZList", "{\"Key\":\"NONE\"}"),
         };

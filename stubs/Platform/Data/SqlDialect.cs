@@ -1,7 +1,7 @@
 // Stand-in for the platform's SQL dialect handling: rewrites the little T-SQL that no
 // PostgreSQL function can take (select top N, convert(type, x[, style]), [name], with(nolock),
 // the bare date-part keyword of dateadd/datediff/datepart, the type of isnull(:param, number),
-// the target alias in merge's update set list)
+// the target alias in merge's update set list, update T set ... from T join X on C)
 // before a statement is sent.
 using System;
 using System.Collections.Generic;
@@ -63,6 +63,7 @@ namespace BraraRia.N_MISPRO.Data
             text = RewriteTop(text);
             text = RewriteConvert(text);
             text = RewriteMergeSet(text);
+            text = RewriteUpdateFrom(text);
             return Masked.Replace(text, m => literals[int.Parse(m.Groups[1].Value)]);
         }
 
@@ -259,6 +260,41 @@ namespace BraraRia.N_MISPRO.Data
                 set = MatchedUpdateSet.Match(text, from + list.Length);
             }
             return text;
+        }
+
+        private static readonly Regex UpdateFromTarget = new Regex(@"^\s*update\s+([A-Za-z_][A-Za-z0-9_]*)\s+set\b", RegexOptions.IgnoreCase | RegexOptions.Compiled);
+
+        /// <summary>
+        /// update T set ... from T [inner|left] join X on C ... [where W]: PostgreSQL's from list may
+        /// not name the target again, so it becomes from X ... where (C) and (W).
+        /// </summary>
+        private static string RewriteUpdateFrom(string text)
+        {
+            Match target = UpdateFromTarget.Match(text);
+            if (!target.Success) return text;
+            Match from = new Regex(@"\bfrom\s+" + target.Groups[1].Value + @"\s+(?:(?:inner|left(?:\s+outer)?)\s+)?join\s+", RegexOptions.IgnoreCase).Match(text, target.Length);
+            if (!from.Success || Depth0(text, target.Length, @"from\b") != from.Index) return text;
+            int on = Depth0(text, from.Index + from.Length, @"on\b");
+            if (on < 0) return text;
+            int next = Depth0(text, on + 2, @"(left|right|inner|full|cross|join|where)\b");
+            string cond = text.Substring(on + 2, (next < 0 ? text.Length : next) - on - 2).Trim();
+            string rest = next < 0 ? "" : text.Substring(next);
+            int where = Depth0(rest, 0, @"where\b");
+            rest = where < 0 ? rest + " where (" + cond + ")" : rest.Substring(0, where) + "where (" + cond + ") and (" + rest.Substring(where + 5) + ")";
+            return text.Substring(0, from.Index) + "from " + text.Substring(from.Index + from.Length, on - from.Index - from.Length) + rest;
+        }
+
+        /// <summary>Index of the first match of keyword outside parentheses from start on, or -1.</summary>
+        private static int Depth0(string text, int start, string keyword)
+        {
+            Regex word = new Regex(@"\G" + keyword, RegexOptions.IgnoreCase);
+            for (int i = start, depth = 0; i < text.Length; i++)
+            {
+                if (text[i] == '(') depth++;
+                else if (text[i] == ')') depth--;
+                else if (depth == 0 && (i == 0 || !(char.IsLetterOrDigit(text[i - 1]) || text[i - 1] == '_')) && word.IsMatch(text, i)) return i;
+            }
+            return -1;
         }
 
         /// <summary>select [distinct] top N ... -> select [distinct] ... limit N, at the end of that select's scope.</summary>
