@@ -181,7 +181,7 @@
         <tr id="rowSupplierUnit" runat="server"><td runat="server"></td></tr>
         <tr><td id="Td1" runat="server"></td></tr>
     </table>
-    <gt:gtAjaxGridView ID="grdQuotationItems" runat="server" AutoGenerateColumns="False" OnNewRecord="grdXLBJDMX_NewRecord" OnCopyRecord="grdXLBJDMX_CopyRecord" OnGetDropDownColumnItems="grdXLBJDMX_GetDropDownColumnItems" OnGetDropListColumnItems="grdXLBJDMX_GetDropListColumnItems" OnCalculateField="grdXLBJDMX_CalculateField">
+    <gt:gtAjaxGridView ID="grdQuotationItems" runat="server" AutoGenerateColumns="False" CheckBox="True" OnNewRecord="grdXLBJDMX_NewRecord" OnCopyRecord="grdXLBJDMX_CopyRecord" OnGetDropDownColumnItems="grdXLBJDMX_GetDropDownColumnItems" OnGetDropListColumnItems="grdXLBJDMX_GetDropListColumnItems" OnCalculateField="grdXLBJDMX_CalculateField">
         <Columns>
             <gt:gtAjaxGridViewColumn DataField="RNum" HeaderText="RNum" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJDID" HeaderText="报价单号" />
