@@ -362,7 +362,7 @@ namespace BraraRia.CableSalesQuote
 
             //写入解决方案信息
             TPageParams tParm = new TPageParams();
-            tParm.UrlPath = "XLBJD_WBBJDMXList.aspx";
+            tParm.UrlPath = "CableExternalQuoteDetailList.aspx";
             tParm.AddString("BJRQ", this.PageParam.GetRTrimString("BJRQ"));
             tParm.AddString("BJFLID", this.PageParam.GetRTrimString("BJFLID"));
             tParm.AddString("BJDID", this.PageParam.GetRTrimString("BJDID"));
@@ -418,7 +418,7 @@ namespace BraraRia.CableSalesQuote
             sMLFZH = ContentGrid.DataKeys[ContentGrid.SelectedIndex]["XLWBBJDML_MLFZH"].ToString().Trim();
             //写入解决方案信息
             TPageParams tParm = new TPageParams();
-            tParm.UrlPath = "XLBJD_WBBJDMXList.aspx";
+            tParm.UrlPath = "CableExternalQuoteDetailList.aspx";
             tParm.AddString("BJRQ", this.PageParam.GetRTrimString("BJRQ"));
             tParm.AddString("BJFLID", this.PageParam.GetRTrimString("BJFLID"));
             tParm.AddString("BJDID", this.PageParam.GetRTrimString("BJDID"));
@@ -484,7 +484,7 @@ namespace BraraRia.CableSalesQuote
                 sSelBJDID = (PageParam.GetRTrimString("BJDID").Equals("") ? " " : PageParam.GetRTrimString("BJDID")); ;
                 //写入解决方案信息
                 TPageParams tParm = new TPageParams();
-                tParm.UrlPath = "XLBJD_WBBJDMXList.aspx";
+                tParm.UrlPath = "CableExternalQuoteDetailList.aspx";
                 tParm.AddString("BJRQ", this.PageParam.GetRTrimString("BJRQ"));
                 tParm.AddString("BJFLID", this.PageParam.GetRTrimString("BJFLID"));
                 tParm.AddString("BJDID", this.PageParam.GetRTrimString("BJDID"));

@@ -307,7 +307,7 @@ namespace BraraRia.CableSalesQuote
 
             var pageParams = new TPageParams
             {
-                UrlPath = "XLBJD_WBBJDMXList.aspx",
+                UrlPath = "CableExternalQuoteDetailList.aspx",
             };
 
             pageParams.AddString("BJRQ", PageParam.GetRTrimString("BJRQ"));
@@ -357,7 +357,7 @@ namespace BraraRia.CableSalesQuote
 
             var pageParams = new TPageParams
             {
-                UrlPath = "XLBJD_WBBJDMXList.aspx",
+                UrlPath = "CableExternalQuoteDetailList.aspx",
             };
 
             pageParams.AddString("BJRQ", PageParam.GetRTrimString("BJRQ"));

@@ -100,6 +100,11 @@ namespace BraraRia.CableSalesQuote.Tests
             Assert.Equal("3.0000", Scalar("select xlwbbjdmx_bjsl from xlwbbjdmx where xlwbbjdmx_wbbjdid = '" + wbbjdid + "' and xlwbbjdmx_xlggid = '4×25'"));
             // The list lists the import the dialog made.
             Assert.Contains(">" + wbbjdid + "<", site.Get("XLBJD_WBBJDDRList.aspx").Body);
+            // On the dialog's closing the list finds the import by its stamp and opens its lines' page.
+            SiteFixture.Response opened = site.PostBack(Type(list, "ctl00$MasterInfo$txtTimeSpan", stamp), "ctl00$MasterLargeToolbar$btnOpenFZR");
+            SiteFixture.Response lines = site.Get(Regex.Unescape(Regex.Match(opened.Body, "window.open\\('/?([^']*)'").Groups[1].Value));
+            Assert.Contains("CableExternalQuoteDetailList.aspx", lines.Url);
+            Assert.Contains("value=\"" + wbbjdid + "\"", lines.Body);
         }
     
         [Fact]

@@ -88,6 +88,24 @@ namespace BraraRia.CableSalesQuote.Tests
             Assert.Matches("value=\"16500\\.0+\" name=\"ctl00\\$MasterCenter\\$txtZJE\"", reloaded.Body);
         }
 
+        [Fact]
+        public void MaterialPriceAdjustmentIsKeptAndTheQuoteRecalculated()
+        {
+            ResetLines();
+            try
+            {
+                Scalar("update XLXSBJD set XLXSBJD_ZJE=0 where XLXSBJD_BJDID='QTBJD0017'");
+                SiteFixture.Response dialog = OpenFromMenu("btnLJ", "CLHQTZ");
+                dialog = Typed(Typed(dialog, "ctl00$MasterCenter$grdCLHQ$v0_2", "80000"), "ctl00$MasterCenter$grdCLHQ$v0_3", "71000");
+                SiteFixture.Response closed = site.PostBack(dialog, "ctl00$btnStdOK");
+                Assert.True(closed.Body.Contains("btnRefreshCLHQTZ"), Regex.Match(closed.Body, "alert\\([^)]*\\)").Value);
+                Assert.Equal("80000.00|71000.00", Scalar("select round(XLXSBJDCLHQ_HSJG,2)||'|'||round(XLXSBJDCLHQ_WSJG,2) from XLXSBJDCLHQ where XLXSBJDCLHQ_BJDID='QTBJD0017' and XLXSBJDCLHQ_BJCLID='PJCU'"));
+                // The lines priced by the price table keep their 50, and the total is rebuilt from them.
+                Assert.Equal(15000m, decimal.Parse(Scalar("select XLXSBJD_ZJE from XLXSBJD where XLXSBJD_BJDID='QTBJD0017'")));
+            }
+            finally { Scalar("delete from XLXSBJDCLHQ where XLXSBJDCLHQ_BJDID='QTBJD0017'"); }
+        }
+
         /// <summary>The quote's line of model and spec as spec|price|amount.</summary>
         private static string Line(string xlxhid, string xlggid)
         {
