@@ -106,6 +106,22 @@ namespace BraraRia.CableSalesQuote.Tests
             finally { Scalar("delete from XLXSBJDCLHQ where XLXSBJDCLHQ_BJDID='QTBJD0017'"); }
         }
 
+        [Fact]
+        public void CustomerMaterialIsSetOnTheTickedLine()
+        {
+            Scalar("update XLXSBJDMX set XLXSBJDMX_KHWLID=null where XLXSBJDMX_BJDID='QTBJD0017'");
+            SiteFixture.Response card = site.Get(Card + "Edit");
+            // The first line ticked (its box posts its row index), then 客户物料 opens its dialog.
+            card.Body = card.Body.Replace("value=\"0\" />", "value=\"0\" checked=\"checked\" />");
+            SiteFixture.Response opened = site.PostBack(card, "ctl00$MasterLargeToolbar$btnKHWL");
+            string url = Regex.Unescape(Regex.Match(opened.Body, "window\\.open\\('([^']*)'").Groups[1].Value);
+            SiteFixture.Response chosen = site.PostBack(Typed(site.Get(url), "ctl00$MasterCenter$txtKHWLID", "KW-001"), "ctl00$MasterLargeToolbar$btnQD");
+            Assert.Contains("btnRefreshKHWL", chosen.Body);
+            // The card, given the material back, sets it on the ticked line only.
+            site.PostBack(Typed(opened, "ctl00$MasterInfo$txtPLSZKHWLID", "KW-001"), "ctl00$MasterLargeToolbar$btnRefreshKHWL");
+            Assert.Equal("1:KW-001,2:", Scalar("select string_agg(round(XLXSBJDMX_XH)||':'||coalesce(XLXSBJDMX_KHWLID,''),',' order by XLXSBJDMX_XH) from XLXSBJDMX where XLXSBJDMX_BJDID='QTBJD0017'"));
+        }
+
         /// <summary>The quote's line of model and spec as spec|price|amount.</summary>
         private static string Line(string xlxhid, string xlggid)
         {
