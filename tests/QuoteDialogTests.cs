@@ -88,6 +88,40 @@ namespace BraraRia.CableSalesQuote.Tests
             Assert.Matches("value=\"16500\\.0+\" name=\"ctl00\\$MasterCenter\\$txtZJE\"", reloaded.Body);
         }
 
+        [Fact]
+        public void MaterialPriceAdjustmentIsKeptAndTheQuoteRecalculated()
+        {
+            ResetLines();
+            try
+            {
+                Scalar("update XLXSBJD set XLXSBJD_ZJE=0 where XLXSBJD_BJDID='QTBJD0017'");
+                SiteFixture.Response dialog = OpenFromMenu("btnLJ", "CLHQTZ");
+                dialog = Typed(Typed(dialog, "ctl00$MasterCenter$grdCLHQ$v0_2", "80000"), "ctl00$MasterCenter$grdCLHQ$v0_3", "71000");
+                SiteFixture.Response closed = site.PostBack(dialog, "ctl00$btnStdOK");
+                Assert.True(closed.Body.Contains("btnRefreshCLHQTZ"), Regex.Match(closed.Body, "alert\\([^)]*\\)").Value);
+                Assert.Equal("80000.00|71000.00", Scalar("select round(XLXSBJDCLHQ_HSJG,2)||'|'||round(XLXSBJDCLHQ_WSJG,2) from XLXSBJDCLHQ where XLXSBJDCLHQ_BJDID='QTBJD0017' and XLXSBJDCLHQ_BJCLID='PJCU'"));
+                // The lines priced by the price table keep their 50, and the total is rebuilt from them.
+                Assert.Equal(15000m, decimal.Parse(Scalar("select XLXSBJD_ZJE from XLXSBJD where XLXSBJD_BJDID='QTBJD0017'")));
+            }
+            finally { Scalar("delete from XLXSBJDCLHQ where XLXSBJDCLHQ_BJDID='QTBJD0017'"); }
+        }
+
+        [Fact]
+        public void CustomerMaterialIsSetOnTheTickedLine()
+        {
+            Scalar("update XLXSBJDMX set XLXSBJDMX_KHWLID=null where XLXSBJDMX_BJDID='QTBJD0017'");
+            SiteFixture.Response card = site.Get(Card + "Edit");
+            // The first line ticked (its box posts its row index), then 客户物料 opens its dialog.
+            card.Body = card.Body.Replace("value=\"0\" />", "value=\"0\" checked=\"checked\" />");
+            SiteFixture.Response opened = site.PostBack(card, "ctl00$MasterLargeToolbar$btnKHWL");
+            string url = Regex.Unescape(Regex.Match(opened.Body, "window\\.open\\('([^']*)'").Groups[1].Value);
+            SiteFixture.Response chosen = site.PostBack(Typed(site.Get(url), "ctl00$MasterCenter$txtKHWLID", "KW-001"), "ctl00$MasterLargeToolbar$btnQD");
+            Assert.Contains("btnRefreshKHWL", chosen.Body);
+            // The card, given the material back, sets it on the ticked line only.
+            site.PostBack(Typed(opened, "ctl00$MasterInfo$txtPLSZKHWLID", "KW-001"), "ctl00$MasterLargeToolbar$btnRefreshKHWL");
+            Assert.Equal("1:KW-001,2:", Scalar("select string_agg(round(XLXSBJDMX_XH)||':'||coalesce(XLXSBJDMX_KHWLID,''),',' order by XLXSBJDMX_XH) from XLXSBJDMX where XLXSBJDMX_BJDID='QTBJD0017'"));
+        }
+
         /// <summary>The quote's line of model and spec as spec|price|amount.</summary>
         private static string Line(string xlxhid, string xlggid)
         {
