@@ -96,6 +96,16 @@ insert into idx (idx_id) select generate_series(1, 1000);
 insert into xlxsbjyfjjqj (xlxsbjyfjjqj_yfjjqh, xlxsbjyfjjqj_yfjjqjmc, xlxsbjyfjjqj_yfjsgs) values ('01', '区间1', '运率*运件');
 -- One quote price factor (model BJD): the quote card builds its factor grid columns from these rows.
 insert into xlxstzyz (xlxstzyz_mxbh, xlxstzyz_yzid, xlxstzyz_yzmc, xlxstzyz_jjfs, xlxstzyz_xsxh, xlxstzyz_mrtbyz, xlxstzyz_tjbzdyzz, xlxstzyz_tjbzxyzz, xlxstzyz_tjlx) values ('BJD', 'BJ01', '调整因子1', 'JJ', 1, ' ', 0, 0, 0);
+-- Price table factors (model JZJ) of the rules by quote material (7), tonnage (8) and product feature
+-- (C), each with the price table its rule module edits (XLXSTZYZ_JGBID, the id the factor card gives
+-- it: the rule and a 1). Factors of rules 2, 6 and 7 cannot stand beside each other (the factor card
+-- refuses it), and the rule cards have value boxes for JZ01..JZ10 only.
+insert into xlxsjgb (xlxsjgb_jgbid, xlxsjgb_jgbmc, xlxsjgb_mxbh, xlxsjgb_tjys) values
+  ('70000001', '价格表调价因子价格表-报价材料', 'JZJ', '7'), ('80000001', '价格表调价因子价格表-每吨加价*材料重量', 'JZJ', '8'),
+  ('C0000001', '价格表调价因子价格表-产品特性', 'JZJ', 'C');
+insert into xlxstzyz (xlxstzyz_mxbh, xlxstzyz_yzid, xlxstzyz_tjyzid, xlxstzyz_yzmc, xlxstzyz_jjfs, xlxstzyz_xsxh, xlxstzyz_tjys, xlxstzyz_jgbid, xlxstzyz_mrtbyz, xlxstzyz_tjbzdyzz, xlxstzyz_tjbzxyzz, xlxstzyz_tjlx) values
+  ('JZJ', 'JZ01', 'JZ01', '材料损耗', 'JD', 1, '7', '70000001', ' ', 0, 0, 0), ('JZJ', 'JZ02', 'JZ02', '每吨加价', 'JJ', 2, '8', '80000001', ' ', 0, 0, 0),
+  ('JZJ', 'JZ03', 'JZ03', '产品特性加点', 'JD', 3, 'C', 'C0000001', ' ', 0, 0, 0);
 -- Reels (material, flange and barrel diameter, width in mm) and their prices in force: a reel fee
 -- picks the reels a cable's diameter and bending radius fit.
 insert into xlzppj (xlzppj_pjcz, xlzppj_pjwj, xlzppj_pjnj, xlzppj_pjkd, xlzppj_tybz) values
