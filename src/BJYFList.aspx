@@ -18,12 +18,7 @@
             <asp:BoundField DataField="XLXSBJDQYFZB_XZQHID" HeaderText="地区" />
             <asp:BoundField DataField="XLXSBJDQYFZB_YFJSFS" HeaderText="运费计算方式" />
             <asp:BoundField DataField="XLXSBJDQYFZB_YSJL" HeaderText="XLXSBJDQYFZB_YSJL" />
-            <asp:BoundField DataField="XLXSBJDQYFZB_TCPBL" HeaderText="铜产品(%)" />
-            <asp:BoundField DataField="XLXSBJDQYFZB_LCPBL" HeaderText="铝产品(%)" />
-            <asp:BoundField DataField="XLXSBJDQYFZB_WHR" HeaderText="维护人" />
             <asp:BoundField DataField="XLXSBJDQYFZB_WHRID" HeaderText="维护人ID" />
-            <asp:BoundField DataField="XLXSBJDQYFZB_WHSJ" HeaderText="维护时间" />
-            <asp:BoundField DataField="XLXSBJDQYFZB_DQYFXX" HeaderText="地区运费下限" />
             <asp:BoundField DataField="XLXSBJDQYFB_YFJZQH" HeaderText="XLXSBJDQYFB_YFJZQH" />
         </Columns>
     </gt:gtGridView>

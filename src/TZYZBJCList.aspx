@@ -18,7 +18,6 @@
             <asp:BoundField DataField="XLXSBJDYZZC_CPMLID" HeaderText="XLXSBJDYZZC_CPMLID" />
             <asp:BoundField DataField="XLXSBJDYZZC_ZXJMSX" HeaderText="XLXSBJDYZZC_ZXJMSX" />
             <asp:BoundField DataField="XLXSBJDYZZC_ZXJMXX" HeaderText="XLXSBJDYZZC_ZXJMXX" />
-            <asp:BoundField DataField="BZ" HeaderText="BZ" />
             <asp:BoundField DataField="XLXSBJDYZZC_XSQYID" HeaderText="XLXSBJDYZZC_XSQYID" />
             <asp:BoundField DataField="minYZID" HeaderText="minYZID" />
         </Columns>

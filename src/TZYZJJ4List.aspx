@@ -36,8 +36,6 @@
             <asp:BoundField DataField="XLXSJGBYZZ4_ZXJMXX" HeaderText="主芯截面始" />
             <asp:BoundField DataField="CPMLMC" HeaderText="CPMLMC" />
             <asp:BoundField DataField="minYZID" HeaderText="minYZID" />
-            <asp:BoundField DataField="WHR" HeaderText="WHR" />
-            <asp:BoundField DataField="WHSJ" HeaderText="WHSJ" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

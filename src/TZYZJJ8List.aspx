@@ -31,8 +31,6 @@
             <asp:BoundField DataField="XLBZ" HeaderText="标准" />
             <asp:BoundField DataField="XLXSJGBYZZ8_DYDJID" HeaderText="电压等级" />
             <asp:BoundField DataField="minYZID" HeaderText="minYZID" />
-            <asp:BoundField DataField="WHR" HeaderText="WHR" />
-            <asp:BoundField DataField="WHSJ" HeaderText="WHSJ" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

@@ -24,8 +24,6 @@
             <asp:BoundField DataField="XLXSJGBYZZ9_DYDJID" HeaderText="电压等级" />
             <asp:BoundField DataField="CPMLMC" HeaderText="CPMLMC" />
             <asp:BoundField DataField="minYZID" HeaderText="minYZID" />
-            <asp:BoundField DataField="WHR" HeaderText="WHR" />
-            <asp:BoundField DataField="WHSJ" HeaderText="WHSJ" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

@@ -10,7 +10,15 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">
     </asp:Table>
-    <gt:gtGridView ID="grdXLJGBMX" runat="server" AutoGenerateColumns="True" />
+    <gt:gtGridView ID="grdXLJGBMX" runat="server" AutoGenerateColumns="False">
+        <Columns>
+            <asp:BoundField DataField="XLXSJGBMX_XH" HeaderText="序号" />
+            <asp:BoundField DataField="XLXSJGBMX_XLXHID" HeaderText="型号" />
+            <asp:BoundField DataField="XLXSJGBMX_XLGGID" HeaderText="规格" />
+            <asp:BoundField DataField="XLBZ" HeaderText="标准" />
+            <asp:BoundField DataField="XLXSJGBMX_DYDJID" HeaderText="电压等级" />
+        </Columns>
+    </gt:gtGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
 </asp:Content>

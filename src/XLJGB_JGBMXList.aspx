@@ -42,26 +42,9 @@
             <asp:BoundField DataField="JLDW" HeaderText="JLDW" />
             <asp:BoundField DataField="XLXSJGBMX_YXQS" HeaderText="有效期始" />
             <asp:BoundField DataField="XLXSJGBMX_YXQZ" HeaderText="有效期止" />
-            <asp:BoundField DataField="XLXSJGBMX_WSJJ" HeaderText="无税基价" />
-            <asp:BoundField DataField="XLXSJGBMX_HSJJ" HeaderText="含税基价" />
-            <asp:BoundField DataField="XLXSJGBMX_HSBJ" HeaderText="含税表价" />
-            <asp:BoundField DataField="XLXSJGBMX_WSBJ" HeaderText="无税表价" />
             <asp:BoundField DataField="XLXSJGBMX_SYXH" HeaderText="所依序号" />
-            <asp:BoundField DataField="XLXSJGBMX_BZ" HeaderText="备注" />
-            <asp:BoundField DataField="XLXSJGBMX_WHR" HeaderText="维护人" />
             <asp:BoundField DataField="XLXSJGBMX_WHRID" HeaderText="维护人工号" />
-            <asp:BoundField DataField="XLXSJGBMX_WHSJ" HeaderText="维护时间" />
             <asp:BoundField DataField="XLXSJGB_TJYS" HeaderText="调价因素" />
-            <asp:BoundField DataField="TZYZ_JZ01" HeaderText="TZYZ_JZ01" />
-            <asp:BoundField DataField="TZYZ_JZ02" HeaderText="TZYZ_JZ02" />
-            <asp:BoundField DataField="TZYZ_JZ03" HeaderText="TZYZ_JZ03" />
-            <asp:BoundField DataField="TZYZ_JZ04" HeaderText="TZYZ_JZ04" />
-            <asp:BoundField DataField="TZYZ_JZ05" HeaderText="TZYZ_JZ05" />
-            <asp:BoundField DataField="TZYZ_JZ06" HeaderText="TZYZ_JZ06" />
-            <asp:BoundField DataField="TZYZ_JZ07" HeaderText="TZYZ_JZ07" />
-            <asp:BoundField DataField="TZYZ_JZ08" HeaderText="TZYZ_JZ08" />
-            <asp:BoundField DataField="TZYZ_JZ09" HeaderText="TZYZ_JZ09" />
-            <asp:BoundField DataField="TZYZ_JZ10" HeaderText="TZYZ_JZ10" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>
