@@ -27,7 +27,6 @@
             <asp:BoundField DataField="XLXSJGBYZZ8_JGBID" HeaderText="调价表" />
             <asp:BoundField DataField="XLXSJGBYZZ8_XLXHID" HeaderText="型号" />
             <asp:BoundField DataField="XLXSJGBYZZ8_XLGGID" HeaderText="规格" />
-            <asp:BoundField DataField="XLXSJGBYZZ8_XLBZID" HeaderText="标准" />
             <asp:BoundField DataField="XLBZ" HeaderText="标准" />
             <asp:BoundField DataField="XLXSJGBYZZ8_DYDJID" HeaderText="电压等级" />
             <asp:BoundField DataField="minYZID" HeaderText="minYZID" />

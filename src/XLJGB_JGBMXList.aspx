@@ -36,7 +36,6 @@
             <asp:BoundField DataField="XLXSJGBMX_XH" HeaderText="序号" />
             <asp:BoundField DataField="XLXSJGBMX_XLXHID" HeaderText="型号" />
             <asp:BoundField DataField="XLXSJGBMX_XLGGID" HeaderText="规格" />
-            <asp:BoundField DataField="XLXSJGBMX_XLBZID" HeaderText="标准" />
             <asp:BoundField DataField="XLBZ" HeaderText="标准" />
             <asp:BoundField DataField="XLXSJGBMX_DYDJID" HeaderText="电压等级" />
             <asp:BoundField DataField="JLDW" HeaderText="JLDW" />
