@@ -9,7 +9,14 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">
     </asp:Table>
-    <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="True" />
+    <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="False">
+        <Columns>
+            <asp:BoundField DataField="XSQY" HeaderText="销售区域" />
+            <asp:BoundField DataField="DTCL" HeaderText="导体材料" />
+            <asp:BoundField DataField="XLXSJGBYZZ3_XLXHID" HeaderText="型号" />
+            <asp:BoundField DataField="XLXSJGBYZZ3_ZXJM" HeaderText="主芯截面" />
+        </Columns>
+    </gt:gtGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
     <asp:HiddenField ID="txtFirstYZID" runat="server" />
