@@ -102,5 +102,20 @@ namespace BraraRia.CableSalesQuote.Tests
             list = site.PostBack(list, "ctl00$MasterCenter$grdContentGrid", "Page$1");
             Assert.Single(Regex.Matches(list.Body, "<th[^>]*>规则1调价因子\\(元\\)</th>").Cast<Match>());
         }
+
+        [Fact]
+        public void TablePriceRuleListsShowTheirRowFieldsAndFactorOnce()
+        {
+            // Each list: its first row field, then the factor column its code adds.
+            foreach (string[] page in new[] { new[] { "TZYZJJ2List.aspx?p.JGBID=20000001&_action=Refresh&UMID=102579011", "产品用途" },
+                new[] { "TZYZJJ3List.aspx?p.JGBID=30000001&_action=Refresh&UMID=100860026", "销售区域" },
+                new[] { "TZYZJJ6List.aspx?p.JGBID=60000001&_action=Refresh&UMID=102579010", "型号" } })
+            {
+                string[] headers = Regex.Matches(site.Get(page[0]).Body, "<th[^>]*>(.*?)</th>").Cast<Match>().Select(m => m.Groups[1].Value).ToArray();
+                Assert.Equal(page[1], headers.FirstOrDefault(h => h.Length > 0 && h != "&nbsp;"));
+                Assert.Single(headers, h => h.StartsWith("测试"));
+                Assert.Equal(headers.Distinct().Count(), headers.Length);
+            }
+        }
     }
 }
