@@ -13,7 +13,13 @@
     <asp:Table ID="tblToolButton" runat="server">
         <asp:TableRow ID="TableRow1" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
     </asp:Table>
-    <gt:gtGridView ID="QuoteGroupGrid" runat="server" AutoGenerateColumns="True" />
+    <gt:gtGridView ID="QuoteGroupGrid" runat="server" AutoGenerateColumns="False">
+        <Columns>
+            <asp:BoundField DataField="XLXSJGBPZJGB_CLHQZH" HeaderText="材料行情组号" />
+            <asp:BoundField DataField="XLXSJGBPZJGB_JGBID" HeaderText="价格表编号" />
+            <asp:BoundField DataField="XLXSJGBPZJGB_JGBMC" HeaderText="价格表名称" />
+        </Columns>
+    </gt:gtGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
 </asp:Content>
