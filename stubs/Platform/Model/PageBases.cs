@@ -615,8 +615,9 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
             TakeKeysFromParams();
             if (!CurEntity.LoadEntity(CurEntity.Database))
             {
-                // A dialog opened with no action and no key of its record has none to miss.
-                if (PageParam.CallAction != TPageCallAction.None || CurEntity.Columns.Any(c => c.IsKey && PageParam.ContainsKey(c.DbField)))
+                // A dialog opened with no action and no key of its record has none to miss, nor
+                // has an entity that declares no key.
+                if (CurEntity.Columns.Any(c => c.IsKey) && (PageParam.CallAction != TPageCallAction.None || CurEntity.Columns.Any(c => c.IsKey && PageParam.ContainsKey(c.DbField))))
                     ShowMessage("记录不存在或已被删除！");
                 return;
             }
