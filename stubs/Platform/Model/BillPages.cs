@@ -537,14 +537,32 @@ namespace BraraRia.N_MODEL.Page
                 m.OnStandardCancel -= Master_CancelClick; m.OnStandardCancel += Master_CancelClick;
                 m.OnStandardBack -= Master_CancelClick; m.OnStandardBack += Master_CancelClick;
             }
-            if (!IsPostBack) { SetComboxItems(); Master_OnQuery(); }
+            if (!IsPostBack) SetComboxItems();
             SetControlState();
         }
 
+        private bool _queried, _queryValid;
+
+        /// <summary>A first load is queried once the page's Load is over (the page may read what the
+        /// query needs after InitPage), unless the page has bound its lists itself.</summary>
+        protected override void OnLoadComplete(EventArgs e)
+        {
+            base.OnLoadComplete(e);
+            if (!IsPostBack && !_queried) Master_QueryClick(null, null);
+        }
+
         /// <summary>Lists the page's entities into their grids.</summary>
+        protected override void GridDataBind()
+        {
+            _queried = true;
+            base.GridDataBind();
+        }
+
+        /// <summary>The query of the page's entities: their conditions and the check; the pages bind
+        /// the lists after it (Master_OnQuery(); GridDataBind();).</summary>
         protected virtual void Master_OnQuery()
         {
-            if (QueryValid()) GridDataBind();
+            _queryValid = QueryValid();
         }
 
         /// <summary>The page's check before OK (then its DataLogicValid); false stops it.</summary>
@@ -553,7 +571,7 @@ namespace BraraRia.N_MODEL.Page
         /// <summary>The operation OK runs; true closes the page.</summary>
         protected virtual bool Master_OnOK() { return true; }
 
-        private void Master_QueryClick(object sender, EventArgs e) { Master_OnQuery(); }
+        private void Master_QueryClick(object sender, EventArgs e) { Master_OnQuery(); if (_queryValid) GridDataBind(); }
 
         private void Master_OKClick(object sender, EventArgs e)
         {
