@@ -12,7 +12,13 @@
     </gt:gtToolButton>
     <gt:gtToolButton ID="CalculateMaterialWeightButton" runat="server" Text="CalculateMaterialWeightButton" OnClick="btnJSCLZL_OnClick" />
     <gt:gtToolButton ID="btnDR" runat="server" Text="btnDR" OnClick="btnDR_OnClick" />
-    <gt:gtToolButton ID="btnCLYL" runat="server" Text="btnCLYL" OnMenuItemClick="btnCLYL_MenuItemClick" />
+    <gt:gtToolButton ID="btnCLYL" runat="server" Text="btnCLYL" OnMenuItemClick="btnCLYL_MenuItemClick">
+        <Nodes>
+            <gt:gtTreeNode Value="ZJLR" Text="直接录入" />
+            <gt:gtTreeNode Value="PLZJLR" Text="批量直接录入" />
+            <gt:gtTreeNode Value="FZZT" Text="复制粘贴" />
+        </Nodes>
+    </gt:gtToolButton>
     <gt:gtToolButton ID="ExportMaterialUsageButton" runat="server" Text="ExportMaterialUsageButton" OnMenuItemClick="btnDCWLYL_MenuItemClick">
         <Nodes>
             <gt:gtTreeNode Value="BROWSE" Text="查看" />

@@ -8,7 +8,7 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
-    <gt:gtAjaxGridView ID="grdFZZTCLYL" runat="server" AutoGenerateColumns="True" OnGetDropDownColumnItems="grdFZZTCLYL_GetDropDownColumnItems" />
+    <gt:gtAjaxGridView ID="grdFZZTCLYL" runat="server" AutoGenerateColumns="False" OnGetDropDownColumnItems="grdFZZTCLYL_GetDropDownColumnItems" />
     <gt:gtPageControl ID="Tab" runat="server">
             <gt:gtPagePanel ID="pagFZZTCLYL" runat="server" />
         </gt:gtPageControl>

@@ -103,11 +103,11 @@ namespace BraraRia.CableSalesQuote
                 dicCLYLLJ.Add("SL" + i.ToString().PadLeft(2, '0'), 0);
             }
             double dCon= 1;     
-            if (XLBJDUtils.GetDefaultBJU003(this.GetOption("BJU003")).ToUpper().Equals("KM") && !sCZBJLDW.Split('/')[1].ToUpper().Equals("M"))
+            if (XLBJDUtils.GetDefaultBJU003(this.GetOption("BJU003")).ToUpper().Equals("KM") && sCZBJLDW.Split('/')[1].ToUpper().Equals("M"))
             { dCon = 1000; }
             else
             {
-                if (XLBJDUtils.GetDefaultBJU003(this.GetOption("BJU003")).ToUpper().Equals("M") && !sCZBJLDW.Split('/')[1].ToUpper().Equals("KM"))
+                if (XLBJDUtils.GetDefaultBJU003(this.GetOption("BJU003")).ToUpper().Equals("M") && sCZBJLDW.Split('/')[1].ToUpper().Equals("KM"))
                 {
                     dCon = 0.001;
                 }

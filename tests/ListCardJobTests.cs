@@ -1,7 +1,7 @@
 // Jobs of the lists, cards and dialogs as a user does them through the site (tests/data records):
 // the toolbar opens the selected row's card, 新增 keeps the list's parameters over postbacks, a
-// quote copied from the list keeps its lines, a market price is edited twice the same day, and a
-// dialog's OK runs its checks first.
+// quote copied from the list keeps its lines, a market price is edited twice the same day, a
+// dialog's OK runs its checks first, and material usage is entered in batch from its list's menu.
 using System;
 using System.Net;
 using System.Text.RegularExpressions;
@@ -104,6 +104,27 @@ namespace BraraRia.CableSalesQuote.Tests
                 Assert.Equal(71000m, Convert.ToDecimal(db.ExecScalar(new SqlBuilder(db) { Text = "select XLXSWLHQ_HSJG from XLXSWLHQ where XLXSWLHQ_WLID = 'SAWL0001' and XLXSWLHQ_YXQS = current_date" })));
             }
             finally { db.ExecSQL(new SqlBuilder(db) { Text = clear }); }
+        }
+
+        [Fact]
+        public void MaterialUsageIsEnteredInBatchForTheRowsAwaitingTheUser()
+        {
+            // SA-YJV22 3×120 awaits ADMIN at step 0030 of its size table SAJG01 (one material column).
+            const string usage = "select XLXSCLQD_SL01 from XLXSCLQD where XLXSCLQD_XLXHID = 'SA-YJV22' and XLXSCLQD_XLGGID = '3×120'";
+            try
+            {
+                SiteFixture.Response menu = site.PostBack(ListWithRow("CLYLList.aspx?UMID=100860014", "XLXSCLQD_XLGGID=3%c3%97120"), "ctl00$MasterLargeToolbar$btnCLYL", "menu:PLZJLR");
+                SiteFixture.Response dialog = site.Get(Opened(menu));
+                Assert.Single(Regex.Matches(dialog.Body, "<th[^>]*>型号</th>"));
+                // A material priced by its items (BJHQ 2) needs its item chosen too.
+                dialog.Body = Regex.Replace(dialog.Body, "(grdFZZTCLYL\\$v0_6\">)<option value=\"\" selected=\"selected\">", "$1<option value=\"\">")
+                    .Replace("<option value=\"SAWL0001\"", "<option selected=\"selected\" value=\"SAWL0001\"");
+                SiteFixture.Response ok = site.PostBack(Type(dialog, "grdFZZTCLYL$v0_5", "2.5"), "ctl00$btnStdOK");
+                Assert.Contains("已完成材料用量", Regex.Unescape(ok.Body));
+                // The table's unit Kg/Km is the program's own (KM): the usage is kept as entered.
+                Assert.Equal(2.5m, Convert.ToDecimal(db.ExecScalar(new SqlBuilder(db) { Text = usage })));
+            }
+            finally { db.ExecSQL(new SqlBuilder(db) { Text = "update XLXSCLQD set XLXSCLQD_SL01 = 0 where XLXSCLQD_XLXHID = 'SA-YJV22' and XLXSCLQD_XLGGID = '3×120'" }); }
         }
 
         [Fact]
