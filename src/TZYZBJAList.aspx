@@ -7,7 +7,11 @@
     <gt:gtButton ID="btnRefresh1" runat="server" Text="btnRefresh1" OnClick="btnRefresh1_Click" />
     <gt:gtButton ID="btnRefresh2" runat="server" Text="btnRefresh2" OnClick="btnRefresh2_Click" />
     <gt:gtToolButton ID="btnPLSZ" runat="server" Text="btnPLSZ" OnClick="btnPLSZ_Click" />
-    <gt:gtToolButton ID="btnDRWJ" runat="server" Text="btnDRWJ" OnClick="btnDRWJ_Click" OnMenuItemClick="btnDRWJ_MenuItemClick" />
+    <gt:gtToolButton ID="btnDRWJ" runat="server" Text="btnDRWJ" OnClick="btnDRWJ_Click" OnMenuItemClick="btnDRWJ_MenuItemClick">
+        <Nodes>
+            <gt:gtTreeNode Value="DRCLQD" Text="导入客户产品线清单" />
+        </Nodes>
+    </gt:gtToolButton>
     <gt:gtToolButton ID="btnTBSJ" runat="server" Text="btnTBSJ" OnClick="btnTBSJ_Click" />
     <gt:gtToolButton ID="btnXHJDDZKC" runat="server" Text="btnXHJDDZKC" OnClick="btnTJYZJDKC_Click" />
 </asp:Content>
