@@ -24,14 +24,11 @@
             <asp:BoundField DataField="XLXSJGBYZZ1_JGBID" HeaderText="调价表" />
             <asp:BoundField DataField="XLXSJGBYZZ1_XLXHID" HeaderText="型号" />
             <asp:BoundField DataField="XLXSJGBYZZ1_XLGGID" HeaderText="规格" />
-            <asp:BoundField DataField="XLXSJGBYZZ1_XLBZID" HeaderText="标准" />
             <asp:BoundField DataField="XLBZ" HeaderText="标准" />
             <asp:BoundField DataField="XLXSJGBYZZ1_DYDJID" HeaderText="电压等级" />
             <asp:BoundField DataField="XLXSJGBYZZ1_TJDH" HeaderText="调价代号" />
             <asp:BoundField DataField="CPMLMC" HeaderText="CPMLMC" />
             <asp:BoundField DataField="minYZID" HeaderText="minYZID" />
-            <asp:BoundField DataField="WHR" HeaderText="WHR" />
-            <asp:BoundField DataField="WHSJ" HeaderText="WHSJ" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>
