@@ -27,8 +27,7 @@
             <asp:BoundField DataField="XLBZ" HeaderText="标准" />
             <asp:BoundField DataField="XLXSJGBYZZ1_DYDJID" HeaderText="电压等级" />
             <asp:BoundField DataField="XLXSJGBYZZ1_TJDH" HeaderText="调价代号" />
-            <asp:BoundField DataField="CPMLMC" HeaderText="CPMLMC" />
-            <asp:BoundField DataField="minYZID" HeaderText="minYZID" />
+            <asp:BoundField DataField="CPMLMC" HeaderText="产品目录" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

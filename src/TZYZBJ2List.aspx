@@ -20,10 +20,9 @@
             <asp:BoundField DataField="XLXSBJDYZZ2_BJSLSX" HeaderText="报价数量上限" />
             <asp:BoundField DataField="XLXSBJDYZZ2_BJSLXX" HeaderText="报价数量下限" />
             <asp:BoundField DataField="XLXSBJDYZZ2_DTCLID" HeaderText="导体材料" />
-            <asp:BoundField DataField="DTCL" HeaderText="DTCL" />
-            <asp:BoundField DataField="DYSX" HeaderText="DYSX" />
-            <asp:BoundField DataField="DYXX" HeaderText="DYXX" />
-            <asp:BoundField DataField="minYZID" HeaderText="minYZID" />
+            <asp:BoundField DataField="DTCL" HeaderText="导体材料" />
+            <asp:BoundField DataField="DYSX" HeaderText="电压上限" />
+            <asp:BoundField DataField="DYXX" HeaderText="电压下限" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

@@ -8,10 +8,9 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
         <Columns>
-            <asp:BoundField DataField="XLXSBJDYZZ6_JGBID" HeaderText="XLXSBJDYZZ6_JGBID" />
-            <asp:BoundField DataField="XLXSBJDYZZ6_BJSLSX" HeaderText="XLXSBJDYZZ6_BJSLSX" />
-            <asp:BoundField DataField="XLXSBJDYZZ6_BJSLXX" HeaderText="XLXSBJDYZZ6_BJSLXX" />
-            <asp:BoundField DataField="minYZID" HeaderText="minYZID" />
+            <asp:BoundField DataField="XLXSBJDYZZ6_JGBID" HeaderText="调价表编号" />
+            <asp:BoundField DataField="XLXSBJDYZZ6_BJSLSX" HeaderText="报价数量上限" />
+            <asp:BoundField DataField="XLXSBJDYZZ6_BJSLXX" HeaderText="报价数量下限" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

@@ -9,9 +9,8 @@
     <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
         <Columns>
             <asp:BoundField DataField="XLXSBJDYZZ8_JGBID" HeaderText="调价表编号" />
-            <asp:BoundField DataField="FKQX" HeaderText="FKQX" />
+            <asp:BoundField DataField="FKQX" HeaderText="付款期限" />
             <asp:BoundField DataField="XLXSBJDYZZ8_FKQXNR" HeaderText="付款期限" />
-            <asp:BoundField DataField="minYZID" HeaderText="minYZID" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

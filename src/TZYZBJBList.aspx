@@ -9,9 +9,8 @@
     <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
         <Columns>
             <asp:BoundField DataField="XLXSBJDYZZB_JGBID" HeaderText="调价表编号" />
-            <asp:BoundField DataField="SYDWID" HeaderText="SYDWID" />
+            <asp:BoundField DataField="SYDWID" HeaderText="销售单位" />
             <asp:BoundField DataField="XLXSBJDYZZB_SYDWID" HeaderText="销售单位ID" />
-            <asp:BoundField DataField="minYZID" HeaderText="minYZID" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

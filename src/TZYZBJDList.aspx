@@ -9,12 +9,11 @@
     <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
         <Columns>
             <asp:BoundField DataField="XLXSBJDYZZD_JGBID" HeaderText="调价表编号" />
-            <asp:BoundField DataField="XLYSID" HeaderText="XLYSID" />
-            <asp:BoundField DataField="XLYSMC" HeaderText="XLYSMC" />
+            <asp:BoundField DataField="XLYSID" HeaderText="线缆颜色ID" />
+            <asp:BoundField DataField="XLYSMC" HeaderText="线缆颜色" />
             <asp:BoundField DataField="XLXSBJDYZZD_XLYSID" HeaderText="线缆颜色ID" />
             <asp:BoundField DataField="XLXSBJDYZZD_ZXJMSX" HeaderText="主芯截面上限" />
             <asp:BoundField DataField="XLXSBJDYZZD_ZXJMXX" HeaderText="主芯截面下限" />
-            <asp:BoundField DataField="minYZID" HeaderText="minYZID" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

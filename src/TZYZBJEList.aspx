@@ -20,20 +20,19 @@
     <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False" OnRowDoubleClick="ContentGrid_RowDoubleClick">
         <Columns>
             <asp:BoundField DataField="XLXSBJDYZZE_JGBID" HeaderText="调价表编号" />
-            <asp:BoundField DataField="XLXHID" HeaderText="XLXHID" />
-            <asp:BoundField DataField="DYDJID" HeaderText="DYDJID" />
-            <asp:BoundField DataField="ZXJMSX" HeaderText="ZXJMSX" />
-            <asp:BoundField DataField="ZXJMXX" HeaderText="ZXJMXX" />
-            <asp:BoundField DataField="BJSLSX" HeaderText="BJSLSX" />
-            <asp:BoundField DataField="BJSLXX" HeaderText="BJSLXX" />
+            <asp:BoundField DataField="XLXHID" HeaderText="型号" />
+            <asp:BoundField DataField="DYDJID" HeaderText="电压等级" />
+            <asp:BoundField DataField="ZXJMSX" HeaderText="主芯截面上限" />
+            <asp:BoundField DataField="ZXJMXX" HeaderText="主芯截面下限" />
+            <asp:BoundField DataField="BJSLSX" HeaderText="报价数量上限" />
+            <asp:BoundField DataField="BJSLXX" HeaderText="报价数量下限" />
             <asp:BoundField DataField="XLXSBJDYZZE_XLXHID" HeaderText="型号" />
             <asp:BoundField DataField="XLXSBJDYZZE_DYDJID" HeaderText="电压等级" />
             <asp:BoundField DataField="XLXSBJDYZZE_ZXJMSX" HeaderText="主芯截面上限" />
             <asp:BoundField DataField="XLXSBJDYZZE_ZXJMXX" HeaderText="主芯截面下限" />
             <asp:BoundField DataField="XLXSBJDYZZE_BJSLSX" HeaderText="报价数量上限" />
             <asp:BoundField DataField="XLXSBJDYZZE_BJSLXX" HeaderText="报价数量下限" />
-            <asp:BoundField DataField="CPMLMC" HeaderText="CPMLMC" />
-            <asp:BoundField DataField="minYZID" HeaderText="minYZID" />
+            <asp:BoundField DataField="CPMLMC" HeaderText="产品目录" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

@@ -11,18 +11,17 @@
     </asp:Table>
     <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
         <Columns>
-            <asp:BoundField DataField="XLXSBJDYZZF_JGBID" HeaderText="XLXSBJDYZZF_JGBID" />
-            <asp:BoundField DataField="DYDJID" HeaderText="DYDJID" />
-            <asp:BoundField DataField="XXJGID" HeaderText="XXJGID" />
-            <asp:BoundField DataField="DTCLID" HeaderText="DTCLID" />
-            <asp:BoundField DataField="BJSLSX" HeaderText="BJSLSX" />
-            <asp:BoundField DataField="BJSLXX" HeaderText="BJSLXX" />
-            <asp:BoundField DataField="XLXSBJDYZZF_DYDJID" HeaderText="XLXSBJDYZZF_DYDJID" />
-            <asp:BoundField DataField="XLXSBJDYZZF_XXJGID" HeaderText="XLXSBJDYZZF_XXJGID" />
-            <asp:BoundField DataField="XLXSBJDYZZF_DTCLID" HeaderText="XLXSBJDYZZF_DTCLID" />
-            <asp:BoundField DataField="XLXSBJDYZZF_BJSLSX" HeaderText="XLXSBJDYZZF_BJSLSX" />
-            <asp:BoundField DataField="XLXSBJDYZZF_BJSLXX" HeaderText="XLXSBJDYZZF_BJSLXX" />
-            <asp:BoundField DataField="minYZID" HeaderText="minYZID" />
+            <asp:BoundField DataField="XLXSBJDYZZF_JGBID" HeaderText="调价表编号" />
+            <asp:BoundField DataField="DYDJID" HeaderText="电压等级" />
+            <asp:BoundField DataField="XXJGID" HeaderText="芯线结构" />
+            <asp:BoundField DataField="DTCLID" HeaderText="导体材料" />
+            <asp:BoundField DataField="BJSLSX" HeaderText="报价数量上限" />
+            <asp:BoundField DataField="BJSLXX" HeaderText="报价数量下限" />
+            <asp:BoundField DataField="XLXSBJDYZZF_DYDJID" HeaderText="电压等级" />
+            <asp:BoundField DataField="XLXSBJDYZZF_XXJGID" HeaderText="芯线结构" />
+            <asp:BoundField DataField="XLXSBJDYZZF_DTCLID" HeaderText="导体材料" />
+            <asp:BoundField DataField="XLXSBJDYZZF_BJSLSX" HeaderText="报价数量上限" />
+            <asp:BoundField DataField="XLXSBJDYZZF_BJSLXX" HeaderText="报价数量下限" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

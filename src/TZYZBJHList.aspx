@@ -8,22 +8,21 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
         <Columns>
-            <asp:BoundField DataField="XLXSBJDYZZH_JGBID" HeaderText="XLXSBJDYZZH_JGBID" />
-            <asp:BoundField DataField="XLXHID" HeaderText="XLXHID" />
-            <asp:BoundField DataField="DYDJID" HeaderText="DYDJID" />
-            <asp:BoundField DataField="XLYSMC" HeaderText="XLYSMC" />
-            <asp:BoundField DataField="ZXJMSX" HeaderText="ZXJMSX" />
-            <asp:BoundField DataField="ZXJMXX" HeaderText="ZXJMXX" />
-            <asp:BoundField DataField="BJSLSX" HeaderText="BJSLSX" />
-            <asp:BoundField DataField="BJSLXX" HeaderText="BJSLXX" />
-            <asp:BoundField DataField="XLXSBJDYZZH_XLXHID" HeaderText="XLXSBJDYZZH_XLXHID" />
-            <asp:BoundField DataField="XLXSBJDYZZH_DYDJID" HeaderText="XLXSBJDYZZH_DYDJID" />
-            <asp:BoundField DataField="XLXSBJDYZZH_XLYSID" HeaderText="XLXSBJDYZZH_XLYSID" />
-            <asp:BoundField DataField="XLXSBJDYZZH_ZXJMSX" HeaderText="XLXSBJDYZZH_ZXJMSX" />
-            <asp:BoundField DataField="XLXSBJDYZZH_ZXJMXX" HeaderText="XLXSBJDYZZH_ZXJMXX" />
-            <asp:BoundField DataField="XLXSBJDYZZH_BJSLSX" HeaderText="XLXSBJDYZZH_BJSLSX" />
-            <asp:BoundField DataField="XLXSBJDYZZH_BJSLXX" HeaderText="XLXSBJDYZZH_BJSLXX" />
-            <asp:BoundField DataField="minYZID" HeaderText="minYZID" />
+            <asp:BoundField DataField="XLXSBJDYZZH_JGBID" HeaderText="调价表编号" />
+            <asp:BoundField DataField="XLXHID" HeaderText="型号" />
+            <asp:BoundField DataField="DYDJID" HeaderText="电压等级" />
+            <asp:BoundField DataField="XLYSMC" HeaderText="线缆颜色" />
+            <asp:BoundField DataField="ZXJMSX" HeaderText="主芯截面上限" />
+            <asp:BoundField DataField="ZXJMXX" HeaderText="主芯截面下限" />
+            <asp:BoundField DataField="BJSLSX" HeaderText="报价数量上限" />
+            <asp:BoundField DataField="BJSLXX" HeaderText="报价数量下限" />
+            <asp:BoundField DataField="XLXSBJDYZZH_XLXHID" HeaderText="型号" />
+            <asp:BoundField DataField="XLXSBJDYZZH_DYDJID" HeaderText="电压等级" />
+            <asp:BoundField DataField="XLXSBJDYZZH_XLYSID" HeaderText="线缆颜色ID" />
+            <asp:BoundField DataField="XLXSBJDYZZH_ZXJMSX" HeaderText="主芯截面上限" />
+            <asp:BoundField DataField="XLXSBJDYZZH_ZXJMXX" HeaderText="主芯截面下限" />
+            <asp:BoundField DataField="XLXSBJDYZZH_BJSLSX" HeaderText="报价数量上限" />
+            <asp:BoundField DataField="XLXSBJDYZZH_BJSLXX" HeaderText="报价数量下限" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

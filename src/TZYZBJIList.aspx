@@ -9,13 +9,13 @@
     <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
         <Columns>
             <asp:BoundField DataField="XLXSBJDYZZI_JGBID" HeaderText="调价表编号" />
-            <asp:BoundField DataField="GYFL" HeaderText="GYFL" />
-            <asp:BoundField DataField="DYDJID" HeaderText="DYDJID" />
-            <asp:BoundField DataField="DTLX" HeaderText="DTLX" />
-            <asp:BoundField DataField="ZXJMSX" HeaderText="ZXJMSX" />
-            <asp:BoundField DataField="ZXJMXX" HeaderText="ZXJMXX" />
-            <asp:BoundField DataField="XHBHZF1" HeaderText="XHBHZF1" />
-            <asp:BoundField DataField="XHBHZF2" HeaderText="XHBHZF2" />
+            <asp:BoundField DataField="GYFL" HeaderText="工艺分类" />
+            <asp:BoundField DataField="DYDJID" HeaderText="电压等级" />
+            <asp:BoundField DataField="DTLX" HeaderText="导体类型" />
+            <asp:BoundField DataField="ZXJMSX" HeaderText="主芯截面上限" />
+            <asp:BoundField DataField="ZXJMXX" HeaderText="主芯截面下限" />
+            <asp:BoundField DataField="XHBHZF1" HeaderText="型号包含字符1" />
+            <asp:BoundField DataField="XHBHZF2" HeaderText="型号包含字符2" />
             <asp:BoundField DataField="XLXSBJDYZZI_GYFLBM" HeaderText="工艺分类" />
             <asp:BoundField DataField="XLXSBJDYZZI_DTLX" HeaderText="导体类型" />
             <asp:BoundField DataField="XLXSBJDYZZI_DYDJID" HeaderText="电压等级" />
@@ -24,7 +24,6 @@
             <asp:BoundField DataField="XLXSBJDYZZI_XHBHZF1" HeaderText="型号包含字符1" />
             <asp:BoundField DataField="XLXSBJDYZZI_XHBHZF2" HeaderText="型号包含字符2" />
             <asp:BoundField DataField="XLXSBJDYZZI_XHBBHZF" HeaderText="型号不包含字符" />
-            <asp:BoundField DataField="minYZID" HeaderText="minYZID" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

@@ -13,7 +13,6 @@
             <asp:BoundField DataField="TZ" HeaderText="特征" />
             <asp:BoundField DataField="XLXSBJDYZZJ_XHBBH" HeaderText="型号不包含" />
             <asp:BoundField DataField="GYFL" HeaderText="工艺分类" />
-            <asp:BoundField DataField="minYZID" HeaderText="minYZID" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

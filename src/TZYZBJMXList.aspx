@@ -8,10 +8,9 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
         <Columns>
-            <asp:BoundField DataField="XLXSBJDYZZ1_JGBID" HeaderText="XLXSBJDYZZ1_JGBID" />
-            <asp:BoundField DataField="PJLX" HeaderText="PJLX" />
-            <asp:BoundField DataField="XLXSBJDYZZ1_PJLX" HeaderText="XLXSBJDYZZ1_PJLX" />
-            <asp:BoundField DataField="minYZID" HeaderText="minYZID" />
+            <asp:BoundField DataField="XLXSBJDYZZ1_JGBID" HeaderText="调价表编号" />
+            <asp:BoundField DataField="PJLX" HeaderText="票据类型" />
+            <asp:BoundField DataField="XLXSBJDYZZ1_PJLX" HeaderText="票据类型" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

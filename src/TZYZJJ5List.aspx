@@ -13,20 +13,19 @@
     </asp:Table>
     <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False" OnRowDoubleClick="ContentGrid_RowDoubleClick">
         <Columns>
-            <asp:BoundField DataField="XLXSJGBYZZ5_JGBID" HeaderText="XLXSJGBYZZ5_JGBID" />
-            <asp:BoundField DataField="XLXHID" HeaderText="XLXHID" />
-            <asp:BoundField DataField="DYDJID" HeaderText="DYDJID" />
-            <asp:BoundField DataField="ZXJMSX" HeaderText="ZXJMSX" />
-            <asp:BoundField DataField="ZXJMXX" HeaderText="ZXJMXX" />
-            <asp:BoundField DataField="ZXSSX" HeaderText="ZXSSX" />
-            <asp:BoundField DataField="ZXSXX" HeaderText="ZXSXX" />
-            <asp:BoundField DataField="XLXSJGBYZZ5_XLXHID" HeaderText="XLXSJGBYZZ5_XLXHID" />
-            <asp:BoundField DataField="XLXSJGBYZZ5_DYDJID" HeaderText="XLXSJGBYZZ5_DYDJID" />
-            <asp:BoundField DataField="XLXSJGBYZZ5_ZXJMSX" HeaderText="XLXSJGBYZZ5_ZXJMSX" />
-            <asp:BoundField DataField="XLXSJGBYZZ5_ZXJMXX" HeaderText="XLXSJGBYZZ5_ZXJMXX" />
-            <asp:BoundField DataField="XLXSJGBYZZ5_ZXSSX" HeaderText="XLXSJGBYZZ5_ZXSSX" />
-            <asp:BoundField DataField="XLXSJGBYZZ5_ZXSXX" HeaderText="XLXSJGBYZZ5_ZXSXX" />
-            <asp:BoundField DataField="minYZID" HeaderText="minYZID" />
+            <asp:BoundField DataField="XLXSJGBYZZ5_JGBID" HeaderText="调价表编号" />
+            <asp:BoundField DataField="XLXHID" HeaderText="型号" />
+            <asp:BoundField DataField="DYDJID" HeaderText="电压等级" />
+            <asp:BoundField DataField="ZXJMSX" HeaderText="主芯截面上限" />
+            <asp:BoundField DataField="ZXJMXX" HeaderText="主芯截面下限" />
+            <asp:BoundField DataField="ZXSSX" HeaderText="总芯数上限" />
+            <asp:BoundField DataField="ZXSXX" HeaderText="总芯数下限" />
+            <asp:BoundField DataField="XLXSJGBYZZ5_XLXHID" HeaderText="型号" />
+            <asp:BoundField DataField="XLXSJGBYZZ5_DYDJID" HeaderText="电压等级" />
+            <asp:BoundField DataField="XLXSJGBYZZ5_ZXJMSX" HeaderText="主芯截面上限" />
+            <asp:BoundField DataField="XLXSJGBYZZ5_ZXJMXX" HeaderText="主芯截面下限" />
+            <asp:BoundField DataField="XLXSJGBYZZ5_ZXSSX" HeaderText="总芯数上限" />
+            <asp:BoundField DataField="XLXSJGBYZZ5_ZXSXX" HeaderText="总芯数下限" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

@@ -29,7 +29,6 @@
             <asp:BoundField DataField="XLXSJGBYZZ8_XLGGID" HeaderText="规格" />
             <asp:BoundField DataField="XLBZ" HeaderText="标准" />
             <asp:BoundField DataField="XLXSJGBYZZ8_DYDJID" HeaderText="电压等级" />
-            <asp:BoundField DataField="minYZID" HeaderText="minYZID" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

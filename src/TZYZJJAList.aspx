@@ -15,7 +15,6 @@
             <asp:BoundField DataField="XLXSJGBYZZA_JGBID" HeaderText="调价表" />
             <asp:BoundField DataField="XLXSJGBYZZA_CPMLID" HeaderText="产品目录" />
             <asp:BoundField DataField="XLXSJGBYZZA_XLGGID" HeaderText="规格" />
-            <asp:BoundField DataField="minYZID" HeaderText="minYZID" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

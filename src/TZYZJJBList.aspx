@@ -13,7 +13,6 @@
             <asp:BoundField DataField="XLXSJGBYZZB_JGBID" HeaderText="调价表" />
             <asp:BoundField DataField="XLXSJGBYZZB_ZXJMS" HeaderText="主芯截面始" />
             <asp:BoundField DataField="XLXSJGBYZZB_ZXJMZ" HeaderText="主芯截面止" />
-            <asp:BoundField DataField="minYZID" HeaderText="minYZID" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

@@ -10,9 +10,8 @@
     </asp:Table>
     <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="False" OnRowDoubleClick="ContentGrid_RowDoubleClick">
         <Columns>
-            <asp:BoundField DataField="XLXSJGBYZZC_JGBID" HeaderText="XLXSJGBYZZC_JGBID" />
-            <asp:BoundField DataField="XLXSJGBYZZC_CPTX" HeaderText="XLXSJGBYZZC_CPTX" />
-            <asp:BoundField DataField="minYZID" HeaderText="minYZID" />
+            <asp:BoundField DataField="XLXSJGBYZZC_JGBID" HeaderText="调价表编号" />
+            <asp:BoundField DataField="XLXSJGBYZZC_CPTX" HeaderText="产品特性" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>
