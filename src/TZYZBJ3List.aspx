@@ -17,8 +17,6 @@
         <Columns>
             <asp:BoundField DataField="XLXSBJDYZZ3_JGBID" HeaderText="调价表编号" />
             <asp:BoundField DataField="CPYT" HeaderText="产品用途" />
-            <asp:BoundField DataField="DYDJFL" HeaderText="电压等级分类" />
-            <asp:BoundField DataField="XLXSBJDYZZ3_CPYT" HeaderText="产品用途" />
             <asp:BoundField DataField="XLXSBJDYZZ3_DYDJFL" HeaderText="电压等级分类" />
             <asp:BoundField DataField="XLXSBJDYZZ3_BJSLSX" HeaderText="报价数量上限" />
             <asp:BoundField DataField="XLXSBJDYZZ3_BJSLXX" HeaderText="报价数量下限" />

@@ -10,14 +10,8 @@
         <Columns>
             <asp:BoundField DataField="XLXSBJDYZZ5_JGBID" HeaderText="调价表编号" />
             <asp:BoundField DataField="XSQYID" HeaderText="销售区域" />
-            <asp:BoundField DataField="XLXHID" HeaderText="型号" />
             <asp:BoundField DataField="XLBZID" HeaderText="标准" />
-            <asp:BoundField DataField="DYDJID" HeaderText="电压等级" />
-            <asp:BoundField DataField="ZXJMSX" HeaderText="主芯截面上限" />
-            <asp:BoundField DataField="ZXJMXX" HeaderText="主芯截面下限" />
-            <asp:BoundField DataField="XLXSBJDYZZ5_XSQYID" HeaderText="销售区域" />
             <asp:BoundField DataField="XLXSBJDYZZ5_XLXHID" HeaderText="型号" />
-            <asp:BoundField DataField="XLXSBJDYZZ5_XLBZID" HeaderText="标准" />
             <asp:BoundField DataField="XLXSBJDYZZ5_DYDJID" HeaderText="电压等级" />
             <asp:BoundField DataField="XLXSBJDYZZ5_ZXJMSX" HeaderText="主芯截面上限" />
             <asp:BoundField DataField="XLXSBJDYZZ5_ZXJMXX" HeaderText="主芯截面下限" />

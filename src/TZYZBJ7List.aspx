@@ -23,11 +23,6 @@
     <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False" OnRowDoubleClick="ContentGrid_RowDoubleClick">
         <Columns>
             <asp:BoundField DataField="XLXSBJDYZZ7_JGBID" HeaderText="调价表编号" />
-            <asp:BoundField DataField="XLXHID" HeaderText="型号" />
-            <asp:BoundField DataField="DYDJID" HeaderText="电压等级" />
-            <asp:BoundField DataField="XXJGID" HeaderText="芯线结构" />
-            <asp:BoundField DataField="ZXJMSX" HeaderText="主芯截面止" />
-            <asp:BoundField DataField="ZXJMXX" HeaderText="主芯截面始" />
             <asp:BoundField DataField="XLXSBJDYZZ7_XLXHID" HeaderText="型号" />
             <asp:BoundField DataField="XLXSBJDYZZ7_DYDJID" HeaderText="电压等级" />
             <asp:BoundField DataField="XLXSBJDYZZ7_XXJGID" HeaderText="芯线结构" />

@@ -9,7 +9,6 @@
     <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
         <Columns>
             <asp:BoundField DataField="XLXSBJDYZZ8_JGBID" HeaderText="调价表编号" />
-            <asp:BoundField DataField="FKQX" HeaderText="付款期限" />
             <asp:BoundField DataField="XLXSBJDYZZ8_FKQXNR" HeaderText="付款期限" />
         </Columns>
     </gt:gtGridView>

@@ -11,10 +11,6 @@
             <asp:BoundField DataField="XLXSBJDYZZ9_JGBID" HeaderText="调价表编号" />
             <asp:BoundField DataField="DTCLID" HeaderText="导体材料" />
             <asp:BoundField DataField="CPYT" HeaderText="产品用途" />
-            <asp:BoundField DataField="DYDJFL" HeaderText="电压等级分类" />
-            <asp:BoundField DataField="XLTXID" HeaderText="线缆特性" />
-            <asp:BoundField DataField="XLXSBJDYZZ9_DTCLID" HeaderText="导体材料" />
-            <asp:BoundField DataField="XLXSBJDYZZ9_CPYT" HeaderText="产品用途" />
             <asp:BoundField DataField="XLXSBJDYZZ9_DYDJFL" HeaderText="电压等级分类" />
             <asp:BoundField DataField="XLXSBJDYZZ9_XLTXID" HeaderText="线缆特性" />
         </Columns>

@@ -21,13 +21,9 @@
     <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False" OnRowDoubleClick="ContentGrid_RowDoubleClick">
         <Columns>
             <asp:BoundField DataField="XLXSBJDYZZA_JGBID" HeaderText="调价表编号" />
-            <asp:BoundField DataField="XLXHID" HeaderText="线缆型号ID" />
-            <asp:BoundField DataField="XLGGID" HeaderText="线缆规格ID" />
             <asp:BoundField DataField="XLBZID" HeaderText="标准" />
-            <asp:BoundField DataField="DYDJID" HeaderText="电压等级ID" />
             <asp:BoundField DataField="XLXSBJDYZZA_XLXHID" HeaderText="线缆型号ID" />
             <asp:BoundField DataField="XLXSBJDYZZA_XLGGID" HeaderText="线缆规格ID" />
-            <asp:BoundField DataField="XLXSBJDYZZA_XLBZID" HeaderText="线缆标准ID" />
             <asp:BoundField DataField="XLXSBJDYZZA_DYDJID" HeaderText="电压等级ID" />
             <asp:BoundField DataField="TJDH" HeaderText="调价代号" />
             <asp:BoundField DataField="CPMLMC" HeaderText="产品目录" />

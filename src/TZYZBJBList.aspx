@@ -10,7 +10,6 @@
         <Columns>
             <asp:BoundField DataField="XLXSBJDYZZB_JGBID" HeaderText="调价表编号" />
             <asp:BoundField DataField="SYDWID" HeaderText="销售单位" />
-            <asp:BoundField DataField="XLXSBJDYZZB_SYDWID" HeaderText="销售单位ID" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

@@ -20,12 +20,6 @@
     <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False" OnRowDoubleClick="ContentGrid_RowDoubleClick">
         <Columns>
             <asp:BoundField DataField="XLXSBJDYZZE_JGBID" HeaderText="调价表编号" />
-            <asp:BoundField DataField="XLXHID" HeaderText="型号" />
-            <asp:BoundField DataField="DYDJID" HeaderText="电压等级" />
-            <asp:BoundField DataField="ZXJMSX" HeaderText="主芯截面上限" />
-            <asp:BoundField DataField="ZXJMXX" HeaderText="主芯截面下限" />
-            <asp:BoundField DataField="BJSLSX" HeaderText="报价数量上限" />
-            <asp:BoundField DataField="BJSLXX" HeaderText="报价数量下限" />
             <asp:BoundField DataField="XLXSBJDYZZE_XLXHID" HeaderText="型号" />
             <asp:BoundField DataField="XLXSBJDYZZE_DYDJID" HeaderText="电压等级" />
             <asp:BoundField DataField="XLXSBJDYZZE_ZXJMSX" HeaderText="主芯截面上限" />

@@ -9,13 +9,6 @@
     <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
         <Columns>
             <asp:BoundField DataField="XLXSBJDYZZG_JGBID" HeaderText="调价表编号" />
-            <asp:BoundField DataField="DTCLID" HeaderText="导体材料" />
-            <asp:BoundField DataField="DYDJID" HeaderText="电压等级" />
-            <asp:BoundField DataField="XXJGID" HeaderText="芯线结构" />
-            <asp:BoundField DataField="ZXJMSX" HeaderText="主芯截面上限" />
-            <asp:BoundField DataField="ZXJMXX" HeaderText="主芯截面下限" />
-            <asp:BoundField DataField="BJSLSX" HeaderText="报价数量上限" />
-            <asp:BoundField DataField="BJSLXX" HeaderText="报价数量下限" />
             <asp:BoundField DataField="XLXSBJDYZZG_DTCLID" HeaderText="导体材料" />
             <asp:BoundField DataField="XLXSBJDYZZG_DYDJID" HeaderText="电压等级" />
             <asp:BoundField DataField="XLXSBJDYZZG_XXJGID" HeaderText="芯线结构" />

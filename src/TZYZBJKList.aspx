@@ -11,7 +11,6 @@
             <asp:BoundField DataField="XLXSBJDYZZK_JGBID" HeaderText="调价表编号" />
             <asp:BoundField DataField="DTLX" HeaderText="导体类型" />
             <asp:BoundField DataField="XLXSBJDYZZK_DYDJID" HeaderText="电压等级" />
-            <asp:BoundField DataField="XLXSBJDYZZK_DTLX" HeaderText="导体类型" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

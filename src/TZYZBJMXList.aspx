@@ -10,7 +10,6 @@
         <Columns>
             <asp:BoundField DataField="XLXSBJDYZZ1_JGBID" HeaderText="调价表编号" />
             <asp:BoundField DataField="PJLX" HeaderText="票据类型" />
-            <asp:BoundField DataField="XLXSBJDYZZ1_PJLX" HeaderText="票据类型" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

@@ -14,12 +14,6 @@
     <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False" OnRowDoubleClick="ContentGrid_RowDoubleClick">
         <Columns>
             <asp:BoundField DataField="XLXSJGBYZZ5_JGBID" HeaderText="调价表编号" />
-            <asp:BoundField DataField="XLXHID" HeaderText="型号" />
-            <asp:BoundField DataField="DYDJID" HeaderText="电压等级" />
-            <asp:BoundField DataField="ZXJMSX" HeaderText="主芯截面上限" />
-            <asp:BoundField DataField="ZXJMXX" HeaderText="主芯截面下限" />
-            <asp:BoundField DataField="ZXSSX" HeaderText="总芯数上限" />
-            <asp:BoundField DataField="ZXSXX" HeaderText="总芯数下限" />
             <asp:BoundField DataField="XLXSJGBYZZ5_XLXHID" HeaderText="型号" />
             <asp:BoundField DataField="XLXSJGBYZZ5_DYDJID" HeaderText="电压等级" />
             <asp:BoundField DataField="XLXSJGBYZZ5_ZXJMSX" HeaderText="主芯截面上限" />

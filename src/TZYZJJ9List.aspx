@@ -16,9 +16,6 @@
     <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False" OnRowDoubleClick="grdContentGrid_RowDoubleClick">
         <Columns>
             <asp:BoundField DataField="XLXSJGBYZZ9_JGBID" HeaderText="调价表编号" />
-            <asp:BoundField DataField="XLXHID" HeaderText="型号" />
-            <asp:BoundField DataField="XLGGID" HeaderText="规格" />
-            <asp:BoundField DataField="DYDJID" HeaderText="电压等级" />
             <asp:BoundField DataField="XLXSJGBYZZ9_XLXHID" HeaderText="型号" />
             <asp:BoundField DataField="XLXSJGBYZZ9_XLGGID" HeaderText="规格" />
             <asp:BoundField DataField="XLXSJGBYZZ9_DYDJID" HeaderText="电压等级" />
