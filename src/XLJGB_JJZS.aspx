@@ -14,10 +14,15 @@
     </asp:Table>
     <gt:gtAjaxGridView ID="ShdGrid" runat="server" AutoGenerateColumns="False">
         <Columns>
-            <gt:gtAjaxGridViewColumn DataField="CLCB" HeaderText="CLCB" />
-            <gt:gtAjaxGridViewColumn DataField="CLJG" HeaderText="材料价格" />
-            <gt:gtAjaxGridViewColumn DataField="CLSL" HeaderText="材料用量(Kg)" />
-            <gt:gtAjaxGridViewColumn DataField="WLJG" HeaderText="WLJG" />
+            <gt:gtAjaxGridViewColumn DataField="XLJGCZBLM_BJCLID" HeaderText="报价材料" ReadOnly="true" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJCL_BJCLMC" HeaderText="材料名称" ReadOnly="true" />
+            <gt:gtAjaxGridViewColumn DataField="CLJG" HeaderText="材料价格" ReadOnly="true" />
+            <gt:gtAjaxGridViewColumn DataField="WLXX" HeaderText="物料" ReadOnly="true" />
+            <gt:gtAjaxGridViewColumn DataField="WLJG" HeaderText="物料价格" ReadOnly="true" />
+            <gt:gtAjaxGridViewColumn DataField="CLSL" HeaderText="材料用量(Kg)" ReadOnly="true" />
+            <gt:gtAjaxGridViewColumn DataField="SHL" HeaderText="损耗率(%)" ReadOnly="true" />
+            <gt:gtAjaxGridViewColumn DataField="CLJGBL" HeaderText="材料价格比例" ReadOnly="true" />
+            <gt:gtAjaxGridViewColumn DataField="CLCB" HeaderText="材料成本" ReadOnly="true" />
         </Columns>
     </gt:gtAjaxGridView>
     <gt:gtPageControl ID="Tab" runat="server">

@@ -1,7 +1,8 @@
 // Jobs of the lists, cards and dialogs as a user does them through the site (tests/data records):
 // the toolbar opens the selected row's card, 新增 keeps the list's parameters over postbacks, a
 // quote copied from the list keeps its lines, a market price is edited twice the same day, a
-// dialog's OK runs its checks first, and material usage is entered in batch from its list's menu.
+// dialog's OK runs its checks first, material usage is entered in batch from its list's menu, and
+// the base price trace costs a model's materials.
 using System;
 using System.Net;
 using System.Text.RegularExpressions;
@@ -125,6 +126,23 @@ namespace BraraRia.CableSalesQuote.Tests
                 Assert.Equal(2.5m, Convert.ToDecimal(db.ExecScalar(new SqlBuilder(db) { Text = usage })));
             }
             finally { db.ExecSQL(new SqlBuilder(db) { Text = "update XLXSCLQD set XLXSCLQD_SL01 = 0 where XLXSCLQD_XLXHID = 'SA-YJV22' and XLXSCLQD_XLGGID = '3×120'" }); }
+        }
+
+        [Fact]
+        public void BasePriceTraceCostsAnItemPricedMaterialAtItsItemsPrice()
+        {
+            // SA-YJV22 3×95 uses 2600 of SABJCL01 (priced by its items) at 0.5% loss; its item SAWL0001 costs 58.
+            const string clear = "delete from XLXSCLQDWL where XLXSCLQDWL_JGCZBID = 'SAJG01'; delete from XLXSWLHQ where XLXSWLHQ_WLID = 'SAWL0001'";
+            db.ExecSQL(new SqlBuilder(db) { Text = clear });
+            try
+            {
+                db.ExecSQL(new SqlBuilder(db) { Text = "insert into XLXSCLQDWL (XLXSCLQDWL_JGCZBID, XLXSCLQDWL_JGCZBBBID, XLXSCLQDWL_JGCZBXH, XLXSCLQDWL_DRHH, XLXSCLQDWL_WLID01) values ('SAJG01', '1', 1, 1, 'SAWL0001')" });
+                db.ExecSQL(new SqlBuilder(db) { Text = "insert into XLXSWLHQ (XLXSWLHQ_WLID, XLXSWLHQ_JGBID, XLXSWLHQ_YXQS, XLXSWLHQ_WSJG, XLXSWLHQ_HSJG) values ('SAWL0001', ' ', '2026-01-01', 58, 65.54)" });
+                SiteFixture.Response trace = site.Get("XLJGB_JJZS.aspx?p.XLXHID=SA-YJV22&p.XLGGID=3%C3%9795&p.XLBZID=GB&p.DYDJID=0.6%2f1kV&p.JGBID=QT260001&p.HSBZ=N&_action=Dialog");
+                Assert.Contains("SAWL0001|无氧铜杆", trace.Body);
+                Assert.Matches("value=\"151554\\.0*\"[^>]*TextMaterialCost", trace.Body);
+            }
+            finally { db.ExecSQL(new SqlBuilder(db) { Text = clear }); }
         }
 
         [Fact]
