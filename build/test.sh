@@ -1,5 +1,5 @@
 #!/usr/bin/env bash
-# Starts PostgreSQL and creates the database if it is not there, builds everything and lays out the
+# Starts PostgreSQL and creates the tests' own database, builds everything and lays out the
 # web root site/ (build/site.sh; the job tests start the program on it) and runs the tests under mono; prints "P passed, F failed" from the xunit
 # summary and exits non-zero on any failure or error.
 set -euo pipefail
@@ -9,7 +9,12 @@ BIN="$ROOT/tests/bin/Debug"
 if ! pg_lsclusters -h 2>/dev/null | awk '$1 == 15 && $2 == "main" { print $4 }' | grep -q online; then
     pg_ctlcluster 15 main start || service postgresql start
 fi
-bash "$ROOT/db/create.sh"
+# The tests load tests/data and write records of their own: they run on a database of their own,
+# made again each run (the program and the site the tests start reach it through CABLEQUOTE_DB), so
+# the program's database keeps the seed's rows its jobs need.
+export CABLEQUOTE_DBNAME="${CABLEQUOTE_TESTS_DBNAME:-cablequote_tests}"
+export CABLEQUOTE_DB="Host=127.0.0.1;Port=5432;Database=$CABLEQUOTE_DBNAME;Username=cablequote;Password=cablequote"
+bash "$ROOT/db/create.sh" --reset
 
 bash "$ROOT/build/site.sh"
 

@@ -154,12 +154,13 @@ namespace BraraRia.N_MISPRO.Data
         public bool InTransaction => _trans != null;
         public int CommandTimeout { get; set; } = 600;
 
-        /// <summary>Connection string: appSettings CableQuoteDb, else env CABLEQUOTE_DB, else the local default.</summary>
+        /// <summary>Connection string: env CABLEQUOTE_DB (the tests' own database, for the test run and the
+        /// program it starts), else appSettings CableQuoteDb, else the local default.</summary>
         public static string ResolveConnectionString()
         {
-            string cs = null;
-            try { cs = ConfigurationManager.AppSettings["CableQuoteDb"]; } catch (ConfigurationErrorsException) { }
-            if (string.IsNullOrEmpty(cs)) cs = Environment.GetEnvironmentVariable("CABLEQUOTE_DB");
+            string cs = Environment.GetEnvironmentVariable("CABLEQUOTE_DB");
+            if (string.IsNullOrEmpty(cs))
+                try { cs = ConfigurationManager.AppSettings["CableQuoteDb"]; } catch (ConfigurationErrorsException) { }
             return string.IsNullOrEmpty(cs) ? DefaultConnectionString : cs;
         }
 
