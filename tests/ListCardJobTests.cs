@@ -159,5 +159,22 @@ namespace BraraRia.CableSalesQuote.Tests
             Assert.Contains("将替换当前产品用途下所有已经设置的记录", WebUtility.HtmlDecode(Regex.Unescape(ok.Body)));
             Assert.Equal(before, db.ExecScalar(new SqlBuilder(db) { Text = rows }).ToString());
         }
+
+        [Fact]
+        public void AnExtraFieldNoQuoteFillsIsDeletedFromItsList()
+        {
+            // The field KZZF05 is blank ('') on the one quote that has an extension row: not in use.
+            const string clear = "delete from XLXSBJKZXXSZ where XLXSBJKZXXSZ_BH = 'ZT0001'; delete from XLXSBJKZXX where XLXSBJKZXX_BJDID = 'ZTFJ0001'";
+            db.ExecSQL(new SqlBuilder(db) { Text = clear });
+            try
+            {
+                db.ExecSQL(new SqlBuilder(db) { Text = "insert into XLXSBJKZXXSZ (XLXSBJKZXXSZ_BH, XLXSBJKZXXSZ_BJSX, XLXSBJKZXXSZ_DYZD, XLXSBJKZXXSZ_MC, XLXSBJKZXXSZ_SJLX) values ('ZT0001', 9, 'KZZF05', '删除测试', 'B')" });
+                db.ExecSQL(new SqlBuilder(db) { Text = "insert into XLXSBJKZXX (XLXSBJKZXX_BJDID, XLXSBJKZXX_KZZF05) values ('ZTFJ0001', '')" });
+                SiteFixture.Response deleted = site.PostBack(ListWithRow("XSYBJSQFJXXList.aspx", "XLXSBJKZXXSZ_BH=ZT0001"), "ctl00$btnStdDelete");
+                Assert.DoesNotContain("该项附加信息已被使用", deleted.Body);
+                Assert.Equal("0", db.ExecScalar(new SqlBuilder(db) { Text = "select count(*) from XLXSBJKZXXSZ where XLXSBJKZXXSZ_BH = 'ZT0001'" }).ToString());
+            }
+            finally { db.ExecSQL(new SqlBuilder(db) { Text = clear }); }
+        }
     }
 }

@@ -5,9 +5,11 @@
 -- cast (or to_char for a date style) and dateadd(day, ...) becomes dateadd('day', ...).
 
 -- isnull(x, y): y when x is null, in the type of x as T-SQL gives it. One function per type
--- pair the code uses: numbers, text (varchar and unknown literals go to text), dates, and a
--- code column or text parameter with a number default.
-create or replace function isnull(text, text) returns text
+-- pair the code uses: numbers, text (varchar and unknown literals go to text, and the result is
+-- varchar, so that it compares as SQL Server compares texts: isnull(c, ' ') <> ' ' is false for ''),
+-- dates, and a code column or text parameter with a number default.
+drop function if exists isnull(text, text);
+create function isnull(text, text) returns varchar
     language sql immutable as 'select coalesce($1, $2)';
 create or replace function isnull(integer, integer) returns integer
     language sql immutable as 'select coalesce($1, $2)';
