@@ -2408,7 +2408,7 @@ namespace BraraRia.CableSalesQuote
 
         /// <summary>
         /// Export field list: GetTable runs only to rebuild the columns for the current settings,
-        /// and each column's data field and header are registered as a string field. The cast holds
+        /// and each shown column's data field and header are registered as a string field. The cast holds
         /// because every column comes from AddColumn, which always adds a BoundField.
         /// </summary>
         protected override void ReportDataSetAdd()
@@ -2417,6 +2417,7 @@ namespace BraraRia.CableSalesQuote
             DataSet dt = this.GetTable();
             for (int i = 0; i < this.grdContentGrid.Columns.Count; i++)
             {
+                if (!this.grdContentGrid.Columns[i].Visible) continue;
                 string field = ((BoundField) this.grdContentGrid.Columns[i]).DataField.ToString().Trim();
                 string header = this.grdContentGrid.Columns[i].HeaderText;
                 base.AddUserReportField("CX_BJDTJ", field, header, "S");

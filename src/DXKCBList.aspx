@@ -6,7 +6,7 @@
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
-    <gt:gtGridView ID="ModelPointGrid" runat="server" AutoGenerateColumns="True" />
+    <gt:gtGridView ID="ModelPointGrid" runat="server" AutoGenerateColumns="True" CheckBox="True" />
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
 </asp:Content>

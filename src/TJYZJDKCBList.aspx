@@ -13,7 +13,20 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">
     </asp:Table>
-    <gt:gtGridView ID="grdTJYZJDKCB" runat="server" AutoGenerateColumns="True" />
+    <gt:gtGridView ID="grdTJYZJDKCB" runat="server" AutoGenerateColumns="False" CheckBox="True">
+        <Columns>
+            <asp:BoundField DataField="TJYZJDKCB_KCQXLXHID" HeaderText="扩充前线缆型号" />
+            <asp:BoundField DataField="TJYZJDKCB_KCHXLXHID" HeaderText="扩充后线缆型号" />
+            <asp:BoundField DataField="TJYZJDKCB_XXJGID" HeaderText="芯线结构" />
+            <asp:BoundField DataField="TJYZJDKCB_ZXJMXX" HeaderText="主芯截面下限" />
+            <asp:BoundField DataField="TJYZJDKCB_ZXJMSX" HeaderText="主芯截面上限" />
+            <asp:BoundField DataField="TJYZJDKCB_DYDJID" HeaderText="电压等级" />
+            <asp:BoundField DataField="TJYZJDKCB_KCHDYDJID" HeaderText="扩充后电压等级" />
+            <asp:BoundField DataField="TJYZJDKCB_JDZ" HeaderText="综合加点" />
+            <asp:BoundField DataField="TJYZJDKCB_WHR" HeaderText="维护人" />
+            <asp:BoundField DataField="TJYZJDKCB_WHSJ" HeaderText="维护时间" />
+        </Columns>
+    </gt:gtGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
     <asp:HiddenField ID="txtYZID" runat="server" />

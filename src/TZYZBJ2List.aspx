@@ -14,14 +14,12 @@
     <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
         <Columns>
             <asp:BoundField DataField="XLXSBJDYZZ2_JGBID" HeaderText="调价表编号" />
-            <asp:BoundField DataField="XLXSBJDYZZ2_DYSX" HeaderText="电压上限" />
-            <asp:BoundField DataField="XLXSBJDYZZ2_DYXX" HeaderText="电压下限" />
+            <asp:BoundField DataField="DYSX" HeaderText="电压上限" />
+            <asp:BoundField DataField="DYXX" HeaderText="电压下限" />
             <asp:BoundField DataField="XLXSBJDYZZ2_DYJLDW" HeaderText="电压计量单位" />
             <asp:BoundField DataField="XLXSBJDYZZ2_BJSLSX" HeaderText="报价数量上限" />
             <asp:BoundField DataField="XLXSBJDYZZ2_BJSLXX" HeaderText="报价数量下限" />
             <asp:BoundField DataField="DTCL" HeaderText="导体材料" />
-            <asp:BoundField DataField="DYSX" HeaderText="电压上限" />
-            <asp:BoundField DataField="DYXX" HeaderText="电压下限" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

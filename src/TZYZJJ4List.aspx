@@ -21,7 +21,7 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="Table1" runat="server">
     </asp:Table>
-    <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False" OnRowDoubleClick="grdContentGrid_RowDoubleClick">
+    <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False" CheckBox="True" OnRowDoubleClick="grdContentGrid_RowDoubleClick">
         <Columns>
             <asp:BoundField DataField="XLXSJGBYZZ4_JGBID" HeaderText="调价表编号" />
             <asp:BoundField DataField="XLXSJGBYZZ4_XLXHID" HeaderText="型号" />

@@ -12,7 +12,7 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">
     </asp:Table>
-    <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
+    <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False" CheckBox="True">
         <Columns>
             <asp:BoundField DataField="XLXSWLHQ_WLID" HeaderText="XLXSWLHQ_WLID" />
             <asp:BoundField DataField="WL_MC" HeaderText="物料名称" />

@@ -10,7 +10,7 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">
     </asp:Table>
-    <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="True" OnRowDoubleClick="grdContentGrid_RowDoubleClick" />
+    <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="True" CheckBox="True" OnRowDoubleClick="grdContentGrid_RowDoubleClick" />
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
 </asp:Content>

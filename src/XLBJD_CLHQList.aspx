@@ -10,40 +10,41 @@
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <gt:gtAjaxGridView ID="grdCLHQ" runat="server" AutoGenerateColumns="False">
         <Columns>
-            <gt:gtAjaxGridViewColumn DataField="BJCLID" HeaderText="材料名称" />
-            <gt:gtAjaxGridViewColumn DataField="BJCLMC" HeaderText="BJCLMC" />
-            <gt:gtAjaxGridViewColumn DataField="BJJLDW" HeaderText="BJJLDW" />
-            <gt:gtAjaxGridViewColumn DataField="BJDWSJG" HeaderText="BJDWSJG" />
-            <gt:gtAjaxGridViewColumn DataField="BJDHSJG" HeaderText="BJDHSJG" />
-            <gt:gtAjaxGridViewColumn DataField="BJRQWSJG" HeaderText="BJRQWSJG" />
-            <gt:gtAjaxGridViewColumn DataField="BJRQHSJG" HeaderText="BJRQHSJG" />
-            <gt:gtAjaxGridViewColumn DataField="BJDBJRHQJCL" HeaderText="BJDBJRHQJCL" />
-            <gt:gtAjaxGridViewColumn DataField="JGBWSJG" HeaderText="JGBWSJG" />
-            <gt:gtAjaxGridViewColumn DataField="JGBHSJG" HeaderText="JGBHSJG" />
-            <gt:gtAjaxGridViewColumn DataField="JRJWSJG" HeaderText="JRJWSJG" />
-            <gt:gtAjaxGridViewColumn DataField="JRJHSJG" HeaderText="JRJHSJG" />
-            <gt:gtAjaxGridViewColumn DataField="JRJWHR" HeaderText="JRJWHR" />
-            <gt:gtAjaxGridViewColumn DataField="JRJWHSJ" HeaderText="JRJWHSJ" />
-            <gt:gtAjaxGridViewColumn DataField="px" HeaderText="px" />
+            <gt:gtAjaxGridViewColumn DataField="BJCLID" HeaderText="报价材料编号" />
+            <gt:gtAjaxGridViewColumn DataField="BJCLMC" HeaderText="报价材料名称" />
+            <gt:gtAjaxGridViewColumn DataField="BJJLDW" HeaderText="计量单位" />
+            <gt:gtAjaxGridViewColumn DataField="BJHQ" HeaderText="报价行情" />
+            <gt:gtAjaxGridViewColumn DataField="BJDWSJG" HeaderText="报价单无税价格" />
+            <gt:gtAjaxGridViewColumn DataField="BJDHSJG" HeaderText="报价单含税价格" />
+            <gt:gtAjaxGridViewColumn DataField="BJRQWSJG" HeaderText="报价日期无税价格" />
+            <gt:gtAjaxGridViewColumn DataField="BJRQHSJG" HeaderText="报价日期含税价格" />
+            <gt:gtAjaxGridViewColumn DataField="BJDBJRHQJCL" HeaderText="报价日期行情价差率(%)" />
+            <gt:gtAjaxGridViewColumn DataField="JGBWSJG" HeaderText="价格表无税价格" />
+            <gt:gtAjaxGridViewColumn DataField="JGBHSJG" HeaderText="价格表含税价格" />
+            <gt:gtAjaxGridViewColumn DataField="JRJWSJG" HeaderText="金融价无税价格" />
+            <gt:gtAjaxGridViewColumn DataField="JRJHSJG" HeaderText="金融价含税价格" />
+            <gt:gtAjaxGridViewColumn DataField="JRJWHR" HeaderText="金融价维护人" />
+            <gt:gtAjaxGridViewColumn DataField="JRJWHSJ" HeaderText="金融价维护时间" />
+            <gt:gtAjaxGridViewColumn DataField="px" HeaderText="px" Visible="False" />
         </Columns>
     </gt:gtAjaxGridView>
     <gt:gtAjaxGridView ID="grdWLHQ" runat="server" AutoGenerateColumns="False">
         <Columns>
-            <gt:gtAjaxGridViewColumn DataField="BJCLID" HeaderText="材料名称" />
-            <gt:gtAjaxGridViewColumn DataField="BJCLMC" HeaderText="BJCLMC" />
-            <gt:gtAjaxGridViewColumn DataField="BJJLDW" HeaderText="BJJLDW" />
-            <gt:gtAjaxGridViewColumn DataField="BJDWSJG" HeaderText="BJDWSJG" />
-            <gt:gtAjaxGridViewColumn DataField="BJDHSJG" HeaderText="BJDHSJG" />
-            <gt:gtAjaxGridViewColumn DataField="BJRQWSJG" HeaderText="BJRQWSJG" />
-            <gt:gtAjaxGridViewColumn DataField="BJRQHSJG" HeaderText="BJRQHSJG" />
-            <gt:gtAjaxGridViewColumn DataField="BJDBJRHQJCL" HeaderText="BJDBJRHQJCL" />
-            <gt:gtAjaxGridViewColumn DataField="JGBWSJG" HeaderText="JGBWSJG" />
-            <gt:gtAjaxGridViewColumn DataField="JGBHSJG" HeaderText="JGBHSJG" />
-            <gt:gtAjaxGridViewColumn DataField="JRJWSJG" HeaderText="JRJWSJG" />
-            <gt:gtAjaxGridViewColumn DataField="JRJHSJG" HeaderText="JRJHSJG" />
-            <gt:gtAjaxGridViewColumn DataField="JRJWHR" HeaderText="JRJWHR" />
-            <gt:gtAjaxGridViewColumn DataField="JRJWHSJ" HeaderText="JRJWHSJ" />
-            <gt:gtAjaxGridViewColumn DataField="px" HeaderText="px" />
+            <gt:gtAjaxGridViewColumn DataField="BJCLID" HeaderText="物料编号" />
+            <gt:gtAjaxGridViewColumn DataField="BJCLMC" HeaderText="物料名称" />
+            <gt:gtAjaxGridViewColumn DataField="BJJLDW" HeaderText="计量单位" />
+            <gt:gtAjaxGridViewColumn DataField="BJDWSJG" HeaderText="报价单无税价格" />
+            <gt:gtAjaxGridViewColumn DataField="BJDHSJG" HeaderText="报价单含税价格" />
+            <gt:gtAjaxGridViewColumn DataField="BJRQWSJG" HeaderText="报价日期无税价格" />
+            <gt:gtAjaxGridViewColumn DataField="BJRQHSJG" HeaderText="报价日期含税价格" />
+            <gt:gtAjaxGridViewColumn DataField="BJDBJRHQJCL" HeaderText="报价日期行情价差率(%)" />
+            <gt:gtAjaxGridViewColumn DataField="JGBWSJG" HeaderText="价格表无税价格" />
+            <gt:gtAjaxGridViewColumn DataField="JGBHSJG" HeaderText="价格表含税价格" />
+            <gt:gtAjaxGridViewColumn DataField="JRJWSJG" HeaderText="金融价无税价格" />
+            <gt:gtAjaxGridViewColumn DataField="JRJHSJG" HeaderText="金融价含税价格" />
+            <gt:gtAjaxGridViewColumn DataField="JRJWHR" HeaderText="金融价维护人" />
+            <gt:gtAjaxGridViewColumn DataField="JRJWHSJ" HeaderText="金融价维护时间" />
+            <gt:gtAjaxGridViewColumn DataField="px" HeaderText="px" Visible="False" />
         </Columns>
     </gt:gtAjaxGridView>
     <gt:gtPageControl ID="Tab" runat="server">

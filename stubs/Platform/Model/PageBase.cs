@@ -6,6 +6,7 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Collections.Generic;
+using System.Linq;
 using System.Data;
 using System.Text;
 using BraraRia.N_MISPRO;
@@ -530,18 +531,22 @@ namespace BraraRia.N_MODEL.Page
             foreach (KeyValuePair<string, DataSet> set in _reportSets)
                 foreach (DataTable t in set.Value.Tables)
                 {
+                    // A data set whose fields the page names prints those fields only, under their names.
+                    string prefix = set.Key + ".";
+                    bool named = _reportTitles.Keys.Any(k => k.StartsWith(prefix, StringComparison.OrdinalIgnoreCase));
+                    List<DataColumn> cols = t.Columns.Cast<DataColumn>().Where(c => !named || _reportTitles.ContainsKey(prefix + c.ColumnName)).ToList();
                     html.Append("<table border=\"1\" cellspacing=\"0\" cellpadding=\"2\"><tr>");
-                    foreach (DataColumn c in t.Columns)
+                    foreach (DataColumn c in cols)
                     {
                         string title;
-                        if (!_reportTitles.TryGetValue(set.Key + "." + c.ColumnName, out title)) title = c.Caption;
+                        if (!_reportTitles.TryGetValue(prefix + c.ColumnName, out title)) title = c.Caption;
                         html.Append("<th>").Append(HttpUtility.HtmlEncode(title)).Append("</th>");
                     }
                     html.Append("</tr>");
                     foreach (DataRow r in t.Rows)
                     {
                         html.Append("<tr>");
-                        foreach (DataColumn c in t.Columns) html.Append("<td>").Append(HttpUtility.HtmlEncode(EntityValues.ToText(r[c]))).Append("</td>");
+                        foreach (DataColumn c in cols) html.Append("<td>").Append(HttpUtility.HtmlEncode(EntityValues.ToText(r[c]))).Append("</td>");
                         html.Append("</tr>");
                     }
                     html.Append("</table><br/>");
