@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Collections.Generic;
+using System.Reflection;
 using System.Web;
 using BraraRia.N_MISPRO.Utility;
 using BraraRia.N_MISPRO;
@@ -457,10 +458,9 @@ namespace BraraRia.CableSalesQuote
                             if (attachmentSettings.Tables[0].Rows[i]["DYZD"].ToString().Trim()
                                 .IndexOf("KZSZ" + j.ToString().PadLeft(2, '0').Trim()) < 0) continue;
 
-                            // The properties are set by reflection from the built name, so the
-                            // model must have a property with that exact name, or GetProperty
-                            // returns null.
-                            if (!bFJXXBT) MO.GetType().GetProperty("KZSZ" + j.ToString().PadLeft(2, '0').Trim()).SetValue(MO, 0, null);
+                            // The slots are set by reflection from the built name: the model's
+                            // field "_" + name behind its ExtendNumber01 ... properties.
+                            if (!bFJXXBT) MO.GetType().GetField("_KZSZ" + j.ToString().PadLeft(2, '0').Trim(), BindingFlags.NonPublic | BindingFlags.Instance).SetValue(MO, 0d);
                         }
                     }
                     else if (attachmentSettings.Tables[0].Rows[i]["SJLX"].ToString().Trim().Equals("B"))
@@ -470,7 +470,7 @@ namespace BraraRia.CableSalesQuote
                             if (attachmentSettings.Tables[0].Rows[i]["DYZD"].ToString().Trim()
                                 .IndexOf("KZZF" + j.ToString().PadLeft(2, '0').Trim()) < 0) continue;
 
-                            if (!bFJXXBT) MO.GetType().GetProperty("KZZF" + j.ToString().PadLeft(2, '0').Trim()).SetValue(MO, "", null);
+                            if (!bFJXXBT) MO.GetType().GetField("_KZZF" + j.ToString().PadLeft(2, '0').Trim(), BindingFlags.NonPublic | BindingFlags.Instance).SetValue(MO, "");
                         }
                     }
                     else if (attachmentSettings.Tables[0].Rows[i]["SJLX"].ToString().Trim().Equals("C"))
@@ -480,7 +480,7 @@ namespace BraraRia.CableSalesQuote
                             if (attachmentSettings.Tables[0].Rows[i]["DYZD"].ToString().Trim()
                                 .IndexOf("KZRQ" + j.ToString().PadLeft(2, '0').Trim()) < 0) continue;
 
-                            if (!bFJXXBT) MO.GetType().GetProperty("KZRQ" + j.ToString().PadLeft(2, '0').Trim()).SetValue(MO, "", null);
+                            if (!bFJXXBT) MO.GetType().GetField("_KZRQ" + j.ToString().PadLeft(2, '0').Trim(), BindingFlags.NonPublic | BindingFlags.Instance).SetValue(MO, "");
                         }
                     }
                     else if (attachmentSettings.Tables[0].Rows[i]["SJLX"].ToString().Trim().Equals("D"))
@@ -490,7 +490,7 @@ namespace BraraRia.CableSalesQuote
                             if (attachmentSettings.Tables[0].Rows[i]["DYZD"].ToString().Trim()
                                 .IndexOf("KZWB" + j.ToString().PadLeft(2, '0').Trim()) < 0) continue;
 
-                            if (!bFJXXBT) MO.GetType().GetProperty("KZWB" + j.ToString().PadLeft(2, '0').Trim()).SetValue(MO, "", null);
+                            if (!bFJXXBT) MO.GetType().GetField("_KZWB" + j.ToString().PadLeft(2, '0').Trim(), BindingFlags.NonPublic | BindingFlags.Instance).SetValue(MO, "");
                         }
                     }
 
