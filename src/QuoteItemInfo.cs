@@ -29,5 +29,6 @@ namespace BraraRia.CableSalesQuote
         public string XLXSBJDMX_CPBJ { get; set; }
         public string XLXSBJDMX_BJJE { get; set; }
         public string XLXSBJDMX_BZ { get; set; }
+        public string XLXSBJDMX_JCL { get; set; }
     }
 }
