@@ -358,8 +358,8 @@ namespace BraraRia.CableSalesQuote
         {
             List<CodeInfo> result = new List<CodeInfo>();
             string sSQL = "";
-            // Only "YXXM" builds a query. For any other source sSQL stays empty and is still
-            // passed to setCodeList.
+            // Only "YXXM" builds a query. Any other source has no project pick list, so the
+            // list comes back empty.
             if (sXMLY.Equals("YXXM"))
             {
                 sSQL = "select rtrim(YXXM_XMID) as CodeID , YXXM_MC as CodeMC from YXXM   ";
@@ -370,7 +370,7 @@ namespace BraraRia.CableSalesQuote
                 }
                 sSQL += " order by YXXM_XMID ";
             }
-            setCodeList(sSQL, ref result);
+            if (!sSQL.Equals("")) setCodeList(sSQL, ref result);
             return result;
         }
 
