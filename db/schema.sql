@@ -113,11 +113,11 @@ create table bbdw (
 
 create table bbys (
   bbys_formid varchar(100),
-  bbys_nr varchar(100),
+  bbys_nr bytea,
   bbys_qsbb varchar(100),
   bbys_sm varchar(100),
   bbys_umid integer,
-  bbys_xh numeric(18,4),
+  bbys_xh integer,
   bbys_yssj numeric(18,4)
 );
 

@@ -59,6 +59,16 @@ insert into xlxsbjpz (xlxsbjpz_mdid, xlxsbjpz_mrxlbzid, xlxsbjpz_whr, xlxsbjpz_w
 -- materials list or without a price-table price (method "2,3").
 insert into xlxsbjpz (xlxsbjpz_mdid, xlxsbjpz_clylzjfs, xlxsbjpz_whr, xlxsbjpz_whrid, xlxsbjpz_whsj) values
   ('100860014', '2,3', '系统管理员', 'ADMIN', localtimestamp);
+-- Salesperson quote approval settings (module 100860060): the quote PDF takes report layout 1.
+insert into xlxsbjpz (xlxsbjpz_mdid, xlxsbjpz_bbysxh, xlxsbjpz_whr, xlxsbjpz_whrid, xlxsbjpz_whsj) values
+  ('100860060', '1', '系统管理员', 'ADMIN', localtimestamp);
+-- Report layout 1 of the quote (form XLBJDInfo), stored as the report designer saves it (zlib):
+--   <Report Name='销售报价单'><Cells><Cell>销售报价单</Cell><Cell>报价单号：{XLXSBJD_BJDID}</Cell>
+--   <Cell>客户：{XLXSBJD_KH}</Cell><Cell>报价日期：{XLXSBJD_BJRQ}</Cell><Cell>型号：{XLXSBJDMX_XLXHID}
+--   规格：{XLXSBJDMX_XLGGID} 数量：{XLXSBJDMX_BJSL} 单价：{XLXSBJDMX_CPBJ} 金额：{XLXSBJDMX_BJJE}</Cell>
+--   <Cell>总金额：{XLXSBJD_ZJE}</Cell></Cells></Report>   (UTF-8, on one line)
+insert into bbys (bbys_umid, bbys_formid, bbys_xh, bbys_sm, bbys_nr) values
+  (100860000, 'XLBJDInfo', 1, '销售报价单', '\x789cb3094a2dc82f2a51f04bcc4db5557f39a5e1e99475cfba963ed9bdfd69ef54753b1be7d49c9c62086587266ba30f1685c8c1459ff66f7fbf675675844f44b093974b3c107bbad4a2287dba6ed1b30e1445de1eb5580c7b367de9b339f3510d0b0a44336b5e37aa85be11f1409607d04e8517cb5b9e2dd8832ee7ee0e927b3675c3cbf67e543927af609f5a05a0178076a3ca38073879d52abc6c9ff872d15c743d5eae686e6fd88da1303e0a49953e3448f521216f0700023faec5');
 
 -- Companies, departments, salesmen, customers, regions.
 insert into gs (gs_sydwid, gs_gsmc, gs_tybz) values ('01', '本公司', 'N');

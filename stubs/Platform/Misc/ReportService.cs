@@ -1,5 +1,6 @@
 // Stand-in for the platform's report output service: turns a filled report (the XML the report
-// engine returns) into a PDF, one line per text element, pages of A4, through PdfSharpCore.
+// engine returns) into a PDF, one line per text element, pages of A4, through PdfSharpCore, in a
+// Chinese font where one is installed.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -18,7 +19,8 @@ namespace BraraRia.N_MISPROAS.MISproAS
             List<string> lines = TextLines(reportXml ?? "");
             using (var doc = new PdfDocument())
             {
-                var font = new XFont(PdfSharp.Drawing.XFont.FallbackFamily, 10, XFontStyle.Regular, new XPdfFontOptions(PdfFontEncoding.Unicode));
+                // A Chinese font (read out of its collection by the PDF stand-in's font lookup), else the fallback.
+                XFont font = new PdfSharp.Drawing.XFont("WenQuanYi Zen Hei", 10, PdfSharp.Drawing.XFontStyle.Regular, new PdfSharp.Drawing.XPdfFontOptions(PdfSharp.Pdf.PdfFontEncoding.Unicode)).Core;
                 const double margin = 40, lineHeight = 14;
                 PdfPage page = null;
                 XGraphics g = null;
