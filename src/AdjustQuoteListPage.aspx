@@ -5,7 +5,7 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnSelectAll" runat="server" Text="btnSelectAll" OnClick="btnSelectAll_Click" />
+    <gt:gtToolButton ID="btnSelectAll" runat="server" Text="全选" OnClick="btnSelectAll_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:ScriptManager ID="ScriptManager1" runat="server" />

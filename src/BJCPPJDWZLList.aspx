@@ -4,7 +4,7 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnDR" runat="server" Text="btnDR" OnMenuItemClick="btnDR_MenuItemClick" OnClick="btnDR_OnClick">
+    <gt:gtToolButton ID="btnDR" runat="server" Text="导入" OnMenuItemClick="btnDR_MenuItemClick" OnClick="btnDR_OnClick">
         <Nodes>
             <gt:gtTreeNode Value="0" Text="下载模板文件" />
             <gt:gtTreeNode Value="1" Text="导入文件" />

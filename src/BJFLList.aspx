@@ -4,8 +4,8 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="BtnPriceVerify" runat="server" Text="BtnPriceVerify" OnClick="btnTJYZ_Click" />
-    <gt:gtToolButton ID="BtnCustomer" runat="server" Text="BtnCustomer" OnClick="btnKH_OnClick" />
+    <gt:gtToolButton ID="BtnPriceVerify" runat="server" Text="调价因子" OnClick="btnTJYZ_Click" />
+    <gt:gtToolButton ID="BtnCustomer" runat="server" Text="客户" OnClick="btnKH_OnClick" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="tblToolButton" runat="server">

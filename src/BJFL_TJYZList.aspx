@@ -4,8 +4,8 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtButton ID="EnableFormulaButton" runat="server" Text="EnableFormulaButton" OnClick="btnQYGS_Click" />
-    <gt:gtButton ID="ClearFormulaButton" runat="server" Text="ClearFormulaButton" OnClick="btnQKGS_Click" />
+    <gt:gtButton ID="EnableFormulaButton" runat="server" Text="启用公式" OnClick="btnQYGS_Click" />
+    <gt:gtButton ID="ClearFormulaButton" runat="server" Text="清空公式" OnClick="btnQKGS_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>

@@ -4,13 +4,13 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="ConfirmButton" runat="server" Text="ConfirmButton" OnClick="btnOK_Click" />
-    <gt:gtToolButton ID="CancelButton" runat="server" Text="CancelButton" OnClick="btnQX_Click" />
-    <asp:LinkButton ID="LinkCLCB" runat="server" Text="LinkCLCB" OnClick="LinkCLCB_Click" />
-    <asp:LinkButton ID="BaseJudgeLink" runat="server" Text="BaseJudgeLink" OnClick="LinkJGBJJ_Click" />
-    <asp:LinkButton ID="LinkJGBBJ" runat="server" Text="LinkJGBBJ" OnClick="LinkJGBBJ_Click" />
-    <asp:LinkButton ID="LinkCPBJ" runat="server" Text="LinkCPBJ" OnClick="LinkCPBJ_Click" />
-    <asp:LinkButton ID="MinPriceLink" runat="server" Text="MinPriceLink" OnClick="LinkZDXJ_Click" />
+    <gt:gtToolButton ID="ConfirmButton" runat="server" Text="确定" OnClick="btnOK_Click" />
+    <gt:gtToolButton ID="CancelButton" runat="server" Text="取消" OnClick="btnQX_Click" />
+    <asp:LinkButton ID="LinkCLCB" runat="server" Text="成本" OnClick="LinkCLCB_Click" />
+    <asp:LinkButton ID="BaseJudgeLink" runat="server" Text="基价" OnClick="LinkJGBJJ_Click" />
+    <asp:LinkButton ID="LinkJGBBJ" runat="server" Text="表价" OnClick="LinkJGBBJ_Click" />
+    <asp:LinkButton ID="LinkCPBJ" runat="server" Text="报价" OnClick="LinkCPBJ_Click" />
+    <asp:LinkButton ID="MinPriceLink" runat="server" Text="最低限价" OnClick="LinkZDXJ_Click" />
     <asp:LinkButton ID="LinkJJ01" runat="server" Text="LinkJJ01" OnClick="LinkJJ01_Click" />
     <asp:LinkButton ID="LinkJJ02" runat="server" Text="LinkJJ02" OnClick="LinkJJ02_Click" />
     <asp:LinkButton ID="LinkJJ03" runat="server" Text="LinkJJ03" OnClick="LinkJJ03_Click" />

@@ -4,9 +4,9 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnCalcByMaxLength" runat="server" Text="btnCalcByMaxLength" OnClick="btnCalcByMaxLength_Click" />
-    <gt:gtToolButton ID="btnRecycleAllReels" runat="server" Text="btnRecycleAllReels" OnClick="btnHSSYPJ_Click" />
-    <gt:gtButton ID="btnRefresh" runat="server" Text="btnRefresh" OnClick="btnRefresh_Click" />
+    <gt:gtToolButton ID="btnCalcByMaxLength" runat="server" Text="按最大装盘长度匹盘" OnClick="btnCalcByMaxLength_Click" />
+    <gt:gtToolButton ID="btnRecycleAllReels" runat="server" Text="回收所有盘具" OnClick="btnHSSYPJ_Click" />
+    <gt:gtButton ID="btnRefresh" runat="server" Text="刷新" OnClick="btnRefresh_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">

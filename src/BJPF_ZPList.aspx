@@ -4,13 +4,13 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnJSPF" runat="server" Text="btnJSPF" OnClick="btnJSPF_Click" />
-    <gt:gtToolButton ID="btnQKPF" runat="server" Text="btnQKPF" OnClick="btnQKPF_Click" />
-    <gt:gtButton ID="btnRefresh" runat="server" Text="btnRefresh" OnClick="btnRefresh_Click" />
+    <gt:gtToolButton ID="btnJSPF" runat="server" Text="计算盘费" OnClick="btnJSPF_Click" />
+    <gt:gtToolButton ID="btnQKPF" runat="server" Text="清空盘费" OnClick="btnQKPF_Click" />
+    <gt:gtButton ID="btnRefresh" runat="server" Text="刷新" OnClick="btnRefresh_Click" />
     <asp:LinkButton ID="newXLWJ" runat="server" Text="newXLWJ" OnClick="newXLWJ_Click" />
-    <asp:LinkButton ID="lblBJMS" runat="server" Text="lblBJMS" OnClick="lblBJMS_Click" />
+    <asp:LinkButton ID="lblBJMS" runat="server" Text="按报价米数匹配盘具" OnClick="lblBJMS_Click" />
     <asp:LinkButton ID="newZXWQBS" runat="server" Text="newZXWQBS" />
-    <asp:LinkButton ID="lblZDZPCD" runat="server" Text="lblZDZPCD" OnClick="lblZDZP_Click" />
+    <asp:LinkButton ID="lblZDZPCD" runat="server" Text="按最大装盘长度匹配盘具" OnClick="lblZDZP_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">

@@ -4,9 +4,9 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnQD" runat="server" Text="btnQD" />
-    <gt:gtToolButton ID="btnQX" runat="server" Text="btnQX" OnClick="btnQX_Click" />
-    <gt:gtToolButton ID="btnUn" runat="server" Text="btnUn" OnClick="btnUnDis_Click" />
+    <gt:gtToolButton ID="btnQD" runat="server" Text="确定" />
+    <gt:gtToolButton ID="btnQX" runat="server" Text="取消" OnClick="btnQX_Click" />
+    <gt:gtToolButton ID="btnUn" runat="server" Text="导入" OnClick="btnUnDis_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="tbl1" runat="server">

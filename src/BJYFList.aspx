@@ -5,10 +5,10 @@
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
     <gt:gtToolButton ID="btnYFJZQJ" runat="server" Text="btnYFJZQJ" OnClick="btnYFJZQJ_Click" />
-    <gt:gtToolButton ID="btnSYCPML" runat="server" Text="btnSYCPML" OnClick="btnSYCPML_Click" />
-    <gt:gtToolButton ID="btnDR" runat="server" Text="btnDR" OnClick="btnDR_Click" />
-    <gt:gtButton ID="btnRefresh" runat="server" Text="btnRefresh" OnClick="btnRefresh_Click" />
-    <gt:gtButton ID="btnInsert" runat="server" Text="btnInsert" OnClick="btnInsert_Click" />
+    <gt:gtToolButton ID="btnSYCPML" runat="server" Text="适用产品目录" OnClick="btnSYCPML_Click" />
+    <gt:gtToolButton ID="btnDR" runat="server" Text="导入" OnClick="btnDR_Click" />
+    <gt:gtButton ID="btnRefresh" runat="server" Text="刷新" OnClick="btnRefresh_Click" />
+    <gt:gtButton ID="btnInsert" runat="server" Text="新增" OnClick="btnInsert_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">

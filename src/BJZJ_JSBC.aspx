@@ -4,12 +4,12 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnConfirm" runat="server" Text="btnConfirm" />
-    <gt:gtToolButton ID="btnCancel" runat="server" Text="btnCancel" />
-    <asp:LinkButton ID="LinkYJ" runat="server" Text="LinkYJ" OnClick="LinkYJ_Click" />
-    <asp:LinkButton ID="LinkYJU" runat="server" Text="LinkYJU" OnClick="LinkYJU_Click" />
-    <asp:LinkButton ID="LinkYL" runat="server" Text="LinkYL" OnClick="LinkYL_Click" />
-    <asp:LinkButton ID="LinkYZ" runat="server" Text="LinkYZ" OnClick="LinkYZ_Click" />
+    <gt:gtToolButton ID="btnConfirm" runat="server" Text="确定" />
+    <gt:gtToolButton ID="btnCancel" runat="server" Text="取消" />
+    <asp:LinkButton ID="LinkYJ" runat="server" Text="运价" OnClick="LinkYJ_Click" />
+    <asp:LinkButton ID="LinkYJU" runat="server" Text="运距" OnClick="LinkYJU_Click" />
+    <asp:LinkButton ID="LinkYL" runat="server" Text="运率" OnClick="LinkYL_Click" />
+    <asp:LinkButton ID="LinkYZ" runat="server" Text="运重" OnClick="LinkYZ_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="tbl1" runat="server">

@@ -4,12 +4,12 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnAppendMaterial" runat="server" Text="btnAppendMaterial" OnDropDown="btnZJCLLM_DropDown" OnMenuItemClick="btnZJCLLM_MenuItemClick" />
-    <gt:gtToolButton ID="btnCalcMaterialWeight" runat="server" Text="btnCalcMaterialWeight" OnClick="btnJSCLZL_OnClick" />
-    <gt:gtToolButton ID="btnCalcLossRate" runat="server" Text="btnCalcLossRate" OnClick="btnJSSHL_OnClick" />
-    <gt:gtButton ID="btnRefresh1" runat="server" Text="btnRefresh1" OnClick="btnRefreshDR_Click" />
-    <gt:gtToolButton ID="btnSetMaterialRate" runat="server" Text="btnSetMaterialRate" OnClick="btnSZCLJGBL_Click" />
-    <gt:gtToolButton ID="btnSort" runat="server" Text="btnSort" OnMenuItemClick="btnPX_MenuItemClick">
+    <gt:gtToolButton ID="btnAppendMaterial" runat="server" Text="追加材料栏目" OnDropDown="btnZJCLLM_DropDown" OnMenuItemClick="btnZJCLLM_MenuItemClick" />
+    <gt:gtToolButton ID="btnCalcMaterialWeight" runat="server" Text="计算材料重量" OnClick="btnJSCLZL_OnClick" />
+    <gt:gtToolButton ID="btnCalcLossRate" runat="server" Text="调整材料损耗率" OnClick="btnJSSHL_OnClick" />
+    <gt:gtButton ID="btnRefresh1" runat="server" Text="刷新" OnClick="btnRefreshDR_Click" />
+    <gt:gtToolButton ID="btnSetMaterialRate" runat="server" Text="设置材料用量比例" OnClick="btnSZCLJGBL_Click" />
+    <gt:gtToolButton ID="btnSort" runat="server" Text="排序" OnMenuItemClick="btnPX_MenuItemClick">
         <Nodes>
             <gt:gtTreeNode Value="0" Text="型号+标准+规格+电压等级" />
         </Nodes>

@@ -4,17 +4,17 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtButton ID="btnRefresh1" runat="server" Text="btnRefresh1" OnClick="btnRefresh1_Click" />
-    <gt:gtButton ID="btnRefresh2" runat="server" Text="btnRefresh2" OnClick="btnRefreshDRJGBMX_Click" />
-    <gt:gtToolButton ID="BatchSetButton" runat="server" Text="BatchSetButton" OnClick="btnPLSZ_Click" />
-    <gt:gtToolButton ID="ImportFileButton" runat="server" Text="ImportFileButton" OnClick="btnDRWJ_Click" OnMenuItemClick="btnDRWJ_MenuItemClick">
+    <gt:gtButton ID="btnRefresh1" runat="server" Text="刷新" OnClick="btnRefresh1_Click" />
+    <gt:gtButton ID="btnRefresh2" runat="server" Text="刷新" OnClick="btnRefreshDRJGBMX_Click" />
+    <gt:gtToolButton ID="BatchSetButton" runat="server" Text="批量设置" OnClick="btnPLSZ_Click" />
+    <gt:gtToolButton ID="ImportFileButton" runat="server" Text="导入文件" OnClick="btnDRWJ_Click" OnMenuItemClick="btnDRWJ_MenuItemClick">
         <Nodes>
             <gt:gtTreeNode Value="DRCLQD" Text="导入材料清单数据" />
         </Nodes>
     </gt:gtToolButton>
-    <gt:gtToolButton ID="SyncToPriceListButton" runat="server" Text="SyncToPriceListButton" OnClick="btnTBZJGB_Click" />
-    <gt:gtToolButton ID="SyncDataButton" runat="server" Text="SyncDataButton" OnClick="btnTBSJ_Click" />
-    <gt:gtToolButton ID="StockExpandButton" runat="server" Text="StockExpandButton" OnClick="ExpandByFactor_Click" />
+    <gt:gtToolButton ID="SyncToPriceListButton" runat="server" Text="同步至价格表" OnClick="btnTBZJGB_Click" />
+    <gt:gtToolButton ID="SyncDataButton" runat="server" Text="同步数据" OnClick="btnTBSJ_Click" />
+    <gt:gtToolButton ID="StockExpandButton" runat="server" Text="依因子扩充" OnClick="ExpandByFactor_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">

@@ -4,7 +4,7 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="SaveButton" runat="server" Text="SaveButton" OnClick="btnQD_Click" />
+    <gt:gtToolButton ID="SaveButton" runat="server" Text="保存" OnClick="btnQD_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="MaterialTable" runat="server">

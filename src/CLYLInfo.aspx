@@ -4,12 +4,12 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnCLYL" runat="server" Text="btnCLYL" OnClick="btnCLYL_Click" />
-    <gt:gtButton ID="btnRefresh" runat="server" Text="btnRefresh" OnClick="btnRefresh_Click" />
-    <gt:gtButton ID="btnRefresh1" runat="server" Text="btnRefresh1" />
-    <asp:LinkButton ID="lblXLBZID" runat="server" Text="lblXLBZID" OnClick="lblXLBZID_Click" />
-    <asp:LinkButton ID="lblJGCZB" runat="server" Text="lblJGCZB" OnClick="lblJGCZB_Click" />
-    <gt:gtButton ID="btnJGCZB" runat="server" Text="btnJGCZB" OnClick="btnJGCZB_Click" />
+    <gt:gtToolButton ID="btnCLYL" runat="server" Text="材料用量" OnClick="btnCLYL_Click" />
+    <gt:gtButton ID="btnRefresh" runat="server" Text="刷新" OnClick="btnRefresh_Click" />
+    <gt:gtButton ID="btnRefresh1" runat="server" Text="刷新" />
+    <asp:LinkButton ID="lblXLBZID" runat="server" Text="定制标准" OnClick="lblXLBZID_Click" />
+    <asp:LinkButton ID="lblJGCZB" runat="server" Text="结构尺重表" OnClick="lblJGCZB_Click" />
+    <gt:gtButton ID="btnJGCZB" runat="server" Text="结构尺重表" OnClick="btnJGCZB_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">

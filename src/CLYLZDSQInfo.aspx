@@ -4,20 +4,20 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnPLSZZDR" runat="server" Text="btnPLSZZDR" OnClick="btnPLSZZDR_Click" />
-    <gt:gtToolButton ID="btnPLSZXDBZ" runat="server" Text="btnPLSZXDBZ" OnClick="btnPLSZXDBZ_Click" />
-    <gt:gtToolButton ID="btnDZBZ" runat="server" Text="btnDZBZ" OnClick="btnDZBZ_Click" />
-    <gt:gtToolButton ID="btnCLYL" runat="server" Text="btnCLYL" OnClick="btnCLYL_Click" />
-    <gt:gtToolButton ID="btnYJGT" runat="server" Text="btnYJGT" OnClick="btnYJGT_Click" />
-    <gt:gtToolButton ID="btnTJYZ" runat="server" Text="btnTJYZ" OnDropDown="btnTJYZ_DropDown" OnMenuItemClick="btnTJYZ_MenuItemClick" />
-    <gt:gtToolButton ID="btnYZZQSTJ" runat="server" Text="btnYZZQSTJ" OnClick="btnYZZQSTJ_Click" />
-    <gt:gtToolButton ID="btnJGWH" runat="server" Text="btnJGWH" OnClick="btnJGWH_Click" />
+    <gt:gtToolButton ID="btnPLSZZDR" runat="server" Text="批量设置指定人" OnClick="btnPLSZZDR_Click" />
+    <gt:gtToolButton ID="btnPLSZXDBZ" runat="server" Text="批量设置下单标准" OnClick="btnPLSZXDBZ_Click" />
+    <gt:gtToolButton ID="btnDZBZ" runat="server" Text="定制标准" OnClick="btnDZBZ_Click" />
+    <gt:gtToolButton ID="btnCLYL" runat="server" Text="材料用量" OnClick="btnCLYL_Click" />
+    <gt:gtToolButton ID="btnYJGT" runat="server" Text="邮件沟通" OnClick="btnYJGT_Click" />
+    <gt:gtToolButton ID="btnTJYZ" runat="server" Text="调价因子" OnDropDown="btnTJYZ_DropDown" OnMenuItemClick="btnTJYZ_MenuItemClick" />
+    <gt:gtToolButton ID="btnYZZQSTJ" runat="server" Text="因子值缺失统计" OnClick="btnYZZQSTJ_Click" />
+    <gt:gtToolButton ID="btnJGWH" runat="server" Text="价格维护" OnClick="btnJGWH_Click" />
     <gt:gtToolButton ID="btnJSSSHSLJ" runat="server" Text="btnJSSSHSLJ" OnClick="btnJSSSHSLJ_Click" />
     <gt:gtButton ID="btnReLoad" runat="server" Text="btnReLoad" OnClick="btnReLoad_Click" />
-    <gt:gtButton ID="btnRefresh" runat="server" Text="btnRefresh" OnClick="btnRefresh_Click" />
+    <gt:gtButton ID="btnRefresh" runat="server" Text="刷新" OnClick="btnRefresh_Click" />
     <gt:gtButton ID="btnCallbackSelJGB" runat="server" Text="btnCallbackSelJGB" OnClick="btnCallbackSelJGB_Click" />
-    <gt:gtButton ID="btnCBZS" runat="server" Text="btnCBZS" OnClick="btnCBZS_Click" />
-    <asp:LinkButton ID="lblBJDID" runat="server" Text="lblBJDID" OnClick="lblBJDID_Click" />
+    <gt:gtButton ID="btnCBZS" runat="server" Text="成本追溯" OnClick="btnCBZS_Click" />
+    <asp:LinkButton ID="lblBJDID" runat="server" Text="报价单号" OnClick="lblBJDID_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">

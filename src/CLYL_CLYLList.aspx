@@ -5,7 +5,7 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnCKWLYL" runat="server" Text="btnCKWLYL" OnClick="btnCKWLYL_Click" />
+    <gt:gtToolButton ID="btnCKWLYL" runat="server" Text="查看物料用量" OnClick="btnCKWLYL_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:ScriptManager ID="ScriptManager1" runat="server" />

@@ -4,10 +4,10 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnOK" runat="server" Text="btnOK" OnClick="btnOK_Click" />
-    <gt:gtToolButton ID="btnQX" runat="server" Text="btnQX" OnClick="btnQX_Click" />
-    <gt:gtButton ID="btnSJ" runat="server" Text="btnSJ" OnClick="btnSJ_Click" />
-    <gt:gtButton ID="btnCS" runat="server" Text="btnCS" OnClick="btnCS_Click" />
+    <gt:gtToolButton ID="btnOK" runat="server" Text="确定" OnClick="btnOK_Click" />
+    <gt:gtToolButton ID="btnQX" runat="server" Text="取消" OnClick="btnQX_Click" />
+    <gt:gtButton ID="btnSJ" runat="server" Text="收件人" OnClick="btnSJ_Click" />
+    <gt:gtButton ID="btnCS" runat="server" Text="抄送人" OnClick="btnCS_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="Table1" runat="server">

@@ -4,17 +4,17 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnBatchSet" runat="server" Text="btnBatchSet" OnClick="btnPLSZ_Click" OnDropDown="btnPLSZ_OnDropDown" OnMenuItemClick="btnPLSZ_MenuItemClick" />
-    <gt:gtToolButton ID="btnQuoteConfirm" runat="server" Text="btnQuoteConfirm" OnClick="btnBJDQR_Click" OnDropDown="btnBJDQR_OnDropDown" OnMenuItemClick="btnBJDQR_MenuItemClick" />
-    <gt:gtToolButton ID="btnCF" runat="server" Text="btnCF" OnClick="btnCF_Click" />
-    <gt:gtToolButton ID="btnCancelSplit" runat="server" Text="btnCancelSplit" OnClick="btnQXCF_Click" />
-    <gt:gtButton ID="btnQuoteFeedback" runat="server" Text="btnQuoteFeedback" OnClick="btnBJFK_Click" />
-    <gt:gtButton ID="btnSetOrderModel" runat="server" Text="btnSetOrderModel" OnClick="btnXDXH_Click" />
-    <gt:gtButton ID="btnSetOrderStandard" runat="server" Text="btnSetOrderStandard" OnClick="btnXDBZ_Click" />
-    <gt:gtButton ID="btnSetProductionType" runat="server" Text="btnSetProductionType" OnClick="btnDZSC_Click" />
-    <gt:gtButton ID="btnColorAdjust" runat="server" Text="btnColorAdjust" OnClick="btnYSTZ_Click" />
-    <gt:gtButton ID="btnMaterialAdjust" runat="server" Text="btnMaterialAdjust" OnClick="btnWLTZ_Click" />
-    <gt:gtButton ID="btnRefresh" runat="server" Text="btnRefresh" OnClick="btnRefresh_Click" />
+    <gt:gtToolButton ID="btnBatchSet" runat="server" Text="批量设置" OnClick="btnPLSZ_Click" OnDropDown="btnPLSZ_OnDropDown" OnMenuItemClick="btnPLSZ_MenuItemClick" />
+    <gt:gtToolButton ID="btnQuoteConfirm" runat="server" Text="报价单反馈" OnClick="btnBJDQR_Click" OnDropDown="btnBJDQR_OnDropDown" OnMenuItemClick="btnBJDQR_MenuItemClick" />
+    <gt:gtToolButton ID="btnCF" runat="server" Text="拆分" OnClick="btnCF_Click" />
+    <gt:gtToolButton ID="btnCancelSplit" runat="server" Text="取消拆分" OnClick="btnQXCF_Click" />
+    <gt:gtButton ID="btnQuoteFeedback" runat="server" Text="报价反馈" OnClick="btnBJFK_Click" />
+    <gt:gtButton ID="btnSetOrderModel" runat="server" Text="设置下单型号" OnClick="btnXDXH_Click" />
+    <gt:gtButton ID="btnSetOrderStandard" runat="server" Text="设置下单标准" OnClick="btnXDBZ_Click" />
+    <gt:gtButton ID="btnSetProductionType" runat="server" Text="设置生产类型" OnClick="btnDZSC_Click" />
+    <gt:gtButton ID="btnColorAdjust" runat="server" Text="颜色调整" OnClick="btnYSTZ_Click" />
+    <gt:gtButton ID="btnMaterialAdjust" runat="server" Text="物料调整" OnClick="btnWLTZ_Click" />
+    <gt:gtButton ID="btnRefresh" runat="server" Text="刷新" OnClick="btnRefresh_Click" />
     <gt:gtButton ID="btnRefreshAndQR" runat="server" Text="btnRefreshAndQR" OnClick="btnRefreshAndQR_Click" />
     <gt:gtButton ID="btnRefreshZT" runat="server" Text="btnRefreshZT" OnClick="btnRefreshZT_Click" />
     <gt:gtButton ID="btnSetOrderModelBatch" runat="server" Text="btnSetOrderModelBatch" OnClick="btnXDXLXHSZ_Click" />

@@ -4,7 +4,7 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtButton ID="ImportDetailButton" runat="server" Text="ImportDetailButton" OnClick="btnDRMX_Click" />
+    <gt:gtButton ID="ImportDetailButton" runat="server" Text="重新导入报价单明细" OnClick="btnDRMX_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>

@@ -4,14 +4,14 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnDR" runat="server" Text="btnDR" OnClick="btnDR_Click" OnMenuItemClick="btnDR_MenuItemClick" OnDropDown="btnDR_OnDropDown" />
-    <gt:gtToolButton ID="btnOpenDetail" runat="server" Text="btnOpenDetail" OnClick="btnOpenDetail_Click" OnMenuItemClick="btnOpenDetail_MenuItemClick" OnDropDown="btnOpenDetail_OnDropDown" />
-    <gt:gtToolButton ID="btnDeleteImport" runat="server" Text="btnDeleteImport" OnClick="btnDeleteImport_Click" />
+    <gt:gtToolButton ID="btnDR" runat="server" Text="导入Excel文件" OnClick="btnDR_Click" OnMenuItemClick="btnDR_MenuItemClick" OnDropDown="btnDR_OnDropDown" />
+    <gt:gtToolButton ID="btnOpenDetail" runat="server" Text="打开报价单明细列表" OnClick="btnOpenDetail_Click" OnMenuItemClick="btnOpenDetail_MenuItemClick" OnDropDown="btnOpenDetail_OnDropDown" />
+    <gt:gtToolButton ID="btnDeleteImport" runat="server" Text="删除导入内容" OnClick="btnDeleteImport_Click" />
     <gt:gtButton ID="btnCallBack" runat="server" Text="btnCallBack" OnClick="btnCallBack_Click" />
     <gt:gtButton ID="btnOpen" runat="server" Text="btnOpen" OnClick="btnOpen_Click" />
     <gt:gtButton ID="btnOpenDetailByContent" runat="server" Text="btnOpenDetailByContent" OnClick="btnOpenDetailByContent_Click" />
     <gt:gtButton ID="btnOpenRecord" runat="server" Text="btnOpenRecord" OnClick="btnOpenRecord_Click" />
-    <gt:gtButton ID="btnAutoClose" runat="server" Text="btnAutoClose" OnClick="btnAutoClose_Click" />
+    <gt:gtButton ID="btnAutoClose" runat="server" Text="关闭" OnClick="btnAutoClose_Click" />
     <gt:gtButton ID="btnOpenFZR" runat="server" Text="btnOpenFZR" OnClick="btnOpenFZR_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">

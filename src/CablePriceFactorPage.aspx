@@ -4,8 +4,8 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtButton ID="btnQYGS" runat="server" Text="btnQYGS" OnClick="btnQYGS_Click" />
-    <gt:gtButton ID="btnQKGS" runat="server" Text="btnQKGS" OnClick="btnQKGS_Click" />
+    <gt:gtButton ID="btnQYGS" runat="server" Text="启用公式" OnClick="btnQYGS_Click" />
+    <gt:gtButton ID="btnQKGS" runat="server" Text="清空公式" OnClick="btnQKGS_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>

@@ -4,14 +4,14 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnXLXSJGBMX" runat="server" Text="btnXLXSJGBMX" OnClick="btnXLXSJGBMX_Click" />
-    <gt:gtToolButton ID="btnQXTJ" runat="server" Text="btnQXTJ" OnClick="btnQXTJ_Click" />
-    <gt:gtToolButton ID="btnBJJGB" runat="server" Text="btnBJJGB" OnClick="btnBJJGB_Click" />
-    <gt:gtToolButton ID="btnCOPY3" runat="server" Text="btnCOPY3" OnClick="btnCOPY3_Click" />
-    <gt:gtToolButton ID="btnTBZXSJGB" runat="server" Text="btnTBZXSJGB" OnClick="btnTBZXSJGB_Click" />
+    <gt:gtToolButton ID="btnXLXSJGBMX" runat="server" Text="价格表明细" OnClick="btnXLXSJGBMX_Click" />
+    <gt:gtToolButton ID="btnQXTJ" runat="server" Text="取消计算" OnClick="btnQXTJ_Click" />
+    <gt:gtToolButton ID="btnBJJGB" runat="server" Text="报价价格表" OnClick="btnBJJGB_Click" />
+    <gt:gtToolButton ID="btnCOPY3" runat="server" Text="一键复制" OnClick="btnCOPY3_Click" />
+    <gt:gtToolButton ID="btnTBZXSJGB" runat="server" Text="同步至销售价格表" OnClick="btnTBZXSJGB_Click" />
     <gt:gtButton ID="btnLoarRecord" runat="server" Text="btnLoarRecord" OnClick="btnLoarRecord_Click" />
-    <asp:LinkButton ID="lblTBJCLID" runat="server" Text="lblTBJCLID" OnClick="llblTBJCLID_Click" />
-    <asp:LinkButton ID="lblLBJCLID" runat="server" Text="lblLBJCLID" OnClick="lblLBJCLID_Click" />
+    <asp:LinkButton ID="lblTBJCLID" runat="server" Text="材料价格调整" OnClick="llblTBJCLID_Click" />
+    <asp:LinkButton ID="lblLBJCLID" runat="server" Text="材料价格调整" OnClick="lblLBJCLID_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="layoutTable" runat="server">

@@ -4,20 +4,20 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnTJYZ" runat="server" Text="btnTJYZ" OnClick="btnTJYZ_Click" />
-    <gt:gtToolButton ID="btnJGB" runat="server" Text="btnJGB" OnMenuItemClick="btnJGB_MenuItemClick">
+    <gt:gtToolButton ID="btnTJYZ" runat="server" Text="调价因子" OnClick="btnTJYZ_Click" />
+    <gt:gtToolButton ID="btnJGB" runat="server" Text="价格表" OnMenuItemClick="btnJGB_MenuItemClick">
         <Nodes>
             <gt:gtTreeNode Value="JGBIDS" Text="出厂价" />
             <gt:gtTreeNode Value="JGCIDS" Text="基价" />
         </Nodes>
     </gt:gtToolButton>
-    <gt:gtToolButton ID="btnSYQY" runat="server" Text="btnSYQY" OnClick="btnSYQY_Click" />
-    <gt:gtToolButton ID="btnCLHQFD" runat="server" Text="btnCLHQFD" OnClick="btnCLHQFD_Click" />
-    <gt:gtToolButton ID="btnXLXSJGBMX" runat="server" Text="btnXLXSJGBMX" OnClick="btnXLXSJGBMX_Click" />
-    <gt:gtToolButton ID="btnBJJGB" runat="server" Text="btnBJJGB" OnClick="btnBJJGB_Click" />
-    <gt:gtToolButton ID="btnFBZWX" runat="server" Text="btnFBZWX" OnDropDown="btnFBZWX_DropDown" OnMenuItemClick="btnFBZWX_MenuItemClick" />
-    <gt:gtToolButton ID="btnTBZXSJGB" runat="server" Text="btnTBZXSJGB" OnClick="btnTBZXSJGB_Click" />
-    <gt:gtButton ID="btnRefresh" runat="server" Text="btnRefresh" OnClick="btnRefresh_Click" />
+    <gt:gtToolButton ID="btnSYQY" runat="server" Text="适用区域" OnClick="btnSYQY_Click" />
+    <gt:gtToolButton ID="btnCLHQFD" runat="server" Text="材料行情浮动" OnClick="btnCLHQFD_Click" />
+    <gt:gtToolButton ID="btnXLXSJGBMX" runat="server" Text="价格表明细" OnClick="btnXLXSJGBMX_Click" />
+    <gt:gtToolButton ID="btnBJJGB" runat="server" Text="报价价格表" OnClick="btnBJJGB_Click" />
+    <gt:gtToolButton ID="btnFBZWX" runat="server" Text="发布至外销" OnDropDown="btnFBZWX_DropDown" OnMenuItemClick="btnFBZWX_MenuItemClick" />
+    <gt:gtToolButton ID="btnTBZXSJGB" runat="server" Text="同步至销售价格表" OnClick="btnTBZXSJGB_Click" />
+    <gt:gtButton ID="btnRefresh" runat="server" Text="刷新" OnClick="btnRefresh_Click" />
     <gt:gtButton ID="btnTB" runat="server" Text="btnTB" OnClick="btnTB_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">

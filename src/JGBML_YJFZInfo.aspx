@@ -4,8 +4,8 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnConfirm" runat="server" Text="btnConfirm" OnClick="btnQR_Click" />
-    <gt:gtToolButton ID="btnCancel" runat="server" Text="btnCancel" OnClick="btnQX_Click" />
+    <gt:gtToolButton ID="btnConfirm" runat="server" Text="确定" OnClick="btnQR_Click" />
+    <gt:gtToolButton ID="btnCancel" runat="server" Text="取消" OnClick="btnQX_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="MainTable" runat="server">

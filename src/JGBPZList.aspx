@@ -4,7 +4,7 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="DeriveButton" runat="server" Text="DeriveButton" OnClick="btnPSJGB_Click" />
+    <gt:gtToolButton ID="DeriveButton" runat="server" Text="派生价格表" OnClick="btnPSJGB_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="tblToolButton" runat="server">

@@ -6,8 +6,8 @@
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
     <gt:gtToolButton ID="btnXZBJCL" runat="server" Text="btnXZBJCL" />
     <gt:gtToolButton ID="GtToolButton1" runat="server" Text="GtToolButton1" />
-    <gt:gtToolButton ID="btnQKBJCL" runat="server" Text="btnQKBJCL" OnClick="btnQKBJCL_Click" />
-    <gt:gtButton ID="btnRefresh" runat="server" Text="btnRefresh" OnClick="btnRefresh_Click" />
+    <gt:gtToolButton ID="btnQKBJCL" runat="server" Text="清空报价材料" OnClick="btnQKBJCL_Click" />
+    <gt:gtButton ID="btnRefresh" runat="server" Text="刷新" OnClick="btnRefresh_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">

@@ -4,7 +4,7 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnGXCGJG" runat="server" Text="btnGXCGJG" OnClick="btnGXCGJG_Click" />
+    <gt:gtToolButton ID="btnGXCGJG" runat="server" Text="更新采购价格" OnClick="btnGXCGJG_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">

@@ -5,8 +5,8 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="SetMarketButton" runat="server" Text="SetMarketButton" OnClick="btnSZHQ_Click" />
-    <gt:gtToolButton ID="UpdateMarketButton" runat="server" Text="UpdateMarketButton" OnClick="btnUpdCLHQ_Click" />
+    <gt:gtToolButton ID="SetMarketButton" runat="server" Text="设置行情" OnClick="btnSZHQ_Click" />
+    <gt:gtToolButton ID="UpdateMarketButton" runat="server" Text="更新材料行情" OnClick="btnUpdCLHQ_Click" />
     <gt:gtButton ID="btnCallBack" runat="server" Text="btnCallBack" OnClick="btnCallBack_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">

@@ -4,10 +4,10 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="DeriveCatalogButton" runat="server" Text="DeriveCatalogButton" OnClick="btnPSJGB_Click" />
-    <gt:gtToolButton ID="ReferenceCatalogButton" runat="server" Text="ReferenceCatalogButton" OnClick="btnYYJGB_Click" />
-    <gt:gtToolButton ID="MaterialQuoteAdjustButton" runat="server" Text="MaterialQuoteAdjustButton" OnDropDown="btnCLHQTZ_DropDown" OnMenuItemClick="btnCLHQTZ_MenuItemClick" />
-    <gt:gtButton ID="btnRefresh" runat="server" Text="btnRefresh" OnClick="btnRefresh_Click" />
+    <gt:gtToolButton ID="DeriveCatalogButton" runat="server" Text="派生价格表" OnClick="btnPSJGB_Click" />
+    <gt:gtToolButton ID="ReferenceCatalogButton" runat="server" Text="引用价格表" OnClick="btnYYJGB_Click" />
+    <gt:gtToolButton ID="MaterialQuoteAdjustButton" runat="server" Text="调整材料行情范围" OnDropDown="btnCLHQTZ_DropDown" OnMenuItemClick="btnCLHQTZ_MenuItemClick" />
+    <gt:gtButton ID="btnRefresh" runat="server" Text="刷新" OnClick="btnRefresh_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="tblToolButton" runat="server">

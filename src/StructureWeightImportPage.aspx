@@ -4,8 +4,8 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnImport" runat="server" Text="btnImport" OnClick="btnImport_Click" />
-    <gt:gtToolButton ID="btnCancel" runat="server" Text="btnCancel" OnClick="btnCancel_Click" />
+    <gt:gtToolButton ID="btnImport" runat="server" Text="导入" OnClick="btnImport_Click" />
+    <gt:gtToolButton ID="btnCancel" runat="server" Text="取消" OnClick="btnCancel_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="tblContent" runat="server">

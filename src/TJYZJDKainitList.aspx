@@ -4,7 +4,7 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnTJYZJDKCB" runat="server" Text="btnTJYZJDKCB" OnClick="btnTJYZJDKCB_Click" />
+    <gt:gtToolButton ID="btnTJYZJDKCB" runat="server" Text="调价因子加点扩充表" OnClick="btnTJYZJDKCB_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">

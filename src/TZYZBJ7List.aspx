@@ -4,10 +4,10 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtButton ID="btnRefresh1" runat="server" Text="btnRefresh1" OnClick="btnRefresh1_Click" />
-    <gt:gtButton ID="btnRefresh2" runat="server" Text="btnRefresh2" OnClick="btnRefreshDRJGBMX_Click" />
-    <gt:gtToolButton ID="GtToolButton1" runat="server" Text="GtToolButton1" OnClick="btnSCSC_Click" />
-    <gt:gtToolButton ID="BatchSetButton" runat="server" Text="BatchSetButton" OnClick="btnPLSZ_Click" OnMenuItemClick="btnPLSZ_MenuItemClick">
+    <gt:gtButton ID="btnRefresh1" runat="server" Text="刷新" OnClick="btnRefresh1_Click" />
+    <gt:gtButton ID="btnRefresh2" runat="server" Text="刷新" OnClick="btnRefreshDRJGBMX_Click" />
+    <gt:gtToolButton ID="GtToolButton1" runat="server" Text="删除查询结果" OnClick="btnSCSC_Click" />
+    <gt:gtToolButton ID="BatchSetButton" runat="server" Text="批量设置" OnClick="btnPLSZ_Click" OnMenuItemClick="btnPLSZ_MenuItemClick">
         <Nodes>
             <gt:gtTreeNode Value="DRWJ" Text="导入Excel文件" />
             <gt:gtTreeNode Value="LMDR" Text="从列表导入" />
@@ -15,7 +15,7 @@
             <gt:gtTreeNode Value="XHDYDR" Text="从型号电压元素页面导入" />
         </Nodes>
     </gt:gtToolButton>
-    <gt:gtToolButton ID="SyncPriceButton" runat="server" Text="SyncPriceButton" OnClick="btnTBSJ_Click" />
+    <gt:gtToolButton ID="SyncPriceButton" runat="server" Text="同步数据" OnClick="btnTBSJ_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="Table1" runat="server">

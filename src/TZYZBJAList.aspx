@@ -4,16 +4,16 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtButton ID="btnRefresh1" runat="server" Text="btnRefresh1" OnClick="btnRefresh1_Click" />
-    <gt:gtButton ID="btnRefresh2" runat="server" Text="btnRefresh2" OnClick="btnRefresh2_Click" />
-    <gt:gtToolButton ID="btnPLSZ" runat="server" Text="btnPLSZ" OnClick="btnPLSZ_Click" />
-    <gt:gtToolButton ID="btnDRWJ" runat="server" Text="btnDRWJ" OnClick="btnDRWJ_Click" OnMenuItemClick="btnDRWJ_MenuItemClick">
+    <gt:gtButton ID="btnRefresh1" runat="server" Text="刷新" OnClick="btnRefresh1_Click" />
+    <gt:gtButton ID="btnRefresh2" runat="server" Text="刷新" OnClick="btnRefresh2_Click" />
+    <gt:gtToolButton ID="btnPLSZ" runat="server" Text="批量设置" OnClick="btnPLSZ_Click" />
+    <gt:gtToolButton ID="btnDRWJ" runat="server" Text="导入文件" OnClick="btnDRWJ_Click" OnMenuItemClick="btnDRWJ_MenuItemClick">
         <Nodes>
             <gt:gtTreeNode Value="DRCLQD" Text="导入客户产品线清单" />
         </Nodes>
     </gt:gtToolButton>
-    <gt:gtToolButton ID="btnTBSJ" runat="server" Text="btnTBSJ" OnClick="btnTBSJ_Click" />
-    <gt:gtToolButton ID="btnXHJDDZKC" runat="server" Text="btnXHJDDZKC" OnClick="btnTJYZJDKC_Click" />
+    <gt:gtToolButton ID="btnTBSJ" runat="server" Text="同步数据" OnClick="btnTBSJ_Click" />
+    <gt:gtToolButton ID="btnXHJDDZKC" runat="server" Text="型号加点对照扩充" OnClick="btnTJYZJDKC_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">

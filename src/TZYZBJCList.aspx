@@ -4,10 +4,10 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnGXBJD" runat="server" Text="btnGXBJD" OnClick="btnGXBJD_Click" />
-    <gt:gtButton ID="btnRefresh2" runat="server" Text="btnRefresh2" OnClick="btnRefresh2_Click" />
-    <gt:gtButton ID="btnRefresh3" runat="server" Text="btnRefresh3" OnClick="btnRefresh3_Click" />
-    <gt:gtButton ID="btnYZZTZ" runat="server" Text="btnYZZTZ" OnClick="btnYZZTZ_Click" />
+    <gt:gtToolButton ID="btnGXBJD" runat="server" Text="更新报价单" OnClick="btnGXBJD_Click" />
+    <gt:gtButton ID="btnRefresh2" runat="server" Text="刷新" OnClick="btnRefresh2_Click" />
+    <gt:gtButton ID="btnRefresh3" runat="server" Text="刷新" OnClick="btnRefresh3_Click" />
+    <gt:gtButton ID="btnYZZTZ" runat="server" Text="因子值调整" OnClick="btnYZZTZ_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">

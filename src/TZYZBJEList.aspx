@@ -4,15 +4,15 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtButton ID="btnRefresh1" runat="server" Text="btnRefresh1" OnClick="btnRefreshDRJGBMX_Click" />
-    <gt:gtToolButton ID="GtToolButton1" runat="server" Text="GtToolButton1" OnClick="btnSCSC_Click" />
+    <gt:gtButton ID="btnRefresh1" runat="server" Text="刷新" OnClick="btnRefreshDRJGBMX_Click" />
+    <gt:gtToolButton ID="GtToolButton1" runat="server" Text="删除查询结果" OnClick="btnSCSC_Click" />
     <gt:gtToolButton ID="btnBJEBSY" runat="server" Text="btnBJEBSY" OnMenuItemClick="btnBJEBSY_MenuItemClick">
         <Nodes>
             <gt:gtTreeNode Value="0" Text="按产品用途" />
             <gt:gtTreeNode Value="1" Text="按简报型号ID" />
         </Nodes>
     </gt:gtToolButton>
-    <gt:gtToolButton ID="btnTBSJ" runat="server" Text="btnTBSJ" OnClick="btnTBSJ_Click" />
+    <gt:gtToolButton ID="btnTBSJ" runat="server" Text="同步数据" OnClick="btnTBSJ_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="Table1" runat="server">

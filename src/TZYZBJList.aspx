@@ -6,8 +6,8 @@
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
     <gt:gtButton ID="btnGRWJGRefer" runat="server" Text="btnGRWJGRefer" OnClick="btnGRWJGRefer_Click" />
     <gt:gtButton ID="btnJGBTZ" runat="server" Text="btnJGBTZ" OnClick="btnJGBTZ_Click" />
-    <gt:gtToolButton ID="btnTJB" runat="server" Text="btnTJB" OnClick="btnTJB_Click" OnMenuItemClick="btnTJB_MenuItemClick" OnDropDown="btnTJB_OnDropDown" />
-    <gt:gtToolButton ID="btnBJFL" runat="server" Text="btnBJFL" OnMenuItemClick="btnBJFL_MenuItemClick" OnDropDown="btnBJFL_OnDropDown" />
+    <gt:gtToolButton ID="btnTJB" runat="server" Text="调价表" OnClick="btnTJB_Click" OnMenuItemClick="btnTJB_MenuItemClick" OnDropDown="btnTJB_OnDropDown" />
+    <gt:gtToolButton ID="btnBJFL" runat="server" Text="报价分类" OnMenuItemClick="btnBJFL_MenuItemClick" OnDropDown="btnBJFL_OnDropDown" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">

@@ -4,7 +4,7 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnTBZJGB" runat="server" Text="btnTBZJGB" OnClick="btnTBZJGB_Click" />
+    <gt:gtToolButton ID="btnTBZJGB" runat="server" Text="同步至价格表" OnClick="btnTBZJGB_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">

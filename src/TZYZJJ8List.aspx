@@ -4,20 +4,20 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtButton ID="btnRefresh1" runat="server" Text="btnRefresh1" OnClick="btnRefresh1_Click" />
-    <gt:gtButton ID="btnRefresh2" runat="server" Text="btnRefresh2" OnClick="btnRefreshDRJGBMX_Click" />
-    <gt:gtToolButton ID="BatchSetButton" runat="server" Text="BatchSetButton" OnClick="btnPLSZ_Click" OnMenuItemClick="btnPLSZ_MenuItemClick">
+    <gt:gtButton ID="btnRefresh1" runat="server" Text="刷新" OnClick="btnRefresh1_Click" />
+    <gt:gtButton ID="btnRefresh2" runat="server" Text="刷新" OnClick="btnRefreshDRJGBMX_Click" />
+    <gt:gtToolButton ID="BatchSetButton" runat="server" Text="批量设置" OnClick="btnPLSZ_Click" OnMenuItemClick="btnPLSZ_MenuItemClick">
         <Nodes>
             <gt:gtTreeNode Value="1" Text="同步因子值" />
         </Nodes>
     </gt:gtToolButton>
     <gt:gtToolButton ID="BatchSetOtherButton" runat="server" Text="BatchSetOtherButton" />
-    <gt:gtToolButton ID="ImportButton" runat="server" Text="ImportButton" OnClick="btnDRWJ_Click" OnMenuItemClick="btnDRWJ_MenuItemClick">
+    <gt:gtToolButton ID="ImportButton" runat="server" Text="导入" OnClick="btnDRWJ_Click" OnMenuItemClick="btnDRWJ_MenuItemClick">
         <Nodes>
             <gt:gtTreeNode Value="DRCLQD" Text="导入材料清单数据" />
         </Nodes>
     </gt:gtToolButton>
-    <gt:gtToolButton ID="SyncPriceTableButton" runat="server" Text="SyncPriceTableButton" OnClick="btnTBZJGB_Click" />
+    <gt:gtToolButton ID="SyncPriceTableButton" runat="server" Text="同步至价格表" OnClick="btnTBZJGB_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">

@@ -4,33 +4,33 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnWJGL" runat="server" Text="btnWJGL" OnClick="btnWJGL_Click" />
-    <gt:gtToolButton ID="btnBJSM" runat="server" Text="btnBJSM" OnClick="btnBJSM_Click" />
-    <gt:gtToolButton ID="btnDZ" runat="server" Text="btnDZ" OnClick="btnDZ_Click" />
-    <gt:gtToolButton ID="btnMXOper" runat="server" Text="btnMXOper" OnDropDown="btnMXOper_DropDown" OnMenuItemClick="btnMXOper_MenuItemClick" OnClick="btnMXOper_Click" />
+    <gt:gtToolButton ID="btnWJGL" runat="server" Text="文件管理" OnClick="btnWJGL_Click" />
+    <gt:gtToolButton ID="btnBJSM" runat="server" Text="报价说明" OnClick="btnBJSM_Click" />
+    <gt:gtToolButton ID="btnDZ" runat="server" Text="定" OnClick="btnDZ_Click" />
+    <gt:gtToolButton ID="btnMXOper" runat="server" Text="明细操作" OnDropDown="btnMXOper_DropDown" OnMenuItemClick="btnMXOper_MenuItemClick" OnClick="btnMXOper_Click" />
     <gt:gtToolButton ID="btnAIZXQK" runat="server" Text="btnAIZXQK" />
-    <gt:gtToolButton ID="btnPLTJNEW" runat="server" Text="btnPLTJNEW" OnClick="btnPLTJNEW_Click" />
-    <gt:gtToolButton ID="btnDRCS" runat="server" Text="btnDRCS" OnClick="btnDRCS_Click" />
-    <gt:gtToolButton ID="btnBJCPJX" runat="server" Text="btnBJCPJX" OnClick="btnBJCPJX_Click" />
-    <gt:gtToolButton ID="btnTBSJKSLR" runat="server" Text="btnTBSJKSLR" OnClick="btnTBSJKSLR_Click" />
-    <gt:gtToolButton ID="btnBJLR" runat="server" Text="btnBJLR" OnClick="btnBJLR_Click" />
+    <gt:gtToolButton ID="btnPLTJNEW" runat="server" Text="批量调价" OnClick="btnPLTJNEW_Click" />
+    <gt:gtToolButton ID="btnDRCS" runat="server" Text="按复制内容导入报价产品" OnClick="btnDRCS_Click" />
+    <gt:gtToolButton ID="btnBJCPJX" runat="server" Text="线缆报价深度解析导入" OnClick="btnBJCPJX_Click" />
+    <gt:gtToolButton ID="btnTBSJKSLR" runat="server" Text="投标数据快速录入" OnClick="btnTBSJKSLR_Click" />
+    <gt:gtToolButton ID="btnBJLR" runat="server" Text="标价录入" OnClick="btnBJLR_Click" />
     <gt:gtToolButton ID="btnAGXJLUHZ" runat="server" Text="btnAGXJLUHZ" OnClick="btnAGXJLUHZ_Click" />
-    <gt:gtToolButton ID="btnCLCB" runat="server" Text="btnCLCB" OnClick="btnCLCB_Click" OnDropDown="btnCLCB_DropDown" OnMenuItemClick="btnCLCB_MenuItemClick" />
-    <gt:gtToolButton ID="btnLJ" runat="server" Text="btnLJ" OnClick="btnLJ_Click" OnDropDown="btnLJ_DropDown" OnMenuItemClick="btnLJ_MenuItemClick" />
+    <gt:gtToolButton ID="btnCLCB" runat="server" Text="材料成本" OnClick="btnCLCB_Click" OnDropDown="btnCLCB_DropDown" OnMenuItemClick="btnCLCB_MenuItemClick" />
+    <gt:gtToolButton ID="btnLJ" runat="server" Text="材料行情" OnClick="btnLJ_Click" OnDropDown="btnLJ_DropDown" OnMenuItemClick="btnLJ_MenuItemClick" />
     <gt:gtToolButton ID="btnFZGX" runat="server" Text="btnFZGX" OnClick="btnBZGX_Click" />
-    <gt:gtToolButton ID="btnBJ" runat="server" Text="btnBJ" OnClick="btnBJ_Click" OnDropDown="btnBJ_DropDown" OnMenuItemClick="btnBJ_MenuItemClick" />
-    <gt:gtToolButton ID="btnBDBJ" runat="server" Text="btnBDBJ" OnDropDown="btnBDBJ_DropDown" OnMenuItemClick="btnBDBJ_MenuItemClick" />
-    <gt:gtButton ID="btnRefresh1" runat="server" Text="btnRefresh1" OnClick="btnOnlyRefresh_Click" />
-    <gt:gtToolButton ID="btnCLCYZD" runat="server" Text="btnCLCYZD" OnDropDown="btnCLCYZD_DropDown" OnMenuItemClick="btnCLCYZD_MenuItemClick" OnClick="btnCLCYZD_Click" />
+    <gt:gtToolButton ID="btnBJ" runat="server" Text="报价" OnClick="btnBJ_Click" OnDropDown="btnBJ_DropDown" OnMenuItemClick="btnBJ_MenuItemClick" />
+    <gt:gtToolButton ID="btnBDBJ" runat="server" Text="比对报价" OnDropDown="btnBDBJ_DropDown" OnMenuItemClick="btnBDBJ_MenuItemClick" />
+    <gt:gtButton ID="btnRefresh1" runat="server" Text="刷新" OnClick="btnOnlyRefresh_Click" />
+    <gt:gtToolButton ID="btnCLCYZD" runat="server" Text="材料差异指定" OnDropDown="btnCLCYZD_DropDown" OnMenuItemClick="btnCLCYZD_MenuItemClick" OnClick="btnCLCYZD_Click" />
     <gt:gtToolButton ID="btnYLZDFP" runat="server" Text="btnYLZDFP" OnDropDown="btnYLZDFP_DropDown" OnMenuItemClick="btnYLZDFP_MenuItemClick" OnClick="btnYLZDFP_Click" />
-    <gt:gtToolButton ID="btnZDFX" runat="server" Text="btnZDFX" OnClick="btnZDFX_Click" />
-    <gt:gtToolButton ID="btnBJFK" runat="server" Text="btnBJFK" OnClick="btnBJFK_Click" />
-    <gt:gtToolButton ID="btnSend" runat="server" Text="btnSend" OnClick="btnSend_Click" />
-    <gt:gtToolButton ID="btnQXSend" runat="server" Text="btnQXSend" OnClick="btnQXSend_Click" />
-    <gt:gtToolButton ID="btnKHWL" runat="server" Text="btnKHWL" OnClick="btnKHWL_Click" />
-    <gt:gtToolButton ID="btnCXJS" runat="server" Text="btnCXJS" OnClick="btnCXJS_Click" />
+    <gt:gtToolButton ID="btnZDFX" runat="server" Text="撞单分析" OnClick="btnZDFX_Click" />
+    <gt:gtToolButton ID="btnBJFK" runat="server" Text="标价反馈" OnClick="btnBJFK_Click" />
+    <gt:gtToolButton ID="btnSend" runat="server" Text="发送" OnClick="btnSend_Click" />
+    <gt:gtToolButton ID="btnQXSend" runat="server" Text="取消发送" OnClick="btnQXSend_Click" />
+    <gt:gtToolButton ID="btnKHWL" runat="server" Text="客户物料" OnClick="btnKHWL_Click" />
+    <gt:gtToolButton ID="btnCXJS" runat="server" Text="重新计算" OnClick="btnCXJS_Click" />
     <gt:gtToolButton ID="btnJSCQFJ" runat="server" Text="btnJSCQFJ" OnClick="btnJSCQFJ_Click" />
-    <gt:gtToolButton ID="btnZCJH" runat="server" Text="btnZCJH" OnClick="btnZCJH_Click" />
+    <gt:gtToolButton ID="btnZCJH" runat="server" Text="主材计划" OnClick="btnZCJH_Click" />
     <gt:gtButton ID="txtKHChange" runat="server" Text="txtKHChange" />
     <gt:gtButton ID="btnReLoad" runat="server" Text="btnReLoad" OnClick="btnReLoad_Click" />
     <gt:gtButton ID="btnRefreshOper" runat="server" Text="btnRefreshOper" OnClick="btnRefreshOper_Click" />
@@ -57,26 +57,26 @@
     <gt:gtButton ID="btnRefTLJ" runat="server" Text="btnRefTLJ" OnClick="btnRefTLJ_Click" />
     <gt:gtButton ID="btnPFZP" runat="server" Text="btnPFZP" OnClick="btnPFZP_Click" />
     <gt:gtButton ID="btnPFJE" runat="server" Text="btnPFJE" OnClick="btnPFJE_Click" />
-    <gt:gtButton ID="btnShowFJXX" runat="server" Text="btnShowFJXX" OnClick="btnShowFJXX_Click" />
+    <gt:gtButton ID="btnShowFJXX" runat="server" Text="显示附件信息" OnClick="btnShowFJXX_Click" />
     <gt:gtButton ID="btnRefreshFKQXTJB" runat="server" Text="btnRefreshFKQXTJB" OnClick="btnRefreshFKQXTJB_Click" />
     <gt:gtButton ID="btnZDBZ" runat="server" Text="btnZDBZ" OnClick="btnZDBZ_Click" />
     <gt:gtButton ID="lblBJDID" runat="server" Text="lblBJDID" />
-    <asp:LinkButton ID="lblJGBID" runat="server" Text="lblJGBID" OnClick="lblJGBID_Click" />
-    <asp:LinkButton ID="lblTJ" runat="server" Text="lblTJ" OnClick="lblTJ_Click" />
-    <asp:LinkButton ID="lblLJ" runat="server" Text="lblLJ" />
-    <asp:LinkButton ID="lblZJE" runat="server" Text="lblZJE" OnClick="lblZJE_Click" />
-    <asp:LinkButton ID="linkZZL" runat="server" Text="linkZZL" OnClick="linkZZL_Click" />
-    <gt:gtButton ID="lblZLGZCLS" runat="server" Text="lblZLGZCLS" OnClick="lblZLGZCLS_Click" />
-    <asp:LinkButton ID="linkSYDWID" runat="server" Text="linkSYDWID" OnClick="linkSYDWID_Click" />
-    <asp:LinkButton ID="linkKH" runat="server" Text="linkKH" OnClick="linkKH_Click" />
-    <asp:LinkButton ID="linkFKQXNR" runat="server" Text="linkFKQXNR" OnClick="linkFKQXNR_Click" />
-    <gt:gtButton ID="lblFKQXTJB" runat="server" Text="lblFKQXTJB" OnClick="lblFKQXTJB_OnClientClick" />
+    <asp:LinkButton ID="lblJGBID" runat="server" Text="价格表" OnClick="lblJGBID_Click" />
+    <asp:LinkButton ID="lblTJ" runat="server" Text="铜价" OnClick="lblTJ_Click" />
+    <asp:LinkButton ID="lblLJ" runat="server" Text="铝价" />
+    <asp:LinkButton ID="lblZJE" runat="server" Text="总金额" OnClick="lblZJE_Click" />
+    <asp:LinkButton ID="linkZZL" runat="server" Text="总重量" OnClick="linkZZL_Click" />
+    <gt:gtButton ID="lblZLGZCLS" runat="server" Text="重量规则" OnClick="lblZLGZCLS_Click" />
+    <asp:LinkButton ID="linkSYDWID" runat="server" Text="销售单位" OnClick="linkSYDWID_Click" />
+    <asp:LinkButton ID="linkKH" runat="server" Text="客户" OnClick="linkKH_Click" />
+    <asp:LinkButton ID="linkFKQXNR" runat="server" Text="付款期限" OnClick="linkFKQXNR_Click" />
+    <gt:gtButton ID="lblFKQXTJB" runat="server" Text="付款期限调价表" OnClick="lblFKQXTJB_OnClientClick" />
     <asp:LinkButton ID="linkKHDH" runat="server" Text="linkKHDH" OnClick="linkKHDH_Click" />
-    <asp:LinkButton ID="linkXM" runat="server" Text="linkXM" OnClick="linkXM_Click" />
-    <asp:LinkButton ID="lblPJLX" runat="server" Text="lblPJLX" OnClick="lblPJLX_Click" />
-    <asp:LinkButton ID="lblFKSM" runat="server" Text="lblFKSM" OnClick="lblFKSM_Click" />
-    <asp:LinkButton ID="lblBZ" runat="server" Text="lblBZ" OnClick="lblBZ_Click" />
-    <gt:gtToolButton ID="btnCostCalc" runat="server" Text="btnCostCalc" OnClick="btnCLCB_Click" />
+    <asp:LinkButton ID="linkXM" runat="server" Text="项目" OnClick="linkXM_Click" />
+    <asp:LinkButton ID="lblPJLX" runat="server" Text="付款方式" OnClick="lblPJLX_Click" />
+    <asp:LinkButton ID="lblFKSM" runat="server" Text="付款说明" OnClick="lblFKSM_Click" />
+    <asp:LinkButton ID="lblBZ" runat="server" Text="备注" OnClick="lblBZ_Click" />
+    <gt:gtToolButton ID="btnCostCalc" runat="server" Text="材料成本" OnClick="btnCLCB_Click" />
     <asp:LinkButton ID="lblTopLink" runat="server" Text="lblTopLink" />
     <asp:LinkButton ID="lblLowLink" runat="server" Text="lblLowLink" />
 </asp:Content>

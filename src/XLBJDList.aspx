@@ -4,7 +4,7 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnZBZT" runat="server" Text="btnZBZT" OnClick="btnZBZT_Click" />
+    <gt:gtToolButton ID="btnZBZT" runat="server" Text="更新反馈结果历史数据" OnClick="btnZBZT_Click" />
     <gt:gtButton ID="btnGRWJGRefer" runat="server" Text="btnGRWJGRefer" OnClick="btnGRWJGRefer_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">

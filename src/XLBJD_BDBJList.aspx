@@ -4,26 +4,26 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="CostPriceButton" runat="server" Text="CostPriceButton" OnClick="btnCPBJ_Click" OnMenuItemClick="btnCPBJ_MenuItemClick">
+    <gt:gtToolButton ID="CostPriceButton" runat="server" Text="产品报价" OnClick="btnCPBJ_Click" OnMenuItemClick="btnCPBJ_MenuItemClick">
         <Nodes>
             <gt:gtTreeNode Value="0" Text="后台自动取得默认值" />
         </Nodes>
     </gt:gtToolButton>
-    <gt:gtToolButton ID="MaterialRateButton" runat="server" Text="MaterialRateButton" OnClick="btnCLCBLRL_Click" OnMenuItemClick="btnCLCBLRL_MenuItemClick">
+    <gt:gtToolButton ID="MaterialRateButton" runat="server" Text="材料成本利润率" OnClick="btnCLCBLRL_Click" OnMenuItemClick="btnCLCBLRL_MenuItemClick">
         <Nodes>
             <gt:gtTreeNode Value="0" Text="后台自动取得默认值" />
         </Nodes>
     </gt:gtToolButton>
-    <gt:gtToolButton ID="TableRateButton" runat="server" Text="TableRateButton" OnClick="btnLRL_Click" OnMenuItemClick="btnLRL_MenuItemClick">
+    <gt:gtToolButton ID="TableRateButton" runat="server" Text="利润率" OnClick="btnLRL_Click" OnMenuItemClick="btnLRL_MenuItemClick">
         <Nodes>
             <gt:gtTreeNode Value="0" Text="后台自动取得默认值" />
         </Nodes>
     </gt:gtToolButton>
-    <gt:gtToolButton ID="BatchRecoveryButton" runat="server" Text="BatchRecoveryButton" OnClick="btnPLHF_Click" />
-    <gt:gtToolButton ID="CompareButton" runat="server" Text="CompareButton" OnClick="btnDBFX_Click" />
-    <gt:gtButton ID="AdjustPriceButton" runat="server" Text="AdjustPriceButton" OnClick="btnTZJG_Click" />
-    <gt:gtButton ID="btnRecovery" runat="server" Text="btnRecovery" OnClick="btnRecovery_Click" />
-    <gt:gtButton ID="btnRefresh" runat="server" Text="btnRefresh" OnClick="btnRefresh_Click" />
+    <gt:gtToolButton ID="BatchRecoveryButton" runat="server" Text="批量恢复报价" OnClick="btnPLHF_Click" />
+    <gt:gtToolButton ID="CompareButton" runat="server" Text="报价单对比分析" OnClick="btnDBFX_Click" />
+    <gt:gtButton ID="AdjustPriceButton" runat="server" Text="调整价格" OnClick="btnTZJG_Click" />
+    <gt:gtButton ID="btnRecovery" runat="server" Text="恢复报价" OnClick="btnRecovery_Click" />
+    <gt:gtButton ID="btnRefresh" runat="server" Text="刷新" OnClick="btnRefresh_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="AddTable" runat="server">

@@ -4,11 +4,11 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="ConfirmButton" runat="server" Text="ConfirmButton" OnClick="btnQR_Click" />
-    <gt:gtToolButton ID="CancelButton" runat="server" Text="CancelButton" OnClick="btnQX_Click" />
-    <asp:Button ID="btnOK" runat="server" Text="btnOK" OnClick="btnOK_OnClick" />
-    <asp:Button ID="btnRefresh" runat="server" Text="btnRefresh" OnClick="btnRefresh_OnClick" />
-    <asp:LinkButton ID="lblCYSM" runat="server" Text="lblCYSM" OnClick="lblCYSM_Click" />
+    <gt:gtToolButton ID="ConfirmButton" runat="server" Text="确定" OnClick="btnQR_Click" />
+    <gt:gtToolButton ID="CancelButton" runat="server" Text="取消" OnClick="btnQX_Click" />
+    <asp:Button ID="btnOK" runat="server" Text="确定" OnClick="btnOK_OnClick" />
+    <asp:Button ID="btnRefresh" runat="server" Text="刷新" OnClick="btnRefresh_OnClick" />
+    <asp:LinkButton ID="lblCYSM" runat="server" Text="常用说明" OnClick="lblCYSM_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="LayoutTable" runat="server">

@@ -4,11 +4,11 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnHSJJ" runat="server" Text="btnHSJJ" OnClick="btnHSJJ_Click" />
-    <gt:gtToolButton ID="btnSJDC" runat="server" Text="btnSJDC" OnClick="btnSJDC_Click" />
-    <gt:gtToolButton ID="btnPLTJ" runat="server" Text="btnPLTJ" OnMenuItemClick="btnPLTJ_MenuItemClick" OnDropDown="btnPLTJ_OnDropDown" />
-    <gt:gtButton ID="btnRefresh" runat="server" Text="btnRefresh" OnClick="btnRefresh_Click" />
-    <gt:gtButton ID="btnRefresh2" runat="server" Text="btnRefresh2" OnClick="btnRefresh2_Click" />
+    <gt:gtToolButton ID="btnHSJJ" runat="server" Text="含税基价" OnClick="btnHSJJ_Click" />
+    <gt:gtToolButton ID="btnSJDC" runat="server" Text="数据导出" OnClick="btnSJDC_Click" />
+    <gt:gtToolButton ID="btnPLTJ" runat="server" Text="批量调价" OnMenuItemClick="btnPLTJ_MenuItemClick" OnDropDown="btnPLTJ_OnDropDown" />
+    <gt:gtButton ID="btnRefresh" runat="server" Text="刷新" OnClick="btnRefresh_Click" />
+    <gt:gtButton ID="btnRefresh2" runat="server" Text="刷新" OnClick="btnRefresh2_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">

@@ -4,7 +4,7 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtButton ID="CostQueryButton" runat="server" Text="CostQueryButton" OnClick="btnCXQSCL_Click" />
+    <gt:gtButton ID="CostQueryButton" runat="server" Text="材料成本查询" OnClick="btnCXQSCL_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="AddTable" runat="server">

@@ -8,9 +8,9 @@
     <gt:gtButton ID="btnRefreshCPYT" runat="server" Text="btnRefreshCPYT" OnClick="btnRefreshCPYT_Click" />
     <gt:gtToolButton ID="ProductCategoryButton" runat="server" Text="ProductCategoryButton" />
     <gt:gtToolButton ID="RefreshCatalogButton" runat="server" Text="RefreshCatalogButton" OnClick="btnSXSJD_Click" />
-    <gt:gtToolButton ID="BatchUpdateButton" runat="server" Text="BatchUpdateButton" OnClick="btnPLSXXX_Click" />
-    <gt:gtToolButton ID="btnPLLR" runat="server" Text="btnPLLR" OnClick="btnPLLR_Click" />
-    <gt:gtButton ID="btnInsMX" runat="server" Text="btnInsMX" OnClick="btnInsMX_Click" />
+    <gt:gtToolButton ID="BatchUpdateButton" runat="server" Text="批量刷新信息" OnClick="btnPLSXXX_Click" />
+    <gt:gtToolButton ID="btnPLLR" runat="server" Text="批量录入" OnClick="btnPLLR_Click" />
+    <gt:gtButton ID="btnInsMX" runat="server" Text="新增明细" OnClick="btnInsMX_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:ScriptManager ID="ScriptManager1" runat="server" />

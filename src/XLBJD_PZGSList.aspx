@@ -4,8 +4,8 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnMX" runat="server" Text="btnMX" OnClick="btnMX_Click" OnMenuItemClick="btnMX_MenuItemClick" OnDropDown="btnMX_OnDropDown" />
-    <gt:gtToolButton ID="btnDR" runat="server" Text="btnDR" OnClick="btnDR_Click" />
+    <gt:gtToolButton ID="btnMX" runat="server" Text="明细" OnClick="btnMX_Click" OnMenuItemClick="btnMX_MenuItemClick" OnDropDown="btnMX_OnDropDown" />
+    <gt:gtToolButton ID="btnDR" runat="server" Text="导入" OnClick="btnDR_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">

@@ -4,14 +4,14 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="AutoColumnsButton" runat="server" Text="AutoColumnsButton" OnClick="btnZDBJDLM_Click" />
-    <gt:gtToolButton ID="GenerateDetailButton" runat="server" Text="GenerateDetailButton" OnClick="btnWBBJDMX_Click" OnMenuItemClick="btnWBBJDMX_MenuItemClick">
+    <gt:gtToolButton ID="AutoColumnsButton" runat="server" Text="指定报价单栏目" OnClick="btnZDBJDLM_Click" />
+    <gt:gtToolButton ID="GenerateDetailButton" runat="server" Text="生成外部报价单明细" OnClick="btnWBBJDMX_Click" OnMenuItemClick="btnWBBJDMX_MenuItemClick">
         <Nodes>
             <gt:gtTreeNode Value="0" Text="重新生成" />
         </Nodes>
     </gt:gtToolButton>
-    <gt:gtToolButton ID="btnDELETE" runat="server" Text="btnDELETE" OnClick="btnDELETE_Click" />
-    <gt:gtButton ID="btnRefresh" runat="server" Text="btnRefresh" OnClick="btnRefresh_Click" />
+    <gt:gtToolButton ID="btnDELETE" runat="server" Text="删除" OnClick="btnDELETE_Click" />
+    <gt:gtButton ID="btnRefresh" runat="server" Text="刷新" OnClick="btnRefresh_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">

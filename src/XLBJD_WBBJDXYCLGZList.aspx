@@ -4,8 +4,8 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnYclTy" runat="server" Text="btnYclTy" OnClick="btnYclTy_Click" />
-    <gt:gtToolButton ID="btnYclQy" runat="server" Text="btnYclQy" OnClick="btnYclQy_Click" />
+    <gt:gtToolButton ID="btnYclTy" runat="server" Text="停用" OnClick="btnYclTy_Click" />
+    <gt:gtToolButton ID="btnYclQy" runat="server" Text="启用" OnClick="btnYclQy_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="tblYclToolbar" runat="server">

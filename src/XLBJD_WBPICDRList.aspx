@@ -4,14 +4,14 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnDR" runat="server" Text="btnDR" OnClick="btnDR_OnClick" />
-    <gt:gtToolButton ID="btnWBBJDNR" runat="server" Text="btnWBBJDNR" OnClick="btnWBBJDNR_Click" OnMenuItemClick="btnWBBJDNR_MenuItemClick" OnDropDown="btnWBBJDNR_OnDropDown" />
-    <gt:gtToolButton ID="btnWBBJDMX" runat="server" Text="btnWBBJDMX" OnClick="btnWBBJDMX_Click" />
-    <gt:gtToolButton ID="btnSCDRNR" runat="server" Text="btnSCDRNR" OnClick="btnSCDRNR_Click" />
+    <gt:gtToolButton ID="btnDR" runat="server" Text="导入" OnClick="btnDR_OnClick" />
+    <gt:gtToolButton ID="btnWBBJDNR" runat="server" Text="查看导入内容" OnClick="btnWBBJDNR_Click" OnMenuItemClick="btnWBBJDNR_MenuItemClick" OnDropDown="btnWBBJDNR_OnDropDown" />
+    <gt:gtToolButton ID="btnWBBJDMX" runat="server" Text="查看外部报价单明细" OnClick="btnWBBJDMX_Click" />
+    <gt:gtToolButton ID="btnSCDRNR" runat="server" Text="删除导入内容" OnClick="btnSCDRNR_Click" />
     <gt:gtButton ID="btnCallBack" runat="server" Text="btnCallBack" OnClick="btnCallBack_Click" />
     <gt:gtButton ID="btnOpen" runat="server" Text="btnOpen" OnClick="btnOpen_Click" />
     <gt:gtButton ID="btnOpenMXJL" runat="server" Text="btnOpenMXJL" OnClick="btnOpenMXJL_Click" />
-    <gt:gtButton ID="btnAutoClose" runat="server" Text="btnAutoClose" OnClick="btnAutoClose_Click" />
+    <gt:gtButton ID="btnAutoClose" runat="server" Text="关闭" OnClick="btnAutoClose_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="ButtonTable" runat="server">

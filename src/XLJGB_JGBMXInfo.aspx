@@ -4,10 +4,10 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnPrevious" runat="server" Text="btnPrevious" OnClick="btnPrevious_Click" />
-    <gt:gtToolButton ID="btnNEXT" runat="server" Text="btnNEXT" OnClick="btnNEXT_Click" />
-    <asp:LinkButton ID="linkWSCLCB" runat="server" Text="linkWSCLCB" OnClick="btnWSCLCB_Click" />
-    <asp:LinkButton ID="linkCLCB" runat="server" Text="linkCLCB" OnClick="btnCLCB_Click" />
+    <gt:gtToolButton ID="btnPrevious" runat="server" Text="上一条" OnClick="btnPrevious_Click" />
+    <gt:gtToolButton ID="btnNEXT" runat="server" Text="下一条" OnClick="btnNEXT_Click" />
+    <asp:LinkButton ID="linkWSCLCB" runat="server" Text="无税材料成本" OnClick="btnWSCLCB_Click" />
+    <asp:LinkButton ID="linkCLCB" runat="server" Text="材料成本" OnClick="btnCLCB_Click" />
     <asp:LinkButton ID="linkWSCPJJ" runat="server" Text="linkWSCPJJ" />
     <asp:LinkButton ID="linkCPJJ" runat="server" Text="linkCPJJ" />
 </asp:Content>

@@ -4,9 +4,9 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnPLSZ" runat="server" Text="btnPLSZ" OnMenuItemClick="btnPLSZ_MenuItemClick" OnClick="btnPLSZ_Click" OnDropDown="btnPLSZ_OnDropDown" />
-    <gt:gtToolButton ID="btnXHJDDZKC" runat="server" Text="btnXHJDDZKC" OnClick="btnXHJDDZKC_Click" />
-    <gt:gtToolButton ID="btnCLJJ" runat="server" Text="btnCLJJ" OnMenuItemClick="btnCLJJ_MenuItemClick" OnClick="btnCLJJ_OnClick">
+    <gt:gtToolButton ID="btnPLSZ" runat="server" Text="批量设置" OnMenuItemClick="btnPLSZ_MenuItemClick" OnClick="btnPLSZ_Click" OnDropDown="btnPLSZ_OnDropDown" />
+    <gt:gtToolButton ID="btnXHJDDZKC" runat="server" Text="型号加点对照扩充" OnClick="btnXHJDDZKC_Click" />
+    <gt:gtToolButton ID="btnCLJJ" runat="server" Text="材料基价" OnMenuItemClick="btnCLJJ_MenuItemClick" OnClick="btnCLJJ_OnClick">
         <Nodes>
             <gt:gtTreeNode Value="1" Text="材料同步" />
             <gt:gtTreeNode Value="2" Text="从文件导入材料单价" />
@@ -15,15 +15,15 @@
             <gt:gtTreeNode Value="5" Text="线缆报价价格表导入" />
         </Nodes>
     </gt:gtToolButton>
-    <gt:gtToolButton ID="btnDR" runat="server" Text="btnDR" OnMenuItemClick="btnDR_MenuItemClick" OnDropDown="btnDR_DropDown" OnClick="btnDR_Click" />
-    <gt:gtToolButton ID="btnBJZSDC" runat="server" Text="btnBJZSDC" OnClick="btnBJZSDC_Click" />
-    <gt:gtToolButton ID="ReviseProductButton" runat="server" Text="ReviseProductButton" OnClick="btnBJCPXD_Click" />
-    <gt:gtToolButton ID="PriceBindingButton" runat="server" Text="PriceBindingButton" OnClick="btnJGBBD_Click" />
-    <gt:gtToolButton ID="btnSJDC" runat="server" Text="btnSJDC" OnClick="btnSJDC_Click" />
-    <gt:gtToolButton ID="btnPDFDC" runat="server" Text="btnPDFDC" OnClick="btnPDFDC_Click" />
-    <gt:gtToolButton ID="btnTZJLDW" runat="server" Text="btnTZJLDW" OnClick="btnTZJLDW_Click" />
-    <gt:gtToolButton ID="sortModeButton" runat="server" Text="sortModeButton" OnDropDown="btnPXFS_DropDown" OnMenuItemClick="btnPXFS_MenuItemClick" />
-    <gt:gtButton ID="btnRefresh" runat="server" Text="btnRefresh" OnClick="btnRefresh_Click" />
+    <gt:gtToolButton ID="btnDR" runat="server" Text="导入" OnMenuItemClick="btnDR_MenuItemClick" OnDropDown="btnDR_DropDown" OnClick="btnDR_Click" />
+    <gt:gtToolButton ID="btnBJZSDC" runat="server" Text="报价追溯导出" OnClick="btnBJZSDC_Click" />
+    <gt:gtToolButton ID="ReviseProductButton" runat="server" Text="报价产品修订" OnClick="btnBJCPXD_Click" />
+    <gt:gtToolButton ID="PriceBindingButton" runat="server" Text="价格表比对" OnClick="btnJGBBD_Click" />
+    <gt:gtToolButton ID="btnSJDC" runat="server" Text="数据导出" OnClick="btnSJDC_Click" />
+    <gt:gtToolButton ID="btnPDFDC" runat="server" Text="PDF导出" OnClick="btnPDFDC_Click" />
+    <gt:gtToolButton ID="btnTZJLDW" runat="server" Text="调整计量单位" OnClick="btnTZJLDW_Click" />
+    <gt:gtToolButton ID="sortModeButton" runat="server" Text="排序方式" OnDropDown="btnPXFS_DropDown" OnMenuItemClick="btnPXFS_MenuItemClick" />
+    <gt:gtButton ID="btnRefresh" runat="server" Text="刷新" OnClick="btnRefresh_Click" />
     <gt:gtButton ID="btnRefreshTB" runat="server" Text="btnRefreshTB" OnClick="btnRefreshTB_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">

@@ -4,8 +4,8 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="ImportCheckedButton" runat="server" Text="ImportCheckedButton" OnClick="btnQR_Click" />
-    <gt:gtToolButton ID="btnALL" runat="server" Text="btnALL" OnClick="btnALL_Click" />
+    <gt:gtToolButton ID="ImportCheckedButton" runat="server" Text="导入" OnClick="btnQR_Click" />
+    <gt:gtToolButton ID="btnALL" runat="server" Text="全部导入" OnClick="btnALL_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="ButtonTable" runat="server">

@@ -4,7 +4,7 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnQuoteSegments" runat="server" Text="btnQuoteSegments" OnClick="btnCLHQFD_Click" />
+    <gt:gtToolButton ID="btnQuoteSegments" runat="server" Text="材料行情分段" OnClick="btnCLHQFD_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">

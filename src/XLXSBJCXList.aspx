@@ -4,8 +4,8 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnHBBJ" runat="server" Text="btnHBBJ" OnClick="btnHBBJ_Click" />
-    <gt:gtToolButton ID="btnCFBJ" runat="server" Text="btnCFBJ" OnClick="btnCFBJ_Click" />
+    <gt:gtToolButton ID="btnHBBJ" runat="server" Text="合并" OnClick="btnHBBJ_Click" />
+    <gt:gtToolButton ID="btnCFBJ" runat="server" Text="拆分" OnClick="btnCFBJ_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">

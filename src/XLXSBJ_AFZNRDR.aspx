@@ -7,7 +7,7 @@
 <body>
 <form id="form1" runat="server">
     <textarea id="txtPasteContent" rows="20" cols="100"></textarea>
-    <asp:Button ID="btnSubmit" runat="server" Text="btnSubmit" OnClick="btnSubmit_Click" OnClientClick="return FillTableData();" />
+    <asp:Button ID="btnSubmit" runat="server" Text="确定" OnClick="btnSubmit_Click" OnClientClick="return FillTableData();" />
     <asp:HiddenField ID="hdnTableData" runat="server" />
     <script type="text/javascript">
     // The pasted rows (copied cells: model, spec, voltage level, quantity, tab separated) go to hdnTableData as the JSON list of quote items.

@@ -4,9 +4,9 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtButton ID="btnBZTXS" runat="server" Text="btnBZTXS" OnClick="btnBZTXS_Click" />
-    <gt:gtButton ID="btnBJYXMSZ" runat="server" Text="btnBJYXMSZ" OnClick="btnBJYXMSZ_Click" />
-    <gt:gtButton ID="btnTSCZ" runat="server" Text="btnTSCZ" OnClick="btnTSCZ_Click" />
+    <gt:gtButton ID="btnBZTXS" runat="server" Text="标准提示色" OnClick="btnBZTXS_Click" />
+    <gt:gtButton ID="btnBJYXMSZ" runat="server" Text="报价项目设置" OnClick="btnBJYXMSZ_Click" />
+    <gt:gtButton ID="btnTSCZ" runat="server" Text="项目名称特殊词组" OnClick="btnTSCZ_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>

@@ -4,20 +4,20 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnBJCPYS" runat="server" Text="btnBJCPYS" OnMenuItemClick="btnBJCPYS_MenuItemClick">
+    <gt:gtToolButton ID="btnBJCPYS" runat="server" Text="报价产品颜色" OnMenuItemClick="btnBJCPYS_MenuItemClick">
         <Nodes>
             <gt:gtTreeNode Value="CPYT" Text="产品用途颜色" />
         </Nodes>
     </gt:gtToolButton>
-    <gt:gtToolButton ID="btnMRJLDW" runat="server" Text="btnMRJLDW" OnMenuItemClick="btnMRJLDW_MenuItemClick">
+    <gt:gtToolButton ID="btnMRJLDW" runat="server" Text="默认计量单位" OnMenuItemClick="btnMRJLDW_MenuItemClick">
         <Nodes>
             <gt:gtTreeNode Value="JBXHSZ" Text="按基本型号设置计量单位" />
         </Nodes>
     </gt:gtToolButton>
-    <gt:gtToolButton ID="btnBJXDBZ" runat="server" Text="btnBJXDBZ" OnMenuItemClick="btnBJXDBZ_MenuItemClick" />
-    <gt:gtToolButton ID="btnBJCPWL" runat="server" Text="btnBJCPWL" OnClick="btnBJCPWL_Click" />
-    <gt:gtToolButton ID="btnBJCPMRBZDY" runat="server" Text="btnBJCPMRBZDY" OnClick="btnBJCPMRBZDY_Click" />
-    <gt:gtToolButton ID="btnWGCP" runat="server" Text="btnWGCP" OnClick="btnWGCP_Click" />
+    <gt:gtToolButton ID="btnBJXDBZ" runat="server" Text="下单标准" OnMenuItemClick="btnBJXDBZ_MenuItemClick" />
+    <gt:gtToolButton ID="btnBJCPWL" runat="server" Text="报价产品物料" OnClick="btnBJCPWL_Click" />
+    <gt:gtToolButton ID="btnBJCPMRBZDY" runat="server" Text="默认型号定义" OnClick="btnBJCPMRBZDY_Click" />
+    <gt:gtToolButton ID="btnWGCP" runat="server" Text="外购产品" OnClick="btnWGCP_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">

@@ -4,8 +4,8 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnBJMX" runat="server" Text="btnBJMX" OnClick="btnBJMX_Click" />
-    <gt:gtToolButton ID="btnBJFK" runat="server" Text="btnBJFK" OnClick="btnBJFK_Click" />
+    <gt:gtToolButton ID="btnBJMX" runat="server" Text="报价明细" OnClick="btnBJMX_Click" />
+    <gt:gtToolButton ID="btnBJFK" runat="server" Text="线缆销售报价反馈" OnClick="btnBJFK_Click" />
     <gt:gtButton ID="btnReLoad" runat="server" Text="btnReLoad" OnClick="btnReLoad_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">

@@ -4,8 +4,8 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnConfirm" runat="server" Text="btnConfirm" />
-    <gt:gtToolButton ID="btnCancel" runat="server" Text="btnCancel" />
+    <gt:gtToolButton ID="btnConfirm" runat="server" Text="确定" />
+    <gt:gtToolButton ID="btnCancel" runat="server" Text="取消" />
     <gt:gtToolButton ID="btnUn" runat="server" Text="btnUn" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
