@@ -7,12 +7,12 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="QueryTalbe" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="ModelLabel" runat="server" Text="ModelLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="ModelTextBox" CtrlName="txtXLXHID" runat="server" OnTextChanged="txtXLXHID_OnTextChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="ModelLabel" runat="server" Text="系统型号" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="ModelTextBox" CtrlName="txtXLXHID" runat="server" OnTextChanged="txtXLXHID_OnTextChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">ModelCheckBox</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="ModelCheckBox" CtrlName="chkXLXHIDJQPP" runat="server" OnCheckedChanged="chkXLXHIDJQPP_OnCheckedChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="SpecLabel" runat="server" Text="SpecLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="SpecTextBox" CtrlName="txtXLGGID" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="SpecLabel" runat="server" Text="规格" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="SpecTextBox" CtrlName="txtXLGGID" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">SpecCheckBox</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="SpecCheckBox" CtrlName="chkXLGGIDJQPP" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel9" runat="server" Text="GtLabel9" /></asp:TableCell><asp:TableCell runat="server"><gt:gtCheckedDropDownList ID="GradeDropDown" CtrlName="cbxDYDJID" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="TypeLabel" runat="server" Text="TypeLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="TypeComboBox" CtrlName="cbxXLBZID" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="TypeLabel" runat="server" Text="标准" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="TypeComboBox" CtrlName="cbxXLBZID" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell ID="TableCell3" runat="server" /><asp:TableCell ID="TableCell2" runat="server" /></asp:TableRow>
     </asp:Table>
 </asp:Content>

@@ -10,8 +10,8 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="tblLayout" runat="server">
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblXLXHID" runat="server" Text="系统型号" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtXLXHID" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblCPTX" runat="server" Text="lblCPTX" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtCPTX" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblXLJBXHID" runat="server" Text="lblXLJBXHID" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtXLJBXHID" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblCPTX" runat="server" Text="产品特性" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtCPTX" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblXLJBXHID" runat="server" Text="基本型号" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtXLJBXHID" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel8" runat="server" Text="产品用途" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxCPYT" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">chkDTLX</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkDTLX" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxGGJDGZ" runat="server" /></asp:TableCell></asp:TableRow>

@@ -9,8 +9,8 @@
     <table>
         <tr><td>维护人</td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></td><td><gt:gtDateTime ID="datMaintainTime" CtrlName="datWHSJ" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td><td><gt:gtNumTextBox ID="txtCoreSectionStart" CtrlName="txtZXJMS" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td><td><gt:gtNumTextBox ID="txtCoreSectionEnd" CtrlName="txtZXJMZ" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="主芯截面始" /></td><td><gt:gtNumTextBox ID="txtCoreSectionStart" CtrlName="txtZXJMS" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="主芯截面止" /></td><td><gt:gtNumTextBox ID="txtCoreSectionEnd" CtrlName="txtZXJMZ" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblFactor1" runat="server" Text="lblFactor1" /></td><td><gt:gtNumTextBox ID="txtFactor1" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblFactor2" runat="server" Text="lblFactor2" /></td><td><gt:gtNumTextBox ID="txtFactor2" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblFactor3" runat="server" Text="lblFactor3" /></td><td><gt:gtNumTextBox ID="txtFactor3" runat="server" /></td></tr>

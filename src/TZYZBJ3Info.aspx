@@ -7,10 +7,10 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
-        <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td><td><gt:gtComboBox ID="ProductUsageComboBox" CtrlName="cbxCPYT" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel9" runat="server" Text="GtLabel9" /></td><td><gt:gtComboBox ID="VoltageClassComboBox" CtrlName="cbxDYDJFL" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" /></td><td><gt:gtNumTextBox ID="QuoteQuantityMinBox" CtrlName="txtBJSLXX" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel10" runat="server" Text="GtLabel10" /></td><td><gt:gtNumTextBox ID="QuoteQuantityMaxBox" CtrlName="txtBJSLSX" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="产品用途" /></td><td><gt:gtComboBox ID="ProductUsageComboBox" CtrlName="cbxCPYT" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel9" runat="server" Text="电压等级分类" /></td><td><gt:gtComboBox ID="VoltageClassComboBox" CtrlName="cbxDYDJFL" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel7" runat="server" Text="报价数量下限" /></td><td><gt:gtNumTextBox ID="QuoteQuantityMinBox" CtrlName="txtBJSLXX" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel10" runat="server" Text="报价数量上限" /></td><td><gt:gtNumTextBox ID="QuoteQuantityMaxBox" CtrlName="txtBJSLSX" runat="server" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="QuoteQuantityUnitLabel" runat="server" Text="QuoteQuantityUnitLabel" /></td></tr>
         <tr><td><gt:gtLabel ID="lblTJYZ1" runat="server" Text="lblTJYZ1" /></td><td><gt:gtNumTextBox ID="txtTJYZ1" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblTJYZ11" runat="server" Text="lblTJYZ11" /></td><td><gt:gtNumTextBox ID="txtTJYZ11" runat="server" /></td></tr>

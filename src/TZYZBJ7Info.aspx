@@ -7,11 +7,11 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
-        <tr><td><gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" /></td><td><gt:gtComboBox ID="ModelComboBox" CtrlName="cbxXLXHID" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel9" runat="server" Text="GtLabel9" /></td><td><gt:gtComboBox ID="VoltageComboBox" CtrlName="cbxDYDJID" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td><td><gt:gtTextBox ID="CoreStructureTextBox" CtrlName="txtXXJGID" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td><td><gt:gtNumTextBox ID="MainCoreMinBox" CtrlName="txtZXJMXX" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel10" runat="server" Text="GtLabel10" /></td><td><gt:gtNumTextBox ID="MainCoreMaxBox" CtrlName="txtZXJMSX" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel7" runat="server" Text="型号" /></td><td><gt:gtComboBox ID="ModelComboBox" CtrlName="cbxXLXHID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel9" runat="server" Text="电压等级" /></td><td><gt:gtComboBox ID="VoltageComboBox" CtrlName="cbxDYDJID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="芯线结构" /></td><td><gt:gtTextBox ID="CoreStructureTextBox" CtrlName="txtXXJGID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="主芯截面始" /></td><td><gt:gtNumTextBox ID="MainCoreMinBox" CtrlName="txtZXJMXX" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel10" runat="server" Text="主芯截面止" /></td><td><gt:gtNumTextBox ID="MainCoreMaxBox" CtrlName="txtZXJMSX" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="ConditionLabel1" runat="server" Text="ConditionLabel1" /></td><td><gt:gtNumTextBox ID="ConditionValue1" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="ConditionLabel11" runat="server" Text="ConditionLabel11" /></td><td><gt:gtNumTextBox ID="ConditionValue11" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="ConditionLabel2" runat="server" Text="ConditionLabel2" /></td><td><gt:gtNumTextBox ID="ConditionValue2" runat="server" /></td></tr>

@@ -7,7 +7,7 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
-        <tr><td><gt:gtLabel ID="GtLabel9" runat="server" Text="GtLabel9" /></td><td><gt:gtComboBox ID="ConductorTypeBox" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel9" runat="server" Text="导体材料" /></td><td><gt:gtComboBox ID="ConductorTypeBox" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel11" runat="server" Text="GtLabel11" /></td><td><gt:gtComboBox ID="VoltageLevelBox" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="AdjustLabel1" runat="server" Text="AdjustLabel1" /></td><td><gt:gtNumTextBox ID="AdjustValue1" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="AdjustLabel11" runat="server" Text="AdjustLabel11" /></td><td><gt:gtNumTextBox ID="AdjustValue11" runat="server" /></td></tr>

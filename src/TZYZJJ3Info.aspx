@@ -7,10 +7,10 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
-        <tr><td><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></td><td><gt:gtComboBox ID="SalesAreaComboBox" CtrlName="cbxXSQYID" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td><td><gt:gtComboBox ID="ConductorMaterialComboBox" CtrlName="cbxDTCLID" runat="server" OnSelectedIndexChanged="cbxDTCLID_SelectedIndexChanged" AutoPostBack="true" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel8" runat="server" Text="GtLabel8" /></td><td><gt:gtComboBox ID="ModelComboBox" CtrlName="cbxXLXHID" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel9" runat="server" Text="GtLabel9" /></td><td><gt:gtNumTextBox ID="CoreSectionBox" CtrlName="txtZXJM" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel3" runat="server" Text="销售区域" /></td><td><gt:gtComboBox ID="SalesAreaComboBox" CtrlName="cbxXSQYID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="导体材料" /></td><td><gt:gtComboBox ID="ConductorMaterialComboBox" CtrlName="cbxDTCLID" runat="server" OnSelectedIndexChanged="cbxDTCLID_SelectedIndexChanged" AutoPostBack="true" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel8" runat="server" Text="型号" /></td><td><gt:gtComboBox ID="ModelComboBox" CtrlName="cbxXLXHID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel9" runat="server" Text="主芯截面" /></td><td><gt:gtNumTextBox ID="CoreSectionBox" CtrlName="txtZXJM" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="PriceAdjustLabel1" runat="server" Text="PriceAdjustLabel1" /></td><td><gt:gtNumTextBox ID="PriceAdjustBox1" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="PriceAdjustLabel2" runat="server" Text="PriceAdjustLabel2" /></td><td><gt:gtNumTextBox ID="PriceAdjustBox2" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="PriceAdjustLabel3" runat="server" Text="PriceAdjustLabel3" /></td><td><gt:gtNumTextBox ID="PriceAdjustBox3" runat="server" /></td></tr>

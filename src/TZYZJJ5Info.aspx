@@ -7,12 +7,12 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
-        <tr><td><gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" /></td><td><gt:gtComboBox ID="ModelComboBox" CtrlName="cbxXLXHID" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel9" runat="server" Text="GtLabel9" /></td><td><gt:gtComboBox ID="VoltageGradeComboBox" CtrlName="cbxDYDJID" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td><td><gt:gtNumTextBox ID="MainCoreMinBox" CtrlName="txtZXJMXX" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel10" runat="server" Text="GtLabel10" /></td><td><gt:gtNumTextBox ID="MainCoreMaxBox" CtrlName="txtZXJMSX" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td><td><gt:gtNumTextBox ID="TotalCoreMinBox" CtrlName="txtZXSXX" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></td><td><gt:gtNumTextBox ID="TotalCoreMaxBox" CtrlName="txtZXSSX" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel7" runat="server" Text="型号" /></td><td><gt:gtComboBox ID="ModelComboBox" CtrlName="cbxXLXHID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel9" runat="server" Text="电压等级" /></td><td><gt:gtComboBox ID="VoltageGradeComboBox" CtrlName="cbxDYDJID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="主芯截面始" /></td><td><gt:gtNumTextBox ID="MainCoreMinBox" CtrlName="txtZXJMXX" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel10" runat="server" Text="主芯截面止" /></td><td><gt:gtNumTextBox ID="MainCoreMaxBox" CtrlName="txtZXJMSX" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="总芯数下限" /></td><td><gt:gtNumTextBox ID="TotalCoreMinBox" CtrlName="txtZXSXX" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel3" runat="server" Text="总芯数上限" /></td><td><gt:gtNumTextBox ID="TotalCoreMaxBox" CtrlName="txtZXSSX" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="FactorLabel1" runat="server" Text="FactorLabel1" /></td><td><gt:gtNumTextBox ID="FactorBox1" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="FactorLabel2" runat="server" Text="FactorLabel2" /></td><td><gt:gtNumTextBox ID="FactorBox2" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="FactorLabel3" runat="server" Text="FactorLabel3" /></td><td><gt:gtNumTextBox ID="FactorBox3" runat="server" /></td></tr>

@@ -7,8 +7,8 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
-        <tr><td><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></td><td><gt:gtComboBox ID="CatalogCombo" CtrlName="cbxCPMLID" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" /></td><td><gt:gtTextBox ID="SpecTextBox" CtrlName="txtXLGGID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel3" runat="server" Text="产品目录" /></td><td><gt:gtComboBox ID="CatalogCombo" CtrlName="cbxCPMLID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel7" runat="server" Text="规格" /></td><td><gt:gtTextBox ID="SpecTextBox" CtrlName="txtXLGGID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="LblAdjustFactor1" runat="server" Text="LblAdjustFactor1" /></td><td><gt:gtNumTextBox ID="AdjustFactor1" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="LblAdjustFactor2" runat="server" Text="LblAdjustFactor2" /></td><td><gt:gtNumTextBox ID="AdjustFactor2" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="LblAdjustFactor3" runat="server" Text="LblAdjustFactor3" /></td><td><gt:gtNumTextBox ID="AdjustFactor3" runat="server" /></td></tr>

@@ -7,11 +7,11 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
-        <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td><td><gt:gtNumTextBox ID="OuterDiameterMin" CtrlName="txtCPWJXX" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td><td><gt:gtNumTextBox ID="OuterDiameterMax" CtrlName="txtCPWJSX" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></td><td><gt:gtNumTextBox ID="QuantityMin" CtrlName="txtBJSLXX" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel4" runat="server" Text="GtLabel4" /></td><td><gt:gtNumTextBox ID="QuantityMax" CtrlName="txtBJSLSX" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="GtLabel5" /></td><td><gt:gtComboBox ID="ReelMaterialSelect" CtrlName="cbxPJWLID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="产品外径下限" /></td><td><gt:gtNumTextBox ID="OuterDiameterMin" CtrlName="txtCPWJXX" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="产品外径上限" /></td><td><gt:gtNumTextBox ID="OuterDiameterMax" CtrlName="txtCPWJSX" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel3" runat="server" Text="报价数量下限" /></td><td><gt:gtNumTextBox ID="QuantityMin" CtrlName="txtBJSLXX" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel4" runat="server" Text="报价数量上限" /></td><td><gt:gtNumTextBox ID="QuantityMax" CtrlName="txtBJSLSX" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="盘具物料" /></td><td><gt:gtComboBox ID="ReelMaterialSelect" CtrlName="cbxPJWLID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" /></td><td><gt:gtDateTime ID="ModifiedTime" CtrlName="datWHSJ" runat="server" /></td></tr>
     </table>

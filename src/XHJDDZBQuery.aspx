@@ -7,7 +7,7 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="QueryTable" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel8" runat="server" Text="GtLabel8" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtJGBXLXHID" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel8" runat="server" Text="价格表线缆型号" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtJGBXLXHID" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">chJGBXHJQPP</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chJGBXHJQPP" CtrlName="chkJGBXHJQPP" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel18" runat="server" Text="GtLabel18" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBJDXLXHID" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">chBJDXHJQPP</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chBJDXHJQPP" CtrlName="chkBJDXHJQPP" runat="server" /></asp:TableCell></asp:TableRow>

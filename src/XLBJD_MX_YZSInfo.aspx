@@ -9,7 +9,7 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="tbl1" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel23" runat="server" Text="GtLabel23" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxTJFW" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel23" runat="server" Text="调整范围" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxTJFW" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">chkBJXF</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkBJXF" runat="server" OnCheckedChanged="chkBJXF_OnCheckedChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblBJXFYZZ" runat="server" Text="lblBJXFYZZ" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtBJXFYZZ" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">chkBJSF</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkBJSF" runat="server" OnCheckedChanged="chkBJSF_OnCheckedChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
