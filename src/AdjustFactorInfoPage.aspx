@@ -11,7 +11,7 @@
         <tr><td><gt:gtLabel ID="GtLabel3" runat="server" Text="调价因子编码" /></td><td><gt:gtTextBox ID="txtYZID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel7" runat="server" Text="调价因子名称" /></td><td><gt:gtTextBox ID="FactorNameBox" CtrlName="txtYZMC" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel8" runat="server" Text="调价类型" /></td><td><gt:gtComboBox ID="AdjustTypeBox" CtrlName="cbxTJLX" runat="server" OnSelectedIndexChanged="cbxTJLX_SelectedIndexChanged" AutoPostBack="true" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel12" runat="server" Text="GtLabel12" /></td><td><gt:gtCheckedDropDownList ID="TargetFactorBox" CtrlName="cbxTYZZYZID" runat="server" OnSelectedIndexChanged="cbxTYZZYZID_SelectedIndexChanged" AutoPostBack="true" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel12" runat="server" Text="调因子值方式" /></td><td><gt:gtCheckedDropDownList ID="TargetFactorBox" CtrlName="cbxTYZZYZID" runat="server" OnSelectedIndexChanged="cbxTYZZYZID_SelectedIndexChanged" AutoPostBack="true" /></td></tr>
         <tr><td>TargetFactorMethodBox</td><td><gt:gtComboBox ID="TargetFactorMethodBox" runat="server" /></td></tr>
         <tr><td>AdjustFactorBox</td><td><gt:gtComboBox ID="AdjustFactorBox" CtrlName="cbxTJYZID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="AdjustMethodLabel" runat="server" Text="调价方式" /></td><td><gt:gtComboBox ID="AdjustMethodBox" CtrlName="cbxJJFS" runat="server" OnSelectedIndexChanged="cbxJJFS_SelectedIndexChanged" AutoPostBack="true" /></td></tr>
@@ -24,7 +24,7 @@
         <tr><td>CoverAllProductsCheck</td><td><gt:gtCheckBox ID="CoverAllProductsCheck" CtrlName="chkFGQCP" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel4" runat="server" Text="备注" /></td><td><gt:gtTextBox ID="RemarkBox" CtrlName="txtBZ" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></td><td><gt:gtDateTime ID="ModifiedTimeBox" CtrlName="datWHSJ" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="维护时间" /></td><td><gt:gtDateTime ID="ModifiedTimeBox" CtrlName="datWHSJ" runat="server" /></td></tr>
     </table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

@@ -14,7 +14,7 @@
         <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="电压等级" /></td><td><gt:gtComboBox ID="cbxDYDJID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblST" runat="server" Text="标准" /></td><td><gt:gtComboBox ID="cbxST" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblCLZL" runat="server" Text="材料重量" /></td><td><gt:gtNumTextBox ID="txtCLZL" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></td><td><gt:gtComboBox ID="cbxJGCZB" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel3" runat="server" Text="结构尺重表号" /></td><td><gt:gtComboBox ID="cbxJGCZB" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblBZ" runat="server" Text="备注" /></td><td><gt:gtTextBox ID="txtBZ" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblWHR" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblWHSJ" runat="server" Text="维护时间" /></td><td><gt:gtDateTime ID="datWHSJ" runat="server" /></td></tr>

@@ -21,7 +21,7 @@
         <tr><td><gt:gtLabel ID="GtLabel8" runat="server" Text="电压等级" /></td><td><gt:gtComboBox ID="cbxDYDJID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel3" runat="server" Text="工厂" /></td><td><gt:gtComboBox ID="cbxGCID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="产品目录" /></td><td><gt:gtComboBox ID="cbxCPMLID" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td><td><gt:gtComboBox ID="cbxJGCZB" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="结构尺重表号" /></td><td><gt:gtComboBox ID="cbxJGCZB" runat="server" /></td></tr>
     </table>
     <gt:gtAjaxGridView ID="grdSHD" runat="server" AutoGenerateColumns="True" />
     <gt:gtPageControl ID="Tab" runat="server">

@@ -11,7 +11,7 @@
         <tr><td><gt:gtLabel ID="GtLabel43" runat="server" Text="芯线结构" /></td><td><gt:gtTextBox ID="StructureTextBox" CtrlName="txtXXJGID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="扩充后芯线结构" /></td><td><gt:gtTextBox ID="ExpandedStructureTextBox" CtrlName="txtKCHXXJGID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></td><td><gt:gtDateTime ID="WriteTime" CtrlName="datWHSJ" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel3" runat="server" Text="维护时间" /></td><td><gt:gtDateTime ID="WriteTime" CtrlName="datWHSJ" runat="server" /></td></tr>
     </table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

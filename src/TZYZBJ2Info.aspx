@@ -35,7 +35,7 @@
         <tr><td><gt:gtLabel ID="FactorLabel10" runat="server" Text="FactorLabel10" /></td><td><gt:gtNumTextBox ID="FactorInput10" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="FactorLabel20" runat="server" Text="FactorLabel20" /></td><td><gt:gtNumTextBox ID="FactorInput20" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></td><td><gt:gtDateTime ID="ModifiedTimeBox" CtrlName="datWHSJ" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="维护时间" /></td><td><gt:gtDateTime ID="ModifiedTimeBox" CtrlName="datWHSJ" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblTJYZ1" runat="server" Text="lblTJYZ1" /></td><td><gt:gtNumTextBox ID="txtTJYZ1" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblTJYZ2" runat="server" Text="lblTJYZ2" /></td><td><gt:gtNumTextBox ID="txtTJYZ2" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblTJYZ3" runat="server" Text="lblTJYZ3" /></td><td><gt:gtNumTextBox ID="txtTJYZ3" runat="server" /></td></tr>

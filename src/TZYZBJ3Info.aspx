@@ -33,7 +33,7 @@
         <tr><td><gt:gtLabel ID="lblTJYZ10" runat="server" Text="lblTJYZ10" /></td><td><gt:gtNumTextBox ID="txtTJYZ10" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblTJYZ20" runat="server" Text="lblTJYZ20" /></td><td><gt:gtNumTextBox ID="txtTJYZ20" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></td><td><gt:gtDateTime ID="OperateTimeBox" CtrlName="datWHSJ" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="维护时间" /></td><td><gt:gtDateTime ID="OperateTimeBox" CtrlName="datWHSJ" runat="server" /></td></tr>
     </table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

@@ -29,7 +29,7 @@
         <tr><td><gt:gtLabel ID="PriceFactorLabel10" runat="server" Text="PriceFactorLabel10" /></td><td><gt:gtNumTextBox ID="PriceFactorText10" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="PriceFactorLabel20" runat="server" Text="PriceFactorLabel20" /></td><td><gt:gtNumTextBox ID="PriceFactorText20" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></td><td><gt:gtDateTime ID="MakeTimeBox" CtrlName="datWHSJ" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="维护时间" /></td><td><gt:gtDateTime ID="MakeTimeBox" CtrlName="datWHSJ" runat="server" /></td></tr>
     </table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

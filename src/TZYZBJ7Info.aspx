@@ -33,7 +33,7 @@
         <tr><td><gt:gtLabel ID="ConditionLabel10" runat="server" Text="ConditionLabel10" /></td><td><gt:gtNumTextBox ID="ConditionValue10" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="ConditionLabel20" runat="server" Text="ConditionLabel20" /></td><td><gt:gtNumTextBox ID="ConditionValue20" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></td><td><gt:gtDateTime ID="WriteTimeBox" CtrlName="datWHSJ" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="维护时间" /></td><td><gt:gtDateTime ID="WriteTimeBox" CtrlName="datWHSJ" runat="server" /></td></tr>
     </table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

@@ -10,7 +10,7 @@
         <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="基本型号" /></td><td><gt:gtComboBox ID="BaseModelList" CtrlName="cbxXLJBXHID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel18" runat="server" Text="备注" /></td><td><gt:gtTextBox ID="RemarkText" CtrlName="txtBZ" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel12" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel13" runat="server" Text="GtLabel13" /></td><td><gt:gtDateTime ID="UpdateTime" CtrlName="datWHSJ" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel13" runat="server" Text="维护时间" /></td><td><gt:gtDateTime ID="UpdateTime" CtrlName="datWHSJ" runat="server" /></td></tr>
     </table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

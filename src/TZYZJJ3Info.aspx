@@ -22,7 +22,7 @@
         <tr><td><gt:gtLabel ID="PriceAdjustLabel9" runat="server" Text="PriceAdjustLabel9" /></td><td><gt:gtNumTextBox ID="PriceAdjustBox9" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="PriceAdjustLabel10" runat="server" Text="PriceAdjustLabel10" /></td><td><gt:gtNumTextBox ID="PriceAdjustBox10" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></td><td><gt:gtDateTime ID="ModifiedTimeBox" CtrlName="datWHSJ" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="维护时间" /></td><td><gt:gtDateTime ID="ModifiedTimeBox" CtrlName="datWHSJ" runat="server" /></td></tr>
     </table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

@@ -24,7 +24,7 @@
         <tr><td><gt:gtLabel ID="FactorLabel9" runat="server" Text="FactorLabel9" /></td><td><gt:gtNumTextBox ID="FactorBox9" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="FactorLabel10" runat="server" Text="FactorLabel10" /></td><td><gt:gtNumTextBox ID="FactorBox10" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></td><td><gt:gtDateTime ID="ModifiedTime" CtrlName="datWHSJ" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="维护时间" /></td><td><gt:gtDateTime ID="ModifiedTime" CtrlName="datWHSJ" runat="server" /></td></tr>
     </table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

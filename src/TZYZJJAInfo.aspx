@@ -20,7 +20,7 @@
         <tr><td><gt:gtLabel ID="LblAdjustFactor9" runat="server" Text="LblAdjustFactor9" /></td><td><gt:gtNumTextBox ID="AdjustFactor9" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="LblAdjustFactor10" runat="server" Text="LblAdjustFactor10" /></td><td><gt:gtNumTextBox ID="AdjustFactor10" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></td><td><gt:gtDateTime ID="MaintainTime" CtrlName="datWHSJ" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="维护时间" /></td><td><gt:gtDateTime ID="MaintainTime" CtrlName="datWHSJ" runat="server" /></td></tr>
     </table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

@@ -8,7 +8,7 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
         <tr><td>维护人</td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></td><td><gt:gtDateTime ID="datMaintainTime" CtrlName="datWHSJ" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="维护时间" /></td><td><gt:gtDateTime ID="datMaintainTime" CtrlName="datWHSJ" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="主芯截面始" /></td><td><gt:gtNumTextBox ID="txtCoreSectionStart" CtrlName="txtZXJMS" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="主芯截面止" /></td><td><gt:gtNumTextBox ID="txtCoreSectionEnd" CtrlName="txtZXJMZ" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblFactor1" runat="server" Text="lblFactor1" /></td><td><gt:gtNumTextBox ID="txtFactor1" runat="server" /></td></tr>

@@ -10,7 +10,7 @@
         <tr><td><gt:gtLabel ID="lblSMID" runat="server" Text="信息编号" /></td><td><gt:gtTextBox ID="txtSMID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="ContentLabel" runat="server" Text="信息内容" /></td><td><gt:gtTextBox ID="ContentTextBox" CtrlName="txtSMNR" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel18" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="GtLabel5" /></td><td><gt:gtDateTime ID="WriteTimeBox" CtrlName="datWHSJ" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="维护时间" /></td><td><gt:gtDateTime ID="WriteTimeBox" CtrlName="datWHSJ" runat="server" /></td></tr>
     </table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
