@@ -7,7 +7,7 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
-        <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td><td><gt:gtComboBox ID="cbxKHSZDPRO" runat="server" OnSelectedIndexChanged="cbxKHSZDPRO_OnSelectedIndexChanged" AutoPostBack="true" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="地区" /></td><td><gt:gtComboBox ID="cbxKHSZDPRO" runat="server" OnSelectedIndexChanged="cbxKHSZDPRO_OnSelectedIndexChanged" AutoPostBack="true" /></td></tr>
         <tr><td>cbxKHSZDCITY</td><td><gt:gtComboBox ID="cbxKHSZDCITY" runat="server" OnSelectedIndexChanged="cbxKHSZDCITY_OnSelectedIndexChanged" AutoPostBack="true" /></td></tr>
         <tr><td>cbxKHSZDCOUNTY</td><td><gt:gtComboBox ID="cbxKHSZDCOUNTY" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel3" runat="server" Text="运费计算方式" /></td><td><gt:gtCheckedDropDownList ID="cbxYFJSFS" runat="server" /></td></tr>

@@ -9,7 +9,7 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="MaterialTable" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="MaterialNameLabel" runat="server" Text="MaterialNameLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtCheckedDropDownList ID="MaterialNameDropDown" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="MaterialNameLabel" runat="server" Text="材料名称" /></asp:TableCell><asp:TableCell runat="server"><gt:gtCheckedDropDownList ID="MaterialNameDropDown" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="RatioLabel" runat="server" Text="材料用量比例" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtCLJGBL" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
 </asp:Content>

@@ -9,7 +9,7 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="PriceTableLayout" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="LblPriceTable" runat="server" Text="LblPriceTable" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="CbxPriceTable" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="LblPriceTable" runat="server" Text="基价价格表" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="CbxPriceTable" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

@@ -9,7 +9,7 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <table>
-        <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></td><td><gt:gtCheckedDropDownList ID="cbxPIID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="物料类别" /></td><td><gt:gtCheckedDropDownList ID="cbxPIID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel16" runat="server" Text="物料编码" /></td><td><gt:gtTextBox ID="txtXLWLID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel17" runat="server" Text="物料名称" /></td><td><gt:gtTextBox ID="txtWLMC" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" /></td><td><gt:gtTextBox ID="txtGGXH" runat="server" /></td></tr>

@@ -12,7 +12,7 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="ItemCodeLabel" runat="server" Text="ItemCodeLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtCheckedDropDownList ID="ItemCodeDropDown" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="PriceLevelLabel" runat="server" Text="PriceLevelLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtCheckedDropDownList ID="PriceLevelDropDown" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="StructureFilterLabel" runat="server" Text="StructureFilterLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="StructureFilterBox" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="StructureLabel" runat="server" Text="StructureLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="StructureDropDown" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="StructureLabel" runat="server" Text="结构尺重表" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="StructureDropDown" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="OnlyUnassignedCheck" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
 </asp:Content>

@@ -13,7 +13,7 @@
     <asp:Table ID="Table1" runat="server">
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblSJR" runat="server" Text="lblSJR" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtSJR" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblCSR" runat="server" Text="lblCSR" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtCSR" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></asp:TableCell><asp:TableCell runat="server"><gt:gtHTMLEditor ID="txtGTNR" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel2" runat="server" Text="沟通内容" /></asp:TableCell><asp:TableCell runat="server"><gt:gtHTMLEditor ID="txtGTNR" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

@@ -9,8 +9,8 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="ResultTable" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="PriceListCodeLabel" runat="server" Text="PriceListCodeLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="PriceListCodeBox" runat="server" OnTextChanged="OntxtJGBBM_Changed" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="PriceListNameLabel" runat="server" Text="PriceListNameLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="PriceListNameBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="PriceListCodeLabel" runat="server" Text="销售价格表编号" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="PriceListCodeBox" runat="server" OnTextChanged="OntxtJGBBM_Changed" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="PriceListNameLabel" runat="server" Text="销售价格表名称" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="PriceListNameBox" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="PeriodLabel" runat="server" Text="PeriodLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="PeriodBox" runat="server" OnTextChanged="OntxtQH_Changed" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">PeriodCodeBox</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="PeriodCodeBox" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="CurrencyLabel" runat="server" Text="CurrencyLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="CurrencyCombo" runat="server" /></asp:TableCell></asp:TableRow>

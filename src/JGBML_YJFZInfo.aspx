@@ -12,7 +12,7 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblAdjustPrice" runat="server" Text="lblAdjustPrice" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="AdjustPrice" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblListPrice" runat="server" Text="lblListPrice" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="ListPrice" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblScope" runat="server" Text="lblScope" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxAdjustScope" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblUnit" runat="server" Text="lblUnit" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxUnit" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblUnit" runat="server" Text="计量单位" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxUnit" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
     <table>
         <tr id="AdjustPriceRow" runat="server"><td runat="server"></td></tr>

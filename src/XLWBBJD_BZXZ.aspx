@@ -9,7 +9,7 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="MainTable" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="StandardLabel" runat="server" Text="StandardLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="StandardComboBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="StandardLabel" runat="server" Text="线缆标准" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="StandardComboBox" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
     <table>
         <tr id="FirstRow" runat="server"><td runat="server"></td></tr>

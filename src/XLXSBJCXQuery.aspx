@@ -7,7 +7,7 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="QueryTalbe" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="QueryTargetBox" CtrlName="cbxCXDX" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel2" runat="server" Text="查询对象" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="QueryTargetBox" CtrlName="cbxCXDX" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel13" runat="server" Text="报价分类" /></asp:TableCell><asp:TableCell runat="server"><gt:gtCheckedDropDownList ID="BidCategoryBox" CtrlName="cbxBJFLID" runat="server" OnSelectedIndexChanged="cbxBJFLID_OnSelectedIndexChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">PriceFactor01Label</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="PriceFactor01Label" runat="server" Text="PriceFactor01Label" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">PriceFactor02Label</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="PriceFactor02Label" runat="server" Text="PriceFactor02Label" /></asp:TableCell></asp:TableRow>
