@@ -18,7 +18,7 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server">chkYLWLBXS</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkYLWLBXS" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel7" runat="server" Text="采购员" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtCGY" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel9" runat="server" Text="行情变动频率" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxHQBDPL" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxPXFS" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="排序方式" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxPXFS" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">chkHQWS</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkHQWS" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">chkXSTYCL</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkXSTYCL" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>

@@ -7,7 +7,7 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="QueryTable" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="WorkflowLabel" runat="server" Text="WorkflowLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="WorkflowComboBox" CtrlName="cbxSW" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="WorkflowLabel" runat="server" Text="事务" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="WorkflowComboBox" CtrlName="cbxSW" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="Label7" runat="server" Text="待处理人" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxWFAWAITER" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="FlowStatusLabel" runat="server" Text="流程状态" /></asp:TableCell><asp:TableCell runat="server"><gt:gtCheckedDropDownList ID="FlowStatusList" CtrlName="cbxWPID" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel5" runat="server" Text="结构尺重表号" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="JgczbComboBox" CtrlName="cbxJGCZBID" runat="server" /></asp:TableCell></asp:TableRow>
@@ -19,8 +19,8 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel3" runat="server" Text="物料名称" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="MaterialNameText" CtrlName="txtWLMC" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel4" runat="server" Text="工厂" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="GcComboBox" CtrlName="cbxGCID" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel9" runat="server" Text="报价单ID" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBJDID" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel10" runat="server" Text="GtLabel10" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="SortComboBox" CtrlName="cbxPXFS" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel12" runat="server" Text="GtLabel12" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="DybjdText" CtrlName="txtDYBJDH" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel10" runat="server" Text="排序方式" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="SortComboBox" CtrlName="cbxPXFS" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel12" runat="server" Text="调用报价单号" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="DybjdText" CtrlName="txtDYBJDH" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow ID="TableRow1" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
         <asp:TableRow ID="TableRow2" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
         <asp:TableRow ID="TableRow3" runat="server"><asp:TableCell runat="server" /></asp:TableRow>

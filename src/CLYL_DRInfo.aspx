@@ -13,8 +13,8 @@
         <tr><td><gt:gtLabel ID="GtLabel16" runat="server" Text="物料编码" /></td><td><gt:gtTextBox ID="txtXLWLID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel17" runat="server" Text="物料名称" /></td><td><gt:gtTextBox ID="txtWLMC" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" /></td><td><gt:gtTextBox ID="txtGGXH" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel18" runat="server" Text="GtLabel18" /></td><td><gt:gtTextBox ID="txtTH" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel19" runat="server" Text="GtLabel19" /></td><td><gt:gtTextBox ID="txtCZ" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel18" runat="server" Text="图号" /></td><td><gt:gtTextBox ID="txtTH" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel19" runat="server" Text="材质" /></td><td><gt:gtTextBox ID="txtCZ" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel20" runat="server" Text="型号" /></td><td><gt:gtComboBox ID="cbxXLXHID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel21" runat="server" Text="规格" /></td><td><gt:gtTextBox ID="txtXLGGID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel22" runat="server" Text="标准" /></td><td><gt:gtComboBox ID="cbxXLBZID" runat="server" /></td></tr>

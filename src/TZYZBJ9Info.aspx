@@ -10,7 +10,7 @@
         <tr><td><gt:gtLabel ID="GtLabel7" runat="server" Text="导体材料" /></td><td><gt:gtComboBox ID="cbxDTCLID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="产品用途" /></td><td><gt:gtComboBox ID="cbxCPYT" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel9" runat="server" Text="电压等级分类" /></td><td><gt:gtComboBox ID="cbxDYDJFL" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></td><td><gt:gtComboBox ID="cbxXLTXID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="产品特性" /></td><td><gt:gtComboBox ID="cbxXLTXID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblTJYZ1" runat="server" Text="lblTJYZ1" /></td><td><gt:gtNumTextBox ID="txtTJYZ1" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblTJYZ11" runat="server" Text="lblTJYZ11" /></td><td><gt:gtNumTextBox ID="txtTJYZ11" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblTJYZ2" runat="server" Text="lblTJYZ2" /></td><td><gt:gtNumTextBox ID="txtTJYZ2" runat="server" /></td></tr>

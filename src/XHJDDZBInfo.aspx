@@ -9,7 +9,7 @@
     <table>
         <tr><td><gt:gtLabel ID="GtLabel45" runat="server" Text="价格表线缆型号" /></td><td><gt:gtTextBox ID="txtJGBXLXHID" runat="server" OnTextChanged="txtJGBXLXHID_OnTextChanged" AutoPostBack="true" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="GtLabel46" runat="server" Text="GtLabel46" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel44" runat="server" Text="GtLabel44" /></td><td><gt:gtTextBox ID="txtBJDXLXHID" runat="server" OnTextChanged="txtBJDXLXHID_OnTextChanged" AutoPostBack="true" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel44" runat="server" Text="报价单线缆型号" /></td><td><gt:gtTextBox ID="txtBJDXLXHID" runat="server" OnTextChanged="txtBJDXLXHID_OnTextChanged" AutoPostBack="true" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="GtLabel47" runat="server" Text="GtLabel47" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel7" runat="server" Text="价格表线缆型号" /></td><td><gt:gtComboBox ID="cbxJGBXLXHID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel9" runat="server" Text="报价单线缆型号" /></td><td><gt:gtComboBox ID="cbxBJDXLXHID" runat="server" /></td></tr>

@@ -8,8 +8,8 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="QueryTalbe" runat="server">
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel9" runat="server" Text="报价数量" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="QuantityComboBox" CtrlName="cbxBJSL" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="ListPriceComboBox" CtrlName="cbxBiaoJ" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="QuotePriceComboBox" CtrlName="cbxBaoJ" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="表价" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="ListPriceComboBox" CtrlName="cbxBiaoJ" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel2" runat="server" Text="报价" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="QuotePriceComboBox" CtrlName="cbxBaoJ" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel3" runat="server" Text="报价金额" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="QuoteAmountComboBox" CtrlName="cbxBJJE" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
 </asp:Content>

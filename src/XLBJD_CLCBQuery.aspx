@@ -12,7 +12,7 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server">chkZSJJZC</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkZSJJZC" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">chkBXSCLCB</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkBXSCLCB" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">chkXSGYBZ</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkXSGYBZ" CtrlName="chkGYBZ" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtJGBLX" CtrlName="txtISJGE" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel3" runat="server" Text="是否是JGE价格表" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtJGBLX" CtrlName="txtISJGE" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow ID="tbrXSGYBZ" runat="server"><asp:TableCell ID="TableCell2" runat="server" /></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell ID="TableCell1" runat="server" /><asp:TableCell ID="lblZSJJZC" runat="server" /><asp:TableCell ID="TableCell3" runat="server" /><asp:TableCell ID="TableCell4" runat="server" /></asp:TableRow>
     </asp:Table>

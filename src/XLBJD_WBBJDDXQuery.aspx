@@ -7,13 +7,13 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="QueryTalbe" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblTHQXH" runat="server" Text="lblTHQXH" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtTHQXH" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblTHHXH" runat="server" Text="lblTHHXH" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtTHHXH" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblTHQGG" runat="server" Text="lblTHQGG" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtTHQGG" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblTHHGG" runat="server" Text="lblTHHGG" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtTHHGG" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblTHQXH" runat="server" Text="替换前型号" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtTHQXH" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblTHHXH" runat="server" Text="替换后型号" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtTHHXH" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblTHQGG" runat="server" Text="替换前规格" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtTHQGG" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblTHHGG" runat="server" Text="替换后规格" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtTHHGG" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblTHQDYDJ" runat="server" Text="lblTHQDYDJ" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtTHQDYDJ" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblTHHDYDJ" runat="server" Text="lblTHHDYDJ" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtTHHDYDJ" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblTHBZ" runat="server" Text="lblTHBZ" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtTHBZ" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblTHHDYDJ" runat="server" Text="替换后电压等级" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtTHHDYDJ" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblTHBZ" runat="server" Text="备注" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtTHBZ" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

@@ -7,7 +7,7 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
-        <tr><td><gt:gtLabel ID="lblHQBDPL" runat="server" Text="lblHQBDPL" /></td><td><asp:TextBox ID="hidHQBDPL" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblHQBDPL" runat="server" Text="行情变动频率" /></td><td><asp:TextBox ID="hidHQBDPL" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="材料编码" /></td><td><gt:gtTextBox ID="txtBJCLID" runat="server" /></td></tr>
         <tr><td>chkQR</td><td><gt:gtCheckBox ID="chkQR" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="报价行情" /></td><td><gt:gtComboBox ID="cbxBJHQ" runat="server" /></td></tr>

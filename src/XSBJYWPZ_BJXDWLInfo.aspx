@@ -16,8 +16,8 @@
         <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="物料ID" /></td><td><gt:gtTextBox ID="txtWLID" runat="server" OnTextChanged="txtWLID_OnTextChanged" AutoPostBack="true" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel4" runat="server" Text="物料名称" /></td><td><gt:gtTextBox ID="txtWLMC" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></td><td><gt:gtTextBox ID="txtGGXH" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel10" runat="server" Text="GtLabel10" /></td><td><gt:gtTextBox ID="txtTH" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel11" runat="server" Text="GtLabel11" /></td><td><gt:gtTextBox ID="txtCZ" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel10" runat="server" Text="图号" /></td><td><gt:gtTextBox ID="txtTH" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel11" runat="server" Text="材质" /></td><td><gt:gtTextBox ID="txtCZ" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel18" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="维护时间" /></td><td><gt:gtDateTime ID="datWHSJ" runat="server" /></td></tr>
     </table>

@@ -10,8 +10,8 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="ButtonTable" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblKH" runat="server" Text="lblKH" /></asp:TableCell><asp:TableCell runat="server"><asp:TextBox ID="hidKH" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblXM" runat="server" Text="lblXM" /></asp:TableCell><asp:TableCell runat="server"><asp:TextBox ID="hidXM" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblKH" runat="server" Text="客户" /></asp:TableCell><asp:TableCell runat="server"><asp:TextBox ID="hidKH" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblXM" runat="server" Text="项目" /></asp:TableCell><asp:TableCell runat="server"><asp:TextBox ID="hidXM" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblBJZT</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblBJZT" runat="server" Text="lblBJZT" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="报价单ID" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBJDID" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel23" runat="server" Text="GtLabel23" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtWFState" runat="server" /></asp:TableCell></asp:TableRow>
