@@ -8,9 +8,9 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="QueryTable" runat="server">
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel8" runat="server" Text="扩充前线缆型号" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtKCQXLXHID" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">chKCQXHJQPP</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chKCQXHJQPP" CtrlName="chkKCQXHJQPP" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">扩充前型号精确匹配</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chKCQXHJQPP" CtrlName="chkKCQXHJQPP" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel18" runat="server" Text="扩充后线缆型号" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtKCHXLXHID" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">chKCHXHJQPP</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chKCHXHJQPP" CtrlName="chkKCHXHJQPP" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">扩充后型号精确匹配</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chKCHXHJQPP" CtrlName="chkKCHXHJQPP" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel4" runat="server" Text="排序方式" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxPXFS" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell ID="TableCell3" runat="server" /><asp:TableCell ID="TableCell1" runat="server" /></asp:TableRow>
     </asp:Table>

@@ -14,7 +14,7 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblXSSX</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblXSSX" runat="server" Text="lblXSSX" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">显示顺序</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblXSSX" runat="server" Text="lblXSSX" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblXSSXMH" runat="server" Text="报价产品" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBJCP" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblXLWJ" runat="server" Text="lblXLWJ" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtXLWJ" runat="server" OnTextChanged="OntxtXLWJ_Changed" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblDW_HM</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblDW_HM" runat="server" Text="lblDW_HM" /></asp:TableCell></asp:TableRow>

@@ -15,7 +15,7 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabelWeight" runat="server" Text="GtLabelWeight" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="MaxWeightBox" CtrlName="txtYFJZSX" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel7</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel10" runat="server" Text="计算公式" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="PriceFormulaBox" CtrlName="txtYFJSGS" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">DistanceFormulaBox</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="DistanceFormulaBox" CtrlName="txtYFJSGS3" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">计算公式3</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="DistanceFormulaBox" CtrlName="txtYFJSGS3" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel5" runat="server" Text="维护人" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtWHR" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel6" runat="server" Text="维护时间" /></asp:TableCell><asp:TableCell runat="server"><gt:gtDateTime ID="UpdateTimeBox" CtrlName="datWHSJ" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>

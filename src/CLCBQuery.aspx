@@ -13,8 +13,8 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="SpecLabel" runat="server" Text="规格" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="SpecTextBox" CtrlName="txtXLGGID" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="TypeLabel" runat="server" Text="标准" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="TypeComboBox" CtrlName="cbxST" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="电压等级" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="GradeComboBox" CtrlName="cbxDYDJ" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">HsjgCheckBox</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="HsjgCheckBox" CtrlName="chkHSJGBZ" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">XswlCheckBox</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="XswlCheckBox" CtrlName="chkXSWLCB" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">含税价格标志</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="HsjgCheckBox" CtrlName="chkHSJGBZ" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">显示线缆产品物料成本</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="XswlCheckBox" CtrlName="chkXSWLCB" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel6" runat="server" Text="排序方式" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="SortComboBox" CtrlName="cbxPXFS" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
 </asp:Content>

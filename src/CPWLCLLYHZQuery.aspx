@@ -9,8 +9,8 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="QueryTalbe" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server">cbxCPWLML</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxCPWLML" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtZFBZ</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtZFBZ" CtrlName="txtZSBZ" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">产品物料目录</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxCPWLML" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">展示标志</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtZFBZ" CtrlName="txtZSBZ" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell ID="TableCell3" runat="server" /></asp:TableRow>
     </asp:Table>
     <asp:Table ID="ButtonTable" runat="server" />

@@ -13,7 +13,7 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblCPTX" runat="server" Text="产品特性" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtCPTX" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblXLJBXHID" runat="server" Text="基本型号" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtXLJBXHID" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel8" runat="server" Text="产品用途" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxCPYT" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">chkDTLX</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkDTLX" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">导体类型</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkDTLX" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel3" runat="server" Text="规格解读规则" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxGGJDGZ" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
 </asp:Content>

@@ -10,7 +10,7 @@
         <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="导体材料" /></td><td><gt:gtComboBox ID="ConductorTypeBox" CtrlName="cbxDTCLID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></td><td><gt:gtNumTextBox ID="VoltageLowerInput" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td><td><gt:gtNumTextBox ID="VoltageUpperInput" runat="server" /></td></tr>
-        <tr><td>VoltageUnitBox</td><td><gt:gtComboBox ID="VoltageUnitBox" CtrlName="cbxDYJLDW" runat="server" /></td></tr>
+        <tr><td>电压计量单位</td><td><gt:gtComboBox ID="VoltageUnitBox" CtrlName="cbxDYJLDW" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel4" runat="server" Text="报价数量下限" /></td><td><gt:gtNumTextBox ID="QuantityLowerInput" CtrlName="txtBJSLXX" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel10" runat="server" Text="报价数量上限" /></td><td><gt:gtNumTextBox ID="QuantityUpperInput" CtrlName="txtBJSLSX" runat="server" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="QuantityUnitLabel" runat="server" Text="QuantityUnitLabel" /></td></tr>

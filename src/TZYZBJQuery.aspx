@@ -7,7 +7,7 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="QueryTalbe" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server">chkCLQDTX</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkCLQDTX" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">调价表未涵盖已有材料清单提醒</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkCLQDTX" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

@@ -8,7 +8,7 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
         <tr><td><gt:gtLabel ID="lblSMID" runat="server" Text="意见编号" /></td><td><gt:gtTextBox ID="txtSMID" runat="server" /></td></tr>
-        <tr><td>DefaultCheckBox</td><td><gt:gtCheckBox ID="DefaultCheckBox" CtrlName="chkMRBZ" runat="server" /></td></tr>
+        <tr><td>默认标志</td><td><gt:gtCheckBox ID="DefaultCheckBox" CtrlName="chkMRBZ" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="说明主题" /></td><td><gt:gtTextBox ID="SubjectBox" CtrlName="txtSMZT" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="ContentLabel" runat="server" Text="说明内容" /></td><td><gt:gtTextBox ID="ContentBox" CtrlName="txtSMNR" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="CustomerLabel" runat="server" Text="客户" /></td><td><gt:gtTextBox ID="CustomerBox" CtrlName="txtKH" runat="server" /></td></tr>

@@ -22,9 +22,9 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel13" runat="server" Text="单价止" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtLSBJZ" CtrlName="txtDJZ" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel4" runat="server" Text="产品用途" /></asp:TableCell><asp:TableCell runat="server"><gt:gtCheckedDropDownList ID="drpCPYT" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblBH" runat="server" Text="包号" /></asp:TableCell><asp:TableCell runat="server"><gt:gtCheckedDropDownList ID="cbxBH" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">chkJTZCEWF</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkJTZCEWF" CtrlName="chkXJBJCEWF" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">仅显示限价与报价差额为负</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkJTZCEWF" CtrlName="chkXJBJCEWF" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel9" runat="server" Text="报价单ID" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBJDID" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">chkXTBJCP</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkXTBJCP" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">相同报价产品</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkXTBJCP" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow ID="trJMBGS" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
         <asp:TableRow ID="trLSBJS" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
         <asp:TableRow ID="trLSBJZ" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
