@@ -33,32 +33,32 @@
     <gt:gtToolButton ID="btnZCJH" runat="server" Text="主材计划" OnClick="btnZCJH_Click" />
     <gt:gtButton ID="txtKHChange" runat="server" Text="txtKHChange" />
     <gt:gtButton ID="btnReLoad" runat="server" Text="btnReLoad" OnClick="btnReLoad_Click" />
-    <gt:gtButton ID="btnRefreshOper" runat="server" Text="btnRefreshOper" OnClick="btnRefreshOper_Click" />
-    <gt:gtButton ID="btnRefreshGLBJD" runat="server" Text="btnRefreshGLBJD" OnClick="btnRefreshGLBJD_Click" />
-    <gt:gtButton ID="btnRefreshCLHQTZ" runat="server" Text="btnRefreshCLHQTZ" OnClick="btnRefreshDRBJDMX_Click" />
-    <gt:gtButton ID="btnRefreshWBBJD" runat="server" Text="btnRefreshWBBJD" OnClick="btnRefreshWBBJD_Click" />
-    <gt:gtButton ID="btnRefreshBJDYZ" runat="server" Text="btnRefreshBJDYZ" OnClick="btnRefreshBJDYZ_Click" />
-    <gt:gtButton ID="btnRefreshYFYZ1" runat="server" Text="btnRefreshYFYZ1" OnClick="btnRefreshYFYZ1_Click" />
-    <gt:gtButton ID="btnRefreshYFYZ2" runat="server" Text="btnRefreshYFYZ2" OnClick="btnRefreshYFYZ2_Click" />
-    <gt:gtButton ID="btnRefreshYFYZ3" runat="server" Text="btnRefreshYFYZ3" OnClick="btnRefreshYFYZ3_Click" />
-    <gt:gtButton ID="btnRefreshBJSL" runat="server" Text="btnRefreshBJSL" OnClick="btnRefreshBJSL_Click" />
-    <gt:gtButton ID="btnRefreshJGBBJTZ" runat="server" Text="btnRefreshJGBBJTZ" OnClick="btnRefreshJGBBJTZ_Click" />
-    <gt:gtButton ID="btnRefreshJGBBJSC" runat="server" Text="btnRefreshJGBBJSC" OnClick="btnRefreshJGBBJSC_Click" />
-    <gt:gtButton ID="btnRefreshBJSF" runat="server" Text="btnRefreshBJSF" OnClick="btnRefreshBJSF_Click" />
-    <gt:gtButton ID="btnRefreshBJXF" runat="server" Text="btnRefreshBJXF" OnClick="btnRefreshBJXF_Click" />
-    <gt:gtButton ID="btnRefreshBJJCL" runat="server" Text="btnRefreshBJJCL" OnClick="btnRefreshBJJCL_Click" />
-    <gt:gtButton ID="btnRefreshLJJCL" runat="server" Text="btnRefreshLJJCL" OnClick="btnRefreshLJJCL_Click" />
-    <gt:gtButton ID="btnRefreshBJXJ" runat="server" Text="btnRefreshBJXJ" OnClick="btnRefreshBJXJ_Click" />
-    <gt:gtButton ID="btnRefreshBJPLTJ" runat="server" Text="btnRefreshBJPLTJ" OnClick="btnRefreshBJPLTJ_Click" />
-    <gt:gtButton ID="btnRefreshPLTZBZ" runat="server" Text="btnRefreshPLTZBZ" OnClick="btnRefreshPLTZBZ_Click" />
-    <gt:gtButton ID="btnRefreshKHWL" runat="server" Text="btnRefreshKHWL" OnClick="btnRefreshKHWL_Click" />
+    <gt:gtButton ID="btnRefreshOper" runat="server" Text="刷新" OnClick="btnRefreshOper_Click" />
+    <gt:gtButton ID="btnRefreshGLBJD" runat="server" Text="刷新" OnClick="btnRefreshGLBJD_Click" />
+    <gt:gtButton ID="btnRefreshCLHQTZ" runat="server" Text="刷新" OnClick="btnRefreshDRBJDMX_Click" />
+    <gt:gtButton ID="btnRefreshWBBJD" runat="server" Text="刷新" OnClick="btnRefreshWBBJD_Click" />
+    <gt:gtButton ID="btnRefreshBJDYZ" runat="server" Text="刷新" OnClick="btnRefreshBJDYZ_Click" />
+    <gt:gtButton ID="btnRefreshYFYZ1" runat="server" Text="刷新" OnClick="btnRefreshYFYZ1_Click" />
+    <gt:gtButton ID="btnRefreshYFYZ2" runat="server" Text="刷新" OnClick="btnRefreshYFYZ2_Click" />
+    <gt:gtButton ID="btnRefreshYFYZ3" runat="server" Text="刷新" OnClick="btnRefreshYFYZ3_Click" />
+    <gt:gtButton ID="btnRefreshBJSL" runat="server" Text="刷新" OnClick="btnRefreshBJSL_Click" />
+    <gt:gtButton ID="btnRefreshJGBBJTZ" runat="server" Text="刷新" OnClick="btnRefreshJGBBJTZ_Click" />
+    <gt:gtButton ID="btnRefreshJGBBJSC" runat="server" Text="刷新" OnClick="btnRefreshJGBBJSC_Click" />
+    <gt:gtButton ID="btnRefreshBJSF" runat="server" Text="刷新" OnClick="btnRefreshBJSF_Click" />
+    <gt:gtButton ID="btnRefreshBJXF" runat="server" Text="刷新" OnClick="btnRefreshBJXF_Click" />
+    <gt:gtButton ID="btnRefreshBJJCL" runat="server" Text="刷新" OnClick="btnRefreshBJJCL_Click" />
+    <gt:gtButton ID="btnRefreshLJJCL" runat="server" Text="刷新" OnClick="btnRefreshLJJCL_Click" />
+    <gt:gtButton ID="btnRefreshBJXJ" runat="server" Text="刷新" OnClick="btnRefreshBJXJ_Click" />
+    <gt:gtButton ID="btnRefreshBJPLTJ" runat="server" Text="刷新" OnClick="btnRefreshBJPLTJ_Click" />
+    <gt:gtButton ID="btnRefreshPLTZBZ" runat="server" Text="刷新" OnClick="btnRefreshPLTZBZ_Click" />
+    <gt:gtButton ID="btnRefreshKHWL" runat="server" Text="刷新" OnClick="btnRefreshKHWL_Click" />
     <gt:gtButton ID="btnCODECLASS" runat="server" Text="btnCODECLASS" OnClick="btnCODECLASS_Click" />
-    <gt:gtButton ID="btnRefreshYZZCheck" runat="server" Text="btnRefreshYZZCheck" OnClick="btnRefreshYZZCheck_Click" />
+    <gt:gtButton ID="btnRefreshYZZCheck" runat="server" Text="刷新" OnClick="btnRefreshYZZCheck_Click" />
     <gt:gtButton ID="btnRefTLJ" runat="server" Text="btnRefTLJ" OnClick="btnRefTLJ_Click" />
     <gt:gtButton ID="btnPFZP" runat="server" Text="btnPFZP" OnClick="btnPFZP_Click" />
     <gt:gtButton ID="btnPFJE" runat="server" Text="btnPFJE" OnClick="btnPFJE_Click" />
     <gt:gtButton ID="btnShowFJXX" runat="server" Text="显示附件信息" OnClick="btnShowFJXX_Click" />
-    <gt:gtButton ID="btnRefreshFKQXTJB" runat="server" Text="btnRefreshFKQXTJB" OnClick="btnRefreshFKQXTJB_Click" />
+    <gt:gtButton ID="btnRefreshFKQXTJB" runat="server" Text="刷新" OnClick="btnRefreshFKQXTJB_Click" />
     <gt:gtButton ID="btnZDBZ" runat="server" Text="btnZDBZ" OnClick="btnZDBZ_Click" />
     <gt:gtButton ID="lblBJDID" runat="server" Text="lblBJDID" />
     <asp:LinkButton ID="lblJGBID" runat="server" Text="价格表" OnClick="lblJGBID_Click" />
