@@ -54,7 +54,7 @@
         <tr id="trDQTL" runat="server"><td runat="server"></td></tr>
         <tr id="RowFreightBase" runat="server"><td runat="server"></td></tr>
         <tr id="trTCP" runat="server"><td runat="server"></td></tr>
-        <tr id="trYF" runat="server"><td runat="server"><gt:gtLabel ID="lblYF" runat="server" Text="lblYF" /></td><td runat="server"><gt:gtNumTextBox ID="txtYF" runat="server" /></td></tr>
+        <tr id="trYF" runat="server"><td runat="server"><gt:gtLabel ID="lblYF" runat="server" Text="运输费用" /></td><td runat="server"><gt:gtNumTextBox ID="txtYF" runat="server" /></td></tr>
         <tr id="trYFTCP" runat="server"><td runat="server"><gt:gtLabel ID="lblYFTCP" runat="server" Text="lblYFTCP" /></td><td runat="server"><gt:gtNumTextBox ID="txtYFTCP" runat="server" /></td></tr>
         <tr id="RowTotalPrice" runat="server"><td runat="server"></td></tr>
         <tr id="trLCP" runat="server"><td runat="server"></td></tr>
