@@ -14,7 +14,7 @@
     </gt:gtToolButton>
     <gt:gtToolButton ID="SyncToPriceListButton" runat="server" Text="同步至价格表" OnClick="btnTBZJGB_Click" />
     <gt:gtToolButton ID="SyncDataButton" runat="server" Text="同步数据" OnClick="btnTBSJ_Click" />
-    <gt:gtToolButton ID="StockExpandButton" runat="server" Text="依因子扩充" OnClick="ExpandByFactor_Click" />
+    <gt:gtToolButton ID="StockExpandButton" runat="server" Text="调价因子加点扩充" OnClick="ExpandByFactor_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">

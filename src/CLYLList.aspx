@@ -4,8 +4,8 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="AutoSizeTableButton" runat="server" Text="自动结构尺重表" OnClick="btnZDJGCZB_OnClick" />
-    <gt:gtToolButton ID="BatchSubmitButton" runat="server" Text="批量提交" OnClick="btnPLTJ_OnClick" OnMenuItemClick="btnPLTJ_MenuItemClick">
+    <gt:gtToolButton ID="AutoSizeTableButton" runat="server" Text="指定结构尺重表" OnClick="btnZDJGCZB_OnClick" />
+    <gt:gtToolButton ID="BatchSubmitButton" runat="server" Text="整单提交" OnClick="btnPLTJ_OnClick" OnMenuItemClick="btnPLTJ_MenuItemClick">
         <Nodes>
             <gt:gtTreeNode Value="0" Text="整单提交" />
         </Nodes>

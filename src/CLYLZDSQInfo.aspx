@@ -4,13 +4,13 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnPLSZZDR" runat="server" Text="批量设置指定人" OnClick="btnPLSZZDR_Click" />
+    <gt:gtToolButton ID="btnPLSZZDR" runat="server" Text="批量设置制定人" OnClick="btnPLSZZDR_Click" />
     <gt:gtToolButton ID="btnPLSZXDBZ" runat="server" Text="批量设置下单标准" OnClick="btnPLSZXDBZ_Click" />
     <gt:gtToolButton ID="btnDZBZ" runat="server" Text="定制标准" OnClick="btnDZBZ_Click" />
     <gt:gtToolButton ID="btnCLYL" runat="server" Text="材料用量" OnClick="btnCLYL_Click" />
     <gt:gtToolButton ID="btnYJGT" runat="server" Text="邮件沟通" OnClick="btnYJGT_Click" />
-    <gt:gtToolButton ID="btnTJYZ" runat="server" Text="调价因子" OnDropDown="btnTJYZ_DropDown" OnMenuItemClick="btnTJYZ_MenuItemClick" />
-    <gt:gtToolButton ID="btnYZZQSTJ" runat="server" Text="因子值缺失统计" OnClick="btnYZZQSTJ_Click" />
+    <gt:gtToolButton ID="btnTJYZ" runat="server" Text="统计因子" OnDropDown="btnTJYZ_DropDown" OnMenuItemClick="btnTJYZ_MenuItemClick" />
+    <gt:gtToolButton ID="btnYZZQSTJ" runat="server" Text="统计因子值数量" OnClick="btnYZZQSTJ_Click" />
     <gt:gtToolButton ID="btnJGWH" runat="server" Text="价格维护" OnClick="btnJGWH_Click" />
     <gt:gtToolButton ID="btnJSSSHSLJ" runat="server" Text="btnJSSSHSLJ" OnClick="btnJSSSHSLJ_Click" />
     <gt:gtButton ID="btnReLoad" runat="server" Text="btnReLoad" OnClick="btnReLoad_Click" />

@@ -6,7 +6,7 @@
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
     <gt:gtToolButton ID="btnOK" runat="server" Text="确定" OnClick="btnOK_Click" />
     <gt:gtToolButton ID="btnQX" runat="server" Text="取消" OnClick="btnQX_Click" />
-    <gt:gtToolButton ID="btnPLSZZDR" runat="server" Text="批量设置指定人" OnClick="btnPLSZZDR_Click" />
+    <gt:gtToolButton ID="btnPLSZZDR" runat="server" Text="批量设置制定人" OnClick="btnPLSZZDR_Click" />
     <gt:gtButton ID="btnRefresh" runat="server" Text="刷新" OnClick="btnRefresh_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">

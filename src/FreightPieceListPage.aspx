@@ -5,8 +5,8 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnAFDZP" runat="server" Text="按分段匹盘" OnClick="btnAFDZP_Click" />
-    <gt:gtToolButton ID="btnQKZP" runat="server" Text="清空匹盘" OnClick="btnQKZP_Click" />
+    <gt:gtToolButton ID="btnAFDZP" runat="server" Text="按分段装盘" OnClick="btnAFDZP_Click" />
+    <gt:gtToolButton ID="btnQKZP" runat="server" Text="清空匹配记录" OnClick="btnQKZP_Click" />
     <gt:gtButton ID="btnRefresh" runat="server" Text="刷新" OnClick="btnRefresh_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">

@@ -15,7 +15,7 @@
     <gt:gtToolButton ID="btnCLHQFD" runat="server" Text="材料行情浮动" OnClick="btnCLHQFD_Click" />
     <gt:gtToolButton ID="btnXLXSJGBMX" runat="server" Text="价格表明细" OnClick="btnXLXSJGBMX_Click" />
     <gt:gtToolButton ID="btnBJJGB" runat="server" Text="报价价格表" OnClick="btnBJJGB_Click" />
-    <gt:gtToolButton ID="btnFBZWX" runat="server" Text="发布至外销" OnDropDown="btnFBZWX_DropDown" OnMenuItemClick="btnFBZWX_MenuItemClick" />
+    <gt:gtToolButton ID="btnFBZWX" runat="server" Text="发布至微信" OnDropDown="btnFBZWX_DropDown" OnMenuItemClick="btnFBZWX_MenuItemClick" />
     <gt:gtToolButton ID="btnTBZXSJGB" runat="server" Text="同步至销售价格表" OnClick="btnTBZXSJGB_Click" />
     <gt:gtButton ID="btnRefresh" runat="server" Text="刷新" OnClick="btnRefresh_Click" />
     <gt:gtButton ID="btnTB" runat="server" Text="btnTB" OnClick="btnTB_Click" />

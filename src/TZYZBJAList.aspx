@@ -12,8 +12,8 @@
             <gt:gtTreeNode Value="DRCLQD" Text="导入客户产品线清单" />
         </Nodes>
     </gt:gtToolButton>
-    <gt:gtToolButton ID="btnTBSJ" runat="server" Text="同步数据" OnClick="btnTBSJ_Click" />
-    <gt:gtToolButton ID="btnXHJDDZKC" runat="server" Text="型号加点对照扩充" OnClick="btnTJYZJDKC_Click" />
+    <gt:gtToolButton ID="btnTBSJ" runat="server" Text="同步价格表" OnClick="btnTBSJ_Click" />
+    <gt:gtToolButton ID="btnXHJDDZKC" runat="server" Text="扩充调价因子" OnClick="btnTJYZJDKC_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">

@@ -5,7 +5,7 @@
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
     <gt:gtButton ID="btnGRWJGRefer" runat="server" Text="刷新" OnClick="btnGRWJGRefer_Click" />
-    <gt:gtToolButton ID="btnUpdatePrice" runat="server" Text="更新价格" OnClick="btnUpdatePrice_Click" />
+    <gt:gtToolButton ID="btnUpdatePrice" runat="server" Text="更新物料采购价格" OnClick="btnUpdatePrice_Click" />
     <gt:gtToolButton ID="btnPLTZ" runat="server" Text="批量调整" OnDropDown="btnPLTZ_DropDown" OnMenuItemClick="btnPLTZ_MenuItemClick" />
     <gt:gtButton ID="btnCallBack" runat="server" Text="btnCallBack" OnClick="btnCallBack_Click" />
 </asp:Content>

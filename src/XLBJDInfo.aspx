@@ -13,7 +13,7 @@
     <gt:gtToolButton ID="btnDRCS" runat="server" Text="按复制内容导入报价产品" OnClick="btnDRCS_Click" />
     <gt:gtToolButton ID="btnBJCPJX" runat="server" Text="线缆报价深度解析导入" OnClick="btnBJCPJX_Click" />
     <gt:gtToolButton ID="btnTBSJKSLR" runat="server" Text="投标数据快速录入" OnClick="btnTBSJKSLR_Click" />
-    <gt:gtToolButton ID="btnBJLR" runat="server" Text="标价录入" OnClick="btnBJLR_Click" />
+    <gt:gtToolButton ID="btnBJLR" runat="server" Text="报价录入" OnClick="btnBJLR_Click" />
     <gt:gtToolButton ID="btnAGXJLUHZ" runat="server" Text="btnAGXJLUHZ" OnClick="btnAGXJLUHZ_Click" />
     <gt:gtToolButton ID="btnCLCB" runat="server" Text="材料成本" OnClick="btnCLCB_Click" OnDropDown="btnCLCB_DropDown" OnMenuItemClick="btnCLCB_MenuItemClick" />
     <gt:gtToolButton ID="btnLJ" runat="server" Text="材料行情" OnClick="btnLJ_Click" OnDropDown="btnLJ_DropDown" OnMenuItemClick="btnLJ_MenuItemClick" />
@@ -24,7 +24,7 @@
     <gt:gtToolButton ID="btnCLCYZD" runat="server" Text="材料差异指定" OnDropDown="btnCLCYZD_DropDown" OnMenuItemClick="btnCLCYZD_MenuItemClick" OnClick="btnCLCYZD_Click" />
     <gt:gtToolButton ID="btnYLZDFP" runat="server" Text="btnYLZDFP" OnDropDown="btnYLZDFP_DropDown" OnMenuItemClick="btnYLZDFP_MenuItemClick" OnClick="btnYLZDFP_Click" />
     <gt:gtToolButton ID="btnZDFX" runat="server" Text="撞单分析" OnClick="btnZDFX_Click" />
-    <gt:gtToolButton ID="btnBJFK" runat="server" Text="标价反馈" OnClick="btnBJFK_Click" />
+    <gt:gtToolButton ID="btnBJFK" runat="server" Text="报价反馈" OnClick="btnBJFK_Click" />
     <gt:gtToolButton ID="btnSend" runat="server" Text="发送" OnClick="btnSend_Click" />
     <gt:gtToolButton ID="btnQXSend" runat="server" Text="取消发送" OnClick="btnQXSend_Click" />
     <gt:gtToolButton ID="btnKHWL" runat="server" Text="客户物料" OnClick="btnKHWL_Click" />

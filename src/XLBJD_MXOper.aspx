@@ -8,7 +8,7 @@
     <gt:gtButton ID="btnRefreshCPYT" runat="server" Text="刷新" OnClick="btnRefreshCPYT_Click" />
     <gt:gtToolButton ID="ProductCategoryButton" runat="server" Text="ProductCategoryButton" />
     <gt:gtToolButton ID="RefreshCatalogButton" runat="server" Text="RefreshCatalogButton" OnClick="btnSXSJD_Click" />
-    <gt:gtToolButton ID="BatchUpdateButton" runat="server" Text="批量刷新信息" OnClick="btnPLSXXX_Click" />
+    <gt:gtToolButton ID="BatchUpdateButton" runat="server" Text="批量生成销售明细信息" OnClick="btnPLSXXX_Click" />
     <gt:gtToolButton ID="btnPLLR" runat="server" Text="批量录入" OnClick="btnPLLR_Click" />
     <gt:gtButton ID="btnInsMX" runat="server" Text="新增明细" OnClick="btnInsMX_Click" />
 </asp:Content>

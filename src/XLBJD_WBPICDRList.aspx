@@ -4,7 +4,7 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnDR" runat="server" Text="导入" OnClick="btnDR_OnClick" />
+    <gt:gtToolButton ID="btnDR" runat="server" Text="导入外部报价图片" OnClick="btnDR_OnClick" />
     <gt:gtToolButton ID="btnWBBJDNR" runat="server" Text="查看导入内容" OnClick="btnWBBJDNR_Click" OnMenuItemClick="btnWBBJDNR_MenuItemClick" OnDropDown="btnWBBJDNR_OnDropDown" />
     <gt:gtToolButton ID="btnWBBJDMX" runat="server" Text="查看外部报价单明细" OnClick="btnWBBJDMX_Click" />
     <gt:gtToolButton ID="btnSCDRNR" runat="server" Text="删除导入内容" OnClick="btnSCDRNR_Click" />

@@ -6,8 +6,8 @@
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
     <gt:gtToolButton ID="btnPrevious" runat="server" Text="上一条" OnClick="btnPrevious_Click" />
     <gt:gtToolButton ID="btnNEXT" runat="server" Text="下一条" OnClick="btnNEXT_Click" />
-    <asp:LinkButton ID="linkWSCLCB" runat="server" Text="无税材料成本" OnClick="btnWSCLCB_Click" />
-    <asp:LinkButton ID="linkCLCB" runat="server" Text="材料成本" OnClick="btnCLCB_Click" />
+    <asp:LinkButton ID="linkWSCLCB" runat="server" Text="无税基价追溯" OnClick="btnWSCLCB_Click" />
+    <asp:LinkButton ID="linkCLCB" runat="server" Text="含税基价追溯" OnClick="btnCLCB_Click" />
     <asp:LinkButton ID="linkWSCPJJ" runat="server" Text="linkWSCPJJ" />
     <asp:LinkButton ID="linkCPJJ" runat="server" Text="linkCPJJ" />
 </asp:Content>

@@ -6,7 +6,7 @@
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
     <gt:gtToolButton ID="btnPLSZ" runat="server" Text="批量设置" OnMenuItemClick="btnPLSZ_MenuItemClick" OnClick="btnPLSZ_Click" OnDropDown="btnPLSZ_OnDropDown" />
     <gt:gtToolButton ID="btnXHJDDZKC" runat="server" Text="型号加点对照扩充" OnClick="btnXHJDDZKC_Click" />
-    <gt:gtToolButton ID="btnCLJJ" runat="server" Text="材料基价" OnMenuItemClick="btnCLJJ_MenuItemClick" OnClick="btnCLJJ_OnClick">
+    <gt:gtToolButton ID="btnCLJJ" runat="server" Text="材料价格" OnMenuItemClick="btnCLJJ_MenuItemClick" OnClick="btnCLJJ_OnClick">
         <Nodes>
             <gt:gtTreeNode Value="1" Text="材料同步" />
             <gt:gtTreeNode Value="2" Text="从文件导入材料单价" />
