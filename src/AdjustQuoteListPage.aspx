@@ -5,12 +5,12 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnSelectAll" runat="server" Text="btnSelectAll" OnClick="btnSelectAll_Click" />
+    <gt:gtToolButton ID="btnSelectAll" runat="server" Text="全选" OnClick="btnSelectAll_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <asp:Table ID="CustomButton" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblBJCLMC" runat="server" Text="lblBJCLMC" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtTZQBJCLMC" runat="server" OnTextChanged="txtTZQBJCLMC_OnTextChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblBJCLMC" runat="server" Text="材料名称" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtTZQBJCLMC" runat="server" OnTextChanged="txtTZQBJCLMC_OnTextChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtTZHBJCLMC" runat="server" OnTextChanged="txtTZHBJCLMC_OnTextChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxTZQBJCL" runat="server" OnSelectedIndexChanged="cbxTZQBJCL_OnSelectedIndexChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxTZHBJCL" runat="server" OnSelectedIndexChanged="cbxTZHBJCL_OnSelectedIndexChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>

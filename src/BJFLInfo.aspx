@@ -4,11 +4,11 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnTJYZ" runat="server" Text="btnTJYZ" OnClick="btnTJYZ_Click" />
-    <gt:gtButton ID="btnRefresh" runat="server" Text="btnRefresh" OnClick="btnRefresh_Click" />
-    <gt:gtButton ID="btnAJSYCLM" runat="server" Text="btnAJSYCLM" OnClick="btnAJSYCLM_Click" />
-    <gt:gtButton ID="btnSZ" runat="server" Text="btnSZ" OnClick="btnSZ_Click" />
-    <gt:gtButton ID="btnJSJGSSZ" runat="server" Text="btnJSJGSSZ" OnClick="btnJSJGSSZ_Click" />
+    <gt:gtToolButton ID="btnTJYZ" runat="server" Text="调价因子" OnClick="btnTJYZ_Click" />
+    <gt:gtButton ID="btnRefresh" runat="server" Text="刷新" OnClick="btnRefresh_Click" />
+    <gt:gtButton ID="btnAJSYCLM" runat="server" Text="按角色隐藏栏目" OnClick="btnAJSYCLM_Click" />
+    <gt:gtButton ID="btnSZ" runat="server" Text="最低限价公式" OnClick="btnSZ_Click" />
+    <gt:gtButton ID="btnJSJGSSZ" runat="server" Text="计算价格公式" OnClick="btnJSJGSSZ_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="tbl1" runat="server">
@@ -30,10 +30,10 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server">型号按报价次数倒排</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkXHABJCSDP" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">型号规格右模糊检索</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkXHGGYMHJS" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel47" runat="server" Text="报价一致校验" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxBJYZJY" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel20" runat="server" Text="GtLabel20" /></asp:TableCell><asp:TableCell runat="server"><gt:gtColorComboBox ID="cbxBJDYBJTXS" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel21" runat="server" Text="GtLabel21" /></asp:TableCell><asp:TableCell runat="server"><gt:gtColorComboBox ID="cbxBJQSTXS" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel20" runat="server" Text="报价低于表价提醒色" /></asp:TableCell><asp:TableCell runat="server"><gt:gtColorComboBox ID="cbxBJDYBJTXS" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel21" runat="server" Text="表价缺失提醒色" /></asp:TableCell><asp:TableCell runat="server"><gt:gtColorComboBox ID="cbxBJQSTXS" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel39" runat="server" Text="最低限价价差率下限" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtZDXJJCLXX" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel40" runat="server" Text="GtLabel40" /></asp:TableCell><asp:TableCell runat="server"><gt:gtColorComboBox ID="cbxZDXJJCLTXS" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel40" runat="server" Text="超限提醒色" /></asp:TableCell><asp:TableCell runat="server"><gt:gtColorComboBox ID="cbxZDXJJCLTXS" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel27</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel27" runat="server" Text="GtLabel27" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel22" runat="server" Text="报价默认小数位数" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtCPBJMRXSWS" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">仅录入报价产品</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkJLRBJCP" runat="server" OnCheckedChanged="chkJLRBJCP_OnCheckedChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
@@ -44,10 +44,10 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel12" runat="server" Text="料价价差率类型" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxLJJCLLX" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblBJLJJCLLX" runat="server" Text="表价料价价差率公式" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxBJLJJCL" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblZDXJQZBJDFL" runat="server" Text="最低限价取自报价的分类" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxZDXJQZBJDFL" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel24" runat="server" Text="GtLabel24" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtZDXJGS" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel24" runat="server" Text="最低限价公式" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtZDXJGS" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel28" runat="server" Text="最低限价价差率公式" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxZDXJJCLLX" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel44" runat="server" Text="意向价价差率公式" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxYXJJCLLX" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel43" runat="server" Text="GtLabel43" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtJSJGS" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel43" runat="server" Text="结算价公式" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtJSJGS" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel35" runat="server" Text="截面比公式适用因子" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxJMBGSYZID" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">显示意向价</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkXSYXJ" runat="server" OnCheckedChanged="chkXSYXJ_OnCheckedChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">显示印字</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkXSYZ" runat="server" /></asp:TableCell></asp:TableRow>

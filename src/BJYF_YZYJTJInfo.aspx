@@ -4,8 +4,8 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnQD" runat="server" Text="btnQD" OnClick="btnQR_Click" />
-    <gt:gtToolButton ID="btnQX" runat="server" Text="btnQX" OnClick="btnQX_Click" />
+    <gt:gtToolButton ID="btnQD" runat="server" Text="确定" OnClick="btnQR_Click" />
+    <gt:gtToolButton ID="btnQX" runat="server" Text="取消" OnClick="btnQX_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="LayoutTable" runat="server">
@@ -54,7 +54,7 @@
         <tr id="trDQTL" runat="server"><td runat="server"></td></tr>
         <tr id="RowFreightBase" runat="server"><td runat="server"></td></tr>
         <tr id="trTCP" runat="server"><td runat="server"></td></tr>
-        <tr id="trYF" runat="server"><td runat="server"><gt:gtLabel ID="lblYF" runat="server" Text="lblYF" /></td><td runat="server"><gt:gtNumTextBox ID="txtYF" runat="server" /></td></tr>
+        <tr id="trYF" runat="server"><td runat="server"><gt:gtLabel ID="lblYF" runat="server" Text="运输费用" /></td><td runat="server"><gt:gtNumTextBox ID="txtYF" runat="server" /></td></tr>
         <tr id="trYFTCP" runat="server"><td runat="server"><gt:gtLabel ID="lblYFTCP" runat="server" Text="lblYFTCP" /></td><td runat="server"><gt:gtNumTextBox ID="txtYFTCP" runat="server" /></td></tr>
         <tr id="RowTotalPrice" runat="server"><td runat="server"></td></tr>
         <tr id="trLCP" runat="server"><td runat="server"></td></tr>

@@ -4,12 +4,12 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="ConfirmButton" runat="server" Text="ConfirmButton" OnClick="btnQD_Click" />
-    <gt:gtToolButton ID="CancelButton" runat="server" Text="CancelButton" OnClick="btnQX_Click" />
+    <gt:gtToolButton ID="ConfirmButton" runat="server" Text="确定" OnClick="btnQD_Click" />
+    <gt:gtToolButton ID="CancelButton" runat="server" Text="取消" OnClick="btnQX_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="MaterialTable" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="MaterialNameLabel" runat="server" Text="MaterialNameLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtCheckedDropDownList ID="MaterialNameDropDown" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="MaterialNameLabel" runat="server" Text="材料名称" /></asp:TableCell><asp:TableCell runat="server"><gt:gtCheckedDropDownList ID="MaterialNameDropDown" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="RatioLabel" runat="server" Text="材料用量比例" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtCLJGBL" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
 </asp:Content>

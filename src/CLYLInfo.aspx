@@ -4,12 +4,12 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnCLYL" runat="server" Text="btnCLYL" OnClick="btnCLYL_Click" />
-    <gt:gtButton ID="btnRefresh" runat="server" Text="btnRefresh" OnClick="btnRefresh_Click" />
-    <gt:gtButton ID="btnRefresh1" runat="server" Text="btnRefresh1" />
-    <asp:LinkButton ID="lblXLBZID" runat="server" Text="lblXLBZID" OnClick="lblXLBZID_Click" />
-    <asp:LinkButton ID="lblJGCZB" runat="server" Text="lblJGCZB" OnClick="lblJGCZB_Click" />
-    <gt:gtButton ID="btnJGCZB" runat="server" Text="btnJGCZB" OnClick="btnJGCZB_Click" />
+    <gt:gtToolButton ID="btnCLYL" runat="server" Text="材料用量" OnClick="btnCLYL_Click" />
+    <gt:gtButton ID="btnRefresh" runat="server" Text="刷新" OnClick="btnRefresh_Click" />
+    <gt:gtButton ID="btnRefresh1" runat="server" Text="刷新" />
+    <asp:LinkButton ID="lblXLBZID" runat="server" Text="定制标准" OnClick="lblXLBZID_Click" />
+    <asp:LinkButton ID="lblJGCZB" runat="server" Text="结构尺重表" OnClick="lblJGCZB_Click" />
+    <gt:gtButton ID="btnJGCZB" runat="server" Text="结构尺重表" OnClick="btnJGCZB_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">
@@ -18,7 +18,7 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblXLGGID" runat="server" Text="规格" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtXLGGID" runat="server" OnTextChanged="txtXLGGID_TextChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lbllblXLBZIDMH" runat="server" Text="标准" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxXLBZID" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblDYDJID" runat="server" Text="电压等级" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxDYDJID" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxJGCZB" runat="server" OnSelectedIndexChanged="cbxJGCZB_SelectedIndexChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel2" runat="server" Text="结构尺重表号" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxJGCZB" runat="server" OnSelectedIndexChanged="cbxJGCZB_SelectedIndexChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="产品目录" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxCPMLID" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblWLID" runat="server" Text="物料编码" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtXLWLID" runat="server" OnTextChanged="txtXLWLID_TextChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblGCID" runat="server" Text="工厂" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxGCID" runat="server" /></asp:TableCell></asp:TableRow>

@@ -4,16 +4,16 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnOK" runat="server" Text="btnOK" OnClick="btnOK_Click" />
-    <gt:gtToolButton ID="btnQX" runat="server" Text="btnQX" OnClick="btnQX_Click" />
-    <gt:gtButton ID="btnSJ" runat="server" Text="btnSJ" OnClick="btnSJ_Click" />
-    <gt:gtButton ID="btnCS" runat="server" Text="btnCS" OnClick="btnCS_Click" />
+    <gt:gtToolButton ID="btnOK" runat="server" Text="确定" OnClick="btnOK_Click" />
+    <gt:gtToolButton ID="btnQX" runat="server" Text="取消" OnClick="btnQX_Click" />
+    <gt:gtButton ID="btnSJ" runat="server" Text="收件人" OnClick="btnSJ_Click" />
+    <gt:gtButton ID="btnCS" runat="server" Text="抄送人" OnClick="btnCS_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="Table1" runat="server">
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblSJR" runat="server" Text="lblSJR" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtSJR" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblCSR" runat="server" Text="lblCSR" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtCSR" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></asp:TableCell><asp:TableCell runat="server"><gt:gtHTMLEditor ID="txtGTNR" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel2" runat="server" Text="沟通内容" /></asp:TableCell><asp:TableCell runat="server"><gt:gtHTMLEditor ID="txtGTNR" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

@@ -4,23 +4,23 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnXLXSJGBMX" runat="server" Text="btnXLXSJGBMX" OnClick="btnXLXSJGBMX_Click" />
-    <gt:gtToolButton ID="btnQXTJ" runat="server" Text="btnQXTJ" OnClick="btnQXTJ_Click" />
-    <gt:gtToolButton ID="btnBJJGB" runat="server" Text="btnBJJGB" OnClick="btnBJJGB_Click" />
-    <gt:gtToolButton ID="btnCOPY3" runat="server" Text="btnCOPY3" OnClick="btnCOPY3_Click" />
-    <gt:gtToolButton ID="btnTBZXSJGB" runat="server" Text="btnTBZXSJGB" OnClick="btnTBZXSJGB_Click" />
-    <gt:gtButton ID="btnLoarRecord" runat="server" Text="btnLoarRecord" OnClick="btnLoarRecord_Click" />
-    <asp:LinkButton ID="lblTBJCLID" runat="server" Text="lblTBJCLID" OnClick="llblTBJCLID_Click" />
-    <asp:LinkButton ID="lblLBJCLID" runat="server" Text="lblLBJCLID" OnClick="lblLBJCLID_Click" />
+    <gt:gtToolButton ID="btnXLXSJGBMX" runat="server" Text="价格表明细" OnClick="btnXLXSJGBMX_Click" />
+    <gt:gtToolButton ID="btnQXTJ" runat="server" Text="取消计算" OnClick="btnQXTJ_Click" />
+    <gt:gtToolButton ID="btnBJJGB" runat="server" Text="报价价格表" OnClick="btnBJJGB_Click" />
+    <gt:gtToolButton ID="btnCOPY3" runat="server" Text="一键复制" OnClick="btnCOPY3_Click" />
+    <gt:gtToolButton ID="btnTBZXSJGB" runat="server" Text="同步至销售价格表" OnClick="btnTBZXSJGB_Click" />
+    <gt:gtButton ID="btnLoarRecord" runat="server" Text="刷新" OnClick="btnLoarRecord_Click" />
+    <asp:LinkButton ID="lblTBJCLID" runat="server" Text="材料价格调整" OnClick="llblTBJCLID_Click" />
+    <asp:LinkButton ID="lblLBJCLID" runat="server" Text="材料价格调整" OnClick="lblLBJCLID_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="layoutTable" runat="server">
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel2" runat="server" Text="价格表编号" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtJGBID" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel9" runat="server" Text="产品目录" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxCPMLID" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel6" runat="server" Text="价格表名称" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtJGBMC" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblTBJCLIDMH" runat="server" Text="lblTBJCLIDMH" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtTBJCLID" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblTBJCLIDMH" runat="server" Text="铜报价材料" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtTBJCLID" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblTBJCLIDDW</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblTBJCLIDDW" runat="server" Text="lblTBJCLIDDW" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblLBJCLIDMH" runat="server" Text="lblLBJCLIDMH" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtLBJCLID" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblLBJCLIDMH" runat="server" Text="铝报价材料" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtLBJCLID" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblLBJCLIDDW</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblLBJCLIDDW" runat="server" Text="lblLBJCLIDDW" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="有效期始" /></asp:TableCell><asp:TableCell runat="server"><gt:gtDateTimeTextBox ID="datYXQS" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblJBR" runat="server" Text="有效期止" /></asp:TableCell><asp:TableCell runat="server"><gt:gtDateTimeTextBox ID="datYXQZ" runat="server" /></asp:TableCell></asp:TableRow>

@@ -4,79 +4,79 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnWJGL" runat="server" Text="btnWJGL" OnClick="btnWJGL_Click" />
-    <gt:gtToolButton ID="btnBJSM" runat="server" Text="btnBJSM" OnClick="btnBJSM_Click" />
-    <gt:gtToolButton ID="btnDZ" runat="server" Text="btnDZ" OnClick="btnDZ_Click" />
-    <gt:gtToolButton ID="btnMXOper" runat="server" Text="btnMXOper" OnDropDown="btnMXOper_DropDown" OnMenuItemClick="btnMXOper_MenuItemClick" OnClick="btnMXOper_Click" />
+    <gt:gtToolButton ID="btnWJGL" runat="server" Text="文件管理" OnClick="btnWJGL_Click" />
+    <gt:gtToolButton ID="btnBJSM" runat="server" Text="报价说明" OnClick="btnBJSM_Click" />
+    <gt:gtToolButton ID="btnDZ" runat="server" Text="定" OnClick="btnDZ_Click" />
+    <gt:gtToolButton ID="btnMXOper" runat="server" Text="明细操作" OnDropDown="btnMXOper_DropDown" OnMenuItemClick="btnMXOper_MenuItemClick" OnClick="btnMXOper_Click" />
     <gt:gtToolButton ID="btnAIZXQK" runat="server" Text="btnAIZXQK" />
-    <gt:gtToolButton ID="btnPLTJNEW" runat="server" Text="btnPLTJNEW" OnClick="btnPLTJNEW_Click" />
-    <gt:gtToolButton ID="btnDRCS" runat="server" Text="btnDRCS" OnClick="btnDRCS_Click" />
-    <gt:gtToolButton ID="btnBJCPJX" runat="server" Text="btnBJCPJX" OnClick="btnBJCPJX_Click" />
-    <gt:gtToolButton ID="btnTBSJKSLR" runat="server" Text="btnTBSJKSLR" OnClick="btnTBSJKSLR_Click" />
-    <gt:gtToolButton ID="btnBJLR" runat="server" Text="btnBJLR" OnClick="btnBJLR_Click" />
+    <gt:gtToolButton ID="btnPLTJNEW" runat="server" Text="批量调价" OnClick="btnPLTJNEW_Click" />
+    <gt:gtToolButton ID="btnDRCS" runat="server" Text="按复制内容导入报价产品" OnClick="btnDRCS_Click" />
+    <gt:gtToolButton ID="btnBJCPJX" runat="server" Text="线缆报价深度解析导入" OnClick="btnBJCPJX_Click" />
+    <gt:gtToolButton ID="btnTBSJKSLR" runat="server" Text="投标数据快速录入" OnClick="btnTBSJKSLR_Click" />
+    <gt:gtToolButton ID="btnBJLR" runat="server" Text="报价录入" OnClick="btnBJLR_Click" />
     <gt:gtToolButton ID="btnAGXJLUHZ" runat="server" Text="btnAGXJLUHZ" OnClick="btnAGXJLUHZ_Click" />
-    <gt:gtToolButton ID="btnCLCB" runat="server" Text="btnCLCB" OnClick="btnCLCB_Click" OnDropDown="btnCLCB_DropDown" OnMenuItemClick="btnCLCB_MenuItemClick" />
-    <gt:gtToolButton ID="btnLJ" runat="server" Text="btnLJ" OnClick="btnLJ_Click" OnDropDown="btnLJ_DropDown" OnMenuItemClick="btnLJ_MenuItemClick" />
+    <gt:gtToolButton ID="btnCLCB" runat="server" Text="材料成本" OnClick="btnCLCB_Click" OnDropDown="btnCLCB_DropDown" OnMenuItemClick="btnCLCB_MenuItemClick" />
+    <gt:gtToolButton ID="btnLJ" runat="server" Text="材料行情" OnClick="btnLJ_Click" OnDropDown="btnLJ_DropDown" OnMenuItemClick="btnLJ_MenuItemClick" />
     <gt:gtToolButton ID="btnFZGX" runat="server" Text="btnFZGX" OnClick="btnBZGX_Click" />
-    <gt:gtToolButton ID="btnBJ" runat="server" Text="btnBJ" OnClick="btnBJ_Click" OnDropDown="btnBJ_DropDown" OnMenuItemClick="btnBJ_MenuItemClick" />
-    <gt:gtToolButton ID="btnBDBJ" runat="server" Text="btnBDBJ" OnDropDown="btnBDBJ_DropDown" OnMenuItemClick="btnBDBJ_MenuItemClick" />
-    <gt:gtButton ID="btnRefresh1" runat="server" Text="btnRefresh1" OnClick="btnOnlyRefresh_Click" />
-    <gt:gtToolButton ID="btnCLCYZD" runat="server" Text="btnCLCYZD" OnDropDown="btnCLCYZD_DropDown" OnMenuItemClick="btnCLCYZD_MenuItemClick" OnClick="btnCLCYZD_Click" />
+    <gt:gtToolButton ID="btnBJ" runat="server" Text="报价" OnClick="btnBJ_Click" OnDropDown="btnBJ_DropDown" OnMenuItemClick="btnBJ_MenuItemClick" />
+    <gt:gtToolButton ID="btnBDBJ" runat="server" Text="比对报价" OnDropDown="btnBDBJ_DropDown" OnMenuItemClick="btnBDBJ_MenuItemClick" />
+    <gt:gtButton ID="btnRefresh1" runat="server" Text="刷新" OnClick="btnOnlyRefresh_Click" />
+    <gt:gtToolButton ID="btnCLCYZD" runat="server" Text="材料差异指定" OnDropDown="btnCLCYZD_DropDown" OnMenuItemClick="btnCLCYZD_MenuItemClick" OnClick="btnCLCYZD_Click" />
     <gt:gtToolButton ID="btnYLZDFP" runat="server" Text="btnYLZDFP" OnDropDown="btnYLZDFP_DropDown" OnMenuItemClick="btnYLZDFP_MenuItemClick" OnClick="btnYLZDFP_Click" />
-    <gt:gtToolButton ID="btnZDFX" runat="server" Text="btnZDFX" OnClick="btnZDFX_Click" />
-    <gt:gtToolButton ID="btnBJFK" runat="server" Text="btnBJFK" OnClick="btnBJFK_Click" />
-    <gt:gtToolButton ID="btnSend" runat="server" Text="btnSend" OnClick="btnSend_Click" />
-    <gt:gtToolButton ID="btnQXSend" runat="server" Text="btnQXSend" OnClick="btnQXSend_Click" />
-    <gt:gtToolButton ID="btnKHWL" runat="server" Text="btnKHWL" OnClick="btnKHWL_Click" />
-    <gt:gtToolButton ID="btnCXJS" runat="server" Text="btnCXJS" OnClick="btnCXJS_Click" />
+    <gt:gtToolButton ID="btnZDFX" runat="server" Text="撞单分析" OnClick="btnZDFX_Click" />
+    <gt:gtToolButton ID="btnBJFK" runat="server" Text="报价反馈" OnClick="btnBJFK_Click" />
+    <gt:gtToolButton ID="btnSend" runat="server" Text="发送" OnClick="btnSend_Click" />
+    <gt:gtToolButton ID="btnQXSend" runat="server" Text="取消发送" OnClick="btnQXSend_Click" />
+    <gt:gtToolButton ID="btnKHWL" runat="server" Text="客户物料" OnClick="btnKHWL_Click" />
+    <gt:gtToolButton ID="btnCXJS" runat="server" Text="重新计算" OnClick="btnCXJS_Click" />
     <gt:gtToolButton ID="btnJSCQFJ" runat="server" Text="btnJSCQFJ" OnClick="btnJSCQFJ_Click" />
-    <gt:gtToolButton ID="btnZCJH" runat="server" Text="btnZCJH" OnClick="btnZCJH_Click" />
+    <gt:gtToolButton ID="btnZCJH" runat="server" Text="主材计划" OnClick="btnZCJH_Click" />
     <gt:gtButton ID="txtKHChange" runat="server" Text="txtKHChange" />
     <gt:gtButton ID="btnReLoad" runat="server" Text="btnReLoad" OnClick="btnReLoad_Click" />
-    <gt:gtButton ID="btnRefreshOper" runat="server" Text="btnRefreshOper" OnClick="btnRefreshOper_Click" />
-    <gt:gtButton ID="btnRefreshGLBJD" runat="server" Text="btnRefreshGLBJD" OnClick="btnRefreshGLBJD_Click" />
-    <gt:gtButton ID="btnRefreshCLHQTZ" runat="server" Text="btnRefreshCLHQTZ" OnClick="btnRefreshDRBJDMX_Click" />
-    <gt:gtButton ID="btnRefreshWBBJD" runat="server" Text="btnRefreshWBBJD" OnClick="btnRefreshWBBJD_Click" />
-    <gt:gtButton ID="btnRefreshBJDYZ" runat="server" Text="btnRefreshBJDYZ" OnClick="btnRefreshBJDYZ_Click" />
-    <gt:gtButton ID="btnRefreshYFYZ1" runat="server" Text="btnRefreshYFYZ1" OnClick="btnRefreshYFYZ1_Click" />
-    <gt:gtButton ID="btnRefreshYFYZ2" runat="server" Text="btnRefreshYFYZ2" OnClick="btnRefreshYFYZ2_Click" />
-    <gt:gtButton ID="btnRefreshYFYZ3" runat="server" Text="btnRefreshYFYZ3" OnClick="btnRefreshYFYZ3_Click" />
-    <gt:gtButton ID="btnRefreshBJSL" runat="server" Text="btnRefreshBJSL" OnClick="btnRefreshBJSL_Click" />
-    <gt:gtButton ID="btnRefreshJGBBJTZ" runat="server" Text="btnRefreshJGBBJTZ" OnClick="btnRefreshJGBBJTZ_Click" />
-    <gt:gtButton ID="btnRefreshJGBBJSC" runat="server" Text="btnRefreshJGBBJSC" OnClick="btnRefreshJGBBJSC_Click" />
-    <gt:gtButton ID="btnRefreshBJSF" runat="server" Text="btnRefreshBJSF" OnClick="btnRefreshBJSF_Click" />
-    <gt:gtButton ID="btnRefreshBJXF" runat="server" Text="btnRefreshBJXF" OnClick="btnRefreshBJXF_Click" />
-    <gt:gtButton ID="btnRefreshBJJCL" runat="server" Text="btnRefreshBJJCL" OnClick="btnRefreshBJJCL_Click" />
-    <gt:gtButton ID="btnRefreshLJJCL" runat="server" Text="btnRefreshLJJCL" OnClick="btnRefreshLJJCL_Click" />
-    <gt:gtButton ID="btnRefreshBJXJ" runat="server" Text="btnRefreshBJXJ" OnClick="btnRefreshBJXJ_Click" />
-    <gt:gtButton ID="btnRefreshBJPLTJ" runat="server" Text="btnRefreshBJPLTJ" OnClick="btnRefreshBJPLTJ_Click" />
-    <gt:gtButton ID="btnRefreshPLTZBZ" runat="server" Text="btnRefreshPLTZBZ" OnClick="btnRefreshPLTZBZ_Click" />
-    <gt:gtButton ID="btnRefreshKHWL" runat="server" Text="btnRefreshKHWL" OnClick="btnRefreshKHWL_Click" />
+    <gt:gtButton ID="btnRefreshOper" runat="server" Text="刷新" OnClick="btnRefreshOper_Click" />
+    <gt:gtButton ID="btnRefreshGLBJD" runat="server" Text="刷新" OnClick="btnRefreshGLBJD_Click" />
+    <gt:gtButton ID="btnRefreshCLHQTZ" runat="server" Text="刷新" OnClick="btnRefreshDRBJDMX_Click" />
+    <gt:gtButton ID="btnRefreshWBBJD" runat="server" Text="刷新" OnClick="btnRefreshWBBJD_Click" />
+    <gt:gtButton ID="btnRefreshBJDYZ" runat="server" Text="刷新" OnClick="btnRefreshBJDYZ_Click" />
+    <gt:gtButton ID="btnRefreshYFYZ1" runat="server" Text="刷新" OnClick="btnRefreshYFYZ1_Click" />
+    <gt:gtButton ID="btnRefreshYFYZ2" runat="server" Text="刷新" OnClick="btnRefreshYFYZ2_Click" />
+    <gt:gtButton ID="btnRefreshYFYZ3" runat="server" Text="刷新" OnClick="btnRefreshYFYZ3_Click" />
+    <gt:gtButton ID="btnRefreshBJSL" runat="server" Text="刷新" OnClick="btnRefreshBJSL_Click" />
+    <gt:gtButton ID="btnRefreshJGBBJTZ" runat="server" Text="刷新" OnClick="btnRefreshJGBBJTZ_Click" />
+    <gt:gtButton ID="btnRefreshJGBBJSC" runat="server" Text="刷新" OnClick="btnRefreshJGBBJSC_Click" />
+    <gt:gtButton ID="btnRefreshBJSF" runat="server" Text="刷新" OnClick="btnRefreshBJSF_Click" />
+    <gt:gtButton ID="btnRefreshBJXF" runat="server" Text="刷新" OnClick="btnRefreshBJXF_Click" />
+    <gt:gtButton ID="btnRefreshBJJCL" runat="server" Text="刷新" OnClick="btnRefreshBJJCL_Click" />
+    <gt:gtButton ID="btnRefreshLJJCL" runat="server" Text="刷新" OnClick="btnRefreshLJJCL_Click" />
+    <gt:gtButton ID="btnRefreshBJXJ" runat="server" Text="刷新" OnClick="btnRefreshBJXJ_Click" />
+    <gt:gtButton ID="btnRefreshBJPLTJ" runat="server" Text="刷新" OnClick="btnRefreshBJPLTJ_Click" />
+    <gt:gtButton ID="btnRefreshPLTZBZ" runat="server" Text="刷新" OnClick="btnRefreshPLTZBZ_Click" />
+    <gt:gtButton ID="btnRefreshKHWL" runat="server" Text="刷新" OnClick="btnRefreshKHWL_Click" />
     <gt:gtButton ID="btnCODECLASS" runat="server" Text="btnCODECLASS" OnClick="btnCODECLASS_Click" />
-    <gt:gtButton ID="btnRefreshYZZCheck" runat="server" Text="btnRefreshYZZCheck" OnClick="btnRefreshYZZCheck_Click" />
+    <gt:gtButton ID="btnRefreshYZZCheck" runat="server" Text="刷新" OnClick="btnRefreshYZZCheck_Click" />
     <gt:gtButton ID="btnRefTLJ" runat="server" Text="btnRefTLJ" OnClick="btnRefTLJ_Click" />
     <gt:gtButton ID="btnPFZP" runat="server" Text="btnPFZP" OnClick="btnPFZP_Click" />
     <gt:gtButton ID="btnPFJE" runat="server" Text="btnPFJE" OnClick="btnPFJE_Click" />
-    <gt:gtButton ID="btnShowFJXX" runat="server" Text="btnShowFJXX" OnClick="btnShowFJXX_Click" />
-    <gt:gtButton ID="btnRefreshFKQXTJB" runat="server" Text="btnRefreshFKQXTJB" OnClick="btnRefreshFKQXTJB_Click" />
+    <gt:gtButton ID="btnShowFJXX" runat="server" Text="显示附件信息" OnClick="btnShowFJXX_Click" />
+    <gt:gtButton ID="btnRefreshFKQXTJB" runat="server" Text="刷新" OnClick="btnRefreshFKQXTJB_Click" />
     <gt:gtButton ID="btnZDBZ" runat="server" Text="btnZDBZ" OnClick="btnZDBZ_Click" />
     <gt:gtButton ID="lblBJDID" runat="server" Text="lblBJDID" />
-    <asp:LinkButton ID="lblJGBID" runat="server" Text="lblJGBID" OnClick="lblJGBID_Click" />
-    <asp:LinkButton ID="lblTJ" runat="server" Text="lblTJ" OnClick="lblTJ_Click" />
-    <asp:LinkButton ID="lblLJ" runat="server" Text="lblLJ" />
-    <asp:LinkButton ID="lblZJE" runat="server" Text="lblZJE" OnClick="lblZJE_Click" />
-    <asp:LinkButton ID="linkZZL" runat="server" Text="linkZZL" OnClick="linkZZL_Click" />
-    <gt:gtButton ID="lblZLGZCLS" runat="server" Text="lblZLGZCLS" OnClick="lblZLGZCLS_Click" />
-    <asp:LinkButton ID="linkSYDWID" runat="server" Text="linkSYDWID" OnClick="linkSYDWID_Click" />
-    <asp:LinkButton ID="linkKH" runat="server" Text="linkKH" OnClick="linkKH_Click" />
-    <asp:LinkButton ID="linkFKQXNR" runat="server" Text="linkFKQXNR" OnClick="linkFKQXNR_Click" />
-    <gt:gtButton ID="lblFKQXTJB" runat="server" Text="lblFKQXTJB" OnClick="lblFKQXTJB_OnClientClick" />
+    <asp:LinkButton ID="lblJGBID" runat="server" Text="价格表" OnClick="lblJGBID_Click" />
+    <asp:LinkButton ID="lblTJ" runat="server" Text="铜价" OnClick="lblTJ_Click" />
+    <asp:LinkButton ID="lblLJ" runat="server" Text="铝价" />
+    <asp:LinkButton ID="lblZJE" runat="server" Text="总金额" OnClick="lblZJE_Click" />
+    <asp:LinkButton ID="linkZZL" runat="server" Text="总重量" OnClick="linkZZL_Click" />
+    <gt:gtButton ID="lblZLGZCLS" runat="server" Text="重量规则" OnClick="lblZLGZCLS_Click" />
+    <asp:LinkButton ID="linkSYDWID" runat="server" Text="销售单位" OnClick="linkSYDWID_Click" />
+    <asp:LinkButton ID="linkKH" runat="server" Text="客户" OnClick="linkKH_Click" />
+    <asp:LinkButton ID="linkFKQXNR" runat="server" Text="付款期限" OnClick="linkFKQXNR_Click" />
+    <gt:gtButton ID="lblFKQXTJB" runat="server" Text="付款期限调价表" OnClick="lblFKQXTJB_OnClientClick" />
     <asp:LinkButton ID="linkKHDH" runat="server" Text="linkKHDH" OnClick="linkKHDH_Click" />
-    <asp:LinkButton ID="linkXM" runat="server" Text="linkXM" OnClick="linkXM_Click" />
-    <asp:LinkButton ID="lblPJLX" runat="server" Text="lblPJLX" OnClick="lblPJLX_Click" />
-    <asp:LinkButton ID="lblFKSM" runat="server" Text="lblFKSM" OnClick="lblFKSM_Click" />
-    <asp:LinkButton ID="lblBZ" runat="server" Text="lblBZ" OnClick="lblBZ_Click" />
-    <gt:gtToolButton ID="btnCostCalc" runat="server" Text="btnCostCalc" OnClick="btnCLCB_Click" />
+    <asp:LinkButton ID="linkXM" runat="server" Text="项目" OnClick="linkXM_Click" />
+    <asp:LinkButton ID="lblPJLX" runat="server" Text="付款方式" OnClick="lblPJLX_Click" />
+    <asp:LinkButton ID="lblFKSM" runat="server" Text="付款说明" OnClick="lblFKSM_Click" />
+    <asp:LinkButton ID="lblBZ" runat="server" Text="备注" OnClick="lblBZ_Click" />
+    <gt:gtToolButton ID="btnCostCalc" runat="server" Text="材料成本" OnClick="btnCLCB_Click" />
     <asp:LinkButton ID="lblTopLink" runat="server" Text="lblTopLink" />
     <asp:LinkButton ID="lblLowLink" runat="server" Text="lblLowLink" />
 </asp:Content>
@@ -99,9 +99,9 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblKB1</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblKB1" runat="server" Text="lblKB1" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">linkSYDWIDMH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="linkSYDWIDMH" runat="server" Text="linkSYDWIDMH" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblSYDWID" runat="server" Text="使用单位" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxSYDWID" runat="server" OnSelectedIndexChanged="cbxSYDWID_SelectedIndexChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">cbxKHID</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxKHID" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">客户ID</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxKHID" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblXSJL" runat="server" Text="销售经理" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxXSJLMC" runat="server" OnSelectedIndexChanged="cbxXSJLMC_SelectedIndexChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblKH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblKH" runat="server" Text="lblKH" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">客户</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblKH" runat="server" Text="lblKH" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="linkKHMH" runat="server" Text="客户编号" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtKHID" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">客户</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtCustomer" runat="server" CtrlName="txtKH" OnTextChanged="txtKH_TextChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblXSBMID" runat="server" Text="销售部门" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxXSBMID" runat="server" /></asp:TableCell></asp:TableRow>
@@ -113,9 +113,9 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server">CustomerCityList</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="CustomerCityList" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">CustomerCountyList</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="CustomerCountyList" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">chkYZB</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkYZB" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblYZBRQ" runat="server" Text="lblYZBRQ" /></asp:TableCell><asp:TableCell runat="server"><gt:gtDateTimeTextBox ID="datYZBRQ" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblJHJHRQS" runat="server" Text="lblJHJHRQS" /></asp:TableCell><asp:TableCell runat="server"><gt:gtDateTimeTextBox ID="datJHJHRQS" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblJHJHRQZ" runat="server" Text="lblJHJHRQZ" /></asp:TableCell><asp:TableCell runat="server"><gt:gtDateTimeTextBox ID="datJHJHRQZ" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblYZBRQ" runat="server" Text="预中标日期" /></asp:TableCell><asp:TableCell runat="server"><gt:gtDateTimeTextBox ID="datYZBRQ" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblJHJHRQS" runat="server" Text="计划交货日期始" /></asp:TableCell><asp:TableCell runat="server"><gt:gtDateTimeTextBox ID="datJHJHRQS" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblJHJHRQZ" runat="server" Text="计划交货日期止" /></asp:TableCell><asp:TableCell runat="server"><gt:gtDateTimeTextBox ID="datJHJHRQZ" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">chkZCJH</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkZCJH" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">linkFKQXNRMH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="linkFKQXNRMH" runat="server" Text="linkFKQXNRMH" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblFKQXNR" runat="server" Text="付款期限" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtFKQXNR" runat="server" /></asp:TableCell></asp:TableRow>
@@ -147,22 +147,22 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server">txtTJYSList</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtTJYSList" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">基价(出厂价)</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtJGBIDS" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">txtJGCIDS</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtJGCIDS" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtBJLY</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBJLY" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">表价来源</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBJLY" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">txtYZWPIDList</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtYZWPIDList" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">txtJGBTJYS</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtJGBTJYS" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtJSBLFS</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtJSBLFS" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">计算保留方式</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtJSBLFS" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">txtReadOnlyYZ</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtReadOnlyYZ" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">txtBTYZ</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBTYZ" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">txtXSJEYZ</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtXSJEYZ" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">txtFSYZ</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtFSYZ" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtZDWPIDList</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtZDWPIDList" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtTZJGBBJ</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtTZJGBBJ" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtTZBJDHQLJ</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtTZBJDHQLJ" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">只读事务</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtZDWPIDList" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">调整价格表表价</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtTZJGBBJ" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">调整报价单行情料价</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtTZBJDHQLJ" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">最低限价价差率</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtZDXJJCL" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">txtLJJCL</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtLJJCL" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">txtPFYZID</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtPFYZID" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">txtBZPFYZID</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBZPFYZID" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtDRSJ</asp:TableCell><asp:TableCell runat="server"><gt:gtDateTime ID="txtDRSJ" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">导入时间</asp:TableCell><asp:TableCell runat="server"><gt:gtDateTime ID="txtDRSJ" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">txtFirstBJSL</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtFirstBJSL" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">txtFirstJLDW</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtFirstJLDW" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblFJXX</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblFJXX" runat="server" Text="lblFJXX" /></asp:TableCell></asp:TableRow>

@@ -5,20 +5,20 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtButton ID="btnRefreshCPYT" runat="server" Text="btnRefreshCPYT" OnClick="btnRefreshCPYT_Click" />
+    <gt:gtButton ID="btnRefreshCPYT" runat="server" Text="刷新" OnClick="btnRefreshCPYT_Click" />
     <gt:gtToolButton ID="ProductCategoryButton" runat="server" Text="ProductCategoryButton" />
     <gt:gtToolButton ID="RefreshCatalogButton" runat="server" Text="RefreshCatalogButton" OnClick="btnSXSJD_Click" />
-    <gt:gtToolButton ID="BatchUpdateButton" runat="server" Text="BatchUpdateButton" OnClick="btnPLSXXX_Click" />
-    <gt:gtToolButton ID="btnPLLR" runat="server" Text="btnPLLR" OnClick="btnPLLR_Click" />
-    <gt:gtButton ID="btnInsMX" runat="server" Text="btnInsMX" OnClick="btnInsMX_Click" />
+    <gt:gtToolButton ID="BatchUpdateButton" runat="server" Text="批量生成销售明细信息" OnClick="btnPLSXXX_Click" />
+    <gt:gtToolButton ID="btnPLLR" runat="server" Text="批量录入" OnClick="btnPLLR_Click" />
+    <gt:gtButton ID="btnInsMX" runat="server" Text="新增明细" OnClick="btnInsMX_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <asp:Table ID="CustomButton" runat="server">
         <asp:TableRow runat="server"><asp:TableCell runat="server">txtScrollTop</asp:TableCell><asp:TableCell runat="server"><input type="text" id="txtScrollTop" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="ModelCodeLabel" runat="server" Text="ModelCodeLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="ModelCodeBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="ModelCodeLabel" runat="server" Text="型号" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="ModelCodeBox" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">ModelCodeRoundCheck</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="ModelCodeRoundCheck" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="SpecLabel" runat="server" Text="SpecLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="SpecBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="SpecLabel" runat="server" Text="规格" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="SpecBox" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">SpecRoundCheck</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="SpecRoundCheck" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="StandardLabel" runat="server" Text="StandardLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="StandardCombo" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">TaxIncludedBox</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="TaxIncludedBox" runat="server" /></asp:TableCell></asp:TableRow>

@@ -4,12 +4,12 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnQD" runat="server" Text="btnQD" OnClick="btnOK_Click" />
-    <gt:gtToolButton ID="btnQX" runat="server" Text="btnQX" OnClick="btnQX_Click" />
+    <gt:gtToolButton ID="btnQD" runat="server" Text="确定" OnClick="btnOK_Click" />
+    <gt:gtToolButton ID="btnQX" runat="server" Text="取消" OnClick="btnQX_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="tbl1" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel23" runat="server" Text="GtLabel23" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxTJFW" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel23" runat="server" Text="调整范围" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxTJFW" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">chkBJXF</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkBJXF" runat="server" OnCheckedChanged="chkBJXF_OnCheckedChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblBJXFYZZ" runat="server" Text="lblBJXFYZZ" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtBJXFYZZ" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">chkBJSF</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkBJSF" runat="server" OnCheckedChanged="chkBJSF_OnCheckedChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>

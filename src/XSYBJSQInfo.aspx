@@ -4,14 +4,14 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnBJMX" runat="server" Text="btnBJMX" OnClick="btnBJMX_Click" />
-    <gt:gtToolButton ID="btnBJFK" runat="server" Text="btnBJFK" OnClick="btnBJFK_Click" />
+    <gt:gtToolButton ID="btnBJMX" runat="server" Text="报价明细" OnClick="btnBJMX_Click" />
+    <gt:gtToolButton ID="btnBJFK" runat="server" Text="报价反馈" OnClick="btnBJFK_Click" />
     <gt:gtButton ID="btnReLoad" runat="server" Text="btnReLoad" OnClick="btnReLoad_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="ButtonTable" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblKH" runat="server" Text="lblKH" /></asp:TableCell><asp:TableCell runat="server"><asp:TextBox ID="hidKH" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblXM" runat="server" Text="lblXM" /></asp:TableCell><asp:TableCell runat="server"><asp:TextBox ID="hidXM" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblKH" runat="server" Text="客户" /></asp:TableCell><asp:TableCell runat="server"><asp:TextBox ID="hidKH" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblXM" runat="server" Text="项目" /></asp:TableCell><asp:TableCell runat="server"><asp:TextBox ID="hidXM" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">lblBJZT</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblBJZT" runat="server" Text="lblBJZT" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="报价单ID" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBJDID" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel23" runat="server" Text="GtLabel23" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtWFState" runat="server" /></asp:TableCell></asp:TableRow>
