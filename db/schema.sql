@@ -2170,7 +2170,7 @@ create table xlxsbjdmx (
   xlxsbjdmx_pwqdms varchar(100),
   xlxsbjdmx_pwqdwlmc varchar(100),
   xlxsbjdmx_tzbjje numeric(18,4) default 0,
-  xlxsbjdmx_tzcpbj numeric(18,4),
+  xlxsbjdmx_tzcpbj numeric(18,4) default 0,
   xlxsbjdmx_tzl numeric(18,4),
   xlxsbjdmx_tzqbjje numeric(18,4),
   xlxsbjdmx_tzqcpbj numeric(18,4),
