@@ -108,13 +108,14 @@ namespace BraraRia.CableSalesQuote
                     }
                 }
 
-                // A setup row is checked only when its DYZD value equals a property name of the
-                // model exactly; rows naming no property are ignored.
+                // A setup row is checked only when its DYZD value names the column behind a
+                // property of the model (ExtraNumber01 holds KZSZ01, ExtraText01 KZZF01, ...);
+                // rows naming no such column are ignored.
                 Type type = m.GetType();
                 PropertyInfo[] ps = type.GetProperties();
                 foreach (PropertyInfo p in ps)
                 {
-                    string name = p.Name;
+                    string name = p.Name.Replace("ExtraNumber", "KZSZ").Replace("ExtraText", "KZZF").Replace("ExtraDate", "KZRQ").Replace("ExtraMemo", "KZWB");
                     if (dStr.ContainsKey(name))
                     {
                         string sSJLX = ds1.Tables[0].Rows[dStr[name]]["XLXSBJKZXXSZ_SJLX"].ToString().Trim();
