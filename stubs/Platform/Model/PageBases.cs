@@ -322,6 +322,8 @@ namespace BraraRia.N_MODEL.Page
                 foreach (string k in ModuleGV.DataKeyNames)
                     pp[k] = Convert.ToString(ModuleGV.DataKeys[e.Row.RowIndex][k]).Trim();
             foreach (string k in _linkParam.Names.ToList()) pp[k] = _linkParam.GetString(k);
+            // A row the page links to a card of its own (LinkPageParam.UrlPath, and UMID) opens that card.
+            string rowCard = string.IsNullOrEmpty(_linkParam.UrlPath) ? "" : _linkParam.UrlPath + "|" + (_linkParam.UMID != 0 ? _linkParam.UMID : UMID);
             _linkParam = new TPageParams();
             string link = string.Join("&", pp.Select(kv => "p." + HttpUtility.UrlEncode(kv.Key) + "=" + HttpUtility.UrlEncode(kv.Value)).ToArray());
             e.Row.Attributes["data-keys"] = link;
@@ -331,6 +333,11 @@ namespace BraraRia.N_MODEL.Page
             while (links.Count <= e.Row.RowIndex) links.Add("");
             links[e.Row.RowIndex] = link;
             ViewState["__RowLinks"] = links;
+            System.Collections.ArrayList cards = e.Row.RowIndex == 0 ? null : ViewState["__RowCards"] as System.Collections.ArrayList;
+            if (cards == null) cards = new System.Collections.ArrayList();
+            while (cards.Count <= e.Row.RowIndex) cards.Add("");
+            cards[e.Row.RowIndex] = rowCard;
+            ViewState["__RowCards"] = cards;
             e.Row.Attributes["onclick"] = "SelectListRow(this," + e.Row.RowIndex + ");";
             e.Row.Style["cursor"] = "pointer";
         }
@@ -338,7 +345,7 @@ namespace BraraRia.N_MODEL.Page
         /// <summary>A double-clicked row opens in the card (editing, or viewing when edit is off).</summary>
         protected virtual void moduleGV_RowDoubleClick(object sender, RowDoubleClickEventArgs e)
         {
-            if (string.IsNullOrEmpty(sURLTarget)) return;
+            if (string.IsNullOrEmpty(sURLTarget) && SelectedCard() == "") return;
             OpenSelected(CurMaster != null && !CurMaster.EnableEditBtn ? "View" : "Edit");
         }
 
@@ -360,6 +367,21 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
         /// <summary>URL of the card for an action ("Add", "Copy", "Edit", "View"), with the given
         /// values (p.NAME=...) and the way back.</summary>
         protected string CardUrl(string action, TPageParams pp)
+        {
+            string card = action == "Add" ? "" : SelectedCard();
+            if (card.Length > 0) return CardUrl(action, pp, card.Split('|')[0], int.Parse(card.Split('|')[1]));
+            return CardUrl(action, pp, sURLTarget, UMID);
+        }
+
+        /// <summary>The card the selected row links to ("page|UMID"), empty when it has none of its own.</summary>
+        private string SelectedCard()
+        {
+            System.Collections.ArrayList cards = ViewState["__RowCards"] as System.Collections.ArrayList;
+            if (ModuleGV == null || cards == null || ModuleGV.SelectedIndex < 0 || ModuleGV.SelectedIndex >= cards.Count) return "";
+            return (string)cards[ModuleGV.SelectedIndex];
+        }
+
+        private string CardUrl(string action, TPageParams pp, string sURLTarget, int UMID)
         {
             if (string.IsNullOrEmpty(sURLTarget)) return "";
             TPageParams p = new TPageParams();
