@@ -50,7 +50,7 @@ namespace BraraRia.CableSalesQuote
             pageParams.AddInt("iXSWS", XLBJDInfo.DecimalPlaces);
             pageParams.AddString("BJDXH", sBJDXHList2);
             pageParams.AddString("BJFLID", this.CategoryCombo.SelectedValue.Trim());
-            pageParams.AddString("JGBID", this.PriceGroupBox.SelectedValue.Trim());
+            pageParams.AddString("JGBID", this.cbxJGBID.SelectedValue.Trim());
             pageParams.AddString("BJRQ", this.datQuotationDate.Text);
             pageParams.AddString("JGCIDS", this.txtJGCIDS.Text.Trim());
             pageParams.AddString("BJLY", this.txtBJLY.Text.Trim());

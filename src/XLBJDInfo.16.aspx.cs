@@ -186,7 +186,7 @@ namespace BraraRia.CableSalesQuote
                         // stand now.
                         Dictionary<string, double> oDictionary = XLBJDUtils.GetQuoteItemBasePrices(txtBJDID.Text.Trim(),
                             datQuotationDate.Text.Trim(), TaxInclusiveCheck.Checked, DecimalPlaces, AdjustmentBox.Value.ToString().Trim(), LeftoverNumBox.Value.ToString().Trim(),
-                             GetOption("BJU003"), GetOption("BJU018"), PriceGroupBox.SelectedValue.Trim(), txtBJLY.Text.Trim(), txtJGCIDS.Text.Trim(),
+                             GetOption("BJU003"), GetOption("BJU018"), cbxJGBID.SelectedValue.Trim(), txtBJLY.Text.Trim(), txtJGCIDS.Text.Trim(),
                              CategoryCombo.SelectedValue.Trim(), strA_BJU013_BJDHQLY, strA_BJU017_YSJGHQ, strA_BJU018_TBJCLHQ, strA_BJU019_LBJCLHQ,
                              strA_XLXHID, strA_XLGGID, strA_XLBZID, strA_DYDJID, strA_JLDW, strA_BJLY, strA_WGCPBZ,
                              strA_JGBB, strA_JGBJ, strA_CLCB, strA_BJDHQCLCB);
@@ -200,7 +200,7 @@ namespace BraraRia.CableSalesQuote
                         // The price table adjusted flag is cleared only when the source is neither
                         // SSJGBBJ nor Y and the price group passes IsJGEJGB. Otherwise it keeps
                         // its stored value.
-                        if (!strA_BJLY.Equals("SSJGBBJ") && !strA_BJLY.Equals("Y") && (XLBJDUtils.IsJGEJGB(PriceGroupBox.SelectedValue.Trim())))
+                        if (!strA_BJLY.Equals("SSJGBBJ") && !strA_BJLY.Equals("Y") && (XLBJDUtils.IsJGEJGB(cbxJGBID.SelectedValue.Trim())))
                         {
                             oDataRow["XLXSBJDMX_JGBBJTZ"] = 'N';
                         }

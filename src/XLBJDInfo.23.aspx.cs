@@ -225,7 +225,7 @@ namespace BraraRia.CableSalesQuote
                         dicJG.Add("iXSWS", DecimalPlaces.ToString().Trim());
                         dicJG.Add("sXSQYID", cbxXSQYID.SelectedValue.Trim());
                         dicJG.Add("sBJFLID", CategoryCombo.SelectedValue.Trim());
-                        dicJG.Add("sJGBID", PriceGroupBox.SelectedValue.Trim());
+                        dicJG.Add("sJGBID", cbxJGBID.SelectedValue.Trim());
                         dicJG.Add("sBJDHQLY", vBJFLXX.XLXSBJFL_BJDHQLY);
                         dicJG.Add("sBJRQ", datQuotationDate.Text.Trim());
                         dicJG.Add("sJGBIDS", txtJGBIDS.Text.Trim());
@@ -365,7 +365,7 @@ namespace BraraRia.CableSalesQuote
 
                     sStep = "4";
                     TControlState vctBJTJQDBJEX = TControlState.add;
-                    InsertCLCBandJJYZ(vctBJTJQDBJEX, sBJDID, PriceGroupBox.SelectedValue.Trim(), CurSession.UserId, CurSession.UserName
+                    InsertCLCBandJJYZ(vctBJTJQDBJEX, sBJDID, cbxJGBID.SelectedValue.Trim(), CurSession.UserId, CurSession.UserName
                         , GetOption("BJU003"), TaxInclusiveCheck.Checked);
 
                     #endregion

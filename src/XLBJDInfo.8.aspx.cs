@@ -17,7 +17,6 @@ namespace BraraRia.CableSalesQuote
     public partial class XLBJDInfo : BDOBillBase
     {
         protected gtToolButton btnCostCalc;
-        protected gtComboBox PriceGroupBox;
         protected LinkButton lblTopLink;
         protected gtLabel lblTopLabel;
         protected gtNumTextBox AdjustmentBox;
@@ -98,21 +97,21 @@ namespace BraraRia.CableSalesQuote
                     }
                 }
             }
-            // With neither box shown, the price group combo takes the full 358 width. It shrinks
+            // With neither box shown, the price table combo takes the full 358 width. It shrinks
             // to 242 when one box is shown and to 128 when both are.
             if (oBJFLXX.XLXSBJFL_TBJCLID.Trim().Equals("")
                 && oBJFLXX.XLXSBJFL_LBJCLID.Trim().Equals(""))
             {
                 this.aRefTLJ.Style["display"] = "none";
-                this.PriceGroupBox.Width = 358;
+                this.cbxJGBID.Width = 358;
             }
             else
             {
                 if (!oBJFLXX.XLXSBJFL_TBJCLID.Trim().Equals("")
                     && !oBJFLXX.XLXSBJFL_LBJCLID.Trim().Equals(""))
-                    this.PriceGroupBox.Width = 128;
+                    this.cbxJGBID.Width = 128;
                 else
-                    this.PriceGroupBox.Width = 242;
+                    this.cbxJGBID.Width = 242;
                 // The adjustment link is shown only while inserting or editing.
                 if (ControlState == TControlState.cInserting || ControlState == TControlState.cEditing)
                     this.aRefTLJ.Style["display"] = "block";
@@ -125,7 +124,7 @@ namespace BraraRia.CableSalesQuote
                 if (ControlState == TControlState.cInserting)
                 {
                     Dictionary<string, string> dicTLJ = GetTLJByRQ(this.datQuotationDate.Text, this.CategoryCombo.SelectedValue.Trim(), this.TaxInclusiveCheck.Checked,
-                        this.PriceGroupBox.SelectedValue.Trim());
+                        this.cbxJGBID.SelectedValue.Trim());
                     this.AdjustmentBox.Value = CMISproConvert.StrToFloat(dicTLJ["TJ"], 0);
                     this.LeftoverNumBox.Value = CMISproConvert.StrToFloat(dicTLJ["LJ"], 0);
                 }

@@ -44,7 +44,7 @@ namespace BraraRia.CableSalesQuote
             // extra information.
             txtOLDBJDID.Value = "";
             txtOLDBJDID2.Value = txtBJDID.Text.Trim();
-            txtOldJGBID.Value = PriceGroupBox.SelectedValue.Trim();
+            txtOldJGBID.Value = cbxJGBID.SelectedValue.Trim();
             txtOLDXM.Value = txtXM.Text.Trim();
 
             TDatabase MyDataBase = TContextDatabases.GetDatabase("DBERP");
@@ -339,12 +339,12 @@ namespace BraraRia.CableSalesQuote
             ClearFilterCtrl();
             if (!mXLXSBJPZXX.BidUnitSubtotal.Equals("Y"))
             {
-                if (XLBJDUtils.IsJGEJGB(this.PriceGroupBox.SelectedValue.Trim()))
+                if (XLBJDUtils.IsJGEJGB(this.cbxJGBID.SelectedValue.Trim()))
                 {
                     // Runs after the quotation date was reset to today above, so the adjustment
                     // and leftover values are fetched for the new date. The returned dictionary
                     // must contain "TJ" and "LJ"; unparseable values become 0.
-                    Dictionary<string, string> sTLJ = GetTLJByRQ(datQuotationDate.Text, CategoryCombo.SelectedValue.Trim(), TaxInclusiveCheck.Checked, this.PriceGroupBox.SelectedValue.Trim());
+                    Dictionary<string, string> sTLJ = GetTLJByRQ(datQuotationDate.Text, CategoryCombo.SelectedValue.Trim(), TaxInclusiveCheck.Checked, this.cbxJGBID.SelectedValue.Trim());
 
                     AdjustmentBox.Value = CMISproConvert.StrToFloat(sTLJ["TJ"], 0);
                     LeftoverNumBox.Value = CMISproConvert.StrToFloat(sTLJ["LJ"], 0);
