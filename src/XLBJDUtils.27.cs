@@ -762,7 +762,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 一行明细某一调价条件下的因子值，只保留 sYZIDList 中列出的因子（盘费因子除外）
         /// </summary>
-        private static Dictionary<string, double> GetBJDYZZByTJYS(string sTJYS, string sYZIDList, string sBJFLID, string sBJDID, string sBJU003, DataRow dr)
+        public static Dictionary<string, double> GetBJDYZZByTJYS(string sTJYS, string sYZIDList, string sBJFLID, string sBJDID, string sBJU003, DataRow dr)
         {
             string sXLXHID = dr["XLXSBJDMX_XLXHID"].ToString().Trim();
             string sXLGGID = dr["XLXSBJDMX_XLGGID"].ToString().Trim();

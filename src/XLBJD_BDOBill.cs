@@ -425,7 +425,11 @@ namespace BraraRia.CableSalesQuote
             SqlBuilder sql = base.SetQuerySql();
             sql.Add("select * from (");
             sql.Add(" select ROW_NUMBER()over(order by XLXSBJDMX_XSSX,XLXSBJDMX_XH) as RNum, XLXSBJDMX.*, XLBZ_XLBZMS, XLBZ_XLBZLXMC, XLYSB_XLYSMC ");
+            // 各行的报价单因子值（TZYZ_BJ01..BJ20，同 GetQuoteItemsDataSet）
+            for (int i = 1; i <= 20; i++)
+                sql.Add(string.Format(", XLXSBJDYZZ0_YZZ{0:00} as TZYZ_BJ{0:00} ", i));
             sql.Add(" from XLXSBJDMX ");
+            sql.Add(" left join XLXSBJDYZZ0 on XLXSBJDYZZ0_BJDID = XLXSBJDMX_BJDID and XLXSBJDYZZ0_XH = XLXSBJDMX_XH ");
             sql.Add(" left join XLXSBJXLGGTHB on XLXSBJXLGGTHB_XLGGID = XLXSBJDMX_XLGGID ");
             sql.Add(" left join XLBZ on XLBZ_XLBZID = XLXSBJDMX_XLBZID ");
             sql.Add(" left join XLYSB on XLYSB_XLYSID = XLXSBJDMX_XLYSID ");

@@ -674,6 +674,32 @@ namespace BraraRia.CableSalesQuote
                     dicRow[sField] = dicBase[sField].ToString();
                     e.ResultPairs[sField] = dicBase[sField].ToString();
                 }
+                // 新取表价的行取报价分类各调价条件的因子值（同明细对话框经 AddXLXSBJDYZZ0 所取），报价单上的选择取表头
+                TDatabase dbYZ = TContextDatabases.GetDatabase("DBERP");
+                Dictionary<string, string> dicTJYZList = new Dictionary<string, string>();
+                XLBJDUtils.GetDicTJYZList(dbYZ, new SqlBuilder(dbYZ), CategoryCombo.SelectedValue.Trim(), ref dicTJYZList);
+                DataTable dtMX = new DataTable();
+                foreach (string sField in new[] { "XLXSBJDMX_XLXHID", "XLXSBJDMX_XLGGID", "XLXSBJDMX_XLBZID", "XLXSBJDMX_DYDJID", "XLXSBJDMX_JLDW", "XLXSBJDMX_XLYSID", "XLXSBJDMX_BJSL", "XLXSBJDMX_WGCPBZ",
+                    "XLXSBJD_PJLX", "XLXSBJD_FKQXNR", "XLXSBJD_SYDWID", "XLXSBJD_XSQYID" })
+                    dtMX.Columns.Add(sField);
+                DataRow drMX = dtMX.NewRow();
+                foreach (DataColumn col in dtMX.Columns)
+                    drMX[col] = Val(col.ColumnName).Split('|')[0].Trim();
+                drMX["XLXSBJD_PJLX"] = cbxPJLX.SelectedValue.Trim();
+                drMX["XLXSBJD_FKQXNR"] = cbxFKQXNR.SelectedValue.Trim();
+                drMX["XLXSBJD_SYDWID"] = cbxSYDWID.SelectedValue.Trim();
+                drMX["XLXSBJD_XSQYID"] = cbxXSQYID.SelectedValue.Trim();
+                foreach (string sKey in dicTJYZList.Keys)
+                {
+                    if (!sKey.StartsWith("sTJYSList")) continue;
+                    Dictionary<string, double> dicTJ = XLBJDUtils.GetBJDYZZByTJYS(sKey.Substring("sTJYSList".Length), dicTJYZList[sKey],
+                        CategoryCombo.SelectedValue.Trim(), txtBJDID.Text.Trim(), GetOption("BJU003"), drMX);
+                    foreach (string sYZID in dicTJ.Keys)
+                    {
+                        dicRow["TZYZ_" + sYZID] = dicTJ[sYZID].ToString();
+                        e.ResultPairs["TZYZ_" + sYZID] = dicTJ[sYZID].ToString();
+                    }
+                }
             }
             Dictionary<string, double> dic = CalcRow(Val, XLBJDUtils.GetTJYZIDXX("BJD"), XLBJDUtils.GetTYZZYZIDXX("BJD"), bjflxx.XLXSBJFL_CPBJMRXSWS);
             foreach (KeyValuePair<string, double> kv in dic)
@@ -689,6 +715,46 @@ namespace BraraRia.CableSalesQuote
                     dZJE += CMISproConvert.StrToFloat(grdQuotationItems.GetValueByFieldName("XLXSBJDMX_BJJE", row).Trim(), 0);
             }
             txtZJE.Value = NumberUtils.RoundX(dZJE, 2);
+        }
+
+        /// <summary>
+        /// 明细保存后（复制除外）：表格中新增、修改行的报价单因子值（txtBJDYZ 中的因子，取行的 TZYZ_ 列）
+        /// 写入 XLXSBJDYZZ0，没有因子行的先插入；重新打开时因子列即为报价所用的值
+        /// </summary>
+        protected override void AfterSave(TDatabase db, ref bool ActionIsDone)
+        {
+            ActionIsDone = true;
+            if (ctrlState.Value.Equals("C"))
+                return;
+            SqlBuilder SQL = new SqlBuilder(db);
+            foreach (GridViewRow row in grdQuotationItems.NewRows)
+            {
+                if (!row.Attributes["EditAction"].Equals("A") && !row.Attributes["EditAction"].Equals("E"))
+                    continue;
+                double dXH = CMISproConvert.StrToFloat(grdQuotationItems.GetValueByFieldName("XLXSBJDMX_XH", row).Trim(), 0);
+                SQL.Clear();
+                SQL.Add("insert into XLXSBJDYZZ0(XLXSBJDYZZ0_BJDID,XLXSBJDYZZ0_XH) select :pBJDID,:pXH ");
+                SQL.Add(" where not exists(select 1 from XLXSBJDYZZ0 where XLXSBJDYZZ0_BJDID=:pBJDID and XLXSBJDYZZ0_XH=:pXH)");
+                SQL.ParamByName("pBJDID").Value = txtBJDID.Text.Trim();
+                SQL.ParamByName("pXH").Value = dXH;
+                db.ExecSQL(SQL);
+                SQL.Clear();
+                SQL.Add("update XLXSBJDYZZ0 set XLXSBJDYZZ0_XH=:pXH");
+                foreach (string sItem in txtBJDYZ.Text.Trim().Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+                {
+                    // 因子 "BJ05" 写 XLXSBJDYZZ0_YZZ05
+                    string sYZID = sItem.Split('|')[0].Trim();
+                    string sCol = sYZID.Replace("BJ", "");
+                    if (!System.Text.RegularExpressions.Regex.IsMatch(sCol, "^[0-9]+$"))
+                        continue;
+                    SQL.Add(",XLXSBJDYZZ0_YZZ" + sCol + "=:pYZZ" + sCol);
+                    SQL.ParamByName("pYZZ" + sCol).Value = CMISproConvert.StrToFloat(grdQuotationItems.GetValueByFieldName("TZYZ_" + sYZID, row).Trim(), 0);
+                }
+                SQL.Add(" where XLXSBJDYZZ0_BJDID=:pBJDID and XLXSBJDYZZ0_XH=:pXH");
+                SQL.ParamByName("pBJDID").Value = txtBJDID.Text.Trim();
+                SQL.ParamByName("pXH").Value = dXH;
+                db.ExecSQL(SQL);
+            }
         }
 
         /// <summary>
