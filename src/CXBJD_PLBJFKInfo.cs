@@ -187,8 +187,8 @@ namespace BraraRia.CableSalesQuote
         }
 
         /// <summary>
-        /// Keeps only the parts that parse as integers and rewrites them in canonical form before
-        /// they are pasted into IN (...). For example, " 4, x,007" becomes "4,7". If nothing
+        /// Keeps only the parts that parse as numbers and rewrites them in canonical form before
+        /// they are pasted into IN (...). For example, " 4, x,3.0000" becomes "4,3.0000". If nothing
         /// parses, the result is empty and the SQL would read "in ()".
         /// </summary>
         private string SafeIdList(string value)
@@ -196,9 +196,9 @@ namespace BraraRia.CableSalesQuote
             List<string> ids = new List<string>();
             foreach (string part in value.Split(','))
             {
-                int id;
-                if (int.TryParse(part.Trim(), out id))
-                    ids.Add(id.ToString());
+                decimal id;
+                if (decimal.TryParse(part.Trim(), System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out id))
+                    ids.Add(id.ToString(System.Globalization.CultureInfo.InvariantCulture));
             }
             return string.Join(",", ids);
         }
