@@ -112,3 +112,6 @@ insert into xlzppj (xlzppj_pjcz, xlzppj_pjwj, xlzppj_pjnj, xlzppj_pjkd, xlzppj_t
   ('铁木', 1400, 710, 710, 'N'), ('铁木', 1600, 800, 900, 'N');
 insert into xlzppjjg (xlzppjjg_pjcz, xlzppjjg_pjwj, xlzppjjg_pjnj, xlzppjjg_pjkd, xlzppjjg_pjjg, xlzppjjg_yxqs) values
   ('铁木', 1400, 710, 710, 900, '2026-01-01'), ('铁木', 1600, 800, 900, 1200, '2026-01-01');
+-- Substitute units (替代计量单位) the quote feedback converts a line's quoted quantity by: a cable
+-- kept in M is quoted in Km (1 Km = 1000 M), for every material (blank material id).
+insert into jldwtd (jldwtd_jldw, jldwtd_tdjldw, jldwtd_hsxs, jldwtd_wlid) values ('M', 'Km', 1000, ' ');
