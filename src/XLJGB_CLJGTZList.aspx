@@ -16,16 +16,17 @@
     <gt:gtAjaxGridView ID="DetailGrid" runat="server" AutoGenerateColumns="False" OnCalculateField="grdSHD_CalculateField">
         <Columns>
             <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_BJCLID" HeaderText="材料编码" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_WSJG" HeaderText="材料价格（元/Kg）" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_HSJG" HeaderText="材料价格（元/Kg）" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_WSJG" HeaderText="材料价格（元/Kg）" CalculateField="True" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_HSJG" HeaderText="材料价格（元/Kg）" CalculateField="True" />
             <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_HSJGF" HeaderText="含税加工费" />
             <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_WSJGF" HeaderText="无税加工费" />
             <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_JGYBJCLID1" HeaderText="加工原报价材料1" />
             <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_HSJG1" HeaderText="加工原料含税价格1" />
             <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_WSJG1" HeaderText="加工原料无税价格1" />
             <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_JGBL1" HeaderText="价格比例1" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_BZ" HeaderText="备注" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_BZ" HeaderText="备注" CalculateField="True" />
             <gt:gtAjaxGridViewColumn DataField="SYJGB_HSJG" HeaderText="SYJGB_HSJG" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJCL_ZZSL" HeaderText="XLXSBJCL_ZZSL" Visible="False" />
         </Columns>
     </gt:gtAjaxGridView>
     <gt:gtPageControl ID="Tab" runat="server">
