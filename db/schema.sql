@@ -3921,7 +3921,7 @@ create table xlxsjgbxhdzb (
   xlxsjgbxhdzb_whsj timestamp,
   xlxsjgbxhdzb_xlxhjd numeric(18,4),
   xlxsjgbxhdzb_xxjgid varchar(30),
-  xlxsjgbxhdzb_yzz numeric(18,4),
+  xlxsjgbxhdzb_yzz numeric(18,6),
   xlxsjgbxhdzb_yzzjsfs varchar(2),
   xlxsjgbxhdzb_za numeric(18,4),
   xlxsjgbxhdzb_zb numeric(18,4),

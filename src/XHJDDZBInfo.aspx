@@ -63,7 +63,7 @@
         <tr><td><gt:gtLabel ID="GtLabel41" runat="server" Text="62铠装" /></td><td><gt:gtNumTextBox ID="txt62KZ" runat="server" OnTextChanged="txt_OnTextChanged" AutoPostBack="true" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="GtLabel42" runat="server" Text="GtLabel42" /></td></tr>
         <tr><td><gt:gtLabel ID="lblYZZJSFS" runat="server" Text="因子值计算方式" /></td><td><gt:gtComboBox ID="cbxYZZJSFS" runat="server" OnSelectedIndexChanged="txt_OnTextChanged" AutoPostBack="true" /></td></tr>
-        <tr><td><gt:gtLabel ID="lblTJYZ9" runat="server" Text="综合加点" /></td><td><gt:gtNumTextBox ID="txtYZZ" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblTJYZ9" runat="server" Text="综合加点" /></td><td><gt:gtNumTextBox ID="txtYZZ" runat="server" DecimalPlaces="6" /></td></tr>
         <tr><td><gt:gtLabel ID="lblCLCBJD" runat="server" Text="材料成本加点" /></td><td><gt:gtNumTextBox ID="txtCLCBYSJDZ" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="维护时间" /></td><td><gt:gtDateTime ID="datWHSJ" runat="server" /></td></tr>
