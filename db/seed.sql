@@ -115,3 +115,8 @@ insert into xlzppjjg (xlzppjjg_pjcz, xlzppjjg_pjwj, xlzppjjg_pjnj, xlzppjjg_pjkd
 -- Substitute units (替代计量单位) the quote feedback converts a line's quoted quantity by: a cable
 -- kept in M is quoted in Km (1 Km = 1000 M), for every material (blank material id).
 insert into jldwtd (jldwtd_jldw, jldwtd_tdjldw, jldwtd_hsxs, jldwtd_wlid) values ('M', 'Km', 1000, ' ');
+-- Cable specs (规格表, spec numbering rule 0): the core structure and conductor cross-sections each
+-- spec id stands for, in the order the price lists show them.
+insert into xlggb (xlggb_xlggid, xlggb_xlggjdgz, xlggb_xxjgid, xlggb_dtjmzhid, xlggb_ggzjm, xlggb_ggzxs, xlggb_xh) values
+  ('3×70', '0', '3', '70', 210, 3, 1), ('3×95', '0', '3', '95', 285, 3, 2), ('3×120', '0', '3', '120', 360, 3, 3),
+  ('4×25', '0', '4', '25', 100, 4, 4), ('4×35', '0', '4', '35', 140, 4, 5), ('3×95+1×50', '0', '3+1', '95/50', 335, 4, 6);

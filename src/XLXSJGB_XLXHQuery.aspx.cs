@@ -38,6 +38,8 @@ namespace BraraRia.CableSalesQuote
                 this.InitControls();
             }
             base.InitPage();
+            if (!this.IsPostBack)
+                this.cbxFL_Select(null, null);
         }
 
         protected override bool QueryLogicValid()
@@ -140,6 +142,7 @@ namespace BraraRia.CableSalesQuote
                 SQL.Add(@"SELECT XLXSJGB_JGBID,XLXSJGB_YXQS,XLXSJGB_YXQZ,XLXSJGB_JGBMC from XLXSJGB where XLXSJGB_MXBH='" + SqlText(cbxFL.SelectedValue) + "' order by XLXSJGB_JGBID");
                 DataSet ds = Dbase.OpenDataSet(SQL);
                 this.cbxJGB.ClearItems();
+                this.cbxJGB.Items.Add(new ListItem("", ""));
                 for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
                 {
                     string JGBID = ds.Tables[0].Rows[i]["XLXSJGB_JGBID"].ToString().Trim();
