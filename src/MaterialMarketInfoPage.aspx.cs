@@ -230,6 +230,7 @@ namespace BraraRia.CableSalesQuote
             txtOLD_YXQS.Value = validFromDate.Text.Trim();
             txtOLD_YXQZ.Value = validToDate.Text.Trim();
             txtOLD_WLID.Value = txtWLID.Text.Trim();
+            cbxBJCL_OnSelectedIndexChanged(cbxBJCL, EventArgs.Empty);
         }//end
 
         //--在新增记录时
