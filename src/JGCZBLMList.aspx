@@ -4,8 +4,8 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnXZBJCL" runat="server" Text="btnXZBJCL" />
-    <gt:gtToolButton ID="GtToolButton1" runat="server" Text="GtToolButton1" />
+    <gt:gtToolButton ID="btnXZBJCL" runat="server" Text="btnXZBJCL" OnClick="btnPPBJCL_Click" />
+    <gt:gtToolButton ID="GtToolButton1" runat="server" Text="GtToolButton1" OnClick="btnZLPPBJCL_Click" />
     <gt:gtToolButton ID="btnQKBJCL" runat="server" Text="btnQKBJCL" OnClick="btnQKBJCL_Click" />
     <gt:gtButton ID="btnRefresh" runat="server" Text="btnRefresh" OnClick="btnRefresh_Click" />
 </asp:Content>
