@@ -3268,7 +3268,7 @@ create table xlxsbjylzd (
 create table xlxsbjylzdmx (
   xlxsbjylzdmx_bjddydjid varchar(20),
   xlxsbjylzdmx_bjdxdxlbzid varchar(10),
-  xlxsbjylzdmx_bjdxh integer,
+  xlxsbjylzdmx_bjdxh numeric(18,4),
   xlxsbjylzdmx_bjdxlbzid varchar(10),
   xlxsbjylzdmx_bjdxlggid varchar(60),
   xlxsbjylzdmx_bjdxlxhid varchar(40),
@@ -4576,7 +4576,7 @@ create table v_xlxsbjtj (
 
 create table v_xlxsbjylzdmx (
   v_xlxsbjylzdmx_bjdid varchar(40),
-  v_xlxsbjylzdmx_bjdxh integer,
+  v_xlxsbjylzdmx_bjdxh numeric(18,4),
   v_xlxsbjylzdmx_zdrgh varchar(10)
 );
 
