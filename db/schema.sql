@@ -3291,7 +3291,7 @@ create table xlxsbjylzdmx (
   xlxsbjylzdmx_xlxhid varchar(40),
   xlxsbjylzdmx_yzzwsz varchar(250),
   xlxsbjylzdmx_zdrgh varchar(10),
-  primary key (xlxsbjylzdmx_bjdxh, xlxsbjylzdmx_sqdh, xlxsbjylzdmx_xh)
+  primary key (xlxsbjylzdmx_sqdh, xlxsbjylzdmx_xh)
 );
 
 create table xlxsbjzdbjyxx (

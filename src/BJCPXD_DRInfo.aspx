@@ -4,7 +4,7 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="OkButton" runat="server" Text="OkButton" />
+    <gt:gtToolButton ID="OkButton" runat="server" Text="OkButton" OnClick="btnUnDis_Click" />
     <gt:gtToolButton ID="CancelButton" runat="server" Text="CancelButton" OnClick="btnQX_Click" />
     <gt:gtToolButton ID="btnUn" runat="server" Text="btnUn" OnClick="btnUnDis_Click" />
 </asp:Content>
