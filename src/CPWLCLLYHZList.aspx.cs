@@ -551,13 +551,13 @@ namespace BraraRia.CableSalesQuote
             if (b)
             {
                 sbScript.Append("RunOne(); ");
-                System.Web.UI.ScriptManager.RegisterStartupScript(page, page.GetType(), "RunClearConfirmValue", sbScript.ToString(), true);
+                page.ClientScript.RegisterStartupScript(page.GetType(), "RunClearConfirmValue", sbScript.ToString(), true);
                 return true;
             }
             else
             {
                 sbScript.Append("RunTwo();");
-                System.Web.UI.ScriptManager.RegisterStartupScript(page, page.GetType(), "RunShowConfirm", sbScript.ToString(), true);
+                page.ClientScript.RegisterStartupScript(page.GetType(), "RunShowConfirm", sbScript.ToString(), true);
                 return false;
             }
         }
@@ -877,7 +877,7 @@ namespace BraraRia.CableSalesQuote
                 DataSet dsExists = (DataSet)tDatabase.OpenDataSet(tSQL);
                 if (dsExists.Tables[0].Rows.Count > 0)
                 {
-                    if (!SayYes("是否清空已有记录重新导入？", txtInfo, btnDR.ClientID + "Button", this))
+                    if (!SayYes("是否清空已有记录重新导入？", txtInfo, btnDR.ClientID, this))
                         return;
                 }
 
