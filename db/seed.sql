@@ -112,3 +112,26 @@ insert into xlzppj (xlzppj_pjcz, xlzppj_pjwj, xlzppj_pjnj, xlzppj_pjkd, xlzppj_t
   ('铁木', 1400, 710, 710, 'N'), ('铁木', 1600, 800, 900, 'N');
 insert into xlzppjjg (xlzppjjg_pjcz, xlzppjjg_pjwj, xlzppjjg_pjnj, xlzppjjg_pjkd, xlzppjjg_pjjg, xlzppjjg_yxqs) values
   ('铁木', 1400, 710, 710, 900, '2026-01-01'), ('铁木', 1600, 800, 900, 1200, '2026-01-01');
+-- The quote factor (model BJD, rule A) that leads to a product's process steps: its dialog on the
+-- process list (BJCPFZGX_SZFZFInfo) sets the value in the factor's price table (the factor card's id
+-- for rule A).
+insert into xlxsjgb (xlxsjgb_jgbid, xlxsjgb_jgbmc, xlxsjgb_mxbh, xlxsjgb_tjys) values ('A0000001', '报价单调价因子价格表-辅助费', 'BJD', 'A');
+insert into xlxstzyz (xlxstzyz_mxbh, xlxstzyz_yzid, xlxstzyz_yzmc, xlxstzyz_jjfs, xlxstzyz_xsxh, xlxstzyz_tjys, xlxstzyz_jgbid, xlxstzyz_qygygxxd, xlxstzyz_mrtbyz, xlxstzyz_tjbzdyzz, xlxstzyz_tjbzxyzz, xlxstzyz_tjlx) values
+  ('BJD', 'BJ02', '辐照费', 'JJ', 2, 'A', 'A0000001', 'Y', ' ', 0, 0, 0);
+-- Standard processes and the process steps of one product (YJV 3×120 GB 0.6/1kV, size table
+-- GYGX01 version 1, line 1) that the process list (BJCPFZGXList) shows for a quote line.
+insert into bzgx (bzgx_bzgxid, bzgx_mc) values ('JY', '绝缘挤出'), ('FZ', '辐照交联');
+insert into xlxhjgczbml (xlxhjgczbml_xlxhid, xlxhjgczbml_xlbzid, xlxhjgczbml_dydjid, xlxhjgczbml_jgczbid, xlxhjgczbml_jgczbxh) values ('YJV', 'GB', '0.6/1kV', 'GYGX01', 1);
+insert into xlxhjgczbnr (xlxhjgczbnr_jgczbid, xlxhjgczbnr_jgczbbbid, xlxhjgczbnr_jgczbxh, xlxhjgczbnr_drhh, xlxhjgczbnr_xlggid) values ('GYGX01', '1', 1, 1, '3×120');
+insert into xlxhgggxb (xlxhgggxb_jgczbid, xlxhgggxb_jgczbbbid, xlxhgggxb_jgczbxh, xlxhgggxb_drhh, xlxhgggxb_jsxh, xlxhgggxb_bzgxid, xlxhgggxb_xlclid, xlxhgggxb_xlclzlid) values
+  ('GYGX01', '1', 1, 1, 1, 'JY', ' ', ' '), ('GYGX01', '1', 1, 1, 2, 'FZ', ' ', ' ');
+-- A quote material and the price table factor (model JZJ, rule 1) that names it: the materials
+-- list (CLQDList) offers it in its add-material menu.
+insert into xlxsbjcl (xlxsbjcl_bjclid, xlxsbjcl_bjclmc, xlxsbjcl_bjhq, xlxsbjcl_tybz, xlxsbjcl_zzsl, xlxsbjcl_qyrq) values ('CU', '铜', '1', 'N', 13, '2026-01-01');
+insert into xlxsjgb (xlxsjgb_jgbid, xlxsjgb_jgbmc, xlxsjgb_mxbh, xlxsjgb_tjys) values ('10000001', '价格表调价因子价格表-材料用量', 'JZJ', '1');
+insert into xlxstzyz (xlxstzyz_mxbh, xlxstzyz_yzid, xlxstzyz_tjyzid, xlxstzyz_yzmc, xlxstzyz_jjfs, xlxstzyz_xsxh, xlxstzyz_tjys, xlxstzyz_jgbid, xlxstzyz_bjclid, xlxstzyz_mrtbyz, xlxstzyz_tjbzdyzz, xlxstzyz_tjbzxyzz, xlxstzyz_tjlx) values
+  ('JZJ', 'JZ04', 'JZ04', '铜用量', 'JJ', 4, '1', '10000001', 'CU', ' ', 0, 0, 0);
+-- Plants and item categories: the import of materials from the usage results (CLWL_DRInfo) picks a
+-- plant and the categories of the products and of their materials.
+insert into gc (gc_gcid, gc_gcmc, gc_tybz) values ('1000', '本厂', 'N');
+insert into pl (pl_piid, pl_mc, pl_tybz) values ('01', '产成品', 'N'), ('02', '原材料', 'N');
