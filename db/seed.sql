@@ -117,7 +117,7 @@ insert into xlzppjjg (xlzppjjg_pjcz, xlzppjjg_pjwj, xlzppjjg_pjnj, xlzppjjg_pjkd
 -- for rule A).
 insert into xlxsjgb (xlxsjgb_jgbid, xlxsjgb_jgbmc, xlxsjgb_mxbh, xlxsjgb_tjys) values ('A0000001', '报价单调价因子价格表-辅助费', 'BJD', 'A');
 insert into xlxstzyz (xlxstzyz_mxbh, xlxstzyz_yzid, xlxstzyz_yzmc, xlxstzyz_jjfs, xlxstzyz_xsxh, xlxstzyz_tjys, xlxstzyz_jgbid, xlxstzyz_qygygxxd, xlxstzyz_mrtbyz, xlxstzyz_tjbzdyzz, xlxstzyz_tjbzxyzz, xlxstzyz_tjlx) values
-  ('BJD', 'BJ02', '辐照费', 'JJ', 2, 'A', 'A0000001', 'Y', ' ', 0, 0, 0);
+  ('BJD', 'BJ11', '辐照费', 'JJ', 11, 'A', 'A0000001', 'Y', ' ', 0, 0, 0);
 -- Standard processes and the process steps of one product (YJV 3×120 GB 0.6/1kV, size table
 -- GYGX01 version 1, line 1) that the process list (BJCPFZGXList) shows for a quote line.
 insert into bzgx (bzgx_bzgxid, bzgx_mc) values ('JY', '绝缘挤出'), ('FZ', '辐照交联');
