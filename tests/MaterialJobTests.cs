@@ -1,0 +1,207 @@
+// Jobs of the material pages as a user does them through the site (tests/data/material.sql records):
+// a market price converted at its material's VAT rate, the usage and cost query forms' size table
+// versions, the usage list's weight calculation, the size table's material matching, a usage request
+// from a quote's lines, the product revision and catalogue imports, a product's process steps and
+// their factor, the materials list's add-material menu and the import of materials from usage results.
+using System;
+using System.Net;
+using System.Text.RegularExpressions;
+using BraraRia.N_MISPRO.Data;
+using Xunit;
+
+namespace BraraRia.CableSalesQuote.Tests
+{
+    [Collection("Site")]
+    public class MaterialJobTests
+    {
+        private readonly SiteFixture site;
+        private readonly TDatabase db = TContextDatabases.GetDatabase("DBERP");
+        private const string Product = "p.BJDID=MTBJD00001&p.BJFLID=SA01&p.XLXHID=YJV&p.XLGGID=3%C3%97120&p.XLBZID=GB&p.DYDJID=0.6%2f1kV";
+
+        public MaterialJobTests(SiteFixture site) { this.site = site; }
+
+        private string Scalar(string sql) { return Convert.ToString(db.ExecScalar(new SqlBuilder(db) { Text = sql })); }
+        private void Exec(string sql) { db.ExecSQL(new SqlBuilder(db) { Text = sql }); }
+
+        /// <summary>The page with the input named …name given another value, as a user types it.</summary>
+        private static SiteFixture.Response Type(SiteFixture.Response page, string name, string value)
+        {
+            string body = Regex.Replace(page.Body, "<input[^>]*name=\"([^\"]*\\$)?" + Regex.Escape(name) + "\"[^>]*>",
+                m => Regex.Replace(m.Value, "\\svalue=\"[^\"]*\"", "").Replace("<input", "<input value=\"" + WebUtility.HtmlEncode(value) + "\""));
+            return new SiteFixture.Response { Status = page.Status, Url = page.Url, Body = body };
+        }
+
+        /// <summary>The page with value chosen in the list named …name (and the answer Y to its confirm boxes).</summary>
+        private static SiteFixture.Response Choose(SiteFixture.Response page, string name, string value)
+        {
+            string body = Regex.Replace(page.Body, "(<select[^>]*name=\"([^\"]*\\$)?" + Regex.Escape(name) + "\".*?</select>)",
+                m => m.Value.Replace(" selected=\"selected\"", "").Replace("<option value=\"" + value + "\"", "<option selected=\"selected\" value=\"" + value + "\""), RegexOptions.Singleline);
+            return new SiteFixture.Response { Status = page.Status, Url = page.Url, Body = body };
+        }
+
+        private static SiteFixture.Response Yes(SiteFixture.Response page, string key)
+        {
+            return new SiteFixture.Response { Status = page.Status, Url = page.Url, Body = page.Body.Replace("</form>", "<input type=\"hidden\" name=\"__CONFIRM_" + key + "\" value=\"Y\"></form>") };
+        }
+
+        private static string Value(SiteFixture.Response page, string id)
+        {
+            return Regex.Match(Regex.Match(page.Body, "<input[^>]*id=\"[^\"]*" + id + "\"[^>]*>").Value, "\\svalue=\"([^\"]*)\"").Groups[1].Value;
+        }
+
+        private static string Messages(SiteFixture.Response page) { return WebUtility.HtmlDecode(Regex.Unescape(page.Body)); }
+
+        [Fact]
+        public void MarketPriceIsConvertedAtItsMaterialsVatRate()
+        {
+            try
+            {
+                SiteFixture.Response list = site.PostBack(site.PostBack(site.Get("WLHQList.aspx"), "ctl00$btnStdQuery"), "ctl00$btnStdQuery");
+                MatchCollection rows = Regex.Matches(list.Body, "data-keys=\"([^\"]*)\"");
+                int row = 0;
+                while (!rows[row].Groups[1].Value.Contains("MTWL01")) row++;
+                SiteFixture.Response card = site.Get(Regex.Unescape(Regex.Match(site.PostBack(Type(list, "__LISTSEL", row.ToString()), "ctl00$btnStdEdit").Body, "window\\.open\\('([^']*)'").Groups[1].Value));
+                Assert.Equal("13.00", Value(card, "txtZZSL"));
+                SiteFixture.Response priced = site.PostBack(Type(card, "txtHSJG", "113"), Regex.Match(card.Body, "name=\"([^\"]*txtHSJG)\"").Groups[1].Value);
+                Assert.Contains("保存成功", site.PostBack(priced, "ctl00$btnStdSave").Body);
+                Assert.Equal(100m, decimal.Parse(Scalar("select XLXSWLHQ_WSJG from XLXSWLHQ where XLXSWLHQ_WLID = 'MTWL01' and XLXSWLHQ_JGBID = ' '")));
+            }
+            finally { Exec("delete from XLXSWLHQ where XLXSWLHQ_WLID = 'MTWL01'"); }
+        }
+
+        [Fact]
+        public void UsageListWeighsTheRowsOfTheSizeTableVersionPicked()
+        {
+            SiteFixture.Response form = site.PostBack(site.Get("CLYLList.aspx?UMID=100860014"), "ctl00$btnStdQuery");
+            form = site.PostBack(Choose(form, "JgczbComboBox", "MTJG01|1"), "ctl00$MasterCenter$JgczbComboBox");
+            Assert.Equal("1", Value(form, "JgczbVersionText"));
+            SiteFixture.Response list = site.PostBack(Choose(form, "WorkflowComboBox", "A"), "ctl00$btnStdQuery");
+            Assert.Contains("<th scope=\"col\">测试铝</th><th scope=\"col\">测试绝缘料</th>", list.Body);
+            SiteFixture.Response done = site.PostBack(Yes(list, "IsQD"), "ctl00$MasterLargeToolbar$CalculateMaterialWeightButton");
+            Assert.Contains("材料重量计算完成", Messages(done));
+            // 1000 x 1 x 1.02 + 300 x 1 x 1.05
+            Assert.Equal(1335m, decimal.Parse(Scalar("select XLXSCLQD_CLZL from XLXSCLQD where XLXSCLQD_XLXHID = 'MT-YJLV' and XLXSCLQD_XLGGID = '3×120'")));
+        }
+
+        [Fact]
+        public void CostQueryFormFillsTheVersionOfTheSizeTablePicked()
+        {
+            SiteFixture.Response form = site.PostBack(site.Get("CLCBList.aspx"), "ctl00$btnStdQuery");
+            form = site.PostBack(Choose(form, "JgczbComboBox", "MTJG03|1"), "ctl00$MasterCenter$JgczbComboBox");
+            Assert.Equal("1", Value(form, "JgczbBbidTextBox"));
+        }
+
+        [Fact]
+        public void SizeTableColumnsAreMatchedToQuoteMaterialsByNameAndByCategory()
+        {
+            const string link = "select XLJGCZBLM_BJCLID from XLJGCZBLM where XLJGCZBLM_JGCZBID = 'MTJG02' and XLJGCZBLM_CZBLMBH = ";
+            try
+            {
+                SiteFixture.Response list = site.Get("JGCZBMLList.aspx?p.JGCZBID=MTJG02&p.JGCZBBBID=1");
+                list = site.PostBack(list, "ctl00$MasterLargeToolbar$btnXZBJCL");
+                Assert.Equal("MTCL02", Scalar(link + "'01'").Trim());
+                site.PostBack(list, "ctl00$MasterLargeToolbar$GtToolButton1");
+                Assert.Equal("PBCL_MT01", Scalar(link + "'02'").Trim());
+            }
+            finally { Exec("update XLJGCZBLM set XLJGCZBLM_BJCLID = ' ' where XLJGCZBLM_JGCZBID = 'MTJG02'"); }
+        }
+
+        [Fact]
+        public void UsageRequestIsMadeFromTheQuotesLines()
+        {
+            const string requests = "select XLXSBJYLZD_SQDH from XLXSBJYLZD where XLXSBJYLZD_BJDID = 'MTBJD00001'";
+            try
+            {
+                SiteFixture.Response made = site.PostBack(site.Get("CLYLZDSQOper.aspx?p.BJDID=MTBJD00001"), "ctl00$MasterLargeToolbar$btnOK");
+                Assert.Contains("已生成材料用量制定申请", Messages(made));
+                Assert.Equal("1.0000,2.0000", Scalar("select string_agg(XLXSBJYLZDMX_BJDXH::text, ',' order by XLXSBJYLZDMX_BJDXH) from XLXSBJYLZDMX where XLXSBJYLZDMX_SQDH in (" + requests + ")"));
+            }
+            finally { Exec("delete from XLXSBJYLZDMX where XLXSBJYLZDMX_SQDH in (" + requests + "); delete from XLXSBJYLZD where XLXSBJYLZD_BJDID = 'MTBJD00001'"); }
+        }
+
+        [Fact]
+        public void ProductRevisionsAreImportedFromASheet()
+        {
+            const string clear = "delete from XLXSBJYLZDMX where XLXSBJYLZDMX_SQDH = '0000000000' and XLXSBJYLZDMX_BJDXLXHID = 'MT-YJV'";
+            Exec(clear);
+            try
+            {
+                var sheet = new System.Data.DataTable();
+                foreach (string c in new[] { "型号", "规格", "标准", "电压等级", "修订型号", "修订规格", "修订标准", "修订电压等级", "备注" }) sheet.Columns.Add(c);
+                sheet.Rows.Add("MT-YJV", "3×120", "GB", "0.6/1kV", "MT-YJV22", "3×120", "GB", "0.6/1kV", "加铠装");
+                var ds = new System.Data.DataSet();
+                ds.Tables.Add(sheet);
+                string path = System.IO.Path.GetTempFileName() + ".xls", message = "";
+                TExcelData.CreateExcel_NPOI(path, ds, ref message);
+                SiteFixture.Response done = site.PostBack(site.Get("BJCPXD_DRInfo.aspx?p.btnRefreshCID=x"), "ctl00$MasterLargeToolbar$OkButton", "",
+                    "ctl00$MasterCenter$fupdPost", "revisions.xls", System.IO.File.ReadAllBytes(path));
+                Assert.Contains("导入成功", Messages(done));
+                Assert.Equal("MT-YJV22", Scalar("select XLXSBJYLZDMX_XLXHID from XLXSBJYLZDMX where XLXSBJYLZDMX_SQDH = '0000000000' and XLXSBJYLZDMX_BJDXLXHID = 'MT-YJV'").Trim());
+            }
+            finally { Exec(clear); }
+        }
+
+        [Fact]
+        public void CatalogueImportAsksBeforeReplacingItsItemsThenOpensTheLayout()
+        {
+            SiteFixture.Response form = site.PostBack(site.Get("CPWLCLLYHZList.aspx"), "ctl00$btnStdQuery");
+            SiteFixture.Response list = site.PostBack(Choose(form, "cbxCPWLML", "MTML01"), "ctl00$btnStdQuery");
+            SiteFixture.Response asked = site.PostBack(list, "ctl00$MasterLargeToolbar$btnDR");
+            Assert.Contains("ShowConfirm('是否清空已有记录重新导入？','ctl00_MasterLargeToolbar_btnDR'", asked.Body);
+            SiteFixture.Response agreed = site.PostBack(Type(asked, "txtInfo", "true"), "ctl00$MasterLargeToolbar$btnDR");
+            Assert.Contains("BBYS_YSSJ.aspx", Regex.Unescape(agreed.Body));
+        }
+
+        [Fact]
+        public void ProcessStepsOfAQuoteLineAndTheirFactor()
+        {
+            const string value = "select XLXSBJDYZZA_YZZ from XLXSBJDYZZA where XLXSBJDYZZA_JGBID = 'A0000001' and XLXSBJDYZZA_YZID = 'BJ11' and XLXSBJDYZZA_XLXHID = 'YJV' and XLXSBJDYZZA_XLGGID = '3×120'";
+            // The rule A factor of the test records leads to the process steps, as the seed's does.
+            Exec("update XLXSTZYZ set XLXSTZYZ_QYGYGXXD = 'Y' where XLXSTZYZ_MXBH = 'BJD' and XLXSTZYZ_YZID = 'BJ11'");
+            try
+            {
+                SiteFixture.Response steps = site.Get("BJCPFZGXList.aspx?" + Product);
+                Assert.Contains("JY|绝缘挤出", steps.Body);
+                Assert.Contains("FZ|辐照交联", steps.Body);
+                SiteFixture.Response dialog = site.Get("BJCPFZGX_SZFZFInfo.aspx?" + Product + "&p.txtOpen=x");
+                Assert.Contains(Scalar("select XLXSTZYZ_YZMC from XLXSTZYZ where XLXSTZYZ_MXBH = 'BJD' and XLXSTZYZ_YZID = 'BJ11'"), dialog.Body);
+                site.PostBack(Type(dialog, "txtYZZ", "150"), "ctl00$MasterInfo$btnQD");
+                Assert.Equal(150m, decimal.Parse(Scalar(value)));
+            }
+            finally { Exec("delete from XLXSBJDYZZA where XLXSBJDYZZA_JGBID = 'A0000001' and XLXSBJDYZZA_XLXHID = 'YJV'; update XLXSTZYZ set XLXSTZYZ_QYGYGXXD = 'N' where XLXSTZYZ_MXBH = 'BJD' and XLXSTZYZ_YZID = 'BJ11'"); }
+        }
+
+        [Fact]
+        public void MaterialsListAppendsTheColumnOfAFactorsMaterial()
+        {
+            // The rule 1 factor of the test records names a material, as the seed's does.
+            Exec("update XLXSTZYZ set XLXSTZYZ_BJCLID = 'CU' where XLXSTZYZ_MXBH = 'JZJ' and XLXSTZYZ_YZID = 'JZ10'");
+            try
+            {
+                SiteFixture.Response form = site.PostBack(site.Get("CLQDList.aspx"), "ctl00$btnStdQuery");
+                form = site.PostBack(Choose(form, "cbxJGCZB", "MTJG03|1"), "ctl00$MasterCenter$cbxJGCZB");
+                SiteFixture.Response list = site.PostBack(site.PostBack(form, "ctl00$btnStdQuery"), "ctl00$MasterLargeToolbar$btnAppendMaterial", "dropdown");
+                Assert.Matches("<option value=\"JZ10\\|CU\\|铜价加点\\|10000001\">\\s*铜价加点", list.Body);
+                SiteFixture.Response done = site.PostBack(Yes(list, "IsQD"), "ctl00$MasterLargeToolbar$btnAppendMaterial", "menu:JZ10|CU|铜价加点|10000001");
+                Assert.Contains("追加材料栏目成功", Messages(done));
+                Assert.Equal("第02列", Scalar("select XLJGCZBLM_CLQDL from XLJGCZBLM where XLJGCZBLM_JGCZBID = 'MTJG03' and XLJGCZBLM_BJCLID = 'CU'"));
+                Assert.Equal(50m, decimal.Parse(Scalar("select XLXSCLQD_SL02 from XLXSCLQD where XLXSCLQD_XLXHID = 'MT-KVV'")));
+            }
+            finally { Exec("delete from XLJGCZBLM where XLJGCZBLM_JGCZBID = 'MTJG03' and XLJGCZBLM_BJCLID = 'CU'; update XLXSCLQD set XLXSCLQD_SL02 = 0 where XLXSCLQD_XLXHID = 'MT-KVV'; update XLXSTZYZ set XLXSTZYZ_BJCLID = null where XLXSTZYZ_MXBH = 'JZJ' and XLXSTZYZ_YZID = 'JZ10'"); }
+        }
+
+        [Fact]
+        public void MaterialsAreImportedFromTheUsageResultsOfAPlant()
+        {
+            try
+            {
+                SiteFixture.Response dialog = site.Get("CLWL_DRInfo.aspx");
+                Assert.Contains("产品物料类别不允许为空", Messages(site.PostBack(dialog, "ctl00$MasterLargeToolbar$ConfirmButton")));
+                dialog = Choose(Choose(Choose(dialog, "PlantDropDown", "1000"), "ProductCategoryDropDown", "01"), "MaterialCategoryDropDown", "02");
+                Assert.Contains("导入完成", Messages(site.PostBack(dialog, "ctl00$MasterLargeToolbar$ConfirmButton")));
+                Assert.Equal("1", Scalar("select count(*) from XLXSBJCLWL where XLXSBJCLWL_WLID = 'MTWL03'"));
+            }
+            finally { Exec("delete from XLXSBJCLWL where XLXSBJCLWL_WLID = 'MTWL03'"); }
+        }
+    }
+}
