@@ -7,6 +7,7 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="QueryTable" runat="server">
+<<<<<<< HEAD
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="WorkflowLabel" runat="server" Text="事务" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="WorkflowComboBox" CtrlName="cbxSW" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="Label7" runat="server" Text="待处理人" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxWFAWAITER" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="FlowStatusLabel" runat="server" Text="流程状态" /></asp:TableCell><asp:TableCell runat="server"><gt:gtCheckedDropDownList ID="FlowStatusList" CtrlName="cbxWPID" runat="server" /></asp:TableCell></asp:TableRow>
@@ -15,6 +16,16 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel7" runat="server" Text="产品目录" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="ProductCategoryComboBox" CtrlName="cbxCPMLID" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel2" runat="server" Text="型号" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="XlxhComboBox" CtrlName="cbxXLXHID" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel8" runat="server" Text="规格" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="XlggText" CtrlName="txtXLGGID" runat="server" /></asp:TableCell></asp:TableRow>
+=======
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="WorkflowLabel" runat="server" Text="WorkflowLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="WorkflowComboBox" CtrlName="cbxSW" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="Label7" runat="server" Text="Label7" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxWFAWAITER" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="FlowStatusLabel" runat="server" Text="FlowStatusLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtCheckedDropDownList ID="FlowStatusList" CtrlName="cbxWPID" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel5" runat="server" Text="GtLabel5" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="JgczbComboBox" CtrlName="cbxJGCZBID" runat="server" OnSelectedIndexChanged="cbxJGCZB_SelectedIndexChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="JgczbVersionText" CtrlName="txtJGCZBBBID" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="ProductCategoryComboBox" CtrlName="cbxCPMLID" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="XlxhComboBox" CtrlName="cbxXLXHID" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel8" runat="server" Text="GtLabel8" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="XlggText" CtrlName="txtXLGGID" runat="server" /></asp:TableCell></asp:TableRow>
+>>>>>>> me
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="物料ID" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtWLID" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel3" runat="server" Text="物料名称" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="MaterialNameText" CtrlName="txtWLMC" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel4" runat="server" Text="工厂" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="GcComboBox" CtrlName="cbxGCID" runat="server" /></asp:TableCell></asp:TableRow>

@@ -4,8 +4,8 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnXZBJCL" runat="server" Text="btnXZBJCL" />
-    <gt:gtToolButton ID="GtToolButton1" runat="server" Text="GtToolButton1" />
+    <gt:gtToolButton ID="btnXZBJCL" runat="server" Text="根据报价材料名称匹配" OnClick="btnPPBJCL_Click" />
+    <gt:gtToolButton ID="GtToolButton1" runat="server" Text="根据报价材料子类匹配" OnClick="btnZLPPBJCL_Click" />
     <gt:gtToolButton ID="btnQKBJCL" runat="server" Text="清空报价材料" OnClick="btnQKBJCL_Click" />
     <gt:gtButton ID="btnRefresh" runat="server" Text="刷新" OnClick="btnRefresh_Click" />
 </asp:Content>
