@@ -122,7 +122,6 @@ insert into xlzppj (xlzppj_pjcz, xlzppj_pjwj, xlzppj_pjnj, xlzppj_pjkd, xlzppj_t
   ('铁木', 1400, 710, 710, 'N'), ('铁木', 1600, 800, 900, 'N');
 insert into xlzppjjg (xlzppjjg_pjcz, xlzppjjg_pjwj, xlzppjjg_pjnj, xlzppjjg_pjkd, xlzppjjg_pjjg, xlzppjjg_yxqs) values
   ('铁木', 1400, 710, 710, 900, '2026-01-01'), ('铁木', 1600, 800, 900, 1200, '2026-01-01');
-<<<<<<< HEAD
 -- Substitute units (替代计量单位) the quote feedback converts a line's quoted quantity by: a cable
 -- kept in M is quoted in Km (1 Km = 1000 M), for every material (blank material id).
 insert into jldwtd (jldwtd_jldw, jldwtd_tdjldw, jldwtd_hsxs, jldwtd_wlid) values ('M', 'Km', 1000, ' ');
@@ -131,7 +130,6 @@ insert into jldwtd (jldwtd_jldw, jldwtd_tdjldw, jldwtd_hsxs, jldwtd_wlid) values
 insert into xlggb (xlggb_xlggid, xlggb_xlggjdgz, xlggb_xxjgid, xlggb_dtjmzhid, xlggb_ggzjm, xlggb_ggzxs, xlggb_xh) values
   ('3×70', '0', '3', '70', 210, 3, 1), ('3×95', '0', '3', '95', 285, 3, 2), ('3×120', '0', '3', '120', 360, 3, 3),
   ('4×25', '0', '4', '25', 100, 4, 4), ('4×35', '0', '4', '35', 140, 4, 5), ('3×95+1×50', '0', '3+1', '95/50', 335, 4, 6);
-=======
 -- The quote factor (model BJD, rule A) that leads to a product's process steps: its dialog on the
 -- process list (BJCPFZGX_SZFZFInfo) sets the value in the factor's price table (the factor card's id
 -- for rule A).
@@ -155,4 +153,3 @@ insert into xlxstzyz (xlxstzyz_mxbh, xlxstzyz_yzid, xlxstzyz_tjyzid, xlxstzyz_yz
 -- plant and the categories of the products and of their materials.
 insert into gc (gc_gcid, gc_gcmc, gc_tybz) values ('1000', '本厂', 'N');
 insert into pl (pl_piid, pl_mc, pl_tybz) values ('01', '产成品', 'N'), ('02', '原材料', 'N');
->>>>>>> me
