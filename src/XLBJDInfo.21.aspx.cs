@@ -95,7 +95,7 @@ namespace BraraRia.CableSalesQuote
         {
             TPageParams _pageparams = new TPageParams();
             _pageparams.UrlPath="ZDFXList.aspx";
-            _pageparams.AddString("BJDID", txtBJDID.Text.Trim());
+            _pageparams.AddString("XLXSBJD_BJDID", txtBJDID.Text.Trim());
             OpenModuleDialog(100860068, _pageparams, this.btnRefreshCLHQTZ.ClientID);
         }
 

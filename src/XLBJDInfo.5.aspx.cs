@@ -42,6 +42,11 @@ namespace BraraRia.CableSalesQuote
 
             return base.Master_BeforeDeleteAction(sender, e);
         }
+        protected override void AfterDelete(BraraRia.N_MISPRO.Data.TDatabase db, ref bool ActionIsDone)
+        {
+            base.AfterDelete(db, ref ActionIsDone);
+            XLBJDUtils.AfterDeleteBJD(db, new BraraRia.N_MISPRO.Data.SqlBuilder(db), txtBJDID.Text.Trim());
+        }
         /// <summary>
         /// 报价单红黑线
         /// </summary>

@@ -30,8 +30,8 @@ namespace BraraRia.CableSalesQuote
             base.LoadRecord();
 
             txtLCZT.Text = _CurWorkFlow.GetWPName(txtWFID.Value.Trim(), txtWPID.Value.Trim());
-            // Mirrors the tax-inclusive checkbox as "Y" or "N".
-            if (TaxInclusiveCheck.Checked) txtJZBJHS.Text = "Y"; else txtJZBJHS.Text = "N";
+            // The tax-inclusive checkbox shows the stored "Y" or "N".
+            TaxInclusiveCheck.Checked = txtJZBJHS.Text.Trim().Equals("Y");
 
             txtOLDTJ.Value = AdjustmentBox.Value.ToString();
             txtOLDLJ.Value = LeftoverNumBox.Value.ToString();

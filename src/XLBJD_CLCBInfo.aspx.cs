@@ -137,9 +137,10 @@ namespace BraraRia.CableSalesQuote
 			InitDic();
 			if (e.Row.RowType == DataControlRowType.DataRow)
 			{
-				// The cell index is the column's index plus one, because the grid cells are offset
-				// by one from the Columns collection.
-				int iIdx = grdXLBJDMX.Columns.IndexOf(grdXLBJDMX.FindColumnByFieldName("XLXSBJDMX_JSYCBZ")) + 1;
+				// The cell index is the column's index, plus one when the grid shows its tick column
+				// first; -1 when the column is not shown.
+				int iIdx = grdXLBJDMX.Columns.IndexOf(grdXLBJDMX.FindColumnByFieldName("XLXSBJDMX_JSYCBZ"));
+				if (iIdx >= 0 && grdXLBJDMX.CheckBox) iIdx++;
 				if (iIdx >= 0)
 				{
 					if ((e.Row.Cells[iIdx].Text.Trim() != "") && (e.Row.Cells[iIdx].Text.Trim() != "&nbsp;"))

@@ -195,6 +195,40 @@ namespace BraraRia.N_MODEL.Page
 
         protected virtual void OnNullRecorder() { ShowMessage("记录不存在或已被删除！"); }
 
+        private bool _reportRecord;
+
+        /// <summary>The print takes the bill's record and its detail lists.</summary>
+        protected override void ReportRecordSetAdd() { _reportRecord = true; }
+
+        /// <summary>The bill as stored (its keys from the page's query) as one row of its printable
+        /// columns, then each detail list's rows under its grid's column titles.</summary>
+        protected override void ReportRecordSetQuery()
+        {
+            if (!_reportRecord || CurEntity == null) return;
+            InitQueryString();
+            CurEntity.GetControlValues(this);
+            if (!CurEntity.QueryByKey()) return;
+            DataTable head = new DataTable(CurEntity.EntityType.Table);
+            List<EntityColumn> cols = CurEntity.Columns.Where(c => c.PrintVisible && !head.Columns.Contains(c.DbField)).ToList();
+            foreach (EntityColumn c in cols) head.Columns.Add(c.DbField).Caption = string.IsNullOrEmpty(c.DbTitle) ? c.DbField : c.DbTitle;
+            head.Rows.Add(cols.Select(c => (object)c.GetText(CurEntity)).ToArray());
+            DataSet ds = new DataSet();
+            ds.Tables.Add(head);
+            AddUserReportDataSet(CurEntity.EntityType.Table, ds);
+            foreach (ListSet set in ListSets)
+            {
+                if (set.Entity == null) continue;
+                DataTable rows = set.Entity.Query().Copy();
+                GridView g = set.Grid as GridView;
+                if (g != null)
+                    foreach (BoundField f in g.Columns.OfType<BoundField>())
+                        if (rows.Columns.Contains(f.DataField) && !string.IsNullOrEmpty(f.HeaderText)) rows.Columns[f.DataField].Caption = f.HeaderText;
+                DataSet lines = new DataSet();
+                lines.Tables.Add(rows);
+                AddUserReportDataSet(set.Entity.EntityType.Table ?? "", lines);
+            }
+        }
+
         /// <summary>The bill's own workflow instance (its …_WFINST column), else WorkFlowInst.</summary>
         protected override double BillWorkFlowInst()
         {
@@ -440,6 +474,8 @@ namespace BraraRia.N_MODEL.Page
                             string n = Convert.ToString(db.ExecScalar(next), System.Globalization.CultureInfo.InvariantCulture);
                             grid.EditRow(row, k, n);
                         }
+                        // A blank number or date is left to the column's default, as an insert naming only its given columns leaves it.
+                        cols = cols.Where(f => DetailValue(shape.Columns[f], value(f)) != DBNull.Value).ToList();
                         sql.Add("insert into " + table + " (" + string.Join(",", cols.ToArray()) + ") values (" + string.Join(",", cols.Select(f => ":v_" + f).ToArray()) + ")");
                         foreach (string f in cols) sql.ParamByName("v_" + f).Value = DetailValue(shape.Columns[f], value(f));
                         db.ExecSQL(sql);

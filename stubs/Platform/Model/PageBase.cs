@@ -515,6 +515,9 @@ namespace BraraRia.N_MODEL.Page
         /// <summary>Adds the record's own data to the report.</summary>
         protected virtual void ReportRecordSetAdd() { }
 
+        /// <summary>Queries the data ReportRecordSetAdd registered, once the page's own ReportRecordSetAdd has set up its query.</summary>
+        protected virtual void ReportRecordSetQuery() { }
+
         /// <summary>Gives the value of a report function the report does not know.</summary>
         protected virtual void OnReportUnknownFunction(string Name, string Params, ref string ValueType, ref string Value, TDatabase db) { }
 
@@ -524,6 +527,7 @@ namespace BraraRia.N_MODEL.Page
             _reportSets.Clear();
             ReportDataSetAdd();
             ReportRecordSetAdd();
+            ReportRecordSetQuery();
             StringBuilder html = new StringBuilder();
             html.Append("<html><head><meta charset=\"utf-8\"><title>").Append(HttpUtility.HtmlEncode(UMName)).Append("</title></head><body onload=\"window.print()\">");
             html.Append("<h3>").Append(HttpUtility.HtmlEncode(UMName)).Append("</h3>");
