@@ -1,0 +1,131 @@
+using System;
+using System.Linq;
+using System.Net;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace BraraRia.CableSalesQuote.Tests
+{
+    /// <summary>
+    /// The quote card's (XLBJDInfo) jobs on the quotes of tests/data/qbcard.sql, each through the
+    /// card's own postbacks: its 表价 dialog, delete, print, the lines entered on it and adjusted by
+    /// material price, 撞单分析 and the tax flag it keeps.
+    /// </summary>
+    [Collection("Site")]
+    public class QuoteCardJobTests
+    {
+        private readonly SiteFixture site;
+
+        public QuoteCardJobTests(SiteFixture site) { this.site = site; }
+
+        private static string Card(string bjdid, string action)
+        {
+            return "XLBJDInfo.aspx?p.XLXSBJD_BJDID=" + bjdid + "&UMID=100860000&_action=" + action;
+        }
+
+        private static string Scalar(string sql)
+        {
+            using (var c = new Npgsql.NpgsqlConnection(BraraRia.N_MISPRO.Data.TDatabase.ResolveConnectionString()))
+            {
+                c.Open();
+                using (var cmd = new Npgsql.NpgsqlCommand(sql, c)) return Convert.ToString(cmd.ExecuteScalar());
+            }
+        }
+
+        /// <summary>The page with the input named name holding value (as a user types it).</summary>
+        private static SiteFixture.Response Typed(SiteFixture.Response page, string name, string value)
+        {
+            string body = Regex.Replace(page.Body, "<input[^>]*name=\"" + Regex.Escape(name) + "\"[^>]*>",
+                m => Regex.Replace(m.Value, "\\svalue=\"[^\"]*\"", "").Replace("<input", "<input value=\"" + WebUtility.HtmlEncode(value) + "\""));
+            return new SiteFixture.Response { Status = page.Status, Url = page.Url, Body = body };
+        }
+
+        /// <summary>The address of the dialog a postback opened.</summary>
+        private static string Opened(SiteFixture.Response page)
+        {
+            Match m = Regex.Match(page.Body, "window\\.open\\('([^']*)'");
+            Assert.True(m.Success, "no dialog opened: " + Regex.Match(page.Body, "alert\\([^)]*\\)|Exception[^<]{0,300}").Value);
+            return Regex.Unescape(m.Groups[1].Value);
+        }
+
+        /// <summary>The input name of the lines grid's cell under header in the first row.</summary>
+        private static string Cell(string body, string header)
+        {
+            string grid = Regex.Match(body, "<table[^>]*id=\"ctl00_MasterCenter_grdQuotationItems\".*?</table>", RegexOptions.Singleline).Value;
+            var heads = Regex.Matches(grid, "<th[^>]*>(.*?)</th>").Cast<Match>().Select(m => m.Groups[1].Value).ToList();
+            string row = Regex.Match(grid, "<tr data-row=\"0\".*?</tr>", RegexOptions.Singleline).Value;
+            var cells = Regex.Matches(row, "<td[^>]*>(.*?)</td>", RegexOptions.Singleline).Cast<Match>().ToList();
+            return Regex.Match(cells[heads.IndexOf(header)].Groups[1].Value, "name=\"([^\"]*)\"").Groups[1].Value;
+        }
+
+        [Fact]
+        public void UnitPriceDialogShowsTheReasonInItsColumnAndNoneWhenNotAsked()
+        {
+            SiteFixture.Response dialog = site.Get(Opened(site.PostBack(site.Get(Card("QBBJD0002", "View")), "ctl00$MasterLargeToolbar$btnCostCalc")));
+            Assert.Equal(200, dialog.Status);
+            // Line 2's missing material price, in its 负表价原因 column after the 含税表价 60.
+            Assert.Matches(">2</td>(<td[^>]*>[^<]*</td>)*<td[^>]*>60\\.0+</td><td[^>]*>材料价缺失/有用量栏目未指定材料</td>", dialog.Body);
+            // Queried without the reasons: the row keeps its 序号.
+            SiteFixture.Response query = site.PostBack(dialog, "ctl00$btnStdQuery");
+            query.Body = Regex.Replace(query.Body, "(<input[^>]*name=\"ctl00\\$MasterCenter\\$chkXSFBJYY\"[^>]*?)\\s*checked=\"checked\"", "$1");
+            SiteFixture.Response listed = site.PostBack(query, "ctl00$btnStdQuery");
+            Assert.Equal(200, listed.Status);
+            Assert.Contains("XLBJD_CLCBInfo.aspx", listed.Url);
+            Assert.Matches("<td[^>]*>2</td><td[^>]*>VV</td>", listed.Body);
+            Assert.DoesNotContain("材料价缺失", listed.Body);
+        }
+
+        [Fact]
+        public void DeleteFromTheCardRemovesTheLinesAndFactorRows()
+        {
+            site.PostBack(site.Get(Card("QBBJD0001", "View")), "ctl00$btnStdDelete");
+            Assert.Equal("0|0|0", Scalar("select (select count(*) from XLXSBJD where XLXSBJD_BJDID='QBBJD0001')||'|'||(select count(*) from XLXSBJDMX where XLXSBJDMX_BJDID='QBBJD0001')"
+                + "||'|'||(select count(*) from XLXSBJDJJYZ where XLXSBJDJJYZ_BJDID='QBBJD0001')"));
+        }
+
+        [Fact]
+        public void PrintFromTheCardShowsTheQuoteAndItsLines()
+        {
+            string printed = site.PostBack(site.Get(Card("QBBJD0002", "View")), "ctl00$btnStdPrint").Body;
+            Assert.Contains("<td>含税测试客户</td>", printed);
+            Assert.Contains("<td>11000.0000</td>", printed);
+            Assert.Contains("<td>YJV</td>", printed);
+            Assert.Contains("<td>3000.0000</td>", printed);
+        }
+
+        [Fact]
+        public void MaterialPriceAdjustmentKeepsTheAmountsOfLinesEnteredOnTheCard()
+        {
+            SiteFixture.Response card = site.PostBack(site.Get(Card("QBBJD0003", "Edit")), "ctl00$MasterCenter$grdQuotationItems", "Insert");
+            foreach (var v in new[] { new[] { "型号", "YJV" }, new[] { "规格", "3×120" }, new[] { "标准", "GB" }, new[] { "XLXSBJDMX_DYDJID", "0.6/1kV" }, new[] { "计量单位", "米" }, new[] { "报价数量", "200" } })
+                card = Typed(card, Cell(card.Body, v[0]), v[1]);
+            SiteFixture.Response saved = site.PostBack(card, "ctl00$btnStdSave");
+            Assert.True(saved.Body.Contains("保存成功"), Regex.Match(saved.Body, "alert\\([^)]*\\)").Value);
+            SiteFixture.Response dialog = site.Get(Opened(site.PostBack(site.Get(Card("QBBJD0003", "View")), "ctl00$MasterLargeToolbar$btnLJ", "menu:CLHQTZ")));
+            dialog = Typed(Typed(dialog, "ctl00$MasterCenter$grdCLHQ$v0_2", "81000"), "ctl00$MasterCenter$grdCLHQ$v0_3", "71700");
+            site.PostBack(dialog, "ctl00$btnStdOK");
+            Assert.Equal("81000.00", Scalar("select round(XLXSBJDCLHQ_HSJG,2) from XLXSBJDCLHQ where XLXSBJDCLHQ_BJDID='QBBJD0003' and XLXSBJDCLHQ_BJCLID='PJCU'"));
+            // 200 metres at the price table's 80, kept through the recalculation, and the total.
+            Assert.Equal("16000.00|16000.00", Scalar("select round(XLXSBJDMX_BJJE,2)||'|'||(select round(XLXSBJD_ZJE,2) from XLXSBJD where XLXSBJD_BJDID='QBBJD0003') from XLXSBJDMX where XLXSBJDMX_BJDID='QBBJD0003'"));
+        }
+
+        [Fact]
+        public void CollisionAnalysisFromTheCardListsTheQuotesLines()
+        {
+            string url = Opened(site.PostBack(site.Get(Card("QBBJD0002", "View")), "ctl00$MasterLargeToolbar$btnZDFX"));
+            string analysis = site.Get(url).Body;
+            Assert.Contains("value=\"3×120\"", analysis);
+            Assert.Contains("value=\"4×35\"", analysis);
+        }
+
+        [Fact]
+        public void TaxInclusiveQuoteStaysTaxInclusiveWhenSavedAgain()
+        {
+            SiteFixture.Response card = site.Get(Card("QBBJD0004", "Edit"));
+            Assert.Matches("<input[^>]*name=\"ctl00\\$MasterCenter\\$TaxInclusiveCheck\"[^>]*checked", card.Body);
+            SiteFixture.Response saved = site.PostBack(card, "ctl00$btnStdSave");
+            Assert.True(saved.Body.Contains("保存成功"), Regex.Match(saved.Body, "alert\\([^)]*\\)").Value);
+            Assert.Equal("Y", Scalar("select XLXSBJD_JZBJHS from XLXSBJD where XLXSBJD_BJDID='QBBJD0004'"));
+        }
+    }
+}
