@@ -189,7 +189,7 @@
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_XSSX" HeaderText="XLXSBJDMX_XSSX" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_XLXHID" HeaderText="型号" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_XLGGID" HeaderText="规格" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_XLBZID" HeaderText="标准" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_XLBZID" HeaderText="标准" EditType="DropDownList" />
             <gt:gtAjaxGridViewColumn DataField="XLBZ_XLBZMS" HeaderText="XLBZ_XLBZMS" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_DYDJID" HeaderText="XLXSBJDMX_DYDJID" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_XLYSID" HeaderText="颜色" />

@@ -88,8 +88,8 @@ namespace BraraRia.N_CONTROL
             return new gtAjaxGridViewColumn();
         }
 
-        /// <summary>A typed value as the column keeps it (numbers rounded to NumberDecimalPlace).</summary>
-        internal string Normalize(string value)
+        /// <summary>A typed value as the column keeps it (numbers rounded to NumberDecimalPlace, a drop-down's value).</summary>
+        public string Normalize(string value)
         {
             string s = (value ?? "").Trim();
             if (EditType == TEditType.Number && s != "")
@@ -100,6 +100,8 @@ namespace BraraRia.N_CONTROL
                     : Math.Round(d, Math.Min(NumberDecimalPlace, 15), MidpointRounding.AwayFromZero).ToString("F" + Math.Min(NumberDecimalPlace, 15), CultureInfo.InvariantCulture);
             }
             if (EditType == TEditType.DateTime) return gtDateTime.Normalize(s, DateTimeEditKind);
+            // A drop-down cell may hold its choice as "value|text" (as the pages fill it): the value is kept.
+            if (EditType == TEditType.DropDownList) return s.Split('|')[0].Trim();
             return s;
         }
     }
@@ -518,8 +520,18 @@ namespace BraraRia.N_CONTROL
             if (row != null) EditNewRow(row.RowIndex, fieldName, value);
         }
 
-        /// <summary>Takes the rows as they stand as saved: deleted rows go, the rest become unchanged.</summary>
+        /// <summary>Takes the edits made to the rows (EditNewRow) into the grid as it is shown; each row keeps
+        /// its edit action (appended, edited, deleted), which the save reads.</summary>
         public void CommitEdit()
+        {
+            EnsureStore();
+            for (int r = 0; r < values.Count; r++)
+                if (newRows != null && r < newRows.Count && newRows[r].Attributes["EditAction"] == "D") actions[r] = "D";
+            Rebind();
+        }
+
+        /// <summary>Takes the rows as they stand as saved: deleted rows go, the rest become unchanged.</summary>
+        public void AcceptChanges()
         {
             EnsureStore();
             for (int r = values.Count - 1; r >= 0; r--)
@@ -806,7 +818,7 @@ namespace BraraRia.N_CONTROL
                 StringBuilder sb = new StringBuilder("<select name=\"" + name + "\">");
                 foreach (WC.ListItem item in e.DropDownItems)
                     sb.Append("<option value=\"").Append(HttpUtility.HtmlAttributeEncode(item.Value)).Append('"')
-                      .Append(item.Value == value ? " selected=\"selected\"" : "").Append('>')
+                      .Append(item.Value == col.Normalize(value) ? " selected=\"selected\"" : "").Append('>')
                       .Append(HttpUtility.HtmlEncode(item.Text)).Append("</option>");
                 return sb.Append("</select>").ToString();
             }

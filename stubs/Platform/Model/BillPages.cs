@@ -364,7 +364,7 @@ namespace BraraRia.N_MODEL.Page
                 foreach (ListSet set in ListSets)
                 {
                     gtAjaxGridView g = set.Grid as gtAjaxGridView;
-                    if (g != null) g.CommitEdit();
+                    if (g != null) g.AcceptChanges();
                 }
             SetControlState();
             GridDataBind();
@@ -412,7 +412,10 @@ namespace BraraRia.N_MODEL.Page
                 foreach (gtAjaxGridViewRow row in rows)
                 {
                     string action = row.Attributes["EditAction"];
-                    Func<string, string> value = f => link.ContainsKey(f) ? link[f] : grid.GetValueByFieldName(f, row).Trim();
+                    // A drop-down cell ("value|text") is stored as its value.
+                    Func<string, string> value = f => link.ContainsKey(f) ? link[f]
+                        : grid.FindColumnByFieldName(f) != null && grid.FindColumnByFieldName(f).EditType == TEditType.DropDownList
+                        ? grid.FindColumnByFieldName(f).Normalize(grid.GetValueByFieldName(f, row)) : grid.GetValueByFieldName(f, row).Trim();
                     Func<string, string> oldValue = f => grid.FindColumnByFieldName("OLD_" + f) != null && grid.GetValueByFieldName("OLD_" + f, row).Trim().Length > 0
                         ? grid.GetValueByFieldName("OLD_" + f, row).Trim() : value(f);
                     SqlBuilder sql = new SqlBuilder(db);
