@@ -14,7 +14,21 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">
     </asp:Table>
-    <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="True" CheckBox="True" />
+    <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False" CheckBox="True">
+        <Columns>
+            <asp:BoundField DataField="XLXSBJCLWL_WLID" HeaderText="物料编码" />
+            <asp:BoundField DataField="WL_MC" HeaderText="物料名称" />
+            <asp:BoundField DataField="WL_GG" HeaderText="规格型号" />
+            <asp:BoundField DataField="WL_TZ" HeaderText="图号" />
+            <asp:BoundField DataField="WL_CL" HeaderText="材质" />
+            <asp:BoundField DataField="WL_JLDW" HeaderText="计量单位" />
+            <asp:BoundField DataField="XLXSBJCLWL_BJCLID" HeaderText="报价材料" />
+            <asp:BoundField DataField="XLXSBJCLWL_BZ" HeaderText="备注" />
+            <asp:BoundField DataField="XLXSBJCLWL_WHRID" HeaderText="维护人工号" />
+            <asp:BoundField DataField="XLXSBJCLWL_WHR" HeaderText="维护人" />
+            <asp:BoundField DataField="XLXSBJCLWL_WHSJ" HeaderText="维护时间" />
+        </Columns>
+    </gt:gtGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
     <asp:HiddenField ID="txtBJCLID" runat="server" />

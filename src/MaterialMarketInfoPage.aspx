@@ -34,18 +34,18 @@
     </asp:Table>
     <gt:gtAjaxGridView ID="grdHisHQ" runat="server" AutoGenerateColumns="False">
         <Columns>
-            <gt:gtAjaxGridViewColumn DataField="HIS_YXQS" HeaderText="HIS_YXQS" />
-            <gt:gtAjaxGridViewColumn DataField="HIS_YXQZ" HeaderText="HIS_YXQZ" />
-            <gt:gtAjaxGridViewColumn DataField="HIS_WSJGF" HeaderText="HIS_WSJGF" />
-            <gt:gtAjaxGridViewColumn DataField="HIS_WSCGJG" HeaderText="HIS_WSCGJG" />
-            <gt:gtAjaxGridViewColumn DataField="HIS_WSJG" HeaderText="HIS_WSJG" />
-            <gt:gtAjaxGridViewColumn DataField="HIS_HSJGF" HeaderText="HIS_HSJGF" />
-            <gt:gtAjaxGridViewColumn DataField="HIS_HSCGJG" HeaderText="HIS_HSCGJG" />
-            <gt:gtAjaxGridViewColumn DataField="HIS_HSJG" HeaderText="HIS_HSJG" />
-            <gt:gtAjaxGridViewColumn DataField="HIS_BZ" HeaderText="HIS_BZ" />
-            <gt:gtAjaxGridViewColumn DataField="HIS_WHR" HeaderText="HIS_WHR" />
-            <gt:gtAjaxGridViewColumn DataField="HIS_WHRID" HeaderText="HIS_WHRID" />
-            <gt:gtAjaxGridViewColumn DataField="HIS_WHSJ" HeaderText="HIS_WHSJ" />
+            <gt:gtAjaxGridViewColumn DataField="HIS_YXQS" HeaderText="有效期始" />
+            <gt:gtAjaxGridViewColumn DataField="HIS_YXQZ" HeaderText="有效期止" />
+            <gt:gtAjaxGridViewColumn DataField="HIS_WSJGF" HeaderText="无税加工费" />
+            <gt:gtAjaxGridViewColumn DataField="HIS_WSCGJG" HeaderText="无税采购价格" />
+            <gt:gtAjaxGridViewColumn DataField="HIS_WSJG" HeaderText="无税材料价格" />
+            <gt:gtAjaxGridViewColumn DataField="HIS_HSJGF" HeaderText="含税加工费" />
+            <gt:gtAjaxGridViewColumn DataField="HIS_HSCGJG" HeaderText="含税采购价格" />
+            <gt:gtAjaxGridViewColumn DataField="HIS_HSJG" HeaderText="含税材料价格" />
+            <gt:gtAjaxGridViewColumn DataField="HIS_BZ" HeaderText="备注" />
+            <gt:gtAjaxGridViewColumn DataField="HIS_WHR" HeaderText="维护人" />
+            <gt:gtAjaxGridViewColumn DataField="HIS_WHRID" HeaderText="维护人工号" />
+            <gt:gtAjaxGridViewColumn DataField="HIS_WHSJ" HeaderText="维护时间" />
         </Columns>
     </gt:gtAjaxGridView>
 </asp:Content>

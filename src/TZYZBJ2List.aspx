@@ -14,8 +14,8 @@
     <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
         <Columns>
             <asp:BoundField DataField="XLXSBJDYZZ2_JGBID" HeaderText="调价表编号" />
-            <asp:BoundField DataField="DYSX" HeaderText="电压上限" />
-            <asp:BoundField DataField="DYXX" HeaderText="电压下限" />
+            <asp:BoundField DataField="DYSX" HeaderText="电压上限" DataFormatString="{0:0.####}" />
+            <asp:BoundField DataField="DYXX" HeaderText="电压下限" DataFormatString="{0:0.####}" />
             <asp:BoundField DataField="XLXSBJDYZZ2_DYJLDW" HeaderText="电压计量单位" />
             <asp:BoundField DataField="XLXSBJDYZZ2_BJSLSX" HeaderText="报价数量上限" />
             <asp:BoundField DataField="XLXSBJDYZZ2_BJSLXX" HeaderText="报价数量下限" />

@@ -21,10 +21,10 @@
     <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False" CheckBox="True" OnRowDoubleClick="ContentGrid_RowDoubleClick">
         <Columns>
             <asp:BoundField DataField="XLXSBJDYZZA_JGBID" HeaderText="调价表编号" />
+            <asp:BoundField DataField="XLXSBJDYZZA_XLXHID" HeaderText="型号" />
+            <asp:BoundField DataField="XLXSBJDYZZA_XLGGID" HeaderText="规格" />
             <asp:BoundField DataField="XLBZID" HeaderText="标准" />
-            <asp:BoundField DataField="XLXSBJDYZZA_XLXHID" HeaderText="线缆型号ID" />
-            <asp:BoundField DataField="XLXSBJDYZZA_XLGGID" HeaderText="线缆规格ID" />
-            <asp:BoundField DataField="XLXSBJDYZZA_DYDJID" HeaderText="电压等级ID" />
+            <asp:BoundField DataField="XLXSBJDYZZA_DYDJID" HeaderText="电压等级" />
             <asp:BoundField DataField="TJDH" HeaderText="调价代号" />
             <asp:BoundField DataField="CPMLMC" HeaderText="产品目录" />
         </Columns>

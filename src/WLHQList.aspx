@@ -14,29 +14,29 @@
     </asp:Table>
     <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False" CheckBox="True">
         <Columns>
-            <asp:BoundField DataField="XLXSWLHQ_WLID" HeaderText="XLXSWLHQ_WLID" />
+            <asp:BoundField DataField="XLXSWLHQ_WLID" HeaderText="物料编码" />
             <asp:BoundField DataField="WL_MC" HeaderText="物料名称" />
             <asp:BoundField DataField="WL_GG" HeaderText="规格型号" />
             <asp:BoundField DataField="WL_TZ" HeaderText="图号" />
             <asp:BoundField DataField="WL_CL" HeaderText="材质" />
-            <asp:BoundField DataField="XLXSBJCL_ZZSL" HeaderText="XLXSBJCL_ZZSL" />
-            <asp:BoundField DataField="BJCL" HeaderText="BJCL" />
-            <asp:BoundField DataField="XLXSWLHQ_WSJG" HeaderText="XLXSWLHQ_WSJG" />
-            <asp:BoundField DataField="XLXSWLHQ_HSJG" HeaderText="XLXSWLHQ_HSJG" />
-            <asp:BoundField DataField="XLXSWLHQ_YXQS" HeaderText="XLXSWLHQ_YXQS" />
-            <asp:BoundField DataField="XLXSWLHQ_YXQZ" HeaderText="XLXSWLHQ_YXQZ" />
-            <asp:BoundField DataField="XLXSWLHQ_BZ" HeaderText="XLXSWLHQ_BZ" />
-            <asp:BoundField DataField="XLXSWLHQ_WHRID" HeaderText="XLXSWLHQ_WHRID" />
-            <asp:BoundField DataField="XLXSWLHQ_WHR" HeaderText="XLXSWLHQ_WHR" />
-            <asp:BoundField DataField="XLXSWLHQ_WHSJ" HeaderText="XLXSWLHQ_WHSJ" />
-            <asp:BoundField DataField="XLXSWLHQ_WSJGF" HeaderText="XLXSWLHQ_WSJGF" />
-            <asp:BoundField DataField="XLXSWLHQ_HSJGF" HeaderText="XLXSWLHQ_HSJGF" />
-            <asp:BoundField DataField="XLXSWLHQ_WSCGJG" HeaderText="XLXSWLHQ_WSCGJG" />
-            <asp:BoundField DataField="XLXSWLHQ_HSCGJG" HeaderText="XLXSWLHQ_HSCGJG" />
+            <asp:BoundField DataField="XLXSBJCL_ZZSL" HeaderText="增值税率%" />
+            <asp:BoundField DataField="BJCL" HeaderText="报价材料" />
+            <asp:BoundField DataField="XLXSWLHQ_WSJG" HeaderText="无税材料价格（元/Kg）" />
+            <asp:BoundField DataField="XLXSWLHQ_HSJG" HeaderText="含税材料价格（元/Kg）" />
+            <asp:BoundField DataField="XLXSWLHQ_YXQS" HeaderText="有效期始" />
+            <asp:BoundField DataField="XLXSWLHQ_YXQZ" HeaderText="有效期止" />
+            <asp:BoundField DataField="XLXSWLHQ_BZ" HeaderText="备注" />
+            <asp:BoundField DataField="XLXSWLHQ_WHRID" HeaderText="维护人工号" />
+            <asp:BoundField DataField="XLXSWLHQ_WHR" HeaderText="维护人" />
+            <asp:BoundField DataField="XLXSWLHQ_WHSJ" HeaderText="维护时间" />
+            <asp:BoundField DataField="XLXSWLHQ_WSJGF" HeaderText="无税加工费" />
+            <asp:BoundField DataField="XLXSWLHQ_HSJGF" HeaderText="含税加工费" />
+            <asp:BoundField DataField="XLXSWLHQ_WSCGJG" HeaderText="无税采购价格" />
+            <asp:BoundField DataField="XLXSWLHQ_HSCGJG" HeaderText="含税采购价格" />
             <asp:BoundField DataField="XLXSBJCL_TYBZ" HeaderText="停用标志" />
-            <asp:BoundField DataField="HQJCL" HeaderText="HQJCL" />
-            <asp:BoundField DataField="XLXSBJCL_QYRQ" HeaderText="XLXSBJCL_QYRQ" />
-            <asp:BoundField DataField="XLXSBJCL_TYRQ" HeaderText="XLXSBJCL_TYRQ" />
+            <asp:BoundField DataField="HQJCL" HeaderText="行情价差率(%)" />
+            <asp:BoundField DataField="XLXSBJCL_QYRQ" HeaderText="启用日期" />
+            <asp:BoundField DataField="XLXSBJCL_TYRQ" HeaderText="停用日期" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

@@ -11,27 +11,27 @@
     </asp:Table>
     <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
         <Columns>
-            <asp:BoundField DataField="XLXSBJCL_BJCLID" HeaderText="XLXSBJCL_BJCLID" />
-            <asp:BoundField DataField="XLXSBJCL_BJCLMC" HeaderText="XLXSBJCL_BJCLMC" />
-            <asp:BoundField DataField="XLXSBJCL_BJJZ" HeaderText="XLXSBJCL_BJJZ" />
-            <asp:BoundField DataField="XLXSBJCL_JTZ" HeaderText="XLXSBJCL_JTZ" />
-            <asp:BoundField DataField="XLXSBJCL_JLZ" HeaderText="XLXSBJCL_JLZ" />
-            <asp:BoundField DataField="XLXSBJCL_BJHQ" HeaderText="XLXSBJCL_BJHQ" />
-            <asp:BoundField DataField="XLXSBJCL_CLHQFD" HeaderText="XLXSBJCL_CLHQFD" />
-            <asp:BoundField DataField="XLXSBJCL_ZZSL" HeaderText="XLXSBJCL_ZZSL" />
-            <asp:BoundField DataField="XLXSBJCL_JGYBJCLID" HeaderText="XLXSBJCL_JGYBJCLID" />
-            <asp:BoundField DataField="XLXSBJCL_CGY" HeaderText="XLXSBJCL_CGY" />
-            <asp:BoundField DataField="XLXSBJCL_HQBDPL" HeaderText="XLXSBJCL_HQBDPL" />
-            <asp:BoundField DataField="XLXSBJCL_ZCSCPZ" HeaderText="XLXSBJCL_ZCSCPZ" />
-            <asp:BoundField DataField="XLXSBJCL_ZCSCID" HeaderText="XLXSBJCL_ZCSCID" />
-            <asp:BoundField DataField="XLXSBJCL_SFQR" HeaderText="XLXSBJCL_SFQR" />
-            <asp:BoundField DataField="XLXSBJCL_QYRQ" HeaderText="XLXSBJCL_QYRQ" />
+            <asp:BoundField DataField="XLXSBJCL_BJCLID" HeaderText="材料编码" />
+            <asp:BoundField DataField="XLXSBJCL_BJCLMC" HeaderText="材料名称" />
+            <asp:BoundField DataField="XLXSBJCL_BJJZ" HeaderText="报价计重" />
+            <asp:BoundField DataField="XLXSBJCL_JTZ" HeaderText="计铜重" />
+            <asp:BoundField DataField="XLXSBJCL_JLZ" HeaderText="计铝重" />
+            <asp:BoundField DataField="XLXSBJCL_BJHQ" HeaderText="报价行情" />
+            <asp:BoundField DataField="XLXSBJCL_CLHQFD" HeaderText="材料行情分段" />
+            <asp:BoundField DataField="XLXSBJCL_ZZSL" HeaderText="增值税率%" />
+            <asp:BoundField DataField="XLXSBJCL_JGYBJCLID" HeaderText="加工原报价材料" />
+            <asp:BoundField DataField="XLXSBJCL_CGY" HeaderText="采购员" />
+            <asp:BoundField DataField="XLXSBJCL_HQBDPL" HeaderText="行情变动频率" />
+            <asp:BoundField DataField="XLXSBJCL_ZCSCPZ" HeaderText="主材市场" />
+            <asp:BoundField DataField="XLXSBJCL_ZCSCID" HeaderText="主材市场品种" />
+            <asp:BoundField DataField="XLXSBJCL_SFQR" HeaderText="确认" />
+            <asp:BoundField DataField="XLXSBJCL_QYRQ" HeaderText="启用日期" />
             <asp:BoundField DataField="XLXSBJCL_TYBZ" HeaderText="停用标志" />
-            <asp:BoundField DataField="XLXSBJCL_TYRQ" HeaderText="XLXSBJCL_TYRQ" />
-            <asp:BoundField DataField="XLXSBJCL_BZ" HeaderText="XLXSBJCL_BZ" />
-            <asp:BoundField DataField="XLXSBJCL_WHRID" HeaderText="XLXSBJCL_WHRID" />
-            <asp:BoundField DataField="XLXSBJCL_WHR" HeaderText="XLXSBJCL_WHR" />
-            <asp:BoundField DataField="XLXSBJCL_WHSJ" HeaderText="XLXSBJCL_WHSJ" />
+            <asp:BoundField DataField="XLXSBJCL_TYRQ" HeaderText="停用日期" />
+            <asp:BoundField DataField="XLXSBJCL_BZ" HeaderText="备注" />
+            <asp:BoundField DataField="XLXSBJCL_WHRID" HeaderText="维护人工号" />
+            <asp:BoundField DataField="XLXSBJCL_WHR" HeaderText="维护人" />
+            <asp:BoundField DataField="XLXSBJCL_WHSJ" HeaderText="维护时间" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>
