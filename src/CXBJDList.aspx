@@ -26,31 +26,31 @@
     </asp:Table>
     <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
         <Columns>
-            <asp:BoundField DataField="ColorXH" HeaderText="ColorXH" />
+            <asp:BoundField DataField="ColorXH" HeaderText="ColorXH" Visible="False" />
             <asp:BoundField DataField="XLXSBJDMX_BJDID" HeaderText="报价单号" />
             <asp:BoundField DataField="XLXSBJDMX_XH" HeaderText="序号" />
-            <asp:BoundField DataField="XLXSBJDMX_XSSX" HeaderText="XLXSBJDMX_XSSX" />
+            <asp:BoundField DataField="XLXSBJDMX_XSSX" HeaderText="显示序号" />
             <asp:BoundField DataField="XLXSBJDMX_XLXHID" HeaderText="型号" />
             <asp:BoundField DataField="XLXSBJDMX_XLGGID" HeaderText="规格" />
-            <asp:BoundField DataField="XLXSBJDMX_XLBZID" HeaderText="标准" />
-            <asp:BoundField DataField="XLXSBJDMX_DYDJID" HeaderText="XLXSBJDMX_DYDJID" />
-            <asp:BoundField DataField="YS" HeaderText="YS" />
+            <asp:BoundField DataField="XLBZ" HeaderText="标准" />
+            <asp:BoundField DataField="XLXSBJDMX_DYDJID" HeaderText="电压等级" />
+            <asp:BoundField DataField="YS" HeaderText="颜色" />
             <asp:BoundField DataField="XLXSBJDMX_BJCP" HeaderText="报价产品" />
             <asp:BoundField DataField="XLXSBJDMX_JLDW" HeaderText="计量单位" />
             <asp:BoundField DataField="XLXSBJDMX_BJSL" HeaderText="报价数量" />
             <asp:BoundField DataField="XLXSBJDMX_CPBJ" HeaderText="报价" />
             <asp:BoundField DataField="XLXSBJDMX_BJJE" HeaderText="报价金额" />
             <asp:BoundField DataField="XLJGCZBML_FZR" HeaderText="负责人" />
-            <asp:BoundField DataField="XLXSBJDMX_WLZDR" HeaderText="XLXSBJDMX_WLZDR" />
-            <asp:BoundField DataField="XLXSBJDMX_WLZDSJ" HeaderText="XLXSBJDMX_WLZDSJ" />
+            <asp:BoundField DataField="XLXSBJDMX_WLZDR" HeaderText="物料指定人" />
+            <asp:BoundField DataField="XLXSBJDMX_WLZDSJ" HeaderText="物料指定时间" />
             <asp:BoundField DataField="XLXSBJDMX_BZ" HeaderText="备注" />
             <asp:BoundField DataField="XLXSBJDMX_WHR" HeaderText="维护人" />
             <asp:BoundField DataField="XLXSBJDMX_WHSJ" HeaderText="维护时间" />
             <asp:BoundField DataField="XLXSBJDMX_DZSC" HeaderText="定制生产" />
-            <asp:BoundField DataField="XLXSBJDMX_BJWS" HeaderText="XLXSBJDMX_BJWS" />
-            <asp:BoundField DataField="XLXSBJDMX_ZB" HeaderText="XLXSBJDMX_ZB" />
-            <asp:BoundField DataField="ZBSL" HeaderText="ZBSL" />
-            <asp:BoundField DataField="ZBJE" HeaderText="ZBJE" />
+            <asp:BoundField DataField="XLXSBJDMX_BJWS" HeaderText="报价无税" />
+            <asp:BoundField DataField="XLXSBJDMX_ZB" HeaderText="中标状态" />
+            <asp:BoundField DataField="ZBSL" HeaderText="中标数量" />
+            <asp:BoundField DataField="ZBJE" HeaderText="中标金额" />
             <asp:BoundField DataField="XLXSBJD_BJRQ" HeaderText="报价日期" />
             <asp:BoundField DataField="XLXSBJD_TXY" HeaderText="销售员" />
             <asp:BoundField DataField="XLXSBJD_KH" HeaderText="客户" />
@@ -59,19 +59,18 @@
             <asp:BoundField DataField="XLXSBJD_WPID" HeaderText="流程状态" />
             <asp:BoundField DataField="XLXSBJD_WFINST" HeaderText="工作流实例号" />
             <asp:BoundField DataField="XLXSBJD_WFAWAITER" HeaderText="待处理人" />
-            <asp:BoundField DataField="XMD" HeaderText="XMD" />
-            <asp:BoundField DataField="WLID" HeaderText="WLID" />
+            <asp:BoundField DataField="XMD" HeaderText="项目所在地" />
+            <asp:BoundField DataField="WLID" HeaderText="物料编码" />
             <asp:BoundField DataField="WLXX" HeaderText="物料信息" />
-            <asp:BoundField DataField="XLBZ" HeaderText="标准" />
-            <asp:BoundField DataField="XLXSBJDMX_XDXLXHID" HeaderText="XLXSBJDMX_XDXLXHID" />
-            <asp:BoundField DataField="XLXSBJDMX_XDXLBZID" HeaderText="XLXSBJDMX_XDXLBZID" />
-            <asp:BoundField DataField="XDXLBZ" HeaderText="XDXLBZ" />
-            <asp:BoundField DataField="HT_HTBH" HeaderText="HT_HTBH" />
-            <asp:BoundField DataField="SO_SOID" HeaderText="SO_SOID" />
-            <asp:BoundField DataField="SOTH_THDID" HeaderText="SOTH_THDID" />
+            <asp:BoundField DataField="XLXSBJDMX_XDXLXHID" HeaderText="下单型号" />
+            <asp:BoundField DataField="XLXSBJDMX_XDXLBZID" HeaderText="下单标准" Visible="False" />
+            <asp:BoundField DataField="XDXLBZ" HeaderText="下单标准" />
+            <asp:BoundField DataField="HT_HTBH" HeaderText="合同编号" />
+            <asp:BoundField DataField="SO_SOID" HeaderText="销售订单号" />
+            <asp:BoundField DataField="SOTH_THDID" HeaderText="退货单号" />
             <asp:BoundField DataField="XLXSBJD_XSBMID" HeaderText="销售部门" />
             <asp:BoundField DataField="XLXSBJD_XSQYID" HeaderText="销售区域" />
-            <asp:BoundField DataField="XLXSBJFKCFMX_CFXH" HeaderText="XLXSBJFKCFMX_CFXH" />
+            <asp:BoundField DataField="XLXSBJFKCFMX_CFXH" HeaderText="拆分序号" Visible="False" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

@@ -8,15 +8,15 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <gt:gtGridView ID="grdCLHQFD" runat="server" AutoGenerateColumns="False">
         <Columns>
-            <asp:BoundField DataField="XLXSJGBCLHQFD_BJCLID" HeaderText="XLXSJGBCLHQFD_BJCLID" />
-            <asp:BoundField DataField="XLXSBJCL_BJCLMC" HeaderText="XLXSBJCL_BJCLMC" />
-            <asp:BoundField DataField="XLXSJGBCLHQFD_HSJGS" HeaderText="XLXSJGBCLHQFD_HSJGS" />
-            <asp:BoundField DataField="XLXSJGBCLHQFD_HSJGZ" HeaderText="XLXSJGBCLHQFD_HSJGZ" />
-            <asp:BoundField DataField="XLXSJGBCLHQFD_CLJGS" HeaderText="XLXSJGBCLHQFD_CLJGS" />
-            <asp:BoundField DataField="XLXSJGBCLHQFD_CLJGZ" HeaderText="XLXSJGBCLHQFD_CLJGZ" />
-            <asp:BoundField DataField="XLXSJGBCLHQFD_WHR" HeaderText="XLXSJGBCLHQFD_WHR" />
-            <asp:BoundField DataField="XLXSJGBCLHQFD_WHRID" HeaderText="XLXSJGBCLHQFD_WHRID" />
-            <asp:BoundField DataField="XLXSJGBCLHQFD_WHSJ" HeaderText="XLXSJGBCLHQFD_WHSJ" />
+            <asp:BoundField DataField="XLXSJGBCLHQFD_BJCLID" HeaderText="材料编码" />
+            <asp:BoundField DataField="XLXSBJCL_BJCLMC" HeaderText="材料名称" />
+            <asp:BoundField DataField="XLXSJGBCLHQFD_HSJGS" HeaderText="含税价格始" />
+            <asp:BoundField DataField="XLXSJGBCLHQFD_HSJGZ" HeaderText="含税价格终" />
+            <asp:BoundField DataField="XLXSJGBCLHQFD_CLJGS" HeaderText="材料价格始" />
+            <asp:BoundField DataField="XLXSJGBCLHQFD_CLJGZ" HeaderText="材料价格终" />
+            <asp:BoundField DataField="XLXSJGBCLHQFD_WHR" HeaderText="维护人" />
+            <asp:BoundField DataField="XLXSJGBCLHQFD_WHRID" HeaderText="维护人工号" />
+            <asp:BoundField DataField="XLXSJGBCLHQFD_WHSJ" HeaderText="维护时间" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

@@ -13,15 +13,15 @@
     </asp:Table>
     <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
         <Columns>
-            <asp:BoundField DataField="XLXSCLHQFD_BJCLID" HeaderText="XLXSCLHQFD_BJCLID" />
-            <asp:BoundField DataField="XLXSCLHQFD_CLHQDH" HeaderText="XLXSCLHQFD_CLHQDH" />
-            <asp:BoundField DataField="XLXSCLHQFD_HSJGS" HeaderText="XLXSCLHQFD_HSJGS" />
-            <asp:BoundField DataField="XLXSCLHQFD_HSJGZ" HeaderText="XLXSCLHQFD_HSJGZ" />
-            <asp:BoundField DataField="XLXSCLHQFD_CLJGS" HeaderText="XLXSCLHQFD_CLJGS" />
-            <asp:BoundField DataField="XLXSCLHQFD_CLJGZ" HeaderText="XLXSCLHQFD_CLJGZ" />
-            <asp:BoundField DataField="XLXSCLHQFD_WHR" HeaderText="XLXSCLHQFD_WHR" />
-            <asp:BoundField DataField="XLXSCLHQFD_WHRID" HeaderText="XLXSCLHQFD_WHRID" />
-            <asp:BoundField DataField="XLXSCLHQFD_WHSJ" HeaderText="XLXSCLHQFD_WHSJ" />
+            <asp:BoundField DataField="XLXSCLHQFD_BJCLID" HeaderText="材料编码" />
+            <asp:BoundField DataField="XLXSCLHQFD_CLHQDH" HeaderText="材料行情段号" />
+            <asp:BoundField DataField="XLXSCLHQFD_HSJGS" HeaderText="含税价格始" />
+            <asp:BoundField DataField="XLXSCLHQFD_HSJGZ" HeaderText="含税价格终" />
+            <asp:BoundField DataField="XLXSCLHQFD_CLJGS" HeaderText="材料价格始" />
+            <asp:BoundField DataField="XLXSCLHQFD_CLJGZ" HeaderText="材料价格终" />
+            <asp:BoundField DataField="XLXSCLHQFD_WHR" HeaderText="维护人" />
+            <asp:BoundField DataField="XLXSCLHQFD_WHRID" HeaderText="维护人工号" />
+            <asp:BoundField DataField="XLXSCLHQFD_WHSJ" HeaderText="维护时间" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

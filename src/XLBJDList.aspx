@@ -15,21 +15,21 @@
             <asp:BoundField DataField="XLXSBJD_WPID" HeaderText="流程状态" />
             <asp:BoundField DataField="XLXSBJD_BJDID" HeaderText="报价单号" />
             <asp:BoundField DataField="XLXSBJD_BJFLID" HeaderText="报价分类" />
-            <asp:BoundField DataField="XSJGB" HeaderText="XSJGB" />
+            <asp:BoundField DataField="XSJGB" HeaderText="价格表" />
             <asp:BoundField DataField="XLXSBJD_TJ" HeaderText="铜价" />
             <asp:BoundField DataField="XLXSBJD_LJ" HeaderText="铝价" />
             <asp:BoundField DataField="XLXSBJD_CLHQJGBID" HeaderText="材料行情价格表" />
-            <asp:BoundField DataField="XHDW" HeaderText="XHDW" />
-            <asp:BoundField DataField="XSBM" HeaderText="XSBM" />
+            <asp:BoundField DataField="XHDW" HeaderText="销售单位" />
+            <asp:BoundField DataField="XSBM" HeaderText="销售部门" />
             <asp:BoundField DataField="XLXSBJD_FKSM" HeaderText="付款说明" />
-            <asp:BoundField DataField="XSQY" HeaderText="XSQY" />
+            <asp:BoundField DataField="XSQY" HeaderText="销售区域" />
             <asp:BoundField DataField="XLXSBJD_TXY" HeaderText="业务员" />
             <asp:BoundField DataField="XLXSBJD_KH" HeaderText="客户" />
             <asp:BoundField DataField="XLXSBJD_KHLXR" HeaderText="客户联系人" />
             <asp:BoundField DataField="XLXSBJD_LXDH" HeaderText="联系电话" />
-            <asp:BoundField DataField="XLXSBJD_CZ" HeaderText="XLXSBJD_CZ" />
+            <asp:BoundField DataField="XLXSBJD_CZ" HeaderText="传真" />
             <asp:BoundField DataField="XLXSBJD_XMMC" HeaderText="项目" />
-            <asp:BoundField DataField="XLXSBJD_XXDZ" HeaderText="XLXSBJD_XXDZ" />
+            <asp:BoundField DataField="XLXSBJD_XXDZ" HeaderText="详细地址" />
             <asp:BoundField DataField="XLXSBJD_BZ" HeaderText="备注" />
             <asp:BoundField DataField="XLXSBJD_ZJE" HeaderText="总金额" />
             <asp:BoundField DataField="XLXSBJD_LRL" HeaderText="利润率" />
@@ -40,44 +40,44 @@
             <asp:BoundField DataField="XLXSBJD_ZDXJJCL" HeaderText="最低限价价差率" />
             <asp:BoundField DataField="XLXSBJD_SQR" HeaderText="申请人" />
             <asp:BoundField DataField="XLXSBJD_FKQXNR" HeaderText="付款期限" />
-            <asp:BoundField DataField="XLXSBJD_FKRQ" HeaderText="XLXSBJD_FKRQ" />
-            <asp:BoundField DataField="ZDFXYQR" HeaderText="ZDFXYQR" />
-            <asp:BoundField DataField="FKJG" HeaderText="FKJG" />
-            <asp:BoundField DataField="KZSZ01" HeaderText="KZSZ01" />
-            <asp:BoundField DataField="KZSZ02" HeaderText="KZSZ02" />
-            <asp:BoundField DataField="KZSZ03" HeaderText="KZSZ03" />
-            <asp:BoundField DataField="KZSZ04" HeaderText="KZSZ04" />
-            <asp:BoundField DataField="KZSZ05" HeaderText="KZSZ05" />
-            <asp:BoundField DataField="KZZF01" HeaderText="KZZF01" />
-            <asp:BoundField DataField="KZZF02" HeaderText="KZZF02" />
-            <asp:BoundField DataField="KZZF03" HeaderText="KZZF03" />
-            <asp:BoundField DataField="KZZF04" HeaderText="KZZF04" />
-            <asp:BoundField DataField="KZZF05" HeaderText="KZZF05" />
-            <asp:BoundField DataField="KZZF06" HeaderText="KZZF06" />
-            <asp:BoundField DataField="KZZF07" HeaderText="KZZF07" />
-            <asp:BoundField DataField="KZZF08" HeaderText="KZZF08" />
-            <asp:BoundField DataField="KZZF09" HeaderText="KZZF09" />
-            <asp:BoundField DataField="KZZF10" HeaderText="KZZF10" />
-            <asp:BoundField DataField="KZRQ01" HeaderText="KZRQ01" />
-            <asp:BoundField DataField="KZRQ02" HeaderText="KZRQ02" />
-            <asp:BoundField DataField="KZRQ03" HeaderText="KZRQ03" />
-            <asp:BoundField DataField="KZRQ04" HeaderText="KZRQ04" />
-            <asp:BoundField DataField="KZRQ05" HeaderText="KZRQ05" />
-            <asp:BoundField DataField="KZWB01" HeaderText="KZWB01" />
-            <asp:BoundField DataField="KZWB02" HeaderText="KZWB02" />
-            <asp:BoundField DataField="KZWB03" HeaderText="KZWB03" />
-            <asp:BoundField DataField="KZWB04" HeaderText="KZWB04" />
-            <asp:BoundField DataField="KZWB05" HeaderText="KZWB05" />
+            <asp:BoundField DataField="XLXSBJD_FKRQ" HeaderText="反馈日期" />
+            <asp:BoundField DataField="ZDFXYQR" HeaderText="撞单分析已确认" />
+            <asp:BoundField DataField="FKJG" HeaderText="反馈结果" />
+            <asp:BoundField DataField="KZSZ01" HeaderText="扩展数值01" Visible="False" />
+            <asp:BoundField DataField="KZSZ02" HeaderText="扩展数值02" Visible="False" />
+            <asp:BoundField DataField="KZSZ03" HeaderText="扩展数值03" Visible="False" />
+            <asp:BoundField DataField="KZSZ04" HeaderText="扩展数值04" Visible="False" />
+            <asp:BoundField DataField="KZSZ05" HeaderText="扩展数值05" Visible="False" />
+            <asp:BoundField DataField="KZZF01" HeaderText="扩展字符01" Visible="False" />
+            <asp:BoundField DataField="KZZF02" HeaderText="扩展字符02" Visible="False" />
+            <asp:BoundField DataField="KZZF03" HeaderText="扩展字符03" Visible="False" />
+            <asp:BoundField DataField="KZZF04" HeaderText="扩展字符04" Visible="False" />
+            <asp:BoundField DataField="KZZF05" HeaderText="扩展字符05" Visible="False" />
+            <asp:BoundField DataField="KZZF06" HeaderText="扩展字符06" Visible="False" />
+            <asp:BoundField DataField="KZZF07" HeaderText="扩展字符07" Visible="False" />
+            <asp:BoundField DataField="KZZF08" HeaderText="扩展字符08" Visible="False" />
+            <asp:BoundField DataField="KZZF09" HeaderText="扩展字符09" Visible="False" />
+            <asp:BoundField DataField="KZZF10" HeaderText="扩展字符10" Visible="False" />
+            <asp:BoundField DataField="KZRQ01" HeaderText="扩展日期01" Visible="False" />
+            <asp:BoundField DataField="KZRQ02" HeaderText="扩展日期02" Visible="False" />
+            <asp:BoundField DataField="KZRQ03" HeaderText="扩展日期03" Visible="False" />
+            <asp:BoundField DataField="KZRQ04" HeaderText="扩展日期04" Visible="False" />
+            <asp:BoundField DataField="KZRQ05" HeaderText="扩展日期05" Visible="False" />
+            <asp:BoundField DataField="KZWB01" HeaderText="扩展文本01" Visible="False" />
+            <asp:BoundField DataField="KZWB02" HeaderText="扩展文本02" Visible="False" />
+            <asp:BoundField DataField="KZWB03" HeaderText="扩展文本03" Visible="False" />
+            <asp:BoundField DataField="KZWB04" HeaderText="扩展文本04" Visible="False" />
+            <asp:BoundField DataField="KZWB05" HeaderText="扩展文本05" Visible="False" />
             <asp:BoundField DataField="XLXSBJD_DOCGRPID" HeaderText="文档分组号" />
             <asp:BoundField DataField="XLXSBJD_FJS" HeaderText="附件数" />
             <asp:BoundField DataField="XLXSBJD_WHR" HeaderText="维护人" />
             <asp:BoundField DataField="XLXSBJD_WHRID" HeaderText="维护人ID" />
             <asp:BoundField DataField="XLXSBJD_WHSJ" HeaderText="维护时间" />
             <asp:BoundField DataField="XLXSBJD_WFAWAITER" HeaderText="待处理人" />
-            <asp:BoundField DataField="XLXSBJD_WFHANDLER" HeaderText="XLXSBJD_WFHANDLER" />
+            <asp:BoundField DataField="XLXSBJD_WFHANDLER" HeaderText="已处理人" />
             <asp:BoundField DataField="XLXSBJD_WFID" HeaderText="工作流号" />
             <asp:BoundField DataField="XLXSBJD_WFINST" HeaderText="工作流实例号" />
-            <asp:BoundField DataField="XLXSBJD_ACTNAME" HeaderText="XLXSBJD_ACTNAME" />
+            <asp:BoundField DataField="XLXSBJD_ACTNAME" HeaderText="流程动作" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>
