@@ -31,20 +31,20 @@
         <Columns>
             <asp:BoundField DataField="XLXSBJDMX_BJDID" HeaderText="报价单号" />
             <asp:BoundField DataField="XLXSBJDMX_XH" HeaderText="序号" />
-            <asp:BoundField DataField="XLXSBJDMX_XSSX" HeaderText="XLXSBJDMX_XSSX" />
+            <asp:BoundField DataField="XLXSBJDMX_XSSX" HeaderText="显示序号" />
             <asp:BoundField DataField="XLXSBJDMX_XLXHID" HeaderText="型号" />
             <asp:BoundField DataField="XLXSBJDMX_XLGGID" HeaderText="规格" />
-            <asp:BoundField DataField="XLXSBJDMX_XLBZID" HeaderText="标准" />
+            <asp:BoundField DataField="XLXSBJDMX_XLBZID" HeaderText="标准" Visible="False" />
             <asp:BoundField DataField="XLBZ" HeaderText="标准" />
-            <asp:BoundField DataField="XLXSBJDMX_DYDJID" HeaderText="XLXSBJDMX_DYDJID" />
-            <asp:BoundField DataField="BJMS" HeaderText="BJMS" />
-            <asp:BoundField DataField="XLXSBJDMXFD_PJPPQK" HeaderText="XLXSBJDMXFD_PJPPQK" />
-            <asp:BoundField DataField="XLXSBJDMXFD_XLFDYQ" HeaderText="XLXSBJDMXFD_XLFDYQ" />
-            <asp:BoundField DataField="YFJE" HeaderText="YFJE" />
-            <asp:BoundField DataField="BJJE" HeaderText="BJJE" />
-            <asp:BoundField DataField="BJYF" HeaderText="BJYF" />
-            <asp:BoundField DataField="XLXSBJDMXFD_WHR" HeaderText="XLXSBJDMXFD_WHR" />
-            <asp:BoundField DataField="XLXSBJDMXFD_WHSJ" HeaderText="XLXSBJDMXFD_WHSJ" />
+            <asp:BoundField DataField="XLXSBJDMX_DYDJID" HeaderText="电压等级" />
+            <asp:BoundField DataField="BJMS" HeaderText="报价米数" />
+            <asp:BoundField DataField="XLXSBJDMXFD_PJPPQK" HeaderText="盘具匹配情况" />
+            <asp:BoundField DataField="XLXSBJDMXFD_XLFDYQ" HeaderText="分段要求" />
+            <asp:BoundField DataField="YFJE" HeaderText="运费金额" />
+            <asp:BoundField DataField="BJJE" HeaderText="表价金额(元)" />
+            <asp:BoundField DataField="BJYF" HeaderText="运费%" />
+            <asp:BoundField DataField="XLXSBJDMXFD_WHR" HeaderText="维护人" />
+            <asp:BoundField DataField="XLXSBJDMXFD_WHSJ" HeaderText="维护时间" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

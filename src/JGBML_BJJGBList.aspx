@@ -12,12 +12,12 @@
     </asp:Table>
     <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="False" OnRowDoubleClick="ContentGrid_RowDoubleClick">
         <Columns>
-            <asp:BoundField DataField="CPML" HeaderText="CPML" />
+            <asp:BoundField DataField="CPML" HeaderText="产品目录" />
             <asp:BoundField DataField="XLXSJGB_JGBID" HeaderText="价格表编号" />
             <asp:BoundField DataField="XLXSJGB_JGBMC" HeaderText="价格表名称" />
             <asp:BoundField DataField="XLXSJGB_YXQS" HeaderText="有效期始" />
             <asp:BoundField DataField="XLXSJGB_YXQZ" HeaderText="有效期止" />
-            <asp:BoundField DataField="XLXSJGB_JGCIDS" HeaderText="XLXSJGB_JGCIDS" />
+            <asp:BoundField DataField="XLXSJGB_JGCIDS" HeaderText="基价价格表" />
             <asp:BoundField DataField="XLXSJGB_BZ" HeaderText="备注" />
             <asp:BoundField DataField="XLXSJGB_WHR" HeaderText="维护人" />
             <asp:BoundField DataField="XLXSJGB_WHSJ" HeaderText="维护时间" />

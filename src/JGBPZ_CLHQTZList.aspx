@@ -8,11 +8,12 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <gt:gtGridView ID="QuoteGrid" runat="server" AutoGenerateColumns="False" OnRowDoubleClick="grdHQFD_RowDoubleClick">
         <Columns>
-            <asp:BoundField DataField="XLXSCLHQFD_CLHQDH" HeaderText="XLXSCLHQFD_CLHQDH" />
-            <asp:BoundField DataField="XLXSCLHQFD_HSJGS" HeaderText="XLXSCLHQFD_HSJGS" />
-            <asp:BoundField DataField="XLXSCLHQFD_HSJGZ" HeaderText="XLXSCLHQFD_HSJGZ" />
-            <asp:BoundField DataField="XLXSCLHQFD_CLJGS" HeaderText="XLXSCLHQFD_CLJGS" />
-            <asp:BoundField DataField="XLXSCLHQFD_CLJGZ" HeaderText="XLXSCLHQFD_CLJGZ" />
+            <asp:BoundField DataField="XLXSCLHQFD_CLHQDH" HeaderText="材料行情段号" />
+            <asp:BoundField DataField="XLXSCLHQFD_HSJGS" HeaderText="含税价格始" />
+            <asp:BoundField DataField="XLXSCLHQFD_HSJGZ" HeaderText="含税价格终" />
+            <asp:BoundField DataField="XLXSCLHQFD_CLJGS" HeaderText="材料价格始" />
+            <asp:BoundField DataField="XLXSCLHQFD_CLJGZ" HeaderText="材料价格终" />
+            <asp:BoundField DataField="JGBXX" HeaderText="价格表" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

@@ -17,8 +17,8 @@
             <asp:BoundField DataField="XLXSTZYZ_MXBH" HeaderText="模型编号" />
             <asp:BoundField DataField="XLXSTZYZ_YZID" HeaderText="调价因子编码" />
             <asp:BoundField DataField="XLXSTZYZ_YZMC" HeaderText="调价因子名称" />
-            <asp:BoundField DataField="CLQDTX" HeaderText="CLQDTX" />
-            <asp:BoundField DataField="JJFS" HeaderText="JJFS" />
+            <asp:BoundField DataField="CLQDTX" HeaderText="材料清单提醒" Visible="False" />
+            <asp:BoundField DataField="JJFS" HeaderText="调价方式" />
             <asp:BoundField DataField="XLXSTZYZ_BCYTJ" HeaderText="不参与调价" />
             <asp:BoundField DataField="XLXSTZYZ_XSXH" HeaderText="显示序号" />
             <asp:BoundField DataField="XLXSTZYZ_BZ" HeaderText="备注" />
@@ -27,10 +27,10 @@
             <asp:BoundField DataField="XLXSTZYZ_WHSJ" HeaderText="维护时间" />
             <asp:BoundField DataField="XLXSTZYZ_TJYS" HeaderText="调价因素" />
             <asp:BoundField DataField="XLXSTZYZ_JGBID" HeaderText="调价表" />
-            <asp:BoundField DataField="XLXSJGB_YXQS" HeaderText="XLXSJGB_YXQS" />
-            <asp:BoundField DataField="XLXSJGB_YXQZ" HeaderText="XLXSJGB_YXQZ" />
-            <asp:BoundField DataField="XLXSJGB_BZ" HeaderText="XLXSJGB_BZ" />
-            <asp:BoundField DataField="XLXSJGB_JGBMC" HeaderText="XLXSJGB_JGBMC" />
+            <asp:BoundField DataField="XLXSJGB_YXQS" HeaderText="有效期始" Visible="False" />
+            <asp:BoundField DataField="XLXSJGB_YXQZ" HeaderText="有效期止" Visible="False" />
+            <asp:BoundField DataField="XLXSJGB_BZ" HeaderText="价格表备注" />
+            <asp:BoundField DataField="XLXSJGB_JGBMC" HeaderText="价格表名称" Visible="False" />
             <asp:BoundField DataField="XLXSTZYZ_WPIDLIST" HeaderText="工作流事务" />
             <asp:BoundField DataField="XLXSTZYZ_ZDWPIDLIST" HeaderText="只读事务" />
             <asp:BoundField DataField="XLXSTZYZ_HCBZ" HeaderText="互斥" />

@@ -16,8 +16,8 @@
     </asp:Table>
     <gt:gtAjaxGridView ID="LossGrid" runat="server" AutoGenerateColumns="False">
         <Columns>
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJCL_BJCLID" HeaderText="XLXSBJCL_BJCLID" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJCL_BJCLMC" HeaderText="XLXSBJCL_BJCLMC" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJCL_BJCLID" HeaderText="材料编码" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJCL_BJCLMC" HeaderText="材料名称" />
             <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ01" HeaderText="TZYZ_JZ01" />
             <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ02" HeaderText="TZYZ_JZ02" />
             <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ03" HeaderText="TZYZ_JZ03" />

@@ -10,8 +10,8 @@
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <gt:gtAjaxGridView ID="MaterialGrid" runat="server" AutoGenerateColumns="False">
         <Columns>
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJCL_BJCLID" HeaderText="XLXSBJCL_BJCLID" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJCL_BJCLMC" HeaderText="XLXSBJCL_BJCLMC" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJCL_BJCLID" HeaderText="材料编码" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJCL_BJCLMC" HeaderText="材料名称" />
             <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ01" HeaderText="TZYZ_JZ01" />
             <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ02" HeaderText="TZYZ_JZ02" />
             <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ03" HeaderText="TZYZ_JZ03" />

@@ -16,7 +16,7 @@
             <asp:BoundField DataField="XLXSTZYZ_MXBH" HeaderText="模型编号" />
             <asp:BoundField DataField="XLXSTZYZ_YZID" HeaderText="调价因子编码" />
             <asp:BoundField DataField="XLXSTZYZ_YZMC" HeaderText="调价因子名称" />
-            <asp:BoundField DataField="JJFS" HeaderText="JJFS" />
+            <asp:BoundField DataField="JJFS" HeaderText="调价方式" />
             <asp:BoundField DataField="XLXSTZYZ_JGBID" HeaderText="调价表" />
             <asp:BoundField DataField="XLXSTZYZ_XSXH" HeaderText="显示序号" />
             <asp:BoundField DataField="XLXSTZYZ_BZ" HeaderText="备注" />
@@ -24,7 +24,7 @@
             <asp:BoundField DataField="XLXSTZYZ_WHR" HeaderText="维护人" />
             <asp:BoundField DataField="XLXSTZYZ_WHSJ" HeaderText="维护时间" />
             <asp:BoundField DataField="XLXSTZYZ_TJYS" HeaderText="调价因素" />
-            <asp:BoundField DataField="BJCLMC" HeaderText="BJCLMC" />
+            <asp:BoundField DataField="BJCLMC" HeaderText="报价材料" />
             <asp:BoundField DataField="XLXSJGB_YXQS" HeaderText="有效期始" />
             <asp:BoundField DataField="XLXSJGB_YXQZ" HeaderText="有效期止" />
             <asp:BoundField DataField="XLXSJGB_BZ" HeaderText="备注" />

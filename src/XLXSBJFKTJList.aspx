@@ -20,14 +20,14 @@
             <asp:BoundField DataField="XLXSBJD_KH" HeaderText="客户" />
             <asp:BoundField DataField="XLXSBJD_XMMC" HeaderText="项目" />
             <asp:BoundField DataField="XLXSBJD_ZJE" HeaderText="总金额" />
-            <asp:BoundField DataField="XLXSBJD_ZBJE" HeaderText="XLXSBJD_ZBJE" />
-            <asp:BoundField DataField="HTJE" HeaderText="HTJE" />
-            <asp:BoundField DataField="DDJE" HeaderText="DDJE" />
-            <asp:BoundField DataField="FHJE" HeaderText="FHJE" />
-            <asp:BoundField DataField="HKJE" HeaderText="HKJE" />
+            <asp:BoundField DataField="XLXSBJD_ZBJE" HeaderText="中标金额" />
+            <asp:BoundField DataField="HTJE" HeaderText="合同金额" />
+            <asp:BoundField DataField="DDJE" HeaderText="订单金额" />
+            <asp:BoundField DataField="FHJE" HeaderText="发货金额" />
+            <asp:BoundField DataField="HKJE" HeaderText="回款金额" />
             <asp:BoundField DataField="XLXSBJD_WHR" HeaderText="维护人" />
             <asp:BoundField DataField="XLXSBJD_WHSJ" HeaderText="维护时间" />
-            <asp:BoundField DataField="PX" HeaderText="PX" />
+            <asp:BoundField DataField="PX" HeaderText="PX" Visible="False" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

@@ -39,10 +39,8 @@
             <asp:BoundField DataField="XLXSBJPZ_XZXMYQ" HeaderText="新增项目要求" />
             <asp:BoundField DataField="XLXSBJPZ_BMYSLIST" HeaderText="编码要素" />
             <asp:BoundField DataField="XLXSBJPZ_WBPPZXSX" HeaderText="电压&amp;标准匹配执行" />
-            <asp:BoundField DataField="TBJCLMC" HeaderText="TBJCLMC" />
-            <asp:BoundField DataField="LBJCLMC" HeaderText="LBJCLMC" />
-            <asp:BoundField DataField="XLXSBJPZ_TBJCLID" HeaderText="铜报价材料" />
-            <asp:BoundField DataField="XLXSBJPZ_LBJCLID" HeaderText="铝报价材料" />
+            <asp:BoundField DataField="TBJCLMC" HeaderText="铜报价材料" />
+            <asp:BoundField DataField="LBJCLMC" HeaderText="铝报价材料" />
             <asp:BoundField DataField="XLXSBJPZ_WHR" HeaderText="维护人" />
             <asp:BoundField DataField="XLXSBJPZ_WHRID" HeaderText="维护人ID" />
             <asp:BoundField DataField="XLXSBJPZ_WHSJ" HeaderText="维护时间" />
