@@ -2553,7 +2553,7 @@ create table xlxsbjdyzza (
   xlxsbjdyzza_xlxhid varchar(40),
   xlxsbjdyzza_yzid varchar(10),
   xlxsbjdyzza_yzz numeric(18,4),
-  primary key (xlxsbjdyzza_dydjid, xlxsbjdyzza_jgbid, xlxsbjdyzza_xlbzid, xlxsbjdyzza_xlggid, xlxsbjdyzza_xlxhid)
+  primary key (xlxsbjdyzza_dydjid, xlxsbjdyzza_jgbid, xlxsbjdyzza_xlbzid, xlxsbjdyzza_xlggid, xlxsbjdyzza_xlxhid, xlxsbjdyzza_yzid)
 );
 
 create table xlxsbjdyzzb (
