@@ -285,7 +285,7 @@ namespace BraraRia.CableSalesQuote
             if (e.Row.RowType == DataControlRowType.DataRow)
             {
                 TWorkflow workflow = new TWorkflow(tSession, null);
-                int iWPIDIndex = grdContentGrid.Columns.IndexOf(grdContentGrid.FindColumnByFieldName("XLXSBJD_WPID"));
+                int iWPIDIndex = grdContentGrid.Columns.IndexOf(grdContentGrid.FindColumnByFieldName("XLXSBJD_WPID")) + (grdContentGrid.CheckBox ? 1 : 0);
                 e.Row.Cells[iWPIDIndex].Text = workflow.GetWPName(grdContentGrid.DataKeys[e.Row.RowIndex]["XLXSBJD_WFID"].ToString().Trim(), e.Row.Cells[iWPIDIndex].Text);
 
                 // ColorXH is the same for all lines of one quote, so even-numbered quotes are

@@ -208,7 +208,7 @@ namespace BraraRia.CableSalesQuote
                 // again, so unconfigured boxes cannot be edited.
                 for (int i = 1; i <= 20; i++)
                 {
-                    gtNumTextBox txt = (gtNumTextBox)this.Master.ContentFormControl.FindControl("txtTJYZ" + i);
+                    gtNumTextBox txt = (gtNumTextBox)this.Master.ContentFormControl.FindControl("FactorInput" + i);
                     txt.Enabled = false;
                 }
                 string TJYZList = PageParam.GetRTrimString("TJYZList");
@@ -220,7 +220,7 @@ namespace BraraRia.CableSalesQuote
                         // The entry must start with "BJnn|" with a two-digit padded number. "BJ1|"
                         // would not match box 1.
                         ControlName = "BJ" + i.ToString().PadLeft(2, '0') + "|";
-                        gtNumTextBox txt = (gtNumTextBox)this.Master.ContentFormControl.FindControl("txtTJYZ" + i.ToString().Trim());
+                        gtNumTextBox txt = (gtNumTextBox)this.Master.ContentFormControl.FindControl("FactorInput" + i.ToString().Trim());
                         if (Tjarray[k].StartsWith(ControlName))
                         {
                             txt.Enabled = true;
@@ -310,7 +310,7 @@ namespace BraraRia.CableSalesQuote
                     for (int j = 1; j <= 20; j++)
                     {
                         string CN = "BJ" + j.ToString().PadLeft(2, '0');//因子名称
-                        gtNumTextBox txt = (gtNumTextBox)this.Master.ContentFormControl.FindControl("txtTJYZ" + j.ToString().Trim());
+                        gtNumTextBox txt = (gtNumTextBox)this.Master.ContentFormControl.FindControl("FactorInput" + j.ToString().Trim());
                         if (yzid.Equals(CN))//如果因子名称相同，则赋值
                             txt.Value = yzz;
                     }
@@ -399,12 +399,12 @@ namespace BraraRia.CableSalesQuote
                 double tjzmax = 0;
                 double tjzvalue = 0;
                 // This finds the input box for this factor. Entries in TJYZList look like
-                // "BJnn|name", and the "BJnn|" prefix picks box txtTJYZnn. If no box matches, the
+                // "BJnn|name", and the "BJnn|" prefix picks box FactorInputnn. If no box matches, the
                 // value stays 0.
                 for(int i=1;i<=20;i++)
                  {
                      string ControlName = "BJ" + i.ToString().PadLeft(2, '0')+"|";	//因子名称
-                     gtNumTextBox txt = (gtNumTextBox)this.Master.ContentFormControl.FindControl("txtTJYZ" + i.ToString().Trim());
+                     gtNumTextBox txt = (gtNumTextBox)this.Master.ContentFormControl.FindControl("FactorInput" + i.ToString().Trim());
                      if (Tjarray[k].StartsWith(ControlName))
                      {
                          tjzvalue = txt.Value;
@@ -743,7 +743,7 @@ namespace BraraRia.CableSalesQuote
                 for (int i = 1; i <= 20; i++)
                 {
                     string ControlName = "BJ" + i.ToString().PadLeft(2, '0')+"|";	//因子名称
-                    gtNumTextBox txt = (gtNumTextBox)this.Master.ContentFormControl.FindControl("txtTJYZ" + i.ToString().Trim());
+                    gtNumTextBox txt = (gtNumTextBox)this.Master.ContentFormControl.FindControl("FactorInput" + i.ToString().Trim());
                     if (Tjarray[k].StartsWith(ControlName))
                      {
                          HF.ParamByName("pYZID").Value = ControlName.TrimEnd('|');
@@ -788,8 +788,8 @@ namespace BraraRia.CableSalesQuote
                 for (int i = 1; i <= 20; i++)
                 {
                     string ControlName = "BJ" + i.ToString().PadLeft(2, '0')+"|";
-                    gtNumTextBox txt = (gtNumTextBox)this.Master.ContentFormControl.FindControl("txtTJYZ" + i.ToString().Trim());
-                    gtLabel gt = (gtLabel)this.Master.ContentFormControl.FindControl("lblTJYZ" + i.ToString().Trim());
+                    gtNumTextBox txt = (gtNumTextBox)this.Master.ContentFormControl.FindControl("FactorInput" + i.ToString().Trim());
+                    gtLabel gt = (gtLabel)this.Master.ContentFormControl.FindControl("FactorLabel" + i.ToString().Trim());
                     if (array[k].StartsWith(ControlName))
                     {
                         // The label is the entry without the "BJnn|" prefix and without "(X)". An

@@ -192,7 +192,7 @@
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_XLBZID" HeaderText="标准" EditType="DropDownList" />
             <gt:gtAjaxGridViewColumn DataField="XLBZ_XLBZMS" HeaderText="XLBZ_XLBZMS" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_DYDJID" HeaderText="XLXSBJDMX_DYDJID" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_XLYSID" HeaderText="颜色" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_XLYSID" HeaderText="颜色" EditType="DropDownList" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_WLID" HeaderText="XLXSBJDMX_WLID" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_ZHCPMLMC" HeaderText="组合产品目录" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_CPMLMC" HeaderText="XLXSBJDMX_CPMLMC" />
