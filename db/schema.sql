@@ -2485,7 +2485,7 @@ create table xlxsbjdyzz5 (
   xlxsbjdyzz5_yzz numeric(18,4),
   xlxsbjdyzz5_zxjmsx numeric(18,4),
   xlxsbjdyzz5_zxjmxx numeric(18,4),
-  primary key (xlxsbjdyzz5_dydjid, xlxsbjdyzz5_jgbid, xlxsbjdyzz5_xlbzid, xlxsbjdyzz5_xlxhid, xlxsbjdyzz5_xsqyid, xlxsbjdyzz5_zxjmsx, xlxsbjdyzz5_zxjmxx)
+  primary key (xlxsbjdyzz5_dydjid, xlxsbjdyzz5_jgbid, xlxsbjdyzz5_xlbzid, xlxsbjdyzz5_xlxhid, xlxsbjdyzz5_xsqyid, xlxsbjdyzz5_yzid, xlxsbjdyzz5_zxjmsx, xlxsbjdyzz5_zxjmxx)
 );
 
 create table xlxsbjdyzz6 (
@@ -2512,7 +2512,7 @@ create table xlxsbjdyzz7 (
   xlxsbjdyzz7_yzz numeric(18,4),
   xlxsbjdyzz7_zxjmsx numeric(18,4),
   xlxsbjdyzz7_zxjmxx numeric(18,4),
-  primary key (xlxsbjdyzz7_dydjid, xlxsbjdyzz7_jgbid, xlxsbjdyzz7_xlxhid, xlxsbjdyzz7_xxjgid, xlxsbjdyzz7_zxjmsx, xlxsbjdyzz7_zxjmxx)
+  primary key (xlxsbjdyzz7_dydjid, xlxsbjdyzz7_jgbid, xlxsbjdyzz7_xlxhid, xlxsbjdyzz7_xxjgid, xlxsbjdyzz7_yzid, xlxsbjdyzz7_zxjmsx, xlxsbjdyzz7_zxjmxx)
 );
 
 create table xlxsbjdyzz8 (
@@ -2537,7 +2537,7 @@ create table xlxsbjdyzz9 (
   xlxsbjdyzz9_xltxid varchar(20),
   xlxsbjdyzz9_yzid varchar(10),
   xlxsbjdyzz9_yzz numeric(18,4),
-  primary key (xlxsbjdyzz9_cpyt, xlxsbjdyzz9_dtclid, xlxsbjdyzz9_dydjfl, xlxsbjdyzz9_jgbid, xlxsbjdyzz9_xltxid)
+  primary key (xlxsbjdyzz9_cpyt, xlxsbjdyzz9_dtclid, xlxsbjdyzz9_dydjfl, xlxsbjdyzz9_jgbid, xlxsbjdyzz9_xltxid, xlxsbjdyzz9_yzid)
 );
 
 create table xlxsbjdyzza (
@@ -2614,7 +2614,7 @@ create table xlxsbjdyzze (
   xlxsbjdyzze_yzz numeric(18,4),
   xlxsbjdyzze_zxjmsx numeric(18,4),
   xlxsbjdyzze_zxjmxx numeric(18,4),
-  primary key (xlxsbjdyzze_bjslsx, xlxsbjdyzze_bjslxx, xlxsbjdyzze_dydjid, xlxsbjdyzze_jgbid, xlxsbjdyzze_xlxhid, xlxsbjdyzze_zxjmsx, xlxsbjdyzze_zxjmxx)
+  primary key (xlxsbjdyzze_bjslsx, xlxsbjdyzze_bjslxx, xlxsbjdyzze_dydjid, xlxsbjdyzze_jgbid, xlxsbjdyzze_xlxhid, xlxsbjdyzze_yzid, xlxsbjdyzze_zxjmsx, xlxsbjdyzze_zxjmxx)
 );
 
 create table xlxsbjdyzzebsy1 (
@@ -2647,7 +2647,7 @@ create table xlxsbjdyzzf (
   xlxsbjdyzzf_xxjgid varchar(20),
   xlxsbjdyzzf_yzid varchar(10),
   xlxsbjdyzzf_yzz numeric(18,4),
-  primary key (xlxsbjdyzzf_bjslsx, xlxsbjdyzzf_bjslxx, xlxsbjdyzzf_dtclid, xlxsbjdyzzf_dydjid, xlxsbjdyzzf_jgbid, xlxsbjdyzzf_xxjgid)
+  primary key (xlxsbjdyzzf_bjslsx, xlxsbjdyzzf_bjslxx, xlxsbjdyzzf_dtclid, xlxsbjdyzzf_dydjid, xlxsbjdyzzf_jgbid, xlxsbjdyzzf_xxjgid, xlxsbjdyzzf_yzid)
 );
 
 create table xlxsbjdyzzg (
@@ -2664,7 +2664,7 @@ create table xlxsbjdyzzg (
   xlxsbjdyzzg_yzz numeric(18,4),
   xlxsbjdyzzg_zxjmsx numeric(18,4),
   xlxsbjdyzzg_zxjmxx numeric(18,4),
-  primary key (xlxsbjdyzzg_bjslsx, xlxsbjdyzzg_bjslxx, xlxsbjdyzzg_dtclid, xlxsbjdyzzg_dydjid, xlxsbjdyzzg_jgbid, xlxsbjdyzzg_xxjgid, xlxsbjdyzzg_zxjmsx, xlxsbjdyzzg_zxjmxx)
+  primary key (xlxsbjdyzzg_bjslsx, xlxsbjdyzzg_bjslxx, xlxsbjdyzzg_dtclid, xlxsbjdyzzg_dydjid, xlxsbjdyzzg_jgbid, xlxsbjdyzzg_xxjgid, xlxsbjdyzzg_yzid, xlxsbjdyzzg_zxjmsx, xlxsbjdyzzg_zxjmxx)
 );
 
 create table xlxsbjdyzzh (
@@ -2724,7 +2724,7 @@ create table xlxsbjdyzzk (
   xlxsbjdyzzk_whsj timestamp,
   xlxsbjdyzzk_yzid varchar(10),
   xlxsbjdyzzk_yzz numeric(18,4),
-  primary key (xlxsbjdyzzk_dtlx, xlxsbjdyzzk_dydjid, xlxsbjdyzzk_jgbid)
+  primary key (xlxsbjdyzzk_dtlx, xlxsbjdyzzk_dydjid, xlxsbjdyzzk_jgbid, xlxsbjdyzzk_yzid)
 );
 
 create table xlxsbjfkcfmx (
