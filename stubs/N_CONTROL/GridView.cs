@@ -129,6 +129,14 @@ namespace BraraRia.N_CONTROL
             set { ViewState["OnClientDblClick"] = value; }
         }
 
+        /// <summary>ASP.NET reads a grid's DataSource only when the grid is bound; Mono reads it at Load
+        /// as well, where a DataSet with no tables (a page's "nothing to show") fails: it is kept as none.</summary>
+        public override object DataSource
+        {
+            get { return base.DataSource; }
+            set { System.Data.DataSet set = value as System.Data.DataSet; base.DataSource = set != null && set.Tables.Count == 0 ? null : value; }
+        }
+
         /// <summary>Mono names each row's DataKey entries by the column's own spelling; pages read
         /// them by the spelling of DataKeyNames (as ASP.NET does), so those columns take it first.</summary>
         protected override void PerformDataBinding(System.Collections.IEnumerable data)
