@@ -1,4 +1,5 @@
 // Jobs of the middle modules of the menu as a user does them through the site.
+using System;
 using System.Net;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -11,6 +12,45 @@ namespace BraraRia.CableSalesQuote.Tests
         private readonly SiteFixture site;
 
         public MiddleModuleJobTests(SiteFixture site) { this.site = site; }
+
+        private static string Scalar(string sql)
+        {
+            using (var c = new Npgsql.NpgsqlConnection(BraraRia.N_MISPRO.Data.TDatabase.ResolveConnectionString()))
+            {
+                c.Open();
+                using (var cmd = new Npgsql.NpgsqlCommand(sql, c)) return Convert.ToString(cmd.ExecuteScalar());
+            }
+        }
+
+        /// <summary>The page with the input named …name holding value, or the list named …name choosing value.</summary>
+        private static SiteFixture.Response Typed(SiteFixture.Response page, string name, string value)
+        {
+            string body = Regex.Replace(page.Body, "<input[^>]*name=\"[^\"]*\\$" + Regex.Escape(name) + "\"[^>]*>",
+                m => "<input value=\"" + value + "\"" + Regex.Replace(m.Value, "\\svalue=\"[^\"]*\"", "").Substring(6));
+            body = Regex.Replace(body, "(<select[^>]*name=\"[^\"]*\\$" + Regex.Escape(name) + "\"[^>]*>)(.*?)(</select>)",
+                m => m.Groups[1].Value + Regex.Replace(m.Groups[2].Value.Replace(" selected=\"selected\"", ""), "value=\"" + Regex.Escape(value) + "\"",
+                    "selected=\"selected\" value=\"" + value + "\"") + m.Groups[3].Value, RegexOptions.Singleline);
+            return new SiteFixture.Response { Status = page.Status, Url = page.Url, Body = body };
+        }
+
+        [Fact]
+        public void NewQuoteCategorySavedTwiceIsUpdated()
+        {
+            const string clear = "delete from XLXSBJFL where XLXSBJFL_BJFLID = 'ZW01'";
+            Scalar(clear);
+            try
+            {
+                SiteFixture.Response card = site.Get("BJFLInfo.aspx?_action=ADD&UMID=100860023");
+                card = Typed(Typed(Typed(Typed(card, "txtBJFLID", "ZW01"), "txtBJFLMC", "试分类甲"), "cbxJGBTJYSS", "1"), "cbxJGBIDS", "CUR");
+                SiteFixture.Response saved = site.PostBack(card, "ctl00$btnStdSave");
+                Assert.Contains("保存成功", saved.Body);
+                // The card keeps the saved code as the record's own: a second save updates it.
+                saved = site.PostBack(Typed(saved, "txtBJFLMC", "试分类乙"), "ctl00$btnStdSave");
+                Assert.DoesNotContain("已经存在", saved.Body);
+                Assert.Equal("试分类乙", Scalar("select XLXSBJFL_BJFLMC from XLXSBJFL where XLXSBJFL_BJFLID = 'ZW01'"));
+            }
+            finally { Scalar(clear); }
+        }
 
         [Fact]
         public void QuoteComparisonQueriedWithoutAMainQuoteAsksForOne()

@@ -777,7 +777,8 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
             {
                 if (!c.DbField.StartsWith("old", StringComparison.OrdinalIgnoreCase)) continue;
                 string name = c.DbField.Substring(3).TrimStart('_');
-                EntityColumn cur = CurEntity.ColumnByField(name);
+                // OLDBJFLID is the copy of XLXSBJFL_BJFLID (a column named after the table's own field).
+                EntityColumn cur = CurEntity.ColumnByField(name) ?? CurEntity.ColumnByField(CurEntity.EntityTable.DbTableName + "_" + name);
                 if (cur != null) c.SetValue(CurEntity, cur.GetValue(CurEntity));
             }
             CurEntity.SetControlValues(this);
