@@ -69,10 +69,12 @@ namespace BraraRia.N_PUBLIC
             Fill(combo, where, "", addEmpty, onlyInService);
         }
 
-        /// <summary>As SetComboBox_GH, limited to a department (bmid, "" for all).</summary>
-        public static void SetComboBox_BMRY_GH(ListControl combo, string where, string bmid, bool addEmpty, bool onlyInService, string selectedGH)
+        /// <summary>As SetComboBox_GH, limited to a department (bmid, "" for all); here stopped staff
+        /// are left out unless withStopped, and addEmpty comes after it (the pages pass false, true and
+        /// read an empty choice as "no user").</summary>
+        public static void SetComboBox_BMRY_GH(ListControl combo, string where, string bmid, bool withStopped, bool addEmpty, string selectedGH)
         {
-            Fill(combo, where, bmid, addEmpty, onlyInService);
+            Fill(combo, where, bmid, addEmpty, !withStopped);
             if (!string.IsNullOrEmpty(selectedGH) && combo.Items.FindByValue(selectedGH) != null) combo.SelectedValue = selectedGH;
         }
 
