@@ -447,9 +447,12 @@ namespace BraraRia.N_MODEL.Page
                 {
                     string action = row.Attributes["EditAction"];
                     // A drop-down cell ("value|text") is stored as its value.
-                    Func<string, string> value = f => link.ContainsKey(f) ? link[f]
-                        : grid.FindColumnByFieldName(f) != null && grid.FindColumnByFieldName(f).EditType == TEditType.DropDownList
-                        ? grid.FindColumnByFieldName(f).Normalize(grid.GetValueByFieldName(f, row)) : grid.GetValueByFieldName(f, row).Trim();
+                    Func<string, string> value = f =>
+                    {
+                        if (link.ContainsKey(f)) return link[f];
+                        gtAjaxGridViewColumn col = grid.FindColumnByFieldName(f);
+                        return col != null && col.EditType == TEditType.DropDownList ? col.Normalize(grid.GetValueByFieldName(f, row)) : grid.GetValueByFieldName(f, row).Trim();
+                    };
                     Func<string, string> oldValue = f => grid.FindColumnByFieldName("OLD_" + f) != null && grid.GetValueByFieldName("OLD_" + f, row).Trim().Length > 0
                         ? grid.GetValueByFieldName("OLD_" + f, row).Trim() : value(f);
                     SqlBuilder sql = new SqlBuilder(db);
@@ -478,9 +481,10 @@ namespace BraraRia.N_MODEL.Page
                             grid.EditRow(row, k, n);
                         }
                         // A blank number or date is left to the column's default, as an insert naming only its given columns leaves it.
-                        cols = cols.Where(f => DetailValue(shape.Columns[f], value(f)) != DBNull.Value).ToList();
+                        Dictionary<string, object> insertValues = cols.ToDictionary(f => f, f => DetailValue(shape.Columns[f], value(f)), StringComparer.OrdinalIgnoreCase);
+                        cols = cols.Where(f => insertValues[f] != DBNull.Value).ToList();
                         sql.Add("insert into " + table + " (" + string.Join(",", cols.ToArray()) + ") values (" + string.Join(",", cols.Select(f => ":v_" + f).ToArray()) + ")");
-                        foreach (string f in cols) sql.ParamByName("v_" + f).Value = DetailValue(shape.Columns[f], value(f));
+                        foreach (string f in cols) sql.ParamByName("v_" + f).Value = insertValues[f];
                         db.ExecSQL(sql);
                         continue;
                     }

@@ -328,18 +328,20 @@ namespace BraraRia.N_MODEL.Page
             string link = string.Join("&", pp.Select(kv => "p." + HttpUtility.UrlEncode(kv.Key) + "=" + HttpUtility.UrlEncode(kv.Value)).ToArray());
             e.Row.Attributes["data-keys"] = link;
             // Kept for the toolbar's and the double click's postbacks, which open the same card.
-            System.Collections.ArrayList links = e.Row.RowIndex == 0 ? null : ViewState["__RowLinks"] as System.Collections.ArrayList;
-            if (links == null) links = new System.Collections.ArrayList();
-            while (links.Count <= e.Row.RowIndex) links.Add("");
-            links[e.Row.RowIndex] = link;
-            ViewState["__RowLinks"] = links;
-            System.Collections.ArrayList cards = e.Row.RowIndex == 0 ? null : ViewState["__RowCards"] as System.Collections.ArrayList;
-            if (cards == null) cards = new System.Collections.ArrayList();
-            while (cards.Count <= e.Row.RowIndex) cards.Add("");
-            cards[e.Row.RowIndex] = rowCard;
-            ViewState["__RowCards"] = cards;
+            KeepRowValue("__RowLinks", e.Row.RowIndex, link);
+            KeepRowValue("__RowCards", e.Row.RowIndex, rowCard);
             e.Row.Attributes["onclick"] = "SelectListRow(this," + e.Row.RowIndex + ");";
             e.Row.Style["cursor"] = "pointer";
+        }
+
+        /// <summary>Keeps a value of each bound row in the view state list under key (started afresh at row 0).</summary>
+        private void KeepRowValue(string key, int row, string value)
+        {
+            System.Collections.ArrayList list = row == 0 ? null : ViewState[key] as System.Collections.ArrayList;
+            if (list == null) list = new System.Collections.ArrayList();
+            while (list.Count <= row) list.Add("");
+            list[row] = value;
+            ViewState[key] = list;
         }
 
         /// <summary>A double-clicked row opens in the card (editing, or viewing when edit is off).</summary>
