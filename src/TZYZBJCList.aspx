@@ -23,6 +23,18 @@
     </gt:gtGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <script type="text/javascript">
+    function PageCtrl(id) { return document.getElementById(id) || document.querySelector('[id$="_' + id + '"]'); }
+    // A factor value link of the grid: its price table, catalogue and section range go to the hidden fields, then btnYZZTZ opens the value adjustment.
+    function CellClick(sJGBID, sCPMLID, sZXJMSX, sZXJMXX) {
+        PageCtrl('txtYZZ_JGBID').value = sJGBID;
+        PageCtrl('txtYZZ_CPMLID').value = sCPMLID;
+        PageCtrl('txtYZZ_ZXJMSX').value = sZXJMSX;
+        PageCtrl('txtYZZ_ZXJMXX').value = sZXJMXX;
+        PageCtrl('btnYZZTZ').click();
+        return false;
+    }
+    </script>
     <asp:HiddenField ID="txtFirstYZID" runat="server" />
     <asp:HiddenField ID="txtTJYZList" runat="server" />
     <asp:HiddenField ID="txtTJYZValue" runat="server" />
