@@ -52,9 +52,10 @@ insert into sysoption (sysoption_umid, sysoption_opid, sysoption_value, sysoptio
   (100860161, 'BJU061', '', '材料成本查询选项'),
   (100384006, 'XSU100', 'N', '按什么物料进行销售报价(N按正式物料)');
 
--- Quotation settings of the main module.
-insert into xlxsbjpz (xlxsbjpz_mdid, xlxsbjpz_mrxlbzid, xlxsbjpz_whr, xlxsbjpz_whrid, xlxsbjpz_whsj) values
-  ('100860000', 'GB', '系统管理员', 'ADMIN', localtimestamp);
+-- Quotation settings of the main module: the quote card's 明细操作 offers the line entries and
+-- imports the configuration card (XSBJYWPZInfo) offers for it, in the card's order.
+insert into xlxsbjpz (xlxsbjpz_mdid, xlxsbjpz_mrxlbzid, xlxsbjpz_xzmxkxx, xlxsbjpz_whr, xlxsbjpz_whrid, xlxsbjpz_whsj) values
+  ('100860000', 'GB', 'ZJBJ,WJDR,FZDR,QDDR,WLDR,WBBJD,WBPIC,GSDR,HTDR,WXCJD', '系统管理员', 'ADMIN', localtimestamp);
 -- Material usage settings (module 100860014): requests are offered for the quote lines without a
 -- materials list or without a price-table price (method "2,3").
 insert into xlxsbjpz (xlxsbjpz_mdid, xlxsbjpz_clylzjfs, xlxsbjpz_whr, xlxsbjpz_whrid, xlxsbjpz_whsj) values
