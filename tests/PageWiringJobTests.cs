@@ -1,0 +1,132 @@
+// Jobs of pages whose markup joins a control to the code behind it, as a user does them through the
+// site (tests/data/pagewiringjob.sql records): the markup expansion import's OK button, the catalogue
+// rule list's row links, the model-voltage rule's range entry, the line entries the seeded quote
+// configuration offers, and the print of a quote's packaging list.
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text.RegularExpressions;
+using BraraRia.N_MISPRO.Data;
+using Xunit;
+
+namespace BraraRia.CableSalesQuote.Tests
+{
+    [Collection("Site")]
+    public class PageWiringJobTests
+    {
+        private readonly SiteFixture site;
+        private readonly TDatabase db = TContextDatabases.GetDatabase("DBERP");
+
+        public PageWiringJobTests(SiteFixture site) { this.site = site; }
+
+        private string Scalar(string sql) { return Convert.ToString(db.ExecScalar(new SqlBuilder(db) { Text = sql })); }
+        private void Exec(string sql) { db.ExecSQL(new SqlBuilder(db) { Text = sql }); }
+        private static string Messages(SiteFixture.Response page) { return WebUtility.HtmlDecode(Regex.Unescape(page.Body)); }
+
+        /// <summary>The page with the input named …name given another value, as a user types it.</summary>
+        private static SiteFixture.Response Type(SiteFixture.Response page, string name, string value)
+        {
+            string body = Regex.Replace(page.Body, "<input[^>]*name=\"([^\"]*\\$)?" + Regex.Escape(name) + "\"[^>]*>",
+                m => Regex.Replace(m.Value, "\\svalue=\"[^\"]*\"", "").Replace("<input", "<input value=\"" + WebUtility.HtmlEncode(value) + "\""));
+            return new SiteFixture.Response { Status = page.Status, Url = page.Url, Body = body };
+        }
+
+        [Fact]
+        public void ExpansionMarkupsAreImportedByTheOkButton()
+        {
+            const string clear = "delete from TJYZJDKCB where TJYZJDKCB_YZID = 'PWYZ'";
+            Exec(clear);
+            try
+            {
+                var sheet = new DataTable();
+                foreach (string c in new[] { "扩充前线缆型号", "扩充后线缆型号", "电压等级", "芯线结构", "主芯截面 >= ", "主芯截面 <=", "扩充后电压等级", "加点值" }) sheet.Columns.Add(c);
+                sheet.Rows.Add("PW-YJV", "PW-YJV22", "0.6/1kV", "", "0", "100", "", "12.5");
+                sheet.Rows.Add("PW-YJV", "PW-YJV22", "0.6/1kV", "", "101", "0", "", "20");
+                var ds = new DataSet();
+                ds.Tables.Add(sheet);
+                string path = Path.GetTempFileName() + ".xls", message = "";
+                TExcelData.CreateExcel_NPOI(path, ds, ref message);
+                SiteFixture.Response done = site.PostBack(site.Get("CableExpansionImportPage.aspx?p.YZID=PWYZ&p.btnRefreshCID=x&UMID=100860130"),
+                    "ctl00$MasterLargeToolbar$OkButton", "", "ctl00$MasterCenter$fupdPost", "markups.xls", File.ReadAllBytes(path));
+                Assert.Contains("导入成功", Messages(done));
+                Assert.Equal("0-100:12.5,101-0:20", Scalar("select string_agg(TJYZJDKCB_ZXJMXX::float8||'-'||TJYZJDKCB_ZXJMSX::float8||':'||TJYZJDKCB_JDZ::float8, ',' order by TJYZJDKCB_ZXJMXX)"
+                    + " from TJYZJDKCB where TJYZJDKCB_YZID = 'PWYZ' and TJYZJDKCB_KCQXLXHID = 'PW-YJV' and TJYZJDKCB_KCHXLXHID = 'PW-YJV22'"));
+            }
+            finally { Exec(clear); }
+        }
+
+        [Fact]
+        public void CatalogueRuleRowLinkOpensItsValueAdjustment()
+        {
+            const string clear = "delete from XLXSBJDYZZC where XLXSBJDYZZC_BJDID = 'PWBJD00001'";
+            Exec(clear + "; insert into XLXSBJDYZZC (XLXSBJDYZZC_BJDID, XLXSBJDYZZC_JGBID, XLXSBJDYZZC_CPMLID, XLXSBJDYZZC_YZID, XLXSBJDYZZC_ZXJMSX, XLXSBJDYZZC_ZXJMXX,"
+                + " XLXSBJDYZZC_CPMLYZZ, XLXSBJDYZZC_RDTYZZ, XLXSBJDYZZC_PBYZZ, XLXSBJDYZZC_NHYZZ) values ('PWBJD00001', 'C0000001', 'PW', 'BJ13', 300, 100, 5, 3, 2, 1)");
+            try
+            {
+                SiteFixture.Response list = site.Get("TZYZBJCList.aspx?p.BJDID=PWBJD00001&p.JGBID=C0000001&UMID=100860072");
+                Match link = Regex.Match(list.Body, "CellClick\\('([^']*)','([^']*)','([^']*)','([^']*)'\\)");
+                Assert.Equal("C0000001|PW", link.Groups[1].Value + "|" + link.Groups[2].Value);
+                // The page's script puts the link's four values into the hidden fields, in order, and clicks 因子值调整.
+                Assert.Matches("function CellClick\\((\\w+), (\\w+), (\\w+), (\\w+)\\) \\{\\s*PageCtrl\\('txtYZZ_JGBID'\\)\\.value = \\1;\\s*PageCtrl\\('txtYZZ_CPMLID'\\)\\.value = \\2;"
+                    + "\\s*PageCtrl\\('txtYZZ_ZXJMSX'\\)\\.value = \\3;\\s*PageCtrl\\('txtYZZ_ZXJMXX'\\)\\.value = \\4;\\s*PageCtrl\\('btnYZZTZ'\\)\\.click\\(\\);", list.Body);
+                string[] fields = { "txtYZZ_JGBID", "txtYZZ_CPMLID", "txtYZZ_ZXJMSX", "txtYZZ_ZXJMXX" };
+                for (int i = 0; i < 4; i++) list = Type(list, fields[i], link.Groups[i + 1].Value);
+                SiteFixture.Response opened = site.PostBack(list, "ctl00$MasterLargeToolbar$btnYZZTZ");
+                string url = Regex.Unescape(Regex.Match(opened.Body, "window\\.open\\('([^']*)'").Groups[1].Value);
+                Assert.Contains("TZYZBJC_YZZTZInfo.aspx", url);
+                // The dialog shows the group's own values (产品目录 5, 软导体 3).
+                string dialog = site.Get(url).Body;
+                Assert.Matches("value=\"5\\.00\"[^>]*name=\"[^\"]*txtCPML13\"|name=\"[^\"]*txtCPML13\"[^>]*value=\"5\\.00\"", dialog);
+                Assert.Matches("value=\"3\\.00\"[^>]*name=\"[^\"]*txtRDT13\"|name=\"[^\"]*txtRDT13\"[^>]*value=\"3\\.00\"", dialog);
+            }
+            finally { Exec(clear); }
+        }
+
+        [Fact]
+        public void ModelVoltageRangesAreEnteredOneALine()
+        {
+            const string clear = "delete from XLXSBJDYZZ7 where XLXSBJDYZZ7_JGBID = 'PW700001' and XLXSBJDYZZ7_XLXHID = 'PW-YJV'";
+            Exec(clear);
+            try
+            {
+                SiteFixture.Response page = site.Get("TZYZBJ7_PLSZInfo.aspx?p.XLXSBJDYZZ7_JGBID=PW700001&p.TJYZList=" + Uri.EscapeDataString("BJ18|测试因子(元)") + "&_action=INSERT&UMID=100860031");
+                page.Body = Regex.Replace(page.Body, "(<select[^>]*name=\"[^\"]*cbxXLXHID\".*?</select>)",
+                    m => m.Value.Replace(" selected=\"selected\"", "").Replace("<option value=\"PW-YJV\"", "<option selected=\"selected\" value=\"PW-YJV\""), RegexOptions.Singleline);
+                // Two ranges, one a line, in the value box.
+                page.Body = Regex.Replace(page.Body, "(<textarea[^>]*name=\"[^\"]*txtYZZ\"[^>]*>).*?(</textarea>)", "${1}0,50|10\n50.01,0|20${2}", RegexOptions.Singleline);
+                SiteFixture.Response done = site.PostBack(page, "ctl00$MasterLargeToolbar$btnOK");
+                Assert.Contains("批量设置成功", Messages(done));
+                Assert.Equal("0-50:10,50.01-0:20", Scalar("select string_agg(XLXSBJDYZZ7_ZXJMXX::float8||'-'||XLXSBJDYZZ7_ZXJMSX::float8||':'||XLXSBJDYZZ7_YZZ::float8, ',' order by XLXSBJDYZZ7_ZXJMXX)"
+                    + " from XLXSBJDYZZ7 where XLXSBJDYZZ7_JGBID = 'PW700001' and XLXSBJDYZZ7_XLXHID = 'PW-YJV' and XLXSBJDYZZ7_YZID = 'BJ18'"));
+            }
+            finally { Exec(clear); }
+        }
+
+        [Fact]
+        public void SeededQuoteConfigurationOffersTheLineEntriesOfItsCard()
+        {
+            // The entries the configuration card of the quote module (100860000) offers, in its order.
+            string card = site.Get("XSBJYWPZInfo.aspx?p.XLXSBJPZ_MDID=100860000&_action=View&UMID=100860062").Body;
+            string offered = string.Join(",", Regex.Matches(card, "id=\"ctl00_MasterCenter_chk(\\w+)\"[^>]*/?>\\s*<label[^>]*>按").Cast<Match>().Select(m => m.Groups[1].Value));
+            Assert.Contains("FZDR", offered);
+            // The seed's configuration row of the module, as a new database gets it.
+            string seed = File.ReadAllText(Path.Combine(SiteFixture.Root, "db", "seed.sql"));
+            Match row = Regex.Match(seed, "insert into xlxsbjpz \\(([^)]*)\\) values\\s*\\(('100860000'[^)]*)\\)");
+            string[] columns = row.Groups[1].Value.Split(',').Select(c => c.Trim()).ToArray();
+            string[] values = Regex.Matches(row.Groups[2].Value, "'([^']*)'|[^,\\s]+").Cast<Match>().Select(m => m.Groups[1].Success ? m.Groups[1].Value : m.Value).ToArray();
+            int i = Array.IndexOf(columns, "xlxsbjpz_xzmxkxx");
+            Assert.Equal(offered, i < 0 ? "" : values[i]);
+        }
+
+        [Fact]
+        public void PackagingListPrintsTheQuotesLines()
+        {
+            SiteFixture.Response list = site.Get("BJCPBZFSCDList.aspx?p.BJDID=PWBJD00001&UMID=100860124");
+            string printed = WebUtility.HtmlDecode(site.PostBack(list, "ctl00$btnStdPrint").Body);
+            Assert.Contains("<td>PW-YJV</td><td>3×120</td><td>GB|国标</td><td>0.6/1kV</td><td>测试木盘</td><td>500</td>", printed);
+            Assert.Contains("<td>PW-YJV22</td><td>4×25</td>", printed);
+        }
+    }
+}

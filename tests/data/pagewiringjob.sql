@@ -1,0 +1,21 @@
+-- Test records of PageWiringJobTests (ids and codes PW*): two models of the markup expansion import,
+-- a quote with two lines whose model PW-YJV belongs to catalogue PW (the catalogue rule list of the
+-- quote shows its row links), a packaging row of the first line (its print) and one range of the
+-- model-voltage rule table PW700001 (the batch range entry adds beside it).
+delete from xlxhb where xlxhb_xlxhid in ('PW-YJV', 'PW-YJV22');
+insert into xlxhb (xlxhb_xlxhid, xlxhb_xlxhmc, xlxhb_tybz) values ('PW-YJV', '测试扩充前型号', 'N'), ('PW-YJV22', '测试扩充后型号', 'N');
+delete from xlxscpml where xlxscpml_cpmlid = 'PW';
+insert into xlxscpml (xlxscpml_cpmlid, xlxscpml_cpmlmc, xlxscpml_tybz, xlxscpml_xsxh) values ('PW', '测试接线目录', 'N', 97);
+delete from xlxsbjxhml where xlxsbjxhml_xlxhid = 'PW-YJV';
+insert into xlxsbjxhml (xlxsbjxhml_xlxhid, xlxsbjxhml_dydjid, xlxsbjxhml_cpmlid) values ('PW-YJV', ' ', 'PW');
+delete from xlxsbjd where xlxsbjd_bjdid = 'PWBJD00001';
+insert into xlxsbjd (xlxsbjd_bjdid, xlxsbjd_bjrq, xlxsbjd_khid, xlxsbjd_xzqhid, xlxsbjd_whr, xlxsbjd_whrid, xlxsbjd_whsj) values ('PWBJD00001', '2026-12-14', ' ', ' ', '系统管理员', 'ADMIN', '2026-12-14 02:00:00');
+delete from xlxsbjdmx where xlxsbjdmx_bjdid = 'PWBJD00001';
+insert into xlxsbjdmx (xlxsbjdmx_bjdid, xlxsbjdmx_xh, xlxsbjdmx_xssx, xlxsbjdmx_xlxhid, xlxsbjdmx_xlggid, xlxsbjdmx_xlbzid, xlxsbjdmx_dydjid, xlxsbjdmx_jldw, xlxsbjdmx_bjsl) values
+  ('PWBJD00001', 1, 1, 'PW-YJV', '3×120', 'GB', '0.6/1kV', 'Km', 2), ('PWBJD00001', 2, 2, 'PW-YJV22', '4×25', 'GB', '0.6/1kV', 'Km', 5);
+delete from xlxsclqd where xlxsclqd_xlxhid = 'PW-YJV';
+insert into xlxsclqd (xlxsclqd_xlxhid, xlxsclqd_xlggid, xlxsclqd_xlbzid, xlxsclqd_dydjid, xlxsclqd_jgczbid, xlxsclqd_jgczbbbid, xlxsclqd_jgczbxh, xlxsclqd_drhh) values ('PW-YJV', '3×120', 'GB', '0.6/1kV', 'PWCZ', '01', 1, 1);
+delete from xlxhjgczbnr where xlxhjgczbnr_jgczbid = 'PWCZ';
+insert into xlxhjgczbnr (xlxhjgczbnr_jgczbid, xlxhjgczbnr_jgczbbbid, xlxhjgczbnr_jgczbxh, xlxhjgczbnr_drhh, xlxhjgczbnr_bzfs, xlxhjgczbnr_dc) values ('PWCZ', '01', 1, 1, '测试木盘', '500');
+delete from xlxsbjdyzz7 where xlxsbjdyzz7_jgbid = 'PW700001';
+insert into xlxsbjdyzz7 (xlxsbjdyzz7_jgbid, xlxsbjdyzz7_xlxhid, xlxsbjdyzz7_dydjid, xlxsbjdyzz7_xxjgid, xlxsbjdyzz7_zxjmxx, xlxsbjdyzz7_zxjmsx, xlxsbjdyzz7_yzid, xlxsbjdyzz7_yzz) values ('PW700001', 'PW-YJV22', ' ', ' ', 0, 0, 'BJ18', 1);
