@@ -12,7 +12,7 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="LayoutTable" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="HeaderLabel" runat="server" Text="HeaderLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="CommonRemarkCombo" runat="server" OnSelectedIndexChanged="cbxCYSM_OnSelectedIndexChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="HeaderLabel" runat="server" Text="常用说明" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="CommonRemarkCombo" runat="server" OnSelectedIndexChanged="cbxCYSM_OnSelectedIndexChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="RemarkLabel" runat="server" Text="报价说明" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="RemarkTextBox" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
 </asp:Content>

@@ -9,7 +9,7 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="ItemTable" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="DecimalPlacesLabel" runat="server" Text="DecimalPlacesLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtSpinEdit ID="DecimalPlacesSpin" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="DecimalPlacesLabel" runat="server" Text="报价小数位数" /></asp:TableCell><asp:TableCell runat="server"><gt:gtSpinEdit ID="DecimalPlacesSpin" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

@@ -9,7 +9,7 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="tbl1" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblCLYLBL" runat="server" Text="lblCLYLBL" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtCLYLBL" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblCLYLBL" runat="server" Text="材料用量比例" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtCLYLBL" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

@@ -7,7 +7,7 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
-        <tr><td colspan="2"><gt:gtLabel ID="lblBJCP" runat="server" Text="lblBJCP" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="lblBJCP" runat="server" Text="" /></td></tr>
     </table>
     <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
         <Columns>

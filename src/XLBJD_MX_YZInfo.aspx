@@ -10,15 +10,15 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="PriceTable" runat="server">
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="ScopeLabel" runat="server" Text="调价范围" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="ScopeComboBox" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="AdjustItemLabel" runat="server" Text="AdjustItemLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="AdjustItemComboBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="AdjustItemLabel" runat="server" Text="" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="AdjustItemComboBox" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="ValueLabel" runat="server" Text="综合加点" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtYZZ" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">FormulaTextBox</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="FormulaTextBox" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="UnitLabel" runat="server" Text="UnitLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="CostTypeComboBox" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtYZZ2</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtYZZ2" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">OverLimitCheckBox</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="OverLimitCheckBox" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">QuoteCheckBox</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="QuoteCheckBox" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">OutsourcedCheckBox</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="OutsourcedCheckBox" runat="server" OnCheckedChanged="chkWG_OnCheckedChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">NonOutsourcedCheckBox</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="NonOutsourcedCheckBox" runat="server" OnCheckedChanged="chkFWG_OnCheckedChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="FormulaTextBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="UnitLabel" runat="server" Text="" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="CostTypeComboBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtYZZ2" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="OverLimitCheckBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="QuoteCheckBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">外购产品</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="OutsourcedCheckBox" runat="server" OnCheckedChanged="chkWG_OnCheckedChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">非外购产品</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="NonOutsourcedCheckBox" runat="server" OnCheckedChanged="chkFWG_OnCheckedChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
     </asp:Table>
     <table>
         <tr id="ThirdRow" runat="server"><td runat="server"></td></tr>

@@ -8,17 +8,17 @@
     <gt:gtToolButton ID="btnFZNRDR" runat="server" Text="复制内容导入" OnClick="btnFZNRDR_Click" />
     <gt:gtToolButton ID="btnDR" runat="server" Text="导入Excel文件" OnClick="btnDR_OnClick" />
     <gt:gtToolButton ID="btnWBBJDNR" runat="server" Text="查看导入内容" OnClick="btnWBBJDNR_Click" />
-    <gt:gtToolButton ID="btnWBBJDMX" runat="server" Text="btnWBBJDMX" OnClick="btnWBBJDMX_Click" />
+    <gt:gtToolButton ID="btnWBBJDMX" runat="server" Text="" OnClick="btnWBBJDMX_Click" />
     <gt:gtToolButton ID="btnSCDRNR" runat="server" Text="删除导入内容" OnClick="btnSCDRNR_Click" />
     <gt:gtToolButton ID="btnXHTH" runat="server" Text="型号替换" OnClick="btnXHTH_Click" />
-    <gt:gtButton ID="btnCallBack" runat="server" Text="btnCallBack" OnClick="btnCallBack_Click" />
-    <gt:gtButton ID="btnCallBack1" runat="server" Text="btnCallBack1" />
-    <gt:gtButton ID="btnCallBack2" runat="server" Text="btnCallBack2" OnClick="btnCallBack2_Click" />
-    <gt:gtButton ID="btnOpen" runat="server" Text="btnOpen" OnClick="btnOpen_Click" />
-    <gt:gtButton ID="btnOpenMXByFZNR" runat="server" Text="btnOpenMXByFZNR" OnClick="btnOpenMXByFZNR_Click" />
-    <gt:gtButton ID="btnOpenMXJL" runat="server" Text="btnOpenMXJL" OnClick="btnOpenMXJL_Click" />
+    <gt:gtButton ID="btnCallBack" runat="server" Text="" style="display:none" OnClick="btnCallBack_Click" />
+    <gt:gtButton ID="btnCallBack1" runat="server" Text="" style="display:none" />
+    <gt:gtButton ID="btnCallBack2" runat="server" Text="" style="display:none" OnClick="btnCallBack2_Click" />
+    <gt:gtButton ID="btnOpen" runat="server" Text="打开报价单明细列表" OnClick="btnOpen_Click" />
+    <gt:gtButton ID="btnOpenMXByFZNR" runat="server" Text="" style="display:none" OnClick="btnOpenMXByFZNR_Click" />
+    <gt:gtButton ID="btnOpenMXJL" runat="server" Text="" style="display:none" OnClick="btnOpenMXJL_Click" />
     <gt:gtButton ID="btnAutoClose" runat="server" Text="关闭" OnClick="btnAutoClose_Click" />
-    <gt:gtButton ID="btnOpenFZR" runat="server" Text="btnOpenFZR" OnClick="btnOpenFZR_Click" />
+    <gt:gtButton ID="btnOpenFZR" runat="server" Text="" style="display:none" OnClick="btnOpenFZR_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="ButtonTable" runat="server">

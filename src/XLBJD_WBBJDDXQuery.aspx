@@ -11,7 +11,7 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblTHHXH" runat="server" Text="替换后型号" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtTHHXH" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblTHQGG" runat="server" Text="替换前规格" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtTHQGG" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblTHHGG" runat="server" Text="替换后规格" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtTHHGG" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblTHQDYDJ" runat="server" Text="lblTHQDYDJ" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtTHQDYDJ" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblTHQDYDJ" runat="server" Text="替换前电压等级" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtTHQDYDJ" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblTHHDYDJ" runat="server" Text="替换后电压等级" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtTHHDYDJ" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblTHBZ" runat="server" Text="备注" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtTHBZ" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>

@@ -9,7 +9,7 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="tblYclToolbar" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server">chkYclQy</asp:TableCell><asp:TableCell runat="server"><asp:CheckBox ID="chkYclQy" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">启用</asp:TableCell><asp:TableCell runat="server"><asp:CheckBox ID="chkYclQy" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
     <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="True" OnRowDoubleClick="grdContentGrid_RowDoubleClick" />
 </asp:Content>

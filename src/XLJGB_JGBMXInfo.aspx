@@ -8,8 +8,8 @@
     <gt:gtToolButton ID="btnNEXT" runat="server" Text="下一条" OnClick="btnNEXT_Click" />
     <asp:LinkButton ID="linkWSCLCB" runat="server" Text="无税基价追溯" OnClick="btnWSCLCB_Click" />
     <asp:LinkButton ID="linkCLCB" runat="server" Text="含税基价追溯" OnClick="btnCLCB_Click" />
-    <asp:LinkButton ID="linkWSCPJJ" runat="server" Text="linkWSCPJJ" />
-    <asp:LinkButton ID="linkCPJJ" runat="server" Text="linkCPJJ" />
+    <asp:LinkButton ID="linkWSCPJJ" runat="server" Text="无税表价" />
+    <asp:LinkButton ID="linkCPJJ" runat="server" Text="含税表价" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">
@@ -19,15 +19,15 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel7" runat="server" Text="规格" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtXLGGID" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel8" runat="server" Text="标准" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxST" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel9" runat="server" Text="电压等级" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxDYDJ" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblWSCLCBMH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblWSCLCBMH" runat="server" Text="lblWSCLCBMH" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblWSCLCBMH" runat="server" Text="：" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblWSCLCB" runat="server" Text="无税基价" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtWSCLCB" runat="server" OnTextChanged="txtWSCLCB_OnTextChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblCLCBMH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblCLCBMH" runat="server" Text="lblCLCBMH" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblCLCBMH" runat="server" Text="：" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblCLCB" runat="server" Text="含税基价" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtCLCB" runat="server" OnTextChanged="txtCLCB_OnTextChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel12" runat="server" Text="有效期始" /></asp:TableCell><asp:TableCell runat="server"><gt:gtDateTimeTextBox ID="datYXQS" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel19" runat="server" Text="有效期止" /></asp:TableCell><asp:TableCell runat="server"><gt:gtDateTimeTextBox ID="datYXQZ" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblWSCPJJMH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblWSCPJJMH" runat="server" Text="lblWSCPJJMH" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblWSCPJJMH" runat="server" Text="：" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblWSCPJJ" runat="server" Text="无税表价" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtWSCPJJ" runat="server" OnTextChanged="txtWSCPJJ_TextChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblCPJJMH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblCPJJMH" runat="server" Text="lblCPJJMH" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblCPJJMH" runat="server" Text="：" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblCPJJ" runat="server" Text="含税表价" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtCPJJ" runat="server" OnTextChanged="txtCPJJ_TextChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel4" runat="server" Text="备注" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBZ" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel5" runat="server" Text="维护人" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtWHR" runat="server" /></asp:TableCell></asp:TableRow>

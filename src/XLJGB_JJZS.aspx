@@ -9,8 +9,8 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <asp:Table ID="CustomButton" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="LabelMaterialCost" runat="server" Text="LabelMaterialCost" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="TextMaterialCost" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">LabelUnit</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="LabelUnit" runat="server" Text="LabelUnit" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="LabelMaterialCost" runat="server" Text="材料成本" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="TextMaterialCost" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="LabelUnit" runat="server" Text="" /></asp:TableCell></asp:TableRow>
     </asp:Table>
     <gt:gtAjaxGridView ID="ShdGrid" runat="server" AutoGenerateColumns="False">
         <Columns>

@@ -12,7 +12,7 @@
         <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="含税价格始" /></td><td><gt:gtNumTextBox ID="txtHSJGS" runat="server" OnTextChanged="txtHSJGS_TextChanged" AutoPostBack="true" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel7" runat="server" Text="含税价格终" /></td><td><gt:gtNumTextBox ID="txtHSJGZ" runat="server" OnTextChanged="txtHSJGZ_TextChanged" AutoPostBack="true" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel4" runat="server" Text="税率" /></td><td><gt:gtNumTextBox ID="txtSL" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="Gtlabel5" runat="server" Text="Gtlabel5" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="Gtlabel5" runat="server" Text="" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="材料价格始" /></td><td><gt:gtNumTextBox ID="txtCLJGS" runat="server" OnTextChanged="txtCLJGS_TextChanged" AutoPostBack="true" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel8" runat="server" Text="材料价格终" /></td><td><gt:gtNumTextBox ID="txtCLJGZ" runat="server" OnTextChanged="txtCLJGZ_TextChanged" AutoPostBack="true" /></td></tr>
         <tr><td><gt:gtLabel ID="lblWHR" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>

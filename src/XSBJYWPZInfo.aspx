@@ -30,17 +30,17 @@
         <tr><td>不清空调整报价</td><td><gt:gtCheckBox ID="chkBQKTZBJ" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblFZCZYZ" runat="server" Text="复制重置因子值" /></td><td><gt:gtComboBox ID="cbxFZCHYZZ" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblMXKXX" runat="server" Text="lblMXKXX" /></td><td><gt:gtCheckBox ID="chkZJBJ" runat="server" OnCheckedChanged="chkZJBJ_Changed" AutoPostBack="true" /></td></tr>
-        <tr><td>chkWJDR</td><td><gt:gtCheckBox ID="chkWJDR" runat="server" OnCheckedChanged="chkWJDR_Changed" AutoPostBack="true" /></td></tr>
-        <tr><td>chkFZDR</td><td><gt:gtCheckBox ID="chkFZDR" runat="server" OnCheckedChanged="chkFZDR_Changed" AutoPostBack="true" /></td></tr>
-        <tr><td>chkQDDR</td><td><gt:gtCheckBox ID="chkQDDR" runat="server" OnCheckedChanged="chkQDDR_Changed" AutoPostBack="true" /></td></tr>
-        <tr><td>chkWLDR</td><td><gt:gtCheckBox ID="chkWLDR" runat="server" OnCheckedChanged="chkWLDR_Changed" AutoPostBack="true" /></td></tr>
-        <tr><td>chkWBBJD</td><td><gt:gtCheckBox ID="chkWBBJD" runat="server" OnCheckedChanged="chkWBBJD_Changed" AutoPostBack="true" /></td></tr>
-        <tr><td>chkWBPIC</td><td><gt:gtCheckBox ID="chkWBPIC" runat="server" OnCheckedChanged="chkWBPIC_Changed" AutoPostBack="true" /></td></tr>
-        <tr><td>chkGSDR</td><td><gt:gtCheckBox ID="chkGSDR" runat="server" OnCheckedChanged="chkGSDR_Changed" AutoPostBack="true" /></td></tr>
-        <tr><td>chkHTDR</td><td><gt:gtCheckBox ID="chkHTDR" runat="server" OnCheckedChanged="chkHTDR_Changed" AutoPostBack="true" /></td></tr>
-        <tr><td>chkWXCJD</td><td><gt:gtCheckBox ID="chkWXCJD" runat="server" OnCheckedChanged="chkWXCJD_Changed" AutoPostBack="true" /></td></tr>
-        <tr><td>chkGWCP</td><td><gt:gtCheckBox ID="chkGWCP" runat="server" OnCheckedChanged="chkGWCP_Changed" AutoPostBack="true" /></td></tr>
-        <tr><td>chkBYDCP</td><td><gt:gtCheckBox ID="chkBYDCP" runat="server" OnCheckedChanged="chkBYDCP_Changed" AutoPostBack="true" /></td></tr>
+        <tr><td></td><td><gt:gtCheckBox ID="chkWJDR" runat="server" OnCheckedChanged="chkWJDR_Changed" AutoPostBack="true" /></td></tr>
+        <tr><td></td><td><gt:gtCheckBox ID="chkFZDR" runat="server" OnCheckedChanged="chkFZDR_Changed" AutoPostBack="true" /></td></tr>
+        <tr><td></td><td><gt:gtCheckBox ID="chkQDDR" runat="server" OnCheckedChanged="chkQDDR_Changed" AutoPostBack="true" /></td></tr>
+        <tr><td></td><td><gt:gtCheckBox ID="chkWLDR" runat="server" OnCheckedChanged="chkWLDR_Changed" AutoPostBack="true" /></td></tr>
+        <tr><td></td><td><gt:gtCheckBox ID="chkWBBJD" runat="server" OnCheckedChanged="chkWBBJD_Changed" AutoPostBack="true" /></td></tr>
+        <tr><td></td><td><gt:gtCheckBox ID="chkWBPIC" runat="server" OnCheckedChanged="chkWBPIC_Changed" AutoPostBack="true" /></td></tr>
+        <tr><td></td><td><gt:gtCheckBox ID="chkGSDR" runat="server" OnCheckedChanged="chkGSDR_Changed" AutoPostBack="true" /></td></tr>
+        <tr><td></td><td><gt:gtCheckBox ID="chkHTDR" runat="server" OnCheckedChanged="chkHTDR_Changed" AutoPostBack="true" /></td></tr>
+        <tr><td></td><td><gt:gtCheckBox ID="chkWXCJD" runat="server" OnCheckedChanged="chkWXCJD_Changed" AutoPostBack="true" /></td></tr>
+        <tr><td></td><td><gt:gtCheckBox ID="chkGWCP" runat="server" OnCheckedChanged="chkGWCP_Changed" AutoPostBack="true" /></td></tr>
+        <tr><td></td><td><gt:gtCheckBox ID="chkBYDCP" runat="server" OnCheckedChanged="chkBYDCP_Changed" AutoPostBack="true" /></td></tr>
         <tr><td><gt:gtLabel ID="lblPLTJKXX" runat="server" Text="lblPLTJKXX" /></td><td><gt:gtCheckBox ID="chkBJSSWR" runat="server" OnCheckedChanged="chkBJSSWR_Changed" AutoPostBack="true" /></td></tr>
         <tr><td>chkBJXF</td><td><gt:gtCheckBox ID="chkBJXF" runat="server" OnCheckedChanged="chkBJXF_Changed" AutoPostBack="true" /></td></tr>
         <tr><td>chkBJSF</td><td><gt:gtCheckBox ID="chkBJSF" runat="server" OnCheckedChanged="chkBJSF_Changed" AutoPostBack="true" /></td></tr>

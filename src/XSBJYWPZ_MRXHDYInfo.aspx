@@ -9,7 +9,7 @@
     <table>
         <tr><td><gt:gtLabel ID="GtLabel3" runat="server" Text="线缆型号ID" /></td><td><gt:gtComboBox ID="cbxXLXHID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel7" runat="server" Text="线缆规格ID" /></td><td><gt:gtTextBox ID="txtXLGGID" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="lblTS" runat="server" Text="lblTS" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="lblTS" runat="server" Text="" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel8" runat="server" Text="线缆标准ID" /></td><td><gt:gtComboBox ID="cbxXLBZID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel9" runat="server" Text="电压等级ID" /></td><td><gt:gtComboBox ID="cbxDYDJID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel18" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>

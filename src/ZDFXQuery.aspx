@@ -12,7 +12,7 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="报价单号(撞出)" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtZCBJDH" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel10" runat="server" Text="流程状态" /></asp:TableCell><asp:TableCell runat="server"><gt:gtCheckedDropDownList ID="cbxWFState" CtrlName="cbxSTATE" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblJ" runat="server" Text="年度" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtND" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblN</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblN" runat="server" Text="lblN" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblN" runat="server" Text="" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel2" runat="server" Text="报价日期始" /></asp:TableCell><asp:TableCell runat="server"><gt:gtDateTimeTextBox ID="datBJRQS" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel4" runat="server" Text="报价日期止" /></asp:TableCell><asp:TableCell runat="server"><gt:gtDateTimeTextBox ID="datBJRQZ" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel5" runat="server" Text="客户" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtKH" runat="server" /></asp:TableCell></asp:TableRow>
@@ -30,7 +30,7 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel14" runat="server" Text="排序优先级" /></asp:TableCell><asp:TableCell runat="server"><gt:gtCheckedDropDownList ID="chkPXYXJ" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">已反馈</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkYFK" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblSFYXXG" runat="server" Text="报价单号(被撞)是否允许修改" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="HidBJDSFYXXG" CtrlName="txtSFYXXG" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblZDYY" runat="server" Text="lblZDYY" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="HidZDYY" CtrlName="txtZDYY" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblZDYY" runat="server" Text="撞单种类(不显示)" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="HidZDYY" CtrlName="txtZDYY" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow ID="tdBAXMKH" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
         <asp:TableRow ID="tdBACKRQ" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
         <asp:TableRow ID="tdBAXMXSY" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
