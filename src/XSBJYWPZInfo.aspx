@@ -29,7 +29,7 @@
         <tr><td>不清空调整最低限价</td><td><gt:gtCheckBox ID="chkBQKTZZDXJ" runat="server" /></td></tr>
         <tr><td>不清空调整报价</td><td><gt:gtCheckBox ID="chkBQKTZBJ" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblFZCZYZ" runat="server" Text="复制重置因子值" /></td><td><gt:gtComboBox ID="cbxFZCHYZZ" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="lblMXKXX" runat="server" Text="lblMXKXX" /></td><td><gt:gtCheckBox ID="chkZJBJ" runat="server" OnCheckedChanged="chkZJBJ_Changed" AutoPostBack="true" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblMXKXX" runat="server" Text="新增明细可选项" /></td><td><gt:gtCheckBox ID="chkZJBJ" runat="server" OnCheckedChanged="chkZJBJ_Changed" AutoPostBack="true" /></td></tr>
         <tr><td></td><td><gt:gtCheckBox ID="chkWJDR" runat="server" OnCheckedChanged="chkWJDR_Changed" AutoPostBack="true" /></td></tr>
         <tr><td></td><td><gt:gtCheckBox ID="chkFZDR" runat="server" OnCheckedChanged="chkFZDR_Changed" AutoPostBack="true" /></td></tr>
         <tr><td></td><td><gt:gtCheckBox ID="chkQDDR" runat="server" OnCheckedChanged="chkQDDR_Changed" AutoPostBack="true" /></td></tr>
@@ -41,9 +41,9 @@
         <tr><td></td><td><gt:gtCheckBox ID="chkWXCJD" runat="server" OnCheckedChanged="chkWXCJD_Changed" AutoPostBack="true" /></td></tr>
         <tr><td></td><td><gt:gtCheckBox ID="chkGWCP" runat="server" OnCheckedChanged="chkGWCP_Changed" AutoPostBack="true" /></td></tr>
         <tr><td></td><td><gt:gtCheckBox ID="chkBYDCP" runat="server" OnCheckedChanged="chkBYDCP_Changed" AutoPostBack="true" /></td></tr>
-        <tr><td><gt:gtLabel ID="lblPLTJKXX" runat="server" Text="lblPLTJKXX" /></td><td><gt:gtCheckBox ID="chkBJSSWR" runat="server" OnCheckedChanged="chkBJSSWR_Changed" AutoPostBack="true" /></td></tr>
-        <tr><td>chkBJXF</td><td><gt:gtCheckBox ID="chkBJXF" runat="server" OnCheckedChanged="chkBJXF_Changed" AutoPostBack="true" /></td></tr>
-        <tr><td>chkBJSF</td><td><gt:gtCheckBox ID="chkBJSF" runat="server" OnCheckedChanged="chkBJSF_Changed" AutoPostBack="true" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblPLTJKXX" runat="server" Text="批量调价可选项" /></td><td><gt:gtCheckBox ID="chkBJSSWR" runat="server" OnCheckedChanged="chkBJSSWR_Changed" AutoPostBack="true" /></td></tr>
+        <tr><td>报价下浮</td><td><gt:gtCheckBox ID="chkBJXF" runat="server" OnCheckedChanged="chkBJXF_Changed" AutoPostBack="true" /></td></tr>
+        <tr><td>报价上浮</td><td><gt:gtCheckBox ID="chkBJSF" runat="server" OnCheckedChanged="chkBJSF_Changed" AutoPostBack="true" /></td></tr>
         <tr><td><gt:gtLabel ID="lblZCFJGS" runat="server" Text="附件上传格式" /></td><td><gt:gtTextBox ID="txtZCFJGS" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblAJGBLR" runat="server" Text="型号精确筛选" /></td><td><gt:gtCheckBox ID="chkXHJQSX" runat="server" /></td></tr>
         <tr><td>规格精确筛选</td><td><gt:gtCheckBox ID="chkGGJQSX" runat="server" /></td></tr>
@@ -74,7 +74,7 @@
         <tr><td>隐藏价格相关栏目</td><td><gt:gtCheckBox ID="chkYCJGXGLM" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel42" runat="server" Text="自动撞单类型" /></td><td><gt:gtCheckedDropDownList ID="cbxZDZDLX" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel44" runat="server" Text="自动撞单月份" /></td><td><gt:gtNumTextBox ID="txtZDYF" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel45" runat="server" Text="GtLabel45" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel45" runat="server" Text="" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel43" runat="server" Text="撞单确认环节" /></td><td><gt:gtCheckedDropDownList ID="cbxZDQRHJ" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel46" runat="server" Text="不校验" /></td><td><gt:gtCheckedDropDownList ID="cbxBJY" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel10" runat="server" Text="客户+销售员相撞" /></td><td><gt:gtCheckBox ID="chkKHXSY" runat="server" /></td></tr>
@@ -88,34 +88,34 @@
         <tr><td><gt:gtLabel ID="GtLabel19" runat="server" Text="词组重复个数" /></td><td><gt:gtNumTextBox ID="txtCZCFGS" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="产品重复" /></td><td><gt:gtCheckBox ID="chkCPCF" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel12" runat="server" Text="产品重复比例" /></td><td><gt:gtNumTextBox ID="txtCPCFBL" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel13" runat="server" Text="GtLabel13" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel13" runat="server" Text="" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel14" runat="server" Text="产品重复个数" /></td><td><gt:gtNumTextBox ID="txtCPCFGS" runat="server" /></td></tr>
         <tr><td>产品+数量重复</td><td><gt:gtCheckBox ID="chkCPSLCF" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel15" runat="server" Text="产品+数量重复个数" /></td><td><gt:gtNumTextBox ID="txtCPSLCFGS" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel47" runat="server" Text="产品数量重复比例" /></td><td><gt:gtNumTextBox ID="txtCPSLCFBL" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel48" runat="server" Text="仅型号规格重复" /></td><td><gt:gtCheckBox ID="chkJXHGGCF" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel7" runat="server" Text="型号规格重复比例" /></td><td><gt:gtNumTextBox ID="txtXHGGCFBL" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel16" runat="server" Text="GtLabel16" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel16" runat="server" Text="" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel33" runat="server" Text="不区分标准" /></td><td><gt:gtCheckedDropDownList ID="cbxCPCFXLBZ" runat="server" /></td></tr>
         <tr><td>产品分段重复</td><td><gt:gtCheckBox ID="chkCPFDCF" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel32" runat="server" Text="明细条目差比例" /></td><td><gt:gtNumTextBox ID="txtMXTMCBL" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel34" runat="server" Text="GtLabel34" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel34" runat="server" Text="" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel37" runat="server" Text="明细分段数" /></td><td><gt:gtNumTextBox ID="txtMXFDS" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel39" runat="server" Text="小于分段数重复比例" /></td><td><gt:gtNumTextBox ID="txtXYFDSCFBL" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel40" runat="server" Text="GtLabel40" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel40" runat="server" Text="" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel35" runat="server" Text="大于分段数重复比例" /></td><td><gt:gtNumTextBox ID="txtDYFDSCFBL" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel36" runat="server" Text="GtLabel36" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel36" runat="server" Text="" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel11" runat="server" Text="备案项目客户名称重复" /></td><td><gt:gtCheckBox ID="chkBAXMKHMC" runat="server" /></td></tr>
         <tr><td>备案项目名称重复</td><td><gt:gtCheckBox ID="chkBAXMMC" runat="server" /></td></tr>
         <tr><td>备案项目名称+销售员重复</td><td><gt:gtCheckBox ID="chkBAXMXSY" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel22" runat="server" Text="GtLabel22" /></td><td><gt:gtTextBox ID="diyWHR" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel23" runat="server" Text="GtLabel23" /></td><td><gt:gtDateTime ID="diyWHSJ" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel22" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="diyWHR" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel23" runat="server" Text="维护时间" /></td><td><gt:gtDateTime ID="diyWHSJ" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel24" runat="server" Text="APP查价筛选方式" /></td><td><gt:gtComboBox ID="cbxXSFS" runat="server" OnSelectedIndexChanged="OncbxXSFS_SelectChanged" AutoPostBack="true" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel17" runat="server" Text="允许查看的产品目录" /></td><td><gt:gtCheckedDropDownList ID="cbxCPML" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="Gtlabel20" runat="server" Text="铜导体归属材料ID" /></td><td><gt:gtCheckedDropDownList ID="cbxTDTGSCLID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="Gtlabel21" runat="server" Text="铝导体归属材料ID" /></td><td><gt:gtCheckedDropDownList ID="cbxLDTGSCLID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="Gtlabel38" runat="server" Text="中标利润公式" /></td><td><gt:gtComboBox ID="cbxZBLRGS" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel26" runat="server" Text="GtLabel26" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel26" runat="server" Text="" /></td></tr>
         <tr><td><gt:gtLabel ID="lblSYBJFL" runat="server" Text="适用报价分类" /></td><td><gt:gtComboBox ID="cbxSYBJFL" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel28" runat="server" Text="价格表ID" /></td><td><gt:gtComboBox ID="cbxSYJGB" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel31" runat="server" Text="微信会员价格表ID" /></td><td><gt:gtComboBox ID="cbxWXHYJGBID" runat="server" /></td></tr>
@@ -132,7 +132,7 @@
         <tr><td><gt:gtLabel ID="lblJGPSTZBM" runat="server" Text="物料缺失通知部门" /></td><td><gt:gtCheckedDropDownList ID="cbxJGPSTZBM" runat="server" OnSelectedIndexChanged="OncbxJGPSTZBM_SelectChanged" AutoPostBack="true" /></td></tr>
         <tr><td><gt:gtLabel ID="lblJGPSTZR" runat="server" Text="结构派生通知人" /></td><td><gt:gtCheckedDropDownList ID="cbxJGPSTZR" runat="server" /></td></tr>
         <tr><td>优先通知尺重表负责人</td><td><gt:gtCheckBox ID="chkYXTZCZBFZR" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel18" runat="server" Text="GtLabel18" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel18" runat="server" Text="" /></td></tr>
         <tr><td>维护人</td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="维护时间" /></td><td><gt:gtDateTime ID="datWHSJ" runat="server" /></td></tr>
     </table>
@@ -143,7 +143,7 @@
         <tr id="trHG3" runat="server"><td runat="server"></td></tr>
         <tr id="trHG4" runat="server"><td runat="server"></td></tr>
         <tr id="trHG5" runat="server"><td runat="server"></td></tr>
-        <tr id="tr1" runat="server"><td runat="server"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td><td runat="server"><gt:gtCheckedDropDownList ID="cbx1" runat="server" /></td></tr>
+        <tr id="tr1" runat="server"><td runat="server"><gt:gtLabel ID="GtLabel2" runat="server" Text="" /></td><td runat="server"><gt:gtCheckedDropDownList ID="cbx1" runat="server" /></td></tr>
         <tr id="trHG8" runat="server"><td runat="server"></td></tr>
         <tr id="trHG6" runat="server"><td runat="server"></td></tr>
         <tr id="trHG7" runat="server"><td runat="server"></td></tr>
