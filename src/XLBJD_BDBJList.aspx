@@ -27,56 +27,56 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="AddTable" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtScrollTop</asp:TableCell><asp:TableCell runat="server"><input type="text" id="txtScrollTop" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><input type="text" id="txtScrollTop" runat="server" style="display:none" /></asp:TableCell></asp:TableRow>
     </asp:Table>
     <gt:gtGridView ID="grdGrid" runat="server" AutoGenerateColumns="False" OnRowDoubleClick="grdGrid_OnRowDoubleClick">
         <Columns>
-            <asp:BoundField DataField="BJDID" HeaderText="BJDID" />
-            <asp:BoundField DataField="BJDXH" HeaderText="BJDXH" />
-            <asp:BoundField DataField="BJDHZXX" HeaderText="BJDHZXX" />
-            <asp:BoundField DataField="XSSX" HeaderText="XSSX" />
-            <asp:BoundField DataField="BDBJDID" HeaderText="BDBJDID" />
-            <asp:BoundField DataField="BDBJDXH" HeaderText="BDBJDXH" />
-            <asp:BoundField DataField="BDBJDBJRQ" HeaderText="BDBJDBJRQ" />
-            <asp:BoundField DataField="px" HeaderText="px" />
-            <asp:BoundField DataField="BJDZFLX" HeaderText="BJDZFLX" />
-            <asp:BoundField DataField="BJCPXX" HeaderText="BJCPXX" />
-            <asp:BoundField DataField="XLXHID" HeaderText="XLXHID" />
-            <asp:BoundField DataField="XLGGID" HeaderText="XLGGID" />
-            <asp:BoundField DataField="XLBZID" HeaderText="XLBZID" />
-            <asp:BoundField DataField="DYDJID" HeaderText="DYDJID" />
-            <asp:BoundField DataField="XLYSID" HeaderText="XLYSID" />
-            <asp:BoundField DataField="JLDW" HeaderText="JLDW" />
-            <asp:BoundField DataField="BJSL" HeaderText="BJSL" />
-            <asp:BoundField DataField="BDBZ" HeaderText="BDBZ" />
-            <asp:BoundField DataField="CPBJ" HeaderText="CPBJ" />
-            <asp:BoundField DataField="CLCBLRL" HeaderText="CLCBLRL" />
-            <asp:BoundField DataField="LRL" HeaderText="LRL" />
-            <asp:BoundField DataField="CPJJ" HeaderText="CPJJ" />
-            <asp:BoundField DataField="BJDHQCLCB" HeaderText="BJDHQCLCB" />
-            <asp:BoundField DataField="TZJG" HeaderText="TZJG" />
-            <asp:BoundField DataField="BJJE" HeaderText="BJJE" />
-            <asp:BoundField DataField="BJDYZ" HeaderText="BJDYZ" />
-            <asp:BoundField DataField="YZZ01" HeaderText="YZZ01" />
-            <asp:BoundField DataField="YZZ02" HeaderText="YZZ02" />
-            <asp:BoundField DataField="YZZ03" HeaderText="YZZ03" />
-            <asp:BoundField DataField="YZZ04" HeaderText="YZZ04" />
-            <asp:BoundField DataField="YZZ05" HeaderText="YZZ05" />
-            <asp:BoundField DataField="YZZ06" HeaderText="YZZ06" />
-            <asp:BoundField DataField="YZZ07" HeaderText="YZZ07" />
-            <asp:BoundField DataField="YZZ08" HeaderText="YZZ08" />
-            <asp:BoundField DataField="YZZ09" HeaderText="YZZ09" />
-            <asp:BoundField DataField="YZZ10" HeaderText="YZZ10" />
-            <asp:BoundField DataField="YZZ11" HeaderText="YZZ11" />
-            <asp:BoundField DataField="YZZ12" HeaderText="YZZ12" />
-            <asp:BoundField DataField="YZZ13" HeaderText="YZZ13" />
-            <asp:BoundField DataField="YZZ14" HeaderText="YZZ14" />
-            <asp:BoundField DataField="YZZ15" HeaderText="YZZ15" />
-            <asp:BoundField DataField="YZZ16" HeaderText="YZZ16" />
-            <asp:BoundField DataField="YZZ17" HeaderText="YZZ17" />
-            <asp:BoundField DataField="YZZ18" HeaderText="YZZ18" />
-            <asp:BoundField DataField="YZZ19" HeaderText="YZZ19" />
-            <asp:BoundField DataField="YZZ20" HeaderText="YZZ20" />
+            <asp:BoundField DataField="BJDID" HeaderText="报价单号" Visible="False" />
+            <asp:BoundField DataField="BJDXH" HeaderText="序号" Visible="False" />
+            <asp:BoundField DataField="BJDHZXX" HeaderText="报价单号" />
+            <asp:BoundField DataField="XSSX" HeaderText="显示序号" />
+            <asp:BoundField DataField="BDBJDID" HeaderText="" Visible="False" />
+            <asp:BoundField DataField="BDBJDXH" HeaderText="" Visible="False" />
+            <asp:BoundField DataField="BDBJDBJRQ" HeaderText="报价日期" />
+            <asp:BoundField DataField="px" HeaderText="" Visible="False" />
+            <asp:BoundField DataField="BJDZFLX" HeaderText="" Visible="False" />
+            <asp:BoundField DataField="BJCPXX" HeaderText="报价产品" />
+            <asp:BoundField DataField="XLXHID" HeaderText="型号" />
+            <asp:BoundField DataField="XLGGID" HeaderText="规格" />
+            <asp:BoundField DataField="XLBZID" HeaderText="标准" />
+            <asp:BoundField DataField="DYDJID" HeaderText="电压等级" />
+            <asp:BoundField DataField="XLYSID" HeaderText="颜色" />
+            <asp:BoundField DataField="JLDW" HeaderText="计量单位" />
+            <asp:BoundField DataField="BJSL" HeaderText="报价数量" />
+            <asp:BoundField DataField="BDBZ" HeaderText="比对报价" />
+            <asp:BoundField DataField="CPBJ" HeaderText="报价" />
+            <asp:BoundField DataField="CLCBLRL" HeaderText="料价价差率(%)" />
+            <asp:BoundField DataField="LRL" HeaderText="价格表表价价差率(%)" />
+            <asp:BoundField DataField="CPJJ" HeaderText="价格表表价" />
+            <asp:BoundField DataField="BJDHQCLCB" HeaderText="报价单行情料价" />
+            <asp:BoundField DataField="TZJG" HeaderText="调整报价" />
+            <asp:BoundField DataField="BJJE" HeaderText="报价金额" />
+            <asp:BoundField DataField="BJDYZ" HeaderText="" Visible="False" />
+            <asp:BoundField DataField="YZZ01" HeaderText="" />
+            <asp:BoundField DataField="YZZ02" HeaderText="" />
+            <asp:BoundField DataField="YZZ03" HeaderText="" />
+            <asp:BoundField DataField="YZZ04" HeaderText="" />
+            <asp:BoundField DataField="YZZ05" HeaderText="" />
+            <asp:BoundField DataField="YZZ06" HeaderText="" />
+            <asp:BoundField DataField="YZZ07" HeaderText="" />
+            <asp:BoundField DataField="YZZ08" HeaderText="" />
+            <asp:BoundField DataField="YZZ09" HeaderText="" />
+            <asp:BoundField DataField="YZZ10" HeaderText="" />
+            <asp:BoundField DataField="YZZ11" HeaderText="" />
+            <asp:BoundField DataField="YZZ12" HeaderText="" />
+            <asp:BoundField DataField="YZZ13" HeaderText="" />
+            <asp:BoundField DataField="YZZ14" HeaderText="" />
+            <asp:BoundField DataField="YZZ15" HeaderText="" />
+            <asp:BoundField DataField="YZZ16" HeaderText="" />
+            <asp:BoundField DataField="YZZ17" HeaderText="" />
+            <asp:BoundField DataField="YZZ18" HeaderText="" />
+            <asp:BoundField DataField="YZZ19" HeaderText="" />
+            <asp:BoundField DataField="YZZ20" HeaderText="" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

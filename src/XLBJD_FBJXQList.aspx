@@ -12,15 +12,15 @@
     <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="False">
         <Columns>
             <asp:BoundField DataField="XLXSBJDMX_XH" HeaderText="序号" />
-            <asp:BoundField DataField="XLXSBJDMX_XSSX" HeaderText="XLXSBJDMX_XSSX" />
+            <asp:BoundField DataField="XLXSBJDMX_XSSX" HeaderText="显示序号" />
             <asp:BoundField DataField="XLXSBJDMX_XLXHID" HeaderText="型号" />
             <asp:BoundField DataField="XLXSBJDMX_JGBBJ" HeaderText="价格表表价" />
             <asp:BoundField DataField="XLXSBJDMX_XLGGID" HeaderText="规格" />
             <asp:BoundField DataField="XLBZ" HeaderText="标准" />
-            <asp:BoundField DataField="XLXSBJDMX_DYDJID" HeaderText="XLXSBJDMX_DYDJID" />
+            <asp:BoundField DataField="XLXSBJDMX_DYDJID" HeaderText="电压等级" />
             <asp:BoundField DataField="XLXSBJDMX_BJCP" HeaderText="报价产品" />
             <asp:BoundField DataField="XLXSBJDMX_JLDW" HeaderText="计量单位" />
-            <asp:BoundField DataField="XLXSBJDMX_JSYCBZ" HeaderText="XLXSBJDMX_JSYCBZ" />
+            <asp:BoundField DataField="XLXSBJDMX_JSYCBZ" HeaderText="负表价原因" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

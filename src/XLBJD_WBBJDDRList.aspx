@@ -25,21 +25,21 @@
     </asp:Table>
     <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="False" OnRowDoubleClick="ContentGrid_RowDoubleClick">
         <Columns>
-            <asp:BoundField DataField="XLWBBJDML_WBBJDID" HeaderText="XLWBBJDML_WBBJDID" />
-            <asp:BoundField DataField="XLWBBJDML_BJDID" HeaderText="XLWBBJDML_BJDID" />
-            <asp:BoundField DataField="XLWBBJDML_WBBJDMC" HeaderText="XLWBBJDML_WBBJDMC" />
-            <asp:BoundField DataField="XLWBBJDML_EXCEL" HeaderText="XLWBBJDML_EXCEL" />
-            <asp:BoundField DataField="XLWBBJDML_SHEET" HeaderText="XLWBBJDML_SHEET" />
-            <asp:BoundField DataField="XLWBBJDML_DRSJ" HeaderText="XLWBBJDML_DRSJ" />
-            <asp:BoundField DataField="HTBH" HeaderText="HTBH" />
-            <asp:BoundField DataField="HTMC" HeaderText="HTMC" />
-            <asp:BoundField DataField="XLWBBJDML_HTBH" HeaderText="XLWBBJDML_HTBH" />
-            <asp:BoundField DataField="XLWBBJDML_WHR" HeaderText="XLWBBJDML_WHR" />
-            <asp:BoundField DataField="XLWBBJDML_WHSJ" HeaderText="XLWBBJDML_WHSJ" />
-            <asp:BoundField DataField="BlueFlag" HeaderText="BlueFlag" />
-            <asp:BoundField DataField="XLWBBJDML_MLFZH" HeaderText="XLWBBJDML_MLFZH" />
-            <asp:BoundField DataField="XLWBBJDML_FS" HeaderText="XLWBBJDML_FS" />
-            <asp:BoundField DataField="XLWBBJDML_FSXH" HeaderText="XLWBBJDML_FSXH" />
+            <asp:BoundField DataField="XLWBBJDML_WBBJDID" HeaderText="表号" />
+            <asp:BoundField DataField="XLWBBJDML_BJDID" HeaderText="报价单号" />
+            <asp:BoundField DataField="XLWBBJDML_WBBJDMC" HeaderText="表名" />
+            <asp:BoundField DataField="XLWBBJDML_EXCEL" HeaderText="Excel文件" />
+            <asp:BoundField DataField="XLWBBJDML_SHEET" HeaderText="导入页面" />
+            <asp:BoundField DataField="XLWBBJDML_DRSJ" HeaderText="导入时间" />
+            <asp:BoundField DataField="HTBH" HeaderText="合同编号" />
+            <asp:BoundField DataField="HTMC" HeaderText="合同名称" />
+            <asp:BoundField DataField="XLWBBJDML_HTBH" HeaderText="合同编号" Visible="False" />
+            <asp:BoundField DataField="XLWBBJDML_WHR" HeaderText="维护人" />
+            <asp:BoundField DataField="XLWBBJDML_WHSJ" HeaderText="维护时间" />
+            <asp:BoundField DataField="BlueFlag" HeaderText="" Visible="False" />
+            <asp:BoundField DataField="XLWBBJDML_MLFZH" HeaderText="" Visible="False" />
+            <asp:BoundField DataField="XLWBBJDML_FS" HeaderText="" Visible="False" />
+            <asp:BoundField DataField="XLWBBJDML_FSXH" HeaderText="" Visible="False" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

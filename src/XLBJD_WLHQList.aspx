@@ -8,11 +8,11 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="False">
         <Columns>
-            <asp:BoundField DataField="BJCLID" HeaderText="材料名称" />
-            <asp:BoundField DataField="BJCLMC" HeaderText="BJCLMC" />
-            <asp:BoundField DataField="BJJLDW" HeaderText="BJJLDW" />
-            <asp:BoundField DataField="BJDWSJG" HeaderText="BJDWSJG" />
-            <asp:BoundField DataField="BJDHSJG" HeaderText="BJDHSJG" />
+            <asp:BoundField DataField="BJCLID" HeaderText="物料编码" />
+            <asp:BoundField DataField="BJCLMC" HeaderText="物料名称" />
+            <asp:BoundField DataField="BJJLDW" HeaderText="计量单位" />
+            <asp:BoundField DataField="BJDWSJG" HeaderText="无税材料价格（元/Kg）" />
+            <asp:BoundField DataField="BJDHSJG" HeaderText="含税材料价格（元/Kg）" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

@@ -12,15 +12,15 @@
     </asp:Table>
     <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="False">
         <Columns>
-            <asp:BoundField DataField="PX" HeaderText="PX" />
-            <asp:BoundField DataField="XLXSBJDMX_XSSX" HeaderText="XLXSBJDMX_XSSX" />
+            <asp:BoundField DataField="PX" HeaderText="" Visible="False" />
+            <asp:BoundField DataField="XLXSBJDMX_XSSX" HeaderText="显示序号" />
             <asp:BoundField DataField="XLXSBJDMX_BJDID" HeaderText="报价单号" />
             <asp:BoundField DataField="XLXSBJDMX_XH" HeaderText="序号" />
             <asp:BoundField DataField="XLXSBJDMX_XLXHID" HeaderText="型号" />
             <asp:BoundField DataField="XLXSBJDMX_XLGGID" HeaderText="规格" />
             <asp:BoundField DataField="XLBZ" HeaderText="标准" />
-            <asp:BoundField DataField="XLXSBJDMX_XLBZID" HeaderText="标准" />
-            <asp:BoundField DataField="XLXSBJDMX_DYDJID" HeaderText="XLXSBJDMX_DYDJID" />
+            <asp:BoundField DataField="XLXSBJDMX_XLBZID" HeaderText="标准" Visible="False" />
+            <asp:BoundField DataField="XLXSBJDMX_DYDJID" HeaderText="电压等级" />
             <asp:BoundField DataField="XLXSBJDMX_JLDW" HeaderText="计量单位" />
             <asp:BoundField DataField="XLXSBJDMX_BJCP" HeaderText="报价产品" />
             <asp:BoundField DataField="XLXSBJDMX_BJSL" HeaderText="报价数量" />

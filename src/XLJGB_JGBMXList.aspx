@@ -31,14 +31,14 @@
     </asp:Table>
     <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="False" CheckBox="True">
         <Columns>
-            <asp:BoundField DataField="JGBXX" HeaderText="JGBXX" />
+            <asp:BoundField DataField="JGBXX" HeaderText="基价价格表" />
             <asp:BoundField DataField="XLXSJGBMX_JGBID" HeaderText="价格表编号" />
             <asp:BoundField DataField="XLXSJGBMX_XH" HeaderText="序号" />
             <asp:BoundField DataField="XLXSJGBMX_XLXHID" HeaderText="型号" />
             <asp:BoundField DataField="XLXSJGBMX_XLGGID" HeaderText="规格" />
             <asp:BoundField DataField="XLBZ" HeaderText="标准" />
             <asp:BoundField DataField="XLXSJGBMX_DYDJID" HeaderText="电压等级" />
-            <asp:BoundField DataField="JLDW" HeaderText="JLDW" />
+            <asp:BoundField DataField="JLDW" HeaderText="计量单位" />
             <asp:BoundField DataField="XLXSJGBMX_YXQS" HeaderText="有效期始" />
             <asp:BoundField DataField="XLXSJGBMX_YXQZ" HeaderText="有效期止" />
             <asp:BoundField DataField="XLXSJGBMX_SYXH" HeaderText="所依序号" />

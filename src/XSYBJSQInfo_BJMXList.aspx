@@ -16,7 +16,7 @@
             <asp:BoundField DataField="XLXSBJDMX_BJCP" HeaderText="报价产品" />
             <asp:BoundField DataField="XLXSBJDMX_BJSL" HeaderText="报价数量" />
             <asp:BoundField DataField="XLXSBJDMX_CPBJ" HeaderText="报价" />
-            <asp:BoundField DataField="XLXSBJDMX_TZQBJJE" HeaderText="XLXSBJDMX_TZQBJJE" />
+            <asp:BoundField DataField="XLXSBJDMX_TZQBJJE" HeaderText="调整前报价金额" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>
