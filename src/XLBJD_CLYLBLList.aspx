@@ -12,7 +12,15 @@
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <asp:Table ID="CustomButton" runat="server">
     </asp:Table>
-    <gt:gtAjaxGridView ID="grdSHD" runat="server" AutoGenerateColumns="True" />
+    <gt:gtAjaxGridView ID="grdSHD" runat="server" AutoGenerateColumns="False" CheckBox="True">
+        <Columns>
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJCL_BJCLID" HeaderText="材料编码" ReadOnly="true" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJCL_BJCLMC" HeaderText="材料名称" ReadOnly="true" />
+            <gt:gtAjaxGridViewColumn DataField="CLYLBL" HeaderText="材料用量比例" EditType="Number" />
+            <gt:gtAjaxGridViewColumn DataField="CLYL" HeaderText="材料数量" ReadOnly="true" />
+            <gt:gtAjaxGridViewColumn DataField="CLJG" HeaderText="材料单价" ReadOnly="true" />
+        </Columns>
+    </gt:gtAjaxGridView>
     <gt:gtPageControl ID="Tab" runat="server">
             <gt:gtPagePanel ID="pagSHD" runat="server" />
         </gt:gtPageControl>

@@ -9,7 +9,16 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="ButtonTable" runat="server">
     </asp:Table>
-    <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="True" CheckBox="True" />
+    <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="False" CheckBox="True">
+        <Columns>
+            <asp:BoundField DataField="XLXSCLQD_XLXHID" HeaderText="型号" />
+            <asp:BoundField DataField="XLXSCLQD_XLGGID" HeaderText="规格" />
+            <asp:BoundField DataField="XLXSCLQD_XLBZID" HeaderText="标准" Visible="False" />
+            <asp:BoundField DataField="XLXSCLQD_DYDJID" HeaderText="电压等级" />
+            <asp:BoundField DataField="XLXSCLQD_CLZL" HeaderText="材料重量" />
+            <asp:BoundField DataField="XLBZ" HeaderText="标准" />
+        </Columns>
+    </gt:gtGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
 </asp:Content>

@@ -8,7 +8,13 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
-    <gt:gtAjaxGridView ID="QueryGrid" runat="server" AutoGenerateColumns="True" OnCalculateField="QueryGrid_CalculateField" OnGetDropDownColumnItems="QueryGrid_OnGetDropDownColumnItems" />
+    <gt:gtAjaxGridView ID="QueryGrid" runat="server" AutoGenerateColumns="False" CheckBox="True" OnCalculateField="QueryGrid_CalculateField" OnGetDropDownColumnItems="QueryGrid_OnGetDropDownColumnItems">
+        <Columns>
+            <gt:gtAjaxGridViewColumn DataField="XLWBBJDLM_LMBH" HeaderText="栏目编号" ReadOnly="true" />
+            <gt:gtAjaxGridViewColumn DataField="XLWBBJDLM_LMMC" HeaderText="栏目名称" ReadOnly="true" />
+            <gt:gtAjaxGridViewColumn DataField="XLWBBJDLM_ZDLMLX" HeaderText="指定栏目类型" EditType="DropDownList" />
+        </Columns>
+    </gt:gtAjaxGridView>
     <gt:gtPageControl ID="Tab" runat="server">
             <gt:gtPagePanel ID="DetailPanel" runat="server" />
         </gt:gtPageControl>

@@ -10,7 +10,15 @@
     <asp:Table ID="tblToolButton" runat="server">
         <asp:TableRow ID="TableRow1" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
     </asp:Table>
-    <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="True" />
+    <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
+        <Columns>
+            <asp:BoundField DataField="XLWBBJDXHDZB_WBXLXHID" HeaderText="外部型号" />
+            <asp:BoundField DataField="XLWBBJDXHDZB_XLXHID" HeaderText="系统型号" />
+            <asp:BoundField DataField="XLWBBJDXHDZB_WHR" HeaderText="维护人" />
+            <asp:BoundField DataField="XLWBBJDXHDZB_WHRID" HeaderText="维护人工号" />
+            <asp:BoundField DataField="XLWBBJDXHDZB_WHSJ" HeaderText="维护时间" />
+        </Columns>
+    </gt:gtGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
     <asp:HiddenField ID="txtDRHHList" runat="server" />

@@ -23,7 +23,16 @@
         <tr id="tr3" runat="server"><td runat="server"></td></tr>
         <tr id="tr5" runat="server"><td runat="server"></td></tr>
     </table>
-    <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="True" />
+    <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
+        <Columns>
+            <asp:BoundField DataField="XLXHID" HeaderText="型号" />
+            <asp:BoundField DataField="XLGGID" HeaderText="规格" />
+            <asp:BoundField DataField="XLBZID" HeaderText="标准" />
+            <asp:BoundField DataField="DYDJID" HeaderText="电压等级" />
+            <asp:BoundField DataField="BJSL" HeaderText="报价数量" />
+            <asp:BoundField DataField="MMKJF" HeaderText="开机费" />
+        </Columns>
+    </gt:gtGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
 </asp:Content>

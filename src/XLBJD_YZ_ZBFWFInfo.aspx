@@ -28,7 +28,14 @@
         <tr id="TotalAmountRow" runat="server"><td runat="server"></td></tr>
         <tr id="YzRow" runat="server"><td runat="server"></td></tr>
     </table>
-    <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="True" />
+    <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
+        <Columns>
+            <asp:BoundField DataField="XLXSZBFWFL_ZBJES" HeaderText="中标金额始" />
+            <asp:BoundField DataField="XLXSZBFWFL_ZBJEZ" HeaderText="中标金额止" />
+            <asp:BoundField DataField="XLXSZBFWFL_FL" HeaderText="费率" />
+            <asp:BoundField DataField="ZBFWF" HeaderText="中标服务费" />
+        </Columns>
+    </gt:gtGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
     <asp:HiddenField ID="txtZJE" runat="server" />

@@ -9,7 +9,14 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">
     </asp:Table>
-    <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="True" CheckBox="True" />
+    <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False" CheckBox="True">
+        <Columns>
+            <asp:BoundField DataField="JGCZBID" HeaderText="结构尺重表号" />
+            <asp:BoundField DataField="JGCZBBBID" HeaderText="结构尺重表版本号" />
+            <asp:BoundField DataField="JGCZBMC" HeaderText="结构尺重表名称" />
+            <asp:BoundField DataField="BJZJWHSJ" HeaderText="维护时间" />
+        </Columns>
+    </gt:gtGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
 </asp:Content>

@@ -11,7 +11,14 @@
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <asp:Table ID="CustomButton" runat="server">
     </asp:Table>
-    <gt:gtAjaxGridView ID="FactorGrid" runat="server" AutoGenerateColumns="True" />
+    <gt:gtAjaxGridView ID="FactorGrid" runat="server" AutoGenerateColumns="False" CheckBox="True">
+        <Columns>
+            <gt:gtAjaxGridViewColumn DataField="XLXSJGBYZ_YZID" HeaderText="调价因子编码" ReadOnly="true" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSTZYZ_YZMC" HeaderText="调价因子名称" ReadOnly="true" />
+            <gt:gtAjaxGridViewColumn DataField="JJFS" HeaderText="调价方式" ReadOnly="true" />
+            <gt:gtAjaxGridViewColumn DataField="YZZ" HeaderText="因子值" EditType="Number" />
+        </Columns>
+    </gt:gtAjaxGridView>
     <gt:gtPageControl ID="Tab" runat="server">
             <gt:gtPagePanel ID="FactorPagePanel" runat="server" />
         </gt:gtPageControl>
