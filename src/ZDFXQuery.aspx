@@ -29,8 +29,8 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server">报价日期倒序</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkBJRQDX" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel14" runat="server" Text="排序优先级" /></asp:TableCell><asp:TableCell runat="server"><gt:gtCheckedDropDownList ID="chkPXYXJ" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">已反馈</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkYFK" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblSFYXXG" runat="server" Text="报价单号(被撞)是否允许修改" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="HidBJDSFYXXG" CtrlName="txtSFYXXG" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblZDYY" runat="server" Text="撞单种类(不显示)" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="HidZDYY" CtrlName="txtZDYY" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblSFYXXG" runat="server" Text="报价单号(被撞)是否允许修改" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="HidBJDSFYXXG" CtrlName="txtSFYXXG" runat="server" style="display:none" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblZDYY" runat="server" Text="撞单种类(不显示)" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="HidZDYY" CtrlName="txtZDYY" runat="server" style="display:none" /></asp:TableCell></asp:TableRow>
         <asp:TableRow ID="tdBAXMKH" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
         <asp:TableRow ID="tdBACKRQ" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
         <asp:TableRow ID="tdBAXMXSY" runat="server"><asp:TableCell runat="server" /></asp:TableRow>
