@@ -7,12 +7,12 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
-        <tr><td colspan="2"><gt:gtLabel ID="lblBJCP" runat="server" Text="lblBJCP" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="lblBJCP" runat="server" Text="" /></td></tr>
     </table>
     <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
         <Columns>
             <asp:BoundField DataField="CLJG" HeaderText="材料价格" />
-            <asp:BoundField DataField="px0" HeaderText="px0" />
+            <asp:BoundField DataField="px0" HeaderText="" Visible="False" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

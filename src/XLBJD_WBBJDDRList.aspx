@@ -8,38 +8,38 @@
     <gt:gtToolButton ID="btnFZNRDR" runat="server" Text="复制内容导入" OnClick="btnFZNRDR_Click" />
     <gt:gtToolButton ID="btnDR" runat="server" Text="导入Excel文件" OnClick="btnDR_OnClick" />
     <gt:gtToolButton ID="btnWBBJDNR" runat="server" Text="查看导入内容" OnClick="btnWBBJDNR_Click" />
-    <gt:gtToolButton ID="btnWBBJDMX" runat="server" Text="btnWBBJDMX" OnClick="btnWBBJDMX_Click" />
+    <gt:gtToolButton ID="btnWBBJDMX" runat="server" Text="" OnClick="btnWBBJDMX_Click" />
     <gt:gtToolButton ID="btnSCDRNR" runat="server" Text="删除导入内容" OnClick="btnSCDRNR_Click" />
     <gt:gtToolButton ID="btnXHTH" runat="server" Text="型号替换" OnClick="btnXHTH_Click" />
-    <gt:gtButton ID="btnCallBack" runat="server" Text="btnCallBack" OnClick="btnCallBack_Click" />
-    <gt:gtButton ID="btnCallBack1" runat="server" Text="btnCallBack1" />
-    <gt:gtButton ID="btnCallBack2" runat="server" Text="btnCallBack2" OnClick="btnCallBack2_Click" />
-    <gt:gtButton ID="btnOpen" runat="server" Text="btnOpen" OnClick="btnOpen_Click" />
-    <gt:gtButton ID="btnOpenMXByFZNR" runat="server" Text="btnOpenMXByFZNR" OnClick="btnOpenMXByFZNR_Click" />
-    <gt:gtButton ID="btnOpenMXJL" runat="server" Text="btnOpenMXJL" OnClick="btnOpenMXJL_Click" />
+    <gt:gtButton ID="btnCallBack" runat="server" Text="" style="display:none" OnClick="btnCallBack_Click" />
+    <gt:gtButton ID="btnCallBack1" runat="server" Text="" style="display:none" />
+    <gt:gtButton ID="btnCallBack2" runat="server" Text="" style="display:none" OnClick="btnCallBack2_Click" />
+    <gt:gtButton ID="btnOpen" runat="server" Text="打开报价单明细列表" OnClick="btnOpen_Click" />
+    <gt:gtButton ID="btnOpenMXByFZNR" runat="server" Text="" style="display:none" OnClick="btnOpenMXByFZNR_Click" />
+    <gt:gtButton ID="btnOpenMXJL" runat="server" Text="" style="display:none" OnClick="btnOpenMXJL_Click" />
     <gt:gtButton ID="btnAutoClose" runat="server" Text="关闭" OnClick="btnAutoClose_Click" />
-    <gt:gtButton ID="btnOpenFZR" runat="server" Text="btnOpenFZR" OnClick="btnOpenFZR_Click" />
+    <gt:gtButton ID="btnOpenFZR" runat="server" Text="" style="display:none" OnClick="btnOpenFZR_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="ButtonTable" runat="server">
     </asp:Table>
     <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="False" OnRowDoubleClick="ContentGrid_RowDoubleClick">
         <Columns>
-            <asp:BoundField DataField="XLWBBJDML_WBBJDID" HeaderText="XLWBBJDML_WBBJDID" />
-            <asp:BoundField DataField="XLWBBJDML_BJDID" HeaderText="XLWBBJDML_BJDID" />
-            <asp:BoundField DataField="XLWBBJDML_WBBJDMC" HeaderText="XLWBBJDML_WBBJDMC" />
-            <asp:BoundField DataField="XLWBBJDML_EXCEL" HeaderText="XLWBBJDML_EXCEL" />
-            <asp:BoundField DataField="XLWBBJDML_SHEET" HeaderText="XLWBBJDML_SHEET" />
-            <asp:BoundField DataField="XLWBBJDML_DRSJ" HeaderText="XLWBBJDML_DRSJ" />
-            <asp:BoundField DataField="HTBH" HeaderText="HTBH" />
-            <asp:BoundField DataField="HTMC" HeaderText="HTMC" />
-            <asp:BoundField DataField="XLWBBJDML_HTBH" HeaderText="XLWBBJDML_HTBH" />
-            <asp:BoundField DataField="XLWBBJDML_WHR" HeaderText="XLWBBJDML_WHR" />
-            <asp:BoundField DataField="XLWBBJDML_WHSJ" HeaderText="XLWBBJDML_WHSJ" />
-            <asp:BoundField DataField="BlueFlag" HeaderText="BlueFlag" />
-            <asp:BoundField DataField="XLWBBJDML_MLFZH" HeaderText="XLWBBJDML_MLFZH" />
-            <asp:BoundField DataField="XLWBBJDML_FS" HeaderText="XLWBBJDML_FS" />
-            <asp:BoundField DataField="XLWBBJDML_FSXH" HeaderText="XLWBBJDML_FSXH" />
+            <asp:BoundField DataField="XLWBBJDML_WBBJDID" HeaderText="表号" />
+            <asp:BoundField DataField="XLWBBJDML_BJDID" HeaderText="报价单号" />
+            <asp:BoundField DataField="XLWBBJDML_WBBJDMC" HeaderText="表名" />
+            <asp:BoundField DataField="XLWBBJDML_EXCEL" HeaderText="Excel文件" />
+            <asp:BoundField DataField="XLWBBJDML_SHEET" HeaderText="导入页面" />
+            <asp:BoundField DataField="XLWBBJDML_DRSJ" HeaderText="导入时间" />
+            <asp:BoundField DataField="HTBH" HeaderText="合同编号" />
+            <asp:BoundField DataField="HTMC" HeaderText="合同名称" />
+            <asp:BoundField DataField="XLWBBJDML_HTBH" HeaderText="合同编号" Visible="False" />
+            <asp:BoundField DataField="XLWBBJDML_WHR" HeaderText="维护人" />
+            <asp:BoundField DataField="XLWBBJDML_WHSJ" HeaderText="维护时间" />
+            <asp:BoundField DataField="BlueFlag" HeaderText="" Visible="False" />
+            <asp:BoundField DataField="XLWBBJDML_MLFZH" HeaderText="" Visible="False" />
+            <asp:BoundField DataField="XLWBBJDML_FS" HeaderText="" Visible="False" />
+            <asp:BoundField DataField="XLWBBJDML_FSXH" HeaderText="" Visible="False" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

@@ -8,15 +8,25 @@
     <gt:gtToolButton ID="btnWBBJDNR" runat="server" Text="查看导入内容" OnClick="btnWBBJDNR_Click" OnMenuItemClick="btnWBBJDNR_MenuItemClick" OnDropDown="btnWBBJDNR_OnDropDown" />
     <gt:gtToolButton ID="btnWBBJDMX" runat="server" Text="查看外部报价单明细" OnClick="btnWBBJDMX_Click" />
     <gt:gtToolButton ID="btnSCDRNR" runat="server" Text="删除导入内容" OnClick="btnSCDRNR_Click" />
-    <gt:gtButton ID="btnCallBack" runat="server" Text="btnCallBack" OnClick="btnCallBack_Click" />
+    <gt:gtButton ID="btnCallBack" runat="server" Text="" style="display:none" OnClick="btnCallBack_Click" />
     <gt:gtButton ID="btnOpen" runat="server" Text="打开报价单明细列表" OnClick="btnOpen_Click" />
-    <gt:gtButton ID="btnOpenMXJL" runat="server" Text="btnOpenMXJL" OnClick="btnOpenMXJL_Click" />
+    <gt:gtButton ID="btnOpenMXJL" runat="server" Text="" style="display:none" OnClick="btnOpenMXJL_Click" />
     <gt:gtButton ID="btnAutoClose" runat="server" Text="关闭" OnClick="btnAutoClose_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="ButtonTable" runat="server">
     </asp:Table>
-    <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="True" OnRowDoubleClick="ContentGrid_RowDoubleClick" />
+    <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="False" OnRowDoubleClick="ContentGrid_RowDoubleClick">
+        <Columns>
+            <asp:BoundField DataField="XLWBBJDML_WBBJDID" HeaderText="表号" />
+            <asp:BoundField DataField="XLWBBJDML_WBBJDMC" HeaderText="表名" />
+            <asp:BoundField DataField="XLWBBJDML_PICNAME" HeaderText="图片" />
+            <asp:BoundField DataField="XLWBBJDML_DRSJ" HeaderText="导入时间" />
+            <asp:BoundField DataField="XLWBBJDML_BJDID" HeaderText="报价单号" />
+            <asp:BoundField DataField="XLWBBJDML_WHR" HeaderText="维护人" />
+            <asp:BoundField DataField="XLWBBJDML_WHSJ" HeaderText="维护时间" />
+        </Columns>
+    </gt:gtGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
     <asp:HiddenField ID="txtOpen" runat="server" />
