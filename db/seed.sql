@@ -153,3 +153,8 @@ insert into xlxstzyz (xlxstzyz_mxbh, xlxstzyz_yzid, xlxstzyz_tjyzid, xlxstzyz_yz
 -- plant and the categories of the products and of their materials.
 insert into gc (gc_gcid, gc_gcmc, gc_tybz) values ('1000', '本厂', 'N');
 insert into pl (pl_piid, pl_mc, pl_tybz) values ('01', '产成品', 'N'), ('02', '原材料', 'N');
+-- Core section combinations (导体截面组合) of the seed's specs (xlggb_dtjmzhid above): the main core
+-- section (DTJM1) and the section of the second core group (DTJM2), which the rules banded by section
+-- (kinds 3, 4, 5) and the section queries read.
+insert into xldtjmzhb (xldtjmzhb_dtjmzhid, xldtjmzhb_dtjm1, xldtjmzhb_dtjm2) values
+  ('70', 70, null), ('95', 95, null), ('120', 120, null), ('25', 25, null), ('35', 35, null), ('95/50', 95, '50');
