@@ -121,9 +121,11 @@ namespace BraraRia.CableSalesQuote
                     
                     string xlxhid = item.ModelId;
                     string xlggid = item.SpecId;
-                    // Every pasted line starts with the flag "G"; ExistCLQD may replace the model,
-                    // spec, flag and level through its ref arguments.
-                    string xlbzid = "G";
+                    // A pasted line has no standard: it takes the configured default standard, as
+                    // the other imports do for a blank standard cell ("FirstBZ" gives none, which
+                    // ExistCLQD matches with any standard); ExistCLQD may replace the model, spec,
+                    // standard and level through its ref arguments.
+                    string xlbzid = XLBJDUtils.GetBZXLZBZID("", XLBJDUtils.GetDefaultXLBZID(), null);
                     string xlmrdyid = item.PriceLevelId;
                     bool bSFXLQD = XLBJDUtils.ExistCLQD(ref xlxhid, ref xlggid, ref xlbzid, ref xlmrdyid);
                     if (bSFXLQD)
