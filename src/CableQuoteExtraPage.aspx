@@ -10,9 +10,9 @@
         <tr><td><gt:gtLabel ID="lblKZXXMC" runat="server" Text="附加信息名称" /></td><td><gt:gtTextBox ID="txtKZXXMC" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblSJLX" runat="server" Text="数据类型" /></td><td><gt:gtComboBox ID="cbxSJLX" runat="server" OnSelectedIndexChanged="cbxSJLX_SelectedIndexChanged" AutoPostBack="true" /></td></tr>
         <tr><td><gt:gtLabel ID="lblSRFS" runat="server" Text="输入方式" /></td><td><gt:gtComboBox ID="cbxSRFS" runat="server" OnSelectedIndexChanged="cbxSRFS_SelectedIndexChanged" AutoPostBack="true" /></td></tr>
-        <tr><td><gt:gtLabel ID="lblSZXQSZ" runat="server" Text="lblSZXQSZ" /></td><td><gt:gtNumTextBox ID="txtSZXQSZ" runat="server" /></td></tr>
-        <tr><td>txtZFXQSZ</td><td><gt:gtTextBox ID="txtZFXQSZ" runat="server" /></td></tr>
-        <tr><td>datRQXQSZ</td><td><gt:gtDateTimeTextBox ID="datRQXQSZ" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblSZXQSZ" runat="server" Text="缺省值" /></td><td><gt:gtNumTextBox ID="txtSZXQSZ" runat="server" /></td></tr>
+        <tr><td></td><td><gt:gtTextBox ID="txtZFXQSZ" runat="server" /></td></tr>
+        <tr><td></td><td><gt:gtDateTimeTextBox ID="datRQXQSZ" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblMJLB" runat="server" Text="枚举列表" /></td><td><gt:gtTextBox ID="txtMJLB" runat="server" OnTextChanged="txtMJLB_TextChanged" AutoPostBack="true" /></td></tr>
         <tr><td><gt:gtLabel ID="lblMJSQL" runat="server" Text="SQL命令" /></td><td><gt:gtTextBox ID="txtMJSQL" runat="server" OnTextChanged="txtMJSQL_TextChanged" AutoPostBack="true" /></td></tr>
         <tr><td>必填</td><td><gt:gtCheckBox ID="chkBT" runat="server" /></td></tr>

@@ -8,26 +8,26 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
         <tr><td><gt:gtLabel ID="GtLabel7" runat="server" Text="线缆型号ID" /></td><td><gt:gtComboBox ID="CableModelCombo" CtrlName="cbxXLXHID" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="PriceFactorLabel1" runat="server" Text="PriceFactorLabel1" /></td><td><gt:gtNumTextBox ID="PriceFactorText1" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="PriceFactorLabel11" runat="server" Text="PriceFactorLabel11" /></td><td><gt:gtNumTextBox ID="PriceFactorText11" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="PriceFactorLabel2" runat="server" Text="PriceFactorLabel2" /></td><td><gt:gtNumTextBox ID="PriceFactorText2" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="PriceFactorLabel12" runat="server" Text="PriceFactorLabel12" /></td><td><gt:gtNumTextBox ID="PriceFactorText12" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="PriceFactorLabel3" runat="server" Text="PriceFactorLabel3" /></td><td><gt:gtNumTextBox ID="PriceFactorText3" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="PriceFactorLabel13" runat="server" Text="PriceFactorLabel13" /></td><td><gt:gtNumTextBox ID="PriceFactorText13" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="PriceFactorLabel4" runat="server" Text="PriceFactorLabel4" /></td><td><gt:gtNumTextBox ID="PriceFactorText4" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="PriceFactorLabel14" runat="server" Text="PriceFactorLabel14" /></td><td><gt:gtNumTextBox ID="PriceFactorText14" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="PriceFactorLabel5" runat="server" Text="PriceFactorLabel5" /></td><td><gt:gtNumTextBox ID="PriceFactorText5" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="PriceFactorLabel15" runat="server" Text="PriceFactorLabel15" /></td><td><gt:gtNumTextBox ID="PriceFactorText15" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="PriceFactorLabel6" runat="server" Text="PriceFactorLabel6" /></td><td><gt:gtNumTextBox ID="PriceFactorText6" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="PriceFactorLabel16" runat="server" Text="PriceFactorLabel16" /></td><td><gt:gtNumTextBox ID="PriceFactorText16" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="PriceFactorLabel7" runat="server" Text="PriceFactorLabel7" /></td><td><gt:gtNumTextBox ID="PriceFactorText7" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="PriceFactorLabel17" runat="server" Text="PriceFactorLabel17" /></td><td><gt:gtNumTextBox ID="PriceFactorText17" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="PriceFactorLabel8" runat="server" Text="PriceFactorLabel8" /></td><td><gt:gtNumTextBox ID="PriceFactorText8" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="PriceFactorLabel18" runat="server" Text="PriceFactorLabel18" /></td><td><gt:gtNumTextBox ID="PriceFactorText18" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="PriceFactorLabel9" runat="server" Text="PriceFactorLabel9" /></td><td><gt:gtNumTextBox ID="PriceFactorText9" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="PriceFactorLabel19" runat="server" Text="PriceFactorLabel19" /></td><td><gt:gtNumTextBox ID="PriceFactorText19" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="PriceFactorLabel10" runat="server" Text="PriceFactorLabel10" /></td><td><gt:gtNumTextBox ID="PriceFactorText10" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="PriceFactorLabel20" runat="server" Text="PriceFactorLabel20" /></td><td><gt:gtNumTextBox ID="PriceFactorText20" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="PriceFactorLabel1" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="PriceFactorText1" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="PriceFactorLabel11" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="PriceFactorText11" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="PriceFactorLabel2" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="PriceFactorText2" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="PriceFactorLabel12" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="PriceFactorText12" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="PriceFactorLabel3" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="PriceFactorText3" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="PriceFactorLabel13" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="PriceFactorText13" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="PriceFactorLabel4" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="PriceFactorText4" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="PriceFactorLabel14" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="PriceFactorText14" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="PriceFactorLabel5" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="PriceFactorText5" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="PriceFactorLabel15" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="PriceFactorText15" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="PriceFactorLabel6" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="PriceFactorText6" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="PriceFactorLabel16" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="PriceFactorText16" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="PriceFactorLabel7" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="PriceFactorText7" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="PriceFactorLabel17" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="PriceFactorText17" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="PriceFactorLabel8" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="PriceFactorText8" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="PriceFactorLabel18" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="PriceFactorText18" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="PriceFactorLabel9" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="PriceFactorText9" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="PriceFactorLabel19" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="PriceFactorText19" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="PriceFactorLabel10" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="PriceFactorText10" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="PriceFactorLabel20" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="PriceFactorText20" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="维护时间" /></td><td><gt:gtDateTime ID="MakeTimeBox" CtrlName="datWHSJ" runat="server" /></td></tr>
     </table>
