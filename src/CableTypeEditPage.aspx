@@ -9,7 +9,7 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="tbl1" runat="server">
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblCPYT" runat="server" Text="产品用途" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtCPYT" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtCPYTMC</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtCPYTMC" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtCPYTMC" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="显示顺序" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtXSSX" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
 </asp:Content>

@@ -9,8 +9,8 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="ContentTable" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server">WarningLabel</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="WarningLabel" runat="server" Text="WarningLabel" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="MissingListLabel" runat="server" Text="MissingListLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtSM" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="WarningLabel" runat="server" Text="" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="MissingListLabel" runat="server" Text="" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtSM" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

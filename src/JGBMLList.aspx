@@ -18,7 +18,7 @@
     <gt:gtToolButton ID="btnFBZWX" runat="server" Text="发布至微信" OnDropDown="btnFBZWX_DropDown" OnMenuItemClick="btnFBZWX_MenuItemClick" />
     <gt:gtToolButton ID="btnTBZXSJGB" runat="server" Text="同步至销售价格表" OnClick="btnTBZXSJGB_Click" />
     <gt:gtButton ID="btnRefresh" runat="server" Text="刷新" OnClick="btnRefresh_Click" />
-    <gt:gtButton ID="btnTB" runat="server" Text="btnTB" OnClick="btnTB_Click" />
+    <gt:gtButton ID="btnTB" runat="server" Text="" style="display:none" OnClick="btnTB_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">
@@ -35,7 +35,7 @@
             <asp:BoundField DataField="WXHYJ" HeaderText="微信会员价" />
             <asp:BoundField DataField="TBJCLID" HeaderText="铜材料价" />
             <asp:BoundField DataField="LBJCLID" HeaderText="铝材料价" />
-            <asp:BoundField DataField="pCOUNT" HeaderText="pCOUNT" Visible="False" />
+            <asp:BoundField DataField="pCOUNT" HeaderText="" Visible="False" />
             <asp:BoundField DataField="XLXSJGB_WHR" HeaderText="维护人" />
             <asp:BoundField DataField="XLXSJGB_WHRID" HeaderText="维护人工号" />
             <asp:BoundField DataField="XLXSJGB_WHSJ" HeaderText="维护时间" />

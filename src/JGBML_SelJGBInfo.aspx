@@ -9,7 +9,7 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="LayoutTable" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="BasePriceLabel" runat="server" Text="BasePriceLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtCheckedDropDownList ID="BasePriceList" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="BasePriceLabel" runat="server" Text="出厂价：" /></asp:TableCell><asp:TableCell runat="server"><gt:gtCheckedDropDownList ID="BasePriceList" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

@@ -9,7 +9,7 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="tbl1" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblSYQY" runat="server" Text="lblSYQY" /></asp:TableCell><asp:TableCell runat="server"><gt:gtCheckedDropDownList ID="cbxSYQY" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblSYQY" runat="server" Text="适用区域" /></asp:TableCell><asp:TableCell runat="server"><gt:gtCheckedDropDownList ID="cbxSYQY" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

@@ -11,12 +11,12 @@
     <asp:Table ID="ResultTable" runat="server">
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="PriceListCodeLabel" runat="server" Text="销售价格表编号" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="PriceListCodeBox" runat="server" OnTextChanged="OntxtJGBBM_Changed" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="PriceListNameLabel" runat="server" Text="销售价格表名称" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="PriceListNameBox" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="PeriodLabel" runat="server" Text="PeriodLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="PeriodBox" runat="server" OnTextChanged="OntxtQH_Changed" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">PeriodCodeBox</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="PeriodCodeBox" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="CurrencyLabel" runat="server" Text="CurrencyLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="CurrencyCombo" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="PeriodLabel" runat="server" Text="" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="PeriodBox" runat="server" OnTextChanged="OntxtQH_Changed" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="PeriodCodeBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="CurrencyLabel" runat="server" Text="货币" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="CurrencyCombo" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblKHID" runat="server" Text="客户ID" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtKHID" runat="server" OnTextChanged="OntxtKHID_Changed" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="CustomerNameLabel" runat="server" Text="CustomerNameLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="CustomerNameBox" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">ReturnExchangeCheck</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="ReturnExchangeCheck" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="CustomerNameLabel" runat="server" Text="客户名称" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="CustomerNameBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">包含来自线号捆绑组的销售价格目录和来自线号替换关系组的销售价格目录</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="ReturnExchangeCheck" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

@@ -12,8 +12,8 @@
     <asp:Table ID="ContentTable" runat="server">
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblBJCLMC" runat="server" Text="材料名称" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBJCLMC" runat="server" OnTextChanged="txtBJCLMC_OnTextChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblBJCL" runat="server" Text="报价材料" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxBJCL" runat="server" OnSelectedIndexChanged="cbxBJCL_OnSelectedIndexChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxXLCLZLID" runat="server" OnSelectedIndexChanged="cbxXLCLZLID_OnSelectedIndexChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxXLCLID" runat="server" OnSelectedIndexChanged="cbxXLCLID_OnSelectedIndexChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="线材材料种类" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxXLCLZLID" runat="server" OnSelectedIndexChanged="cbxXLCLZLID_OnSelectedIndexChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel2" runat="server" Text="材料代号" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxXLCLID" runat="server" OnSelectedIndexChanged="cbxXLCLID_OnSelectedIndexChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
     </asp:Table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

@@ -7,7 +7,7 @@
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
     <gt:gtToolButton ID="SetMarketButton" runat="server" Text="设置行情" OnClick="btnSZHQ_Click" />
     <gt:gtToolButton ID="UpdateMarketButton" runat="server" Text="更新材料行情" OnClick="btnUpdCLHQ_Click" />
-    <gt:gtButton ID="btnCallBack" runat="server" Text="btnCallBack" OnClick="btnCallBack_Click" />
+    <gt:gtButton ID="btnCallBack" runat="server" Text="" style="display:none" OnClick="btnCallBack_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
