@@ -9,10 +9,10 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="ExpansionTable" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="ForwardLabel" runat="server" Text="ForwardLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtMMD" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">ForwardSegmentsLabel</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="ForwardSegmentsLabel" runat="server" Text="ForwardSegmentsLabel" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="BackwardLabel" runat="server" Text="BackwardLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtNND" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">BackwardSegmentsLabel</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="BackwardSegmentsLabel" runat="server" Text="BackwardSegmentsLabel" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="ForwardLabel" runat="server" Text="向前增扩分段数" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtMMD" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="ForwardSegmentsLabel" runat="server" Text="" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="BackwardLabel" runat="server" Text="向后增扩分段数" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtNND" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="BackwardSegmentsLabel" runat="server" Text="" /></asp:TableCell></asp:TableRow>
     </asp:Table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

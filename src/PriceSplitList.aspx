@@ -4,8 +4,8 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnYesSplit" runat="server" Text="btnYesSplit" OnClick="btnFGCFCP_Click" />
-    <gt:gtToolButton ID="btnNoSplit" runat="server" Text="btnNoSplit" OnClick="btnTGCFCP_Click" />
+    <gt:gtToolButton ID="btnYesSplit" runat="server" Text="" OnClick="btnFGCFCP_Click" />
+    <gt:gtToolButton ID="btnNoSplit" runat="server" Text="" OnClick="btnTGCFCP_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="tblToolButton" runat="server">

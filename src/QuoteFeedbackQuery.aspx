@@ -23,7 +23,7 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server">是否发货</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkSFFH" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">是否已回款</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkYHK" CtrlName="chkSFHK" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel4" runat="server" Text="排序方式" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxPXFS" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel9" runat="server" Text="GtLabel9" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxHZFS" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel9" runat="server" Text="汇总方式" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxHZFS" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell ID="TableCell6" runat="server" /><asp:TableCell ID="TableCell7" runat="server" /><asp:TableCell ID="TableCell8" runat="server" /><asp:TableCell ID="TableCell9" runat="server" /><asp:TableCell ID="TableCell10" runat="server" /></asp:TableRow>
     </asp:Table>
 </asp:Content>

@@ -4,7 +4,7 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnBJ2BSY" runat="server" Text="btnBJ2BSY" OnMenuItemClick="btnBJ2BSY_MenuItemClick">
+    <gt:gtToolButton ID="btnBJ2BSY" runat="server" Text="不适用产品" OnMenuItemClick="btnBJ2BSY_MenuItemClick">
         <Nodes>
             <gt:gtTreeNode Value="1" Text="按产品用途" />
         </Nodes>
