@@ -12,7 +12,19 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">
     </asp:Table>
-    <gt:gtGridView ID="grdJGCZBLM" runat="server" AutoGenerateColumns="True" OnRowDoubleClick="grdJGCZBLM_RowDoubleClick" />
+    <gt:gtGridView ID="grdJGCZBLM" runat="server" AutoGenerateColumns="False" OnRowDoubleClick="grdJGCZBLM_RowDoubleClick">
+        <Columns>
+            <asp:BoundField DataField="XLJGCZBLM_CZBLMBH" HeaderText="栏目编号" />
+            <asp:BoundField DataField="XLJGCZBLM_CZBLMMC" HeaderText="尺重表栏目名称" />
+            <asp:BoundField DataField="XLJGCZBLM_CLQDL" HeaderText="材料清单列" />
+            <asp:BoundField DataField="XLJGCZBLM_XLCLZLID" HeaderText="线材材料种类" />
+            <asp:BoundField DataField="XLJGCZBLM_XLCLID" HeaderText="材料代号" />
+            <asp:BoundField DataField="XLCLID" HeaderText="材料代号" Visible="False" />
+            <asp:BoundField DataField="BJCL" HeaderText="报价材料" />
+            <asp:BoundField DataField="XLJGCZBLM_WHR" HeaderText="维护人" />
+            <asp:BoundField DataField="XLJGCZBLM_WHSJ" HeaderText="维护时间" />
+        </Columns>
+    </gt:gtGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
 </asp:Content>

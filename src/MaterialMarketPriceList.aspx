@@ -16,8 +16,8 @@
     <gt:gtAjaxGridView ID="DetailGrid" runat="server" AutoGenerateColumns="False" OnCalculateField="grdSHD_CalculateField">
         <Columns>
             <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_BJCLID" HeaderText="材料编码" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_WSJG" HeaderText="材料价格（元/Kg）" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_HSJG" HeaderText="材料价格（元/Kg）" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_WSJG" HeaderText="无税材料价格（元/Kg）" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_HSJG" HeaderText="含税材料价格（元/Kg）" />
             <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_HSJGF" HeaderText="含税加工费" />
             <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_WSJGF" HeaderText="无税加工费" />
             <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_JGYBJCLID1" HeaderText="加工原报价材料1" />
@@ -29,7 +29,7 @@
         </Columns>
     </gt:gtAjaxGridView>
     <gt:gtPageControl ID="Tab" runat="server">
-            <gt:gtPagePanel ID="DetailPanel" runat="server" />
+            <gt:gtPagePanel ID="DetailPanel" runat="server" HeaderText="" />
         </gt:gtPageControl>
     <asp:UpdatePanel ID="UPSHD" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 </asp:Content>

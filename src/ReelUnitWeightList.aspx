@@ -14,7 +14,18 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="ButtonTable" runat="server">
     </asp:Table>
-    <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="True" />
+    <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="False">
+        <Columns>
+            <asp:BoundField DataField="XLXHID" HeaderText="型号" />
+            <asp:BoundField DataField="XLBJPJDWZL_DYDJID" HeaderText="电压等级" />
+            <asp:BoundField DataField="XLBJPJDWZL_XLGGID" HeaderText="规格" />
+            <asp:BoundField DataField="XLBZID" HeaderText="标准" />
+            <asp:BoundField DataField="XLBJPJDWZL_PJDWZL" HeaderText="盘具单位重量" />
+            <asp:BoundField DataField="XLBJPJDWZL_BJCPJLDW" HeaderText="报价产品计量单位" />
+            <asp:BoundField DataField="XLBJPJDWZL_WHR" HeaderText="维护人" />
+            <asp:BoundField DataField="XLBJPJDWZL_WHSJ" HeaderText="维护时间" />
+        </Columns>
+    </gt:gtGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
     <asp:HiddenField ID="txtExportFileURL" runat="server" />

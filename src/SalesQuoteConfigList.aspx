@@ -6,7 +6,15 @@
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
-    <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="True" OnRowDoubleClick="ContentGrid_RowDoubleClick" />
+    <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="False" OnRowDoubleClick="ContentGrid_RowDoubleClick">
+        <Columns>
+            <asp:BoundField DataField="XM" HeaderText="项目" />
+            <asp:BoundField DataField="BJY" HeaderText="" Visible="False" />
+            <asp:BoundField DataField="XLXSBJZDBJYXX_WHR" HeaderText="维护人" />
+            <asp:BoundField DataField="XLXSBJZDBJYXX_WHRID" HeaderText="维护人工号" />
+            <asp:BoundField DataField="XLXSBJZDBJYXX_WHSJ" HeaderText="维护时间" />
+        </Columns>
+    </gt:gtGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
 </asp:Content>
