@@ -103,8 +103,8 @@ insert into xldydjb (xldydjb_dydjid, xldydjb_dydjfl, xldydjb_acdc, xldydjb_tybz,
 insert into idx (idx_id) select generate_series(1, 1000);
 
 -- The first freight band: its formula (allocated rate times pieces, as the band card proposes)
--- is the one the by-item freight list sums.
-insert into xlxsbjyfjjqj (xlxsbjyfjjqj_yfjjqh, xlxsbjyfjjqj_yfjjqjmc, xlxsbjyfjjqj_yfjsgs) values ('01', '区间1', '运率*运件');
+-- is the one the by-item freight list sums; its reel material (铁木盘) is one the reel piece list offers.
+insert into xlxsbjyfjjqj (xlxsbjyfjjqj_yfjjqh, xlxsbjyfjjqj_yfjjqjmc, xlxsbjyfjjqj_yfjsgs, xlxsbjyfjjqj_pjcz) values ('01', '区间1', '运率*运件', 'TMP');
 -- One quote price factor (model BJD): the quote card builds its factor grid columns from these rows.
 insert into xlxstzyz (xlxstzyz_mxbh, xlxstzyz_yzid, xlxstzyz_yzmc, xlxstzyz_jjfs, xlxstzyz_xsxh, xlxstzyz_mrtbyz, xlxstzyz_tjbzdyzz, xlxstzyz_tjbzxyzz, xlxstzyz_tjlx) values ('BJD', 'BJ01', '调整因子1', 'JJ', 1, ' ', 0, 0, 0);
 -- Price table factors (model JZJ) of the rules by quote material (7), tonnage (8) and product feature
