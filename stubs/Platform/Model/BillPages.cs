@@ -336,7 +336,8 @@ namespace BraraRia.N_MODEL.Page
             }
         }
 
-        /// <summary>Browsing leaves the header read-only and hides save.</summary>
+        /// <summary>Browsing leaves the header read-only and hides save; a new or edited bill starts
+        /// from its header enabled (a lock the page set for another state is not kept), then the page's rules.</summary>
         protected override void SetControlState()
         {
             if (CurMaster == null) return;
@@ -344,11 +345,11 @@ namespace BraraRia.N_MODEL.Page
             CurMaster.ClearStateHidden();
             if (browse) CurMaster.HideForState("Save");
             if (IsNewBill) { CurMaster.HideForState("Delete"); CurMaster.HideForState("Workflow"); }
-            if (browse && CurEntity != null)
+            if (CurEntity != null)
                 foreach (EntityColumn c in CurEntity.Columns)
                 {
                     System.Web.UI.WebControls.WebControl w = EntityValues.FindControlDeep(this, c.CtrlName) as System.Web.UI.WebControls.WebControl;
-                    if (w != null) w.Enabled = false;
+                    if (w != null) w.Enabled = !browse;
                 }
         }
 

@@ -693,11 +693,11 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
         {
             if (CurMaster == null) return;
             bool edit = ToolbarState();
-            if (!edit && CurEntity != null)
+            if (CurEntity != null)
                 foreach (EntityColumn c in CurEntity.Columns)
                 {
                     System.Web.UI.WebControls.WebControl w = EntityValues.FindControlDeep(this, c.CtrlName) as System.Web.UI.WebControls.WebControl;
-                    if (w != null) w.Enabled = false;
+                    if (w != null) w.Enabled = edit;
                 }
         }
 
