@@ -219,6 +219,15 @@ namespace BraraRia.N_MODEL.Page
                 int i;
                 if (IsPostBack && sel != null && int.TryParse(sel, out i) && i >= 0 && i < ModuleGV.Rows.Count) ModuleGV.SelectedIndex = i;
             }
+            if (!IsPostBack && Request.QueryString["Kept"] != null)
+            {
+                System.Collections.Specialized.NameValueCollection kept = HttpUtility.ParseQueryString(Request.QueryString["Kept"]);
+                foreach (string k in kept.AllKeys)
+                {
+                    HiddenField h = FindControl(k) as HiddenField;
+                    if (h != null) h.Value = kept[k];
+                }
+            }
             if (!IsPostBack && CurQueryEntity != null && Request.QueryString["Condition"] != null)
                 CurQueryEntity.UnSerializeCondition(Request.QueryString["Condition"]);
             else if (IsPostBack && CurQueryEntity != null && ViewState["__Condition"] != null)
@@ -411,12 +420,24 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
         {
             if (string.IsNullOrEmpty(sQueryURLTarget)) { Master_OnStandardQuery(sender, e); return; }
             string url = ResolveUrl(sQueryURLTarget);
-            string back = SingleQueryBase.RemoveParam(Request.RawUrl, "Condition");
+            string back = SingleQueryBase.RemoveParam(SingleQueryBase.RemoveParam(Request.RawUrl, "Condition"), "Kept");
+            // The list's hidden fields (values its buttons and dialogs set) come back with the conditions.
+            string kept = string.Join("&", KeptFields(this).Where(h => h.Value != "").Select(h => HttpUtility.UrlEncode(h.UniqueID) + "=" + HttpUtility.UrlEncode(h.Value)).ToArray());
+            if (kept != "") back += (back.Contains("?") ? "&" : "?") + "Kept=" + HttpUtility.UrlEncode(kept);
             url += (url.Contains("?") ? "&" : "?") + "ReturnUrl=" + HttpUtility.UrlEncode(back) + "&UMID=" + UMID;
             if (QueryPageParam != null) url += "&" + QueryPageParam.ToQueryString();
             if (CurQueryEntity != null) url += "&Condition=" + HttpUtility.UrlEncode(CurQueryEntity.SerializeCondition());
             Response.Redirect(url, false);
             Context.ApplicationInstance.CompleteRequest();
+        }
+
+        private static IEnumerable<HiddenField> KeptFields(System.Web.UI.Control c)
+        {
+            foreach (System.Web.UI.Control child in c.Controls)
+            {
+                if (child is HiddenField) yield return (HiddenField)child;
+                foreach (HiddenField h in KeptFields(child)) yield return h;
+            }
         }
 
         private static Dictionary<gtToolButton, string> ListButtons(MasterBase m)
