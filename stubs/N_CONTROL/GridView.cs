@@ -122,7 +122,8 @@ namespace BraraRia.N_CONTROL
             set { ViewState["CheckedRowIndexs"] = value ?? ""; }
         }
 
-        /// <summary>Client script run on a row double-click; "return false;" keeps it from posting back.</summary>
+        /// <summary>Client script run on a row double-click in place of the list's own action ("return false;":
+        /// none); the double click still posts back as RowDoubleClick when the page handles it.</summary>
         public string OnClientDblClick
         {
             get { return (string)ViewState["OnClientDblClick"] ?? ""; }
@@ -266,8 +267,9 @@ namespace BraraRia.N_CONTROL
                     if (CheckBox && row.Cells.Count > 0) row.Cells[0].Text = TickBox(row.RowIndex, ticked);
                     continue;
                 }
-                string script = OnClientDblClick != "" ? OnClientDblClick
-                    : Page.ClientScript.GetPostBackEventReference(this, DoubleClickPrefix + row.RowIndex) + ";";
+                string post = Page.ClientScript.GetPostBackEventReference(this, DoubleClickPrefix + row.RowIndex) + ";";
+                string script = OnClientDblClick == "" ? post
+                    : Events[EventRowDoubleClick] != null ? "(function(){" + OnClientDblClick + "}).call(this);" + post : OnClientDblClick;
                 row.Attributes["ondblclick"] = script;
                 if (CheckBox && row.Cells.Count > 0) row.Cells[0].Text = TickBox(row.RowIndex, ticked);
             }

@@ -254,6 +254,8 @@ namespace BraraRia.N_MODEL.Page
         protected override void OnPreRender(EventArgs e)
         {
             base.OnPreRender(e);
+            // The card is not opened by a double click the page's script took over: the grid posts it back to the page's own handler only.
+            if (ModuleGV != null && ModuleGV.OnClientDblClick != "") ModuleGV.RowDoubleClick -= moduleGV_RowDoubleClick;
             if (CurQueryEntity != null) ViewState["__Condition"] = CurQueryEntity.SerializeCondition();
             ClientScript.RegisterHiddenField(SelField, ModuleGV != null ? ModuleGV.SelectedIndex.ToString() : "-1");
             ClientScript.RegisterHiddenField("__LISTNEWURL", CardUrl("Add", NewFormParam));
@@ -353,10 +355,11 @@ namespace BraraRia.N_MODEL.Page
             ViewState[key] = list;
         }
 
-        /// <summary>A double-clicked row opens in the card (editing, or viewing when edit is off).</summary>
+        /// <summary>A double-clicked row opens in the card (editing, or viewing when edit is off),
+        /// unless the page's client script took the double click over (the grid's OnClientDblClick).</summary>
         protected virtual void moduleGV_RowDoubleClick(object sender, RowDoubleClickEventArgs e)
         {
-            if (string.IsNullOrEmpty(sURLTarget) && SelectedCard() == "") return;
+            if (ModuleGV.OnClientDblClick != "" || string.IsNullOrEmpty(sURLTarget) && SelectedCard() == "") return;
             OpenSelected(CurMaster != null && !CurMaster.EnableEditBtn ? "View" : "Edit");
         }
 
