@@ -1,6 +1,7 @@
 // Stand-in for the platform's tab control, tab page and pager (BraraRia.N_CONTROL). The tab control
-// shows one gtPagePanel at a time and posts the shown tab back as ActiveTabIndex; the pager posts a
-// page or page-size choice back as PageChanged / PageSizeChanged.
+// shows one gtPagePanel at a time and posts the shown tab back as ActiveTabIndex (at once, as
+// ActiveTabChanged, with AutoPostBack); the pager posts a page or page-size choice back as
+// PageChanged / PageSizeChanged.
 using System;
 using System.Collections.Specialized;
 using System.Globalization;
@@ -31,6 +32,18 @@ namespace BraraRia.N_CONTROL
             set { ViewState["ActiveTabIndex"] = value; }
         }
 
+        /// <summary>Choosing a tab posts back (ActiveTabChanged), for pages that list a tab's rows when it is shown.</summary>
+        public bool AutoPostBack
+        {
+            get { return (bool)(ViewState["AutoPostBack"] ?? false); }
+            set { ViewState["AutoPostBack"] = value; }
+        }
+
+        /// <summary>The tab shown before the one a postback chose.</summary>
+        public int PreviousTabIndex { get; private set; }
+
+        public event EventHandler ActiveTabChanged;
+
         private gtPagePanel[] Pages
         {
             get { return Controls.OfType<gtPagePanel>().ToArray(); }
@@ -47,6 +60,7 @@ namespace BraraRia.N_CONTROL
             int index;
             if (int.TryParse(postCollection[UniqueID + "$tab"], out index) && index != ActiveTabIndex)
             {
+                PreviousTabIndex = ActiveTabIndex;
                 ActiveTabIndex = index;
                 return true;
             }
@@ -55,6 +69,7 @@ namespace BraraRia.N_CONTROL
 
         public void RaisePostDataChangedEvent()
         {
+            if (ActiveTabChanged != null) ActiveTabChanged(this, EventArgs.Empty);
         }
 
         protected override void RenderContents(HtmlTextWriter writer)
@@ -70,7 +85,8 @@ namespace BraraRia.N_CONTROL
                 string script = "var h=document.getElementById('" + field + "');h.value='" + i + "';"
                     + "for(var k=0;k<" + pages.Length + ";k++){var p=document.getElementById('" + ClientID + "_p'+k);"
                     + "if(p){p.style.display=(k==" + i + ")?'':'none';}"
-                    + "var t=document.getElementById('" + ClientID + "_t'+k);if(t){t.className=(k==" + i + ")?'tabActive':'tab';}}return false;";
+                    + "var t=document.getElementById('" + ClientID + "_t'+k);if(t){t.className=(k==" + i + ")?'tabActive':'tab';}}"
+                    + (AutoPostBack ? Page.ClientScript.GetPostBackEventReference(this, "") + ";" : "") + "return false;";
                 writer.Write("<a href=\"#\" id=\"" + ClientID + "_t" + i + "\" class=\"" + (i == ActiveTabIndex ? "tabActive" : "tab")
                     + "\" onclick=\"" + HttpUtility.HtmlAttributeEncode(script) + "\">" + HttpUtility.HtmlEncode(pages[i].HeaderText) + "</a> ");
             }

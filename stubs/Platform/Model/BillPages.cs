@@ -65,6 +65,14 @@ namespace BraraRia.N_MODEL.Page
         {
             _map[_lists.Count] = set;
             _lists.Add(set);
+            // Lists on several tabs: a tab's list is queried when the tab is shown.
+            gtPageControl tabs = Tabs as gtPageControl;
+            if (tabs != null && _lists.Select(TabOf).Where(i => i >= 0).Distinct().Count() > 1)
+            {
+                tabs.AutoPostBack = true;
+                tabs.ActiveTabChanged -= Tabs_ActiveTabChanged;
+                tabs.ActiveTabChanged += Tabs_ActiveTabChanged;
+            }
             GridView g = set.Grid as GridView;
             if (g != null)
             {
@@ -89,11 +97,42 @@ namespace BraraRia.N_MODEL.Page
         protected virtual bool Grid_BeforeHeaderMenuClick(object sender, AjaxGridViewMenuClickEventArgs e) { return true; }
         protected virtual void Grid_OnHeaderMenuClick(object sender, AjaxGridViewMenuClickEventArgs e) { }
 
-        /// <summary>Lists every detail entity into its grid.</summary>
+        /// <summary>The index of the tab of Tabs a list lies on (its PagerId), -1 when none.</summary>
+        private int TabOf(ListSet set)
+        {
+            gtPageControl tabs = Tabs as gtPageControl;
+            if (tabs == null || string.IsNullOrEmpty(set.PagerId)) return -1;
+            return tabs.Controls.OfType<gtPagePanel>().ToList().FindIndex(p => p.ID == set.PagerId);
+        }
+
+        /// <summary>Whether the page's lists lie on several tabs and this one is not on the tab shown.</summary>
+        private bool OnHiddenTab(ListSet set)
+        {
+            gtPageControl tabs = Tabs as gtPageControl;
+            return tabs != null && tabs.AutoPostBack && TabOf(set) >= 0 && TabOf(set) != tabs.ActiveTabIndex;
+        }
+
+        /// <summary>A tab was chosen: the page's check (else the tab stays), its handling, then the tab's list.</summary>
+        private void Tabs_ActiveTabChanged(object sender, EventArgs e)
+        {
+            gtPageControl tabs = (gtPageControl)sender;
+            int chosen = tabs.ActiveTabIndex;
+            tabs.ActiveTabIndex = tabs.PreviousTabIndex;
+            if (!ActiveTabChanging()) return;
+            tabs.ActiveTabIndex = chosen;
+            ActiveTabChanged();
+            TabListBind();
+        }
+
+        /// <summary>Lists the rows of the tab shown.</summary>
+        protected virtual void TabListBind() { GridDataBind(); }
+
+        /// <summary>Lists every detail entity into its grid (where the lists lie on several tabs, the shown tab's).</summary>
         protected virtual void GridDataBind()
         {
             foreach (ListSet s in _lists)
             {
+                if (OnHiddenTab(s)) continue;
                 GridView g = s.Grid as GridView;
                 if (g != null && CustomPageSize > 0) { g.AllowPaging = true; g.PageSize = CustomPageSize; }
                 s.Bind();
@@ -616,6 +655,8 @@ namespace BraraRia.N_MODEL.Page
         protected virtual bool Master_OnOK() { return true; }
 
         private void Master_QueryClick(object sender, EventArgs e) { Master_OnQuery(); if (_queryValid) GridDataBind(); }
+
+        protected override void TabListBind() { Master_QueryClick(null, null); }
 
         private void Master_OKClick(object sender, EventArgs e)
         {
