@@ -1,0 +1,99 @@
+// Jobs of pages that lean on the stand-in's page bases and controls, done as a user does them through
+// the site, on the records of tests/data/standinpage.sql.
+using System;
+using System.Net;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace BraraRia.CableSalesQuote.Tests
+{
+    [Collection("Site")]
+    public class StandInPageJobTests
+    {
+        private readonly SiteFixture site;
+
+        public StandInPageJobTests(SiteFixture site) { this.site = site; }
+
+        private static string Scalar(string sql)
+        {
+            using (var c = new Npgsql.NpgsqlConnection(BraraRia.N_MISPRO.Data.TDatabase.ResolveConnectionString()))
+            {
+                c.Open();
+                using (var cmd = new Npgsql.NpgsqlCommand(sql, c)) return Convert.ToString(cmd.ExecuteScalar());
+            }
+        }
+
+        /// <summary>The page with the input named …name holding value, or the list named …name choosing value.</summary>
+        private static SiteFixture.Response Typed(SiteFixture.Response page, string name, string value)
+        {
+            string body = Regex.Replace(page.Body, "<input[^>]*name=\"[^\"]*\\$" + Regex.Escape(name) + "\"[^>]*>",
+                m => "<input value=\"" + value + "\"" + Regex.Replace(m.Value, "\\svalue=\"[^\"]*\"", "").Substring(6));
+            body = Regex.Replace(body, "(<select[^>]*name=\"[^\"]*\\$" + Regex.Escape(name) + "\"[^>]*>)(.*?)(</select>)",
+                m => m.Groups[1].Value + Regex.Replace(m.Groups[2].Value.Replace(" selected=\"selected\"", ""), "value=\"" + Regex.Escape(value) + "\"",
+                    "selected=\"selected\" value=\"" + value + "\"") + m.Groups[3].Value, RegexOptions.Singleline);
+            return new SiteFixture.Response { Status = page.Status, Url = page.Url, Body = body };
+        }
+
+        [Fact]
+        public void NewQuoteTakesTheCopperPriceOnceACategoryWithoutPriceTableKindIsChosen()
+        {
+            const string clear = "delete from XLXSBJD where XLXSBJD_KH = '铜价解锁客户'";
+            Scalar(clear);
+            try
+            {
+                SiteFixture.Response card = site.Get("XLBJDInfo.aspx?UMID=100860000&_action=ADD");
+                card = site.PostBack(Typed(card, "CategoryCombo", "SP02"), "ctl00$MasterCenter$CategoryCombo");
+                Assert.Matches("<input[^>]*name=\"ctl00\\$MasterCenter\\$txtTJ\"[^>]*disabled", card.Body);
+                card = site.PostBack(Typed(card, "CategoryCombo", "SP01"), "ctl00$MasterCenter$CategoryCombo");
+                Assert.DoesNotMatch("<input[^>]*name=\"ctl00\\$MasterCenter\\$txtTJ\"[^>]*disabled", card.Body);
+                SiteFixture.Response saved = site.PostBack(Typed(Typed(card, "txtTJ", "66000"), "txtCustomer", "铜价解锁客户"), "ctl00$btnStdSave");
+                Assert.Contains("保存成功", saved.Body);
+                Assert.Equal("SP01|66000", Scalar("select XLXSBJD_BJFLID||'|'||XLXSBJD_TJ from XLXSBJD where XLXSBJD_KH = '铜价解锁客户'"));
+            }
+            finally { Scalar(clear); }
+        }
+
+        [Fact]
+        public void QuoteMaterialPricesShowTheirSourceAndTheItemTabListsItsItems()
+        {
+            SiteFixture.Response page = site.Get("XLBJD_CLHQList.aspx?UMID=100860024&p.BJDID=SPBJD0001&p.JGBID=SP260001&p.BJRQ=2026-12-13&p.BJFLID=SP01&p.BJDHQLY=0");
+            string materials = Regex.Match(page.Body, "<table[^>]*id=\"ctl00_MasterCenter_grdCLHQ\".*?</table>", RegexOptions.Singleline).Value;
+            Assert.Matches("<td>SPCU</td><td>单料价铜</td><td>元/Kg</td><td>1\\|材料行情</td><td>60000\\.0+</td>", materials);
+            Assert.Contains("<td>2|物料行情</td>", materials);
+            // The item tab, when chosen, lists the quote's items (the sheath's item at the quote date).
+            page.Body = page.Body.Replace("name=\"ctl00$MasterCenter$Tab$tab\" value=\"0\"", "name=\"ctl00$MasterCenter$Tab$tab\" value=\"1\"");
+            page = site.PostBack(page, "ctl00$MasterCenter$Tab");
+            string items = Regex.Match(page.Body, "<table[^>]*id=\"ctl00_MasterCenter_grdWLHQ\".*?</table>", RegexOptions.Singleline).Value;
+            Assert.Matches("<td>SPWL01</td><td>护套料 PVC 90度</td><td>元/Kg</td><td>9000\\.0+</td><td>10170\\.0+</td>", items);
+        }
+
+        [Fact]
+        public void QuoteComparisonQueriedAfterChoosingTheQuotesComparesThem()
+        {
+            // What the main and compared quote dialogs leave in the list, then their refresh button.
+            SiteFixture.Response list = site.Get("XLBJDDBList.aspx?UMID=100860042");
+            list = site.PostBack(Typed(Typed(Typed(list, "mainQuoteIdField", "SPBJD0001"), "compareQuoteIdsField", "SPBJD0002"), "txtOPEN", "run"), "ctl00$MasterLargeToolbar$btnOPEN");
+            Assert.Contains("SPBJD0002", list.Body);
+            SiteFixture.Response query = site.PostBack(list, "ctl00$btnStdQuery");
+            Assert.Contains("XLBJDDBQuery.aspx", query.Url);
+            list = site.PostBack(query, "ctl00$btnStdQuery");
+            Assert.Contains("XLBJDDBList.aspx", list.Url);
+            Assert.DoesNotContain("请选择主报价单后再查询", Regex.Unescape(WebUtility.HtmlDecode(list.Body)));
+            Assert.Matches("(?s)<td>SP-YJV</td><td>3×50</td>.*<td[^>]*>8,250\\.0+</td>", WebUtility.HtmlDecode(list.Body));
+        }
+
+        [Fact]
+        public void DoubleClickedBandTakesItsNeighboursPriceTable()
+        {
+            SiteFixture.Response list = site.Get("JGBPZ_CLHQTZList.aspx?UMID=100860036&p.SelBJCLID=SPCU&p.MXBH=JGB&p.JGBPZDH=SPPZ01&p.CPMLLX=N");
+            // Band 02 (the grid's second row) as the browser posts its double click.
+            string row = Regex.Match(list.Body, "<tr[^>]*>\\s*<td>02</td>", RegexOptions.Singleline).Value;
+            Match post = Regex.Match(WebUtility.HtmlDecode(row), "__doPostBack\\('([^']*)','([^']*)'\\)");
+            Assert.True(post.Success, "the double click does not post back: " + row);
+            list = site.PostBack(list, post.Groups[1].Value, post.Groups[2].Value);
+            Assert.Matches("<td>02</td>(<td>[^<]*</td>){4}<td>SPJGB1\\|单料价价格表</td>", list.Body);
+            Assert.Equal("SPJGB1|0.0000|60000.0000", Scalar("select (select XLXSJGBPZJGB_JGBID from XLXSJGBPZJGB where XLXSJGBPZJGB_JGBPZDH = 'SPPZ01' and XLXSJGBPZJGB_CLHQZH = 'G2')"
+                + "||'|'||XLXSJGBCLHQFD_HSJGS||'|'||XLXSJGBCLHQFD_HSJGZ from XLXSJGBCLHQFD where XLXSJGBCLHQFD_JGBID = 'SPJGB1' and XLXSJGBCLHQFD_BJCLID = 'SPCU'"));
+        }
+    }
+}
