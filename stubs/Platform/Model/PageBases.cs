@@ -219,6 +219,15 @@ namespace BraraRia.N_MODEL.Page
                 int i;
                 if (IsPostBack && sel != null && int.TryParse(sel, out i) && i >= 0 && i < ModuleGV.Rows.Count) ModuleGV.SelectedIndex = i;
             }
+            if (!IsPostBack && Request.QueryString["Kept"] != null)
+            {
+                System.Collections.Specialized.NameValueCollection kept = HttpUtility.ParseQueryString(Request.QueryString["Kept"]);
+                foreach (string k in kept.AllKeys)
+                {
+                    HiddenField h = FindControl(k) as HiddenField;
+                    if (h != null) h.Value = kept[k];
+                }
+            }
             if (!IsPostBack && CurQueryEntity != null && Request.QueryString["Condition"] != null)
                 CurQueryEntity.UnSerializeCondition(Request.QueryString["Condition"]);
             else if (IsPostBack && CurQueryEntity != null && ViewState["__Condition"] != null)
@@ -245,6 +254,8 @@ namespace BraraRia.N_MODEL.Page
         protected override void OnPreRender(EventArgs e)
         {
             base.OnPreRender(e);
+            // The card is not opened by a double click the page's script took over: the grid posts it back to the page's own handler only.
+            if (ModuleGV != null && ModuleGV.OnClientDblClick != "") ModuleGV.RowDoubleClick -= moduleGV_RowDoubleClick;
             if (CurQueryEntity != null) ViewState["__Condition"] = CurQueryEntity.SerializeCondition();
             ClientScript.RegisterHiddenField(SelField, ModuleGV != null ? ModuleGV.SelectedIndex.ToString() : "-1");
             ClientScript.RegisterHiddenField("__LISTNEWURL", CardUrl("Add", NewFormParam));
@@ -344,10 +355,11 @@ namespace BraraRia.N_MODEL.Page
             ViewState[key] = list;
         }
 
-        /// <summary>A double-clicked row opens in the card (editing, or viewing when edit is off).</summary>
+        /// <summary>A double-clicked row opens in the card (editing, or viewing when edit is off),
+        /// unless the page's client script took the double click over (the grid's OnClientDblClick).</summary>
         protected virtual void moduleGV_RowDoubleClick(object sender, RowDoubleClickEventArgs e)
         {
-            if (string.IsNullOrEmpty(sURLTarget) && SelectedCard() == "") return;
+            if (ModuleGV.OnClientDblClick != "" || string.IsNullOrEmpty(sURLTarget) && SelectedCard() == "") return;
             OpenSelected(CurMaster != null && !CurMaster.EnableEditBtn ? "View" : "Edit");
         }
 
@@ -411,12 +423,24 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
         {
             if (string.IsNullOrEmpty(sQueryURLTarget)) { Master_OnStandardQuery(sender, e); return; }
             string url = ResolveUrl(sQueryURLTarget);
-            string back = SingleQueryBase.RemoveParam(Request.RawUrl, "Condition");
+            string back = SingleQueryBase.RemoveParam(SingleQueryBase.RemoveParam(Request.RawUrl, "Condition"), "Kept");
+            // The list's hidden fields (values its buttons and dialogs set) come back with the conditions.
+            string kept = string.Join("&", KeptFields(this).Where(h => h.Value != "").Select(h => HttpUtility.UrlEncode(h.UniqueID) + "=" + HttpUtility.UrlEncode(h.Value)).ToArray());
+            if (kept != "") back += (back.Contains("?") ? "&" : "?") + "Kept=" + HttpUtility.UrlEncode(kept);
             url += (url.Contains("?") ? "&" : "?") + "ReturnUrl=" + HttpUtility.UrlEncode(back) + "&UMID=" + UMID;
             if (QueryPageParam != null) url += "&" + QueryPageParam.ToQueryString();
             if (CurQueryEntity != null) url += "&Condition=" + HttpUtility.UrlEncode(CurQueryEntity.SerializeCondition());
             Response.Redirect(url, false);
             Context.ApplicationInstance.CompleteRequest();
+        }
+
+        private static IEnumerable<HiddenField> KeptFields(System.Web.UI.Control c)
+        {
+            foreach (System.Web.UI.Control child in c.Controls)
+            {
+                if (child is HiddenField) yield return (HiddenField)child;
+                foreach (HiddenField h in KeptFields(child)) yield return h;
+            }
         }
 
         private static Dictionary<gtToolButton, string> ListButtons(MasterBase m)
@@ -693,11 +717,11 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
         {
             if (CurMaster == null) return;
             bool edit = ToolbarState();
-            if (!edit && CurEntity != null)
+            if (CurEntity != null)
                 foreach (EntityColumn c in CurEntity.Columns)
                 {
                     System.Web.UI.WebControls.WebControl w = EntityValues.FindControlDeep(this, c.CtrlName) as System.Web.UI.WebControls.WebControl;
-                    if (w != null) w.Enabled = false;
+                    if (w != null) w.Enabled = edit;
                 }
         }
 
