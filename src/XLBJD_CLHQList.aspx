@@ -9,7 +9,7 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <gt:gtPageControl ID="Tab" runat="server">
-            <gt:gtPagePanel ID="pagCLHQ" runat="server">
+            <gt:gtPagePanel ID="pagCLHQ" runat="server" HeaderText="材料行情">
                 <gt:gtAjaxGridView ID="grdCLHQ" runat="server" AutoGenerateColumns="False" ReadOnly="True">
                     <Columns>
                         <gt:gtAjaxGridViewColumn DataField="BJCLID" HeaderText="报价材料编号" />
@@ -31,7 +31,7 @@
                     </Columns>
                 </gt:gtAjaxGridView>
             </gt:gtPagePanel>
-            <gt:gtPagePanel ID="pagWLHQ" runat="server">
+            <gt:gtPagePanel ID="pagWLHQ" runat="server" HeaderText="物料行情">
                 <gt:gtAjaxGridView ID="grdWLHQ" runat="server" AutoGenerateColumns="False" ReadOnly="True">
                     <Columns>
                         <gt:gtAjaxGridViewColumn DataField="BJCLID" HeaderText="物料编号" />
