@@ -9,7 +9,7 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="tbl1" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblTZ" runat="server" Text="lblTZ" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtTZ" runat="server" OnTextChanged="txtTZ_OnTextChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblTZ" runat="server" Text="" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtTZ" runat="server" OnTextChanged="txtTZ_OnTextChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
     </asp:Table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

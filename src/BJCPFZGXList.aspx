@@ -9,7 +9,7 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblGG</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblGG" runat="server" Text="lblGG" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblGG" runat="server" Text="" /></asp:TableCell></asp:TableRow>
     </asp:Table>
     <table>
         <tr><td id="tdlblBZKH" runat="server"></td></tr>

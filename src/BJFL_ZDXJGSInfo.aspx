@@ -11,43 +11,43 @@
     <asp:LinkButton ID="LinkJGBBJ" runat="server" Text="表价" OnClick="LinkJGBBJ_Click" />
     <asp:LinkButton ID="LinkCPBJ" runat="server" Text="报价" OnClick="LinkCPBJ_Click" />
     <asp:LinkButton ID="MinPriceLink" runat="server" Text="最低限价" OnClick="LinkZDXJ_Click" />
-    <asp:LinkButton ID="LinkJJ01" runat="server" Text="LinkJJ01" OnClick="LinkJJ01_Click" />
-    <asp:LinkButton ID="LinkJJ02" runat="server" Text="LinkJJ02" OnClick="LinkJJ02_Click" />
-    <asp:LinkButton ID="LinkJJ03" runat="server" Text="LinkJJ03" OnClick="LinkJJ03_Click" />
-    <asp:LinkButton ID="LinkJJ04" runat="server" Text="LinkJJ04" OnClick="LinkJJ04_Click" />
-    <asp:LinkButton ID="LinkJJ05" runat="server" Text="LinkJJ05" OnClick="LinkJJ05_Click" />
-    <asp:LinkButton ID="LinkJJ06" runat="server" Text="LinkJJ06" OnClick="LinkJJ06_Click" />
-    <asp:LinkButton ID="LinkJJ07" runat="server" Text="LinkJJ07" OnClick="LinkJJ07_Click" />
-    <asp:LinkButton ID="LinkJJ08" runat="server" Text="LinkJJ08" OnClick="LinkJJ08_Click" />
-    <asp:LinkButton ID="LinkJJ09" runat="server" Text="LinkJJ09" OnClick="LinkJJ09_Click" />
-    <asp:LinkButton ID="LinkJJ10" runat="server" Text="LinkJJ10" OnClick="LinkJJ10_Click" />
-    <asp:LinkButton ID="LinkYZ01" runat="server" Text="LinkYZ01" OnClick="LinkYZ01_Click" />
-    <asp:LinkButton ID="LinkYZ02" runat="server" Text="LinkYZ02" OnClick="LinkYZ02_Click" />
-    <asp:LinkButton ID="LinkYZ03" runat="server" Text="LinkYZ03" OnClick="LinkYZ03_Click" />
-    <asp:LinkButton ID="LinkYZ04" runat="server" Text="LinkYZ04" OnClick="LinkYZ04_Click" />
-    <asp:LinkButton ID="LinkYZ05" runat="server" Text="LinkYZ05" OnClick="LinkYZ05_Click" />
-    <asp:LinkButton ID="LinkYZ06" runat="server" Text="LinkYZ06" OnClick="LinkYZ06_Click" />
-    <asp:LinkButton ID="LinkYZ07" runat="server" Text="LinkYZ07" OnClick="LinkYZ07_Click" />
-    <asp:LinkButton ID="LinkYZ08" runat="server" Text="LinkYZ08" OnClick="LinkYZ08_Click" />
-    <asp:LinkButton ID="LinkYZ09" runat="server" Text="LinkYZ09" OnClick="LinkYZ09_Click" />
-    <asp:LinkButton ID="LinkYZ10" runat="server" Text="LinkYZ10" OnClick="LinkYZ10_Click" />
-    <asp:LinkButton ID="LinkYZ11" runat="server" Text="LinkYZ11" OnClick="LinkYZ11_Click" />
-    <asp:LinkButton ID="LinkYZ12" runat="server" Text="LinkYZ12" OnClick="LinkYZ12_Click" />
-    <asp:LinkButton ID="LinkYZ13" runat="server" Text="LinkYZ13" OnClick="LinkYZ13_Click" />
-    <asp:LinkButton ID="LinkYZ14" runat="server" Text="LinkYZ14" OnClick="LinkYZ14_Click" />
-    <asp:LinkButton ID="LinkYZ15" runat="server" Text="LinkYZ15" OnClick="LinkYZ15_Click" />
-    <asp:LinkButton ID="LinkYZ16" runat="server" Text="LinkYZ16" OnClick="LinkYZ16_Click" />
-    <asp:LinkButton ID="LinkYZ17" runat="server" Text="LinkYZ17" OnClick="LinkYZ17_Click" />
-    <asp:LinkButton ID="LinkYZ18" runat="server" Text="LinkYZ18" OnClick="LinkYZ18_Click" />
-    <asp:LinkButton ID="LinkYZ19" runat="server" Text="LinkYZ19" OnClick="LinkYZ19_Click" />
-    <asp:LinkButton ID="LinkYZ20" runat="server" Text="LinkYZ20" OnClick="LinkYZ20_Click" />
+    <asp:LinkButton ID="LinkJJ01" runat="server" Text="" OnClick="LinkJJ01_Click" />
+    <asp:LinkButton ID="LinkJJ02" runat="server" Text="" OnClick="LinkJJ02_Click" />
+    <asp:LinkButton ID="LinkJJ03" runat="server" Text="" OnClick="LinkJJ03_Click" />
+    <asp:LinkButton ID="LinkJJ04" runat="server" Text="" OnClick="LinkJJ04_Click" />
+    <asp:LinkButton ID="LinkJJ05" runat="server" Text="" OnClick="LinkJJ05_Click" />
+    <asp:LinkButton ID="LinkJJ06" runat="server" Text="" OnClick="LinkJJ06_Click" />
+    <asp:LinkButton ID="LinkJJ07" runat="server" Text="" OnClick="LinkJJ07_Click" />
+    <asp:LinkButton ID="LinkJJ08" runat="server" Text="" OnClick="LinkJJ08_Click" />
+    <asp:LinkButton ID="LinkJJ09" runat="server" Text="" OnClick="LinkJJ09_Click" />
+    <asp:LinkButton ID="LinkJJ10" runat="server" Text="" OnClick="LinkJJ10_Click" />
+    <asp:LinkButton ID="LinkYZ01" runat="server" Text="" OnClick="LinkYZ01_Click" />
+    <asp:LinkButton ID="LinkYZ02" runat="server" Text="" OnClick="LinkYZ02_Click" />
+    <asp:LinkButton ID="LinkYZ03" runat="server" Text="" OnClick="LinkYZ03_Click" />
+    <asp:LinkButton ID="LinkYZ04" runat="server" Text="" OnClick="LinkYZ04_Click" />
+    <asp:LinkButton ID="LinkYZ05" runat="server" Text="" OnClick="LinkYZ05_Click" />
+    <asp:LinkButton ID="LinkYZ06" runat="server" Text="" OnClick="LinkYZ06_Click" />
+    <asp:LinkButton ID="LinkYZ07" runat="server" Text="" OnClick="LinkYZ07_Click" />
+    <asp:LinkButton ID="LinkYZ08" runat="server" Text="" OnClick="LinkYZ08_Click" />
+    <asp:LinkButton ID="LinkYZ09" runat="server" Text="" OnClick="LinkYZ09_Click" />
+    <asp:LinkButton ID="LinkYZ10" runat="server" Text="" OnClick="LinkYZ10_Click" />
+    <asp:LinkButton ID="LinkYZ11" runat="server" Text="" OnClick="LinkYZ11_Click" />
+    <asp:LinkButton ID="LinkYZ12" runat="server" Text="" OnClick="LinkYZ12_Click" />
+    <asp:LinkButton ID="LinkYZ13" runat="server" Text="" OnClick="LinkYZ13_Click" />
+    <asp:LinkButton ID="LinkYZ14" runat="server" Text="" OnClick="LinkYZ14_Click" />
+    <asp:LinkButton ID="LinkYZ15" runat="server" Text="" OnClick="LinkYZ15_Click" />
+    <asp:LinkButton ID="LinkYZ16" runat="server" Text="" OnClick="LinkYZ16_Click" />
+    <asp:LinkButton ID="LinkYZ17" runat="server" Text="" OnClick="LinkYZ17_Click" />
+    <asp:LinkButton ID="LinkYZ18" runat="server" Text="" OnClick="LinkYZ18_Click" />
+    <asp:LinkButton ID="LinkYZ19" runat="server" Text="" OnClick="LinkYZ19_Click" />
+    <asp:LinkButton ID="LinkYZ20" runat="server" Text="" OnClick="LinkYZ20_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CalcTable" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel24</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel24" runat="server" Text="GtLabel24" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="MinPriceLabel" runat="server" Text="MinPriceLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="FormulaTextBox" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel2</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel1</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel24" runat="server" Text="" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="MinPriceLabel" runat="server" Text="最低限价公式：" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="FormulaTextBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel2" runat="server" Text="" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="" /></asp:TableCell></asp:TableRow>
     </asp:Table>
     <table>
         <tr id="Row1" runat="server"><td runat="server"></td></tr>

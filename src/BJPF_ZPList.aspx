@@ -7,32 +7,32 @@
     <gt:gtToolButton ID="btnJSPF" runat="server" Text="计算盘费" OnClick="btnJSPF_Click" />
     <gt:gtToolButton ID="btnQKPF" runat="server" Text="清空盘费" OnClick="btnQKPF_Click" />
     <gt:gtButton ID="btnRefresh" runat="server" Text="刷新" OnClick="btnRefresh_Click" />
-    <asp:LinkButton ID="newXLWJ" runat="server" Text="newXLWJ" OnClick="newXLWJ_Click" />
+    <asp:LinkButton ID="newXLWJ" runat="server" Text="" OnClick="newXLWJ_Click" />
     <asp:LinkButton ID="lblBJMS" runat="server" Text="按报价米数匹配盘具" OnClick="lblBJMS_Click" />
-    <asp:LinkButton ID="newZXWQBS" runat="server" Text="newZXWQBS" />
+    <asp:LinkButton ID="newZXWQBS" runat="server" Text="" />
     <asp:LinkButton ID="lblZDZPCD" runat="server" Text="按最大装盘长度匹配盘具" OnClick="lblZDZP_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server">显示顺序</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblXSSX" runat="server" Text="lblXSSX" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">显示顺序</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblXSSX" runat="server" Text="" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblXSSXMH" runat="server" Text="报价产品" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBJCP" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblXLWJ" runat="server" Text="lblXLWJ" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtXLWJ" runat="server" OnTextChanged="OntxtXLWJ_Changed" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblDW_HM</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblDW_HM" runat="server" Text="lblDW_HM" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblDW_HM" runat="server" Text="" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblBJMSMH" runat="server" Text="lblBJMSMH" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtBJMS" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblDW_M</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblDW_M" runat="server" Text="lblDW_M" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblPFYZ" runat="server" Text="lblPFYZ" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtPFYZZ" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblDW_PFYZ</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblDW_PFYZ" runat="server" Text="lblDW_PFYZ" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblDW_M" runat="server" Text="" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblPFYZ" runat="server" Text="" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtPFYZZ" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblDW_PFYZ" runat="server" Text="" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblZXWQBS" runat="server" Text="lblZXWQBS" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtZXWQBS" runat="server" OnTextChanged="OntxtZXWQBS_Changed" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel1</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblZDZPCDMH" runat="server" Text="lblZDZPCDMH" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtZDZPCD" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblDW_ZDM</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblDW_ZDM" runat="server" Text="lblDW_ZDM" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblDW_ZDM" runat="server" Text="" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblPJZJE" runat="server" Text="lblPJZJE" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtPJZJE" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblDW_PJZJE</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblDW_PJZJE" runat="server" Text="lblDW_PJZJE" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblDW_PJZJE" runat="server" Text="" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblFDYQ" runat="server" Text="lblFDYQ" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtFDYQ" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblZXZPCD" runat="server" Text="lblZXZPCD" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtZXZPCD" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblDW_ZXM</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblDW_ZXM" runat="server" Text="lblDW_ZXM" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblDW_ZXM" runat="server" Text="" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblPJZPZ" runat="server" Text="lblPJZPZ" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtPJZPZ" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblDW_PJZPZ</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblDW_PJZPZ" runat="server" Text="lblDW_PJZPZ" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblDW_PJZPZ" runat="server" Text="" /></asp:TableCell></asp:TableRow>
     </asp:Table>
     <gt:gtGridView ID="grdGrid" runat="server" AutoGenerateColumns="True" />
 </asp:Content>

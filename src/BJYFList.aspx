@@ -4,7 +4,7 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnYFJZQJ" runat="server" Text="btnYFJZQJ" OnClick="btnYFJZQJ_Click" />
+    <gt:gtToolButton ID="btnYFJZQJ" runat="server" Text="" OnClick="btnYFJZQJ_Click" />
     <gt:gtToolButton ID="btnSYCPML" runat="server" Text="适用产品目录" OnClick="btnSYCPML_Click" />
     <gt:gtToolButton ID="btnDR" runat="server" Text="导入" OnClick="btnDR_Click" />
     <gt:gtButton ID="btnRefresh" runat="server" Text="刷新" OnClick="btnRefresh_Click" />

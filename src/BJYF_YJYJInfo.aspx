@@ -14,7 +14,7 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server">cbxKHSZDCITY</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxKHSZDCITY" runat="server" OnSelectedIndexChanged="cbxKHSZDCITY_OnSelectedIndexChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">cbxKHSZDCOUNTY</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxKHSZDCOUNTY" runat="server" OnSelectedIndexChanged="cbxKHSZDCOUNTY_OnSelectedIndexChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblYJ" runat="server" Text="lblYJ" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtYJ" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel2</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel2" runat="server" Text="" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="运费计算方式" /></asp:TableCell><asp:TableCell runat="server"><gt:gtCheckedDropDownList ID="cbxYFJSFS" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
     <gt:gtAjaxGridView ID="grdSHD" runat="server" AutoGenerateColumns="True" />

@@ -11,21 +11,21 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblXSSX" runat="server" Text="自动撞单月份" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtZDYF" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblZDYFDW</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblZDYFDW" runat="server" Text="lblZDYFDW" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblZDYFDW" runat="server" Text="" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblXLWJ" runat="server" Text="lblXLWJ" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtXZQH" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblYSJL</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblYSJL" runat="server" Text="lblYSJL" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblYF" runat="server" Text="lblYF" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtYF" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblYF_DW</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblYF_DW" runat="server" Text="lblYF_DW" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblYSJL" runat="server" Text="" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblYF" runat="server" Text="" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtYF" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblYF_DW" runat="server" Text="" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblYZ" runat="server" Text="lblYZ" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtYZ" runat="server" OnTextChanged="txtYZ_TextChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblYZ_DW</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblYZ_DW" runat="server" Text="lblYZ_DW" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblYZ_DW" runat="server" Text="" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblYJ" runat="server" Text="lblYJ" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtYJ" runat="server" OnTextChanged="txtYJ_TextChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblYJ_DW</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblYJ_DW" runat="server" Text="lblYJ_DW" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblYJ_DW" runat="server" Text="" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblYL" runat="server" Text="lblYL" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtYL" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblYL_DW</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblYL_DW" runat="server" Text="lblYL_DW" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblYL_DW" runat="server" Text="" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblCLZZL" runat="server" Text="lblCLZZL" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtCLZZL" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblCZZL_DW</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblCZZL_DW" runat="server" Text="lblCZZL_DW" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblCZZL_DW" runat="server" Text="" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblYFJE" runat="server" Text="lblYFJE" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtYFJE" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblBJZJE" runat="server" Text="lblBJZJE" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtBJZJE" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblBJZJE" runat="server" Text="表价总金额：" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtBJZJE" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
     <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="False" OnRowDoubleClick="grdContentGrid_RowDoubleClick">
         <Columns>

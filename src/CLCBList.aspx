@@ -20,403 +20,403 @@
             <asp:BoundField DataField="WLXX" HeaderText="物料信息" />
             <asp:BoundField DataField="JLDW" HeaderText="计量单位" />
             <asp:BoundField DataField="XLXSCLQD_CLZL" HeaderText="材料重量" />
-            <asp:BoundField DataField="XLXSCLQD_SL01" HeaderText="XLXSCLQD_SL01" />
-            <asp:BoundField DataField="CLJG01" HeaderText="CLJG01" />
+            <asp:BoundField DataField="XLXSCLQD_SL01" HeaderText="" />
+            <asp:BoundField DataField="CLJG01" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL01" HeaderText="第01列物料" />
             <asp:BoundField DataField="XLXSCLWLJG01" HeaderText="第01列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB01" HeaderText="第01列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL02" HeaderText="XLXSCLQD_SL02" />
-            <asp:BoundField DataField="CLJG02" HeaderText="CLJG02" />
+            <asp:BoundField DataField="XLXSCLQD_SL02" HeaderText="" />
+            <asp:BoundField DataField="CLJG02" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL02" HeaderText="第02列物料" />
             <asp:BoundField DataField="XLXSCLWLJG02" HeaderText="第02列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB02" HeaderText="第02列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL03" HeaderText="XLXSCLQD_SL03" />
-            <asp:BoundField DataField="CLJG03" HeaderText="CLJG03" />
+            <asp:BoundField DataField="XLXSCLQD_SL03" HeaderText="" />
+            <asp:BoundField DataField="CLJG03" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL03" HeaderText="第03列物料" />
             <asp:BoundField DataField="XLXSCLWLJG03" HeaderText="第03列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB03" HeaderText="第03列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL04" HeaderText="XLXSCLQD_SL04" />
-            <asp:BoundField DataField="CLJG04" HeaderText="CLJG04" />
+            <asp:BoundField DataField="XLXSCLQD_SL04" HeaderText="" />
+            <asp:BoundField DataField="CLJG04" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL04" HeaderText="第04列物料" />
             <asp:BoundField DataField="XLXSCLWLJG04" HeaderText="第04列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB04" HeaderText="第04列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL05" HeaderText="XLXSCLQD_SL05" />
-            <asp:BoundField DataField="CLJG05" HeaderText="CLJG05" />
+            <asp:BoundField DataField="XLXSCLQD_SL05" HeaderText="" />
+            <asp:BoundField DataField="CLJG05" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL05" HeaderText="第05列物料" />
             <asp:BoundField DataField="XLXSCLWLJG05" HeaderText="第05列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB05" HeaderText="第05列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL06" HeaderText="XLXSCLQD_SL06" />
-            <asp:BoundField DataField="CLJG06" HeaderText="CLJG06" />
+            <asp:BoundField DataField="XLXSCLQD_SL06" HeaderText="" />
+            <asp:BoundField DataField="CLJG06" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL06" HeaderText="第06列物料" />
             <asp:BoundField DataField="XLXSCLWLJG06" HeaderText="第06列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB06" HeaderText="第06列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL07" HeaderText="XLXSCLQD_SL07" />
-            <asp:BoundField DataField="CLJG07" HeaderText="CLJG07" />
+            <asp:BoundField DataField="XLXSCLQD_SL07" HeaderText="" />
+            <asp:BoundField DataField="CLJG07" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL07" HeaderText="第07列物料" />
             <asp:BoundField DataField="XLXSCLWLJG07" HeaderText="第07列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB07" HeaderText="第07列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL08" HeaderText="XLXSCLQD_SL08" />
-            <asp:BoundField DataField="CLJG08" HeaderText="CLJG08" />
+            <asp:BoundField DataField="XLXSCLQD_SL08" HeaderText="" />
+            <asp:BoundField DataField="CLJG08" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL08" HeaderText="第08列物料" />
             <asp:BoundField DataField="XLXSCLWLJG08" HeaderText="第08列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB08" HeaderText="第08列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL09" HeaderText="XLXSCLQD_SL09" />
-            <asp:BoundField DataField="CLJG09" HeaderText="CLJG09" />
+            <asp:BoundField DataField="XLXSCLQD_SL09" HeaderText="" />
+            <asp:BoundField DataField="CLJG09" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL09" HeaderText="第09列物料" />
             <asp:BoundField DataField="XLXSCLWLJG09" HeaderText="第09列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB09" HeaderText="第09列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL10" HeaderText="XLXSCLQD_SL10" />
-            <asp:BoundField DataField="CLJG10" HeaderText="CLJG10" />
+            <asp:BoundField DataField="XLXSCLQD_SL10" HeaderText="" />
+            <asp:BoundField DataField="CLJG10" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL10" HeaderText="第10列物料" />
             <asp:BoundField DataField="XLXSCLWLJG10" HeaderText="第10列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB10" HeaderText="第10列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL11" HeaderText="XLXSCLQD_SL11" />
-            <asp:BoundField DataField="CLJG11" HeaderText="CLJG11" />
+            <asp:BoundField DataField="XLXSCLQD_SL11" HeaderText="" />
+            <asp:BoundField DataField="CLJG11" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL11" HeaderText="第11列物料" />
             <asp:BoundField DataField="XLXSCLWLJG11" HeaderText="第11列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB11" HeaderText="第11列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL12" HeaderText="XLXSCLQD_SL12" />
-            <asp:BoundField DataField="CLJG12" HeaderText="CLJG12" />
+            <asp:BoundField DataField="XLXSCLQD_SL12" HeaderText="" />
+            <asp:BoundField DataField="CLJG12" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL12" HeaderText="第12列物料" />
             <asp:BoundField DataField="XLXSCLWLJG12" HeaderText="第12列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB12" HeaderText="第12列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL13" HeaderText="XLXSCLQD_SL13" />
-            <asp:BoundField DataField="CLJG13" HeaderText="CLJG13" />
+            <asp:BoundField DataField="XLXSCLQD_SL13" HeaderText="" />
+            <asp:BoundField DataField="CLJG13" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL13" HeaderText="第13列物料" />
             <asp:BoundField DataField="XLXSCLWLJG13" HeaderText="第13列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB13" HeaderText="第13列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL14" HeaderText="XLXSCLQD_SL14" />
-            <asp:BoundField DataField="CLJG14" HeaderText="CLJG14" />
+            <asp:BoundField DataField="XLXSCLQD_SL14" HeaderText="" />
+            <asp:BoundField DataField="CLJG14" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL14" HeaderText="第14列物料" />
             <asp:BoundField DataField="XLXSCLWLJG14" HeaderText="第14列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB14" HeaderText="第14列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL15" HeaderText="XLXSCLQD_SL15" />
-            <asp:BoundField DataField="CLJG15" HeaderText="CLJG15" />
+            <asp:BoundField DataField="XLXSCLQD_SL15" HeaderText="" />
+            <asp:BoundField DataField="CLJG15" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL15" HeaderText="第15列物料" />
             <asp:BoundField DataField="XLXSCLWLJG15" HeaderText="第15列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB15" HeaderText="第15列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL16" HeaderText="XLXSCLQD_SL16" />
-            <asp:BoundField DataField="CLJG16" HeaderText="CLJG16" />
+            <asp:BoundField DataField="XLXSCLQD_SL16" HeaderText="" />
+            <asp:BoundField DataField="CLJG16" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL16" HeaderText="第16列物料" />
             <asp:BoundField DataField="XLXSCLWLJG16" HeaderText="第16列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB16" HeaderText="第16列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL17" HeaderText="XLXSCLQD_SL17" />
-            <asp:BoundField DataField="CLJG17" HeaderText="CLJG17" />
+            <asp:BoundField DataField="XLXSCLQD_SL17" HeaderText="" />
+            <asp:BoundField DataField="CLJG17" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL17" HeaderText="第17列物料" />
             <asp:BoundField DataField="XLXSCLWLJG17" HeaderText="第17列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB17" HeaderText="第17列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL18" HeaderText="XLXSCLQD_SL18" />
-            <asp:BoundField DataField="CLJG18" HeaderText="CLJG18" />
+            <asp:BoundField DataField="XLXSCLQD_SL18" HeaderText="" />
+            <asp:BoundField DataField="CLJG18" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL18" HeaderText="第18列物料" />
             <asp:BoundField DataField="XLXSCLWLJG18" HeaderText="第18列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB18" HeaderText="第18列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL19" HeaderText="XLXSCLQD_SL19" />
-            <asp:BoundField DataField="CLJG19" HeaderText="CLJG19" />
+            <asp:BoundField DataField="XLXSCLQD_SL19" HeaderText="" />
+            <asp:BoundField DataField="CLJG19" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL19" HeaderText="第19列物料" />
             <asp:BoundField DataField="XLXSCLWLJG19" HeaderText="第19列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB19" HeaderText="第19列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL20" HeaderText="XLXSCLQD_SL20" />
-            <asp:BoundField DataField="CLJG20" HeaderText="CLJG20" />
+            <asp:BoundField DataField="XLXSCLQD_SL20" HeaderText="" />
+            <asp:BoundField DataField="CLJG20" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL20" HeaderText="第20列物料" />
             <asp:BoundField DataField="XLXSCLWLJG20" HeaderText="第20列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB20" HeaderText="第20列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL21" HeaderText="XLXSCLQD_SL21" />
-            <asp:BoundField DataField="CLJG21" HeaderText="CLJG21" />
+            <asp:BoundField DataField="XLXSCLQD_SL21" HeaderText="" />
+            <asp:BoundField DataField="CLJG21" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL21" HeaderText="第21列物料" />
             <asp:BoundField DataField="XLXSCLWLJG21" HeaderText="第21列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB21" HeaderText="第21列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL22" HeaderText="XLXSCLQD_SL22" />
-            <asp:BoundField DataField="CLJG22" HeaderText="CLJG22" />
+            <asp:BoundField DataField="XLXSCLQD_SL22" HeaderText="" />
+            <asp:BoundField DataField="CLJG22" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL22" HeaderText="第22列物料" />
             <asp:BoundField DataField="XLXSCLWLJG22" HeaderText="第22列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB22" HeaderText="第22列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL23" HeaderText="XLXSCLQD_SL23" />
-            <asp:BoundField DataField="CLJG23" HeaderText="CLJG23" />
+            <asp:BoundField DataField="XLXSCLQD_SL23" HeaderText="" />
+            <asp:BoundField DataField="CLJG23" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL23" HeaderText="第23列物料" />
             <asp:BoundField DataField="XLXSCLWLJG23" HeaderText="第23列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB23" HeaderText="第23列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL24" HeaderText="XLXSCLQD_SL24" />
-            <asp:BoundField DataField="CLJG24" HeaderText="CLJG24" />
+            <asp:BoundField DataField="XLXSCLQD_SL24" HeaderText="" />
+            <asp:BoundField DataField="CLJG24" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL24" HeaderText="第24列物料" />
             <asp:BoundField DataField="XLXSCLWLJG24" HeaderText="第24列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB24" HeaderText="第24列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL25" HeaderText="XLXSCLQD_SL25" />
-            <asp:BoundField DataField="CLJG25" HeaderText="CLJG25" />
+            <asp:BoundField DataField="XLXSCLQD_SL25" HeaderText="" />
+            <asp:BoundField DataField="CLJG25" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL25" HeaderText="第25列物料" />
             <asp:BoundField DataField="XLXSCLWLJG25" HeaderText="第25列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB25" HeaderText="第25列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL26" HeaderText="XLXSCLQD_SL26" />
-            <asp:BoundField DataField="CLJG26" HeaderText="CLJG26" />
+            <asp:BoundField DataField="XLXSCLQD_SL26" HeaderText="" />
+            <asp:BoundField DataField="CLJG26" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL26" HeaderText="第26列物料" />
             <asp:BoundField DataField="XLXSCLWLJG26" HeaderText="第26列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB26" HeaderText="第26列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL27" HeaderText="XLXSCLQD_SL27" />
-            <asp:BoundField DataField="CLJG27" HeaderText="CLJG27" />
+            <asp:BoundField DataField="XLXSCLQD_SL27" HeaderText="" />
+            <asp:BoundField DataField="CLJG27" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL27" HeaderText="第27列物料" />
             <asp:BoundField DataField="XLXSCLWLJG27" HeaderText="第27列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB27" HeaderText="第27列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL28" HeaderText="XLXSCLQD_SL28" />
-            <asp:BoundField DataField="CLJG28" HeaderText="CLJG28" />
+            <asp:BoundField DataField="XLXSCLQD_SL28" HeaderText="" />
+            <asp:BoundField DataField="CLJG28" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL28" HeaderText="第28列物料" />
             <asp:BoundField DataField="XLXSCLWLJG28" HeaderText="第28列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB28" HeaderText="第28列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL29" HeaderText="XLXSCLQD_SL29" />
-            <asp:BoundField DataField="CLJG29" HeaderText="CLJG29" />
+            <asp:BoundField DataField="XLXSCLQD_SL29" HeaderText="" />
+            <asp:BoundField DataField="CLJG29" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL29" HeaderText="第29列物料" />
             <asp:BoundField DataField="XLXSCLWLJG29" HeaderText="第29列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB29" HeaderText="第29列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL30" HeaderText="XLXSCLQD_SL30" />
-            <asp:BoundField DataField="CLJG30" HeaderText="CLJG30" />
+            <asp:BoundField DataField="XLXSCLQD_SL30" HeaderText="" />
+            <asp:BoundField DataField="CLJG30" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL30" HeaderText="第30列物料" />
             <asp:BoundField DataField="XLXSCLWLJG30" HeaderText="第30列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB30" HeaderText="第30列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL31" HeaderText="XLXSCLQD_SL31" />
-            <asp:BoundField DataField="CLJG31" HeaderText="CLJG31" />
+            <asp:BoundField DataField="XLXSCLQD_SL31" HeaderText="" />
+            <asp:BoundField DataField="CLJG31" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL31" HeaderText="第31列物料" />
             <asp:BoundField DataField="XLXSCLWLJG31" HeaderText="第31列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB31" HeaderText="第31列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL32" HeaderText="XLXSCLQD_SL32" />
-            <asp:BoundField DataField="CLJG32" HeaderText="CLJG32" />
+            <asp:BoundField DataField="XLXSCLQD_SL32" HeaderText="" />
+            <asp:BoundField DataField="CLJG32" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL32" HeaderText="第32列物料" />
             <asp:BoundField DataField="XLXSCLWLJG32" HeaderText="第32列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB32" HeaderText="第32列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL33" HeaderText="XLXSCLQD_SL33" />
-            <asp:BoundField DataField="CLJG33" HeaderText="CLJG33" />
+            <asp:BoundField DataField="XLXSCLQD_SL33" HeaderText="" />
+            <asp:BoundField DataField="CLJG33" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL33" HeaderText="第33列物料" />
             <asp:BoundField DataField="XLXSCLWLJG33" HeaderText="第33列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB33" HeaderText="第33列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL34" HeaderText="XLXSCLQD_SL34" />
-            <asp:BoundField DataField="CLJG34" HeaderText="CLJG34" />
+            <asp:BoundField DataField="XLXSCLQD_SL34" HeaderText="" />
+            <asp:BoundField DataField="CLJG34" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL34" HeaderText="第34列物料" />
             <asp:BoundField DataField="XLXSCLWLJG34" HeaderText="第34列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB34" HeaderText="第34列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL35" HeaderText="XLXSCLQD_SL35" />
-            <asp:BoundField DataField="CLJG35" HeaderText="CLJG35" />
+            <asp:BoundField DataField="XLXSCLQD_SL35" HeaderText="" />
+            <asp:BoundField DataField="CLJG35" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL35" HeaderText="第35列物料" />
             <asp:BoundField DataField="XLXSCLWLJG35" HeaderText="第35列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB35" HeaderText="第35列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL36" HeaderText="XLXSCLQD_SL36" />
-            <asp:BoundField DataField="CLJG36" HeaderText="CLJG36" />
+            <asp:BoundField DataField="XLXSCLQD_SL36" HeaderText="" />
+            <asp:BoundField DataField="CLJG36" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL36" HeaderText="第36列物料" />
             <asp:BoundField DataField="XLXSCLWLJG36" HeaderText="第36列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB36" HeaderText="第36列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL37" HeaderText="XLXSCLQD_SL37" />
-            <asp:BoundField DataField="CLJG37" HeaderText="CLJG37" />
+            <asp:BoundField DataField="XLXSCLQD_SL37" HeaderText="" />
+            <asp:BoundField DataField="CLJG37" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL37" HeaderText="第37列物料" />
             <asp:BoundField DataField="XLXSCLWLJG37" HeaderText="第37列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB37" HeaderText="第37列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL38" HeaderText="XLXSCLQD_SL38" />
-            <asp:BoundField DataField="CLJG38" HeaderText="CLJG38" />
+            <asp:BoundField DataField="XLXSCLQD_SL38" HeaderText="" />
+            <asp:BoundField DataField="CLJG38" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL38" HeaderText="第38列物料" />
             <asp:BoundField DataField="XLXSCLWLJG38" HeaderText="第38列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB38" HeaderText="第38列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL39" HeaderText="XLXSCLQD_SL39" />
-            <asp:BoundField DataField="CLJG39" HeaderText="CLJG39" />
+            <asp:BoundField DataField="XLXSCLQD_SL39" HeaderText="" />
+            <asp:BoundField DataField="CLJG39" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL39" HeaderText="第39列物料" />
             <asp:BoundField DataField="XLXSCLWLJG39" HeaderText="第39列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB39" HeaderText="第39列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL40" HeaderText="XLXSCLQD_SL40" />
-            <asp:BoundField DataField="CLJG40" HeaderText="CLJG40" />
+            <asp:BoundField DataField="XLXSCLQD_SL40" HeaderText="" />
+            <asp:BoundField DataField="CLJG40" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL40" HeaderText="第40列物料" />
             <asp:BoundField DataField="XLXSCLWLJG40" HeaderText="第40列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB40" HeaderText="第40列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL41" HeaderText="XLXSCLQD_SL41" />
-            <asp:BoundField DataField="CLJG41" HeaderText="CLJG41" />
+            <asp:BoundField DataField="XLXSCLQD_SL41" HeaderText="" />
+            <asp:BoundField DataField="CLJG41" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL41" HeaderText="第41列物料" />
             <asp:BoundField DataField="XLXSCLWLJG41" HeaderText="第41列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB41" HeaderText="第41列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL42" HeaderText="XLXSCLQD_SL42" />
-            <asp:BoundField DataField="CLJG42" HeaderText="CLJG42" />
+            <asp:BoundField DataField="XLXSCLQD_SL42" HeaderText="" />
+            <asp:BoundField DataField="CLJG42" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL42" HeaderText="第42列物料" />
             <asp:BoundField DataField="XLXSCLWLJG42" HeaderText="第42列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB42" HeaderText="第42列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL43" HeaderText="XLXSCLQD_SL43" />
-            <asp:BoundField DataField="CLJG43" HeaderText="CLJG43" />
+            <asp:BoundField DataField="XLXSCLQD_SL43" HeaderText="" />
+            <asp:BoundField DataField="CLJG43" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL43" HeaderText="第43列物料" />
             <asp:BoundField DataField="XLXSCLWLJG43" HeaderText="第43列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB43" HeaderText="第43列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL44" HeaderText="XLXSCLQD_SL44" />
-            <asp:BoundField DataField="CLJG44" HeaderText="CLJG44" />
+            <asp:BoundField DataField="XLXSCLQD_SL44" HeaderText="" />
+            <asp:BoundField DataField="CLJG44" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL44" HeaderText="第44列物料" />
             <asp:BoundField DataField="XLXSCLWLJG44" HeaderText="第44列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB44" HeaderText="第44列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL45" HeaderText="XLXSCLQD_SL45" />
-            <asp:BoundField DataField="CLJG45" HeaderText="CLJG45" />
+            <asp:BoundField DataField="XLXSCLQD_SL45" HeaderText="" />
+            <asp:BoundField DataField="CLJG45" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL45" HeaderText="第45列物料" />
             <asp:BoundField DataField="XLXSCLWLJG45" HeaderText="第45列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB45" HeaderText="第45列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL46" HeaderText="XLXSCLQD_SL46" />
-            <asp:BoundField DataField="CLJG46" HeaderText="CLJG46" />
+            <asp:BoundField DataField="XLXSCLQD_SL46" HeaderText="" />
+            <asp:BoundField DataField="CLJG46" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL46" HeaderText="第46列物料" />
             <asp:BoundField DataField="XLXSCLWLJG46" HeaderText="第46列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB46" HeaderText="第46列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL47" HeaderText="XLXSCLQD_SL47" />
-            <asp:BoundField DataField="CLJG47" HeaderText="CLJG47" />
+            <asp:BoundField DataField="XLXSCLQD_SL47" HeaderText="" />
+            <asp:BoundField DataField="CLJG47" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL47" HeaderText="第47列物料" />
             <asp:BoundField DataField="XLXSCLWLJG47" HeaderText="第47列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB47" HeaderText="第47列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL48" HeaderText="XLXSCLQD_SL48" />
-            <asp:BoundField DataField="CLJG48" HeaderText="CLJG48" />
+            <asp:BoundField DataField="XLXSCLQD_SL48" HeaderText="" />
+            <asp:BoundField DataField="CLJG48" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL48" HeaderText="第48列物料" />
             <asp:BoundField DataField="XLXSCLWLJG48" HeaderText="第48列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB48" HeaderText="第48列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL49" HeaderText="XLXSCLQD_SL49" />
-            <asp:BoundField DataField="CLJG49" HeaderText="CLJG49" />
+            <asp:BoundField DataField="XLXSCLQD_SL49" HeaderText="" />
+            <asp:BoundField DataField="CLJG49" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL49" HeaderText="第49列物料" />
             <asp:BoundField DataField="XLXSCLWLJG49" HeaderText="第49列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB49" HeaderText="第49列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL50" HeaderText="XLXSCLQD_SL50" />
-            <asp:BoundField DataField="CLJG50" HeaderText="CLJG50" />
+            <asp:BoundField DataField="XLXSCLQD_SL50" HeaderText="" />
+            <asp:BoundField DataField="CLJG50" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL50" HeaderText="第50列物料" />
             <asp:BoundField DataField="XLXSCLWLJG50" HeaderText="第50列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB50" HeaderText="第50列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL51" HeaderText="XLXSCLQD_SL51" />
-            <asp:BoundField DataField="CLJG51" HeaderText="CLJG51" />
+            <asp:BoundField DataField="XLXSCLQD_SL51" HeaderText="" />
+            <asp:BoundField DataField="CLJG51" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL51" HeaderText="第51列物料" />
             <asp:BoundField DataField="XLXSCLWLJG51" HeaderText="第51列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB51" HeaderText="第51列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL52" HeaderText="XLXSCLQD_SL52" />
-            <asp:BoundField DataField="CLJG52" HeaderText="CLJG52" />
+            <asp:BoundField DataField="XLXSCLQD_SL52" HeaderText="" />
+            <asp:BoundField DataField="CLJG52" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL52" HeaderText="第52列物料" />
             <asp:BoundField DataField="XLXSCLWLJG52" HeaderText="第52列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB52" HeaderText="第52列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL53" HeaderText="XLXSCLQD_SL53" />
-            <asp:BoundField DataField="CLJG53" HeaderText="CLJG53" />
+            <asp:BoundField DataField="XLXSCLQD_SL53" HeaderText="" />
+            <asp:BoundField DataField="CLJG53" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL53" HeaderText="第53列物料" />
             <asp:BoundField DataField="XLXSCLWLJG53" HeaderText="第53列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB53" HeaderText="第53列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL54" HeaderText="XLXSCLQD_SL54" />
-            <asp:BoundField DataField="CLJG54" HeaderText="CLJG54" />
+            <asp:BoundField DataField="XLXSCLQD_SL54" HeaderText="" />
+            <asp:BoundField DataField="CLJG54" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL54" HeaderText="第54列物料" />
             <asp:BoundField DataField="XLXSCLWLJG54" HeaderText="第54列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB54" HeaderText="第54列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL55" HeaderText="XLXSCLQD_SL55" />
-            <asp:BoundField DataField="CLJG55" HeaderText="CLJG55" />
+            <asp:BoundField DataField="XLXSCLQD_SL55" HeaderText="" />
+            <asp:BoundField DataField="CLJG55" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL55" HeaderText="第55列物料" />
             <asp:BoundField DataField="XLXSCLWLJG55" HeaderText="第55列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB55" HeaderText="第55列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL56" HeaderText="XLXSCLQD_SL56" />
-            <asp:BoundField DataField="CLJG56" HeaderText="CLJG56" />
+            <asp:BoundField DataField="XLXSCLQD_SL56" HeaderText="" />
+            <asp:BoundField DataField="CLJG56" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL56" HeaderText="第56列物料" />
             <asp:BoundField DataField="XLXSCLWLJG56" HeaderText="第56列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB56" HeaderText="第56列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL57" HeaderText="XLXSCLQD_SL57" />
-            <asp:BoundField DataField="CLJG57" HeaderText="CLJG57" />
+            <asp:BoundField DataField="XLXSCLQD_SL57" HeaderText="" />
+            <asp:BoundField DataField="CLJG57" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL57" HeaderText="第57列物料" />
             <asp:BoundField DataField="XLXSCLWLJG57" HeaderText="第57列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB57" HeaderText="第57列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL58" HeaderText="XLXSCLQD_SL58" />
-            <asp:BoundField DataField="CLJG58" HeaderText="CLJG58" />
+            <asp:BoundField DataField="XLXSCLQD_SL58" HeaderText="" />
+            <asp:BoundField DataField="CLJG58" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL58" HeaderText="第58列物料" />
             <asp:BoundField DataField="XLXSCLWLJG58" HeaderText="第58列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB58" HeaderText="第58列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL59" HeaderText="XLXSCLQD_SL59" />
-            <asp:BoundField DataField="CLJG59" HeaderText="CLJG59" />
+            <asp:BoundField DataField="XLXSCLQD_SL59" HeaderText="" />
+            <asp:BoundField DataField="CLJG59" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL59" HeaderText="第59列物料" />
             <asp:BoundField DataField="XLXSCLWLJG59" HeaderText="第59列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB59" HeaderText="第59列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL60" HeaderText="XLXSCLQD_SL60" />
-            <asp:BoundField DataField="CLJG60" HeaderText="CLJG60" />
+            <asp:BoundField DataField="XLXSCLQD_SL60" HeaderText="" />
+            <asp:BoundField DataField="CLJG60" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL60" HeaderText="第60列物料" />
             <asp:BoundField DataField="XLXSCLWLJG60" HeaderText="第60列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB60" HeaderText="第60列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL61" HeaderText="XLXSCLQD_SL61" />
-            <asp:BoundField DataField="CLJG61" HeaderText="CLJG61" />
+            <asp:BoundField DataField="XLXSCLQD_SL61" HeaderText="" />
+            <asp:BoundField DataField="CLJG61" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL61" HeaderText="第61列物料" />
             <asp:BoundField DataField="XLXSCLWLJG61" HeaderText="第61列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB61" HeaderText="第61列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL62" HeaderText="XLXSCLQD_SL62" />
-            <asp:BoundField DataField="CLJG62" HeaderText="CLJG62" />
+            <asp:BoundField DataField="XLXSCLQD_SL62" HeaderText="" />
+            <asp:BoundField DataField="CLJG62" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL62" HeaderText="第62列物料" />
             <asp:BoundField DataField="XLXSCLWLJG62" HeaderText="第62列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB62" HeaderText="第62列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL63" HeaderText="XLXSCLQD_SL63" />
-            <asp:BoundField DataField="CLJG63" HeaderText="CLJG63" />
+            <asp:BoundField DataField="XLXSCLQD_SL63" HeaderText="" />
+            <asp:BoundField DataField="CLJG63" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL63" HeaderText="第63列物料" />
             <asp:BoundField DataField="XLXSCLWLJG63" HeaderText="第63列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB63" HeaderText="第63列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL64" HeaderText="XLXSCLQD_SL64" />
-            <asp:BoundField DataField="CLJG64" HeaderText="CLJG64" />
+            <asp:BoundField DataField="XLXSCLQD_SL64" HeaderText="" />
+            <asp:BoundField DataField="CLJG64" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL64" HeaderText="第64列物料" />
             <asp:BoundField DataField="XLXSCLWLJG64" HeaderText="第64列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB64" HeaderText="第64列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL65" HeaderText="XLXSCLQD_SL65" />
-            <asp:BoundField DataField="CLJG65" HeaderText="CLJG65" />
+            <asp:BoundField DataField="XLXSCLQD_SL65" HeaderText="" />
+            <asp:BoundField DataField="CLJG65" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL65" HeaderText="第65列物料" />
             <asp:BoundField DataField="XLXSCLWLJG65" HeaderText="第65列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB65" HeaderText="第65列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL66" HeaderText="XLXSCLQD_SL66" />
-            <asp:BoundField DataField="CLJG66" HeaderText="CLJG66" />
+            <asp:BoundField DataField="XLXSCLQD_SL66" HeaderText="" />
+            <asp:BoundField DataField="CLJG66" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL66" HeaderText="第66列物料" />
             <asp:BoundField DataField="XLXSCLWLJG66" HeaderText="第66列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB66" HeaderText="第66列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL67" HeaderText="XLXSCLQD_SL67" />
-            <asp:BoundField DataField="CLJG67" HeaderText="CLJG67" />
+            <asp:BoundField DataField="XLXSCLQD_SL67" HeaderText="" />
+            <asp:BoundField DataField="CLJG67" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL67" HeaderText="第67列物料" />
             <asp:BoundField DataField="XLXSCLWLJG67" HeaderText="第67列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB67" HeaderText="第67列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL68" HeaderText="XLXSCLQD_SL68" />
-            <asp:BoundField DataField="CLJG68" HeaderText="CLJG68" />
+            <asp:BoundField DataField="XLXSCLQD_SL68" HeaderText="" />
+            <asp:BoundField DataField="CLJG68" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL68" HeaderText="第68列物料" />
             <asp:BoundField DataField="XLXSCLWLJG68" HeaderText="第68列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB68" HeaderText="第68列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL69" HeaderText="XLXSCLQD_SL69" />
-            <asp:BoundField DataField="CLJG69" HeaderText="CLJG69" />
+            <asp:BoundField DataField="XLXSCLQD_SL69" HeaderText="" />
+            <asp:BoundField DataField="CLJG69" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL69" HeaderText="第69列物料" />
             <asp:BoundField DataField="XLXSCLWLJG69" HeaderText="第69列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB69" HeaderText="第69列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL70" HeaderText="XLXSCLQD_SL70" />
-            <asp:BoundField DataField="CLJG70" HeaderText="CLJG70" />
+            <asp:BoundField DataField="XLXSCLQD_SL70" HeaderText="" />
+            <asp:BoundField DataField="CLJG70" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL70" HeaderText="第70列物料" />
             <asp:BoundField DataField="XLXSCLWLJG70" HeaderText="第70列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB70" HeaderText="第70列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL71" HeaderText="XLXSCLQD_SL71" />
-            <asp:BoundField DataField="CLJG71" HeaderText="CLJG71" />
+            <asp:BoundField DataField="XLXSCLQD_SL71" HeaderText="" />
+            <asp:BoundField DataField="CLJG71" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL71" HeaderText="第71列物料" />
             <asp:BoundField DataField="XLXSCLWLJG71" HeaderText="第71列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB71" HeaderText="第71列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL72" HeaderText="XLXSCLQD_SL72" />
-            <asp:BoundField DataField="CLJG72" HeaderText="CLJG72" />
+            <asp:BoundField DataField="XLXSCLQD_SL72" HeaderText="" />
+            <asp:BoundField DataField="CLJG72" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL72" HeaderText="第72列物料" />
             <asp:BoundField DataField="XLXSCLWLJG72" HeaderText="第72列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB72" HeaderText="第72列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL73" HeaderText="XLXSCLQD_SL73" />
-            <asp:BoundField DataField="CLJG73" HeaderText="CLJG73" />
+            <asp:BoundField DataField="XLXSCLQD_SL73" HeaderText="" />
+            <asp:BoundField DataField="CLJG73" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL73" HeaderText="第73列物料" />
             <asp:BoundField DataField="XLXSCLWLJG73" HeaderText="第73列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB73" HeaderText="第73列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL74" HeaderText="XLXSCLQD_SL74" />
-            <asp:BoundField DataField="CLJG74" HeaderText="CLJG74" />
+            <asp:BoundField DataField="XLXSCLQD_SL74" HeaderText="" />
+            <asp:BoundField DataField="CLJG74" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL74" HeaderText="第74列物料" />
             <asp:BoundField DataField="XLXSCLWLJG74" HeaderText="第74列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB74" HeaderText="第74列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL75" HeaderText="XLXSCLQD_SL75" />
-            <asp:BoundField DataField="CLJG75" HeaderText="CLJG75" />
+            <asp:BoundField DataField="XLXSCLQD_SL75" HeaderText="" />
+            <asp:BoundField DataField="CLJG75" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL75" HeaderText="第75列物料" />
             <asp:BoundField DataField="XLXSCLWLJG75" HeaderText="第75列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB75" HeaderText="第75列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL76" HeaderText="XLXSCLQD_SL76" />
-            <asp:BoundField DataField="CLJG76" HeaderText="CLJG76" />
+            <asp:BoundField DataField="XLXSCLQD_SL76" HeaderText="" />
+            <asp:BoundField DataField="CLJG76" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL76" HeaderText="第76列物料" />
             <asp:BoundField DataField="XLXSCLWLJG76" HeaderText="第76列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB76" HeaderText="第76列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL77" HeaderText="XLXSCLQD_SL77" />
-            <asp:BoundField DataField="CLJG77" HeaderText="CLJG77" />
+            <asp:BoundField DataField="XLXSCLQD_SL77" HeaderText="" />
+            <asp:BoundField DataField="CLJG77" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL77" HeaderText="第77列物料" />
             <asp:BoundField DataField="XLXSCLWLJG77" HeaderText="第77列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB77" HeaderText="第77列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL78" HeaderText="XLXSCLQD_SL78" />
-            <asp:BoundField DataField="CLJG78" HeaderText="CLJG78" />
+            <asp:BoundField DataField="XLXSCLQD_SL78" HeaderText="" />
+            <asp:BoundField DataField="CLJG78" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL78" HeaderText="第78列物料" />
             <asp:BoundField DataField="XLXSCLWLJG78" HeaderText="第78列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB78" HeaderText="第78列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL79" HeaderText="XLXSCLQD_SL79" />
-            <asp:BoundField DataField="CLJG79" HeaderText="CLJG79" />
+            <asp:BoundField DataField="XLXSCLQD_SL79" HeaderText="" />
+            <asp:BoundField DataField="CLJG79" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL79" HeaderText="第79列物料" />
             <asp:BoundField DataField="XLXSCLWLJG79" HeaderText="第79列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB79" HeaderText="第79列物料成本" />
-            <asp:BoundField DataField="XLXSCLQD_SL80" HeaderText="XLXSCLQD_SL80" />
-            <asp:BoundField DataField="CLJG80" HeaderText="CLJG80" />
+            <asp:BoundField DataField="XLXSCLQD_SL80" HeaderText="" />
+            <asp:BoundField DataField="CLJG80" HeaderText="" />
             <asp:BoundField DataField="XLXSCLWL80" HeaderText="第80列物料" />
             <asp:BoundField DataField="XLXSCLWLJG80" HeaderText="第80列物料价格" />
             <asp:BoundField DataField="XLXSCLWLCB80" HeaderText="第80列物料成本" />

@@ -11,7 +11,7 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="Table1" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server">GtLabel38</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel38" runat="server" Text="GtLabel38" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel38" runat="server" Text="" /></asp:TableCell></asp:TableRow>
     </asp:Table>
     <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="True" CheckBox="True" />
     <gt:gtAttachList ID="altAttachList" runat="server" />

@@ -11,8 +11,8 @@
     <asp:Table ID="LayoutTable" runat="server">
         <asp:TableRow runat="server"><asp:TableCell runat="server">调价范围</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="ScopeComboBox" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">制定人</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="MakerComboBox" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">ScopeLabel</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="ScopeLabel" runat="server" Text="ScopeLabel" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">MakerLabel</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="MakerLabel" runat="server" Text="MakerLabel" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="ScopeLabel" runat="server" Text="" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="MakerLabel" runat="server" Text="" /></asp:TableCell></asp:TableRow>
     </asp:Table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

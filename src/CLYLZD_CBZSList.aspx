@@ -5,12 +5,12 @@
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
     <gt:gtButton ID="btnRefreshCost" runat="server" Text="刷新" OnClick="btnRefreshCLHQTZ_Click" />
-    <asp:LinkButton ID="lblProductInfo" runat="server" Text="lblProductInfo" OnClick="lblBJCP_Click" />
+    <asp:LinkButton ID="lblProductInfo" runat="server" Text="" OnClick="lblBJCP_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="AddTable" runat="server">
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblMaterialCost" runat="server" Text="lblMaterialCost" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtMaterialCost" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblUnit</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblUnit" runat="server" Text="lblUnit" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblUnit" runat="server" Text="" /></asp:TableCell></asp:TableRow>
     </asp:Table>
     <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
         <Columns>

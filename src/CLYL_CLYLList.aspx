@@ -10,7 +10,7 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <asp:Table ID="CustomButton" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server">LblQuoteProduct</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="LblQuoteProduct" runat="server" Text="LblQuoteProduct" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="LblQuoteProduct" runat="server" Text="" /></asp:TableCell></asp:TableRow>
     </asp:Table>
     <gt:gtAjaxGridView ID="DetailGrid" runat="server" AutoGenerateColumns="False" OnGetDropDownColumnItems="grdSHD_GetDropDownColumnItems" OnCalculateField="grdSHD_CalculateField">
         <Columns>

@@ -10,7 +10,7 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="ItemTable" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lbllinkKHIDMH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lbllinkKHIDMH" runat="server" Text="lbllinkKHIDMH" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lbllinkKHIDMH" runat="server" Text="" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblKHID" runat="server" Text="客户ID" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtKHID" runat="server" OnTextChanged="txtKHID_TextChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="CustomerNameLabel" runat="server" Text="CustomerNameLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="CustomerNameBox" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel5" runat="server" Text="GtLabel5" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="ContactBox" runat="server" OnTextChanged="txtLXR_TextChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>

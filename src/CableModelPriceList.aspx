@@ -8,7 +8,7 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
         <tr><td colspan="2"><gt:gtLabel ID="lblXDXH" runat="server" Text="lblXDXH" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="txtXDXH" runat="server" Text="txtXDXH" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="txtXDXH" runat="server" Text="" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="lblBZ" runat="server" Text="lblBZ" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="txtBZ" runat="server" Text="备注" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="lblDYDJ" runat="server" Text="lblDYDJ" /></td></tr>
