@@ -11,7 +11,7 @@
     <table>
         <tr><td><gt:gtLabel ID="GtLabel3" runat="server" Text="型号" /></td><td><gt:gtComboBox ID="cbxXLXHID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel4" runat="server" Text="规格" /></td><td><gt:gtTextBox ID="txtXLGGID" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="GtLabel5" /></td><td><gt:gtNumTextBox ID="txtDRH" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="导入行号" /></td><td><gt:gtNumTextBox ID="txtDRH" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="电压等级" /></td><td><gt:gtComboBox ID="cbxDYDJ" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel7" runat="server" Text="标准" /></td><td><gt:gtComboBox ID="cbxST" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel8" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>

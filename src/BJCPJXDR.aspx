@@ -10,7 +10,7 @@
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <table>
         <tr><td>报价单ID</td><td><gt:gtTextBox ID="txtBJDID" runat="server" /></td></tr>
-        <tr><td>txtBJU059</td><td><gt:gtTextBox ID="txtBJU059" runat="server" /></td></tr>
+        <tr><td></td><td><gt:gtTextBox ID="txtBJU059" runat="server" /></td></tr>
     </table>
 </form>
 </body>

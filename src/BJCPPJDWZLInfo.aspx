@@ -11,7 +11,7 @@
         <tr><td><gt:gtLabel ID="lblXLBJPJDWZL_DYDJID" runat="server" Text="电压等级" /></td><td><gt:gtComboBox ID="cbxDYDJID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblXLBJPJDWZL_XLGGID" runat="server" Text="规格" /></td><td><gt:gtTextBox ID="txtXLGGID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblXLBJPJDWZL_XLBZID" runat="server" Text="标准" /></td><td><gt:gtComboBox ID="cbxXLBZID" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="lblDWZL" runat="server" Text="lblDWZL" /></td><td><gt:gtNumTextBox ID="txtDWZL" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblDWZL" runat="server" Text="单位重量" /></td><td><gt:gtNumTextBox ID="txtDWZL" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblBJCPJLDW" runat="server" Text="报价产品计量单位" /></td><td><gt:gtTextBox ID="txtBJCPJLDW" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblWHR" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblWHSJ" runat="server" Text="维护时间" /></td><td><gt:gtDateTime ID="datWHSJ" runat="server" /></td></tr>

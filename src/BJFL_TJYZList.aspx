@@ -9,7 +9,7 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
-        <tr><td>SurchargeFormulaBox</td><td><gt:gtTextBox ID="SurchargeFormulaBox" runat="server" /></td></tr>
+        <tr><td>计算公式</td><td><gt:gtTextBox ID="SurchargeFormulaBox" runat="server" /></td></tr>
     </table>
     <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="True" OnRowDoubleClick="ContentGrid_RowDoubleClick" />
 </asp:Content>

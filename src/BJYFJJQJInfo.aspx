@@ -12,7 +12,7 @@
         <tr><td><gt:gtLabel ID="GtLabel4" runat="server" Text="盘具材质" /></td><td><gt:gtComboBox ID="cbxPJCZ" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel8" runat="server" Text="盘具外径下限" /></td><td><gt:gtNumTextBox ID="txtPJWJXX" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="盘具外径上限" /></td><td><gt:gtNumTextBox ID="txtPJWJSX" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel7" runat="server" Text="" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel10" runat="server" Text="计算公式" /></td><td><gt:gtTextBox ID="txtYFJSGS" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="维护时间" /></td><td><gt:gtDateTime ID="datWHSJ" runat="server" /></td></tr>

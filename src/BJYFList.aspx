@@ -17,9 +17,9 @@
         <Columns>
             <asp:BoundField DataField="XLXSBJDQYFZB_XZQHID" HeaderText="地区" />
             <asp:BoundField DataField="XLXSBJDQYFZB_YFJSFS" HeaderText="运费计算方式" />
-            <asp:BoundField DataField="XLXSBJDQYFZB_YSJL" HeaderText="XLXSBJDQYFZB_YSJL" />
+            <asp:BoundField DataField="XLXSBJDQYFZB_YSJL" HeaderText="运距" />
             <asp:BoundField DataField="XLXSBJDQYFZB_WHRID" HeaderText="维护人ID" />
-            <asp:BoundField DataField="XLXSBJDQYFB_YFJZQH" HeaderText="XLXSBJDQYFB_YFJZQH" />
+            <asp:BoundField DataField="XLXSBJDQYFB_YFJZQH" HeaderText="计重区号" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

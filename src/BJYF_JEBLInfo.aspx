@@ -8,13 +8,13 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
         <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="地区" /></td><td><gt:gtComboBox ID="cbxKHSZDPRO" runat="server" OnSelectedIndexChanged="cbxKHSZDPRO_OnSelectedIndexChanged" AutoPostBack="true" /></td></tr>
-        <tr><td>cbxKHSZDCITY</td><td><gt:gtComboBox ID="cbxKHSZDCITY" runat="server" OnSelectedIndexChanged="cbxKHSZDCITY_OnSelectedIndexChanged" AutoPostBack="true" /></td></tr>
-        <tr><td>cbxKHSZDCOUNTY</td><td><gt:gtComboBox ID="cbxKHSZDCOUNTY" runat="server" /></td></tr>
+        <tr><td></td><td><gt:gtComboBox ID="cbxKHSZDCITY" runat="server" OnSelectedIndexChanged="cbxKHSZDCITY_OnSelectedIndexChanged" AutoPostBack="true" /></td></tr>
+        <tr><td></td><td><gt:gtComboBox ID="cbxKHSZDCOUNTY" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel3" runat="server" Text="运费计算方式" /></td><td><gt:gtCheckedDropDownList ID="cbxYFJSFS" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel8" runat="server" Text="铜产品(%)" /></td><td><gt:gtNumTextBox ID="txtTCPBL" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel2" runat="server" Text="" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel4" runat="server" Text="铝产品(%)" /></td><td><gt:gtNumTextBox ID="txtLCPBL" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel7" runat="server" Text="" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="维护时间" /></td><td><gt:gtDateTime ID="datWHSJ" runat="server" /></td></tr>
     </table>

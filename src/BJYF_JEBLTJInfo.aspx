@@ -12,9 +12,9 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="CopperRatioLabel" runat="server" Text="铜产品(%)" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtTCPBL" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel2" runat="server" Text="" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="AluminumRatioLabel" runat="server" Text="" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="AluminumRatioBox" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel4" runat="server" Text="GtLabel4" /></asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="StandardPriceCheck" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">OutsourcedCheck</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="OutsourcedCheck" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">InHouseCheck</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="InHouseCheck" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel4" runat="server" Text="有表价产品" /></asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="StandardPriceCheck" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">外购产品</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="OutsourcedCheck" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">非外购产品</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="InHouseCheck" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

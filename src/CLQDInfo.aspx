@@ -7,7 +7,7 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
-        <tr><td colspan="2"><gt:gtLabel ID="labTitle" runat="server" Text="labTitle" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="labTitle" runat="server" Text="" /></td></tr>
         <tr><td><gt:gtLabel ID="lblXLXHID" runat="server" Text="型号" /></td><td><gt:gtComboBox ID="cbxXLXHID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblXLGGID" runat="server" Text="规格" /></td><td><gt:gtTextBox ID="txtXLGGID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="显示顺序" /></td><td><gt:gtNumTextBox ID="txtXH" runat="server" /></td></tr>

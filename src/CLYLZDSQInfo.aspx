@@ -12,17 +12,17 @@
     <gt:gtToolButton ID="btnTJYZ" runat="server" Text="统计因子" OnDropDown="btnTJYZ_DropDown" OnMenuItemClick="btnTJYZ_MenuItemClick" />
     <gt:gtToolButton ID="btnYZZQSTJ" runat="server" Text="统计因子值数量" OnClick="btnYZZQSTJ_Click" />
     <gt:gtToolButton ID="btnJGWH" runat="server" Text="价格维护" OnClick="btnJGWH_Click" />
-    <gt:gtToolButton ID="btnJSSSHSLJ" runat="server" Text="btnJSSSHSLJ" OnClick="btnJSSSHSLJ_Click" />
-    <gt:gtButton ID="btnReLoad" runat="server" Text="btnReLoad" OnClick="btnReLoad_Click" />
+    <gt:gtToolButton ID="btnJSSSHSLJ" runat="server" Text="计算" OnClick="btnJSSSHSLJ_Click" />
+    <gt:gtButton ID="btnReLoad" style="display:none" runat="server" Text="" OnClick="btnReLoad_Click" />
     <gt:gtButton ID="btnRefresh" runat="server" Text="刷新" OnClick="btnRefresh_Click" />
-    <gt:gtButton ID="btnCallbackSelJGB" runat="server" Text="btnCallbackSelJGB" OnClick="btnCallbackSelJGB_Click" />
+    <gt:gtButton ID="btnCallbackSelJGB" style="display:none" runat="server" Text="" OnClick="btnCallbackSelJGB_Click" />
     <gt:gtButton ID="btnCBZS" runat="server" Text="成本追溯" OnClick="btnCBZS_Click" />
     <asp:LinkButton ID="lblBJDID" runat="server" Text="报价单号" OnClick="lblBJDID_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblSQDH" runat="server" Text="申请单号" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtSQDH" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblLCZT" runat="server" Text="lblLCZT" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtLCZT" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblLCZT" runat="server" Text="流程状态" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtLCZT" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblSQRGH" runat="server" Text="申请人" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxSQRGH" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblSQSJ" runat="server" Text="申请时间" /></asp:TableCell><asp:TableCell runat="server"><gt:gtDateTime ID="datSQSJ" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblBJDIDMH" runat="server" Text="报价单号" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBJDID" runat="server" /></asp:TableCell></asp:TableRow>

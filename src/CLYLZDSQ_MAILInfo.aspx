@@ -8,7 +8,7 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="Table1" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtGTGC</asp:TableCell><asp:TableCell runat="server"><gt:gtHTMLEditor ID="txtGTGC" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">沟通内容</asp:TableCell><asp:TableCell runat="server"><gt:gtHTMLEditor ID="txtGTGC" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

@@ -12,7 +12,7 @@
         <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="物料类别" /></td><td><gt:gtCheckedDropDownList ID="cbxPIID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel16" runat="server" Text="物料编码" /></td><td><gt:gtTextBox ID="txtXLWLID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel17" runat="server" Text="物料名称" /></td><td><gt:gtTextBox ID="txtWLMC" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" /></td><td><gt:gtTextBox ID="txtGGXH" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel7" runat="server" Text="规格型号" /></td><td><gt:gtTextBox ID="txtGGXH" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel18" runat="server" Text="图号" /></td><td><gt:gtTextBox ID="txtTH" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel19" runat="server" Text="材质" /></td><td><gt:gtTextBox ID="txtCZ" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel20" runat="server" Text="型号" /></td><td><gt:gtComboBox ID="cbxXLXHID" runat="server" /></td></tr>

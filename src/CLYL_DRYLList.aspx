@@ -10,10 +10,10 @@
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <table>
         <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="工厂" /></td><td><gt:gtComboBox ID="cbxGCID" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" /></td><td><gt:gtCheckedDropDownList ID="cbxPIID" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel16" runat="server" Text="GtLabel16" /></td><td><gt:gtTextBox ID="txtCP_WLID" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></td><td><gt:gtTextBox ID="txtCPWLMC" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></td><td><gt:gtTextBox ID="txtCPWLGG" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel7" runat="server" Text="物料类别" /></td><td><gt:gtCheckedDropDownList ID="cbxPIID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel16" runat="server" Text="产品物料编码" /></td><td><gt:gtTextBox ID="txtCP_WLID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="物料名称" /></td><td><gt:gtTextBox ID="txtCPWLMC" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel3" runat="server" Text="规格型号" /></td><td><gt:gtTextBox ID="txtCPWLGG" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="物料ID" /></td><td><gt:gtTextBox ID="txtWLID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel4" runat="server" Text="物料名称" /></td><td><gt:gtTextBox ID="txtWLMC" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="规格型号" /></td><td><gt:gtTextBox ID="txtWLGG" runat="server" /></td></tr>

@@ -11,8 +11,8 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="Table1" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblSJR" runat="server" Text="lblSJR" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtSJR" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblCSR" runat="server" Text="lblCSR" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtCSR" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblSJR" runat="server" Text="收件人" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtSJR" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblCSR" runat="server" Text="抄送人" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtCSR" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel2" runat="server" Text="沟通内容" /></asp:TableCell><asp:TableCell runat="server"><gt:gtHTMLEditor ID="txtGTNR" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
 </asp:Content>

@@ -17,16 +17,16 @@
     <gt:gtButton ID="btnRefresh" runat="server" Text="刷新" OnClick="btnRefresh_Click" />
     <gt:gtButton ID="btnRefreshAndQR" runat="server" Text="刷新" OnClick="btnRefreshAndQR_Click" />
     <gt:gtButton ID="btnRefreshZT" runat="server" Text="刷新" OnClick="btnRefreshZT_Click" />
-    <gt:gtButton ID="btnSetOrderModelBatch" runat="server" Text="btnSetOrderModelBatch" OnClick="btnXDXLXHSZ_Click" />
+    <gt:gtButton ID="btnSetOrderModelBatch" style="display:none" runat="server" Text="" OnClick="btnXDXLXHSZ_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblSalesDept" runat="server" Text="lblSalesDept" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtSalesDept" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblSalesArea" runat="server" Text="lblSalesArea" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtSalesArea" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblSalesDept" runat="server" Text="销售部门" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtSalesDept" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblSalesArea" runat="server" Text="销售区域" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtSalesArea" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
     <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
         <Columns>
-            <asp:BoundField DataField="ColorXH" HeaderText="ColorXH" Visible="False" />
+            <asp:BoundField DataField="ColorXH" HeaderText="" Visible="False" />
             <asp:BoundField DataField="XLXSBJDMX_BJDID" HeaderText="报价单号" />
             <asp:BoundField DataField="XLXSBJDMX_XH" HeaderText="序号" />
             <asp:BoundField DataField="XLXSBJDMX_XSSX" HeaderText="显示序号" />

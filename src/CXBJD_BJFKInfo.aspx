@@ -11,9 +11,9 @@
     <asp:Table ID="tbl1" runat="server">
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblCPBJ" runat="server" Text="报价" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtCPBJ" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="中标" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxZB" runat="server" OnSelectedIndexChanged="cbxZB_SelectedIndexChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel2" runat="server" Text="GtLabel2" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtZBSL" runat="server" OnTextChanged="txtZBSL_TextChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel2" runat="server" Text="中标数量" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtZBSL" runat="server" OnTextChanged="txtZBSL_TextChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">计量单位</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblJLDW" runat="server" Text="" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtZBJE" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel3" runat="server" Text="中标金额" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtZBJE" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

@@ -9,7 +9,7 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="tbl1" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblCPBJ" runat="server" Text="lblCPBJ" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxSZFW" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblCPBJ" runat="server" Text="设置范围" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxSZFW" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblXDXH" runat="server" Text="" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxXDXH" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
 </asp:Content>

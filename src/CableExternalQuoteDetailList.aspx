@@ -8,7 +8,7 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
-        <tr><td>txtWBBJDID</td><td><gt:gtTextBox ID="txtWBBJDID" runat="server" /></td></tr>
+        <tr><td>表号</td><td><gt:gtTextBox ID="txtWBBJDID" runat="server" /></td></tr>
     </table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

@@ -8,9 +8,9 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
         <tr><td><gt:gtLabel ID="GtLabel45" runat="server" Text="扩充前线缆型号" /></td><td><gt:gtTextBox ID="txtKCQXLXHID" runat="server" OnTextChanged="txtKCQXLXHID_OnTextChanged" AutoPostBack="true" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel46" runat="server" Text="GtLabel46" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel46" runat="server" Text="" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel44" runat="server" Text="扩充后线缆型号" /></td><td><gt:gtTextBox ID="txtKCHXLXHID" runat="server" OnTextChanged="txtKCHXLXHID_OnTextChanged" AutoPostBack="true" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel47" runat="server" Text="GtLabel47" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel47" runat="server" Text="" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel7" runat="server" Text="扩充前线缆型号" /></td><td><gt:gtComboBox ID="cbxKCQXLXHID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel9" runat="server" Text="扩充后线缆型号" /></td><td><gt:gtComboBox ID="cbxKCHXLXHID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel43" runat="server" Text="芯线结构" /></td><td><gt:gtTextBox ID="txtXXJGID" runat="server" /></td></tr>

@@ -7,11 +7,11 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
-        <tr><td colspan="2"><gt:gtLabel ID="lblXDXH" runat="server" Text="lblXDXH" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="lblXDXH" runat="server" Text="型号" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="txtXDXH" runat="server" Text="" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="lblBZ" runat="server" Text="lblBZ" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="lblBZ" runat="server" Text="标准" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="txtBZ" runat="server" Text="备注" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="lblDYDJ" runat="server" Text="lblDYDJ" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="lblDYDJ" runat="server" Text="电压等级" /></td></tr>
         <tr><td colspan="2"><gt:gtLabel ID="txtDYDJ" runat="server" Text="电压等级" /></td></tr>
     </table>
     <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False" />
