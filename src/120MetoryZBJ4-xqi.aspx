@@ -17,7 +17,15 @@
         <tr><td><gt:gtLabel ID="GtLabel8" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel9" runat="server" Text="维护时间" /></td><td><gt:gtDateTime ID="datWHSJ" runat="server" /></td></tr>
     </table>
-    <gt:gtAjaxGridView ID="grdCZBNRMX" runat="server" AutoGenerateColumns="True" />
+    <gt:gtAjaxGridView ID="grdCZBNRMX" runat="server" AutoGenerateColumns="False" CheckBox="True">
+        <Columns>
+            <gt:gtAjaxGridViewColumn DataField="XLJGCZBNR_DRHH" HeaderText="导入行号" ReadOnly="True" />
+            <gt:gtAjaxGridViewColumn DataField="XLJGCZBLM_CZBLMBH" HeaderText="栏目编号" ReadOnly="True" />
+            <gt:gtAjaxGridViewColumn DataField="XLJGCZBLM_CZBLMMC" HeaderText="尺重表栏目名称" ReadOnly="True" />
+            <gt:gtAjaxGridViewColumn DataField="XLJGCZBLM_HLMLX" HeaderText="" ReadOnly="True" />
+            <gt:gtAjaxGridViewColumn DataField="LMNR" HeaderText="材料用量" EditType="Number" />
+        </Columns>
+    </gt:gtAjaxGridView>
     <gt:gtPageControl ID="Tab" runat="server">
             <gt:gtPagePanel ID="ShdPage" runat="server" />
         </gt:gtPageControl>

@@ -17,7 +17,18 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel4" runat="server" Text="尺重表栏目名称" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxCZBLMMC" runat="server" OnSelectedIndexChanged="cbxCZBLMMC_OnSelectedIndexChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkYPSCLYL" runat="server" OnCheckedChanged="chkYPSCLYL_OnCheckedChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
     </asp:Table>
-    <gt:gtAjaxGridView ID="grdSHD" runat="server" AutoGenerateColumns="True" />
+    <gt:gtAjaxGridView ID="grdSHD" runat="server" AutoGenerateColumns="False" CheckBox="True">
+        <Columns>
+            <gt:gtAjaxGridViewColumn DataField="XLJGCZBLM_JGCZBID" HeaderText="结构尺重表编码" ReadOnly="True" />
+            <gt:gtAjaxGridViewColumn DataField="XLJGCZBML_JGCZBMC" HeaderText="结构尺重表名称" ReadOnly="True" />
+            <gt:gtAjaxGridViewColumn DataField="XLJGCZBML_JGCZBBBID" HeaderText="结构尺重表版本号" ReadOnly="True" />
+            <gt:gtAjaxGridViewColumn DataField="XLJGCZBML_DRSJ" HeaderText="导入时间" ReadOnly="True" />
+            <gt:gtAjaxGridViewColumn DataField="XLJGCZBLM_CZBLMBH" HeaderText="栏目编号" ReadOnly="True" />
+            <gt:gtAjaxGridViewColumn DataField="XLJGCZBLM_CZBLMMC" HeaderText="尺重表栏目名称" ReadOnly="True" />
+            <gt:gtAjaxGridViewColumn DataField="XLJGCZBLM_HLMLX" HeaderText="" ReadOnly="True" />
+            <gt:gtAjaxGridViewColumn DataField="XLJGCZBLM_BJCLID" HeaderText="报价材料" ReadOnly="True" />
+        </Columns>
+    </gt:gtAjaxGridView>
     <gt:gtPageControl ID="Tab" runat="server">
             <gt:gtPagePanel ID="pagSHD" runat="server" />
         </gt:gtPageControl>

@@ -11,7 +11,18 @@
     <table>
         <tr><td>计算公式</td><td><gt:gtTextBox ID="SurchargeFormulaBox" runat="server" /></td></tr>
     </table>
-    <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="True" OnRowDoubleClick="ContentGrid_RowDoubleClick" />
+    <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="False" OnRowDoubleClick="ContentGrid_RowDoubleClick">
+        <Columns>
+            <asp:BoundField DataField="YZID" HeaderText="调价因子编码" />
+            <asp:BoundField DataField="YZMC" HeaderText="调价因子名称" />
+            <asp:BoundField DataField="SY" HeaderText="" />
+            <asp:BoundField DataField="BZ" HeaderText="备注" />
+            <asp:BoundField DataField="WHRID" HeaderText="维护人工号" />
+            <asp:BoundField DataField="WHR" HeaderText="维护人" />
+            <asp:BoundField DataField="WHSJ" HeaderText="维护时间" />
+            <asp:BoundField DataField="XLXSTZYZ_XSXH" HeaderText="显示序号" />
+        </Columns>
+    </gt:gtGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
 </asp:Content>

@@ -17,7 +17,13 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel2" runat="server" Text="" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="运费计算方式" /></asp:TableCell><asp:TableCell runat="server"><gt:gtCheckedDropDownList ID="cbxYFJSFS" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
-    <gt:gtAjaxGridView ID="grdSHD" runat="server" AutoGenerateColumns="True" />
+    <gt:gtAjaxGridView ID="grdSHD" runat="server" AutoGenerateColumns="False" CheckBox="True">
+        <Columns>
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJYFJJQJ_YFJJQH" HeaderText="计件区号" ReadOnly="True" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJYFJJQJ_YFJJQJMC" HeaderText="区间名称" ReadOnly="True" />
+            <gt:gtAjaxGridViewColumn DataField="YSFL" HeaderText="运率" EditType="Number" />
+        </Columns>
+    </gt:gtAjaxGridView>
     <gt:gtPageControl ID="Tab" runat="server">
             <gt:gtPagePanel ID="pagSHD" runat="server" />
         </gt:gtPageControl>

@@ -23,7 +23,18 @@
         <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="产品目录" /></td><td><gt:gtComboBox ID="cbxCPMLID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="结构尺重表号" /></td><td><gt:gtComboBox ID="cbxJGCZB" runat="server" /></td></tr>
     </table>
-    <gt:gtAjaxGridView ID="grdSHD" runat="server" AutoGenerateColumns="True" />
+    <gt:gtAjaxGridView ID="grdSHD" runat="server" AutoGenerateColumns="False" CheckBox="True">
+        <Columns>
+            <gt:gtAjaxGridViewColumn DataField="XLXLB_XLXHID" HeaderText="型号" ReadOnly="True" />
+            <gt:gtAjaxGridViewColumn DataField="XLXLB_XLGGID" HeaderText="规格" ReadOnly="True" />
+            <gt:gtAjaxGridViewColumn DataField="XLXLB_XLBZID" HeaderText="标准" ReadOnly="True" Visible="False" />
+            <gt:gtAjaxGridViewColumn DataField="XLXLB_DYDJID" HeaderText="电压等级" ReadOnly="True" />
+            <gt:gtAjaxGridViewColumn DataField="XLXLB_WLID" HeaderText="物料编码" ReadOnly="True" />
+            <gt:gtAjaxGridViewColumn DataField="WL_MC" HeaderText="物料名称" ReadOnly="True" />
+            <gt:gtAjaxGridViewColumn DataField="WLLB" HeaderText="物料类别" ReadOnly="True" />
+            <gt:gtAjaxGridViewColumn DataField="XLBZ" HeaderText="标准" ReadOnly="True" />
+        </Columns>
+    </gt:gtAjaxGridView>
     <gt:gtPageControl ID="Tab" runat="server">
             <gt:gtPagePanel ID="pagSHD" runat="server" />
         </gt:gtPageControl>

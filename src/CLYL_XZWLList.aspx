@@ -10,7 +10,16 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="tbl1" runat="server">
     </asp:Table>
-    <gt:gtGridView ID="grdGrid" runat="server" AutoGenerateColumns="True" OnRowDoubleClick="grdGrid_RowDoubleClick" />
+    <gt:gtGridView ID="grdGrid" runat="server" AutoGenerateColumns="False" OnRowDoubleClick="grdGrid_RowDoubleClick">
+        <Columns>
+            <asp:BoundField DataField="XLXLB_WLID" HeaderText="物料编码" />
+            <asp:BoundField DataField="WL_MC" HeaderText="物料名称" />
+            <asp:BoundField DataField="WL_GG" HeaderText="规格型号" />
+            <asp:BoundField DataField="WL_TZ" HeaderText="图号" />
+            <asp:BoundField DataField="WL_CL" HeaderText="材质" />
+            <asp:BoundField DataField="WL_JLDW" HeaderText="计量单位" />
+        </Columns>
+    </gt:gtGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
 </asp:Content>

@@ -17,7 +17,18 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="ButtonTable" runat="server">
     </asp:Table>
-    <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="True" OnRowDoubleClick="ContentGrid_RowDoubleClick" />
+    <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="False" OnRowDoubleClick="ContentGrid_RowDoubleClick">
+        <Columns>
+            <asp:BoundField DataField="XLWBBJDML_WBBJDID" HeaderText="表号" />
+            <asp:BoundField DataField="XLWBBJDML_BJDID" HeaderText="报价单号" />
+            <asp:BoundField DataField="XLWBBJDML_WBBJDMC" HeaderText="表名" />
+            <asp:BoundField DataField="XLWBBJDML_EXCEL" HeaderText="" />
+            <asp:BoundField DataField="XLWBBJDML_SHEET" HeaderText="" />
+            <asp:BoundField DataField="XLWBBJDML_DRSJ" HeaderText="导入时间" />
+            <asp:BoundField DataField="XLWBBJDML_WHR" HeaderText="维护人" />
+            <asp:BoundField DataField="XLWBBJDML_WHSJ" HeaderText="维护时间" />
+        </Columns>
+    </gt:gtGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
     <asp:HiddenField ID="txtOpen" runat="server" />

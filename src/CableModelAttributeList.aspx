@@ -10,7 +10,15 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">
     </asp:Table>
-    <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="True" />
+    <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="False">
+        <Columns>
+            <asp:BoundField DataField="XLXHCPTXWH_XLXHID" HeaderText="型号" />
+            <asp:BoundField DataField="XLXHCPTXWH_XLXHFJSX" HeaderText="附加属性" />
+            <asp:BoundField DataField="XLXHCPTXWH_WHR" HeaderText="维护人" />
+            <asp:BoundField DataField="XLXHCPTXWH_WHRID" HeaderText="维护人ID" />
+            <asp:BoundField DataField="XLXHCPTXWH_WHSJ" HeaderText="维护时间" />
+        </Columns>
+    </gt:gtGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
 </asp:Content>
