@@ -10,7 +10,7 @@
         <Columns>
             <asp:BoundField DataField="XLXSBJCL_BJCLID" HeaderText="材料编码" />
             <asp:BoundField DataField="XLXSBJCL_BJCLMC" HeaderText="材料名称" />
-            <asp:BoundField DataField="BJRQHQ" HeaderText="" />
+            <asp:BoundField DataField="BJRQHQ" HeaderText="报价日行情材料" />
             <asp:BoundField DataField="WHRID" HeaderText="维护人工号" />
             <asp:BoundField DataField="WHR" HeaderText="维护人" />
             <asp:BoundField DataField="WHSJ" HeaderText="维护时间" />

@@ -15,8 +15,8 @@
     <gt:gtButton ID="btnColorAdjust" runat="server" Text="颜色调整" OnClick="btnYSTZ_Click" />
     <gt:gtButton ID="btnMaterialAdjust" runat="server" Text="物料调整" OnClick="btnWLTZ_Click" />
     <gt:gtButton ID="btnRefresh" runat="server" Text="刷新" OnClick="btnRefresh_Click" />
-    <gt:gtButton ID="btnRefreshAndQR" runat="server" Text="刷新" OnClick="btnRefreshAndQR_Click" />
-    <gt:gtButton ID="btnRefreshZT" runat="server" Text="刷新" OnClick="btnRefreshZT_Click" />
+    <gt:gtButton ID="btnRefreshAndQR" style="display:none" runat="server" Text="刷新" OnClick="btnRefreshAndQR_Click" />
+    <gt:gtButton ID="btnRefreshZT" style="display:none" runat="server" Text="刷新" OnClick="btnRefreshZT_Click" />
     <gt:gtButton ID="btnSetOrderModelBatch" style="display:none" runat="server" Text="" OnClick="btnXDXLXHSZ_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
