@@ -11,13 +11,21 @@
     <table>
         <tr><td><gt:gtLabel ID="GtLabel3" runat="server" Text="型号" /></td><td><gt:gtComboBox ID="cbxXLXHID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel4" runat="server" Text="规格" /></td><td><gt:gtTextBox ID="txtXLGGID" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="GtLabel5" /></td><td><gt:gtNumTextBox ID="txtDRH" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="导入行号" /></td><td><gt:gtNumTextBox ID="txtDRH" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="电压等级" /></td><td><gt:gtComboBox ID="cbxDYDJ" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel7" runat="server" Text="标准" /></td><td><gt:gtComboBox ID="cbxST" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel8" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel9" runat="server" Text="维护时间" /></td><td><gt:gtDateTime ID="datWHSJ" runat="server" /></td></tr>
     </table>
-    <gt:gtAjaxGridView ID="grdCZBNRMX" runat="server" AutoGenerateColumns="True" />
+    <gt:gtAjaxGridView ID="grdCZBNRMX" runat="server" AutoGenerateColumns="False" CheckBox="True">
+        <Columns>
+            <gt:gtAjaxGridViewColumn DataField="XLJGCZBNR_DRHH" HeaderText="导入行号" ReadOnly="True" />
+            <gt:gtAjaxGridViewColumn DataField="XLJGCZBLM_CZBLMBH" HeaderText="栏目编号" ReadOnly="True" />
+            <gt:gtAjaxGridViewColumn DataField="XLJGCZBLM_CZBLMMC" HeaderText="尺重表栏目名称" ReadOnly="True" />
+            <gt:gtAjaxGridViewColumn DataField="XLJGCZBLM_HLMLX" HeaderText="" ReadOnly="True" />
+            <gt:gtAjaxGridViewColumn DataField="LMNR" HeaderText="材料用量" EditType="Number" />
+        </Columns>
+    </gt:gtAjaxGridView>
     <gt:gtPageControl ID="Tab" runat="server">
             <gt:gtPagePanel ID="ShdPage" runat="server" />
         </gt:gtPageControl>
