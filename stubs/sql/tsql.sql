@@ -110,6 +110,13 @@ create or replace function roundfix(double precision, integer) returns numeric
 create or replace function round(double precision, integer) returns double precision
     language sql immutable as 'select round($1::numeric, $2)::double precision';
 
+-- decode(x, search, result, default): the Oracle-style choice the code's pivots write
+-- (sum(decode(XLXSBJDYZZB_YZID, 'BJ01', XLXSBJDYZZB_YZZ, 0)) as TZYZ_BJ01): result when x is
+-- search (two nulls count as equal; trailing blanks do not count), else default.
+create or replace function decode(text, text, numeric, numeric) returns numeric
+    language sql immutable as $$
+        select case when rtrim($1) = rtrim($2) or ($1 is null and $2 is null) then $3 else $4 end $$;
+
 create or replace function isnumeric(text) returns integer
     language sql immutable as $$
         select case when $1 ~ '^\s*[-+]?([0-9]+\.?[0-9]*|\.[0-9]+)([eE][-+]?[0-9]+)?\s*$' then 1 else 0 end $$;
