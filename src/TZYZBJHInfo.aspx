@@ -14,27 +14,27 @@
         <tr><td><gt:gtLabel ID="GtLabel10" runat="server" Text="主芯截面上限" /></td><td><gt:gtNumTextBox ID="txtZXJMSX" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel4" runat="server" Text="报价数量下限" /></td><td><gt:gtNumTextBox ID="txtBJSLXX" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="报价数量上限" /></td><td><gt:gtNumTextBox ID="txtBJSLSX" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="lblBJSLDW" runat="server" Text="lblBJSLDW" /></td></tr>
-        <tr><td><gt:gtLabel ID="lblTJYZ1" runat="server" Text="lblTJYZ1" /></td><td><gt:gtNumTextBox ID="txtTJYZ1" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="lblTJYZ11" runat="server" Text="lblTJYZ11" /></td><td><gt:gtNumTextBox ID="txtTJYZ11" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="lblTJYZ2" runat="server" Text="lblTJYZ2" /></td><td><gt:gtNumTextBox ID="txtTJYZ2" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="lblTJYZ12" runat="server" Text="lblTJYZ12" /></td><td><gt:gtNumTextBox ID="txtTJYZ12" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="lblTJYZ3" runat="server" Text="lblTJYZ3" /></td><td><gt:gtNumTextBox ID="txtTJYZ3" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="lblTJYZ13" runat="server" Text="lblTJYZ13" /></td><td><gt:gtNumTextBox ID="txtTJYZ13" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="lblTJYZ4" runat="server" Text="lblTJYZ4" /></td><td><gt:gtNumTextBox ID="txtTJYZ4" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="lblTJYZ14" runat="server" Text="lblTJYZ14" /></td><td><gt:gtNumTextBox ID="txtTJYZ14" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="lblTJYZ5" runat="server" Text="lblTJYZ5" /></td><td><gt:gtNumTextBox ID="txtTJYZ5" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="lblTJYZ15" runat="server" Text="lblTJYZ15" /></td><td><gt:gtNumTextBox ID="txtTJYZ15" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="lblTJYZ6" runat="server" Text="lblTJYZ6" /></td><td><gt:gtNumTextBox ID="txtTJYZ6" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="lblTJYZ16" runat="server" Text="lblTJYZ16" /></td><td><gt:gtNumTextBox ID="txtTJYZ16" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="lblTJYZ7" runat="server" Text="lblTJYZ7" /></td><td><gt:gtNumTextBox ID="txtTJYZ7" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="lblTJYZ17" runat="server" Text="lblTJYZ17" /></td><td><gt:gtNumTextBox ID="txtTJYZ17" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="lblTJYZ8" runat="server" Text="lblTJYZ8" /></td><td><gt:gtNumTextBox ID="txtTJYZ8" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="lblTJYZ18" runat="server" Text="lblTJYZ18" /></td><td><gt:gtNumTextBox ID="txtTJYZ18" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="lblTJYZ9" runat="server" Text="lblTJYZ9" /></td><td><gt:gtNumTextBox ID="txtTJYZ9" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="lblTJYZ19" runat="server" Text="lblTJYZ19" /></td><td><gt:gtNumTextBox ID="txtTJYZ19" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="lblTJYZ10" runat="server" Text="lblTJYZ10" /></td><td><gt:gtNumTextBox ID="txtTJYZ10" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="lblTJYZ20" runat="server" Text="lblTJYZ20" /></td><td><gt:gtNumTextBox ID="txtTJYZ20" runat="server" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="lblBJSLDW" runat="server" Text="" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblTJYZ1" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="txtTJYZ1" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblTJYZ11" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="txtTJYZ11" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblTJYZ2" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="txtTJYZ2" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblTJYZ12" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="txtTJYZ12" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblTJYZ3" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="txtTJYZ3" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblTJYZ13" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="txtTJYZ13" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblTJYZ4" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="txtTJYZ4" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblTJYZ14" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="txtTJYZ14" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblTJYZ5" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="txtTJYZ5" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblTJYZ15" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="txtTJYZ15" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblTJYZ6" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="txtTJYZ6" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblTJYZ16" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="txtTJYZ16" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblTJYZ7" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="txtTJYZ7" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblTJYZ17" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="txtTJYZ17" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblTJYZ8" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="txtTJYZ8" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblTJYZ18" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="txtTJYZ18" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblTJYZ9" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="txtTJYZ9" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblTJYZ19" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="txtTJYZ19" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblTJYZ10" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="txtTJYZ10" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblTJYZ20" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="txtTJYZ20" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="维护时间" /></td><td><gt:gtDateTime ID="datWHSJ" runat="server" /></td></tr>
     </table>

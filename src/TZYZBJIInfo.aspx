@@ -15,26 +15,26 @@
         <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="型号包含" /></td><td><gt:gtTextBox ID="txtXHBHZF1" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel4" runat="server" Text="型号包含" /></td><td><gt:gtTextBox ID="txtXHBHZF2" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel8" runat="server" Text="型号不包含" /></td><td><gt:gtTextBox ID="txtXHBBHZF" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="ConditionLabel1" runat="server" Text="ConditionLabel1" /></td><td><gt:gtNumTextBox ID="ConditionValue1" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="ConditionLabel11" runat="server" Text="ConditionLabel11" /></td><td><gt:gtNumTextBox ID="ConditionValue11" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="ConditionLabel2" runat="server" Text="ConditionLabel2" /></td><td><gt:gtNumTextBox ID="ConditionValue2" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="ConditionLabel12" runat="server" Text="ConditionLabel12" /></td><td><gt:gtNumTextBox ID="ConditionValue12" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="ConditionLabel3" runat="server" Text="ConditionLabel3" /></td><td><gt:gtNumTextBox ID="ConditionValue3" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="ConditionLabel13" runat="server" Text="ConditionLabel13" /></td><td><gt:gtNumTextBox ID="ConditionValue13" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="ConditionLabel4" runat="server" Text="ConditionLabel4" /></td><td><gt:gtNumTextBox ID="ConditionValue4" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="ConditionLabel14" runat="server" Text="ConditionLabel14" /></td><td><gt:gtNumTextBox ID="ConditionValue14" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="ConditionLabel5" runat="server" Text="ConditionLabel5" /></td><td><gt:gtNumTextBox ID="ConditionValue5" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="ConditionLabel15" runat="server" Text="ConditionLabel15" /></td><td><gt:gtNumTextBox ID="ConditionValue15" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="ConditionLabel6" runat="server" Text="ConditionLabel6" /></td><td><gt:gtNumTextBox ID="ConditionValue6" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="ConditionLabel16" runat="server" Text="ConditionLabel16" /></td><td><gt:gtNumTextBox ID="ConditionValue16" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="ConditionLabel7" runat="server" Text="ConditionLabel7" /></td><td><gt:gtNumTextBox ID="ConditionValue7" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="ConditionLabel17" runat="server" Text="ConditionLabel17" /></td><td><gt:gtNumTextBox ID="ConditionValue17" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="ConditionLabel8" runat="server" Text="ConditionLabel8" /></td><td><gt:gtNumTextBox ID="ConditionValue8" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="ConditionLabel18" runat="server" Text="ConditionLabel18" /></td><td><gt:gtNumTextBox ID="ConditionValue18" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="ConditionLabel9" runat="server" Text="ConditionLabel9" /></td><td><gt:gtNumTextBox ID="ConditionValue9" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="ConditionLabel19" runat="server" Text="ConditionLabel19" /></td><td><gt:gtNumTextBox ID="ConditionValue19" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="ConditionLabel10" runat="server" Text="ConditionLabel10" /></td><td><gt:gtNumTextBox ID="ConditionValue10" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="ConditionLabel20" runat="server" Text="ConditionLabel20" /></td><td><gt:gtNumTextBox ID="ConditionValue20" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="ConditionLabel1" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="ConditionValue1" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="ConditionLabel11" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="ConditionValue11" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="ConditionLabel2" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="ConditionValue2" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="ConditionLabel12" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="ConditionValue12" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="ConditionLabel3" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="ConditionValue3" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="ConditionLabel13" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="ConditionValue13" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="ConditionLabel4" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="ConditionValue4" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="ConditionLabel14" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="ConditionValue14" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="ConditionLabel5" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="ConditionValue5" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="ConditionLabel15" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="ConditionValue15" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="ConditionLabel6" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="ConditionValue6" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="ConditionLabel16" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="ConditionValue16" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="ConditionLabel7" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="ConditionValue7" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="ConditionLabel17" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="ConditionValue17" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="ConditionLabel8" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="ConditionValue8" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="ConditionLabel18" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="ConditionValue18" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="ConditionLabel9" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="ConditionValue9" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="ConditionLabel19" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="ConditionValue19" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="ConditionLabel10" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="ConditionValue10" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="ConditionLabel20" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="ConditionValue20" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="维护时间" /></td><td><gt:gtDateTime ID="datWHSJ" runat="server" /></td></tr>
     </table>

@@ -13,16 +13,16 @@
         <tr><td><gt:gtLabel ID="GtLabel10" runat="server" Text="主芯截面止" /></td><td><gt:gtNumTextBox ID="MainCoreMaxBox" CtrlName="txtZXJMSX" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="总芯数下限" /></td><td><gt:gtNumTextBox ID="TotalCoreMinBox" CtrlName="txtZXSXX" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel3" runat="server" Text="总芯数上限" /></td><td><gt:gtNumTextBox ID="TotalCoreMaxBox" CtrlName="txtZXSSX" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="FactorLabel1" runat="server" Text="FactorLabel1" /></td><td><gt:gtNumTextBox ID="FactorBox1" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="FactorLabel2" runat="server" Text="FactorLabel2" /></td><td><gt:gtNumTextBox ID="FactorBox2" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="FactorLabel3" runat="server" Text="FactorLabel3" /></td><td><gt:gtNumTextBox ID="FactorBox3" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="FactorLabel4" runat="server" Text="FactorLabel4" /></td><td><gt:gtNumTextBox ID="FactorBox4" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="FactorLabel5" runat="server" Text="FactorLabel5" /></td><td><gt:gtNumTextBox ID="FactorBox5" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="FactorLabel6" runat="server" Text="FactorLabel6" /></td><td><gt:gtNumTextBox ID="FactorBox6" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="FactorLabel7" runat="server" Text="FactorLabel7" /></td><td><gt:gtNumTextBox ID="FactorBox7" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="FactorLabel8" runat="server" Text="FactorLabel8" /></td><td><gt:gtNumTextBox ID="FactorBox8" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="FactorLabel9" runat="server" Text="FactorLabel9" /></td><td><gt:gtNumTextBox ID="FactorBox9" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="FactorLabel10" runat="server" Text="FactorLabel10" /></td><td><gt:gtNumTextBox ID="FactorBox10" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="FactorLabel1" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="FactorBox1" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="FactorLabel2" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="FactorBox2" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="FactorLabel3" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="FactorBox3" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="FactorLabel4" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="FactorBox4" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="FactorLabel5" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="FactorBox5" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="FactorLabel6" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="FactorBox6" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="FactorLabel7" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="FactorBox7" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="FactorLabel8" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="FactorBox8" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="FactorLabel9" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="FactorBox9" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="FactorLabel10" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="FactorBox10" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="维护时间" /></td><td><gt:gtDateTime ID="ModifiedTime" CtrlName="datWHSJ" runat="server" /></td></tr>
     </table>

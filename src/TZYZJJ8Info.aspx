@@ -11,16 +11,16 @@
         <tr><td><gt:gtLabel ID="GtLabel7" runat="server" Text="规格" /></td><td><gt:gtTextBox ID="txtXLGGID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel8" runat="server" Text="标准" /></td><td><gt:gtComboBox ID="cbxST" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel9" runat="server" Text="电压等级" /></td><td><gt:gtComboBox ID="cbxDYDJID" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="lblTJYZ1" runat="server" Text="lblTJYZ1" /></td><td><gt:gtNumTextBox ID="txtTJYZ1" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="lblTJYZ2" runat="server" Text="lblTJYZ2" /></td><td><gt:gtNumTextBox ID="txtTJYZ2" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="lblTJYZ3" runat="server" Text="lblTJYZ3" /></td><td><gt:gtNumTextBox ID="txtTJYZ3" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="lblTJYZ4" runat="server" Text="lblTJYZ4" /></td><td><gt:gtNumTextBox ID="txtTJYZ4" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="lblTJYZ5" runat="server" Text="lblTJYZ5" /></td><td><gt:gtNumTextBox ID="txtTJYZ5" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="lblTJYZ6" runat="server" Text="lblTJYZ6" /></td><td><gt:gtNumTextBox ID="txtTJYZ6" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="lblTJYZ7" runat="server" Text="lblTJYZ7" /></td><td><gt:gtNumTextBox ID="txtTJYZ7" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="lblTJYZ8" runat="server" Text="lblTJYZ8" /></td><td><gt:gtNumTextBox ID="txtTJYZ8" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="lblTJYZ9" runat="server" Text="lblTJYZ9" /></td><td><gt:gtNumTextBox ID="txtTJYZ9" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="lblTJYZ10" runat="server" Text="lblTJYZ10" /></td><td><gt:gtNumTextBox ID="txtTJYZ10" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblTJYZ1" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="txtTJYZ1" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblTJYZ2" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="txtTJYZ2" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblTJYZ3" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="txtTJYZ3" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblTJYZ4" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="txtTJYZ4" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblTJYZ5" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="txtTJYZ5" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblTJYZ6" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="txtTJYZ6" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblTJYZ7" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="txtTJYZ7" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblTJYZ8" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="txtTJYZ8" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblTJYZ9" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="txtTJYZ9" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="lblTJYZ10" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="txtTJYZ10" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="维护时间" /></td><td><gt:gtDateTime ID="datWHSJ" runat="server" /></td></tr>
     </table>

@@ -9,16 +9,16 @@
     <table>
         <tr><td><gt:gtLabel ID="GtLabel3" runat="server" Text="产品目录" /></td><td><gt:gtComboBox ID="CatalogCombo" CtrlName="cbxCPMLID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel7" runat="server" Text="规格" /></td><td><gt:gtTextBox ID="SpecTextBox" CtrlName="txtXLGGID" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="LblAdjustFactor1" runat="server" Text="LblAdjustFactor1" /></td><td><gt:gtNumTextBox ID="AdjustFactor1" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="LblAdjustFactor2" runat="server" Text="LblAdjustFactor2" /></td><td><gt:gtNumTextBox ID="AdjustFactor2" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="LblAdjustFactor3" runat="server" Text="LblAdjustFactor3" /></td><td><gt:gtNumTextBox ID="AdjustFactor3" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="LblAdjustFactor4" runat="server" Text="LblAdjustFactor4" /></td><td><gt:gtNumTextBox ID="AdjustFactor4" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="LblAdjustFactor5" runat="server" Text="LblAdjustFactor5" /></td><td><gt:gtNumTextBox ID="AdjustFactor5" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="LblAdjustFactor6" runat="server" Text="LblAdjustFactor6" /></td><td><gt:gtNumTextBox ID="AdjustFactor6" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="LblAdjustFactor7" runat="server" Text="LblAdjustFactor7" /></td><td><gt:gtNumTextBox ID="AdjustFactor7" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="LblAdjustFactor8" runat="server" Text="LblAdjustFactor8" /></td><td><gt:gtNumTextBox ID="AdjustFactor8" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="LblAdjustFactor9" runat="server" Text="LblAdjustFactor9" /></td><td><gt:gtNumTextBox ID="AdjustFactor9" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="LblAdjustFactor10" runat="server" Text="LblAdjustFactor10" /></td><td><gt:gtNumTextBox ID="AdjustFactor10" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="LblAdjustFactor1" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="AdjustFactor1" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="LblAdjustFactor2" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="AdjustFactor2" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="LblAdjustFactor3" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="AdjustFactor3" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="LblAdjustFactor4" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="AdjustFactor4" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="LblAdjustFactor5" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="AdjustFactor5" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="LblAdjustFactor6" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="AdjustFactor6" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="LblAdjustFactor7" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="AdjustFactor7" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="LblAdjustFactor8" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="AdjustFactor8" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="LblAdjustFactor9" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="AdjustFactor9" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="LblAdjustFactor10" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="AdjustFactor10" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="维护时间" /></td><td><gt:gtDateTime ID="MaintainTime" CtrlName="datWHSJ" runat="server" /></td></tr>
     </table>
