@@ -8,31 +8,31 @@
     <gt:gtToolButton ID="btnBJSM" runat="server" Text="报价说明" OnClick="btnBJSM_Click" />
     <gt:gtToolButton ID="btnDZ" runat="server" Text="定" OnClick="btnDZ_Click" />
     <gt:gtToolButton ID="btnMXOper" runat="server" Text="明细操作" OnDropDown="btnMXOper_DropDown" OnMenuItemClick="btnMXOper_MenuItemClick" OnClick="btnMXOper_Click" />
-    <gt:gtToolButton ID="btnAIZXQK" runat="server" Text="btnAIZXQK" />
+    <gt:gtToolButton ID="btnAIZXQK" runat="server" Text="" />
     <gt:gtToolButton ID="btnPLTJNEW" runat="server" Text="批量调价" OnClick="btnPLTJNEW_Click" />
     <gt:gtToolButton ID="btnDRCS" runat="server" Text="按复制内容导入报价产品" OnClick="btnDRCS_Click" />
     <gt:gtToolButton ID="btnBJCPJX" runat="server" Text="线缆报价深度解析导入" OnClick="btnBJCPJX_Click" />
     <gt:gtToolButton ID="btnTBSJKSLR" runat="server" Text="投标数据快速录入" OnClick="btnTBSJKSLR_Click" />
     <gt:gtToolButton ID="btnBJLR" runat="server" Text="报价录入" OnClick="btnBJLR_Click" />
-    <gt:gtToolButton ID="btnAGXJLUHZ" runat="server" Text="btnAGXJLUHZ" OnClick="btnAGXJLUHZ_Click" />
+    <gt:gtToolButton ID="btnAGXJLUHZ" runat="server" Text="线缆销售报价单价差" OnClick="btnAGXJLUHZ_Click" />
     <gt:gtToolButton ID="btnCLCB" runat="server" Text="材料成本" OnClick="btnCLCB_Click" OnDropDown="btnCLCB_DropDown" OnMenuItemClick="btnCLCB_MenuItemClick" />
     <gt:gtToolButton ID="btnLJ" runat="server" Text="材料行情" OnClick="btnLJ_Click" OnDropDown="btnLJ_DropDown" OnMenuItemClick="btnLJ_MenuItemClick" />
-    <gt:gtToolButton ID="btnFZGX" runat="server" Text="btnFZGX" OnClick="btnBZGX_Click" />
+    <gt:gtToolButton ID="btnFZGX" runat="server" Text="报价产品工艺工序" OnClick="btnBZGX_Click" />
     <gt:gtToolButton ID="btnBJ" runat="server" Text="报价" OnClick="btnBJ_Click" OnDropDown="btnBJ_DropDown" OnMenuItemClick="btnBJ_MenuItemClick" />
     <gt:gtToolButton ID="btnBDBJ" runat="server" Text="比对报价" OnDropDown="btnBDBJ_DropDown" OnMenuItemClick="btnBDBJ_MenuItemClick" />
     <gt:gtButton ID="btnRefresh1" runat="server" Text="刷新" OnClick="btnOnlyRefresh_Click" />
     <gt:gtToolButton ID="btnCLCYZD" runat="server" Text="材料差异指定" OnDropDown="btnCLCYZD_DropDown" OnMenuItemClick="btnCLCYZD_MenuItemClick" OnClick="btnCLCYZD_Click" />
-    <gt:gtToolButton ID="btnYLZDFP" runat="server" Text="btnYLZDFP" OnDropDown="btnYLZDFP_DropDown" OnMenuItemClick="btnYLZDFP_MenuItemClick" OnClick="btnYLZDFP_Click" />
+    <gt:gtToolButton ID="btnYLZDFP" runat="server" Text="预领制单分配" OnDropDown="btnYLZDFP_DropDown" OnMenuItemClick="btnYLZDFP_MenuItemClick" OnClick="btnYLZDFP_Click" />
     <gt:gtToolButton ID="btnZDFX" runat="server" Text="撞单分析" OnClick="btnZDFX_Click" />
     <gt:gtToolButton ID="btnBJFK" runat="server" Text="报价反馈" OnClick="btnBJFK_Click" />
     <gt:gtToolButton ID="btnSend" runat="server" Text="发送" OnClick="btnSend_Click" />
     <gt:gtToolButton ID="btnQXSend" runat="server" Text="取消发送" OnClick="btnQXSend_Click" />
     <gt:gtToolButton ID="btnKHWL" runat="server" Text="客户物料" OnClick="btnKHWL_Click" />
     <gt:gtToolButton ID="btnCXJS" runat="server" Text="重新计算" OnClick="btnCXJS_Click" />
-    <gt:gtToolButton ID="btnJSCQFJ" runat="server" Text="btnJSCQFJ" OnClick="btnJSCQFJ_Click" />
+    <gt:gtToolButton ID="btnJSCQFJ" runat="server" Text="计算成本附件" OnClick="btnJSCQFJ_Click" />
     <gt:gtToolButton ID="btnZCJH" runat="server" Text="主材计划" OnClick="btnZCJH_Click" />
-    <gt:gtButton ID="txtKHChange" runat="server" Text="txtKHChange" />
-    <gt:gtButton ID="btnReLoad" runat="server" Text="btnReLoad" OnClick="btnReLoad_Click" />
+    <gt:gtButton ID="txtKHChange" runat="server" Text="" style="display:none" />
+    <gt:gtButton ID="btnReLoad" runat="server" Text="" style="display:none" OnClick="btnReLoad_Click" />
     <gt:gtButton ID="btnRefreshOper" runat="server" Text="刷新" OnClick="btnRefreshOper_Click" />
     <gt:gtButton ID="btnRefreshGLBJD" runat="server" Text="刷新" OnClick="btnRefreshGLBJD_Click" />
     <gt:gtButton ID="btnRefreshCLHQTZ" runat="server" Text="刷新" OnClick="btnRefreshDRBJDMX_Click" />
@@ -52,15 +52,15 @@
     <gt:gtButton ID="btnRefreshBJPLTJ" runat="server" Text="刷新" OnClick="btnRefreshBJPLTJ_Click" />
     <gt:gtButton ID="btnRefreshPLTZBZ" runat="server" Text="刷新" OnClick="btnRefreshPLTZBZ_Click" />
     <gt:gtButton ID="btnRefreshKHWL" runat="server" Text="刷新" OnClick="btnRefreshKHWL_Click" />
-    <gt:gtButton ID="btnCODECLASS" runat="server" Text="btnCODECLASS" OnClick="btnCODECLASS_Click" />
+    <gt:gtButton ID="btnCODECLASS" runat="server" Text="" style="display:none" OnClick="btnCODECLASS_Click" />
     <gt:gtButton ID="btnRefreshYZZCheck" runat="server" Text="刷新" OnClick="btnRefreshYZZCheck_Click" />
-    <gt:gtButton ID="btnRefTLJ" runat="server" Text="btnRefTLJ" OnClick="btnRefTLJ_Click" />
-    <gt:gtButton ID="btnPFZP" runat="server" Text="btnPFZP" OnClick="btnPFZP_Click" />
-    <gt:gtButton ID="btnPFJE" runat="server" Text="btnPFJE" OnClick="btnPFJE_Click" />
+    <gt:gtButton ID="btnRefTLJ" runat="server" Text="按报价日期刷新铜铝价" OnClick="btnRefTLJ_Click" />
+    <gt:gtButton ID="btnPFZP" runat="server" Text="批发政策" OnClick="btnPFZP_Click" />
+    <gt:gtButton ID="btnPFJE" runat="server" Text="批发价格" OnClick="btnPFJE_Click" />
     <gt:gtButton ID="btnShowFJXX" runat="server" Text="显示附件信息" OnClick="btnShowFJXX_Click" />
     <gt:gtButton ID="btnRefreshFKQXTJB" runat="server" Text="刷新" OnClick="btnRefreshFKQXTJB_Click" />
-    <gt:gtButton ID="btnZDBZ" runat="server" Text="btnZDBZ" OnClick="btnZDBZ_Click" />
-    <gt:gtButton ID="lblBJDID" runat="server" Text="lblBJDID" />
+    <gt:gtButton ID="btnZDBZ" runat="server" Text="" style="display:none" OnClick="btnZDBZ_Click" />
+    <gt:gtButton ID="lblBJDID" runat="server" Text="" />
     <asp:LinkButton ID="lblJGBID" runat="server" Text="价格表" OnClick="lblJGBID_Click" />
     <asp:LinkButton ID="lblTJ" runat="server" Text="铜价" OnClick="lblTJ_Click" />
     <asp:LinkButton ID="lblLJ" runat="server" Text="铝价" />
@@ -71,110 +71,110 @@
     <asp:LinkButton ID="linkKH" runat="server" Text="客户" OnClick="linkKH_Click" />
     <asp:LinkButton ID="linkFKQXNR" runat="server" Text="付款期限" OnClick="linkFKQXNR_Click" />
     <gt:gtButton ID="lblFKQXTJB" runat="server" Text="付款期限调价表" OnClick="lblFKQXTJB_OnClientClick" />
-    <asp:LinkButton ID="linkKHDH" runat="server" Text="linkKHDH" OnClick="linkKHDH_Click" />
+    <asp:LinkButton ID="linkKHDH" runat="server" Text="客户单号" OnClick="linkKHDH_Click" />
     <asp:LinkButton ID="linkXM" runat="server" Text="项目" OnClick="linkXM_Click" />
     <asp:LinkButton ID="lblPJLX" runat="server" Text="付款方式" OnClick="lblPJLX_Click" />
     <asp:LinkButton ID="lblFKSM" runat="server" Text="付款说明" OnClick="lblFKSM_Click" />
     <asp:LinkButton ID="lblBZ" runat="server" Text="备注" OnClick="lblBZ_Click" />
     <gt:gtToolButton ID="btnCostCalc" runat="server" Text="材料成本" OnClick="btnCLCB_Click" />
-    <asp:LinkButton ID="lblTopLink" runat="server" Text="lblTopLink" />
-    <asp:LinkButton ID="lblLowLink" runat="server" Text="lblLowLink" />
+    <asp:LinkButton ID="lblTopLink" runat="server" Text="铜报价材料" />
+    <asp:LinkButton ID="lblLowLink" runat="server" Text="铝报价材料" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server">hidCustomerList</asp:TableCell><asp:TableCell runat="server"><asp:TextBox ID="hidCustomerList" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">hidProjectList</asp:TableCell><asp:TableCell runat="server"><asp:TextBox ID="hidProjectList" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">hidAddressList</asp:TableCell><asp:TableCell runat="server"><asp:TextBox ID="hidAddressList" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><asp:TextBox ID="hidCustomerList" runat="server" style="display:none" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><asp:TextBox ID="hidProjectList" runat="server" style="display:none" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><asp:TextBox ID="hidAddressList" runat="server" style="display:none" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="报价单ID" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBJDID" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblBJRQ" runat="server" Text="报价日期" /></asp:TableCell><asp:TableCell runat="server"><gt:gtDateTimeTextBox ID="datQuotationDate" runat="server" CtrlName="datBJRQ" OnTextChanged="datBJRQ_TextChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblJGBIDMH" runat="server" Text="价格表" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxJGBID" runat="server" OnSelectedIndexChanged="cbxJGBID_SelectedIndexChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblTJMH" runat="server" Text="铜价" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtTJ" runat="server" OnTextChanged="txtTJ_TextChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblLJMH" runat="server" Text="铝价" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtLJ" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtJY</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtJY" runat="server" Text="0" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">净铜</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtJY" runat="server" Text="0" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblBJFL" runat="server" Text="报价分类" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="CategoryCombo" runat="server" CtrlName="cbxBJFLID" OnSelectedIndexChanged="cbxBJFLID_SelectedIndexChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblXSQYID" runat="server" Text="销售区域" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxXSQYID" runat="server" OnSelectedIndexChanged="cbxXSQYID_SelectedIndexChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lbllblZJEMH" runat="server" Text="总金额" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtZJE" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">LinkZZLMH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="LinkZZLMH" runat="server" Text="LinkZZLMH" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="LinkZZLMH" runat="server" Text="" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblZZL" runat="server" Text="总重量" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtZZL" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblKB1</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblKB1" runat="server" Text="lblKB1" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">linkSYDWIDMH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="linkSYDWIDMH" runat="server" Text="linkSYDWIDMH" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblKB1" runat="server" Text="" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="linkSYDWIDMH" runat="server" Text="" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblSYDWID" runat="server" Text="使用单位" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxSYDWID" runat="server" OnSelectedIndexChanged="cbxSYDWID_SelectedIndexChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">客户ID</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxKHID" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblXSJL" runat="server" Text="销售经理" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxXSJLMC" runat="server" OnSelectedIndexChanged="cbxXSJLMC_SelectedIndexChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">客户</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblKH" runat="server" Text="lblKH" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">客户</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblKH" runat="server" Text="" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="linkKHMH" runat="server" Text="客户编号" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtKHID" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">客户</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtCustomer" runat="server" CtrlName="txtKH" OnTextChanged="txtKH_TextChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblXSBMID" runat="server" Text="销售部门" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxXSBMID" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblTXY" runat="server" Text="业务员" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxTXY" runat="server" OnSelectedIndexChanged="cbxTXY_SelectedIndexChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">acbxTXY</asp:TableCell><asp:TableCell runat="server"><gt:gtAjaxComboBox ID="acbxTXY" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">业务员</asp:TableCell><asp:TableCell runat="server"><gt:gtAjaxComboBox ID="acbxTXY" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblKHLXR" runat="server" Text="客户联系人" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtKHLXR" runat="server" OnTextChanged="txtKHLXR_OnTextChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblLXDH" runat="server" Text="联系电话" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtLXDH" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">CustomerProvinceList</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="CustomerProvinceList" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">CustomerCityList</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="CustomerCityList" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">CustomerCountyList</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="CustomerCountyList" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">chkYZB</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkYZB" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">行政区划</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="CustomerProvinceList" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="CustomerCityList" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="CustomerCountyList" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">预中标</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkYZB" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblYZBRQ" runat="server" Text="预中标日期" /></asp:TableCell><asp:TableCell runat="server"><gt:gtDateTimeTextBox ID="datYZBRQ" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblJHJHRQS" runat="server" Text="计划交货日期始" /></asp:TableCell><asp:TableCell runat="server"><gt:gtDateTimeTextBox ID="datJHJHRQS" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblJHJHRQZ" runat="server" Text="计划交货日期止" /></asp:TableCell><asp:TableCell runat="server"><gt:gtDateTimeTextBox ID="datJHJHRQZ" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">chkZCJH</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkZCJH" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">linkFKQXNRMH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="linkFKQXNRMH" runat="server" Text="linkFKQXNRMH" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">主材计划</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkZCJH" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="linkFKQXNRMH" runat="server" Text="" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblFKQXNR" runat="server" Text="付款期限" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtFKQXNR" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">付款期限</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxFKQXNR" runat="server" OnSelectedIndexChanged="cbxFKQXNR_SelectedIndexChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">linkKHDHMH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="linkKHDHMH" runat="server" Text="linkKHDHMH" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="linkKHDHMH" runat="server" Text="" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblKHDH" runat="server" Text="客户单号" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtKHDH" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="linkXMMH" runat="server" Text="linkXMMH" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxKHSZDPRO" runat="server" OnSelectedIndexChanged="cbxKHSZDPRO_OnSelectedIndexChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">cbxKHSZDCITY</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxKHSZDCITY" runat="server" OnSelectedIndexChanged="cbxKHSZDCITY_OnSelectedIndexChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">cbxKHSZDCOUNTY</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxKHSZDCOUNTY" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="linkXMMH" runat="server" Text="项目所在地" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxKHSZDPRO" runat="server" OnSelectedIndexChanged="cbxKHSZDPRO_OnSelectedIndexChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxKHSZDCITY" runat="server" OnSelectedIndexChanged="cbxKHSZDCITY_OnSelectedIndexChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxKHSZDCOUNTY" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblXM" runat="server" Text="项目" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtXM" runat="server" OnTextChanged="txtXM_OnTextChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblPJLXMH</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblPJLXMH" runat="server" Text="lblPJLXMH" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblPJLXMH" runat="server" Text="" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblFKSMMH" runat="server" Text="票据类型" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxPJLX" runat="server" OnSelectedIndexChanged="cbxPJLX_SelectedIndexChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">付款说明</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtFKSM" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblXXDZ" runat="server" Text="lblXXDZ" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtDetailAddress" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblWPID" runat="server" Text="lblWPID" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtLCZT" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblXXDZ" runat="server" Text="详细地址" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtDetailAddress" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblWPID" runat="server" Text="流程状态" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtLCZT" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblLRL" runat="server" Text="利润率" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtLRL" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblYSJDID" runat="server" Text="验收阶段" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxYSJDID" runat="server" OnSelectedIndexChanged="cbxYSJDID_SelectedIndexChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblGYSID" runat="server" Text="供应商" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxGYSID" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblYSFY" runat="server" Text="运输费用" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtYSFY" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblBZMH" runat="server" Text="备注" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBZ" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblCZJSXY" runat="server" Text="承兑结算协议" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxCZJSXY" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">chkKQZYZDBS</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkKQZYZDBS" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkKQZYZDBS" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblFJS" runat="server" Text="附件数" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtFJS" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">TaxInclusiveCheck</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="TaxInclusiveCheck" runat="server" OnCheckedChanged="chkJZBJHS_CheckedChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">含税</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="TaxInclusiveCheck" runat="server" OnCheckedChanged="chkJZBJHS_CheckedChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblWHR" runat="server" Text="维护人" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtWHR" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblWHSJ" runat="server" Text="维护时间" /></asp:TableCell><asp:TableCell runat="server"><gt:gtDateTime ID="datWHSJ" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtBJDYZ</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBJDYZ" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBJDYZ" runat="server" style="display:none" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">基准报价函数</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtJZBJHS" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtTJYSList</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtTJYSList" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtTJYSList" runat="server" style="display:none" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">基价(出厂价)</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtJGBIDS" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtJGCIDS</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtJGCIDS" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtJGCIDS" runat="server" style="display:none" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">表价来源</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBJLY" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtYZWPIDList</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtYZWPIDList" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtJGBTJYS</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtJGBTJYS" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtYZWPIDList" runat="server" style="display:none" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtJGBTJYS" runat="server" style="display:none" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">计算保留方式</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtJSBLFS" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtReadOnlyYZ</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtReadOnlyYZ" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtBTYZ</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBTYZ" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtXSJEYZ</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtXSJEYZ" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtFSYZ</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtFSYZ" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">只读事务</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtZDWPIDList" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtReadOnlyYZ" runat="server" style="display:none" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBTYZ" runat="server" style="display:none" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtXSJEYZ" runat="server" style="display:none" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtFSYZ" runat="server" style="display:none" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">只读事务</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtZDWPIDList" runat="server" style="display:none" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">调整价格表表价</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtTZJGBBJ" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">调整报价单行情料价</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtTZBJDHQLJ" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">最低限价价差率</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtZDXJJCL" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtLJJCL</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtLJJCL" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtPFYZID</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtPFYZID" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtBZPFYZID</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBZPFYZID" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">成本估价差率</asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtLJJCL" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtPFYZID" runat="server" style="display:none" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBZPFYZID" runat="server" style="display:none" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">导入时间</asp:TableCell><asp:TableCell runat="server"><gt:gtDateTime ID="txtDRSJ" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtFirstBJSL</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtFirstBJSL" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">txtFirstJLDW</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtFirstJLDW" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">lblFJXX</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblFJXX" runat="server" Text="lblFJXX" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblHJXX" runat="server" Text="lblHJXX" /></asp:TableCell><asp:TableCell runat="server"><gt:gtHTMLEditor ID="txtHJXX" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtFirstBJSL" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtFirstJLDW" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblFJXX" runat="server" Text="附加信息" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblHJXX" runat="server" Text="合计信息" /></asp:TableCell><asp:TableCell runat="server"><gt:gtHTMLEditor ID="txtHJXX" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">IsKHChange</asp:TableCell><asp:TableCell runat="server"><input type="text" id="IsKHChange" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblTopLabel" runat="server" Text="lblTopLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="AdjustmentBox" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblLowLabel" runat="server" Text="lblLowLabel" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="LeftoverNumBox" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">AcceptanceStageBox</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="AcceptanceStageBox" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">SupplierBox</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="SupplierBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblTopLabel" runat="server" Text="" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="AdjustmentBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblLowLabel" runat="server" Text="" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="LeftoverNumBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">验收阶段</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="AcceptanceStageBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">供应商</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="SupplierBox" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
     <table>
-        <tr id="trHQJCJY" runat="server"><td runat="server"><gt:gtLabel ID="lblHQJCJY" runat="server" Text="lblHQJCJY" /></td></tr>
+        <tr id="trHQJCJY" runat="server"><td runat="server"><gt:gtLabel ID="lblHQJCJY" runat="server" Text="" /></td></tr>
         <tr id="trST" runat="server"><td runat="server"></td></tr>
         <tr id="trYSDW" runat="server"><td runat="server"></td></tr>
         <tr id="rowSupplierUnit" runat="server"><td runat="server"></td></tr>
