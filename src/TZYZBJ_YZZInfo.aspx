@@ -89,22 +89,22 @@
         </tr>
     </table>
         <gt:gtTextBox ID="txtYZID" runat="server" />
-    <gt:gtLabel ID="GtLabel7" runat="server" Text="GtLabel7" />
+    <gt:gtLabel ID="GtLabel7" runat="server" Text="调价因子名称" />
     <gt:gtTextBox ID="txtYZMC" runat="server" />
-    <gt:gtLabel ID="lblJJFS" runat="server" Text="lblJJFS" />
+    <gt:gtLabel ID="lblJJFS" runat="server" Text="调价方式" />
     <gt:gtComboBox ID="cbxJJFS" runat="server" />
-    <gt:gtLabel ID="GtLabel8" runat="server" Text="GtLabel8" />
-    <gt:gtLabel ID="lblMINC" runat="server" Text="lblMINC" />
+    <gt:gtLabel ID="GtLabel8" runat="server" Text="" />
+    <gt:gtLabel ID="lblMINC" runat="server" Text="最小值" />
     <gt:gtTextBox ID="txtMINC" runat="server" />
-    <gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" />
+    <gt:gtLabel ID="GtLabel1" runat="server" Text="最大值" />
     <gt:gtTextBox ID="txtMAXC" runat="server" />
-    <gt:gtLabel ID="GtLabel5" runat="server" Text="GtLabel5" />
-    <gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" />
+    <gt:gtLabel ID="GtLabel5" runat="server" Text="" />
+    <gt:gtLabel ID="GtLabel6" runat="server" Text="" />
     <asp:HiddenField ID="txtJGBID" runat="server" />
     <table>
         <tr id="rowMinMaxC" runat="server"><td runat="server"></td></tr>
         <tr id="rowWhrWhsj" runat="server"><td runat="server"></td></tr>
     </table>
-    <gt:gtLabel ID="GtLabel3" runat="server" Text="GtLabel3" />
+    <gt:gtLabel ID="GtLabel3" runat="server" Text="" />
 </form>
 </asp:Content>
