@@ -6,7 +6,16 @@
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
-    <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="True" />
+    <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
+        <Columns>
+            <asp:BoundField DataField="CPYT" HeaderText="产品用途" />
+            <asp:BoundField DataField="XLXSBJDYZZEBSY1_CPYT" HeaderText="产品用途" Visible="False" />
+            <asp:BoundField DataField="XLXSBJDYZZEBSY1_BZ" HeaderText="备注" />
+            <asp:BoundField DataField="XLXSBJDYZZEBSY1_WHR" HeaderText="维护人" />
+            <asp:BoundField DataField="XLXSBJDYZZEBSY1_WHRID" HeaderText="维护人工号" />
+            <asp:BoundField DataField="XLXSBJDYZZEBSY1_WHSJ" HeaderText="维护时间" />
+        </Columns>
+    </gt:gtGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
 </asp:Content>

@@ -5,7 +5,7 @@
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
     <gt:gtButton ID="btnGRWJGRefer" runat="server" Text="刷新" OnClick="btnGRWJGRefer_Click" />
-    <gt:gtButton ID="btnJGBTZ" runat="server" Text="btnJGBTZ" OnClick="btnJGBTZ_Click" />
+    <gt:gtButton ID="btnJGBTZ" runat="server" Text="" style="display:none" OnClick="btnJGBTZ_Click" />
     <gt:gtToolButton ID="btnTJB" runat="server" Text="调价表" OnClick="btnTJB_Click" OnMenuItemClick="btnTJB_MenuItemClick" OnDropDown="btnTJB_OnDropDown" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
@@ -25,10 +25,10 @@
             <asp:BoundField DataField="XLXSTZYZ_WHSJ" HeaderText="维护时间" />
             <asp:BoundField DataField="XLXSTZYZ_TJYS" HeaderText="调价因素" />
             <asp:BoundField DataField="BJCLMC" HeaderText="报价材料" />
-            <asp:BoundField DataField="XLXSJGB_YXQS" HeaderText="有效期始" />
-            <asp:BoundField DataField="XLXSJGB_YXQZ" HeaderText="有效期止" />
-            <asp:BoundField DataField="XLXSJGB_BZ" HeaderText="备注" />
-            <asp:BoundField DataField="XLXSJGB_JGBMC" HeaderText="价格表名称" />
+            <asp:BoundField DataField="XLXSJGB_YXQS" HeaderText="有效期始" Visible="False" />
+            <asp:BoundField DataField="XLXSJGB_YXQZ" HeaderText="有效期止" Visible="False" />
+            <asp:BoundField DataField="XLXSJGB_BZ" HeaderText="价格表备注" />
+            <asp:BoundField DataField="XLXSJGB_JGBMC" HeaderText="价格表名称" Visible="False" />
             <asp:BoundField DataField="XLXSTZYZ_YZZBT" HeaderText="因子值不为0" />
             <asp:BoundField DataField="XLXSTZYZ_FGQCP" HeaderText="覆盖全产品" />
         </Columns>

@@ -9,9 +9,9 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="MainTable" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblAdjustPrice" runat="server" Text="lblAdjustPrice" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="AdjustPrice" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblListPrice" runat="server" Text="lblListPrice" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="ListPrice" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblScope" runat="server" Text="lblScope" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxAdjustScope" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblAdjustPrice" runat="server" Text="铜价" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="AdjustPrice" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblListPrice" runat="server" Text="铝价" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="ListPrice" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblScope" runat="server" Text="" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxAdjustScope" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblUnit" runat="server" Text="计量单位" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxUnit" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
     <table>
