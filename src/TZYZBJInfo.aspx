@@ -13,7 +13,7 @@
         <tr><td><gt:gtLabel ID="GtLabel7" runat="server" Text="调价因子名称" /></td><td><gt:gtTextBox ID="txtYZMC" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel14" runat="server" Text="默认调价范围" /></td><td><gt:gtCheckedDropDownList ID="drpMRTJFW" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel12" runat="server" Text="调因子值方式" /></td><td><gt:gtCheckedDropDownList ID="cbxTYZZYZID" runat="server" OnSelectedIndexChanged="cbxTYZZYZID_SelectedIndexChanged" AutoPostBack="true" /></td></tr>
-        <tr><td>cbxTYZZFS</td><td><gt:gtComboBox ID="cbxTYZZFS" runat="server" /></td></tr>
+        <tr><td></td><td><gt:gtComboBox ID="cbxTYZZFS" runat="server" /></td></tr>
         <tr><td>调价因子ID</td><td><gt:gtComboBox ID="cbxTJYZID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblJJFS" runat="server" Text="调价方式" /></td><td><gt:gtComboBox ID="cbxJJFS" runat="server" OnSelectedIndexChanged="cbxJJFS_SelectedIndexChanged" AutoPostBack="true" /></td></tr>
         <tr><td><gt:gtLabel ID="lblTJMK" runat="server" Text="调价模块" /></td><td><gt:gtComboBox ID="cbxTJMK" runat="server" /></td></tr>

@@ -8,7 +8,7 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
         <tr><td><gt:gtLabel ID="GtLabel9" runat="server" Text="导体材料" /></td><td><gt:gtComboBox ID="ConductorTypeBox" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel11" runat="server" Text="GtLabel11" /></td><td><gt:gtComboBox ID="VoltageLevelBox" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel11" runat="server" Text="电压等级" /></td><td><gt:gtComboBox ID="VoltageLevelBox" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="AdjustLabel1" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="AdjustValue1" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="AdjustLabel11" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="AdjustValue11" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="AdjustLabel2" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="AdjustValue2" runat="server" /></td></tr>
@@ -30,7 +30,7 @@
         <tr><td><gt:gtLabel ID="AdjustLabel10" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="AdjustValue10" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="AdjustLabel20" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="AdjustValue20" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="GtLabel6" /></td><td><gt:gtDateTime ID="UpdateTime" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel6" runat="server" Text="维护时间" /></td><td><gt:gtDateTime ID="UpdateTime" runat="server" /></td></tr>
     </table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

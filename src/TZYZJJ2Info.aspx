@@ -10,7 +10,7 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <asp:Table ID="CustomButton" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server">chkFromJGCZB</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkFromJGCZB" runat="server" OnCheckedChanged="chkFromJGCZB_CheckedChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">是否来自价格测试表</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkFromJGCZB" runat="server" OnCheckedChanged="chkFromJGCZB_CheckedChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel3" runat="server" Text="产品用途" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxCPYT" runat="server" OnSelectedIndexChanged="cbxCPYT_SelectedIndexChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="电压等级分类" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxDYDJFL" runat="server" OnSelectedIndexChanged="cbxDYDJFL_SelectedIndexChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel2" runat="server" Text="导体材料" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxDTCLID" runat="server" OnSelectedIndexChanged="cbxDTCLID_SelectedIndexChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>

@@ -10,9 +10,9 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <asp:Table ID="CustomButton" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server">FromCostSheetCheckBox</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="FromCostSheetCheckBox" runat="server" OnCheckedChanged="chkFromJGCZB_CheckedChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">是否来自价格测试表</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="FromCostSheetCheckBox" runat="server" OnCheckedChanged="chkFromJGCZB_CheckedChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel3" runat="server" Text="型号" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="ModelComboBox" runat="server" OnSelectedIndexChanged="cbxXLXHID_SelectedIndexChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="GtLabel1" /></asp:TableCell><asp:TableCell runat="server"><gt:gtCheckedDropDownList ID="VoltageLevelDropDown" runat="server" OnSelectedIndexChanged="drpDYDJ_SelectedIndexChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="电压等级" /></asp:TableCell><asp:TableCell runat="server"><gt:gtCheckedDropDownList ID="VoltageLevelDropDown" runat="server" OnSelectedIndexChanged="drpDYDJ_SelectedIndexChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
     </asp:Table>
     <gt:gtAjaxGridView ID="LossGrid" runat="server" AutoGenerateColumns="False">
         <Columns>

@@ -21,7 +21,7 @@
         <tr><td><gt:gtLabel ID="lblFactor8" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="txtFactor8" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblFactor9" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="txtFactor9" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblFactor10" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="txtFactor10" runat="server" /></td></tr>
-        <tr><td colspan="2"><gt:gtLabel ID="GtLabel5" runat="server" Text="GtLabel5" /></td></tr>
+        <tr><td colspan="2"><gt:gtLabel ID="GtLabel5" runat="server" Text="" /></td></tr>
     </table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

@@ -12,7 +12,7 @@
         <tr><td><gt:gtLabel ID="GtLabel7" runat="server" Text="调价因子名称" /></td><td><gt:gtTextBox ID="FactorNameBox" CtrlName="txtYZMC" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel8" runat="server" Text="调价类型" /></td><td><gt:gtComboBox ID="AdjustTypeBox" CtrlName="cbxTJLX" runat="server" OnSelectedIndexChanged="cbxTJLX_SelectedIndexChanged" AutoPostBack="true" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel12" runat="server" Text="调因子值方式" /></td><td><gt:gtCheckedDropDownList ID="TargetFactorBox" CtrlName="cbxTYZZYZID" runat="server" OnSelectedIndexChanged="cbxTYZZYZID_SelectedIndexChanged" AutoPostBack="true" /></td></tr>
-        <tr><td>TargetFactorMethodBox</td><td><gt:gtComboBox ID="TargetFactorMethodBox" runat="server" /></td></tr>
+        <tr><td></td><td><gt:gtComboBox ID="TargetFactorMethodBox" runat="server" /></td></tr>
         <tr><td>调价因子ID</td><td><gt:gtComboBox ID="AdjustFactorBox" CtrlName="cbxTJYZID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="AdjustMethodLabel" runat="server" Text="调价方式" /></td><td><gt:gtComboBox ID="AdjustMethodBox" CtrlName="cbxJJFS" runat="server" OnSelectedIndexChanged="cbxJJFS_SelectedIndexChanged" AutoPostBack="true" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel11" runat="server" Text="调价因素" /></td><td><gt:gtComboBox ID="AdjustFactorTypeBox" CtrlName="cbxTJYS" runat="server" OnSelectedIndexChanged="cbxTJYS_SelectedIndexChanged" AutoPostBack="true" /></td></tr>
