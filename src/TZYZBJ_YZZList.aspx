@@ -15,7 +15,7 @@
                 <HeaderStyle HorizontalAlign="Center" Width="25px" />
                 <ItemStyle HorizontalAlign="Center" Width="25px" />
             </asp:TemplateField>
-            <asp:BoundField DataField="XLXSBJDYZZ_JGBID" HeaderText="XLXSBJDYZZ_JGBID" />
+            <asp:BoundField DataField="XLXSBJDYZZ_JGBID" HeaderText="调价表编号" />
             <cc1:gtFieldEx DataField="XLXSTZYZ_YZMC" HeaderText="调价因子名称" 
         DbFieldName="XLXSTZYZ_YZMC" ControlType="4" HorizontalAlign="Left" 
         SortExpression="XLXSTZYZ_YZMC">

@@ -11,7 +11,7 @@
             <gt:gtTreeNode Value="1" Text="同步因子值" />
         </Nodes>
     </gt:gtToolButton>
-    <gt:gtToolButton ID="BatchSetOtherButton" runat="server" Text="BatchSetOtherButton" />
+    <gt:gtToolButton ID="BatchSetOtherButton" runat="server" Text="" />
     <gt:gtToolButton ID="ImportButton" runat="server" Text="导入" OnClick="btnDRWJ_Click" OnMenuItemClick="btnDRWJ_MenuItemClick">
         <Nodes>
             <gt:gtTreeNode Value="DRCLQD" Text="导入材料清单数据" />

@@ -8,7 +8,15 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
-    <gt:gtAjaxGridView ID="FactorGrid" runat="server" AutoGenerateColumns="True" />
+    <gt:gtAjaxGridView ID="FactorGrid" runat="server" AutoGenerateColumns="False" CheckBox="True">
+        <Columns>
+            <gt:gtAjaxGridViewColumn DataField="XLXSTZYZ_YZID" HeaderText="调价因子编码" ReadOnly="True" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSTZYZ_YZMC" HeaderText="调价因子名称" ReadOnly="True" />
+            <gt:gtAjaxGridViewColumn DataField="JJFS" HeaderText="调价方式" ReadOnly="True" />
+            <gt:gtAjaxGridViewColumn DataField="YZZ" HeaderText="因子值" EditType="Number" />
+            <gt:gtAjaxGridViewColumn DataField="XDZ" HeaderText="相对值" EditType="CheckBox" />
+        </Columns>
+    </gt:gtAjaxGridView>
     <gt:gtPageControl ID="Tab" runat="server">
             <gt:gtPagePanel ID="ListPagePanel" runat="server" />
         </gt:gtPageControl>

@@ -7,7 +7,7 @@
     <gt:gtButton ID="btnGRWJGRefer" runat="server" Text="刷新" OnClick="btnGRWJGRefer_Click" />
     <gt:gtToolButton ID="btnUpdatePrice" runat="server" Text="更新物料采购价格" OnClick="btnUpdatePrice_Click" />
     <gt:gtToolButton ID="btnPLTZ" runat="server" Text="批量调整" OnDropDown="btnPLTZ_DropDown" OnMenuItemClick="btnPLTZ_MenuItemClick" />
-    <gt:gtButton ID="btnCallBack" runat="server" Text="btnCallBack" OnClick="btnCallBack_Click" />
+    <gt:gtButton ID="btnCallBack" runat="server" Text="" style="display:none" OnClick="btnCallBack_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">

@@ -6,7 +6,7 @@
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
     <gt:gtToolButton ID="btnDR" runat="server" Text="导入Excel文件" OnClick="btnDRXHJDDZB_Click" />
     <gt:gtToolButton ID="btnDXKCB" runat="server" Text="等芯扩充表" OnClick="btnDXKCB_Click" />
-    <gt:gtToolButton ID="btnFZZXH" runat="server" Text="btnFZZXH" OnClick="btnFZZXH_Click" />
+    <gt:gtToolButton ID="btnFZZXH" runat="server" Text="复制" OnClick="btnFZZXH_Click" />
     <gt:gtToolButton ID="btnSCSC" runat="server" Text="删除所查记录" OnClick="btnSCSC_Click" />
     <gt:gtToolButton ID="btnSCSY" runat="server" Text="清空对照表" OnClick="btnSCSY_Click" />
     <gt:gtButton ID="btnRefresh" runat="server" Text="刷新" OnClick="btnRefresh_Click" />

@@ -5,10 +5,10 @@
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
     <gt:gtToolButton ID="btnSubQuoteList" runat="server" Text="总金额对比" OnClick="btnZJEDB_Click" />
-    <gt:gtToolButton ID="btnTraceLink" runat="server" Text="btnTraceLink" OnClick="btnLJZS_Click" />
+    <gt:gtToolButton ID="btnTraceLink" runat="server" Text="" OnClick="btnLJZS_Click" />
     <gt:gtToolButton ID="btnMainQuoteSelect" runat="server" Text="选择主报价单" OnClick="btnZBJD_Click" OnDropDown="btnZBJD_DropDown" OnMenuItemClick="btnZBJD_MenuItemClick" />
     <gt:gtToolButton ID="btnDBBJD" runat="server" Text="对比报价单" OnClick="btnDBBJD_Click" OnDropDown="btnDBBJD_DropDown" OnMenuItemClick="btnDBBJD_MenuItemClick" />
-    <gt:gtButton ID="btnOPEN" runat="server" Text="btnOPEN" OnClick="btnOPEN_Click" />
+    <gt:gtButton ID="btnOPEN" runat="server" Text="" style="display:none" OnClick="btnOPEN_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="tblToolButton" runat="server">
