@@ -46,7 +46,7 @@
                 <HeaderStyle HorizontalAlign="Right" Width="60px" Height="20px" />
                 <ItemStyle HorizontalAlign="Right" Width="60px" />
             </cc1:gtFieldEx>
-            <cc1:gtFieldEx DataField="XLXSBJDYZZ_WHRID" HeaderText="维护人" 
+            <cc1:gtFieldEx DataField="XLXSBJDYZZ_WHRID" HeaderText="维护人工号" 
         DbFieldName="XLXSBJDYZZ_WHRID" ControlType="4" HorizontalAlign="Left" 
         SortExpression="XLXSBJDYZZ_WHRID">
                 <HeaderStyle HorizontalAlign="Left" Width="80px" />

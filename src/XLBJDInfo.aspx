@@ -182,32 +182,32 @@
     </table>
     <gt:gtAjaxGridView ID="grdQuotationItems" runat="server" AutoGenerateColumns="False" CheckBox="True" OnNewRecord="grdXLBJDMX_NewRecord" OnCopyRecord="grdXLBJDMX_CopyRecord" OnGetDropDownColumnItems="grdXLBJDMX_GetDropDownColumnItems" OnGetDropListColumnItems="grdXLBJDMX_GetDropListColumnItems" OnCalculateField="grdXLBJDMX_CalculateField">
         <Columns>
-            <gt:gtAjaxGridViewColumn DataField="RNum" HeaderText="RNum" />
+            <gt:gtAjaxGridViewColumn DataField="RNum" HeaderText="" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJDID" HeaderText="报价单号" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_XH" HeaderText="序号" />
             <gt:gtAjaxGridViewColumn DataField="OLD_XLXSBJDMX_XH" HeaderText="OLD_XLXSBJDMX_XH" Visible="False" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_XSSX" HeaderText="XLXSBJDMX_XSSX" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_XSSX" HeaderText="显示序号" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_XLXHID" HeaderText="型号" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_XLGGID" HeaderText="规格" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_XLBZID" HeaderText="标准" EditType="DropDownList" />
-            <gt:gtAjaxGridViewColumn DataField="XLBZ_XLBZMS" HeaderText="XLBZ_XLBZMS" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_DYDJID" HeaderText="XLXSBJDMX_DYDJID" />
+            <gt:gtAjaxGridViewColumn DataField="XLBZ_XLBZMS" HeaderText="工艺说明" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_DYDJID" HeaderText="电压等级" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_XLYSID" HeaderText="颜色" EditType="DropDownList" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_WLID" HeaderText="XLXSBJDMX_WLID" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_WLID" HeaderText="物料编码" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_ZHCPMLMC" HeaderText="组合产品目录" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_CPMLMC" HeaderText="XLXSBJDMX_CPMLMC" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_CPMLMC" HeaderText="产品目录" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJCP" HeaderText="报价产品" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_GYKH" HeaderText="工艺卡号" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_PWQDID" HeaderText="配网清单" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_PWQDWLMC" HeaderText="配网清单物料名称" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_PWQDMS" HeaderText="配网清单描述" />
             <gt:gtAjaxGridViewColumn DataField="XLWLXX" HeaderText="XLWLXX" Visible="False" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_WGCPBZ" HeaderText="XLXSBJDMX_WGCPBZ" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_WGCPBZ" HeaderText="外购" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_JLDW" HeaderText="计量单位" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJSL" HeaderText="报价数量" CalculateField="True" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJDHQCLCB" HeaderText="XLXSBJDMX_BJDHQCLCB" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJDHQCLCB" HeaderText="报价单行情料价" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_CLCB" HeaderText="线缆材料成本" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_JGBJJ" HeaderText="XLXSBJDMX_JGBJJ" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_JGBJJ" HeaderText="基价" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_JGBBJ" HeaderText="价格表表价" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_LSJGBBJ" HeaderText="历史价格表表价" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_JGBBJGXSJ" HeaderText="表价更新时间" />
