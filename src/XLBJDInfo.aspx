@@ -182,7 +182,7 @@
     </table>
     <gt:gtAjaxGridView ID="grdQuotationItems" runat="server" AutoGenerateColumns="False" CheckBox="True" OnNewRecord="grdXLBJDMX_NewRecord" OnCopyRecord="grdXLBJDMX_CopyRecord" OnGetDropDownColumnItems="grdXLBJDMX_GetDropDownColumnItems" OnGetDropListColumnItems="grdXLBJDMX_GetDropListColumnItems" OnCalculateField="grdXLBJDMX_CalculateField">
         <Columns>
-            <gt:gtAjaxGridViewColumn DataField="RNum" HeaderText="" />
+            <gt:gtAjaxGridViewColumn DataField="RNum" HeaderText="" Visible="False" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJDID" HeaderText="报价单号" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_XH" HeaderText="序号" />
             <gt:gtAjaxGridViewColumn DataField="OLD_XLXSBJDMX_XH" HeaderText="OLD_XLXSBJDMX_XH" Visible="False" />

@@ -97,7 +97,7 @@ namespace BraraRia.CableSalesQuote.Tests
         public void MaterialPriceAdjustmentKeepsTheAmountsOfLinesEnteredOnTheCard()
         {
             SiteFixture.Response card = site.PostBack(site.Get(Card("QBBJD0003", "Edit")), "ctl00$MasterCenter$grdQuotationItems", "Insert");
-            foreach (var v in new[] { new[] { "型号", "YJV" }, new[] { "规格", "3×120" }, new[] { "标准", "GB" }, new[] { "XLXSBJDMX_DYDJID", "0.6/1kV" }, new[] { "计量单位", "米" }, new[] { "报价数量", "200" } })
+            foreach (var v in new[] { new[] { "型号", "YJV" }, new[] { "规格", "3×120" }, new[] { "标准", "GB" }, new[] { "电压等级", "0.6/1kV" }, new[] { "计量单位", "米" }, new[] { "报价数量", "200" } })
                 card = Typed(card, Cell(card.Body, v[0]), v[1]);
             SiteFixture.Response saved = site.PostBack(card, "ctl00$btnStdSave");
             Assert.True(saved.Body.Contains("保存成功"), Regex.Match(saved.Body, "alert\\([^)]*\\)").Value);
