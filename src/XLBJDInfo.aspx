@@ -77,8 +77,8 @@
     <asp:LinkButton ID="lblFKSM" runat="server" Text="付款说明" OnClick="lblFKSM_Click" />
     <asp:LinkButton ID="lblBZ" runat="server" Text="备注" OnClick="lblBZ_Click" />
     <gt:gtToolButton ID="btnCostCalc" runat="server" Text="材料成本" OnClick="btnCLCB_Click" />
-    <asp:LinkButton ID="lblTopLink" runat="server" Text="铜报价材料" />
-    <asp:LinkButton ID="lblLowLink" runat="server" Text="铝报价材料" />
+    <asp:LinkButton ID="lblTopLink" runat="server" Text="铜价" />
+    <asp:LinkButton ID="lblLowLink" runat="server" Text="铝价" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">
@@ -101,7 +101,7 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblSYDWID" runat="server" Text="使用单位" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxSYDWID" runat="server" OnSelectedIndexChanged="cbxSYDWID_SelectedIndexChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">客户ID</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxKHID" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblXSJL" runat="server" Text="销售经理" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxXSJLMC" runat="server" OnSelectedIndexChanged="cbxXSJLMC_SelectedIndexChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">客户</asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblKH" runat="server" Text="" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblKH" runat="server" Text="" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="linkKHMH" runat="server" Text="客户编号" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtKHID" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">客户</asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtCustomer" runat="server" CtrlName="txtKH" OnTextChanged="txtKH_TextChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblXSBMID" runat="server" Text="销售部门" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxXSBMID" runat="server" /></asp:TableCell></asp:TableRow>
