@@ -15,7 +15,7 @@
                 <HeaderStyle HorizontalAlign="Center" Width="25px" />
                 <ItemStyle HorizontalAlign="Center" Width="25px" />
             </asp:TemplateField>
-            <asp:BoundField DataField="XLXSBJDYZZ_JGBID" HeaderText="XLXSBJDYZZ_JGBID" />
+            <asp:BoundField DataField="XLXSBJDYZZ_JGBID" HeaderText="调价表编号" />
             <cc1:gtFieldEx DataField="XLXSTZYZ_YZMC" HeaderText="调价因子名称" 
         DbFieldName="XLXSTZYZ_YZMC" ControlType="4" HorizontalAlign="Left" 
         SortExpression="XLXSTZYZ_YZMC">
@@ -46,7 +46,7 @@
                 <HeaderStyle HorizontalAlign="Right" Width="60px" Height="20px" />
                 <ItemStyle HorizontalAlign="Right" Width="60px" />
             </cc1:gtFieldEx>
-            <cc1:gtFieldEx DataField="XLXSBJDYZZ_WHRID" HeaderText="维护人" 
+            <cc1:gtFieldEx DataField="XLXSBJDYZZ_WHRID" HeaderText="维护人工号" 
         DbFieldName="XLXSBJDYZZ_WHRID" ControlType="4" HorizontalAlign="Left" 
         SortExpression="XLXSBJDYZZ_WHRID">
                 <HeaderStyle HorizontalAlign="Left" Width="80px" />

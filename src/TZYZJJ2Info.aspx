@@ -10,7 +10,7 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <asp:Table ID="CustomButton" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server">chkFromJGCZB</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkFromJGCZB" runat="server" OnCheckedChanged="chkFromJGCZB_CheckedChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">是否来自价格测试表</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkFromJGCZB" runat="server" OnCheckedChanged="chkFromJGCZB_CheckedChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel3" runat="server" Text="产品用途" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxCPYT" runat="server" OnSelectedIndexChanged="cbxCPYT_SelectedIndexChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="电压等级分类" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxDYDJFL" runat="server" OnSelectedIndexChanged="cbxDYDJFL_SelectedIndexChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel2" runat="server" Text="导体材料" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxDTCLID" runat="server" OnSelectedIndexChanged="cbxDTCLID_SelectedIndexChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
@@ -19,20 +19,20 @@
         <Columns>
             <gt:gtAjaxGridViewColumn DataField="XLXSBJCL_BJCLID" HeaderText="材料编码" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJCL_BJCLMC" HeaderText="材料名称" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ01" HeaderText="TZYZ_JZ01" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ02" HeaderText="TZYZ_JZ02" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ03" HeaderText="TZYZ_JZ03" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ04" HeaderText="TZYZ_JZ04" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ05" HeaderText="TZYZ_JZ05" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ06" HeaderText="TZYZ_JZ06" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ07" HeaderText="TZYZ_JZ07" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ08" HeaderText="TZYZ_JZ08" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ09" HeaderText="TZYZ_JZ09" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ10" HeaderText="TZYZ_JZ10" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ01" HeaderText="" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ02" HeaderText="" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ03" HeaderText="" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ04" HeaderText="" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ05" HeaderText="" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ06" HeaderText="" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ07" HeaderText="" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ08" HeaderText="" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ09" HeaderText="" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ10" HeaderText="" />
         </Columns>
     </gt:gtAjaxGridView>
     <gt:gtPageControl ID="Tab" runat="server">
-            <gt:gtPagePanel ID="pagSHD" runat="server" />
+            <gt:gtPagePanel ID="pagSHD" runat="server" HeaderText="" />
         </gt:gtPageControl>
     <asp:UpdatePanel ID="UPSHD" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 </asp:Content>
