@@ -163,10 +163,11 @@ namespace BraraRia.N_MODEL.Page
         /// <summary>Extra values for the current row's card link, added in RowDataBound.</summary>
         public TPageParams LinkPageParam { get { return _linkParam; } }
 
-        /// <summary>Whether the list queries when it opens: conditions were handed on, or it has no query form.</summary>
+        /// <summary>Whether the list queries when it opens: conditions were handed on, it has no query form,
+        /// or a page opened it as a dialog to choose from (it clicks the opener's button, ClickBtn, on closing).</summary>
         public bool IsDefaultExecute
         {
-            get { return Request.QueryString["Condition"] != null || string.IsNullOrEmpty(sQueryURLTarget); }
+            get { return Request.QueryString["Condition"] != null || string.IsNullOrEmpty(sQueryURLTarget) || Request.QueryString["ClickBtn"] != null; }
         }
 
         /// <summary>Values handed to the card when a record is added (kept over postbacks).</summary>
