@@ -15,7 +15,7 @@
         <Columns>
             <asp:BoundField DataField="YZID" HeaderText="调价因子编码" />
             <asp:BoundField DataField="YZMC" HeaderText="调价因子名称" />
-            <asp:BoundField DataField="SY" HeaderText="" />
+            <asp:BoundField DataField="SY" HeaderText="适用" />
             <asp:BoundField DataField="BZ" HeaderText="备注" />
             <asp:BoundField DataField="WHRID" HeaderText="维护人工号" />
             <asp:BoundField DataField="WHR" HeaderText="维护人" />

@@ -10,7 +10,6 @@
         <Columns>
             <asp:BoundField DataField="JGCZBID" HeaderText="结构尺重表编码" />
             <asp:BoundField DataField="JGCZBBBID" HeaderText="结构尺重表版本号" />
-            <asp:BoundField DataField="JGCZBXH" HeaderText="" />
             <asp:BoundField DataField="DRHH" HeaderText="导入行号" />
             <asp:BoundField DataField="CZBLMBH" HeaderText="栏目编号" />
             <asp:BoundField DataField="CZBLMMC" HeaderText="尺重表栏目名称" />

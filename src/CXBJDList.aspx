@@ -26,7 +26,6 @@
     </asp:Table>
     <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
         <Columns>
-            <asp:BoundField DataField="ColorXH" HeaderText="" Visible="False" />
             <asp:BoundField DataField="XLXSBJDMX_BJDID" HeaderText="报价单号" />
             <asp:BoundField DataField="XLXSBJDMX_XH" HeaderText="序号" />
             <asp:BoundField DataField="XLXSBJDMX_XSSX" HeaderText="显示序号" />

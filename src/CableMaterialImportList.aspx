@@ -22,8 +22,8 @@
             <asp:BoundField DataField="XLWBBJDML_WBBJDID" HeaderText="表号" />
             <asp:BoundField DataField="XLWBBJDML_BJDID" HeaderText="报价单号" />
             <asp:BoundField DataField="XLWBBJDML_WBBJDMC" HeaderText="表名" />
-            <asp:BoundField DataField="XLWBBJDML_EXCEL" HeaderText="" />
-            <asp:BoundField DataField="XLWBBJDML_SHEET" HeaderText="" />
+            <asp:BoundField DataField="XLWBBJDML_EXCEL" HeaderText="Excel文件" />
+            <asp:BoundField DataField="XLWBBJDML_SHEET" HeaderText="导入页面" />
             <asp:BoundField DataField="XLWBBJDML_DRSJ" HeaderText="导入时间" />
             <asp:BoundField DataField="XLWBBJDML_WHR" HeaderText="维护人" />
             <asp:BoundField DataField="XLWBBJDML_WHSJ" HeaderText="维护时间" />

@@ -35,7 +35,6 @@
             <asp:BoundField DataField="WXHYJ" HeaderText="微信会员价" />
             <asp:BoundField DataField="TBJCLID" HeaderText="铜材料价" />
             <asp:BoundField DataField="LBJCLID" HeaderText="铝材料价" />
-            <asp:BoundField DataField="pCOUNT" HeaderText="" Visible="False" />
             <asp:BoundField DataField="XLXSJGB_WHR" HeaderText="维护人" />
             <asp:BoundField DataField="XLXSJGB_WHRID" HeaderText="维护人工号" />
             <asp:BoundField DataField="XLXSJGB_WHSJ" HeaderText="维护时间" />

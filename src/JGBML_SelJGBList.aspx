@@ -12,7 +12,6 @@
             <asp:BoundField DataField="XLXSJGB_YXQS" HeaderText="有效期始" />
             <asp:BoundField DataField="XLXSJGB_YXQZ" HeaderText="有效期止" />
             <asp:BoundField DataField="XLXSJGB_JGBMC" HeaderText="价格表名称" />
-            <asp:BoundField DataField="PX" HeaderText="" Visible="False" />
             <asp:BoundField DataField="SY" HeaderText="适用" />
         </Columns>
     </gt:gtGridView>

@@ -13,14 +13,12 @@
     <gt:gtGridView ID="grdGRID" runat="server" AutoGenerateColumns="False">
         <Columns>
             <asp:BoundField DataField="DPSCZB" HeaderText="结构尺重表" />
-            <asp:BoundField DataField="XLXHJGCZBML_JGCZBXH" HeaderText="" Visible="False" />
             <asp:BoundField DataField="DPSHH" HeaderText="导入行号" />
             <asp:BoundField DataField="XLXHID" HeaderText="型号" />
             <asp:BoundField DataField="XLGGID" HeaderText="规格" />
             <asp:BoundField DataField="XLBZID" HeaderText="标准" />
             <asp:BoundField DataField="DYDJID" HeaderText="电压等级" />
             <asp:BoundField DataField="YPSCZB" HeaderText="结构尺重表" />
-            <asp:BoundField DataField="XLXSCLQD_JGCZBXH" HeaderText="" Visible="False" />
             <asp:BoundField DataField="YPSHH" HeaderText="导入行号" />
         </Columns>
     </gt:gtGridView>

@@ -9,7 +9,6 @@
     <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="False" OnRowDoubleClick="ContentGrid_RowDoubleClick">
         <Columns>
             <asp:BoundField DataField="XM" HeaderText="项目" />
-            <asp:BoundField DataField="BJY" HeaderText="" Visible="False" />
             <asp:BoundField DataField="XLXSBJZDBJYXX_WHR" HeaderText="维护人" />
             <asp:BoundField DataField="XLXSBJZDBJYXX_WHRID" HeaderText="维护人工号" />
             <asp:BoundField DataField="XLXSBJZDBJYXX_WHSJ" HeaderText="维护时间" />

@@ -27,7 +27,6 @@
             <asp:BoundField DataField="HKJE" HeaderText="回款金额" />
             <asp:BoundField DataField="XLXSBJD_WHR" HeaderText="维护人" />
             <asp:BoundField DataField="XLXSBJD_WHSJ" HeaderText="维护时间" />
-            <asp:BoundField DataField="PX" HeaderText="" Visible="False" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

@@ -35,11 +35,7 @@
             <asp:BoundField DataField="BJDXH" HeaderText="序号" Visible="False" />
             <asp:BoundField DataField="BJDHZXX" HeaderText="报价单号" />
             <asp:BoundField DataField="XSSX" HeaderText="显示序号" />
-            <asp:BoundField DataField="BDBJDID" HeaderText="" Visible="False" />
-            <asp:BoundField DataField="BDBJDXH" HeaderText="" Visible="False" />
             <asp:BoundField DataField="BDBJDBJRQ" HeaderText="报价日期" />
-            <asp:BoundField DataField="px" HeaderText="" Visible="False" />
-            <asp:BoundField DataField="BJDZFLX" HeaderText="" Visible="False" />
             <asp:BoundField DataField="BJCPXX" HeaderText="报价产品" />
             <asp:BoundField DataField="XLXHID" HeaderText="型号" />
             <asp:BoundField DataField="XLGGID" HeaderText="规格" />

@@ -36,10 +36,6 @@
             <asp:BoundField DataField="XLWBBJDML_HTBH" HeaderText="合同编号" Visible="False" />
             <asp:BoundField DataField="XLWBBJDML_WHR" HeaderText="维护人" />
             <asp:BoundField DataField="XLWBBJDML_WHSJ" HeaderText="维护时间" />
-            <asp:BoundField DataField="BlueFlag" HeaderText="" Visible="False" />
-            <asp:BoundField DataField="XLWBBJDML_MLFZH" HeaderText="" Visible="False" />
-            <asp:BoundField DataField="XLWBBJDML_FS" HeaderText="" Visible="False" />
-            <asp:BoundField DataField="XLWBBJDML_FSXH" HeaderText="" Visible="False" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

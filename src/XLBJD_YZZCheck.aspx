@@ -12,7 +12,6 @@
     </asp:Table>
     <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="False">
         <Columns>
-            <asp:BoundField DataField="PX" HeaderText="" Visible="False" />
             <asp:BoundField DataField="XLXSBJDMX_XSSX" HeaderText="显示序号" />
             <asp:BoundField DataField="XLXSBJDMX_BJDID" HeaderText="报价单号" />
             <asp:BoundField DataField="XLXSBJDMX_XH" HeaderText="序号" />
