@@ -14,7 +14,15 @@
     <table>
         <tr><td id="tdlblBZKH" runat="server"></td></tr>
     </table>
-    <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="True" />
+    <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="False">
+        <Columns>
+            <asp:BoundField DataField="XLXHGGGXB_JGCZBID" HeaderText="结构尺重表号" />
+            <asp:BoundField DataField="XLXHGGGXB_BZGXID" HeaderText="标准工序" />
+            <asp:BoundField DataField="XLXHGGGXB_XLCLZLID" HeaderText="材料种类" />
+            <asp:BoundField DataField="XLXHGGGXB_XLCLID" HeaderText="材料代号" />
+            <asp:BoundField DataField="XLCLMC" HeaderText="材料名称" />
+        </Columns>
+    </gt:gtGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
     <asp:HiddenField ID="txtOpen" runat="server" />

@@ -8,9 +8,19 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
-    <gt:gtAjaxGridView ID="RoleGrid" runat="server" AutoGenerateColumns="True" />
+    <gt:gtAjaxGridView ID="RoleGrid" runat="server" AutoGenerateColumns="False">
+        <Columns>
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJFLJSLM_LMLX" HeaderText="栏目类型" ReadOnly="True" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJFLJSLM_LMID" HeaderText="" ReadOnly="True" Visible="False" />
+            <gt:gtAjaxGridViewColumn DataField="LMMC" HeaderText="栏目名称" ReadOnly="True" />
+            <gt:gtAjaxGridViewColumn DataField="XJYJS" HeaderText="询价员" EditType="CheckBox" />
+            <gt:gtAjaxGridViewColumn DataField="SJYJS" HeaderText="审价员" EditType="CheckBox" />
+            <gt:gtAjaxGridViewColumn DataField="HJYJS" HeaderText="核价员" EditType="CheckBox" />
+            <gt:gtAjaxGridViewColumn DataField="QTR" HeaderText="" EditType="CheckBox" />
+        </Columns>
+    </gt:gtAjaxGridView>
     <gt:gtPageControl ID="Tab" runat="server">
-            <gt:gtPagePanel ID="PagerPanel" runat="server" />
+            <gt:gtPagePanel ID="PagerPanel" runat="server" HeaderText="按角色隐藏栏目" />
         </gt:gtPageControl>
     <asp:UpdatePanel ID="UPSHD" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 </asp:Content>

@@ -34,7 +34,24 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblPJZPZ" runat="server" Text="盘费盘价总盘重" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtPJZPZ" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblDW_PJZPZ" runat="server" Text="" /></asp:TableCell></asp:TableRow>
     </asp:Table>
-    <gt:gtGridView ID="grdGrid" runat="server" AutoGenerateColumns="True" />
+    <gt:gtGridView ID="grdGrid" runat="server" AutoGenerateColumns="False">
+        <Columns>
+            <asp:BoundField DataField="XLXSBJDMXZP_BJDID" HeaderText="报价单ID" />
+            <asp:BoundField DataField="XLXSBJDMXZP_BJDXH" HeaderText="报价单序号" />
+            <asp:BoundField DataField="XLXSBJDMXZP_DC" HeaderText="段长" />
+            <asp:BoundField DataField="XLXSBJDMXZP_DS" HeaderText="段数" />
+            <asp:BoundField DataField="XLXSBJDMXZP_PJWJ" HeaderText="盘具外径" />
+            <asp:BoundField DataField="XLXSBJDMXZP_PJNJ" HeaderText="盘具内径" />
+            <asp:BoundField DataField="PJCZMC" HeaderText="盘具材质" />
+            <asp:BoundField DataField="XLXSBJDMXZP_PJKD" HeaderText="盘具宽度" />
+            <asp:BoundField DataField="XLXSBJDMXZP_PJHS" HeaderText="匹配含税" />
+            <asp:BoundField DataField="XLXSBJDMXZP_PJJG" HeaderText="盘具价格" />
+            <asp:BoundField DataField="XLXSBJDMXZP_PJJE" HeaderText="盘具金额" />
+            <asp:BoundField DataField="XLXSBJDMXZP_PJPZ" HeaderText="盘重" />
+            <asp:BoundField DataField="XLXSBJDMXZP_WHR" HeaderText="维护人" />
+            <asp:BoundField DataField="XLXSBJDMXZP_WHSJ" HeaderText="维护时间" />
+        </Columns>
+    </gt:gtGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
     <asp:HiddenField ID="txtBJDID" runat="server" />

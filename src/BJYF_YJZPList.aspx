@@ -19,9 +19,28 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblDW_M" runat="server" Text="" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblTS" runat="server" Text="" /></asp:TableCell></asp:TableRow>
     </asp:Table>
-    <gt:gtAjaxGridView ID="QueryGrid" runat="server" AutoGenerateColumns="True" OnCalculateField="QueryGrid_CalculateField" OnGetDropDownColumnItems="QueryGrid_OnGetDropDownColumnItems" />
+    <gt:gtAjaxGridView ID="QueryGrid" runat="server" AutoGenerateColumns="False" OnCalculateField="QueryGrid_CalculateField" OnGetDropDownColumnItems="QueryGrid_OnGetDropDownColumnItems">
+        <Columns>
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMXZP_BJDID" HeaderText="报价单ID" ReadOnly="True" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMXZP_BJDXH" HeaderText="报价单序号" ReadOnly="True" />
+            <gt:gtAjaxGridViewColumn DataField="XZQHID" HeaderText="行政区划" ReadOnly="True" />
+            <gt:gtAjaxGridViewColumn DataField="XLWJ" HeaderText="线缆外径" ReadOnly="True" />
+            <gt:gtAjaxGridViewColumn DataField="ZXWQBS" HeaderText="最小弯曲倍数" ReadOnly="True" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMXZP_ZPXH" HeaderText="" ReadOnly="True" Visible="False" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMXZP_DC" HeaderText="段长" ReadOnly="True" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMXZP_DS" HeaderText="段数" ReadOnly="True" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMXZP_PJCZ" HeaderText="盘具材质" EditType="DropDownList" CalculateField="True" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMXZP_PJWJ" HeaderText="盘具外径" ReadOnly="True" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMXZP_PJNJ" HeaderText="盘具内径" ReadOnly="True" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMXZP_PJKD" HeaderText="盘具宽度" ReadOnly="True" />
+            <gt:gtAjaxGridViewColumn DataField="PJCC" HeaderText="盘具外径×盘具内径×盘具宽度" EditType="DropDownList" CalculateField="True" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMXZP_YSFL" HeaderText="运费料费比" ReadOnly="True" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMXZP_WHR" HeaderText="维护人" ReadOnly="True" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMXZP_WHSJ" HeaderText="维护时间" ReadOnly="True" />
+        </Columns>
+    </gt:gtAjaxGridView>
     <gt:gtPageControl ID="Tab" runat="server">
-            <gt:gtPagePanel ID="YFJJZP" runat="server" />
+            <gt:gtPagePanel ID="YFJJZP" runat="server" HeaderText="按运距运重运距运件调运费" />
         </gt:gtPageControl>
     <asp:UpdatePanel ID="UPYFJJZP" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 </asp:Content>
