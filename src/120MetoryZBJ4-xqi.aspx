@@ -27,7 +27,7 @@
         </Columns>
     </gt:gtAjaxGridView>
     <gt:gtPageControl ID="Tab" runat="server">
-            <gt:gtPagePanel ID="ShdPage" runat="server" />
+            <gt:gtPagePanel ID="ShdPage" runat="server" HeaderText="线缆销售报价结构尺重表" />
         </gt:gtPageControl>
     <asp:UpdatePanel ID="UPSHD" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 </asp:Content>

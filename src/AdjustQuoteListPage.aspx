@@ -30,7 +30,7 @@
         </Columns>
     </gt:gtAjaxGridView>
     <gt:gtPageControl ID="Tab" runat="server">
-            <gt:gtPagePanel ID="pagSHD" runat="server" />
+            <gt:gtPagePanel ID="pagSHD" runat="server" HeaderText="调整前报价材料所在尺重表列表" />
         </gt:gtPageControl>
     <asp:UpdatePanel ID="UPSHD" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 </asp:Content>

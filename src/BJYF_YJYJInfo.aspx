@@ -25,7 +25,7 @@
         </Columns>
     </gt:gtAjaxGridView>
     <gt:gtPageControl ID="Tab" runat="server">
-            <gt:gtPagePanel ID="pagSHD" runat="server" />
+            <gt:gtPagePanel ID="pagSHD" runat="server" HeaderText="线缆销售报价单运费" />
         </gt:gtPageControl>
     <asp:UpdatePanel ID="UPSHD" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 </asp:Content>

@@ -18,7 +18,7 @@
         </Columns>
     </gt:gtAjaxGridView>
     <gt:gtPageControl ID="Tab" runat="server">
-            <gt:gtPagePanel ID="ResultPager" runat="server" />
+            <gt:gtPagePanel ID="ResultPager" runat="server" HeaderText="按型号规格电压等级标准调表价" />
         </gt:gtPageControl>
     <asp:UpdatePanel ID="UPSHD" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 </asp:Content>

@@ -26,7 +26,7 @@
         </Columns>
     </gt:gtAjaxGridView>
     <gt:gtPageControl ID="Tab" runat="server">
-            <gt:gtPagePanel ID="DetailPagePanel" runat="server" />
+            <gt:gtPagePanel ID="DetailPagePanel" runat="server" HeaderText="线缆销售报价材料用量" />
         </gt:gtPageControl>
     <asp:UpdatePanel ID="UPSHD" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 </asp:Content>

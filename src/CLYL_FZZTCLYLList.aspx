@@ -10,7 +10,7 @@
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <gt:gtAjaxGridView ID="grdFZZTCLYL" runat="server" AutoGenerateColumns="False" OnGetDropDownColumnItems="grdFZZTCLYL_GetDropDownColumnItems" />
     <gt:gtPageControl ID="Tab" runat="server">
-            <gt:gtPagePanel ID="pagFZZTCLYL" runat="server" />
+            <gt:gtPagePanel ID="pagFZZTCLYL" runat="server" HeaderText="线缆销售报价材料用量" />
         </gt:gtPageControl>
     <asp:UpdatePanel ID="UPFZZTCLYL" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 </asp:Content>

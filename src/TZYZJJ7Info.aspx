@@ -25,7 +25,7 @@
         </Columns>
     </gt:gtAjaxGridView>
     <gt:gtPageControl ID="Tab" runat="server">
-            <gt:gtPagePanel ID="ListPagePanel" runat="server" />
+            <gt:gtPagePanel ID="ListPagePanel" runat="server" HeaderText="按报价材料调材料损耗" />
         </gt:gtPageControl>
     <asp:UpdatePanel ID="UPSHD" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 </asp:Content>

@@ -22,7 +22,7 @@
         </Columns>
     </gt:gtAjaxGridView>
     <gt:gtPageControl ID="Tab" runat="server">
-            <gt:gtPagePanel ID="pagSHD" runat="server" />
+            <gt:gtPagePanel ID="pagSHD" runat="server" HeaderText="线缆销售报价单表价" />
         </gt:gtPageControl>
     <asp:UpdatePanel ID="UPSHD" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 </asp:Content>

@@ -16,7 +16,7 @@
         </Columns>
     </gt:gtAjaxGridView>
     <gt:gtPageControl ID="Tab" runat="server">
-            <gt:gtPagePanel ID="DetailPanel" runat="server" />
+            <gt:gtPagePanel ID="DetailPanel" runat="server" HeaderText="外部线缆产品导入" />
         </gt:gtPageControl>
     <asp:UpdatePanel ID="DetailUpdatePanel" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 </asp:Content>

@@ -20,7 +20,7 @@
         </Columns>
     </gt:gtAjaxGridView>
     <gt:gtPageControl ID="Tab" runat="server">
-            <gt:gtPagePanel ID="FactorPagePanel" runat="server" />
+            <gt:gtPagePanel ID="FactorPagePanel" runat="server" HeaderText="线缆销售报价价格表" />
         </gt:gtPageControl>
     <asp:UpdatePanel ID="UPSHD" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 </asp:Content>
