@@ -11,11 +11,8 @@
             <asp:BoundField DataField="XLXSBJDYZZJ_JGBID" HeaderText="调价表编号" />
             <asp:BoundField DataField="TZLX" HeaderText="特征类型" />
             <asp:BoundField DataField="TZ" HeaderText="特征" />
-            <asp:BoundField DataField="XLXSBJDYZZJ_TZLX" HeaderText="特征类型" />
-            <asp:BoundField DataField="XLXSBJDYZZJ_TZ" HeaderText="特征" />
-            <asp:BoundField DataField="XLXSBJDYZZJ_GYFLBM" HeaderText="工艺分类" />
-            <asp:BoundField DataField="GYFL" HeaderText="工艺分类" />
             <asp:BoundField DataField="XLXSBJDYZZJ_XHBBH" HeaderText="型号不包含" />
+            <asp:BoundField DataField="GYFL" HeaderText="工艺分类" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

@@ -11,7 +11,7 @@
             <asp:BoundField DataField="XLXSBJDYZZD_JGBID" HeaderText="调价表编号" />
             <asp:BoundField DataField="XLYSID" HeaderText="线缆颜色ID" />
             <asp:BoundField DataField="XLYSMC" HeaderText="线缆颜色" />
-            <asp:BoundField DataField="XLXSBJDYZZD_XLYSID" HeaderText="线缆颜色ID" />
+            <asp:BoundField DataField="XLXSBJDYZZD_XLYSID" HeaderText="线缆颜色ID" Visible="False" />
             <asp:BoundField DataField="XLXSBJDYZZD_ZXJMSX" HeaderText="主芯截面上限" />
             <asp:BoundField DataField="XLXSBJDYZZD_ZXJMXX" HeaderText="主芯截面下限" />
         </Columns>
