@@ -103,8 +103,8 @@ namespace BraraRia.CableSalesQuote
             pageParams.AddString("LJ",this.LeftoverNumBox.Value.ToString());
             pageParams.AddString("CPBJMRXSWS",bjflxx.XLXSBJFL_CPBJMRXSWS);
             pageParams.AddString("JYF",bjflxx.XLXSBJFL_JYF);
-            pageParams.AddString("YSJDID",this.AcceptanceStageBox.SelectedValue.Trim());
-            pageParams.AddString("GYSID", this.SupplierBox.SelectedValue.Trim());
+            pageParams.AddString("YSJDID",this.cbxYSJDID.SelectedValue.Trim());
+            pageParams.AddString("GYSID", this.cbxGYSID.SelectedValue.Trim());
             pageParams.AddString("YFWLID", bjflxx.XLXSBJFL_YFWLID);
             pageParams.AddString("BJHYF", bjflxx.XLXSBJFL_BJHYF);
 

@@ -316,7 +316,7 @@ namespace BraraRia.CableSalesQuote
             oTSQL.Add(" order by YSXL_YSXLID");
             // The same season value is used for both conditions, so a route mixing seasons is
             // never chosen.
-            oTSQL.ParamByName("pYSXLMX_YSJDID").Value = AcceptanceStageBox.SelectedValue.Trim();
+            oTSQL.ParamByName("pYSXLMX_YSJDID").Value = cbxYSJDID.SelectedValue.Trim();
             DataSet oDataSet = oDatabase.OpenDataSet(oTSQL);
             if (oDataSet.Tables[0].Rows.Count > 0)
             {
@@ -335,14 +335,14 @@ namespace BraraRia.CableSalesQuote
                 // Prefix match on route id and season id, each padded to 10 characters. For
                 // example, route R1 and season S2 give "R1        S2        %". PadRight never
                 // truncates, so an id longer than 10 characters shifts the season part.
-                oTSQL.ParamByName("pCHJJJGBMX_JJPC").Value = strA_YSXL_YSXLID.PadRight(10, ' ') + AcceptanceStageBox.SelectedValue.Trim().PadRight(10, ' ') + "%";
+                oTSQL.ParamByName("pCHJJJGBMX_JJPC").Value = strA_YSXL_YSXLID.PadRight(10, ' ') + cbxYSJDID.SelectedValue.Trim().PadRight(10, ' ') + "%";
                 oTSQL.ParamByName("pRQ").Value = DateTime.Now;
                 oDataSet = oDatabase.OpenDataSet(oTSQL);
                 if (oDataSet.Tables[0].Rows.Count > 0)
                 {
                     // The lowest matching price list number wins. If no route or no price list is
                     // found, the current selection is kept.
-                    SupplierBox.SelectedValue = oDataSet.Tables[0].Rows[0][0].ToString().Trim();
+                    cbxGYSID.SelectedValue = oDataSet.Tables[0].Rows[0][0].ToString().Trim();
                 }
             }
         }

@@ -136,16 +136,16 @@ namespace BraraRia.CableSalesQuote
             if (oBJFLXX.XLXSBJFL_JYF.Equals("Y"))
             {
                 this.rowSupplierUnit.Visible = true;
-                TComboBox.SetComboBox("DBERP", this.AcceptanceStageBox, "select YSJD_YSJDID as ID,rtrim(YSJD_ZJM) || '|'|| rtrim(YSJD_YSJDMC) as NAME from YSJD WHERE ISNULL(YSJD_TYBZ, 'N') <> 'Y' ORDER BY YSJD_ZJM ", true);
-                TComboBox.SetComboBox("DBERP", this.SupplierBox, "select YSDW_GYSID AS ID,GYS_MC AS NAME from YSDW left join GYS on GYS_GYSID = YSDW_GYSID WHERE ISNULL(YSDW_TYBZ, 'N') <> 'Y' ORDER BY ID ", true);
+                TComboBox.SetComboBox("DBERP", this.cbxYSJDID, "select YSJD_YSJDID as ID,rtrim(YSJD_ZJM) || '|'|| rtrim(YSJD_YSJDMC) as NAME from YSJD WHERE ISNULL(YSJD_TYBZ, 'N') <> 'Y' ORDER BY YSJD_ZJM ", true);
+                TComboBox.SetComboBox("DBERP", this.cbxGYSID, "select YSDW_GYSID AS ID,GYS_MC AS NAME from YSDW left join GYS on GYS_GYSID = YSDW_GYSID WHERE ISNULL(YSDW_TYBZ, 'N') <> 'Y' ORDER BY ID ", true);
             }
             else
             {
                 // The hidden stage, supplier and transport cost are cleared so that no earlier
                 // selection or amount stays behind the hidden row.
                 this.rowSupplierUnit.Visible = false;
-                this.AcceptanceStageBox.SelectedValue = "";
-                this.SupplierBox.SelectedValue = "";
+                this.cbxYSJDID.SelectedValue = "";
+                this.cbxGYSID.SelectedValue = "";
                 this.txtYSFY.Value = 0;
             }
             // When the description column is shown, the raw ID column is hidden. Neither column is

@@ -132,9 +132,6 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblXXDZ" runat="server" Text="详细地址" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtDetailAddress" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblWPID" runat="server" Text="流程状态" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtLCZT" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblLRL" runat="server" Text="利润率" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtLRL" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblYSJDID" runat="server" Text="验收阶段" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxYSJDID" runat="server" OnSelectedIndexChanged="cbxYSJDID_SelectedIndexChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblGYSID" runat="server" Text="供应商" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxGYSID" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblYSFY" runat="server" Text="运输费用" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtYSFY" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblBZMH" runat="server" Text="备注" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBZ" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblCZJSXY" runat="server" Text="承兑结算协议" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxCZJSXY" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkKQZYZDBS" runat="server" /></asp:TableCell></asp:TableRow>
@@ -170,14 +167,14 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><input type="text" id="IsKHChange" runat="server" style="display:none" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblTopLabel" runat="server" Text="" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="AdjustmentBox" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblLowLabel" runat="server" Text="" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="LeftoverNumBox" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">验收阶段</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="AcceptanceStageBox" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server">供应商</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="SupplierBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server" Visible="false"><asp:TableCell runat="server">验收阶段</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="AcceptanceStageBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server" Visible="false"><asp:TableCell runat="server">供应商</asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="SupplierBox" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
     <table>
         <tr id="trHQJCJY" runat="server"><td runat="server"><gt:gtLabel ID="lblHQJCJY" runat="server" Text="" /></td></tr>
         <tr id="trST" runat="server"><td runat="server"></td></tr>
         <tr id="trYSDW" runat="server"><td runat="server"></td></tr>
-        <tr id="rowSupplierUnit" runat="server"><td runat="server"></td></tr>
+        <tr id="rowSupplierUnit" runat="server"><td runat="server"><gt:gtLabel ID="lblYSJDID" runat="server" Text="验收阶段" /></td><td runat="server"><gt:gtComboBox ID="cbxYSJDID" runat="server" OnSelectedIndexChanged="cbxYSJDID_SelectedIndexChanged" AutoPostBack="true" /></td><td runat="server"><gt:gtLabel ID="lblGYSID" runat="server" Text="供应商" /></td><td runat="server"><gt:gtComboBox ID="cbxGYSID" runat="server" /></td><td runat="server"><gt:gtLabel ID="lblYSFY" runat="server" Text="运输费用" /></td><td runat="server"><gt:gtNumTextBox ID="txtYSFY" runat="server" /></td></tr>
         <tr><td id="Td1" runat="server"></td></tr>
     </table>
     <gt:gtAjaxGridView ID="grdQuotationItems" runat="server" AutoGenerateColumns="False" CheckBox="True" OnNewRecord="grdXLBJDMX_NewRecord" OnCopyRecord="grdXLBJDMX_CopyRecord" OnGetDropDownColumnItems="grdXLBJDMX_GetDropDownColumnItems" OnGetDropListColumnItems="grdXLBJDMX_GetDropListColumnItems" OnCalculateField="grdXLBJDMX_CalculateField">
