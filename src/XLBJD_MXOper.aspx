@@ -32,75 +32,25 @@
     <gt:gtAjaxTreeView ID="LeftQueryTree" runat="server" OnSelectedNodeChanged="LeftQueryTree_SelectedNodeChanged" OnTreeNodePopulate="LeftQueryTree_TreeNodePopulate" OnTreeNodeMenuClick="LeftQueryTree_TreeNodeMenuClick" />
     <gt:gtAjaxGridView ID="QueryGrid" runat="server" AutoGenerateColumns="False" OnCalculateField="QueryGrid_CalculateField" OnGetDropDownColumnItems="grdXLBJDMX_GetDropDownColumnItems">
         <Columns>
-            <gt:gtAjaxGridViewColumn DataField="WLID" HeaderText="WLID" />
-            <gt:gtAjaxGridViewColumn DataField="WL_MC" HeaderText="物料名称" />
-            <gt:gtAjaxGridViewColumn DataField="XLXHID" HeaderText="XLXHID" />
-            <gt:gtAjaxGridViewColumn DataField="XLGGID" HeaderText="XLGGID" />
-            <gt:gtAjaxGridViewColumn DataField="XLBZID" HeaderText="XLBZID" />
-            <gt:gtAjaxGridViewColumn DataField="DYDJID" HeaderText="DYDJID" />
-            <gt:gtAjaxGridViewColumn DataField="XLYSID" HeaderText="XLYSID" />
-            <gt:gtAjaxGridViewColumn DataField="OLDJLDW" HeaderText="OLDJLDW" />
-            <gt:gtAjaxGridViewColumn DataField="JLDW" HeaderText="JLDW" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJCP" HeaderText="报价产品" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_WGCPBZ" HeaderText="XLXSBJDMX_WGCPBZ" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJSL" HeaderText="报价数量" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_JGBBJ" HeaderText="价格表表价" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_TZQCPBJ" HeaderText="XLXSBJDMX_TZQCPBJ" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_TZCPBJ" HeaderText="XLXSBJDMX_TZCPBJ" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_CPBJ" HeaderText="报价" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_TZQBJJE" HeaderText="XLXSBJDMX_TZQBJJE" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_TZBJJE" HeaderText="XLXSBJDMX_TZBJJE" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJJE" HeaderText="报价金额" />
-            <gt:gtAjaxGridViewColumn DataField="TZHDJ" HeaderText="TZHDJ" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_JGBJJ" HeaderText="XLXSBJDMX_JGBJJ" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_CLCB" HeaderText="线缆材料成本" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_JGBBJJCL" HeaderText="价格表表价价差率(%)" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_JGBBJJCE" HeaderText="价格表表价价差额" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_CLZL" HeaderText="XLXSBJDMX_CLZL" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_TZQZDXJ" HeaderText="XLXSBJDMX_TZQZDXJ" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_TZZDXJ" HeaderText="XLXSBJDMX_TZZDXJ" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_ZDXJ" HeaderText="XLXSBJDMX_ZDXJ" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_ZDXJJCL" HeaderText="XLXSBJDMX_ZDXJJCL" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BZ" HeaderText="备注" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_WHRID" HeaderText="维护人工号" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_WHR" HeaderText="维护人" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_WHSJ" HeaderText="维护时间" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_XH" HeaderText="序号" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_XSSX" HeaderText="XLXSBJDMX_XSSX" />
-            <gt:gtAjaxGridViewColumn DataField="SELDR" HeaderText="SELDR" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_JSJG" HeaderText="XLXSBJDMX_JSJG" />
-            <gt:gtAjaxGridViewColumn DataField="HasCLQD" HeaderText="有无清单" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_JGFBZ" HeaderText="XLXSBJDMX_JGFBZ" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_ZDXJBJDID" HeaderText="XLXSBJDMX_ZDXJBJDID" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJDHQCLCB" HeaderText="XLXSBJDMX_BJDHQCLCB" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_CLCBJCL" HeaderText="XLXSBJDMX_CLCBJCL" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_JGBBJLJJCL" HeaderText="XLXSBJDMX_JGBBJLJJCL" />
-            <gt:gtAjaxGridViewColumn DataField="MAXKYSL" HeaderText="MAXKYSL" />
-            <gt:gtAjaxGridViewColumn DataField="KYSL" HeaderText="KYSL" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ01" HeaderText="TZYZ_BJ01" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ02" HeaderText="TZYZ_BJ02" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ03" HeaderText="TZYZ_BJ03" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ04" HeaderText="TZYZ_BJ04" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ05" HeaderText="TZYZ_BJ05" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ06" HeaderText="TZYZ_BJ06" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ07" HeaderText="TZYZ_BJ07" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ08" HeaderText="TZYZ_BJ08" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ09" HeaderText="TZYZ_BJ09" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ10" HeaderText="TZYZ_BJ10" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ11" HeaderText="TZYZ_BJ11" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ12" HeaderText="TZYZ_BJ12" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ13" HeaderText="TZYZ_BJ13" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ14" HeaderText="TZYZ_BJ14" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ15" HeaderText="TZYZ_BJ15" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ16" HeaderText="TZYZ_BJ16" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ17" HeaderText="TZYZ_BJ17" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ18" HeaderText="TZYZ_BJ18" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ19" HeaderText="TZYZ_BJ19" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ20" HeaderText="TZYZ_BJ20" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_BJ" HeaderText="TZYZ_BJ" />
+            <gt:gtAjaxGridViewColumn DataField="XLXHID" HeaderText="型号" ReadOnly="True" />
+            <gt:gtAjaxGridViewColumn DataField="XLGGID" HeaderText="规格" ReadOnly="True" />
+            <gt:gtAjaxGridViewColumn DataField="XLBZID" HeaderText="标准" ReadOnly="True" />
+            <gt:gtAjaxGridViewColumn DataField="DYDJID" HeaderText="电压等级" ReadOnly="True" />
+            <gt:gtAjaxGridViewColumn DataField="XLYSID" HeaderText="颜色" ReadOnly="True" />
+            <gt:gtAjaxGridViewColumn DataField="OLDJLDW" HeaderText="计量单位" Visible="False" />
+            <gt:gtAjaxGridViewColumn DataField="JLDW" HeaderText="计量单位" CalculateField="True" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJCP" HeaderText="报价产品" CalculateField="True" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_WGCPBZ" HeaderText="完工产品标志" Visible="False" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJSL" HeaderText="报价数量" EditType="Float" CalculateField="True" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_JGBBJ" HeaderText="价格表表价" EditType="Float" ReadOnly="True" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_JGBJJ" HeaderText="价格表基价" EditType="Float" ReadOnly="True" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_CLCB" HeaderText="线缆材料成本" EditType="Float" ReadOnly="True" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_XSSX" HeaderText="显示序号" Visible="False" />
+            <gt:gtAjaxGridViewColumn DataField="SELDR" HeaderText="勾选录入" EditType="CheckBox" CalculateField="True" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJDHQCLCB" HeaderText="报价单行情料价" EditType="Float" CalculateField="True" />
         </Columns>
     </gt:gtAjaxGridView>
-    <asp:UpdatePanel ID="UPQueryTree" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+    <asp:UpdatePanel ID="UPQueryTree" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
     <gt:gtPager ID="pgBar" runat="server" />
     <gt:gtPageControl ID="Tab" runat="server">
             <gt:gtPagePanel ID="DetailTab" runat="server" />
