@@ -3,6 +3,7 @@ using System.Linq;
 using System.Net;
 using System.Text.RegularExpressions;
 using Xunit;
+using static BraraRia.CableSalesQuote.Tests.SiteFixture;
 
 namespace BraraRia.CableSalesQuote.Tests
 {
@@ -21,15 +22,6 @@ namespace BraraRia.CableSalesQuote.Tests
         private static string Card(string bjdid, string action)
         {
             return "XLBJDInfo.aspx?p.XLXSBJD_BJDID=" + bjdid + "&UMID=100860000&_action=" + action;
-        }
-
-        private static string Scalar(string sql)
-        {
-            using (var c = new Npgsql.NpgsqlConnection(BraraRia.N_MISPRO.Data.TDatabase.ResolveConnectionString()))
-            {
-                c.Open();
-                using (var cmd = new Npgsql.NpgsqlCommand(sql, c)) return Convert.ToString(cmd.ExecuteScalar());
-            }
         }
 
         /// <summary>The page with the input named name holding value (as a user types it).</summary>

@@ -1,6 +1,7 @@
 using System;
 using System.Text.RegularExpressions;
 using Xunit;
+using static BraraRia.CableSalesQuote.Tests.SiteFixture;
 
 namespace BraraRia.CableSalesQuote.Tests
 {
@@ -18,15 +19,6 @@ namespace BraraRia.CableSalesQuote.Tests
         public QuoteCardLineTests(SiteFixture site)
         {
             this.site = site;
-        }
-
-        private static string Scalar(string sql)
-        {
-            using (var c = new Npgsql.NpgsqlConnection(BraraRia.N_MISPRO.Data.TDatabase.ResolveConnectionString()))
-            {
-                c.Open();
-                using (var cmd = new Npgsql.NpgsqlCommand(sql, c)) return Convert.ToString(cmd.ExecuteScalar());
-            }
         }
 
         /// <summary>The page with the input named name holding value, or the list named name choosing value.</summary>

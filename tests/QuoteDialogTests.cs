@@ -2,6 +2,7 @@ using System;
 using System.Net;
 using System.Text.RegularExpressions;
 using Xunit;
+using static BraraRia.CableSalesQuote.Tests.SiteFixture;
 
 namespace BraraRia.CableSalesQuote.Tests
 {
@@ -18,15 +19,6 @@ namespace BraraRia.CableSalesQuote.Tests
         public QuoteDialogTests(SiteFixture site)
         {
             this.site = site;
-        }
-
-        private static string Scalar(string sql)
-        {
-            using (var c = new Npgsql.NpgsqlConnection(BraraRia.N_MISPRO.Data.TDatabase.ResolveConnectionString()))
-            {
-                c.Open();
-                using (var cmd = new Npgsql.NpgsqlCommand(sql, c)) return Convert.ToString(cmd.ExecuteScalar());
-            }
         }
 
         /// <summary>The quote's lines as tests/data/pltj.sql gives them: 200 and 100 metres at 50.</summary>

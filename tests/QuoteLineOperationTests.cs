@@ -1,6 +1,7 @@
 using System;
 using System.Text.RegularExpressions;
 using Xunit;
+using static BraraRia.CableSalesQuote.Tests.SiteFixture;
 
 namespace BraraRia.CableSalesQuote.Tests
 {
@@ -16,15 +17,6 @@ namespace BraraRia.CableSalesQuote.Tests
         public QuoteLineOperationTests(SiteFixture site)
         {
             this.site = site;
-        }
-
-        private static string Scalar(string sql)
-        {
-            using (var c = new Npgsql.NpgsqlConnection(BraraRia.N_MISPRO.Data.TDatabase.ResolveConnectionString()))
-            {
-                c.Open();
-                using (var cmd = new Npgsql.NpgsqlCommand(sql, c)) return Convert.ToString(cmd.ExecuteScalar());
-            }
         }
 
         [Fact]

@@ -32,6 +32,16 @@ namespace BraraRia.CableSalesQuote.Tests
         private readonly Process fastcgi;
         private readonly Process nginx;
 
+        /// <summary>The first value of a query on the tests' database, as text.</summary>
+        public static string Scalar(string sql)
+        {
+            using (var c = new Npgsql.NpgsqlConnection(BraraRia.N_MISPRO.Data.TDatabase.ResolveConnectionString()))
+            {
+                c.Open();
+                using (var cmd = new Npgsql.NpgsqlCommand(sql, c)) return Convert.ToString(cmd.ExecuteScalar());
+            }
+        }
+
         public SiteFixture()
         {
             string site = Path.Combine(Root, "site");
