@@ -19,7 +19,7 @@
             <asp:BoundField DataField="WLXX" HeaderText="物料信息" />
             <asp:BoundField DataField="CLJG" HeaderText="材料价格" />
             <asp:BoundField DataField="CLSL" HeaderText="材料用量(Kg)" />
-            <asp:BoundField DataField="px0" HeaderText="" />
+            <asp:BoundField DataField="px0" HeaderText="排序" />
             <asp:BoundField DataField="SHL" HeaderText="材料损耗率(%)" />
             <asp:BoundField DataField="CLJGBL" HeaderText="材料用量比例" />
             <asp:BoundField DataField="CLCB" HeaderText="材料成本" />

@@ -52,7 +52,7 @@
             <asp:BoundField DataField="BJDHQCLCB" HeaderText="报价单行情料价" />
             <asp:BoundField DataField="TZJG" HeaderText="调整报价" />
             <asp:BoundField DataField="BJJE" HeaderText="报价金额" />
-            <asp:BoundField DataField="BJDYZ" HeaderText="" Visible="False" />
+            <asp:BoundField DataField="BJDYZ" HeaderText="调整因子" Visible="False" />
             <asp:BoundField DataField="YZZ01" HeaderText="" />
             <asp:BoundField DataField="YZZ02" HeaderText="" />
             <asp:BoundField DataField="YZZ03" HeaderText="" />

@@ -12,7 +12,7 @@
     <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
         <Columns>
             <asp:BoundField DataField="CLJG" HeaderText="材料价格" />
-            <asp:BoundField DataField="px0" HeaderText="" Visible="False" />
+            <asp:BoundField DataField="px0" HeaderText="排序" Visible="False" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>
