@@ -3,7 +3,7 @@
 <!DOCTYPE html>
 <html>
 <head runat="server" id="Head1">
-    <title>BJCPJXDR</title>
+    <title>线缆报价深度解析导入</title>
 </head>
 <body>
 <form id="form1" runat="server">

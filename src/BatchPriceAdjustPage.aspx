@@ -3,7 +3,7 @@
 <!DOCTYPE html>
 <html>
 <head runat="server">
-    <title>BatchPriceAdjustPage</title>
+    <title>批量调价</title>
 </head>
 <body>
 <form id="form1" runat="server">

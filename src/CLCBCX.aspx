@@ -3,7 +3,7 @@
 <!DOCTYPE html>
 <html>
 <head runat="server" id="Head1">
-    <title>CLCBCX</title>
+    <title>材料成本查询</title>
 </head>
 <body>
 <form id="form1" runat="server">

@@ -3,7 +3,7 @@
 <!DOCTYPE html>
 <html>
 <head runat="server" id="Head1">
-    <title>H5XLXSJBGCJ</title>
+    <title></title>
 </head>
 <body>
 <form id="form1" runat="server">

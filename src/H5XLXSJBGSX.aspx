@@ -3,7 +3,7 @@
 <!DOCTYPE html>
 <html>
 <head runat="server" id="Head1">
-    <title>H5XLXSJBGSX</title>
+    <title>线缆销售价格表查询(H5)</title>
 </head>
 <body>
 <form id="form1" runat="server">

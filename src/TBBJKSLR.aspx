@@ -3,7 +3,7 @@
 <!DOCTYPE html>
 <html>
 <head runat="server" id="Head1">
-    <title>TBBJKSLR</title>
+    <title>投标数据快速录入</title>
 </head>
 <body>
 <form id="form1" runat="server">

@@ -2,7 +2,7 @@
 <!DOCTYPE html>
 <html>
 <head runat="server" id="Head1">
-    <title>XLXSBJ_AFZNRDR</title>
+    <title>按复制内容导入报价产品</title>
 </head>
 <body>
 <form id="form1" runat="server">
