@@ -10,7 +10,7 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
-        <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="MDID" /></td><td><gt:gtComboBox ID="cbxMDID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="模块" /></td><td><gt:gtComboBox ID="cbxMDID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel8" runat="server" Text="客户检索来源" /></td><td><gt:gtComboBox ID="cbxKHJSLY" runat="server" /></td></tr>
         <tr><td>客户必填</td><td><gt:gtCheckBox ID="chkKHBT" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel3" runat="server" Text="项目检索来源" /></td><td><gt:gtComboBox ID="cbxXMJSLY" runat="server" /></td></tr>
