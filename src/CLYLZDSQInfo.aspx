@@ -38,7 +38,7 @@
             <gt:gtAjaxGridViewColumn DataField="XLXSBJYLZDMX_SQDH" HeaderText="申请单号" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJYLZDMX_XH" HeaderText="序号" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJYLZDMX_BJDXH" HeaderText="报价单序号" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_XSSX" HeaderText="XLXSBJDMX_XSSX" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_XSSX" HeaderText="显示序号" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJYLZDMX_BJDXLXHID" HeaderText="线缆型号" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJYLZDMX_BJDXLGGID" HeaderText="线缆规格" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJYLZDMX_BJDXLBZID" HeaderText="线缆标准" />

@@ -25,7 +25,7 @@
             <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_WSJG1" HeaderText="加工原料无税价格1" />
             <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_JGBL1" HeaderText="价格比例1" />
             <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_BZ" HeaderText="备注" />
-            <gt:gtAjaxGridViewColumn DataField="SYJGB_HSJG" HeaderText="SYJGB_HSJG" />
+            <gt:gtAjaxGridViewColumn DataField="SYJGB_HSJG" HeaderText="" />
         </Columns>
     </gt:gtAjaxGridView>
     <gt:gtPageControl ID="Tab" runat="server">

@@ -178,7 +178,7 @@
             <gt:gtAjaxGridViewColumn DataField="RNum" HeaderText="" Visible="False" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJDID" HeaderText="报价单号" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_XH" HeaderText="序号" />
-            <gt:gtAjaxGridViewColumn DataField="OLD_XLXSBJDMX_XH" HeaderText="OLD_XLXSBJDMX_XH" Visible="False" />
+            <gt:gtAjaxGridViewColumn DataField="OLD_XLXSBJDMX_XH" HeaderText="" Visible="False" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_XSSX" HeaderText="显示序号" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_XLXHID" HeaderText="型号" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_XLGGID" HeaderText="规格" />
@@ -194,7 +194,7 @@
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_PWQDID" HeaderText="配网清单" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_PWQDWLMC" HeaderText="配网清单物料名称" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_PWQDMS" HeaderText="配网清单描述" />
-            <gt:gtAjaxGridViewColumn DataField="XLWLXX" HeaderText="XLWLXX" Visible="False" />
+            <gt:gtAjaxGridViewColumn DataField="XLWLXX" HeaderText="" Visible="False" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_WGCPBZ" HeaderText="外购" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_JLDW" HeaderText="计量单位" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJSL" HeaderText="报价数量" CalculateField="True" />

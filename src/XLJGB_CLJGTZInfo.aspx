@@ -14,10 +14,10 @@
     </asp:Table>
     <gt:gtAjaxGridView ID="grdSHD" runat="server" AutoGenerateColumns="False">
         <Columns>
-            <gt:gtAjaxGridViewColumn DataField="CLCB" HeaderText="CLCB" />
+            <gt:gtAjaxGridViewColumn DataField="CLCB" HeaderText="" />
             <gt:gtAjaxGridViewColumn DataField="CLJG" HeaderText="材料价格" />
-            <gt:gtAjaxGridViewColumn DataField="CLZL" HeaderText="CLZL" />
-            <gt:gtAjaxGridViewColumn DataField="WLJG" HeaderText="WLJG" />
+            <gt:gtAjaxGridViewColumn DataField="CLZL" HeaderText="" />
+            <gt:gtAjaxGridViewColumn DataField="WLJG" HeaderText="物料价格" />
         </Columns>
     </gt:gtAjaxGridView>
     <gt:gtPageControl ID="Tab" runat="server">

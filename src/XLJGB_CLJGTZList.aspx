@@ -25,8 +25,8 @@
             <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_WSJG1" HeaderText="加工原料无税价格1" />
             <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_JGBL1" HeaderText="价格比例1" />
             <gt:gtAjaxGridViewColumn DataField="XLXSCLHQ_BZ" HeaderText="备注" CalculateField="True" />
-            <gt:gtAjaxGridViewColumn DataField="SYJGB_HSJG" HeaderText="SYJGB_HSJG" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJCL_ZZSL" HeaderText="XLXSBJCL_ZZSL" Visible="False" />
+            <gt:gtAjaxGridViewColumn DataField="SYJGB_HSJG" HeaderText="" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJCL_ZZSL" HeaderText="增值税率%" Visible="False" />
         </Columns>
     </gt:gtAjaxGridView>
     <gt:gtPageControl ID="Tab" runat="server">

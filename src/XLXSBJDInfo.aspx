@@ -15,24 +15,24 @@
         <Columns>
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJDID" HeaderText="报价单号" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_XH" HeaderText="序号" />
-            <gt:gtAjaxGridViewColumn DataField="OLD_XLXSBJDMX_XH" HeaderText="OLD_XLXSBJDMX_XH" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_XSSX" HeaderText="XLXSBJDMX_XSSX" />
+            <gt:gtAjaxGridViewColumn DataField="OLD_XLXSBJDMX_XH" HeaderText="" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_XSSX" HeaderText="显示序号" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_XLXHID" HeaderText="型号" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_XLGGID" HeaderText="规格" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_XLBZID" HeaderText="标准" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_DYDJID" HeaderText="XLXSBJDMX_DYDJID" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_DYDJID" HeaderText="电压等级" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_XLYSID" HeaderText="颜色" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_WLID" HeaderText="XLXSBJDMX_WLID" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_CPMLMC" HeaderText="XLXSBJDMX_CPMLMC" />
-            <gt:gtAjaxGridViewColumn DataField="HasCPMLID" HeaderText="HasCPMLID" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_WLID" HeaderText="物料编码" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_CPMLMC" HeaderText="产品目录" />
+            <gt:gtAjaxGridViewColumn DataField="HasCPMLID" HeaderText="有无产品目录" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJCP" HeaderText="报价产品" />
-            <gt:gtAjaxGridViewColumn DataField="XLWLXX" HeaderText="XLWLXX" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_WGCPBZ" HeaderText="XLXSBJDMX_WGCPBZ" />
+            <gt:gtAjaxGridViewColumn DataField="XLWLXX" HeaderText="" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_WGCPBZ" HeaderText="外购" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_JLDW" HeaderText="计量单位" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJSL" HeaderText="报价数量" />
-            <gt:gtAjaxGridViewColumn DataField="CPCF" HeaderText="CPCF" />
-            <gt:gtAjaxGridViewColumn DataField="CPSLCF" HeaderText="CPSLCF" />
-            <gt:gtAjaxGridViewColumn DataField="GGSLCF" HeaderText="GGSLCF" />
+            <gt:gtAjaxGridViewColumn DataField="CPCF" HeaderText="产品重复" />
+            <gt:gtAjaxGridViewColumn DataField="CPSLCF" HeaderText="产品数量重复" />
+            <gt:gtAjaxGridViewColumn DataField="GGSLCF" HeaderText="规格+数量重复" />
         </Columns>
     </gt:gtAjaxGridView>
     <gt:gtPageControl ID="Tab" runat="server">

@@ -24,7 +24,7 @@
     </asp:Table>
     <gt:gtGridView ID="grdXSBJYWPZ" runat="server" AutoGenerateColumns="False">
         <Columns>
-            <asp:BoundField DataField="XLXSBJPZ_MDID" HeaderText="MDID" />
+            <asp:BoundField DataField="XLXSBJPZ_MDID" HeaderText="模块" />
             <asp:BoundField DataField="XLXSBJPZ_BJFLIDS" HeaderText="报价分类IDS" />
             <asp:BoundField DataField="XLXSBJPZ_KHJSLY" HeaderText="客户检索来源" />
             <asp:BoundField DataField="XLXSBJPZ_XMJSLY" HeaderText="项目检索来源" />
