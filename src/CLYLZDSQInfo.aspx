@@ -47,20 +47,12 @@
             <gt:gtAjaxGridViewColumn DataField="XLXSBJYLZDMX_ZDRGH" HeaderText="制定人" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJYLZDMX_BZDBZ" HeaderText="不生产" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJYLZDMX_DZSC" HeaderText="定制生产" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJYLZDMX_XLXHID" HeaderText="线缆型号" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJYLZDMX_XLGGID" HeaderText="线缆规格" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJYLZDMX_XLBZID" HeaderText="线缆标准" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJYLZDMX_DYDJID" HeaderText="电压等级" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJYLZDMX_XLXHID" HeaderText="修订型号" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJYLZDMX_XLGGID" HeaderText="修订规格" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJYLZDMX_XLBZID" HeaderText="修订标准" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJYLZDMX_DYDJID" HeaderText="修订电压等级" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJYLZDMX_XDXLBZID" HeaderText="下单线缆标准" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJYLZDMX_HSCLCB" HeaderText="含税材料成本" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJYLZDMX_YZZWSZ" HeaderText="因子值未设置" />
-            <gt:gtAjaxGridViewColumn DataField="HSBJ" HeaderText="含税表价" />
-            <gt:gtAjaxGridViewColumn DataField="WSBJ" HeaderText="无税表价" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJYLZDMX_BZ" HeaderText="备注" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJYLZDMX_WHR" HeaderText="维护人" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJYLZDMX_WHRID" HeaderText="维护人ID" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJYLZDMX_WHSJ" HeaderText="维护时间" />
-            <gt:gtAjaxGridViewColumn DataField="HasCLQD" HeaderText="有无清单" />
         </Columns>
     </gt:gtAjaxGridView>
 </asp:Content>
