@@ -29,7 +29,7 @@
         </Columns>
     </gt:gtAjaxGridView>
     <gt:gtPageControl ID="Tab" runat="server">
-            <gt:gtPagePanel ID="DetailPanel" runat="server" HeaderText="" />
+            <gt:gtPagePanel ID="DetailPanel" runat="server" HeaderText="价格表材料行情" />
         </gt:gtPageControl>
     <asp:UpdatePanel ID="UPSHD" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 </asp:Content>
