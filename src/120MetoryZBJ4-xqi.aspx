@@ -22,7 +22,7 @@
             <gt:gtAjaxGridViewColumn DataField="XLJGCZBNR_DRHH" HeaderText="导入行号" ReadOnly="True" />
             <gt:gtAjaxGridViewColumn DataField="XLJGCZBLM_CZBLMBH" HeaderText="栏目编号" ReadOnly="True" />
             <gt:gtAjaxGridViewColumn DataField="XLJGCZBLM_CZBLMMC" HeaderText="尺重表栏目名称" ReadOnly="True" />
-            <gt:gtAjaxGridViewColumn DataField="XLJGCZBLM_HLMLX" HeaderText="" ReadOnly="True" />
+            <gt:gtAjaxGridViewColumn DataField="XLJGCZBLM_HLMLX" HeaderText="行栏目类型" ReadOnly="True" />
             <gt:gtAjaxGridViewColumn DataField="LMNR" HeaderText="材料用量" EditType="Number" />
         </Columns>
     </gt:gtAjaxGridView>

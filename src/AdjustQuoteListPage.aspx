@@ -25,7 +25,7 @@
             <gt:gtAjaxGridViewColumn DataField="XLJGCZBML_DRSJ" HeaderText="导入时间" ReadOnly="True" />
             <gt:gtAjaxGridViewColumn DataField="XLJGCZBLM_CZBLMBH" HeaderText="栏目编号" ReadOnly="True" />
             <gt:gtAjaxGridViewColumn DataField="XLJGCZBLM_CZBLMMC" HeaderText="尺重表栏目名称" ReadOnly="True" />
-            <gt:gtAjaxGridViewColumn DataField="XLJGCZBLM_HLMLX" HeaderText="" ReadOnly="True" />
+            <gt:gtAjaxGridViewColumn DataField="XLJGCZBLM_HLMLX" HeaderText="行栏目类型" ReadOnly="True" />
             <gt:gtAjaxGridViewColumn DataField="XLJGCZBLM_BJCLID" HeaderText="报价材料" ReadOnly="True" />
         </Columns>
     </gt:gtAjaxGridView>

@@ -22,8 +22,8 @@
         <Columns>
             <gt:gtAjaxGridViewColumn DataField="XLXSBJYFJZQJ_YFJZQH" HeaderText="计重区号" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJYFJZQJ_YFJZQJMC" HeaderText="区间名称" />
-            <gt:gtAjaxGridViewColumn DataField="YFDJ" HeaderText="YFDJ" />
-            <gt:gtAjaxGridViewColumn DataField="YL" HeaderText="YL" />
+            <gt:gtAjaxGridViewColumn DataField="YFDJ" HeaderText="运价" />
+            <gt:gtAjaxGridViewColumn DataField="YL" HeaderText="运率" />
         </Columns>
     </gt:gtAjaxGridView>
     <gt:gtPageControl ID="Tab" runat="server">

@@ -24,20 +24,20 @@
             <gt:gtAjaxGridViewColumn DataField="XLXSCLQD_XLXHID" HeaderText="型号" />
             <gt:gtAjaxGridViewColumn DataField="XLXSCLQD_XLGGID" HeaderText="规格" />
             <gt:gtAjaxGridViewColumn DataField="XLXSCLQD_XLBZID" HeaderText="标准" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSCLQD_DYDJ" HeaderText="XLXSCLQD_DYDJ" />
-            <gt:gtAjaxGridViewColumn DataField="CLQDL" HeaderText="CLQDL" />
-            <gt:gtAjaxGridViewColumn DataField="BJCLID" HeaderText="材料名称" />
-            <gt:gtAjaxGridViewColumn DataField="CLMC" HeaderText="CLMC" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSCLQD_DYDJ" HeaderText="电压等级" />
+            <gt:gtAjaxGridViewColumn DataField="CLQDL" HeaderText="材料清单列" />
+            <gt:gtAjaxGridViewColumn DataField="BJCLID" HeaderText="报价材料编号" />
+            <gt:gtAjaxGridViewColumn DataField="CLMC" HeaderText="报价材料名称" />
             <gt:gtAjaxGridViewColumn DataField="WLXX" HeaderText="物料信息" />
             <gt:gtAjaxGridViewColumn DataField="CLJGBL" HeaderText="材料用量比例" />
             <gt:gtAjaxGridViewColumn DataField="CLSL" HeaderText="材料用量(Kg)" />
             <gt:gtAjaxGridViewColumn DataField="SHL" HeaderText="材料损耗率(%)" />
             <gt:gtAjaxGridViewColumn DataField="CLJG" HeaderText="材料价格" />
             <gt:gtAjaxGridViewColumn DataField="CLJE" HeaderText="材料金额" />
-            <gt:gtAjaxGridViewColumn DataField="px" HeaderText="px" />
-            <gt:gtAjaxGridViewColumn DataField="XLJGCZBLM_CLQDL" HeaderText="XLJGCZBLM_CLQDL" />
-            <gt:gtAjaxGridViewColumn DataField="XLJGCZBLM_BJCLID" HeaderText="XLJGCZBLM_BJCLID" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJCL_BJHQ" HeaderText="XLXSBJCL_BJHQ" />
+            <gt:gtAjaxGridViewColumn DataField="px" HeaderText="排序" />
+            <gt:gtAjaxGridViewColumn DataField="XLJGCZBLM_CLQDL" HeaderText="材料清单列" Visible="False" />
+            <gt:gtAjaxGridViewColumn DataField="XLJGCZBLM_BJCLID" HeaderText="报价材料编号" Visible="False" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJCL_BJHQ" HeaderText="报价行情" Visible="False" />
         </Columns>
     </gt:gtAjaxGridView>
 </asp:Content>

@@ -25,10 +25,10 @@
             <gt:gtAjaxGridViewColumn DataField="XLXSCLQD_XLXHID" HeaderText="型号" />
             <gt:gtAjaxGridViewColumn DataField="XLXSCLQD_XLGGID" HeaderText="规格" />
             <gt:gtAjaxGridViewColumn DataField="XLXSCLQD_XLBZID" HeaderText="标准" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSCLQD_DYDJ" HeaderText="XLXSCLQD_DYDJ" />
-            <gt:gtAjaxGridViewColumn DataField="CLQDL" HeaderText="CLQDL" />
-            <gt:gtAjaxGridViewColumn DataField="BJCLID" HeaderText="材料名称" />
-            <gt:gtAjaxGridViewColumn DataField="CLMC" HeaderText="CLMC" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSCLQD_DYDJ" HeaderText="电压等级" />
+            <gt:gtAjaxGridViewColumn DataField="CLQDL" HeaderText="材料清单列" />
+            <gt:gtAjaxGridViewColumn DataField="BJCLID" HeaderText="报价材料编号" />
+            <gt:gtAjaxGridViewColumn DataField="CLMC" HeaderText="报价材料名称" />
             <gt:gtAjaxGridViewColumn DataField="CLJGBL" HeaderText="材料用量比例" />
             <gt:gtAjaxGridViewColumn DataField="CLSL" HeaderText="材料用量(Kg)" />
         </Columns>

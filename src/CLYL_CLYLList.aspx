@@ -14,15 +14,15 @@
     </asp:Table>
     <gt:gtAjaxGridView ID="DetailGrid" runat="server" AutoGenerateColumns="False" OnGetDropDownColumnItems="grdSHD_GetDropDownColumnItems" OnCalculateField="grdSHD_CalculateField">
         <Columns>
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJCL_BJCLID" HeaderText="XLXSBJCL_BJCLID" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJCL_BJCLMC" HeaderText="XLXSBJCL_BJCLMC" />
-            <gt:gtAjaxGridViewColumn DataField="BJHQ" HeaderText="BJHQ" />
-            <gt:gtAjaxGridViewColumn DataField="CLWL" HeaderText="CLWL" />
-            <gt:gtAjaxGridViewColumn DataField="CZBYL" HeaderText="CZBYL" />
-            <gt:gtAjaxGridViewColumn DataField="SL" HeaderText="SL" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJCL_BJCLID" HeaderText="材料编码" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJCL_BJCLMC" HeaderText="材料名称" />
+            <gt:gtAjaxGridViewColumn DataField="BJHQ" HeaderText="报价行情" />
+            <gt:gtAjaxGridViewColumn DataField="CLWL" HeaderText="材料物料" />
+            <gt:gtAjaxGridViewColumn DataField="CZBYL" HeaderText="" />
+            <gt:gtAjaxGridViewColumn DataField="SL" HeaderText="" />
             <gt:gtAjaxGridViewColumn DataField="CLJGBL" HeaderText="材料用量比例" />
             <gt:gtAjaxGridViewColumn DataField="SHL" HeaderText="材料损耗率(%)" />
-            <gt:gtAjaxGridViewColumn DataField="XLJGCZBLM_CLQDL" HeaderText="XLJGCZBLM_CLQDL" />
+            <gt:gtAjaxGridViewColumn DataField="XLJGCZBLM_CLQDL" HeaderText="材料清单列" />
         </Columns>
     </gt:gtAjaxGridView>
     <gt:gtPageControl ID="Tab" runat="server">

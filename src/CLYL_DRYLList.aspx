@@ -20,11 +20,12 @@
     </table>
     <gt:gtAjaxGridView ID="MaterialGrid" runat="server" AutoGenerateColumns="False">
         <Columns>
-            <gt:gtAjaxGridViewColumn DataField="BJCL" HeaderText="BJCL" />
-            <gt:gtAjaxGridViewColumn DataField="CLYLJSJG_CPWLID" HeaderText="CLYLJSJG_CPWLID" />
-            <gt:gtAjaxGridViewColumn DataField="CLYLJSJG_WLID" HeaderText="CLYLJSJG_WLID" />
-            <gt:gtAjaxGridViewColumn DataField="CPWLXX" HeaderText="CPWLXX" />
+            <gt:gtAjaxGridViewColumn DataField="BJCL" HeaderText="报价材料" />
+            <gt:gtAjaxGridViewColumn DataField="CLYLJSJG_CPWLID" HeaderText="产品物料编码" />
+            <gt:gtAjaxGridViewColumn DataField="CLYLJSJG_WLID" HeaderText="材料物料编码" />
+            <gt:gtAjaxGridViewColumn DataField="CPWLXX" HeaderText="产品物料信息" />
             <gt:gtAjaxGridViewColumn DataField="WLXX" HeaderText="物料信息" />
+            <gt:gtAjaxGridViewColumn DataField="SL" HeaderText="材料物料用量" />
         </Columns>
     </gt:gtAjaxGridView>
     <gt:gtPageControl ID="Tab" runat="server">

@@ -20,7 +20,7 @@
         </Columns>
     </gt:gtAjaxGridView>
     <gt:gtPageControl ID="Tab" runat="server">
-            <gt:gtPagePanel ID="PagerPanel" runat="server" HeaderText="" />
+            <gt:gtPagePanel ID="PagerPanel" runat="server" HeaderText="按角色隐藏栏目" />
         </gt:gtPageControl>
     <asp:UpdatePanel ID="UPSHD" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 </asp:Content>

@@ -12,16 +12,16 @@
         <Columns>
             <gt:gtAjaxGridViewColumn DataField="XLXSBJCL_BJCLID" HeaderText="材料编码" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJCL_BJCLMC" HeaderText="材料名称" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ01" HeaderText="TZYZ_JZ01" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ02" HeaderText="TZYZ_JZ02" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ03" HeaderText="TZYZ_JZ03" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ04" HeaderText="TZYZ_JZ04" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ05" HeaderText="TZYZ_JZ05" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ06" HeaderText="TZYZ_JZ06" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ07" HeaderText="TZYZ_JZ07" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ08" HeaderText="TZYZ_JZ08" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ09" HeaderText="TZYZ_JZ09" />
-            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ10" HeaderText="TZYZ_JZ10" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ01" HeaderText="" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ02" HeaderText="" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ03" HeaderText="" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ04" HeaderText="" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ05" HeaderText="" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ06" HeaderText="" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ07" HeaderText="" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ08" HeaderText="" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ09" HeaderText="" />
+            <gt:gtAjaxGridViewColumn DataField="TZYZ_JZ10" HeaderText="" />
         </Columns>
     </gt:gtAjaxGridView>
     <gt:gtPageControl ID="Tab" runat="server">

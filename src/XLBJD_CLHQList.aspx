@@ -27,7 +27,7 @@
                         <gt:gtAjaxGridViewColumn DataField="JRJHSJG" HeaderText="金融价含税价格" />
                         <gt:gtAjaxGridViewColumn DataField="JRJWHR" HeaderText="金融价维护人" />
                         <gt:gtAjaxGridViewColumn DataField="JRJWHSJ" HeaderText="金融价维护时间" />
-                        <gt:gtAjaxGridViewColumn DataField="px" HeaderText="px" Visible="False" />
+                        <gt:gtAjaxGridViewColumn DataField="px" HeaderText="排序" Visible="False" />
                     </Columns>
                 </gt:gtAjaxGridView>
             </gt:gtPagePanel>
@@ -48,7 +48,7 @@
                         <gt:gtAjaxGridViewColumn DataField="JRJHSJG" HeaderText="金融价含税价格" />
                         <gt:gtAjaxGridViewColumn DataField="JRJWHR" HeaderText="金融价维护人" />
                         <gt:gtAjaxGridViewColumn DataField="JRJWHSJ" HeaderText="金融价维护时间" />
-                        <gt:gtAjaxGridViewColumn DataField="px" HeaderText="px" Visible="False" />
+                        <gt:gtAjaxGridViewColumn DataField="px" HeaderText="排序" Visible="False" />
                     </Columns>
                 </gt:gtAjaxGridView>
             </gt:gtPagePanel>
