@@ -109,7 +109,8 @@ namespace BraraRia.N_MODEL.Page
         private bool OnHiddenTab(ListSet set)
         {
             gtPageControl tabs = Tabs as gtPageControl;
-            return tabs != null && tabs.AutoPostBack && TabOf(set) >= 0 && TabOf(set) != tabs.ActiveTabIndex;
+            int tab = TabOf(set);
+            return tabs != null && tabs.AutoPostBack && tab >= 0 && tab != tabs.ActiveTabIndex;
         }
 
         /// <summary>A tab was chosen: the page's check (else the tab stays), its handling, then the tab's list.</summary>
@@ -384,12 +385,7 @@ namespace BraraRia.N_MODEL.Page
             CurMaster.ClearStateHidden();
             if (browse) CurMaster.HideForState("Save");
             if (IsNewBill) { CurMaster.HideForState("Delete"); CurMaster.HideForState("Workflow"); }
-            if (CurEntity != null)
-                foreach (EntityColumn c in CurEntity.Columns)
-                {
-                    System.Web.UI.WebControls.WebControl w = EntityValues.FindControlDeep(this, c.CtrlName) as System.Web.UI.WebControls.WebControl;
-                    if (w != null) w.Enabled = !browse;
-                }
+            if (CurEntity != null) EntityValues.SetEnabled(CurEntity.Columns, this, !browse);
         }
 
         protected virtual bool Master_BeforeSaveAction(object sender, EventArgs e) { return true; }

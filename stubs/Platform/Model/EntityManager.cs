@@ -197,6 +197,26 @@ namespace BraraRia.N_MODEL.Page
             return FindById(root, id) ?? FindByCtrlName(root, id);
         }
 
+        /// <summary>Enables or disables the controls the columns bind to.</summary>
+        public static void SetEnabled(List<EntityColumn> columns, System.Web.UI.Control root, bool enabled)
+        {
+            foreach (EntityColumn c in columns)
+            {
+                System.Web.UI.WebControls.WebControl w = FindControlDeep(root, c.CtrlName) as System.Web.UI.WebControls.WebControl;
+                if (w != null) w.Enabled = enabled;
+            }
+        }
+
+        /// <summary>The controls of type T anywhere below root, in page order.</summary>
+        public static IEnumerable<T> Descendants<T>(System.Web.UI.Control root) where T : System.Web.UI.Control
+        {
+            foreach (System.Web.UI.Control c in root.Controls)
+            {
+                if (c is T) yield return (T)c;
+                foreach (T inner in Descendants<T>(c)) yield return inner;
+            }
+        }
+
         private static System.Web.UI.Control FindById(System.Web.UI.Control root, string id)
         {
             System.Web.UI.Control c = root.FindControl(id);

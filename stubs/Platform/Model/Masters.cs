@@ -124,21 +124,12 @@ namespace BraraRia.N_MODEL.Page
             {
                 System.Web.UI.Control c = _master.FindControl(id);
                 if (c != null) return c;
-                foreach (ContentPlaceHolder ph in Holders(_master))
+                foreach (ContentPlaceHolder ph in EntityValues.Descendants<ContentPlaceHolder>(_master))
                 {
                     c = ph.FindControl(id);
                     if (c != null) return c;
                 }
                 return EntityValues.FindControlDeep(_master, id);
-            }
-
-            private static IEnumerable<ContentPlaceHolder> Holders(System.Web.UI.Control root)
-            {
-                foreach (System.Web.UI.Control c in root.Controls)
-                {
-                    if (c is ContentPlaceHolder) yield return (ContentPlaceHolder)c;
-                    foreach (ContentPlaceHolder inner in Holders(c)) yield return inner;
-                }
             }
         }
 

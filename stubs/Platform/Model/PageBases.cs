@@ -426,22 +426,13 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
             string url = ResolveUrl(sQueryURLTarget);
             string back = SingleQueryBase.RemoveParam(SingleQueryBase.RemoveParam(Request.RawUrl, "Condition"), "Kept");
             // The list's hidden fields (values its buttons and dialogs set) come back with the conditions.
-            string kept = string.Join("&", KeptFields(this).Where(h => h.Value != "").Select(h => HttpUtility.UrlEncode(h.UniqueID) + "=" + HttpUtility.UrlEncode(h.Value)).ToArray());
+            string kept = string.Join("&", EntityValues.Descendants<HiddenField>(this).Where(h => h.Value != "").Select(h => HttpUtility.UrlEncode(h.UniqueID) + "=" + HttpUtility.UrlEncode(h.Value)).ToArray());
             if (kept != "") back += (back.Contains("?") ? "&" : "?") + "Kept=" + HttpUtility.UrlEncode(kept);
             url += (url.Contains("?") ? "&" : "?") + "ReturnUrl=" + HttpUtility.UrlEncode(back) + "&UMID=" + UMID;
             if (QueryPageParam != null) url += "&" + QueryPageParam.ToQueryString();
             if (CurQueryEntity != null) url += "&Condition=" + HttpUtility.UrlEncode(CurQueryEntity.SerializeCondition());
             Response.Redirect(url, false);
             Context.ApplicationInstance.CompleteRequest();
-        }
-
-        private static IEnumerable<HiddenField> KeptFields(System.Web.UI.Control c)
-        {
-            foreach (System.Web.UI.Control child in c.Controls)
-            {
-                if (child is HiddenField) yield return (HiddenField)child;
-                foreach (HiddenField h in KeptFields(child)) yield return h;
-            }
         }
 
         private static Dictionary<gtToolButton, string> ListButtons(MasterBase m)
@@ -718,12 +709,7 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
         {
             if (CurMaster == null) return;
             bool edit = ToolbarState();
-            if (CurEntity != null)
-                foreach (EntityColumn c in CurEntity.Columns)
-                {
-                    System.Web.UI.WebControls.WebControl w = EntityValues.FindControlDeep(this, c.CtrlName) as System.Web.UI.WebControls.WebControl;
-                    if (w != null) w.Enabled = edit;
-                }
+            if (CurEntity != null) EntityValues.SetEnabled(CurEntity.Columns, this, edit);
         }
 
 
