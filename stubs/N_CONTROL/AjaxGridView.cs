@@ -344,6 +344,9 @@ namespace BraraRia.N_CONTROL
             {
                 EnsureStore();
                 fields = null;
+                // A row also holds the bound fields no column shows, which the row's events read (RowData).
+                DataTable t = BoundTable();
+                if (t != null) fields = Fields.Concat(t.Columns.Cast<DataColumn>().Select(c => c.ColumnName).Where(n => FieldIndex(n) < 0)).ToArray();
                 values.Clear();
                 actions.Clear();
                 StoreChanged();
@@ -377,8 +380,7 @@ namespace BraraRia.N_CONTROL
         /// the record's own fields (TABLE_FIELD) and texts are shown. Each row gets a tick box.</summary>
         private void GenerateColumns()
         {
-            DataTable t = DataSource as DataTable ?? (DataSource as DataView)?.Table
-                ?? ((DataSource as DataSet)?.Tables.Count > 0 ? ((DataSet)DataSource).Tables[0] : null);
+            DataTable t = BoundTable();
             if (t == null) return;
             AutoGenerateColumns = false;
             CheckBox = true;
@@ -395,6 +397,12 @@ namespace BraraRia.N_CONTROL
                     EditType = number ? TEditType.Number : yesNo ? TEditType.CheckBox : TEditType.Text,
                 });
             }
+        }
+
+        private DataTable BoundTable()
+        {
+            return DataSource as DataTable ?? (DataSource as DataView)?.Table
+                ?? ((DataSource as DataSet)?.Tables.Count > 0 ? ((DataSet)DataSource).Tables[0] : null);
         }
 
         /// <summary>Binds the grid to the rows it holds (after rows were appended).</summary>
