@@ -223,6 +223,8 @@ namespace BraraRia.N_CONTROL
         private readonly List<KeyValuePair<int, string>> changedCells = new List<KeyValuePair<int, string>>();
         private bool rebinding;
         private int updateLevel;
+        private NameValueCollection postedOnLoad;
+        private bool boundOnLoad;
 
         public event CalculateFieldEventHandler CalculateField;
         public event NewRecordEventHandler NewRecord;
@@ -343,6 +345,7 @@ namespace BraraRia.N_CONTROL
             if (!rebinding)
             {
                 EnsureStore();
+                boundOnLoad = postedOnLoad != null;
                 fields = null;
                 // A row also holds the bound fields no column shows, which the row's events read (RowData).
                 DataTable t = BoundTable();
@@ -561,8 +564,23 @@ namespace BraraRia.N_CONTROL
         private string ActionName(int row) { return UniqueID + "$a" + row; }
         private string SelectedName { get { return UniqueID + "$sel"; } }
 
+        /// <summary>Rows the page binds afresh while it loads take the cells posted for them, as the
+        /// controls a page makes in its Load take their posted values.</summary>
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            if (boundOnLoad)
+            {
+                changedCells.Clear();
+                LoadPostData(UniqueID, postedOnLoad);
+            }
+            postedOnLoad = null;
+            boundOnLoad = false;
+        }
+
         protected override bool LoadPostData(string postDataKey, NameValueCollection postCollection)
         {
+            postedOnLoad = postCollection;
             base.LoadPostData(postDataKey, postCollection);
             TakeFilterTexts(postCollection);
             EnsureStore();

@@ -75,7 +75,8 @@ namespace BraraRia.N_MISPRO.Data
         /// insert into T (c1, ...) select e1, ...: a select-list item that holds a parameter is cast
         /// to its target column's type (columnTypes gives a table's column types by lower-case
         /// name, or null), since the server would otherwise take the parameter there as text; so is
-        /// an item going to a number column, which SQL Server converts from text on insert.
+        /// an item going to a number or date column, which SQL Server converts from text on insert
+        /// (a text literal of a union's select lists reaches the server as text).
         /// In a values list only isnull(:p, default) for a number or date column is typed, through
         /// its parameter: isnull of a text parameter and ' ' gives text, which such a column does not take.
         /// </summary>
@@ -105,7 +106,7 @@ namespace BraraRia.N_MISPRO.Data
             return Masked.Replace(text, mm => literals[int.Parse(mm.Groups[1].Value)]);
         }
 
-        private static readonly Regex NumberType = new Regex(@"^(numeric|integer|smallint|bigint|real|double precision)\b", RegexOptions.Compiled);
+        private static readonly Regex ConvertedType = new Regex(@"^(numeric|integer|smallint|bigint|real|double precision|timestamp|date)\b", RegexOptions.Compiled);
         private static readonly Regex UnionSelect = new Regex(@"\G\s*union\s+(all\s+)?select\s+(distinct\s+)?", RegexOptions.IgnoreCase | RegexOptions.Compiled);
 
         /// <summary>Casts the parameter items of the select list at from; returns the index after that select (its from/where clauses).</summary>
@@ -123,7 +124,7 @@ namespace BraraRia.N_MISPRO.Data
                     if (isnull.Success && types.TryGetValue(columns[i].Trim().ToLowerInvariant(), out string t) && !t.StartsWith("character") && t != "text")
                         item = item.Substring(0, isnull.Groups[1].Index) + "cast(" + isnull.Groups[1].Value + " as " + t + ")" + item.Substring(isnull.Groups[1].Index + isnull.Groups[1].Length);
                 }
-                else if (types.TryGetValue(columns[i].Trim().ToLowerInvariant(), out string type) && (Parameter.IsMatch(item) || NumberType.IsMatch(type)))
+                else if (types.TryGetValue(columns[i].Trim().ToLowerInvariant(), out string type) && (Parameter.IsMatch(item) || ConvertedType.IsMatch(type)))
                 {
                     Match alias = Regex.Match(item, @"^(.*?)((?:\s+|(?<=\)))as\s+[A-Za-z_][A-Za-z0-9_]*\s*)?$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
                     item = " cast(" + alias.Groups[1].Value.Trim() + " as " + type + ")" + alias.Groups[2].Value;
