@@ -33,7 +33,7 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblWHR" runat="server" Text="维护人" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtWHR" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblWHSJ" runat="server" Text="维护时间" /></asp:TableCell><asp:TableCell runat="server"><gt:gtDateTime ID="datWHSJ" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
-    <gt:gtAjaxGridView ID="grdXLXSBJYLZDMX" runat="server" AutoGenerateColumns="False" OnCalculateField="grdXLXSBJYLZDMX_CalculateField" OnAjaxGridCellDoubleClick="grdXLXSBJYLZDMX_OnAjaxGridCellDoubleClick" OnGetDropDownColumnItems="grdXLXSBJYLZDMX_OnGetDropDownColumnItems">
+    <gt:gtAjaxGridView ID="grdXLXSBJYLZDMX" runat="server" AutoGenerateColumns="False" CheckBox="True" OnCalculateField="grdXLXSBJYLZDMX_CalculateField" OnAjaxGridCellDoubleClick="grdXLXSBJYLZDMX_OnAjaxGridCellDoubleClick" OnGetDropDownColumnItems="grdXLXSBJYLZDMX_OnGetDropDownColumnItems">
         <Columns>
             <gt:gtAjaxGridViewColumn DataField="XLXSBJYLZDMX_SQDH" HeaderText="申请单号" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJYLZDMX_XH" HeaderText="序号" />
