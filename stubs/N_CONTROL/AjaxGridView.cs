@@ -223,6 +223,8 @@ namespace BraraRia.N_CONTROL
         private readonly List<KeyValuePair<int, string>> changedCells = new List<KeyValuePair<int, string>>();
         private bool rebinding;
         private int updateLevel;
+        private NameValueCollection postedOnLoad;
+        private bool boundOnLoad;
 
         public event CalculateFieldEventHandler CalculateField;
         public event NewRecordEventHandler NewRecord;
@@ -343,7 +345,11 @@ namespace BraraRia.N_CONTROL
             if (!rebinding)
             {
                 EnsureStore();
+                boundOnLoad = postedOnLoad != null;
                 fields = null;
+                // A row also holds the bound fields no column shows, which the row's events read (RowData).
+                DataTable t = BoundTable();
+                if (t != null) fields = Fields.Concat(t.Columns.Cast<DataColumn>().Select(c => c.ColumnName).Where(n => FieldIndex(n) < 0)).ToArray();
                 values.Clear();
                 actions.Clear();
                 StoreChanged();
@@ -377,8 +383,7 @@ namespace BraraRia.N_CONTROL
         /// the record's own fields (TABLE_FIELD) and texts are shown. Each row gets a tick box.</summary>
         private void GenerateColumns()
         {
-            DataTable t = DataSource as DataTable ?? (DataSource as DataView)?.Table
-                ?? ((DataSource as DataSet)?.Tables.Count > 0 ? ((DataSet)DataSource).Tables[0] : null);
+            DataTable t = BoundTable();
             if (t == null) return;
             AutoGenerateColumns = false;
             CheckBox = true;
@@ -395,6 +400,12 @@ namespace BraraRia.N_CONTROL
                     EditType = number ? TEditType.Number : yesNo ? TEditType.CheckBox : TEditType.Text,
                 });
             }
+        }
+
+        private DataTable BoundTable()
+        {
+            return DataSource as DataTable ?? (DataSource as DataView)?.Table
+                ?? ((DataSource as DataSet)?.Tables.Count > 0 ? ((DataSet)DataSource).Tables[0] : null);
         }
 
         /// <summary>Binds the grid to the rows it holds (after rows were appended).</summary>
@@ -553,8 +564,23 @@ namespace BraraRia.N_CONTROL
         private string ActionName(int row) { return UniqueID + "$a" + row; }
         private string SelectedName { get { return UniqueID + "$sel"; } }
 
+        /// <summary>Rows the page binds afresh while it loads take the cells posted for them, as the
+        /// controls a page makes in its Load take their posted values.</summary>
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            if (boundOnLoad)
+            {
+                changedCells.Clear();
+                LoadPostData(UniqueID, postedOnLoad);
+            }
+            postedOnLoad = null;
+            boundOnLoad = false;
+        }
+
         protected override bool LoadPostData(string postDataKey, NameValueCollection postCollection)
         {
+            postedOnLoad = postCollection;
             base.LoadPostData(postDataKey, postCollection);
             TakeFilterTexts(postCollection);
             EnsureStore();
