@@ -61,7 +61,7 @@ namespace BraraRia.CableSalesQuote
             //查询通用因子主表
             TDatabase db = TContextDatabases.GetDatabase("DBERP");
             SqlBuilder ltsql = new SqlBuilder(db);
-            ltsql.Add(@"select XLXSTZYZ_YZID, XLXSTZYZ_YZMC from XLXSTZYZ where XLXSTZYZ_MXBH='BJD' and XLXSTZYZ_TJYS='E' order by XLXSTZYZ_XSXH,XLXSTZYZ_YZID  ");
+            ltsql.Add(@"select XLXSTZYZ_YZID, XLXSTZYZ_YZMC from XLXSTZYZ where XLXSTZYZ_MXBH='BJD' and XLXSTZYZ_TJYS='F' order by XLXSTZYZ_XSXH,XLXSTZYZ_YZID  ");
             DataSet ds = (DataSet)db.OpenDataSet(ltsql);
 
             // Each factor found becomes a numeric report field named TZYZ_<ID>, matching the
