@@ -2853,6 +2853,24 @@ namespace BraraRia.CableSalesQuote
 
         protected void btnCBZS_Click(object sender, EventArgs e)
         {
+            // The product of the selected line: its model, spec, standard and voltage as stored,
+            // as 价格维护 reads them.
+            if (grdXLXSBJYLZDMX.SelectedIndex >= 0)
+            {
+                TDatabase dbErp = TContextDatabases.GetDatabase("DBERP");
+                SqlBuilder sqlErp = new SqlBuilder(dbErp);
+                sqlErp.Add("select XLXSBJYLZDMX_XLXHID,XLXSBJYLZDMX_XLGGID,XLXSBJYLZDMX_XLBZID,XLXSBJYLZDMX_DYDJID from XLXSBJYLZDMX where XLXSBJYLZDMX_SQDH = :pSQDH and XLXSBJYLZDMX_XH = :pXH ");
+                sqlErp.ParamByName("pSQDH").Value = txtSQDH.Text.Trim();
+                sqlErp.ParamByName("pXH").Value = grdXLXSBJYLZDMX.GetValueByFieldName("XLXSBJYLZDMX_XH", grdXLXSBJYLZDMX.SelectedIndex);
+                DataSet dsErp = dbErp.OpenDataSet(sqlErp);
+                if (dsErp.Tables[0].Rows.Count > 0)
+                {
+                    this.hidXLXHID.Value = dsErp.Tables[0].Rows[0]["XLXSBJYLZDMX_XLXHID"].ToString().Trim();
+                    this.hidXLGGID.Value = dsErp.Tables[0].Rows[0]["XLXSBJYLZDMX_XLGGID"].ToString().Trim();
+                    this.hidXLBZID.Value = dsErp.Tables[0].Rows[0]["XLXSBJYLZDMX_XLBZID"].ToString().Trim();
+                    this.hidDYDJID.Value = dsErp.Tables[0].Rows[0]["XLXSBJYLZDMX_DYDJID"].ToString().Trim();
+                }
+            }
             TPageParams pageParams = new TPageParams();
             pageParams.UrlPath = "CLYLZD_CBZSList.aspx";
             pageParams.AddString("XLXHID", this.hidXLXHID.Value.Trim());
