@@ -416,6 +416,14 @@ namespace BraraRia.N_MODEL.Page
                 BeforeSave(db, ref done);
                 if (!done) { db.RollbackTrans(); return false; }
                 if (insert) CurEntity.Insert(db); else CurEntity.Update(db);
+                // A new workflow bill starts as a draft at its workflow's first step, awaiting its
+                // maker, and records it in its row as after any action.
+                if (insert && WorkFlowId != "" && BillKeys() != null)
+                {
+                    _curWorkFlow.WFNewInst(WorkFlowId, tSession.UserId);
+                    AfterWorkflowAction(_curWorkFlow, TWFAction.waDraft);
+                    WorkFlowInst = _curWorkFlow.WFInst;
+                }
                 SaveDetailRows(db);
                 done = true;
                 AfterSave(db, ref done);
