@@ -10,7 +10,7 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">
     </asp:Table>
-    <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="False">
+    <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="False" CheckBox="True">
         <Columns>
             <asp:BoundField DataField="XLXSBJYLZDMX_SQDH" HeaderText="申请单号" />
             <asp:BoundField DataField="XLXSBJYLZDMX_XH" HeaderText="序号" />

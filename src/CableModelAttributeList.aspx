@@ -10,7 +10,7 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">
     </asp:Table>
-    <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="False">
+    <gt:gtGridView ID="ContentGrid" runat="server" AutoGenerateColumns="False" CheckBox="True">
         <Columns>
             <asp:BoundField DataField="XLXHCPTXWH_XLXHID" HeaderText="型号" />
             <asp:BoundField DataField="XLXHCPTXWH_XLXHFJSX" HeaderText="附加属性" />

@@ -6,7 +6,7 @@
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
-    <gt:gtGridView ID="grdGrid" runat="server" AutoGenerateColumns="False">
+    <gt:gtGridView ID="grdGrid" runat="server" AutoGenerateColumns="False" CheckBox="True">
         <Columns>
             <asp:BoundField DataField="XLXSBJXDWL_XLXHID" HeaderText="线缆型号ID" />
             <asp:BoundField DataField="XLXSBJXDWL_XLGGID" HeaderText="线缆规格ID" />

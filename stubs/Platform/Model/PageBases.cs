@@ -480,7 +480,6 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
                 }
             if (rows.Count == 0 && ModuleGV != null && ModuleGV.SelectedIndex >= 0) rows.Add(ModuleGV.SelectedIndex);
             if (ModuleGV != null && rows.Count == 0) { ShowMessage("请先选择一条记录！"); return; }
-            if (!Master_BeforeDeleteAction(sender, e)) return;
             TDatabase db = CurEntity.Database;
             db.BeginTrans();
             try
@@ -488,6 +487,8 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
                 foreach (int row in rows.Count > 0 ? rows : new List<int> { -1 })
                 {
                     if (row >= 0) ModuleGV.SelectedIndex = row;
+                    // The page's check runs for each row, with that row selected (pages take its keys there).
+                    if (!Master_BeforeDeleteAction(sender, e)) { db.RollbackTrans(); return; }
                     bool done = false;
                     BeforeDelete(db, ref done);
                     if (done)
