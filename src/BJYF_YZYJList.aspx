@@ -10,7 +10,7 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblXSSX" runat="server" Text="自动撞单月份" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtZDYF" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblXSSX" runat="server" Text="总调运费%" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtZDYF" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblZDYFDW" runat="server" Text="" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblXLWJ" runat="server" Text="地区" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtXZQH" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblYSJL" runat="server" Text="" /></asp:TableCell></asp:TableRow>

@@ -15,10 +15,9 @@
     <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
         <Columns>
             <asp:BoundField DataField="XLXSBJDYZZC_JGBID" HeaderText="调价表编号" />
-            <asp:BoundField DataField="XLXSBJDYZZC_CPMLID" HeaderText="产品目录" />
+            <asp:BoundField DataField="XLXSBJDYZZC_XSQYID" HeaderText="产品目录" />
             <asp:BoundField DataField="XLXSBJDYZZC_ZXJMSX" HeaderText="主芯截面上限" />
             <asp:BoundField DataField="XLXSBJDYZZC_ZXJMXX" HeaderText="主芯截面下限" />
-            <asp:BoundField DataField="XLXSBJDYZZC_XSQYID" HeaderText="销售区域" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>
