@@ -7,8 +7,8 @@
     <gt:gtToolButton ID="btnYFJZQJ" runat="server" Text="" OnClick="btnYFJZQJ_Click" />
     <gt:gtToolButton ID="btnSYCPML" runat="server" Text="适用产品目录" OnClick="btnSYCPML_Click" />
     <gt:gtToolButton ID="btnDR" runat="server" Text="导入" OnClick="btnDR_Click" />
-    <gt:gtButton ID="btnRefresh" runat="server" Text="刷新" OnClick="btnRefresh_Click" />
-    <gt:gtButton ID="btnInsert" runat="server" Text="新增" OnClick="btnInsert_Click" />
+    <gt:gtButton ID="btnRefresh" style="display:none" runat="server" Text="刷新" OnClick="btnRefresh_Click" />
+    <gt:gtButton ID="btnInsert" style="display:none" runat="server" Text="新增" OnClick="btnInsert_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">

@@ -4,8 +4,8 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtButton ID="btnRefresh1" runat="server" Text="刷新" OnClick="btnRefresh1_Click" />
-    <gt:gtButton ID="btnRefresh2" runat="server" Text="刷新" OnClick="btnRefreshDRJGBMX_Click" />
+    <gt:gtButton ID="btnRefresh1" style="display:none" runat="server" Text="刷新" OnClick="btnRefresh1_Click" />
+    <gt:gtButton ID="btnRefresh2" style="display:none" runat="server" Text="刷新" OnClick="btnRefreshDRJGBMX_Click" />
     <gt:gtToolButton ID="BatchSetButton" runat="server" Text="批量设置" OnClick="btnPLSZ_Click" />
     <gt:gtToolButton ID="ImportFileButton" runat="server" Text="导入文件" OnClick="btnDRWJ_Click" OnMenuItemClick="btnDRWJ_MenuItemClick">
         <Nodes>

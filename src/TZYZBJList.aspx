@@ -4,7 +4,7 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtButton ID="btnGRWJGRefer" runat="server" Text="刷新" OnClick="btnGRWJGRefer_Click" />
+    <gt:gtButton ID="btnGRWJGRefer" style="display:none" runat="server" Text="刷新" OnClick="btnGRWJGRefer_Click" />
     <gt:gtButton ID="btnJGBTZ" runat="server" Text="" style="display:none" OnClick="btnJGBTZ_Click" />
     <gt:gtToolButton ID="btnTJB" runat="server" Text="调价表" OnClick="btnTJB_Click" OnMenuItemClick="btnTJB_MenuItemClick" OnDropDown="btnTJB_OnDropDown" />
     <gt:gtToolButton ID="btnBJFL" runat="server" Text="报价分类" OnMenuItemClick="btnBJFL_MenuItemClick" OnDropDown="btnBJFL_OnDropDown" />

@@ -4,7 +4,7 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtButton ID="btnRefresh" runat="server" Text="刷新" OnClick="btnRefresh_Click" />
+    <gt:gtButton ID="btnRefresh" style="display:none" runat="server" Text="刷新" OnClick="btnRefresh_Click" />
     <gt:gtToolButton ID="btnOpenAxhkcInfo" runat="server" Text="按型号扩充" OnClick="btnAXHKC_Click" />
     <gt:gtToolButton ID="btnSyncToPriceTable" runat="server" Text="同步至价格表" OnClick="btnTBZJGB_Click" />
 </asp:Content>
