@@ -249,8 +249,8 @@ namespace BraraRia.N_MODEL.Page
             CurEntity.GetControlValues(this);
             if (!CurEntity.QueryByKey()) return;
             DataTable head = new DataTable(CurEntity.EntityType.Table);
-            List<EntityColumn> cols = CurEntity.Columns.Where(c => c.PrintVisible && !head.Columns.Contains(c.DbField)).ToList();
-            foreach (EntityColumn c in cols) head.Columns.Add(c.DbField).Caption = string.IsNullOrEmpty(c.DbTitle) ? c.DbField : c.DbTitle;
+            List<EntityColumn> cols = CurEntity.Columns.Where(c => c.PrintVisible && !string.IsNullOrEmpty(c.DbTitle) && !head.Columns.Contains(c.DbField)).ToList();
+            foreach (EntityColumn c in cols) head.Columns.Add(c.DbField).Caption = c.DbTitle;
             head.Rows.Add(cols.Select(c => (object)c.GetText(CurEntity)).ToArray());
             DataSet ds = new DataSet();
             ds.Tables.Add(head);
@@ -261,8 +261,13 @@ namespace BraraRia.N_MODEL.Page
                 DataTable rows = set.Entity.Query().Copy();
                 GridView g = set.Grid as GridView;
                 if (g != null)
+                {
+                    List<DataColumn> named = new List<DataColumn>();
                     foreach (BoundField f in g.Columns.OfType<BoundField>())
-                        if (rows.Columns.Contains(f.DataField) && !string.IsNullOrEmpty(f.HeaderText)) rows.Columns[f.DataField].Caption = f.HeaderText;
+                        if (rows.Columns.Contains(f.DataField) && !string.IsNullOrEmpty(f.HeaderText)) { rows.Columns[f.DataField].Caption = f.HeaderText; named.Add(rows.Columns[f.DataField]); }
+                    // A field no column of the list names is not printed.
+                    foreach (DataColumn c in rows.Columns.Cast<DataColumn>().Except(named).ToList()) rows.Columns.Remove(c);
+                }
                 DataSet lines = new DataSet();
                 lines.Tables.Add(rows);
                 AddUserReportDataSet(set.Entity.EntityType.Table ?? "", lines);
