@@ -72,6 +72,17 @@ namespace BraraRia.N_CONTROL
                 writer.AddStyleAttribute(HtmlTextWriterStyle.BackgroundColor, "#e0e0e0");
             base.AddAttributesToRender(writer);
         }
+
+        /// <summary>A multi-line box's text follows the line break after its tag unindented: the
+        /// writer's indent tabs would be taken into the text the box posts back.</summary>
+        protected override void Render(HtmlTextWriter writer)
+        {
+            if (TextMode != WC.TextBoxMode.MultiLine) { base.Render(writer); return; }
+            int indent = writer.Indent;
+            writer.Indent = 0;
+            base.Render(writer);
+            writer.Indent = indent;
+        }
     }
 
     /// <summary>
