@@ -9,7 +9,7 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="LayoutTable" runat="server">
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblZDYF" runat="server" Text="自动撞单月份" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtZDYF" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblZDYF" runat="server" Text="总调运费%" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtZDYF" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblZDYFDW" runat="server" Text="" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblDQTL" runat="server" Text="地区" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtXZQHTL" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblYSJLTL" runat="server" Text="" /></asp:TableCell></asp:TableRow>

@@ -5,14 +5,14 @@
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
     <gt:gtToolButton ID="btnGXBJD" runat="server" Text="更新报价单" OnClick="btnGXBJD_Click" />
-    <gt:gtButton ID="btnRefresh2" runat="server" Text="刷新" OnClick="btnRefresh2_Click" />
-    <gt:gtButton ID="btnRefresh3" runat="server" Text="刷新" OnClick="btnRefresh3_Click" />
-    <gt:gtButton ID="btnYZZTZ" runat="server" Text="因子值调整" OnClick="btnYZZTZ_Click" />
+    <gt:gtButton ID="btnRefresh2" style="display:none" runat="server" Text="刷新" OnClick="btnRefresh2_Click" />
+    <gt:gtButton ID="btnRefresh3" style="display:none" runat="server" Text="刷新" OnClick="btnRefresh3_Click" />
+    <gt:gtButton ID="btnYZZTZ" style="display:none" runat="server" Text="因子值调整" OnClick="btnYZZTZ_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">
     </asp:Table>
-    <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
+    <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False" CheckBox="True">
         <Columns>
             <asp:BoundField DataField="XLXSBJDYZZC_JGBID" HeaderText="调价表编号" />
             <asp:BoundField DataField="XLXSBJDYZZC_XSQYID" HeaderText="产品目录" />

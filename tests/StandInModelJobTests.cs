@@ -76,7 +76,7 @@ namespace BraraRia.CableSalesQuote.Tests
 
         // The card's grid adds its columns after the lines are bound: their values (因子值未设置) come back
         // on the save only when the grid's held rows carry every field of the bound row.
-        [Fact(Skip = "the ajax grid's held rows do not carry the bound row's fields yet")]
+        [Fact]
         public void UsageRequestMadeFromQuoteLinesSavesItsRemark()
         {
             const string requests = "select XLXSBJYLZD_SQDH from XLXSBJYLZD where XLXSBJYLZD_BJDID = 'SMBJD00001'";
