@@ -70,9 +70,10 @@ namespace BraraRia.N_MISPRO.Data
             return ReadExcel_NPOI(path, sheetName, 0, true, out message);
         }
 
-        public static DataSet ReadExcel(string path, string sheetName, string headName, bool allSheets, bool keepEmptyRows, ref string message)
+        /// <summary>As above; with hasHeaderRow false the first row is read as data (columns Column1, Column2, ...).</summary>
+        public static DataSet ReadExcel(string path, string sheetName, string headName, bool allSheets, bool hasHeaderRow, ref string message)
         {
-            return ReadExcel_NPOI(path, sheetName, 0, true, out message);
+            return ReadExcel_NPOI(path, sheetName, 0, hasHeaderRow, out message);
         }
 
         public static DataSet ReadExcelByMisProAS(string path, string sheetName, string headName, bool allSheets, ref string message)
