@@ -214,7 +214,7 @@ namespace BraraRia.CableSalesQuote
                     cbxSheetList.ClearItems();
                     cbxSheetList.SelectedValue = "";
                     string aConnStr = GetConnString(this.fupdPost.FilePath);
-                    System.Data.OleDb.OleDbConnection conn = new System.Data.OleDb.OleDbConnection(aConnStr);
+                    OleDbConnection conn = new OleDbConnection(aConnStr);
                     conn.Open();
 
                     DataTable table = conn.GetOleDbSchemaTable(System.Data.OleDb.OleDbSchemaGuid.Tables,
@@ -609,7 +609,7 @@ namespace BraraRia.CableSalesQuote
         {
 
             string aConnStr = GetConnString(sFilePath);
-            System.Data.OleDb.OleDbConnection conn = new System.Data.OleDb.OleDbConnection(aConnStr);
+            OleDbConnection conn = new OleDbConnection(aConnStr);
             conn.Open();
 
             DataTable table = conn.GetOleDbSchemaTable(System.Data.OleDb.OleDbSchemaGuid.Tables,

@@ -330,7 +330,7 @@ namespace BraraRia.CableSalesQuote
         private void ReadWJ(string sPath, string sSheetName, ref DataSet aDataExcel)
         {
             string err = "";
-            aDataExcel = TExcelData.ReadExcel(sPath.Trim(), sSheetName, "", false, false, ref err);
+            aDataExcel = TExcelData.ReadExcel(sPath.Trim(), sSheetName, "", false, true, ref err);
 
             if (!err.Trim().Equals(""))
             {
