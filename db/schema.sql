@@ -1526,7 +1526,7 @@ create table xlxhjgczbml (
   xlxhjgczbml_xlbzbh varchar(100),
   xlxhjgczbml_xlbzid varchar(40),
   xlxhjgczbml_xlxhid varchar(40),
-  xlxhjgczbml_xycxjs numeric(18,4)
+  xlxhjgczbml_xycxjs varchar(100)
 );
 
 create table xlxhjgczbnr (
