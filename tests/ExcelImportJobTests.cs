@@ -1,7 +1,8 @@
 // Excel imports as a user runs them through the site (tests/data/excelimport.sql records): the rule 7
-// factor's column import (header row read as the first data row), the outside quotation's
-// import by cable material (its sheet listed without OLE DB) and the rule A factor import (its bulk
-// copy into the staging table, then the merge).
+// factor's column import (header row read as the first data row); the imports that list a
+// workbook's sheets (without OLE DB): price table, structure weight table, outside quotation by
+// file, by picture and by cable material; the rule A factor import (its bulk copy into the
+// staging table, then the merge).
 using System.Data;
 using System.IO;
 using System.Net;
@@ -21,18 +22,36 @@ namespace BraraRia.CableSalesQuote.Tests
 
         private static string Messages(SiteFixture.Response page) { return WebUtility.HtmlDecode(Regex.Unescape(page.Body)); }
 
-        /// <summary>An .xls file of one sheet: a header row of the given names, then the rows.</summary>
-        private static byte[] Sheet(string name, string[] header, params string[][] rows)
+        private const string ClearOutside = "delete from XLWBBJDNR where XLWBBJDNR_BJDID = 'EXBJD00001'; delete from XLWBBJDLM where XLWBBJDLM_BJDID = 'EXBJD00001';"
+            + " delete from XLWBBJDMX where XLWBBJDMX_BJDID = 'EXBJD00001'; delete from XLWBBJDML where XLWBBJDML_BJDID = 'EXBJD00001'";
+
+        /// <summary>The page with the input named …name given another value (a tick box ticked), as a user does.</summary>
+        private static SiteFixture.Response Type(SiteFixture.Response page, string name, string value)
+        {
+            string body = Regex.Replace(page.Body, "<input[^>]*name=\"([^\"]*\\$)?" + Regex.Escape(name) + "\"[^>]*>",
+                m => Regex.Replace(m.Value, "\\svalue=\"[^\"]*\"", "").Replace("<input", "<input value=\"" + WebUtility.HtmlEncode(value) + "\"" + (m.Value.Contains("checkbox") ? " checked=\"checked\"" : "")));
+            return new SiteFixture.Response { Status = page.Status, Url = page.Url, Body = body };
+        }
+
+        private static DataTable Table(string name, string[] header, params string[][] rows)
         {
             var t = new DataTable(name);
             foreach (string c in header) t.Columns.Add(c);
             foreach (string[] r in rows) t.Rows.Add(r);
+            return t;
+        }
+
+        /// <summary>An .xls file of the given sheets: each a header row of its column names, then its rows.</summary>
+        private static byte[] Workbook(params DataTable[] sheets)
+        {
             var ds = new DataSet();
-            ds.Tables.Add(t);
+            foreach (DataTable t in sheets) ds.Tables.Add(t);
             string path = Path.GetTempFileName() + ".xls", message = "";
             TExcelData.CreateExcel_NPOI(path, ds, ref message);
             return File.ReadAllBytes(path);
         }
+
+        private static byte[] Sheet(string name, string[] header, params string[][] rows) { return Workbook(Table(name, header, rows)); }
 
         [Fact]
         public void RuleSevenFactorsAreImportedByCrossSectionColumns()
@@ -54,9 +73,7 @@ namespace BraraRia.CableSalesQuote.Tests
         [Fact]
         public void OutsideQuotationIsImportedByCableMaterialNamingItsSheet()
         {
-            const string clear = "delete from XLWBBJDNR where XLWBBJDNR_BJDID = 'EXBJD00001'; delete from XLWBBJDLM where XLWBBJDLM_BJDID = 'EXBJD00001';"
-                + " delete from XLWBBJDMX where XLWBBJDMX_BJDID = 'EXBJD00001'; delete from XLWBBJDML where XLWBBJDML_BJDID = 'EXBJD00001'";
-            Scalar(clear);
+            Scalar(ClearOutside);
             try
             {
                 byte[] file = Sheet("线缆物料", new[] { "物料编码", "计量单位", "报价数量" }, new[] { "EXWL001", "Km", "2" }, new[] { "EXWL002", "Km", "5" });
@@ -66,7 +83,76 @@ namespace BraraRia.CableSalesQuote.Tests
                 Assert.Equal("线缆物料:2", Scalar("select XLWBBJDML_SHEET||':'||XLWBBJDML_NRHHZ from XLWBBJDML where XLWBBJDML_BJDID = 'EXBJD00001'"));
                 Assert.Equal("EXWL001,EXWL002", Scalar("select string_agg(trim(XLWBBJDNR_LMNR01), ',' order by XLWBBJDNR_DRHH) from XLWBBJDNR where XLWBBJDNR_BJDID = 'EXBJD00001'"));
             }
+            finally { Scalar(ClearOutside); }
+        }
+
+        [Fact]
+        public void PriceTableIsImportedFromTheSheetsItLists()
+        {
+            const string clear = "delete from XLXSJGBMX where XLXSJGBMX_JGBID = '26120001' and XLXSJGBMX_XLXHID = 'EX-YJV'";
+            Scalar(clear);
+            try
+            {
+                string[] header = { "型号", "规格", "标准", "电压等级", "计量单位", "含税表价", "无税表价" };
+                byte[] file = Workbook(Table("电力电缆", header, new[] { "EX-YJV", "3×120", "GB", "0.6/1kV", "Km", "120000", "106194.69" }),
+                    Table("控制电缆", header, new[] { "EX-YJV", "4×25", "GB", "0.6/1kV", "Km", "30000", "26548.67" }));
+                SiteFixture.Response page = site.Get("XLJGB_DRInfo.aspx?p.XLXSJGBMX_JGBID=26120001&p.XLXSJGBMX_JGBMC=x&p.JJLY=A&p.BJLY=D&p.btnRefreshCID=x&UMID=100860001");
+                // 指定导入页面 lists the workbook's sheets, each chosen.
+                SiteFixture.Response listed = site.PostBack(Type(page, "chkSheet", "on"), "ctl00$MasterCenter$chkSheet", "", "ctl00$MasterCenter$fupdPost", "prices.xls", file);
+                Assert.Matches("selected=\"selected\" value=\"电力电缆\"[\\s\\S]*selected=\"selected\" value=\"控制电缆\"", listed.Body);
+                Assert.Contains("成功导入数据：2条", Messages(site.PostBack(listed, "ctl00$MasterLargeToolbar$btnQD")));
+                Assert.Equal("3×120:120000,4×25:30000", Scalar("select string_agg(XLXSJGBMX_XLGGID||':'||XLXSJGBMX_HSBJ::float8, ',' order by XLXSJGBMX_XLGGID)"
+                    + " from XLXSJGBMX where XLXSJGBMX_JGBID = '26120001' and XLXSJGBMX_XLXHID = 'EX-YJV'"));
+            }
             finally { Scalar(clear); }
+        }
+
+        [Fact]
+        public void StructureWeightTableIsImportedFromItsFirstSheet()
+        {
+            const string clear = "delete from XLJGCZBNR where XLJGCZBNR_JGCZBID = 'EXCZ01'; delete from XLXHJGCZBML where XLXHJGCZBML_JGCZBID = 'EXCZ01'";
+            Scalar(clear);
+            try
+            {
+                byte[] file = Sheet("尺重", new[] { "型号", "规格", "标准", "电压等级", "铜" }, new[] { "EX-YJV", "3×120", "GB", "0.6/1kV", "1200" });
+                SiteFixture.Response done = site.PostBack(site.Get("StructureWeightImportPage.aspx?p.JGCZBID=EXCZ01&p.DRLX=BJCLMCACT&p.CZBJLDW=1&p.txtCallBackDRSJCID=x&p.txtCallBackFlagCID=y&UMID=100860020"),
+                    "ctl00$MasterLargeToolbar$btnImport", "", "ctl00$MasterCenter$fupdPost", "weights.xls", file);
+                Assert.DoesNotContain("alert(", done.Body);
+                Assert.Equal("尺重", Scalar("select trim(XLJGCZBML_SHEET) from XLJGCZBML where XLJGCZBML_JGCZBID = 'EXCZ01'"));
+                Assert.Equal("EX-YJV 3×120 1200", Scalar("select XLJGCZBNR_LMNR01||' '||XLJGCZBNR_LMNR02||' '||XLJGCZBNR_LMNR05 from XLJGCZBNR where XLJGCZBNR_JGCZBID = 'EXCZ01'"));
+            }
+            finally { Scalar(clear); }
+        }
+
+        [Fact]
+        public void OutsideQuotationIsImportedFromAFileWithItsHeaderRow()
+        {
+            Scalar(ClearOutside);
+            try
+            {
+                byte[] file = Sheet("客户清单", new[] { "序号", "型号", "规格" }, new[] { "1", "EX-YJV", "3×120" }, new[] { "2", "EX-YJV", "4×25" });
+                SiteFixture.Response page = Type(Type(site.Get("XLBJD_WBBJDDRInfo.aspx?p.BJDID=EXBJD00001&p.btnCallBack=x&UMID=100860043"), "txtHHS", "1"), "RowEndBox", "1");
+                Assert.Contains("导入成功", Messages(site.PostBack(page, "ctl00$MasterLargeToolbar$ImportButton", "", "ctl00$MasterCenter$fupdPost", "outside.xls", file)));
+                Assert.Equal("客户清单", Scalar("select trim(XLWBBJDML_SHEET) from XLWBBJDML where XLWBBJDML_BJDID = 'EXBJD00001'"));
+                Assert.Equal("型号,规格", Scalar("select string_agg(trim(XLWBBJDLM_LMMC), ',' order by XLWBBJDLM_LMBH) from XLWBBJDLM where XLWBBJDLM_BJDID = 'EXBJD00001' and XLWBBJDLM_LMBH in ('02', '03')"));
+                Assert.Equal("3×120,4×25", Scalar("select string_agg(trim(XLWBBJDNR_LMNR03), ',' order by XLWBBJDNR_DRHH) from XLWBBJDNR where XLWBBJDNR_BJDID = 'EXBJD00001'"));
+            }
+            finally { Scalar(ClearOutside); }
+        }
+
+        [Fact]
+        public void OutsideQuotationIsImportedFromAPicture()
+        {
+            Scalar(ClearOutside);
+            try
+            {
+                SiteFixture.Response done = site.PostBack(site.Get("XLBJD_WBPICDRInfo.aspx?p.BJDID=EXBJD00001&UMID=100860053"),
+                    "ctl00$MasterLargeToolbar$ConfirmButton", "", "ctl00$MasterCenter$fupdPost", "quote.png", new byte[] { 0x89, 0x50, 0x4E, 0x47 });
+                Assert.Contains("导入成功", Messages(done));
+                // The recognition stand-in finds no text: the picture's one sheet, without rows.
+                Assert.Equal("quote.png【Sheet1】", Scalar("select trim(XLWBBJDML_WBBJDMC) from XLWBBJDML where XLWBBJDML_BJDID = 'EXBJD00001'"));
+            }
+            finally { Scalar(ClearOutside); }
         }
 
         [Fact]
