@@ -164,7 +164,7 @@ namespace BraraRia.CableSalesQuote.Tests
             {
                 byte[] file = Sheet("Sheet1", new[] { "型号", "规格", "标准", "电压等级", Scalar("select trim(XLXSTZYZ_YZMC) from XLXSTZYZ where XLXSTZYZ_MXBH = 'BJD' and XLXSTZYZ_YZID = 'BJ11'") + "(元)" },
                     new[] { "EX-YJV", "3×120", "GB", "0.6/1kV", "12.5" }, new[] { "EX-YJV", "4×25", "GB", "0.6/1kV", "20" });
-                SiteFixture.Response done = site.PostBack(site.Get("PriceFactorImportPage.aspx?p.JGBID=A0000001&p.btnRefresh1CID=x"),
+                SiteFixture.Response done = site.PostBack(site.Get("DRBJDYZZA.aspx?p.JGBID=A0000001&p.btnRefresh1CID=x"),
                     "ctl00$MasterLargeToolbar$btnQD", "", "ctl00$MasterCenter$fupdPost", "factors.xls", file);
                 Assert.Contains("设置完成", Messages(done));
                 Assert.Equal("3×120:12.5,4×25:20", Scalar("select string_agg(XLXSBJDYZZA_XLGGID||':'||XLXSBJDYZZA_YZZ::float8, ',' order by XLXSBJDYZZA_XLGGID)"
