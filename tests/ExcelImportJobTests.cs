@@ -25,14 +25,6 @@ namespace BraraRia.CableSalesQuote.Tests
         private const string ClearOutside = "delete from XLWBBJDNR where XLWBBJDNR_BJDID = 'EXBJD00001'; delete from XLWBBJDLM where XLWBBJDLM_BJDID = 'EXBJD00001';"
             + " delete from XLWBBJDMX where XLWBBJDMX_BJDID = 'EXBJD00001'; delete from XLWBBJDML where XLWBBJDML_BJDID = 'EXBJD00001'";
 
-        /// <summary>The page with the input named …name given another value (a tick box ticked), as a user does.</summary>
-        private static SiteFixture.Response Type(SiteFixture.Response page, string name, string value)
-        {
-            string body = Regex.Replace(page.Body, "<input[^>]*name=\"([^\"]*\\$)?" + Regex.Escape(name) + "\"[^>]*>",
-                m => Regex.Replace(m.Value, "\\svalue=\"[^\"]*\"", "").Replace("<input", "<input value=\"" + WebUtility.HtmlEncode(value) + "\"" + (m.Value.Contains("checkbox") ? " checked=\"checked\"" : "")));
-            return new SiteFixture.Response { Status = page.Status, Url = page.Url, Body = body };
-        }
-
         private static DataTable Table(string name, string[] header, params string[][] rows)
         {
             var t = new DataTable(name);
@@ -98,7 +90,7 @@ namespace BraraRia.CableSalesQuote.Tests
                     Table("控制电缆", header, new[] { "EX-YJV", "4×25", "GB", "0.6/1kV", "Km", "30000", "26548.67" }));
                 SiteFixture.Response page = site.Get("XLJGB_DRInfo.aspx?p.XLXSJGBMX_JGBID=26120001&p.XLXSJGBMX_JGBMC=x&p.JJLY=A&p.BJLY=D&p.btnRefreshCID=x&UMID=100860001");
                 // 指定导入页面 lists the workbook's sheets, each chosen.
-                SiteFixture.Response listed = site.PostBack(Type(page, "chkSheet", "on"), "ctl00$MasterCenter$chkSheet", "", "ctl00$MasterCenter$fupdPost", "prices.xls", file);
+                SiteFixture.Response listed = site.PostBack(Typed(page, "chkSheet", "on"), "ctl00$MasterCenter$chkSheet", "", "ctl00$MasterCenter$fupdPost", "prices.xls", file);
                 Assert.Matches("selected=\"selected\" value=\"电力电缆\"[\\s\\S]*selected=\"selected\" value=\"控制电缆\"", listed.Body);
                 Assert.Contains("成功导入数据：2条", Messages(site.PostBack(listed, "ctl00$MasterLargeToolbar$btnQD")));
                 Assert.Equal("3×120:120000,4×25:30000", Scalar("select string_agg(XLXSJGBMX_XLGGID||':'||XLXSJGBMX_HSBJ::float8, ',' order by XLXSJGBMX_XLGGID)"
@@ -131,7 +123,7 @@ namespace BraraRia.CableSalesQuote.Tests
             try
             {
                 byte[] file = Sheet("客户清单", new[] { "序号", "型号", "规格" }, new[] { "1", "EX-YJV", "3×120" }, new[] { "2", "EX-YJV", "4×25" });
-                SiteFixture.Response page = Type(Type(site.Get("XLBJD_WBBJDDRInfo.aspx?p.BJDID=EXBJD00001&p.btnCallBack=x&UMID=100860043"), "txtHHS", "1"), "RowEndBox", "1");
+                SiteFixture.Response page = Typed(Typed(site.Get("XLBJD_WBBJDDRInfo.aspx?p.BJDID=EXBJD00001&p.btnCallBack=x&UMID=100860043"), "txtHHS", "1"), "RowEndBox", "1");
                 Assert.Contains("导入成功", Messages(site.PostBack(page, "ctl00$MasterLargeToolbar$ImportButton", "", "ctl00$MasterCenter$fupdPost", "outside.xls", file)));
                 Assert.Equal("客户清单", Scalar("select trim(XLWBBJDML_SHEET) from XLWBBJDML where XLWBBJDML_BJDID = 'EXBJD00001'"));
                 Assert.Equal("型号,规格", Scalar("select string_agg(trim(XLWBBJDLM_LMMC), ',' order by XLWBBJDLM_LMBH) from XLWBBJDLM where XLWBBJDLM_BJDID = 'EXBJD00001' and XLWBBJDLM_LMBH in ('02', '03')"));

@@ -16,17 +16,6 @@ namespace BraraRia.CableSalesQuote.Tests
 
         public FactorFeedbackColourTests(SiteFixture site) { this.site = site; }
 
-        /// <summary>The page with the input named name holding value, or the list named name choosing value.</summary>
-        private static SiteFixture.Response Typed(SiteFixture.Response page, string name, string value)
-        {
-            string body = Regex.Replace(page.Body, "<input[^>]*name=\"" + Regex.Escape(name) + "\"[^>]*>",
-                m => "<input value=\"" + value + "\"" + Regex.Replace(m.Value, "\\svalue=\"[^\"]*\"", "").Substring(6));
-            body = Regex.Replace(body, "(<select[^>]*name=\"" + Regex.Escape(name) + "\"[^>]*>)(.*?)(</select>)",
-                m => m.Groups[1].Value + Regex.Replace(m.Groups[2].Value.Replace(" selected=\"selected\"", ""), "value=\"" + Regex.Escape(value) + "\"",
-                    "selected=\"selected\" value=\"" + value + "\"") + m.Groups[3].Value, RegexOptions.Singleline);
-            return new SiteFixture.Response { Status = page.Status, Url = page.Url, Body = body };
-        }
-
         [Fact]
         public void RuleACardSavesBothFactorsOfAKey()
         {

@@ -6,6 +6,7 @@ using System.IO;
 using System.Text.RegularExpressions;
 using BraraRia.N_MISPRO.Data;
 using Xunit;
+using static BraraRia.CableSalesQuote.Tests.SiteFixture;
 
 namespace BraraRia.CableSalesQuote.Tests
 {
@@ -37,23 +38,6 @@ namespace BraraRia.CableSalesQuote.Tests
             }
         }
 
-        /// <summary>The page with the input name holding value, as a user types it.</summary>
-        private static SiteFixture.Response Type(SiteFixture.Response page, string name, string value)
-        {
-            string body = Regex.Replace(page.Body, "<input[^>]*name=\"" + Regex.Escape(name) + "\"[^>]*>", m =>
-                "<input value=\"" + value + "\"" + Regex.Replace(m.Value.Substring(6), "\\svalue=\"[^\"]*\"", ""));
-            return new SiteFixture.Response { Status = page.Status, Url = page.Url, Body = body };
-        }
-
-        /// <summary>The page with option value chosen in list name.</summary>
-        private static SiteFixture.Response Choose(SiteFixture.Response page, string name, string value)
-        {
-            string body = Regex.Replace(page.Body, "(<select[^>]*name=\"" + Regex.Escape(name) + "\"[^>]*>)(.*?)(</select>)", m =>
-                m.Groups[1].Value + Regex.Replace(m.Groups[2].Value.Replace(" selected=\"selected\"", ""),
-                    "<option value=\"" + Regex.Escape(value) + "\"", "$0 selected=\"selected\"") + m.Groups[3].Value, RegexOptions.Singleline);
-            return new SiteFixture.Response { Status = page.Status, Url = page.Url, Body = body };
-        }
-
         /// <summary>The dialog a page opened (window.open of its answer).</summary>
         private SiteFixture.Response Opened(SiteFixture.Response page)
         {
@@ -69,7 +53,7 @@ namespace BraraRia.CableSalesQuote.Tests
         {
             Reset();
             SiteFixture.Response dialog = site.Get("CXBJD_WLTZInfo.aspx?p.BJDID=MFBJD0001&p.BJDXH=1.0000&p.WLID=&UMID=100860046");
-            dialog = site.PostBack(Type(dialog, "ctl00$MasterCenter$txtWLID", "MFWL0001"), "ctl00$MasterCenter$txtWLID");
+            dialog = site.PostBack(Typed(dialog, "ctl00$MasterCenter$txtWLID", "MFWL0001"), "ctl00$MasterCenter$txtWLID");
             Assert.Contains("value=\"YJV 3×95\"", dialog.Body);
             site.PostBack(dialog, "ctl00$MasterLargeToolbar$btnQD");
             Assert.Equal("MFWL0001", Scalar("select xlxsbjdmx_wlid" + Lines + " and xlxsbjdmx_xh = 1"));
@@ -82,7 +66,7 @@ namespace BraraRia.CableSalesQuote.Tests
             SiteFixture.Response list = site.Get("CXBJDList.aspx?p.BJDID=MFBJD0001");
             list.Body = list.Body.Replace("name=\"ctl00$MasterCenter$grdContentGrid$chk\"", "checked=\"checked\" name=\"ctl00$MasterCenter$grdContentGrid$chk\"");
             SiteFixture.Response dialog = Opened(site.PostBack(list, "ctl00$MasterLargeToolbar$btnBatchSet"));
-            site.PostBack(Choose(dialog, "ctl00$MasterCenter$WinStatusComboBox", "Y"), "ctl00$MasterLargeToolbar$ConfirmButton");
+            site.PostBack(Typed(dialog, "ctl00$MasterCenter$WinStatusComboBox", "Y"), "ctl00$MasterLargeToolbar$ConfirmButton");
             // Won: the quoted quantity at the quoted price, 2 Km and 1.5 Km at 50000.
             Assert.Equal("Y 2.0000 100000.0000|Y 1.5000 75000.0000",
                 Scalar("select string_agg(xlxsbjdmx_zb || ' ' || xlxsbjdmx_zbsl || ' ' || xlxsbjdmx_zbje, '|' order by xlxsbjdmx_xh)" + Lines));
@@ -95,7 +79,7 @@ namespace BraraRia.CableSalesQuote.Tests
             Exec("update xlxsbjdmx set xlxsbjdmx_zb = 'Y', xlxsbjdmx_zbsl = xlxsbjdmx_bjsl, xlxsbjdmx_zbje = xlxsbjdmx_bjje,"
                 + " xlxsbjdmx_wlid = case when xlxsbjdmx_xh = 1 then 'MFWL0001' else 'MFWL0003' end where xlxsbjdmx_bjdid = 'MFBJD0001'");
             SiteFixture.Response dialog = Opened(site.PostBack(site.Get("CXBJDList.aspx?p.BJDID=MFBJD0001"), "ctl00$MasterLargeToolbar$btnQuoteConfirm"));
-            dialog = Type(Type(dialog, "ctl00$MasterCenter$txtKHID", "K0000001"), "ctl00$MasterCenter$txtTXY", "销售员一");
+            dialog = Typed(Typed(dialog, "ctl00$MasterCenter$txtKHID", "K0000001"), "ctl00$MasterCenter$txtTXY", "销售员一");
             site.PostBack(dialog, "ctl00$MasterLargeToolbar$FeedbackButton");
             // Both cables are kept in M: 2 Km and 1.5 Km are ordered as 2000 M and 1500 M.
             Assert.Equal("MFWL0001 1000.0000 2000.0000|MFWL0003 1000.0000 1500.0000",
@@ -109,7 +93,7 @@ namespace BraraRia.CableSalesQuote.Tests
             SiteFixture.Response page = site.Get("XLJGB_CLJGTZList.aspx?p.XLXSJGBMX_JGBID=MFJGB001&p.MXBH=JGB&p.BJLY=D&p.TJYS=1&p.JSBLFS=R&UMID=100860001");
             string row = Regex.Match(page.Body, "name=\"ctl00\\$MasterCenter\\$DetailGrid\\$v(\\d+)_0\" value=\"UCCU01\"").Groups[1].Value;
             Assert.NotEqual("", row);
-            site.PostBack(Type(page, "ctl00$MasterCenter$DetailGrid$v" + row + "_1", "60"), "ctl00$btnStdOK");
+            site.PostBack(Typed(page, "ctl00$MasterCenter$DetailGrid$v" + row + "_1", "60"), "ctl00$btnStdOK");
             // 60 and 13% VAT: 67.8.
             Assert.Equal("60.0000 67.8000", Scalar("select xlxsclhq_wsjg || ' ' || xlxsclhq_hsjg from xlxsclhq where xlxsclhq_jgbid = 'MFJGB001' and xlxsclhq_bjclid = 'UCCU01'"));
         }
@@ -119,8 +103,8 @@ namespace BraraRia.CableSalesQuote.Tests
         {
             Reset();
             SiteFixture.Response card = site.Get("XHJDDZBInfo.aspx?_action=ADD&UMID=100860038&ReturnUrl=%2fXHJDDZBList.aspx");
-            card = Choose(Choose(card, "ctl00$MasterCenter$cbxJGBXLXHID", "MF-YJV"), "ctl00$MasterCenter$cbxBJDXLXHID", "MF-ZRYJV");
-            card = Type(Type(Type(card, "ctl00$MasterCenter$txtZXJMSX", "300"), "ctl00$MasterCenter$txtZA", "10"), "ctl00$MasterCenter$txtXH", "5");
+            card = Typed(Typed(card, "ctl00$MasterCenter$cbxJGBXLXHID", "MF-YJV"), "ctl00$MasterCenter$cbxBJDXLXHID", "MF-ZRYJV");
+            card = Typed(Typed(Typed(card, "ctl00$MasterCenter$txtZXJMSX", "300"), "ctl00$MasterCenter$txtZA", "10"), "ctl00$MasterCenter$txtXH", "5");
             card = site.PostBack(card, "ctl00$MasterCenter$txtXH");
             // Divided by (1 - 10%) and (1 - 5%): 1 / 0.855.
             Assert.Contains("value=\"1.169591\"", card.Body);
@@ -133,9 +117,9 @@ namespace BraraRia.CableSalesQuote.Tests
         {
             SiteFixture.Response form = site.PostBack(site.Get("CXJGB_XLXHList.aspx"), "ctl00$btnStdQuery");
             Assert.Contains("<option value=\"MFJGB001\"", form.Body);
-            form = site.PostBack(Choose(form, "ctl00$MasterCenter$cbxJGB", "MFJGB001"), "ctl00$MasterCenter$cbxJGB");
-            form = Choose(Choose(form, "ctl00$MasterCenter$cbxXSFS", "2"), "ctl00$MasterCenter$cbxXH", "MF-YJV");
-            SiteFixture.Response list = site.PostBack(Choose(Choose(form, "ctl00$MasterCenter$cbxBZ", "GB"), "ctl00$MasterCenter$cbxDYDJ", "0.6/1kV"), "ctl00$btnStdQuery");
+            form = site.PostBack(Typed(form, "ctl00$MasterCenter$cbxJGB", "MFJGB001"), "ctl00$MasterCenter$cbxJGB");
+            form = Typed(Typed(form, "ctl00$MasterCenter$cbxXSFS", "2"), "ctl00$MasterCenter$cbxXH", "MF-YJV");
+            SiteFixture.Response list = site.PostBack(Typed(Typed(form, "ctl00$MasterCenter$cbxBZ", "GB"), "ctl00$MasterCenter$cbxDYDJ", "0.6/1kV"), "ctl00$btnStdQuery");
             // Row 3 (cores) under the cross-sections 95 and 120, row 4 under 25.
             Assert.Matches(">3<[\\s\\S]*?>169500<[\\s\\S]*?>214700<[\\s\\S]*?>4<[\\s\\S]*?>67800<", list.Body);
         }
@@ -144,7 +128,7 @@ namespace BraraRia.CableSalesQuote.Tests
         public void ModelNavigationShowsItsSectionsAndTicksTheModelsMarkup()
         {
             SiteFixture.Response page = site.Get("XHDHBJInfo.aspx?UMID=100860100");
-            page = site.PostBack(Type(page, "ctl00$MasterCenter$txtXLXHID", "MF-VV22"), "ctl00$MasterCenter$txtXLXHID");
+            page = site.PostBack(Typed(page, "ctl00$MasterCenter$txtXLXHID", "MF-VV22"), "ctl00$MasterCenter$txtXLXHID");
             Assert.Contains("--型号加点对照表---", page.Body);
             Assert.Contains("型号加点对照表√", page.Body);
             Assert.DoesNotMatch(">lbl[A-Z]", page.Body);

@@ -8,6 +8,7 @@ using System.Net;
 using System.Text.RegularExpressions;
 using BraraRia.N_MISPRO.Data;
 using Xunit;
+using static BraraRia.CableSalesQuote.Tests.SiteFixture;
 
 namespace BraraRia.CableSalesQuote.Tests
 {
@@ -19,14 +20,6 @@ namespace BraraRia.CableSalesQuote.Tests
 
         public ListCardJobTests(SiteFixture site) { this.site = site; }
 
-        /// <summary>The page with the input named …name given another value, as a user types it.</summary>
-        private static SiteFixture.Response Type(SiteFixture.Response page, string name, string value)
-        {
-            string body = Regex.Replace(page.Body, "<input[^>]*name=\"([^\"]*\\$)?" + Regex.Escape(name) + "\"[^>]*>",
-                m => Regex.Replace(m.Value, "\\svalue=\"[^\"]*\"", "").Replace("<input", "<input value=\"" + WebUtility.HtmlEncode(value) + "\""));
-            return new SiteFixture.Response { Status = page.Status, Url = page.Url, Body = body };
-        }
-
         /// <summary>The list with a row selected (clicked), queried first through its query form when it shows none.</summary>
         private SiteFixture.Response ListWithRow(string list, string keyPart)
         {
@@ -34,7 +27,7 @@ namespace BraraRia.CableSalesQuote.Tests
             if (!r.Body.Contains("data-keys=")) r = site.PostBack(site.PostBack(r, "ctl00$btnStdQuery"), "ctl00$btnStdQuery");
             MatchCollection rows = Regex.Matches(r.Body, "data-keys=\"([^\"]*)\"");
             for (int i = 0; i < rows.Count; i++)
-                if (WebUtility.HtmlDecode(rows[i].Groups[1].Value).Contains(keyPart)) return Type(r, "__LISTSEL", i.ToString());
+                if (WebUtility.HtmlDecode(rows[i].Groups[1].Value).Contains(keyPart)) return Typed(r, "__LISTSEL", i.ToString());
             throw new InvalidOperationException(list + " shows no row of " + keyPart);
         }
 
@@ -73,7 +66,7 @@ namespace BraraRia.CableSalesQuote.Tests
         public void QuoteCopiedFromTheListHasItsLines()
         {
             SiteFixture.Response copy = site.Get(Opened(site.PostBack(ListWithRow("XLBJDList.aspx", "XLXSBJD_BJDID=QTBJD0001"), "ctl00$btnCopy")));
-            SiteFixture.Response saved = site.PostBack(Type(copy, "txtJY", "1"), "ctl00$btnStdSave");
+            SiteFixture.Response saved = site.PostBack(Typed(copy, "txtJY", "1"), "ctl00$btnStdSave");
             Assert.Contains("保存成功", saved.Body);
             string id = Regex.Match(Regex.Match(saved.Body, "<input[^>]*name=\"[^\"]*\\$txtBJDID\"[^>]*>").Value, "\\svalue=\"([^\"]*)\"").Groups[1].Value;
             try
@@ -100,7 +93,7 @@ namespace BraraRia.CableSalesQuote.Tests
                 foreach (string price in new[] { "70000", "71000" })
                 {
                     SiteFixture.Response card = site.Get(Opened(site.PostBack(list, "ctl00$btnStdEdit")));
-                    Assert.Contains("保存成功", site.PostBack(Type(card, "txtHSJG", price), "ctl00$btnStdSave").Body);
+                    Assert.Contains("保存成功", site.PostBack(Typed(card, "txtHSJG", price), "ctl00$btnStdSave").Body);
                 }
                 Assert.Equal(71000m, Convert.ToDecimal(db.ExecScalar(new SqlBuilder(db) { Text = "select XLXSWLHQ_HSJG from XLXSWLHQ where XLXSWLHQ_WLID = 'SAWL0001' and XLXSWLHQ_YXQS = current_date" })));
             }
@@ -120,7 +113,7 @@ namespace BraraRia.CableSalesQuote.Tests
                 // A material priced by its items (BJHQ 2) needs its item chosen too.
                 dialog.Body = Regex.Replace(dialog.Body, "(grdFZZTCLYL\\$v0_6\">)<option value=\"\" selected=\"selected\">", "$1<option value=\"\">")
                     .Replace("<option value=\"SAWL0001\"", "<option selected=\"selected\" value=\"SAWL0001\"");
-                SiteFixture.Response ok = site.PostBack(Type(dialog, "grdFZZTCLYL$v0_5", "2.5"), "ctl00$btnStdOK");
+                SiteFixture.Response ok = site.PostBack(Typed(dialog, "grdFZZTCLYL$v0_5", "2.5"), "ctl00$btnStdOK");
                 Assert.Contains("已完成材料用量", Regex.Unescape(ok.Body));
                 // The table's unit Kg/Km is the program's own (KM): the usage is kept as entered.
                 Assert.Equal(2.5m, Convert.ToDecimal(db.ExecScalar(new SqlBuilder(db) { Text = usage })));

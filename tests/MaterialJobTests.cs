@@ -8,6 +8,7 @@ using System.Net;
 using System.Text.RegularExpressions;
 using BraraRia.N_MISPRO.Data;
 using Xunit;
+using static BraraRia.CableSalesQuote.Tests.SiteFixture;
 
 namespace BraraRia.CableSalesQuote.Tests
 {
@@ -22,22 +23,6 @@ namespace BraraRia.CableSalesQuote.Tests
 
         private string Scalar(string sql) { return Convert.ToString(db.ExecScalar(new SqlBuilder(db) { Text = sql })); }
         private void Exec(string sql) { db.ExecSQL(new SqlBuilder(db) { Text = sql }); }
-
-        /// <summary>The page with the input named …name given another value, as a user types it.</summary>
-        private static SiteFixture.Response Type(SiteFixture.Response page, string name, string value)
-        {
-            string body = Regex.Replace(page.Body, "<input[^>]*name=\"([^\"]*\\$)?" + Regex.Escape(name) + "\"[^>]*>",
-                m => Regex.Replace(m.Value, "\\svalue=\"[^\"]*\"", "").Replace("<input", "<input value=\"" + WebUtility.HtmlEncode(value) + "\""));
-            return new SiteFixture.Response { Status = page.Status, Url = page.Url, Body = body };
-        }
-
-        /// <summary>The page with value chosen in the list named …name (and the answer Y to its confirm boxes).</summary>
-        private static SiteFixture.Response Choose(SiteFixture.Response page, string name, string value)
-        {
-            string body = Regex.Replace(page.Body, "(<select[^>]*name=\"([^\"]*\\$)?" + Regex.Escape(name) + "\".*?</select>)",
-                m => m.Value.Replace(" selected=\"selected\"", "").Replace("<option value=\"" + value + "\"", "<option selected=\"selected\" value=\"" + value + "\""), RegexOptions.Singleline);
-            return new SiteFixture.Response { Status = page.Status, Url = page.Url, Body = body };
-        }
 
         private static SiteFixture.Response Yes(SiteFixture.Response page, string key)
         {
@@ -60,9 +45,9 @@ namespace BraraRia.CableSalesQuote.Tests
                 MatchCollection rows = Regex.Matches(list.Body, "data-keys=\"([^\"]*)\"");
                 int row = 0;
                 while (!rows[row].Groups[1].Value.Contains("MTWL01")) row++;
-                SiteFixture.Response card = site.Get(Regex.Unescape(Regex.Match(site.PostBack(Type(list, "__LISTSEL", row.ToString()), "ctl00$btnStdEdit").Body, "window\\.open\\('([^']*)'").Groups[1].Value));
+                SiteFixture.Response card = site.Get(Regex.Unescape(Regex.Match(site.PostBack(Typed(list, "__LISTSEL", row.ToString()), "ctl00$btnStdEdit").Body, "window\\.open\\('([^']*)'").Groups[1].Value));
                 Assert.Equal("13.00", Value(card, "txtZZSL"));
-                SiteFixture.Response priced = site.PostBack(Type(card, "txtHSJG", "113"), Regex.Match(card.Body, "name=\"([^\"]*txtHSJG)\"").Groups[1].Value);
+                SiteFixture.Response priced = site.PostBack(Typed(card, "txtHSJG", "113"), Regex.Match(card.Body, "name=\"([^\"]*txtHSJG)\"").Groups[1].Value);
                 Assert.Contains("保存成功", site.PostBack(priced, "ctl00$btnStdSave").Body);
                 Assert.Equal(100m, decimal.Parse(Scalar("select XLXSWLHQ_WSJG from XLXSWLHQ where XLXSWLHQ_WLID = 'MTWL01' and XLXSWLHQ_JGBID = ' '")));
             }
@@ -73,9 +58,9 @@ namespace BraraRia.CableSalesQuote.Tests
         public void UsageListWeighsTheRowsOfTheSizeTableVersionPicked()
         {
             SiteFixture.Response form = site.PostBack(site.Get("CLYLList.aspx?UMID=100860014"), "ctl00$btnStdQuery");
-            form = site.PostBack(Choose(form, "JgczbComboBox", "MTJG01|1"), "ctl00$MasterCenter$JgczbComboBox");
+            form = site.PostBack(Typed(form, "JgczbComboBox", "MTJG01|1"), "ctl00$MasterCenter$JgczbComboBox");
             Assert.Equal("1", Value(form, "JgczbVersionText"));
-            SiteFixture.Response list = site.PostBack(Choose(form, "WorkflowComboBox", "A"), "ctl00$btnStdQuery");
+            SiteFixture.Response list = site.PostBack(Typed(form, "WorkflowComboBox", "A"), "ctl00$btnStdQuery");
             Assert.Contains("<th scope=\"col\">测试铝</th><th scope=\"col\">测试绝缘料</th>", list.Body);
             SiteFixture.Response done = site.PostBack(Yes(list, "IsQD"), "ctl00$MasterLargeToolbar$CalculateMaterialWeightButton");
             Assert.Contains("材料重量计算完成", Messages(done));
@@ -87,7 +72,7 @@ namespace BraraRia.CableSalesQuote.Tests
         public void CostQueryFormFillsTheVersionOfTheSizeTablePicked()
         {
             SiteFixture.Response form = site.PostBack(site.Get("CLCBList.aspx"), "ctl00$btnStdQuery");
-            form = site.PostBack(Choose(form, "JgczbComboBox", "MTJG03|1"), "ctl00$MasterCenter$JgczbComboBox");
+            form = site.PostBack(Typed(form, "JgczbComboBox", "MTJG03|1"), "ctl00$MasterCenter$JgczbComboBox");
             Assert.Equal("1", Value(form, "JgczbBbidTextBox"));
         }
 
@@ -146,10 +131,10 @@ namespace BraraRia.CableSalesQuote.Tests
         public void CatalogueImportAsksBeforeReplacingItsItemsThenOpensTheLayout()
         {
             SiteFixture.Response form = site.PostBack(site.Get("CPWLCLLYHZList.aspx"), "ctl00$btnStdQuery");
-            SiteFixture.Response list = site.PostBack(Choose(form, "cbxCPWLML", "MTML01"), "ctl00$btnStdQuery");
+            SiteFixture.Response list = site.PostBack(Typed(form, "cbxCPWLML", "MTML01"), "ctl00$btnStdQuery");
             SiteFixture.Response asked = site.PostBack(list, "ctl00$MasterLargeToolbar$btnDR");
             Assert.Contains("ShowConfirm('是否清空已有记录重新导入？','ctl00_MasterLargeToolbar_btnDR'", asked.Body);
-            SiteFixture.Response agreed = site.PostBack(Type(asked, "txtInfo", "true"), "ctl00$MasterLargeToolbar$btnDR");
+            SiteFixture.Response agreed = site.PostBack(Typed(asked, "txtInfo", "true"), "ctl00$MasterLargeToolbar$btnDR");
             Assert.Contains("BBYS_YSSJ.aspx", Regex.Unescape(agreed.Body));
         }
 
@@ -166,7 +151,7 @@ namespace BraraRia.CableSalesQuote.Tests
                 Assert.Contains("FZ|辐照交联", steps.Body);
                 SiteFixture.Response dialog = site.Get("BJCPFZGX_SZFZFInfo.aspx?" + Product + "&p.txtOpen=x");
                 Assert.Contains(Scalar("select XLXSTZYZ_YZMC from XLXSTZYZ where XLXSTZYZ_MXBH = 'BJD' and XLXSTZYZ_YZID = 'BJ11'"), dialog.Body);
-                site.PostBack(Type(dialog, "txtYZZ", "150"), "ctl00$MasterInfo$btnQD");
+                site.PostBack(Typed(dialog, "txtYZZ", "150"), "ctl00$MasterInfo$btnQD");
                 Assert.Equal(150m, decimal.Parse(Scalar(value)));
             }
             finally { Exec("delete from XLXSBJDYZZA where XLXSBJDYZZA_JGBID = 'A0000001' and XLXSBJDYZZA_XLXHID = 'YJV'; update XLXSTZYZ set XLXSTZYZ_QYGYGXXD = 'N' where XLXSTZYZ_MXBH = 'BJD' and XLXSTZYZ_YZID = 'BJ11'"); }
@@ -180,7 +165,7 @@ namespace BraraRia.CableSalesQuote.Tests
             try
             {
                 SiteFixture.Response form = site.PostBack(site.Get("CLQDList.aspx"), "ctl00$btnStdQuery");
-                form = site.PostBack(Choose(form, "cbxJGCZB", "MTJG03|1"), "ctl00$MasterCenter$cbxJGCZB");
+                form = site.PostBack(Typed(form, "cbxJGCZB", "MTJG03|1"), "ctl00$MasterCenter$cbxJGCZB");
                 SiteFixture.Response list = site.PostBack(site.PostBack(form, "ctl00$btnStdQuery"), "ctl00$MasterLargeToolbar$btnAppendMaterial", "dropdown");
                 Assert.Matches("<option value=\"JZ10\\|CU\\|铜价加点\\|10000001\">\\s*铜价加点", list.Body);
                 SiteFixture.Response done = site.PostBack(Yes(list, "IsQD"), "ctl00$MasterLargeToolbar$btnAppendMaterial", "menu:JZ10|CU|铜价加点|10000001");
@@ -198,7 +183,7 @@ namespace BraraRia.CableSalesQuote.Tests
             {
                 SiteFixture.Response dialog = site.Get("CLWL_DRInfo.aspx");
                 Assert.Contains("产品物料类别不允许为空", Messages(site.PostBack(dialog, "ctl00$MasterLargeToolbar$ConfirmButton")));
-                dialog = Choose(Choose(Choose(dialog, "PlantDropDown", "1000"), "ProductCategoryDropDown", "01"), "MaterialCategoryDropDown", "02");
+                dialog = Typed(Typed(Typed(dialog, "PlantDropDown", "1000"), "ProductCategoryDropDown", "01"), "MaterialCategoryDropDown", "02");
                 Assert.Contains("导入完成", Messages(site.PostBack(dialog, "ctl00$MasterLargeToolbar$ConfirmButton")));
                 Assert.Equal("1", Scalar("select count(*) from XLXSBJCLWL where XLXSBJCLWL_WLID = 'MTWL03'"));
             }

@@ -1,6 +1,7 @@
 using System.Text.RegularExpressions;
 using BraraRia.N_MISPRO.Data;
 using Xunit;
+using static BraraRia.CableSalesQuote.Tests.SiteFixture;
 
 namespace BraraRia.CableSalesQuote.Tests
 {
@@ -14,25 +15,6 @@ namespace BraraRia.CableSalesQuote.Tests
         private readonly SiteFixture site;
 
         public OpenedPageTests(SiteFixture site) { this.site = site; }
-
-        /// <summary>The page with the input (or text area) name holding value, as a user types it.</summary>
-        private static SiteFixture.Response Type(SiteFixture.Response page, string name, string value)
-        {
-            string n = Regex.Escape(name);
-            string body = Regex.Replace(page.Body, "<input[^>]*name=\"" + n + "\"[^>]*>", m =>
-                "<input value=\"" + value + "\"" + Regex.Replace(m.Value.Substring(6), "\\svalue=\"[^\"]*\"", ""));
-            body = Regex.Replace(body, "(<textarea[^>]*name=\"" + n + "\"[^>]*>)[^<]*", m => m.Groups[1].Value + value);
-            return new SiteFixture.Response { Status = page.Status, Url = page.Url, Body = body };
-        }
-
-        /// <summary>The page with option value chosen in list name.</summary>
-        private static SiteFixture.Response Choose(SiteFixture.Response page, string name, string value)
-        {
-            string body = Regex.Replace(page.Body, "(<select[^>]*name=\"" + Regex.Escape(name) + "\"[^>]*>)(.*?)(</select>)", m =>
-                m.Groups[1].Value + Regex.Replace(m.Groups[2].Value.Replace(" selected=\"selected\"", ""),
-                    "<option value=\"" + Regex.Escape(value) + "\"", "$0 selected=\"selected\"") + m.Groups[3].Value, RegexOptions.Singleline);
-            return new SiteFixture.Response { Status = page.Status, Url = page.Url, Body = body };
-        }
 
         /// <summary>The page with check box name ticked.</summary>
         private static SiteFixture.Response Tick(SiteFixture.Response page, string name)
@@ -63,8 +45,8 @@ namespace BraraRia.CableSalesQuote.Tests
         {
             // BJYFList's new button: method 1 (运价运重), a rate a ton for each weight band and a floor.
             SiteFixture.Response card = site.Get("BJYF_YJYZInfo.aspx?p.XLXSBJDQYFZB_YFJSFS=1&_action=ADD&UMID=100860071");
-            card = site.PostBack(Choose(card, "ctl00$MasterCenter$cbxKHSZDPRO", "110000"), "ctl00$MasterCenter$cbxKHSZDPRO");
-            card = Type(Type(Type(card, "ctl00$MasterCenter$txtDQYFXX", "500"), Band(card, "T1", 2), "120"), Band(card, "T2", 2), "100");
+            card = site.PostBack(Typed(card, "ctl00$MasterCenter$cbxKHSZDPRO", "110000"), "ctl00$MasterCenter$cbxKHSZDPRO");
+            card = Typed(Typed(Typed(card, "ctl00$MasterCenter$txtDQYFXX", "500"), Band(card, "T1", 2), "120"), Band(card, "T2", 2), "100");
             site.PostBack(card, "ctl00$btnStdOK");
             Assert.Equal("120.0000", Scalar("select xlxsbjdqyfb_yfdj from xlxsbjdqyfb where xlxsbjdqyfb_xzqhid = '110000' and xlxsbjdqyfb_yfjzqh = 'T1'"));
             Assert.Equal("500.0000", Scalar("select xlxsbjdqyfzb_dqyfxx from xlxsbjdqyfzb where xlxsbjdqyfzb_xzqhid = '110000' and xlxsbjdqyfzb_yfjsfs = '1'"));
@@ -73,12 +55,12 @@ namespace BraraRia.CableSalesQuote.Tests
 
             // Method 3 (运距运重): a distance, and a rate a ton and kilometre for each band.
             card = site.Get("BJYF_YJYZInfo.aspx?p.XLXSBJDQYFZB_YFJSFS=3&_action=ADD&UMID=100860071");
-            card = site.PostBack(Choose(card, "ctl00$MasterCenter$cbxKHSZDPRO", "310000"), "ctl00$MasterCenter$cbxKHSZDPRO");
-            card = Type(Type(Type(card, "ctl00$MasterCenter$txtYJ", "300"), Band(card, "T1", 3), "8"), Band(card, "T2", 3), "6");
+            card = site.PostBack(Typed(card, "ctl00$MasterCenter$cbxKHSZDPRO", "310000"), "ctl00$MasterCenter$cbxKHSZDPRO");
+            card = Typed(Typed(Typed(card, "ctl00$MasterCenter$txtYJ", "300"), Band(card, "T1", 3), "8"), Band(card, "T2", 3), "6");
             site.PostBack(card, "ctl00$btnStdOK");
             Assert.Equal("6.0000", Scalar("select xlxsbjdqyfb_ysfl from xlxsbjdqyfb where xlxsbjdqyfb_xzqhid = '310000' and xlxsbjdqyfb_yfjzqh = 'T2'"));
             SiteFixture.Response form = site.PostBack(list, "ctl00$btnStdQuery");
-            list = site.PostBack(Choose(form, "ctl00$MasterCenter$cbxYFJSFS", "3"), "ctl00$btnStdQuery");
+            list = site.PostBack(Typed(form, "ctl00$MasterCenter$cbxYFJSFS", "3"), "ctl00$btnStdQuery");
             Assert.Contains(">6.00<", list.Body);
             Assert.Contains(">300.0000<", list.Body);
         }
@@ -92,7 +74,7 @@ namespace BraraRia.CableSalesQuote.Tests
             string stamp = Regex.Unescape(Regex.Match(list.Body, "txtTimeSpan'\\).value = '([^']*)'").Groups[1].Value);
             SiteFixture.Response dialog = site.Get(Regex.Unescape(Regex.Match(list.Body, "window.open\\('/?([^']*)'").Groups[1].Value));
             Assert.Contains("报价产品 | 型号/型号-电压", dialog.Body);
-            dialog = Type(dialog, "ctl00$MasterCenter$txtFZNR", "YJV 3×95\tYJV\t3×95\tGB\t0.6/1kV\t\tkm\t2\t100.5\t\tN\nVV 4×25\tVV\t4×25\tGB\t0.6/1kV\t\tkm\t3\t50\t\tN");
+            dialog = Typed(dialog, "ctl00$MasterCenter$txtFZNR", "YJV 3×95\tYJV\t3×95\tGB\t0.6/1kV\t\tkm\t2\t100.5\t\tN\nVV 4×25\tVV\t4×25\tGB\t0.6/1kV\t\tkm\t3\t50\t\tN");
             site.PostBack(dialog, "ctl00$MasterLargeToolbar$btnQD");
             string ml = " from xlwbbjdml where xlwbbjdml_drsj = '" + stamp.Split('|')[1] + "' and xlwbbjdml_whrid = '" + SiteFixture.User + "'";
             string wbbjdid = Scalar("select xlwbbjdml_wbbjdid" + ml);
@@ -101,7 +83,7 @@ namespace BraraRia.CableSalesQuote.Tests
             // The list lists the import the dialog made.
             Assert.Contains(">" + wbbjdid + "<", site.Get("XLBJD_WBBJDDRList.aspx").Body);
             // On the dialog's closing the list finds the import by its stamp and opens its lines' page.
-            SiteFixture.Response opened = site.PostBack(Type(list, "ctl00$MasterInfo$txtTimeSpan", stamp), "ctl00$MasterLargeToolbar$btnOpenFZR");
+            SiteFixture.Response opened = site.PostBack(Typed(list, "ctl00$MasterInfo$txtTimeSpan", stamp), "ctl00$MasterLargeToolbar$btnOpenFZR");
             SiteFixture.Response lines = site.Get(Regex.Unescape(Regex.Match(opened.Body, "window.open\\('/?([^']*)'").Groups[1].Value));
             Assert.Contains("CableExternalQuoteDetailList.aspx", lines.Url);
             Assert.Contains("value=\"" + wbbjdid + "\"", lines.Body);
@@ -119,7 +101,7 @@ namespace BraraRia.CableSalesQuote.Tests
             // Its query form (the module's XLBJD_BJLRInfo): the lines, bought-in products apart, subtotals.
             SiteFixture.Response form = site.PostBack(list, "ctl00$btnStdQuery");
             Assert.Contains("XLBJD_BJLRInfo.aspx", form.Url);
-            form = Choose(form, "ctl00$MasterCenter$cbxHZFS", "4");
+            form = Typed(form, "ctl00$MasterCenter$cbxHZFS", "4");
             foreach (string box in new[] { "chkXSMX", "chkXSXJ", "chkWGXJ" }) form = Tick(form, "ctl00$MasterCenter$" + box);
             list = site.PostBack(form, "ctl00$btnStdQuery");
             Assert.Contains("XLBJD_BJLRList.aspx", list.Url);
@@ -135,7 +117,7 @@ namespace BraraRia.CableSalesQuote.Tests
             // StandardColorListPage (opened by XSBJYWPZInfo) opens its card for a new record and for a row.
             SiteFixture.Response list = site.Get("StandardColorListPage.aspx");
             SiteFixture.Response card = site.Get(System.Net.WebUtility.HtmlDecode(Regex.Match(list.Body, "name=\"__LISTNEWURL\"[^>]*value=\"([^\"]*)\"").Groups[1].Value));
-            card = Type(Choose(card, "ctl00$MasterCenter$cbxXLBZID", "GB"), "ctl00$MasterCenter$txtTXS", "#FF0000");
+            card = Typed(Typed(card, "ctl00$MasterCenter$cbxXLBZID", "GB"), "ctl00$MasterCenter$txtTXS", "#FF0000");
             site.PostBack(card, "ctl00$btnStdSave");
             Assert.Equal("#FF0000", Scalar("select xlxsbjbztxs_txs from xlxsbjbztxs where xlxsbjbztxs_xlbzid = 'GB'"));
             list = site.Get("StandardColorListPage.aspx");
@@ -161,7 +143,7 @@ namespace BraraRia.CableSalesQuote.Tests
             SiteFixture.Response list = site.Get("XLBJD_WBBJDMX_XHTHList.aspx?p.WBBJDID=&p.SELBJDID=&p.SFYC=Y");
             SiteFixture.Response form = site.PostBack(list, "ctl00$btnStdQuery");
             Assert.Contains("XLBJD_WBBJDMX_XHTHQuery.aspx", form.Url);
-            list = site.PostBack(Type(form, "ctl00$MasterCenter$txtWBXLXHID", "OP-WB2"), "ctl00$btnStdQuery");
+            list = site.PostBack(Typed(form, "ctl00$MasterCenter$txtWBXLXHID", "OP-WB2"), "ctl00$btnStdQuery");
             Assert.Contains(">OP-WB2<", list.Body);
             Assert.DoesNotContain(">OP-WB1<", list.Body);
         }

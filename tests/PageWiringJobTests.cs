@@ -10,6 +10,7 @@ using System.Net;
 using System.Text.RegularExpressions;
 using BraraRia.N_MISPRO.Data;
 using Xunit;
+using static BraraRia.CableSalesQuote.Tests.SiteFixture;
 
 namespace BraraRia.CableSalesQuote.Tests
 {
@@ -24,14 +25,6 @@ namespace BraraRia.CableSalesQuote.Tests
         private string Scalar(string sql) { return Convert.ToString(db.ExecScalar(new SqlBuilder(db) { Text = sql })); }
         private void Exec(string sql) { db.ExecSQL(new SqlBuilder(db) { Text = sql }); }
         private static string Messages(SiteFixture.Response page) { return WebUtility.HtmlDecode(Regex.Unescape(page.Body)); }
-
-        /// <summary>The page with the input named …name given another value, as a user types it.</summary>
-        private static SiteFixture.Response Type(SiteFixture.Response page, string name, string value)
-        {
-            string body = Regex.Replace(page.Body, "<input[^>]*name=\"([^\"]*\\$)?" + Regex.Escape(name) + "\"[^>]*>",
-                m => Regex.Replace(m.Value, "\\svalue=\"[^\"]*\"", "").Replace("<input", "<input value=\"" + WebUtility.HtmlEncode(value) + "\""));
-            return new SiteFixture.Response { Status = page.Status, Url = page.Url, Body = body };
-        }
 
         [Fact]
         public void ExpansionMarkupsAreImportedByTheOkButton()
@@ -72,7 +65,7 @@ namespace BraraRia.CableSalesQuote.Tests
                 Assert.Matches("function CellClick\\((\\w+), (\\w+), (\\w+), (\\w+)\\) \\{\\s*PageCtrl\\('txtYZZ_JGBID'\\)\\.value = \\1;\\s*PageCtrl\\('txtYZZ_CPMLID'\\)\\.value = \\2;"
                     + "\\s*PageCtrl\\('txtYZZ_ZXJMSX'\\)\\.value = \\3;\\s*PageCtrl\\('txtYZZ_ZXJMXX'\\)\\.value = \\4;\\s*PageCtrl\\('btnYZZTZ'\\)\\.click\\(\\);", list.Body);
                 string[] fields = { "txtYZZ_JGBID", "txtYZZ_CPMLID", "txtYZZ_ZXJMSX", "txtYZZ_ZXJMXX" };
-                for (int i = 0; i < 4; i++) list = Type(list, fields[i], link.Groups[i + 1].Value);
+                for (int i = 0; i < 4; i++) list = Typed(list, fields[i], link.Groups[i + 1].Value);
                 SiteFixture.Response opened = site.PostBack(list, "ctl00$MasterLargeToolbar$btnYZZTZ");
                 string url = Regex.Unescape(Regex.Match(opened.Body, "window\\.open\\('([^']*)'").Groups[1].Value);
                 Assert.Contains("TZYZBJC_YZZTZInfo.aspx", url);

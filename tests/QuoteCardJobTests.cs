@@ -24,14 +24,6 @@ namespace BraraRia.CableSalesQuote.Tests
             return "XLBJDInfo.aspx?p.XLXSBJD_BJDID=" + bjdid + "&UMID=100860000&_action=" + action;
         }
 
-        /// <summary>The page with the input named name holding value (as a user types it).</summary>
-        private static SiteFixture.Response Typed(SiteFixture.Response page, string name, string value)
-        {
-            string body = Regex.Replace(page.Body, "<input[^>]*name=\"" + Regex.Escape(name) + "\"[^>]*>",
-                m => Regex.Replace(m.Value, "\\svalue=\"[^\"]*\"", "").Replace("<input", "<input value=\"" + WebUtility.HtmlEncode(value) + "\""));
-            return new SiteFixture.Response { Status = page.Status, Url = page.Url, Body = body };
-        }
-
         /// <summary>The address of the dialog a postback opened.</summary>
         private static string Opened(SiteFixture.Response page)
         {

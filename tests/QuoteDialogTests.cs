@@ -29,14 +29,6 @@ namespace BraraRia.CableSalesQuote.Tests
                 + " XLXSBJDMX_BJJE=case when XLXSBJDMX_XH=1 then 10000 else 5000 end where XLXSBJDMX_BJDID='QTBJD0017'");
         }
 
-        /// <summary>The page with the input named name holding value (as a user types it).</summary>
-        private static SiteFixture.Response Typed(SiteFixture.Response page, string name, string value)
-        {
-            string body = Regex.Replace(page.Body, "<input[^>]*name=\"" + Regex.Escape(name) + "\"[^>]*>",
-                m => "<input value=\"" + value + "\"" + Regex.Replace(m.Value, "\\svalue=\"[^\"]*\"", "").Substring(6));
-            return new SiteFixture.Response { Status = page.Status, Url = page.Url, Body = body };
-        }
-
         /// <summary>Chooses a tool button's menu item on the card and opens the dialog it opens.</summary>
         private SiteFixture.Response OpenFromMenu(string button, string item)
         {
@@ -133,7 +125,7 @@ namespace BraraRia.CableSalesQuote.Tests
                 string rows = "[{\"0\":\"序号\",\"1\":\"型号\",\"2\":\"规格\",\"3\":\"标准\",\"4\":\"电压等级\",\"5\":\"计量单位\",\"6\":\"报价数量\",\"7\":\"报价\"},"
                     + "{\"序号\":\"1\",\"型号\":\"YJV\",\"规格\":\"3*120\",\"标准\":\"GB\",\"电压等级\":\"0.6/1kV\",\"计量单位\":\"米\",\"报价数量\":\"300\",\"报价\":\"\"},"
                     + "{\"序号\":\"2\",\"型号\":\"VV\",\"规格\":\"4*35\",\"标准\":\"GB\",\"电压等级\":\"0.6/1kV\",\"计量单位\":\"米\",\"报价数量\":\"50\",\"报价\":\"60\"}]";
-                SiteFixture.Response closed = site.PostBack(Typed(dialog, "ctl00$MasterInfo$txttabledata", WebUtility.HtmlEncode(rows)), "ctl00$MasterLargeToolbar$SubmitButton");
+                SiteFixture.Response closed = site.PostBack(Typed(dialog, "ctl00$MasterInfo$txttabledata", rows), "ctl00$MasterLargeToolbar$SubmitButton");
                 Assert.True(closed.Body.Contains("btnRefreshCLHQTZ');if(b)b.click()"), Regex.Match(closed.Body, "alert\\([^)]*\\)").Value);
                 // The price table's 80 for YJV 3×120 (spec written in the configured style), the pasted 60 for VV.
                 Assert.Equal("3×120|80.00|24000.00", Line("YJV", "3_120"));

@@ -7,6 +7,7 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using BraraRia.N_MISPRO.Data;
 using Xunit;
+using static BraraRia.CableSalesQuote.Tests.SiteFixture;
 
 namespace BraraRia.CableSalesQuote.Tests
 {
@@ -20,22 +21,6 @@ namespace BraraRia.CableSalesQuote.Tests
 
         private string Scalar(string sql) { return Convert.ToString(db.ExecScalar(new SqlBuilder(db) { Text = sql })); }
 
-        /// <summary>The page with the input named …name given another value, as a user types it.</summary>
-        private static SiteFixture.Response Type(SiteFixture.Response page, string name, string value)
-        {
-            string body = Regex.Replace(page.Body, "<input[^>]*name=\"([^\"]*\\$)?" + Regex.Escape(name) + "\"[^>]*>",
-                m => Regex.Replace(m.Value, "\\svalue=\"[^\"]*\"", "").Replace("<input", "<input value=\"" + WebUtility.HtmlEncode(value) + "\""));
-            return new SiteFixture.Response { Status = page.Status, Url = page.Url, Body = body };
-        }
-
-        /// <summary>The page with value chosen in the list named …name.</summary>
-        private static SiteFixture.Response Choose(SiteFixture.Response page, string name, string value)
-        {
-            string body = Regex.Replace(page.Body, "(<select[^>]*name=\"([^\"]*\\$)?" + Regex.Escape(name) + "\".*?</select>)",
-                m => m.Value.Replace(" selected=\"selected\"", "").Replace("<option value=\"" + value + "\"", "<option selected=\"selected\" value=\"" + value + "\""), RegexOptions.Singleline);
-            return new SiteFixture.Response { Status = page.Status, Url = page.Url, Body = body };
-        }
-
         private static SiteFixture.Response Yes(SiteFixture.Response page, string key)
         {
             return new SiteFixture.Response { Status = page.Status, Url = page.Url, Body = page.Body.Replace("</form>", "<input type=\"hidden\" name=\"__CONFIRM_" + key + "\" value=\"Y\"></form>") };
@@ -45,7 +30,7 @@ namespace BraraRia.CableSalesQuote.Tests
         public void UsageUnitChangeKeepsTheLinesRuleValuesOfFactorsElevenToTwenty()
         {
             SiteFixture.Response card = site.Get("XLBJDInfo.aspx?p.XLXSBJD_BJDID=QRBJD0013&UMID=100860000&_action=Edit");
-            card = site.PostBack(Choose(card, "cbxSYDWID", "02"), "ctl00$MasterCenter$cbxSYDWID");
+            card = site.PostBack(Typed(card, "cbxSYDWID", "02"), "ctl00$MasterCenter$cbxSYDWID");
             SiteFixture.Response saved = site.PostBack(card, "ctl00$btnStdSave");
             Assert.True(saved.Body.Contains("保存成功"), Regex.Match(saved.Body, "alert\\([^)]*\\)|Exception[^<]{0,300}").Value);
             // Unit 02's rule B value 3 beside the line's own rule E value 10: 10 metres at 80 + 3 + 10.
@@ -74,7 +59,7 @@ namespace BraraRia.CableSalesQuote.Tests
         public void PastedProductsTakeTheConfiguredStandardAndThePriceTablesPrice()
         {
             SiteFixture.Response page = site.Get("XLXSBJ_AFZNRDR.aspx?p.BJDID=QRBJD0018&p.BJFLID=QT01&p.BJU003=Km&p.BJU002=5&p.BJU018=N&UMID=100860125");
-            page = Type(page, "hdnTableData", "[{\"ModelId\":\"YJV\",\"SpecId\":\"3×120\",\"PriceLevelId\":\"0.6/1kV\",\"QuoteQuantity\":\"15\"}]");
+            page = Typed(page, "hdnTableData", "[{\"ModelId\":\"YJV\",\"SpecId\":\"3×120\",\"PriceLevelId\":\"0.6/1kV\",\"QuoteQuantity\":\"15\"}]");
             SiteFixture.Response done = site.PostBack(page, "btnSubmit");
             Assert.Contains("成功写入 1 条报价单数据", done.Body);
             // Standard GB (the quote configuration's default), priced at the price table's 80 a metre: 80000 a Km, 15 Km.

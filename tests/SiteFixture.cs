@@ -42,6 +42,20 @@ namespace BraraRia.CableSalesQuote.Tests
             }
         }
 
+        /// <summary>The page with the control named name (or …$name) holding value as a user enters it: an
+        /// input typed (a tick box ticked), the list's item of that value chosen, a text area filled.</summary>
+        public static Response Typed(Response page, string name, string value)
+        {
+            string n = "name=\"(?:[^\"]*\\$)?" + Regex.Escape(name) + "\"";
+            string body = Regex.Replace(page.Body, "<input[^>]*" + n + "[^>]*>", m => "<input value=\"" + WebUtility.HtmlEncode(value) + "\""
+                + (m.Value.Contains("checkbox") ? " checked=\"checked\"" : "") + Regex.Replace(m.Value, "\\svalue=\"[^\"]*\"", "").Substring(6));
+            body = Regex.Replace(body, "(<select[^>]*" + n + "[^>]*>)(.*?)(</select>)", m => m.Groups[1].Value
+                + Regex.Replace(m.Groups[2].Value.Replace(" selected=\"selected\"", ""), "<option value=\"" + Regex.Escape(value) + "\"",
+                    "$0 selected=\"selected\"") + m.Groups[3].Value, RegexOptions.Singleline);
+            body = Regex.Replace(body, "(<textarea[^>]*" + n + "[^>]*>).*?(</textarea>)", m => m.Groups[1].Value + WebUtility.HtmlEncode(value) + m.Groups[2].Value, RegexOptions.Singleline);
+            return new Response { Status = page.Status, Url = page.Url, Body = body };
+        }
+
         public SiteFixture()
         {
             string site = Path.Combine(Root, "site");

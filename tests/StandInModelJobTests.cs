@@ -15,15 +15,6 @@ namespace BraraRia.CableSalesQuote.Tests
 
         public StandInModelJobTests(SiteFixture site) { this.site = site; }
 
-        /// <summary>The page with the input or text area named …name holding value.</summary>
-        private static SiteFixture.Response Typed(SiteFixture.Response page, string name, string value)
-        {
-            string body = Regex.Replace(page.Body, "<input[^>]*name=\"[^\"]*\\$" + Regex.Escape(name) + "\"[^>]*>",
-                m => "<input value=\"" + value + "\"" + Regex.Replace(m.Value, "\\svalue=\"[^\"]*\"", "").Substring(6));
-            body = Regex.Replace(body, "(<textarea[^>]*name=\"[^\"]*\\$" + Regex.Escape(name) + "\"[^>]*>).*?(</textarea>)", "${1}" + value + "${2}", RegexOptions.Singleline);
-            return new SiteFixture.Response { Status = page.Status, Url = page.Url, Body = body };
-        }
-
         /// <summary>The text a browser shows in the page's text area named …name.</summary>
         private static string Area(SiteFixture.Response page, string name)
         {

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using BraraRia.N_MISPRO.Data;
 using Xunit;
+using static BraraRia.CableSalesQuote.Tests.SiteFixture;
 
 namespace BraraRia.CableSalesQuote.Tests
 {
@@ -19,21 +20,11 @@ namespace BraraRia.CableSalesQuote.Tests
             this.site = site;
         }
 
-        /// <summary>The page as the browser has it once the user picks that value of the list.</summary>
-        private static SiteFixture.Response Choose(SiteFixture.Response page, string name, string value)
-        {
-            string body = Regex.Replace(page.Body, "(<select[^>]*name=\"" + Regex.Escape(name) + "\"[^>]*>)(.*?)(</select>)", m =>
-                m.Groups[1].Value + Regex.Replace(m.Groups[2].Value.Replace(" selected=\"selected\"", ""),
-                    "<option value=\"" + Regex.Escape(value) + "\"", "<option selected=\"selected\" value=\"" + value + "\"") + m.Groups[3].Value,
-                RegexOptions.Singleline);
-            return new SiteFixture.Response { Status = page.Status, Url = page.Url, Body = body };
-        }
-
         /// <summary>The choice posted back as the list's change does (the list posts back on change).</summary>
         private SiteFixture.Response Pick(SiteFixture.Response page, string name, string value)
         {
             Assert.Matches("<select[^>]*name=\"" + Regex.Escape(name) + "\"[^>]*onchange=\"[^\"]*__doPostBack", page.Body);
-            SiteFixture.Response r = site.PostBack(Choose(page, name, value), name);
+            SiteFixture.Response r = site.PostBack(Typed(page, name, value), name);
             Assert.Equal(200, r.Status);
             Assert.DoesNotContain("Server Error", r.Body);
             return r;
