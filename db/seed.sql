@@ -117,6 +117,18 @@ insert into xlxsjgb (xlxsjgb_jgbid, xlxsjgb_jgbmc, xlxsjgb_mxbh, xlxsjgb_tjys) v
 insert into xlxstzyz (xlxstzyz_mxbh, xlxstzyz_yzid, xlxstzyz_tjyzid, xlxstzyz_yzmc, xlxstzyz_jjfs, xlxstzyz_xsxh, xlxstzyz_tjys, xlxstzyz_jgbid, xlxstzyz_mrtbyz, xlxstzyz_tjbzdyzz, xlxstzyz_tjbzxyzz, xlxstzyz_tjlx) values
   ('JZJ', 'JZ01', 'JZ01', '材料损耗', 'JD', 1, '7', '70000001', ' ', 0, 0, 0), ('JZJ', 'JZ02', 'JZ02', '每吨加价', 'JJ', 2, '8', '80000001', ' ', 0, 0, 0),
   ('JZJ', 'JZ03', 'JZ03', '产品特性加点', 'JD', 3, 'C', 'C0000001', ' ', 0, 0, 0);
+-- The rest of the program's fixed factors, quote factors BJ01..BJ20 (the quote's factor values
+-- XLXSBJDYZZ0_YZZ01..20) and price table factors JZ01..JZ10 (XLXSJGBYZZ0_YZZ01..10, the rule cards'
+-- value boxes), which a user edits and never creates: unassigned, a name and no rule (a blank).
+insert into xlxstzyz (xlxstzyz_mxbh, xlxstzyz_yzid, xlxstzyz_tjyzid, xlxstzyz_yzmc, xlxstzyz_jjfs, xlxstzyz_xsxh, xlxstzyz_tjys, xlxstzyz_mrtbyz, xlxstzyz_tjbzdyzz, xlxstzyz_tjbzxyzz, xlxstzyz_tjlx) values
+  ('BJD', 'BJ02', 'BJ02', '调整因子2', 'JJ', 2, ' ', ' ', 0, 0, 1), ('BJD', 'BJ03', 'BJ03', '调整因子3', 'JJ', 3, ' ', ' ', 0, 0, 1), ('BJD', 'BJ04', 'BJ04', '调整因子4', 'JJ', 4, ' ', ' ', 0, 0, 1),
+  ('BJD', 'BJ05', 'BJ05', '调整因子5', 'JJ', 5, ' ', ' ', 0, 0, 1), ('BJD', 'BJ06', 'BJ06', '调整因子6', 'JJ', 6, ' ', ' ', 0, 0, 1), ('BJD', 'BJ07', 'BJ07', '调整因子7', 'JJ', 7, ' ', ' ', 0, 0, 1),
+  ('BJD', 'BJ08', 'BJ08', '调整因子8', 'JJ', 8, ' ', ' ', 0, 0, 1), ('BJD', 'BJ09', 'BJ09', '调整因子9', 'JJ', 9, ' ', ' ', 0, 0, 1), ('BJD', 'BJ10', 'BJ10', '调整因子10', 'JJ', 10, ' ', ' ', 0, 0, 1),
+  ('BJD', 'BJ12', 'BJ12', '调整因子12', 'JJ', 12, ' ', ' ', 0, 0, 1), ('BJD', 'BJ13', 'BJ13', '调整因子13', 'JJ', 13, ' ', ' ', 0, 0, 1), ('BJD', 'BJ14', 'BJ14', '调整因子14', 'JJ', 14, ' ', ' ', 0, 0, 1),
+  ('BJD', 'BJ15', 'BJ15', '调整因子15', 'JJ', 15, ' ', ' ', 0, 0, 1), ('BJD', 'BJ16', 'BJ16', '调整因子16', 'JJ', 16, ' ', ' ', 0, 0, 1), ('BJD', 'BJ17', 'BJ17', '调整因子17', 'JJ', 17, ' ', ' ', 0, 0, 1),
+  ('BJD', 'BJ18', 'BJ18', '调整因子18', 'JJ', 18, ' ', ' ', 0, 0, 1), ('BJD', 'BJ19', 'BJ19', '调整因子19', 'JJ', 19, ' ', ' ', 0, 0, 1), ('BJD', 'BJ20', 'BJ20', '调整因子20', 'JJ', 20, ' ', ' ', 0, 0, 1),
+  ('JZJ', 'JZ05', 'JZ05', '调整因子5', 'JJ', 5, ' ', ' ', 0, 0, 1), ('JZJ', 'JZ06', 'JZ06', '调整因子6', 'JJ', 6, ' ', ' ', 0, 0, 1), ('JZJ', 'JZ07', 'JZ07', '调整因子7', 'JJ', 7, ' ', ' ', 0, 0, 1),
+  ('JZJ', 'JZ08', 'JZ08', '调整因子8', 'JJ', 8, ' ', ' ', 0, 0, 1), ('JZJ', 'JZ09', 'JZ09', '调整因子9', 'JJ', 9, ' ', ' ', 0, 0, 1), ('JZJ', 'JZ10', 'JZ10', '调整因子10', 'JJ', 10, ' ', ' ', 0, 0, 1);
 -- Reels (material, flange and barrel diameter, width in mm) and their prices in force: a reel fee
 -- picks the reels a cable's diameter and bending radius fit.
 insert into xlzppj (xlzppj_pjcz, xlzppj_pjwj, xlzppj_pjnj, xlzppj_pjkd, xlzppj_tybz) values
