@@ -2163,7 +2163,7 @@ create table xlxsbjdmx (
   xlxsbjdmx_jsjje numeric(18,4),
   xlxsbjdmx_jsycbz varchar(100),
   xlxsbjdmx_khwlid varchar(100),
-  xlxsbjdmx_lsjgbbj numeric(18,4),
+  xlxsbjdmx_lsjgbbj numeric(18,4) default 0,
   xlxsbjdmx_lzl numeric(18,4),
   xlxsbjdmx_pjje numeric(18,4),
   xlxsbjdmx_pwqdid varchar(100),

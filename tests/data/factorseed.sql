@@ -3,10 +3,11 @@
 -- Price table FS260001 (as the quote tests' QT260001) with the price table factor JZ01 (an amount
 -- added), and quote FSBJD0001 on it (tax-inclusive, waiting for ADMIN): one
 -- line at the table's base price 100, its factor row as the line entry writes it. Its category FS01
--- (as QT01) lets a quote's price table factors be adjusted (单表价's 批量调价).
+-- (as QT01) lets a quote's price table factors be adjusted (单表价's 批量调价) and prices a line by its
+-- historical list price where it has one (XSLSBJ).
 DELETE FROM XLXSBJFL WHERE XLXSBJFL_BJFLID = 'FS01';
-INSERT INTO XLXSBJFL (XLXSBJFL_BJFLID, XLXSBJFL_BJFLMC, XLXSBJFL_TYBZ, XLXSBJFL_XSXH, XLXSBJFL_MYHSSX, XLXSBJFL_CPBJMRXSWS, XLXSBJFL_JGBTJYSS, XLXSBJFL_JGBIDS, XLXSBJFL_YXTZJGBYZ)
-VALUES ('FS01', '批量调价因子报价', 'N', 91, '200', 2, '1', 'FS260001', 'Y');
+INSERT INTO XLXSBJFL (XLXSBJFL_BJFLID, XLXSBJFL_BJFLMC, XLXSBJFL_TYBZ, XLXSBJFL_XSXH, XLXSBJFL_MYHSSX, XLXSBJFL_CPBJMRXSWS, XLXSBJFL_JGBTJYSS, XLXSBJFL_JGBIDS, XLXSBJFL_YXTZJGBYZ, XLXSBJFL_XSLSBJ)
+VALUES ('FS01', '批量调价因子报价', 'N', 91, '200', 2, '1', 'FS260001', 'Y', 'Y');
 DELETE FROM XLXSJGB WHERE XLXSJGB_JGBID = 'FS260001';
 INSERT INTO XLXSJGB (XLXSJGB_JGBID, XLXSJGB_JGBMC, XLXSJGB_MXBH, XLXSJGB_YXQS, XLXSJGB_TJYS, XLXSJGB_BJLY, XLXSJGB_JJLY, XLXSJGB_JSBLFS, XLXSJGB_MXPXFS, XLXSJGB_WSJGJSLY, XLXSJGB_ZZSL, XLXSJGB_WHR, XLXSJGB_WHRID, XLXSJGB_WHSJ)
 VALUES ('FS260001', '批量调价因子价格表', 'JGB', '2026-01-01', '1', 'J', 'A', 'R', 'A', '1', 0, '系统管理员', 'ADMIN', '2026-12-14 06:00:00');
