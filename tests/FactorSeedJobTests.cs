@@ -22,22 +22,6 @@ namespace BraraRia.CableSalesQuote.Tests
             return "XLBJDInfo.aspx?p.XLXSBJD_BJDID=" + bjdid + "&UMID=100860000&_action=View";
         }
 
-        /// <summary>The page with the input whose name ends in name holding value (as a user types it).</summary>
-        private static SiteFixture.Response Typed(SiteFixture.Response page, string name, string value)
-        {
-            string body = Regex.Replace(page.Body, "<input[^>]*name=\"[^\"]*" + Regex.Escape(name) + "\"[^>]*>",
-                m => Regex.Replace(m.Value, "\\svalue=\"[^\"]*\"", "").Replace("<input", "<input value=\"" + WebUtility.HtmlEncode(value) + "\""));
-            return new SiteFixture.Response { Status = page.Status, Url = page.Url, Body = body };
-        }
-
-        /// <summary>The page with value chosen in the list named name.</summary>
-        private static SiteFixture.Response Chosen(SiteFixture.Response page, string name, string value)
-        {
-            string body = Regex.Replace(page.Body, "(<select[^>]*name=\"" + Regex.Escape(name) + "\".*?</select>)",
-                m => m.Value.Replace(" selected=\"selected\"", "").Replace("<option value=\"" + value + "\"", "<option selected=\"selected\" value=\"" + value + "\""), RegexOptions.Singleline);
-            return new SiteFixture.Response { Status = page.Status, Url = page.Url, Body = body };
-        }
-
         /// <summary>The dialog a postback opened.</summary>
         private SiteFixture.Response Opened(SiteFixture.Response page)
         {
@@ -52,7 +36,7 @@ namespace BraraRia.CableSalesQuote.Tests
             SiteFixture.Response prices = Opened(site.PostBack(site.Get(Card("FSBJD0001")), "ctl00$MasterLargeToolbar$btnCostCalc"));
             prices = site.PostBack(prices, "ctl00$MasterLargeToolbar$btnPLTJ", "menu:JZ01");
             // The factor dialog hands back factor|value and the owner's refresh runs the adjustment.
-            SiteFixture.Response done = site.PostBack(Typed(prices, "$txtPLSZYZList", "JZ01|500"), Regex.Match(prices.Body, "name=\"([^\"]*\\$btnRefresh2)\"").Groups[1].Value);
+            SiteFixture.Response done = site.PostBack(Typed(prices, "txtPLSZYZList", "JZ01|500"), Regex.Match(prices.Body, "name=\"([^\"]*\\$btnRefresh2)\"").Groups[1].Value);
             Assert.DoesNotContain("批量调价失败", done.Body);
             // Base 100 plus 500 on the whole quote: 表价 and 报价 600, 100 metres 60000.
             Assert.Equal("600.00|600.00|60000.00|60000.00", Scalar("select round(XLXSBJDMX_JGBBJ,2)||'|'||round(XLXSBJDMX_CPBJ,2)||'|'||round(XLXSBJDMX_BJJE,2)||'|'||(select round(XLXSBJD_ZJE,2) from XLXSBJD where XLXSBJD_BJDID='FSBJD0001')"
@@ -66,7 +50,7 @@ namespace BraraRia.CableSalesQuote.Tests
             paste = Opened(paste);
             string rows = "[{\"0\":\"序号\",\"1\":\"型号\",\"2\":\"规格\",\"3\":\"标准\",\"4\":\"电压等级\",\"5\":\"计量单位\",\"6\":\"报价数量\",\"7\":\"报价\"},"
                 + "{\"序号\":\"1\",\"型号\":\"VV\",\"规格\":\"4*50\",\"标准\":\"GB\",\"电压等级\":\"0.6/1kV\",\"计量单位\":\"米\",\"报价数量\":\"10\",\"报价\":\"\"}]";
-            site.PostBack(Typed(paste, "$txttabledata", rows), "ctl00$MasterLargeToolbar$SubmitButton");
+            site.PostBack(Typed(paste, "txttabledata", rows), "ctl00$MasterLargeToolbar$SubmitButton");
             Assert.Equal("0.00|0.00|0.00", Scalar("select round(XLXSBJDMX_JGBBJ,2)||'|'||round(XLXSBJDMX_CLCB,2)||'|'||round(XLXSBJDMX_CPBJ,2) from XLXSBJDMX where XLXSBJDMX_BJDID='FSBJD0002'"));
             SiteFixture.Response exported = site.PostBack(site.Get(Card("FSBJD0002")), "ctl00$MasterLargeToolbar$btnCLCB", "menu:WLJCPBJ");
             string file = Uri.UnescapeDataString(Regex.Match(exported.Body, "TempFileDownload.ashx\\?TempFileName=([^&']*)").Groups[1].Value);
@@ -89,8 +73,8 @@ namespace BraraRia.CableSalesQuote.Tests
             try
             {
                 SiteFixture.Response card = site.Get("TZYZBJInfo.aspx?p.XLXSTZYZ_MXBH=BJD&p.XLXSTZYZ_YZID=BJ20&UMID=100860005&_action=Edit");
-                card = site.PostBack(Chosen(card, "ctl00$MasterCenter$cbxTJYS", "J"), "ctl00$MasterCenter$cbxTJYS");
-                SiteFixture.Response saved = site.PostBack(Typed(Chosen(card, "ctl00$MasterCenter$cbxJGBID", "J0000001"), "$txtYZMC", "特征加价"), "ctl00$btnStdSave");
+                card = site.PostBack(Typed(card, "ctl00$MasterCenter$cbxTJYS", "J"), "ctl00$MasterCenter$cbxTJYS");
+                SiteFixture.Response saved = site.PostBack(Typed(Typed(card, "ctl00$MasterCenter$cbxJGBID", "J0000001"), "txtYZMC", "特征加价"), "ctl00$btnStdSave");
                 Assert.True(saved.Body.Contains("保存成功"), Regex.Match(saved.Body, "alert\\([^)]*\\)").Value);
                 Assert.Equal("特征加价|J|J0000001", Scalar("select xlxstzyz_yzmc||'|'||xlxstzyz_tjys||'|'||xlxstzyz_jgbid from xlxstzyz where xlxstzyz_mxbh='BJD' and xlxstzyz_yzid='BJ20'"));
             }
