@@ -106,7 +106,7 @@ insert into idx (idx_id) select generate_series(1, 1000);
 -- is the one the by-item freight list sums; its reel material (铁木盘) is one the reel piece list offers.
 insert into xlxsbjyfjjqj (xlxsbjyfjjqj_yfjjqh, xlxsbjyfjjqj_yfjjqjmc, xlxsbjyfjjqj_yfjsgs, xlxsbjyfjjqj_pjcz) values ('01', '区间1', '运率*运件', 'TMP');
 -- One quote price factor (model BJD): the quote card builds its factor grid columns from these rows.
-insert into xlxstzyz (xlxstzyz_mxbh, xlxstzyz_yzid, xlxstzyz_yzmc, xlxstzyz_jjfs, xlxstzyz_xsxh, xlxstzyz_mrtbyz, xlxstzyz_tjbzdyzz, xlxstzyz_tjbzxyzz, xlxstzyz_tjlx) values ('BJD', 'BJ01', '调整因子1', 'JJ', 1, ' ', 0, 0, 0);
+insert into xlxstzyz (xlxstzyz_mxbh, xlxstzyz_yzid, xlxstzyz_tjyzid, xlxstzyz_yzmc, xlxstzyz_jjfs, xlxstzyz_xsxh, xlxstzyz_tjys, xlxstzyz_mrtbyz, xlxstzyz_tjbzdyzz, xlxstzyz_tjbzxyzz, xlxstzyz_tjlx) values ('BJD', 'BJ01', 'BJ01', '调整因子1', 'JJ', 1, ' ', ' ', 0, 0, 1);
 -- Price table factors (model JZJ) of the rules by quote material (7), tonnage (8) and product feature
 -- (C), each with the price table its rule module edits (XLXSTZYZ_JGBID, the id the factor card gives
 -- it: the rule and a 1). Factors of rules 2, 6 and 7 cannot stand beside each other (the factor card
