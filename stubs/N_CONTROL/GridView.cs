@@ -376,6 +376,26 @@ namespace BraraRia.N_CONTROL
             }
             base.OnRowDataBound(e);
         }
+
+        /// <summary>A column's names shown for its codes hold for the rows shown, whether the page
+        /// gives them before or after it binds the grid.</summary>
+        protected override void OnPreRender(EventArgs e)
+        {
+            base.OnPreRender(e);
+            int offset = CheckBox ? 1 : 0;
+            foreach (WC.GridViewRow row in Rows)
+            {
+                if (row.RowType != WC.DataControlRowType.DataRow || columnsEx == null) continue;
+                for (int i = 0; i < Columns.Count && i + offset < row.Cells.Count; i++)
+                {
+                    WC.BoundField bound = Columns[i] as WC.BoundField;
+                    gtGridView_Column ex = bound == null ? null : columnsEx.FirstOrDefault(x => string.Equals(x.DataField, bound.DataField, StringComparison.OrdinalIgnoreCase));
+                    string name;
+                    if (ex != null && ex.Items.TryGetValue(System.Web.HttpUtility.HtmlDecode(row.Cells[i + offset].Text).Trim(), out name))
+                        row.Cells[i + offset].Text = System.Web.HttpUtility.HtmlEncode(name);
+                }
+            }
+        }
     }
 }
 
