@@ -1,0 +1,41 @@
+// Jobs of the quote configuration modules as a user runs them through the site.
+using System.Data;
+using System.IO;
+using System.Net;
+using System.Text.RegularExpressions;
+using BraraRia.N_MISPRO.Data;
+using Xunit;
+using static BraraRia.CableSalesQuote.Tests.SiteFixture;
+
+namespace BraraRia.CableSalesQuote.Tests
+{
+    [Collection("Site")]
+    public class SweepJobTests3
+    {
+        private readonly SiteFixture site;
+
+        public SweepJobTests3(SiteFixture site) { this.site = site; }
+
+        [Fact]
+        public void ModelMarkupSheetIsImportedByTheDialogsOkButton()
+        {
+            const string clear = "delete from XLXSJGBXHDZB where XLXSJGBXHDZB_JGBXLXHID = 'TZJJ-VV' and XLXSJGBXHDZB_BJDXLXHID = 'TZJJ-YJV'";
+            Scalar(clear);
+            try
+            {
+                var t = new DataTable("Sheet1");
+                foreach (string c in new[] { "价格表线缆型号", "报价单线缆型号", "电压等级", "芯线结构", "主芯截面 >=", "主芯截面 <=", "对照后电压等级", "型号(%)", "阻燃A级(%)", "计算方式" }) t.Columns.Add(c);
+                t.Rows.Add("TZJJ-VV", "TZJJ-YJV", "0.6/1kV", "3", "0", "100", "", "10", "5", "JD");
+                var ds = new DataSet();
+                ds.Tables.Add(t);
+                string path = Path.GetTempFileName() + ".xls", message = "";
+                TExcelData.CreateExcel_NPOI(path, ds, ref message);
+                SiteFixture.Response done = site.PostBack(site.Get("XHJDDZB_DR.aspx?p.btnRefreshCID=x"),
+                    "ctl00$MasterLargeToolbar$btnQD", "", "ctl00$MasterCenter$fupdPost", "markup.xls", File.ReadAllBytes(path));
+                Assert.Contains("导入成功", WebUtility.HtmlDecode(Regex.Unescape(done.Body)));
+                Assert.Equal("JD 1.155", Scalar("select XLXSJGBXHDZB_YZZJSFS||' '||XLXSJGBXHDZB_YZZ::float8 from XLXSJGBXHDZB where XLXSJGBXHDZB_JGBXLXHID = 'TZJJ-VV' and XLXSJGBXHDZB_BJDXLXHID = 'TZJJ-YJV'"));
+            }
+            finally { Scalar(clear); }
+        }
+    }
+}
