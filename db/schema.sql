@@ -4167,7 +4167,7 @@ create table xlxstzyz (
   xlxstzyz_qygygxxd varchar(1),
   xlxstzyz_tjbzdyzz numeric(18,4),
   xlxstzyz_tjbzxyzz numeric(18,4),
-  xlxstzyz_tjlx numeric(18,4),
+  xlxstzyz_tjlx numeric(1,0),
   xlxstzyz_tjmdid varchar(22),
   xlxstzyz_tjys varchar(10),
   xlxstzyz_tjyzid varchar(10),

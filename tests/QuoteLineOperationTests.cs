@@ -27,7 +27,7 @@ namespace BraraRia.CableSalesQuote.Tests
             string url = Regex.Unescape(Regex.Match(opened.Body, "window\\.open\\('([^']*)'").Groups[1].Value);
             Assert.True(url.Length > 0, "the card opens no page: " + Regex.Match(opened.Body, "Exception[^<]{0,400}").Value);
             SiteFixture.Response page = site.Get(url);
-            Assert.Contains(">规则4调价因子<", page.Body);
+            Assert.Contains(">规则4调价因子(元)<", page.Body);
             // The line's rule 4 value (7.5) typed as 10: 80000 + 10 + 2.5 + 5 = 80017.5 a Km, 2 Km.
             string cell = Regex.Match(page.Body, "name=\"([^\"]*QueryGrid\\$v0_\\d+)\" value=\"7\\.5000\"").Groups[1].Value;
             page.Body = page.Body.Replace("name=\"" + cell + "\" value=\"7.5000\"", "name=\"" + cell + "\" value=\"10\"");

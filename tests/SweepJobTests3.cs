@@ -37,5 +37,18 @@ namespace BraraRia.CableSalesQuote.Tests
             }
             finally { Scalar(clear); }
         }
+
+        [Fact]
+        public void CategoryFactorIsTickedByADoubleClickOnItsRow()
+        {
+            Scalar("delete from XLXSBJFLYZ where XLXSBJFLYZ_BJFLID = 'SW31'");
+            SiteFixture.Response list = site.Get("BJFL_TJYZList.aspx?p.BJFLID=SW31&UMID=100860023");
+            string row = Regex.Match(list.Body, "<tr[^>]*>\\s*<td>BJ02</td>", RegexOptions.Singleline).Value;
+            Match post = Regex.Match(WebUtility.HtmlDecode(row), "__doPostBack\\('([^']*)','([^']*)'\\)");
+            Assert.True(post.Success, "the double click does not post back: " + row);
+            list = site.PostBack(list, post.Groups[1].Value, post.Groups[2].Value);
+            Assert.DoesNotContain("不允许勾选", WebUtility.HtmlDecode(Regex.Unescape(list.Body)));
+            Assert.Equal("BJ02", Scalar("select string_agg(XLXSBJFLYZ_YZID, ',') from XLXSBJFLYZ where XLXSBJFLYZ_BJFLID = 'SW31'"));
+        }
     }
 }
