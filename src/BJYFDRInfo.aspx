@@ -4,7 +4,7 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnQD" runat="server" Text="确定" />
+    <gt:gtToolButton ID="btnQD" runat="server" Text="确定" OnClick="btnUnDis_Click" />
     <gt:gtToolButton ID="btnQX" runat="server" Text="取消" OnClick="btnQX_Click" />
     <gt:gtToolButton ID="btnUn" runat="server" Text="导入" OnClick="btnUnDis_Click" />
 </asp:Content>

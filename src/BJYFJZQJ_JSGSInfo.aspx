@@ -4,8 +4,8 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnConfirm" runat="server" Text="确定" />
-    <gt:gtToolButton ID="btnCancel" runat="server" Text="取消" />
+    <gt:gtToolButton ID="btnConfirm" runat="server" Text="确定" OnClick="btnOK_Click" />
+    <gt:gtToolButton ID="btnCancel" runat="server" Text="取消" OnClick="btnQX_Click" />
     <asp:LinkButton ID="LinkYJ" runat="server" Text="运价" OnClick="LinkYJ_Click" />
     <asp:LinkButton ID="LinkYJU" runat="server" Text="运距" OnClick="LinkYJU_Click" />
     <asp:LinkButton ID="LinkYL" runat="server" Text="运率" OnClick="LinkYL_Click" />
