@@ -6,7 +6,7 @@
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
     <gt:gtButton ID="btnRefresh1" runat="server" Text="刷新" OnClick="btnRefreshDRJGBMX_Click" />
     <gt:gtToolButton ID="GtToolButton1" runat="server" Text="删除查询结果" OnClick="btnSCSC_Click" />
-    <gt:gtToolButton ID="btnBJEBSY" runat="server" Text="" OnMenuItemClick="btnBJEBSY_MenuItemClick">
+    <gt:gtToolButton ID="btnBJEBSY" runat="server" Text="不适用产品" OnMenuItemClick="btnBJEBSY_MenuItemClick">
         <Nodes>
             <gt:gtTreeNode Value="0" Text="按产品用途" />
             <gt:gtTreeNode Value="1" Text="按简报型号ID" />
