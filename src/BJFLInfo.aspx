@@ -5,7 +5,7 @@
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
     <gt:gtToolButton ID="btnTJYZ" runat="server" Text="调价因子" OnClick="btnTJYZ_Click" />
-    <gt:gtButton ID="btnRefresh" runat="server" Text="刷新" OnClick="btnRefresh_Click" />
+    <gt:gtButton ID="btnRefresh" style="display:none" runat="server" Text="刷新" OnClick="btnRefresh_Click" />
     <gt:gtButton ID="btnAJSYCLM" runat="server" Text="按角色隐藏栏目" OnClick="btnAJSYCLM_Click" />
     <gt:gtButton ID="btnSZ" runat="server" Text="最低限价公式" OnClick="btnSZ_Click" />
     <gt:gtButton ID="btnJSJGSSZ" runat="server" Text="计算价格公式" OnClick="btnJSJGSSZ_Click" />

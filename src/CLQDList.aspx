@@ -7,7 +7,7 @@
     <gt:gtToolButton ID="btnAppendMaterial" runat="server" Text="追加材料栏目" OnDropDown="btnZJCLLM_DropDown" OnMenuItemClick="btnZJCLLM_MenuItemClick" />
     <gt:gtToolButton ID="btnCalcMaterialWeight" runat="server" Text="计算材料重量" OnClick="btnJSCLZL_OnClick" />
     <gt:gtToolButton ID="btnCalcLossRate" runat="server" Text="调整材料损耗率" OnClick="btnJSSHL_OnClick" />
-    <gt:gtButton ID="btnRefresh1" runat="server" Text="刷新" OnClick="btnRefreshDR_Click" />
+    <gt:gtButton ID="btnRefresh1" style="display:none" runat="server" Text="刷新" OnClick="btnRefreshDR_Click" />
     <gt:gtToolButton ID="btnSetMaterialRate" runat="server" Text="设置材料用量比例" OnClick="btnSZCLJGBL_Click" />
     <gt:gtToolButton ID="btnSort" runat="server" Text="排序" OnMenuItemClick="btnPX_MenuItemClick">
         <Nodes>

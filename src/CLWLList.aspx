@@ -9,7 +9,7 @@
     <gt:gtButton ID="btnRefreshDR" runat="server" Text="刷新" OnClick="btnRefreshDR_Click" />
     <gt:gtToolButton ID="btnPLSZ" runat="server" Text="批量设置报价材料" OnClick="btnPLSZ_Click" />
     <gt:gtToolButton ID="btnXLJGCZB" runat="server" Text="结构尺重表" OnClick="btnXLJGCZB_Click" />
-    <gt:gtButton ID="btnRefresh1" runat="server" Text="刷新" OnClick="btnRefresh1_Click" />
+    <gt:gtButton ID="btnRefresh1" style="display:none" runat="server" Text="刷新" OnClick="btnRefresh1_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">

@@ -5,7 +5,7 @@
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
     <gt:gtToolButton ID="btnCLYL" runat="server" Text="材料用量" OnClick="btnCLYL_Click" />
-    <gt:gtButton ID="btnRefresh" runat="server" Text="刷新" OnClick="btnRefresh_Click" />
+    <gt:gtButton ID="btnRefresh" style="display:none" runat="server" Text="刷新" OnClick="btnRefresh_Click" />
     <gt:gtButton ID="btnRefresh1" style="display:none" runat="server" Text="刷新" />
     <asp:LinkButton ID="lblXLBZID" runat="server" Text="定制标准" OnClick="lblXLBZID_Click" />
     <asp:LinkButton ID="lblJGCZB" runat="server" Text="结构尺重表" OnClick="lblJGCZB_Click" />

@@ -14,7 +14,7 @@
     <gt:gtToolButton ID="btnJGWH" runat="server" Text="价格维护" OnClick="btnJGWH_Click" />
     <gt:gtToolButton ID="btnJSSSHSLJ" runat="server" Text="计算" OnClick="btnJSSSHSLJ_Click" />
     <gt:gtButton ID="btnReLoad" style="display:none" runat="server" Text="" OnClick="btnReLoad_Click" />
-    <gt:gtButton ID="btnRefresh" runat="server" Text="刷新" OnClick="btnRefresh_Click" />
+    <gt:gtButton ID="btnRefresh" style="display:none" runat="server" Text="刷新" OnClick="btnRefresh_Click" />
     <gt:gtButton ID="btnCallbackSelJGB" style="display:none" runat="server" Text="" OnClick="btnCallbackSelJGB_Click" />
     <gt:gtButton ID="btnCBZS" runat="server" Text="成本追溯" OnClick="btnCBZS_Click" />
     <asp:LinkButton ID="lblBJDID" runat="server" Text="报价单号" OnClick="lblBJDID_Click" />

@@ -7,7 +7,7 @@
     <gt:gtToolButton ID="btnOK" runat="server" Text="确定" OnClick="btnOK_Click" />
     <gt:gtToolButton ID="btnQX" runat="server" Text="取消" OnClick="btnQX_Click" />
     <gt:gtToolButton ID="btnPLSZZDR" runat="server" Text="批量设置制定人" OnClick="btnPLSZZDR_Click" />
-    <gt:gtButton ID="btnRefresh" runat="server" Text="刷新" OnClick="btnRefresh_Click" />
+    <gt:gtButton ID="btnRefresh" style="display:none" runat="server" Text="刷新" OnClick="btnRefresh_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="Table1" runat="server">

@@ -14,7 +14,7 @@
     <gt:gtButton ID="btnSetProductionType" runat="server" Text="设置生产类型" OnClick="btnDZSC_Click" />
     <gt:gtButton ID="btnColorAdjust" runat="server" Text="颜色调整" OnClick="btnYSTZ_Click" />
     <gt:gtButton ID="btnMaterialAdjust" runat="server" Text="物料调整" OnClick="btnWLTZ_Click" />
-    <gt:gtButton ID="btnRefresh" runat="server" Text="刷新" OnClick="btnRefresh_Click" />
+    <gt:gtButton ID="btnRefresh" style="display:none" runat="server" Text="刷新" OnClick="btnRefresh_Click" />
     <gt:gtButton ID="btnRefreshAndQR" style="display:none" runat="server" Text="刷新" OnClick="btnRefreshAndQR_Click" />
     <gt:gtButton ID="btnRefreshZT" style="display:none" runat="server" Text="刷新" OnClick="btnRefreshZT_Click" />
     <gt:gtButton ID="btnSetOrderModelBatch" style="display:none" runat="server" Text="" OnClick="btnXDXLXHSZ_Click" />

@@ -7,7 +7,7 @@
     <gt:gtToolButton ID="DeriveCatalogButton" runat="server" Text="派生价格表" OnClick="btnPSJGB_Click" />
     <gt:gtToolButton ID="ReferenceCatalogButton" runat="server" Text="引用价格表" OnClick="btnYYJGB_Click" />
     <gt:gtToolButton ID="MaterialQuoteAdjustButton" runat="server" Text="调整材料行情范围" OnDropDown="btnCLHQTZ_DropDown" OnMenuItemClick="btnCLHQTZ_MenuItemClick" />
-    <gt:gtButton ID="btnRefresh" runat="server" Text="刷新" OnClick="btnRefresh_Click" />
+    <gt:gtButton ID="btnRefresh" style="display:none" runat="server" Text="刷新" OnClick="btnRefresh_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="tblToolButton" runat="server">

@@ -9,7 +9,7 @@
     <gt:gtToolButton ID="btnFZZXH" runat="server" Text="复制" OnClick="btnFZZXH_Click" />
     <gt:gtToolButton ID="btnSCSC" runat="server" Text="删除所查记录" OnClick="btnSCSC_Click" />
     <gt:gtToolButton ID="btnSCSY" runat="server" Text="清空对照表" OnClick="btnSCSY_Click" />
-    <gt:gtButton ID="btnRefresh" runat="server" Text="刷新" OnClick="btnRefresh_Click" />
+    <gt:gtButton ID="btnRefresh" style="display:none" runat="server" Text="刷新" OnClick="btnRefresh_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">

@@ -23,7 +23,7 @@
     <gt:gtToolButton ID="CompareButton" runat="server" Text="报价单对比分析" OnClick="btnDBFX_Click" />
     <gt:gtButton ID="AdjustPriceButton" runat="server" Text="调整价格" OnClick="btnTZJG_Click" />
     <gt:gtButton ID="btnRecovery" runat="server" Text="恢复报价" OnClick="btnRecovery_Click" />
-    <gt:gtButton ID="btnRefresh" runat="server" Text="刷新" OnClick="btnRefresh_Click" />
+    <gt:gtButton ID="btnRefresh" style="display:none" runat="server" Text="刷新" OnClick="btnRefresh_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="AddTable" runat="server">

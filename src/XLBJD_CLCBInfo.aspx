@@ -7,8 +7,8 @@
     <gt:gtToolButton ID="btnHSJJ" runat="server" Text="含税基价" OnClick="btnHSJJ_Click" />
     <gt:gtToolButton ID="btnSJDC" runat="server" Text="数据导出" OnClick="btnSJDC_Click" />
     <gt:gtToolButton ID="btnPLTJ" runat="server" Text="批量调价" OnMenuItemClick="btnPLTJ_MenuItemClick" OnDropDown="btnPLTJ_OnDropDown" />
-    <gt:gtButton ID="btnRefresh" runat="server" Text="刷新" OnClick="btnRefresh_Click" />
-    <gt:gtButton ID="btnRefresh2" runat="server" Text="刷新" OnClick="btnRefresh2_Click" />
+    <gt:gtButton ID="btnRefresh" style="display:none" runat="server" Text="刷新" OnClick="btnRefresh_Click" />
+    <gt:gtButton ID="btnRefresh2" style="display:none" runat="server" Text="刷新" OnClick="btnRefresh2_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">
