@@ -12,11 +12,11 @@ using static BraraRia.CableSalesQuote.Tests.SiteFixture;
 namespace BraraRia.CableSalesQuote.Tests
 {
     [Collection("Site")]
-    public class SweepJobTests5
+    public class PricingModuleJobTests
     {
         private readonly SiteFixture site;
 
-        public SweepJobTests5(SiteFixture site) { this.site = site; }
+        public PricingModuleJobTests(SiteFixture site) { this.site = site; }
 
         [Fact]
         public void FeedbackStatisticsNamesTheQuoteCategoryOfItsQuery()

@@ -10,11 +10,11 @@ using static BraraRia.CableSalesQuote.Tests.SiteFixture;
 namespace BraraRia.CableSalesQuote.Tests
 {
     [Collection("Site")]
-    public class SweepJobTests3
+    public class QuoteConfigurationJobTests
     {
         private readonly SiteFixture site;
 
-        public SweepJobTests3(SiteFixture site) { this.site = site; }
+        public QuoteConfigurationJobTests(SiteFixture site) { this.site = site; }
 
         [Fact]
         public void ModelMarkupSheetIsImportedByTheDialogsOkButton()
