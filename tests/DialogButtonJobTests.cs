@@ -23,7 +23,7 @@ namespace BraraRia.CableSalesQuote.Tests
         public void FreightFormulaDialogStoresTheFormulaTyped(string dialog)
         {
             SiteFixture.Response page = site.Get(dialog + "?p.YFJZQH=DB1&p.YFJSFS=1&p.YFJSGS=" + WebUtility.UrlEncode("运价*运重"));
-            Assert.Contains("公式存在语法错误", WebUtility.HtmlDecode(Regex.Unescape(site.PostBack(Typed(page, "txtYFJSGS", "运率**运件"), "ctl00$MasterLargeToolbar$btnConfirm").Body)));
+            Assert.Contains("公式存在语法错误", Messages(site.PostBack(Typed(page, "txtYFJSGS", "运率**运件"), "ctl00$MasterLargeToolbar$btnConfirm")));
             site.PostBack(Typed(page, "txtYFJSGS", "运率*运重+10"), "ctl00$MasterLargeToolbar$btnConfirm");
             Assert.Equal("运率*运重+10", Scalar("select xlxsbjyfjzqj_yfjsgs from xlxsbjyfjzqj where xlxsbjyfjzqj_yfjzqh = 'DB1'"));
         }
@@ -40,7 +40,7 @@ namespace BraraRia.CableSalesQuote.Tests
             string path = Path.GetTempFileName() + ".xls", message = "";
             TExcelData.CreateExcel_NPOI(path, ds, ref message);
             SiteFixture.Response done = site.PostBack(site.Get(dialog), "ctl00$MasterLargeToolbar$btnQD", "", "ctl00$MasterCenter$fupdPost", "import.xls", File.ReadAllBytes(path));
-            Assert.Contains(check, WebUtility.HtmlDecode(Regex.Unescape(done.Body)));
+            Assert.Contains(check, Messages(done));
         }
     }
 }

@@ -20,8 +20,6 @@ namespace BraraRia.CableSalesQuote.Tests
 
         public ExcelImportJobTests(SiteFixture site) { this.site = site; }
 
-        private static string Messages(SiteFixture.Response page) { return WebUtility.HtmlDecode(Regex.Unescape(page.Body)); }
-
         private const string ClearOutside = "delete from XLWBBJDNR where XLWBBJDNR_BJDID = 'EXBJD00001'; delete from XLWBBJDLM where XLWBBJDLM_BJDID = 'EXBJD00001';"
             + " delete from XLWBBJDMX where XLWBBJDMX_BJDID = 'EXBJD00001'; delete from XLWBBJDML where XLWBBJDML_BJDID = 'EXBJD00001'";
 

@@ -22,18 +22,10 @@ namespace BraraRia.CableSalesQuote.Tests
             return "XLBJDInfo.aspx?p.XLXSBJD_BJDID=" + bjdid + "&UMID=100860000&_action=View";
         }
 
-        /// <summary>The dialog a postback opened.</summary>
-        private SiteFixture.Response Opened(SiteFixture.Response page)
-        {
-            Match m = Regex.Match(page.Body, "window\\.open\\('([^']*)'");
-            Assert.True(m.Success, "no dialog opened: " + Regex.Match(page.Body, "alert\\([^)]*\\)|Exception[^<]{0,300}").Value);
-            return site.Get(Regex.Unescape(m.Groups[1].Value));
-        }
-
         [Fact]
         public void BatchFactorAdjustmentPricesTheLines()
         {
-            SiteFixture.Response prices = Opened(site.PostBack(site.Get(Card("FSBJD0001")), "ctl00$MasterLargeToolbar$btnCostCalc"));
+            SiteFixture.Response prices = site.Get(Opened(site.PostBack(site.Get(Card("FSBJD0001")), "ctl00$MasterLargeToolbar$btnCostCalc")));
             prices = site.PostBack(prices, "ctl00$MasterLargeToolbar$btnPLTJ", "menu:JZ01");
             // The factor dialog hands back factor|value and the owner's refresh runs the adjustment.
             SiteFixture.Response done = site.PostBack(Typed(prices, "txtPLSZYZList", "JZ01|500"), Regex.Match(prices.Body, "name=\"([^\"]*\\$btnRefresh2)\"").Groups[1].Value);
@@ -47,7 +39,7 @@ namespace BraraRia.CableSalesQuote.Tests
         public void ProductWithNoPriceIsExported()
         {
             SiteFixture.Response paste = site.PostBack(site.Get(Card("FSBJD0002")), "ctl00$MasterLargeToolbar$btnMXOper", "menu:FZDR");
-            paste = Opened(paste);
+            paste = site.Get(Opened(paste));
             string rows = "[{\"0\":\"序号\",\"1\":\"型号\",\"2\":\"规格\",\"3\":\"标准\",\"4\":\"电压等级\",\"5\":\"计量单位\",\"6\":\"报价数量\",\"7\":\"报价\"},"
                 + "{\"序号\":\"1\",\"型号\":\"VV\",\"规格\":\"4*50\",\"标准\":\"GB\",\"电压等级\":\"0.6/1kV\",\"计量单位\":\"米\",\"报价数量\":\"10\",\"报价\":\"\"}]";
             site.PostBack(Typed(paste, "txttabledata", rows), "ctl00$MasterLargeToolbar$SubmitButton");

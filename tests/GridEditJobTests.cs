@@ -13,13 +13,6 @@ namespace BraraRia.CableSalesQuote.Tests
 
         public GridEditJobTests(SiteFixture site) { this.site = site; }
 
-        private static string Opened(SiteFixture.Response page)
-        {
-            string url = Regex.Unescape(Regex.Match(page.Body, "window\\.open\\('([^']*)'").Groups[1].Value);
-            Assert.True(url.Length > 0, "no page opened: " + Regex.Match(page.Body, "Exception[^<]{0,400}").Value);
-            return url;
-        }
-
         [Fact]
         public void LineQuantityEditRepricesTheLineWhenFewerFactorsAreColumns()
         {

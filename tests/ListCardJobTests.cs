@@ -31,14 +31,6 @@ namespace BraraRia.CableSalesQuote.Tests
             throw new InvalidOperationException(list + " shows no row of " + keyPart);
         }
 
-        /// <summary>The address of the dialog a page opened (window.open of its answer).</summary>
-        private static string Opened(SiteFixture.Response page)
-        {
-            Match m = Regex.Match(page.Body, "window\\.open\\('([^']*)'");
-            Assert.True(m.Success, "no dialog opened: " + page.Url);
-            return Regex.Unescape(m.Groups[1].Value);
-        }
-
         [Fact]
         public void EditFromToolbarOpensTheRowsRecord()
         {
@@ -149,7 +141,7 @@ namespace BraraRia.CableSalesQuote.Tests
             Assert.Contains("TZYZJJ2Info.aspx", dialog.Url);
             // Blank voltage class and conductor replace every row of the product use: the check asks first.
             SiteFixture.Response ok = site.PostBack(dialog, "ctl00$btnStdOK");
-            Assert.Contains("将替换当前产品用途下所有已经设置的记录", WebUtility.HtmlDecode(Regex.Unescape(ok.Body)));
+            Assert.Contains("将替换当前产品用途下所有已经设置的记录", Messages(ok));
             Assert.Equal(before, db.ExecScalar(new SqlBuilder(db) { Text = rows }).ToString());
         }
 

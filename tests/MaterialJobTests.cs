@@ -34,8 +34,6 @@ namespace BraraRia.CableSalesQuote.Tests
             return Regex.Match(Regex.Match(page.Body, "<input[^>]*id=\"[^\"]*" + id + "\"[^>]*>").Value, "\\svalue=\"([^\"]*)\"").Groups[1].Value;
         }
 
-        private static string Messages(SiteFixture.Response page) { return WebUtility.HtmlDecode(Regex.Unescape(page.Body)); }
-
         [Fact]
         public void MarketPriceIsConvertedAtItsMaterialsVatRate()
         {

@@ -24,7 +24,6 @@ namespace BraraRia.CableSalesQuote.Tests
 
         private string Scalar(string sql) { return Convert.ToString(db.ExecScalar(new SqlBuilder(db) { Text = sql })); }
         private void Exec(string sql) { db.ExecSQL(new SqlBuilder(db) { Text = sql }); }
-        private static string Messages(SiteFixture.Response page) { return WebUtility.HtmlDecode(Regex.Unescape(page.Body)); }
 
         [Fact]
         public void ExpansionMarkupsAreImportedByTheOkButton()
@@ -67,7 +66,7 @@ namespace BraraRia.CableSalesQuote.Tests
                 string[] fields = { "txtYZZ_JGBID", "txtYZZ_CPMLID", "txtYZZ_ZXJMSX", "txtYZZ_ZXJMXX" };
                 for (int i = 0; i < 4; i++) list = Typed(list, fields[i], link.Groups[i + 1].Value);
                 SiteFixture.Response opened = site.PostBack(list, "ctl00$MasterLargeToolbar$btnYZZTZ");
-                string url = Regex.Unescape(Regex.Match(opened.Body, "window\\.open\\('([^']*)'").Groups[1].Value);
+                string url = Opened(opened);
                 Assert.Contains("TZYZBJC_YZZTZInfo.aspx", url);
                 // The dialog shows the group's own values (产品目录 5, 软导体 3).
                 string dialog = site.Get(url).Body;

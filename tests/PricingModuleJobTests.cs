@@ -41,7 +41,7 @@ namespace BraraRia.CableSalesQuote.Tests
                 TExcelData.CreateExcel_NPOI(path, ds, ref message);
                 SiteFixture.Response done = site.PostBack(site.Get("DRXLXHCPTXWH.aspx?p.btnRefreshCID=x&UMID=100860167"),
                     "ctl00$MasterLargeToolbar$btnConfirm", "", "ctl00$MasterCenter$fupdPost", "attributes.xls", File.ReadAllBytes(path));
-                Assert.Contains("导入成功", WebUtility.HtmlDecode(Regex.Unescape(done.Body)));
+                Assert.Contains("导入成功", Messages(done));
                 Assert.Equal("TZJJ-YJV", Scalar("select string_agg(trim(XLXHCPTXWH_XLXHID), ',') from XLXHCPTXWH where XLXHCPTXWH_XLXHFJSX = '导入测试属性'"));
             }
             finally { Scalar(clear); }

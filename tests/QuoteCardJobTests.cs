@@ -24,14 +24,6 @@ namespace BraraRia.CableSalesQuote.Tests
             return "XLBJDInfo.aspx?p.XLXSBJD_BJDID=" + bjdid + "&UMID=100860000&_action=" + action;
         }
 
-        /// <summary>The address of the dialog a postback opened.</summary>
-        private static string Opened(SiteFixture.Response page)
-        {
-            Match m = Regex.Match(page.Body, "window\\.open\\('([^']*)'");
-            Assert.True(m.Success, "no dialog opened: " + Regex.Match(page.Body, "alert\\([^)]*\\)|Exception[^<]{0,300}").Value);
-            return Regex.Unescape(m.Groups[1].Value);
-        }
-
         /// <summary>The input name of the lines grid's cell under header in the first row.</summary>
         private static string Cell(string body, string header)
         {

@@ -32,7 +32,7 @@ namespace BraraRia.CableSalesQuote.Tests
                 TExcelData.CreateExcel_NPOI(path, ds, ref message);
                 SiteFixture.Response done = site.PostBack(site.Get("XHJDDZB_DR.aspx?p.btnRefreshCID=x"),
                     "ctl00$MasterLargeToolbar$btnQD", "", "ctl00$MasterCenter$fupdPost", "markup.xls", File.ReadAllBytes(path));
-                Assert.Contains("导入成功", WebUtility.HtmlDecode(Regex.Unescape(done.Body)));
+                Assert.Contains("导入成功", Messages(done));
                 Assert.Equal("JD 1.155", Scalar("select XLXSJGBXHDZB_YZZJSFS||' '||XLXSJGBXHDZB_YZZ::float8 from XLXSJGBXHDZB where XLXSJGBXHDZB_JGBXLXHID = 'TZJJ-VV' and XLXSJGBXHDZB_BJDXLXHID = 'TZJJ-YJV'"));
             }
             finally { Scalar(clear); }
@@ -47,7 +47,7 @@ namespace BraraRia.CableSalesQuote.Tests
             Match post = Regex.Match(WebUtility.HtmlDecode(row), "__doPostBack\\('([^']*)','([^']*)'\\)");
             Assert.True(post.Success, "the double click does not post back: " + row);
             list = site.PostBack(list, post.Groups[1].Value, post.Groups[2].Value);
-            Assert.DoesNotContain("不允许勾选", WebUtility.HtmlDecode(Regex.Unescape(list.Body)));
+            Assert.DoesNotContain("不允许勾选", Messages(list));
             Assert.Equal("BJ02", Scalar("select string_agg(XLXSBJFLYZ_YZID, ',') from XLXSBJFLYZ where XLXSBJFLYZ_BJFLID = 'SW31'"));
         }
     }

@@ -34,8 +34,7 @@ namespace BraraRia.CableSalesQuote.Tests
         {
             SiteFixture.Response card = site.Get(Card + "View");
             SiteFixture.Response r = site.PostBack(card, "ctl00$MasterLargeToolbar$" + button, "menu:" + item);
-            string url = Regex.Unescape(Regex.Match(r.Body, "window\\.open\\('([^']*)'").Groups[1].Value);
-            Assert.True(url.Length > 0, "the card opens no dialog: " + Regex.Match(r.Body, "Exception[^<]{0,400}").Value);
+            string url = Opened(r);
             SiteFixture.Response dialog = site.Get(url);
             Assert.Equal(200, dialog.Status);
             Assert.DoesNotContain("Exception", dialog.Body);
@@ -98,7 +97,7 @@ namespace BraraRia.CableSalesQuote.Tests
             // The first line ticked (its box posts its row index), then 客户物料 opens its dialog.
             card.Body = card.Body.Replace("value=\"0\" />", "value=\"0\" checked=\"checked\" />");
             SiteFixture.Response opened = site.PostBack(card, "ctl00$MasterLargeToolbar$btnKHWL");
-            string url = Regex.Unescape(Regex.Match(opened.Body, "window\\.open\\('([^']*)'").Groups[1].Value);
+            string url = Opened(opened);
             SiteFixture.Response chosen = site.PostBack(Typed(site.Get(url), "ctl00$MasterCenter$txtKHWLID", "KW-001"), "ctl00$MasterLargeToolbar$btnQD");
             Assert.Contains("btnRefreshKHWL", chosen.Body);
             // The card, given the material back, sets it on the ticked line only.

@@ -24,8 +24,7 @@ namespace BraraRia.CableSalesQuote.Tests
         {
             SiteFixture.Response card = site.Get("XLBJDInfo.aspx?p.XLXSBJD_BJDID=QLBJD0001&UMID=100860000&_action=View");
             SiteFixture.Response opened = site.PostBack(card, "ctl00$MasterLargeToolbar$btnMXOper");
-            string url = Regex.Unescape(Regex.Match(opened.Body, "window\\.open\\('([^']*)'").Groups[1].Value);
-            Assert.True(url.Length > 0, "the card opens no page: " + Regex.Match(opened.Body, "Exception[^<]{0,400}").Value);
+            string url = Opened(opened);
             SiteFixture.Response page = site.Get(url);
             Assert.Contains(">规则4调价因子(元)<", page.Body);
             // The line's rule 4 value (7.5) typed as 10: 80000 + 10 + 2.5 + 5 = 80017.5 a Km, 2 Km.

@@ -56,6 +56,17 @@ namespace BraraRia.CableSalesQuote.Tests
             return new Response { Status = page.Status, Url = page.Url, Body = body };
         }
 
+        /// <summary>The address of the dialog a postback opened (window.open of its answer).</summary>
+        public static string Opened(Response page)
+        {
+            Match m = Regex.Match(page.Body, "window\\.open\\('([^']*)'");
+            Assert.True(m.Success, "no dialog opened: " + Regex.Match(page.Body, "alert\\([^)]*\\)|Exception[^<]{0,300}").Value);
+            return Regex.Unescape(m.Groups[1].Value);
+        }
+
+        /// <summary>A page's answer as its messages read (script strings unescaped, entities decoded).</summary>
+        public static string Messages(Response page) { return WebUtility.HtmlDecode(Regex.Unescape(page.Body)); }
+
         public SiteFixture()
         {
             string site = Path.Combine(Root, "site");

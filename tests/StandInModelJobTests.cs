@@ -37,7 +37,7 @@ namespace BraraRia.CableSalesQuote.Tests
                 SiteFixture.Response dialog = site.Get(Regex.Unescape(url.Groups[1].Value));
                 dialog = Typed(Typed(Typed(Typed(dialog, "txtXLXH", "SM-VV"), "txtZXJMXX", "301"), "txtZXJMSX", "400"), "txtYZZ", "5");
                 SiteFixture.Response done = site.PostBack(dialog, "ctl00$MasterLargeToolbar$btnOK");
-                Assert.Contains("批量设置成功", WebUtility.HtmlDecode(Regex.Unescape(done.Body)));
+                Assert.Contains("批量设置成功", Messages(done));
                 Assert.Equal("JZ04 301-400:5", Scalar("select string_agg(XLXSJGBYZZ4_YZID||' '||XLXSJGBYZZ4_ZXJMXX::float8||'-'||XLXSJGBYZZ4_ZXJMSX::float8||':'||XLXSJGBYZZ4_YZZ::float8, ',')"
                     + " from XLXSJGBYZZ4 where XLXSJGBYZZ4_JGBID = '40000001' and XLXSJGBYZZ4_XLXHID = 'SM-VV'"));
             }
@@ -55,7 +55,7 @@ namespace BraraRia.CableSalesQuote.Tests
                 page.Body = Regex.Replace(page.Body, "(<select[^>]*name=\"[^\"]*cbxXLXHID\".*?</select>)",
                     m => m.Value.Replace(" selected=\"selected\"", "").Replace("<option value=\"SM-VV\"", "<option selected=\"selected\" value=\"SM-VV\""), RegexOptions.Singleline);
                 SiteFixture.Response saved = site.PostBack(Typed(page, "txtYZZ", "0,50|10\n50.01,0|20"), "ctl00$MasterLargeToolbar$btnOK");
-                Assert.Contains("批量设置成功", WebUtility.HtmlDecode(Regex.Unescape(saved.Body)));
+                Assert.Contains("批量设置成功", Messages(saved));
                 Assert.Equal("0,50|10\n50.01,0|20", Area(saved, "txtYZZ"));
                 // Saved again as it came back: the same ranges, one a line.
                 Assert.Equal("0,50|10\n50.01,0|20", Area(site.PostBack(saved, "ctl00$MasterLargeToolbar$btnOK"), "txtYZZ"));
@@ -79,7 +79,7 @@ namespace BraraRia.CableSalesQuote.Tests
                 SiteFixture.Response card = site.Get("CLYLZDSQInfo.aspx?p.XLXSBJYLZD_SQDH=" + Scalar(requests).Trim() + "&UMID=100860064&_action=Edit");
                 SiteFixture.Response saved = site.PostBack(Typed(card, "txtBZ", "测试备注"), "ctl00$btnStdSave");
                 Assert.Equal(200, saved.Status);
-                Assert.Contains("保存成功", WebUtility.HtmlDecode(Regex.Unescape(saved.Body)));
+                Assert.Contains("保存成功", Messages(saved));
                 Assert.Equal("测试备注", Scalar("select XLXSBJYLZD_BZ from XLXSBJYLZD where XLXSBJYLZD_BJDID = 'SMBJD00001'"));
             }
             finally { Scalar("delete from XLXSBJYLZDMX where XLXSBJYLZDMX_SQDH in (" + requests + "); delete from XLXSBJYLZD where XLXSBJYLZD_BJDID = 'SMBJD00001'"); }
