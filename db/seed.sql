@@ -105,8 +105,6 @@ insert into idx (idx_id) select generate_series(1, 1000);
 -- The first freight band: its formula (allocated rate times pieces, as the band card proposes)
 -- is the one the by-item freight list sums; its reel material (铁木盘) is one the reel piece list offers.
 insert into xlxsbjyfjjqj (xlxsbjyfjjqj_yfjjqh, xlxsbjyfjjqj_yfjjqjmc, xlxsbjyfjjqj_yfjsgs, xlxsbjyfjjqj_pjcz) values ('01', '区间1', '运率*运件', 'TMP');
--- One quote price factor (model BJD): the quote card builds its factor grid columns from these rows.
-insert into xlxstzyz (xlxstzyz_mxbh, xlxstzyz_yzid, xlxstzyz_tjyzid, xlxstzyz_yzmc, xlxstzyz_jjfs, xlxstzyz_xsxh, xlxstzyz_tjys, xlxstzyz_mrtbyz, xlxstzyz_tjbzdyzz, xlxstzyz_tjbzxyzz, xlxstzyz_tjlx) values ('BJD', 'BJ01', 'BJ01', '调整因子1', 'JJ', 1, ' ', ' ', 0, 0, 1);
 -- Price table factors (model JZJ) of the rules by quote material (7), tonnage (8) and product feature
 -- (C), each with the price table its rule module edits (XLXSTZYZ_JGBID, the id the factor card gives
 -- it: the rule and a 1). Factors of rules 2, 6 and 7 cannot stand beside each other (the factor card
@@ -118,9 +116,11 @@ insert into xlxstzyz (xlxstzyz_mxbh, xlxstzyz_yzid, xlxstzyz_tjyzid, xlxstzyz_yz
   ('JZJ', 'JZ01', 'JZ01', '材料损耗', 'JD', 1, '7', '70000001', ' ', 0, 0, 0), ('JZJ', 'JZ02', 'JZ02', '每吨加价', 'JJ', 2, '8', '80000001', ' ', 0, 0, 0),
   ('JZJ', 'JZ03', 'JZ03', '产品特性加点', 'JD', 3, 'C', 'C0000001', ' ', 0, 0, 0);
 -- The rest of the program's fixed factors, quote factors BJ01..BJ20 (the quote's factor values
--- XLXSBJDYZZ0_YZZ01..20) and price table factors JZ01..JZ10 (XLXSJGBYZZ0_YZZ01..10, the rule cards'
--- value boxes), which a user edits and never creates: unassigned, a name and no rule (a blank).
+-- XLXSBJDYZZ0_YZZ01..20; the quote card builds its factor grid columns from these rows) and price
+-- table factors JZ01..JZ10 (XLXSJGBYZZ0_YZZ01..10, the rule cards' value boxes), which a user edits
+-- and never creates: unassigned, a name and no rule (a blank).
 insert into xlxstzyz (xlxstzyz_mxbh, xlxstzyz_yzid, xlxstzyz_tjyzid, xlxstzyz_yzmc, xlxstzyz_jjfs, xlxstzyz_xsxh, xlxstzyz_tjys, xlxstzyz_mrtbyz, xlxstzyz_tjbzdyzz, xlxstzyz_tjbzxyzz, xlxstzyz_tjlx) values
+  ('BJD', 'BJ01', 'BJ01', '调整因子1', 'JJ', 1, ' ', ' ', 0, 0, 1),
   ('BJD', 'BJ02', 'BJ02', '调整因子2', 'JJ', 2, ' ', ' ', 0, 0, 1), ('BJD', 'BJ03', 'BJ03', '调整因子3', 'JJ', 3, ' ', ' ', 0, 0, 1), ('BJD', 'BJ04', 'BJ04', '调整因子4', 'JJ', 4, ' ', ' ', 0, 0, 1),
   ('BJD', 'BJ05', 'BJ05', '调整因子5', 'JJ', 5, ' ', ' ', 0, 0, 1), ('BJD', 'BJ06', 'BJ06', '调整因子6', 'JJ', 6, ' ', ' ', 0, 0, 1), ('BJD', 'BJ07', 'BJ07', '调整因子7', 'JJ', 7, ' ', ' ', 0, 0, 1),
   ('BJD', 'BJ08', 'BJ08', '调整因子8', 'JJ', 8, ' ', ' ', 0, 0, 1), ('BJD', 'BJ09', 'BJ09', '调整因子9', 'JJ', 9, ' ', ' ', 0, 0, 1), ('BJD', 'BJ10', 'BJ10', '调整因子10', 'JJ', 10, ' ', ' ', 0, 0, 1),

@@ -340,13 +340,18 @@ namespace BraraRia.N_CONTROL
         /// <summary>How the column of fieldName shows its values (added for the field when it has none yet).</summary>
         public gtGridView_Column FindColumnExByFieldName(string fieldName)
         {
-            gtGridView_Column c = ColumnsEx.FirstOrDefault(x => string.Equals(x.DataField, fieldName, StringComparison.OrdinalIgnoreCase));
+            gtGridView_Column c = ColumnExOf(fieldName);
             if (c == null)
             {
                 c = new gtGridView_Column { DataField = fieldName ?? "" };
                 ColumnsEx.Add(c);
             }
             return c;
+        }
+
+        private gtGridView_Column ColumnExOf(string fieldName)
+        {
+            return ColumnsEx.FirstOrDefault(x => string.Equals(x.DataField, fieldName, StringComparison.OrdinalIgnoreCase));
         }
 
         /// <summary>Back colour of the cells of the column being added (import layouts shade alternate columns).</summary>
@@ -382,14 +387,15 @@ namespace BraraRia.N_CONTROL
         protected override void OnPreRender(EventArgs e)
         {
             base.OnPreRender(e);
+            if (columnsEx == null) return;
             int offset = CheckBox ? 1 : 0;
             foreach (WC.GridViewRow row in Rows)
             {
-                if (row.RowType != WC.DataControlRowType.DataRow || columnsEx == null) continue;
+                if (row.RowType != WC.DataControlRowType.DataRow) continue;
                 for (int i = 0; i < Columns.Count && i + offset < row.Cells.Count; i++)
                 {
                     WC.BoundField bound = Columns[i] as WC.BoundField;
-                    gtGridView_Column ex = bound == null ? null : columnsEx.FirstOrDefault(x => string.Equals(x.DataField, bound.DataField, StringComparison.OrdinalIgnoreCase));
+                    gtGridView_Column ex = bound == null ? null : ColumnExOf(bound.DataField);
                     string name;
                     if (ex != null && ex.Items.TryGetValue(System.Web.HttpUtility.HtmlDecode(row.Cells[i + offset].Text).Trim(), out name))
                         row.Cells[i + offset].Text = System.Web.HttpUtility.HtmlEncode(name);
