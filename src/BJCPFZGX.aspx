@@ -5,7 +5,7 @@
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
     <gt:gtToolButton ID="btnLRFZF" runat="server" Text="设置辐照费" OnClick="btnLRFZF_Click" />
-    <gt:gtButton ID="btnAutoClose" runat="server" Text="关闭" OnClick="btnAutoClose_Click" />
+    <gt:gtButton ID="btnAutoClose" style="display:none" runat="server" Text="关闭" OnClick="btnAutoClose_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">

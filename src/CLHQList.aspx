@@ -8,7 +8,7 @@
     <gt:gtToolButton ID="btnWLHQ" runat="server" Text="物料行情" OnClick="btnWLHQ_Click" />
     <gt:gtToolButton ID="btnDRCLHQ" runat="server" Text="导入材料行情" OnClick="btnDRCLHQ_Click" />
     <gt:gtButton ID="btnRefresh" style="display:none" runat="server" Text="刷新" OnClick="btnRefresh_Click" />
-    <gt:gtButton ID="btnGRWJGRefer" runat="server" Text="刷新" OnClick="btnGRWJGRefer_Click" />
+    <gt:gtButton ID="btnGRWJGRefer" style="display:none" runat="server" Text="刷新" OnClick="btnGRWJGRefer_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">

@@ -4,7 +4,7 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtButton ID="btnRefreshCLMC" runat="server" Text="刷新" OnClick="btnRefreshCLMC_Click" />
+    <gt:gtButton ID="btnRefreshCLMC" style="display:none" runat="server" Text="刷新" OnClick="btnRefreshCLMC_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">

@@ -6,7 +6,7 @@
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
     <gt:gtToolButton ID="btnDR" runat="server" Text="导入" OnClick="btnDR_Click" />
     <gt:gtToolButton ID="btnJGCZBDR" runat="server" Text="按报价材料匹配物料导入" OnClick="btnJGCZBDR_Click" />
-    <gt:gtButton ID="btnRefreshDR" runat="server" Text="刷新" OnClick="btnRefreshDR_Click" />
+    <gt:gtButton ID="btnRefreshDR" style="display:none" runat="server" Text="刷新" OnClick="btnRefreshDR_Click" />
     <gt:gtToolButton ID="btnPLSZ" runat="server" Text="批量设置报价材料" OnClick="btnPLSZ_Click" />
     <gt:gtToolButton ID="btnXLJGCZB" runat="server" Text="结构尺重表" OnClick="btnXLJGCZB_Click" />
     <gt:gtButton ID="btnRefresh1" style="display:none" runat="server" Text="刷新" OnClick="btnRefresh1_Click" />

@@ -6,7 +6,7 @@
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
     <gt:gtToolButton ID="btnConfirm" runat="server" Text="确定" OnClick="btnQD_Click" />
     <gt:gtToolButton ID="btnCancel" runat="server" Text="取消" OnClick="btnQX_Click" />
-    <gt:gtButton ID="btnRefreshCLMC" runat="server" Text="刷新" OnClick="btnRefreshCLMC_Click" />
+    <gt:gtButton ID="btnRefreshCLMC" style="display:none" runat="server" Text="刷新" OnClick="btnRefreshCLMC_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="ContentTable" runat="server">

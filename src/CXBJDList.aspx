@@ -8,12 +8,12 @@
     <gt:gtToolButton ID="btnQuoteConfirm" runat="server" Text="报价单反馈" OnClick="btnBJDQR_Click" OnDropDown="btnBJDQR_OnDropDown" OnMenuItemClick="btnBJDQR_MenuItemClick" />
     <gt:gtToolButton ID="btnCF" runat="server" Text="拆分" OnClick="btnCF_Click" />
     <gt:gtToolButton ID="btnCancelSplit" runat="server" Text="取消拆分" OnClick="btnQXCF_Click" />
-    <gt:gtButton ID="btnQuoteFeedback" runat="server" Text="报价反馈" OnClick="btnBJFK_Click" />
-    <gt:gtButton ID="btnSetOrderModel" runat="server" Text="设置下单型号" OnClick="btnXDXH_Click" />
-    <gt:gtButton ID="btnSetOrderStandard" runat="server" Text="设置下单标准" OnClick="btnXDBZ_Click" />
-    <gt:gtButton ID="btnSetProductionType" runat="server" Text="设置生产类型" OnClick="btnDZSC_Click" />
-    <gt:gtButton ID="btnColorAdjust" runat="server" Text="颜色调整" OnClick="btnYSTZ_Click" />
-    <gt:gtButton ID="btnMaterialAdjust" runat="server" Text="物料调整" OnClick="btnWLTZ_Click" />
+    <gt:gtButton ID="btnQuoteFeedback" style="display:none" runat="server" Text="报价反馈" OnClick="btnBJFK_Click" />
+    <gt:gtButton ID="btnSetOrderModel" style="display:none" runat="server" Text="设置下单型号" OnClick="btnXDXH_Click" />
+    <gt:gtButton ID="btnSetOrderStandard" style="display:none" runat="server" Text="设置下单标准" OnClick="btnXDBZ_Click" />
+    <gt:gtButton ID="btnSetProductionType" style="display:none" runat="server" Text="设置生产类型" OnClick="btnDZSC_Click" />
+    <gt:gtButton ID="btnColorAdjust" style="display:none" runat="server" Text="颜色调整" OnClick="btnYSTZ_Click" />
+    <gt:gtButton ID="btnMaterialAdjust" style="display:none" runat="server" Text="物料调整" OnClick="btnWLTZ_Click" />
     <gt:gtButton ID="btnRefresh" style="display:none" runat="server" Text="刷新" OnClick="btnRefresh_Click" />
     <gt:gtButton ID="btnRefreshAndQR" style="display:none" runat="server" Text="刷新" OnClick="btnRefreshAndQR_Click" />
     <gt:gtButton ID="btnRefreshZT" style="display:none" runat="server" Text="刷新" OnClick="btnRefreshZT_Click" />

@@ -4,8 +4,8 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtButton ID="btnGRWJGRefer" runat="server" Text="刷新" OnClick="btnGRWJGRefer_Click" />
-    <gt:gtButton ID="btnJGBTZ" runat="server" Text="" OnClick="btnJGBTZ_Click" />
+    <gt:gtButton ID="btnGRWJGRefer" style="display:none" runat="server" Text="刷新" OnClick="btnGRWJGRefer_Click" />
+    <gt:gtButton ID="btnJGBTZ" style="display:none" runat="server" Text="" OnClick="btnJGBTZ_Click" />
     <gt:gtToolButton ID="btnTJB" runat="server" Text="调价表" OnClick="btnTJB_Click" OnMenuItemClick="btnTJB_MenuItemClick" OnDropDown="btnTJB_OnDropDown" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">

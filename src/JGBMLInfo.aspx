@@ -9,7 +9,7 @@
     <gt:gtToolButton ID="btnBJJGB" runat="server" Text="报价价格表" OnClick="btnBJJGB_Click" />
     <gt:gtToolButton ID="btnCOPY3" runat="server" Text="一键复制" OnClick="btnCOPY3_Click" />
     <gt:gtToolButton ID="btnTBZXSJGB" runat="server" Text="同步至销售价格表" OnClick="btnTBZXSJGB_Click" />
-    <gt:gtButton ID="btnLoarRecord" runat="server" Text="刷新" OnClick="btnLoarRecord_Click" />
+    <gt:gtButton ID="btnLoarRecord" style="display:none" runat="server" Text="刷新" OnClick="btnLoarRecord_Click" />
     <asp:LinkButton ID="lblTBJCLID" runat="server" Text="材料价格调整" OnClick="llblTBJCLID_Click" />
     <asp:LinkButton ID="lblLBJCLID" runat="server" Text="材料价格调整" OnClick="lblLBJCLID_Click" />
 </asp:Content>

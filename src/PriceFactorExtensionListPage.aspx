@@ -8,7 +8,7 @@
     <gt:gtToolButton ID="btnSyncQuote" runat="server" Text="同步报价单型号加点对照表" OnClick="btnTBZDZB_Click" />
     <gt:gtToolButton ID="btnBatchAdjust" runat="server" Text="批量调整加点值" OnClick="btnPLTZ_Click" />
     <gt:gtButton ID="btnRefresh" style="display:none" runat="server" Text="刷新" OnClick="btnRefresh_Click" />
-    <gt:gtButton ID="btnRefreshPLTZ" runat="server" Text="刷新" OnClick="btnRefreshPLTZ_Click" />
+    <gt:gtButton ID="btnRefreshPLTZ" style="display:none" runat="server" Text="刷新" OnClick="btnRefreshPLTZ_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">

@@ -4,7 +4,7 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtButton ID="btnGRWJGRefer" runat="server" Text="刷新" OnClick="btnGRWJGRefer_Click" />
+    <gt:gtButton ID="btnGRWJGRefer" style="display:none" runat="server" Text="刷新" OnClick="btnGRWJGRefer_Click" />
     <gt:gtToolButton ID="btnUpdatePrice" runat="server" Text="更新物料采购价格" OnClick="btnUpdatePrice_Click" />
     <gt:gtToolButton ID="btnPLTZ" runat="server" Text="批量调整" OnDropDown="btnPLTZ_DropDown" OnMenuItemClick="btnPLTZ_MenuItemClick" />
     <gt:gtButton ID="btnCallBack" runat="server" Text="" style="display:none" OnClick="btnCallBack_Click" />

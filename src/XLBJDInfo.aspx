@@ -20,7 +20,7 @@
     <gt:gtToolButton ID="btnFZGX" runat="server" Text="报价产品工艺工序" OnClick="btnBZGX_Click" />
     <gt:gtToolButton ID="btnBJ" runat="server" Text="报价" OnClick="btnBJ_Click" OnDropDown="btnBJ_DropDown" OnMenuItemClick="btnBJ_MenuItemClick" />
     <gt:gtToolButton ID="btnBDBJ" runat="server" Text="比对报价" OnDropDown="btnBDBJ_DropDown" OnMenuItemClick="btnBDBJ_MenuItemClick" />
-    <gt:gtButton ID="btnRefresh1" runat="server" Text="刷新" OnClick="btnOnlyRefresh_Click" />
+    <gt:gtButton ID="btnRefresh1" style="display:none" runat="server" Text="刷新" OnClick="btnOnlyRefresh_Click" />
     <gt:gtToolButton ID="btnCLCYZD" runat="server" Text="材料差异指定" OnDropDown="btnCLCYZD_DropDown" OnMenuItemClick="btnCLCYZD_MenuItemClick" OnClick="btnCLCYZD_Click" />
     <gt:gtToolButton ID="btnYLZDFP" runat="server" Text="预领制单分配" OnDropDown="btnYLZDFP_DropDown" OnMenuItemClick="btnYLZDFP_MenuItemClick" OnClick="btnYLZDFP_Click" />
     <gt:gtToolButton ID="btnZDFX" runat="server" Text="撞单分析" OnClick="btnZDFX_Click" />
@@ -33,32 +33,32 @@
     <gt:gtToolButton ID="btnZCJH" runat="server" Text="主材计划" OnClick="btnZCJH_Click" />
     <gt:gtButton ID="txtKHChange" runat="server" Text="" style="display:none" />
     <gt:gtButton ID="btnReLoad" runat="server" Text="" style="display:none" OnClick="btnReLoad_Click" />
-    <gt:gtButton ID="btnRefreshOper" runat="server" Text="刷新" OnClick="btnRefreshOper_Click" />
-    <gt:gtButton ID="btnRefreshGLBJD" runat="server" Text="刷新" OnClick="btnRefreshGLBJD_Click" />
-    <gt:gtButton ID="btnRefreshCLHQTZ" runat="server" Text="刷新" OnClick="btnRefreshDRBJDMX_Click" />
-    <gt:gtButton ID="btnRefreshWBBJD" runat="server" Text="刷新" OnClick="btnRefreshWBBJD_Click" />
-    <gt:gtButton ID="btnRefreshBJDYZ" runat="server" Text="刷新" OnClick="btnRefreshBJDYZ_Click" />
-    <gt:gtButton ID="btnRefreshYFYZ1" runat="server" Text="刷新" OnClick="btnRefreshYFYZ1_Click" />
-    <gt:gtButton ID="btnRefreshYFYZ2" runat="server" Text="刷新" OnClick="btnRefreshYFYZ2_Click" />
-    <gt:gtButton ID="btnRefreshYFYZ3" runat="server" Text="刷新" OnClick="btnRefreshYFYZ3_Click" />
-    <gt:gtButton ID="btnRefreshBJSL" runat="server" Text="刷新" OnClick="btnRefreshBJSL_Click" />
-    <gt:gtButton ID="btnRefreshJGBBJTZ" runat="server" Text="刷新" OnClick="btnRefreshJGBBJTZ_Click" />
-    <gt:gtButton ID="btnRefreshJGBBJSC" runat="server" Text="刷新" OnClick="btnRefreshJGBBJSC_Click" />
-    <gt:gtButton ID="btnRefreshBJSF" runat="server" Text="刷新" OnClick="btnRefreshBJSF_Click" />
-    <gt:gtButton ID="btnRefreshBJXF" runat="server" Text="刷新" OnClick="btnRefreshBJXF_Click" />
-    <gt:gtButton ID="btnRefreshBJJCL" runat="server" Text="刷新" OnClick="btnRefreshBJJCL_Click" />
-    <gt:gtButton ID="btnRefreshLJJCL" runat="server" Text="刷新" OnClick="btnRefreshLJJCL_Click" />
-    <gt:gtButton ID="btnRefreshBJXJ" runat="server" Text="刷新" OnClick="btnRefreshBJXJ_Click" />
-    <gt:gtButton ID="btnRefreshBJPLTJ" runat="server" Text="刷新" OnClick="btnRefreshBJPLTJ_Click" />
-    <gt:gtButton ID="btnRefreshPLTZBZ" runat="server" Text="刷新" OnClick="btnRefreshPLTZBZ_Click" />
-    <gt:gtButton ID="btnRefreshKHWL" runat="server" Text="刷新" OnClick="btnRefreshKHWL_Click" />
+    <gt:gtButton ID="btnRefreshOper" style="display:none" runat="server" Text="刷新" OnClick="btnRefreshOper_Click" />
+    <gt:gtButton ID="btnRefreshGLBJD" style="display:none" runat="server" Text="刷新" OnClick="btnRefreshGLBJD_Click" />
+    <gt:gtButton ID="btnRefreshCLHQTZ" style="display:none" runat="server" Text="刷新" OnClick="btnRefreshDRBJDMX_Click" />
+    <gt:gtButton ID="btnRefreshWBBJD" style="display:none" runat="server" Text="刷新" OnClick="btnRefreshWBBJD_Click" />
+    <gt:gtButton ID="btnRefreshBJDYZ" style="display:none" runat="server" Text="刷新" OnClick="btnRefreshBJDYZ_Click" />
+    <gt:gtButton ID="btnRefreshYFYZ1" style="display:none" runat="server" Text="刷新" OnClick="btnRefreshYFYZ1_Click" />
+    <gt:gtButton ID="btnRefreshYFYZ2" style="display:none" runat="server" Text="刷新" OnClick="btnRefreshYFYZ2_Click" />
+    <gt:gtButton ID="btnRefreshYFYZ3" style="display:none" runat="server" Text="刷新" OnClick="btnRefreshYFYZ3_Click" />
+    <gt:gtButton ID="btnRefreshBJSL" style="display:none" runat="server" Text="刷新" OnClick="btnRefreshBJSL_Click" />
+    <gt:gtButton ID="btnRefreshJGBBJTZ" style="display:none" runat="server" Text="刷新" OnClick="btnRefreshJGBBJTZ_Click" />
+    <gt:gtButton ID="btnRefreshJGBBJSC" style="display:none" runat="server" Text="刷新" OnClick="btnRefreshJGBBJSC_Click" />
+    <gt:gtButton ID="btnRefreshBJSF" style="display:none" runat="server" Text="刷新" OnClick="btnRefreshBJSF_Click" />
+    <gt:gtButton ID="btnRefreshBJXF" style="display:none" runat="server" Text="刷新" OnClick="btnRefreshBJXF_Click" />
+    <gt:gtButton ID="btnRefreshBJJCL" style="display:none" runat="server" Text="刷新" OnClick="btnRefreshBJJCL_Click" />
+    <gt:gtButton ID="btnRefreshLJJCL" style="display:none" runat="server" Text="刷新" OnClick="btnRefreshLJJCL_Click" />
+    <gt:gtButton ID="btnRefreshBJXJ" style="display:none" runat="server" Text="刷新" OnClick="btnRefreshBJXJ_Click" />
+    <gt:gtButton ID="btnRefreshBJPLTJ" style="display:none" runat="server" Text="刷新" OnClick="btnRefreshBJPLTJ_Click" />
+    <gt:gtButton ID="btnRefreshPLTZBZ" style="display:none" runat="server" Text="刷新" OnClick="btnRefreshPLTZBZ_Click" />
+    <gt:gtButton ID="btnRefreshKHWL" style="display:none" runat="server" Text="刷新" OnClick="btnRefreshKHWL_Click" />
     <gt:gtButton ID="btnCODECLASS" runat="server" Text="" style="display:none" OnClick="btnCODECLASS_Click" />
-    <gt:gtButton ID="btnRefreshYZZCheck" runat="server" Text="刷新" OnClick="btnRefreshYZZCheck_Click" />
+    <gt:gtButton ID="btnRefreshYZZCheck" style="display:none" runat="server" Text="刷新" OnClick="btnRefreshYZZCheck_Click" />
     <gt:gtButton ID="btnRefTLJ" runat="server" Text="按报价日期刷新铜铝价" OnClick="btnRefTLJ_Click" />
     <gt:gtButton ID="btnPFZP" runat="server" Text="批发政策" OnClick="btnPFZP_Click" />
     <gt:gtButton ID="btnPFJE" runat="server" Text="批发价格" OnClick="btnPFJE_Click" />
     <gt:gtButton ID="btnShowFJXX" runat="server" Text="显示附件信息" OnClick="btnShowFJXX_Click" />
-    <gt:gtButton ID="btnRefreshFKQXTJB" runat="server" Text="刷新" OnClick="btnRefreshFKQXTJB_Click" />
+    <gt:gtButton ID="btnRefreshFKQXTJB" style="display:none" runat="server" Text="刷新" OnClick="btnRefreshFKQXTJB_Click" />
     <gt:gtButton ID="btnZDBZ" runat="server" Text="" style="display:none" OnClick="btnZDBZ_Click" />
     <gt:gtButton ID="lblBJDID" runat="server" Text="" />
     <asp:LinkButton ID="lblJGBID" runat="server" Text="价格表" OnClick="lblJGBID_Click" />

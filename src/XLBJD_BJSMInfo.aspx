@@ -7,7 +7,7 @@
     <gt:gtToolButton ID="ConfirmButton" runat="server" Text="确定" OnClick="btnQR_Click" />
     <gt:gtToolButton ID="CancelButton" runat="server" Text="取消" OnClick="btnQX_Click" />
     <asp:Button ID="btnOK" runat="server" Text="确定" OnClick="btnOK_OnClick" />
-    <asp:Button ID="btnRefresh" runat="server" Text="刷新" OnClick="btnRefresh_OnClick" />
+    <asp:Button ID="btnRefresh" style="display:none" runat="server" Text="刷新" OnClick="btnRefresh_OnClick" />
     <asp:LinkButton ID="lblCYSM" runat="server" Text="常用说明" OnClick="lblCYSM_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">

@@ -8,10 +8,10 @@
     <gt:gtToolButton ID="btnOpenDetail" runat="server" Text="打开报价单明细列表" OnClick="btnOpenDetail_Click" OnMenuItemClick="btnOpenDetail_MenuItemClick" OnDropDown="btnOpenDetail_OnDropDown" />
     <gt:gtToolButton ID="btnDeleteImport" runat="server" Text="删除导入内容" OnClick="btnDeleteImport_Click" />
     <gt:gtButton ID="btnCallBack" runat="server" Text="" style="display:none" OnClick="btnCallBack_Click" />
-    <gt:gtButton ID="btnOpen" runat="server" Text="打开报价单明细列表" OnClick="btnOpen_Click" />
-    <gt:gtButton ID="btnOpenDetailByContent" runat="server" Text="打开报价单明细列表" OnClick="btnOpenDetailByContent_Click" />
-    <gt:gtButton ID="btnOpenRecord" runat="server" Text="打开报价单明细列表" OnClick="btnOpenRecord_Click" />
-    <gt:gtButton ID="btnAutoClose" runat="server" Text="关闭" OnClick="btnAutoClose_Click" />
+    <gt:gtButton ID="btnOpen" style="display:none" runat="server" Text="打开报价单明细列表" OnClick="btnOpen_Click" />
+    <gt:gtButton ID="btnOpenDetailByContent" style="display:none" runat="server" Text="打开报价单明细列表" OnClick="btnOpenDetailByContent_Click" />
+    <gt:gtButton ID="btnOpenRecord" style="display:none" runat="server" Text="打开报价单明细列表" OnClick="btnOpenRecord_Click" />
+    <gt:gtButton ID="btnAutoClose" style="display:none" runat="server" Text="关闭" OnClick="btnAutoClose_Click" />
     <gt:gtButton ID="btnOpenFZR" runat="server" Text="" style="display:none" OnClick="btnOpenFZR_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">

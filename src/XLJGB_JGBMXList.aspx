@@ -23,8 +23,8 @@
     <gt:gtToolButton ID="btnPDFDC" runat="server" Text="PDF导出" OnClick="btnPDFDC_Click" />
     <gt:gtToolButton ID="btnTZJLDW" runat="server" Text="调整计量单位" OnClick="btnTZJLDW_Click" />
     <gt:gtToolButton ID="sortModeButton" runat="server" Text="排序方式" OnDropDown="btnPXFS_DropDown" OnMenuItemClick="btnPXFS_MenuItemClick" />
-    <gt:gtButton ID="btnRefresh" runat="server" Text="刷新" OnClick="btnRefresh_Click" />
-    <gt:gtButton ID="btnRefreshTB" runat="server" Text="刷新" OnClick="btnRefreshTB_Click" />
+    <gt:gtButton ID="btnRefresh" style="display:none" runat="server" Text="刷新" OnClick="btnRefresh_Click" />
+    <gt:gtButton ID="btnRefreshTB" style="display:none" runat="server" Text="刷新" OnClick="btnRefreshTB_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">
