@@ -35,6 +35,18 @@
     </gt:gtGridView>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
+    <script type="text/javascript">
+    function PageCtrl(id) { return document.getElementById(id) || document.querySelector('[id$="_' + id + '"]'); }
+    // A price table link of the grid: its table, adjust rule, factor and list flag go to the hidden fields, then btnJGBTZ opens the table.
+    function CellClick(sJGBID, sTJYS, sTJYZID, sCLQDTX) {
+        PageCtrl('txtJGBID').value = sJGBID;
+        PageCtrl('txtTJYS').value = sTJYS;
+        PageCtrl('txtTJYZID').value = sTJYZID;
+        PageCtrl('txtCLQDTX').value = sCLQDTX;
+        PageCtrl('btnJGBTZ').click();
+        return false;
+    }
+    </script>
     <asp:HiddenField ID="txtJGBID" runat="server" />
     <asp:HiddenField ID="txtTJYS" runat="server" />
     <asp:HiddenField ID="txtTJYZID" runat="server" />
