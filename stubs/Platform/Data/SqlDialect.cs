@@ -267,12 +267,15 @@ namespace BraraRia.N_MISPRO.Data
 
         /// <summary>
         /// update T set ... from T [inner|left] join X on C ... [where W]: PostgreSQL's from list may
-        /// not name the target again, so it becomes from X ... where (C) and (W).
+        /// not name the target again, so it becomes from X ... where (C) and (W); a from T naming
+        /// the target alone (from T where W) is dropped.
         /// </summary>
         private static string RewriteUpdateFrom(string text)
         {
             Match target = UpdateFromTarget.Match(text);
             if (!target.Success) return text;
+            Match alone = new Regex(@"\bfrom\s+" + target.Groups[1].Value + @"\s*(?=\bwhere\b|$)", RegexOptions.IgnoreCase).Match(text, target.Length);
+            if (alone.Success && Depth0(text, target.Length, @"from\b") == alone.Index) return text.Remove(alone.Index, alone.Length);
             Match from = new Regex(@"\bfrom\s+" + target.Groups[1].Value + @"\s+(?:(?:inner|left(?:\s+outer)?)\s+)?join\s+", RegexOptions.IgnoreCase).Match(text, target.Length);
             if (!from.Success || Depth0(text, target.Length, @"from\b") != from.Index) return text;
             int on = Depth0(text, from.Index + from.Length, @"on\b");
