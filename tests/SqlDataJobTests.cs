@@ -23,5 +23,20 @@ namespace BraraRia.CableSalesQuote.Tests
             Assert.Contains("保存成功", Messages(site.PostBack(Typed(card, "txtBZ", "新备注"), "ctl00$btnStdSave")));
             Assert.Equal("新备注", Scalar("select XLXSBJDYZZ3BSY3_BZ from XLXSBJDYZZ3BSY3 where XLXSBJDYZZ3BSY3_XLJBXHID = 'SD-YJV'"));
         }
+
+        [Fact]
+        public void QuoteLimitedMaterialSavesWithItsMaintenanceTime()
+        {
+            const string clear = "delete from XLXSBJXDWL where XLXSBJXDWL_XLXHID = 'SD-VV'";
+            Scalar(clear);
+            try
+            {
+                SiteFixture.Response card = site.Get("XSBJYWPZ_BJXDWLInfo.aspx?_action=ADD&UMID=100860062");
+                card = site.PostBack(Typed(Typed(Typed(Typed(card, "cbxXLXHID", "SD-VV"), "txtXLGGID", "3×120"), "cbxXLBZID", "GB"), "txtWLID", "SAWL0001"), "ctl00$MasterCenter$txtWLID");
+                Assert.Contains("保存成功", Messages(site.PostBack(card, "ctl00$btnStdSave")));
+                Assert.Equal("SAWL0001 1", Scalar("select XLXSBJXDWL_WLID||' '||count(XLXSBJXDWL_WHSJ) from XLXSBJXDWL where XLXSBJXDWL_XLXHID = 'SD-VV' group by XLXSBJXDWL_WLID"));
+            }
+            finally { Scalar(clear); }
+        }
     }
 }
