@@ -975,8 +975,8 @@ create table xldydjb (
   xldydjb_dyjldw varchar(8),
   xldydjb_tybz varchar(1),
   xldydjb_xh numeric(18,4),
-  xldydjb_xxlxdy varchar(100),
-  xldydjb_xxxxdy varchar(100)
+  xldydjb_xxlxdy numeric(18,4),
+  xldydjb_xxxxdy numeric(18,4)
 );
 
 create table xldzbz (

@@ -95,9 +95,9 @@ insert into hb (hb_hbid, hb_mc, hb_bwb, hb_hl) values ('RMB', '人民币', 'Y', 
 -- Cable standards and voltage levels the quotation lists offer.
 insert into xlbz (xlbz_xlbzid, xlbz_xlbzlxmc, xlbz_dzsc, xlbz_px) values ('GB', '国标', 'N', '1');
 
-insert into xldydjb (xldydjb_dydjid, xldydjb_dydjfl, xldydjb_acdc, xldydjb_tybz, xldydjb_xh) values
-  ('0.6/1kV', 'DY', 'AC', 'N', 1),
-  ('8.7/15kV', 'ZY', 'AC', 'N', 2);
+insert into xldydjb (xldydjb_dydjid, xldydjb_dydjfl, xldydjb_acdc, xldydjb_tybz, xldydjb_xh, xldydjb_xxlxdy, xldydjb_xxxxdy, xldydjb_dyjldw) values
+  ('0.6/1kV', 'DY', 'AC', 'N', 1, 0.6, 1, 'kV'),
+  ('8.7/15kV', 'ZY', 'AC', 'N', 2, 8.7, 15, 'kV');
 
 -- Row numbers 1..1000 that queries join to number their output.
 insert into idx (idx_id) select generate_series(1, 1000);

@@ -16,6 +16,21 @@ namespace BraraRia.CableSalesQuote.Tests
 
         public SqlDataJobTests(SiteFixture site) { this.site = site; }
 
+        /// <summary>A new quote of category SD02 with a line typed in the card's grid (YJV 3×120 0.6/1kV, 2 Km), saved; its quote number.</summary>
+        private string NewQuote()
+        {
+            const string grid = "ctl00$MasterCenter$grdQuotationItems$v0_";
+            SiteFixture.Response card = site.Get("XLBJDInfo.aspx?_action=ADD&UMID=100860000");
+            card = site.PostBack(Typed(card, "ctl00$MasterCenter$CategoryCombo", "SD02"), "ctl00$MasterCenter$CategoryCombo");
+            card = site.PostBack(Typed(Typed(card, "ctl00$MasterCenter$txtTJ", "65000"), "ctl00$MasterCenter$txtCustomer", "电压调价客户"),
+                "ctl00$MasterCenter$grdQuotationItems", "Insert");
+            foreach (string[] cell in new[] { new[] { "5", "YJV" }, new[] { "6", "3×120" }, new[] { "7", "GB" }, new[] { "9", "0.6/1kV" }, new[] { "22", "2" } })
+                card = Typed(card, grid + cell[0], cell[1]);
+            SiteFixture.Response saved = site.PostBack(card, "ctl00$btnStdSave");
+            Assert.True(saved.Body.Contains("保存成功"), Regex.Match(saved.Body, "alert\\([^)]*\\)").Value);
+            return Regex.Match(Regex.Match(saved.Body, "<input[^>]*name=\"ctl00\\$MasterCenter\\$txtBJDID\"[^>]*>").Value, "value=\"([^\"]+)\"").Groups[1].Value;
+        }
+
         [Fact]
         public void BasicModelExceptionOfRule3SavesAnEdit()
         {
@@ -37,6 +52,15 @@ namespace BraraRia.CableSalesQuote.Tests
                 Assert.Equal("SAWL0001 1", Scalar("select XLXSBJXDWL_WLID||' '||count(XLXSBJXDWL_WHSJ) from XLXSBJXDWL where XLXSBJXDWL_XLXHID = 'SD-VV' group by XLXSBJXDWL_WLID"));
             }
             finally { Scalar(clear); }
+        }
+
+        [Fact]
+        public void QuoteTakesItsRule2FactorByTheLinesVoltage()
+        {
+            string id = NewQuote();
+            // 0.6/1kV is 1000 V, in the band from 500 V up: the factor's 4 on the price table's 80 a metre (80000 a Km).
+            Assert.Equal("4.00|80004.00", Scalar("select round(XLXSBJDYZZ0_YZZ03,2)||'|'||round(XLXSBJDMX_CPBJ,2) from XLXSBJDYZZ0"
+                + " join XLXSBJDMX on XLXSBJDMX_BJDID = XLXSBJDYZZ0_BJDID and XLXSBJDMX_XH = XLXSBJDYZZ0_XH where XLXSBJDYZZ0_BJDID = '" + id + "'"));
         }
     }
 }
