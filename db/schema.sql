@@ -4494,7 +4494,27 @@ create table v_bjdyzz (
   v_bjdyzz_bjdxh integer,
   v_bjdyzz_id integer,
   v_bjdyzz_timestamp timestamp,
-  v_bjdyzz_yzz numeric(18,4)
+  v_bjdyzz_yzz numeric(18,4),
+  v_bjdyzz_yzz01 numeric(18,4),
+  v_bjdyzz_yzz02 numeric(18,4),
+  v_bjdyzz_yzz03 numeric(18,4),
+  v_bjdyzz_yzz04 numeric(18,4),
+  v_bjdyzz_yzz05 numeric(18,4),
+  v_bjdyzz_yzz06 numeric(18,4),
+  v_bjdyzz_yzz07 numeric(18,4),
+  v_bjdyzz_yzz08 numeric(18,4),
+  v_bjdyzz_yzz09 numeric(18,4),
+  v_bjdyzz_yzz10 numeric(18,4),
+  v_bjdyzz_yzz11 numeric(18,4),
+  v_bjdyzz_yzz12 numeric(18,4),
+  v_bjdyzz_yzz13 numeric(18,4),
+  v_bjdyzz_yzz14 numeric(18,4),
+  v_bjdyzz_yzz15 numeric(18,4),
+  v_bjdyzz_yzz16 numeric(18,4),
+  v_bjdyzz_yzz17 numeric(18,4),
+  v_bjdyzz_yzz18 numeric(18,4),
+  v_bjdyzz_yzz19 numeric(18,4),
+  v_bjdyzz_yzz20 numeric(18,4)
 );
 
 create table v_jgb (

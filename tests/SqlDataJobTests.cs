@@ -62,5 +62,25 @@ namespace BraraRia.CableSalesQuote.Tests
             Assert.Equal("4.00|80004.00", Scalar("select round(XLXSBJDYZZ0_YZZ03,2)||'|'||round(XLXSBJDMX_CPBJ,2) from XLXSBJDYZZ0"
                 + " join XLXSBJDMX on XLXSBJDMX_BJDID = XLXSBJDYZZ0_BJDID and XLXSBJDMX_XH = XLXSBJDYZZ0_XH where XLXSBJDYZZ0_BJDID = '" + id + "'"));
         }
+
+        [Fact]
+        public void QuoteFactorValuesAreImported()
+        {
+            string id = NewQuote();
+            SiteFixture.Response card = site.Get("XLBJDInfo.aspx?p.XLXSBJD_BJDID=" + id + "&UMID=100860000&_action=View");
+            SiteFixture.Response dialog = site.Get(Opened(site.PostBack(card, "ctl00$MasterLargeToolbar$btnBJ", "menu:BJDYZZ-DR")));
+            string title = Regex.Match(dialog.Url, "BJ03(?:%7C|\\|)([^&]*)").Groups[1].Value;
+            var sheet = new DataTable("Sheet1");
+            foreach (string c in new[] { "序号", "型号", "规格", "标准", "电压等级", "颜色", "计量单位", "报价数量", System.Net.WebUtility.UrlDecode(title) }) sheet.Columns.Add(c);
+            sheet.Rows.Add(Scalar("select XLXSBJDYZZ0_XH::float8 from XLXSBJDYZZ0 where XLXSBJDYZZ0_BJDID = '" + id + "'"), "YJV", "3×120", "GB", "0.6/1kV", "", "Km", "2", "6.5");
+            var ds = new DataSet();
+            ds.Tables.Add(sheet);
+            string path = Path.GetTempFileName() + ".xls", message = "";
+            TExcelData.CreateExcel_NPOI(path, ds, ref message);
+            SiteFixture.Response done = site.PostBack(dialog, "ctl00$MasterLargeToolbar$btnQD", "", "ctl00$MasterCenter$fupdPost", "factors.xls", File.ReadAllBytes(path));
+            Assert.Contains("导入成功", Messages(done));
+            Assert.Equal("6.50|80006.50", Scalar("select round(XLXSBJDYZZ0_YZZ03,2)||'|'||round(XLXSBJDMX_CPBJ,2) from XLXSBJDYZZ0"
+                + " join XLXSBJDMX on XLXSBJDMX_BJDID = XLXSBJDYZZ0_BJDID and XLXSBJDMX_XH = XLXSBJDYZZ0_XH where XLXSBJDYZZ0_BJDID = '" + id + "'"));
+        }
     }
 }
