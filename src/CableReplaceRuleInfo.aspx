@@ -7,14 +7,14 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
-        <tr><td><gt:gtLabel ID="GtLabelTHQ" runat="server" Text="替换前型号" /></td><td><gt:gtTextBox ID="txtBeforeModel" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabelTHH" runat="server" Text="替换后型号" /></td><td><gt:gtTextBox ID="txtAfterModel" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabelTHQ" runat="server" Text="替换前型号" /></td><td><gt:gtTextBox ID="txtBeforeModel" CtrlName="txtTHQGGZF" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabelTHH" runat="server" Text="替换后型号" /></td><td><gt:gtTextBox ID="txtAfterModel" CtrlName="txtTHHGGZF" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel12" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel13" runat="server" Text="维护时间" /></td><td><gt:gtDateTime ID="datMaintainTime" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel13" runat="server" Text="维护时间" /></td><td><gt:gtDateTime ID="datMaintainTime" CtrlName="datWHSJ" runat="server" /></td></tr>
     </table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
-    <asp:HiddenField ID="txtSerialNo" runat="server" />
+    <gt:gtHiddenField ID="txtSerialNo" CtrlName="txtXH" runat="server" />
     <asp:HiddenField ID="txtWHRID" runat="server" />
-    <asp:HiddenField ID="txtReplaceType" runat="server" />
+    <gt:gtHiddenField ID="txtReplaceType" CtrlName="txtTHLX" runat="server" />
 </asp:Content>

@@ -7,13 +7,13 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
-        <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="产品用途" /></td><td><gt:gtComboBox ID="ProductUseCombo" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel18" runat="server" Text="备注" /></td><td><gt:gtTextBox ID="RemarkBox" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="产品用途" /></td><td><gt:gtComboBox ID="ProductUseCombo" CtrlName="cbxCPYT" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel18" runat="server" Text="备注" /></td><td><gt:gtTextBox ID="RemarkBox" CtrlName="txtBZ" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel12" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel13" runat="server" Text="维护时间" /></td><td><gt:gtDateTime ID="OperateTimeBox" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel13" runat="server" Text="维护时间" /></td><td><gt:gtDateTime ID="OperateTimeBox" CtrlName="datWHSJ" runat="server" /></td></tr>
     </table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
     <asp:HiddenField ID="txtWHRID" runat="server" />
-    <asp:HiddenField ID="OldProductUseField" runat="server" />
+    <gt:gtHiddenField ID="OldProductUseField" CtrlName="txtOLDCPYT" runat="server" />
 </asp:Content>
