@@ -17,7 +17,7 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblDQ" runat="server" Text="地区" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtXZQH" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblYSJL" runat="server" Text="" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblYF_DW" runat="server" Text="" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblTCPYF" runat="server" Text="" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtTCPYF" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblTCPYF" runat="server" Text="铜产品调运费%" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtTCPYF" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel2" runat="server" Text="" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblYFTCP_DW" runat="server" Text="" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblYL" runat="server" Text="运率" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtYL" runat="server" /></asp:TableCell></asp:TableRow>
@@ -33,7 +33,7 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblYFJE" runat="server" Text="运费金额" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtYFJE" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblBJZJE" runat="server" Text="表价总金额：" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtBJZJE" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel3" runat="server" Text="" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblLCPYF" runat="server" Text="" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtLCPYF" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblLCPYF" runat="server" Text="铝产品调运费%" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtLCPYF" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel5" runat="server" Text="" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel7" runat="server" Text="" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel12" runat="server" Text="运率" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtLCPYL" runat="server" /></asp:TableCell></asp:TableRow>
@@ -55,11 +55,11 @@
         <tr id="RowFreightBase" runat="server"><td runat="server"></td></tr>
         <tr id="trTCP" runat="server"><td runat="server"></td></tr>
         <tr id="trYF" runat="server"><td runat="server"><gt:gtLabel ID="lblYF" runat="server" Text="运输费用" /></td><td runat="server"><gt:gtNumTextBox ID="txtYF" runat="server" /></td></tr>
-        <tr id="trYFTCP" runat="server"><td runat="server"><gt:gtLabel ID="lblYFTCP" runat="server" Text="" /></td><td runat="server"><gt:gtNumTextBox ID="txtYFTCP" runat="server" /></td></tr>
+        <tr id="trYFTCP" runat="server"><td runat="server"><gt:gtLabel ID="lblYFTCP" runat="server" Text="铜产品运输费用" /></td><td runat="server"><gt:gtNumTextBox ID="txtYFTCP" runat="server" /></td></tr>
         <tr id="RowTotalPrice" runat="server"><td runat="server"></td></tr>
         <tr id="trLCP" runat="server"><td runat="server"></td></tr>
         <tr id="RowLcpFreightHeader" runat="server"><td runat="server"></td></tr>
-        <tr id="trYFLCP" runat="server"><td runat="server"><gt:gtLabel ID="lblYFLCP" runat="server" Text="" /></td><td runat="server"><gt:gtNumTextBox ID="txtYFLCP" runat="server" /></td></tr>
+        <tr id="trYFLCP" runat="server"><td runat="server"><gt:gtLabel ID="lblYFLCP" runat="server" Text="铝产品运输费用" /></td><td runat="server"><gt:gtNumTextBox ID="txtYFLCP" runat="server" /></td></tr>
         <tr id="RowLcpWeight" runat="server"><td runat="server"></td></tr>
         <tr id="trYZLCP" runat="server"><td runat="server"></td></tr>
         <tr id="RowLcpDistance" runat="server"><td runat="server"></td></tr>

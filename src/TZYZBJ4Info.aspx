@@ -7,7 +7,7 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
-        <tr><td><gt:gtLabel ID="GtLabel7" runat="server" Text="线缆型号ID" /></td><td><gt:gtComboBox ID="CableModelCombo" CtrlName="cbxXLXHID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel7" runat="server" Text="线缆型号" /></td><td><gt:gtComboBox ID="CableModelCombo" CtrlName="cbxXLXHID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="PriceFactorLabel1" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="PriceFactorText1" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="PriceFactorLabel11" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="PriceFactorText11" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="PriceFactorLabel2" runat="server" Text="" /></td><td><gt:gtNumTextBox ID="PriceFactorText2" runat="server" /></td></tr>

@@ -9,7 +9,7 @@
     <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False" OnRowDoubleClick="ContentGrid_RowDoubleClick">
         <Columns>
             <asp:BoundField DataField="XLXSBJDYZZ4_JGBID" HeaderText="调价表编号" />
-            <asp:BoundField DataField="XLXSBJDYZZ4_XLXHID" HeaderText="线缆型号ID" />
+            <asp:BoundField DataField="XLXSBJDYZZ4_XLXHID" HeaderText="线缆型号" />
         </Columns>
     </gt:gtGridView>
 </asp:Content>

@@ -7,7 +7,7 @@
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>
-        <tr><td><gt:gtLabel ID="GtLabel7" runat="server" Text="线缆型号ID" /></td><td><gt:gtComboBox ID="cbxXLXHID" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel7" runat="server" Text="型号" /></td><td><gt:gtComboBox ID="cbxXLXHID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel2" runat="server" Text="线缆规格ID" /></td><td><gt:gtTextBox ID="txtXLGGID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel9" runat="server" Text="线缆标准ID" /></td><td><gt:gtComboBox ID="cbxXLBZID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="电压等级ID" /></td><td><gt:gtComboBox ID="cbxDYDJID" runat="server" /></td></tr>

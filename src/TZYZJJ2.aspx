@@ -10,7 +10,7 @@
         <tr><td><gt:gtLabel ID="GtLabel3" runat="server" Text="调价因子编码" /></td><td><gt:gtTextBox ID="txtYZID" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel7" runat="server" Text="调价因子名称" /></td><td><gt:gtTextBox ID="txtYZMC" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblJJFS" runat="server" Text="调价方式" /></td><td><gt:gtComboBox ID="cbxJJFS" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel8" runat="server" Text="综合加点" /></td><td><gt:gtNumTextBox ID="txtYZZ" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel8" runat="server" Text="因子值" /></td><td><gt:gtNumTextBox ID="txtYZZ" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="lblMINC" runat="server" Text="最小值" /></td><td><gt:gtTextBox ID="txtMINC" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel1" runat="server" Text="最大值" /></td><td><gt:gtTextBox ID="txtMAXC" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel5" runat="server" Text="维护人" /></td><td><gt:gtTextBox ID="txtWHR" runat="server" /></td></tr>

@@ -15,7 +15,7 @@
         <Columns>
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJDID" HeaderText="报价单号" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_XH" HeaderText="序号" />
-            <gt:gtAjaxGridViewColumn DataField="OLD_XLXSBJDMX_XH" HeaderText="" />
+            <gt:gtAjaxGridViewColumn DataField="OLD_XLXSBJDMX_XH" HeaderText="" Visible="False" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_XSSX" HeaderText="显示序号" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_XLXHID" HeaderText="型号" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_XLGGID" HeaderText="规格" />
@@ -26,7 +26,7 @@
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_CPMLMC" HeaderText="产品目录" />
             <gt:gtAjaxGridViewColumn DataField="HasCPMLID" HeaderText="有无产品目录" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJCP" HeaderText="报价产品" />
-            <gt:gtAjaxGridViewColumn DataField="XLWLXX" HeaderText="" />
+            <gt:gtAjaxGridViewColumn DataField="XLWLXX" HeaderText="" Visible="False" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_WGCPBZ" HeaderText="外购" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_JLDW" HeaderText="计量单位" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJSL" HeaderText="报价数量" />

@@ -8,7 +8,7 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <gt:gtGridView ID="grdGrid" runat="server" AutoGenerateColumns="False" CheckBox="True">
         <Columns>
-            <asp:BoundField DataField="XLXSBJXDWL_XLXHID" HeaderText="线缆型号ID" />
+            <asp:BoundField DataField="XLXSBJXDWL_XLXHID" HeaderText="系统型号" />
             <asp:BoundField DataField="XLXSBJXDWL_XLGGID" HeaderText="线缆规格ID" />
             <asp:BoundField DataField="XLXSBJXDWL_XLBZID" HeaderText="线缆标准ID" Visible="False" />
             <asp:BoundField DataField="XLXSBJXDWL_XLYSID" HeaderText="线缆颜色ID" Visible="False" />

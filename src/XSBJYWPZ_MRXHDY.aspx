@@ -8,7 +8,7 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <gt:gtGridView ID="grdGrid" runat="server" AutoGenerateColumns="False">
         <Columns>
-            <asp:BoundField DataField="XLXSBJCPMRBZDY_XLXHID" HeaderText="线缆型号ID" />
+            <asp:BoundField DataField="XLXSBJCPMRBZDY_XLXHID" HeaderText="系统型号" />
             <asp:BoundField DataField="XLXSBJCPMRBZDY_XLGGID" HeaderText="线缆规格ID" />
             <asp:BoundField DataField="XLXSBJCPMRBZDY_XLBZID" HeaderText="线缆标准ID" Visible="False" />
             <asp:BoundField DataField="XLBZID" HeaderText="线缆标准ID" />
