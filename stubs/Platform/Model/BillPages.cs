@@ -310,7 +310,7 @@ namespace BraraRia.N_MODEL.Page
         /// bill's table has, by their names after the table prefix.</summary>
         private List<string> WorkflowColumns(DataTable shape)
         {
-            return new[] { "WFID", "WFINST", "WPID", "WFAWAITER", "WFHANDLER", "ACTNAME" }
+            return WorkflowFields
                 .Where(n => shape.Columns.Contains(CurEntity.EntityType.Table + "_" + n)).ToList();
         }
 
@@ -334,11 +334,7 @@ namespace BraraRia.N_MODEL.Page
             SqlBuilder sql = new SqlBuilder(Sender.dbe);
             sql.Add("update " + table + " set " + string.Join(", ", cols.Select(n => table + "_" + n + " = :p" + n).ToArray())
                 + " where " + string.Join(" and ", keys.Select(k => k.DbField + " = :" + k.DbField).ToArray()));
-            Dictionary<string, object> values = new Dictionary<string, object>
-            {
-                { "WFID", Sender.WFID }, { "WFINST", Sender.WFInst }, { "WPID", Sender.WPID }, { "WFAWAITER", Sender.Awaiter },
-                { "WFHANDLER", Sender.Handler }, { "ACTNAME", Sender.GetWFActionName(Action) }
-            };
+            Dictionary<string, object> values = WorkflowValues(Sender, Action);
             // A text column (an instance kept as varchar) takes the value as text.
             foreach (string n in cols)
                 sql.ParamByName("p" + n).Value = shape.Columns[table + "_" + n].DataType == typeof(string) ? Convert.ToString(values[n]) : values[n];
@@ -423,12 +419,7 @@ namespace BraraRia.N_MODEL.Page
                 if (insert) CurEntity.Insert(db); else CurEntity.Update(db);
                 // A new workflow bill starts as a draft at its workflow's first step, awaiting its
                 // maker, and records it in its row as after any action.
-                if (insert && WorkFlowId != "" && BillKeys() != null)
-                {
-                    _curWorkFlow.WFNewInst(WorkFlowId, tSession.UserId);
-                    AfterWorkflowAction(_curWorkFlow, TWFAction.waDraft);
-                    WorkFlowInst = _curWorkFlow.WFInst;
-                }
+                if (insert && WorkFlowId != "" && BillKeys() != null) StartWorkflow();
                 SaveDetailRows(db);
                 done = true;
                 AfterSave(db, ref done);

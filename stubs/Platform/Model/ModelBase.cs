@@ -268,7 +268,7 @@ namespace BraraRia.N_MODEL.ModelBase
             SqlBuilder sql;
             if (insert) { InsertSQL = new SqlBuilder(BODB); PreInsertSQL(); sql = InsertSQL; }
             else { UpdateSQL = new SqlBuilder(BODB); PreUpdateSQL(); sql = UpdateSQL; }
-            return Run(sql, () => AfterSaveAction());
+            return Run(sql, () => AfterSaveAction(), insert);
         }
 
         /// <summary>Deletes CurMO through the delete statement, in one transaction with AfterDelete.</summary>
@@ -281,7 +281,7 @@ namespace BraraRia.N_MODEL.ModelBase
             return Run(DeleteSQL, null);
         }
 
-        private bool Run(SqlBuilder sql, Func<bool> after)
+        private bool Run(SqlBuilder sql, Func<bool> after, bool insert = false)
         {
             SetSqlParamWithMO(sql, CurMO);
             TDatabase db = BODB;
@@ -289,6 +289,9 @@ namespace BraraRia.N_MODEL.ModelBase
             try
             {
                 if (sql.ToString().Trim().Length > 0) db.ExecSQL(sql);
+                // A new bill the object gave its workflow (CurMO.WFID) starts it as a bill card's
+                // save does; the object's WFAfterActionEvent records it in its row.
+                if (insert && !string.IsNullOrEmpty(CurMO.WFID)) Workflow().WFStart(CurMO.WFID, tSession.UserId);
                 bool done = true;
                 if (after == null) AfterDelete(db, ref done);
                 if (!done) { db.RollbackTrans(); return Fail(""); }

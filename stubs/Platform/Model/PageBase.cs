@@ -390,6 +390,19 @@ namespace BraraRia.N_MODEL.Page
             return t.Rows.Count > 0 ? t.Rows[0][0].ToString().Trim() : "";
         }
 
+        /// <summary>A bill's workflow columns by their names after its table's prefix (…_WFID, …_WPID, ...).</summary>
+        protected static readonly string[] WorkflowFields = { "WFID", "WFINST", "WPID", "WFAWAITER", "WFHANDLER", "ACTNAME" };
+
+        /// <summary>What a bill's workflow columns (WorkflowFields) record after an action of wf.</summary>
+        protected static Dictionary<string, object> WorkflowValues(TWorkflow wf, TWFAction action)
+        {
+            return new Dictionary<string, object>
+            {
+                { "WFID", wf.WFID }, { "WFINST", wf.WFInst }, { "WPID", wf.WPID }, { "WFAWAITER", wf.Awaiter },
+                { "WFHANDLER", wf.Handler }, { "ACTNAME", wf.GetWFActionName(action) }
+            };
+        }
+
         /// <summary>Who made the page's bill: its table's …_SQRGH column (the maker's user id, written
         /// when the bill is made); "" when the bill records none.</summary>
         protected virtual string BillMaker() { return ""; }
@@ -457,14 +470,7 @@ namespace BraraRia.N_MODEL.Page
         {
             if (action == TWFAction.Submit && !CanSubmit()) return false;
             if (!ConfirmWFAction(action)) return false;
-            TWorkflow wf = _curWorkFlow;
-            if (!_wfWired)
-            {
-                wf.OnBeforeAction += (TWorkflow s, TWFAction a, ref bool can) => Master_BeforeAction(s, a, ref can);
-                wf.OnAfterAction += (s, a, done) => { Master_wfAfterActionEvent(s, a, done); if (done) AfterWorkflowAction(s, a); };
-                wf.OnGetParam += (TWorkflow s, string n, ref string v, ref bool ok) => Master_wfOnGetParamEvent(s, n, ref v, ref ok);
-                _wfWired = true;
-            }
+            TWorkflow wf = WiredWorkflow();
             bool done;
             try
             {
@@ -482,6 +488,28 @@ namespace BraraRia.N_MODEL.Page
             return true;
         }
         private bool _wfWired;
+
+        /// <summary>The page's workflow, its action events wired to the page's.</summary>
+        private TWorkflow WiredWorkflow()
+        {
+            TWorkflow wf = _curWorkFlow;
+            if (!_wfWired)
+            {
+                wf.OnBeforeAction += (TWorkflow s, TWFAction a, ref bool can) => Master_BeforeAction(s, a, ref can);
+                wf.OnAfterAction += (s, a, done) => { Master_wfAfterActionEvent(s, a, done); if (done) AfterWorkflowAction(s, a); };
+                wf.OnGetParam += (TWorkflow s, string n, ref string v, ref bool ok) => Master_wfOnGetParamEvent(s, n, ref v, ref ok);
+                _wfWired = true;
+            }
+            return wf;
+        }
+
+        /// <summary>A new bill of the page's workflow (its save, in the save's transaction) starts as
+        /// a draft at the workflow's first step, awaiting its maker, recorded as after any action.</summary>
+        protected void StartWorkflow()
+        {
+            WiredWorkflow().WFStart(WorkFlowId, tSession.UserId);
+            WorkFlowInst = _curWorkFlow.WFInst;
+        }
 
         // ---- print: the page adds its data sets, which are shown as tables to print ----
 

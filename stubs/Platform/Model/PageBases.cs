@@ -774,6 +774,17 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
                 BeforeSave(db, ref done);
                 if (!done) { db.RollbackTrans(); return false; }
                 if (insert) CurEntity.Insert(db); else CurEntity.Update(db);
+                // A new record of the page's workflow starts it as a new bill does (the page's
+                // after-action event records it in its row); its workflow columns show it.
+                if (insert && WorkFlowId != "")
+                {
+                    StartWorkflow();
+                    foreach (KeyValuePair<string, object> v in WorkflowValues(_curWorkFlow, TWFAction.waDraft))
+                    {
+                        EntityColumn c = CurEntity.ColumnByField(CurEntity.EntityTable.DbTableName + "_" + v.Key);
+                        if (c != null) c.SetValue(CurEntity, Convert.ToString(v.Value));
+                    }
+                }
                 done = true;
                 AfterSave(db, ref done);
                 if (!done) { db.RollbackTrans(); return false; }

@@ -254,6 +254,15 @@ namespace BraraRia.N_WORKFLOW
             WFInfo(wfid, inst, sUserID);
         }
 
+        /// <summary>A new bill's start (a page's or a business object's save of it): a new instance
+        /// at the first step awaiting sUserID, its maker, told to the bill as after any action
+        /// (OnAfterAction, a draft), whose handler records it in the bill's row.</summary>
+        public void WFStart(string sWFID, string sUserID)
+        {
+            WFNewInst(sWFID, sUserID);
+            OnAfterAction?.Invoke(this, TWFAction.waDraft, true);
+        }
+
         /// <summary>Loads an instance and the rights sUserID has on it; false when there is none.</summary>
         public bool WFInfo(string sWFID, double dWFInst, string sUserID)
         {
