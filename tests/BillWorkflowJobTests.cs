@@ -1,6 +1,9 @@
-// Bills saved other than through a bill card, done as a user does them through the site: a usage
-// record made on its card (model SA-YJV22 and table SAJG01 of tests/data/cardsa.sql) and a quote
-// inserted through the approval service 100860060 start their workflow.
+// Bills saved other than through a bill card and the quote card's load, done as a user does them
+// through the site: a usage record made on its card (model SA-YJV22 and table SAJG01 of
+// tests/data/cardsa.sql) and a quote inserted through the approval service 100860060 start their
+// workflow; a saved quote of category QA01 (tests/data/zqa.sql) keeps its step and payment term
+// over a refresh.
+using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
 using Xunit;
 using static BraraRia.CableSalesQuote.Tests.SiteFixture;
@@ -67,6 +70,21 @@ namespace BraraRia.CableSalesQuote.Tests
                 Assert.NotEqual("0010", Scalar("select XLXSBJD_WPID from XLXSBJD where " + row));
             }
             finally { Clear("XLXSBJD", row); }
+        }
+
+        [Fact]
+        public void SavedQuoteKeepsItsStepAndPaymentTermOverARefresh()
+        {
+            SiteFixture.Response card = site.Get("XLBJDInfo.aspx?_action=ADD&UMID=100860000");
+            card = site.PostBack(Typed(card, P + "CategoryCombo", "QA01"), P + "CategoryCombo");
+            card = site.PostBack(Typed(card, P + "cbxFKQXNR", "60"), P + "cbxFKQXNR");
+            card = site.PostBack(Typed(card, P + "txtCustomer", "付款期限刷新客户"), "ctl00$btnStdSave");
+            string id = Regex.Match(Regex.Match(card.Body, "<input[^>]*name=\"ctl00\\$MasterCenter\\$txtBJDID\"[^>]*>").Value, "value=\"([^\"]+)\"").Groups[1].Value;
+            card = site.PostBack(site.Get("XLBJDInfo.aspx?p.XLXSBJD_BJDID=" + id + "&_action=Edit&UMID=100860000"), "ctl00$btnStdRefresh");
+            Assert.Matches("<option selected=\"selected\" value=\"60\">", Regex.Match(card.Body, "<select[^>]*cbxFKQXNR\".*?</select>", RegexOptions.Singleline).Value);
+            Assert.Matches("value=\"报价编制\"", Regex.Match(card.Body, "<input[^>]*txtLCZT\"[^>]*>").Value);
+            site.PostBack(card, "ctl00$btnStdSave");
+            Assert.Equal("60", Scalar("select XLXSBJD_FKQXNR from XLXSBJD where XLXSBJD_BJDID = '" + id + "'"));
         }
     }
 }

@@ -229,8 +229,36 @@ namespace BraraRia.N_MODEL.Page
                 }
             if (!CurEntity.QueryByKey()) { OnNullRecorder(); return; }
             CurEntity.SetControlValues(this);
+            SetValueBoxes();
             LoadWorkflowState();
             GridDataBind();
+        }
+
+        /// <summary>Besides the header's own controls, a bill's load fills the boxes named "txt" and
+        /// a column's name after the table's prefix that no column maps: the value box of a column
+        /// shown in another control (txtFKQXNR beside cbxFKQXNR) and, for a workflow bill
+        /// (EntityType IsWf), those of its row's workflow columns (txtWFID, txtWPID, ...).</summary>
+        private void SetValueBoxes()
+        {
+            string table = CurEntity.EntityType.Table ?? "";
+            if (table == "") return;
+            Func<string, System.Web.UI.Control> box = n =>
+            {
+                System.Web.UI.Control c = EntityValues.FindControlDeep(this, "txt" + n);
+                return c != null && !CurEntity.Columns.Any(x => string.Equals(x.CtrlName, "txt" + n, StringComparison.OrdinalIgnoreCase)
+                    || string.Equals(x.CtrlName, c.ID, StringComparison.OrdinalIgnoreCase)) ? c : null;
+            };
+            foreach (EntityColumn c in CurEntity.Columns.Where(x => x.DbField.StartsWith(table + "_", StringComparison.OrdinalIgnoreCase)))
+            {
+                System.Web.UI.Control b = box(c.DbField.Substring(table.Length + 1));
+                if (b != null) EntityValues.SetControlText(b, c.GetText(CurEntity));
+            }
+            if (CurEntity.EntityType.IsWf)
+                foreach (string n in WorkflowFields)
+                {
+                    System.Web.UI.Control b = box(n);
+                    if (b != null) EntityValues.SetControlText(b, StoredBillValue(CurEntity.Database, table, CurEntity, CurEntity.Columns, n));
+                }
         }
 
         protected virtual void OnNullRecorder() { ShowMessage("记录不存在或已被删除！"); }
