@@ -229,8 +229,36 @@ namespace BraraRia.N_MODEL.Page
                 }
             if (!CurEntity.QueryByKey()) { OnNullRecorder(); return; }
             CurEntity.SetControlValues(this);
+            SetValueBoxes();
             LoadWorkflowState();
             GridDataBind();
+        }
+
+        /// <summary>Besides the header's own controls, a bill's load fills the boxes named "txt" and
+        /// a column's name after the table's prefix that no column maps: the value box of a column
+        /// shown in another control (txtFKQXNR beside cbxFKQXNR) and, for a workflow bill
+        /// (EntityType IsWf), those of its row's workflow columns (txtWFID, txtWPID, ...).</summary>
+        private void SetValueBoxes()
+        {
+            string table = CurEntity.EntityType.Table ?? "";
+            if (table == "") return;
+            Func<string, System.Web.UI.Control> box = n =>
+            {
+                System.Web.UI.Control c = EntityValues.FindControlDeep(this, "txt" + n);
+                return c != null && !CurEntity.Columns.Any(x => string.Equals(x.CtrlName, "txt" + n, StringComparison.OrdinalIgnoreCase)
+                    || string.Equals(x.CtrlName, c.ID, StringComparison.OrdinalIgnoreCase)) ? c : null;
+            };
+            foreach (EntityColumn c in CurEntity.Columns.Where(x => x.DbField.StartsWith(table + "_", StringComparison.OrdinalIgnoreCase)))
+            {
+                System.Web.UI.Control b = box(c.DbField.Substring(table.Length + 1));
+                if (b != null) EntityValues.SetControlText(b, c.GetText(CurEntity));
+            }
+            if (CurEntity.EntityType.IsWf)
+                foreach (string n in WorkflowFields)
+                {
+                    System.Web.UI.Control b = box(n);
+                    if (b != null) EntityValues.SetControlText(b, StoredBillValue(CurEntity.Database, table, CurEntity, CurEntity.Columns, n));
+                }
         }
 
         protected virtual void OnNullRecorder() { ShowMessage("记录不存在或已被删除！"); }
@@ -310,7 +338,7 @@ namespace BraraRia.N_MODEL.Page
         /// bill's table has, by their names after the table prefix.</summary>
         private List<string> WorkflowColumns(DataTable shape)
         {
-            return new[] { "WFID", "WFINST", "WPID", "WFAWAITER", "WFHANDLER", "ACTNAME" }
+            return WorkflowFields
                 .Where(n => shape.Columns.Contains(CurEntity.EntityType.Table + "_" + n)).ToList();
         }
 
@@ -334,11 +362,7 @@ namespace BraraRia.N_MODEL.Page
             SqlBuilder sql = new SqlBuilder(Sender.dbe);
             sql.Add("update " + table + " set " + string.Join(", ", cols.Select(n => table + "_" + n + " = :p" + n).ToArray())
                 + " where " + string.Join(" and ", keys.Select(k => k.DbField + " = :" + k.DbField).ToArray()));
-            Dictionary<string, object> values = new Dictionary<string, object>
-            {
-                { "WFID", Sender.WFID }, { "WFINST", Sender.WFInst }, { "WPID", Sender.WPID }, { "WFAWAITER", Sender.Awaiter },
-                { "WFHANDLER", Sender.Handler }, { "ACTNAME", Sender.GetWFActionName(Action) }
-            };
+            Dictionary<string, object> values = WorkflowValues(Sender, Action);
             // A text column (an instance kept as varchar) takes the value as text.
             foreach (string n in cols)
                 sql.ParamByName("p" + n).Value = shape.Columns[table + "_" + n].DataType == typeof(string) ? Convert.ToString(values[n]) : values[n];
@@ -423,12 +447,7 @@ namespace BraraRia.N_MODEL.Page
                 if (insert) CurEntity.Insert(db); else CurEntity.Update(db);
                 // A new workflow bill starts as a draft at its workflow's first step, awaiting its
                 // maker, and records it in its row as after any action.
-                if (insert && WorkFlowId != "" && BillKeys() != null)
-                {
-                    _curWorkFlow.WFNewInst(WorkFlowId, tSession.UserId);
-                    AfterWorkflowAction(_curWorkFlow, TWFAction.waDraft);
-                    WorkFlowInst = _curWorkFlow.WFInst;
-                }
+                if (insert && WorkFlowId != "" && BillKeys() != null) StartWorkflow();
                 SaveDetailRows(db);
                 done = true;
                 AfterSave(db, ref done);
