@@ -26,6 +26,7 @@ namespace BraraRia.N_CONTROL
         }
 
         private string pendingValue;
+        private bool emptied;
 
         public override string SelectedValue
         {
@@ -76,11 +77,13 @@ namespace BraraRia.N_CONTROL
             get { return Items.Count; }
         }
 
-        /// <summary>Removes the items; the value stays and is selected again when the new items hold it.</summary>
+        /// <summary>Removes the items; the value stays and is selected again when the new items hold it
+        /// (a combo left empty stays empty).</summary>
         public void ClearItems()
         {
             string v = SelectedValue;
             Items.Clear();
+            emptied = true;
             pendingValue = string.IsNullOrEmpty(v) ? null : v;
         }
 
@@ -108,7 +111,7 @@ namespace BraraRia.N_CONTROL
         {
             if (pendingValue == null) return;
             // A combo the page never filled still shows the value it was given.
-            if (Items.Count == 0 && pendingValue.Trim().Length > 0) Items.Add(new WC.ListItem(pendingValue, pendingValue));
+            if (Items.Count == 0 && !emptied && pendingValue.Trim().Length > 0) Items.Add(new WC.ListItem(pendingValue, pendingValue));
             WC.ListItem item = Items.FindByValue(pendingValue);
             ClearSelection();
             if (item != null) item.Selected = true;
