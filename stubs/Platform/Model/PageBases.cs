@@ -627,14 +627,23 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
                     LoadRecord();
                     if (ControlState == TControlState.Copy) OnCopyRecorder();
                 }
-                // The combos are filled for the record shown: the pages' SetComboxItems read the
-                // values OnNewRecorder/LoadRecord set (a view keeps only the current value).
-                SetComboxItems();
+                // The combos are filled for the record shown, after the page's own load (OnLoad):
+                // the pages' SetComboxItems read the values OnNewRecorder/LoadRecord set (a view
+                // keeps only the current value) and the combos the page fills after InitPage.
+                fillCombos = true;
                 SetControlState();
             }
             // The state's inputs were set when it began (they keep over postbacks); its toolbar
             // is set again each request.
             else ToolbarState();
+        }
+
+        private bool fillCombos;
+
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            if (fillCombos) { fillCombos = false; SetComboxItems(); }
         }
 
 
