@@ -73,11 +73,13 @@ namespace BraraRia.N_MODEL.Page
         /// <summary>Option opid of this page's module.</summary>
         public string GetOption(string opid) { return tSession.GetOption(UMID, opid); }
 
-        /// <summary>Shows a message box in the browser when the page comes back.</summary>
+        /// <summary>Shows a message box in the browser when the page comes back (once: not again when
+        /// the browser shows this answer again from its history, as a dialog opened in place going back does).</summary>
         public void ShowMessage(string message)
         {
             string key = "msg" + (++_messages);
-            ClientScript.RegisterStartupScript(typeof(PageBase), key, "alert('" + HttpUtility.JavaScriptStringEncode(message ?? "") + "');", true);
+            ClientScript.RegisterStartupScript(typeof(PageBase), key, "if((performance.getEntriesByType('navigation')[0]||{}).type!='back_forward')alert('"
+                + HttpUtility.JavaScriptStringEncode(message ?? "") + "');", true);
         }
         private int _messages;
 
