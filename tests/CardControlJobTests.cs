@@ -1,5 +1,7 @@
-// Jobs that count on how the stand-in's cards fill and empty their combos: a factor's rule changed on
-// its card makes a table of the new kind, a new rule-3 record keeps the model chosen.
+// Jobs that count on the stand-in's cards and dialogs: a factor's rule changed on its card makes a
+// table of the new kind, a new rule-3 record keeps the model chosen, closing a dialog list by its
+// window refreshes the list that opened it, an import's earlier message is not shown again.
+using System.Text.RegularExpressions;
 using Xunit;
 using static BraraRia.CableSalesQuote.Tests.SiteFixture;
 
@@ -40,9 +42,49 @@ namespace BraraRia.CableSalesQuote.Tests
             // The card lists the models of the conductor material it shows first (TCU).
             SiteFixture.Response card = site.Get("TZYZJJ3Info.aspx?p.XLXSJGBYZZ3_JGBID=30000001&p.TJYZList=JZ03|测试&_action=ADD&UMID=100860026");
             card = Typed(Typed(Typed(card, "ModelComboBox", "CC-YJV"), "CoreSectionBox", "150"), "PriceAdjustBox3", "2.5");
-            Assert.Contains("保存成功", Messages(site.PostBack(card, "ctl00$btnStdSave")));
-            Assert.Equal("TCU|CC-YJV|2.5000", Scalar("select xlxsjgbyzz3_dtclid||'|'||xlxsjgbyzz3_xlxhid||'|'||xlxsjgbyzz3_yzz from xlxsjgbyzz3"
-                + " where xlxsjgbyzz3_jgbid='30000001' and xlxsjgbyzz3_zxjm=150 and xlxsjgbyzz3_yzid='JZ03'"));
+            try
+            {
+                Assert.Contains("保存成功", Messages(site.PostBack(card, "ctl00$btnStdSave")));
+                Assert.Equal("TCU|CC-YJV|2.5000", Scalar("select xlxsjgbyzz3_dtclid||'|'||xlxsjgbyzz3_xlxhid||'|'||xlxsjgbyzz3_yzz from xlxsjgbyzz3"
+                    + " where xlxsjgbyzz3_jgbid='30000001' and xlxsjgbyzz3_zxjm=150 and xlxsjgbyzz3_yzid='JZ03'"));
+            }
+            finally { Scalar("delete from xlxsjgbyzz3 where xlxsjgbyzz3_jgbid='30000001' and xlxsjgbyzz3_zxjm=150"); }
+        }
+
+        [Fact]
+        public void ClosingTheBandDialogRefreshesTheFreightList()
+        {
+            SiteFixture.Response opened = site.PostBack(site.Get("BJYFList.aspx?UMID=100860071"), "ctl00$MasterLargeToolbar$btnYFJZQJ");
+            SiteFixture.Response card = site.Get(Opened(opened).Replace("BJYFJZQJList.aspx?", "BJYFJZQJInfo.aspx?").Replace("_action=Refresh", "_action=ADD"));
+            // Room above the open-ended band T2 (tests/data/opened.sql) for the new one.
+            Scalar("update xlxsbjyfjzqj set xlxsbjyfjzqj_yfjzsx = 10 where xlxsbjyfjzqj_yfjzqh = 'T2'");
+            try
+            {
+                card = Typed(Typed(Typed(Typed(card, "ZoneCodeBox", "CC1"), "ZoneNameBox", "关窗区间"), "MinWeightBox", "10"), "MaxWeightBox", "20");
+                Assert.Contains("保存成功", Messages(site.PostBack(card, "ctl00$btnStdSave")));
+                // The dialog has no close of its own: closing its window clicks the button the list opened it with.
+                string button = Regex.Match(opened.Body, "w\\.closed\\).*?getElementById\\('([^']*)'\\)").Groups[1].Value;
+                Assert.Matches("txtYFJZQHList\"[^>]*value=\"[^\"]*CC1", site.PostBack(opened, button.Replace('_', '$')).Body);
+            }
+            finally { Scalar("delete from xlxsbjyfjzqj where xlxsbjyfjzqj_yfjzqh = 'CC1'; update xlxsbjyfjzqj set xlxsbjyfjzqj_yfjzsx = 0 where xlxsbjyfjzqj_yfjzqh = 'T2'"); }
+        }
+
+        [Fact]
+        public void PictureImportDoesNotShowTheEarlierMessageAgain()
+        {
+            const string clear = "delete from XLWBBJDML where XLWBBJDML_BJDID = 'CCBJD00001'";
+            Scalar(clear);
+            try
+            {
+                SiteFixture.Response empty = site.PostBack(site.Get("XLBJD_WBPICDRInfo.aspx?p.BJDID=CCBJD00001&UMID=100860053"), "ctl00$MasterLargeToolbar$ConfirmButton");
+                SiteFixture.Response done = site.PostBack(empty, "ctl00$MasterLargeToolbar$ConfirmButton", "", "ctl00$MasterCenter$fupdPost", "quote.png", new byte[] { 0x89, 0x50, 0x4E, 0x47 });
+                Assert.Contains("导入成功", Messages(done));
+                Assert.Equal("1", Scalar("select count(*) from XLWBBJDML where XLWBBJDML_BJDID = 'CCBJD00001'"));
+                // Opened in place the import goes back, to the answer of the 确定 without a file: its message is not shown then.
+                Assert.Contains("history.back()", done.Body);
+                Assert.Contains("if((performance.getEntriesByType('navigation')[0]||{}).type!='back_forward')alert('请选择需要导入的图片！')", Messages(empty));
+            }
+            finally { Scalar(clear); }
         }
     }
 }

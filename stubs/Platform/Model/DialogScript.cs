@@ -58,7 +58,7 @@ namespace BraraRia.N_MODEL.Page
             string cb = _page.Request.QueryString["CallBack"] ?? "";
             string btn = _page.Request.QueryString["ClickBtn"] ?? "";
             string back = _page.Request.QueryString["ReturnUrl"] ?? "";
-            _script.Append("if(window.opener&&!window.opener.closed){");
+            _script.Append("if(window.opener&&!window.opener.closed){").Append(PageBase.ShutScript(btn));
             if (cb.Length > 0)
                 _script.Append("try{window.opener['").Append(Js(cb)).Append("'](").Append(_callbackArgument == null ? "" : "'" + Js(_callbackArgument) + "'").Append(");}catch(e){}");
             else if (btn.Length > 0 && !_ownerButtonClicked)

@@ -122,7 +122,7 @@ namespace BraraRia.N_MODEL.Page
         {
             string full = PageUrl(pp) + "&ReturnUrl=" + HttpUtility.UrlEncode(Request.RawUrl);
             if (!string.IsNullOrEmpty(sRefreshClientID)) full += "&ClickBtn=" + HttpUtility.UrlEncode(sRefreshClientID);
-            RunScript("window.open('" + HttpUtility.JavaScriptStringEncode(full) + "','_blank','resizable=yes,scrollbars=yes');");
+            OpenWindow(full, sRefreshClientID);
         }
 
         /// <summary>The address of the page pp names, with its parameters and this module's id.</summary>
@@ -220,6 +220,7 @@ namespace BraraRia.N_MODEL.Page
             string cb = Request.QueryString["CallBack"] ?? "";
             string btn = Request.QueryString["ClickBtn"] ?? "";
             string js = "if(window.opener&&!window.opener.closed){";
+            js += ShutScript(btn);
             if (cb.Length > 0) js += "try{window.opener['" + HttpUtility.JavaScriptStringEncode(cb) + "']();}catch(e){}";
             else if (btn.Length > 0) js += "var b=window.opener.document.getElementById('" + HttpUtility.JavaScriptStringEncode(btn) + "');if(b)b.click();";
             js += "window.close();}else{" + BackScript() + "}";
@@ -229,7 +230,7 @@ namespace BraraRia.N_MODEL.Page
         /// <summary>Closes the page without telling its opener.</summary>
         public void CloseWindowNoQuery()
         {
-            RunScript("if(window.opener&&!window.opener.closed){window.close();}else{" + BackScript() + "}");
+            RunScript("if(window.opener&&!window.opener.closed){" + ShutScript(Request.QueryString["ClickBtn"] ?? "") + "window.close();}else{" + BackScript() + "}");
         }
 
         private string BackScript()
@@ -256,7 +257,7 @@ namespace BraraRia.N_MODEL.Page
         /// <summary>Opens a page as a dialog; when it closes it clicks the button btnClientId here.</summary>
         public void OpenDialogClickBtn(TPageParams pp, string btnClientId)
         {
-            OpenWindow(PageUrl(pp) + "&ClickBtn=" + HttpUtility.UrlEncode(btnClientId));
+            OpenWindow(PageUrl(pp) + "&ClickBtn=" + HttpUtility.UrlEncode(btnClientId), btnClientId);
         }
 
         /// <summary>Opens module umid (pp.UrlPath, else its entry page) as a dialog.</summary>
@@ -264,7 +265,7 @@ namespace BraraRia.N_MODEL.Page
 
         public void OpenModuleDialog(int umid, TPageParams pp, string btnClientId)
         {
-            OpenWindow(ModuleUrl(umid, pp) + "&ClickBtn=" + HttpUtility.UrlEncode(btnClientId));
+            OpenWindow(ModuleUrl(umid, pp) + "&ClickBtn=" + HttpUtility.UrlEncode(btnClientId), btnClientId);
         }
 
         public void OpenFuncModuleDialog(int umid, TPageParams pp, string btnClientId) { OpenModuleDialog(umid, pp, btnClientId); }
@@ -304,9 +305,25 @@ namespace BraraRia.N_MODEL.Page
                 + "&ReturnUrl=" + HttpUtility.UrlEncode(Request.RawUrl);
         }
 
-        private void OpenWindow(string url)
+        /// <summary>Opens url in a new window; a dialog opened with a button to click (ClickBtn) clicks it
+        /// when its window is closed, also by the user, unless its own close did (ShutScript).</summary>
+        private void OpenWindow(string url, string clickBtn = null)
         {
-            RunScript("window.open('" + HttpUtility.JavaScriptStringEncode(url) + "','_blank','resizable=yes,scrollbars=yes');");
+            string open = "window.open('" + HttpUtility.JavaScriptStringEncode(url) + "','_blank','resizable=yes,scrollbars=yes')";
+            if (!string.IsNullOrEmpty(clickBtn))
+            {
+                string b = HttpUtility.JavaScriptStringEncode(clickBtn);
+                open = "(function(w){if(!w)return;var t=setInterval(function(){if(!w.closed)return;clearInterval(t);"
+                    + "if(window['__shut_" + b + "']){window['__shut_" + b + "']=0;return;}var b=document.getElementById('" + b + "');if(b)b.click();},500);})(" + open + ")";
+            }
+            RunScript(open + ";");
+        }
+
+        /// <summary>Script a dialog runs as it closes itself: its opener leaves the button btn to the
+        /// dialog's own close.</summary>
+        internal static string ShutScript(string btn)
+        {
+            return string.IsNullOrEmpty(btn) ? "" : "window.opener['__shut_" + HttpUtility.JavaScriptStringEncode(btn) + "']=1;";
         }
 
         /// <summary>Runs a script in the browser when the page comes back.</summary>
