@@ -109,9 +109,10 @@ namespace BraraRia.N_CONTROL
 
         private void ApplyPending()
         {
-            if (pendingValue == null) return;
+            // A combo the page emptied keeps the value until it has items again.
+            if (pendingValue == null || (Items.Count == 0 && emptied)) return;
             // A combo the page never filled still shows the value it was given.
-            if (Items.Count == 0 && !emptied && pendingValue.Trim().Length > 0) Items.Add(new WC.ListItem(pendingValue, pendingValue));
+            if (Items.Count == 0 && pendingValue.Trim().Length > 0) Items.Add(new WC.ListItem(pendingValue, pendingValue));
             WC.ListItem item = Items.FindByValue(pendingValue);
             ClearSelection();
             if (item != null) item.Selected = true;
