@@ -15,7 +15,7 @@
     </asp:Table>
     <gt:gtGridView ID="grdContentGrid" runat="server" AutoGenerateColumns="False">
         <Columns>
-            <asp:BoundField DataField="XLXSBJDQYFZB_XZQHID" HeaderText="地区" />
+            <asp:BoundField DataField="XZQHXX" HeaderText="地区" />
             <asp:BoundField DataField="XLXSBJDQYFZB_YFJSFS" HeaderText="运费计算方式" />
             <asp:BoundField DataField="XLXSBJDQYFZB_YSJL" HeaderText="运距" />
             <asp:BoundField DataField="XLXSBJDQYFZB_WHRID" HeaderText="维护人ID" />

@@ -1,0 +1,25 @@
+// Jobs of modules 34..66 as a new user runs them from the start page (tests/data/zs2.sql).
+using Xunit;
+using static BraraRia.CableSalesQuote.Tests.SiteFixture;
+
+namespace BraraRia.CableSalesQuote.Tests
+{
+    [Collection("Site")]
+    public class NewUserS2JobTests
+    {
+        private readonly SiteFixture site;
+
+        public NewUserS2JobTests(SiteFixture site) { this.site = site; }
+
+        [Fact]
+        public void FreightListNamesTheRegionOfARule()
+        {
+            // 运费 新增: a city's rule of method 1; the list's 地区 names it as province and city.
+            SiteFixture.Response card = site.Get("BJYF_YJYZInfo.aspx?p.XLXSBJDQYFZB_YFJSFS=1&_action=ADD&UMID=100860071");
+            card = site.PostBack(Typed(card, "ctl00$MasterCenter$cbxKHSZDPRO", "440000"), "ctl00$MasterCenter$cbxKHSZDPRO");
+            card = site.PostBack(Typed(card, "ctl00$MasterCenter$cbxKHSZDCITY", "440100"), "ctl00$MasterCenter$cbxKHSZDCITY");
+            Assert.Contains("设置成功", Messages(site.PostBack(Typed(card, "ctl00$MasterCenter$grdSHD$v0_2", "130"), "ctl00$btnStdOK")));
+            Assert.Contains(">广东省广州市<", site.Get("BJYFList.aspx?UMID=100860071").Body);
+        }
+    }
+}
