@@ -16,7 +16,7 @@
             <gt:gtAjaxGridViewColumn DataField="XJYJS" HeaderText="询价员" EditType="CheckBox" />
             <gt:gtAjaxGridViewColumn DataField="SJYJS" HeaderText="审价员" EditType="CheckBox" />
             <gt:gtAjaxGridViewColumn DataField="HJYJS" HeaderText="核价员" EditType="CheckBox" />
-            <gt:gtAjaxGridViewColumn DataField="QTR" HeaderText="" EditType="CheckBox" />
+            <gt:gtAjaxGridViewColumn DataField="QTR" HeaderText="其他人" EditType="CheckBox" />
         </Columns>
     </gt:gtAjaxGridView>
     <gt:gtPageControl ID="Tab" runat="server">

@@ -21,5 +21,13 @@ namespace BraraRia.CableSalesQuote.Tests
             Assert.Contains("设置成功", Messages(site.PostBack(Typed(card, "ctl00$MasterCenter$grdSHD$v0_2", "130"), "ctl00$btnStdOK")));
             Assert.Contains(">广东省广州市<", site.Get("BJYFList.aspx?UMID=100860071").Body);
         }
+
+        [Fact]
+        public void CategoryColumnHidingNamesItsFourthRole()
+        {
+            // 报价分类 按角色隐藏栏目: the roles 询价员, 审价员, 核价员 and the rest (QTR, role kind Q).
+            SiteFixture.Response page = site.Get("BJFLJSLM.aspx?p.BJFLID=QT01&p.BJFLMC=x&_action=Refresh&UMID=100860023");
+            Assert.Contains(">核价员</th><th scope=\"col\">其他人<", page.Body);
+        }
     }
 }
