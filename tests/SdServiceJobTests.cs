@@ -68,8 +68,8 @@ namespace BraraRia.CableSalesQuote.Tests
         public void FreightListOpensTheCardOfTheRowsMethod()
         {
             SiteFixture.Response list = site.Get("BJYFList.aspx?UMID=100860071&Condition=" + WebUtility.UrlEncode("YFJSFS=2^运金比例"));
-            Assert.Contains(">320000<", list.Body);
-            int row = Regex.Matches(list.Body.Substring(0, list.Body.IndexOf(">320000<")), "data-keys=").Count - 1;
+            Assert.Contains(">江苏省<", list.Body);
+            int row = Regex.Matches(list.Body.Substring(0, list.Body.IndexOf(">江苏省<")), "data-keys=").Count - 1;
             string body = Regex.Replace(list.Body, "name=\"__LISTSEL\"[^>]*value=\"-1\"", m => m.Value.Replace("\"-1\"", "\"" + row + "\""));
             SiteFixture.Response card = site.PostBack(new SiteFixture.Response { Url = list.Url, Body = body }, "ctl00$btnStdEdit");
             Assert.Contains("BJYF_JEBLInfo.aspx", card.Url);
