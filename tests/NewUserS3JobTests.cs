@@ -1,0 +1,37 @@
+// Jobs of modules 67..100 as a new user runs them on a fresh database, through the program's pages and
+// services (contract HTT01 of tests/data/contract.sql).
+using System;
+using Newtonsoft.Json.Linq;
+using Xunit;
+using static BraraRia.CableSalesQuote.Tests.SiteFixture;
+
+namespace BraraRia.CableSalesQuote.Tests
+{
+    [Collection("Site")]
+    public class NewUserS3JobTests
+    {
+        private readonly SiteFixture site;
+
+        public NewUserS3JobTests(SiteFixture site) { this.site = site; }
+
+        // The contract-to-quote service (100860087) quotes in the category its row of the configuration
+        // list (销售报价业务配置) names; that list makes no row, the seed gives it one to set.
+        [Fact]
+        public void ContractQuoteServiceQuotesInTheCategorySetOnItsConfiguration()
+        {
+            const string clear = "delete from XLXSBJDMX where XLXSBJDMX_YWLX = 'HT' and XLXSBJDMX_YWDH = 'HTT01'; delete from XLXSBJD where XLXSBJD_YWLX = 'HT' and XLXSBJD_YWDH = 'HTT01'";
+            Scalar(clear);
+            try
+            {
+                SiteFixture.Response card = site.Get("XSBJYWPZInfo.aspx?p.XLXSBJPZ_MDID=100860087&_action=Edit&UMID=100860062");
+                Assert.Contains("保存成功", Messages(site.PostBack(Typed(card, "cbxBJFLIDS", "QT01"), "ctl00$btnStdSave")));
+                SiteFixture.Response r = site.Send(site.BaseUrl + "ServiceGateway.ashx?service=100860087&method=CreateXLXSBJD",
+                    "{\"sJJDID\":\"HTT01\",\"sRQ\":\"2026-12-14\",\"fTJ\":72000,\"fLJ\":20000,\"sUserID\":\"ADMIN\"}", "application/json");
+                Assert.True((bool)JObject.Parse(r.Body)["result"]["Success"], r.Body);
+                Assert.Equal("QT01 YJV 1000", Scalar("select XLXSBJD_BJFLID||' '||XLXSBJDMX_XLXHID||' '||XLXSBJDMX_BJSL::float8 from XLXSBJD join XLXSBJDMX on XLXSBJDMX_BJDID = XLXSBJD_BJDID"
+                    + " where XLXSBJD_YWLX = 'HT' and XLXSBJD_YWDH = 'HTT01'"));
+            }
+            finally { Scalar(clear + "; update XLXSBJPZ set XLXSBJPZ_BJFLIDS = null where XLXSBJPZ_MDID = 100860087"); }
+        }
+    }
+}
