@@ -135,10 +135,11 @@ insert into xlxstzyz (xlxstzyz_mxbh, xlxstzyz_yzid, xlxstzyz_tjyzid, xlxstzyz_yz
   ('BJD', 'BJ18', 'BJ18', '调整因子18', 'JJ', 18, ' ', ' ', 0, 0, 1), ('BJD', 'BJ19', 'BJ19', '调整因子19', 'JJ', 19, ' ', ' ', 0, 0, 1), ('BJD', 'BJ20', 'BJ20', '调整因子20', 'JJ', 20, ' ', ' ', 0, 0, 1),
   ('JZJ', 'JZ05', 'JZ05', '调整因子5', 'JJ', 5, ' ', ' ', 0, 0, 1), ('JZJ', 'JZ06', 'JZ06', '调整因子6', 'JJ', 6, ' ', ' ', 0, 0, 1), ('JZJ', 'JZ07', 'JZ07', '调整因子7', 'JJ', 7, ' ', ' ', 0, 0, 1),
   ('JZJ', 'JZ08', 'JZ08', '调整因子8', 'JJ', 8, ' ', ' ', 0, 0, 1), ('JZJ', 'JZ09', 'JZ09', '调整因子9', 'JJ', 9, ' ', ' ', 0, 0, 1), ('JZJ', 'JZ10', 'JZ10', '调整因子10', 'JJ', 10, ' ', ' ', 0, 0, 1);
--- Reels (material, flange and barrel diameter, width in mm) and their prices in force: a reel fee
--- picks the reels a cable's diameter and bending radius fit.
-insert into xlzppj (xlzppj_pjcz, xlzppj_pjwj, xlzppj_pjnj, xlzppj_pjkd, xlzppj_tybz) values
-  ('铁木', 1400, 710, 710, 'N'), ('铁木', 1600, 800, 900, 'N');
+-- Reels (item, material, flange and barrel diameter, width in mm) and their prices in force: a reel fee
+-- picks the reels a cable's diameter and bending radius fit; the reel fee by diameter names a reel by item.
+insert into xlzppj (xlzppj_pjwlid, xlzppj_pjcz, xlzppj_pjwj, xlzppj_pjnj, xlzppj_pjkd, xlzppj_tybz) values
+  ('PJ1400', '铁木', 1400, 710, 710, 'N'), ('PJ1600', '铁木', 1600, 800, 900, 'N');
+insert into wl (wl_wlid, wl_mc, wl_tybz) values ('PJ1400', '铁木盘1400', 'N'), ('PJ1600', '铁木盘1600', 'N');
 insert into xlzppjjg (xlzppjjg_pjcz, xlzppjjg_pjwj, xlzppjjg_pjnj, xlzppjjg_pjkd, xlzppjjg_pjjg, xlzppjjg_yxqs) values
   ('铁木', 1400, 710, 710, 900, '2026-01-01'), ('铁木', 1600, 800, 900, 1200, '2026-01-01');
 -- Substitute units (替代计量单位) the quote feedback converts a line's quoted quantity by: a cable

@@ -33,5 +33,22 @@ namespace BraraRia.CableSalesQuote.Tests
             }
             finally { Scalar(clear + "; update XLXSBJPZ set XLXSBJPZ_BJFLIDS = null where XLXSBJPZ_MDID = 100860087"); }
         }
+
+        // The reel fee by product diameter (100860162) names its reel by item: the seeded reels carry one.
+        [Fact]
+        public void ReelFeeByDiameterSavesTheReelItChose()
+        {
+            const string clear = "delete from XLXSBJPJWJSLQJ where XLXSBJPJWJSLQJ_CPWJXX = 31 and XLXSBJPJWJSLQJ_CPWJSX = 47";
+            Scalar(clear);
+            try
+            {
+                SiteFixture.Response card = site.Get("TZYZBJ_ACPWJBJSLTPFInfo.aspx?_action=ADD&UMID=100860162");
+                card = Typed(Typed(Typed(Typed(card, "OuterDiameterMin", "31"), "OuterDiameterMax", "47"), "QuantityMax", "5000"), "ReelMaterialSelect", "PJ1600");
+                Assert.Contains("保存成功", Messages(site.PostBack(card, "ctl00$btnStdSave")));
+                Assert.Equal("PJ1600", Scalar("select XLXSBJPJWJSLQJ_PJWLID from XLXSBJPJWJSLQJ where XLXSBJPJWJSLQJ_CPWJXX = 31 and XLXSBJPJWJSLQJ_CPWJSX = 47"));
+                Assert.Contains("PJ1600|铁木盘1600", site.Get("TZYZBJ_ACPWJBJSLTPFList.aspx?UMID=100860162&Condition=").Body);
+            }
+            finally { Scalar(clear); }
+        }
     }
 }
