@@ -1,15 +1,15 @@
-// Jobs of modules 34..66 as a new user runs them from the start page (tests/data/zs2.sql).
+// Lists that name what their rows hold: the freight list its regions, the category's role columns (tests/data/zlistcaption.sql).
 using Xunit;
 using static BraraRia.CableSalesQuote.Tests.SiteFixture;
 
 namespace BraraRia.CableSalesQuote.Tests
 {
     [Collection("Site")]
-    public class NewUserS2JobTests
+    public class ListCaptionJobTests
     {
         private readonly SiteFixture site;
 
-        public NewUserS2JobTests(SiteFixture site) { this.site = site; }
+        public ListCaptionJobTests(SiteFixture site) { this.site = site; }
 
         [Fact]
         public void FreightListNamesTheRegionOfARule()

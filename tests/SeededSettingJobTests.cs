@@ -1,4 +1,4 @@
-// Jobs of modules 67..100 as a new user runs them on a fresh database, through the program's pages and
+// Jobs that rest on the seed's settings and reels, run through the program's pages and
 // services (contract HTT01 of tests/data/contract.sql).
 using System;
 using Newtonsoft.Json.Linq;
@@ -8,11 +8,11 @@ using static BraraRia.CableSalesQuote.Tests.SiteFixture;
 namespace BraraRia.CableSalesQuote.Tests
 {
     [Collection("Site")]
-    public class NewUserS3JobTests
+    public class SeededSettingJobTests
     {
         private readonly SiteFixture site;
 
-        public NewUserS3JobTests(SiteFixture site) { this.site = site; }
+        public SeededSettingJobTests(SiteFixture site) { this.site = site; }
 
         // The contract-to-quote service (100860087) quotes in the category its row of the configuration
         // list (销售报价业务配置) names; that list makes no row, the seed gives it one to set.
