@@ -614,9 +614,12 @@ namespace BraraRia.N_MODEL.Page
         public const string AttachPage = "~/N_PUBLIC/AttachList.aspx";
 
         /// <summary>Attach: the page sets where the files go (BeforeAttach), then the attachment
-        /// window opens on the bill's row (its WorkTableName_DOCGRPID group).</summary>
+        /// window opens on the bill's row (its WorkTableName_DOCGRPID group); a list attaches to
+        /// its selected row, as its other record buttons act on it.</summary>
         private void Master_AttachClick(object sender, EventArgs e)
         {
+            SingleGridBase list = this as SingleGridBase;
+            if (list != null && list.ModuleGV != null && list.ModuleGV.SelectedIndex < 0) { ShowMessage("请先选择一条记录！"); return; }
             BeforeAttach();
             BraraRia.N_MODEL.Dialog.TAttachDocDlg dlg = new BraraRia.N_MODEL.Dialog.TAttachDocDlg
             {
