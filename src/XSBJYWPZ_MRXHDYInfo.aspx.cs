@@ -160,10 +160,11 @@ namespace BraraRia.CableSalesQuote
         }
         protected override void SetComboxItems()
         {
-            // In insert mode each combo is cut down to just its current selection. The type combo
+            // A record shown after a read has each combo cut down to just its current selection,
+            // as its twin XSBJYWPZ_BJXDWLInfo does; a new one offers the full lists. The type combo
             // gets the full XLBZ list again; with its "1=1 or" condition the current type is
             // always included.
-            if ( this.ControlState == TControlState.Insert )
+            if ( this.ControlState == TControlState.csAfterRead )
             {
                 this.cbxXLXHID.ClearItems();
                 this.cbxXLXHID.Items.Add(new ListItem(this.cbxXLXHID.SelectedValue.Trim(), this.cbxXLXHID.SelectedValue.Trim()));
