@@ -1,4 +1,7 @@
 // Jobs of modules 1..33 a new user found failing, each through the program's own pages.
+using System.Data;
+using System.IO;
+using BraraRia.N_MISPRO.Data;
 using Xunit;
 using static BraraRia.CableSalesQuote.Tests.SiteFixture;
 
@@ -32,6 +35,22 @@ namespace BraraRia.CableSalesQuote.Tests
                 Assert.Equal("3×95 GB 0.6/1kV", Scalar("select XLXSBJCPMRBZDY_XLGGID||' '||XLXSBJCPMRBZDY_XLBZID||' '||XLXSBJCPMRBZDY_DYDJID from XLXSBJCPMRBZDY where XLXSBJCPMRBZDY_XLXHID = 'MF-YJV'"));
             }
             finally { Scalar(clear); }
+        }
+
+        [Fact]
+        public void PriceTableImportGivesALineWithoutAUnitTheQuoteUnit()
+        {
+            var t = new DataTable("Sheet1");
+            foreach (string c in new[] { "型号", "规格", "标准", "电压等级", "计量单位" }) t.Columns.Add(c);
+            t.Rows.Add("DD-KVV", "4×2.5", "GB", "0.6/1kV", "");
+            var ds = new DataSet();
+            ds.Tables.Add(t);
+            string path = Path.GetTempFileName() + ".xls", message = "";
+            TExcelData.CreateExcel_NPOI(path, ds, ref message);
+            SiteFixture.Response done = site.PostBack(site.Get("XLJGB_SYSDR.aspx?p.MXBH=JGB&p.JGBID=S1JGB001&p.TJYS=1&p.YXQS=2026-12-14&p.YXQZ=&p.JSBLFS=R&UMID=100860001"),
+                "ctl00$MasterLargeToolbar$ImportButton", "", "ctl00$MasterCenter$fupdPost", "prices.xls", File.ReadAllBytes(path));
+            Assert.Contains("导入完成", Messages(done));
+            Assert.Equal("DD-KVV 4×2.5 Km", Scalar("select XLXSJGBMX_XLXHID||' '||XLXSJGBMX_XLGGID||' '||XLXSJGBMX_JLDW from XLXSJGBMX where XLXSJGBMX_JGBID = 'S1JGB001'"));
         }
     }
 }
