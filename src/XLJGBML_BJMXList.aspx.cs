@@ -246,6 +246,8 @@ namespace BraraRia.CableSalesQuote
                     tpPageParams.AddString("YXQS", sYXQS);
                     tpPageParams.AddString("YXQZ", sYXQZ);
                     tpPageParams.AddString("JSBLFS", dsMXB.Tables[0].Rows[0]["JSBLFS"].ToString().Trim());
+                    tpPageParams.AddString("BJU003", GetOption("BJU003"));
+                    tpPageParams.AddString("sDefaultXLBZID", XLBJDUtils.GetDefaultXLBZID());
                     OpenDialogClickBtn(tpPageParams, btnRefresh.ClientID);
                 }
             }

@@ -196,7 +196,7 @@ namespace BraraRia.CableSalesQuote
             string YXQZ = PageParam.GetRTrimString("YXQZ");
 
 
-            string RJLDW = GetOption(100860000, "BJU003");                                             //长料单价计量单位
+            string RJLDW = PageParam.GetRTrimString("BJU003");                                                 //长料单价计量单位
             string sDefaultXLBZID = PageParam.GetRTrimString("sDefaultXLBZID");
 
             string JJLY = PageParam.GetRTrimString("JJLY");

@@ -47,8 +47,9 @@ namespace BraraRia.CableSalesQuote.Tests
             ds.Tables.Add(t);
             string path = Path.GetTempFileName() + ".xls", message = "";
             TExcelData.CreateExcel_NPOI(path, ds, ref message);
-            SiteFixture.Response done = site.PostBack(site.Get("XLJGB_SYSDR.aspx?p.MXBH=JGB&p.JGBID=S1JGB001&p.TJYS=1&p.YXQS=2026-12-14&p.YXQZ=&p.JSBLFS=R&UMID=100860001"),
-                "ctl00$MasterLargeToolbar$ImportButton", "", "ctl00$MasterCenter$fupdPost", "prices.xls", File.ReadAllBytes(path));
+            SiteFixture.Response list = site.Get("XLJGB_JGBMXList.aspx?p.FromJGBML=FromJGBML&p.JGBID=S1JGB001&p.MXBH=JGB&UMID=100860001");
+            string dialog = Opened(site.PostBack(list, "ctl00$MasterLargeToolbar$btnCLJJ", "menu:5"));
+            SiteFixture.Response done = site.PostBack(site.Get(dialog), "ctl00$MasterLargeToolbar$ImportButton", "", "ctl00$MasterCenter$fupdPost", "prices.xls", File.ReadAllBytes(path));
             Assert.Contains("导入完成", Messages(done));
             Assert.Equal("DD-KVV 4×2.5 Km", Scalar("select XLXSJGBMX_XLXHID||' '||XLXSJGBMX_XLGGID||' '||XLXSJGBMX_JLDW from XLXSJGBMX where XLXSJGBMX_JGBID = 'S1JGB001'"));
         }
