@@ -1,4 +1,4 @@
-// Jobs of modules 1..33 a new user found failing, each through the program's own pages.
+// Jobs a list starts: its attach, a configuration card it opens, a price table import it opens (tests/data/zlistdialog.sql).
 using System.Data;
 using System.IO;
 using BraraRia.N_MISPRO.Data;
@@ -8,11 +8,11 @@ using static BraraRia.CableSalesQuote.Tests.SiteFixture;
 namespace BraraRia.CableSalesQuote.Tests
 {
     [Collection("Site")]
-    public class NewUserS1JobTests
+    public class ListDialogJobTests
     {
         private readonly SiteFixture site;
 
-        public NewUserS1JobTests(SiteFixture site) { this.site = site; }
+        public ListDialogJobTests(SiteFixture site) { this.site = site; }
 
         [Fact]
         public void QuoteListAttachmentsAskForARowThenOpenTheRowsFiles()

@@ -1,4 +1,4 @@
--- Records of NewUserS1JobTests: a price table of its own for the price table import (XLJGB_SYSDR); its
+-- Records of ListDialogJobTests: a price table of its own for the price table import (XLJGB_SYSDR); its
 -- product DD-KVV 4×2.5 GB 0.6/1kV is in the material list (datadefault.sql).
 delete from xlxsjgbmx where xlxsjgbmx_jgbid = 'S1JGB001';
 delete from xlxsjgb where xlxsjgb_mxbh = 'JGB' and xlxsjgb_jgbid = 'S1JGB001';
