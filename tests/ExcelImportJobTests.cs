@@ -41,7 +41,7 @@ namespace BraraRia.CableSalesQuote.Tests
             return File.ReadAllBytes(path);
         }
 
-        private static byte[] Sheet(string name, string[] header, params string[][] rows) { return Workbook(Table(name, header, rows)); }
+        internal static byte[] Sheet(string name, string[] header, params string[][] rows) { return Workbook(Table(name, header, rows)); }
 
         [Fact]
         public void RuleSevenFactorsAreImportedByCrossSectionColumns()

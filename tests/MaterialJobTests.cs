@@ -80,7 +80,7 @@ namespace BraraRia.CableSalesQuote.Tests
             const string link = "select XLJGCZBLM_BJCLID from XLJGCZBLM where XLJGCZBLM_JGCZBID = 'MTJG02' and XLJGCZBLM_CZBLMBH = ";
             try
             {
-                SiteFixture.Response list = site.Get("JGCZBMLList.aspx?p.JGCZBID=MTJG02&p.JGCZBBBID=1");
+                SiteFixture.Response list = site.Get("JGCZBLMList.aspx?p.JGCZBID=MTJG02&p.JGCZBBBID=1");
                 list = site.PostBack(list, "ctl00$MasterLargeToolbar$btnXZBJCL");
                 Assert.Equal("MTCL02", Scalar(link + "'01'").Trim());
                 site.PostBack(list, "ctl00$MasterLargeToolbar$GtToolButton1");
