@@ -63,16 +63,12 @@ insert into xlxsbjpz (xlxsbjpz_mdid, xlxsbjpz_clylzjfs, xlxsbjpz_whr, xlxsbjpz_w
 -- Salesperson quote approval settings (module 100860060): the quote PDF takes report layout 1.
 insert into xlxsbjpz (xlxsbjpz_mdid, xlxsbjpz_bbysxh, xlxsbjpz_whr, xlxsbjpz_whrid, xlxsbjpz_whsj) values
   ('100860060', '1', '系统管理员', 'ADMIN', localtimestamp);
--- Settings of the services that make quotes of sales orders (they read module 100452001's) and of
--- contracts (100860087, 100860088): the configuration list makes no row of its own, and these are
--- where each service's quote category (报价分类IDS) is set.
-insert into xlxsbjpz (xlxsbjpz_mdid, xlxsbjpz_whr, xlxsbjpz_whrid, xlxsbjpz_whsj) values
-  ('100452001', '系统管理员', 'ADMIN', localtimestamp), ('100860087', '系统管理员', 'ADMIN', localtimestamp),
-  ('100860088', '系统管理员', 'ADMIN', localtimestamp);
--- A row for each of the other modules the configuration card offers, so that each can be set there.
+-- A row for each of the other modules the configuration card offers (its list makes none), so that
+-- each can be set there; the services that make quotes of sales orders (they read module 100452001's)
+-- and of contracts (100860087, 100860088) take their quote category (报价分类IDS) from theirs.
 insert into xlxsbjpz (xlxsbjpz_mdid, xlxsbjpz_whr, xlxsbjpz_whrid, xlxsbjpz_whsj)
-  select m, '系统管理员', 'ADMIN', localtimestamp from unnest(array[100860061, 100860020, 100860064, 100860068, 100860043,
-    100860018, 100860027, 100860033, 100860063, 102373000, 100860038, 100860046]) m;
+  select m, '系统管理员', 'ADMIN', localtimestamp from unnest(array[100452001, 100860087, 100860088, 100860061, 100860020,
+    100860064, 100860068, 100860043, 100860018, 100860027, 100860033, 100860063, 102373000, 100860038, 100860046]) m;
 -- Report layout 1 of the quote (form XLBJDInfo), stored as the report designer saves it (zlib):
 --   <Report Name='销售报价单'><Cells><Cell>销售报价单</Cell><Cell>报价单号：{XLXSBJD_BJDID}</Cell>
 --   <Cell>客户：{XLXSBJD_KH}</Cell><Cell>报价日期：{XLXSBJD_BJRQ}</Cell><Cell>型号：{XLXSBJDMX_XLXHID}
