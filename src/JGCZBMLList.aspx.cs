@@ -130,14 +130,15 @@ namespace BraraRia.CableSalesQuote
                 ShowMessage("请选择处理记录！");
                 return;
             }
+            DataKey key = grdJGCZBML.DataKeys[grdJGCZBML.SelectedIndex];
             TPageParams param = new TPageParams();
             param.UrlPath = "JGCZBLMList.aspx";
-            param.AddString("JGCZBID", grdJGCZBML.DataKeys[grdJGCZBML.SelectedIndex]["XLJGCZBML_JGCZBID"].ToString().Trim());
+            param.AddString("JGCZBID", key["XLJGCZBML_JGCZBID"].ToString().Trim());
             // A table saved by the card has no version yet; its columns are then listed whatever
             // version the import wrote them under.
-            if (!grdJGCZBML.DataKeys[grdJGCZBML.SelectedIndex]["XLJGCZBML_JGCZBBBID"].ToString().Trim().Equals(""))
-                param.AddString("JGCZBBBID", grdJGCZBML.DataKeys[grdJGCZBML.SelectedIndex]["XLJGCZBML_JGCZBBBID"].ToString().Trim());
-            param.AddString("JGCZBMC", grdJGCZBML.DataKeys[grdJGCZBML.SelectedIndex]["XLJGCZBML_JGCZBMC"].ToString().Trim());
+            if (!key["XLJGCZBML_JGCZBBBID"].ToString().Trim().Equals(""))
+                param.AddString("JGCZBBBID", key["XLJGCZBML_JGCZBBBID"].ToString().Trim());
+            param.AddString("JGCZBMC", key["XLJGCZBML_JGCZBMC"].ToString().Trim());
             OpenDialog(param);
         }
 
@@ -153,11 +154,12 @@ namespace BraraRia.CableSalesQuote
             param.AddString("DRLX", "BJCLMCACT");
             if (grdJGCZBML.SelectedIndex >= 0)
             {
-                param.AddString("JGCZBID", grdJGCZBML.DataKeys[grdJGCZBML.SelectedIndex]["XLJGCZBML_JGCZBID"].ToString().Trim());
-                param.AddString("JGCZBBBID", grdJGCZBML.DataKeys[grdJGCZBML.SelectedIndex]["XLJGCZBML_JGCZBBBID"].ToString().Trim());
-                param.AddString("CZBJLDW", grdJGCZBML.DataKeys[grdJGCZBML.SelectedIndex]["XLJGCZBML_CZBJLDW"].ToString().Trim());
-                param.AddString("EXCEL", grdJGCZBML.DataKeys[grdJGCZBML.SelectedIndex]["XLJGCZBML_EXCEL"].ToString().Trim());
-                param.AddString("SHEET", grdJGCZBML.DataKeys[grdJGCZBML.SelectedIndex]["XLJGCZBML_SHEET"].ToString().Trim());
+                DataKey key = grdJGCZBML.DataKeys[grdJGCZBML.SelectedIndex];
+                param.AddString("JGCZBID", key["XLJGCZBML_JGCZBID"].ToString().Trim());
+                param.AddString("JGCZBBBID", key["XLJGCZBML_JGCZBBBID"].ToString().Trim());
+                param.AddString("CZBJLDW", key["XLJGCZBML_CZBJLDW"].ToString().Trim());
+                param.AddString("EXCEL", key["XLJGCZBML_EXCEL"].ToString().Trim());
+                param.AddString("SHEET", key["XLJGCZBML_SHEET"].ToString().Trim());
             }
             param.AddString("txtCallBackDRSJCID", txtDRSJ.ClientID);
             param.AddString("txtCallBackFlagCID", txtDRLX.ClientID);
