@@ -27,13 +27,6 @@ namespace BraraRia.CableSalesQuote.Tests
             Scalar("delete from " + table + " where " + where);
         }
 
-        private JToken Call(string method, string args)
-        {
-            SiteFixture.Response r = site.Send(site.BaseUrl + "ServiceGateway.ashx?service=100860060&method=" + method, args, "application/json");
-            Assert.True(r.Status == 200, method + ": " + r.Body);
-            return JObject.Parse(r.Body)["result"];
-        }
-
         [Fact]
         public void UsageRecordMadeOnItsCardIsListedAtItsFirstStep()
         {
@@ -59,13 +52,13 @@ namespace BraraRia.CableSalesQuote.Tests
             Clear("XLXSBJD", row);
             try
             {
-                JToken quote = Call("InsertRecord", "{\"info\":{\"XLXSBJD_BJFLID\":\"SA01\",\"XLXSBJD_KH\":\"服务制单客户\",\"XLXSBJD_XMMC\":\"服务制单项目\","
+                JToken quote = site.Call(100860060, "InsertRecord", "{\"info\":{\"XLXSBJD_BJFLID\":\"SA01\",\"XLXSBJD_KH\":\"服务制单客户\",\"XLXSBJD_XMMC\":\"服务制单项目\","
                     + "\"XLXSBJD_BJRQ\":\"2026-12-14\",\"XLXSBJD_XSBMID\":\"SA\",\"XLXSBJD_SYDWID\":\"01\"}}");
                 Assert.Equal("0010|,ADMIN,", (string)quote["WPID"] + "|" + (string)quote["WFAWAITER"]);
                 string view = site.Get("XLBJDInfo.aspx?p.XLXSBJD_BJDID=" + (string)quote["XLXSBJD_BJDID"] + "&_action=View&UMID=100860000").Body;
                 foreach (string button in new[] { "btnBJ", "btnMXOper", "btnPLTJNEW" })
                     Assert.Contains("id=\"ctl00_MasterLargeToolbar_" + button + "\" href=", view);
-                JToken submit = Call("WFSubmit", "{\"sWFID\":\"" + quote["WFID"] + "\",\"dWFINST\":" + quote["WFINST"] + ",\"sNextWPID\":\"\",\"sNextAwaiter\":\"\",\"sCLYJ\":\"\"}");
+                JToken submit = site.Call(100860060, "WFSubmit", "{\"sWFID\":\"" + quote["WFID"] + "\",\"dWFINST\":" + quote["WFINST"] + ",\"sNextWPID\":\"\",\"sNextAwaiter\":\"\",\"sCLYJ\":\"\"}");
                 Assert.True((bool)submit["Success"], (string)submit["ErrorMessage"]);
                 Assert.NotEqual("0010", Scalar("select XLXSBJD_WPID from XLXSBJD where " + row));
             }

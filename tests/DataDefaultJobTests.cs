@@ -23,14 +23,6 @@ namespace BraraRia.CableSalesQuote.Tests
         private string Scalar(string sql) { return Convert.ToString(db.ExecScalar(new SqlBuilder(db) { Text = sql })); }
         private void Exec(string sql) { db.ExecSQL(new SqlBuilder(db) { Text = sql }); }
 
-        private JToken Call(int umid, string method, string args)
-        {
-            SiteFixture.Response r = site.Send(site.BaseUrl + "ServiceGateway.ashx?service=" + umid + "&method=" + method, args, "application/json");
-            JObject answer = JObject.Parse(r.Body);
-            Assert.True((bool)answer["ok"], (string)answer["error"]);
-            return answer["result"];
-        }
-
         /// <summary>The page with the answer Y to its confirm box key.</summary>
         private static SiteFixture.Response Yes(SiteFixture.Response page, string key)
         {
@@ -54,7 +46,7 @@ namespace BraraRia.CableSalesQuote.Tests
             Exec("update XLXSTZYZ set XLXSTZYZ_TJYZID = 'JZ01', XLXSTZYZ_JJFS = 'JJ' where XLXSTZYZ_MXBH = 'JZJ' and XLXSTZYZ_YZID = 'JZ08'");
             try
             {
-                Call(100860077, "AsyncDoJGBTJ", "{\"objJGB\":{\"JGBID\":\"77180101\",\"DetailNo\":\"JGB\",\"AdjustSource\":\"D\",\"DecimalPlaces\":2,\"SettlementRatioMode\":\"R\",\"BatchNo\":\"M\"}}");
+                site.Call(100860077, "AsyncDoJGBTJ", "{\"objJGB\":{\"JGBID\":\"77180101\",\"DetailNo\":\"JGB\",\"AdjustSource\":\"D\",\"DecimalPlaces\":2,\"SettlementRatioMode\":\"R\",\"BatchNo\":\"M\"}}");
                 Assert.Equal("S", Scalar("select XLXSJGB_TJZT from XLXSJGB where XLXSJGB_JGBID = '77180101'").Trim());
                 // Base 100 plus JZ01's 5; JZ08 has no value for the line.
                 Assert.Equal(105m, decimal.Parse(Scalar("select XLXSJGBMX_WSBJ from XLXSJGBMX where XLXSJGBMX_JGBID = '77180101'")));
@@ -98,8 +90,8 @@ namespace BraraRia.CableSalesQuote.Tests
         [Fact]
         public void ExtraInformationKeepsOneRecordPerQuote()
         {
-            Call(100860083, "InsertRecord", "{\"info\":{\"BJDID\":\"DDFJ0001\",\"ExtraNumber01\":35}}");
-            JToken again = Call(100860083, "InsertRecord", "{\"info\":{\"BJDID\":\"DDFJ0001\",\"ExtraNumber01\":36}}");
+            site.Call(100860083, "InsertRecord", "{\"info\":{\"BJDID\":\"DDFJ0001\",\"ExtraNumber01\":35}}");
+            JToken again = site.Call(100860083, "InsertRecord", "{\"info\":{\"BJDID\":\"DDFJ0001\",\"ExtraNumber01\":36}}");
             Assert.NotEqual(0, (int)again["StateMessage"]["State"]);
             Assert.Equal("35.0000", Scalar("select string_agg(XLXSBJKZXX_KZSZ01::text, ',') from XLXSBJKZXX where XLXSBJKZXX_BJDID = 'DDFJ0001'"));
         }

@@ -21,14 +21,6 @@ namespace BraraRia.CableSalesQuote.Tests
             this.site = site;
         }
 
-        private JObject Call(int service, string method, string args)
-        {
-            SiteFixture.Response r = site.Send(site.BaseUrl + "ServiceGateway.ashx?service=" + service + "&method=" + method, args, "application/json");
-            JObject answer = JObject.Parse(r.Body);
-            Assert.True((bool)answer["ok"], r.Body);
-            return answer;
-        }
-
         [Fact]
         public void AnExportOfTheListIsDownloaded()
         {
@@ -91,8 +83,8 @@ namespace BraraRia.CableSalesQuote.Tests
             // A blank (not empty) last text, so that the row does not count as using that field
             // for the tests that run beside this one.
             const string info = "{\"BJDID\":\"0000PJT1\",\"ExtraNumber01\":3.25,\"ExtraDate01\":\"2026-12-01\",\"ExtraMemo01\":\"memo\",\"ExtraText10\":\" \"";
-            Call(100860083, "InsertRecord", "{\"info\":" + info + "}}");
-            Call(100860083, "UpdateRecord", "{\"info\":" + info + ",\"ExtraNumber02\":7}}");
+            site.Call(100860083, "InsertRecord", "{\"info\":" + info + "}}");
+            site.Call(100860083, "UpdateRecord", "{\"info\":" + info + ",\"ExtraNumber02\":7}}");
             DataRow row = db.OpenDataSet("select XLXSBJKZXX_KZSZ01, XLXSBJKZXX_KZSZ02, XLXSBJKZXX_KZRQ01, XLXSBJKZXX_KZWB01 from XLXSBJKZXX where XLXSBJKZXX_BJDID = '0000PJT1'").Tables[0].Rows[0];
             db.ExecSQL("delete from XLXSBJKZXX where XLXSBJKZXX_BJDID = '0000PJT1'");
             Assert.Equal(3.25m, Convert.ToDecimal(row[0]));

@@ -21,13 +21,6 @@ namespace BraraRia.CableSalesQuote.Tests
 
         public SalesQuoteApprovalServiceTests(SiteFixture site) { this.site = site; }
 
-        private JToken Call(string method, string args)
-        {
-            SiteFixture.Response r = site.Send(site.BaseUrl + "ServiceGateway.ashx?service=100860060&method=" + method, args, "application/json");
-            Assert.True(r.Status == 200, method + ": " + r.Body);
-            return JObject.Parse(r.Body)["result"];
-        }
-
         private string Scalar(string sql) { return db.ExecScalar(new SqlBuilder(db) { Text = sql }).ToString(); }
 
         [Fact]
@@ -35,20 +28,20 @@ namespace BraraRia.CableSalesQuote.Tests
         {
             // The extra field of tests/data/quote.sql (KZZF01, category QT01, step 0010) does not apply
             // to SCBJD0001 (category SC01, step 0020): its stored payment term is cleared in the answer.
-            foreach (JToken q in new[] { Call("GetInfobyKey", "{\"Key\":\"SCBJD0001\"}"), Call("GetInfobyWF", "{\"sWFID\":\"XLXSBJ_BJD\",\"dWFINST\":930001}") })
+            foreach (JToken q in new[] { site.Call(100860060, "GetInfobyKey", "{\"Key\":\"SCBJD0001\"}"), site.Call(100860060, "GetInfobyWF", "{\"sWFID\":\"XLXSBJ_BJD\",\"dWFINST\":930001}") })
             {
                 Assert.Equal("华东电网物资公司", (string)q["XLXSBJD_KH"]);
                 Assert.Equal("", (string)q["ExtendString01"]);
             }
             Assert.Equal("款到发货", Scalar("select XLXSBJKZXX_KZZF01 from XLXSBJKZXX where XLXSBJKZXX_BJDID='SCBJD0001'"));
-            JToken list = Call("GetWXSYBJSPList", "{\"iNUM\":20,\"iRec\":1,\"BJRQS\":\"\",\"BJRQZ\":\"\",\"BJZJES\":\"\",\"BJZJEZ\":\"\",\"KH\":\"\",\"XM\":\"\",\"BJDID\":\"SCBJD0001\"}");
+            JToken list = site.Call(100860060, "GetWXSYBJSPList", "{\"iNUM\":20,\"iRec\":1,\"BJRQS\":\"\",\"BJRQZ\":\"\",\"BJZJES\":\"\",\"BJZJEZ\":\"\",\"KH\":\"\",\"XM\":\"\",\"BJDID\":\"SCBJD0001\"}");
             Assert.Equal("13000.00", (string)list["Infos"].Single()["BidTotalAmount"]);
         }
 
         [Fact]
         public void TheLineSummaryCarriesEachLinesBasePriceRate()
         {
-            JToken rows = Call("GetXSBJSPJCLInfoList", "{\"BJDID\":\"SCBJD0001\",\"BJFL\":\"SC01\",\"HZFS\":\"0\",\"XSMX\":\"Y\",\"XSXJ\":\"Y\"}")["Infos"];
+            JToken rows = site.Call(100860060, "GetXSBJSPJCLInfoList", "{\"BJDID\":\"SCBJD0001\",\"BJFL\":\"SC01\",\"HZFS\":\"0\",\"XSMX\":\"Y\",\"XSXJ\":\"Y\"}")["Infos"];
             Assert.Equal("表价价差率:-25.0000", (string)rows.Single(r => (string)r["XLXSBJDMX_BJCP"] == "YJV 3*120")["XLXSBJDMX_JCL"]);
             // The total's rate from the sums: (-2000 - 1000) / 13000 = -23.08 %.
             Assert.Equal("表价价差率:-23.0800", (string)rows.Single(r => (string)r["HZFS"] == "合计：")["XLXSBJDMX_JCL"]);
@@ -57,9 +50,9 @@ namespace BraraRia.CableSalesQuote.Tests
         [Fact]
         public void TheQuotePdfIsMadeFromTheSeededLayout()
         {
-            JToken layout = Call("GetListBBYS", "{}").Single();
+            JToken layout = site.Call(100860060, "GetListBBYS", "{}").Single();
             Assert.Equal("1", (string)layout["CodeID"]);
-            double group = (double)Call("ReportPDFByBBYSXH", "{\"sBJDID\":\"SCBJD0002\",\"sBBYSXH\":\"" + layout["CodeID"] + "\"}");
+            double group = (double)site.Call(100860060, "ReportPDFByBBYSXH", "{\"sBJDID\":\"SCBJD0002\",\"sBBYSXH\":\"" + layout["CodeID"] + "\"}");
             Assert.Equal(group.ToString(), Scalar("select XLXSBJD_BBYSDOCID from XLXSBJD where XLXSBJD_BJDID='SCBJD0002'"));
             byte[] pdf = Convert.FromBase64String(Scalar("select encode(DOCFILE_CONTENT, 'base64') from DOCFILE where DOCFILE_GROUPID=" + group));
             // The PDF's text maps (ToUnicode) hold each character it draws: the customer's name and the quote's id.
@@ -81,9 +74,9 @@ namespace BraraRia.CableSalesQuote.Tests
         [Fact]
         public void TheProjectListComesFromPreSalesProjectsOnly()
         {
-            JToken projects = Call("GetXMList", "{\"XM\":\"变电站\",\"XMLY\":\"YXXM\"}");
+            JToken projects = site.Call(100860060, "GetXMList", "{\"XM\":\"变电站\",\"XMLY\":\"YXXM\"}");
             Assert.Equal("SCXM01 城南变电站改造", string.Join("|", projects.Select(p => p["CodeID"] + " " + p["CodeMC"])));
-            Assert.Empty(Call("GetXMList", "{\"XM\":\"变电站\",\"XMLY\":\"\"}"));
+            Assert.Empty(site.Call(100860060, "GetXMList", "{\"XM\":\"变电站\",\"XMLY\":\"\"}"));
         }
     }
 }

@@ -19,36 +19,28 @@ namespace BraraRia.CableSalesQuote.Tests
 
         public SdServiceJobTests(SiteFixture site) { this.site = site; }
 
-        private JToken Call(int umid, string method, string args)
-        {
-            SiteFixture.Response r = site.Send(site.BaseUrl + "ServiceGateway.ashx?service=" + umid + "&method=" + method, args, "application/json");
-            JObject answer = JObject.Parse(r.Body);
-            Assert.True((bool)answer["ok"], (string)answer["error"]);
-            return answer["result"];
-        }
-
         private DataTable Rows(string sql) { return db.OpenDataSet(sql).Tables[0]; }
 
         [Fact]
         public void SalesOrderQuotePricesItsLinesFromThePriceTable()
         {
-            JToken r = Call(100860076, "CreateXLXSBJD", "{\"sSOID\":\"SO-SD01\",\"fTJ\":72000,\"fLJ\":20000,\"sJGLX\":\"A\",\"sUserID\":\"ADMIN\"}");
+            JToken r = site.Call(100860076, "CreateXLXSBJD", "{\"sSOID\":\"SO-SD01\",\"fTJ\":72000,\"fLJ\":20000,\"sJGLX\":\"A\",\"sUserID\":\"ADMIN\"}");
             Assert.True((bool)r["Success"], (string)r["ErrorMessage"]);
             DataTable lines = Rows("select XLXSBJDMX_YWXH, XLXSBJDMX_CPBJ, XLXSBJDMX_BJJE from XLXSBJDMX where XLXSBJDMX_BJDID = 'SO-SD01_A' order by XLXSBJDMX_YWXH");
             Assert.Equal(123.46m, Convert.ToDecimal(lines.Rows[0][1]));
             Assert.Equal(12346m, Convert.ToDecimal(lines.Rows[0][2]));
             Assert.Equal(11375m, Convert.ToDecimal(lines.Rows[1][2]));
             Assert.Equal(23721m, Convert.ToDecimal(Rows("select XLXSBJD_ZJE from XLXSBJD where XLXSBJD_BJDID = 'SO-SD01_A'").Rows[0][0]));
-            Assert.Equal("已存在当前报价单号的记录，不允许重复生成！", (string)Call(100860076, "CreateXLXSBJD", "{\"sSOID\":\"SO-SD01\",\"fTJ\":72000,\"fLJ\":20000,\"sJGLX\":\"A\",\"sUserID\":\"ADMIN\"}")["ErrorMessage"]);
+            Assert.Equal("已存在当前报价单号的记录，不允许重复生成！", (string)site.Call(100860076, "CreateXLXSBJD", "{\"sSOID\":\"SO-SD01\",\"fTJ\":72000,\"fLJ\":20000,\"sJGLX\":\"A\",\"sUserID\":\"ADMIN\"}")["ErrorMessage"]);
         }
 
         [Fact]
         public void ExtraInformationRefusesARequiredNumberLeftZero()
         {
-            JToken r = Call(100860083, "InsertRecord", "{\"info\":{\"BJDID\":\"SDFJ0001\",\"WPID\":\"0090\",\"ExtraText02\":\"南京\"}}");
+            JToken r = site.Call(100860083, "InsertRecord", "{\"info\":{\"BJDID\":\"SDFJ0001\",\"WPID\":\"0090\",\"ExtraText02\":\"南京\"}}");
             Assert.Equal("运输距离不允许为零！", (string)r["StateMessage"]["Message"]);
             Assert.Equal(0, Rows("select 1 from XLXSBJKZXX where XLXSBJKZXX_BJDID = 'SDFJ0001'").Rows.Count);
-            r = Call(100860083, "InsertRecord", "{\"info\":{\"BJDID\":\"SDFJ0001\",\"WPID\":\"0090\",\"ExtraNumber01\":35,\"ExtraText02\":\"南京\"}}");
+            r = site.Call(100860083, "InsertRecord", "{\"info\":{\"BJDID\":\"SDFJ0001\",\"WPID\":\"0090\",\"ExtraNumber01\":35,\"ExtraText02\":\"南京\"}}");
             Assert.Equal("", (string)r["StateMessage"]["Message"]);
             Assert.Equal(35m, Convert.ToDecimal(Rows("select XLXSBJKZXX_KZSZ01 from XLXSBJKZXX where XLXSBJKZXX_BJDID = 'SDFJ0001'").Rows[0][0]));
         }
@@ -56,7 +48,7 @@ namespace BraraRia.CableSalesQuote.Tests
         [Fact]
         public void PriceTableAdjustmentFromSourceDMovesThePricesByTheFactor()
         {
-            Call(100860077, "AsyncDoJGBTJ", "{\"objJGB\":{\"JGBID\":\"88180101\",\"DetailNo\":\"JGB\",\"AdjustSource\":\"D\",\"DecimalPlaces\":2,\"SettlementRatioMode\":\"R\",\"BatchNo\":\"M\"}}");
+            site.Call(100860077, "AsyncDoJGBTJ", "{\"objJGB\":{\"JGBID\":\"88180101\",\"DetailNo\":\"JGB\",\"AdjustSource\":\"D\",\"DecimalPlaces\":2,\"SettlementRatioMode\":\"R\",\"BatchNo\":\"M\"}}");
             Assert.Equal("S", Rows("select XLXSJGB_TJZT from XLXSJGB where XLXSJGB_JGBID = '88180101'").Rows[0][0].ToString().Trim());
             DataTable lines = Rows("select XLXSJGBMX_WSBJ, XLXSJGBYZZ0_YZZ01 from XLXSJGBMX join XLXSJGBYZZ0 on XLXSJGBYZZ0_JGBID = XLXSJGBMX_JGBID and XLXSJGBYZZ0_XH = XLXSJGBMX_XH where XLXSJGBMX_JGBID = '88180101' order by XLXSJGBMX_XH");
             Assert.Equal(105m, Convert.ToDecimal(lines.Rows[0][0]));

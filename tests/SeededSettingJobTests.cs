@@ -25,9 +25,8 @@ namespace BraraRia.CableSalesQuote.Tests
             {
                 SiteFixture.Response card = site.Get("XSBJYWPZInfo.aspx?p.XLXSBJPZ_MDID=100860087&_action=Edit&UMID=100860062");
                 Assert.Contains("保存成功", Messages(site.PostBack(Typed(card, "cbxBJFLIDS", "QT01"), "ctl00$btnStdSave")));
-                SiteFixture.Response r = site.Send(site.BaseUrl + "ServiceGateway.ashx?service=100860087&method=CreateXLXSBJD",
-                    "{\"sJJDID\":\"HTT01\",\"sRQ\":\"2026-12-14\",\"fTJ\":72000,\"fLJ\":20000,\"sUserID\":\"ADMIN\"}", "application/json");
-                Assert.True((bool)JObject.Parse(r.Body)["result"]["Success"], r.Body);
+                JToken r = site.Call(100860087, "CreateXLXSBJD", "{\"sJJDID\":\"HTT01\",\"sRQ\":\"2026-12-14\",\"fTJ\":72000,\"fLJ\":20000,\"sUserID\":\"ADMIN\"}");
+                Assert.True((bool)r["Success"], r.ToString());
                 Assert.Equal("QT01 YJV 1000", Scalar("select XLXSBJD_BJFLID||' '||XLXSBJDMX_XLXHID||' '||XLXSBJDMX_BJSL::float8 from XLXSBJD join XLXSBJDMX on XLXSBJDMX_BJDID = XLXSBJD_BJDID"
                     + " where XLXSBJD_YWLX = 'HT' and XLXSBJD_YWDH = 'HTT01'"));
             }

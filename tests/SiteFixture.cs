@@ -179,6 +179,16 @@ namespace BraraRia.CableSalesQuote.Tests
 
         /// <summary>GET (or POST the form fields) with the session's cookies, following redirects.
         /// The first request of a page compiles it, hence the long timeout.</summary>
+        /// <summary>Calls method of service umid through ServiceGateway.ashx as its clients do, asserting
+        /// that it answered ok; its result.</summary>
+        public Newtonsoft.Json.Linq.JToken Call(int umid, string method, string args)
+        {
+            Response r = Send(BaseUrl + "ServiceGateway.ashx?service=" + umid + "&method=" + method, args, "application/json");
+            Newtonsoft.Json.Linq.JObject answer = Newtonsoft.Json.Linq.JObject.Parse(r.Body);
+            Assert.True((bool)answer["ok"], (string)answer["error"]);
+            return answer["result"];
+        }
+
         public Response Send(string url, string form, string contentType = "application/x-www-form-urlencoded")
         {
             return Send(url, form == null ? null : Encoding.UTF8.GetBytes(form), contentType);

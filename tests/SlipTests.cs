@@ -52,14 +52,6 @@ namespace BraraRia.CableSalesQuote.Tests
             return new SiteFixture.Response { Status = page.Status, Url = page.Url, Body = body };
         }
 
-        private JToken Call(int umid, string method, string args)
-        {
-            SiteFixture.Response r = site.Send(site.BaseUrl + "ServiceGateway.ashx?service=" + umid + "&method=" + method, args, "application/json");
-            JObject answer = JObject.Parse(r.Body);
-            Assert.True((bool)answer["ok"], (string)answer["error"]);
-            return answer["result"];
-        }
-
         private string Value(string sql) { return Convert.ToString(db.OpenDataSet(sql).Tables[0].Rows[0][0]); }
 
         [Fact]
@@ -73,7 +65,7 @@ namespace BraraRia.CableSalesQuote.Tests
             // No catalogue chosen is none (blank), not "N"; the price tables chosen are kept.
             Assert.Equal("", Value("select XLXSBJFL_CPMLID from XLXSBJFL where XLXSBJFL_BJFLID = 'ZT01'").Trim());
             Assert.Equal("CUR", Value("select XLXSBJFL_JGBIDS from XLXSBJFL where XLXSBJFL_BJFLID = 'ZT01'").Trim());
-            JToken tables = Call(100860033, "GetJGBInfoListbyBJFLID", "{\"sBJFLID\":\"ZT01\"}");
+            JToken tables = site.Call(100860033, "GetJGBInfoListbyBJFLID", "{\"sBJFLID\":\"ZT01\"}");
             Assert.Contains("26120001", tables.Select(t => (string)t["JGBID"]));
         }
 
@@ -82,7 +74,7 @@ namespace BraraRia.CableSalesQuote.Tests
         {
             db.ExecSQL("insert into XLXSBJD (XLXSBJD_BJDID, XLXSBJD_BJFLID, XLXSBJD_JGBID, XLXSBJD_SYDWID, XLXSBJD_BJRQ, XLXSBJD_XMMC) "
                 + "values ('ZTBJD001', 'QT01', 'QT260001', '01', '2026-12-01', '旧项目')");
-            JToken r = Call(100860060, "UpdateRecord", "{\"info\":{\"XLXSBJD_BJDID\":\"ZTBJD001\",\"XLXSBJD_BJFLID\":\"QT01\",\"XLXSBJD_JGBID\":\"QT260001\","
+            JToken r = site.Call(100860060, "UpdateRecord", "{\"info\":{\"XLXSBJD_BJDID\":\"ZTBJD001\",\"XLXSBJD_BJFLID\":\"QT01\",\"XLXSBJD_JGBID\":\"QT260001\","
                 + "\"XLXSBJD_SYDWID\":\"01\",\"XLXSBJD_XSBMID\":\"02\",\"XLXSBJD_BJRQ\":\"2026-12-01\",\"XLXSBJD_XMMC\":\"新项目\",\"CSID\":\"\",\"SFID\":\"\",\"RegionCode\":\"N\"}}");
             Assert.Equal(0, (int)r["StateMessage"]["State"]);
             Assert.Equal("ZTBJD001", (string)r["XLXSBJD_BJDID"]);
@@ -94,11 +86,11 @@ namespace BraraRia.CableSalesQuote.Tests
         {
             db.ExecSQL("insert into XLXSBJKZXX (XLXSBJKZXX_BJDID, XLXSBJKZXX_KZZF01) values ('ZTBJD001', '扩展一')");
             // More quotes than extension rows: the list pages the extension rows only.
-            JToken list = Call(100860083, "GetIFJXXList", "{\"iNUM\":100,\"iRec\":1}");
+            JToken list = site.Call(100860083, "GetIFJXXList", "{\"iNUM\":100,\"iRec\":1}");
             Assert.Equal((int)list["TotalInfos"], list["Infos"].Count());
             Assert.Contains("扩展一", list["Infos"].Select(i => (string)i["ExtraText01"]));
 
-            JToken one = Call(100860083, "GetWFJXXList", "{\"sBJDID\":\"ZTBJD001\"}");
+            JToken one = site.Call(100860083, "GetWFJXXList", "{\"sBJDID\":\"ZTBJD001\"}");
             Assert.Equal("扩展一", (string)one["Infos"][0]["ExtraText01"]);
         }
 
