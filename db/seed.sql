@@ -118,23 +118,24 @@ insert into xlxsbjyfjjqj (xlxsbjyfjjqj_yfjjqh, xlxsbjyfjjqj_yfjjqjmc, xlxsbjyfjj
 insert into xlxsjgb (xlxsjgb_jgbid, xlxsjgb_jgbmc, xlxsjgb_mxbh, xlxsjgb_tjys) values
   ('70000001', '价格表调价因子价格表-报价材料', 'JZJ', '7'), ('80000001', '价格表调价因子价格表-每吨加价*材料重量', 'JZJ', '8'),
   ('C0000001', '价格表调价因子价格表-产品特性', 'JZJ', 'C');
-insert into xlxstzyz (xlxstzyz_mxbh, xlxstzyz_yzid, xlxstzyz_tjyzid, xlxstzyz_yzmc, xlxstzyz_jjfs, xlxstzyz_xsxh, xlxstzyz_tjys, xlxstzyz_jgbid, xlxstzyz_mrtbyz, xlxstzyz_tjbzdyzz, xlxstzyz_tjbzxyzz, xlxstzyz_tjlx) values
-  ('JZJ', 'JZ01', 'JZ01', '材料损耗', 'JD', 1, '7', '70000001', ' ', 0, 0, 0), ('JZJ', 'JZ02', 'JZ02', '每吨加价', 'JJ', 2, '8', '80000001', ' ', 0, 0, 0),
-  ('JZJ', 'JZ03', 'JZ03', '产品特性加点', 'JD', 3, 'C', 'C0000001', ' ', 0, 0, 0);
+insert into xlxstzyz (xlxstzyz_mxbh, xlxstzyz_yzid, xlxstzyz_tjyzid, xlxstzyz_yzmc, xlxstzyz_jjfs, xlxstzyz_xsxh, xlxstzyz_tjys, xlxstzyz_jgbid, xlxstzyz_mrtbyz, xlxstzyz_tjbzdyzz, xlxstzyz_tjbzxyzz, xlxstzyz_tjlx, xlxstzyz_tjmdid) values
+  ('JZJ', 'JZ01', 'JZ01', '材料损耗', 'JD', 1, '7', '70000001', ' ', 0, 0, 0, '0'), ('JZJ', 'JZ02', 'JZ02', '每吨加价', 'JJ', 2, '8', '80000001', ' ', 0, 0, 0, '0'),
+  ('JZJ', 'JZ03', 'JZ03', '产品特性加点', 'JD', 3, 'C', 'C0000001', ' ', 0, 0, 0, '0');
 -- The rest of the program's fixed factors, quote factors BJ01..BJ20 (the quote's factor values
 -- XLXSBJDYZZ0_YZZ01..20; the quote card builds its factor grid columns from these rows) and price
 -- table factors JZ01..JZ10 (XLXSJGBYZZ0_YZZ01..10, the rule cards' value boxes), which a user edits
--- and never creates: unassigned, a name and no rule (a blank).
-insert into xlxstzyz (xlxstzyz_mxbh, xlxstzyz_yzid, xlxstzyz_tjyzid, xlxstzyz_yzmc, xlxstzyz_jjfs, xlxstzyz_xsxh, xlxstzyz_tjys, xlxstzyz_mrtbyz, xlxstzyz_tjbzdyzz, xlxstzyz_tjbzxyzz, xlxstzyz_tjlx) values
-  ('BJD', 'BJ01', 'BJ01', '调整因子1', 'JJ', 1, ' ', ' ', 0, 0, 1),
-  ('BJD', 'BJ02', 'BJ02', '调整因子2', 'JJ', 2, ' ', ' ', 0, 0, 1), ('BJD', 'BJ03', 'BJ03', '调整因子3', 'JJ', 3, ' ', ' ', 0, 0, 1), ('BJD', 'BJ04', 'BJ04', '调整因子4', 'JJ', 4, ' ', ' ', 0, 0, 1),
-  ('BJD', 'BJ05', 'BJ05', '调整因子5', 'JJ', 5, ' ', ' ', 0, 0, 1), ('BJD', 'BJ06', 'BJ06', '调整因子6', 'JJ', 6, ' ', ' ', 0, 0, 1), ('BJD', 'BJ07', 'BJ07', '调整因子7', 'JJ', 7, ' ', ' ', 0, 0, 1),
-  ('BJD', 'BJ08', 'BJ08', '调整因子8', 'JJ', 8, ' ', ' ', 0, 0, 1), ('BJD', 'BJ09', 'BJ09', '调整因子9', 'JJ', 9, ' ', ' ', 0, 0, 1), ('BJD', 'BJ10', 'BJ10', '调整因子10', 'JJ', 10, ' ', ' ', 0, 0, 1),
-  ('BJD', 'BJ12', 'BJ12', '调整因子12', 'JJ', 12, ' ', ' ', 0, 0, 1), ('BJD', 'BJ13', 'BJ13', '调整因子13', 'JJ', 13, ' ', ' ', 0, 0, 1), ('BJD', 'BJ14', 'BJ14', '调整因子14', 'JJ', 14, ' ', ' ', 0, 0, 1),
-  ('BJD', 'BJ15', 'BJ15', '调整因子15', 'JJ', 15, ' ', ' ', 0, 0, 1), ('BJD', 'BJ16', 'BJ16', '调整因子16', 'JJ', 16, ' ', ' ', 0, 0, 1), ('BJD', 'BJ17', 'BJ17', '调整因子17', 'JJ', 17, ' ', ' ', 0, 0, 1),
-  ('BJD', 'BJ18', 'BJ18', '调整因子18', 'JJ', 18, ' ', ' ', 0, 0, 1), ('BJD', 'BJ19', 'BJ19', '调整因子19', 'JJ', 19, ' ', ' ', 0, 0, 1), ('BJD', 'BJ20', 'BJ20', '调整因子20', 'JJ', 20, ' ', ' ', 0, 0, 1),
-  ('JZJ', 'JZ05', 'JZ05', '调整因子5', 'JJ', 5, ' ', ' ', 0, 0, 1), ('JZJ', 'JZ06', 'JZ06', '调整因子6', 'JJ', 6, ' ', ' ', 0, 0, 1), ('JZJ', 'JZ07', 'JZ07', '调整因子7', 'JJ', 7, ' ', ' ', 0, 0, 1),
-  ('JZJ', 'JZ08', 'JZ08', '调整因子8', 'JJ', 8, ' ', ' ', 0, 0, 1), ('JZJ', 'JZ09', 'JZ09', '调整因子9', 'JJ', 9, ' ', ' ', 0, 0, 1), ('JZJ', 'JZ10', 'JZ10', '调整因子10', 'JJ', 10, ' ', ' ', 0, 0, 1);
+-- and never creates: unassigned, a name and no rule (a blank), and the 调价模块 (XLXSTZYZ_TJMDID) 0 the factor card
+-- saves when none is chosen (the quote card's menus leave out a factor whose 调价模块 is empty).
+insert into xlxstzyz (xlxstzyz_mxbh, xlxstzyz_yzid, xlxstzyz_tjyzid, xlxstzyz_yzmc, xlxstzyz_jjfs, xlxstzyz_xsxh, xlxstzyz_tjys, xlxstzyz_mrtbyz, xlxstzyz_tjbzdyzz, xlxstzyz_tjbzxyzz, xlxstzyz_tjlx, xlxstzyz_tjmdid) values
+  ('BJD', 'BJ01', 'BJ01', '调整因子1', 'JJ', 1, ' ', ' ', 0, 0, 1, '0'),
+  ('BJD', 'BJ02', 'BJ02', '调整因子2', 'JJ', 2, ' ', ' ', 0, 0, 1, '0'), ('BJD', 'BJ03', 'BJ03', '调整因子3', 'JJ', 3, ' ', ' ', 0, 0, 1, '0'), ('BJD', 'BJ04', 'BJ04', '调整因子4', 'JJ', 4, ' ', ' ', 0, 0, 1, '0'),
+  ('BJD', 'BJ05', 'BJ05', '调整因子5', 'JJ', 5, ' ', ' ', 0, 0, 1, '0'), ('BJD', 'BJ06', 'BJ06', '调整因子6', 'JJ', 6, ' ', ' ', 0, 0, 1, '0'), ('BJD', 'BJ07', 'BJ07', '调整因子7', 'JJ', 7, ' ', ' ', 0, 0, 1, '0'),
+  ('BJD', 'BJ08', 'BJ08', '调整因子8', 'JJ', 8, ' ', ' ', 0, 0, 1, '0'), ('BJD', 'BJ09', 'BJ09', '调整因子9', 'JJ', 9, ' ', ' ', 0, 0, 1, '0'), ('BJD', 'BJ10', 'BJ10', '调整因子10', 'JJ', 10, ' ', ' ', 0, 0, 1, '0'),
+  ('BJD', 'BJ12', 'BJ12', '调整因子12', 'JJ', 12, ' ', ' ', 0, 0, 1, '0'), ('BJD', 'BJ13', 'BJ13', '调整因子13', 'JJ', 13, ' ', ' ', 0, 0, 1, '0'), ('BJD', 'BJ14', 'BJ14', '调整因子14', 'JJ', 14, ' ', ' ', 0, 0, 1, '0'),
+  ('BJD', 'BJ15', 'BJ15', '调整因子15', 'JJ', 15, ' ', ' ', 0, 0, 1, '0'), ('BJD', 'BJ16', 'BJ16', '调整因子16', 'JJ', 16, ' ', ' ', 0, 0, 1, '0'), ('BJD', 'BJ17', 'BJ17', '调整因子17', 'JJ', 17, ' ', ' ', 0, 0, 1, '0'),
+  ('BJD', 'BJ18', 'BJ18', '调整因子18', 'JJ', 18, ' ', ' ', 0, 0, 1, '0'), ('BJD', 'BJ19', 'BJ19', '调整因子19', 'JJ', 19, ' ', ' ', 0, 0, 1, '0'), ('BJD', 'BJ20', 'BJ20', '调整因子20', 'JJ', 20, ' ', ' ', 0, 0, 1, '0'),
+  ('JZJ', 'JZ05', 'JZ05', '调整因子5', 'JJ', 5, ' ', ' ', 0, 0, 1, '0'), ('JZJ', 'JZ06', 'JZ06', '调整因子6', 'JJ', 6, ' ', ' ', 0, 0, 1, '0'), ('JZJ', 'JZ07', 'JZ07', '调整因子7', 'JJ', 7, ' ', ' ', 0, 0, 1, '0'),
+  ('JZJ', 'JZ08', 'JZ08', '调整因子8', 'JJ', 8, ' ', ' ', 0, 0, 1, '0'), ('JZJ', 'JZ09', 'JZ09', '调整因子9', 'JJ', 9, ' ', ' ', 0, 0, 1, '0'), ('JZJ', 'JZ10', 'JZ10', '调整因子10', 'JJ', 10, ' ', ' ', 0, 0, 1, '0');
 -- Reels (item, material, flange and barrel diameter, width in mm) and their prices in force: a reel fee
 -- picks the reels a cable's diameter and bending radius fit; the reel fee by diameter names a reel by item.
 insert into xlzppj (xlzppj_pjwlid, xlzppj_pjcz, xlzppj_pjwj, xlzppj_pjnj, xlzppj_pjkd, xlzppj_tybz) values
@@ -154,8 +155,8 @@ insert into xlggb (xlggb_xlggid, xlggb_xlggjdgz, xlggb_xxjgid, xlggb_dtjmzhid, x
 -- process list (BJCPFZGX_SZFZFInfo) sets the value in the factor's price table (the factor card's id
 -- for rule A).
 insert into xlxsjgb (xlxsjgb_jgbid, xlxsjgb_jgbmc, xlxsjgb_mxbh, xlxsjgb_tjys) values ('A0000001', '报价单调价因子价格表-辅助费', 'BJD', 'A');
-insert into xlxstzyz (xlxstzyz_mxbh, xlxstzyz_yzid, xlxstzyz_yzmc, xlxstzyz_jjfs, xlxstzyz_xsxh, xlxstzyz_tjys, xlxstzyz_jgbid, xlxstzyz_qygygxxd, xlxstzyz_mrtbyz, xlxstzyz_tjbzdyzz, xlxstzyz_tjbzxyzz, xlxstzyz_tjlx) values
-  ('BJD', 'BJ11', '辐照费', 'JJ', 11, 'A', 'A0000001', 'Y', ' ', 0, 0, 0);
+insert into xlxstzyz (xlxstzyz_mxbh, xlxstzyz_yzid, xlxstzyz_yzmc, xlxstzyz_jjfs, xlxstzyz_xsxh, xlxstzyz_tjys, xlxstzyz_jgbid, xlxstzyz_qygygxxd, xlxstzyz_mrtbyz, xlxstzyz_tjbzdyzz, xlxstzyz_tjbzxyzz, xlxstzyz_tjlx, xlxstzyz_tjmdid) values
+  ('BJD', 'BJ11', '辐照费', 'JJ', 11, 'A', 'A0000001', 'Y', ' ', 0, 0, 0, '0');
 -- Standard processes and the process steps of one product (YJV 3×120 GB 0.6/1kV, size table
 -- GYGX01 version 1, line 1) that the process list (BJCPFZGXList) shows for a quote line.
 insert into bzgx (bzgx_bzgxid, bzgx_mc) values ('JY', '绝缘挤出'), ('FZ', '辐照交联');
@@ -167,8 +168,8 @@ insert into xlxhgggxb (xlxhgggxb_jgczbid, xlxhgggxb_jgczbbbid, xlxhgggxb_jgczbxh
 -- list (CLQDList) offers it in its add-material menu.
 insert into xlxsbjcl (xlxsbjcl_bjclid, xlxsbjcl_bjclmc, xlxsbjcl_bjhq, xlxsbjcl_tybz, xlxsbjcl_zzsl, xlxsbjcl_qyrq) values ('CU', '铜', '1', 'N', 13, '2026-01-01');
 insert into xlxsjgb (xlxsjgb_jgbid, xlxsjgb_jgbmc, xlxsjgb_mxbh, xlxsjgb_tjys) values ('10000001', '价格表调价因子价格表-材料用量', 'JZJ', '1');
-insert into xlxstzyz (xlxstzyz_mxbh, xlxstzyz_yzid, xlxstzyz_tjyzid, xlxstzyz_yzmc, xlxstzyz_jjfs, xlxstzyz_xsxh, xlxstzyz_tjys, xlxstzyz_jgbid, xlxstzyz_bjclid, xlxstzyz_mrtbyz, xlxstzyz_tjbzdyzz, xlxstzyz_tjbzxyzz, xlxstzyz_tjlx) values
-  ('JZJ', 'JZ04', 'JZ04', '铜用量', 'JJ', 4, '1', '10000001', 'CU', ' ', 0, 0, 0);
+insert into xlxstzyz (xlxstzyz_mxbh, xlxstzyz_yzid, xlxstzyz_tjyzid, xlxstzyz_yzmc, xlxstzyz_jjfs, xlxstzyz_xsxh, xlxstzyz_tjys, xlxstzyz_jgbid, xlxstzyz_bjclid, xlxstzyz_mrtbyz, xlxstzyz_tjbzdyzz, xlxstzyz_tjbzxyzz, xlxstzyz_tjlx, xlxstzyz_tjmdid) values
+  ('JZJ', 'JZ04', 'JZ04', '铜用量', 'JJ', 4, '1', '10000001', 'CU', ' ', 0, 0, 0, '0');
 -- Plants and item categories: the import of materials from the usage results (CLWL_DRInfo) picks a
 -- plant and the categories of the products and of their materials.
 insert into gc (gc_gcid, gc_gcmc, gc_tybz) values ('1000', '本厂', 'N');

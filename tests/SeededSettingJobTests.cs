@@ -1,6 +1,8 @@
 // Jobs that rest on the seed's settings and reels, run through the program's pages and
 // services (contract HTT01 of tests/data/contract.sql).
 using System;
+using System.IO;
+using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
 using Xunit;
 using static BraraRia.CableSalesQuote.Tests.SiteFixture;
@@ -48,6 +50,23 @@ namespace BraraRia.CableSalesQuote.Tests
                 Assert.Contains("PJ1600|铁木盘1600", site.Get("TZYZBJ_ACPWJBJSLTPFList.aspx?UMID=100860162&Condition=").Body);
             }
             finally { Scalar(clear); }
+        }
+
+        // The quote card's 报价 menu offers a category's factors and their 报价单因子值 导出/导入 with the
+        // 调价模块 the seed gives them (the tests' data give the factors of quote GEBJD0001's category QA01 the card's save).
+        [Fact]
+        public void QuoteMenuOffersTheFactorsAsSeeded()
+        {
+            string seed = Regex.Match(File.ReadAllText(Path.Combine(Root, "db", "seed.sql")), "insert into xlxstzyz [^;]*'BJ12'[^;]*;").Value;
+            Scalar("create temp table xlxstzyz (like public.xlxstzyz); " + seed + " update public.xlxstzyz p set xlxstzyz_tjmdid = s.xlxstzyz_tjmdid"
+                + " from xlxstzyz s where s.xlxstzyz_mxbh = 'BJD' and p.xlxstzyz_mxbh = 'BJD' and s.xlxstzyz_yzid = p.xlxstzyz_yzid and p.xlxstzyz_yzid in ('BJ05', 'BJ09', 'BJ12')");
+            try
+            {
+                SiteFixture.Response card = site.Get("XLBJDInfo.aspx?p.XLXSBJD_BJDID=GEBJD0001&UMID=100860000&_action=View");
+                string menu = Regex.Match(site.PostBack(card, "ctl00$MasterLargeToolbar$btnBJ", "dropdown").Body, "btnBJ_menu.*?</select>", RegexOptions.Singleline).Value;
+                foreach (string item in new[] { "Root|BJ05", "Root|BJ09", "Root|BJ12", "BJDYZZ-DC", "BJDYZZ-DR" }) Assert.Contains("value=\"" + item + "\"", menu);
+            }
+            finally { Scalar("update xlxstzyz set xlxstzyz_tjmdid = '0' where xlxstzyz_mxbh = 'BJD' and xlxstzyz_yzid in ('BJ05', 'BJ09', 'BJ12')"); }
         }
     }
 }
