@@ -33,6 +33,12 @@ namespace BraraRia.CableSalesQuote
             this.CurQueryEntity = qryEntity;
             this.sQueryURLTarget = "CableDealQuery.aspx";
             this.DataKeyNames = new string[] { "WXXLCJD_CJBH" };
+            // The deals are only queried and listed here: no card adds, edits, shows or deletes them.
+            Master.EnableNewBtn = false;
+            Master.EnableCopyBtn = false;
+            Master.EnableViewBtn = false;
+            Master.EnableEditBtn = false;
+            Master.EnableDeleteBtn = false;
             InitPage();
             if (!IsPostBack)
                 Master_OnStandardQuery(null, null);

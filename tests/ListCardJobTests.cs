@@ -161,5 +161,16 @@ namespace BraraRia.CableSalesQuote.Tests
             }
             finally { db.ExecSQL(new SqlBuilder(db) { Text = clear }); }
         }
+
+        [Fact]
+        public void PriceCheckDealListOffersOnlyItsQuery()
+        {
+            // 查价单 (tests/data/price.sql) has no card: the list draws no 新增/修改/查看/删除, and its query lists the deal.
+            SiteFixture.Response list = site.Get("WXXLCJDList.aspx?UMID=100860099");
+            Assert.Contains("id=\"ctl00_btnStdQuery\"", list.Body);
+            foreach (string b in new[] { "New", "Edit", "View", "Delete" }) Assert.DoesNotContain("id=\"ctl00_btnStd" + b + "\"", list.Body);
+            SiteFixture.Response query = site.PostBack(list, "ctl00$btnStdQuery");
+            Assert.Contains("CJ26120001", site.PostBack(Typed(query, "DealNumberBox", "26120001"), "ctl00$btnStdQuery").Body);
+        }
     }
 }
