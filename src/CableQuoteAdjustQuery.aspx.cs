@@ -105,6 +105,7 @@ namespace BraraRia.CableSalesQuote
             this.cbxTZLX.Items.Add(new System.Web.UI.WebControls.ListItem("线缆特性", "线缆特性"));
             this.cbxTZLX.Items.Add(new System.Web.UI.WebControls.ListItem("铠装外护", "铠装外护"));
             this.cbxTZLX.Items.Add(new System.Web.UI.WebControls.ListItem("标准工序", "标准工序"));
+            this.cbxTZLX.Items.Add(new System.Web.UI.WebControls.ListItem("报价材料", "报价材料"));
         }
     }
 }

@@ -65,5 +65,26 @@ namespace BraraRia.CableSalesQuote.Tests
             // Standard GB (the quote configuration's default), priced at the price table's 80 a metre: 80000 a Km, 15 Km.
             Assert.Equal("GB|80000.00|1200000.00", Scalar("select trim(XLXSBJDMX_XLBZID)||'|'||round(XLXSBJDMX_CPBJ,2)||'|'||round(XLXSBJDMX_BJJE,2) from XLXSBJDMX where XLXSBJDMX_BJDID='QRBJD0018'"));
         }
+
+        [Fact]
+        public void RuleJRowOfAQuoteMaterialIsListedAndDeletedByItsType()
+        {
+            // Rule J (factor BJ20 of price table J0000001, tests/data/tzyzbj.sql): a 报价材料 row saved on its card.
+            const string clear = "delete from XLXSBJDYZZJ where XLXSBJDYZZJ_JGBID='J0000001' and XLXSBJDYZZJ_TZLX='报价材料'";
+            Scalar(clear);
+            try
+            {
+                SiteFixture.Response card = site.Get("TZYZBJJInfo.aspx?p.XLXSBJDYZZJ_JGBID=J0000001&p.TJYZList=BJ20%7C&p.FirstYZID=BJ20&_action=ADD&UMID=100860150");
+                card = site.PostBack(Typed(card, "cbxTZLX", "报价材料"), "ctl00$MasterCenter$cbxTZLX");
+                Assert.Contains("保存成功", Messages(site.PostBack(Typed(Typed(card, "cbxTZ", "N-2"), "txtTJYZ20", "7.5"), "ctl00$btnStdSave")));
+                SiteFixture.Response query = site.PostBack(site.Get("TZYZBJJList.aspx?UMID=100860150"), "ctl00$btnStdQuery");
+                SiteFixture.Response list = site.PostBack(Typed(query, "cbxTZLX", "报价材料"), "ctl00$btnStdQuery");
+                MatchCollection rows = Regex.Matches(list.Body, "data-keys=\"([^\"]*)\"");
+                Assert.True(rows.Count == 1 && rows[0].Groups[1].Value.Contains("N-2") && list.Body.Contains("7.50"), list.Url);
+                site.PostBack(Typed(list, "__LISTSEL", "0"), "ctl00$btnStdDelete");
+                Assert.Equal("0", Scalar("select count(*) from XLXSBJDYZZJ where XLXSBJDYZZJ_JGBID='J0000001' and XLXSBJDYZZJ_TZLX='报价材料'"));
+            }
+            finally { Scalar(clear); }
+        }
     }
 }
