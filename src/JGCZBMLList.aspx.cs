@@ -104,6 +104,35 @@ namespace BraraRia.CableSalesQuote
                 sb.AppendLine("    and XLJGCZBML_CPMLID = :pCPMLID ");
                 entity.Param.Add("pCPMLID", queryentity.FieldByName("CPMLID").Value.Trim());
             }
+            // 线缆型号: the table kept for that model, or one holding it (its XLXHJGCZBML rows); 标准 likewise.
+            if (!queryentity.FieldByName("SYXLXHID").IsEmpty)
+            {
+                sb.AppendLine("    and (XLJGCZBML_SYXLXHID = :pSYXLXHID or exists(select 1 from XLXHJGCZBML ");
+                sb.AppendLine("                where XLXHJGCZBML_JGCZBID = XLJGCZBML_JGCZBID and XLXHJGCZBML_XLXHID = :pSYXLXHID)) ");
+                entity.Param.Add("pSYXLXHID", queryentity.FieldByName("SYXLXHID").Value.Trim());
+            }
+            if (!queryentity.FieldByName("XLBZID").IsEmpty)
+            {
+                sb.AppendLine("    and exists(select 1 from XLXHJGCZBML where XLXHJGCZBML_JGCZBID = XLJGCZBML_JGCZBID and XLXHJGCZBML_XLBZID = :pXLBZID) ");
+                entity.Param.Add("pXLBZID", queryentity.FieldByName("XLBZID").Value.Trim());
+            }
+            // 报价材料编码/名称: tables with a material column whose quote material's code/name holds the text.
+            if (!queryentity.FieldByName("BJCLID").IsEmpty)
+            {
+                sb.AppendLine("    and exists(select 1 from XLJGCZBLM where XLJGCZBLM_JGCZBID = XLJGCZBML_JGCZBID and XLJGCZBLM_BJCLID like :pBJCLBM) ");
+                entity.Param.Add("pBJCLBM", "%" + queryentity.FieldByName("BJCLID").Value.Trim() + "%");
+            }
+            if (!queryentity.FieldByName("BJCLMC").IsEmpty)
+            {
+                sb.AppendLine("    and exists(select 1 from XLJGCZBLM inner join XLXSBJCL on XLXSBJCL_BJCLID = XLJGCZBLM_BJCLID ");
+                sb.AppendLine("                where XLJGCZBLM_JGCZBID = XLJGCZBML_JGCZBID and XLXSBJCL_BJCLMC like :pBJCLMC) ");
+                entity.Param.Add("pBJCLMC", "%" + queryentity.FieldByName("BJCLMC").Value.Trim() + "%");
+            }
+            // 材料用量派生情况: 已派生, the table has material usage records (XLXSCLQD) made from it; 未派生, none.
+            if (queryentity.FieldByName("CLYLPSQK").Value.Trim().Equals("已派生"))
+                sb.AppendLine("    and exists(select 1 from XLXSCLQD where XLXSCLQD_JGCZBID = XLJGCZBML_JGCZBID) ");
+            else if (queryentity.FieldByName("CLYLPSQK").Value.Trim().Equals("未派生"))
+                sb.AppendLine("    and not exists(select 1 from XLXSCLQD where XLXSCLQD_JGCZBID = XLJGCZBML_JGCZBID) ");
             // 报价材料: tables with a material column of that quote material; 未设置: one without any.
             if (queryentity.FieldByName("BJCL").Value.Trim().Equals("未设置"))
             {
