@@ -72,6 +72,20 @@ namespace BraraRia.CableSalesQuote
             base.BeforeDelete(db, ref ActionIsDone);
         }
 
+        /// <summary>The table's columns, contents and model index go with it, as 导入 clears them.</summary>
+        protected override void AfterDelete(TDatabase db, ref bool ActionIsDone)
+        {
+            base.AfterDelete(db, ref ActionIsDone);
+            SqlBuilder sSQL = new SqlBuilder(db);
+            foreach (string sTable in new string[] { "XLJGCZBLM", "XLJGCZBNR", "XLXHJGCZBML", "XLXHJGCZBNR" })
+            {
+                sSQL.Clear();
+                sSQL.Add("delete from " + sTable + " where " + sTable + "_JGCZBID=:pJGCZBID");
+                sSQL.ParamByName("pJGCZBID").Value = grdJGCZBML.DataKeys[grdJGCZBML.SelectedIndex]["XLJGCZBML_JGCZBID"].ToString().Trim();
+                db.ExecSQL(sSQL);
+            }
+        }
+
         /// <summary>
         /// The tables with the query form's conditions (CableWeightTableQuery); a table saved by the
         /// card has no type and counts as 自主策划 (Z).
