@@ -43,6 +43,10 @@ namespace BraraRia.CableSalesQuote
             PageWidth = 750;
             sURLTarget = "CableWeightTableInfo.aspx";
             sQueryURLTarget = "JGCZBMLQuery.aspx";
+            // Tables are made by 导入; their card only shows one.
+            Master.EnableNewBtn = false;
+            Master.EnableCopyBtn = false;
+            Master.EnableEditBtn = false;
             // The card loads its record by XLJGCZBML_JGCZBID; the buttons read the others.
             DataKeyNames = new string[] { "XLJGCZBML_JGCZBID", "XLJGCZBML_JGCZBBBID", "XLJGCZBML_JGCZBMC", "XLJGCZBML_CZBJLDW",
                 "XLJGCZBML_EXCEL", "XLJGCZBML_SHEET" };
