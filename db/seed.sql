@@ -105,6 +105,10 @@ insert into xldydjb (xldydjb_dydjid, xldydjb_dydjfl, xldydjb_acdc, xldydjb_tybz,
   ('0.6/1kV', 'DY', 'AC', 'N', 1, 0.6, 1, 'kV'),
   ('8.7/15kV', 'ZY', 'AC', 'N', 2, 8.7, 15, 'kV');
 
+-- The product catalogue ZZ that 导入 of the structure-weight table list files the tables it makes
+-- under (StructureWeightImportPage); their card shows it and the list's query form offers it.
+insert into xlxscpml (xlxscpml_cpmlid, xlxscpml_cpmlmc, xlxscpml_cpmllx, xlxscpml_sjy, xlxscpml_tybz, xlxscpml_xsxh) values ('ZZ', '其他', 'N', 'Y', 'N', 99);
+
 -- Row numbers 1..1000 that queries join to number their output.
 insert into idx (idx_id) select generate_series(1, 1000);
 
