@@ -365,9 +365,11 @@ namespace BraraRia.N_WORKFLOW
             // one at the first step, for the submitting user, on its first submit.
             if (WPID == "" && WFID != "" && Enabled && !string.IsNullOrEmpty(CurUserID))
                 WFNewInst(WFID, CurUserID);
+            string next = string.IsNullOrEmpty(sNextWPID) ? NextOf(WPID) : sNextWPID.Trim();
+            // The submit that ends the workflow is its approver's approval.
+            if (action == TWFAction.Submit && next == EndWPID) action = TWFAction.waApprove;
             return Run(action, () =>
             {
-                string next = string.IsNullOrEmpty(sNextWPID) ? NextOf(WPID) : sNextWPID.Trim();
                 if (next == "") return "当前环节" + WPID + "没有下一步：" + sFSWTJSM;
                 return Go(next, sNextAwaiter, sOpinion, action, "0");
             });
