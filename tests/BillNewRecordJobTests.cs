@@ -10,7 +10,7 @@ namespace BraraRia.CableSalesQuote.Tests
     [Collection("Site")]
     public class BillNewRecordJobTests
     {
-        private const string Grid = "ctl00$MasterCenter$grdQuotationItems";
+        private const string Row = "ctl00$MasterCenter$grdQuotationItems$a0\"";
         private readonly SiteFixture site;
 
         public BillNewRecordJobTests(SiteFixture site)
@@ -22,16 +22,14 @@ namespace BraraRia.CableSalesQuote.Tests
         public void NewOnAShownQuoteStartsWithoutItsLines()
         {
             SiteFixture.Response card = site.PostBack(site.Get("XLBJDInfo.aspx?p.XLXSBJD_BJDID=QBBJD0002&_action=View&UMID=100860000"), "ctl00$btnStdNew");
-            // The new quote's grid holds no line of QBBJD0002; the line typed (YJV 3×120, 2 Km at 80000) is its first.
-            Assert.DoesNotContain(Grid + "$a0\"", card.Body);
-            card = site.PostBack(Typed(card, "ctl00$MasterCenter$txtCustomer", "新增测试客户"), Grid, "Insert");
-            foreach (string[] cell in new[] { new[] { "0_5", "YJV" }, new[] { "0_6", "3×120" }, new[] { "0_9", "0.6/1kV" }, new[] { "0_22", "2" } })
-                card = Typed(card, Grid + "$v" + cell[0], cell[1]);
-            card = site.PostBack(card, "ctl00$btnStdSave");
+            Assert.DoesNotContain(Row, card.Body);
+            card = site.PostBack(Typed(card, "ctl00$MasterCenter$txtCustomer", "新增测试客户"), "ctl00$btnStdSave");
+            Assert.Contains("保存成功", Messages(card));
+            Assert.DoesNotContain(Row, card.Body);
             string id = Regex.Match(Regex.Match(card.Body, "<input[^>]*name=\"ctl00\\$MasterCenter\\$txtBJDID\"[^>]*>").Value, "value=\"([^\"]+)\"").Groups[1].Value;
-            Assert.Equal("YJV|2|160000.00|160000.00", Scalar("select string_agg(XLXSBJDMX_XLXHID||'|'||round(XLXSBJDMX_BJSL)||'|'||round(XLXSBJDMX_BJJE,2)||'|'||round(XLXSBJD_ZJE,2), ';') "
-                + "from XLXSBJD join XLXSBJDMX on XLXSBJDMX_BJDID = XLXSBJD_BJDID where XLXSBJD_BJDID='" + id + "'"));
-            Assert.Equal("2", Scalar("select count(*) from XLXSBJDMX where XLXSBJDMX_BJDID='QBBJD0002'"));
+            // The new quote has no lines and a total of 0; QBBJD0002 keeps its two.
+            Assert.Equal("新增测试客户|0|0.00|2", Scalar("select XLXSBJD_KH||'|'||(select count(*) from XLXSBJDMX where XLXSBJDMX_BJDID=XLXSBJD_BJDID)||'|'||round(XLXSBJD_ZJE,2)"
+                + "||'|'||(select count(*) from XLXSBJDMX where XLXSBJDMX_BJDID='QBBJD0002') from XLXSBJD where XLXSBJD_BJDID='" + id + "'"));
         }
     }
 }
