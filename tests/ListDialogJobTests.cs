@@ -18,8 +18,8 @@ namespace BraraRia.CableSalesQuote.Tests
         public void QuoteListAttachmentsAskForARowThenOpenTheRowsFiles()
         {
             SiteFixture.Response list = site.Get("XLBJDList.aspx?UMID=100860000");
-            Assert.Contains("请先选择一条记录", Messages(site.PostBack(list, "ctl00$btnStdAttach")));
-            Assert.Contains("AttachList.aspx", Opened(site.PostBack(Typed(list, "__LISTSEL", "0"), "ctl00$btnStdAttach")));
+            Assert.Contains("请先选择一条记录", Messages(site.PostBack(list, "ctl00$btnAttach")));
+            Assert.Contains("AttachList.aspx", Opened(site.PostBack(Typed(list, "__LISTSEL", "0"), "ctl00$btnAttach")));
         }
 
         [Fact]

@@ -413,7 +413,7 @@ namespace BraraRia.N_MODEL.Page
             bool browse = ControlState == TControlState.Browse || !CurMaster.CanEdit;
             CurMaster.ClearStateHidden();
             if (browse) CurMaster.HideForState("Save");
-            if (IsNewBill) { CurMaster.HideForState("Delete"); CurMaster.HideForState("Workflow"); }
+            if (IsNewBill) { CurMaster.HideForState("Delete"); CurMaster.HideForState("Workflow"); CurMaster.HideForState("Attach"); }
             if (CurEntity != null) EntityValues.SetEnabled(CurEntity.Columns, this, !browse);
         }
 

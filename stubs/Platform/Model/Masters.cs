@@ -64,8 +64,9 @@ namespace BraraRia.N_MODEL.Page
 
         private void AddButton(string name, string text, EventHandler click)
         {
-            // The copy button is the master's "btnCopy": a bill page finds it by that ID to hook its own copy.
-            gtToolButton b = new gtToolButton { ID = name == "Copy" ? "btnCopy" : "btnStd" + name, Text = text, CssClass = "toolbutton", CausesValidation = false };
+            // The copy button is the master's "btnCopy": a bill page finds it by that ID to hook its own copy;
+            // the attach button is "btnAttach", as the quote card names its postback.
+            gtToolButton b = new gtToolButton { ID = name == "Copy" ? "btnCopy" : name == "Attach" ? "btnAttach" : "btnStd" + name, Text = text, CssClass = "toolbutton", CausesValidation = false };
             b.Click += click;
             _buttons[name] = b;
         }

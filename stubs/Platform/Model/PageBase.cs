@@ -612,13 +612,15 @@ namespace BraraRia.N_MODEL.Page
         private bool _printed;
 
         /// <summary>Print is offered on pages that supply report data (their own ReportDataSetAdd or
-        /// ReportRecordSetAdd); the page may still hide it.</summary>
+        /// ReportRecordSetAdd), attach on pages that say where their files go (their own
+        /// BeforeAttach); the page may still hide them.</summary>
         protected override void OnInit(EventArgs e)
         {
             base.OnInit(e);
             MasterBase m = Master as MasterBase;
             if (m != null && (Overrides("ReportDataSetAdd", typeof(PageBase)) || Overrides("ReportRecordSetAdd", typeof(PageBase))))
                 m.EnablePrintBtn = true;
+            if (m != null && Overrides("BeforeAttach", typeof(PageBase))) m.EnableAttachBtn = true;
         }
 
         protected override void Render(HtmlTextWriter writer)

@@ -723,14 +723,14 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
         }
 
 
-        /// <summary>Hides save when the card is not edited, delete for a new record; true when edited.</summary>
+        /// <summary>Hides save when the card is not edited, delete and attach for a new record; true when edited.</summary>
         private bool ToolbarState()
         {
             if (CurMaster == null) return false;
             bool edit = !IsView && CurMaster.CanEdit;
             CurMaster.ClearStateHidden();
             if (!edit) CurMaster.HideForState("Save");
-            if (IsInsert) { CurMaster.HideForState("Delete"); CurMaster.HideForState("Workflow"); }
+            if (IsInsert) { CurMaster.HideForState("Delete"); CurMaster.HideForState("Workflow"); CurMaster.HideForState("Attach"); }
             return edit;
         }
 

@@ -1,0 +1,3 @@
+-- CLYLZDSQList/CLYLZDSQInfo: a material usage request awaiting ADMIN, without files (tests/AttachButtonJobTests.cs).
+delete from xlxsbjylzd where xlxsbjylzd_sqdh = 'AT00000001';
+insert into xlxsbjylzd (xlxsbjylzd_bjdid, xlxsbjylzd_bz, xlxsbjylzd_docgrpid, xlxsbjylzd_fjs, xlxsbjylzd_sqdh, xlxsbjylzd_sqrgh, xlxsbjylzd_sqsj, xlxsbjylzd_whr, xlxsbjylzd_whrid, xlxsbjylzd_whsj, xlxsbjylzd_wfid, xlxsbjylzd_wpid, xlxsbjylzd_wfinst, xlxsbjylzd_wfawaiter, xlxsbjylzd_wfhandler, xlxsbjylzd_actname) values ('ATBJD00001', '附件申请', '0', '0.0000', 'AT00000001', ' ', '2026-12-13 13:00:00', '系统管理员', 'ADMIN', '2026-12-13T13:26:43', 'XLXSBJYLZD', '0020', 0, ',ADMIN,', ',ADMIN,', '提交');
