@@ -41,6 +41,26 @@ namespace BraraRia.CableSalesQuote
             TComboBox.SetComboBox("DBERP", cbxXLBZID, "select XLBZ_XLBZID, XLBZ_XLBZLXMC from XLBZ order by XLBZ_XLBZID", false);
         }
 
+        protected override void OnNewRecorder()
+        {
+            base.OnNewRecorder();
+            SetWHR();
+        }
+
+        protected override void OnCopyRecorder()
+        {
+            base.OnCopyRecorder();
+            SetWHR();
+        }
+
+        /// <summary>A new record is kept under the current user and time (the entity inserts them, the list shows them).</summary>
+        private void SetWHR()
+        {
+            txtWHR.Text = tSession.UserName;
+            txtWHRID.Value = tSession.UserId;
+            datWHSJ.Value = CMISproConvert.ConvertTime(DateTime.Now);
+        }
+
         protected override void SetControlState()
         {
             base.SetControlState();
