@@ -10,7 +10,7 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server">显示负表价原因</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkXSFBJYY" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">展示表价组成</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkZSBJZC" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">展示基价组成</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkZSJJZC" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkBXSCLCB" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">显示材料成本</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkBXSCLCB" CtrlName="chkXSCLCB" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">显示工艺备注</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkXSGYBZ" CtrlName="chkGYBZ" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel3" runat="server" Text="是否是JGE价格表" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtJGBLX" CtrlName="txtISJGE" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow ID="tbrXSGYBZ" runat="server"><asp:TableCell ID="TableCell2" runat="server" /></asp:TableRow>

@@ -9,7 +9,7 @@
     <asp:Table ID="QueryTalbe" runat="server">
         <asp:TableRow runat="server"><asp:TableCell runat="server">展示表价组成</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkZSBJZC" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">展示基价组成</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkZSJJZC" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkBXSCLCB" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server">显示材料成本</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkBXSCLCB" CtrlName="chkXSCLCB" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">含税价格</asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkHSBJ" CtrlName="chkHSBZ" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell ID="TableCell1" runat="server" /><asp:TableCell ID="lblZSJJZC" runat="server" /><asp:TableCell ID="TableCell3" runat="server" /><asp:TableCell ID="TableCell2" runat="server" /></asp:TableRow>
     </asp:Table>
