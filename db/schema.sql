@@ -4010,7 +4010,7 @@ create table xlxsjgbyzz2 (
   xlxsjgbyzz2_whsj timestamp,
   xlxsjgbyzz2_yzid varchar(10),
   xlxsjgbyzz2_yzz numeric(18,4),
-  primary key (xlxsjgbyzz2_bjclid, xlxsjgbyzz2_cpyt, xlxsjgbyzz2_dtclid, xlxsjgbyzz2_dydjfl, xlxsjgbyzz2_jgbid)
+  primary key (xlxsjgbyzz2_bjclid, xlxsjgbyzz2_cpyt, xlxsjgbyzz2_dtclid, xlxsjgbyzz2_dydjfl, xlxsjgbyzz2_jgbid, xlxsjgbyzz2_yzid)
 );
 
 create table xlxsjgbyzz3 (
@@ -4040,7 +4040,7 @@ create table xlxsjgbyzz4 (
   xlxsjgbyzz4_yzz numeric(18,4),
   xlxsjgbyzz4_zxjmsx numeric(18,4),
   xlxsjgbyzz4_zxjmxx numeric(18,4),
-  primary key (xlxsjgbyzz4_dydjid, xlxsjgbyzz4_jgbid, xlxsjgbyzz4_xlxhid, xlxsjgbyzz4_xxjgid, xlxsjgbyzz4_zxjmsx, xlxsjgbyzz4_zxjmxx)
+  primary key (xlxsjgbyzz4_dydjid, xlxsjgbyzz4_jgbid, xlxsjgbyzz4_xlxhid, xlxsjgbyzz4_xxjgid, xlxsjgbyzz4_yzid, xlxsjgbyzz4_zxjmsx, xlxsjgbyzz4_zxjmxx)
 );
 
 create table xlxsjgbyzz5 (
@@ -4056,7 +4056,7 @@ create table xlxsjgbyzz5 (
   xlxsjgbyzz5_zxjmxx numeric(18,4),
   xlxsjgbyzz5_zxssx numeric(18,4),
   xlxsjgbyzz5_zxsxx numeric(18,4),
-  primary key (xlxsjgbyzz5_dydjid, xlxsjgbyzz5_jgbid, xlxsjgbyzz5_xlxhid, xlxsjgbyzz5_zxjmsx, xlxsjgbyzz5_zxjmxx, xlxsjgbyzz5_zxssx, xlxsjgbyzz5_zxsxx)
+  primary key (xlxsjgbyzz5_dydjid, xlxsjgbyzz5_jgbid, xlxsjgbyzz5_xlxhid, xlxsjgbyzz5_yzid, xlxsjgbyzz5_zxjmsx, xlxsjgbyzz5_zxjmxx, xlxsjgbyzz5_zxssx, xlxsjgbyzz5_zxsxx)
 );
 
 create table xlxsjgbyzz6 (
@@ -4069,7 +4069,7 @@ create table xlxsjgbyzz6 (
   xlxsjgbyzz6_xlxhid varchar(40),
   xlxsjgbyzz6_yzid varchar(10),
   xlxsjgbyzz6_yzz numeric(18,4),
-  primary key (xlxsjgbyzz6_bjclid, xlxsjgbyzz6_dydjids, xlxsjgbyzz6_jgbid, xlxsjgbyzz6_xlxhid)
+  primary key (xlxsjgbyzz6_bjclid, xlxsjgbyzz6_dydjids, xlxsjgbyzz6_jgbid, xlxsjgbyzz6_xlxhid, xlxsjgbyzz6_yzid)
 );
 
 create table xlxsjgbyzz7 (
@@ -4080,7 +4080,7 @@ create table xlxsjgbyzz7 (
   xlxsjgbyzz7_whsj timestamp,
   xlxsjgbyzz7_yzid varchar(10),
   xlxsjgbyzz7_yzz numeric(18,4),
-  primary key (xlxsjgbyzz7_bjclid, xlxsjgbyzz7_jgbid)
+  primary key (xlxsjgbyzz7_bjclid, xlxsjgbyzz7_jgbid, xlxsjgbyzz7_yzid)
 );
 
 create table xlxsjgbyzz8 (
