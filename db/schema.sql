@@ -2712,7 +2712,7 @@ create table xlxsbjdyzzj (
   xlxsbjdyzzj_xhbbh varchar(250),
   xlxsbjdyzzj_yzid varchar(10),
   xlxsbjdyzzj_yzz numeric(18,4),
-  primary key (xlxsbjdyzzj_gyflbm, xlxsbjdyzzj_jgbid, xlxsbjdyzzj_tz, xlxsbjdyzzj_tzlx)
+  primary key (xlxsbjdyzzj_gyflbm, xlxsbjdyzzj_jgbid, xlxsbjdyzzj_tz, xlxsbjdyzzj_tzlx, xlxsbjdyzzj_yzid)
 );
 
 create table xlxsbjdyzzk (
