@@ -1,4 +1,4 @@
-// Jobs of the registered modules a new user checks, done through the pages as the user does them.
+// Price table factor values saved on their rule cards, one record a factor.
 using System.Net;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -7,11 +7,11 @@ using static BraraRia.CableSalesQuote.Tests.SiteFixture;
 namespace BraraRia.CableSalesQuote.Tests
 {
     [Collection("Site")]
-    public class NewUserCheckAJobTests
+    public class PriceFactorValueJobTests
     {
         private readonly SiteFixture site;
 
-        public NewUserCheckAJobTests(SiteFixture site) { this.site = site; }
+        public PriceFactorValueJobTests(SiteFixture site) { this.site = site; }
 
         /// <summary>按型号电压芯线结构主芯截面范围调表价 (TZYZJJ4List): a price table with two factors of its
         /// rule keeps a row's value of each factor, one record a factor.</summary>
