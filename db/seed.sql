@@ -113,8 +113,9 @@ insert into xlxscpml (xlxscpml_cpmlid, xlxscpml_cpmlmc, xlxscpml_cpmllx, xlxscpm
 insert into idx (idx_id) select generate_series(1, 1000);
 
 -- The first freight band: its formula (allocated rate times pieces, as the band card proposes)
--- is the one the by-item freight list sums; its reel material (铁木盘) is one the reel piece list offers.
-insert into xlxsbjyfjjqj (xlxsbjyfjjqj_yfjjqh, xlxsbjyfjjqj_yfjjqjmc, xlxsbjyfjjqj_yfjsgs, xlxsbjyfjjqj_pjcz) values ('01', '区间1', '运率*运件', 'TMP');
+-- is the one the by-item freight list sums; its reel material (铁木盘) is one the reel piece list offers;
+-- its reel diameters 0 to 0 (no upper limit), as its card saves them left empty: every reel of the material.
+insert into xlxsbjyfjjqj (xlxsbjyfjjqj_yfjjqh, xlxsbjyfjjqj_yfjjqjmc, xlxsbjyfjjqj_yfjsgs, xlxsbjyfjjqj_pjcz, xlxsbjyfjjqj_pjwjxx, xlxsbjyfjjqj_pjwjsx) values ('01', '区间1', '运率*运件', 'TMP', 0, 0);
 -- Price table factors (model JZJ) of the rules by quote material (7), tonnage (8) and product feature
 -- (C), each with the price table its rule module edits (XLXSTZYZ_JGBID, the id the factor card gives
 -- it: the rule and a 1). Factors of rules 2, 6 and 7 cannot stand beside each other (the factor card
@@ -142,11 +143,12 @@ insert into xlxstzyz (xlxstzyz_mxbh, xlxstzyz_yzid, xlxstzyz_tjyzid, xlxstzyz_yz
   ('JZJ', 'JZ08', 'JZ08', '调整因子8', 'JJ', 8, ' ', ' ', 0, 0, 1, '0'), ('JZJ', 'JZ09', 'JZ09', '调整因子9', 'JJ', 9, ' ', ' ', 0, 0, 1, '0'), ('JZJ', 'JZ10', 'JZ10', '调整因子10', 'JJ', 10, ' ', ' ', 0, 0, 1, '0');
 -- Reels (item, material, flange and barrel diameter, width in mm) and their prices in force: a reel fee
 -- picks the reels a cable's diameter and bending radius fit; the reel fee by diameter names a reel by item.
+-- The material is its code (TMP 铁木盘), as the freight bands and the reel list of a quote line name it.
 insert into xlzppj (xlzppj_pjwlid, xlzppj_pjcz, xlzppj_pjwj, xlzppj_pjnj, xlzppj_pjkd, xlzppj_tybz) values
-  ('PJ1400', '铁木', 1400, 710, 710, 'N'), ('PJ1600', '铁木', 1600, 800, 900, 'N');
+  ('PJ1400', 'TMP', 1400, 710, 710, 'N'), ('PJ1600', 'TMP', 1600, 800, 900, 'N');
 insert into wl (wl_wlid, wl_mc, wl_tybz) values ('PJ1400', '铁木盘1400', 'N'), ('PJ1600', '铁木盘1600', 'N');
 insert into xlzppjjg (xlzppjjg_pjcz, xlzppjjg_pjwj, xlzppjjg_pjnj, xlzppjjg_pjkd, xlzppjjg_pjjg, xlzppjjg_yxqs) values
-  ('铁木', 1400, 710, 710, 900, '2026-01-01'), ('铁木', 1600, 800, 900, 1200, '2026-01-01');
+  ('TMP', 1400, 710, 710, 900, '2026-01-01'), ('TMP', 1600, 800, 900, 1200, '2026-01-01');
 -- Substitute units (替代计量单位) the quote feedback converts a line's quoted quantity by: a cable
 -- kept in M is quoted in Km (1 Km = 1000 M), for every material (blank material id).
 insert into jldwtd (jldwtd_jldw, jldwtd_tdjldw, jldwtd_hsxs, jldwtd_wlid) values ('M', 'Km', 1000, ' ');
