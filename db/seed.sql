@@ -159,10 +159,10 @@ insert into xlggb (xlggb_xlggid, xlggb_xlggjdgz, xlggb_xxjgid, xlggb_dtjmzhid, x
   ('4×25', '0', '4', '25', 100, 4, 4), ('4×35', '0', '4', '35', 140, 4, 5), ('3×95+1×50', '0', '3+1', '95/50', 335, 4, 6);
 -- The quote factor (model BJD, rule A) that leads to a product's process steps: its dialog on the
 -- process list (BJCPFZGX_SZFZFInfo) sets the value in the factor's price table (the factor card's id
--- for rule A).
+-- for rule A). A price factor (调价类型 1 调价格, adjusting itself), as the card saves it: a quote's price takes it.
 insert into xlxsjgb (xlxsjgb_jgbid, xlxsjgb_jgbmc, xlxsjgb_mxbh, xlxsjgb_tjys) values ('A0000001', '报价单调价因子价格表-辅助费', 'BJD', 'A');
-insert into xlxstzyz (xlxstzyz_mxbh, xlxstzyz_yzid, xlxstzyz_yzmc, xlxstzyz_jjfs, xlxstzyz_xsxh, xlxstzyz_tjys, xlxstzyz_jgbid, xlxstzyz_qygygxxd, xlxstzyz_mrtbyz, xlxstzyz_tjbzdyzz, xlxstzyz_tjbzxyzz, xlxstzyz_tjlx, xlxstzyz_tjmdid) values
-  ('BJD', 'BJ11', '辐照费', 'JJ', 11, 'A', 'A0000001', 'Y', ' ', 0, 0, 0, '0');
+insert into xlxstzyz (xlxstzyz_mxbh, xlxstzyz_yzid, xlxstzyz_tjyzid, xlxstzyz_yzmc, xlxstzyz_jjfs, xlxstzyz_xsxh, xlxstzyz_tjys, xlxstzyz_jgbid, xlxstzyz_qygygxxd, xlxstzyz_mrtbyz, xlxstzyz_tjbzdyzz, xlxstzyz_tjbzxyzz, xlxstzyz_tjlx, xlxstzyz_tjmdid) values
+  ('BJD', 'BJ11', 'BJ11', '辐照费', 'JJ', 11, 'A', 'A0000001', 'Y', ' ', 0, 0, 1, '0');
 -- Standard processes and the process steps of one product (YJV 3×120 GB 0.6/1kV, size table
 -- GYGX01 version 1, line 1) that the process list (BJCPFZGXList) shows for a quote line.
 insert into bzgx (bzgx_bzgxid, bzgx_mc) values ('JY', '绝缘挤出'), ('FZ', '辐照交联');
