@@ -171,8 +171,9 @@ insert into xlxhjgczbnr (xlxhjgczbnr_jgczbid, xlxhjgczbnr_jgczbbbid, xlxhjgczbnr
 insert into xlxhgggxb (xlxhgggxb_jgczbid, xlxhgggxb_jgczbbbid, xlxhgggxb_jgczbxh, xlxhgggxb_drhh, xlxhgggxb_jsxh, xlxhgggxb_bzgxid, xlxhgggxb_xlclid, xlxhgggxb_xlclzlid) values
   ('GYGX01', '1', 1, 1, 1, 'JY', ' ', ' '), ('GYGX01', '1', 1, 1, 2, 'FZ', ' ', ' ');
 -- A quote material and the price table factor (model JZJ, rule 1) that names it: the materials
--- list (CLQDList) offers it in its add-material menu.
-insert into xlxsbjcl (xlxsbjcl_bjclid, xlxsbjcl_bjclmc, xlxsbjcl_bjhq, xlxsbjcl_tybz, xlxsbjcl_zzsl, xlxsbjcl_qyrq) values ('CU', '铜', '1', 'N', 13, '2026-01-01');
+-- list (CLQDList) offers it in its add-material menu; a base material (报价基准 Y, as its card saves it by
+-- default), which the quote category card offers as a 重量关注材料.
+insert into xlxsbjcl (xlxsbjcl_bjclid, xlxsbjcl_bjclmc, xlxsbjcl_bjhq, xlxsbjcl_tybz, xlxsbjcl_zzsl, xlxsbjcl_qyrq, xlxsbjcl_bjjz) values ('CU', '铜', '1', 'N', 13, '2026-01-01', 'Y');
 insert into xlxsjgb (xlxsjgb_jgbid, xlxsjgb_jgbmc, xlxsjgb_mxbh, xlxsjgb_tjys) values ('10000001', '价格表调价因子价格表-材料用量', 'JZJ', '1');
 insert into xlxstzyz (xlxstzyz_mxbh, xlxstzyz_yzid, xlxstzyz_tjyzid, xlxstzyz_yzmc, xlxstzyz_jjfs, xlxstzyz_xsxh, xlxstzyz_tjys, xlxstzyz_jgbid, xlxstzyz_bjclid, xlxstzyz_mrtbyz, xlxstzyz_tjbzdyzz, xlxstzyz_tjbzxyzz, xlxstzyz_tjlx, xlxstzyz_tjmdid) values
   ('JZJ', 'JZ04', 'JZ04', '铜用量', 'JJ', 4, '1', '10000001', 'CU', ' ', 0, 0, 0, '0');
