@@ -113,8 +113,9 @@ insert into xlxscpml (xlxscpml_cpmlid, xlxscpml_cpmlmc, xlxscpml_cpmllx, xlxscpm
 insert into idx (idx_id) select generate_series(1, 1000);
 
 -- The first freight band: its formula (allocated rate times pieces, as the band card proposes)
--- is the one the by-item freight list sums; its reel material (铁木盘) is one the reel piece list offers.
-insert into xlxsbjyfjjqj (xlxsbjyfjjqj_yfjjqh, xlxsbjyfjjqj_yfjjqjmc, xlxsbjyfjjqj_yfjsgs, xlxsbjyfjjqj_pjcz) values ('01', '区间1', '运率*运件', 'TMP');
+-- is the one the by-item freight list sums; its reel material (铁木盘) is one the reel piece list offers;
+-- its reel diameters 0 to 0 (no upper limit), as its card saves them left empty: every reel of the material.
+insert into xlxsbjyfjjqj (xlxsbjyfjjqj_yfjjqh, xlxsbjyfjjqj_yfjjqjmc, xlxsbjyfjjqj_yfjsgs, xlxsbjyfjjqj_pjcz, xlxsbjyfjjqj_pjwjxx, xlxsbjyfjjqj_pjwjsx) values ('01', '区间1', '运率*运件', 'TMP', 0, 0);
 -- Price table factors (model JZJ) of the rules by quote material (7), tonnage (8) and product feature
 -- (C), each with the price table its rule module edits (XLXSTZYZ_JGBID, the id the factor card gives
 -- it: the rule and a 1). Factors of rules 2, 6 and 7 cannot stand beside each other (the factor card
@@ -142,11 +143,12 @@ insert into xlxstzyz (xlxstzyz_mxbh, xlxstzyz_yzid, xlxstzyz_tjyzid, xlxstzyz_yz
   ('JZJ', 'JZ08', 'JZ08', '调整因子8', 'JJ', 8, ' ', ' ', 0, 0, 1, '0'), ('JZJ', 'JZ09', 'JZ09', '调整因子9', 'JJ', 9, ' ', ' ', 0, 0, 1, '0'), ('JZJ', 'JZ10', 'JZ10', '调整因子10', 'JJ', 10, ' ', ' ', 0, 0, 1, '0');
 -- Reels (item, material, flange and barrel diameter, width in mm) and their prices in force: a reel fee
 -- picks the reels a cable's diameter and bending radius fit; the reel fee by diameter names a reel by item.
+-- The material is its code (TMP 铁木盘), as the freight bands and the reel list of a quote line name it.
 insert into xlzppj (xlzppj_pjwlid, xlzppj_pjcz, xlzppj_pjwj, xlzppj_pjnj, xlzppj_pjkd, xlzppj_tybz) values
-  ('PJ1400', '铁木', 1400, 710, 710, 'N'), ('PJ1600', '铁木', 1600, 800, 900, 'N');
+  ('PJ1400', 'TMP', 1400, 710, 710, 'N'), ('PJ1600', 'TMP', 1600, 800, 900, 'N');
 insert into wl (wl_wlid, wl_mc, wl_tybz) values ('PJ1400', '铁木盘1400', 'N'), ('PJ1600', '铁木盘1600', 'N');
 insert into xlzppjjg (xlzppjjg_pjcz, xlzppjjg_pjwj, xlzppjjg_pjnj, xlzppjjg_pjkd, xlzppjjg_pjjg, xlzppjjg_yxqs) values
-  ('铁木', 1400, 710, 710, 900, '2026-01-01'), ('铁木', 1600, 800, 900, 1200, '2026-01-01');
+  ('TMP', 1400, 710, 710, 900, '2026-01-01'), ('TMP', 1600, 800, 900, 1200, '2026-01-01');
 -- Substitute units (替代计量单位) the quote feedback converts a line's quoted quantity by: a cable
 -- kept in M is quoted in Km (1 Km = 1000 M), for every material (blank material id).
 insert into jldwtd (jldwtd_jldw, jldwtd_tdjldw, jldwtd_hsxs, jldwtd_wlid) values ('M', 'Km', 1000, ' ');
@@ -157,10 +159,10 @@ insert into xlggb (xlggb_xlggid, xlggb_xlggjdgz, xlggb_xxjgid, xlggb_dtjmzhid, x
   ('4×25', '0', '4', '25', 100, 4, 4), ('4×35', '0', '4', '35', 140, 4, 5), ('3×95+1×50', '0', '3+1', '95/50', 335, 4, 6);
 -- The quote factor (model BJD, rule A) that leads to a product's process steps: its dialog on the
 -- process list (BJCPFZGX_SZFZFInfo) sets the value in the factor's price table (the factor card's id
--- for rule A).
+-- for rule A). A price factor (调价类型 1 调价格, adjusting itself), as the card saves it: a quote's price takes it.
 insert into xlxsjgb (xlxsjgb_jgbid, xlxsjgb_jgbmc, xlxsjgb_mxbh, xlxsjgb_tjys) values ('A0000001', '报价单调价因子价格表-辅助费', 'BJD', 'A');
-insert into xlxstzyz (xlxstzyz_mxbh, xlxstzyz_yzid, xlxstzyz_yzmc, xlxstzyz_jjfs, xlxstzyz_xsxh, xlxstzyz_tjys, xlxstzyz_jgbid, xlxstzyz_qygygxxd, xlxstzyz_mrtbyz, xlxstzyz_tjbzdyzz, xlxstzyz_tjbzxyzz, xlxstzyz_tjlx, xlxstzyz_tjmdid) values
-  ('BJD', 'BJ11', '辐照费', 'JJ', 11, 'A', 'A0000001', 'Y', ' ', 0, 0, 0, '0');
+insert into xlxstzyz (xlxstzyz_mxbh, xlxstzyz_yzid, xlxstzyz_tjyzid, xlxstzyz_yzmc, xlxstzyz_jjfs, xlxstzyz_xsxh, xlxstzyz_tjys, xlxstzyz_jgbid, xlxstzyz_qygygxxd, xlxstzyz_mrtbyz, xlxstzyz_tjbzdyzz, xlxstzyz_tjbzxyzz, xlxstzyz_tjlx, xlxstzyz_tjmdid) values
+  ('BJD', 'BJ11', 'BJ11', '辐照费', 'JJ', 11, 'A', 'A0000001', 'Y', ' ', 0, 0, 1, '0');
 -- Standard processes and the process steps of one product (YJV 3×120 GB 0.6/1kV, size table
 -- GYGX01 version 1, line 1) that the process list (BJCPFZGXList) shows for a quote line.
 insert into bzgx (bzgx_bzgxid, bzgx_mc) values ('JY', '绝缘挤出'), ('FZ', '辐照交联');
@@ -169,8 +171,9 @@ insert into xlxhjgczbnr (xlxhjgczbnr_jgczbid, xlxhjgczbnr_jgczbbbid, xlxhjgczbnr
 insert into xlxhgggxb (xlxhgggxb_jgczbid, xlxhgggxb_jgczbbbid, xlxhgggxb_jgczbxh, xlxhgggxb_drhh, xlxhgggxb_jsxh, xlxhgggxb_bzgxid, xlxhgggxb_xlclid, xlxhgggxb_xlclzlid) values
   ('GYGX01', '1', 1, 1, 1, 'JY', ' ', ' '), ('GYGX01', '1', 1, 1, 2, 'FZ', ' ', ' ');
 -- A quote material and the price table factor (model JZJ, rule 1) that names it: the materials
--- list (CLQDList) offers it in its add-material menu.
-insert into xlxsbjcl (xlxsbjcl_bjclid, xlxsbjcl_bjclmc, xlxsbjcl_bjhq, xlxsbjcl_tybz, xlxsbjcl_zzsl, xlxsbjcl_qyrq) values ('CU', '铜', '1', 'N', 13, '2026-01-01');
+-- list (CLQDList) offers it in its add-material menu; a base material (报价基准 Y, as its card saves it by
+-- default), which the quote category card offers as a 重量关注材料.
+insert into xlxsbjcl (xlxsbjcl_bjclid, xlxsbjcl_bjclmc, xlxsbjcl_bjhq, xlxsbjcl_tybz, xlxsbjcl_zzsl, xlxsbjcl_qyrq, xlxsbjcl_bjjz) values ('CU', '铜', '1', 'N', 13, '2026-01-01', 'Y');
 insert into xlxsjgb (xlxsjgb_jgbid, xlxsjgb_jgbmc, xlxsjgb_mxbh, xlxsjgb_tjys) values ('10000001', '价格表调价因子价格表-材料用量', 'JZJ', '1');
 insert into xlxstzyz (xlxstzyz_mxbh, xlxstzyz_yzid, xlxstzyz_tjyzid, xlxstzyz_yzmc, xlxstzyz_jjfs, xlxstzyz_xsxh, xlxstzyz_tjys, xlxstzyz_jgbid, xlxstzyz_bjclid, xlxstzyz_mrtbyz, xlxstzyz_tjbzdyzz, xlxstzyz_tjbzxyzz, xlxstzyz_tjlx, xlxstzyz_tjmdid) values
   ('JZJ', 'JZ04', 'JZ04', '铜用量', 'JJ', 4, '1', '10000001', 'CU', ' ', 0, 0, 0, '0');
