@@ -32,7 +32,8 @@ namespace BraraRia.N_CONTROL
         {
             get
             {
-                ApplyPending();
+                // Read before the page fills the combo, the value stays pending (no item made of it).
+                if (Items.Count > 0) ApplyPending();
                 return pendingValue ?? base.SelectedValue;
             }
             set

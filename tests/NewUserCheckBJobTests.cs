@@ -1,0 +1,34 @@
+// Jobs of the second half of the modules list as a new user does them through the pages.
+using System.Text.RegularExpressions;
+using Xunit;
+using static BraraRia.CableSalesQuote.Tests.SiteFixture;
+
+namespace BraraRia.CableSalesQuote.Tests
+{
+    [Collection("Site")]
+    public class NewUserCheckBJobTests
+    {
+        private readonly SiteFixture site;
+
+        public NewUserCheckBJobTests(SiteFixture site) { this.site = site; }
+
+        // 线缆销售报价附加信息 (100860082): 新增 opens the card with 数据类型 on 数值型 among its four types
+        // (the combo read before its items are there no longer gains an item "A"); the field saves as type A.
+        [Fact]
+        public void NewExtraFieldCardOffersItsFourTypesAndSavesNumeric()
+        {
+            const string clear = "delete from XLXSBJKZXXSZ where XLXSBJKZXXSZ_MC = '新用户附加'";
+            Scalar(clear);
+            try
+            {
+                SiteFixture.Response card = site.PostBack(site.Get("XSYBJSQFJXXList.aspx"), "ctl00$btnStdNew");
+                string types = Regex.Match(card.Body, "<select[^>]*cbxSJLX.*?</select>", RegexOptions.Singleline).Value;
+                Assert.Equal(4, Regex.Matches(types, "<option").Count);
+                Assert.Contains("selected=\"selected\" value=\"A\">数值型<", types);
+                Assert.Contains("保存成功", Messages(site.PostBack(Typed(card, "txtKZXXMC", "新用户附加"), "ctl00$btnStdSave")));
+                Assert.Equal("A", Scalar("select XLXSBJKZXXSZ_SJLX from XLXSBJKZXXSZ where XLXSBJKZXXSZ_MC = '新用户附加'"));
+            }
+            finally { Scalar(clear); }
+        }
+    }
+}
