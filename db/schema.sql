@@ -1710,7 +1710,7 @@ create table xlxsbjd (
   xlxsbjd_sydwid varchar(4),
   xlxsbjd_tbdocgrpid varchar(100),
   xlxsbjd_tj varchar(100),
-  xlxsbjd_tjbz varchar(100),
+  xlxsbjd_tjbz varchar(100) default 'Y',
   xlxsbjd_tljtzrq timestamp,
   xlxsbjd_tljzd varchar(100),
   xlxsbjd_txy varchar(30),

@@ -30,5 +30,22 @@ namespace BraraRia.CableSalesQuote.Tests
             }
             finally { Scalar(clear); }
         }
+
+        // 线缆销售报价查询 (100860069) lists the submitted quotes (提交标识 Y): a quote saved new on its card is
+        // submitted (the column's default), so the query of its category lists it without 多次报价查询所有.
+        [Fact]
+        public void NewlySavedQuoteIsListedByTheQuoteQuery()
+        {
+            const string clear = "delete from XLXSBJD where XLXSBJD_KH = '查询新建客户'";
+            Scalar(clear);
+            try
+            {
+                SiteFixture.Response card = site.PostBack(site.Get("XLBJDInfo.aspx?p.XLXSBJD_BJDID=QBBJD0002&_action=View&UMID=100860000"), "ctl00$btnStdNew");
+                Assert.Contains("保存成功", Messages(site.PostBack(Typed(card, "ctl00$MasterCenter$txtCustomer", "查询新建客户"), "ctl00$btnStdSave")));
+                SiteFixture.Response form = site.PostBack(site.Get("XLXSBJCXList.aspx"), "ctl00$btnStdQuery");
+                Assert.Contains("查询新建客户", site.PostBack(Typed(form, "BidCategoryBox", "QT01"), "ctl00$btnStdQuery").Body);
+            }
+            finally { Scalar(clear); }
+        }
     }
 }
