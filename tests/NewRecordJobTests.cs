@@ -1,4 +1,4 @@
-// Jobs of the second half of the modules list as a new user does them through the pages.
+// New records made on their cards as a new user makes them: the card offers its own choices, the lists find the record.
 using System.Text.RegularExpressions;
 using Xunit;
 using static BraraRia.CableSalesQuote.Tests.SiteFixture;
@@ -6,11 +6,11 @@ using static BraraRia.CableSalesQuote.Tests.SiteFixture;
 namespace BraraRia.CableSalesQuote.Tests
 {
     [Collection("Site")]
-    public class NewUserCheckBJobTests
+    public class NewRecordJobTests
     {
         private readonly SiteFixture site;
 
-        public NewUserCheckBJobTests(SiteFixture site) { this.site = site; }
+        public NewRecordJobTests(SiteFixture site) { this.site = site; }
 
         // 线缆销售报价附加信息 (100860082): 新增 opens the card with 数据类型 on 数值型 among its four types
         // (the combo read before its items are there no longer gains an item "A"); the field saves as type A.
