@@ -40,6 +40,7 @@ namespace BraraRia.CableSalesQuote
             PageWidth = 900;
             Master.EnableQueryBtn = false;
             Master.EnableNewBtn = false;
+            Master.EnableCopyBtn = false;
             Master.EnableEditBtn = false;
             Master.EnableViewBtn = false;
             Master.EnableDeleteBtn = false;
