@@ -132,8 +132,8 @@ namespace BraraRia.CableSalesQuote
         {
             //处理数据
             entity.Param.Add("XLXSBJDYZZ3_JGBID", ((GridView)grdContentGrid).SelectedDataKey["XLXSBJDYZZ3_JGBID"].ToString().Trim());
-            entity.Param.Add("XLXSBJDYZZ3_CPYT", ((GridView)grdContentGrid).SelectedDataKey["XLXSBJDYZZ3_CPYT"].ToString().Trim());
-            entity.Param.Add("XLXSBJDYZZ3_DYDJFL", ((GridView)grdContentGrid).SelectedDataKey["XLXSBJDYZZ3_DYDJFL"].ToString().Trim());
+            entity.Param.Add("XLXSBJDYZZ3_CPYT", ((GridView)grdContentGrid).SelectedDataKey["XLXSBJDYZZ3_CPYT"].ToString().Trim().Equals("") ? " " : ((GridView)grdContentGrid).SelectedDataKey["XLXSBJDYZZ3_CPYT"].ToString().Trim());
+            entity.Param.Add("XLXSBJDYZZ3_DYDJFL", ((GridView)grdContentGrid).SelectedDataKey["XLXSBJDYZZ3_DYDJFL"].ToString().Trim().Equals("") ? " " : ((GridView)grdContentGrid).SelectedDataKey["XLXSBJDYZZ3_DYDJFL"].ToString().Trim());
             entity.Param.Add("XLXSBJDYZZ3_BJSLSX", ((GridView)grdContentGrid).SelectedDataKey["XLXSBJDYZZ3_BJSLSX"].ToString().Trim());
             entity.Param.Add("XLXSBJDYZZ3_BJSLXX", ((GridView)grdContentGrid).SelectedDataKey["XLXSBJDYZZ3_BJSLXX"].ToString().Trim());
             base.BeforeDelete(db, ref ActionIsDone);
