@@ -636,6 +636,8 @@ namespace BraraRia.N_CONTROL
                 e.EventFieldName = cell.Value;
                 e.EventFieldValue = values[cell.Key][FieldIndex(cell.Value)];
                 CalculateField(this, e);
+                // Cells are edited one at a time: a cell of the row changed in the same post and not yet calculated keeps its posted value.
+                foreach (KeyValuePair<int, string> later in changedCells.SkipWhile(c => !c.Equals(cell)).Skip(1)) if (later.Key == cell.Key) e.ResultPairs.Remove(later.Value);
                 ApplyResults(cell.Key, e.ResultPairs);
             }
             changedCells.Clear();
