@@ -370,6 +370,14 @@ namespace BraraRia.N_MODEL.Page
             Sender.dbe.ExecSQL(sql);
         }
 
+        /// <summary>A workflow action that went through shows the bill again as stored (its new step).</summary>
+        protected override bool RunWorkflow(TWFAction action)
+        {
+            if (!base.RunWorkflow(action)) return false;
+            RefreshForm();
+            return true;
+        }
+
         /// <summary>Shows the bill again as stored.</summary>
         public override void RefreshForm()
         {
