@@ -80,12 +80,13 @@ namespace BraraRia.CableSalesQuote
         protected override void AfterDelete(TDatabase db, ref bool ActionIsDone)
         {
             base.AfterDelete(db, ref ActionIsDone);
+            string sJGCZBID = grdJGCZBML.DataKeys[grdJGCZBML.SelectedIndex]["XLJGCZBML_JGCZBID"].ToString().Trim();
             SqlBuilder sSQL = new SqlBuilder(db);
             foreach (string sTable in new string[] { "XLJGCZBLM", "XLJGCZBNR", "XLXHJGCZBML", "XLXHJGCZBNR" })
             {
                 sSQL.Clear();
                 sSQL.Add("delete from " + sTable + " where " + sTable + "_JGCZBID=:pJGCZBID");
-                sSQL.ParamByName("pJGCZBID").Value = grdJGCZBML.DataKeys[grdJGCZBML.SelectedIndex]["XLJGCZBML_JGCZBID"].ToString().Trim();
+                sSQL.ParamByName("pJGCZBID").Value = sJGCZBID;
                 db.ExecSQL(sSQL);
             }
         }

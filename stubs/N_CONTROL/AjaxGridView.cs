@@ -844,13 +844,14 @@ namespace BraraRia.N_CONTROL
                 if (GetDropDownColumnItems != null) GetDropDownColumnItems(this, e);
                 if (GetDropListColumnItems != null) GetDropListColumnItems(this, (GetDropListColumnItemsEventArgs)e);
                 StringBuilder sb = new StringBuilder("<select name=\"" + name + "\">");
+                string held = col.Normalize(value);
                 // A held value the items do not offer (e.g. blank) stays the cell's choice, so posting the row changes nothing.
-                if (!e.DropDownItems.Cast<WC.ListItem>().Any(i => i.Value == col.Normalize(value)))
-                    sb.Append("<option value=\"").Append(HttpUtility.HtmlAttributeEncode(col.Normalize(value))).Append("\" selected=\"selected\">")
-                      .Append(HttpUtility.HtmlEncode(col.Normalize(value))).Append("</option>");
+                if (!e.DropDownItems.Cast<WC.ListItem>().Any(i => i.Value == held))
+                    sb.Append("<option value=\"").Append(HttpUtility.HtmlAttributeEncode(held)).Append("\" selected=\"selected\">")
+                      .Append(HttpUtility.HtmlEncode(held)).Append("</option>");
                 foreach (WC.ListItem item in e.DropDownItems)
                     sb.Append("<option value=\"").Append(HttpUtility.HtmlAttributeEncode(item.Value)).Append('"')
-                      .Append(item.Value == col.Normalize(value) ? " selected=\"selected\"" : "").Append('>')
+                      .Append(item.Value == held ? " selected=\"selected\"" : "").Append('>')
                       .Append(HttpUtility.HtmlEncode(item.Text)).Append("</option>");
                 return sb.Append("</select>").ToString();
             }
