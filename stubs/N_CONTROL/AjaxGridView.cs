@@ -628,8 +628,9 @@ namespace BraraRia.N_CONTROL
 
         protected override void RaisePostDataChangedEvent()
         {
-            foreach (KeyValuePair<int, string> cell in changedCells)
+            for (int i = 0; i < changedCells.Count; i++)
             {
+                KeyValuePair<int, string> cell = changedCells[i];
                 gtAjaxGridViewColumn col = FindColumnByFieldName(cell.Value);
                 if (col == null || !col.CalculateField || CalculateField == null) continue;
                 CalculateFieldEventArgs e = FillArgs(new CalculateFieldEventArgs(), cell.Key);
@@ -637,7 +638,7 @@ namespace BraraRia.N_CONTROL
                 e.EventFieldValue = values[cell.Key][FieldIndex(cell.Value)];
                 CalculateField(this, e);
                 // Cells are edited one at a time: a cell of the row changed in the same post and not yet calculated keeps its posted value.
-                foreach (KeyValuePair<int, string> later in changedCells.SkipWhile(c => !c.Equals(cell)).Skip(1)) if (later.Key == cell.Key) e.ResultPairs.Remove(later.Value);
+                foreach (KeyValuePair<int, string> later in changedCells.Skip(i + 1)) if (later.Key == cell.Key) e.ResultPairs.Remove(later.Value);
                 ApplyResults(cell.Key, e.ResultPairs);
             }
             changedCells.Clear();
