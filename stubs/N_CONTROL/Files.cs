@@ -95,11 +95,13 @@ namespace BraraRia.N_CONTROL
     }
 
     /// <summary>
-    /// The attachments of a document group: an upload box and the list of files already attached,
-    /// kept under App_Data/Attach/{WorkTableName}/{DocGroupId}.
+    /// The attachments of a document group: an upload box and the list of the group's files, kept
+    /// in the platform's document service (BraraRia.N_MODEL.Dialog.AttachListGroup, whose assembly
+    /// builds on this one, called by name).
     /// </summary>
-    public class gtAttachList : WC.Panel
+    public class gtAttachList : WC.Panel, INamingContainer
     {
+        private static readonly Type Docs = Type.GetType("BraraRia.N_MODEL.Dialog.AttachListGroup, BraraRia.Platform", true);
         private WC.FileUpload upload;
         private WC.Button add;
 
@@ -150,13 +152,11 @@ namespace BraraRia.N_CONTROL
             set { ViewState["AddAttachFromDocsVisible"] = value; }
         }
 
-        private string Folder
+        /// <summary>The upload and its button are there before the postback's click is raised.</summary>
+        protected override void OnInit(EventArgs e)
         {
-            get
-            {
-                string table = string.Concat((WorkTableName == "" ? "DOC" : WorkTableName).Where(char.IsLetterOrDigit));
-                return Context.Server.MapPath("~/App_Data/Attach/" + table + "/" + DocGroupId.ToString("0"));
-            }
+            base.OnInit(e);
+            EnsureChildControls();
         }
 
         protected override void CreateChildControls()
@@ -166,10 +166,7 @@ namespace BraraRia.N_CONTROL
             add.Click += (s, e) =>
             {
                 if (ReadOnly || !upload.HasFile) return;
-                Directory.CreateDirectory(Folder);
-                if (OneAttach)
-                    foreach (string old in Directory.GetFiles(Folder)) File.Delete(old);
-                upload.SaveAs(System.IO.Path.Combine(Folder, System.IO.Path.GetFileName(upload.FileName.Replace('\\', '/'))));
+                Docs.GetMethod("AddFile").Invoke(null, new object[] { this, upload.PostedFile.InputStream, System.IO.Path.GetFileName(upload.FileName.Replace('\\', '/')) });
             };
             Controls.Add(upload);
             Controls.Add(add);
@@ -179,9 +176,8 @@ namespace BraraRia.N_CONTROL
         {
             EnsureChildControls();
             writer.Write("<ul class=\"attachList\">");
-            if (Directory.Exists(Folder))
-                foreach (string file in Directory.GetFiles(Folder).OrderBy(f => f))
-                    writer.Write("<li>" + HttpUtility.HtmlEncode(System.IO.Path.GetFileName(file)) + "</li>");
+            foreach (string file in (string[])Docs.GetMethod("FileNames").Invoke(null, new object[] { DocGroupId }))
+                writer.Write("<li>" + HttpUtility.HtmlEncode(file) + "</li>");
             writer.Write("</ul>");
             if (ReadOnly) return;
             upload.RenderControl(writer);

@@ -3,17 +3,21 @@
 // window lists, adds, downloads and deletes the group's files and writes the group id and the
 // file count back into the bill's row (WorkTableName, UpdCondition) and the opener's controls.
 // AttachDocDlg gives the download script of one file and the symmetric cipher of short texts.
+// AttachListGroup keeps the files of a page's attachment list (gtAttachList) in its group.
 // The dialog's settings and the downloads a page offers stay in the session: the window's
 // address carries only a token.
 using System;
 using System.Data;
 using System.IO;
+using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
+using BraraRia.N_CONTROL;
 using BraraRia.N_MISPRO.Data;
+using BraraRia.N_MODEL.Page;
 using Docs = BraraRia.N_MISPRO.MISPROAS;
 
 namespace BraraRia.N_MODEL.Dialog
@@ -127,6 +131,38 @@ namespace BraraRia.N_MODEL.Dialog
         private static byte[] KeyOf(string key)
         {
             using (SHA256 sha = SHA256.Create()) return sha.ComputeHash(Encoding.UTF8.GetBytes(key ?? ""));
+        }
+    }
+
+    /// <summary>The document group of a page's attachment list (gtAttachList calls it by name).</summary>
+    public static class AttachListGroup
+    {
+        /// <summary>Adds a file to the list's group (OneAttach: in place of its files). A list with no
+        /// group gets a new one, whose id goes into the work table's DocGroupField on the row
+        /// UpdCondition picks and into the card's control of that column.</summary>
+        public static void AddFile(gtAttachList list, Stream stream, string fileName)
+        {
+            if (list.OneAttach && list.DocGroupId != 0) Docs.FileService.DeleteGroup(list.DocGroupId);
+            double group = Docs.FileService.AddFile(stream, fileName, list.DocGroupId).GroupId;
+            if (group == list.DocGroupId) return;
+            list.DocGroupId = group;
+            if (list.WorkTableName.Length > 0 && list.DocGroupField.Length > 0 && list.UpdCondition.Trim().Length > 0)
+            {
+                TDatabase db = TContextDatabases.GetDatabase("DBERP");
+                SqlBuilder sql = new SqlBuilder(db);
+                sql.Add("update " + list.WorkTableName + " set " + list.DocGroupField + " = :pGRP where " + list.UpdCondition);
+                sql.ParamByName("pGRP").Value = group;
+                db.ExecSQL(sql);
+            }
+            SingleCardBase card = list.Page as SingleCardBase;
+            EntityColumn col = card != null && card.CurEntity != null ? card.CurEntity.ColumnByField(list.DocGroupField) : null;
+            if (col != null) EntityValues.SetControlText(EntityValues.FindControlDeep(card, col.CtrlName), group.ToString("0"));
+        }
+
+        /// <summary>The names of the group's files.</summary>
+        public static string[] FileNames(double group)
+        {
+            return group == 0 ? new string[0] : Docs.FileService.GetFilesInfo(group).Select(f => f.FileName).ToArray();
         }
     }
 
