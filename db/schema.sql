@@ -670,7 +670,7 @@ create table khsq (
   khsq_bgsm varchar(100),
   khsq_bz varchar(2000),
   khsq_cbrs varchar(100),
-  khsq_dj numeric(18,4),
+  khsq_dj varchar(100),
   khsq_docgrpid varchar(10),
   khsq_dq varchar(250),
   khsq_dz varchar(100),
