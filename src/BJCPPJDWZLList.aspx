@@ -10,6 +10,7 @@
             <gt:gtTreeNode Value="1" Text="导入文件" />
         </Nodes>
     </gt:gtToolButton>
+    <gt:gtButton ID="btnRefer" style="display:none" runat="server" Text="刷新" OnClick="btnRefer_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="ButtonTable" runat="server">

@@ -21,6 +21,7 @@ namespace BraraRia.CableSalesQuote
     {
         protected Table ButtonTable;
         protected gtToolButton btnDR;
+        protected gtButton btnRefer;
         protected gtGridView ContentGrid;
         protected HiddenField txtExportFileURL;
 
@@ -43,6 +44,7 @@ namespace BraraRia.CableSalesQuote
             sQueryURLTarget = "BJCPPJDWZLQuery.aspx";
             PageHeight = 600;
             PageWidth = 750;
+            sRefreshClientID = btnRefer.ClientID;
 
             // These four keys are passed to the detail page and used to delete a row; changing the
             // set means changing row binding and BeforeDelete as well.
