@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
 using NPOI.SS.Util;
@@ -67,7 +68,14 @@ namespace BraraRia.N_MISPRO.Data
         /// </summary>
         public static DataSet ReadExcel(string path, string sheetName, string headName, bool allSheets, ref string message)
         {
-            return ReadExcel_NPOI(path, sheetName, 0, true, out message);
+            DataSet ds = ReadExcel_NPOI(path, sheetName, 0, true, out message);
+            if (message != "" || string.IsNullOrWhiteSpace(headName) || ds.Tables.Count == 0) return ds;
+            // headName names the columns to read, in their order; a name the sheet lacks is a read error.
+            string[] names = headName.Split(',').Select(n => n.Trim()).ToArray();
+            string missing = string.Join(",", names.Where(n => !ds.Tables[0].Columns.Contains(n)));
+            if (missing != "") message = "缺少列：" + missing;
+            else for (int i = 0; i < names.Length; i++) ds.Tables[0].Columns[names[i]].SetOrdinal(i);
+            return ds;
         }
 
         /// <summary>As above; with hasHeaderRow false the first row is read as data (columns Column1, Column2, ...).</summary>
