@@ -6,7 +6,7 @@
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
     <gt:gtToolButton ID="btnCalcByMaxLength" runat="server" Text="最大长度匹配" OnClick="btnCalcByMaxLength_Click" />
     <gt:gtToolButton ID="btnRecycleAllReels" runat="server" Text="回收所有盘具" OnClick="btnHSSYPJ_Click" />
-    <gt:gtButton ID="btnRefresh" runat="server" Text="刷新" OnClick="btnRefresh_Click" />
+    <gt:gtButton ID="btnRefresh" style="display:none" runat="server" Text="刷新" OnClick="btnRefresh_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">

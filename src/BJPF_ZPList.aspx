@@ -6,7 +6,7 @@
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
     <gt:gtToolButton ID="btnJSPF" runat="server" Text="计算盘费" OnClick="btnJSPF_Click" />
     <gt:gtToolButton ID="btnQKPF" runat="server" Text="清空盘费" OnClick="btnQKPF_Click" />
-    <gt:gtButton ID="btnRefresh" runat="server" Text="刷新" OnClick="btnRefresh_Click" />
+    <gt:gtButton ID="btnRefresh" style="display:none" runat="server" Text="刷新" OnClick="btnRefresh_Click" />
     <asp:LinkButton ID="newXLWJ" runat="server" Text="" OnClick="newXLWJ_Click" />
     <asp:LinkButton ID="lblBJMS" runat="server" Text="按报价米数匹配盘具" OnClick="lblBJMS_Click" />
     <asp:LinkButton ID="newZXWQBS" runat="server" Text="" />

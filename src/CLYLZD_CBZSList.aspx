@@ -4,7 +4,7 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtButton ID="btnRefreshCost" runat="server" Text="刷新" OnClick="btnRefreshCLHQTZ_Click" />
+    <gt:gtButton ID="btnRefreshCost" style="display:none" runat="server" Text="刷新" OnClick="btnRefreshCLHQTZ_Click" />
     <asp:LinkButton ID="lblProductInfo" runat="server" Text="" OnClick="lblBJCP_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">

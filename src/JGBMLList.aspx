@@ -17,7 +17,7 @@
     <gt:gtToolButton ID="btnBJJGB" runat="server" Text="报价价格表" OnClick="btnBJJGB_Click" />
     <gt:gtToolButton ID="btnFBZWX" runat="server" Text="发布至微信" OnDropDown="btnFBZWX_DropDown" OnMenuItemClick="btnFBZWX_MenuItemClick" />
     <gt:gtToolButton ID="btnTBZXSJGB" runat="server" Text="同步至销售价格表" OnClick="btnTBZXSJGB_Click" />
-    <gt:gtButton ID="btnRefresh" runat="server" Text="刷新" OnClick="btnRefresh_Click" />
+    <gt:gtButton ID="btnRefresh" style="display:none" runat="server" Text="刷新" OnClick="btnRefresh_Click" />
     <gt:gtButton ID="btnTB" runat="server" Text="" style="display:none" OnClick="btnTB_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">

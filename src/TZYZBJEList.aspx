@@ -4,7 +4,7 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtButton ID="btnRefresh1" runat="server" Text="刷新" OnClick="btnRefreshDRJGBMX_Click" />
+    <gt:gtButton ID="btnRefresh1" style="display:none" runat="server" Text="刷新" OnClick="btnRefreshDRJGBMX_Click" />
     <gt:gtToolButton ID="GtToolButton1" runat="server" Text="删除查询结果" OnClick="btnSCSC_Click" />
     <gt:gtToolButton ID="btnBJEBSY" runat="server" Text="不适用产品" OnMenuItemClick="btnBJEBSY_MenuItemClick">
         <Nodes>

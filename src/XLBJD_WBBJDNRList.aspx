@@ -11,7 +11,7 @@
         </Nodes>
     </gt:gtToolButton>
     <gt:gtToolButton ID="btnDELETE" runat="server" Text="删除" OnClick="btnDELETE_Click" />
-    <gt:gtButton ID="btnRefresh" runat="server" Text="刷新" OnClick="btnRefresh_Click" />
+    <gt:gtButton ID="btnRefresh" style="display:none" runat="server" Text="刷新" OnClick="btnRefresh_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">
