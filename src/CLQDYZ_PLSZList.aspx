@@ -1,4 +1,4 @@
-<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/OperationMasterPage.master" AutoEventWireup="true" CodeBehind="BSVC_XLXSBJ.cs" Inherits="BraraRia.CableSalesQuote.CLQDYZ_PLSZList" %>
+<%@ Page Language="C#" Title="批量设置" MasterPageFile="~/Public/MasterPage/OperationMasterPage.master" AutoEventWireup="true" CodeBehind="BSVC_XLXSBJ.cs" Inherits="BraraRia.CableSalesQuote.CLQDYZ_PLSZList" %>
 <%@ Register Assembly="System.Web.Extensions" Namespace="System.Web.UI" TagPrefix="asp" %>
 <asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
 </asp:Content>
@@ -18,7 +18,7 @@
         </Columns>
     </gt:gtAjaxGridView>
     <gt:gtPageControl ID="Tab" runat="server">
-            <gt:gtPagePanel ID="ResultPager" runat="server" HeaderText="按型号规格电压等级标准调表价" />
+            <gt:gtPagePanel ID="ResultPager" runat="server" HeaderText="批量设置" />
         </gt:gtPageControl>
     <asp:UpdatePanel ID="UPSHD" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 </asp:Content>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/OperationMasterPage.master" AutoEventWireup="true" CodeBehind="TZYZBJA_PLSZList.aspx.cs" Inherits="BraraRia.CableSalesQuote.TZYZBJA_PLSZList" %>
+<%@ Page Language="C#" Title="批量设置" MasterPageFile="~/Public/MasterPage/OperationMasterPage.master" AutoEventWireup="true" CodeBehind="TZYZBJA_PLSZList.aspx.cs" Inherits="BraraRia.CableSalesQuote.TZYZBJA_PLSZList" %>
 <%@ Register Assembly="System.Web.Extensions" Namespace="System.Web.UI" TagPrefix="asp" %>
 <asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
 </asp:Content>
