@@ -13,35 +13,42 @@ namespace BraraRia.CableSalesQuote.Tests
 
         public RefreshButtonJobTests(SiteFixture site) { this.site = site; }
 
-        [Theory]
-        [InlineData("TZYZBJEList.aspx?p.JGBID=E0000001&UMID=100860086", "btnRefresh1", "TZB-YJV")]
-        [InlineData("XLBJD_WBBJDNRList.aspx?p.WBBJDID=OPWB2&p.SELBJDID=OPBJD00001&UMID=100860043", "btnRefresh", "88.8")]
-        [InlineData("CLYLZD_CBZSList.aspx?UMID=100860064", "btnRefreshCost", "")]
-        [InlineData("WJGLList.aspx?p.BJDID=DDBJD00001", "btnRefresh", "")]
-        [InlineData("BJPF_FDList.aspx", "btnRefresh", "")]
-        [InlineData("BJPF_ZPList.aspx", "btnRefresh", "")]
-        [InlineData("JGBMLList.aspx", "btnRefresh", "")]
-        [InlineData("XLJGB_BJZSDCList.aspx", "btnRefresh", "")]
-        public void OnlyTheToolbarsRefreshShowsAndTheHiddenOneReloads(string page, string button, string row)
+        [Fact]
+        public void OnlyTheToolbarsRefreshShowsAndTheHiddenOneReloads()
         {
-            SiteFixture.Response list = site.Get(page);
-            Assert.Contains("id=\"ctl00_btnStdRefresh\"", list.Body);
-            Assert.Contains("display:none", Regex.Match(list.Body, "<input[^>]*id=\"ctl00_MasterLargeToolbar_" + button + "\"[^>]*>").Value);
-            SiteFixture.Response reloaded = site.PostBack(list, "ctl00$MasterLargeToolbar$" + button);
-            Assert.Contains("id=\"ctl00_btnStdRefresh\"", reloaded.Body);
-            Assert.Contains(row, reloaded.Body);
+            foreach (string[] c in new[]
+            {
+                new[] { "TZYZBJEList.aspx?p.JGBID=E0000001&UMID=100860086", "btnRefresh1", "TZB-YJV" },
+                new[] { "XLBJD_WBBJDNRList.aspx?p.WBBJDID=OPWB2&p.SELBJDID=OPBJD00001&UMID=100860043", "btnRefresh", "88.8" },
+                new[] { "CLYLZD_CBZSList.aspx?UMID=100860064", "btnRefreshCost", "" },
+                new[] { "WJGLList.aspx?p.BJDID=DDBJD00001", "btnRefresh", "" },
+                new[] { "BJPF_FDList.aspx", "btnRefresh", "" },
+                new[] { "BJPF_ZPList.aspx", "btnRefresh", "" },
+                new[] { "JGBMLList.aspx", "btnRefresh", "" },
+                new[] { "XLJGB_BJZSDCList.aspx", "btnRefresh", "" },
+            })
+            {
+                SiteFixture.Response list = site.Get(c[0]);
+                Assert.Contains("id=\"ctl00_btnStdRefresh\"", list.Body);
+                Assert.Contains("display:none", Regex.Match(list.Body, "<input[^>]*id=\"ctl00_MasterLargeToolbar_" + c[1] + "\"[^>]*>").Value);
+                SiteFixture.Response reloaded = site.PostBack(list, "ctl00$MasterLargeToolbar$" + c[1]);
+                Assert.Contains("id=\"ctl00_btnStdRefresh\"", reloaded.Body);
+                Assert.Contains(c[2], reloaded.Body);
+            }
         }
 
-        [Theory]
-        [InlineData("CLQDYZList.aspx?p.JGBID=10000001&UMID=100860017", "BatchSetButton")]
-        [InlineData("TZYZJJ4List.aspx?p.JGBID=40000001&UMID=100860047", "BatchSetButton")]
-        [InlineData("TZYZJJ9List.aspx?p.JGBID=90000001&UMID=100860160", "btnPLSZ")]
-        [InlineData("TZYZBJ7List.aspx?p.JGBID=70000001&UMID=100860031", "BatchSetButton")]
-        public void TheBatchDialogIsHeadedForEveryRuleOpeningIt(string page, string button)
+        [Fact]
+        public void TheBatchDialogIsHeadedForEveryRuleOpeningIt()
         {
-            SiteFixture.Response dialog = site.Get(Opened(site.PostBack(site.Get(page), "ctl00$MasterLargeToolbar$" + button)));
-            Assert.Matches("<title>\\s*批量设置\\s*</title>", dialog.Body);
-            Assert.DoesNotContain("按型号规格电压等级标准调", dialog.Body);
+            foreach (string page in new[] { "CLQDYZList.aspx?p.JGBID=10000001&UMID=100860017#BatchSetButton",
+                "TZYZJJ4List.aspx?p.JGBID=40000001&UMID=100860047#BatchSetButton", "TZYZJJ9List.aspx?p.JGBID=90000001&UMID=100860160#btnPLSZ",
+                "TZYZBJ7List.aspx?p.JGBID=70000001&UMID=100860031#BatchSetButton" })
+            {
+                string[] p = page.Split('#');
+                SiteFixture.Response dialog = site.Get(Opened(site.PostBack(site.Get(p[0]), "ctl00$MasterLargeToolbar$" + p[1])));
+                Assert.Matches("<title>\\s*批量设置\\s*</title>", dialog.Body);
+                Assert.DoesNotContain("按型号规格电压等级标准调", dialog.Body);
+            }
         }
     }
 }
