@@ -157,6 +157,12 @@ insert into jldwtd (jldwtd_jldw, jldwtd_tdjldw, jldwtd_hsxs, jldwtd_wlid) values
 insert into xlggb (xlggb_xlggid, xlggb_xlggjdgz, xlggb_xxjgid, xlggb_dtjmzhid, xlggb_ggzjm, xlggb_ggzxs, xlggb_xh) values
   ('3×70', '0', '3', '70', 210, 3, 1), ('3×95', '0', '3', '95', 285, 3, 2), ('3×120', '0', '3', '120', 360, 3, 3),
   ('4×25', '0', '4', '25', 100, 4, 4), ('4×35', '0', '4', '35', 140, 4, 5), ('3×95+1×50', '0', '3+1', '95/50', 335, 4, 6);
+-- The specs' history rows (理论规格号), as saving or importing a price line writes them for its spec: the spec
+-- in its '×' form (CH), which the rules banded by section read a price line's spec through, and its '*' form (XH).
+insert into xlxsbjxlggthb (xlxsbjxlggthb_xlggid, xlxsbjxlggthb_xlggidch, xlxsbjxlggthb_xlggidxh, xlxsbjxlggthb_whr, xlxsbjxlggthb_whrid, xlxsbjxlggthb_whsj) values
+  ('3×70', '3×70', '3*70', '系统管理员', 'ADMIN', localtimestamp), ('3×95', '3×95', '3*95', '系统管理员', 'ADMIN', localtimestamp),
+  ('3×120', '3×120', '3*120', '系统管理员', 'ADMIN', localtimestamp), ('4×25', '4×25', '4*25', '系统管理员', 'ADMIN', localtimestamp),
+  ('4×35', '4×35', '4*35', '系统管理员', 'ADMIN', localtimestamp), ('3×95+1×50', '3×95+1×50', '3*95+1*50', '系统管理员', 'ADMIN', localtimestamp);
 -- The quote factor (model BJD, rule A) that leads to a product's process steps: its dialog on the
 -- process list (BJCPFZGX_SZFZFInfo) sets the value in the factor's price table (the factor card's id
 -- for rule A). A price factor (调价类型 1 调价格, adjusting itself), as the card saves it: a quote's price takes it.
