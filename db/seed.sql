@@ -149,6 +149,10 @@ insert into xlzppj (xlzppj_pjwlid, xlzppj_pjcz, xlzppj_pjwj, xlzppj_pjnj, xlzppj
 insert into wl (wl_wlid, wl_mc, wl_tybz) values ('PJ1400', '铁木盘1400', 'N'), ('PJ1600', '铁木盘1600', 'N');
 insert into xlzppjjg (xlzppjjg_pjcz, xlzppjjg_pjwj, xlzppjjg_pjnj, xlzppjjg_pjkd, xlzppjjg_pjjg, xlzppjjg_yxqs) values
   ('TMP', 1400, 710, 710, 900, '2026-01-01'), ('TMP', 1600, 800, 900, 1200, '2026-01-01');
+-- The reel category of the reels' material (its id the material code TMP, its name the packing method 铁木盘 a
+-- product's structure-weight row names): the packing-method list and the reel fee by packing method price a line
+-- packed in 铁木盘 at its reels' highest price in force.
+insert into xlzppjfl (xlzppjfl_pjflid, xlzppjfl_pjflmc) values ('TMP', '铁木盘');
 -- Substitute units (替代计量单位) the quote feedback converts a line's quoted quantity by: a cable
 -- kept in M is quoted in Km (1 Km = 1000 M), for every material (blank material id).
 insert into jldwtd (jldwtd_jldw, jldwtd_tdjldw, jldwtd_hsxs, jldwtd_wlid) values ('M', 'Km', 1000, ' ');
