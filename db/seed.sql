@@ -149,6 +149,10 @@ insert into xlzppj (xlzppj_pjwlid, xlzppj_pjcz, xlzppj_pjwj, xlzppj_pjnj, xlzppj
 insert into wl (wl_wlid, wl_mc, wl_tybz) values ('PJ1400', '铁木盘1400', 'N'), ('PJ1600', '铁木盘1600', 'N');
 insert into xlzppjjg (xlzppjjg_pjcz, xlzppjjg_pjwj, xlzppjjg_pjnj, xlzppjjg_pjkd, xlzppjjg_pjjg, xlzppjjg_yxqs) values
   ('TMP', 1400, 710, 710, 900, '2026-01-01'), ('TMP', 1600, 800, 900, 1200, '2026-01-01');
+-- The reel category of the reels' material (its id the material code TMP, its name the packing method 铁木盘 a
+-- product's structure-weight row names): the packing-method list and the reel fee by packing method price a line
+-- packed in 铁木盘 at its reels' highest price in force.
+insert into xlzppjfl (xlzppjfl_pjflid, xlzppjfl_pjflmc) values ('TMP', '铁木盘');
 -- Substitute units (替代计量单位) the quote feedback converts a line's quoted quantity by: a cable
 -- kept in M is quoted in Km (1 Km = 1000 M), for every material (blank material id).
 insert into jldwtd (jldwtd_jldw, jldwtd_tdjldw, jldwtd_hsxs, jldwtd_wlid) values ('M', 'Km', 1000, ' ');
@@ -157,6 +161,12 @@ insert into jldwtd (jldwtd_jldw, jldwtd_tdjldw, jldwtd_hsxs, jldwtd_wlid) values
 insert into xlggb (xlggb_xlggid, xlggb_xlggjdgz, xlggb_xxjgid, xlggb_dtjmzhid, xlggb_ggzjm, xlggb_ggzxs, xlggb_xh) values
   ('3×70', '0', '3', '70', 210, 3, 1), ('3×95', '0', '3', '95', 285, 3, 2), ('3×120', '0', '3', '120', 360, 3, 3),
   ('4×25', '0', '4', '25', 100, 4, 4), ('4×35', '0', '4', '35', 140, 4, 5), ('3×95+1×50', '0', '3+1', '95/50', 335, 4, 6);
+-- The specs' history rows (理论规格号), as saving or importing a price line writes them for its spec: the spec
+-- in its '×' form (CH), which the rules banded by section read a price line's spec through, and its '*' form (XH).
+insert into xlxsbjxlggthb (xlxsbjxlggthb_xlggid, xlxsbjxlggthb_xlggidch, xlxsbjxlggthb_xlggidxh, xlxsbjxlggthb_whr, xlxsbjxlggthb_whrid, xlxsbjxlggthb_whsj) values
+  ('3×70', '3×70', '3*70', '系统管理员', 'ADMIN', localtimestamp), ('3×95', '3×95', '3*95', '系统管理员', 'ADMIN', localtimestamp),
+  ('3×120', '3×120', '3*120', '系统管理员', 'ADMIN', localtimestamp), ('4×25', '4×25', '4*25', '系统管理员', 'ADMIN', localtimestamp),
+  ('4×35', '4×35', '4*35', '系统管理员', 'ADMIN', localtimestamp), ('3×95+1×50', '3×95+1×50', '3*95+1*50', '系统管理员', 'ADMIN', localtimestamp);
 -- The quote factor (model BJD, rule A) that leads to a product's process steps: its dialog on the
 -- process list (BJCPFZGX_SZFZFInfo) sets the value in the factor's price table (the factor card's id
 -- for rule A). A price factor (调价类型 1 调价格, adjusting itself), as the card saves it: a quote's price takes it.
