@@ -13,7 +13,7 @@
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">
     </asp:Table>
-    <gt:gtGridView ID="grdXLBJDMX" runat="server" AutoGenerateColumns="False">
+    <gt:gtGridView ID="grdXLBJDMX" runat="server" AutoGenerateColumns="False" CheckBox="True">
         <Columns>
             <asp:BoundField DataField="XLXSBJDMX_XH" HeaderText="序号" />
             <asp:BoundField DataField="XLXSBJDMX_XLXHID" HeaderText="型号" />
