@@ -21,7 +21,7 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel3" runat="server" Text="销售员姓名" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtTXY" runat="server" OnTextChanged="txtTXY_TextChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel4" runat="server" Text="销售部门" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="SalesDeptCombo" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel8" runat="server" Text="移动电话" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="SalesmanPhoneBox" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel9" runat="server" Text="" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="SalesmanFaxBox" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel9" runat="server" Text="销售员传真" /></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="SalesmanFaxBox" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">

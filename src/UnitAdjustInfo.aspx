@@ -11,7 +11,7 @@
     <asp:Table ID="MainTable" runat="server">
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblAdjustPrice" runat="server" Text="铜价" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="AdjustPrice" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblListPrice" runat="server" Text="铝价" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="ListPrice" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblScope" runat="server" Text="" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxAdjustScope" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblScope" runat="server" Text="调整范围" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxAdjustScope" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblUnit" runat="server" Text="计量单位" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxUnit" runat="server" /></asp:TableCell></asp:TableRow>
     </asp:Table>
     <table>

@@ -1,6 +1,7 @@
 // Captions a user reads: tool buttons, labels and the captions in front of inputs show what their
 // code names them (the handler's messages, the page they open, the field they bind), not their
 // control id.
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace BraraRia.CableSalesQuote.Tests
@@ -30,6 +31,36 @@ namespace BraraRia.CableSalesQuote.Tests
             string body = site.Get(page).Body;
             foreach (string c in captions.Split('|')) Assert.Contains(c, body);
             foreach (string id in ids.Split('|')) Assert.DoesNotContain(id, body);
+        }
+
+        /// <summary>The label in front of an input its code never captions shows the name of the input's
+        /// field: the 税号 and 地址 a new customer request stores, the salesman's fax a feedback writes,
+        /// the structure table filter, the price list's period, and the rest of that kind.</summary>
+        [Fact]
+        public void InputsShowTheCaptionOfTheirField()
+        {
+            string[][] pages =
+            {
+                new[] { "CustomerRequestInfo.aspx", "GtLabel1", "税号", "GtLabel2", "地址" },
+                new[] { "CXBJD_XKHSQInfo.aspx", "GtLabel1", "税号", "GtLabel2", "地址" },
+                new[] { "CXBJD_QRInfo.aspx?p.BJDID=QTBJD0017", "GtLabel9", "销售员传真" },
+                new[] { "CLYL_JGCZBInfo.aspx?p.BJDID=QTBJD0017", "StructureFilterLabel", "结构尺重表筛选", "GtLabel1", "仅更新未分配" },
+                new[] { "JGBML_TBZXSJGBInfo.aspx", "PeriodLabel", "期号" },
+                new[] { "StructureWeightImportPage.aspx", "GtLabel2", "导入内容" },
+                new[] { "XLBJD_MXOperXLXH.aspx?p.XLXHID=YJV", "GtLabel1", "型号编号" },
+                new[] { "QuoteMainMaterialPage.aspx?p.BJDID=QTBJD0017", "GtLabel5", "铜主材物料", "GtLabel1", "铝主材物料" },
+                new[] { "UnitAdjustInfo.aspx", "lblScope", "调整范围" },
+                new[] { "XLBJD_JMBGSTZ.aspx?p.TZBZ=BJJCLLX&p.BJFLID=QT17", "AdjustItemLabel", "调整项目" },
+                new[] { "XLBJD_MX_YZInfo.aspx?p.TZBZ=BJJCLLX&p.BJFLID=QT17", "AdjustItemLabel", "调整项目" },
+                new[] { "XLBJD_TLJInfo.aspx?p.BJDID=QTBJD0017&p.BJFLID=QT17", "GtLabel3", "铜铝价日期", "lblTodayTJ", "【最新】铜价：", "lblTodayLJ", "铝价：", "GtLabel1", "铜价维护时间", "GtLabel2", "铝价维护时间" },
+                new[] { "XLBJD_YZ_KJFInfo.aspx?p.BJDID=QTBJD0017", "lblDCKJF", "单次开机费", "GtLabel1", "统一单价", "lblZKJF", "总开机费" },
+            };
+            foreach (string[] p in pages)
+            {
+                string body = site.Get(p[0]).Body;
+                for (int i = 1; i < p.Length; i += 2)
+                    Assert.True(Regex.IsMatch(body, "_MasterCenter_" + p[i] + "\"[^>]*>" + Regex.Escape(p[i + 1]) + "<"), p[0] + ": " + p[i] + " does not read " + p[i + 1]);
+            }
         }
     }
 }
