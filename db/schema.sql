@@ -137,7 +137,7 @@ create table bjcsycrz (
   bjcsycrz_czrid varchar(100),
   bjcsycrz_czsj timestamp,
   bjcsycrz_id varchar(100),
-  bjcsycrz_xh numeric(18,4),
+  bjcsycrz_xh integer,
   bjcsycrz_ycqk varchar(100)
 );
 
@@ -183,7 +183,7 @@ create table bjdclylbl (
   bjdclylbl_bbid varchar(100),
   bjdclylbl_bjdid varchar(40),
   bjdclylbl_dydjid varchar(40),
-  bjdclylbl_xh numeric(18,4),
+  bjdclylbl_xh integer,
   bjdclylbl_xlbzid varchar(40),
   bjdclylbl_xlggid varchar(60),
   bjdclylbl_xlxhid varchar(40),
@@ -281,12 +281,12 @@ create table bjdljxhdzb (
 create table bjdljzsbjrcblm (
   bjdljzsbjrcblm_bjdclcblmh varchar(100),
   bjdljzsbjrcblm_bjdid varchar(40),
-  bjdljzsbjrcblm_xh numeric(18,4)
+  bjdljzsbjrcblm_xh integer
 );
 
 create table bjdmx (
   bjdmx_bjdid varchar(40),
-  bjdmx_bjdxh numeric(18,4),
+  bjdmx_bjdxh integer,
   bjdmx_bjsl numeric(18,4),
   bjdmx_bjws varchar(100),
   bjdmx_bz varchar(2000),
@@ -841,9 +841,9 @@ create table tbbjfk (
 create table tbbjfkmx (
   tbbjfkmx_bjdh varchar(100),
   tbbjfkmx_bjdid varchar(40),
-  tbbjfkmx_bjdxh numeric(18,4),
+  tbbjfkmx_bjdxh integer,
   tbbjfkmx_tbsid varchar(100),
-  tbbjfkmx_xh numeric(18,4),
+  tbbjfkmx_xh integer,
   tbbjfkmx_zb varchar(8),
   tbbjfkmx_zbdj numeric(18,4),
   tbbjfkmx_zbje numeric(18,4),
@@ -1754,12 +1754,12 @@ create table xlxsbjd (
 create table xlxsbjdbdmx (
   xlxsbjdbdmx_bdbjdid varchar(100),
   xlxsbjdbdmx_bdbz varchar(100),
-  xlxsbjdbdmx_bdxh numeric(18,4),
+  xlxsbjdbdmx_bdxh integer,
   xlxsbjdbdmx_bjdid varchar(40),
   xlxsbjdbdmx_clcbjcl numeric(18,4),
   xlxsbjdbdmx_cpbj numeric(18,4),
   xlxsbjdbdmx_jgbbjjcl numeric(18,4),
-  xlxsbjdbdmx_xh numeric(18,4)
+  xlxsbjdbdmx_xh integer
 );
 
 create table xlxsbjdclcb (
@@ -2020,7 +2020,7 @@ create table xlxsbjdclcb (
   xlxsbjdclcb_whsj timestamp,
   xlxsbjdclcb_wsjgbbj numeric(18,4),
   xlxsbjdclcb_wsjgbjj numeric(18,4),
-  xlxsbjdclcb_xh numeric(18,4),
+  xlxsbjdclcb_xh integer,
   xlxsbjdclcb_xlbzid varchar(40),
   xlxsbjdclcb_xlggid varchar(60),
   xlxsbjdclcb_xlxhid varchar(40),
@@ -2070,7 +2070,7 @@ create table xlxsbjdfkmx (
   xlxsbjdfkmx_whrid varchar(10),
   xlxsbjdfkmx_whsj timestamp,
   xlxsbjdfkmx_wlid varchar(20),
-  xlxsbjdfkmx_xh numeric(18,4)
+  xlxsbjdfkmx_xh integer
 );
 
 create table xlxsbjdgyjd (
@@ -2101,7 +2101,7 @@ create table xlxsbjdjcxj4 (
 
 create table xlxsbjdjjyz (
   xlxsbjdjjyz_bjdid varchar(40),
-  xlxsbjdjjyz_xh numeric(18,4),
+  xlxsbjdjjyz_xh integer,
   xlxsbjdjjyz_ysjdz varchar(100),
   xlxsbjdjjyz_yzz numeric(18,4),
   xlxsbjdjjyz_yzz01 numeric(18,4) default 0,
@@ -2187,7 +2187,7 @@ create table xlxsbjdmx (
   xlxsbjdmx_wlzdsj timestamp,
   xlxsbjdmx_xdxlbzid varchar(10),
   xlxsbjdmx_xdxlxhid varchar(100),
-  xlxsbjdmx_xh numeric(18,4),
+  xlxsbjdmx_xh integer,
   xlxsbjdmx_xlbzid varchar(10),
   xlxsbjdmx_xlggid varchar(60),
   xlxsbjdmx_xlxhid varchar(40),
@@ -2357,7 +2357,7 @@ create table xlxsbjdyzz (
 
 create table xlxsbjdyzz0 (
   xlxsbjdyzz0_bjdid varchar(40),
-  xlxsbjdyzz0_xh numeric(18,4),
+  xlxsbjdyzz0_xh integer,
   xlxsbjdyzz0_yzz numeric(18,4),
   xlxsbjdyzz0_yzz01 numeric(18,4) default 0,
   xlxsbjdyzz0_yzz02 numeric(18,4) default 0,
@@ -2731,7 +2731,7 @@ create table xlxsbjfkcfmx (
   xlxsbjfkcfmx_bjdid varchar(40),
   xlxsbjfkcfmx_bjdxh integer,
   xlxsbjfkcfmx_cfsl numeric(18,4),
-  xlxsbjfkcfmx_cfxh numeric(18,4),
+  xlxsbjfkcfmx_cfxh integer,
   xlxsbjfkcfmx_whr varchar(30),
   xlxsbjfkcfmx_whrid varchar(10),
   xlxsbjfkcfmx_whsj timestamp,
@@ -3269,7 +3269,7 @@ create table xlxsbjylzd (
 create table xlxsbjylzdmx (
   xlxsbjylzdmx_bjddydjid varchar(20),
   xlxsbjylzdmx_bjdxdxlbzid varchar(10),
-  xlxsbjylzdmx_bjdxh numeric(18,4),
+  xlxsbjylzdmx_bjdxh integer,
   xlxsbjylzdmx_bjdxlbzid varchar(10),
   xlxsbjylzdmx_bjdxlggid varchar(60),
   xlxsbjylzdmx_bjdxlxhid varchar(40),
@@ -4597,7 +4597,7 @@ create table v_xlxsbjtj (
 
 create table v_xlxsbjylzdmx (
   v_xlxsbjylzdmx_bjdid varchar(40),
-  v_xlxsbjylzdmx_bjdxh numeric(18,4),
+  v_xlxsbjylzdmx_bjdxh integer,
   v_xlxsbjylzdmx_zdrgh varchar(10)
 );
 

@@ -98,7 +98,7 @@ namespace BraraRia.CableSalesQuote.Tests
                 // Lines with no one to draw up the usage yet: the user answers yes to go on.
                 SiteFixture.Response made = site.PostBack(Yes(site.Get("CLYLZDSQOper.aspx?p.BJDID=MTBJD00001"), "IsQD"), "ctl00$MasterLargeToolbar$btnOK");
                 Assert.Contains("已生成材料用量制定申请", Messages(made));
-                Assert.Equal("1.0000,2.0000", Scalar("select string_agg(XLXSBJYLZDMX_BJDXH::text, ',' order by XLXSBJYLZDMX_BJDXH) from XLXSBJYLZDMX where XLXSBJYLZDMX_SQDH in (" + requests + ")"));
+                Assert.Equal("1,2", Scalar("select string_agg(XLXSBJYLZDMX_BJDXH::text, ',' order by XLXSBJYLZDMX_BJDXH) from XLXSBJYLZDMX where XLXSBJYLZDMX_SQDH in (" + requests + ")"));
             }
             finally { Exec("delete from XLXSBJYLZDMX where XLXSBJYLZDMX_SQDH in (" + requests + "); delete from XLXSBJYLZD where XLXSBJYLZD_BJDID = 'MTBJD00001'"); }
         }
