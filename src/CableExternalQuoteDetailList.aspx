@@ -4,7 +4,9 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtButton ID="ImportDetailButton" runat="server" Text="重新导入报价单明细" OnClick="btnDRMX_Click" />
+    <gt:gtToolButton ID="btnDRBJDMX" runat="server" Text="导入报价单明细" OnClick="btnDRBJDMX_Click" />
+    <gt:gtToolButton ID="btnDRXSHTBD" runat="server" Text="导入销售合同线缆标的" OnClick="btnDRXSHTBD_Click" />
+    <gt:gtButton ID="ImportDetailButton" style="display:none" runat="server" Text="重新导入报价单明细" OnClick="btnDRMX_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <table>

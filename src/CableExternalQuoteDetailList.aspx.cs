@@ -57,48 +57,42 @@ namespace BraraRia.CableSalesQuote
         }
 
         /// <summary>
-        /// 导入外部报价单明细：ImportQueryFlag 为 "Y" 时修订已导入的报价单明细（Reimport），否则生成报价单明细
-        /// （InsertBidMx），都在一个事务中；txtCloseFlag 为 "Y" 时导入后关闭本页
+        /// 导入外部报价单明细：ImportQueryFlag 不为 "Y" 时先生成报价单明细（外部报价单明细中有型号、规格而报价单还没有的行，
+        /// 接在报价单已有行之后），再由 Reimport 按外部报价单明细修订、计价；txtCloseFlag 为 "Y" 时导入后关闭本页
         /// </summary>
         protected void btnDRMX_Click(object sender, EventArgs e)
         {
             string sWBBJDID = txtWBBJDID.Text.Trim();
             string sBJDID = PageParam.GetRTrimString("BJDID");
             string sMsg = "";
-            if (ImportQueryFlag.Value.Trim().Equals("Y"))
-            {
-                // Reimport keeps its own transaction.
-                XLWBBJDUtils.Reimport(GetOption(100860000, "BJU002"), GetOption(100860000, "BJU003"), GetOption(100860000, "BJU018"),
-                    PageParam.GetRTrimString("BJLY"), PageParam.GetRTrimString("BJFLID"),
-                    PageParam.GetRTrimString("BJDHQLY"), PageParam.GetRTrimString("BJRQ"),
-                    PageParam.GetRTrimString("JGBID"), PageParam.GetRTrimString("JGCIDS"),
-                    PageParam.GetRTrimString("XSQYID"), PageParam.GetRTrimString("HSBZ"),
-                    PageParam.GetRTrimString("TBJCLID"), PageParam.GetRTrimString("LBJCLID"),
-                    PageParam.GetRTrimString("TJ"), PageParam.GetRTrimString("LJ"),
-                    PageParam.GetRTrimString("NeedUpdBJDHQCLCB"), PageParam.GetRTrimString("JCLLX"),
-                    PageParam.GetRTrimString("LJJCLLX"), PageParam.GetRTrimString("BJLJJCLLX"),
-                    PageParam.GetRTrimString("PJLX"), PageParam.GetRTrimString("FKQXNR"),
-                    PageParam.GetRTrimString("SYDWID"), PageParam.GetRTrimString("CPBJMRXSWS"),
-                    sWBBJDID, sSELBJDID, sBJDID, sBJSJLY, tSession, ref sMsg);
-            }
-            else
+            if (!ImportQueryFlag.Value.Trim().Equals("Y") && !sBJDID.Equals(""))
             {
                 TDatabase db = TContextDatabases.GetDatabase("DBERP");
                 SqlBuilder SQL = new SqlBuilder(db);
-                try
-                {
-                    db.BeginTrans();
-                    XLWBBJDUtils.InsertBidMx(db, SQL, sWBBJDID, sSELBJDID, tSession, ref sMsg);
-                    if (!sMsg.Equals(""))
-                        throw new Exception(sMsg);
-                    db.CommitTrans();
-                }
-                catch (Exception ex)
-                {
-                    db.RollbackTrans();
-                    sMsg = ex.Message;
-                }
+                SQL.Add("insert into XLXSBJDMX(XLXSBJDMX_BJDID,XLXSBJDMX_XH,XLXSBJDMX_XSSX,XLXSBJDMX_WBBJDID,XLXSBJDMX_DRHH) ");
+                SQL.Add(" select :pBJDID,(select isnull(max(XLXSBJDMX_XH),0) from XLXSBJDMX where XLXSBJDMX_BJDID=:pBJDID)+row_number() over(order by XLWBBJDMX_DRHH), ");
+                SQL.Add("   (select isnull(max(XLXSBJDMX_XSSX),0) from XLXSBJDMX where XLXSBJDMX_BJDID=:pBJDID)+row_number() over(order by XLWBBJDMX_DRHH),XLWBBJDMX_WBBJDID,XLWBBJDMX_DRHH ");
+                SQL.Add("  from XLWBBJDMX where XLWBBJDMX_WBBJDID=:pWBBJDID and XLWBBJDMX_BJDID=:pSELBJDID ");
+                SQL.Add("   and isnull(XLWBBJDMX_XLXHID,' ')<>' ' and isnull(XLWBBJDMX_XLGGID,' ')<>' ' ");
+                SQL.Add("   and not exists(select 1 from XLXSBJDMX where XLXSBJDMX_BJDID=:pBJDID and XLXSBJDMX_WBBJDID=XLWBBJDMX_WBBJDID and XLXSBJDMX_DRHH=XLWBBJDMX_DRHH) ");
+                SQL.ParamByName("pBJDID").Value = sBJDID;
+                SQL.ParamByName("pWBBJDID").Value = sWBBJDID;
+                SQL.ParamByName("pSELBJDID").Value = sSELBJDID;
+                db.ExecSQL(SQL);
             }
+            // Reimport keeps its own transaction.
+            XLWBBJDUtils.Reimport(GetOption(100860000, "BJU002"), GetOption(100860000, "BJU003"), GetOption(100860000, "BJU018"),
+                PageParam.GetRTrimString("BJLY"), PageParam.GetRTrimString("BJFLID"),
+                PageParam.GetRTrimString("BJDHQLY"), PageParam.GetRTrimString("BJRQ"),
+                PageParam.GetRTrimString("JGBID"), PageParam.GetRTrimString("JGCIDS"),
+                PageParam.GetRTrimString("XSQYID"), PageParam.GetRTrimString("HSBZ"),
+                PageParam.GetRTrimString("TBJCLID"), PageParam.GetRTrimString("LBJCLID"),
+                PageParam.GetRTrimString("TJ"), PageParam.GetRTrimString("LJ"),
+                PageParam.GetRTrimString("NeedUpdBJDHQCLCB"), PageParam.GetRTrimString("JCLLX"),
+                PageParam.GetRTrimString("LJJCLLX"), PageParam.GetRTrimString("BJLJJCLLX"),
+                PageParam.GetRTrimString("PJLX"), PageParam.GetRTrimString("FKQXNR"),
+                PageParam.GetRTrimString("SYDWID"), PageParam.GetRTrimString("CPBJMRXSWS"),
+                sWBBJDID, sSELBJDID, sBJDID, sBJSJLY, tSession, ref sMsg);
             if (!sMsg.Equals(""))
             {
                 ShowMessage(sMsg);
