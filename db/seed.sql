@@ -69,6 +69,9 @@ insert into xlxsbjpz (xlxsbjpz_mdid, xlxsbjpz_bbysxh, xlxsbjpz_whr, xlxsbjpz_whr
 insert into xlxsbjpz (xlxsbjpz_mdid, xlxsbjpz_whr, xlxsbjpz_whrid, xlxsbjpz_whsj)
   select m, '系统管理员', 'ADMIN', localtimestamp from unnest(array[100452001, 100860087, 100860088, 100860061, 100860020,
     100860064, 100860068, 100860043, 100860018, 100860027, 100860033, 100860063, 102373000, 100860038, 100860046]) m;
+-- The document system is in use (文档系统 Y): a quote's file list (WJGLList) lists a group's files from
+-- the file service, where the program's attachments are kept.
+insert into fbsxtpz (fbsxtpz_wdxt) values ('Y');
 -- Report layout 1 of the quote (form XLBJDInfo), stored as the report designer saves it (zlib):
 --   <Report Name='销售报价单'><Cells><Cell>销售报价单</Cell><Cell>报价单号：{XLXSBJD_BJDID}</Cell>
 --   <Cell>客户：{XLXSBJD_KH}</Cell><Cell>报价日期：{XLXSBJD_BJRQ}</Cell><Cell>型号：{XLXSBJDMX_XLXHID}

@@ -1,0 +1,32 @@
+// A quote's file list (WJGLList, 文件管理): the node of a file group lists the files the quote card's 附件 put
+// into that group (tests/data/quotefilelist.sql).
+using System.Net;
+using System.Text;
+using System.Text.RegularExpressions;
+using Xunit;
+using static BraraRia.CableSalesQuote.Tests.SiteFixture;
+
+namespace BraraRia.CableSalesQuote.Tests
+{
+    [Collection("Site")]
+    public class QuoteFileListJobTests
+    {
+        private readonly SiteFixture site;
+
+        public QuoteFileListJobTests(SiteFixture site) { this.site = site; }
+
+        [Fact]
+        public void BidFilesNodeListsTheFilesAttachedToItsGroup()
+        {
+            SiteFixture.Response card = site.Get("XLBJDInfo.aspx?p.XLXSBJD_BJDID=FLBJD00001&_action=Edit&UMID=100860000");
+            foreach (string file in new[] { "招标文件甲.txt", "招标文件乙.pdf" })
+                site.PostBack(site.Get(Opened(site.PostBack(card, "ctl00$btnAttach"))), "", "", "fupFile", file, Encoding.UTF8.GetBytes(file));
+            SiteFixture.Response list = site.Get("WJGLList.aspx?p.BJDID=FLBJD00001");
+            Match node = Regex.Match(WebUtility.HtmlDecode(list.Body), "__doPostBack\\('([^']*)','([^']*)'\\)\">招标文件<");
+            Assert.True(node.Success, "no 招标文件 node");
+            string files = WebUtility.HtmlDecode(site.PostBack(list, node.Groups[1].Value, node.Groups[2].Value).Body);
+            Assert.Contains(">招标文件甲</a>", files);
+            Assert.Contains(">招标文件乙</a>", files);
+        }
+    }
+}
