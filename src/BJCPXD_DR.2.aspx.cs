@@ -263,8 +263,7 @@ namespace BraraRia.CableSalesQuote
             {
                 if (!ds.Tables[0].Columns[CMISproConvert.StrToInt(list.Key.Trim())].ColumnName.Trim().Equals(list.Value.Trim()))
                 {
-                    // The message appends 1 to the column title string, not to the column index.
-                    throw new Exception(string.Format("({0})列标题错误，该列为({1})", ds.Tables[0].Columns[CMISproConvert.StrToInt(list.Key.Trim())].ColumnName.Trim() + 1,
+                    throw new Exception(string.Format("({0})列标题错误，该列为({1})", ds.Tables[0].Columns[CMISproConvert.StrToInt(list.Key.Trim())].ColumnName.Trim(),
                         list.Value.Trim()));
                 }
             }

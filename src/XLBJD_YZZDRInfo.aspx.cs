@@ -353,7 +353,7 @@ namespace BraraRia.CableSalesQuote
                 // 8 plus the factor count throws on the column index and the import is rejected.
                 if (!ds.Tables[0].Columns[CMISproConvert.StrToInt(newa.Key.Trim())].ColumnName.Trim().Equals(newa.Value.Trim()))
                 {
-                    throw new Exception(string.Format("({0})列标题错误，该列为({1})", ds.Tables[0].Columns[CMISproConvert.StrToInt(newa.Key.Trim())].ColumnName.Trim() + 1, newa.Value.Trim()));
+                    throw new Exception(string.Format("({0})列标题错误，该列为({1})", ds.Tables[0].Columns[CMISproConvert.StrToInt(newa.Key.Trim())].ColumnName.Trim(), newa.Value.Trim()));
                 }
             }
         }

@@ -163,5 +163,21 @@ namespace BraraRia.CableSalesQuote.Tests
             }
             finally { Scalar(clear); }
         }
+
+        [Fact]
+        public void WrongHeaderIsNamedAsTheSheetHasIt()
+        {
+            // The quote's factor import and the product revision import, each with 电压 where 电压等级 belongs.
+            foreach (string[] c in new[]
+            {
+                new[] { "XLBJD_YZZDRInfo.aspx?p.BJDID=DBBJD00001&p.YZID=" + WebUtility.UrlEncode("BJ02|调整因子2(元)"), "btnQD", "序号,型号,规格,标准,电压,颜色,计量单位,报价数量,调整因子2(元)" },
+                new[] { "BJCPXD_DRInfo.aspx?p.btnRefreshCID=x", "OkButton", "型号,规格,标准,电压,修订型号,修订规格,修订标准,修订电压等级,备注" },
+            })
+            {
+                byte[] file = Sheet("Sheet1", c[2].Split(','), c[2].Split(','));
+                SiteFixture.Response done = site.PostBack(site.Get(c[0]), "ctl00$MasterLargeToolbar$" + c[1], "", "ctl00$MasterCenter$fupdPost", "wrong.xls", file);
+                Assert.Contains("(电压)列标题错误，该列为(电压等级)", Messages(done));
+            }
+        }
     }
 }
