@@ -268,6 +268,7 @@ namespace BraraRia.CableSalesQuote
                 }
             }
             #endregion
+            if (Master.LeftTreeView.FindNodeByValue(sSelectValue) != null) Master.LeftTreeView.FindNodeByValue(sSelectValue).Selected = true;
         }
 
         private string GetQuerySQL()
@@ -363,7 +364,7 @@ namespace BraraRia.CableSalesQuote
             string fileExt = "";
             string fileExtName = "";
             //文件模型
-            DocFileInfo[] files = FileService.GetFilesInfoOnlyAttach((double)CMISproConvert.StrToInt(CurSelectedNote == null ? "" : CurSelectedNote.Value));
+            DocFileInfo[] files = FileService.GetFilesInfoOnlyAttach((double)CMISproConvert.StrToInt(CurSelectedNote.Value));
             DataTable dt = new DataTable();//声明
             dt.Columns.Add("WDWJ_MC", typeof(string));//文件名称
             dt.Columns.Add("WDWJ_KZM", typeof(string));//扩展名

@@ -24,9 +24,16 @@ namespace BraraRia.CableSalesQuote.Tests
             SiteFixture.Response list = site.Get("WJGLList.aspx?p.BJDID=FLBJD00001");
             Match node = Regex.Match(WebUtility.HtmlDecode(list.Body), "__doPostBack\\('([^']*)','([^']*)'\\)\">招标文件<");
             Assert.True(node.Success, "no 招标文件 node");
-            string files = WebUtility.HtmlDecode(site.PostBack(list, node.Groups[1].Value, node.Groups[2].Value).Body);
+            SiteFixture.Response chosen = site.PostBack(list, node.Groups[1].Value, node.Groups[2].Value);
+            string files = WebUtility.HtmlDecode(chosen.Body);
             Assert.Contains(">招标文件甲</a>", files);
             Assert.Contains(">招标文件乙</a>", files);
+            // 刷新 keeps the chosen group: its files stay listed, and the one picked downloads.
+            SiteFixture.Response again = site.PostBack(chosen, "ctl00$btnStdRefresh");
+            Assert.Contains(">招标文件乙</a>", WebUtility.HtmlDecode(again.Body));
+            Match open = Regex.Match(Messages(site.PostBack(Typed(again, "__LISTSEL", "1"), "ctl00$MasterLargeToolbar$btnAtt")), "window.open\\('([^']*)'");
+            Assert.True(open.Success, "下载 opens no file");
+            Assert.Equal("招标文件乙.pdf", site.Get(open.Groups[1].Value.TrimStart('/')).Body);
         }
     }
 }

@@ -761,6 +761,8 @@ namespace BraraRia.N_MODEL.Page
             {
                 MasterTreeGrid m = CurMaster as MasterTreeGrid;
                 if (m != null) m.LeftTreeView.Nodes.Add(node);
+                // The tree opens on its first top node.
+                if (m != null && m.LeftTreeView.SelectedNode == null) node.Selected = true;
             }
             return node;
         }
