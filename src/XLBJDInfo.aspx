@@ -173,7 +173,7 @@
         <tr id="rowSupplierUnit" runat="server"><td runat="server"><gt:gtLabel ID="lblYSJDID" runat="server" Text="验收阶段" /></td><td runat="server"><gt:gtComboBox ID="cbxYSJDID" runat="server" OnSelectedIndexChanged="cbxYSJDID_SelectedIndexChanged" AutoPostBack="true" /></td><td runat="server"><gt:gtLabel ID="lblGYSID" runat="server" Text="供应商" /></td><td runat="server"><gt:gtComboBox ID="cbxGYSID" runat="server" /></td><td runat="server"><gt:gtLabel ID="lblYSFY" runat="server" Text="运输费用" /></td><td runat="server"><gt:gtNumTextBox ID="txtYSFY" runat="server" /></td></tr>
         <tr><td id="Td1" runat="server"></td></tr>
     </table>
-    <gt:gtAjaxGridView ID="grdQuotationItems" runat="server" AutoGenerateColumns="False" CheckBox="True" OnNewRecord="grdXLBJDMX_NewRecord" OnCopyRecord="grdXLBJDMX_CopyRecord" OnGetDropDownColumnItems="grdXLBJDMX_GetDropDownColumnItems" OnGetDropListColumnItems="grdXLBJDMX_GetDropListColumnItems" OnCalculateField="grdXLBJDMX_CalculateField">
+    <gt:gtAjaxGridView ID="grdQuotationItems" runat="server" AutoGenerateColumns="False" CheckBox="True" OnNewRecord="grdXLBJDMX_NewRecord" OnCopyRecord="grdXLBJDMX_CopyRecord" OnGetDropDownColumnItems="grdXLBJDMX_GetDropDownColumnItems" OnGetDropListColumnItems="grdXLBJDMX_GetDropListColumnItems" OnCalculateField="grdXLBJDMX_CalculateField" OnColumnFilter="grdXLBJDMX_ColumnFilter">
         <Columns>
             <gt:gtAjaxGridViewColumn DataField="RNum" HeaderText="" Visible="False" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJDID" HeaderText="报价单号" />

@@ -64,10 +64,10 @@ namespace BraraRia.N_CONTROL
             set { ViewState["CalculateField"] = value; }
         }
 
-        /// <summary>The column takes part in the grid's filter row.</summary>
+        /// <summary>The column takes part in the grid's filter row (unless the page turns it off).</summary>
         public bool FilterColumn
         {
-            get { return (bool)(ViewState["FilterColumn"] ?? false); }
+            get { return (bool)(ViewState["FilterColumn"] ?? true); }
             set { ViewState["FilterColumn"] = value; }
         }
 

@@ -149,7 +149,7 @@ namespace BraraRia.N_MODEL.Page
     {
         public EntityObject CurEntity { get; set; }
 
-        /// <summary>The bill's state: new, copy, edit or browse (kept over postbacks).</summary>
+        /// <summary>The bill's state: new, copy, edit, browse or search (kept over postbacks).</summary>
         public TControlState ControlState
         {
             get
@@ -160,6 +160,7 @@ namespace BraraRia.N_MODEL.Page
                 if (a == TPageCallAction.Add) return Request.QueryString["Copy"] == "Y" ? TControlState.Copy : TControlState.Add;
                 if (a == TPageCallAction.TransitReport) return TControlState.Copy;
                 if (a == TPageCallAction.View) return TControlState.Browse;
+                if (a == TPageCallAction.Query) return TControlState.Query;
                 return TControlState.Edit;
             }
             set { ViewState["__ControlState"] = value; }
