@@ -1,7 +1,8 @@
 // Jobs of pages whose markup joins a control to the code behind it, as a user does them through the
 // site (tests/data/pagewiringjob.sql records): the markup expansion import's OK button, the catalogue
 // rule list's row links, the model-voltage rule's range entry, the line entries the seeded quote
-// configuration offers, and the print of a quote's packaging list.
+// configuration offers, the print of a quote's packaging list, the quote card's line filter in the
+// search state, and the compare query's quote list by date and its 竞品报价单 link.
 using System;
 using System.Data;
 using System.IO;
@@ -119,6 +120,57 @@ namespace BraraRia.CableSalesQuote.Tests
             string printed = WebUtility.HtmlDecode(site.PostBack(list, "ctl00$btnStdPrint").Body);
             Assert.Contains("<td>PW-YJV</td><td>3×120</td><td>GB|国标</td><td>0.6/1kV</td><td>测试木盘</td><td>500</td>", printed);
             Assert.Contains("<td>PW-YJV22</td><td>4×25</td>", printed);
+        }
+
+        [Fact]
+        public void QuoteCardFiltersItsLinesInTheSearchState()
+        {
+            SiteFixture.Response card = site.Get("XLBJDInfo.aspx?p.XLXSBJD_BJDID=PWBJD00002&UMID=100860000&_action=Query");
+            // Each filter keeps those typed before it.
+            foreach (var filter in new[] { new[] { "型号", "PW-VV", "PW-VV" }, new[] { "型号", "PW-YJV%", "PW-YJV,PW-YJV22" }, new[] { "电压等级", "0.6/1kV", "PW-YJV" }, new[] { "型号", "", "PW-YJV,PW-VV" } })
+            {
+                string box = Regex.Match(card.Body, "gridFilterRow.*?" + filter[0] + " <input type=\"text\" size=\"8\" name=\"([^\"]*)\"").Groups[1].Value;
+                card = site.PostBack(Typed(card, box, filter[1]), "ctl00$MasterCenter$grdQuotationItems", "Filter");
+                Assert.Equal(filter[2], string.Join(",", Regex.Matches(card.Body, "grdQuotationItems\\$v\\d+_5\" value=\"([^\"]*)\"").Cast<Match>().Select(m => m.Groups[1].Value)));
+            }
+        }
+
+        /// <summary>The compare query as the quote card's 比对报价 opens it: the card's compare list, then its 查询.</summary>
+        private SiteFixture.Response CompareQuery()
+        {
+            SiteFixture.Response card = site.Get("XLBJDInfo.aspx?p.XLXSBJD_BJDID=PWBJD00002&UMID=100860000&_action=View");
+            card = site.PostBack(Typed(card, "txtXM", "接线比对项目"), "ctl00$MasterLargeToolbar$btnBDBJ", "dropdown");
+            SiteFixture.Response list = site.Get(Opened(site.PostBack(card, "ctl00$MasterLargeToolbar$btnBDBJ", "menu:BDBJ")));
+            SiteFixture.Response query = site.PostBack(list, "ctl00$btnStdQuery");
+            Assert.Contains("XLBJD_BDBJQuery.aspx", query.Url);
+            return query;
+        }
+
+        [Fact]
+        public void CompareQueryListsTheQuotesOfItsDates()
+        {
+            SiteFixture.Response query = CompareQuery();
+            foreach (var dates in new[] { new[] { "2026-10-01", "", "PWBJD00003" }, new[] { "2026-08-01", "2026-10-31", "PWBJD00004" }, new[] { "2026-08-01", "", "PWBJD00003,PWBJD00004" } })
+            {
+                query = site.PostBack(Typed(Typed(query, "datBJRQS", dates[0]), "datBJRQZ", dates[1]), "ctl00$MasterCenter$datBJRQS");
+                string quotes = Regex.Match(query.Body, "<select[^>]*cbxBJDHS.*?</select>", RegexOptions.Singleline).Value;
+                Assert.Equal(dates[2], string.Join(",", Regex.Matches(quotes, "<option[^>]*value=\"([^\"]*)\"").Cast<Match>().Select(m => m.Groups[1].Value)));
+            }
+        }
+
+        [Fact]
+        public void CompareQueryLinkChoosesTheCompetitorQuote()
+        {
+            SiteFixture.Response query = CompareQuery();
+            string url = Opened(site.PostBack(query, "ctl00$MasterCenter$lblZBBJDID"));
+            Assert.Contains("XLBJD_BDBJSelList.aspx", url);
+            // The dialog's query by customer, then the quote ticked and confirmed.
+            SiteFixture.Response dialog = site.PostBack(site.Get(url), "ctl00$btnStdQuery");
+            dialog = site.PostBack(Typed(dialog, "txtKH", "接线比对客户"), "ctl00$btnStdQuery");
+            string row = Regex.Match(dialog.Body, "SelectListRow\\(this,(\\d+)\\);[^>]*>\\s*(<td><input[^>]*></td>)?<td>PWBJD00004</td>").Groups[1].Value;
+            dialog.Body = dialog.Body.Replace("$grdContentGrid$chk\" value=\"" + row + "\"", "$grdContentGrid$chk\" value=\"" + row + "\" checked");
+            dialog = site.PostBack(dialog, "ctl00$MasterLargeToolbar$ConfirmButton");
+            Assert.Matches("getElementById\\('ctl00_MasterCenter_txtZBBJDID'\\);if\\(c\\)\\{c\\.value='PWBJD00004'", dialog.Body);
         }
     }
 }

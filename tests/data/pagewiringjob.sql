@@ -19,3 +19,18 @@ delete from xlxhjgczbnr where xlxhjgczbnr_jgczbid = 'PWCZ';
 insert into xlxhjgczbnr (xlxhjgczbnr_jgczbid, xlxhjgczbnr_jgczbbbid, xlxhjgczbnr_jgczbxh, xlxhjgczbnr_drhh, xlxhjgczbnr_bzfs, xlxhjgczbnr_dc) values ('PWCZ', '01', 1, 1, '测试木盘', '500');
 delete from xlxsbjdyzz7 where xlxsbjdyzz7_jgbid = 'PW700001';
 insert into xlxsbjdyzz7 (xlxsbjdyzz7_jgbid, xlxsbjdyzz7_xlxhid, xlxsbjdyzz7_dydjid, xlxsbjdyzz7_xxjgid, xlxsbjdyzz7_zxjmxx, xlxsbjdyzz7_zxjmsx, xlxsbjdyzz7_yzid, xlxsbjdyzz7_yzz) values ('PW700001', 'PW-YJV22', ' ', ' ', 0, 0, 'BJ18', 1);
+-- Quote PWBJD00002 (category PW01, a page of 200 lines) with three lines, which its card filters in the search state;
+-- PWBJD00003 and PWBJD00004, earlier quotes of its customer and project sharing one line each, which its compare
+-- query lists by date.
+delete from xlxsbjfl where xlxsbjfl_bjflid = 'PW01';
+insert into xlxsbjfl (xlxsbjfl_bjflid, xlxsbjfl_bjflmc, xlxsbjfl_tybz, xlxsbjfl_xsxh, xlxsbjfl_cpbjmrxsws, xlxsbjfl_myhssx) values ('PW01', '接线测试报价', 'N', 98, 2, '200');
+delete from xlxsbjd where xlxsbjd_bjdid in ('PWBJD00002', 'PWBJD00003', 'PWBJD00004');
+insert into xlxsbjd (xlxsbjd_bjdid, xlxsbjd_bjflid, xlxsbjd_bjrq, xlxsbjd_kh, xlxsbjd_xmmc, xlxsbjd_sydwid, xlxsbjd_jzbjhs, xlxsbjd_fzbz, xlxsbjd_fjs, xlxsbjd_lrl, xlxsbjd_zje, xlxsbjd_whr, xlxsbjd_whrid, xlxsbjd_whsj) values
+  ('PWBJD00002', 'PW01', '2026-12-15', '接线比对客户', '接线比对项目', '01', 'Y', 'N', 0, 0, 0, '系统管理员', 'ADMIN', '2026-12-15 09:00:00'),
+  ('PWBJD00003', 'PW01', '2026-11-20', '接线比对客户', '接线比对项目', '01', 'Y', 'N', 0, 0, 0, '系统管理员', 'ADMIN', '2026-11-20 09:00:00'),
+  ('PWBJD00004', 'PW01', '2026-09-03', '接线比对客户', '接线比对项目', '01', 'Y', 'N', 0, 0, 0, '系统管理员', 'ADMIN', '2026-09-03 09:00:00');
+delete from xlxsbjdmx where xlxsbjdmx_bjdid in ('PWBJD00002', 'PWBJD00003', 'PWBJD00004');
+insert into xlxsbjdmx (xlxsbjdmx_bjdid, xlxsbjdmx_xh, xlxsbjdmx_xssx, xlxsbjdmx_xlxhid, xlxsbjdmx_xlggid, xlxsbjdmx_xlbzid, xlxsbjdmx_dydjid, xlxsbjdmx_xlysid, xlxsbjdmx_jldw, xlxsbjdmx_bjsl) values
+  ('PWBJD00002', 1, 1, 'PW-YJV', '3×95', 'GB', '0.6/1kV', ' ', '米', 120), ('PWBJD00002', 2, 2, 'PW-VV', '4×25', 'GB', '0.6/1kV', ' ', '米', 80),
+  ('PWBJD00002', 3, 3, 'PW-YJV22', '3×70', 'GB', '8.7/15kV', ' ', '米', 60),
+  ('PWBJD00003', 1, 1, 'PW-YJV', '3×95', 'GB', '0.6/1kV', ' ', '米', 100), ('PWBJD00004', 1, 1, 'PW-VV', '4×25', 'GB', '0.6/1kV', ' ', '米', 50);
