@@ -6,7 +6,7 @@
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
     <gt:gtButton ID="btnRefreshCPYT" style="display:none" runat="server" Text="刷新" OnClick="btnRefreshCPYT_Click" />
-    <gt:gtToolButton ID="ProductCategoryButton" runat="server" Text="" />
+    <gt:gtToolButton ID="ProductCategoryButton" runat="server" Text="" OnClick="btnJXSKCCX_Click" />
     <gt:gtToolButton ID="RefreshCatalogButton" runat="server" Text="" OnClick="btnSXSJD_Click" />
     <gt:gtToolButton ID="BatchUpdateButton" runat="server" Text="批量生成销售明细信息" OnClick="btnPLSXXX_Click" />
     <gt:gtToolButton ID="btnPLLR" runat="server" Text="批量录入" OnClick="btnPLLR_Click" />
