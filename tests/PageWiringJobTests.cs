@@ -1,7 +1,8 @@
 // Jobs of pages whose markup joins a control to the code behind it, as a user does them through the
 // site (tests/data/pagewiringjob.sql records): the markup expansion import's OK button, the catalogue
 // rule list's row links, the model-voltage rule's range entry, the line entries the seeded quote
-// configuration offers, and the print of a quote's packaging list.
+// configuration offers, the print of a quote's packaging list, and the list a filter narrows as it
+// changes (the structure table dialog's filter).
 using System;
 using System.Data;
 using System.IO;
@@ -119,6 +120,23 @@ namespace BraraRia.CableSalesQuote.Tests
             string printed = WebUtility.HtmlDecode(site.PostBack(list, "ctl00$btnStdPrint").Body);
             Assert.Contains("<td>PW-YJV</td><td>3×120</td><td>GB|国标</td><td>0.6/1kV</td><td>测试木盘</td><td>500</td>", printed);
             Assert.Contains("<td>PW-YJV22</td><td>4×25</td>", printed);
+        }
+
+        /// <summary>The material usage list's 指定结构尺重表 dialog: the filter typed (a table's id or name) leaves
+        /// that table in the list, and 确定 writes it on the quote's pending material lines.</summary>
+        [Fact]
+        public void StructureFilterNarrowsTheTableTheDialogWrites()
+        {
+            foreach (string[] c in new[] { new[] { "PWJG02", "PWJG02" }, new[] { "测试筛选另一尺重表", "PWJG03" } })
+            {
+                Exec("update XLXSCLQD set XLXSCLQD_JGCZBID = null, XLXSCLQD_JGCZBBBID = null where XLXSCLQD_BJDID = 'PWBJD00002'");
+                SiteFixture.Response dialog = site.Get("CLYL_JGCZBInfo.aspx?p.BJDID=PWBJD00002&p.XLXHID=PW-CLYL&p.DYDJID=0.6%2f1kV&p.JGCZB=&UMID=100860014");
+                dialog = site.PostBack(Typed(dialog, "ctl00$MasterCenter$StructureFilterBox", c[0]), "ctl00$MasterCenter$StructureFilterBox");
+                Assert.Equal(c[1] + "|1", string.Join(",", Regex.Matches(Regex.Match(dialog.Body, "<select[^>]*StructureDropDown.*?</select>", RegexOptions.Singleline).Value,
+                    "<option[^>]*value=\"([^\"]*)\"").Cast<Match>().Select(m => m.Groups[1].Value)));
+                site.PostBack(dialog, "ctl00$MasterLargeToolbar$OkButton");
+                Assert.Equal(c[1] + "|" + c[1], Scalar("select string_agg(XLXSCLQD_JGCZBID, '|') from XLXSCLQD where XLXSCLQD_BJDID = 'PWBJD00002'"));
+            }
         }
     }
 }

@@ -19,3 +19,12 @@ delete from xlxhjgczbnr where xlxhjgczbnr_jgczbid = 'PWCZ';
 insert into xlxhjgczbnr (xlxhjgczbnr_jgczbid, xlxhjgczbnr_jgczbbbid, xlxhjgczbnr_jgczbxh, xlxhjgczbnr_drhh, xlxhjgczbnr_bzfs, xlxhjgczbnr_dc) values ('PWCZ', '01', 1, 1, '测试木盘', '500');
 delete from xlxsbjdyzz7 where xlxsbjdyzz7_jgbid = 'PW700001';
 insert into xlxsbjdyzz7 (xlxsbjdyzz7_jgbid, xlxsbjdyzz7_xlxhid, xlxsbjdyzz7_dydjid, xlxsbjdyzz7_xxjgid, xlxsbjdyzz7_zxjmxx, xlxsbjdyzz7_zxjmsx, xlxsbjdyzz7_yzid, xlxsbjdyzz7_yzz) values ('PW700001', 'PW-YJV22', ' ', ' ', 0, 0, 'BJ18', 1);
+-- The structure table dialog of the material usage list (CLYL_JGCZBInfo): size tables PWJG01..PWJG03 of kind A
+-- and quote PWBJD00002's two material lines awaiting ADMIN with none.
+delete from xljgczbml where xljgczbml_jgczbid in ('PWJG01', 'PWJG02', 'PWJG03');
+insert into xljgczbml (xljgczbml_jgczbid, xljgczbml_jgczbbbid, xljgczbml_jgczbmc, xljgczbml_czblx) values
+  ('PWJG01', '1', '测试筛选尺重表一', 'A'), ('PWJG02', '1', '测试筛选尺重表二', 'A'), ('PWJG03', '1', '测试筛选另一尺重表', 'A');
+delete from xlxsclqd where xlxsclqd_xlxhid = 'PW-CLYL';
+insert into xlxsclqd (xlxsclqd_bjdid, xlxsclqd_xlxhid, xlxsclqd_xlggid, xlxsclqd_xlbzid, xlxsclqd_dydjid, xlxsclqd_wfid, xlxsclqd_wpid, xlxsclqd_wfinst, xlxsclqd_wfawaiter, xlxsclqd_wfhandler) values
+  ('PWBJD00002', 'PW-CLYL', '3×70', 'GB', '0.6/1kV', 'XLXSBJCLYL', '0030', 0, ',ADMIN,', ',ADMIN,'),
+  ('PWBJD00002', 'PW-CLYL', '3×50', 'GB', '0.6/1kV', 'XLXSBJCLYL', '0030', 0, ',ADMIN,', ',ADMIN,');
