@@ -1016,6 +1016,7 @@ create table xlgybom (
 );
 
 create table xlgyfl (
+  xlgyfl_gclist varchar(100),
   xlgyfl_gyflbm varchar(20),
   xlgyfl_gyflmc varchar(100),
   xlgyfl_xtgyflbm varchar(100)

@@ -1,8 +1,8 @@
 // Jobs of pages whose markup joins a control to the code behind it, as a user does them through the
 // site (tests/data/pagewiringjob.sql records): the markup expansion import's OK button, the catalogue
 // rule list's row links, the model-voltage rule's range entry, the line entries the seeded quote
-// configuration offers, the print of a quote's packaging list, and the list a filter narrows as it
-// changes (the structure table dialog's filter).
+// configuration offers, the print of a quote's packaging list, and the lists a filter narrows as it
+// changes (the structure table dialog's filter, the import query's factory).
 using System;
 using System.Data;
 using System.IO;
@@ -136,6 +136,22 @@ namespace BraraRia.CableSalesQuote.Tests
                     "<option[^>]*value=\"([^\"]*)\"").Cast<Match>().Select(m => m.Groups[1].Value)));
                 site.PostBack(dialog, "ctl00$MasterLargeToolbar$OkButton");
                 Assert.Equal(c[1] + "|" + c[1], Scalar("select string_agg(XLXSCLQD_JGCZBID, '|') from XLXSCLQD where XLXSCLQD_BJDID = 'PWBJD00002'"));
+            }
+        }
+
+        /// <summary>The price table import's query form (XLJGB_PLDRQuery): the factory chosen leaves the size tables
+        /// of its process classes in 结构尺重表号, and the query with one of them lists that table's lines.</summary>
+        [Fact]
+        public void FactoryNarrowsTheStructureTablesOfTheImportQuery()
+        {
+            SiteFixture.Response form = site.PostBack(site.Get("XLJGB_PLDRList.aspx?p.MXBH=JGB&p.JGBID=PWJGB01&p.TJYS=1&UMID=100860001"), "ctl00$btnStdQuery");
+            foreach (string[] c in new[] { new[] { "PW01", "PWJG04", "PWJG05", "PW-KVV" }, new[] { "PW02", "PWJG05", "PWJG04", "PW-VV" } })
+            {
+                SiteFixture.Response narrowed = site.PostBack(Typed(form, "ctl00$MasterCenter$cbxGYFLSSGC", c[0]), "ctl00$MasterCenter$cbxGYFLSSGC");
+                Assert.Contains("value=\"" + c[1] + "|1\"", narrowed.Body);
+                Assert.DoesNotContain("value=\"" + c[2] + "|1\"", narrowed.Body);
+                string list = site.PostBack(Typed(narrowed, "ctl00$MasterCenter$cbxJGCZB", c[1] + "|1"), "ctl00$btnStdQuery").Body;
+                Assert.Contains(">" + c[3] + "<", list);
             }
         }
     }

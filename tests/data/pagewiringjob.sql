@@ -28,3 +28,15 @@ delete from xlxsclqd where xlxsclqd_xlxhid = 'PW-CLYL';
 insert into xlxsclqd (xlxsclqd_bjdid, xlxsclqd_xlxhid, xlxsclqd_xlggid, xlxsclqd_xlbzid, xlxsclqd_dydjid, xlxsclqd_wfid, xlxsclqd_wpid, xlxsclqd_wfinst, xlxsclqd_wfawaiter, xlxsclqd_wfhandler) values
   ('PWBJD00002', 'PW-CLYL', '3×70', 'GB', '0.6/1kV', 'XLXSBJCLYL', '0030', 0, ',ADMIN,', ',ADMIN,'),
   ('PWBJD00002', 'PW-CLYL', '3×50', 'GB', '0.6/1kV', 'XLXSBJCLYL', '0030', 0, ',ADMIN,', ',ADMIN,');
+-- The import query of a price table (XLJGB_PLDRQuery): factories PW01 and PW02, each the factory of one process
+-- class, whose size tables PWJG04 and PWJG05 each have an approved material list.
+delete from xljgczbml where xljgczbml_jgczbid in ('PWJG04', 'PWJG05');
+insert into xljgczbml (xljgczbml_jgczbid, xljgczbml_jgczbbbid, xljgczbml_jgczbmc, xljgczbml_czblx, xljgczbml_gyflbm) values
+  ('PWJG04', '1', '测试一厂尺重表', 'B', 'PWGY1'), ('PWJG05', '1', '测试二厂尺重表', 'B', 'PWGY2');
+delete from xlxsclqd where xlxsclqd_xlxhid in ('PW-KVV', 'PW-VV');
+insert into xlxsclqd (xlxsclqd_xlxhid, xlxsclqd_xlggid, xlxsclqd_xlbzid, xlxsclqd_dydjid, xlxsclqd_wpid, xlxsclqd_jgczbid, xlxsclqd_jgczbbbid, xlxsclqd_jgczbxh, xlxsclqd_drhh) values
+  ('PW-KVV', '4×2.5', 'GB', '0.6/1kV', 'ZZZZ', 'PWJG04', '1', 1, 1), ('PW-VV', '4×35', 'GB', '0.6/1kV', 'ZZZZ', 'PWJG05', '1', 1, 1);
+delete from gc where gc_gcid in ('PW01', 'PW02');
+insert into gc (gc_gcid, gc_gcmc, gc_tybz) values ('PW01', '测试一厂', 'N'), ('PW02', '测试二厂', 'N');
+delete from xlgyfl where xlgyfl_gyflbm in ('PWGY1', 'PWGY2');
+insert into xlgyfl (xlgyfl_gyflbm, xlgyfl_gyflmc, xlgyfl_gclist) values ('PWGY1', '测试一厂工艺', 'PW01'), ('PWGY2', '测试二厂工艺', 'PW02');
