@@ -153,6 +153,10 @@ insert into xlzppjjg (xlzppjjg_pjcz, xlzppjjg_pjwj, xlzppjjg_pjnj, xlzppjjg_pjkd
 -- product's structure-weight row names): the packing-method list and the reel fee by packing method price a line
 -- packed in 铁木盘 at its reels' highest price in force.
 insert into xlzppjfl (xlzppjfl_pjflid, xlzppjfl_pjflmc) values ('TMP', '铁木盘');
+-- Main materials (主材物料, XLZCWL; items of WL) the quote's 主材计划 dialog offers for its copper and aluminium
+-- plan: nothing of the program keeps this list.
+insert into wl (wl_wlid, wl_mc, wl_tybz) values ('ZCCU01', '铜杆', 'N'), ('ZCAL01', '铝杆', 'N');
+insert into xlzcwl (xlzcwl_zcwlid) values ('ZCCU01'), ('ZCAL01');
 -- Substitute units (替代计量单位) the quote feedback converts a line's quoted quantity by: a cable
 -- kept in M is quoted in Km (1 Km = 1000 M), for every material (blank material id).
 insert into jldwtd (jldwtd_jldw, jldwtd_tdjldw, jldwtd_hsxs, jldwtd_wlid) values ('M', 'Km', 1000, ' ');

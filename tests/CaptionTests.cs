@@ -48,7 +48,7 @@ namespace BraraRia.CableSalesQuote.Tests
                 new[] { "JGBML_TBZXSJGBInfo.aspx", "PeriodLabel", "期号" },
                 new[] { "StructureWeightImportPage.aspx", "GtLabel2", "导入内容" },
                 new[] { "XLBJD_MXOperXLXH.aspx?p.XLXHID=YJV", "GtLabel1", "型号编号" },
-                new[] { "QuoteMainMaterialPage.aspx?p.BJDID=QTBJD0017", "GtLabel5", "铜主材物料", "GtLabel1", "铝主材物料" },
+                new[] { "XLBJD_ZCWLXZInfo.aspx?p.BJDID=QTBJD0017", "GtLabel5", "铜主材物料", "GtLabel1", "铝主材物料" },
                 new[] { "UnitAdjustInfo.aspx", "lblScope", "调整范围" },
                 new[] { "XLBJD_JMBGSTZ.aspx?p.TZBZ=BJJCLLX&p.BJFLID=QT17", "AdjustItemLabel", "调整项目" },
                 new[] { "XLBJD_MX_YZInfo.aspx?p.TZBZ=BJJCLLX&p.BJFLID=QT17", "AdjustItemLabel", "调整项目" },

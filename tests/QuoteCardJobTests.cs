@@ -10,7 +10,7 @@ namespace BraraRia.CableSalesQuote.Tests
     /// <summary>
     /// The quote card's (XLBJDInfo) jobs on the quotes of tests/data/qbcard.sql, each through the
     /// card's own postbacks: its 表价 dialog, delete, print, the lines entered on it and adjusted by
-    /// material price, 撞单分析 and the tax flag it keeps.
+    /// material price, 撞单分析, the tax flag it keeps and the main-material plan of its 主材计划.
     /// </summary>
     [Collection("Site")]
     public class QuoteCardJobTests
@@ -102,6 +102,20 @@ namespace BraraRia.CableSalesQuote.Tests
             SiteFixture.Response saved = site.PostBack(card, "ctl00$btnStdSave");
             Assert.True(saved.Body.Contains("保存成功"), Regex.Match(saved.Body, "alert\\([^)]*\\)").Value);
             Assert.Equal("Y", Scalar("select XLXSBJD_JZBJHS from XLXSBJD where XLXSBJD_BJDID='QBBJD0004'"));
+        }
+
+        /// <summary>主材计划 of a trial quote: refused while its 预中标审批 is not passed; else its dialog takes the
+        /// copper and aluminium main materials chosen and records the quote's plan of each.</summary>
+        [Fact]
+        public void MainMaterialPlanIsGeneratedForAQuoteApprovedAsLikelyWinner()
+        {
+            Scalar("delete from XLZCJH where XLZCJH_YWDH in ('QBBJD0005', 'QBBJD0006')");
+            Assert.Contains("当前报价单预中标审批未通过，不允许生成主材计划！", Messages(site.PostBack(site.Get(Card("QBBJD0005", "View")), "ctl00$MasterLargeToolbar$btnZCJH")));
+            SiteFixture.Response dialog = site.Get(Opened(site.PostBack(site.Get(Card("QBBJD0006", "View")), "ctl00$MasterLargeToolbar$btnZCJH")));
+            dialog = Typed(Typed(dialog, "ctl00$MasterCenter$cbxTZCLWL", "ZCCU01"), "ctl00$MasterCenter$cbxLZCLWL", "ZCAL01");
+            Assert.Contains("已生成线缆主材计划", Messages(site.PostBack(dialog, "ctl00$MasterLargeToolbar$btnOK")));
+            Assert.Equal("QBBJD0006 L ZCAL01|QBBJD0006 T ZCCU01", Scalar("select string_agg(XLZCJH_YWDH||' '||XLZCJH_CLLX||' '||XLZCJH_WLID, '|' order by XLZCJH_CLLX)"
+                + " from XLZCJH where XLZCJH_YWLX = 'XSBJ' and XLZCJH_YWDH in ('QBBJD0005', 'QBBJD0006')"));
         }
     }
 }
