@@ -2,7 +2,8 @@
 // site (tests/data/pagewiringjob.sql records): the markup expansion import's OK button, the catalogue
 // rule list's row links, the model-voltage rule's range entry, the line entries the seeded quote
 // configuration offers, the print of a quote's packaging list, the quote card's line filter in the
-// search state, and the compare query's quote list by date and its 竞品报价单 link.
+// search state, the compare query's quote list by date and its 竞品报价单 link, and the lists a filter
+// narrows as it changes (the structure table dialog's filter, the import query's factory).
 using System;
 using System.Data;
 using System.IO;
@@ -171,6 +172,39 @@ namespace BraraRia.CableSalesQuote.Tests
             dialog.Body = dialog.Body.Replace("$grdContentGrid$chk\" value=\"" + row + "\"", "$grdContentGrid$chk\" value=\"" + row + "\" checked");
             dialog = site.PostBack(dialog, "ctl00$MasterLargeToolbar$ConfirmButton");
             Assert.Matches("getElementById\\('ctl00_MasterCenter_txtZBBJDID'\\);if\\(c\\)\\{c\\.value='PWBJD00004'", dialog.Body);
+        }
+
+        /// <summary>The material usage list's 指定结构尺重表 dialog: the filter typed (a table's id or name) leaves
+        /// that table in the list, and 确定 writes it on the quote's pending material lines.</summary>
+        [Fact]
+        public void StructureFilterNarrowsTheTableTheDialogWrites()
+        {
+            foreach (string[] c in new[] { new[] { "PWJG02", "PWJG02" }, new[] { "测试筛选另一尺重表", "PWJG03" } })
+            {
+                Exec("update XLXSCLQD set XLXSCLQD_JGCZBID = null, XLXSCLQD_JGCZBBBID = null where XLXSCLQD_BJDID = 'PWBJD00012'");
+                SiteFixture.Response dialog = site.Get("CLYL_JGCZBInfo.aspx?p.BJDID=PWBJD00012&p.XLXHID=PW-CLYL&p.DYDJID=0.6%2f1kV&p.JGCZB=&UMID=100860014");
+                dialog = site.PostBack(Typed(dialog, "ctl00$MasterCenter$StructureFilterBox", c[0]), "ctl00$MasterCenter$StructureFilterBox");
+                Assert.Equal(c[1] + "|1", string.Join(",", Regex.Matches(Regex.Match(dialog.Body, "<select[^>]*StructureDropDown.*?</select>", RegexOptions.Singleline).Value,
+                    "<option[^>]*value=\"([^\"]*)\"").Cast<Match>().Select(m => m.Groups[1].Value)));
+                site.PostBack(dialog, "ctl00$MasterLargeToolbar$OkButton");
+                Assert.Equal(c[1] + "|" + c[1], Scalar("select string_agg(XLXSCLQD_JGCZBID, '|') from XLXSCLQD where XLXSCLQD_BJDID = 'PWBJD00012'"));
+            }
+        }
+
+        /// <summary>The price table import's query form (XLJGB_PLDRQuery): the factory chosen leaves the size tables
+        /// of its process classes in 结构尺重表号, and the query with one of them lists that table's lines.</summary>
+        [Fact]
+        public void FactoryNarrowsTheStructureTablesOfTheImportQuery()
+        {
+            SiteFixture.Response form = site.PostBack(site.Get("XLJGB_PLDRList.aspx?p.MXBH=JGB&p.JGBID=PWJGB01&p.TJYS=1&UMID=100860001"), "ctl00$btnStdQuery");
+            foreach (string[] c in new[] { new[] { "PW01", "PWJG04", "PWJG05", "PW-KVV" }, new[] { "PW02", "PWJG05", "PWJG04", "PW-VV" } })
+            {
+                SiteFixture.Response narrowed = site.PostBack(Typed(form, "ctl00$MasterCenter$cbxGYFLSSGC", c[0]), "ctl00$MasterCenter$cbxGYFLSSGC");
+                Assert.Contains("value=\"" + c[1] + "|1\"", narrowed.Body);
+                Assert.DoesNotContain("value=\"" + c[2] + "|1\"", narrowed.Body);
+                string list = site.PostBack(Typed(narrowed, "ctl00$MasterCenter$cbxJGCZB", c[1] + "|1"), "ctl00$btnStdQuery").Body;
+                Assert.Contains(">" + c[3] + "<", list);
+            }
         }
     }
 }
