@@ -4,9 +4,9 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnConfirm" runat="server" Text="确定" />
-    <gt:gtToolButton ID="btnCancel" runat="server" Text="取消" />
-    <gt:gtToolButton ID="btnUn" runat="server" Text="" style="display:none" />
+    <gt:gtToolButton ID="btnConfirm" runat="server" Text="确定" OnClick="btnUnDis_Click" />
+    <gt:gtToolButton ID="btnCancel" runat="server" Text="取消" OnClick="btnQX_Click" />
+    <gt:gtToolButton ID="btnUn" runat="server" Text="" style="display:none" OnClick="btnUnDis_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="ImportTable" runat="server">
