@@ -18,6 +18,7 @@
         </Nodes>
     </gt:gtToolButton>
     <gt:gtToolButton ID="SyncPriceTableButton" runat="server" Text="同步至价格表" OnClick="btnTBZJGB_Click" />
+    <gt:gtToolButton ID="btnTBSJ" runat="server" Text="同步数据" OnClick="btnTBSJ_Click" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="CustomButton" runat="server">
