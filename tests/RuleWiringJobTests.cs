@@ -1,0 +1,71 @@
+// Jobs of the adjustment factor pages whose markup joins a control to its handler, as a user does them
+// through the site (tests/data/rulewiring.sql records): on the query pages of 按型号电压主芯截面范围报价数量区间调报价
+// and 按型号规格电压调表价, a material-usage order number and 依材料清单查询未设置型号+电压 exclude each
+// other as either changes; on 按材料重量每吨加价调表价, 同步数据 copies the table's rows into the
+// quotation factor table of kind A.
+using System;
+using System.Text.RegularExpressions;
+using BraraRia.N_MISPRO.Data;
+using Xunit;
+using static BraraRia.CableSalesQuote.Tests.SiteFixture;
+
+namespace BraraRia.CableSalesQuote.Tests
+{
+    [Collection("Site")]
+    public class RuleWiringJobTests
+    {
+        private readonly SiteFixture site;
+        private readonly TDatabase db = TContextDatabases.GetDatabase("DBERP");
+
+        public RuleWiringJobTests(SiteFixture site) { this.site = site; }
+
+        private string Scalar(string sql) { return Convert.ToString(db.ExecScalar(new SqlBuilder(db) { Text = sql })); }
+        private void Exec(string sql) { db.ExecSQL(new SqlBuilder(db) { Text = sql }); }
+
+        private static string Input(SiteFixture.Response page, string name)
+        {
+            return Regex.Match(page.Body, "<input[^>]*name=\"[^\"]*\\$" + name + "\"[^>]*>").Value;
+        }
+
+        [Fact]
+        public void OrderNumberAndUnsetRecordsExcludeEachOther()
+        {
+            foreach (string query in new[] { "TZYZBJEQuery.aspx?UMID=100860086", "TZYZJJ9Query.aspx?UMID=100860160" })
+            {
+                // An order number entered clears and locks the tick box.
+                SiteFixture.Response ticked = site.PostBack(Typed(site.Get(query), "chkYCLQDCXWSZ", "on"), "ctl00$MasterCenter$chkYCLQDCXWSZ");
+                SiteFixture.Response typed = site.PostBack(Typed(ticked, "txtCLYLZDDH", "RWSQ0001"), "ctl00$MasterCenter$txtCLYLZDDH");
+                Assert.Contains("value=\"RWSQ0001\"", Input(typed, "txtCLYLZDDH"));
+                Assert.Contains("disabled", Input(typed, "chkYCLQDCXWSZ"));
+                Assert.DoesNotContain("checked", Input(typed, "chkYCLQDCXWSZ"));
+                // The order number cleared unlocks it; ticking it empties a number entered since.
+                SiteFixture.Response cleared = site.PostBack(Typed(typed, "txtCLYLZDDH", ""), "ctl00$MasterCenter$txtCLYLZDDH");
+                Assert.DoesNotContain("disabled", Input(cleared, "chkYCLQDCXWSZ"));
+                SiteFixture.Response unset = site.PostBack(Typed(Typed(cleared, "txtCLYLZDDH", "RWSQ0002"), "chkYCLQDCXWSZ", "on"), "ctl00$MasterCenter$chkYCLQDCXWSZ");
+                Assert.Contains("checked", Input(unset, "chkYCLQDCXWSZ"));
+                Assert.DoesNotContain("RWSQ0002", Input(unset, "txtCLYLZDDH"));
+            }
+        }
+
+        [Fact]
+        public void SyncDataCopiesTheWeightSurchargeIntoTheQuotationFactor()
+        {
+            // The kind A factor's own rows (BJ11 of A0000001) are set aside while the sync replaces them.
+            Exec("update XLXSBJDYZZA set XLXSBJDYZZA_YZID = 'RWKEEP' where XLXSBJDYZZA_JGBID = 'A0000001' and XLXSBJDYZZA_YZID = 'BJ11'");
+            try
+            {
+                SiteFixture.Response list = site.Get("TZYZJJ8List.aspx?p.JGBID=80000001&p.TJYZID=JZ02&UMID=100860096");
+                string yes = list.Body.Replace("</form>", "<input type=\"hidden\" name=\"__CONFIRM_IsQD\" value=\"Y\"></form>");
+                SiteFixture.Response done = site.PostBack(new SiteFixture.Response { Status = list.Status, Url = list.Url, Body = yes }, "ctl00$MasterLargeToolbar$btnTBSJ");
+                Assert.Contains("同步成功", Messages(done));
+                Assert.Equal("RW-YJV 3×50 GB 0.6/1kV:260,RW-YJV 3×70 GB 0.6/1kV:320", Scalar("select string_agg(XLXSBJDYZZA_XLXHID||' '||XLXSBJDYZZA_XLGGID||' '||XLXSBJDYZZA_XLBZID||' '||XLXSBJDYZZA_DYDJID||':'||XLXSBJDYZZA_YZZ::float8, ','"
+                    + " order by XLXSBJDYZZA_XLGGID) from XLXSBJDYZZA where XLXSBJDYZZA_JGBID = 'A0000001' and XLXSBJDYZZA_YZID = 'BJ11'"));
+            }
+            finally
+            {
+                Exec("delete from XLXSBJDYZZA where XLXSBJDYZZA_JGBID = 'A0000001' and XLXSBJDYZZA_YZID = 'BJ11';"
+                    + " update XLXSBJDYZZA set XLXSBJDYZZA_YZID = 'BJ11' where XLXSBJDYZZA_JGBID = 'A0000001' and XLXSBJDYZZA_YZID = 'RWKEEP'");
+            }
+        }
+    }
+}
