@@ -21,7 +21,7 @@
         <tr><td>计铝重</td><td><gt:gtCheckBox ID="chkJLZ" runat="server" OnCheckedChanged="chkJLZ_CheckedChanged" AutoPostBack="true" /></td></tr>
         <tr><td><gt:gtLabel ID="lblCGY" runat="server" Text="采购员" /></td><td><gt:gtTextBox ID="txtCGY" runat="server" /></td></tr>
         <tr><td>行情变动频率</td><td><gt:gtTextBox ID="txtHQBDPL" runat="server" /></td></tr>
-        <tr><td><gt:gtLabel ID="GtLabel3" runat="server" Text="主材市场" /></td><td><gt:gtComboBox ID="cbxZCSC" runat="server" /></td></tr>
+        <tr><td><gt:gtLabel ID="GtLabel3" runat="server" Text="主材市场" /></td><td><gt:gtComboBox ID="cbxZCSC" runat="server" OnSelectedIndexChanged="OncbxZCSCSelectedChanged" AutoPostBack="true" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel4" runat="server" Text="主材市场品种" /></td><td><gt:gtComboBox ID="cbxZCSCPZ" runat="server" /></td></tr>
         <tr><td><gt:gtLabel ID="GtLabel12" runat="server" Text="启用日期" /></td><td><gt:gtDateTimeTextBox ID="datQYRQ" runat="server" /></td></tr>
         <tr><td>停用标志</td><td><gt:gtCheckBox ID="chkTYBZ" runat="server" OnCheckedChanged="chkTYBZ_CheckedChanged" AutoPostBack="true" /></td></tr>
