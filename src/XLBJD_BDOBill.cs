@@ -107,6 +107,9 @@ namespace BraraRia.CableSalesQuote
         [DataMember(DbField = "XLXSBJD_KH", DbTitle = "客户", DbType = DbColumnType.varChar, Len = 200, CtlName = "txtCustomer", CtlType = FieldType.varChar)]
         public string KH { get { return GetField("XLXSBJD_KH").ToString().Trim(); } set { SetField("XLXSBJD_KH", value); } }
 
+        [DataMember(DbField = "XLXSBJD_XMMC", DbTitle = "项目", DbType = DbColumnType.varChar, Len = 160, CtlName = "txtXM", CtlType = FieldType.varChar)]
+        public string XMMC { get { return GetField("XLXSBJD_XMMC").ToString().Trim(); } set { SetField("XLXSBJD_XMMC", value); } }
+
         [DataMember(DbField = "XLXSBJD_TXY", DbTitle = "业务员", DbType = DbColumnType.varChar, Len = 20, CtlName = "cbxTXY", CtlType = FieldType.varChar)]
         public string TXY { get { return GetField("XLXSBJD_TXY").ToString().Trim(); } set { SetField("XLXSBJD_TXY", value); } }
 

@@ -28,10 +28,11 @@ namespace BraraRia.CableSalesQuote.Tests
             {
                 SiteFixture.Response card = site.Get("XLBJDInfo.aspx?UMID=100860000&_action=ADD");
                 card = site.PostBack(Typed(card, "CategoryCombo", "QT01"), "ctl00$MasterCenter$CategoryCombo");
-                Assert.Contains("保存成功", site.PostBack(Typed(card, "txtCustomer", "草稿报价客户"), "ctl00$btnStdSave").Body);
-                // Not submitted: it stands at its first step, awaiting its author.
-                Assert.Equal("0010|,ADMIN,", Scalar("select XLXSBJD_WPID||'|'||XLXSBJD_WFAWAITER from XLXSBJD where XLXSBJD_KH = '草稿报价客户'"));
+                Assert.Contains("保存成功", site.PostBack(Typed(Typed(card, "txtCustomer", "草稿报价客户"), "txtXM", "草稿项目一期"), "ctl00$btnStdSave").Body);
+                // Not submitted: it stands at its first step, awaiting its author; its project is kept.
+                Assert.Equal("0010|,ADMIN,|草稿项目一期", Scalar("select XLXSBJD_WPID||'|'||XLXSBJD_WFAWAITER||'|'||XLXSBJD_XMMC from XLXSBJD where XLXSBJD_KH = '草稿报价客户'"));
                 string view = site.Get("XLBJDInfo.aspx?p.XLXSBJD_BJDID=" + Scalar(quote).Trim() + "&_action=View&UMID=100860000").Body;
+                Assert.Contains("value=\"草稿项目一期\"", view);
                 foreach (string button in new[] { "btnBJ", "btnMXOper", "btnPLTJNEW" })
                     Assert.Contains("id=\"ctl00_MasterLargeToolbar_" + button + "\" href=", view);
             }
