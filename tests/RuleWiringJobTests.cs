@@ -3,9 +3,7 @@
 // and 按型号规格电压调表价, a material-usage order number and 依材料清单查询未设置型号+电压 exclude each
 // other as either changes; on 按材料重量每吨加价调表价, 同步数据 copies the table's rows into the
 // quotation factor table of kind A.
-using System;
 using System.Text.RegularExpressions;
-using BraraRia.N_MISPRO.Data;
 using Xunit;
 using static BraraRia.CableSalesQuote.Tests.SiteFixture;
 
@@ -15,12 +13,8 @@ namespace BraraRia.CableSalesQuote.Tests
     public class RuleWiringJobTests
     {
         private readonly SiteFixture site;
-        private readonly TDatabase db = TContextDatabases.GetDatabase("DBERP");
 
         public RuleWiringJobTests(SiteFixture site) { this.site = site; }
-
-        private string Scalar(string sql) { return Convert.ToString(db.ExecScalar(new SqlBuilder(db) { Text = sql })); }
-        private void Exec(string sql) { db.ExecSQL(new SqlBuilder(db) { Text = sql }); }
 
         private static string Input(SiteFixture.Response page, string name)
         {
@@ -51,7 +45,7 @@ namespace BraraRia.CableSalesQuote.Tests
         public void SyncDataCopiesTheWeightSurchargeIntoTheQuotationFactor()
         {
             // The kind A factor's own rows (BJ11 of A0000001) are set aside while the sync replaces them.
-            Exec("update XLXSBJDYZZA set XLXSBJDYZZA_YZID = 'RWKEEP' where XLXSBJDYZZA_JGBID = 'A0000001' and XLXSBJDYZZA_YZID = 'BJ11'");
+            Scalar("update XLXSBJDYZZA set XLXSBJDYZZA_YZID = 'RWKEEP' where XLXSBJDYZZA_JGBID = 'A0000001' and XLXSBJDYZZA_YZID = 'BJ11'");
             try
             {
                 SiteFixture.Response list = site.Get("TZYZJJ8List.aspx?p.JGBID=80000001&p.TJYZID=JZ02&UMID=100860096");
@@ -63,7 +57,7 @@ namespace BraraRia.CableSalesQuote.Tests
             }
             finally
             {
-                Exec("delete from XLXSBJDYZZA where XLXSBJDYZZA_JGBID = 'A0000001' and XLXSBJDYZZA_YZID = 'BJ11';"
+                Scalar("delete from XLXSBJDYZZA where XLXSBJDYZZA_JGBID = 'A0000001' and XLXSBJDYZZA_YZID = 'BJ11';"
                     + " update XLXSBJDYZZA set XLXSBJDYZZA_YZID = 'BJ11' where XLXSBJDYZZA_JGBID = 'A0000001' and XLXSBJDYZZA_YZID = 'RWKEEP'");
             }
         }
