@@ -6,12 +6,12 @@
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
     <gt:gtButton ID="btnRefresh1" style="display:none" runat="server" Text="刷新" OnClick="btnRefresh1_Click" />
     <gt:gtButton ID="btnRefresh2" style="display:none" runat="server" Text="刷新" OnClick="btnRefreshDRJGBMX_Click" />
-    <gt:gtToolButton ID="BatchSetButton" runat="server" Text="批量设置" OnClick="btnPLSZ_Click" OnMenuItemClick="btnPLSZ_MenuItemClick">
+    <gt:gtToolButton ID="BatchSetButton" runat="server" Text="批量设置" OnClick="btnPLSZ_Click" />
+    <gt:gtToolButton ID="BatchSetOtherButton" runat="server" Text="批量设置" OnMenuItemClick="btnPLSZ_MenuItemClick">
         <Nodes>
             <gt:gtTreeNode Value="1" Text="同步因子值" />
         </Nodes>
     </gt:gtToolButton>
-    <gt:gtToolButton ID="BatchSetOtherButton" runat="server" Text="" />
     <gt:gtToolButton ID="ImportButton" runat="server" Text="导入" OnClick="btnDRWJ_Click" OnMenuItemClick="btnDRWJ_MenuItemClick">
         <Nodes>
             <gt:gtTreeNode Value="DRCLQD" Text="导入材料清单数据" />

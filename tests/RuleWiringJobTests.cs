@@ -61,5 +61,18 @@ namespace BraraRia.CableSalesQuote.Tests
                     + " update XLXSBJDYZZA set XLXSBJDYZZA_YZID = 'BJ11' where XLXSBJDYZZA_JGBID = 'A0000001' and XLXSBJDYZZA_YZID = 'RWKEEP'");
             }
         }
+
+        [Fact]
+        public void FactorValueSyncInARequestGivesItsLinesTheValueOfTheirModelAndSpec()
+        {
+            Scalar("delete from XLXSJGBYZZ8 where XLXSJGBYZZ8_XLXHID = 'RW-YJV' and XLXSJGBYZZ8_DYDJID = '8.7/15kV'");
+            // Inside usage request RWSQ01 the list offers its 批量设置 ▸ 同步因子值; the user confirms.
+            SiteFixture.Response list = site.Get("TZYZJJ8List.aspx?p.JGBID=80000001&p.TJYZID=RW08&p.SQDH=RWSQ01&UMID=100860096");
+            string yes = list.Body.Replace("</form>", "<input type=\"hidden\" name=\"__CONFIRM_IsQD\" value=\"Y\"></form>");
+            SiteFixture.Response done = site.PostBack(new SiteFixture.Response { Status = list.Status, Url = list.Url, Body = yes }, "ctl00$MasterLargeToolbar$BatchSetOtherButton", "menu:1");
+            Assert.Contains("同步完成", Messages(done));
+            Assert.Equal("320", Scalar("select XLXSJGBYZZ8_YZZ::float8 from XLXSJGBYZZ8 where XLXSJGBYZZ8_JGBID = '80000001' and XLXSJGBYZZ8_YZID = 'RW08'"
+                + " and XLXSJGBYZZ8_XLXHID = 'RW-YJV' and XLXSJGBYZZ8_XLGGID = '3×70' and XLXSJGBYZZ8_DYDJID = '8.7/15kV'"));
+        }
     }
 }
