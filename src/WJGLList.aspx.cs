@@ -268,7 +268,8 @@ namespace BraraRia.CableSalesQuote
                 }
             }
             #endregion
-            if (Master.LeftTreeView.FindNodeByValue(sSelectValue) != null) Master.LeftTreeView.FindNodeByValue(sSelectValue).Selected = true;
+            gtTreeViewNode selectedNode = Master.LeftTreeView.FindNodeByValue(sSelectValue);
+            if (selectedNode != null) selectedNode.Selected = true;
         }
 
         private string GetQuerySQL()

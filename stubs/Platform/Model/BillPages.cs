@@ -761,9 +761,12 @@ namespace BraraRia.N_MODEL.Page
             else
             {
                 MasterTreeGrid m = CurMaster as MasterTreeGrid;
-                if (m != null) m.LeftTreeView.Nodes.Add(node);
-                // The tree opens on its first top node.
-                if (m != null && m.LeftTreeView.SelectedNode == null) node.Selected = true;
+                if (m != null)
+                {
+                    m.LeftTreeView.Nodes.Add(node);
+                    // The tree opens on its first top node.
+                    if (m.LeftTreeView.SelectedNode == null) node.Selected = true;
+                }
             }
             return node;
         }
