@@ -15,7 +15,7 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="调整前报价材料" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxTZQBJCL" runat="server" OnSelectedIndexChanged="cbxTZQBJCL_OnSelectedIndexChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel2" runat="server" Text="调整后报价材料" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxTZHBJCL" runat="server" OnSelectedIndexChanged="cbxTZHBJCL_OnSelectedIndexChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel4" runat="server" Text="尺重表栏目名称" /></asp:TableCell><asp:TableCell runat="server"><gt:gtComboBox ID="cbxCZBLMMC" runat="server" OnSelectedIndexChanged="cbxCZBLMMC_OnSelectedIndexChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkYPSCLYL" runat="server" OnCheckedChanged="chkYPSCLYL_OnCheckedChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkYPSCLYL" runat="server" Text="已派生材料用量" OnCheckedChanged="chkYPSCLYL_OnCheckedChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
     </asp:Table>
     <gt:gtAjaxGridView ID="grdSHD" runat="server" AutoGenerateColumns="False" CheckBox="True">
         <Columns>

@@ -9,7 +9,7 @@
 <form id="form1" runat="server">
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
     <table>
-        <tr><td></td><td><gt:gtTextBox ID="CostOptionTextBox" runat="server" /></td></tr>
+        <tr><td>材料成本查询选项</td><td><gt:gtTextBox ID="CostOptionTextBox" runat="server" /></td></tr>
     </table>
 </form>
 </body>

@@ -156,8 +156,8 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtPFYZID" runat="server" style="display:none" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtBZPFYZID" runat="server" style="display:none" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server">导入时间</asp:TableCell><asp:TableCell runat="server"><gt:gtDateTime ID="txtDRSJ" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtFirstBJSL" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtFirstJLDW" runat="server" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtFirstBJSL" runat="server" style="display:none" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtTextBox ID="txtFirstJLDW" runat="server" style="display:none" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtLabel ID="lblFJXX" runat="server" Text="附加信息" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblHJXX" runat="server" Text="合计信息" /></asp:TableCell><asp:TableCell runat="server"><gt:gtHTMLEditor ID="txtHJXX" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><input type="text" id="IsKHChange" runat="server" style="display:none" /></asp:TableCell></asp:TableRow>

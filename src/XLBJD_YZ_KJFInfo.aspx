@@ -13,8 +13,8 @@
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel1" runat="server" Text="统一单价" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtTSKJF" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="GtLabel2" runat="server" Text="报价数量" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtBJSL" runat="server" /></asp:TableCell></asp:TableRow>
         <asp:TableRow runat="server"><asp:TableCell runat="server"><gt:gtLabel ID="lblZKJF" runat="server" Text="总开机费" /></asp:TableCell><asp:TableCell runat="server"><gt:gtNumTextBox ID="txtZKJF" runat="server" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkTS" runat="server" OnCheckedChanged="chkTS_OnCheckedChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
-        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkFGGS" runat="server" OnCheckedChanged="chkFGGS_OnCheckedChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkTS" runat="server" Text="统一单价" OnCheckedChanged="chkTS_OnCheckedChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
+        <asp:TableRow runat="server"><asp:TableCell runat="server"></asp:TableCell><asp:TableCell runat="server"><gt:gtCheckBox ID="chkFGGS" runat="server" Text="分规格单价" OnCheckedChanged="chkFGGS_OnCheckedChanged" AutoPostBack="true" /></asp:TableCell></asp:TableRow>
     </asp:Table>
     <table>
         <tr id="tr4" runat="server"><td runat="server"></td></tr>

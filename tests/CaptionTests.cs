@@ -35,7 +35,9 @@ namespace BraraRia.CableSalesQuote.Tests
 
         /// <summary>The label in front of an input its code never captions shows the name of the input's
         /// field: the 税号 and 地址 a new customer request stores, the salesman's fax a feedback writes,
-        /// the structure table filter, the price list's period, and the rest of that kind.</summary>
+        /// the structure table filter, the price list's period, and the rest of that kind; a caption may
+        /// also be the tick box's own or stand in the cell before the input. A box the code only keeps a
+        /// value in (caption null) is hidden, and every image a page's buttons draw is served.</summary>
         [Fact]
         public void InputsShowTheCaptionOfTheirField()
         {
@@ -52,14 +54,34 @@ namespace BraraRia.CableSalesQuote.Tests
                 new[] { "UnitAdjustInfo.aspx", "lblScope", "调整范围" },
                 new[] { "XLBJD_JMBGSTZ.aspx?p.TZBZ=BJJCLLX&p.BJFLID=QT17", "AdjustItemLabel", "调整项目" },
                 new[] { "XLBJD_MX_YZInfo.aspx?p.TZBZ=BJJCLLX&p.BJFLID=QT17", "AdjustItemLabel", "调整项目" },
-                new[] { "XLBJD_TLJInfo.aspx?p.BJDID=QTBJD0017&p.BJFLID=QT17", "GtLabel3", "铜铝价日期", "lblTodayTJ", "【最新】铜价：", "lblTodayLJ", "铝价：", "GtLabel1", "铜价维护时间", "GtLabel2", "铝价维护时间" },
-                new[] { "XLBJD_YZ_KJFInfo.aspx?p.BJDID=QTBJD0017", "lblDCKJF", "单次开机费", "GtLabel1", "统一单价", "lblZKJF", "总开机费" },
+                new[] { "XLBJD_TLJInfo.aspx?p.BJDID=QTBJD0017&p.BJFLID=QT17", "GtLabel3", "铜铝价日期", "lblTodayTJ", "【最新】铜价：", "lblTodayLJ", "铝价：", "GtLabel1", "铜价维护时间", "GtLabel2", "铝价维护时间", "chkZDTJ", "指定铜价", "chkZDLJ", "指定铝价" },
+                new[] { "XLBJD_YZ_KJFInfo.aspx?p.BJDID=QTBJD0017", "lblDCKJF", "单次开机费", "GtLabel1", "统一单价", "lblZKJF", "总开机费", "chkTS", "统一单价", "chkFGGS", "分规格单价" },
+                new[] { "XLBJDInfo.aspx?_action=ADD&UMID=100860000", "txtFirstBJSL", null, "txtFirstJLDW", null },
+                new[] { "JGBML_TBZXSJGBInfo.aspx", "PeriodCodeBox", null },
+                new[] { "XLBJD_HTBDJGDRInfo.aspx", "txtHTMC", "合同名称" },
+                new[] { "XLBJD_WBBJDMX_HTBDInfo.aspx?p.WBBJDID=OPWB1&p.SELBJDID=&p.HTBH=OPHT0001", "txtHTMC", "合同名称" },
+                new[] { "CLCBCX.aspx", "CostOptionTextBox", "材料成本查询选项" },
+                new[] { "CostQueryPage.aspx", "CostOptionTextBox", "材料成本查询选项" },
+                new[] { "AdjustQuoteListPage.aspx?p.CZBLX=1", "chkYPSCLYL", "已派生材料用量" },
+                new[] { "DRBJDYZZA.aspx?p.JGBID=A0000001", "chkIns", "插入记录" },
+                new[] { "PriceFactorImportPage.aspx?p.JGBID=A0000001", "chkIns", "插入记录" },
+                new[] { "DRJGBYZZ1.aspx?p.JGBID=A0000001", "InsertCheckBox", "插入记录" },
+                new[] { "PriceFactorImport.aspx?p.JGBID=A0000001", "InsertCheckBox", "插入记录" },
+                new[] { "DRJGBYZZA.aspx?p.JGBID=A0000001", "InsertCheckBox", "插入记录" },
+                new[] { "PriceFactorImportPage2.aspx?p.JGBID=A0000001", "InsertCheckBox", "插入记录" },
+                new[] { "PriceFactorImportPage3.aspx?p.JGBID=A0000001", "InsertNewCheck", "插入记录" },
+                new[] { "BJCPFZGX_SZFZFInfo.aspx?p.BJDID=MTBJD00001&p.BJFLID=SA01&p.XLXHID=YJV&p.XLGGID=3%C3%97120&p.XLBZID=GB&p.DYDJID=0.6%2f1kV&p.txtOpen=x" },
+                new[] { "XLBJD_WBBJDANXXList.aspx?p.ANLX=01" },
             };
             foreach (string[] p in pages)
             {
                 string body = site.Get(p[0]).Body;
                 for (int i = 1; i < p.Length; i += 2)
-                    Assert.True(Regex.IsMatch(body, "_MasterCenter_" + p[i] + "\"[^>]*>" + Regex.Escape(p[i + 1]) + "<"), p[0] + ": " + p[i] + " does not read " + p[i + 1]);
+                    Assert.True(Regex.IsMatch(body, p[i + 1] == null ? "[_\"]" + p[i] + "\"[^>]*display:none" : "[_\"]" + p[i] + "\"[^>]*>" + Regex.Escape(p[i + 1]) + "<|>"
+                        + Regex.Escape(p[i + 1]) + "</td><td><input[^>]*[_\"]" + p[i] + "\""), p[0] + ": " + p[i] + " does not read " + (p[i + 1] ?? "hidden"));
+                foreach (Match img in Regex.Matches(body, "<img[^>]*src=\"([^\"]*)\""))
+                    Assert.True(site.Get(img.Groups[1].Value).Status == 200, p[0] + ": no image " + img.Groups[1].Value);
+                Assert.True(p.Length > 1 || body.Contains("<img"), p[0] + " draws no image");
             }
         }
     }
