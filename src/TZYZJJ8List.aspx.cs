@@ -975,6 +975,7 @@ namespace BraraRia.CableSalesQuote
                 tpParams.AddString("TJYZID", sTJYZID);
                 tpParams.AddString("TJYZMC", sTJYZMC);
                 tpParams.AddString("LY", "JGB");
+                tpParams.AddString("TJYS", "8");
 
                 OpenDialog(tpParams);
             }

@@ -185,8 +185,10 @@ namespace BraraRia.CableSalesQuote
                         ssql.Add(" insert into XLXSBJDYZZA(XLXSBJDYZZA_JGBID,XLXSBJDYZZA_XLXHID,XLXSBJDYZZA_XLGGID,XLXSBJDYZZA_DYDJID,XLXSBJDYZZA_XLBZID,XLXSBJDYZZA_YZID,XLXSBJDYZZA_YZZ,XLXSBJDYZZA_WHR,XLXSBJDYZZA_WHRID,XLXSBJDYZZA_WHSJ)");
                         // Key columns and YZZ values are copied from the source factor's rows; the
                         // target list ID, factor ID, maintainer and time come from parameters.
-                        ssql.Add(" select :XLXSBJDYZZA_JGBID,XLXSJGBYZZ1_XLXHID,XLXSJGBYZZ1_XLGGID,XLXSJGBYZZ1_DYDJID,XLXSJGBYZZ1_XLBZID,:XLXSBJDYZZA_YZID,XLXSJGBYZZ1_YZZ,:XLXSBJDYZZA_WHR,:XLXSBJDYZZA_WHRID,:XLXSBJDYZZA_WHSJ from XLXSJGBYZZ1 ");
-                        ssql.Add(" where XLXSJGBYZZ1_JGBID = :XLXSJGBYZZ1_JGBID and XLXSJGBYZZ1_YZID = :XLXSJGBYZZ1_YZID ");
+                        // The source is the table of the list that opened the dialog: rule 8 (TJYS "8") or rule 1.
+                        string sYZZ = PageParam.GetRTrimString("TJYS").Equals("8") ? "XLXSJGBYZZ8" : "XLXSJGBYZZ1";
+                        ssql.Add(string.Format(" select :XLXSBJDYZZA_JGBID,{0}_XLXHID,{0}_XLGGID,{0}_DYDJID,{0}_XLBZID,:XLXSBJDYZZA_YZID,{0}_YZZ,:XLXSBJDYZZA_WHR,:XLXSBJDYZZA_WHRID,:XLXSBJDYZZA_WHSJ from {0} ", sYZZ));
+                        ssql.Add(string.Format(" where {0}_JGBID = :XLXSJGBYZZ1_JGBID and {0}_YZID = :XLXSJGBYZZ1_YZID ", sYZZ));
                         ssql.ParamByName("XLXSBJDYZZA_JGBID").Value = sJGBID;
                         ssql.ParamByName("XLXSBJDYZZA_YZID").Value = cbxYZID.SelectedValue.Trim();
                         ssql.ParamByName("XLXSJGBYZZ1_JGBID").Value = txtJGBID.Value.Trim();
@@ -199,7 +201,8 @@ namespace BraraRia.CableSalesQuote
                         db.ExecSQL(ssql);
 
                         //因子调价完成后，根据产品表的状态 重组线缆规格调价表
-                        XLBJDUtils.SyncSpecHistoryAll(db, tSession);
+                        if (sYZZ.Equals("XLXSJGBYZZ8")) XLBJDUtils.SyncSpecHistoryByGroupYzz8(db, tSession);
+                        else XLBJDUtils.SyncSpecHistoryAll(db, tSession);
 
                     }
                     else

@@ -2,7 +2,7 @@
 // through the site (tests/data/rulewiring.sql records): on the query pages of 按型号电压主芯截面范围报价数量区间调报价
 // and 按型号规格电压调表价, a material-usage order number and 依材料清单查询未设置型号+电压 exclude each
 // other as either changes; on 按材料重量每吨加价调表价, 同步数据 copies the table's rows into the
-// quotation factor table of kind A.
+// quotation factor table of kind A, through the factor choice when two factors are of kind A.
 using System.Text.RegularExpressions;
 using Xunit;
 using static BraraRia.CableSalesQuote.Tests.SiteFixture;
@@ -59,6 +59,27 @@ namespace BraraRia.CableSalesQuote.Tests
             {
                 Scalar("delete from XLXSBJDYZZA where XLXSBJDYZZA_JGBID = 'A0000001' and XLXSBJDYZZA_YZID = 'BJ11';"
                     + " update XLXSBJDYZZA set XLXSBJDYZZA_YZID = 'BJ11' where XLXSBJDYZZA_JGBID = 'A0000001' and XLXSBJDYZZA_YZID = 'RWKEEP'");
+            }
+        }
+
+        [Fact]
+        public void SyncDataIntoAChosenQuotationFactorCopiesTheWeightSurcharge()
+        {
+            // With a second quote factor of kind A (RWA2 beside BJ11), 同步数据 opens the factor choice; RWA2 is chosen and confirmed.
+            Scalar("update XLXSTZYZ set XLXSTZYZ_TJYS = 'A' where XLXSTZYZ_MXBH = 'BJD' and XLXSTZYZ_YZID = 'RWA2'");
+            try
+            {
+                string url = Opened(site.PostBack(site.Get("TZYZJJ8List.aspx?p.JGBID=80000001&p.TJYZID=JZ02&UMID=100860096"), "ctl00$MasterLargeToolbar$btnTBSJ"));
+                SiteFixture.Response dialog = Typed(site.Get(url), "cbxYZID", "RWA2");
+                dialog.Body = dialog.Body.Replace("</form>", "<input type=\"hidden\" name=\"__CONFIRM_IsQD\" value=\"Y\"></form>");
+                Assert.Contains("同步成功", Messages(site.PostBack(dialog, "ctl00$MasterLargeToolbar$btnQD")));
+                Assert.Equal("RW-YJV 3×50 GB 0.6/1kV:260,RW-YJV 3×70 GB 0.6/1kV:320", Scalar("select string_agg(XLXSBJDYZZA_XLXHID||' '||XLXSBJDYZZA_XLGGID||' '||XLXSBJDYZZA_XLBZID||' '||XLXSBJDYZZA_DYDJID||':'||XLXSBJDYZZA_YZZ::float8, ','"
+                    + " order by XLXSBJDYZZA_XLGGID) from XLXSBJDYZZA where XLXSBJDYZZA_JGBID = 'A0000001' and XLXSBJDYZZA_YZID = 'RWA2'"));
+            }
+            finally
+            {
+                Scalar("update XLXSTZYZ set XLXSTZYZ_TJYS = ' ' where XLXSTZYZ_MXBH = 'BJD' and XLXSTZYZ_YZID = 'RWA2';"
+                    + " delete from XLXSBJDYZZA where XLXSBJDYZZA_JGBID = 'A0000001' and XLXSBJDYZZA_YZID = 'RWA2'");
             }
         }
 

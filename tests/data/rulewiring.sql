@@ -13,3 +13,9 @@ values ('80000001', 'RW08', 'RW-YJV', '3×70', 'GB', '0.6/1kV', 320);
 delete from xlxsbjylzdmx where xlxsbjylzdmx_sqdh = 'RWSQ01';
 insert into xlxsbjylzdmx (xlxsbjylzdmx_sqdh, xlxsbjylzdmx_xh, xlxsbjylzdmx_xlxhid, xlxsbjylzdmx_xlggid, xlxsbjylzdmx_xlbzid, xlxsbjylzdmx_dydjid)
 values ('RWSQ01', 1, 'RW-YJV', '3×70', 'GB', '8.7/15kV');
+-- A second quote factor (BJD) on table A0000001, RWA2, left without a kind: SyncDataIntoAChosenQuotationFactor sets it to
+-- kind A, so that 同步数据 has two kind A factors to choose from.
+delete from xlxstzyz where xlxstzyz_mxbh = 'BJD' and xlxstzyz_yzid = 'RWA2';
+insert into xlxstzyz (xlxstzyz_mxbh, xlxstzyz_yzid, xlxstzyz_tjyzid, xlxstzyz_yzmc, xlxstzyz_jjfs, xlxstzyz_xsxh, xlxstzyz_tjys, xlxstzyz_jgbid, xlxstzyz_mrtbyz, xlxstzyz_tjbzdyzz, xlxstzyz_tjbzxyzz, xlxstzyz_tjlx, xlxstzyz_tjmdid)
+values ('BJD', 'RWA2', 'RWA2', '试用每吨加价报价', 'JJ', 99, ' ', 'A0000001', ' ', 0, 0, 1, '0');
+delete from xlxsbjdyzza where xlxsbjdyzza_jgbid = 'A0000001' and xlxsbjdyzza_yzid = 'RWA2';
