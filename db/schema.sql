@@ -494,7 +494,7 @@ create table ht (
   ht_whsj timestamp,
   ht_wpid varchar(4),
   ht_xbgxy varchar(100),
-  ht_xkxh integer,
+  ht_xkxh varchar(100),
   ht_xmmc varchar(160),
   ht_xsbmid varchar(8),
   ht_xshtflid varchar(100),
