@@ -275,7 +275,7 @@ create table bjdljxhdzb (
   bjdljxhdzb_bjdxlxhid varchar(40),
   bjdljxhdzb_clqdxlxhid varchar(100),
   bjdljxhdzb_dydjid varchar(40),
-  bjdljxhdzb_ljjdz varchar(100)
+  bjdljxhdzb_ljjdz numeric(18,4)
 );
 
 create table bjdljzsbjrcblm (
