@@ -4535,10 +4535,10 @@ create table v_xlxsbjdclhq (
   v_xlxsbjdclhq_bjclid varchar(20),
   v_xlxsbjdclhq_bjdid varchar(40),
   v_xlxsbjdclhq_hsjg numeric(18,4),
-  v_xlxsbjdclhq_hsjg1 varchar(10),
+  v_xlxsbjdclhq_hsjg1 numeric(18,4),
   v_xlxsbjdclhq_hsjgf numeric(18,4),
   v_xlxsbjdclhq_id integer,
-  v_xlxsbjdclhq_jgbl1 varchar(10),
+  v_xlxsbjdclhq_jgbl1 numeric(18,4),
   v_xlxsbjdclhq_jgybjclid1 varchar(20),
   v_xlxsbjdclhq_timestamp timestamp,
   v_xlxsbjdclhq_tzrygh varchar(100),
@@ -4548,17 +4548,17 @@ create table v_xlxsbjdclhq (
   v_xlxsbjdclhq_whrid varchar(10),
   v_xlxsbjdclhq_whsj timestamp,
   v_xlxsbjdclhq_wsjg numeric(18,4),
-  v_xlxsbjdclhq_wsjg1 varchar(10),
+  v_xlxsbjdclhq_wsjg1 numeric(18,4),
   v_xlxsbjdclhq_wsjgf numeric(18,4)
 );
 
 create table v_xlxsbjdwlhq (
   v_xlxsbjdwlhq_bjdid varchar(40),
   v_xlxsbjdwlhq_hsjg numeric(18,4),
-  v_xlxsbjdwlhq_hsjg1 varchar(10),
+  v_xlxsbjdwlhq_hsjg1 numeric(18,4),
   v_xlxsbjdwlhq_hsjgf numeric(18,4),
   v_xlxsbjdwlhq_id integer,
-  v_xlxsbjdwlhq_jgbl1 varchar(10),
+  v_xlxsbjdwlhq_jgbl1 numeric(18,4),
   v_xlxsbjdwlhq_jgybjclid1 varchar(20),
   v_xlxsbjdwlhq_timestamp timestamp,
   v_xlxsbjdwlhq_tzrygh varchar(100),
@@ -4569,7 +4569,7 @@ create table v_xlxsbjdwlhq (
   v_xlxsbjdwlhq_whsj timestamp,
   v_xlxsbjdwlhq_wlid varchar(20),
   v_xlxsbjdwlhq_wsjg numeric(18,4),
-  v_xlxsbjdwlhq_wsjg1 varchar(10),
+  v_xlxsbjdwlhq_wsjg1 numeric(18,4),
   v_xlxsbjdwlhq_wsjgf numeric(18,4)
 );
 
