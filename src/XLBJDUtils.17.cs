@@ -92,7 +92,7 @@ namespace BraraRia.CableSalesQuote
             dberp.ExecSQL(SQL);
         }
 
-        public static void InsertVersionedQuoteItemPrices(TDatabase dberp, SqlBuilder SQL, string sBJDID, string sWLVID, string sCLVID, CMISproSession tSession,
+        public static void InsertVersionedQuoteItemPrices(TDatabase dberp, SqlBuilder SQL, string sBJDID, string sCLVID, string sWLVID, CMISproSession tSession,
             string sJGBID, string sBJRQ, string sWHR, string sWHRID)
         {
             SQL.Clear();
