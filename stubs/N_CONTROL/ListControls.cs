@@ -108,6 +108,10 @@ namespace BraraRia.N_CONTROL
             set { ViewState["Tag"] = value; }
         }
 
+        /// <summary>A combo the page disables is drawn disabled (not only greyed by class), so the user
+        /// cannot pick another value; the browser then posts none and the selection stays as the page set it.</summary>
+        public override bool SupportsDisabledAttribute { get { return true; } }
+
         private void ApplyPending()
         {
             // A combo the page emptied keeps the value until it has items again.
@@ -195,6 +199,9 @@ namespace BraraRia.N_CONTROL
         {
             SelectionMode = WC.ListSelectionMode.Multiple;
         }
+
+        /// <summary>Drawn disabled when the page disables it, as the combo.</summary>
+        public override bool SupportsDisabledAttribute { get { return true; } }
 
         /// <summary>A value set before the items are there (kept over postbacks until they are).</summary>
         private string pendingValue
