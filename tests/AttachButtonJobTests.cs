@@ -27,9 +27,12 @@ namespace BraraRia.CableSalesQuote.Tests
         [Fact]
         public void SavedQuoteAttachesAFileAndCountsIt()
         {
-            SiteFixture.Response card = site.Get("XLBJDInfo.aspx?_action=ADD&UMID=100860000");
+            SiteFixture.Response card;
+            DefaultCategory("QA01");
+            try { card = site.Get("XLBJDInfo.aspx?_action=ADD&UMID=100860000"); }
+            finally { DefaultCategory(""); }
             Assert.DoesNotContain(Button, card.Body);
-            card = site.PostBack(Typed(site.PostBack(Typed(card, P + "CategoryCombo", "QA01"), P + "CategoryCombo"), P + "txtCustomer", "附件客户"), "ctl00$btnStdSave");
+            card = site.PostBack(Typed(card, P + "txtCustomer", "附件客户"), "ctl00$btnStdSave");
             string id = Regex.Match(Regex.Match(card.Body, "<input[^>]*name=\"ctl00\\$MasterCenter\\$txtBJDID\"[^>]*>").Value, "value=\"([^\"]+)\"").Groups[1].Value;
             try
             {

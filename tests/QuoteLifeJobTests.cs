@@ -34,8 +34,9 @@ namespace BraraRia.CableSalesQuote.Tests
             Clear();
             try
             {
+                DefaultCategory("QA01");
                 SiteFixture.Response card = site.Get("XLBJDInfo.aspx?_action=ADD&UMID=100860000");
-                card = site.PostBack(Typed(site.PostBack(Typed(card, P + "CategoryCombo", "QA01"), P + "CategoryCombo"), P + "txtCustomer", "流程提交客户"), "ctl00$btnStdSave");
+                card = site.PostBack(Typed(card, P + "txtCustomer", "流程提交客户"), "ctl00$btnStdSave");
                 card = site.PostBack(card, "ctl00$btnStdWorkflow");
                 Assert.Contains("提交成功", Messages(card));
                 Assert.Equal("0030", Scalar("select XLXSBJD_WPID from XLXSBJD where " + Row));
@@ -45,7 +46,7 @@ namespace BraraRia.CableSalesQuote.Tests
                 Assert.Equal("ZZZZ", Scalar("select XLXSBJD_WPID from XLXSBJD where " + Row));
                 Assert.Equal("结束", Step(card));
             }
-            finally { Clear(); }
+            finally { Clear(); DefaultCategory(""); }
         }
     }
 }

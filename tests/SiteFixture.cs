@@ -67,6 +67,10 @@ namespace BraraRia.CableSalesQuote.Tests
         /// <summary>A page's answer as its messages read (script strings unescaped, entities decoded).</summary>
         public static string Messages(Response page) { return WebUtility.HtmlDecode(Regex.Unescape(page.Body)); }
 
+        /// <summary>Sets option BJU019 (默认报价分类), the category a new quote card gives its quote (its category
+        /// combo is locked there); "" gives the first category of the list.</summary>
+        public static void DefaultCategory(string category) { Scalar("update sysoption set sysoption_value = '" + category + "' where sysoption_opid = 'BJU019'"); }
+
         public SiteFixture()
         {
             string site = Path.Combine(Root, "site");
