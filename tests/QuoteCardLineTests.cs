@@ -53,7 +53,8 @@ namespace BraraRia.CableSalesQuote.Tests
         public void LinesTypedBeforeAPaymentTermChangeAreSaved()
         {
             // Term 999 has no rule value; term 60 adds 2.5: 80000 + 7.5 + 2.5 + 5 = 80015 a Km (95015 for 3×150).
-            SiteFixture.Response card = site.PostBack(Typed(NewQuote("999"), "ctl00$MasterCenter$cbxFKQXNR", "60"), "ctl00$MasterCenter$cbxFKQXNR");
+            // A new card locks its term once it has lines, so the term is changed on the quote once saved.
+            SiteFixture.Response card = site.PostBack(Typed(site.PostBack(NewQuote("999"), "ctl00$btnStdSave"), "ctl00$MasterCenter$cbxFKQXNR", "60"), "ctl00$MasterCenter$cbxFKQXNR");
             Assert.Contains("重新计算了报价", card.Body);
             string id = QuoteId(site.PostBack(card, "ctl00$btnStdSave"));
             Assert.Equal("GB|80015.00|160030.00;GB|95015.00|95015.00", Lines(id));
