@@ -31,8 +31,10 @@ namespace BraraRia.CableSalesQuote.Tests
         /// (YJV 3×120 2 Km, YJV 3×150 1 Km; the standard as the grid gives it), not saved.</summary>
         private SiteFixture.Response NewQuote(string term)
         {
-            SiteFixture.Response card = site.Get("XLBJDInfo.aspx?_action=ADD&UMID=100860000");
-            card = site.PostBack(Typed(card, "ctl00$MasterCenter$CategoryCombo", "QA01"), "ctl00$MasterCenter$CategoryCombo");
+            SiteFixture.Response card;
+            DefaultCategory("QA01");
+            try { card = site.Get("XLBJDInfo.aspx?_action=ADD&UMID=100860000"); }
+            finally { DefaultCategory(""); }
             card = site.PostBack(Typed(card, "ctl00$MasterCenter$cbxFKQXNR", term), "ctl00$MasterCenter$cbxFKQXNR");
             card = Typed(Typed(card, "ctl00$MasterCenter$txtTJ", "65000"), "ctl00$MasterCenter$txtCustomer", "行测试客户");
             card = site.PostBack(site.PostBack(card, "ctl00$MasterCenter$grdQuotationItems", "Insert"), "ctl00$MasterCenter$grdQuotationItems", "Insert");
@@ -51,7 +53,8 @@ namespace BraraRia.CableSalesQuote.Tests
         public void LinesTypedBeforeAPaymentTermChangeAreSaved()
         {
             // Term 999 has no rule value; term 60 adds 2.5: 80000 + 7.5 + 2.5 + 5 = 80015 a Km (95015 for 3×150).
-            SiteFixture.Response card = site.PostBack(Typed(NewQuote("999"), "ctl00$MasterCenter$cbxFKQXNR", "60"), "ctl00$MasterCenter$cbxFKQXNR");
+            // A new card locks its term once it has lines, so the term is changed on the quote once saved.
+            SiteFixture.Response card = site.PostBack(Typed(site.PostBack(NewQuote("999"), "ctl00$btnStdSave"), "ctl00$MasterCenter$cbxFKQXNR", "60"), "ctl00$MasterCenter$cbxFKQXNR");
             Assert.Contains("重新计算了报价", card.Body);
             string id = QuoteId(site.PostBack(card, "ctl00$btnStdSave"));
             Assert.Equal("GB|80015.00|160030.00;GB|95015.00|95015.00", Lines(id));
