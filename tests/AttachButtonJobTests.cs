@@ -27,10 +27,7 @@ namespace BraraRia.CableSalesQuote.Tests
         [Fact]
         public void SavedQuoteAttachesAFileAndCountsIt()
         {
-            SiteFixture.Response card;
-            DefaultCategory("QA01");
-            try { card = site.Get("XLBJDInfo.aspx?_action=ADD&UMID=100860000"); }
-            finally { DefaultCategory(""); }
+            SiteFixture.Response card = site.NewQuoteCard("QA01");
             Assert.DoesNotContain(Button, card.Body);
             card = site.PostBack(Typed(card, P + "txtCustomer", "附件客户"), "ctl00$btnStdSave");
             string id = Regex.Match(Regex.Match(card.Body, "<input[^>]*name=\"ctl00\\$MasterCenter\\$txtBJDID\"[^>]*>").Value, "value=\"([^\"]+)\"").Groups[1].Value;

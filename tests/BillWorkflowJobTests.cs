@@ -68,10 +68,7 @@ namespace BraraRia.CableSalesQuote.Tests
         [Fact]
         public void SavedQuoteKeepsItsStepAndPaymentTermOverARefresh()
         {
-            SiteFixture.Response card;
-            DefaultCategory("QA01");
-            try { card = site.Get("XLBJDInfo.aspx?_action=ADD&UMID=100860000"); }
-            finally { DefaultCategory(""); }
+            SiteFixture.Response card = site.NewQuoteCard("QA01");
             card = site.PostBack(Typed(card, P + "cbxFKQXNR", "60"), P + "cbxFKQXNR");
             card = site.PostBack(Typed(card, P + "txtCustomer", "付款期限刷新客户"), "ctl00$btnStdSave");
             string id = Regex.Match(Regex.Match(card.Body, "<input[^>]*name=\"ctl00\\$MasterCenter\\$txtBJDID\"[^>]*>").Value, "value=\"([^\"]+)\"").Groups[1].Value;

@@ -66,10 +66,7 @@ namespace BraraRia.CableSalesQuote.Tests
         {
             // A quote of category QA01 (tests/data/zqa.sql) with one line in colour TZB (tests/data/tzyzbj.sql).
             const string P = "ctl00$MasterCenter$", Grid = "ctl00$MasterCenter$grdQuotationItems$v";
-            SiteFixture.Response card;
-            DefaultCategory("QA01");
-            try { card = site.Get("XLBJDInfo.aspx?_action=ADD&UMID=100860000"); }
-            finally { DefaultCategory(""); }
+            SiteFixture.Response card = site.NewQuoteCard("QA01");
             card = site.PostBack(Typed(card, P + "cbxFKQXNR", "60"), P + "cbxFKQXNR");
             card = site.PostBack(Typed(Typed(card, P + "txtTJ", "65000"), P + "txtCustomer", "颜色测试客户"), P + "grdQuotationItems", "Insert");
             foreach (string[] cell in new[] { new[] { "0_5", "YJV" }, new[] { "0_6", "3×120" }, new[] { "0_9", "0.6/1kV" }, new[] { "0_10", "TZB" }, new[] { "0_22", "2" } })

@@ -31,10 +31,7 @@ namespace BraraRia.CableSalesQuote.Tests
         /// (YJV 3×120 2 Km, YJV 3×150 1 Km; the standard as the grid gives it), not saved.</summary>
         private SiteFixture.Response NewQuote(string term)
         {
-            SiteFixture.Response card;
-            DefaultCategory("QA01");
-            try { card = site.Get("XLBJDInfo.aspx?_action=ADD&UMID=100860000"); }
-            finally { DefaultCategory(""); }
+            SiteFixture.Response card = site.NewQuoteCard("QA01");
             card = site.PostBack(Typed(card, "ctl00$MasterCenter$cbxFKQXNR", term), "ctl00$MasterCenter$cbxFKQXNR");
             card = Typed(Typed(card, "ctl00$MasterCenter$txtTJ", "65000"), "ctl00$MasterCenter$txtCustomer", "行测试客户");
             card = site.PostBack(site.PostBack(card, "ctl00$MasterCenter$grdQuotationItems", "Insert"), "ctl00$MasterCenter$grdQuotationItems", "Insert");

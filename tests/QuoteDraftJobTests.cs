@@ -26,8 +26,7 @@ namespace BraraRia.CableSalesQuote.Tests
             Scalar(clear);
             try
             {
-                DefaultCategory("QT01");
-                SiteFixture.Response card = site.Get("XLBJDInfo.aspx?UMID=100860000&_action=ADD");
+                SiteFixture.Response card = site.NewQuoteCard("QT01");
                 Assert.Contains("保存成功", site.PostBack(Typed(Typed(card, "txtCustomer", "草稿报价客户"), "txtXM", "草稿项目一期"), "ctl00$btnStdSave").Body);
                 // Not submitted: it stands at its first step, awaiting its author; its project is kept.
                 Assert.Equal("0010|,ADMIN,|草稿项目一期", Scalar("select XLXSBJD_WPID||'|'||XLXSBJD_WFAWAITER||'|'||XLXSBJD_XMMC from XLXSBJD where XLXSBJD_KH = '草稿报价客户'"));
@@ -36,7 +35,7 @@ namespace BraraRia.CableSalesQuote.Tests
                 foreach (string button in new[] { "btnBJ", "btnMXOper", "btnPLTJNEW" })
                     Assert.Contains("id=\"ctl00_MasterLargeToolbar_" + button + "\" href=", view);
             }
-            finally { Scalar(clear); DefaultCategory(""); }
+            finally { Scalar(clear); }
         }
 
         [Fact]

@@ -34,8 +34,7 @@ namespace BraraRia.CableSalesQuote.Tests
             Clear();
             try
             {
-                DefaultCategory("QA01");
-                SiteFixture.Response card = site.Get("XLBJDInfo.aspx?_action=ADD&UMID=100860000");
+                SiteFixture.Response card = site.NewQuoteCard("QA01");
                 card = site.PostBack(Typed(card, P + "txtCustomer", "流程提交客户"), "ctl00$btnStdSave");
                 card = site.PostBack(card, "ctl00$btnStdWorkflow");
                 Assert.Contains("提交成功", Messages(card));
@@ -46,7 +45,7 @@ namespace BraraRia.CableSalesQuote.Tests
                 Assert.Equal("ZZZZ", Scalar("select XLXSBJD_WPID from XLXSBJD where " + Row));
                 Assert.Equal("结束", Step(card));
             }
-            finally { Clear(); DefaultCategory(""); }
+            finally { Clear(); }
         }
     }
 }

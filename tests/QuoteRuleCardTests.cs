@@ -24,10 +24,7 @@ namespace BraraRia.CableSalesQuote.Tests
         /// (YJV 3×120, 2 Km), saved; its quote number.</summary>
         private string NewQuote(out SiteFixture.Response saved)
         {
-            SiteFixture.Response card;
-            DefaultCategory("QA01");
-            try { card = site.Get("XLBJDInfo.aspx?_action=ADD&UMID=100860000"); }
-            finally { DefaultCategory(""); }
+            SiteFixture.Response card = site.NewQuoteCard("QA01");
             card = site.PostBack(Typed(card, "ctl00$MasterCenter$cbxFKQXNR", "60"), "ctl00$MasterCenter$cbxFKQXNR");
             card = site.PostBack(Typed(Typed(card, "ctl00$MasterCenter$txtTJ", "65000"), "ctl00$MasterCenter$txtCustomer", "规则测试客户"),
                 "ctl00$MasterCenter$grdQuotationItems", "Insert");

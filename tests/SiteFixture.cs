@@ -67,9 +67,6 @@ namespace BraraRia.CableSalesQuote.Tests
         /// <summary>A page's answer as its messages read (script strings unescaped, entities decoded).</summary>
         public static string Messages(Response page) { return WebUtility.HtmlDecode(Regex.Unescape(page.Body)); }
 
-        /// <summary>Sets option BJU019 (默认报价分类), the category a new quote card gives its quote (its category
-        /// combo is locked there); "" gives the first category of the list.</summary>
-        public static void DefaultCategory(string category) { Scalar("update sysoption set sysoption_value = '" + category + "' where sysoption_opid = 'BJU019'"); }
 
         public SiteFixture()
         {
@@ -180,6 +177,15 @@ namespace BraraRia.CableSalesQuote.Tests
         }
 
         public Response Get(string path) { return Send(new Uri(new Uri(BaseUrl), path).ToString(), null); }
+
+        /// <summary>A new quote card of the given category: option BJU019 (默认报价分类) gives a new card its
+        /// category (the card locks its category combo); it is set back to "" (the first category) once open.</summary>
+        public Response NewQuoteCard(string category)
+        {
+            Scalar("update sysoption set sysoption_value = '" + category + "' where sysoption_opid = 'BJU019'");
+            try { return Get("XLBJDInfo.aspx?_action=ADD&UMID=100860000"); }
+            finally { Scalar("update sysoption set sysoption_value = '' where sysoption_opid = 'BJU019'"); }
+        }
 
         /// <summary>GET (or POST the form fields) with the session's cookies, following redirects.
         /// The first request of a page compiles it, hence the long timeout.</summary>

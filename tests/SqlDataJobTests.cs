@@ -20,10 +20,7 @@ namespace BraraRia.CableSalesQuote.Tests
         private string NewQuote()
         {
             const string grid = "ctl00$MasterCenter$grdQuotationItems$v0_";
-            SiteFixture.Response card;
-            DefaultCategory("SD02");
-            try { card = site.Get("XLBJDInfo.aspx?_action=ADD&UMID=100860000"); }
-            finally { DefaultCategory(""); }
+            SiteFixture.Response card = site.NewQuoteCard("SD02");
             card = site.PostBack(Typed(Typed(card, "ctl00$MasterCenter$txtTJ", "65000"), "ctl00$MasterCenter$txtCustomer", "电压调价客户"),
                 "ctl00$MasterCenter$grdQuotationItems", "Insert");
             foreach (string[] cell in new[] { new[] { "5", "YJV" }, new[] { "6", "3×120" }, new[] { "7", "GB" }, new[] { "9", "0.6/1kV" }, new[] { "22", "2" } })

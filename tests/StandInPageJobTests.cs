@@ -22,17 +22,15 @@ namespace BraraRia.CableSalesQuote.Tests
             Scalar(clear);
             try
             {
-                DefaultCategory("SP02");
-                SiteFixture.Response card = site.Get("XLBJDInfo.aspx?UMID=100860000&_action=ADD");
+                SiteFixture.Response card = site.NewQuoteCard("SP02");
                 Assert.Matches("<input[^>]*name=\"ctl00\\$MasterCenter\\$txtTJ\"[^>]*disabled", card.Body);
-                DefaultCategory("SP01");
-                card = site.Get("XLBJDInfo.aspx?UMID=100860000&_action=ADD");
+                card = site.NewQuoteCard("SP01");
                 Assert.DoesNotMatch("<input[^>]*name=\"ctl00\\$MasterCenter\\$txtTJ\"[^>]*disabled", card.Body);
                 SiteFixture.Response saved = site.PostBack(Typed(Typed(card, "txtTJ", "66000"), "txtCustomer", "铜价解锁客户"), "ctl00$btnStdSave");
                 Assert.Contains("保存成功", saved.Body);
                 Assert.Equal("SP01|66000", Scalar("select XLXSBJD_BJFLID||'|'||XLXSBJD_TJ from XLXSBJD where XLXSBJD_KH = '铜价解锁客户'"));
             }
-            finally { Scalar(clear); DefaultCategory(""); }
+            finally { Scalar(clear); }
         }
 
         [Fact]
