@@ -72,6 +72,7 @@ namespace BraraRia.CableSalesQuote.Tests
                 new[] { "PriceFactorImportPage3.aspx?p.JGBID=A0000001", "InsertNewCheck", "插入记录" },
                 new[] { "BJCPFZGX_SZFZFInfo.aspx?p.BJDID=MTBJD00001&p.BJFLID=SA01&p.XLXHID=YJV&p.XLGGID=3%C3%97120&p.XLBZID=GB&p.DYDJID=0.6%2f1kV&p.txtOpen=x" },
                 new[] { "XLBJD_WBBJDANXXList.aspx?p.ANLX=01" },
+                new[] { "BJYFJZQJInfo.aspx", "GtLabelWeight", "计重区间上限" },
             };
             foreach (string[] p in pages)
             {
