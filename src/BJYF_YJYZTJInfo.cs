@@ -338,6 +338,14 @@ namespace BraraRia.CableSalesQuote
             pageParam.UrlPath = "BJYF_YJYZInfo.aspx";
             pageParam.AddString("XLXSBJDQYFZB_XZQHID", this.txtXZQHID.Value.Trim());
             pageParam.AddString("XLXSBJDQYFZB_YFJSFS", "1");
+            // The card shows and saves back the region's lower limit only as it is handed in, as the list hands it.
+            TDatabase db = TContextDatabases.GetDatabase("DBERP");
+            SqlBuilder query = new SqlBuilder(db);
+            query.Add("select XLXSBJDQYFZB_DQYFXX from XLXSBJDQYFZB where XLXSBJDQYFZB_XZQHID=:pXZQHID and XLXSBJDQYFZB_YFJSFS='1'");
+            query.ParamByName("pXZQHID").Value = this.txtXZQHID.Value.Trim();
+            DataSet ds = db.OpenDataSet(query);
+            if (ds.Tables[0].Rows.Count > 0)
+                pageParam.AddString("XLXSBJDQYFZB_DQYFXX", ds.Tables[0].Rows[0]["XLXSBJDQYFZB_DQYFXX"].ToString().Trim());
             pageParam.AddString("FROMBJD", "Y");
             pageParam.AddString("RLBDO", "N");
             this.OpenFuncModuleDialog(100860071, pageParam, this.btnRefresh.ClientID);

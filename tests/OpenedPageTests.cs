@@ -66,6 +66,19 @@ namespace BraraRia.CableSalesQuote.Tests
         }
     
         [Fact]
+        public void RatesEditedFromTheQuotesFreightDialogKeepTheRegionsLowerLimit()
+        {
+            // The quote's freight dialog opens its region's rates (运价); the card shows the region's
+            // lower limit and its 确定 saves the rates typed and the limit back.
+            SiteFixture.Response dialog = site.Get("BJYF_YJYZTJInfo.aspx?p.BJDID=OPBJD00002&UMID=100860000");
+            SiteFixture.Response card = site.Get(Opened(site.PostBack(dialog, "ctl00$MasterLargeToolbar$linkYJ")));
+            card = Typed(Typed(card, Band(card, "T1", 2), "175"), Band(card, "T2", 2), "145");
+            site.PostBack(card, "ctl00$btnStdOK");
+            Assert.Equal("175.0000", Scalar("select xlxsbjdqyfb_yfdj from xlxsbjdqyfb where xlxsbjdqyfb_xzqhid = '530000' and xlxsbjdqyfb_yfjzqh = 'T1'"));
+            Assert.Equal("650.0000", Scalar("select xlxsbjdqyfzb_dqyfxx from xlxsbjdqyfzb where xlxsbjdqyfzb_xzqhid = '530000' and xlxsbjdqyfzb_yfjsfs = '1'"));
+        }
+
+        [Fact]
         public void PastedContentImportReachesTheOutsideQuoteLines()
         {
             // Module 100860043's 复制内容导入 keeps the import's user|time in the list and opens the

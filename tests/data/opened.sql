@@ -6,6 +6,17 @@ delete from xlxsbjdqyfzb where xlxsbjdqyfzb_xzqhid in ('110000', '310000');
 insert into xlxsbjyfjzqj (xlxsbjyfjzqj_yfjzqh, xlxsbjyfjzqj_yfjzqjmc, xlxsbjyfjzqj_yfjzxx, xlxsbjyfjzqj_yfjzsx, xlxsbjyfjzqj_yfjsgs) values
   ('T1', '0-5吨', 0, 5, '运价*运重'), ('T2', '5吨以上', 5, 0, '运价*运重');
 
+-- Region 530000 priced by rate and weight (method 1) at 100/80 a ton with a lower limit of 650, and
+-- quote OPBJD00002 (2 t) to it, whose freight dialog (BJYF_YJYZTJInfo) opens the region's rates.
+delete from xzqh where xzqh_xzqhid = '530000';
+insert into xzqh (xzqh_xzqhid, xzqh_fid, xzqh_province, xzqh_city, xzqh_county, xzqh_ssjc) values ('530000', '86', '云南省', '', '', '滇');
+delete from xlxsbjdqyfb where xlxsbjdqyfb_xzqhid = '530000';
+delete from xlxsbjdqyfzb where xlxsbjdqyfzb_xzqhid = '530000';
+insert into xlxsbjdqyfzb (xlxsbjdqyfzb_xzqhid, xlxsbjdqyfzb_yfjsfs, xlxsbjdqyfzb_dqyfxx) values ('530000', '1', 650);
+insert into xlxsbjdqyfb (xlxsbjdqyfb_xzqhid, xlxsbjdqyfb_yfjzqh, xlxsbjdqyfb_yfdj) values ('530000', 'T1', 100), ('530000', 'T2', 80);
+delete from xlxsbjd where xlxsbjd_bjdid = 'OPBJD00002';
+insert into xlxsbjd (xlxsbjd_bjdid, xlxsbjd_bjflid, xlxsbjd_bjrq, xlxsbjd_xzqhid, xlxsbjd_zzl, xlxsbjd_whr, xlxsbjd_whrid, xlxsbjd_whsj) values ('OPBJD00002', 'SA01', '2026-12-13', '530000', 2000, '系统管理员', 'ADMIN', '2026-12-13 13:00:00');
+
 
 -- A quote of two lines (one bought in) whose price difference to the table price XLBJD_BJLRList lists.
 delete from xlxsbjdmx where xlxsbjdmx_bjdid = 'OPBJD00001';
