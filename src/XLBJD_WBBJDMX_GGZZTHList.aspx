@@ -15,10 +15,10 @@
                 </asp:CommandField>
                 <asp:TemplateField>
                     <HeaderTemplate>
-                        <%# myPubCTL.GridViewMultiCheckBoxTitleRender(((TGridViewEx)((System.Web.UI.TemplateControl)this).Parent.Parent))%>
+                        <%# myPubCTL.GridViewMultiCheckBoxTitleRender(((TGridViewEx)((System.Web.UI.Control)Container).Parent.Parent))%>
                     </HeaderTemplate>
                     <ItemTemplate>
-                        <%# myPubCTL.GridViewMultiCheckBoxRender(((System.Web.UI.Control)this), ((System.Web.UI.WebControls.GridViewRow)this.BindingContainer).DataItemIndex)%>
+                        <%# myPubCTL.GridViewMultiCheckBoxRender(((System.Web.UI.Control)Container), ((System.Web.UI.WebControls.GridViewRow)Container).DataItemIndex)%>
                     </ItemTemplate>
                     <HeaderStyle HorizontalAlign="Center" Width="3%" Wrap="False" />
                     <ItemStyle HorizontalAlign="Center" Width="2%" Wrap="False" />

@@ -1,5 +1,6 @@
 // The replacement schemes the Excel import of outside quotes applies (XLWBBJDANXX), kept through
-// their list XLBJD_WBBJDANXXList (p.ANLX=01: the model schemes) and its card XLBJD_WBBJDANXXInfo.
+// their list XLBJD_WBBJDANXXList (p.ANLX=01: the model schemes) and its card XLBJD_WBBJDANXXInfo;
+// the spec replacements' list XLBJD_WBBJDMX_GGZZTHList.
 using Xunit;
 using static BraraRia.CableSalesQuote.Tests.SiteFixture;
 
@@ -34,6 +35,15 @@ namespace BraraRia.CableSalesQuote.Tests
                 Assert.Equal("01|0|7", Scalar(rows));
             }
             finally { Scalar(clear); }
+        }
+
+        [Fact]
+        public void SpecReplacementListDrawsItsRows()
+        {
+            // The list's tick column is bound in each row (as XLBJD_WBBJDANXXList's).
+            Scalar("insert into xlxsbjdxthdzqd (xlxsbjdxthdzqd_xh, xlxsbjdxthdzqd_thlx, xlxsbjdxthdzqd_thqggzf, xlxsbjdxthdzqd_thhggzf) values ('901', 'GGZZTH', 'OQB-3x', 'OQB-3X')");
+            try { Assert.Contains("OQB-3X", site.Get("XLBJD_WBBJDMX_GGZZTHList.aspx").Body); }
+            finally { Scalar("delete from xlxsbjdxthdzqd where xlxsbjdxthdzqd_xh = '901'"); }
         }
     }
 }
