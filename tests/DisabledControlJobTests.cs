@@ -1,5 +1,5 @@
 // A control the code disables cannot be changed: it is drawn disabled, and the value the code set
-// is the one saved.
+// is the one saved. A lock the code set for one state is lifted in the next (新增 after editing).
 using Xunit;
 using static BraraRia.CableSalesQuote.Tests.SiteFixture;
 
@@ -29,6 +29,40 @@ namespace BraraRia.CableSalesQuote.Tests
             {
                 Scalar("delete from xlxstzyz where xlxstzyz_mxbh='BJD' and xlxstzyz_yzid='BJ11'; insert into xlxstzyz select * from json_populate_record(null::xlxstzyz, '" + factor.Replace("'", "''") + "')");
             }
+        }
+
+        [Fact]
+        public void UsageCardsNewRecordPicksItsTableAfterALockedOne()
+        {
+            // SA-YJV22 3×95 (tests/data/cardsa.sql) has quantities, so editing it locks its table; 新增 on
+            // the same card then picks the new record's own.
+            const string P = "ctl00$MasterCenter$", Row = "XLXSCLQD_XLXHID = 'SA-YJV22' and XLXSCLQD_XLGGID = '3×185'";
+            try
+            {
+                SiteFixture.Response card = site.Get("CLYLInfo.aspx?p.XLXSCLQD_XLXHID=SA-YJV22&p.XLXSCLQD_XLGGID=" + System.Uri.EscapeDataString("3×95")
+                    + "&p.XLXSCLQD_XLBZID=GB&p.XLXSCLQD_DYDJID=0.6%2f1kV&_action=Edit&UMID=100860014");
+                Assert.Matches("<select[^>]*name=\"ctl00\\$MasterCenter\\$cbxJGCZB\"[^>]*\\sdisabled=", card.Body);
+                card = site.PostBack(Typed(site.PostBack(card, "ctl00$btnStdNew"), P + "cbxXLXHID", "SA-YJV22"), P + "cbxXLXHID");
+                foreach (string[] f in new[] { new[] { "txtXLGGID", "3×185" }, new[] { "cbxXLBZID", "GB" }, new[] { "cbxDYDJID", "0.6/1kV" }, new[] { "cbxJGCZB", "MTJG01|1" } })
+                    card = Typed(card, P + f[0], f[1]);
+                Assert.Contains("保存成功", Messages(site.PostBack(site.PostBack(card, P + "cbxJGCZB"), "ctl00$btnStdSave")));
+                Assert.Equal("MTJG01", Scalar("select XLXSCLQD_JGCZBID from XLXSCLQD where " + Row));
+            }
+            finally
+            {
+                foreach (string t in new[] { "WFLOG", "WFWORK", "WFINST" })
+                    Scalar("delete from " + t + " where " + t + "_WFID = 'XLXSBJCLYL' and " + t + "_WFINST in (select XLXSCLQD_WFINST from XLXSCLQD where " + Row + ")");
+                Scalar("delete from XLXSCLQD where " + Row);
+            }
+        }
+
+        [Fact]
+        public void NewQuoteTakesItsTaxFlagAfterAnEditedOne()
+        {
+            // The quote card locks 含税 while a quote is edited; a new quote on the same card sets it.
+            SiteFixture.Response card = site.Get("XLBJDInfo.aspx?p.XLXSBJD_BJDID=DDBJD00001&_action=Edit&UMID=100860000");
+            Assert.Matches("<input[^>]*name=\"ctl00\\$MasterCenter\\$TaxInclusiveCheck\"[^>]*\\sdisabled=", card.Body);
+            Assert.DoesNotMatch("<input[^>]*name=\"ctl00\\$MasterCenter\\$TaxInclusiveCheck\"[^>]*\\sdisabled=", site.PostBack(card, "ctl00$btnStdNew").Body);
         }
     }
 }

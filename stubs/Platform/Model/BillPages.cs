@@ -201,8 +201,14 @@ namespace BraraRia.N_MODEL.Page
                 // values OnNewRecorder/LoadRecord set (a view keeps only the current value).
                 SetComboxItems();
             }
+            // A postback runs the page's rules again for the state going on (its inputs are not
+            // set back to the first state's, as when a state begins).
+            midState = IsPostBack;
             SetControlState();
+            midState = false;
         }
+
+        private bool midState;
 
 
         /// <summary>Takes the values handed in the URL into the header's columns of the same name.</summary>
@@ -415,7 +421,8 @@ namespace BraraRia.N_MODEL.Page
         }
 
         /// <summary>Browsing leaves the header read-only and hides save; a new or edited bill starts
-        /// from its header enabled (a lock the page set for another state is not kept), then the page's rules.</summary>
+        /// from its header enabled and its other inputs as in the page's first state (a lock the page
+        /// set for another state is not kept), then the page's rules.</summary>
         protected override void SetControlState()
         {
             if (CurMaster == null) return;
@@ -423,6 +430,7 @@ namespace BraraRia.N_MODEL.Page
             CurMaster.ClearStateHidden();
             if (browse) CurMaster.HideForState("Save");
             if (IsNewBill) { CurMaster.HideForState("Delete"); CurMaster.HideForState("Workflow"); CurMaster.HideForState("Attach"); }
+            if (!midState) EntityValues.EnableAsFirstState(ViewState, this);
             if (CurEntity != null) EntityValues.SetEnabled(CurEntity.Columns, this, !browse);
         }
 

@@ -207,6 +207,18 @@ namespace BraraRia.N_MODEL.Page
             }
         }
 
+        /// <summary>Gives the inputs below root (text, list and check boxes, outside grid rows) the
+        /// enabling of the page's first state: the first call notes in state those enabled then,
+        /// each later one enables them again, so a lock the page's rules set for one state is not
+        /// kept in the next (the inputs the page disabled before its first state stay as they are).</summary>
+        public static void EnableAsFirstState(System.Web.UI.StateBag state, System.Web.UI.Control root)
+        {
+            IEnumerable<System.Web.UI.WebControls.WebControl> inputs = Descendants<System.Web.UI.WebControls.WebControl>(root).Where(c => (c is TextBox || c is ListControl || c is CheckBox) && !(c.NamingContainer is IDataItemContainer));
+            string first = state["__FirstStateEnabled"] as string;
+            if (first == null) state["__FirstStateEnabled"] = "|" + string.Join("|", inputs.Where(c => c.Enabled).Select(c => c.UniqueID)) + "|";
+            else foreach (System.Web.UI.WebControls.WebControl c in inputs) if (first.Contains("|" + c.UniqueID + "|")) c.Enabled = true;
+        }
+
         /// <summary>The controls of type T anywhere below root, in page order.</summary>
         public static IEnumerable<T> Descendants<T>(System.Web.UI.Control root) where T : System.Web.UI.Control
         {

@@ -714,11 +714,13 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
             SetControlState();
         }
 
-        /// <summary>Enables the inputs and the toolbar for the card's state (viewing is read-only).</summary>
+        /// <summary>Enables the record's inputs and the toolbar for the card's state (viewing is read-only);
+        /// the other inputs start from their enabling in the page's first state, then the page's rules.</summary>
         protected override void SetControlState()
         {
             if (CurMaster == null) return;
             bool edit = ToolbarState();
+            EntityValues.EnableAsFirstState(ViewState, this);
             if (CurEntity != null) EntityValues.SetEnabled(CurEntity.Columns, this, edit);
         }
 
