@@ -777,7 +777,13 @@ namespace BraraRia.CableSalesQuote
             {
                 PriceTableBox.Tag = gtComboBox.DTagStates.dtsEmpty;
             }
+            setcbxMRTBYZ();
+            base.SetComboxItems();
+        }
 
+        /// <summary>The default factor's choices for the rule chosen.</summary>
+        private void setcbxMRTBYZ()
+        {
             DefaultFactorBox.Items.Clear();
             DefaultFactorBox.Items.Add(new ListItem("", ""));
             TDatabase dbERP = TContextDatabases.GetDatabase("DBERP");
@@ -806,7 +812,6 @@ namespace BraraRia.CableSalesQuote
                     DefaultFactorBox.Items.Add(new ListItem(strYZMC, strYZID));
                 }
             }
-            base.SetComboxItems();                  
         }
         #endregion
 
@@ -1058,6 +1063,9 @@ namespace BraraRia.CableSalesQuote
             {
                 PriceTableBox.Tag = gtComboBox.DTagStates.dtsEmpty;
             }
+            // The default factor follows the rule as on loading (its choices, and SetControlState's enabling).
+            setcbxMRTBYZ();
+            DefaultFactorBox.Enabled = tjys.Equals("1") || tjys.Equals("4") || tjys.Equals("8") || tjys.Equals("9");
         }
 
         protected void cbxTYZZYZID_SelectedIndexChanged(object sender, EventArgs e)

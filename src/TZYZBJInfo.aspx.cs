@@ -191,7 +191,7 @@ namespace BraraRia.CableSalesQuote
                 txtZXYZZ.DecimalPlaces = 2;
             }
 
-            // A default rule factor applies only to rules 7, E and A. SetComboxItems fills that
+            // A default rule factor applies only to rules 7, E and A. setcbxMRTBYZ fills that
             // list only for these rules.
             if (!cbxTJYS.SelectedValue.Trim().Equals("7") && !cbxTJYS.SelectedValue.Trim().Equals("E") && !cbxTJYS.SelectedValue.Trim().Equals("A"))
                 cbxMRTBYZ.Enabled = false;
@@ -845,7 +845,13 @@ namespace BraraRia.CableSalesQuote
             drpMRTJFW.Items.Add(new System.Web.UI.WebControls.ListItem("有表价产品", "1"));
             drpMRTJFW.Items.Add(new System.Web.UI.WebControls.ListItem("外购产品", "2"));
             drpMRTJFW.Items.Add(new System.Web.UI.WebControls.ListItem("非外购产品", "3"));
+            setcbxMRTBYZ();
+            base.SetComboxItems();
+        }
 
+        /// <summary>The default rule factor's choices for the rule chosen.</summary>
+        private void setcbxMRTBYZ()
+        {
             cbxMRTBYZ.Items.Clear();
             cbxMRTBYZ.Items.Add(new System.Web.UI.WebControls.ListItem("", ""));
             TDatabase db = TContextDatabases.GetDatabase("DBERP");
@@ -874,7 +880,6 @@ namespace BraraRia.CableSalesQuote
                     cbxMRTBYZ.Items.Add(new System.Web.UI.WebControls.ListItem(sYZMC, sYZID));
                 }
             }
-            base.SetComboxItems();
         }
 
         //初始化下拉框内容
@@ -1147,6 +1152,9 @@ namespace BraraRia.CableSalesQuote
                 chkSFFZF.Checked = false;
                 chkSFFZF.Enabled = false;
             }
+            // The default rule factor follows the rule as on loading (its choices, and SetControlState's enabling).
+            setcbxMRTBYZ();
+            cbxMRTBYZ.Enabled = sTYS.Equals("7") || sTYS.Equals("E") || sTYS.Equals("A");
         }
 
         protected void cbxTJLX_SelectedIndexChanged(object sender, EventArgs e)

@@ -1,5 +1,6 @@
 // A control the code disables cannot be changed: it is drawn disabled, and the value the code set
-// is the one saved. A lock the code set for one state is lifted in the next (新增 after editing).
+// is the one saved. A lock the code set for one state is lifted in the next (新增 after editing),
+// and with the rule it follows on the open card.
 using Xunit;
 using static BraraRia.CableSalesQuote.Tests.SiteFixture;
 
@@ -63,6 +64,25 @@ namespace BraraRia.CableSalesQuote.Tests
             SiteFixture.Response card = site.Get("XLBJDInfo.aspx?p.XLXSBJD_BJDID=DDBJD00001&_action=Edit&UMID=100860000");
             Assert.Matches("<input[^>]*name=\"ctl00\\$MasterCenter\\$TaxInclusiveCheck\"[^>]*\\sdisabled=", card.Body);
             Assert.DoesNotMatch("<input[^>]*name=\"ctl00\\$MasterCenter\\$TaxInclusiveCheck\"[^>]*\\sdisabled=", site.PostBack(card, "ctl00$btnStdNew").Body);
+        }
+
+        [Fact]
+        public void FactorCardsDefaultFactorFollowsTheRuleChosen()
+        {
+            // JZ03 (rule 3, tests/data/tzyzjj.sql) has no default factor; rule 4 takes one of the BJD factors of rule 7 (BJ08).
+            const string P = "ctl00$MasterCenter$";
+            string factor = Scalar("select row_to_json(x) from xlxstzyz x where xlxstzyz_mxbh='JZJ' and xlxstzyz_yzid='JZ03'");
+            try
+            {
+                SiteFixture.Response card = site.Get("TZYZJJInfo.aspx?p.XLXSTZYZ_MXBH=JZJ&p.XLXSTZYZ_YZID=JZ03&UMID=100860004&_action=Edit");
+                card = Typed(site.PostBack(Typed(card, P + "AdjustFactorTypeBox", "4"), P + "AdjustFactorTypeBox"), P + "DefaultFactorBox", "BJ08");
+                Assert.Contains("保存成功", Messages(site.PostBack(card, "ctl00$btnStdSave")));
+                Assert.Equal("4 BJ08", Scalar("select xlxstzyz_tjys||' '||xlxstzyz_mrtbyz from xlxstzyz where xlxstzyz_mxbh='JZJ' and xlxstzyz_yzid='JZ03'"));
+            }
+            finally
+            {
+                Scalar("delete from xlxstzyz where xlxstzyz_mxbh='JZJ' and xlxstzyz_yzid='JZ03'; insert into xlxstzyz select * from json_populate_record(null::xlxstzyz, '" + factor.Replace("'", "''") + "')");
+            }
         }
     }
 }
