@@ -61,19 +61,14 @@ namespace BraraRia.CableSalesQuote
 
             //增加状态
             txtANLX.Text = PageParam.GetRTrimString("FromANLX");
-            txtWHR.Text = tSession.UserName;
-            datWHSJ.Value = CMISproConvert.ConvertTime(System.DateTime.Now);
-            txtWHRID.Value = tSession.UserId;
+            SetMaintainerBoxes();
         }
 
         //复制操作后需要的处理
         protected override void OnCopyRecorder()
         {
             base.OnCopyRecorder();
-
-            txtWHR.Text = tSession.UserName;
-            txtWHRID.Value = tSession.UserId;
-            datWHSJ.Value = CMISproConvert.ConvertTime(System.DateTime.Now);
+            SetMaintainerBoxes();
         }
 
         override protected void SetControlState()
@@ -98,11 +93,16 @@ namespace BraraRia.CableSalesQuote
 
         override protected bool Master_BeforeSaveAction(object sender, EventArgs e)
         {
+            SetMaintainerBoxes();
+            return base.Master_BeforeSaveAction(sender, e);
+        }
+
+        /// <summary>维护人, 工号 and 维护时间: the user and now (the base sets them only for a table with UseWhr, which this entity is not).</summary>
+        private void SetMaintainerBoxes()
+        {
             txtWHR.Text = tSession.UserName;            //维护人
             txtWHRID.Value = tSession.UserId;           //维护人工号
-            datWHSJ.Text = CMISproConvert.ConvertTime(System.DateTime.Now);  //维护时间
-
-            return base.Master_BeforeSaveAction(sender, e);
+            datWHSJ.Value = CMISproConvert.ConvertTime(System.DateTime.Now);  //维护时间
         }
 
         public MasterSingleCard Master

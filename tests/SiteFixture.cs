@@ -67,7 +67,6 @@ namespace BraraRia.CableSalesQuote.Tests
         /// <summary>A page's answer as its messages read (script strings unescaped, entities decoded).</summary>
         public static string Messages(Response page) { return WebUtility.HtmlDecode(Regex.Unescape(page.Body)); }
 
-
         public SiteFixture()
         {
             string site = Path.Combine(Root, "site");
