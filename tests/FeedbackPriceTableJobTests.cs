@@ -49,6 +49,15 @@ namespace BraraRia.CableSalesQuote.Tests
         private const string Lines = " from xlxsbjdmx where xlxsbjdmx_bjdid = 'MFBJD0001'";
 
         [Fact]
+        public void RequestCardViewedOpensItsFeedbackList()
+        {
+            Reset();
+            SiteFixture.Response card = site.Get("XSYBJSQInfo.aspx?p.XLXSBJD_BJDID=MFBJD0001&_action=View&UMID=100860061");
+            Assert.Contains("id=\"ctl00_MasterLargeToolbar_btnBJFK\" href=", card.Body);
+            Assert.Contains(">75000.0000<", Opened(site.PostBack(card, "ctl00$MasterLargeToolbar$btnBJFK")).Body);
+        }
+
+        [Fact]
         public void MaterialTypedByIdIsSetOnTheLine()
         {
             Reset();
