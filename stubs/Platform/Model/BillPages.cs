@@ -623,14 +623,15 @@ namespace BraraRia.N_MODEL.Page
         }
 
         /// <summary>A new bill in place of the one shown (whose keys the URL gave: they are cleared,
-        /// so the page numbers the new bill when it is saved); its detail grids list the new bill's
-        /// lines, none, as on a card opened to add.</summary>
+        /// so the page numbers the new bill when it is saved); its combos are filled for it and its
+        /// detail grids list the new bill's lines, none, as on a card opened to add.</summary>
         private void Master_NewClick(object sender, EventArgs e)
         {
             if (CurEntity == null) return;
             ControlState = TControlState.Add;
             OnNewRecorder();
             ClearKeys();
+            SetComboxItems();
             GridDataBind();
             SetControlState();
         }

@@ -372,20 +372,22 @@ namespace BraraRia.N_MODEL.Page
 function SelectListRow(tr,i){var f=document.forms[0];var h=f.elements['" + SelField + @"'];if(h)h.value=i;
  var rows=tr.parentNode.rows;for(var r=0;r<rows.length;r++){rows[r].style.backgroundColor='';}tr.style.backgroundColor='#C6DBF7';window.__listKeys=tr.getAttribute('data-keys');}
 function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(card) + @"';if(!url)return;
- if(action=='INSERT'){var n=document.forms[0].elements['__LISTNEWURL'];location.href=n?n.value:url;return;}
+ var n=document.forms[0].elements['__LISTNEWURL'];if(action=='INSERT'){location.href=n?n.value:url;return;}
  if(!window.__listKeys){alert('请先选择一条记录！');return;}
  var a=action=='COPY'?'Add&Copy=Y':(action=='VIEW'?'View':'Edit');
- location.href=url+(url.indexOf('?')<0?'?':'&')+window.__listKeys+'&_action='+a+'&UMID=" + UMID + @"&ReturnUrl=" + back + @"';}";
+ location.href=url+(url.indexOf('?')<0?'?':'&')+window.__listKeys+'&_action='+a+'&UMID=" + UMID + @"&ReturnUrl=" + back + @"'+(n?'&ListNew='+encodeURIComponent(n.value):'');}";
             ClientScript.RegisterClientScriptBlock(typeof(SingleGridBase), "listjs", js, true);
         }
 
         /// <summary>URL of the card for an action ("Add", "Copy", "Edit", "View"), with the given
-        /// values (p.NAME=...) and the way back.</summary>
+        /// values (p.NAME=...) and the way back; the list's card opened for a record is also given
+        /// the list's 新增 (ListNew).</summary>
         protected string CardUrl(string action, TPageParams pp)
         {
             string card = action == "Add" ? "" : SelectedCard();
             if (card.Length > 0) return CardUrl(action, pp, card.Split('|')[0], int.Parse(card.Split('|')[1]));
-            return CardUrl(action, pp, sURLTarget, UMID);
+            string url = CardUrl(action, pp, sURLTarget, UMID);
+            return action == "Add" || url == "" ? url : url + "&ListNew=" + HttpUtility.UrlEncode(CardUrl("Add", NewFormParam));
         }
 
         /// <summary>The card the selected row links to ("page|UMID"), empty when it has none of its own.</summary>
@@ -681,11 +683,34 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
             if (CurEntity == null) return;
             CurEntity.ClearEntity();
             TakeKeysFromParams();
+            if (!OpenedToAdd) ClearOwnKeys();
             CurEntity.SetControlValues(this);
         }
 
-        /// <summary>After a copied record is shown: it is saved as a new one.</summary>
-        protected virtual void OnCopyRecorder() { }
+        /// <summary>After a copied record is shown: it is saved as a new one, so its own keys are cleared.</summary>
+        protected virtual void OnCopyRecorder()
+        {
+            if (CurEntity != null) ClearOwnKeys();
+        }
+
+        private bool OpenedToAdd { get { return PageParam.CallAction == TPageCallAction.Add && Request.QueryString["Copy"] != "Y"; } }
+
+        /// <summary>The list's 新增 the card was given when opened for one of the list's records.</summary>
+        private string ListNewUrl { get { return Request.QueryString["ListNew"] ?? ""; } }
+
+        /// <summary>Clears the record's own keys (in the entity and their controls); those that tie it
+        /// to its parent, as the list's 新增 hands them (a card opened to add was given them), stay.</summary>
+        private void ClearOwnKeys()
+        {
+            string n = ListNewUrl;
+            TPageParams ties = n.Length > 0 ? TPageParams.FromQueryString(HttpUtility.ParseQueryString(n.Substring(n.IndexOf('?') + 1)))
+                : OpenedToAdd ? PageParam : new TPageParams();
+            foreach (EntityColumn c in CurEntity.Columns.Where(x => x.IsKey && !ties.ContainsKey(x.DbField)))
+            {
+                c.SetValue(CurEntity, "");
+                EntityValues.SetControlText(EntityValues.FindControlDeep(this, c.CtrlName), "");
+            }
+        }
 
         protected virtual void OnNullRecorder() { }
 
@@ -866,10 +891,14 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
             Master_AfterDeleteAction(sender, e);
         }
 
+        /// <summary>A new record: a card opened for a record of a list opens as the list's 新增 does;
+        /// else in place, its combos filled for it as on a card opened to add.</summary>
         private void Master_NewClick(object sender, EventArgs e)
         {
+            if (ListNewUrl.Length > 0) { Response.Redirect(ListNewUrl, false); Context.ApplicationInstance.CompleteRequest(); return; }
             ControlState = TControlState.Add;
             OnNewRecorder();
+            SetComboxItems();
             SetControlState();
         }
 
