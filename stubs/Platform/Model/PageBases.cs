@@ -699,13 +699,14 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
         private string ListNewUrl { get { return Request.QueryString["ListNew"] ?? ""; } }
 
         /// <summary>Clears the record's own keys (in the entity and their controls); those that tie it
-        /// to its parent, as the list's 新增 hands them (a card opened to add was given them), stay.</summary>
+        /// to its parent, as the list's 新增 hands them (a card opened to add was given them), stay,
+        /// whether handed by the column's name or by its field's (YZID for TJYZJDKCB_YZID).</summary>
         private void ClearOwnKeys()
         {
             string n = ListNewUrl;
             TPageParams ties = n.Length > 0 ? TPageParams.FromQueryString(HttpUtility.ParseQueryString(n.Substring(n.IndexOf('?') + 1)))
                 : OpenedToAdd ? PageParam : new TPageParams();
-            foreach (EntityColumn c in CurEntity.Columns.Where(x => x.IsKey && !ties.ContainsKey(x.DbField)))
+            foreach (EntityColumn c in CurEntity.Columns.Where(x => x.IsKey && !ties.ContainsKey(x.DbField) && !ties.ContainsKey(x.DbField.Substring(x.DbField.IndexOf('_') + 1))))
             {
                 c.SetValue(CurEntity, "");
                 EntityValues.SetControlText(EntityValues.FindControlDeep(this, c.CtrlName), "");
