@@ -1,8 +1,9 @@
 // Jobs of the lists, cards and dialogs as a user does them through the site (tests/data records):
 // the toolbar opens the selected row's card, 新增 keeps the list's parameters over postbacks, a
-// quote copied from the list keeps its lines, a market price is edited twice the same day, a
-// dialog's OK runs its checks first, material usage is entered in batch from its list's menu, and
-// the base price trace costs a model's materials.
+// quote copied from the list keeps its lines, 新增 and 复制 on a request edited from its list start
+// new requests, a factor expansion copied from its list keeps its factor, a market price is edited
+// twice the same day, a dialog's OK runs its checks first, material usage is entered in batch from
+// its list's menu, and the base price trace costs a model's materials.
 using System;
 using System.Net;
 using System.Text.RegularExpressions;
@@ -160,6 +161,54 @@ namespace BraraRia.CableSalesQuote.Tests
                 Assert.Equal("0", db.ExecScalar(new SqlBuilder(db) { Text = "select count(*) from XLXSBJKZXXSZ where XLXSBJKZXXSZ_BH = 'ZT0001'" }).ToString());
             }
             finally { db.ExecSQL(new SqlBuilder(db) { Text = clear }); }
+        }
+
+        private static string Id(SiteFixture.Response card)
+        {
+            return Regex.Match(Regex.Match(card.Body, "<input[^>]*name=\"[^\"]*\\$txtBJDID\"[^>]*>").Value, "\\svalue=\"([^\"]*)\"").Groups[1].Value;
+        }
+
+        [Fact]
+        public void RequestCardsNewAndCopyAfterEditingARequestWithLinesAreNewRequests()
+        {
+            // QHBJD02 has a line, so its card locks 报价分类; 新增 and 复制 there start a request of their own.
+            const string Locked = "<select[^>]*\\$cbxBJFLID\"[^>]*\\sdisabled=";
+            SiteFixture.Response card = site.PostBack(ListWithRow("XSYBJSQList.aspx", "XLXSBJD_BJDID=QHBJD02&"), "ctl00$btnStdEdit");
+            Assert.Matches(Locked, card.Body);
+            SiteFixture.Response added = site.PostBack(card, "ctl00$btnStdNew");
+            Assert.Equal("", Id(added));
+            Assert.DoesNotMatch(Locked, added.Body);
+            SiteFixture.Response saved = site.PostBack(Typed(site.PostBack(card, "ctl00$btnCopy"), "cbxBJFLID", "SA01"), "ctl00$btnStdSave");
+            string id = Id(saved);
+            try
+            {
+                Assert.Contains("保存成功", Messages(saved));
+                Assert.NotEqual("QHBJD02", id);
+                Assert.Equal("SA01", Scalar("select XLXSBJD_BJFLID from XLXSBJD where XLXSBJD_BJDID = '" + id + "'"));
+                Assert.Equal("QT01", Scalar("select XLXSBJD_BJFLID from XLXSBJD where XLXSBJD_BJDID = 'QHBJD02'"));
+            }
+            finally
+            {
+                string row = "XLXSBJD_BJDID = '" + id + "' and XLXSBJD_BJDID <> 'QHBJD02'";
+                foreach (string t in new[] { "WFLOG", "WFWORK", "WFINST" })
+                    Scalar("delete from " + t + " where " + t + "_WFID = 'XLXSBJ_BJD' and " + t + "_WFINST in (select XLXSBJD_WFINST from XLXSBJD where " + row + ")");
+                Scalar("delete from XLXSBJD where " + row);
+            }
+        }
+
+        [Fact]
+        public void FactorExpansionCopiedFromItsListKeepsItsFactor()
+        {
+            // The list of factor TK01 (tests/data/tick.sql) hands its 新增 the factor as YZID; a copy keeps it.
+            const string Row = "TJYZJDKCB_YZID = 'TK01' and TJYZJDKCB_KCQXLXHID = 'CC-YJV'";
+            try
+            {
+                SiteFixture.Response copy = site.PostBack(ListWithRow("TJYZJDKCBList.aspx?p.YZID=TK01", "KCQXLXHID=VV&"), "ctl00$btnCopy");
+                copy = Typed(Typed(copy, "cbxKCQXLXHID", "CC-YJV"), "cbxKCHXLXHID", "PW-YJV22");
+                Assert.Contains("保存成功", Messages(site.PostBack(copy, "ctl00$btnStdSave")));
+                Assert.Equal("PW-YJV22", Scalar("select TJYZJDKCB_KCHXLXHID from TJYZJDKCB where " + Row));
+            }
+            finally { Scalar("delete from TJYZJDKCB where " + Row); }
         }
 
         [Fact]
