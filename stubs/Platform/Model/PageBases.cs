@@ -683,14 +683,14 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
             if (CurEntity == null) return;
             CurEntity.ClearEntity();
             TakeKeysFromParams();
-            if (!OpenedToAdd) ClearOwnKeys();
+            if (!OpenedToAdd) ClearOwnKeys(false);
             CurEntity.SetControlValues(this);
         }
 
-        /// <summary>After a copied record is shown: it is saved as a new one, so its own keys are cleared.</summary>
+        /// <summary>After a copied record is shown: it is saved as a new one, so its own number is cleared.</summary>
         protected virtual void OnCopyRecorder()
         {
-            if (CurEntity != null) ClearOwnKeys();
+            if (CurEntity != null) ClearOwnKeys(true);
         }
 
         private bool OpenedToAdd { get { return PageParam.CallAction == TPageCallAction.Add && Request.QueryString["Copy"] != "Y"; } }
@@ -701,12 +701,16 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
         /// <summary>Clears the record's own keys (in the entity and their controls); those that tie it
         /// to its parent, as the list's 新增 hands them (a card opened to add was given them), stay,
         /// whether handed by the column's name or by its field's (YZID for TJYZJDKCB_YZID).</summary>
-        private void ClearOwnKeys()
+        private void ClearOwnKeys(bool copy)
         {
             string n = ListNewUrl;
             TPageParams ties = n.Length > 0 ? TPageParams.FromQueryString(HttpUtility.ParseQueryString(n.Substring(n.IndexOf('?') + 1)))
                 : OpenedToAdd ? PageParam : new TPageParams();
-            foreach (EntityColumn c in CurEntity.Columns.Where(x => x.IsKey && !ties.ContainsKey(x.DbField) && !ties.ContainsKey(x.DbField.Substring(x.DbField.IndexOf('_') + 1))))
+            List<EntityColumn> own = CurEntity.Columns.Where(x => x.IsKey && !ties.ContainsKey(x.DbField) && !ties.ContainsKey(x.DbField.Substring(x.DbField.IndexOf('_') + 1))).ToList();
+            // A copy keeps a key made of several of the record's values (the user changes some of
+            // them); a key of one column is the record's number, which a copy does not keep.
+            if (copy && own.Count > 1) return;
+            foreach (EntityColumn c in own)
             {
                 c.SetValue(CurEntity, "");
                 EntityValues.SetControlText(EntityValues.FindControlDeep(this, c.CtrlName), "");
