@@ -79,6 +79,18 @@ namespace BraraRia.CableSalesQuote.Tests
         }
 
         [Fact]
+        public void RatesSavedFromTheQuotesFreightDialogCloseTheirWindowAndRefreshTheDialog()
+        {
+            // 确定 of the rates opened by the freight dialog's 运价 closes their window, clicking the dialog's refresh.
+            SiteFixture.Response dialog = site.Get("BJYF_YJYZTJInfo.aspx?p.BJDID=OPBJD00003&UMID=100860000");
+            SiteFixture.Response card = site.Get(Opened(site.PostBack(dialog, "ctl00$MasterLargeToolbar$linkYJ")));
+            SiteFixture.Response ok = site.PostBack(Typed(card, Band(card, "T2", 2), "160"), "ctl00$btnStdOK");
+            Assert.Equal(card.Url, ok.Url);
+            Assert.Contains("getElementById('ctl00_MasterLargeToolbar_btnRefresh');if(b)b.click();window.close();", ok.Body);
+            Assert.Equal("160.0000", Scalar("select xlxsbjdqyfb_yfdj from xlxsbjdqyfb where xlxsbjdqyfb_xzqhid = '540000' and xlxsbjdqyfb_yfjzqh = 'T2'"));
+        }
+
+        [Fact]
         public void PastedContentImportReachesTheOutsideQuoteLines()
         {
             // Module 100860043's 复制内容导入 keeps the import's user|time in the list and opens the

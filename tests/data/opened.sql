@@ -16,6 +16,15 @@ insert into xlxsbjdqyfzb (xlxsbjdqyfzb_xzqhid, xlxsbjdqyfzb_yfjsfs, xlxsbjdqyfzb
 insert into xlxsbjdqyfb (xlxsbjdqyfb_xzqhid, xlxsbjdqyfb_yfjzqh, xlxsbjdqyfb_yfdj) values ('530000', 'T1', 100), ('530000', 'T2', 80);
 delete from xlxsbjd where xlxsbjd_bjdid = 'OPBJD00002';
 insert into xlxsbjd (xlxsbjd_bjdid, xlxsbjd_bjflid, xlxsbjd_bjrq, xlxsbjd_xzqhid, xlxsbjd_zzl, xlxsbjd_whr, xlxsbjd_whrid, xlxsbjd_whsj) values ('OPBJD00002', 'SA01', '2026-12-13', '530000', 2000, '系统管理员', 'ADMIN', '2026-12-13 13:00:00');
+-- Region 540000 alike, with quote OPBJD00003 (6 t).
+delete from xzqh where xzqh_xzqhid = '540000';
+insert into xzqh (xzqh_xzqhid, xzqh_fid, xzqh_province, xzqh_city, xzqh_county, xzqh_ssjc) values ('540000', '86', '西藏自治区', '', '', '藏');
+delete from xlxsbjdqyfb where xlxsbjdqyfb_xzqhid = '540000';
+delete from xlxsbjdqyfzb where xlxsbjdqyfzb_xzqhid = '540000';
+insert into xlxsbjdqyfzb (xlxsbjdqyfzb_xzqhid, xlxsbjdqyfzb_yfjsfs, xlxsbjdqyfzb_dqyfxx) values ('540000', '1', 650);
+insert into xlxsbjdqyfb (xlxsbjdqyfb_xzqhid, xlxsbjdqyfb_yfjzqh, xlxsbjdqyfb_yfdj) values ('540000', 'T1', 100), ('540000', 'T2', 80);
+delete from xlxsbjd where xlxsbjd_bjdid = 'OPBJD00003';
+insert into xlxsbjd (xlxsbjd_bjdid, xlxsbjd_bjflid, xlxsbjd_bjrq, xlxsbjd_xzqhid, xlxsbjd_zzl, xlxsbjd_whr, xlxsbjd_whrid, xlxsbjd_whsj) values ('OPBJD00003', 'SA01', '2026-12-13', '540000', 6000, '系统管理员', 'ADMIN', '2026-12-13 13:00:00');
 
 
 -- A quote of two lines (one bought in) whose price difference to the table price XLBJD_BJLRList lists.

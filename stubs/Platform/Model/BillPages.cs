@@ -708,7 +708,7 @@ namespace BraraRia.N_MODEL.Page
         private void Master_OKClick(object sender, EventArgs e)
         {
             if (!Master_OnBeforeOK(sender, e) || !DataLogicValid()) return;
-            if (Master_OnOK()) GoBack();
+            if (Master_OnOK()) CloseAfterOK();
         }
 
         private void Master_CancelClick(object sender, EventArgs e) { GoBack(); }

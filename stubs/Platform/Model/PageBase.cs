@@ -233,6 +233,13 @@ namespace BraraRia.N_MODEL.Page
             RunScript("if(window.opener&&!window.opener.closed){" + ShutScript(Request.QueryString["ClickBtn"] ?? "") + "window.close();}else{" + BackScript() + "}");
         }
 
+        /// <summary>Closes the page after its OK: a dialog closes, its opener told only by the page's own
+        /// close, else by its wait for the button the dialog was opened with; in place it goes back.</summary>
+        protected void CloseAfterOK()
+        {
+            RunScript("__ok", "if(window.opener&&!window.opener.closed){window.close();}else{" + BackScript() + "}");
+        }
+
         private string BackScript()
         {
             string r = ReturnUrl;
