@@ -172,6 +172,7 @@ namespace BraraRia.CableSalesQuote
 
             txtWPID.Value = "";
             txtLCZT.Text = "";
+            txtHJXX.Text = "";
             txtOLDBJDID2.Value = "";
 
             txtWHR.Text = CurSession.UserName.Trim();
