@@ -19,15 +19,15 @@ bash "$ROOT/db/create.sh" --reset
 bash "$ROOT/build/site.sh"
 
 set +e
-OUT="$(cd "$BIN" && mono xunit.console.exe BraraRia.CableSalesQuote.Tests.dll 2>&1)"
+OUT="$(cd "$BIN" && timeout -k 30 1200 mono xunit.console.exe BraraRia.CableSalesQuote.Tests.dll 2>&1)"
 RC=$?
-# Mono's runtime itself may abort (a signal, exit code 128 and up) before xunit sums up: the tests run
-# once more on their database made afresh.
-if [ $RC -ge 128 ]; then
+# Mono's runtime itself may abort (a signal, exit code 128 and up) or hang (stopped after 20 minutes,
+# exit code 124) before xunit sums up: the tests run once more on their database made afresh.
+if [ $RC -ge 124 ]; then
     echo "$OUT" | tail -3
     echo "the test runner aborted (exit code $RC); running the tests again"
     bash "$ROOT/db/create.sh" --reset
-    OUT="$(cd "$BIN" && mono xunit.console.exe BraraRia.CableSalesQuote.Tests.dll 2>&1)"
+    OUT="$(cd "$BIN" && timeout -k 30 1200 mono xunit.console.exe BraraRia.CableSalesQuote.Tests.dll 2>&1)"
     RC=$?
 fi
 set -e
