@@ -413,11 +413,7 @@ namespace BraraRia.N_MODEL.Page
 
         private void ClearKeys()
         {
-            foreach (EntityColumn c in CurEntity.Columns.Where(x => x.IsKey))
-            {
-                c.SetValue(CurEntity, "");
-                EntityValues.SetControlText(EntityValues.FindControlDeep(this, c.CtrlName), "");
-            }
+            EntityValues.ClearColumns(CurEntity, CurEntity.Columns.Where(x => x.IsKey), this);
         }
 
         /// <summary>Browsing leaves the header read-only and hides save; a new or edited bill starts

@@ -143,6 +143,16 @@ namespace BraraRia.N_MODEL.Page
             }
         }
 
+        /// <summary>Empties the columns in the entity and their controls.</summary>
+        public static void ClearColumns(object owner, IEnumerable<EntityColumn> columns, System.Web.UI.Control root)
+        {
+            foreach (EntityColumn c in columns)
+            {
+                c.SetValue(owner, "");
+                SetControlText(FindControlDeep(root, c.CtrlName), "");
+            }
+        }
+
         public static void GetControls(object owner, List<EntityColumn> columns, System.Web.UI.Control root)
         {
             foreach (EntityColumn c in columns)

@@ -709,12 +709,7 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
             List<EntityColumn> own = CurEntity.Columns.Where(x => x.IsKey && !ties.ContainsKey(x.DbField) && !ties.ContainsKey(x.DbField.Substring(x.DbField.IndexOf('_') + 1))).ToList();
             // A copy keeps a key made of several of the record's values (the user changes some of
             // them); a key of one column is the record's number, which a copy does not keep.
-            if (copy && own.Count > 1) return;
-            foreach (EntityColumn c in own)
-            {
-                c.SetValue(CurEntity, "");
-                EntityValues.SetControlText(EntityValues.FindControlDeep(this, c.CtrlName), "");
-            }
+            if (!copy || own.Count == 1) EntityValues.ClearColumns(CurEntity, own, this);
         }
 
         protected virtual void OnNullRecorder() { }
