@@ -623,6 +623,15 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
             {
                 string r = ReturnUrl;
                 ControlState = ControlState;
+                // The columns whose controls the page's load set before InitPage (a note's field
+                // code from its list): each new record of the card keeps them. Filling a combo sets none.
+                System.Collections.Hashtable set = new System.Collections.Hashtable();
+                foreach (EntityColumn c in CurEntity == null || textsBefore == null ? new List<EntityColumn>() : CurEntity.Columns)
+                {
+                    System.Web.UI.Control ctl = EntityValues.FindControlDeep(this, c.CtrlName);
+                    if (ctl != null && !(ctl is ListControl) && textsBefore.ContainsKey(ctl) && EntityValues.GetControlText(ctl) != textsBefore[ctl]) set[c.DbField] = EntityValues.GetControlText(ctl);
+                }
+                if (set.Count > 0) ViewState["__PageSet"] = set;
                 if (ControlState == TControlState.Add) OnNewRecorder();
                 else
                 {
@@ -642,8 +651,12 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
 
         private bool fillCombos;
 
+        /// <summary>The controls' texts before the page's own load (Page_Load) of the first request.</summary>
+        private Dictionary<System.Web.UI.Control, string> textsBefore;
+
         protected override void OnLoad(EventArgs e)
         {
+            if (!IsPostBack) textsBefore = EntityValues.Descendants<System.Web.UI.Control>(this).ToDictionary(c => c, EntityValues.GetControlText);
             base.OnLoad(e);
             if (fillCombos) { fillCombos = false; SetComboxItems(); }
         }
@@ -677,13 +690,15 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
             LoadWorkflowState();
         }
 
-        /// <summary>Shows a new record: defaults, then the values handed in the URL.</summary>
+        /// <summary>Shows a new record: defaults, then the values handed in the URL, then those the page set before InitPage.</summary>
         protected virtual void OnNewRecorder()
         {
             if (CurEntity == null) return;
             CurEntity.ClearEntity();
             TakeKeysFromParams();
             if (!OpenedToAdd) ClearOwnKeys(false);
+            System.Collections.Hashtable set = ViewState["__PageSet"] as System.Collections.Hashtable;
+            if (set != null) foreach (EntityColumn c in CurEntity.Columns.Where(x => set.ContainsKey(x.DbField))) c.SetValue(CurEntity, set[c.DbField]);
             CurEntity.SetControlValues(this);
         }
 
