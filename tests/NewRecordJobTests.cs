@@ -47,5 +47,22 @@ namespace BraraRia.CableSalesQuote.Tests
             }
             finally { Scalar(clear); }
         }
+
+        // 付款说明信息类助手 (the quote card's 付款说明): a note made by the helper's 新增 is saved under the
+        // helper's field code FKSM, which the note's card set before its new record was shown.
+        [Fact]
+        public void PaymentNoteMadeInItsHelperIsSavedUnderItsFieldCode()
+        {
+            const string clear = "delete from XLXSBJSM where XLXSBJSM_SMNR = '新用户付款说明'";
+            Scalar(clear);
+            try
+            {
+                SiteFixture.Response card = site.PostBack(site.Get("XLBJD_MsgDefList.aspx?p.XLXSBJSM_ZDM=FKSM&_action=Refresh&UMID=100860000"), "ctl00$btnStdNew");
+                Assert.Contains("p.ZDMFromList=FKSM", card.Url);
+                Assert.Contains("保存成功", Messages(site.PostBack(Typed(card, "ContentTextBox", "新用户付款说明"), "ctl00$btnStdSave")));
+                Assert.Equal("FKSM", Scalar("select XLXSBJSM_ZDM from XLXSBJSM where XLXSBJSM_SMNR = '新用户付款说明'"));
+            }
+            finally { Scalar(clear); }
+        }
     }
 }
