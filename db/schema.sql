@@ -2803,7 +2803,7 @@ create table xlxsbjfl (
   xlxsbjfl_tzjgbbj varchar(1),
   xlxsbjfl_tzqcpbjgs varchar(100),
   xlxsbjfl_tzwlhq varchar(1),
-  xlxsbjfl_tzylbl numeric(18,4),
+  xlxsbjfl_tzylbl varchar(1),
   xlxsbjfl_whr varchar(30),
   xlxsbjfl_whrid varchar(10),
   xlxsbjfl_whsj timestamp,
