@@ -434,13 +434,14 @@ namespace BraraRia.N_MISPRO.Data
             return np;
         }
 
-        /// <summary>A date or number sent with the type of its .NET value; anything else as untyped text.</summary>
+        /// <summary>A date or number sent with the type of its .NET value (a date to the millisecond, as its
+        /// text is sent, so a time written so matches the same time given elsewhere); anything else as untyped text.</summary>
         internal static NpgsqlParameter Typed(string name, object value)
         {
             switch (value)
             {
                 case null: case DBNull _: return ToNpgsql(name, value);
-                case DateTime d: return new NpgsqlParameter(name, NpgsqlDbType.Timestamp) { Value = d };
+                case DateTime d: return new NpgsqlParameter(name, NpgsqlDbType.Timestamp) { Value = d.AddTicks(-(d.Ticks % TimeSpan.TicksPerMillisecond)) };
                 case int _: case short _: case byte _: return new NpgsqlParameter(name, NpgsqlDbType.Integer) { Value = Convert.ToInt32(value) };
                 case long l: return new NpgsqlParameter(name, NpgsqlDbType.Bigint) { Value = l };
                 case decimal m: return new NpgsqlParameter(name, NpgsqlDbType.Numeric) { Value = m };
