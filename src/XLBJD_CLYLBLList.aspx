@@ -25,7 +25,7 @@
             <gt:gtPagePanel ID="pagSHD" runat="server" HeaderText="线缆销售报价单表价" />
         </gt:gtPageControl>
     <asp:UpdatePanel ID="UPSHD" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+    <asp:HiddenField ID="txtCLYLBL" runat="server" />
 </asp:Content>
 <asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
-    <asp:HiddenField ID="txtCLYLBL" runat="server" />
 </asp:Content>
