@@ -711,10 +711,12 @@ namespace BraraRia.N_MODEL.Page
             }
         }
 
+        /// <summary>Goes back to ReturnUrl; a dialog, whose way back is the page its opener shows, closes
+        /// as after its OK instead (a page opened in place in a dialog's window goes back).</summary>
         protected void GoBack()
         {
             string r = ReturnUrl;
-            if (r.Length > 0) { Response.Redirect(r, false); Context.ApplicationInstance.CompleteRequest(); }
+            if (r.Length > 0) RunScript("if(window.opener&&!window.opener.closed&&window.opener.location.href==new URL('" + HttpUtility.JavaScriptStringEncode(r) + "',location.href).href){window.close();}else{" + BackScript() + "}");
             else RunScript("if(window.opener){window.close();}else{history.back();}");
         }
     }
