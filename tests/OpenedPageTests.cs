@@ -94,13 +94,13 @@ namespace BraraRia.CableSalesQuote.Tests
         public void RatesCancelledInTheQuotesFreightDialogCloseTheirWindowUnsaved()
         {
             // 取消 of the rates opened by the freight dialog's 运价 closes their window (the dialog shows in its opener), saving nothing.
-            const string rate = "select xlxsbjdqyfb_yfdj from xlxsbjdqyfb where xlxsbjdqyfb_xzqhid = '530000' and xlxsbjdqyfb_yfjzqh = 'T2'";
+            const string rate = "select xlxsbjdqyfb_yfdj from xlxsbjdqyfb where xlxsbjdqyfb_xzqhid = '540000' and xlxsbjdqyfb_yfjzqh = 'T2'";
             string before = Scalar(rate);
-            SiteFixture.Response dialog = site.Get("BJYF_YJYZTJInfo.aspx?p.BJDID=OPBJD00002&UMID=100860000");
+            SiteFixture.Response dialog = site.Get("BJYF_YJYZTJInfo.aspx?p.BJDID=OPBJD00003&UMID=100860000");
             SiteFixture.Response card = site.Get(Opened(site.PostBack(dialog, "ctl00$MasterLargeToolbar$linkYJ")));
             SiteFixture.Response cancel = site.PostBack(Typed(card, Band(card, "T2", 2), "170"), "ctl00$btnStdCancel");
             Assert.Equal(card.Url, cancel.Url);
-            Assert.Contains("window.opener.location.href==new URL('/BJYF_YJYZTJInfo.aspx?p.BJDID=OPBJD00002&UMID=100860000',location.href).href){window.close();}", Messages(cancel));
+            Assert.Contains("window.opener.location.href==new URL('/BJYF_YJYZTJInfo.aspx?p.BJDID=OPBJD00003&UMID=100860000',location.href).href){window.close();}", Messages(cancel));
             Assert.Equal(before, Scalar(rate));
         }
 
