@@ -1,9 +1,10 @@
 // Jobs of the lists, cards and dialogs as a user does them through the site (tests/data records):
 // the toolbar opens the selected row's card, 新增 keeps the list's parameters over postbacks, a
 // quote copied from the list keeps its lines, 新增 and 复制 on a request edited from its list start
-// new requests, a factor expansion copied from its list keeps its factor, a market price is edited
-// twice the same day, a dialog's OK runs its checks first, material usage is entered in batch from
-// its list's menu, and the base price trace costs a model's materials.
+// new requests, a factor expansion copied from its list keeps its factor, 复制 on an edited freight
+// catalogue's card starts as the list's 复制 does, a market price is edited twice the same day, a
+// dialog's OK runs its checks first, material usage is entered in batch from its list's menu, and
+// the base price trace costs a model's materials.
 using System;
 using System.Net;
 using System.Text.RegularExpressions;
@@ -209,6 +210,20 @@ namespace BraraRia.CableSalesQuote.Tests
                 Assert.Equal("PW-YJV22", Scalar("select TJYZJDKCB_KCHXLXHID from TJYZJDKCB where " + Row));
             }
             finally { Scalar("delete from TJYZJDKCB where " + Row); }
+        }
+
+        [Fact]
+        public void FreightCatalogueCopiedOnItsEditedCardIsANewCatalogue()
+        {
+            // Editing offers the catalogue's own key alone; 复制 on the card offers every catalogue (tests/data/cardnew.sql: C5 in use).
+            try
+            {
+                SiteFixture.Response card = site.PostBack(ListWithRow("BJYFSYCPMLList.aspx?UMID=100860071", "CPMLID=C5"), "ctl00$btnStdEdit");
+                SiteFixture.Response copy = site.PostBack(card, "ctl00$btnCopy");
+                Assert.Contains("保存成功", Messages(site.PostBack(Typed(copy, "cbxCPMLID", "C6"), "ctl00$btnStdSave")));
+                Assert.Equal("甲目录|甲目录", Scalar("select string_agg(XLXSBJDQYFB4SY1_BZ, '|' order by XLXSBJDQYFB4SY1_CPMLID) from XLXSBJDQYFB4SY1 where XLXSBJDQYFB4SY1_CPMLID in ('C5', 'C6')"));
+            }
+            finally { Scalar("delete from XLXSBJDQYFB4SY1 where XLXSBJDQYFB4SY1_CPMLID = 'C6'"); }
         }
 
         [Fact]

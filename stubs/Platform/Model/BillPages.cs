@@ -632,13 +632,14 @@ namespace BraraRia.N_MODEL.Page
             SetControlState();
         }
 
-        /// <summary>The bill shown becomes a new one with its values (the page's own copy handler
-        /// of the button then runs).</summary>
+        /// <summary>The bill shown becomes a new one with its values, its combos filled for a copy
+        /// (the page's own copy handler of the button then runs).</summary>
         private void Master_CopyClick(object sender, EventArgs e)
         {
             if (CurEntity == null) return;
             CurEntity.GetControlValues(this);
             ControlState = TControlState.Copy;
+            SetComboxItems();
             OnCopyRecorder();
             SetControlState();
         }

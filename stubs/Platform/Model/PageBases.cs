@@ -902,10 +902,13 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
             SetControlState();
         }
 
+        /// <summary>The record shown becomes a new one with its values: its combos are filled for a
+        /// copy (as on a card opened by the list's 复制), then its own keys are cleared.</summary>
         private void Master_CopyClick(object sender, EventArgs e)
         {
             CurEntity.GetControlValues(this);
             ControlState = TControlState.Copy;
+            SetComboxItems();
             OnCopyRecorder();
             SetControlState();
         }
