@@ -552,6 +552,11 @@ namespace BraraRia.CableSalesQuote
                 this.btnSYCPML.Visible = false;
                 this.btnYFJZQJ.Caption = "运费计重区间";
             }
+            // The method the list's 新增 hands its card (btnInsert_Click) is handed also to the
+            // 新增 of a card opened for a row.
+            TPageParams newParam = new TPageParams();
+            newParam.AddString("XLXSBJDQYFZB_YFJSFS", this.txtYFJSFS.Value.Trim());
+            SetNewFormParam(newParam);
         }  
 
         /// <summary>

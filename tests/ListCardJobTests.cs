@@ -2,9 +2,9 @@
 // the toolbar opens the selected row's card, 新增 keeps the list's parameters over postbacks, a
 // quote copied from the list keeps its lines, 新增 and 复制 on a request edited from its list start
 // new requests, a factor expansion copied from its list keeps its factor, 复制 on an edited freight
-// catalogue's card starts as the list's 复制 does, a market price is edited twice the same day, a
-// dialog's OK runs its checks first, material usage is entered in batch from its list's menu, and
-// the base price trace costs a model's materials.
+// catalogue's card and 新增 on a card opened for a freight row or a quote start as the list's do, a
+// market price is edited twice the same day, a dialog's OK runs its checks first, material usage is
+// entered in batch from its list's menu, and the base price trace costs a model's materials.
 using System;
 using System.Net;
 using System.Text.RegularExpressions;
@@ -224,6 +224,36 @@ namespace BraraRia.CableSalesQuote.Tests
                 Assert.Equal("甲目录|甲目录", Scalar("select string_agg(XLXSBJDQYFB4SY1_BZ, '|' order by XLXSBJDQYFB4SY1_CPMLID) from XLXSBJDQYFB4SY1 where XLXSBJDQYFB4SY1_CPMLID in ('C5', 'C6')"));
             }
             finally { Scalar("delete from XLXSBJDQYFB4SY1 where XLXSBJDQYFB4SY1_CPMLID = 'C6'"); }
+        }
+
+        [Fact]
+        public void FreightRegionNewOnARowsCardStartsAsTheListsNew()
+        {
+            // 雁塔区's method-2 rule (tests/data/cardnew.sql) opens in the row's card; its 新增 shows no county, so 甘肃省 is saved.
+            try
+            {
+                SiteFixture.Response card = site.PostBack(ListWithRow("BJYFList.aspx?UMID=100860071&Condition=" + WebUtility.UrlEncode("YFJSFS=2^运金比例"), "XLXSBJDQYFZB_XZQHID=610113&"), "ctl00$btnStdEdit");
+                SiteFixture.Response added = site.PostBack(Typed(site.PostBack(card, "ctl00$btnStdNew"), "cbxKHSZDPRO", "620000"), "ctl00$MasterCenter$cbxKHSZDPRO");
+                Assert.Contains("保存成功", Messages(site.PostBack(Typed(added, "txtTCPBL", "4.5"), "ctl00$btnStdSave")));
+                Assert.Equal("2|4.5000", Scalar("select XLXSBJDQYFZB_YFJSFS||'|'||XLXSBJDQYFZB_TCPBL from XLXSBJDQYFZB where XLXSBJDQYFZB_XZQHID = '620000'"));
+                Assert.Equal("3.0000", Scalar("select XLXSBJDQYFZB_TCPBL from XLXSBJDQYFZB where XLXSBJDQYFZB_XZQHID = '610113'"));
+            }
+            finally { Scalar("delete from XLXSBJDQYFZB where XLXSBJDQYFZB_XZQHID = '620000'"); }
+        }
+
+        [Fact]
+        public void QuoteNewOnACardOpenedFromTheListShowsNoTotal()
+        {
+            // CNBJD0001 (tests/data/cardnew.sql) totals 5200; 新增 on its card opens as the list's 新增 does.
+            const string clear = "delete from XLXSBJD where XLXSBJD_KH = '列表新增客户'";
+            try
+            {
+                SiteFixture.Response added = site.PostBack(site.PostBack(ListWithRow("XLBJDList.aspx", "XLXSBJD_BJDID=CNBJD0001&"), "ctl00$btnStdEdit"), "ctl00$btnStdNew");
+                Assert.Equal("0", Regex.Match(Regex.Match(added.Body, "<input[^>]*name=\"[^\"]*\\$txtZJE\"[^>]*>").Value, "\\svalue=\"([^\"]*)\"").Groups[1].Value);
+                Assert.Contains("保存成功", Messages(site.PostBack(Typed(added, "txtCustomer", "列表新增客户"), "ctl00$btnStdSave")));
+                Assert.Equal("0.00", Scalar("select round(XLXSBJD_ZJE, 2) from XLXSBJD where XLXSBJD_KH = '列表新增客户'"));
+            }
+            finally { Scalar(clear); }
         }
 
         [Fact]

@@ -618,11 +618,14 @@ namespace BraraRia.N_MODEL.Page
             Master_AfterDeleteAction(sender, e);
         }
 
-        /// <summary>A new bill in place of the one shown (whose keys the URL gave: they are cleared,
+        /// <summary>A new bill: a bill opened for a record of a list opens as the list's 新增 does
+        /// (ListNew); else in place of the one shown (whose keys the URL gave: they are cleared,
         /// so the page numbers the new bill when it is saved); its combos are filled for it and its
         /// detail grids list the new bill's lines, none, as on a card opened to add.</summary>
         private void Master_NewClick(object sender, EventArgs e)
         {
+            string listNew = Request.QueryString["ListNew"] ?? "";
+            if (listNew.Length > 0) { Response.Redirect(listNew, false); Context.ApplicationInstance.CompleteRequest(); return; }
             if (CurEntity == null) return;
             ControlState = TControlState.Add;
             OnNewRecorder();

@@ -380,14 +380,15 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
         }
 
         /// <summary>URL of the card for an action ("Add", "Copy", "Edit", "View"), with the given
-        /// values (p.NAME=...) and the way back; the list's card opened for a record is also given
-        /// the list's 新增 (ListNew).</summary>
+        /// values (p.NAME=...) and the way back; a card opened for a record (the list's, or the one
+        /// the row links to) is also given the list's 新增 of that card (ListNew).</summary>
         protected string CardUrl(string action, TPageParams pp)
         {
             string card = action == "Add" ? "" : SelectedCard();
-            if (card.Length > 0) return CardUrl(action, pp, card.Split('|')[0], int.Parse(card.Split('|')[1]));
-            string url = CardUrl(action, pp, sURLTarget, UMID);
-            return action == "Add" || url == "" ? url : url + "&ListNew=" + HttpUtility.UrlEncode(CardUrl("Add", NewFormParam));
+            string page = card.Length > 0 ? card.Split('|')[0] : sURLTarget;
+            int umid = card.Length > 0 ? int.Parse(card.Split('|')[1]) : UMID;
+            string url = CardUrl(action, pp, page, umid);
+            return action == "Add" || url == "" ? url : url + "&ListNew=" + HttpUtility.UrlEncode(CardUrl("Add", NewFormParam, page, umid));
         }
 
         /// <summary>The card the selected row links to ("page|UMID"), empty when it has none of its own.</summary>
