@@ -23,9 +23,9 @@
             <gt:gtPagePanel ID="FactorPagePanel" runat="server" HeaderText="线缆销售报价价格表" />
         </gt:gtPageControl>
     <asp:UpdatePanel ID="UPSHD" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-</asp:Content>
-<asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
     <asp:HiddenField ID="XlxHiddenField" runat="server" />
     <asp:HiddenField ID="DydjHiddenField" runat="server" />
     <asp:HiddenField ID="ConfirmStatusHiddenField" runat="server" />
+</asp:Content>
+<asp:Content ID="cInfo" ContentPlaceHolderID="MasterInfo" runat="server">
 </asp:Content>
