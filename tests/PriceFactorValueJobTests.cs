@@ -33,5 +33,34 @@ namespace BraraRia.CableSalesQuote.Tests
             }
             finally { Scalar(clear + "; " + string.Format(factor, "1", "10000001")); }
         }
+
+        /// <summary>价格表 批量设置 (XLJGB_PLSZList from the price table's lines): the ticked factors' values go to the lines
+        /// of the model chosen in its range card (XLJGB_PLSZXHInfo), whose answer the list takes back, and those
+        /// lines are repriced.</summary>
+        [Fact]
+        public void BatchFactorValuesOfTheChosenModelRepriceItsLines()
+        {
+            // The list offers the factors set on the table itself (no rule): JZ01 and JZ07 of table PZJGB001 here.
+            const string factors = "update XLXSTZYZ set XLXSTZYZ_TJYS = case XLXSTZYZ_YZID when 'JZ01' then '{0}' else '{1}' end where XLXSTZYZ_MXBH = 'JZJ' and XLXSTZYZ_YZID in ('JZ01', 'JZ07')";
+            Scalar(string.Format(factors, " ", " "));
+            try
+            {
+                SiteFixture.Response list = site.Get(Opened(site.PostBack(site.Get("XLJGB_JGBMXList.aspx?p.JGBID=PZJGB001&p.MXBH=JGB&UMID=100860001"), "ctl00$MasterLargeToolbar$btnPLSZ")));
+                foreach (Match tick in Regex.Matches(list.Body, "<input type=\"checkbox\" name=\"[^\"]*FactorGrid\\$chk\" value=\"[01]\""))
+                    list.Body = list.Body.Replace(tick.Value, tick.Value + " checked=\"checked\"");
+                // JZ01 (加价) 50 yuan and JZ07 (加点) 20 %, then 确定 opens the range card: model PZ-YJV, any voltage.
+                list = site.PostBack(Typed(Typed(list, "FactorGrid$v0_3", "50"), "FactorGrid$v1_3", "20"), "ctl00$btnStdOK");
+                SiteFixture.Response range = site.Get(Opened(list));
+                Assert.Contains("getElementById('ctl00_MasterCenter_ConfirmStatusHiddenField');if(c){c.value='Y'", site.PostBack(Typed(range, "cbxXLXHID", "PZ-YJV"), "ctl00$MasterLargeToolbar$btnQD").Body);
+                site.PostBack(Typed(Typed(list, "XlxHiddenField", "PZ-YJV"), "ConfirmStatusHiddenField", "Y"), "ctl00$MasterLargeToolbar$btnRefresh");
+                // JZ01 is added first (C1, to 5 places up), then JZ02 10 % and JZ07 20 %: (1000 + 50) × 1.1 × 1.2 = 1386 a Km,
+                // (1 + 0.001 × 50) × 1.32 = 1.386 a metre; PZ-VV keeps its values and prices.
+                Assert.Equal("1:50.00:20.00:1386.00:1557.60:1.3860:1.5576|2:50.00:20.00:2706.00:3049.20:2.7060:3.0492|3:0.00:0.00:550.00:621.50:0.5500:0.6215",
+                    Scalar("select string_agg(cast(XLXSJGBMX_XH as int)||':'||round(XLXSJGBYZZ0_YZZ01,2)||':'||round(XLXSJGBYZZ0_YZZ07,2)||':'||round(XLXSJGBMX_WSBJ,2)||':'||round(XLXSJGBMX_HSBJ,2)"
+                    + "||':'||XLXSJGBMX_WSBJM||':'||XLXSJGBMX_HSBJM, '|' order by XLXSJGBMX_XH) from XLXSJGBMX join XLXSJGBYZZ0 on XLXSJGBYZZ0_JGBID=XLXSJGBMX_JGBID and XLXSJGBYZZ0_XH=XLXSJGBMX_XH"
+                    + " where XLXSJGBMX_JGBID='PZJGB001'"));
+            }
+            finally { Scalar(string.Format(factors, "1", "9")); }
+        }
     }
 }
