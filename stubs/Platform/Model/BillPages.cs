@@ -624,8 +624,7 @@ namespace BraraRia.N_MODEL.Page
         /// detail grids list the new bill's lines, none, as on a card opened to add.</summary>
         private void Master_NewClick(object sender, EventArgs e)
         {
-            string listNew = Request.QueryString["ListNew"] ?? "";
-            if (listNew.Length > 0) { Response.Redirect(listNew, false); Context.ApplicationInstance.CompleteRequest(); return; }
+            if (ListNewUrl.Length > 0) { Response.Redirect(ListNewUrl, false); Context.ApplicationInstance.CompleteRequest(); return; }
             if (CurEntity == null) return;
             ControlState = TControlState.Add;
             OnNewRecorder();

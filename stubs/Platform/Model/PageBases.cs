@@ -627,11 +627,12 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
                 // The columns whose controls the page's load set before InitPage (a note's field
                 // code from its list): each new record of the card keeps them. Filling a combo sets none.
                 System.Collections.Hashtable set = new System.Collections.Hashtable();
-                foreach (EntityColumn c in CurEntity == null || textsBefore == null ? new List<EntityColumn>() : CurEntity.Columns)
-                {
-                    System.Web.UI.Control ctl = EntityValues.FindControlDeep(this, c.CtrlName);
-                    if (ctl != null && !(ctl is ListControl) && textsBefore.ContainsKey(ctl) && EntityValues.GetControlText(ctl) != textsBefore[ctl]) set[c.DbField] = EntityValues.GetControlText(ctl);
-                }
+                if (CurEntity != null && textsBefore != null)
+                    foreach (EntityColumn c in CurEntity.Columns)
+                    {
+                        System.Web.UI.Control ctl = EntityValues.FindControlDeep(this, c.CtrlName);
+                        if (ctl != null && !(ctl is ListControl) && textsBefore.ContainsKey(ctl) && EntityValues.GetControlText(ctl) != textsBefore[ctl]) set[c.DbField] = EntityValues.GetControlText(ctl);
+                    }
                 if (set.Count > 0) ViewState["__PageSet"] = set;
                 if (ControlState == TControlState.Add) OnNewRecorder();
                 else
@@ -710,9 +711,6 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
         }
 
         private bool OpenedToAdd { get { return PageParam.CallAction == TPageCallAction.Add && Request.QueryString["Copy"] != "Y"; } }
-
-        /// <summary>The list's 新增 the card was given when opened for one of the list's records.</summary>
-        private string ListNewUrl { get { return Request.QueryString["ListNew"] ?? ""; } }
 
         /// <summary>Clears the record's own keys (in the entity and their controls); those that tie it
         /// to its parent, as the list's 新增 hands them (a card opened to add was given them), stay,
