@@ -618,8 +618,8 @@ namespace BraraRia.N_MODEL.Page
             Master_AfterDeleteAction(sender, e);
         }
 
-        /// <summary>A new bill: a bill opened for a record of a list opens as the list's 新增 does
-        /// (ListNew); else in place of the one shown (whose keys the URL gave: they are cleared,
+        /// <summary>A new bill: a bill opened by a list's 新增 or for a record of a list opens as the
+        /// list's 新增 does (ListNewUrl); else in place of the one shown (whose keys the URL gave: they are cleared,
         /// so the page numbers the new bill when it is saved); its combos are filled for it and its
         /// detail grids list the new bill's lines, none, as on a card opened to add.</summary>
         private void Master_NewClick(object sender, EventArgs e)

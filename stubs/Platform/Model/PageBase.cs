@@ -711,11 +711,15 @@ namespace BraraRia.N_MODEL.Page
             }
         }
 
+        /// <summary>The list's 新增 the page was given when opened for one of the list's records; a page
+        /// opened by the list's 新增 is at that address itself.</summary>
+        protected string ListNewUrl
+        {
+            get { return Request.QueryString["ListNew"] ?? (PageParam.CallAction == TPageCallAction.Add && Request.QueryString["Copy"] != "Y" ? Request.RawUrl : ""); }
+        }
+
         /// <summary>Goes back to ReturnUrl; a dialog, whose way back is the page its opener shows, closes
         /// as after its OK instead (a page opened in place in a dialog's window goes back).</summary>
-        /// <summary>The list's 新增 the page was given when opened for one of the list's records.</summary>
-        protected string ListNewUrl { get { return Request.QueryString["ListNew"] ?? ""; } }
-
         protected void GoBack()
         {
             string r = ReturnUrl;

@@ -905,8 +905,8 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
             Master_AfterDeleteAction(sender, e);
         }
 
-        /// <summary>A new record: a card opened for a record of a list opens as the list's 新增 does;
-        /// else in place, its combos filled for it as on a card opened to add.</summary>
+        /// <summary>A new record: a card opened by a list's 新增 or for a record of a list opens as the
+        /// list's 新增 does; else in place, its combos filled for it as on a card opened to add.</summary>
         private void Master_NewClick(object sender, EventArgs e)
         {
             if (ListNewUrl.Length > 0) { Response.Redirect(ListNewUrl, false); Context.ApplicationInstance.CompleteRequest(); return; }
