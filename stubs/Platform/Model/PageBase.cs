@@ -718,6 +718,24 @@ namespace BraraRia.N_MODEL.Page
             get { return Request.QueryString["ListNew"] ?? (PageParam.CallAction == TPageCallAction.Add && Request.QueryString["Copy"] != "Y" ? Request.RawUrl : ""); }
         }
 
+        /// <summary>The page's own address opened for a copy of the entity's record, as its list's 复制
+        /// opens it (the list's 新增 handed on): its keys, by field and by short name (BJCLID for
+        /// XLXSBJCL_BJCLID), and the columns the address names take the record's values; a column
+        /// no control shows keeps the address's.</summary>
+        protected string CopyUrl(object entity)
+        {
+            System.Collections.Specialized.NameValueCollection q = HttpUtility.ParseQueryString(Request.Url.Query);
+            foreach (EntityColumn c in EntityManager.ReadColumns(entity.GetType()).Where(x => x.IsKey || q["p." + x.DbField] != null))
+            {
+                string v = Convert.ToString(c.GetValue(entity));
+                if (v != "") q["p." + c.DbField] = q["p." + c.DbField.Substring(c.DbField.IndexOf('_') + 1)] = v;
+            }
+            q["_action"] = TPageCallAction.Add.ToString();
+            q["Copy"] = "Y";
+            q["ListNew"] = ListNewUrl;
+            return Request.Path + "?" + q;
+        }
+
         /// <summary>Goes back to ReturnUrl; a dialog, whose way back is the page its opener shows, closes
         /// as after its OK instead (a page opened in place in a dialog's window goes back).</summary>
         protected void GoBack()

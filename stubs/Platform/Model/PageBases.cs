@@ -916,13 +916,13 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
             SetControlState();
         }
 
-        /// <summary>The record shown becomes a new one with its values: its combos are filled for a
-        /// copy (as on a card opened by the list's 复制), then its own keys are cleared.</summary>
+        /// <summary>A new record with the values of the one shown: a stored record opens as its list's
+        /// 复制 opens it (its combos filled for a copy); a new one stays, its own keys cleared.</summary>
         private void Master_CopyClick(object sender, EventArgs e)
         {
             CurEntity.GetControlValues(this);
+            if (!IsInsert) { Response.Redirect(CopyUrl(CurEntity), false); Context.ApplicationInstance.CompleteRequest(); return; }
             ControlState = TControlState.Copy;
-            SetComboxItems();
             OnCopyRecorder();
             SetControlState();
         }
