@@ -2,7 +2,7 @@
 // the toolbar opens the selected row's card, 新增 keeps the list's parameters over postbacks, a
 // quote copied from the list keeps its lines, 新增 and 复制 on a request edited from its list start
 // new requests, a factor expansion copied from its list keeps its factor, 复制 on an edited freight
-// catalogue's card and 新增 on a card opened for a freight row or a quote start as the list's do, a
+// catalogue's or material's card and 新增 on a card opened for a freight row or a quote start as the list's do, a
 // market price is edited twice the same day, a dialog's OK runs its checks first, material usage is
 // entered in batch from its list's menu, and the base price trace costs a model's materials.
 using System;
@@ -224,6 +224,20 @@ namespace BraraRia.CableSalesQuote.Tests
                 Assert.Equal("甲目录|甲目录", Scalar("select string_agg(XLXSBJDQYFB4SY1_BZ, '|' order by XLXSBJDQYFB4SY1_CPMLID) from XLXSBJDQYFB4SY1 where XLXSBJDQYFB4SY1_CPMLID in ('C5', 'C6')"));
             }
             finally { Scalar("delete from XLXSBJDQYFB4SY1 where XLXSBJDQYFB4SY1_CPMLID = 'C6'"); }
+        }
+
+        [Fact]
+        public void MaterialCopiedOnItsEditedCardOffersEachRawMaterialOnce()
+        {
+            // 复制 on CCM1's card opens as the list's 复制 (tests/data/copycard.sql): 加工原报价材料 lists CCM2 once.
+            try
+            {
+                SiteFixture.Response copy = site.PostBack(site.PostBack(ListWithRow("XLXSBJCLList.aspx?UMID=100860012", "BJCLID=CCM1&"), "ctl00$btnStdEdit"), "ctl00$btnCopy");
+                Assert.Single(Regex.Matches(copy.Body, "<option value=\"CCM2\""));
+                Assert.Contains("保存成功", Messages(site.PostBack(Typed(Typed(copy, "txtBJCLMC", "卡上复制材料"), "cbxJGYBJCLID", "CCM2"), "ctl00$btnStdSave")));
+                Assert.Equal("CCM2", Scalar("select XLXSBJCL_JGYBJCLID from XLXSBJCL where XLXSBJCL_BJCLMC = '卡上复制材料'"));
+            }
+            finally { Scalar("delete from XLXSBJCL where XLXSBJCL_BJCLMC = '卡上复制材料'"); }
         }
 
         [Fact]
