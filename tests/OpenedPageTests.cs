@@ -105,6 +105,19 @@ namespace BraraRia.CableSalesQuote.Tests
         }
 
         [Fact]
+        public void RuleCardSavedInPlaceInTheFactorListsDialogGoesBackToTheRuleList()
+        {
+            // The factor list's 调价表 opens rule 7's list as a dialog; its 新增 opens the card in that window.
+            // The card's 确定 saves and goes back to the rule list there, leaving the dialog open (its opener shows the factor list).
+            const string list = "/TZYZJJ7List.aspx?p.JGBID=OKP70001&_action=Refresh&UMID=102579009&ReturnUrl=%2fTZYZJJList.aspx";
+            SiteFixture.Response card = site.Get("TZYZJJ7Info.aspx?p.XLXSJGBYZZ7_JGBID=OKP70001&p.TJYZList=JZ01%7cLoss(%25)&p.PXFS=0&_action=ADD&UMID=100860065&ReturnUrl=" + System.Uri.EscapeDataString(list));
+            string row = Regex.Match(card.Body, "name=\"ctl00\\$MasterCenter\\$MaterialGrid\\$v(\\d+)_0\"[^>]*value=\"BJCL009901\"").Groups[1].Value;
+            SiteFixture.Response ok = site.PostBack(Typed(card, "ctl00$MasterCenter$MaterialGrid$v" + row + "_2", "3.2"), "ctl00$btnStdOK");
+            Assert.Equal("3.2000", Scalar("select xlxsjgbyzz7_yzz from xlxsjgbyzz7 where xlxsjgbyzz7_jgbid = 'OKP70001' and xlxsjgbyzz7_bjclid = 'BJCL009901' and xlxsjgbyzz7_yzid = 'JZ01'"));
+            Assert.Contains("window.opener.location.href==new URL('" + list + "',location.href).href){window.close();}else{location.href='" + list + "';}", Messages(ok));
+        }
+
+        [Fact]
         public void PastedContentImportReachesTheOutsideQuoteLines()
         {
             // Module 100860043's 复制内容导入 keeps the import's user|time in the list and opens the

@@ -214,12 +214,12 @@ namespace BraraRia.N_MODEL.Page
         // ---- windows ----
 
         /// <summary>Closes the page: a dialog closes (its opener is told through the callback or
-        /// button it was opened with); a page opened in place goes back.</summary>
+        /// button it was opened with); a page opened in place, also in a dialog's window, goes back.</summary>
         public void CloseWindow()
         {
             string cb = Request.QueryString["CallBack"] ?? "";
             string btn = Request.QueryString["ClickBtn"] ?? "";
-            string js = "if(window.opener&&!window.opener.closed){";
+            string js = "if(" + IsDialog() + "){";
             js += ShutScript(btn);
             if (cb.Length > 0) js += "try{window.opener['" + HttpUtility.JavaScriptStringEncode(cb) + "']();}catch(e){}";
             else if (btn.Length > 0) js += "var b=window.opener.document.getElementById('" + HttpUtility.JavaScriptStringEncode(btn) + "');if(b)b.click();";
@@ -230,14 +230,22 @@ namespace BraraRia.N_MODEL.Page
         /// <summary>Closes the page without telling its opener.</summary>
         public void CloseWindowNoQuery()
         {
-            RunScript("if(window.opener&&!window.opener.closed){" + ShutScript(Request.QueryString["ClickBtn"] ?? "") + "window.close();}else{" + BackScript() + "}");
+            RunScript("if(" + IsDialog() + "){" + ShutScript(Request.QueryString["ClickBtn"] ?? "") + "window.close();}else{" + BackScript() + "}");
         }
 
         /// <summary>Closes the page after its OK: a dialog closes, its opener told only by the page's own
         /// close, else by its wait for the button the dialog was opened with; in place it goes back.</summary>
         protected void CloseAfterOK()
         {
-            RunScript("__ok", "if(window.opener&&!window.opener.closed){window.close();}else{" + BackScript() + "}");
+            RunScript("__ok", "if(" + IsDialog() + "){window.close();}else{" + BackScript() + "}");
+        }
+
+        /// <summary>Script test that the window is a dialog of its opener: its opener shows the page to go
+        /// back to (any opener when there is none); a page opened in place in a dialog's window is not.</summary>
+        private string IsDialog()
+        {
+            string r = ReturnUrl;
+            return "window.opener&&!window.opener.closed" + (r.Length > 0 ? "&&window.opener.location.href==new URL('" + HttpUtility.JavaScriptStringEncode(r) + "',location.href).href" : "");
         }
 
         private string BackScript()
@@ -722,9 +730,7 @@ namespace BraraRia.N_MODEL.Page
         /// as after its OK instead (a page opened in place in a dialog's window goes back).</summary>
         protected void GoBack()
         {
-            string r = ReturnUrl;
-            if (r.Length > 0) RunScript("if(window.opener&&!window.opener.closed&&window.opener.location.href==new URL('" + HttpUtility.JavaScriptStringEncode(r) + "',location.href).href){window.close();}else{" + BackScript() + "}");
-            else RunScript("if(window.opener){window.close();}else{history.back();}");
+            RunScript("if(" + IsDialog() + "){window.close();}else{" + BackScript() + "}");
         }
     }
 }
