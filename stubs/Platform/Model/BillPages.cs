@@ -634,16 +634,26 @@ namespace BraraRia.N_MODEL.Page
             SetControlState();
         }
 
-        /// <summary>The bill shown becomes a new one with its values, its combos filled for a copy
-        /// (the page's own copy handler of the button then runs).</summary>
+        /// <summary>A copy: a stored bill opens the page's own address for a copy of it as its list's 复制
+        /// does (CopyUrl), and the page's own handlers of the button run there (CopyBtn); a bill not stored
+        /// yet becomes a new one with its values in place, its combos already holding a new bill's choices
+        /// (the page's own handlers of the button then run).</summary>
         private void Master_CopyClick(object sender, EventArgs e)
         {
-            if (CurEntity == null) return;
+            if (CurEntity == null || !IsPostBack) return;
             CurEntity.GetControlValues(this);
+            if (!IsNewBill) { Response.Redirect(CopyUrl(CurEntity) + (Request.QueryString["CopyBtn"] == null ? "&CopyBtn=Y" : ""), false); Context.ApplicationInstance.CompleteRequest(); return; }
             ControlState = TControlState.Copy;
-            SetComboxItems();
             OnCopyRecorder();
             SetControlState();
+        }
+
+        /// <summary>A copy opened by a bill's 复制 (CopyBtn) runs the page's own handlers of the button, as
+        /// on the bill the button was pressed on.</summary>
+        protected override void OnLoadComplete(EventArgs e)
+        {
+            base.OnLoadComplete(e);
+            if (!IsPostBack && Request.QueryString["CopyBtn"] != null && CurMaster != null) ((IPostBackEventHandler)CurMaster.StandardCopyButton).RaisePostBackEvent("");
         }
 
         private void Master_BackClick(object sender, EventArgs e) { GoBack(); }

@@ -718,6 +718,18 @@ namespace BraraRia.N_MODEL.Page
             get { return Request.QueryString["ListNew"] ?? (PageParam.CallAction == TPageCallAction.Add && Request.QueryString["Copy"] != "Y" ? Request.RawUrl : ""); }
         }
 
+        /// <summary>The page's own address opened for a copy of the entity's record, as its list's 复制
+        /// opens it (the list's 新增 handed on).</summary>
+        protected string CopyUrl(EntityObject entity)
+        {
+            System.Collections.Specialized.NameValueCollection q = HttpUtility.ParseQueryString(Request.Url.Query);
+            foreach (EntityColumn c in entity.Columns.Where(x => x.IsKey)) q["p." + c.DbField] = Convert.ToString(c.GetValue(entity));
+            q["_action"] = TPageCallAction.Add.ToString();
+            q["Copy"] = "Y";
+            q["ListNew"] = ListNewUrl;
+            return Request.Path + "?" + q;
+        }
+
         /// <summary>Goes back to ReturnUrl; a dialog, whose way back is the page its opener shows, closes
         /// as after its OK instead (a page opened in place in a dialog's window goes back).</summary>
         protected void GoBack()
