@@ -1,7 +1,8 @@
 // Jobs of the lists, cards and dialogs as a user does them through the site (tests/data records):
 // the toolbar opens the selected row's card, 新增 keeps the list's parameters over postbacks, a
-// quote copied from the list keeps its lines, 新增 and 复制 on a request edited from its list start
-// new requests, a factor expansion copied from its list keeps its factor, 复制 on an edited freight
+// quote copied from the list (or on its edited card, as the list copies it) keeps its lines, 新增
+// and 复制 on a request edited from its list start new requests, a factor expansion copied from
+// its list keeps its factor, 复制 on an edited freight
 // catalogue's card and 新增 on a card opened for a freight row or a quote start as the list's do, a
 // market price is edited twice the same day, a dialog's OK runs its checks first, material usage is
 // entered in batch from its list's menu, and the base price trace costs a model's materials.
@@ -193,6 +194,30 @@ namespace BraraRia.CableSalesQuote.Tests
                 string row = "XLXSBJD_BJDID = '" + id + "' and XLXSBJD_BJDID <> 'QHBJD02'";
                 foreach (string t in new[] { "WFLOG", "WFWORK", "WFINST" })
                     Scalar("delete from " + t + " where " + t + "_WFID = 'XLXSBJ_BJD' and " + t + "_WFINST in (select XLXSBJD_WFINST from XLXSBJD where " + row + ")");
+                Scalar("delete from XLXSBJD where " + row);
+            }
+        }
+
+        [Fact]
+        public void QuoteCopiedOnItsEditedCardIsTheListsCopy()
+        {
+            // CBBJD0001 (tests/data/copybill.sql): the list's 复制 opens its copy with 交货周期 locked and copies its line; 复制 on its edited card does the same.
+            SiteFixture.Response copy = site.PostBack(site.PostBack(ListWithRow("XLBJDList.aspx", "XLXSBJD_BJDID=CBBJD0001&"), "ctl00$btnStdEdit"), "ctl00$btnCopy");
+            Assert.Matches("<input[^>]*\\$txtXLXSBJKZXX_KZZF01\"[^>]*\\sdisabled=", copy.Body);
+            SiteFixture.Response saved = site.PostBack(copy, "ctl00$btnStdSave");
+            string id = Id(saved);
+            try
+            {
+                Assert.Contains("保存成功", Messages(saved));
+                Assert.NotEqual("CBBJD0001", id);
+                Assert.Equal("1", Scalar("select count(*) from XLXSBJDMX where XLXSBJDMX_BJDID = '" + id + "'"));
+            }
+            finally
+            {
+                string row = "XLXSBJD_BJDID = '" + id + "' and XLXSBJD_BJDID <> 'CBBJD0001'";
+                foreach (string t in new[] { "WFLOG", "WFWORK", "WFINST" })
+                    Scalar("delete from " + t + " where " + t + "_WFID = 'XLXSBJ_BJD' and " + t + "_WFINST in (select XLXSBJD_WFINST from XLXSBJD where " + row + ")");
+                Scalar("delete from XLXSBJDMX where XLXSBJDMX_BJDID in (select XLXSBJD_BJDID from XLXSBJD where " + row + ")");
                 Scalar("delete from XLXSBJD where " + row);
             }
         }
