@@ -2,9 +2,10 @@
 // the toolbar opens the selected row's card, 新增 keeps the list's parameters over postbacks, a
 // quote copied from the list keeps its lines, 新增 and 复制 on a request edited from its list start
 // new requests, a factor expansion copied from its list keeps its factor, 复制 on an edited freight
-// catalogue's card and 新增 on a card opened for a freight row or a quote start as the list's do, a
-// market price is edited twice the same day, a dialog's OK runs its checks first, material usage is
-// entered in batch from its list's menu, and the base price trace costs a model's materials.
+// catalogue's card and 新增 on a card opened for a freight row or a quote, or on a rule card the list's
+// 新增 opened once it is saved, start as the list's do, a market price is edited twice the same day, a
+// dialog's OK runs its checks first, material usage is entered in batch from its list's menu, and the
+// base price trace costs a model's materials.
 using System;
 using System.Net;
 using System.Text.RegularExpressions;
@@ -254,6 +255,25 @@ namespace BraraRia.CableSalesQuote.Tests
                 Assert.Equal("0.00", Scalar("select round(XLXSBJD_ZJE, 2) from XLXSBJD where XLXSBJD_KH = '列表新增客户'"));
             }
             finally { Scalar(clear); }
+        }
+
+        [Fact]
+        public void RuleNewAfterASaveOnTheListsNewCardStartsWithoutTheSavedFactor()
+        {
+            // 按型号调报价 (rule 4, table 40000001, factor BJ05 in PriceFactorText5): the card the list's 新增 opened,
+            // once saved, 新增s a rule as the list's 新增 does, its factor box empty (tests/data/newcardsave.sql models).
+            const string rows = "from XLXSBJDYZZ4 where XLXSBJDYZZ4_JGBID = '40000001' and XLXSBJDYZZ4_XLXHID in ('NCS-YJV', 'NCS-VV')";
+            Scalar("delete " + rows);
+            try
+            {
+                SiteFixture.Response card = site.PostBack(site.Get("TZYZBJ4List.aspx?p.JGBID=40000001&UMID=100860028"), "ctl00$btnStdNew");
+                SiteFixture.Response saved = site.PostBack(Typed(Typed(card, "CableModelCombo", "NCS-YJV"), "PriceFactorText5", "9.25"), "ctl00$btnStdSave");
+                Assert.Contains("保存成功", Messages(saved));
+                SiteFixture.Response added = Typed(site.PostBack(saved, "ctl00$btnStdNew"), "CableModelCombo", "NCS-VV");
+                Assert.Contains("保存成功", Messages(site.PostBack(added, "ctl00$btnStdSave")));
+                Assert.Equal("NCS-VV:0|NCS-YJV:9.25", Scalar("select string_agg(XLXSBJDYZZ4_XLXHID||':'||XLXSBJDYZZ4_YZZ::float8, '|' order by XLXSBJDYZZ4_XLXHID) " + rows));
+            }
+            finally { Scalar("delete " + rows); }
         }
 
         [Fact]
