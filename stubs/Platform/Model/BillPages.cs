@@ -624,7 +624,7 @@ namespace BraraRia.N_MODEL.Page
         /// detail grids list the new bill's lines, none, as on a card opened to add.</summary>
         private void Master_NewClick(object sender, EventArgs e)
         {
-            if (ListNewUrl.Length > 0) { Response.Redirect(ListNewUrl, false); Context.ApplicationInstance.CompleteRequest(); return; }
+            if (ListNewUrl.Length > 0) { Go(ListNewUrl); return; }
             if (CurEntity == null) return;
             ControlState = TControlState.Add;
             OnNewRecorder();
@@ -642,7 +642,7 @@ namespace BraraRia.N_MODEL.Page
         {
             if (CurEntity == null || !IsPostBack) return;
             CurEntity.GetControlValues(this);
-            if (!IsNewBill) { Response.Redirect(CopyUrl(CurEntity) + (Request.QueryString["CopyBtn"] == null ? "&CopyBtn=Y" : ""), false); Context.ApplicationInstance.CompleteRequest(); return; }
+            if (!IsNewBill) { Go(CopyUrl(CurEntity) + (Request.QueryString["CopyBtn"] == null ? "&CopyBtn=Y" : "")); return; }
             ControlState = TControlState.Copy;
             OnCopyRecorder();
             SetControlState();

@@ -744,6 +744,14 @@ namespace BraraRia.N_MODEL.Page
             return Request.Path + "?" + q;
         }
 
+        /// <summary>Opens the address in the page's window.</summary>
+        protected void Go(string url)
+        {
+            if (string.IsNullOrEmpty(url)) return;
+            Response.Redirect(url, false);
+            Context.ApplicationInstance.CompleteRequest();
+        }
+
         /// <summary>Goes back to ReturnUrl; a dialog, whose way back is the page its opener shows, closes
         /// as after its OK instead (a page opened in place in a dialog's window goes back).</summary>
         protected void GoBack()

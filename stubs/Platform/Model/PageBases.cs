@@ -465,13 +465,6 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
             Go(CardUrl(action, keys));
         }
 
-        private void Go(string url)
-        {
-            if (string.IsNullOrEmpty(url)) return;
-            Response.Redirect(url, false);
-            Context.ApplicationInstance.CompleteRequest();
-        }
-
         private void Master_DeleteClick(object sender, EventArgs e)
         {
             List<int> rows = new List<int>();
@@ -718,8 +711,7 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
         private void ClearOwnKeys(bool copy)
         {
             string n = ListNewUrl;
-            TPageParams ties = n.Length > 0 ? TPageParams.FromQueryString(HttpUtility.ParseQueryString(n.Substring(n.IndexOf('?') + 1)))
-                : OpenedToAdd ? PageParam : new TPageParams();
+            TPageParams ties = n.Length > 0 ? TPageParams.FromQueryString(HttpUtility.ParseQueryString(n.Substring(n.IndexOf('?') + 1))) : new TPageParams();
             List<EntityColumn> own = CurEntity.Columns.Where(x => x.IsKey && !ties.ContainsKey(x.DbField) && !ties.ContainsKey(x.DbField.Substring(x.DbField.IndexOf('_') + 1))).ToList();
             // A copy keeps a key made of several of the record's values (the user changes some of
             // them); a key of one column is the record's number, which a copy does not keep.
@@ -909,7 +901,7 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
         /// list's 新增 does; else in place, its combos filled for it as on a card opened to add.</summary>
         private void Master_NewClick(object sender, EventArgs e)
         {
-            if (ListNewUrl.Length > 0) { Response.Redirect(ListNewUrl, false); Context.ApplicationInstance.CompleteRequest(); return; }
+            if (ListNewUrl.Length > 0) { Go(ListNewUrl); return; }
             ControlState = TControlState.Add;
             OnNewRecorder();
             SetComboxItems();
@@ -921,7 +913,7 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
         private void Master_CopyClick(object sender, EventArgs e)
         {
             CurEntity.GetControlValues(this);
-            if (!IsInsert) { Response.Redirect(CopyUrl(CurEntity), false); Context.ApplicationInstance.CompleteRequest(); return; }
+            if (!IsInsert) { Go(CopyUrl(CurEntity)); return; }
             ControlState = TControlState.Copy;
             OnCopyRecorder();
             SetControlState();
