@@ -723,8 +723,11 @@ namespace BraraRia.N_MODEL.Page
         /// opened by the list's 新增 is at that address itself.</summary>
         protected string ListNewUrl
         {
-            get { return Request.QueryString["ListNew"] ?? (PageParam.CallAction == TPageCallAction.Add && Request.QueryString["Copy"] != "Y" ? Request.RawUrl : ""); }
+            get { return Request.QueryString["ListNew"] ?? (OpenedToAdd ? Request.RawUrl : ""); }
         }
+
+        /// <summary>Whether the page was opened to add a record (not a copy).</summary>
+        protected bool OpenedToAdd { get { return PageParam.CallAction == TPageCallAction.Add && Request.QueryString["Copy"] != "Y"; } }
 
         /// <summary>The page's own address opened for a copy of the entity's record, as its list's 复制
         /// opens it (the list's 新增 handed on): its keys, by field and by short name (BJCLID for

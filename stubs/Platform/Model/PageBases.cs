@@ -703,8 +703,6 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
             if (CurEntity != null) ClearOwnKeys(true);
         }
 
-        private bool OpenedToAdd { get { return PageParam.CallAction == TPageCallAction.Add && Request.QueryString["Copy"] != "Y"; } }
-
         /// <summary>Clears the record's own keys (in the entity and their controls); those that tie it
         /// to its parent, as the list's 新增 hands them (a card opened to add was given them), stay,
         /// whether handed by the column's name or by its field's (YZID for TJYZJDKCB_YZID).</summary>
