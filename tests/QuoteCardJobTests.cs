@@ -104,6 +104,15 @@ namespace BraraRia.CableSalesQuote.Tests
             Assert.Equal("Y", Scalar("select XLXSBJD_JZBJHS from XLXSBJD where XLXSBJD_BJDID='QBBJD0004'"));
         }
 
+        [Fact]
+        public void TotalsInfoComesBackAsTypedThroughPostbacks()
+        {
+            // 合计信息 (txtHJXX, a multi-line editor) of tests/data/editortabs.sql's quote, posted back by a line insert and a save.
+            SiteFixture.Response card = Typed(site.Get(Card("ETBJD0001", "Edit")), "txtHJXX", "合计 8000");
+            card = site.PostBack(site.PostBack(card, "ctl00$MasterCenter$grdQuotationItems", "Insert"), "ctl00$btnStdSave");
+            Assert.Equal("合计 8000", Regex.Match(card.Body, "<textarea[^>]*txtHJXX[^>]*>\\r?\\n?(.*?)</textarea>", RegexOptions.Singleline).Groups[1].Value);
+        }
+
         /// <summary>主材计划 of a trial quote: refused while its 预中标审批 is not passed; else its dialog takes the
         /// copper and aluminium main materials chosen and records the quote's plan of each.</summary>
         [Fact]

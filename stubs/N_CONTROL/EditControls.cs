@@ -229,17 +229,11 @@ namespace BraraRia.N_CONTROL
     }
 
     /// <summary>A rich-text editor: a multi-line box whose Value is the HTML text.</summary>
-    public class gtHTMLEditor : WC.TextBox
+    public class gtHTMLEditor : gtTextBox
     {
         public gtHTMLEditor()
         {
             TextMode = WC.TextBoxMode.MultiLine;
-        }
-
-        public string Value
-        {
-            get { return Text; }
-            set { Text = value ?? ""; }
         }
 
         public bool ToolbarStartExpanded
