@@ -4,9 +4,9 @@
 // and 复制 on a request edited from its list start new requests, a factor expansion copied from
 // its list keeps its factor, 复制 on an edited freight catalogue's or material's card and 新增 on a
 // card opened for a freight row or a quote, or on a rule card the list's 新增 opened once it is
-// saved, start as the list's do, a market price is edited twice the same day, a dialog's OK runs its
-// checks first, material usage is entered in batch from its list's menu, and the base price trace
-// costs a model's materials.
+// saved, start as the list's do, 复制 right after a 保存 on such a rule card copies the saved rule, a
+// market price is edited twice the same day, a dialog's OK runs its checks first, material usage is
+// entered in batch from its list's menu, and the base price trace costs a model's materials.
 using System;
 using System.Net;
 using System.Text.RegularExpressions;
@@ -311,6 +311,25 @@ namespace BraraRia.CableSalesQuote.Tests
                 SiteFixture.Response added = Typed(site.PostBack(saved, "ctl00$btnStdNew"), "CableModelCombo", "NCS-VV");
                 Assert.Contains("保存成功", Messages(site.PostBack(added, "ctl00$btnStdSave")));
                 Assert.Equal("NCS-VV:0|NCS-YJV:9.25", Scalar("select string_agg(XLXSBJDYZZ4_XLXHID||':'||XLXSBJDYZZ4_YZZ::float8, '|' order by XLXSBJDYZZ4_XLXHID) " + rows));
+            }
+            finally { Scalar("delete " + rows); }
+        }
+
+        [Fact]
+        public void RuleCopiedRightAfterASaveOnTheListsNewCardIsTheSavedRulesCopy()
+        {
+            // 按导体类型电压等级调报价 (rule K, table K0000001, factor BJ19 in AdjustValue19, kept in a hidden field):
+            // the card the list's 新增 opened, once saved, 复制s that rule (tests/data/copyafter.sql conductor ZKFCU).
+            const string rows = "from XLXSBJDYZZK where XLXSBJDYZZK_DTLX = 'ZKFCU'";
+            try
+            {
+                SiteFixture.Response card = site.PostBack(site.Get("TZYZBJKList.aspx?p.JGBID=K0000001&UMID=100860152"), "ctl00$btnStdNew");
+                SiteFixture.Response saved = site.PostBack(Typed(Typed(Typed(card, "ConductorTypeBox", "ZKFCU"), "VoltageLevelBox", "0.6/1kV"), "AdjustValue19", "3.3"), "ctl00$btnStdSave");
+                Assert.Contains("保存成功", Messages(saved));
+                SiteFixture.Response copy = site.PostBack(saved, "ctl00$btnCopy");
+                Assert.DoesNotContain("记录不存在", Messages(copy));
+                Assert.Contains("保存成功", Messages(site.PostBack(Typed(copy, "VoltageLevelBox", "8.7/15kV"), "ctl00$btnStdSave")));
+                Assert.Equal("0.6/1kV:3.3|8.7/15kV:3.3", Scalar("select string_agg(XLXSBJDYZZK_DYDJID||':'||XLXSBJDYZZK_YZZ::float8, '|' order by XLXSBJDYZZK_DYDJID) " + rows));
             }
             finally { Scalar("delete " + rows); }
         }

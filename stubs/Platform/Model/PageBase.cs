@@ -731,12 +731,13 @@ namespace BraraRia.N_MODEL.Page
 
         /// <summary>The page's own address opened for a copy of the entity's record, as its list's 复制
         /// opens it (the list's 新增 handed on): its keys, by field and by short name (BJCLID for
-        /// XLXSBJCL_BJCLID), and the columns the address names take the record's values; a column
-        /// no control shows keeps the address's.</summary>
+        /// XLXSBJCL_BJCLID), the columns the address names and those the page loaded the record by
+        /// (its Param) take the record's values; a column no control shows keeps the address's.</summary>
         protected string CopyUrl(object entity)
         {
             System.Collections.Specialized.NameValueCollection q = HttpUtility.ParseQueryString(Request.Url.Query);
-            foreach (EntityColumn c in EntityManager.ReadColumns(entity.GetType()).Where(x => x.IsKey || q["p." + x.DbField] != null))
+            EntityManager m = entity as EntityManager;
+            foreach (EntityColumn c in EntityManager.ReadColumns(entity.GetType()).Where(x => x.IsKey || q["p." + x.DbField] != null || m != null && m.Param.ContainsKey(x.DbField)))
             {
                 string v = Convert.ToString(c.GetValue(entity));
                 if (v != "") q["p." + c.DbField] = q["p." + c.DbField.Substring(c.DbField.IndexOf('_') + 1)] = v;

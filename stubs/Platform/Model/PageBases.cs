@@ -907,11 +907,12 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
         }
 
         /// <summary>A new record with the values of the one shown: a stored record opens as its list's
-        /// 复制 opens it (its combos filled for a copy); a new one stays, its own keys cleared.</summary>
+        /// 复制 opens it (its combos filled for a copy; one saved on a card opened to add, whose address
+        /// hands no keys, is loaded again first, the page's way); a new one stays, its own keys cleared.</summary>
         private void Master_CopyClick(object sender, EventArgs e)
         {
             CurEntity.GetControlValues(this);
-            if (!IsInsert) { Go(CopyUrl(CurEntity)); return; }
+            if (!IsInsert) { if (OpenedToAdd) LoadRecord(); Go(CopyUrl(CurEntity)); return; }
             ControlState = TControlState.Copy;
             OnCopyRecorder();
             SetControlState();
