@@ -177,7 +177,7 @@ namespace BraraRia.CableSalesQuote
                 entity.Param.Add("XLXSBJDYZZF_DTCLID", (txtOLD_DTCLID.Value.Trim().Equals("")) ? " " : txtOLD_DTCLID.Value.Trim());
                 entity.Param.Add("XLXSBJDYZZF_BJSLSX", txtOLD_BJSLSX.Value);
                 entity.Param.Add("XLXSBJDYZZF_BJSLXX", txtOLD_BJSLXX.Value);
-                entity.Param.Add("XLXSBJDYZZ7_YZID", txtYZID.Value.Trim());
+                entity.Param.Add("XLXSBJDYZZF_YZID", txtYZID.Value.Trim());
             }
             
             base.LoadRecord();

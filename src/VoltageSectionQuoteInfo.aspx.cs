@@ -260,7 +260,7 @@ namespace BraraRia.CableSalesQuote {
                 entity.Param.Add("XLXSBJDYZZE_ZXJMXX", txtOLD_ZXJMXX.Value);
                 entity.Param.Add("XLXSBJDYZZE_BJSLSX", txtOLD_BJSLSX.Value);
                 entity.Param.Add("XLXSBJDYZZE_BJSLXX", txtOLD_BJSLXX.Value);
-                entity.Param.Add("XLXSBJDYZZ7_YZID", txtYZID.Value.Trim());
+                entity.Param.Add("XLXSBJDYZZE_YZID", txtYZID.Value.Trim());
             }
 
             base.LoadRecord();
