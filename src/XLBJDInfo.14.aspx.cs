@@ -669,7 +669,7 @@ namespace BraraRia.CableSalesQuote
                     }
                     else if (ControlState == TControlState.Copy)
                     {
-                        LoadFJXX(true, "C", txtBJDID.Text, divFJXX, strYZList.Trim());
+                        LoadFJXX(true, "C", txtOLDBJDID2.Value, divFJXX, strYZList.Trim());
                         setFJXXControlState(divFJXX, true, txtBJDID.Text, false, "");
                     }
                     else if (ControlState == TControlState.Edit)

@@ -156,7 +156,7 @@ namespace BraraRia.CableSalesQuote
               }
               else if (ControlState == TControlState.Copy)
               {
-                  LoadFJXX(true, "C", txtBJDID.Text, divFJXX);
+                  LoadFJXX(true, "C", PageParam.GetRTrimString("XLXSBJD_BJDID"), divFJXX);
                   setFJXXControlState(divFJXX, true, txtBJDID.Text, false, "");
               }
               else if (ControlState == TControlState.Edit)
@@ -2073,7 +2073,7 @@ namespace BraraRia.CableSalesQuote
               }
               else if (ControlState == TControlState.Copy)
               {
-                  LoadFJXX(true, "C", txtBJDID.Text, divFJXX);
+                  LoadFJXX(true, "C", PageParam.GetRTrimString("XLXSBJD_BJDID"), divFJXX);
                   setFJXXControlState(divFJXX, true, txtBJDID.Text, false, "");
               }
               else if (ControlState == TControlState.Edit)
