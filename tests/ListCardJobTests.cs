@@ -1,6 +1,7 @@
 // Jobs of the lists, cards and dialogs as a user does them through the site (tests/data records):
 // the toolbar opens the selected row's card, 新增 keeps the list's parameters over postbacks, a
-// quote copied from the list (or on its edited card, as the list copies it) keeps its lines, 新增
+// quote copied from the list (or on its edited card, as the list copies it) keeps its lines, a
+// request copied from the list keeps its extra information, 新增
 // and 复制 on a request edited from its list start new requests, a factor expansion copied from
 // its list keeps its factor, 复制 on an edited freight catalogue's or material's card and 新增 on a
 // card opened for a freight row or a quote, or on a rule card the list's 新增 opened once it is
@@ -219,6 +220,28 @@ namespace BraraRia.CableSalesQuote.Tests
                 foreach (string t in new[] { "WFLOG", "WFWORK", "WFINST" })
                     Scalar("delete from " + t + " where " + t + "_WFID = 'XLXSBJ_BJD' and " + t + "_WFINST in (select XLXSBJD_WFINST from XLXSBJD where " + row + ")");
                 Scalar("delete from XLXSBJDMX where XLXSBJDMX_BJDID in (select XLXSBJD_BJDID from XLXSBJD where " + row + ")");
+                Scalar("delete from XLXSBJD where " + row);
+            }
+        }
+
+        [Fact]
+        public void RequestCopiedFromTheListKeepsItsExtraInformation()
+        {
+            // RCBJD0001 (tests/data/reqcopy.sql) has the extra information 12.5 and 乙: its copy shows them and is saved with them.
+            SiteFixture.Response saved = site.PostBack(site.PostBack(ListWithRow("XSYBJSQList.aspx", "XLXSBJD_BJDID=RCBJD0001&"), "ctl00$btnCopy"), "ctl00$btnStdSave");
+            string id = Id(saved);
+            try
+            {
+                Assert.Contains("保存成功", Messages(saved));
+                Assert.NotEqual("RCBJD0001", id);
+                Assert.Equal("12.5000|乙", Scalar("select XLXSBJKZXX_KZSZ01 || '|' || XLXSBJKZXX_KZZF02 from XLXSBJKZXX where XLXSBJKZXX_BJDID = '" + id + "'"));
+            }
+            finally
+            {
+                string row = "XLXSBJD_BJDID = '" + id + "' and XLXSBJD_BJDID <> 'RCBJD0001'";
+                foreach (string t in new[] { "WFLOG", "WFWORK", "WFINST" })
+                    Scalar("delete from " + t + " where " + t + "_WFID = 'XLXSBJ_BJD' and " + t + "_WFINST in (select XLXSBJD_WFINST from XLXSBJD where " + row + ")");
+                Scalar("delete from XLXSBJKZXX where XLXSBJKZXX_BJDID in (select XLXSBJD_BJDID from XLXSBJD where " + row + ")");
                 Scalar("delete from XLXSBJD where " + row);
             }
         }
