@@ -3333,7 +3333,7 @@ create table xlxsclhq (
   xlxsclhq_wsjgf numeric(18,4),
   xlxsclhq_yxqs timestamp,
   xlxsclhq_yxqz timestamp,
-  primary key (xlxsclhq_bjclid, xlxsclhq_jgbid)
+  primary key (xlxsclhq_bjclid, xlxsclhq_jgbid, xlxsclhq_yxqs)
 );
 
 create table xlxsclhqfd (
