@@ -3314,7 +3314,7 @@ create table xlxsbjzdcz (
 );
 
 create table xlxsclhq (
-  xlxsclhq_bdqk varchar(100),
+  xlxsclhq_bdqk varchar(1000),
   xlxsclhq_bjclid varchar(20),
   xlxsclhq_bz varchar(250),
   xlxsclhq_hscgjg numeric(18,4),

@@ -4,9 +4,10 @@
 // and 复制 on a request edited from its list start new requests, a factor expansion copied from
 // its list keeps its factor, 复制 on an edited freight catalogue's or material's card and 新增 on a
 // card opened for a freight row or a quote, or on a rule card the list's 新增 opened once it is
-// saved, start as the list's do, a market price is edited twice the same day, a dialog's OK runs its
-// checks first, material usage is entered in batch from its list's menu, and the base price trace
-// costs a model's materials.
+// saved, start as the list's do, a market price is edited twice the same day, a quote material's
+// price is changed four times the same day (each change kept in its history), a dialog's OK runs
+// its checks first, material usage is entered in batch from its list's menu, and the base price
+// trace costs a model's materials.
 using System;
 using System.Net;
 using System.Text.RegularExpressions;
@@ -94,6 +95,25 @@ namespace BraraRia.CableSalesQuote.Tests
                 Assert.Equal(71000m, Convert.ToDecimal(db.ExecScalar(new SqlBuilder(db) { Text = "select XLXSWLHQ_HSJG from XLXSWLHQ where XLXSWLHQ_WLID = 'SAWL0001' and XLXSWLHQ_YXQS = current_date" })));
             }
             finally { db.ExecSQL(new SqlBuilder(db) { Text = clear }); }
+        }
+
+        [Fact]
+        public void QuoteMaterialPriceChangedFourTimesTheSameDayKeepsItsChangeHistory()
+        {
+            const string clear = "delete from XLXSCLHQ where XLXSCLHQ_BJCLID = 'PRHAL01' and XLXSCLHQ_YXQS = current_date;"
+                + " update XLXSCLHQ set XLXSCLHQ_YXQZ = null where XLXSCLHQ_BJCLID = 'PRHAL01'";
+            Scalar(clear);
+            try
+            {
+                // The first change starts today's price (closing the one of 2026-01-01), each later one
+                // appends the price it replaces to the history.
+                SiteFixture.Response list = ListWithRow("CLHQList.aspx?UMID=100860003", "XLXSCLHQ_BJCLID=PRHAL01");
+                foreach (string price in new[] { "110", "113", "109", "120" })
+                    site.PostBack(Typed(site.Get(Opened(site.PostBack(list, "ctl00$btnStdEdit"))), "txtHSJG", price), "ctl00$btnStdSave");
+                Assert.Equal("120.0000:110.0000|113.0000|109.0000", Scalar("select XLXSCLHQ_HSJG || ':' || regexp_replace(XLXSCLHQ_BDQK, '[^|]*含税价格：', '', 'g')"
+                    + " from XLXSCLHQ where XLXSCLHQ_BJCLID = 'PRHAL01' and XLXSCLHQ_YXQS = current_date"));
+            }
+            finally { Scalar(clear); }
         }
 
         [Fact]
