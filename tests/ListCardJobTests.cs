@@ -113,6 +113,10 @@ namespace BraraRia.CableSalesQuote.Tests
                     site.PostBack(Typed(site.Get(Opened(site.PostBack(list, "ctl00$btnStdEdit"))), "txtHSJG", price), "ctl00$btnStdSave");
                 Assert.Equal("120.0000:110.0000|113.0000|109.0000", Scalar("select XLXSCLHQ_HSJG || ':' || regexp_replace(XLXSCLHQ_BDQK, '[^|]*含税价格：', '', 'g')"
                     + " from XLXSCLHQ where XLXSCLHQ_BJCLID = 'PRHAL01' and XLXSCLHQ_YXQS = current_date"));
+                // The card's history frame shows it on today's row.
+                SiteFixture.Response card = site.Get(Opened(site.PostBack(list, "ctl00$btnStdEdit")));
+                string history = WebUtility.HtmlDecode(Regex.Match(card.Body, "src=\"(CLHQHistory[^\"]*)\"").Groups[1].Value);
+                Assert.Contains("含税价格：109", site.Get(history).Body);
             }
             finally { Scalar(clear); }
         }
