@@ -224,6 +224,17 @@ namespace BraraRia.CableSalesQuote.Tests
             }
         }
 
+        /// <summary>Deletes the quote or request saved as a copy of source: its workflow rows, its rows of the
+        /// table given (keyed by …_BJDID) and itself.</summary>
+        private void DeleteCopy(string id, string source, string table)
+        {
+            string row = "XLXSBJD_BJDID = '" + id + "' and XLXSBJD_BJDID <> '" + source + "'";
+            foreach (string t in new[] { "WFLOG", "WFWORK", "WFINST" })
+                Scalar("delete from " + t + " where " + t + "_WFID = 'XLXSBJ_BJD' and " + t + "_WFINST in (select XLXSBJD_WFINST from XLXSBJD where " + row + ")");
+            Scalar("delete from " + table + " where " + table + "_BJDID in (select XLXSBJD_BJDID from XLXSBJD where " + row + ")");
+            Scalar("delete from XLXSBJD where " + row);
+        }
+
         [Fact]
         public void QuoteCopiedOnItsEditedCardIsTheListsCopy()
         {
@@ -238,14 +249,7 @@ namespace BraraRia.CableSalesQuote.Tests
                 Assert.NotEqual("CBBJD0001", id);
                 Assert.Equal("1", Scalar("select count(*) from XLXSBJDMX where XLXSBJDMX_BJDID = '" + id + "'"));
             }
-            finally
-            {
-                string row = "XLXSBJD_BJDID = '" + id + "' and XLXSBJD_BJDID <> 'CBBJD0001'";
-                foreach (string t in new[] { "WFLOG", "WFWORK", "WFINST" })
-                    Scalar("delete from " + t + " where " + t + "_WFID = 'XLXSBJ_BJD' and " + t + "_WFINST in (select XLXSBJD_WFINST from XLXSBJD where " + row + ")");
-                Scalar("delete from XLXSBJDMX where XLXSBJDMX_BJDID in (select XLXSBJD_BJDID from XLXSBJD where " + row + ")");
-                Scalar("delete from XLXSBJD where " + row);
-            }
+            finally { DeleteCopy(id, "CBBJD0001", "XLXSBJDMX"); }
         }
 
         [Fact]
@@ -260,14 +264,7 @@ namespace BraraRia.CableSalesQuote.Tests
                 Assert.NotEqual("RCBJD0001", id);
                 Assert.Equal("12.5000|乙", Scalar("select XLXSBJKZXX_KZSZ01 || '|' || XLXSBJKZXX_KZZF02 from XLXSBJKZXX where XLXSBJKZXX_BJDID = '" + id + "'"));
             }
-            finally
-            {
-                string row = "XLXSBJD_BJDID = '" + id + "' and XLXSBJD_BJDID <> 'RCBJD0001'";
-                foreach (string t in new[] { "WFLOG", "WFWORK", "WFINST" })
-                    Scalar("delete from " + t + " where " + t + "_WFID = 'XLXSBJ_BJD' and " + t + "_WFINST in (select XLXSBJD_WFINST from XLXSBJD where " + row + ")");
-                Scalar("delete from XLXSBJKZXX where XLXSBJKZXX_BJDID in (select XLXSBJD_BJDID from XLXSBJD where " + row + ")");
-                Scalar("delete from XLXSBJD where " + row);
-            }
+            finally { DeleteCopy(id, "RCBJD0001", "XLXSBJKZXX"); }
         }
 
         [Fact]
