@@ -149,8 +149,7 @@ namespace BraraRia.N_MODEL.Page
         /// <summary>Goes to another page of the module with the parameters of pp.</summary>
         public void OpenPage(TPageParams pp)
         {
-            Response.Redirect(PageUrl(pp) + "&ReturnUrl=" + HttpUtility.UrlEncode(Request.RawUrl), false);
-            Context.ApplicationInstance.CompleteRequest();
+            Go(PageUrl(pp) + "&ReturnUrl=" + HttpUtility.UrlEncode(Request.RawUrl));
         }
 
         // ---- workflow of the page's module ----
@@ -257,8 +256,7 @@ namespace BraraRia.N_MODEL.Page
         /// <summary>Shows the page's record again as stored.</summary>
         public virtual void RefreshForm()
         {
-            Response.Redirect(Request.RawUrl, false);
-            Context.ApplicationInstance.CompleteRequest();
+            Go(Request.RawUrl);
         }
 
         /// <summary>The form, menu and bill areas are sent whole with every postback, so these

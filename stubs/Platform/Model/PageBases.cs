@@ -121,8 +121,7 @@ namespace BraraRia.N_MODEL.Page
             }
             string url = RemoveParam(back, "Condition");
             url += (url.Contains("?") ? "&" : "?") + "Condition=" + HttpUtility.UrlEncode(cond);
-            Response.Redirect(url, false);
-            Context.ApplicationInstance.CompleteRequest();
+            Go(url);
         }
 
         private void Master_OnStandardQueryClick(object sender, EventArgs e) { Master_OnQuery(); }
@@ -434,8 +433,7 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
             url += (url.Contains("?") ? "&" : "?") + "ReturnUrl=" + HttpUtility.UrlEncode(back) + "&UMID=" + UMID;
             if (QueryPageParam != null) url += "&" + QueryPageParam.ToQueryString();
             if (CurQueryEntity != null) url += "&Condition=" + HttpUtility.UrlEncode(CurQueryEntity.SerializeCondition());
-            Response.Redirect(url, false);
-            Context.ApplicationInstance.CompleteRequest();
+            Go(url);
         }
 
         private static Dictionary<gtToolButton, string> ListButtons(MasterBase m)
