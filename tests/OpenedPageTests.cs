@@ -210,5 +210,23 @@ namespace BraraRia.CableSalesQuote.Tests
             Assert.Contains("CallBackOpenMXFun']('OPEN')", card.Body);
             Assert.Equal("88.8000", Scalar("select xlwbbjdmx_cpbj from xlwbbjdmx where xlwbbjdmx_wbbjdid = 'OPWB2' and xlwbbjdmx_bjdid = 'OPBJD00001'"));
         }
+
+        [Fact]
+        public void UsageMailRecipientIsChosenInTheStaffPicker()
+        {
+            // The usage list's 沟通 card: 收件人 opens the staff picker; its row writes the person into the fields the
+            // picker names, and the card takes its recipient from them (here 确定 stops at the empty content).
+            SiteFixture.Response card = site.Get("CLYL_YJGTInfo.aspx?p.tmpBJDID=BJD1&p.tmpWFID=&p.tmpWFINST=&p.tmpSJR=BJY01&p.tmpCSR=&p.tmpMDID=0&_action=Add&UMID=100860014");
+            string opened = Regex.Match(site.PostBack(card, "ctl00$MasterLargeToolbar$btnSJ").Body, "window\\.open\\(\"([^\"]*)\"").Groups[1].Value;
+            Assert.Contains("SelectStaff.aspx", opened);
+            string picker = System.Net.WebUtility.HtmlDecode(site.Get(Regex.Unescape(opened)).Body);
+            Match row = Regex.Match(picker, "pick\\(\"([^\"]*)\",\"(XSY01)\",\"([^\"]*)\"\\)");
+            foreach (Match set in Regex.Matches(picker, "set\\(\"\\w+_(\\w+)\",(ryid|gh|name)\\)"))
+                card = Typed(card, set.Groups[1].Value, row.Groups[1 + System.Array.IndexOf(new[] { "ryid", "gh", "name" }, set.Groups[2].Value)].Value);
+            SiteFixture.Response sent = site.PostBack(card, "ctl00$MasterLargeToolbar$btnOK");
+            Assert.Contains("沟通内容不允许为空", Messages(sent));
+            Assert.Contains("value=\"销售员一；\" name=\"ctl00$MasterCenter$txtSJR\"", sent.Body);
+            Assert.Contains("name=\"ctl00$MasterInfo$txtSJRGH\" value=\"XSY01\"", sent.Body);
+        }
     }
 }

@@ -115,7 +115,7 @@ namespace BraraRia.N_PUBLIC
                 + "&name=" + HttpUtility.UrlEncode(nameField) + "&text=" + HttpUtility.UrlEncode(textField)
                 + "&current=" + HttpUtility.UrlEncode(currentGH ?? "") + (onlyInService ? "&active=1" : "");
             string script = "window.open(" + HttpUtility.JavaScriptStringEncode(url, true) + ",'SelectStaff','width=520,height=480,scrollbars=yes');";
-            ScriptManager.RegisterStartupScript(page, typeof(StaffDirectory), "SelectStaff" + sender.ClientID, script, true);
+            page.ClientScript.RegisterStartupScript(typeof(StaffDirectory), "SelectStaff" + sender.ClientID, script, true);
         }
     }
 }
