@@ -262,13 +262,12 @@ namespace BraraRia.N_MODEL.Page
     {
     }
 
-    /// <summary>Master of the record cards: new, copy, save, delete, cancel, back.</summary>
+    /// <summary>Master of the record cards: new, copy, edit (a viewed card), save, delete, cancel, back.</summary>
     public class MasterSingleCard : IDBCurBase
     {
         public MasterSingleCard()
         {
             Btn("Query").Visible = false;
-            Btn("Edit").Visible = false;
             Btn("Save").Visible = true;
             Btn("Cancel").Visible = true;
             Btn("Refresh").Visible = true;
@@ -278,6 +277,10 @@ namespace BraraRia.N_MODEL.Page
     /// <summary>Master of the bills (header and detail grid): like the card, with workflow.</summary>
     public class MasterBDOBill : MasterSingleCard
     {
+        public MasterBDOBill()
+        {
+            Btn("Edit").Visible = false;
+        }
     }
 
     /// <summary>Master of the operation pages: query, OK and cancel.</summary>

@@ -609,6 +609,7 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
                 m.OnStandardCancel -= Master_BackClick; m.OnStandardCancel += Master_BackClick;
                 m.OnStandardBack -= Master_BackClick; m.OnStandardBack += Master_BackClick;
                 m.OnStandardRefresh -= Master_RefreshClick; m.OnStandardRefresh += Master_RefreshClick;
+                m.OnStandardEdit -= Master_EditClick; m.OnStandardEdit += Master_EditClick;
             }
             InitQueryString();
             if (!IsPostBack)
@@ -759,6 +760,7 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
             bool edit = !IsView && CurMaster.CanEdit;
             CurMaster.ClearStateHidden();
             if (!edit) CurMaster.HideForState("Save");
+            if (!IsView || !CurMaster.CanEdit) CurMaster.HideForState("Edit");
             if (IsInsert) { CurMaster.HideForState("Delete"); CurMaster.HideForState("Workflow"); CurMaster.HideForState("Attach"); }
             return edit;
         }
@@ -862,6 +864,14 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
         }
 
         private void Master_SaveClick(object sender, EventArgs e) { SaveRecord(sender, e); }
+
+        /// <summary>修改 on a viewed card: after the page's check the card is edited.</summary>
+        private void Master_EditClick(object sender, EventArgs e)
+        {
+            if (!IsView || !Master_BeforeEditAction(sender, e)) return;
+            ControlState = TControlState.Edit;
+            SetControlState();
+        }
 
         private void Master_DeleteClick(object sender, EventArgs e)
         {
