@@ -4,7 +4,7 @@
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
 </asp:Content>
 <asp:Content ID="cLargeToolbar" ContentPlaceHolderID="MasterLargeToolbar" runat="server">
-    <gt:gtToolButton ID="btnBL" runat="server" Text="" />
+    <gt:gtToolButton ID="btnBL" runat="server" Text="补录" OnClientClick="var b=document.getElementById('ctl00_btnStdEdit');if(b){document.getElementById('ctl00_MasterInfo_StatusField').value='BL';b.click();}return false;" />
 </asp:Content>
 <asp:Content ID="cCenter" ContentPlaceHolderID="MasterCenter" runat="server">
     <asp:Table ID="PriceTable" runat="server">

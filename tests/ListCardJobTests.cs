@@ -7,7 +7,8 @@
 // card opened for a freight row or a quote, or on a rule card the list's 新增 opened once it is
 // saved, start as the list's do, 复制 right after a 保存 on such a rule card copies the saved rule, a
 // market price is edited twice the same day, a quote material's price is changed four times the same
-// day (each change kept in its history), a dialog's OK runs its checks first, material usage is
+// day (each change kept in its history), a viewed material's 补录 stores a price before its earliest
+// one, a dialog's OK runs its checks first, material usage is
 // entered in batch from its list's menu, and the base price trace costs a model's materials.
 using System;
 using System.Net;
@@ -119,6 +120,27 @@ namespace BraraRia.CableSalesQuote.Tests
                 Assert.Contains("含税价格：109", site.Get(history).Body);
             }
             finally { Scalar(clear); }
+        }
+
+        [Fact]
+        public void BackFilledMaterialPriceIsStoredBeforeTheEarliestOne()
+        {
+            const string rows = "select string_agg(to_char(XLXSCLHQ_YXQS, 'YYYY-MM-DD') || '~' || coalesce(to_char(XLXSCLHQ_YXQZ, 'YYYY-MM-DD'), '')"
+                + " || ':' || XLXSCLHQ_HSJG, '|' order by XLXSCLHQ_YXQS) from XLXSCLHQ where XLXSCLHQ_JGBID = 'ZZZZZZZZ' and XLXSCLHQ_BJCLID = 'PRBFAL01'";
+            try
+            {
+                // 补录 on the viewed card is its 修改 with StatusField "BL": the start date is freed, the
+                // end date is the day before the earliest price (2026-03-01).
+                SiteFixture.Response card = site.Get(Opened(site.PostBack(ListWithRow("CLHQList.aspx?UMID=100860003", "XLXSCLHQ_BJCLID=PRBFAL01"), "ctl00$btnStdView")));
+                string script = WebUtility.HtmlDecode(Regex.Match(card.Body, "<a id=\"[^\"]*btnBL\"[^>]*onclick=\"([^\"]*)\"[^>]*>补录<").Groups[1].Value);
+                Assert.Contains("StatusField').value='BL'", script);
+                Assert.Contains("btnStdEdit", script);
+                card = site.PostBack(Typed(card, "StatusField", "BL"), "ctl00$btnStdEdit");
+                Assert.Contains("value=\"2026-02-28\"", Regex.Match(card.Body, "<input[^>]*datYXQZ[^>]*>").Value);
+                Assert.Contains("保存成功", site.PostBack(Typed(Typed(card, "datYXQS", "2026-01-01"), "txtHSJG", "101.7"), "ctl00$btnStdSave").Body);
+                Assert.Equal("2026-01-01~2026-02-28:101.7000|2026-03-01~2026-05-31:113.0000|2026-06-01~:135.6000", Scalar(rows));
+            }
+            finally { Scalar("delete from XLXSCLHQ where XLXSCLHQ_JGBID = 'ZZZZZZZZ' and XLXSCLHQ_BJCLID = 'PRBFAL01' and XLXSCLHQ_YXQS < '2026-03-01'"); }
         }
 
         [Fact]
