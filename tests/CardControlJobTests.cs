@@ -1,6 +1,9 @@
 // Jobs that count on the stand-in's cards and dialogs: a factor's rule changed on its card makes a
 // table of the new kind, a new rule-3 record keeps the model chosen, closing a dialog list by its
-// window refreshes the list that opened it, an import's earlier message is not shown again.
+// window refreshes the list that opened it, an import's earlier message is not shown again, the
+// mail card and its reply card post a mail's HTML back from their HTML editors.
+using System;
+using System.Net;
 using System.Text.RegularExpressions;
 using Xunit;
 using static BraraRia.CableSalesQuote.Tests.SiteFixture;
@@ -85,6 +88,23 @@ namespace BraraRia.CableSalesQuote.Tests
                 Assert.Contains("if((performance.getEntriesByType('navigation')[0]||{}).type!='back_forward')alert('请选择需要导入的图片！')", Messages(empty));
             }
             finally { Scalar(clear); }
+        }
+
+        [Fact]
+        public void MailCardsPostTheMailsHtmlBack()
+        {
+            // The mail of tests/data/mailpost.sql quoted in the mail card's 沟通过程 (txtGTGC) and in the 沟通内容
+            // (txtGTNR) of its reply, which is sent as it comes back.
+            foreach (string[] c in new[] { new[] { "CLYLZDSQ_MAILInfo.aspx?p.AFID=65040001", "txtGTGC" }, new[] { "CLYL_YJGTInfo.aspx?p.MailInfo=Y&p.AFID=65040001&_action=ADD", "txtGTNR" } })
+            {
+                Func<SiteFixture.Response, string> editor = page => WebUtility.HtmlDecode(Regex.Match(page.Body,
+                    "<textarea[^>]*id=\"ctl00_MasterCenter_" + c[1] + "\"[^>]*>\\r?\\n?(.*?)</textarea>", RegexOptions.Singleline).Groups[1].Value);
+                SiteFixture.Response card = site.Get(c[0]);
+                Assert.Contains("<div style='padding:0px'><br><p>请核对 <b>铜</b> 用量</p></div>", editor(card));
+                SiteFixture.Response posted = site.PostBack(card, "");
+                Assert.True(posted.Status == 200, posted.Status + " " + Regex.Match(posted.Body, "[\\w.]+Exception").Value);
+                Assert.Equal(editor(card), editor(posted));
+            }
         }
     }
 }
