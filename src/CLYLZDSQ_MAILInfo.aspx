@@ -1,4 +1,4 @@
-<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleCardMasterPage.master" AutoEventWireup="true" CodeBehind="CLYLZDSQ_MailInfo.aspx.cs" Inherits="BraraRia.CableSalesQuote.CLYLZDSQ_MAILInfo" %>
+<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleCardMasterPage.master" AutoEventWireup="true" ValidateRequest="false" CodeBehind="CLYLZDSQ_MailInfo.aspx.cs" Inherits="BraraRia.CableSalesQuote.CLYLZDSQ_MAILInfo" %>
 <asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
 </asp:Content>
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleCardMasterPage.master" AutoEventWireup="true" CodeBehind="CLYL_YJGTInfo.aspx.cs" Inherits="BraraRia.CableSalesQuote.CLYL_YJGTInfo" %>
+<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleCardMasterPage.master" AutoEventWireup="true" ValidateRequest="false" CodeBehind="CLYL_YJGTInfo.aspx.cs" Inherits="BraraRia.CableSalesQuote.CLYL_YJGTInfo" %>
 <asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
 </asp:Content>
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">

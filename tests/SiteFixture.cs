@@ -129,7 +129,7 @@ namespace BraraRia.CableSalesQuote.Tests
         /// <summary>Posts a page's form back as a browser does when a control posts back (eventTarget,
         /// with eventArgument, e.g. "menu:VALUE" for a tool button's menu item):
         /// its enabled inputs with their values (checked boxes only), each enabled list's selected items (else the
-        /// first of a drop-down) and named text areas; with a file (its input's name, the file's name and bytes) as a
+        /// first of a drop-down) and text areas; with a file (its input's name, the file's name and bytes) as a
         /// multipart form.</summary>
         public Response PostBack(Response page, string eventTarget, string eventArgument = "", string fileInput = null, string fileName = null, byte[] file = null)
         {
@@ -154,7 +154,7 @@ namespace BraraRia.CableSalesQuote.Tests
                 foreach (Match o in chosen) add(attr(m.Groups[1].Value, "name"), attr(o.Value, "value"));
             }
             foreach (Match m in Regex.Matches(page.Body, "<textarea([^>]*)>(.*?)</textarea>", RegexOptions.IgnoreCase | RegexOptions.Singleline))
-                if (!disabled(m.Groups[1].Value + ">") && attr(m.Groups[1].Value, "name").Length > 0) add(attr(m.Groups[1].Value, "name"), m.Groups[2].Value.TrimStart('\r', '\n'));
+                if (!disabled(m.Groups[1].Value + ">")) add(attr(m.Groups[1].Value, "name"), m.Groups[2].Value.TrimStart('\r', '\n'));
             if (file == null) return Send(page.Url, fields.ToString());
             string boundary = "----cq" + Guid.NewGuid().ToString("N");
             var body = new MemoryStream();

@@ -1,12 +1,9 @@
 // Stand-in for the platform's edit controls (BraraRia.N_CONTROL): label, text box, number box,
 // date boxes, spin edit, HTML editor, check box and hidden field. Each is the matching ASP.NET control; the
-// posted value comes back through the base control's postback handling (the HTML editor's decoded
-// first) and is read as Value.
+// posted value comes back through the base control's postback handling and is read as Value.
 using System;
 using System.Collections.Generic;
-using System.Collections.Specialized;
 using System.Globalization;
-using System.Web;
 using System.Web.UI;
 using WC = System.Web.UI.WebControls;
 
@@ -231,13 +228,7 @@ namespace BraraRia.N_CONTROL
         }
     }
 
-    /// <summary>
-    /// A rich-text editor: a multi-line box whose Value is the HTML text. As an HTML editor does, it posts
-    /// its HTML encoded, so that the request validation, which refuses markup posted by any other box,
-    /// lets it through (Mono's System.Web has no validation mode per control): the box itself is rendered
-    /// without a name and posts nothing; a hidden field under the editor's name carries the text URL-encoded
-    /// (the box's script keeps it so as the text is edited) and is decoded when posted back.
-    /// </summary>
+    /// <summary>A rich-text editor: a multi-line box whose Value is the HTML text.</summary>
     public class gtHTMLEditor : gtTextBox
     {
         public gtHTMLEditor()
@@ -249,46 +240,6 @@ namespace BraraRia.N_CONTROL
         {
             get { return (bool)(ViewState["ToolbarStartExpanded"] ?? true); }
             set { ViewState["ToolbarStartExpanded"] = value; }
-        }
-
-        protected override void AddAttributesToRender(HtmlTextWriter writer)
-        {
-            writer.AddAttribute("oninput", "document.getElementById('" + ClientID + "_Html').value = encodeURIComponent(this.value)");
-            base.AddAttributesToRender(writer);
-        }
-
-        protected override void Render(HtmlTextWriter writer)
-        {
-            writer.AddAttribute(HtmlTextWriterAttribute.Type, "hidden");
-            writer.AddAttribute(HtmlTextWriterAttribute.Id, ClientID + "_Html");
-            writer.AddAttribute(HtmlTextWriterAttribute.Name, UniqueID);
-            writer.AddAttribute(HtmlTextWriterAttribute.Value, HttpUtility.UrlEncode(Text));
-            if (!IsEnabled) writer.AddAttribute(HtmlTextWriterAttribute.Disabled, "disabled");
-            writer.RenderBeginTag(HtmlTextWriterTag.Input);
-            writer.RenderEndTag();
-            int indent = writer.Indent;
-            writer.Indent = 0;
-            base.Render(new NamelessWriter(writer));
-            writer.Indent = indent;
-        }
-
-        protected override bool LoadPostData(string postDataKey, NameValueCollection postCollection)
-        {
-            string html = HttpUtility.UrlDecode(postCollection[postDataKey] ?? "");
-            if (html == Text) return false;
-            Text = html;
-            return true;
-        }
-
-        /// <summary>Writes the box's tag without its name.</summary>
-        private sealed class NamelessWriter : HtmlTextWriter
-        {
-            public NamelessWriter(HtmlTextWriter writer) : base(writer, "") { }
-
-            protected override bool OnAttributeRender(string name, string value, HtmlTextWriterAttribute key)
-            {
-                return key != HtmlTextWriterAttribute.Name && base.OnAttributeRender(name, value, key);
-            }
         }
     }
 
