@@ -1,12 +1,14 @@
 // Jobs that rest on the platform's own parts, driven over HTTP as a signed-in user: the services'
 // saving of a model's values, an export's download, a page's charset, the editable grids' row
-// selection, header menu and generated columns.
+// selection, header menu and generated columns, the mail module's sending and viewing of a mail
+// (tests/data/mailmod.sql).
 using System;
 using System.Data;
 using System.Text.RegularExpressions;
 using BraraRia.N_MISPRO.Data;
 using Newtonsoft.Json.Linq;
 using Xunit;
+using static BraraRia.CableSalesQuote.Tests.SiteFixture;
 
 namespace BraraRia.CableSalesQuote.Tests
 {
@@ -91,6 +93,28 @@ namespace BraraRia.CableSalesQuote.Tests
             Assert.Equal(7m, Convert.ToDecimal(row[1]));
             Assert.Equal(new DateTime(2026, 12, 1), Convert.ToDateTime(row[2]));
             Assert.Equal("memo", Convert.ToString(row[3]).Trim());
+        }
+
+        [Fact]
+        public void UsageRequestsMailIsSentKeptForSenderAndRecipientAndShownAgainByTheMailViewer()
+        {
+            const string thread = "select string_agg(AFFOLDERID || AFUSRID, ',' order by AFFOLDERID, AFUSRID) from AFFAIR where AFTITLE = '线缆销售报价【MMBJD00001】材料用量沟通'";
+            const string card = "CLYLZDSQInfo.aspx?p.XLXSBJYLZD_SQDH=MM00000001&UMID=100860064&_action=Edit";
+            try
+            {
+                // The request's creator BJY01 is the recipient; the sender ADMIN keeps it in the sent folder.
+                SiteFixture.Response compose = site.Get(Opened(site.PostBack(site.Get(card), "ctl00$MasterLargeToolbar$btnYJGT")));
+                Assert.Contains("value=\"BJY01\"", compose.Body);
+                SiteFixture.Response sent = site.PostBack(Typed(compose, "txtGTNR", "请确认材料用量"), "ctl00$MasterLargeToolbar$btnOK");
+                Assert.Contains("邮件发送成功！", Messages(sent));
+                Assert.Equal("-3ADMIN,-2BJY01", Scalar(thread));
+                string viewer = Opened(site.PostBack(site.Get(card), "ctl00$MasterLargeToolbar$btnYJGT"));
+                Assert.Contains("Components/N_MAIL/JSMAILVIEW.aspx", viewer);
+                string mail = Messages(site.Get(viewer));
+                Assert.Contains("系统管理员<ADMIN>", mail);
+                Assert.Contains("请确认材料用量", mail);
+            }
+            finally { Scalar("delete from AFFAIR where AFTITLE like '%线缆销售报价【MMBJD00001】%'"); }
         }
     }
 }

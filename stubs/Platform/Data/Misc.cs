@@ -1,6 +1,7 @@
 // Stand-in for the platform's smaller runtime helpers: filling list controls from SQL
 // (TComboBox), the database server time (MISproUtils), the installation's system info, the
-// per-request logic context and the application's session access (CMISproApp).
+// per-request logic context, the application's session access (CMISproApp) and the internal mail
+// (CMISproSystemOperation.SendMail2, kept in table AFFAIR).
 using System;
 using System.Collections.Generic;
 using System.Configuration;
@@ -73,25 +74,41 @@ namespace BraraRia.N_MISPRO.Utility
     {
         /// <summary>
         /// Sends an internal mail from a user to recipients and copy recipients (lists such as
-        /// "Name&lt;USERID&gt;,"). The stand-in has no mail server: each mail is kept as a text file
-        /// in the site's work/mail folder (one file per mail, newest name last).
+        /// "Name&lt;USERID&gt;,"). The stand-in is the platform's mail module itself and keeps each
+        /// mail in table AFFAIR, where the program looks its mails up: one row in the sender's sent
+        /// folder (-3) and one in the received folder (-2, AFTOUSRID) of each recipient and copy
+        /// recipient; AFUSRID/AFUSRNAME name the user whose folder the row is in. Attachments are not kept.
         /// </summary>
         public static void SendMail2(CMISproSession session, string fromUserId, string to, string subject, string body, string cc,
             string attachFiles, double docGroupId, string arg1, string arg2, bool isHtml)
         {
-            string dir = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "work", "mail");
-            System.IO.Directory.CreateDirectory(dir);
-            string name = DateTime.Now.ToString("yyyyMMddHHmmssfff") + "_" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".txt";
-            var sb = new System.Text.StringBuilder();
-            sb.AppendLine("From: " + (session?.UserName ?? "") + "<" + fromUserId + ">");
-            sb.AppendLine("To: " + to);
-            sb.AppendLine("Cc: " + cc);
-            sb.AppendLine("Subject: " + subject);
-            sb.AppendLine("Content-Type: " + (isHtml ? "text/html" : "text/plain"));
-            if (docGroupId != 0) sb.AppendLine("Attachments: group " + docGroupId.ToString(System.Globalization.CultureInfo.InvariantCulture));
-            sb.AppendLine();
-            sb.Append(body);
-            System.IO.File.WriteAllText(System.IO.Path.Combine(dir, name), sb.ToString(), System.Text.Encoding.UTF8);
+            TDatabase db = TContextDatabases.GetDatabase("DBERP");
+            DateTime now = DateTime.Now;
+            var owners = new List<KeyValuePair<int, string>> { new KeyValuePair<int, string>(-3, fromUserId) };
+            var received = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+            foreach (string entry in ((to ?? "") + "," + (cc ?? "")).Split(','))
+            {
+                int lt = entry.IndexOf('<');
+                string id = (lt < 0 ? entry : entry.Substring(lt + 1).TrimEnd().TrimEnd('>')).Trim();
+                if (id.Length > 0 && received.Add(id)) owners.Add(new KeyValuePair<int, string>(-2, id));
+            }
+            foreach (var owner in owners)
+            {
+                SqlBuilder sql = new SqlBuilder(db);
+                sql.Add("insert into AFFAIR (AFID, AFTITLE, AFCONTENT, AFFOLDERID, AFFROMTIME, AFFROMUSRID, AFUSRID, AFUSRNAME, AFTOUSRID, AFTOUSERS, AFCOPYFOR)");
+                sql.Add("select coalesce(max(AFID),0)+1, :pTITLE, :pCONTENT, :pFOLDER, :pTIME, :pFROM, :pUSR, :pUSRNAME, :pTOUSR, :pTO, :pCC from AFFAIR");
+                sql.ParamByName("pTITLE").Value = subject ?? "";
+                sql.ParamByName("pCONTENT").Value = body ?? "";
+                sql.ParamByName("pFOLDER").Value = owner.Key;
+                sql.ParamByName("pTIME").Value = now;
+                sql.ParamByName("pFROM").Value = fromUserId;
+                sql.ParamByName("pUSR").Value = owner.Value;
+                sql.ParamByName("pUSRNAME").Value = TableCache.UserUtils.GetUser(owner.Value)?.Name ?? "";
+                sql.ParamByName("pTOUSR").Value = owner.Key == -2 ? owner.Value : "";
+                sql.ParamByName("pTO").Value = to ?? "";
+                sql.ParamByName("pCC").Value = cc ?? "";
+                db.ExecSQL(sql);
+            }
         }
     }
 }

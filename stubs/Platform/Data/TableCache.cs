@@ -78,13 +78,17 @@ namespace BraraRia.N_MISPRO.TableCache
 
 namespace BraraRia.N_MISPRO.TableCache
 {
-    /// <summary>The active modules: those the program's Mac registers (AddModuleInfo / AddModulePage).</summary>
+    /// <summary>The active modules: those the program's Mac registers (AddModuleInfo / AddModulePage)
+    /// and the platform's mail module, which the stand-in serves itself.</summary>
     public static class DSActiveModule
     {
+        /// <summary>The platform's mail module: SendMail2 and its viewer (Components/N_MAIL/JSMAILVIEW.aspx).</summary>
+        public const int MailUMID = 100232002;
+
         public static bool IsActiveModule(int umid)
         {
             Mac mac = Mac.Current;
-            return mac.Modules.Exists(m => m.UMID == umid) || mac.Pages.Exists(p => p.UMID == umid);
+            return umid == MailUMID || mac.Modules.Exists(m => m.UMID == umid) || mac.Pages.Exists(p => p.UMID == umid);
         }
 
         /// <summary>The active module id of a module: the module id itself when it is active, else 0.</summary>

@@ -1,0 +1,17 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="BraraRia.N_MAIL.MailViewPage" %>
+<%-- Stand-in for the platform's mail viewer: one mail of the user's folders (AFFAIR), by its AFID. --%>
+<!DOCTYPE html>
+<html>
+<head><meta charset="utf-8" /><title>邮件</title></head>
+<body>
+<table border="1" cellspacing="0" cellpadding="3">
+<tr><th>发件人</th><td id="mailFrom"><asp:Literal ID="litFrom" runat="server" /></td></tr>
+<tr><th>时间</th><td id="mailTime"><asp:Literal ID="litTime" runat="server" /></td></tr>
+<tr><th>收件人</th><td id="mailTo"><asp:Literal ID="litTo" runat="server" /></td></tr>
+<tr><th>抄送</th><td id="mailCopy"><asp:Literal ID="litCopy" runat="server" /></td></tr>
+<tr><th>主题</th><td id="mailTitle"><asp:Literal ID="litTitle" runat="server" /></td></tr>
+</table>
+<div id="mailContent"><asp:Literal ID="litContent" runat="server" /></div>
+<p><input type="button" value="关闭" onclick="window.close();" /></p>
+</body>
+</html>
