@@ -1,5 +1,5 @@
 // Stand-in for the platform's mail viewer (~/Components/N_MAIL/JSMAILVIEW.aspx, module 100232002),
-// opened with the mail's AFID (p.AFID): shows a mail of the signed-in user's folders in table AFFAIR
+// opened with the mail's AFID (p.AFID): shows that mail of table AFFAIR
 // (kept there by CMISproSystemOperation.SendMail2) with its sender, time, recipients, copies,
 // title and content.
 using System;
@@ -22,9 +22,8 @@ namespace BraraRia.N_MAIL
             base.OnLoad(e);
             TDatabase db = TContextDatabases.GetDatabase("DBERP");
             SqlBuilder sql = new SqlBuilder(db);
-            sql.Add("select AFFROMUSRID, AFFROMTIME, AFTOUSERS, AFCOPYFOR, AFTITLE, AFCONTENT from AFFAIR where AFID = :pAFID and AFUSRID = :pUSR");
+            sql.Add("select AFFROMUSRID, AFFROMTIME, AFTOUSERS, AFCOPYFOR, AFTITLE, AFCONTENT from AFFAIR where AFID = :pAFID");
             sql.ParamByName("pAFID").Value = CMISproConvert.StrToInt(TPageParams.FromQueryString(Request.QueryString).GetRTrimString("AFID"));
-            sql.ParamByName("pUSR").Value = CMISproApp.GetSession().UserId;
             DataTable t = db.OpenDataSet(sql).Tables[0];
             if (t.Rows.Count == 0)
             {
