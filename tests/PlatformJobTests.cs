@@ -1,7 +1,7 @@
 // Jobs that rest on the platform's own parts, driven over HTTP as a signed-in user: the services'
 // saving of a model's values, an export's download, a page's charset, the editable grids' row
 // selection, header menu and generated columns, the mail module's sending and viewing of a mail
-// (tests/data/mailmod.sql).
+// (tests/data/mailmod.sql) and a reply to a mail (tests/data/replyclose.sql).
 using System;
 using System.Data;
 using System.Text.RegularExpressions;
@@ -115,6 +115,26 @@ namespace BraraRia.CableSalesQuote.Tests
                 Assert.Contains("请确认材料用量", mail);
             }
             finally { Scalar("delete from AFFAIR where AFTITLE like '%线缆销售报价【MMBJD00001】%'"); }
+        }
+
+        [Fact]
+        public void ReplyFromTheUsageRequestsMailCardClosesTheMailCardAndItsOwnWindow()
+        {
+            // tests/data/replyclose.sql: ADMIN, at neither end of the thread's mail, reads it in the mail card, whose
+            // 邮件沟通 opens the reply. Its 确定 sends the reply, closes the mail card, then closes its own window
+            // (its opener, the mail card, closed by then) rather than showing the mail card there again.
+            const string replies = "select count(*) from AFFAIR where AFTITLE = '答复：线缆销售报价【RYBJD00001】材料用量沟通'";
+            try
+            {
+                string mail = Opened(site.PostBack(site.Get("CLYLZDSQInfo.aspx?p.XLXSBJYLZD_SQDH=RY00000001&UMID=100860064&_action=Edit"), "ctl00$MasterLargeToolbar$btnYJGT"));
+                Assert.Contains("CLYLZDSQ_MAILInfo.aspx", mail);
+                SiteFixture.Response reply = site.Get(Opened(site.PostBack(site.Get(mail), "ctl00$MasterLargeToolbar$btnYJGT")));
+                SiteFixture.Response sent = site.PostBack(reply, "ctl00$MasterLargeToolbar$btnOK");
+                Assert.Contains("答复：线缆销售报价【RYBJD00001】材料用量沟通邮件发送成功！", Messages(sent));
+                Assert.Contains("window.opener.close();}if(window.opener&&!window.opener.closed){window.close();}else if(window.opener){window.close();}", Messages(sent));
+                Assert.Equal("3", Scalar(replies));
+            }
+            finally { Scalar("delete from AFFAIR where AFTITLE like '答复：线缆销售报价【RYBJD00001】%'"); }
         }
     }
 }

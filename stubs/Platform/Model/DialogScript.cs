@@ -52,7 +52,8 @@ namespace BraraRia.N_MODEL.Page
         public void ShowMessage(string message) { _script.Append("alert('").Append(Js(message)).Append("');"); }
 
         /// <summary>Closes this dialog (calling the opener's callback first, else clicking the opener's
-        /// button it was opened with when the script clicks none itself); in place it goes back.</summary>
+        /// button it was opened with when the script clicks none itself, while the opener is open);
+        /// in place it goes back.</summary>
         public void CloseSelf()
         {
             string cb = _page.Request.QueryString["CallBack"] ?? "";
@@ -63,7 +64,7 @@ namespace BraraRia.N_MODEL.Page
                 _script.Append("try{window.opener['").Append(Js(cb)).Append("'](").Append(_callbackArgument == null ? "" : "'" + Js(_callbackArgument) + "'").Append(");}catch(e){}");
             else if (btn.Length > 0 && !_ownerButtonClicked)
                 _script.Append("var b=window.opener.document.getElementById('").Append(Js(btn)).Append("');if(b)b.click();");
-            _script.Append("window.close();}else{")
+            _script.Append("window.close();}else if(window.opener){window.close();}else{")
                 .Append(back.Length > 0 ? "location.href='" + Js(back) + "';" : "history.back();").Append("}");
         }
 
