@@ -2,7 +2,8 @@
 // a market price converted at its material's VAT rate, the usage and cost query forms' size table
 // versions, the usage list's weight calculation, the size table's material matching, a usage request
 // from a quote's lines, the product revision and catalogue imports, a product's process steps and
-// their factor, the materials list's add-material menu and the import of materials from usage results.
+// their factor, the materials list's add-material menu, the import of materials from usage results, and a
+// usage request's workflow sent on and back from its list, its card and its service (tests/data/usageflow.sql).
 using System;
 using System.Net;
 using System.Text.RegularExpressions;
@@ -186,6 +187,54 @@ namespace BraraRia.CableSalesQuote.Tests
                 Assert.Equal("1", Scalar("select count(*) from XLXSBJCLWL where XLXSBJCLWL_WLID = 'MTWL03'"));
             }
             finally { Exec("delete from XLXSBJCLWL where XLXSBJCLWL_WLID = 'MTWL03'"); }
+        }
+
+        /// <summary>Usage request sqdh (tests/data/usageflow.sql) at 实时修订, sent on by BJY01 (act(true)), reaches
+        /// 材料驱动力 with its product's usage record made, on its own workflow waiting for the line's maker ADMIN;
+        /// ADMIN's return (act(false)) to 实时修订 hands ADMIN's lines to BJY01 who awaits it there.</summary>
+        private void UsageRequestFlow(string sqdh, string size, Action<bool> act)
+        {
+            string row = "XLXSCLQD_XLXHID = 'UF-YJV' and XLXSCLQD_XLGGID = '" + size + "'";
+            try
+            {
+                site.Send(site.BaseUrl + "Login.aspx", "UserId=BJY01");
+                act(true);
+                Assert.Equal("0050 0010,ADMIN,", Scalar("select XLXSBJYLZD_WPID||' '||WFINST_WPID||WFINST_AWAITER from XLXSBJYLZD, XLXSCLQD, WFINST where XLXSBJYLZD_SQDH = '" + sqdh + "' and " + row + " and WFINST_WFID = 'XLXSBJCLYL' and WFINST_WFINST = XLXSCLQD_WFINST"));
+                site.Send(site.BaseUrl + "Login.aspx", "UserId=ADMIN");
+                act(false);
+                Assert.Equal("0030 BJY01", Scalar("select XLXSBJYLZD_WPID||' '||XLXSBJYLZDMX_ZDRGH from XLXSBJYLZD, XLXSBJYLZDMX where XLXSBJYLZD_SQDH = '" + sqdh + "' and XLXSBJYLZDMX_SQDH = XLXSBJYLZD_SQDH"));
+            }
+            finally
+            {
+                site.Send(site.BaseUrl + "Login.aspx", "UserId=" + SiteFixture.User);
+                Exec("delete from WFINST where WFINST_WFID = 'XLXSBJCLYL' and WFINST_WFINST in (select XLXSCLQD_WFINST from XLXSCLQD where " + row + "); delete from XLXSCLQD where " + row
+                    + "; update XLXSBJYLZDMX set XLXSBJYLZDMX_ZDRGH = 'ADMIN' where XLXSBJYLZDMX_SQDH = '" + sqdh + "'");
+            }
+        }
+
+        [Fact]
+        public void UsageRequestSentOnFromItsListMakesItsUsageRecordsAndItsReturnHandsOverItsLines()
+        {
+            UsageRequestFlow("UF00000001", "3×10", submit =>
+            {
+                SiteFixture.Response list = site.Get("CLYLZDSQList.aspx?UMID=100860064");
+                string row = Regex.Match(Regex.Match(list.Body, "<tr[^>]*UF00000001[^>]*>").Value, "SelectListRow\\(this,(\\d+)\\)").Groups[1].Value;
+                Assert.Contains(submit ? "提交成功" : "退回成功", Messages(site.PostBack(Typed(list, "__LISTSEL", row), submit ? "ctl00$btnStdWorkflow" : "ctl00$btnStdWFReturn")));
+            });
+        }
+
+        [Fact]
+        public void UsageRequestSentOnFromItsCardMakesItsUsageRecordsAndItsReturnHandsOverItsLines()
+        {
+            UsageRequestFlow("UF00000002", "3×16", submit => Assert.Contains(submit ? "提交成功" : "退回成功",
+                Messages(site.PostBack(site.Get("CLYLZDSQInfo.aspx?p.XLXSBJYLZD_SQDH=UF00000002&UMID=100860064&_action=Edit"), submit ? "ctl00$btnStdWorkflow" : "ctl00$btnStdWFReturn"))));
+        }
+
+        [Fact]
+        public void UsageRequestSentOnThroughItsServiceMakesItsUsageRecordsAndItsReturnHandsOverItsLines()
+        {
+            UsageRequestFlow("UF00000003", "3×25", submit => Assert.True((bool)site.Call(100860074, submit ? "WFSubmit" : "WFReturn",
+                "{\"sWFID\":\"XLXSBJYLZD\",\"dWFINST\":963103,\"sNextWPID\":\"\",\"sNextAwaiter\":\"\",\"sCLYJ\":\"\"}")["Success"]));
         }
     }
 }

@@ -359,6 +359,8 @@ namespace BraraRia.N_MODEL.Page
         /// columns after each action, in the action's transaction (lists filter bills by them).</summary>
         protected override void AfterWorkflowAction(TWorkflow Sender, TWFAction Action)
         {
+            // The bill's entity hears of the action too (an entity names a submit Send).
+            if (CurEntity != null) { CurEntity.GetControlValues(this); CurEntity.WFAfterAction(Sender, Sender.NamedFor(Action, TWFAction.Send, TWFAction.Back), true); }
             List<EntityColumn> keys = BillKeys();
             if (keys == null) return;
             CurEntity.GetControlValues(this);

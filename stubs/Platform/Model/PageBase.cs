@@ -521,6 +521,16 @@ namespace BraraRia.N_MODEL.Page
         }
         private bool _wfWired;
 
+        /// <summary>The names the page's Master_wfAfterActionEvent gives a submit and a send-back,
+        /// as its markup names them (@Page WorkflowActions="DoSuccess,DoBack"); else the engine's.</summary>
+        public string WorkflowActions { get; set; }
+
+        private TWFAction PageAction(TWorkflow wf, TWFAction a)
+        {
+            string[] n = (WorkflowActions ?? "").Split(',');
+            return n.Length == 2 ? wf.NamedFor(a, (TWFAction)Enum.Parse(typeof(TWFAction), n[0].Trim()), (TWFAction)Enum.Parse(typeof(TWFAction), n[1].Trim())) : a;
+        }
+
         /// <summary>The page's workflow, its action events wired to the page's.</summary>
         private TWorkflow WiredWorkflow()
         {
@@ -528,7 +538,7 @@ namespace BraraRia.N_MODEL.Page
             if (!_wfWired)
             {
                 wf.OnBeforeAction += (TWorkflow s, TWFAction a, ref bool can) => Master_BeforeAction(s, a, ref can);
-                wf.OnAfterAction += (s, a, done) => { Master_wfAfterActionEvent(s, a, done); if (done) AfterWorkflowAction(s, a); };
+                wf.OnAfterAction += (s, a, done) => { Master_wfAfterActionEvent(s, PageAction(s, a), done); if (done) AfterWorkflowAction(s, a); };
                 wf.OnGetParam += (TWorkflow s, string n, ref string v, ref bool ok) => Master_wfOnGetParamEvent(s, n, ref v, ref ok);
                 _wfWired = true;
             }

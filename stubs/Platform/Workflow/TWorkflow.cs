@@ -437,6 +437,7 @@ namespace BraraRia.N_WORKFLOW
         /// throws undoes the move, and the action fails with its message.</summary>
         private bool Perform(TWFAction action, Func<string> body)
         {
+            FromWPID = WPID;
             bool can = true;
             OnBeforeAction?.Invoke(this, action, ref can);
             if (!can) return Fail(ErrorMessage);
@@ -460,6 +461,17 @@ namespace BraraRia.N_WORKFLOW
                 WFInfo(wfid, inst, CurUserID);
                 return Fail((e is System.Reflection.TargetInvocationException && e.InnerException != null ? e.InnerException : e).Message);
             }
+        }
+
+        /// <summary>The step the last action left.</summary>
+        public string FromWPID { get; private set; } = "";
+
+        /// <summary>An action as a handler of one kind names it: a submit (but the first step's,
+        /// its maker's submit) and the closing approval as approve, a send-back as back.</summary>
+        public TWFAction NamedFor(TWFAction action, TWFAction approve, TWFAction back)
+        {
+            if (action == TWFAction.Back) return back;
+            return action == TWFAction.waApprove || action == TWFAction.Submit && FromWPID != WFGetStartWPID(WFID) ? approve : action;
         }
 
         /// <summary>Moves the loaded instance to wpid; "" when done, else the reason.</summary>
@@ -530,7 +542,7 @@ namespace BraraRia.N_WORKFLOW
                     return "开始处理";
                 case TWFAction.agree: case TWFAction.FA_YES: case TWFAction.waApprove: case TWFAction.DoSuccess:
                     return "同意";
-                case TWFAction.Back: case TWFAction.DoBack: case TWFAction.Reject:
+                case TWFAction.Back: case TWFAction.DoBack: case TWFAction.Reject: case TWFAction.FA_COMMIT:
                     return "退回";
                 case TWFAction.Cancel: case TWFAction.Pullback:
                     return "取回";
