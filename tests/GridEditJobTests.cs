@@ -1,5 +1,6 @@
 // Jobs done through the editable and list grids (tests/data/gridedit.sql): a line edit on the quote's line
-// operation page, the typed quantities of the usage import list, and the actions on ticked rows.
+// operation page, the typed quantities of the usage import list, the actions on ticked rows and a usage
+// request line's revision typed at 实时修订 (tests/data/gridcell.sql).
 using System.Text.RegularExpressions;
 using Xunit;
 using static BraraRia.CableSalesQuote.Tests.SiteFixture;
@@ -71,6 +72,19 @@ namespace BraraRia.CableSalesQuote.Tests
             site.PostBack(dialog, "ctl00$MasterLargeToolbar$OkButton");
             Assert.Equal("1:,2:ADMIN", Scalar("select string_agg(round(XLXSBJYLZDMX_XH)||':'||coalesce(rtrim(XLXSBJYLZDMX_ZDRGH),''), ',' order by XLXSBJYLZDMX_XH)"
                 + " from XLXSBJYLZDMX where XLXSBJYLZDMX_SQDH='GESQ000001'"));
+        }
+
+        [Fact]
+        public void UsageRequestRevisionTypedAtRevisionStepIsSavedAndTheCardSavesAgain()
+        {
+            const string url = "CLYLZDSQInfo.aspx?p.XLXSBJYLZD_SQDH=GCSQ000001&UMID=100860064&_action=Edit";
+            SiteFixture.Response card = site.Get(url);
+            Assert.Contains("value=\"3×120\"", card.Body);
+            SiteFixture.Response saved = site.PostBack(Typed(card, "grdXLXSBJYLZDMX$v0_13", "3×95"), "ctl00$btnStdSave");
+            Assert.Equal(200, saved.Status);
+            // The typed revision is stored; the line's untouched 因子值未设置 stays ' '.
+            Assert.Equal("3×95|[ ]", Scalar("select XLXSBJYLZDMX_XLGGID||'|['||XLXSBJYLZDMX_YZZWSZ||']' from XLXSBJYLZDMX where XLXSBJYLZDMX_SQDH='GCSQ000001'"));
+            Assert.Contains("保存成功", Messages(site.PostBack(site.Get(url), "ctl00$btnStdSave")));
         }
     }
 }

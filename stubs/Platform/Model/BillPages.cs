@@ -527,12 +527,12 @@ namespace BraraRia.N_MODEL.Page
                 foreach (gtAjaxGridViewRow row in rows)
                 {
                     string action = row.Attributes["EditAction"];
-                    // A drop-down cell ("value|text") is stored as its value.
+                    // A drop-down cell ("value|text") is stored as its value; any other cell as held (typed cells come trimmed).
                     Func<string, string> value = f =>
                     {
                         if (link.ContainsKey(f)) return link[f];
                         gtAjaxGridViewColumn col = grid.FindColumnByFieldName(f);
-                        return col != null && col.EditType == TEditType.DropDownList ? col.Normalize(grid.GetValueByFieldName(f, row)) : grid.GetValueByFieldName(f, row).Trim();
+                        return col != null && col.EditType == TEditType.DropDownList ? col.Normalize(grid.GetValueByFieldName(f, row)) : grid.GetValueByFieldName(f, row);
                     };
                     Func<string, string> oldValue = f => grid.FindColumnByFieldName("OLD_" + f) != null && grid.GetValueByFieldName("OLD_" + f, row).Trim().Length > 0
                         ? grid.GetValueByFieldName("OLD_" + f, row).Trim() : value(f);
