@@ -8,8 +8,8 @@
 // saved, start as the list's do, 复制 right after a 保存 on such a rule card copies the saved rule, a
 // market price is edited twice the same day, a quote material's price is changed four times the same
 // day (each change kept in its history), a viewed material's 补录 stores a price before its earliest
-// one, a dialog's OK runs its checks first, material usage is
-// entered in batch from its list's menu, and the base price trace costs a model's materials.
+// one, 修改 on a viewed item's card keeps its material, a dialog's OK runs its checks first, material
+// usage is entered in batch from its list's menu, and the base price trace costs a model's materials.
 using System;
 using System.Net;
 using System.Text.RegularExpressions;
@@ -141,6 +141,23 @@ namespace BraraRia.CableSalesQuote.Tests
                 Assert.Equal("2026-01-01~2026-02-28:101.7000|2026-03-01~2026-05-31:113.0000|2026-06-01~:135.6000", Scalar(rows));
             }
             finally { Scalar("delete from XLXSCLHQ where XLXSCLHQ_JGBID = 'ZZZZZZZZ' and XLXSCLHQ_BJCLID = 'PRBFAL01' and XLXSCLHQ_YXQS < '2026-03-01'"); }
+        }
+
+        [Fact]
+        public void EditedViewedItemKeepsItsMaterial()
+        {
+            const string row = "select XLXSBJCLWL_BJCLID || '|' || XLXSBJCLWL_BZ from XLXSBJCLWL where XLXSBJCLWL_WLID = 'CEWL01'";
+            try
+            {
+                // A new item's card offers no material priced on its own card (CEBJ01); 修改 on the
+                // viewed card offers the item's own, as the list's 修改 does, and 保存 keeps it.
+                SiteFixture.Response card = site.PostBack(ListWithRow("CLWLList.aspx?UMID=100860013", "XLXSBJCLWL_WLID=CEWL01"), "ctl00$btnStdView");
+                card = site.PostBack(card, "ctl00$btnStdEdit");
+                Assert.Contains("<option selected=\"selected\" value=\"CEBJ01\">", card.Body);
+                Assert.Contains("保存成功", site.PostBack(Typed(card, "txtBZ", "新备注"), "ctl00$btnStdSave").Body);
+                Assert.Equal("CEBJ01|新备注", Scalar(row));
+            }
+            finally { Scalar("update XLXSBJCLWL set XLXSBJCLWL_BZ = '原备注' where XLXSBJCLWL_WLID = 'CEWL01'"); }
         }
 
         [Fact]

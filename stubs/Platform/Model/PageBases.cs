@@ -652,7 +652,24 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
         {
             if (!IsPostBack) textsBefore = EntityValues.Descendants<System.Web.UI.Control>(this).ToDictionary(c => c, EntityValues.GetControlText);
             base.OnLoad(e);
-            if (fillCombos) { fillCombos = false; SetComboxItems(); }
+            if (fillCombos)
+            {
+                fillCombos = false;
+                // The record's combos the page fills itself (empty until then), for 修改 on a viewed card.
+                ViewState["__PageCombos"] = RecordCombos().Where(p => p.Value.Items.Count == 0).Select(p => p.Key.DbField).ToArray();
+                SetComboxItems();
+            }
+        }
+
+        /// <summary>The combos showing the record's columns.</summary>
+        private IEnumerable<KeyValuePair<EntityColumn, ListControl>> RecordCombos()
+        {
+            if (CurEntity == null) yield break;
+            foreach (EntityColumn c in CurEntity.Columns)
+            {
+                ListControl l = EntityValues.FindControlDeep(this, c.CtrlName) as ListControl;
+                if (l is gtComboBox || l is gtCheckedDropDownList) yield return new KeyValuePair<EntityColumn, ListControl>(c, l);
+            }
         }
 
 
@@ -865,12 +882,24 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
 
         private void Master_SaveClick(object sender, EventArgs e) { SaveRecord(sender, e); }
 
-        /// <summary>修改 on a viewed card: after the page's check the card is edited.</summary>
+        /// <summary>修改 on a viewed card: after the page's check the card is edited, shown as a card
+        /// opened to edit shows it: its state, then the combos the page fills start empty again, holding
+        /// the record's stored value (the view's items may lack it), and the page fills them for editing.</summary>
         private void Master_EditClick(object sender, EventArgs e)
         {
             if (!IsView || !Master_BeforeEditAction(sender, e)) return;
             ControlState = TControlState.Edit;
+            string[] filled = ViewState["__PageCombos"] as string[] ?? new string[0];
+            if (CurEntity != null) CurEntity.GetControlValues(this);
+            bool loaded = CurEntity != null && CurEntity.LoadEntity(CurEntity.Database);
+            foreach (KeyValuePair<EntityColumn, ListControl> p in RecordCombos().Where(x => filled.Contains(x.Key.DbField)))
+            {
+                string v = loaded ? p.Key.GetText(CurEntity) : p.Value.SelectedValue;
+                p.Value.Items.Clear();
+                EntityValues.SetControlText(p.Value, v);
+            }
             SetControlState();
+            SetComboxItems();
         }
 
         private void Master_DeleteClick(object sender, EventArgs e)
