@@ -363,7 +363,6 @@ namespace BraraRia.N_MODEL.Page
             if (CurEntity != null) { CurEntity.GetControlValues(this); CurEntity.WFAfterAction(Sender, Sender.NamedFor(Action, TWFAction.Send, TWFAction.Back), true); }
             List<EntityColumn> keys = BillKeys();
             if (keys == null) return;
-            CurEntity.GetControlValues(this);
             DataTable shape = WorkflowShape(Sender.dbe);
             List<string> cols = WorkflowColumns(shape);
             if (cols.Count == 0) return;
