@@ -3,7 +3,8 @@
 // versions, the usage list's weight calculation, the size table's material matching, a usage request
 // from a quote's lines, the product revision and catalogue imports, a product's process steps and
 // their factor, the materials list's add-material menu, the import of materials from usage results, and a
-// usage request's workflow sent on and back from its list, its card and its service (tests/data/usageflow.sql).
+// usage request's workflow sent on and back from its list, its card and its service (tests/data/usageflow.sql), and
+// sent back after it is taken back (tests/data/pullbackreturn.sql).
 using System;
 using System.Net;
 using System.Text.RegularExpressions;
@@ -235,6 +236,29 @@ namespace BraraRia.CableSalesQuote.Tests
         {
             UsageRequestFlow("UF00000003", "3×25", submit => Assert.True((bool)site.Call(100860074, submit ? "WFSubmit" : "WFReturn",
                 "{\"sWFID\":\"XLXSBJYLZD\",\"dWFINST\":963103,\"sNextWPID\":\"\",\"sNextAwaiter\":\"\",\"sCLYJ\":\"\"}")["Success"]));
+        }
+
+        /// <summary>Usage request PB00000001 (tests/data/pullbackreturn.sql) at 实时修订, sent on by BJY01 and taken
+        /// back through its service, is sent back from its list to 制定驱动力 for ADMIN who sent it on from there.</summary>
+        [Fact]
+        public void UsageRequestTakenBackIsSentBackToTheStepBeforeForItsSender()
+        {
+            try
+            {
+                site.Send(site.BaseUrl + "Login.aspx", "UserId=BJY01");
+                Assert.True((bool)site.Call(100860074, "WFSubmit", "{\"sWFID\":\"XLXSBJYLZD\",\"dWFINST\":963201,\"sNextWPID\":\"\",\"sNextAwaiter\":\"\",\"sCLYJ\":\"\"}")["Success"]);
+                Assert.True((bool)site.Call(100860074, "WFPullback", "{\"sWFID\":\"XLXSBJYLZD\",\"dWFINST\":963201,\"sCLYJ\":\"\"}")["Success"]);
+                SiteFixture.Response list = site.Get("CLYLZDSQList.aspx?UMID=100860064");
+                string row = Regex.Match(Regex.Match(list.Body, "<tr[^>]*PB00000001[^>]*>").Value, "SelectListRow\\(this,(\\d+)\\)").Groups[1].Value;
+                Assert.Contains("退回成功", Messages(site.PostBack(Typed(list, "__LISTSEL", row), "ctl00$btnStdWFReturn")));
+                Assert.Equal("0020 ,ADMIN, 0020,ADMIN,", Scalar("select XLXSBJYLZD_WPID||' '||XLXSBJYLZD_WFAWAITER||' '||WFINST_WPID||WFINST_AWAITER from XLXSBJYLZD, WFINST"
+                    + " where XLXSBJYLZD_SQDH = 'PB00000001' and WFINST_WFID = 'XLXSBJYLZD' and WFINST_WFINST = 963201"));
+            }
+            finally
+            {
+                site.Send(site.BaseUrl + "Login.aspx", "UserId=" + SiteFixture.User);
+                Exec("delete from WFINST where WFINST_WFID = 'XLXSBJCLYL' and WFINST_WFINST in (select XLXSCLQD_WFINST from XLXSCLQD where XLXSCLQD_XLXHID = 'PB-YJV'); delete from XLXSCLQD where XLXSCLQD_XLXHID = 'PB-YJV'");
+            }
         }
     }
 }

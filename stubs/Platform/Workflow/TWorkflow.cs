@@ -605,7 +605,8 @@ namespace BraraRia.N_WORKFLOW
                 DataRow r = t.Rows[i];
                 string from = r["WFLOG_WPID"].ToString().Trim();
                 if (r["WFLOG_NEXTWPID"].ToString().Trim() == wpid && from != "" && from != wpid
-                    && r["WFLOG_ACTNAME"].ToString().Trim() != GetWFActionName(TWFAction.Back))
+                    && r["WFLOG_ACTNAME"].ToString().Trim() != GetWFActionName(TWFAction.Back)
+                    && r["WFLOG_ACTNAME"].ToString().Trim() != GetWFActionName(TWFAction.Pullback))
                     return r;
             }
             return null;
