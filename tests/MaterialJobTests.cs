@@ -3,7 +3,8 @@
 // versions, the usage list's weight calculation, the size table's material matching, a usage request
 // from a quote's lines, the product revision and catalogue imports, a product's process steps and
 // their factor, the materials list's add-material menu, the import of materials from usage results, and a
-// usage request's workflow sent on and back from its list, its card and its service (tests/data/usageflow.sql).
+// usage request's workflow sent on and back from its list, its card and its service (tests/data/usageflow.sql), and
+// its card's submit refused by the request's own check (tests/data/usagecardsubmit.sql).
 using System;
 using System.Net;
 using System.Text.RegularExpressions;
@@ -228,6 +229,14 @@ namespace BraraRia.CableSalesQuote.Tests
         {
             UsageRequestFlow("UF00000002", "3×16", submit => Assert.Contains(submit ? "提交成功" : "退回成功",
                 Messages(site.PostBack(site.Get("CLYLZDSQInfo.aspx?p.XLXSBJYLZD_SQDH=UF00000002&UMID=100860064&_action=Edit"), submit ? "ctl00$btnStdWorkflow" : "ctl00$btnStdWFReturn"))));
+        }
+
+        [Fact]
+        public void UsageRequestCardsSubmitIsRefusedWhileTheUsersLineLacksItsRevision()
+        {
+            SiteFixture.Response card = site.Get("CLYLZDSQInfo.aspx?p.XLXSBJYLZD_SQDH=UC00000001&UMID=100860064&_action=Edit");
+            Assert.Contains("修订型号、修订规格、修订标准、修订电压等级为空，不允许提交！", Messages(site.PostBack(card, "ctl00$btnStdWorkflow")));
+            Assert.Equal("0030 0030", Scalar("select XLXSBJYLZD_WPID||' '||WFINST_WPID from XLXSBJYLZD, WFINST where XLXSBJYLZD_SQDH = 'UC00000001' and WFINST_WFID = 'XLXSBJYLZD' and WFINST_WFINST = XLXSBJYLZD_WFINST"));
         }
 
         [Fact]

@@ -378,6 +378,16 @@ namespace BraraRia.N_MODEL.Page
             Sender.dbe.ExecSQL(sql);
         }
 
+        /// <summary>After the page's checks, the bill's entity (with the card's values: its keys and
+        /// workflow columns) may refuse a submit, showing its own message.</summary>
+        protected override bool CanSubmit()
+        {
+            if (!base.CanSubmit()) return false;
+            if (CurEntity == null) return true;
+            CurEntity.GetControlValues(this);
+            return CurEntity.CanSubmit();
+        }
+
         /// <summary>A workflow action that went through shows the bill again as stored (its new step).</summary>
         protected override bool RunWorkflow(TWFAction action)
         {
