@@ -231,6 +231,8 @@ namespace BraraRia.CableSalesQuote.Tests
                 Messages(site.PostBack(site.Get("CLYLZDSQInfo.aspx?p.XLXSBJYLZD_SQDH=UF00000002&UMID=100860064&_action=Edit"), submit ? "ctl00$btnStdWorkflow" : "ctl00$btnStdWFReturn"))));
         }
 
+        /// <summary>Usage request UC00000001 (tests/data/usagecardsubmit.sql) at 实时修订 with ADMIN's line lacking its
+        /// revision: its card's 提交 is refused with the request's own message and it stays at its step.</summary>
         [Fact]
         public void UsageRequestCardsSubmitIsRefusedWhileTheUsersLineLacksItsRevision()
         {
