@@ -2,8 +2,9 @@
 // a market price converted at its material's VAT rate, the usage and cost query forms' size table
 // versions, the usage list's weight calculation, the size table's material matching, a usage request
 // from a quote's lines, the product revision and catalogue imports, a product's process steps and
-// their factor, the materials list's add-material menu, the import of materials from usage results, and a
-// usage request's workflow sent on and back from its list, its card and its service (tests/data/usageflow.sql).
+// their factor, the materials list's add-material menu, the import of materials from usage results, a
+// usage request's workflow sent on and back from its list, its card and its service (tests/data/usageflow.sql), and
+// the usage list's 整单提交 of a quote's usage records (tests/data/batchsubmit.sql).
 using System;
 using System.Net;
 using System.Text.RegularExpressions;
@@ -210,6 +211,19 @@ namespace BraraRia.CableSalesQuote.Tests
                 Exec("delete from WFINST where WFINST_WFID = 'XLXSBJCLYL' and WFINST_WFINST in (select XLXSCLQD_WFINST from XLXSCLQD where " + row + "); delete from XLXSCLQD where " + row
                     + "; update XLXSBJYLZDMX set XLXSBJYLZDMX_ZDRGH = 'ADMIN' where XLXSBJYLZDMX_SQDH = '" + sqdh + "'");
             }
+        }
+
+        [Fact]
+        public void BatchSubmitOnTheUsageListLeavesItsRowsInTheNextStepsAwaitersToDoList()
+        {
+            SiteFixture.Response list = site.Get("CLYLList.aspx?UMID=100860014");
+            MatchCollection rows = Regex.Matches(list.Body, "data-keys=\"([^\"]*)\"");
+            int row = 0;
+            while (!rows[row].Groups[1].Value.Contains("ZT-YJV")) row++;
+            Assert.Contains("整单提交--完成！", Messages(site.PostBack(Yes(Typed(list, "__LISTSEL", row.ToString()), "GO"), "ctl00$MasterLargeToolbar$BatchSubmitButton")));
+            Assert.Equal("0030,ADMIN,,ADMIN, 0030,ADMIN,,ADMIN,", Scalar("select string_agg(XLXSCLQD_WPID||XLXSCLQD_WFAWAITER||WFINST_AWAITER, ' ') from XLXSCLQD, WFINST"
+                + " where XLXSCLQD_XLXHID = 'ZT-YJV' and WFINST_WFID = XLXSCLQD_WFID and WFINST_WFINST = XLXSCLQD_WFINST"));
+            Assert.Equal(2, Regex.Matches(site.Get("CLYLList.aspx?UMID=100860014").Body, "data-keys=\"[^\"]*ZT-YJV").Count);
         }
 
         [Fact]

@@ -477,14 +477,14 @@ namespace BraraRia.N_WORKFLOW
         /// <summary>Moves the loaded instance to wpid; "" when done, else the reason.</summary>
         private string Go(string wpid, string awaiter, string opinion, TWFAction action, string wpState)
         {
-            string users = SplitUsers(string.IsNullOrEmpty(awaiter) && wpid != EndWPID ? WFGetNextAwaiter(WFID, wpid) : awaiter).Aggregate("", (a, u) => a + "," + u);
+            string users = string.Join(",", SplitUsers(string.IsNullOrEmpty(awaiter) && wpid != EndWPID ? WFGetNextAwaiter(WFID, wpid) : awaiter));
             if (users == "" && !WFIsStopWPID(WFID, wpid)) return "环节" + GetWPName(WFID, wpid) + "没有处理人";
             var p = new TWFActionParam
             {
                 sOpinion = opinion ?? "",
                 sNextWFID = WFID,
                 sNextWPID = wpid,
-                sNextAwaiter = users == "" ? "" : users + ",",
+                sNextAwaiter = users,
                 sWFState = WFIsStopWPID(WFID, wpid) ? "9" : "0",
                 sWPState = wpState
             };
@@ -618,7 +618,9 @@ namespace BraraRia.N_WORKFLOW
             if (r == null) throw new Exception("流程实例不存在：" + sWFID + "/" + dWFInst);
             string from = r["WFINST_WPID"].ToString().Trim();
             string to = string.IsNullOrEmpty(p.sNextWPID) ? from : p.sNextWPID.Trim();
-            string awaiter = to == EndWPID ? "" : (p.sNextAwaiter ?? "").Trim();
+            // The awaiters are kept as ",A,B," whether the caller gives them bare or wrapped.
+            string users = string.Join(",", SplitUsers(p.sNextAwaiter));
+            string awaiter = to == EndWPID || users == "" ? "" : "," + users + ",";
             string user = (sUserID ?? "").Trim();
             string handler = r["WFINST_HANDLER"].ToString().Trim();
             if (user != "" && !("," + handler.Trim(',') + ",").Contains("," + user + ","))
