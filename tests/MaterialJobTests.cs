@@ -213,6 +213,8 @@ namespace BraraRia.CableSalesQuote.Tests
             }
         }
 
+        /// <summary>整单提交 of quote ZTBJD0001's usage records (tests/data/batchsubmit.sql) on the usage list moves both
+        /// to 0030 awaiting ,ADMIN, (the form every awaiter check looks for), so they stay in ADMIN's 待办 list.</summary>
         [Fact]
         public void BatchSubmitOnTheUsageListLeavesItsRowsInTheNextStepsAwaitersToDoList()
         {
