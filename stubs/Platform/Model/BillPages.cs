@@ -197,6 +197,7 @@ namespace BraraRia.N_MODEL.Page
                     LoadRecord();
                     if (ControlState == TControlState.Copy) OnCopyRecorder();
                 }
+                AskCanEdit();
                 // The combos are filled for the record shown: the pages' SetComboxItems read the
                 // values OnNewRecorder/LoadRecord set (a view keeps only the current value).
                 SetComboxItems();
@@ -401,8 +402,12 @@ namespace BraraRia.N_MODEL.Page
         {
             if (IsNewBill) { OnNewRecorder(); SetControlState(); return; }
             LoadRecord();
+            AskCanEdit();
             SetControlState();
         }
+
+        /// <summary>A stored bill shown may be changed only as the page's and its entity's CanEdit allow (a new one always).</summary>
+        private void AskCanEdit() { if (CurMaster != null) CurMaster.CanEdit = IsNewBill || (CanEdit() && (CurEntity == null || CurEntity.CanEdit())); }
 
         protected virtual void OnNewRecorder()
         {
@@ -603,6 +608,7 @@ namespace BraraRia.N_MODEL.Page
         {
             if (CurEntity == null || IsNewBill) return;
             CurEntity.GetControlValues(this);
+            if (!CanDelete()) { ShowMessage("当前记录不允许删除！"); return; }
             if (!Master_BeforeDeleteAction(sender, e)) return;
             double inst = WorkFlowId != "" ? BillWorkFlowInst() : 0;
             TDatabase db = CurEntity.Database;
@@ -629,12 +635,13 @@ namespace BraraRia.N_MODEL.Page
             Master_AfterDeleteAction(sender, e);
         }
 
-        /// <summary>A new bill: a bill opened by a list's 新增 or for a record of a list opens as the
+        /// <summary>A new bill, when the page's CanInsert allows it: a bill opened by a list's 新增 or for a record of a list opens as the
         /// list's 新增 does (ListNewUrl); else in place of the one shown (whose keys the URL gave: they are cleared,
         /// so the page numbers the new bill when it is saved); its combos are filled for it and its
         /// detail grids list the new bill's lines, none, as on a card opened to add.</summary>
         private void Master_NewClick(object sender, EventArgs e)
         {
+            if (!CanInsert()) { ShowMessage("当前记录不允许新增！"); return; }
             if (ListNewUrl.Length > 0) { Go(ListNewUrl); return; }
             if (CurEntity == null) return;
             ControlState = TControlState.Add;

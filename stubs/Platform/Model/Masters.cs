@@ -190,8 +190,8 @@ namespace BraraRia.N_MODEL.Page
         public bool RightViewBtn { get; set; } = true;
         public bool RightDeleteBtn { get; set; } = true;
 
-        /// <summary>Whether the card may be edited (save shown, inputs enabled).</summary>
-        public bool CanEdit { get; set; } = true;
+        /// <summary>Whether the card may be edited (save shown, inputs enabled); kept over postbacks.</summary>
+        public bool CanEdit { get { return ViewState["CanEdit"] as bool? ?? true; } set { ViewState["CanEdit"] = value; } }
         /// <summary>A module's workflow page: its 提交 and 退回 show as the bill's workflow allows.</summary>
         public bool IsWorkFlow { get; set; }
         /// <summary>The workflow of the bill a workflow page shows (its state loaded with the bill).</summary>

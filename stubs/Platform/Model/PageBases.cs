@@ -632,6 +632,7 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
                     LoadRecord();
                     if (ControlState == TControlState.Copy) OnCopyRecorder();
                 }
+                AskCanEdit();
                 // The combos are filled for the record shown, after the page's own load (OnLoad):
                 // the pages' SetComboxItems read the values OnNewRecorder/LoadRecord set (a view
                 // keeps only the current value) and the combos the page fills after InitPage.
@@ -756,8 +757,12 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
         {
             if (IsInsert) { OnNewRecorder(); SetControlState(); return; }
             LoadRecord();
+            AskCanEdit();
             SetControlState();
         }
+
+        /// <summary>A stored record shown may be changed only as the page's CanEdit allows (a new one always).</summary>
+        private void AskCanEdit() { if (CurMaster != null) CurMaster.CanEdit = IsInsert || CanEdit(); }
 
         /// <summary>Enables the record's inputs and the toolbar for the card's state (viewing is read-only);
         /// the other inputs start from their enabling in the page's first state, then the page's rules.</summary>
@@ -906,6 +911,7 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
         {
             if (CurEntity == null || IsInsert) return;
             CurEntity.GetControlValues(this);
+            if (!CanDelete()) { ShowMessage("当前记录不允许删除！"); return; }
             if (!Master_BeforeDeleteAction(sender, e)) return;
             double inst = WorkFlowId != "" ? BillWorkFlowInst() : 0;
             TDatabase db = CurEntity.Database;
@@ -932,10 +938,11 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
             Master_AfterDeleteAction(sender, e);
         }
 
-        /// <summary>A new record: a card opened by a list's 新增 or for a record of a list opens as the
+        /// <summary>A new record, when the page's CanInsert allows it: a card opened by a list's 新增 or for a record of a list opens as the
         /// list's 新增 does; else in place, its combos filled for it as on a card opened to add.</summary>
         private void Master_NewClick(object sender, EventArgs e)
         {
+            if (!CanInsert()) { ShowMessage("当前记录不允许新增！"); return; }
             if (ListNewUrl.Length > 0) { Go(ListNewUrl); return; }
             ControlState = TControlState.Add;
             OnNewRecorder();
