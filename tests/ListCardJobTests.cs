@@ -9,7 +9,8 @@
 // market price is edited twice the same day, a quote material's price is changed four times the same
 // day (each change kept in its history), a viewed material's 补录 stores a price before its earliest
 // one, 修改 on a viewed item's card keeps its material, a dialog's OK runs its checks first, material
-// usage is entered in batch from its list's menu, and the base price trace costs a model's materials.
+// usage is entered in batch from its list's menu, the base price trace costs a model's materials, and
+// an extra field a quote fills is kept by its card's 删除 (deleted once no quote fills it).
 using System;
 using System.Net;
 using System.Text.RegularExpressions;
@@ -228,6 +229,20 @@ namespace BraraRia.CableSalesQuote.Tests
                 Assert.Equal("0", db.ExecScalar(new SqlBuilder(db) { Text = "select count(*) from XLXSBJKZXXSZ where XLXSBJKZXXSZ_BH = 'ZT0001'" }).ToString());
             }
             finally { db.ExecSQL(new SqlBuilder(db) { Text = clear }); }
+        }
+
+        [Fact]
+        public void AnExtraFieldAQuoteFillsIsKeptByItsCardsDelete()
+        {
+            // tests/data/extradel.sql: ED0001 (KZSZ04) holds 5 in a quote's row; its card's 删除 is refused.
+            SiteFixture.Response card = site.PostBack(ListWithRow("XSYBJSQFJXXList.aspx", "XLXSBJKZXXSZ_BH=ED0001"), "ctl00$btnStdEdit");
+            Assert.Contains("当前记录不允许删除", Messages(site.PostBack(card, "ctl00$btnStdDelete")));
+            Assert.Equal("1", Scalar("select count(*) from XLXSBJKZXXSZ where XLXSBJKZXXSZ_BH = 'ED0001'"));
+            // A number 0 is no value: the field is unused and the card deletes it, and the list drops it.
+            Scalar("update XLXSBJKZXX set XLXSBJKZXX_KZSZ04 = 0 where XLXSBJKZXX_BJDID = 'EDFJ0001'");
+            Assert.DoesNotContain("不允许删除", Messages(site.PostBack(card, "ctl00$btnStdDelete")));
+            Assert.DoesNotContain("XLXSBJKZXXSZ_BH=ED0001", site.Get("XSYBJSQFJXXList.aspx").Body);
+            Assert.Equal("0", Scalar("select count(*) from XLXSBJKZXXSZ where XLXSBJKZXXSZ_BH = 'ED0001'"));
         }
 
         private static string Id(SiteFixture.Response card)
