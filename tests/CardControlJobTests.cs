@@ -1,7 +1,8 @@
 // Jobs that count on the stand-in's cards and dialogs: a factor's rule changed on its card makes a
 // table of the new kind, a new rule-3 record keeps the model chosen, closing a dialog list by its
 // window refreshes the list that opened it, an import's earlier message is not shown again, the
-// mail card and its reply card post a mail's HTML back from their HTML editors.
+// mail card and its reply card post a mail's HTML back from their HTML editors, and the price
+// catalogue card refuses 新增 on a JGD table and 修改, 保存 and 删除 on the table 00000000.
 using System;
 using System.Net;
 using System.Text.RegularExpressions;
@@ -105,6 +106,20 @@ namespace BraraRia.CableSalesQuote.Tests
                 Assert.True(posted.Status == 200, posted.Status + " " + Regex.Match(posted.Body, "[\\w.]+Exception").Value);
                 Assert.Equal(editor(card), editor(posted));
             }
+        }
+
+        [Fact]
+        public void PriceCatalogueCardRefusesJgdAndTheZeroTable()
+        {
+            // The tables of tests/data/pricerefusal.sql, opened as their list's 查看 and 修改 open them.
+            SiteFixture.Response jgd = site.Get("JGBMLInfo.aspx?p.XLXSJGB_MXBH=JGD&p.XLXSJGB_JGBID=PRJGD001&_action=View&UMID=100860018");
+            Assert.Contains("当前记录不允许新增", Messages(site.PostBack(jgd, "ctl00$btnStdNew")));
+            // Opened to edit, 00000000 shows as viewed: no 保存, its inputs (the page enables 计算保留方式 to edit) disabled.
+            SiteFixture.Response zero = site.Get("JGBMLInfo.aspx?p.XLXSJGB_MXBH=JGE&p.XLXSJGB_JGBID=00000000&_action=Edit&UMID=100860018");
+            Assert.DoesNotContain("ctl00_btnStdSave", zero.Body);
+            Assert.Contains("disabled", Regex.Match(zero.Body, "<select[^>]*\\$cbxJSBLFS\"[^>]*>").Value);
+            Assert.Contains("当前记录不允许删除", Messages(site.PostBack(zero, "ctl00$btnStdDelete")));
+            Assert.Equal("1", Scalar("select count(*) from xlxsjgb where xlxsjgb_jgbid = '00000000' and xlxsjgb_mxbh = 'JGE'"));
         }
     }
 }
