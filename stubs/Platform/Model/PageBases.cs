@@ -763,7 +763,12 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
 
         /// <summary>A stored record shown may be changed only as the page's CanEdit allows (a new one always);
         /// one it refuses shows as viewed, whatever the card was opened to do, so the page's rules for editing do not apply.</summary>
-        private void AskCanEdit() { if (CurMaster != null && !(CurMaster.CanEdit = IsInsert || CanEdit())) ControlState = TControlState.Browse; }
+        private void AskCanEdit()
+        {
+            if (CurMaster == null) return;
+            CurMaster.CanEdit = IsInsert || CanEdit();
+            if (!CurMaster.CanEdit) ControlState = TControlState.Browse;
+        }
 
         /// <summary>Enables the record's inputs and the toolbar for the card's state (viewing is read-only);
         /// the other inputs start from their enabling in the page's first state, then the page's rules.</summary>
