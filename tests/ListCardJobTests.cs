@@ -1,7 +1,8 @@
 // Jobs of the lists, cards and dialogs as a user does them through the site (tests/data records):
 // the toolbar opens the selected row's card, 新增 keeps the list's parameters over postbacks, a
 // quote copied from the list (or on its edited card, as the list copies it) keeps its lines, a
-// request copied from the list keeps its extra information, 新增
+// request copied from the list keeps its extra information, a quote ended by its 报价反馈 opens by the list's 修改
+// without 保存 and with its inputs disabled (新增 on its card starts a quote that may be saved), 新增
 // and 复制 on a request edited from its list start new requests, a factor expansion copied from
 // its list keeps its factor, 复制 on an edited freight catalogue's or material's card and 新增 on a
 // card opened for a freight row or a quote, or on a rule card the list's 新增 opened once it is
@@ -272,6 +273,21 @@ namespace BraraRia.CableSalesQuote.Tests
                 Scalar("delete from " + t + " where " + t + "_WFID = 'XLXSBJ_BJD' and " + t + "_WFINST in (select XLXSBJD_WFINST from XLXSBJD where " + row + ")");
             Scalar("delete from " + table + " where " + table + "_BJDID in (select XLXSBJD_BJDID from XLXSBJD where " + row + ")");
             Scalar("delete from XLXSBJD where " + row);
+        }
+
+        [Fact]
+        public void FedBackQuoteOpenedByTheListsEditCannotBeChanged()
+        {
+            // QEBJD0001 (tests/data/quoteedit.sql) ended with its 报价反馈's BJD row: 修改 shows it without 保存 and 备注 disabled, a postback too.
+            SiteFixture.Response card = site.PostBack(ListWithRow("XLBJDList.aspx?UMID=100860000&Condition=" + WebUtility.UrlEncode("SW=A^|BJDID=QEBJD0001^"), "XLXSBJD_BJDID=QEBJD0001&"), "ctl00$btnStdEdit");
+            foreach (SiteFixture.Response shown in new[] { card, site.PostBack(Typed(card, "txtBZ", "反馈后改的备注"), "ctl00$btnStdRefresh") })
+            {
+                Assert.DoesNotContain("ctl00$btnStdSave", shown.Body);
+                Assert.Matches("<input[^>]*name=\"ctl00\\$MasterCenter\\$txtBZ\"[^>]*\\sdisabled=", shown.Body);
+            }
+            Assert.Equal("反馈前备注", Scalar("select XLXSBJD_BZ from XLXSBJD where XLXSBJD_BJDID = 'QEBJD0001'"));
+            // 新增 on its card opened by itself starts a new quote that may be saved.
+            Assert.Contains("ctl00$btnStdSave", site.PostBack(site.Get("XLBJDInfo.aspx?p.XLXSBJD_BJDID=QEBJD0001&UMID=100860000&_action=View"), "ctl00$btnStdNew").Body);
         }
 
         [Fact]

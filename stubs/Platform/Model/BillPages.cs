@@ -637,7 +637,7 @@ namespace BraraRia.N_MODEL.Page
 
         /// <summary>A new bill, when the page's CanInsert allows it: a bill opened by a list's 新增 or for a record of a list opens as the
         /// list's 新增 does (ListNewUrl); else in place of the one shown (whose keys the URL gave: they are cleared,
-        /// so the page numbers the new bill when it is saved); its combos are filled for it and its
+        /// so the page numbers the new bill when it is saved), changeable as any new bill also where the one shown was not; its combos are filled for it and its
         /// detail grids list the new bill's lines, none, as on a card opened to add.</summary>
         private void Master_NewClick(object sender, EventArgs e)
         {
@@ -645,6 +645,7 @@ namespace BraraRia.N_MODEL.Page
             if (ListNewUrl.Length > 0) { Go(ListNewUrl); return; }
             if (CurEntity == null) return;
             ControlState = TControlState.Add;
+            AskCanEdit();
             OnNewRecorder();
             ClearKeys();
             SetComboxItems();

@@ -939,12 +939,13 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
         }
 
         /// <summary>A new record, when the page's CanInsert allows it: a card opened by a list's 新增 or for a record of a list opens as the
-        /// list's 新增 does; else in place, its combos filled for it as on a card opened to add.</summary>
+        /// list's 新增 does; else in place (changeable as any new record also where the one shown was not), its combos filled for it as on a card opened to add.</summary>
         private void Master_NewClick(object sender, EventArgs e)
         {
             if (!CanInsert()) { ShowMessage("当前记录不允许新增！"); return; }
             if (ListNewUrl.Length > 0) { Go(ListNewUrl); return; }
             ControlState = TControlState.Add;
+            AskCanEdit();
             OnNewRecorder();
             SetComboxItems();
             SetControlState();
