@@ -68,10 +68,12 @@ namespace BraraRia.N_MODEL.Page
                 .Append(back.Length > 0 ? "location.href='" + Js(back) + "';" : "history.back();").Append("}");
         }
 
-        /// <summary>Closes the window that opened this dialog.</summary>
+        /// <summary>Closes the window that opened this dialog, telling its own opener first as its own close
+        /// would: the callback named in its CallBack parameter gets the argument set here.</summary>
         public void CloseOwner()
         {
-            _script.Append("if(window.opener&&!window.opener.closed){window.opener.close();}");
+            _script.Append("if(window.opener&&!window.opener.closed){var o=window.opener,m=/[?&]CallBack=([^&]*)/.exec(o.location.search);")
+                .Append("if(m&&o.opener&&!o.opener.closed){try{o.opener[decodeURIComponent(m[1])](").Append(_callbackArgument == null ? "" : "'" + Js(_callbackArgument) + "'").Append(");}catch(e){}}window.opener.close();}");
         }
 
         /// <summary>Sends the collected script to the browser.</summary>
