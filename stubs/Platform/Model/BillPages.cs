@@ -406,8 +406,14 @@ namespace BraraRia.N_MODEL.Page
             SetControlState();
         }
 
-        /// <summary>A stored bill shown may be changed only as the page's and its entity's CanEdit allow (a new one always).</summary>
-        private void AskCanEdit() { if (CurMaster != null) CurMaster.CanEdit = IsNewBill || (CanEdit() && (CurEntity == null || CurEntity.CanEdit())); }
+        /// <summary>A stored bill shown may be changed only as the page's and its entity's CanEdit allow (a new one always);
+        /// one they refuse shows as viewed, whatever the bill was opened to do, so the page's rules for editing do not apply.</summary>
+        private void AskCanEdit()
+        {
+            if (CurMaster == null) return;
+            CurMaster.CanEdit = IsNewBill || (CanEdit() && (CurEntity == null || CurEntity.CanEdit()));
+            if (!CurMaster.CanEdit) ControlState = TControlState.Browse;
+        }
 
         protected virtual void OnNewRecorder()
         {
