@@ -406,8 +406,9 @@ namespace BraraRia.N_MODEL.Page
             SetControlState();
         }
 
-        /// <summary>A stored bill shown may be changed only as the page's and its entity's CanEdit allow (a new one always);
-        /// one they refuse shows as viewed, whatever the bill was opened to do, so the page's rules for editing do not apply.</summary>
+        /// <summary>A stored bill shown may be changed only as the page's and its entity's CanEdit allow (a new
+        /// one always); one they refuse shows as viewed, whatever the bill was opened to do, so the page's
+        /// rules for editing do not apply.</summary>
         private void AskCanEdit()
         {
             if (CurMaster == null) return;
@@ -641,10 +642,11 @@ namespace BraraRia.N_MODEL.Page
             Master_AfterDeleteAction(sender, e);
         }
 
-        /// <summary>A new bill, when the page's CanInsert allows it: a bill opened by a list's 新增 or for a record of a list opens as the
-        /// list's 新增 does (ListNewUrl); else in place of the one shown (whose keys the URL gave: they are cleared,
-        /// so the page numbers the new bill when it is saved), changeable as any new bill also where the one shown was not; its combos are filled for it and its
-        /// detail grids list the new bill's lines, none, as on a card opened to add.</summary>
+        /// <summary>A new bill, when the page's CanInsert allows it: a bill opened by a list's 新增 or for a
+        /// record of a list opens as the list's 新增 does (ListNewUrl); else in place of the one shown (whose
+        /// keys the URL gave: they are cleared, so the page numbers the new bill when it is saved), changeable
+        /// as any new bill, also where the one shown was not; its combos are filled for it and its detail
+        /// grids list the new bill's lines, none, as on a card opened to add.</summary>
         private void Master_NewClick(object sender, EventArgs e)
         {
             if (!CanInsert()) { ShowMessage("当前记录不允许新增！"); return; }

@@ -762,7 +762,8 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
         }
 
         /// <summary>A stored record shown may be changed only as the page's CanEdit allows (a new one always);
-        /// one it refuses shows as viewed, whatever the card was opened to do, so the page's rules for editing do not apply.</summary>
+        /// one it refuses shows as viewed, whatever the card was opened to do, so the page's rules for
+        /// editing do not apply.</summary>
         private void AskCanEdit()
         {
             if (CurMaster == null) return;
@@ -944,8 +945,9 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
             Master_AfterDeleteAction(sender, e);
         }
 
-        /// <summary>A new record, when the page's CanInsert allows it: a card opened by a list's 新增 or for a record of a list opens as the
-        /// list's 新增 does; else in place (changeable as any new record also where the one shown was not), its combos filled for it as on a card opened to add.</summary>
+        /// <summary>A new record, when the page's CanInsert allows it: a card opened by a list's 新增 or for a
+        /// record of a list opens as the list's 新增 does; else in place (changeable as any new record, also
+        /// where the one shown was not), its combos filled for it as on a card opened to add.</summary>
         private void Master_NewClick(object sender, EventArgs e)
         {
             if (!CanInsert()) { ShowMessage("当前记录不允许新增！"); return; }
