@@ -47,6 +47,9 @@ namespace BraraRia.N_MODEL.Page
         /// <summary>The argument the opener's callback (named in the dialog's CallBack parameter) gets when this closes.</summary>
         public void SetCallbackArgument(string argument) { _callbackArgument = argument; }
 
+        /// <summary>The callback's argument as script (none when not set).</summary>
+        private string CallbackArgument() { return _callbackArgument == null ? "" : "'" + Js(_callbackArgument) + "'"; }
+
         public void AddScript(string script) { _script.Append(script); }
 
         public void ShowMessage(string message) { _script.Append("alert('").Append(Js(message)).Append("');"); }
@@ -61,7 +64,7 @@ namespace BraraRia.N_MODEL.Page
             string back = _page.Request.QueryString["ReturnUrl"] ?? "";
             _script.Append("if(window.opener&&!window.opener.closed){").Append(PageBase.ShutScript(btn));
             if (cb.Length > 0)
-                _script.Append("try{window.opener['").Append(Js(cb)).Append("'](").Append(_callbackArgument == null ? "" : "'" + Js(_callbackArgument) + "'").Append(");}catch(e){}");
+                _script.Append("try{window.opener['").Append(Js(cb)).Append("'](").Append(CallbackArgument()).Append(");}catch(e){}");
             else if (btn.Length > 0 && !_ownerButtonClicked)
                 _script.Append("var b=window.opener.document.getElementById('").Append(Js(btn)).Append("');if(b)b.click();");
             _script.Append("window.close();}else if(window.opener){window.close();}else{")
@@ -73,7 +76,7 @@ namespace BraraRia.N_MODEL.Page
         public void CloseOwner()
         {
             _script.Append("if(window.opener&&!window.opener.closed){var o=window.opener,m=/[?&]CallBack=([^&]*)/.exec(o.location.search);")
-                .Append("if(m&&o.opener&&!o.opener.closed){try{o.opener[decodeURIComponent(m[1])](").Append(_callbackArgument == null ? "" : "'" + Js(_callbackArgument) + "'").Append(");}catch(e){}}window.opener.close();}");
+                .Append("if(m&&o.opener&&!o.opener.closed){try{o.opener[decodeURIComponent(m[1])](").Append(CallbackArgument()).Append(");}catch(e){}}window.opener.close();}");
         }
 
         /// <summary>Sends the collected script to the browser.</summary>
