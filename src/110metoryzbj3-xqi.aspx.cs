@@ -157,7 +157,7 @@ namespace BraraRia.CableSalesQuote
 
         protected override void AfterSave(TDatabase db, ref bool ActionIsDone)
         {
-            base.BeforeSave(db, ref ActionIsDone);                  
+            base.AfterSave(db, ref ActionIsDone);                  
         }
         /// <summary>
         /// After a save, the old id is moved to the saved value so the next save on this page
