@@ -72,7 +72,7 @@ namespace BraraRia.CableSalesQuote
                 // model, spec, standard and voltage. A missing voltage on the quote side is
                 // compared as a single space, which is how lists store it.
                 SQL.Add("   and not exists(select 1 from XLXSBJDMX where XLXSBJDMX_BJDID=:pBJDID and XLXSBJDMX_XH=XLXSCLQD_BJDXH");
-                SQL.Add("                  and XLXSBJDMX_XLXHID=XLXSCLQD_XLXHID and XLXSBJDMX_XLGGID=XLXSCLQD_XLGGID and XLXSBJDMX_XLBZID=XLXSCLQD_XLBZID and isnull(XLXSBJDMX_DYDJID,' ')=XLXSCLQD_DYDJID)");
+                SQL.Add("                  and XLXSBJDMX_XLXHID=XLXSCLQD_XLXHID and XLXSBJDMX_XLGGID=XLXSCLQD_XLGGID and isnull(XLXSBJDMX_XLBZID,' ')=XLXSCLQD_XLBZID and isnull(XLXSBJDMX_DYDJID,' ')=XLXSCLQD_DYDJID)");
                 SQL.ParamByName("pWFID").Value = sCLQDWFID;
                 SQL.ParamByName("pBJDID").Value = sBJDID;
                 DataSet clqdResultDS001 = dberp.OpenDataSet(SQL);
@@ -380,7 +380,7 @@ namespace BraraRia.CableSalesQuote
                 // Mapping rows with a blank column label are ignored.
                 SQL.Add(" where XLJGCZBLM_JGCZBID=XLXSCLQD_JGCZBID and XLXSCLQD_JGCZBBBID = XLJGCZBLM_JGCZBBBID and isnull(XLJGCZBLM_CLQDL,' ')<>' '");
                 SQL.Add(" group by XLXSCLQD_XLXHID,XLXSCLQD_XLGGID,XLXSCLQD_XLBZID,XLXSCLQD_DYDJID");
-                SQL.Add(" ) lf on XLXSCLQD_XLXHID=XLXSBJDMX_XLXHID and XLXSCLQD_XLGGID=XLXSBJDMX_XLGGID and XLXSCLQD_XLBZID=XLXSBJDMX_XLBZID and XLXSCLQD_DYDJID=isnull(XLXSBJDMX_DYDJID,' ') ");
+                SQL.Add(" ) lf on XLXSCLQD_XLXHID=XLXSBJDMX_XLXHID and XLXSCLQD_XLGGID=XLXSBJDMX_XLGGID and XLXSCLQD_XLBZID=isnull(XLXSBJDMX_XLBZID,' ') and XLXSCLQD_DYDJID=isnull(XLXSBJDMX_DYDJID,' ') ");
                 SQL.Add("where XLXSBJDMX_BJDID=:pBJDID ");
                 SQL.Add("  and exists(select 1 from XLXHB where XLXHB_XLXHID = XLXSBJDMX_XLXHID )");
                 SQL.Add("  and exists(select 1 from XLGGB where XLGGB_XLGGID = XLXSBJXLGGTHB_XLGGIDCH )");
