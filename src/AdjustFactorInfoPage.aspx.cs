@@ -487,6 +487,10 @@ namespace BraraRia.CableSalesQuote
                     }
 
                     
+                    if (!dicTJYZ.ContainsKey(txtYZID.Text.Trim()))
+                    {
+                        dicTJYZ.Add(txtYZID.Text.Trim(), AdjustMethodBox.SelectedValue.Trim());
+                    }
                     // Each entry in the list is a run of factors with the same kind: "0" for a
                     // markup (JJ) run and "1" for a run of percentage or coefficient methods.
                     // Consecutive factors of the same kind add nothing. So JJ, JD, JD, JJ gives
