@@ -328,7 +328,7 @@ namespace BraraRia.CableSalesQuote
                         }
                         else if (sJCLLX.Trim().Equals("4"))
                         {
-                            if (dLRL != 100) dBJJE = NumberUtils.RoundX((dBJSL * dJGBBJ) * (1+dLRL/100), 2);
+                            dBJJE = NumberUtils.RoundX((dBJSL * dJGBBJ) * (1+dLRL/100), 2);
                             dLRE = NumberUtils.RoundX((dLRL * dBJSL * dJGBBJ)/100, 2);
                         }
                         double dTZQBJJE = dBJJE - dTZBJJE;
