@@ -9,6 +9,7 @@ namespace BraraRia.CableSalesQuote
     using System.Data;
     using System.Data.SqlTypes;
     using System.Drawing;
+    using System.Globalization;
     using System.Web.UI;
     using System.Web.UI.HtmlControls;
     using System.Web.UI.WebControls;
@@ -2366,12 +2367,12 @@ namespace BraraRia.CableSalesQuote
             base.PageHeight = 600;
             base.PageWidth = 750;
             // On the first visit the window runs from the first of the current month to today.
-            // This splits the short date string on '-' and assumes the year comes first and the
-            // month second; for year Y and month M it produces "Y-M-01".
+            // This formats today as yyyy-MM-dd and splits it on '-', so the year comes first and
+            // the month second; for year Y and month M it produces "Y-M-01".
             if (!base.IsPostBack)
             {
                 nowday = DateTime.Now;
-                dqrq = nowday.ToShortDateString().Trim();
+                dqrq = nowday.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture).Trim();
                 string local1 = dqrq;
                 chrTemp = new char[] { '-' };
                 SRS = local1.Split(chrTemp)[0] + "-";
