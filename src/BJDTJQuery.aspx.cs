@@ -283,9 +283,9 @@ namespace BraraRia.CableSalesQuote
                     if (!sZDXJJCLLX.Equals("") && !sTBZDXJJCLLX.Equals("") && !sZDXJJCLLX.Equals(sTBZDXJJCLLX))
                         return "XJ";
 
-                    sBJJCLLX = sTBBJJCLLX;
-                    sLJJCLLX = sTBLJJCLLX;
-                    sZDXJJCLLX = sTBZDXJJCLLX;
+                    if (!sTBBJJCLLX.Equals("")) sBJJCLLX = sTBBJJCLLX;
+                    if (!sTBLJJCLLX.Equals("")) sLJJCLLX = sTBLJJCLLX;
+                    if (!sTBZDXJJCLLX.Equals("")) sZDXJJCLLX = sTBZDXJJCLLX;
                 }
             }
 
