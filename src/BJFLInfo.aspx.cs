@@ -233,6 +233,7 @@ namespace BraraRia.CableSalesQuote
         protected override void OnCopyRecorder()
         {
             base.OnCopyRecorder();
+            this.txtOLDBJFLID.Value = "";
             this.txtDOCGRPID.Value = "0";
             SyncAttachControl();
             datQYSJ.Text = CMISproConvert.ConvertDate(DateTime.Now.ToString());
