@@ -236,12 +236,12 @@ namespace BraraRia.CableSalesQuote
 		}
 
 		/// <summary>
-		/// This calls base.BeforeSave, not base.AfterSave.
+		/// This calls base.AfterSave.
 		/// </summary>
 		protected override void AfterSave(TDatabase db, ref bool ActionIsDone)
 		{
 			 
-			base.BeforeSave(db, ref ActionIsDone);
+			base.AfterSave(db, ref ActionIsDone);
 		}
 
         protected override bool Master_AfterSaveAction(object sender, EventArgs e)
