@@ -97,9 +97,9 @@ namespace BraraRia.CableSalesQuote
             //小写逗号
             string s = ModelTextBox.Text.Trim();
             string[] szArry = s.Split(new Char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
-            // This re-runs the text check only when fewer than two models are listed, and that
-            // check leaves the box alone, so unchecking is kept only in that case.
-            if (szArry.Length < 2)
+            // This re-runs the text check when two or more models are listed, and that check
+            // turns the box back on, so unchecking is kept only with fewer than two models.
+            if (szArry.Length >= 2)
             {
                 txtXLXHID_OnTextChanged(null, null);
             }
