@@ -232,7 +232,8 @@ namespace BraraRia.CableSalesQuote
                 // 格式二：1吨以上
                 else if (columnName.Contains("以上"))
                 {
-                    string numStr = columnName.Replace("吨以上", "");
+                    string numStr = columnName.Replace("吨以上", "")
+                                            .Replace("零担报价", "");
                     double lower;
                     if (double.TryParse(numStr, out lower))
                     {
@@ -333,9 +334,12 @@ XLXSBJYFJZQJ_YFJSGS,XLXSBJYFJZQJ_WHR,XLXSBJYFJZQJ_WHRID,XLXSBJYFJZQJ_WHSJ)
 
                 string sPro = dataRow[0].ToString().Trim();
                 string sCity = dataRow[1].ToString().Trim();
-                // The region ID is looked up again for every row; an unmatched row uses "" as its
-                // ID.
+                // The region ID is looked up again for every row; an unmatched row is skipped.
                 string sXZQHID = this.GetXZQHID(sPro, sCity);
+                if (sXZQHID == "")
+                {
+                    continue;
+                }
 
                 //清除数据
                 sql.Clear();
