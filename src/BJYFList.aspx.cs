@@ -347,9 +347,12 @@ namespace BraraRia.CableSalesQuote
             Sql.AppendLine(" case when isnull(xmd1.XZQH_FID,' ')='86' then isnull(xmd1.XZQH_PROVINCE,' ') when SUBSTRING(xmd1.XZQH_FID, LEN(xmd1.XZQH_FID) - 3, 4) = '0000' then rtrim(isnull(xmd2.XZQH_PROVINCE,' '))||rtrim(isnull(xmd1.XZQH_CITY,' ')) ");
             Sql.AppendLine(" else rtrim(isnull(xmd3.XZQH_PROVINCE,' '))||rtrim(isnull(xmd2.XZQH_CITY,' '))||rtrim(isnull(xmd1.XZQH_COUNTY,' ')) end as XZQHXX ");
 
-            // Method 2 has no detail join, so a blank XLXSBJDQYFB_YFJZQH is selected to satisfy
-            // the data key.
-            if (this.txtYFJSFS.Value.Trim().Equals("2"))
+            // The XLXSBJDQYFB_YFJZQH alias supplies the data key column named in DataKeyNames.
+            // Methods 1 and 3 join XLXSBJDQYFB and need the aggregate because the query is grouped.
+            // The other methods have no such join, so a blank is selected.
+            if (this.txtYFJSFS.Value.Trim().Equals("1")||this.txtYFJSFS.Value.Trim().Equals("3"))
+                Sql.AppendLine(" ,min(XLXSBJDQYFB_YFJZQH) as XLXSBJDQYFB_YFJZQH");
+            else
                 Sql.AppendLine(" ,' ' as XLXSBJDQYFB_YFJZQH");
             // This pivots the detail rows into one column per band. For example, band "01" gives a
             // YFDJ_01 column holding the sum of rates whose band is "01", or 0.0 if the region has
@@ -358,9 +361,6 @@ namespace BraraRia.CableSalesQuote
             {
                 if (!ArrYFJZQH[i].Trim().Equals(""))
                 {
-                    // The XLXSBJDQYFB_YFJZQH alias supplies the data key column named in
-                    // DataKeyNames. The aggregate is needed because the query is grouped.
-                    Sql.AppendLine(" ,min(XLXSBJDQYFB_YFJZQH) as XLXSBJDQYFB_YFJZQH");
                     Sql.AppendLine(String.Format(",sum(case when XLXSBJDQYFB_YFJZQH='{0}' then XLXSBJDQYFB_YFDJ else 0.0 end) as YFDJ_{0}", ArrYFJZQH[i].Trim()));
                 } 
             }
@@ -368,7 +368,6 @@ namespace BraraRia.CableSalesQuote
             {
                 if (!ArrYLJZQH[i].Trim().Equals(""))
                 {
-                    Sql.AppendLine(" ,min(XLXSBJDQYFB_YFJZQH) as XLXSBJDQYFB_YFJZQH");
                     Sql.AppendLine(String.Format(",sum(case when XLXSBJDQYFB_YFJZQH='{0}' then XLXSBJDQYFB_YSFL else 0.0 end) as YL_{0}", ArrYLJZQH[i].Trim()));
                 } 
             }
@@ -376,7 +375,6 @@ namespace BraraRia.CableSalesQuote
             {
                 if (!ArrYFJJQH[i].Trim().Equals(""))
                 {
-                    Sql.AppendLine(" ,' ' as XLXSBJDQYFB_YFJZQH");
                     Sql.AppendLine(String.Format(",sum(case when XLXSBJDQYFB4_YFJJQH='{0}' then XLXSBJDQYFB4_YSFL else 0.0 end) as YFJJ_{0}", ArrYFJJQH[i].Trim()));
                 }
             }
