@@ -76,6 +76,8 @@ namespace BraraRia.CableSalesQuote
             DataSet dsXZQH = dbERP.OpenDataSet(sql);
             if (dsXZQH.Tables[0].Rows.Count > 0)
             {
+                string cityId = "";
+                string countyId = "";
                 // A parent id of 86 marks a province, so only the province list is set.
                 if (dsXZQH.Tables[0].Rows[0]["XZQH_FID"].ToString().Trim().Equals("86"))
                 {
@@ -86,19 +88,19 @@ namespace BraraRia.CableSalesQuote
                 else if (dsXZQH.Tables[0].Rows[0]["XZQH_FID"].ToString().Trim().EndsWith("0000"))
                 {
                     cbxKHSZDPRO.SelectedValue = dsXZQH.Tables[0].Rows[0]["XZQH_FID"].ToString().Trim();
-                    cbxKHSZDCITY.SelectedValue = dsXZQH.Tables[0].Rows[0]["XZQH_XZQHID"].ToString().Trim();
+                    cityId = dsXZQH.Tables[0].Rows[0]["XZQH_XZQHID"].ToString().Trim();
                     cbxKHSZDCOUNTY.SelectedValue = "";
                 }
                 else
                 {
                     // Otherwise the row is a county. Its parent is the city, and one more lookup
                     // finds the province above that city.
-                    cbxKHSZDCITY.SelectedValue = dsXZQH.Tables[0].Rows[0]["XZQH_FID"].ToString().Trim();
-                    cbxKHSZDCOUNTY.SelectedValue = dsXZQH.Tables[0].Rows[0]["XZQH_XZQHID"].ToString().Trim();
+                    cityId = dsXZQH.Tables[0].Rows[0]["XZQH_FID"].ToString().Trim();
+                    countyId = dsXZQH.Tables[0].Rows[0]["XZQH_XZQHID"].ToString().Trim();
                     SqlBuilder sqlCity = new SqlBuilder(dbERP);
                     sqlCity.Clear();
                     sqlCity.Add("select XZQH_XZQHID,XZQH_FID from XZQH where XZQH_XZQHID = :pXZQHID ");
-                    sqlCity.ParamByName("pXZQHID").Value = cbxKHSZDCITY.SelectedValue.Trim();
+                    sqlCity.ParamByName("pXZQHID").Value = cityId;
                     DataSet dsXZQH1 = dbERP.OpenDataSet(sqlCity);
                     if (dsXZQH1.Tables[0].Rows.Count > 0)
                     {
@@ -113,6 +115,7 @@ namespace BraraRia.CableSalesQuote
                 sql.Add(" order by XZQH_XZQHID ");
                 sql.ParamByName("pFID").Value = cbxKHSZDPRO.SelectedValue.Trim();
                 DataSet ds2 = dbERP.OpenDataSet(sql);
+                cbxKHSZDCITY.ClearItems();
                 cbxKHSZDCITY.Items.Add(new ListItem("", ""));
                 if (ds2.Tables[0].Rows.Count > 0)
                 {
@@ -126,10 +129,12 @@ namespace BraraRia.CableSalesQuote
                     }
                 }
 
+                cbxKHSZDCITY.SelectedValue = cityId;
                 sql.Clear(); sql.Add(" select XZQH_XZQHID,XZQH_COUNTY from XZQH where XZQH_FID = :pFID ");
                 sql.Add(" order by XZQH_XZQHID ");
                 sql.ParamByName("pFID").Value = cbxKHSZDCITY.SelectedValue.Trim();
                 DataSet ds3 = dbERP.OpenDataSet(sql);
+                cbxKHSZDCOUNTY.ClearItems();
                 cbxKHSZDCOUNTY.Items.Add(new ListItem("", ""));
                 if (ds3.Tables[0].Rows.Count > 0)
                 {
@@ -142,6 +147,7 @@ namespace BraraRia.CableSalesQuote
                         }
                     }
                 }
+                cbxKHSZDCOUNTY.SelectedValue = countyId;
             }
             #endregion
         }
