@@ -357,6 +357,8 @@ namespace BraraRia.CableSalesQuote
             if (!IsPostBack) return;
             this.cbxKHSZDCITY.ClearItems();
             this.cbxKHSZDCITY.SelectedValue = "";
+            this.cbxKHSZDCOUNTY.ClearItems();
+            this.cbxKHSZDCOUNTY.SelectedValue = "";
             if (!this.cbxKHSZDPRO.SelectedValue.Trim().Equals(""))
             {
                 TDatabase dberp = TContextDatabases.GetDatabase("DBERP");
