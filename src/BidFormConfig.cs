@@ -1590,8 +1590,8 @@ namespace BraraRia.CableSalesQuote
         public string GetJLDWS()
         {
             // This starts empty rather than with a leading comma. Because every appended unit is
-            // prefixed with ",", a match found later can never be at index 0, so the "<= 0" test
-            // below only passes when the unit was not found.
+            // prefixed with ",", each unit in the result sits between commas once a trailing comma
+            // is added, so the test below matches whole entries only.
             string returnVal = "";
             if (!string.IsNullOrEmpty(_measureUnits))
             {
@@ -1604,12 +1604,11 @@ namespace BraraRia.CableSalesQuote
                     // "自定义" is an entry in the list, not a unit, so it is left out of the result.
                     if (!datas[i].Equals("") && !datas[i].Equals("自定义"))
                     {
-                        // This is a plain substring search on the text built so far, not a
-                        // comparison of whole entries. A unit is skipped whenever its text already
-                        // appears anywhere in the result, including inside a longer unit that was
-                        // added earlier. Duplicates within or across the two lists appear only
-                        // once.
-                        if (returnVal.IndexOf(datas[i]) <= 0)
+                        // This compares whole comma-separated entries on the text built so far. A
+                        // unit is skipped only when the same unit was already added, not when its
+                        // text appears inside a longer unit. Duplicates within or across the two
+                        // lists appear only once.
+                        if ((returnVal + ",").IndexOf("," + datas[i] + ",") < 0)
                         {
                             returnVal = returnVal + "," + datas[i];
                         }
@@ -1629,7 +1628,7 @@ namespace BraraRia.CableSalesQuote
                 {
                     if (!datas[i].Equals("") && !datas[i].Equals("自定义"))
                     {
-                        if (returnVal.IndexOf(datas[i]) <= 0)
+                        if ((returnVal + ",").IndexOf("," + datas[i] + ",") < 0)
                         {
                             returnVal = returnVal + "," + datas[i];
                         }
