@@ -314,12 +314,12 @@ namespace BraraRia.CableSalesQuote
             {
                 string theXH = this.ModelNumberText.Text.Trim();
                 string[] arXH = theXH.Split(new char[] { ',', '，' }, StringSplitOptions.RemoveEmptyEntries);
-                // This handler unchecks model exact match when two or more models are entered.
+                // This handler ticks model exact match when two or more models are entered.
                 if(arXH.Length >= 2)
                 {
-                    if(this.ModelNumberExactCheck.Checked)
+                    if(!this.ModelNumberExactCheck.Checked)
                     {
-                        this.ModelNumberExactCheck.Checked = false;
+                        this.ModelNumberExactCheck.Checked = true;
                     }
                 }
             }
@@ -340,9 +340,9 @@ namespace BraraRia.CableSalesQuote
                 string[] arGG = theGG.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                 if(arGG.Length >= 2)
                 {
-                    if(this.SpecExactCheck.Checked)
+                    if(!this.SpecExactCheck.Checked)
                     {
-                        this.SpecExactCheck.Checked = false;
+                        this.SpecExactCheck.Checked = true;
                     }
                 }
             }
