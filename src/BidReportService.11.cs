@@ -271,14 +271,14 @@ namespace BraraRia.CableSalesQuote
 
 
 
-                    // Only the Hours, Minutes and Seconds components of the span are used, so
-                    // whole days in a dated difference are not included in any output.
+                    // Whole days in a dated difference are counted in the HH, MI and SS outputs
+                    // only; the other formats use just the Hours, Minutes and Seconds components.
                     switch (JoinType)
                     {
                         case "HH":
                             if (!ifo)
                             {
-                                Value = Convert.ToString(Math.Abs(cuTime.Hours));//时间差
+                                Value = Convert.ToString(Math.Abs(cuTime.Days * 24 + cuTime.Hours));//时间差
                                 if (fu)
                                 {
                                     Value = "-" + Value;
@@ -291,7 +291,7 @@ namespace BraraRia.CableSalesQuote
                                 // result becomes 16 hours.
                                 if ((System.Math.Abs(cuTime.Minutes) + 1) >= 60)
                                 {
-                                    Value = Convert.ToString(Math.Abs(cuTime.Hours) + 1);
+                                    Value = Convert.ToString(Math.Abs(cuTime.Days * 24 + cuTime.Hours) + 1);
                                     if (fu)
                                     {
                                         Value = "-" + Value;
@@ -299,7 +299,7 @@ namespace BraraRia.CableSalesQuote
                                 }
                                 else
                                 {
-                                    Value = Convert.ToString(Math.Abs(cuTime.Hours));
+                                    Value = Convert.ToString(Math.Abs(cuTime.Days * 24 + cuTime.Hours));
                                     if (fu)
                                     {
                                         Value = "-" + Value;
@@ -310,7 +310,7 @@ namespace BraraRia.CableSalesQuote
                         case "MI":
                             if (!ifo)
                             {
-                                Value = Convert.ToString((Math.Abs(cuTime.Hours) * 60) + Math.Abs(cuTime.Minutes));//时间差
+                                Value = Convert.ToString((Math.Abs(cuTime.Days * 24 + cuTime.Hours) * 60) + Math.Abs(cuTime.Minutes));//时间差
                                 if (fu)
                                 {
                                     Value = "-" + Value;
@@ -320,7 +320,7 @@ namespace BraraRia.CableSalesQuote
                             {
                                 // With the same 08:00 to 24:00 input, this gives 15*60+59+1 = 960
                                 // minutes.
-                                Value = Convert.ToString((Math.Abs(cuTime.Hours) * 60) + Math.Abs(cuTime.Minutes) + 1);//时间差
+                                Value = Convert.ToString((Math.Abs(cuTime.Days * 24 + cuTime.Hours) * 60) + Math.Abs(cuTime.Minutes) + 1);//时间差
                                 if (fu)
                                 {
                                     Value = "-" + Value;
@@ -331,7 +331,7 @@ namespace BraraRia.CableSalesQuote
                         case "SS":
                             if (!ifo)
                             {
-                                Value = Convert.ToString((Math.Abs(cuTime.Hours) * 60 + Math.Abs(cuTime.Minutes)) * 60 + Math.Abs(cuTime.Seconds));//时间差
+                                Value = Convert.ToString((Math.Abs(cuTime.Days * 24 + cuTime.Hours) * 60 + Math.Abs(cuTime.Minutes)) * 60 + Math.Abs(cuTime.Seconds));//时间差
                                 if (fu)
                                 {
                                     Value = "-" + Value;
@@ -341,7 +341,7 @@ namespace BraraRia.CableSalesQuote
                             {
                                 // The restored minute is added before the conversion to seconds.
                                 // For example, 15:59 becomes (900+60)*60 = 57600 seconds.
-                                Value = Convert.ToString((Math.Abs(cuTime.Hours) * 60 + (Math.Abs(cuTime.Minutes) + 1)) * 60 + Math.Abs(cuTime.Seconds));//时间差
+                                Value = Convert.ToString((Math.Abs(cuTime.Days * 24 + cuTime.Hours) * 60 + (Math.Abs(cuTime.Minutes) + 1)) * 60 + Math.Abs(cuTime.Seconds));//时间差
                                 if (fu)
                                 {
                                     Value = "-" + Value;
