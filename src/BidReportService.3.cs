@@ -59,7 +59,7 @@ namespace BraraRia.CableSalesQuote
                 if (dsBJKZXX.Tables[0].Rows.Count > 0)
                 {
                     attachmentSettings = this.LoadAttachmentSettings();
-                    string wpidZBZW = currentMO.WPID;
+                    string wpidZBZW = currentMO.WPID.Equals("") ? "0010" : currentMO.WPID;
 
                     // If no settings come back, the existing extension row is left untouched,
                     // including its maintainer fields.
