@@ -97,6 +97,11 @@ namespace BraraRia.CableSalesQuote
                 ContentGrid.FindColumnByFieldName("WLID").Visible = false;
                 ContentGrid.FindColumnByFieldName("WLXX").Visible = false;
             }
+            else
+            {
+                ContentGrid.FindColumnByFieldName("WLID").Visible = true;
+                ContentGrid.FindColumnByFieldName("WLXX").Visible = true;
+            }
             #endregion
 
             InitPage();
@@ -503,6 +508,11 @@ namespace BraraRia.CableSalesQuote
                 for (int i = 1; i <= 80; i++)
                 {
                     string headtext = "第" + i.ToString().PadLeft(2, '0') + "列";
+                    ContentGrid.FindColumnByFieldName("XLXSCLQD_SL" + i.ToString().PadLeft(2, '0')).Visible = true;
+                    ContentGrid.FindColumnByFieldName("CLJG" + i.ToString().PadLeft(2, '0')).Visible = true;
+                    ContentGrid.FindColumnByFieldName("XLXSCLWL" + i.ToString().PadLeft(2, '0')).Visible = true;
+                    ContentGrid.FindColumnByFieldName("XLXSCLWLJG" + i.ToString().PadLeft(2, '0')).Visible = true;
+                    ContentGrid.FindColumnByFieldName("XLXSCLWLCB" + i.ToString().PadLeft(2, '0')).Visible = true;
                     string headertext_clmc = "";
                     if (dicHeaderTextCLMC.ContainsKey(headtext))
                     {
