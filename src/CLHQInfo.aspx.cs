@@ -451,7 +451,7 @@ namespace BraraRia.CableSalesQuote
 
                             if (!dsTemp.Tables[0].Rows[i]["XLXSBJCL_JGYBJCLID"].ToString().Trim().Equals(""))
                             {
-                                if (0 == iIsUpdateSelfPrice)
+                                if (0 == iIsUpdateSelfPrice && string.Equals(sBJCLID, txtBJCLID.Text.Trim(), StringComparison.OrdinalIgnoreCase))
                                 {
                                     tsql.Clear();
                                     tsql.Add("select XLXSCLHQ_BDQK,XLXSCLHQ_HSJG,XLXSCLHQ_WHR,XLXSCLHQ_WHSJ from XLXSCLHQ where XLXSCLHQ_JGBID ='ZZZZZZZZ' and XLXSCLHQ_YXQS= :pRQ and XLXSCLHQ_BJCLID = :pBJCLID    ");
