@@ -47,8 +47,10 @@ namespace BraraRia.CableSalesQuote
             this.CurQueryTable = QueryTable;
             this.CurQueryEntity = qryEntity;
             
-            // Every list on this page is rebuilt on every request, postbacks included. The sort
-            // and filter options therefore always match the current data.
+            // The lists on this page are built on the first load only. On a postback they keep
+            // their items and the values the user chose.
+            if (!IsPostBack)
+            {
             cbxBJHQ.ClearItems();
             // The blank first item means no market filter.
             cbxBJHQ.Items.Add(new ListItem("", ""));
@@ -99,6 +101,8 @@ namespace BraraRia.CableSalesQuote
 
             }
             
+            }
+
             // InitPage runs after the Cur* references are set, on every request. Control states
             // are reset only on the first load, so they do not overwrite what the user chose on a
             // postback.
