@@ -599,15 +599,20 @@ namespace BraraRia.CableSalesQuote
                             // For a processed material, the new source prices go into the "1"
                             // fields. Its purchase price becomes its own stored fee plus the
                             // source purchase price, so the fee it already has is kept.
-                            sSQL.Add(" ,XLXSCLHQ_WSJG1 = :pWSJG ");
-                            sSQL.Add(" ,XLXSCLHQ_HSJG1 = :pHSJG ");
-                            sSQL.Add(" ,XLXSCLHQ_WSCGJG = XLXSCLHQ_WSJGF + :pWSCGJG ");
-                            sSQL.Add(" ,XLXSCLHQ_HSCGJG = XLXSCLHQ_HSJGF + :pHSCGJG ");
-
-                            sSQL.ParamByName("pWSJG").Value = dWLHQWSJG;
-                            sSQL.ParamByName("pHSJG").Value = dWLHQHSJG;
-                            sSQL.ParamByName("pWSCGJG").Value = dWLHQWSCGJG;
-                            sSQL.ParamByName("pHSCGJG").Value = dWLHQHSCGJG;
+                            if (bSFJGCL || !sParam.Equals("2"))
+                            {
+                                sSQL.Add(" ,XLXSCLHQ_WSJG1 = :pWSJG ");
+                                sSQL.Add(" ,XLXSCLHQ_HSJG1 = :pHSJG ");
+                                sSQL.ParamByName("pWSJG").Value = dWLHQWSJG;
+                                sSQL.ParamByName("pHSJG").Value = dWLHQHSJG;
+                            }
+                            if (bSFJGCL || !sParam.Equals("1"))
+                            {
+                                sSQL.Add(" ,XLXSCLHQ_WSCGJG = XLXSCLHQ_WSJGF + :pWSCGJG ");
+                                sSQL.Add(" ,XLXSCLHQ_HSCGJG = XLXSCLHQ_HSJGF + :pHSCGJG ");
+                                sSQL.ParamByName("pWSCGJG").Value = dWLHQWSCGJG;
+                                sSQL.ParamByName("pHSCGJG").Value = dWLHQHSCGJG;
+                            }
 
                             sSQL.Add(" where  XLXSCLHQ_BJCLID =:pBJCLID and  XLXSCLHQ_JGBID ='ZZZZZZZZ' and XLXSCLHQ_YXQS = :pDate ");
                             sSQL.ParamByName("pBJCLID").Value = sJGLID;
@@ -625,8 +630,15 @@ namespace BraraRia.CableSalesQuote
                             sSQL.Add(" insert into XLXSCLHQ(  ");
                             sSQL.Add("  XLXSCLHQ_BJCLID,XLXSCLHQ_JGBID, XLXSCLHQ_WSJG1,XLXSCLHQ_HSJG1,XLXSCLHQ_WSCGJG,XLXSCLHQ_HSCGJG,XLXSCLHQ_WSJGF,XLXSCLHQ_HSJGF, ");
                             sSQL.Add("  XLXSCLHQ_JGYBJCLID1,XLXSCLHQ_JGBL1,XLXSCLHQ_YXQS,XLXSCLHQ_BZ, XLXSCLHQ_WHRID, XLXSCLHQ_WHR, XLXSCLHQ_WHSJ  )");
-                            sSQL.Add("   SELECT :pBJCLID,'ZZZZZZZZ', :XLXSCLHQ_WSJG,:XLXSCLHQ_HSJG, ");
-                            sSQL.Add("  :XLXSCLHQ_WSCGJG + isnull(XLXSCLHQ_WSJGF,0),:XLXSCLHQ_HSCGJG + isnull(XLXSCLHQ_HSJGF,0),");
+                            // A price pair the layout does not import is carried over from that row.
+                            if (bSFJGCL || !sParam.Equals("2"))
+                                sSQL.Add("   SELECT :pBJCLID,'ZZZZZZZZ', :XLXSCLHQ_WSJG,:XLXSCLHQ_HSJG, ");
+                            else
+                                sSQL.Add("   SELECT :pBJCLID,'ZZZZZZZZ', XLXSCLHQ_WSJG1,XLXSCLHQ_HSJG1, ");
+                            if (bSFJGCL || !sParam.Equals("1"))
+                                sSQL.Add("  :XLXSCLHQ_WSCGJG + isnull(XLXSCLHQ_WSJGF,0),:XLXSCLHQ_HSCGJG + isnull(XLXSCLHQ_HSJGF,0),");
+                            else
+                                sSQL.Add("  XLXSCLHQ_WSCGJG,XLXSCLHQ_HSCGJG,");
                             sSQL.Add("  isnull(XLXSCLHQ_WSJGF,0),isnull(XLXSCLHQ_HSJGF,0), ");
                             sSQL.Add("  XLXSCLHQ_JGYBJCLID1, isnull(XLXSCLHQ_JGBL1,0), ");
                             sSQL.Add("  :pYXQS,:XLXSCLHQ_BZ, :XLXSCLHQ_WHRID, :XLXSCLHQ_WHR, :XLXSCLHQ_WHSJ from XLXSCLHQ ");
