@@ -586,16 +586,10 @@ namespace BraraRia.CableSalesQuote
                     }
                     else
                     {
-                        if (!dicHeaderTextCLWL.ContainsKey(cl))
-                        {
-                            this.ContentGrid.Columns[2 * i + 5].Visible = false;    //物料列
-                        }
+                        this.ContentGrid.Columns[2 * i + 5].Visible = dicHeaderTextCLWL.ContainsKey(cl);    //物料列
                     }
 
-                    if (ht == "")
-                    {
-                        this.ContentGrid.Columns[2 * i - 1 + 5].Visible = false;    //材料列
-                    }
+                    this.ContentGrid.Columns[2 * i - 1 + 5].Visible = (ht != "");    //材料列
                 }
             }
         }
