@@ -643,8 +643,8 @@ namespace BraraRia.CableSalesQuote
         }
 
         /// <summary>
-        /// Hides the columns without a name, but only when a weight table is chosen. The grid never
-        /// makes a column visible again.
+        /// Hides the columns without a name, but only when a weight table is chosen. Columns with a
+        /// name are made visible again.
         /// </summary>
         private void SetColumnsVisible()
         {
@@ -659,11 +659,7 @@ namespace BraraRia.CableSalesQuote
                         value = dicHeaderText[key].Trim();
                     }
 
-                    if (value.Equals(""))
-                    {
-                        grdGrid.Columns[i + 12].Visible = false;
-
-                    }
+                    grdGrid.Columns[i + 12].Visible = !value.Equals("");
 
                 }
             }
@@ -804,9 +800,8 @@ namespace BraraRia.CableSalesQuote
                 return;
             }
 
-            // Contains is checked without delimiting commas, so one user id that lies inside
-            // another also passes.
-            if (!(lsWFAWAITER[0].Contains(tSession.UserId)))
+            // Contains is checked with delimiting commas, so only the whole user id matches.
+            if (!(lsWFAWAITER[0].Contains("," + tSession.UserId + ",")))
             {
                 ShowMessage("非待您处理的记录，无法整单退回！");
                 return;
@@ -2192,16 +2187,14 @@ namespace BraraRia.CableSalesQuote
                                                 sql.ParamByName("XLXSCLQD_WHRID").Value = tSession.UserId;
                                                 sql.ParamByName("XLXSCLQD_WHSJ").Value = DateTime.Now;
                                                 db.ExecSQL(sql);
+                                            }
 
-                                                // The quantities are reset only after a successful
-                                                // write; a skipped row leaves its values in dicSL,
-                                                // and they carry into the next row unless that row
-                                                // overwrites every column.
-                                                dicSL.Clear();
-                                                for (int i3 = 1; i3 <= 80; i3++)
-                                                {
-                                                    dicSL.Add("SL" + i3.ToString().PadLeft(2, '0'), 0);
-                                                }
+                                            // The quantities are reset after every row, written
+                                            // or skipped, so no values carry into the next row.
+                                            dicSL.Clear();
+                                            for (int i3 = 1; i3 <= 80; i3++)
+                                            {
+                                                dicSL.Add("SL" + i3.ToString().PadLeft(2, '0'), 0);
                                             }
                                         }
                                         row = CcNode.ChildNodes[k].Attributes["Row"].Value.Trim();
