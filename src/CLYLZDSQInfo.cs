@@ -189,6 +189,7 @@ namespace BraraRia.CableSalesQuote
             {
                 this.YZDIC = GetYZDic(this.txtSQDH.Text.Trim());
             }
+            this.entity.XLXSBJYLZDMX.FactorCodeMap = this.YZDIC;
 
             bool bCanQuery = false, bCanEdit = false, bCanCheck = false, bCanAudit = false;
 
@@ -1631,7 +1632,7 @@ namespace BraraRia.CableSalesQuote
                 string sXDXLBZID = XLBJDUtils.GetReplacementStandardId(sXLXHID, sDYDJID, sXLGGID, sXLBZLX);
                 //修订导入的标志不判断
                 if (DSActiveModule.IsActiveModule(102577006)
-                    && !CMISproDataBase.ExistsRecord("DBERP", string.Format(@"SELECT 1 FROM XLBZ WHERE XLBZ_DZSC <> 'Y' or ( XLBZ_XLBZID in (select distinct XLXLB_XLBZID from XLXLB where isnull(XLXLB_TYBZ,'N') <> 'N' )) AND XLBZ_XLBZID='{0}' ", SqlText(sXLBZLX))))
+                    && !CMISproDataBase.ExistsRecord("DBERP", string.Format(@"SELECT 1 FROM XLBZ WHERE (XLBZ_DZSC <> 'Y' or ( XLBZ_XLBZID in (select distinct XLXLB_XLBZID from XLXLB where isnull(XLXLB_TYBZ,'N') <> 'N' ))) AND XLBZ_XLBZID='{0}' ", SqlText(sXLBZLX))))
                     sXDXLBZID = "";
                 e.ResultPairs.Add("XLXSBJYLZDMX_XDXLBZID", GetXLBZXX(sXDXLBZID));
 
@@ -2590,7 +2591,7 @@ namespace BraraRia.CableSalesQuote
                 #region 下一行
                 // "N" moves down from the next row and "P" moves up, each stopping at the first
                 // row that can be opened. The selection is left on the last row tried. The upward
-                // loop reaches index -1 when nothing is found.
+                // loop stops at the first row when nothing is found.
                 for (int i = iCurIndex; i < grdXLXSBJYLZDMX.RowCount - 1; i++)//这个行数要减一
                 {
                     grdXLXSBJYLZDMX.SelectedIndex = i + 1;
@@ -2605,7 +2606,7 @@ namespace BraraRia.CableSalesQuote
             else if (this.txtType.Value.Equals("P"))
             {
                 #region 上一行
-                for (int i = iCurIndex; i > -1; i--)
+                for (int i = iCurIndex; i > 0; i--)
                 {
                     grdXLXSBJYLZDMX.SelectedIndex = i - 1;
                     if (IFOpenJGBMX(this.txtSQDH.Text.Trim(), grdXLXSBJYLZDMX.GetValueByFieldName("XLXSBJYLZDMX_XH", grdXLXSBJYLZDMX.SelectedIndex)))
