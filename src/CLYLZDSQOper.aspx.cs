@@ -603,9 +603,8 @@ namespace BraraRia.CableSalesQuote
                     // Stops to ask when any chosen line still has no responsible person in
                     // V_XLXSBJYLZDMX. Confirm is a round trip: the first pass shows the question
                     // and returns, and the user's Y or N arrives on a later postback that runs
-                    // this handler again. Returning here leaves the transaction neither committed
-                    // nor rolled back in this method, and the header row and workflow instance
-                    // made above were created in the same pass.
+                    // this handler again. Returning here rolls back the transaction first, so the
+                    // header row and workflow instance made above in the same pass are not kept.
                     if (CMISproDataBase.ExistsRecord("DBERP", "select 1 from V_XLXSBJYLZDMX where V_XLXSBJYLZDMX_BJDID='" + sXLXSBJDID.Replace("'", "''") + "' and isnull(V_XLXSBJYLZDMX_ZDRGH,' ')=' ' and" + CMISproDataBase.GetWhereEqual("V_XLXSBJYLZDMX_BJDXH", sXHList)))
                     {
                         string sHint = "存在制定人为空的记录，是否继续？";
@@ -613,11 +612,13 @@ namespace BraraRia.CableSalesQuote
                         Confirm.ShowBtnText=TConfirm.cBtnText.btngeneral;
                         if (Confirm.GetValue("IsQD").Trim().Equals(""))
                         {
+                            dbTmp.RollbackTrans();
                             Confirm.Ask("IsQD");
                             return;
                         }
                         else if (Confirm.GetValue("IsQD").Trim().Equals("N"))
                         {
+                            dbTmp.RollbackTrans();
                             Confirm.Clear();
                             return;
                         }
