@@ -302,9 +302,8 @@ namespace BraraRia.CableSalesQuote
             if (!StructureFilterBox.Text.Trim().Equals(""))
             {
                 sql.Add("  and (XLJGCZBML_JGCZBID like :pJGCZB or XLJGCZBML_JGCZBMC like :pJGCZB ) ");
-                // No wildcards are added, so the text matches exactly unless the user types '%' or
-                // '_'.
-                sql.ParamByName("pJGCZB").Value = StructureFilterBox.Text.Trim();
+                // The text is wrapped in wildcards, so any ID or name containing it matches.
+                sql.ParamByName("pJGCZB").Value = "%" + StructureFilterBox.Text.Trim() + "%";
             }
             sql.Add(" order by XLJGCZBML_JGCZBID");
             DataSet ds = db.OpenDataSet(sql);
