@@ -342,7 +342,7 @@ namespace BraraRia.CableSalesQuote
 
                 if (!this.CheckYJLL(sGH))
                 {
-                    this.ShowMessage(sGH + "|" + tSession.GetUser(sGH).Name + "无[100232002|邮件]模块权限，无法接收您发送的邮件！");
+                    this.ShowMessage(sGH + "|" + (tSession.GetUser(sGH) != null ? tSession.GetUser(sGH).Name : "") + "无[100232002|邮件]模块权限，无法接收您发送的邮件！");
                     return;
                 }
             }
@@ -356,7 +356,7 @@ namespace BraraRia.CableSalesQuote
 
                     if (!this.CheckYJLL(sGH))
                     {
-                        this.ShowMessage(sGH + "|" + tSession.GetUser(sGH).Name + "无[100232002|邮件]模块权限，无法接收您发送的邮件！");
+                        this.ShowMessage(sGH + "|" + (tSession.GetUser(sGH) != null ? tSession.GetUser(sGH).Name : "") + "无[100232002|邮件]模块权限，无法接收您发送的邮件！");
                         return;
                     }
                 }
