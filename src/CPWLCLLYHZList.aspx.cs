@@ -323,18 +323,18 @@ namespace BraraRia.CableSalesQuote
                             else if (sJLDW2.Equals("2")) sBS = "0.001";
                         }
                         sXHData = drModuleList["WL_MC"].ToString().Trim() + " " + drModuleList["WL_GG"].ToString().Trim() + " " + drModuleList["WL_TZ"].ToString().Trim() + " " + drModuleList["WL_CL"].ToString().Trim();
-                        sRowText = drModuleList["XLXSCPWLMX_WLID"].ToString().Trim() + "," + sXHData + "," + drModuleList["XLXLB_XLXHID"].ToString().Trim() + "," + drModuleList["XLXLB_XLGGID"].ToString().Trim();
-                        sRowText += "," + drModuleList["XLBZ"].ToString().Trim() + "," + drModuleList["XLXLB_DYDJID"].ToString().Trim() + "," + sJLDW + "," + sBS;
+                        List<object> lstRowValue = new List<object>(new object[] { drModuleList["XLXSCPWLMX_WLID"].ToString().Trim(), sXHData, drModuleList["XLXLB_XLXHID"].ToString().Trim(), drModuleList["XLXLB_XLGGID"].ToString().Trim() });
+                        lstRowValue.AddRange(new object[] { drModuleList["XLBZ"].ToString().Trim(), drModuleList["XLXLB_DYDJID"].ToString().Trim(), sJLDW, sBS });
                         if (!sCLID.Equals(""))
                         {
                             for (int iRow = 0; iRow < iCLSL; iRow++)
                             {
-                                sRowText += ",0";
+                                lstRowValue.Add("0");
                             }
                         }
 
                         DataRow newRow = tempDataTable.NewRow();
-                        newRow.ItemArray = sRowText.Split(',');
+                        newRow.ItemArray = lstRowValue.ToArray();
                         tempDataTable.Rows.Add(newRow);
                     }
                 }
@@ -399,7 +399,7 @@ namespace BraraRia.CableSalesQuote
                                 dZL = NumberUtils.RoundX(dZL, 6);
 
                                 if (!(dZL == 0))
-                                    csCLZL = strPadRight(dZL.ToString().Trim(), 6);
+                                    csCLZL = strPadRight(dZL.ToString("0.######").Trim(), 6);
                             }
                             dclzl += dZL;
                             tempDataTable.Rows[i][j + 8] = csCLZL;
@@ -441,11 +441,8 @@ namespace BraraRia.CableSalesQuote
                     foreach (DataRow drModuleList in dsCL.Tables[0].Rows)
                     {
                         sXHData = drModuleList["WL_MC"].ToString().Trim() + " " + drModuleList["WL_GG"].ToString().Trim() + " " + drModuleList["WL_TZ"].ToString().Trim() + " " + drModuleList["WL_CL"].ToString().Trim();
-                        sRowText = drModuleList["XLXSCPWLMX_WLID"].ToString().Trim() + "," + sXHData + "," + drModuleList["XLXLB_XLXHID"].ToString().Trim() + "," + drModuleList["XLXLB_XLGGID"].ToString().Trim();
-                        sRowText += "," + drModuleList["XLBZ"].ToString().Trim() + "," + drModuleList["XLXLB_DYDJID"].ToString().Trim();
-
                         DataRow newRow = tempDataTable.NewRow();
-                        newRow.ItemArray = sRowText.Split(',');
+                        newRow.ItemArray = new object[] { drModuleList["XLXSCPWLMX_WLID"].ToString().Trim(), sXHData, drModuleList["XLXLB_XLXHID"].ToString().Trim(), drModuleList["XLXLB_XLGGID"].ToString().Trim(), drModuleList["XLBZ"].ToString().Trim(), drModuleList["XLXLB_DYDJID"].ToString().Trim() };
                         tempDataTable.Rows.Add(newRow);
                     }
                 }
@@ -654,7 +651,6 @@ namespace BraraRia.CableSalesQuote
             SqlBuilder tDelSQL = new SqlBuilder(tDatabase);
             tDelSQL.Add("delete from XLXSCPWLMX where XLXSCPWLMX_CPWLMLID = :pCPWLMLID");
             tDelSQL.ParamByName("pCPWLMLID").Value = sCPWLML;
-            tDatabase.ExecSQL(tDelSQL);
             TDatabase tDatabase1 = TContextDatabases.GetDatabase("DBERP");
             SqlBuilder tSQL = new SqlBuilder(tDatabase1);
 
@@ -680,6 +676,7 @@ namespace BraraRia.CableSalesQuote
                 try
                 {
                     tDatabase1.BeginTrans();
+                    tDatabase1.ExecSQL(tDelSQL);
 
                     foreach (XmlNode xn in xnlCell)
                     {
@@ -690,45 +687,25 @@ namespace BraraRia.CableSalesQuote
                             {
                                 if (float.Parse(xnn.ChildNodes[j].Attributes["Row"].Value.Trim()) >= 2)
                                 {
-                                    if (!sRow.Equals(xnn.ChildNodes[j].Attributes["Row"].Value.Trim()))
-                                    {
-                                        if (!sRow.Equals(""))
-                                        {
-                                            string sWLBH;
-                                            string sTIME;
-                                            sWLBH = sWLID;
-                                            sTIME = sCPWLMLBH;
-                                            tSQL.Clear();
-                                            tSQL.Add(" insert into XLXSCPWLMX  ");
-                                            tSQL.Add("              (XLXSCPWLMX_CPWLMLID,XLXSCPWLMX_WLID,XLXSCPWLMX_WHR,XLXSCPWLMX_WHRID,XLXSCPWLMX_WHSJ) ");
-                                            tSQL.Add("  values(");
-                                            tSQL.Add("          :XLXSCPWLMX_CPWLMLID,:XLXSCPWLMX_WLID,:XLXSCPWLMX_WHR,:XLXSCPWLMX_WHRID,:XLXSCPWLMX_WHSJ");
-                                            tSQL.Add("          )");
-                                            tSQL.ParamByName("XLXSCPWLMX_CPWLMLID").Value = sTIME;
-                                            tSQL.ParamByName("XLXSCPWLMX_WLID").Value = sWLBH;
-                                            tSQL.ParamByName("XLXSCPWLMX_WHR").Value = tSession.UserName;
-                                            tSQL.ParamByName("XLXSCPWLMX_WHRID").Value = tSession.UserId;
-                                            tSQL.ParamByName("XLXSCPWLMX_WHSJ").Value = CMISproConvert.ConvertTime(DateTime.Now);
-                                            tDatabase1.ExecSQL(tSQL);
-
-                                        }
-                                        sRow = xnn.ChildNodes[j].Attributes["Row"].Value.Trim();
-                                    }
-                                    sValue = xnn.ChildNodes[j].Attributes["Value"].Value.Trim();
+                                    sRow = xnn.ChildNodes[j].Attributes["Row"].Value.Trim();
+                                    if (!dictRow.ContainsKey(sRow))
+                                        dictRow.Add(sRow, "");
+                                    XmlAttribute xaValue = xnn.ChildNodes[j].Attributes["Value"];
+                                    sValue = xaValue == null ? "" : xaValue.Value.Trim();
                                     if (xnn.ChildNodes[j].Attributes["Column"].Value.Trim() == "1")
                                     {
-                                        sWLID = sValue;
+                                        dictRow[sRow] = sValue;
                                     }
                                 }
                             }
                         }
                     }
 
-                    if (!sRow.Equals(""))
+                    foreach (KeyValuePair<string, string> kvRow in dictRow)
                     {
                         string sWLBH;
                         string sTIME;
-                        sWLBH = sWLID;
+                        sWLBH = kvRow.Value;
                         sTIME = sCPWLMLBH;
                         tSQL.Clear();
                         tSQL.Add(" insert into XLXSCPWLMX  ");
