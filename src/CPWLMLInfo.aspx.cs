@@ -70,6 +70,7 @@ namespace BraraRia.CableSalesQuote
         protected override void OnNewRecorder()
         {
             base.OnNewRecorder();
+            txtOldXLXSCPWLML_CPWLMLID.Value = string.Empty;
             txtXLXSCPWLML_WHR.Text = tSession.UserName;
             txtXLXSCPWLML_WHRID.Value = tSession.UserId;
             datXLXSCPWLML_WHSJ.Value = CMISproConvert.ConvertTime(DateTime.Now);
@@ -78,6 +79,7 @@ namespace BraraRia.CableSalesQuote
         protected override void OnCopyRecorder()
         {
             base.OnCopyRecorder();
+            txtOldXLXSCPWLML_CPWLMLID.Value = string.Empty;
             txtXLXSCPWLML_WHR.Text = tSession.UserName.ToString().Trim();
             txtXLXSCPWLML_WHRID.Value = tSession.UserId;
             datXLXSCPWLML_WHSJ.Value = CMISproConvert.ConvertTime(DateTime.Now);
@@ -126,7 +128,7 @@ namespace BraraRia.CableSalesQuote
         protected override bool Master_BeforeDeleteAction(object sender, EventArgs e)
         {
             //删除配置明细
-            TContextDatabases.GetDatabase("DBERP").ExecSQL("delete from XLXSCPWLMX where XLXSCPWLMX_CPWLMLID = '" + txtXLXSCPWLML_CPWLMLID.Text.Trim().Replace("'", "''") + "'");
+            TContextDatabases.GetDatabase("DBERP").ExecSQL("delete from XLXSCPWLMX where XLXSCPWLMX_CPWLMLID = '" + txtOldXLXSCPWLML_CPWLMLID.Value.Trim().Replace("'", "''") + "'");
 
             return base.Master_BeforeDeleteAction(sender, e);
         }
