@@ -606,7 +606,7 @@ namespace BraraRia.CableSalesQuote
                     // DayOfWeek formatted with "d" is its number, with Sunday as 0. On a Wednesday
                     // (3) this steps back 2 days to Monday, and lastday is the Sunday after. The
                     // time of day is carried along but dropped again by ToShortDateString.
-                    DateTime firstday = beginday.AddDays(1 - Convert.ToInt32(beginday.DayOfWeek.ToString("d")));
+                    DateTime firstday = beginday.AddDays(-((Convert.ToInt32(beginday.DayOfWeek.ToString("d")) + 6) % 7));
                     DateTime lastday=firstday.AddDays(6);
                     strB.AppendLine(CMISproDataBase.GetTimeConditionSQL("XLXSBJD_BJRQ", firstday.ToShortDateString(),lastday.ToShortDateString(), DateTimeType.DateTime, DateTimeType.DateTime));
                 }
@@ -1599,10 +1599,10 @@ namespace BraraRia.CableSalesQuote
                                 // it.
                                 if (XLBJDUtils.GetQuotationConfig(100860046).EffectiveAdjustResponsible == "Y")
                                 {
-                                    string sjgczbfzr = dsjgcz.Tables[0].Rows[i]["XLJGCZBML_FZR"].ToString().Trim();
+                                    string sjgczbfzr = dsjgcz.Tables[0].Rows[i - 1]["XLJGCZBML_FZR"].ToString().Trim();
                                     string jcbfzrgh = StaffDirectory.GetRYByRYMC(sjgczbfzr).GH;
                                     string jg = "," + xlxsbjpz.PriceTableAdjustFormula + ",";
-                                    if (!jgczbid_tmp.Equals("") && jg.Contains("," + jcbfzrgh + ","))
+                                    if (!jgczbid.Equals("") && jg.Contains("," + jcbfzrgh + ","))
                                     {
                                         yjfzr = jcbfzrgh;
                                     }
@@ -1687,6 +1687,7 @@ namespace BraraRia.CableSalesQuote
             {
                 ShowMessage("反馈操作出错，错误原因：" + ex);
                 database.RollbackTrans();
+                return;
             }
 
             // The DBERP3 writes run in their own transaction after the DBERP commit. A failure
@@ -1705,7 +1706,11 @@ namespace BraraRia.CableSalesQuote
                             continue;
                         }
 
-                        if (CMISproDataBase.ExistsRecord("DBERP", String.Format("select top 1 BJDMX_BJDID from BJDMX where BJDMX_BJDID='{0}' and BJDMX_BJDXH={1} ", SqlQuote(sBJDID), dsBJD.Tables[0].Rows[i]["XLXSBJDMX_XH"].ToString().Trim())))
+                        trgTSQL.Clear();
+                        trgTSQL.Add("select top 1 BJDMX_BJDID from BJDMX where BJDMX_BJDID=:pBJDID and BJDMX_BJDXH=:pXH ");
+                        trgTSQL.ParamByName("pBJDID").Value = sBJDID;
+                        trgTSQL.ParamByName("pXH").Value = dsBJD.Tables[0].Rows[i]["XLXSBJDMX_XH"].ToString().Trim();
+                        if (mgtTrg.OpenDataSet(trgTSQL).Tables[0].Rows.Count > 0)
                         {
                             trgTSQL.Clear();
                             trgTSQL.Add("update BJDMX set BJDMX_WLID=:WLID, ");
@@ -1763,14 +1768,18 @@ namespace BraraRia.CableSalesQuote
                             continue;
                         }
 
-                        if (CMISproDataBase.ExistsRecord("DBERP", String.Format("select top 1 TBBJFKMX_TBSID from TBBJFKMX where TBBJFKMX_BJDH='{0}' and TBBJFKMX_BJDXH={1} ", SqlQuote(sBJDID), dsBJD.Tables[0].Rows[i]["XLXSBJDMX_XH"].ToString().Trim())))
+                        trgTSQL.Clear();
+                        trgTSQL.Add("select top 1 TBBJFKMX_TBSID from TBBJFKMX where TBBJFKMX_BJDH=:pBJDID and TBBJFKMX_BJDXH=:pXH ");
+                        trgTSQL.ParamByName("pBJDID").Value = sBJDID;
+                        trgTSQL.ParamByName("pXH").Value = dsBJD.Tables[0].Rows[i]["XLXSBJDMX_XH"].ToString().Trim();
+                        if (mgtTrg.OpenDataSet(trgTSQL).Tables[0].Rows.Count > 0)
                         {
                             trgTSQL.Clear();
                             trgTSQL.Add("update TBBJFKMX set TBBJFKMX_ZB=:XLXSBJDMX_ZB, ");
                             trgTSQL.Add("                 TBBJFKMX_ZBSL=:XLXSBJDMX_ZBSL, ");
                             trgTSQL.Add("                 TBBJFKMX_ZBJE=:XLXSBJDMX_ZBJE, ");
                             trgTSQL.Add("                 TBBJFKMX_ZBDJ=:TBBJFKMX_ZBDJ ");
-                            trgTSQL.Add(" where TBBJFKMX_BJDH=:XLXSBJDMX_BJDID and TBBJFKMX_BJDXH=:XLXSBJDMX_XH and TBBJFKMX_XH=:XLXSBJDMX_XH ");
+                            trgTSQL.Add(" where TBBJFKMX_BJDH=:pBJDID and TBBJFKMX_BJDXH=:BJDMX_BJDXH and TBBJFKMX_XH=:pXH ");
                         }
                         else
                         {
