@@ -348,6 +348,8 @@ namespace BraraRia.CableSalesQuote
                             SQL.Add(" XLXSBJDMX_XH ,XLXSBJDMX_BJDID ");
                             SQL.Add(" from XLXSBJDMX LEFT JOIN XLXSBJFKCFMX ON XLXSBJFKCFMX_BJDID=XLXSBJDMX_BJDID AND " +
                                 " XLXSBJFKCFMX_BJDXH=XLXSBJDMX_XH  where XLXSBJDMX_BJDID = :pBJDID ");
+                            if (!txtBJDXHList.Value.Trim().Equals(""))
+                                SQL.Add(" and XLXSBJDMX_XH in (" + SafeIdList(txtBJDXHList.Value) + ") ");
                             SQL.Add(" ) sor ");
                             SQL.Add(" on (tar.XLXSBJFKCFMX_CFXH = sor.XLXSBJFKCFMX_CFXH and tar.XLXSBJFKCFMX_BJDID = sor.XLXSBJDMX_BJDID AND tar.XLXSBJFKCFMX_BJDXH=sor.XLXSBJDMX_XH ");
                             SQL.Add(" and  tar.XLXSBJFKCFMX_BJDID = :pBJDID ");
