@@ -83,7 +83,7 @@ namespace BraraRia.CableSalesQuote
             {
                 lblXDXH.Text = "下单标准：";
                 BraraRia.N_MISPRO.Utility.TComboBox.SetComboBox("DBERP", cbxXDXH,
-                "select  XLBZ_XLBZID as ID,rtrim(XLBZ_XLBZID)||'|'||rtrim(XLBZ_XLBZLXMC) as Name from XLBZ where XLBZ_DZSC <> 'Y' or ( XLBZ_XLBZID in (select distinct XLXLB_XLBZID from XLXLB where isnull(XLXLB_TYBZ,'N') <> 'N' )) order by XLBZ_PX,ID ", false);
+                "select  XLBZ_XLBZID as ID,rtrim(XLBZ_XLBZID)||'|'||rtrim(XLBZ_XLBZLXMC) as Name from XLBZ where XLBZ_DZSC <> 'Y' or ( XLBZ_XLBZID in (select distinct XLXLB_XLBZID from XLXLB where isnull(XLXLB_TYBZ,'N') <> 'Y' )) order by XLBZ_PX,ID ", false);
             }
             else if (PageParam.ContainsKey("txtDZSC"))
             {
