@@ -857,6 +857,12 @@ namespace BraraRia.CableSalesQuote
                     // material, and the whole feedback stops.
                     if (XLBJDUtils.GetQuotationConfig(100860046).PolicySurcharge.Trim().Equals("Y"))
                     {
+                        //已停用物料检查
+                        if (dnWL.ContainsKey(tmpDataSet1.Tables[0].Rows[i]["WLID"].ToString().Trim()))
+                        {
+                            ShowMessage(string.Format("显示序号为[{0}]的明细记录对应物料已停用！", sNZ_XSSX));
+                            return;
+                        }
                         continue;
                     }
                     string sDF_wlxhqd = tmpDataSet1.Tables[0].Rows[i]["XLXSBJDMX_XLXHID"].ToString().Trim() + " " + tmpDataSet1.Tables[0].Rows[i]["XLXSBJDMX_XLGGID"].ToString().Trim() + " " + tmpDataSet1.Tables[0].Rows[i]["XLXSBJDMX_DYDJID"].ToString().Trim() + " " + tmpDataSet1.Tables[0].Rows[i]["XLBZ"].ToString().Trim();
@@ -1353,6 +1359,7 @@ namespace BraraRia.CableSalesQuote
             {
                 ShowMessage("反馈操作出错，错误原因：" + except);
                 dbe.RollbackTrans();
+                return;
             }
             // The second database has its own transaction. It is committed or rolled back
             // independently of the first.
