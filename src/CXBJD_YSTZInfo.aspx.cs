@@ -136,6 +136,8 @@ namespace BraraRia.CableSalesQuote
                 {
                     if (PageParam.GetRTrimString("SZFW").Equals("C"))
                         sSQL.Add(" and " + CMISproDataBase.GetWhereEqual("XLXSBJDMX_XH", PageParam.GetRTrimString("BJDXHList")));
+                    else if (PageParam.GetRTrimString("SZFW").Equals("S"))
+                        sSQL.Add(" and XLXSBJDMX_XH=:pXH ");
                 }
                 else
                 {
@@ -147,7 +149,7 @@ namespace BraraRia.CableSalesQuote
                 sSQL.ParamByName("XLXSBJDMX_WHRID").Value = tSession.UserId;
                 sSQL.ParamByName("XLXSBJDMX_WHSJ").Value = System.DateTime.Now;
                 sSQL.ParamByName("pBJDID").Value = txtBJDID.Value;
-                if (PageParam.GetRTrimString("SZFW").Equals(""))
+                if (PageParam.GetRTrimString("SZFW").Equals("") || PageParam.GetRTrimString("SZFW").Equals("S"))
                     sSQL.ParamByName("pXH").Value = LineNoField.Value;
                 dberp.ExecSQL(sSQL);
 
