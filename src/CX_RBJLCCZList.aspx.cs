@@ -42,7 +42,7 @@ namespace BraraRia.CableSalesQuote
         protected gtGridView ContentGrid;
         private PartQuotationDetailManager entity = new PartQuotationDetailManager();
         private DailyQuoteQuery qryEntity = new DailyQuoteQuery();
-        private static string sFJLM = ""; //工作流的异常
+        private string sFJLM = ""; //工作流的异常
         #endregion
 
         #region 初始化页面
@@ -73,9 +73,9 @@ namespace BraraRia.CableSalesQuote
                 //设置日期条件的默认值
                 DateTime dSysDateTime = DateTime.Now;
                 string sSysDate = dSysDateTime.ToShortDateString().Trim();
-                // Assumes the short date text uses '-' separators in year-month-day order; the
+                // The start date is written as year-month-day with '-' separators; the
                 // start date becomes the first day of the current month, the end date today.
-                CurQueryEntity.FieldByName("BJRQS").Value = sSysDate.Split('-')[0] + "-" + sSysDate.Split('-')[1] + "-01";
+                CurQueryEntity.FieldByName("BJRQS").Value = dSysDateTime.ToString("yyyy-MM", System.Globalization.CultureInfo.InvariantCulture) + "-01";
                 CurQueryEntity.FieldByName("BJRQZ").Value = sSysDate;
                 // A default workflow is set only when exactly one quotation workflow exists;
                 // otherwise the user must pick one.
