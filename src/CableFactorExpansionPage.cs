@@ -214,6 +214,13 @@ namespace BraraRia.CableSalesQuote
             // A copy clears the after-expansion voltage level. The copied rule then starts with
             // the same before and after keys, unless the user changes them.
             this.cbxKCHDYDJID.SelectedValue = "";
+            txtOLDKCQXLXHID.Value = "";
+            txtOLDKCHXLXHID.Value = "";
+            txtOLD_DYDJID.Value = "";
+            txtOLD_KCHDYDJID.Value = "";
+            txtOLD_XXJGID.Value = "";
+            txtOLD_ZXJMSX.Value = "0";
+            txtOLD_ZXJMXX.Value = "0";
         }
 
         /// <summary>
