@@ -277,6 +277,7 @@ namespace BraraRia.CableSalesQuote
             }
             catch (Exception exp)
             {
+                pDBERP.RollbackTrans();
                 ShowAboutInfo("新增失败，错误信息：" + exp);
                 return;
             }
