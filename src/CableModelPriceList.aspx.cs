@@ -218,6 +218,15 @@ namespace BraraRia.CableSalesQuote
         {
             // Getfield returns "field,caption;field,caption;...". A caption must contain neither
             // ',' nor ';', or the split below misreads it. An empty result adds no fields.
+            // The report asks for its fields before its data, so the filter Getfield reads is
+            // taken from the current query here, as GetTable takes it.
+            this.pFL = CurQueryEntity.FieldByName("FL").Value.Trim();
+            this.pJGBID = CurQueryEntity.FieldByName("JGB").Value.Trim();
+            this.pXSFS = CurQueryEntity.FieldByName("XSFS").Value.Trim();
+            this.pXH = CurQueryEntity.FieldByName("XH").Value.Trim();
+            this.pBZ = CurQueryEntity.FieldByName("BZ").Value.Trim();
+            this.pDYDJ = CurQueryEntity.FieldByName("DYDJ").Value.Trim();
+            this.pHSBJ = CurQueryEntity.FieldByName("HSBJ").Value.Trim();
             string ret = Getfield();
             if (!ret.Equals(""))
             {
@@ -272,15 +281,15 @@ namespace BraraRia.CableSalesQuote
             string pBZ = CurQueryEntity.FieldByName("BZ").Value.Trim();
             string pDYDJ = CurQueryEntity.FieldByName("DYDJ").Value.Trim();
             string pHSBJ = CurQueryEntity.FieldByName("HSBJ").Value.Trim();
-            // Copies the filter into static fields. The report field builders read them later, and
-            // static fields are shared by every request in the application.
-            CableModelPriceList.pFL = pFL;
-            CableModelPriceList.pJGBID = pJGBID;
-            CableModelPriceList.pXSFS = pXSFS;
-            CableModelPriceList.pXH = pXH;
-            CableModelPriceList.pBZ = pBZ;
-            CableModelPriceList.pDYDJ = pDYDJ;
-            CableModelPriceList.pHSBJ = pHSBJ;
+            // Copies the filter into fields of this page instance. The report field builders read
+            // them later in the same request.
+            this.pFL = pFL;
+            this.pJGBID = pJGBID;
+            this.pXSFS = pXSFS;
+            this.pXH = pXH;
+            this.pBZ = pBZ;
+            this.pDYDJ = pDYDJ;
+            this.pHSBJ = pHSBJ;
 
             TDatabase tContextDB2 = TContextDatabases.GetDatabase("DBERP");
             SqlBuilder tSQL2 = new SqlBuilder(tContextDB2);
@@ -841,15 +850,15 @@ namespace BraraRia.CableSalesQuote
             string pBZ = CurQueryEntity.FieldByName("BZ").Value.Trim();
             string pDYDJ = CurQueryEntity.FieldByName("DYDJ").Value.Trim();
             string pHSBJ = CurQueryEntity.FieldByName("HSBJ").Value.Trim();
-            // Stored in shared static fields for Getfield. The stored values are whatever the
-            // latest GetTable call in the process used.
-            CableModelPriceList.pFL = pFL;
-            CableModelPriceList.pJGBID = pJGBID;
-            CableModelPriceList.pXSFS = pXSFS;
-            CableModelPriceList.pXH = pXH;
-            CableModelPriceList.pBZ = pBZ;
-            CableModelPriceList.pDYDJ = pDYDJ;
-            CableModelPriceList.pHSBJ = pHSBJ;
+            // Stored in instance fields for Getfield. The stored values are whatever the
+            // latest GetTable call on this page used.
+            this.pFL = pFL;
+            this.pJGBID = pJGBID;
+            this.pXSFS = pXSFS;
+            this.pXH = pXH;
+            this.pBZ = pBZ;
+            this.pDYDJ = pDYDJ;
+            this.pHSBJ = pHSBJ;
 
             // Numbers the distinct requested model ids from 1 in the order given, e.g. "A,B,A"
             // gives A=1, B=2. An empty filter still yields one key, the empty string, numbered 1.
@@ -1418,13 +1427,13 @@ namespace BraraRia.CableSalesQuote
         #endregion
 
         #region 获得报表字段
-        private static string pFL = "";
-        private static string pJGBID = "";
-        private static string pXSFS = "";
-        private static string pXH = "";
-        private static string pBZ = "";
-        private static string pDYDJ = "";
-        private static string pHSBJ = "";
+        private string pFL = "";
+        private string pJGBID = "";
+        private string pXSFS = "";
+        private string pXH = "";
+        private string pBZ = "";
+        private string pDYDJ = "";
+        private string pHSBJ = "";
 
         /// <summary>
         /// 获得报表字段--2
@@ -1443,7 +1452,7 @@ namespace BraraRia.CableSalesQuote
             tSQL2.Add(" from XLXSJGB");
             tSQL2.Add(" left join XLXSCPML on XLXSCPML_CPMLID=XLXSJGB_CPMLID");
             tSQL2.Add(" where XLXSJGB_MXBH=:pMXBH and XLXSJGB_JGBID=:pJGBID");
-            // Uses the static filter values stored by the latest GetTable call, not this page's
+            // Uses the filter values stored by the latest GetTable call on this page, not its
             // current query entity.
             tSQL2.ParamByName("pMXBH").Value = pFL;
             tSQL2.ParamByName("pJGBID").Value = pJGBID;
@@ -1686,8 +1695,8 @@ namespace BraraRia.CableSalesQuote
             tSQL2.Add(" from XLXSJGB");
             tSQL2.Add(" left join XLXSCPML on XLXSCPML_CPMLID=XLXSJGB_CPMLID");
             tSQL2.Add(" where XLXSJGB_MXBH=:pMXBH and XLXSJGB_JGBID=:pJGBID");
-            // Reads the shared static filter from the latest GetTable call, so it must run after
-            // GetTable for the same query to describe the same columns.
+            // Reads the filter stored from the current query (by ReportDataSetAdd or GetTable), so
+            // it describes the same columns as GetTable for that query.
             tSQL2.ParamByName("pMXBH").Value = pFL;
             tSQL2.ParamByName("pJGBID").Value = pJGBID;
             DataSet DS2 = tContextDB2.OpenDataSet(tSQL2);
@@ -1706,9 +1715,9 @@ namespace BraraRia.CableSalesQuote
             if (pXSFS.Equals("1"))
             {
                 tSQL2.Clear();
-                // Model headers here come from the ids present in the detail rows. GetTable's
-                // standard layout builds one column per requested id, so the two lists agree only
-                // when every requested id has rows.
+                // Without a model filter, model headers here come from the ids present in the detail
+                // rows. With a filter they come from the requested ids, as in GetTable's standard
+                // layout.
                 tSQL2.Add("select distinct XLXSJGBMX_XLXHID,XLXSJGBMX_XLBZID ||'|'||XLBZ_XLBZLXMC as XLXSJGBMX_XLBZID,XLXSJGBMX_XLGGID,XLXSJGBMX_DYDJID,XLXSJGBMX_HSBJ,XLXSJGBMX_WSBJ,XLGGB_XH,XLGGB_XXJGID,XLGGB_DTJMZHID ");
                 tSQL2.Add(" from XLXSJGBMX ");
                 tSQL2.Add(" left join XLBZ on XLBZ_XLBZID = XLXSJGBMX_XLBZID");
@@ -1762,6 +1771,8 @@ namespace BraraRia.CableSalesQuote
                             titlestr = titlestr + "&" + t_xlxhid + "&";
                         }
                     }
+                    if (!pXH.Equals(""))
+                        titlestr = pXH;
                     titlestr = titlestr.Replace("&", "");
                     // Uses the same string sort as GetTable, so field index n names the same model
                     // column.
