@@ -149,12 +149,12 @@ namespace BraraRia.CableSalesQuote
                     // and the others in blue. Both links call CellClick with the name, type,
                     // factor id and flag, in that order.
                     e.Row.Cells[gI].Text = "<A href='#' style=\"color:#ffbd09;\" onclick=\"CellClick('{0}','{1}','{2}','{3}') \"><U>" + e.Row.Cells[gI].Text.ToString().Trim() + "</U></A>";
-                    e.Row.Cells[gI].Text = string.Format(e.Row.Cells[gI].Text, yinzimingcheng, biaoshi, yinzi, bZclqdtx);
+                    e.Row.Cells[gI].Text = string.Format(e.Row.Cells[gI].Text, JsArg(HttpUtility.HtmlDecode(yinzimingcheng)), JsArg(biaoshi), JsArg(yinzi), JsArg(bZclqdtx));
                 }
                 else
                 {
                     e.Row.Cells[gI].Text = "<A href='#' style=\"color:blue;\" onclick=\"CellClick('{0}','{1}','{2}','{3}') \"><U>" + e.Row.Cells[gI].Text.ToString().Trim() + "</U></A>";
-                    e.Row.Cells[gI].Text = string.Format(e.Row.Cells[gI].Text, yinzimingcheng, biaoshi, yinzi, bZclqdtx);
+                    e.Row.Cells[gI].Text = string.Format(e.Row.Cells[gI].Text, JsArg(HttpUtility.HtmlDecode(yinzimingcheng)), JsArg(biaoshi), JsArg(yinzi), JsArg(bZclqdtx));
                 }
 
                 // Passes the key of each bound row to the linked detail page.
@@ -163,6 +163,15 @@ namespace BraraRia.CableSalesQuote
 
             }
             base.moduleGV_RowDataBound(sender, e);
+        }
+
+        /// <summary>
+        /// A value as a quoted argument of the inline onclick handler: escaped for the script string,
+        /// then for the double-quoted attribute.
+        /// </summary>
+        private static string JsArg(string value)
+        {
+            return HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(value));
         }
 
         protected override void moduleGV_PageIndexChanging(object sender, GridViewPageEventArgs e)
