@@ -144,7 +144,7 @@ namespace BraraRia.CableSalesQuote
 			get{ return GetField("XLXSBJYLZDMX_BZDBZ").ToString().Trim();}
 			set{ SetField("XLXSBJYLZDMX_BZDBZ", value);}
         }
-        [DataMember(DbField = "XLXSBJYLZDMX_DZSC", DbTitle = "定制生产", IsKey = false, DbType =  DbColumnType.VarChar, Len = 1, IsNullable = true, DefValue="N", CtlName = "chkXLXSBJYLZDMX_BZDBZ", CtlType = FieldType.CHECKBOX) ]
+        [DataMember(DbField = "XLXSBJYLZDMX_DZSC", DbTitle = "定制生产", IsKey = false, DbType =  DbColumnType.VarChar, Len = 1, IsNullable = true, DefValue="N", CtlName = "chkXLXSBJYLZDMX_DZSC", CtlType = FieldType.CHECKBOX) ]
         public string CustomMadeFlag
 		{
 			get{ return GetField("XLXSBJYLZDMX_DZSC").ToString().Trim();}
