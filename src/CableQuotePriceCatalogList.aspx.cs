@@ -597,9 +597,9 @@ namespace BraraRia.CableSalesQuote
                                     else
                                     {
                                         // The message is shown, and the work done so far in this
-                                        // transaction is committed before returning.
+                                        // transaction is rolled back before returning.
                                         ShowMessage(sMsg1);
-                                        dberp.CommitTrans();
+                                        dberp.RollbackTrans();
                                         return;
                                     }
                                 }
