@@ -444,8 +444,9 @@ namespace BraraRia.CableSalesQuote
             // itself.
             if (!IsPostBack) return;
 
-            // Changing the province clears the city. Only the county items are cleared by the city
-            // handler, so the county box is not reset until a city change fires.
+            // Changing the province clears the city and the county.
+            this.cbxKHSZDCOUNTY.ClearItems();
+            this.cbxKHSZDCOUNTY.SelectedValue = "";
             this.cbxKHSZDCITY.ClearItems();
             this.cbxKHSZDCITY.SelectedValue = "";
             if (!this.cbxKHSZDPRO.SelectedValue.Trim().Equals(""))
