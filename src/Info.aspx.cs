@@ -253,9 +253,9 @@ namespace BraraRia.CableSalesQuote
         private QuoteFactorEntity entity = new QuoteFactorEntity();
 
         /// <summary>
-        /// Registers one numeric report field per factor of this kind, named TZYZ_ plus the factor
-        /// id. They are listed in display order, then by id. These names have to match the columns
-        /// that ReportRecordSetAdd builds.
+        /// Registers four numeric report fields per factor of this kind, named CPMLTZYZ_, RDTTZYZ_,
+        /// PBTZYZ_ and NHTZYZ_ plus the factor id. They are listed in display order, then by id.
+        /// These names have to match the columns that ReportRecordSetAdd builds.
         /// </summary>
         protected override void ReportDataSetAdd()
         {
@@ -268,7 +268,10 @@ namespace BraraRia.CableSalesQuote
             {
                 string UserFieldName = "TZYZ_" + ds.Tables[0].Rows[i]["XLXSTZYZ_YZID"].ToString().Trim();
                 string UserFieldCaption = ds.Tables[0].Rows[i]["XLXSTZYZ_YZMC"].ToString().Trim();
-                AddUserReportField("XLXSBJDYZZC", UserFieldName, UserFieldCaption, "N");
+                AddUserReportField("XLXSBJDYZZC", "CPML" + UserFieldName, UserFieldCaption + "(CPML)", "N");
+                AddUserReportField("XLXSBJDYZZC", "RDT" + UserFieldName, UserFieldCaption + "(RDT)", "N");
+                AddUserReportField("XLXSBJDYZZC", "PB" + UserFieldName, UserFieldCaption + "(PB)", "N");
+                AddUserReportField("XLXSBJDYZZC", "NH" + UserFieldName, UserFieldCaption + "(NH)", "N");
             }
 
             base.ReportDataSetAdd();
