@@ -847,7 +847,7 @@ namespace BraraRia.CableSalesQuote
                     // The tax-exclusive price is the entered price divided by (1 + tax rate /
                     // 100), rounded to 3 places. Example: 113 at a rate of 13 gives 100.000.
                     SQL.Add("select :pJGBID as JGBID,XLXSBJCL_BJCLID as BJCLID,:pHSJG as HSJG,round(:pHSJG/(1+XLXSBJCL_ZZSL/100),3) as CLJG,0.0 as WSJGF,0.0 as HSJGF,");
-                    SQL.Add("       ' ' as JGYBJCLID1,:pHSJG as HSJG1,round(:pHSJG/(1+XLXSBJCL_ZZSL),3)  as WSJG1,1 as JGBL1, ");
+                    SQL.Add("       ' ' as JGYBJCLID1,:pHSJG as HSJG1,round(:pHSJG/(1+XLXSBJCL_ZZSL/100),3)  as WSJG1,1 as JGBL1, ");
                     SQL.Add("       convert(datetime,'1900-01-01 00:00:00') as YXQS,convert(datetime,'1900-01-01 00:00:00') as YXQZ,");
                     SQL.Add("       ' ' as BZ,:pWHRID as WHRID,:pWHR as WHR,:pWHSJ as WHSJ ");
                     SQL.Add("from XLXSBJCL ");
@@ -873,7 +873,7 @@ namespace BraraRia.CableSalesQuote
                     SQL.Add("                     XLXSCLHQ_JGYBJCLID1,XLXSCLHQ_HSJG1,XLXSCLHQ_WSJG1,XLXSCLHQ_JGBL1,");
                     SQL.Add("                     XLXSCLHQ_YXQS,XLXSCLHQ_YXQZ,XLXSCLHQ_BZ,XLXSCLHQ_WHRID,XLXSCLHQ_WHR,XLXSCLHQ_WHSJ) ");
                     SQL.Add("select :pJGBID as JGBID,XLXSBJCL_BJCLID as BJCLID,:pHSJG as HSJG,round(:pHSJG/(1+XLXSBJCL_ZZSL/100),3) as CLJG,0.0 as WSJGF,0.0 as HSJGF,");
-                    SQL.Add("       ' ' as JGYBJCLID1,:pHSJG as HSJG1,round(:pHSJG/(1+XLXSBJCL_ZZSL),3)  as WSJG1,1 as JGBL1, ");
+                    SQL.Add("       ' ' as JGYBJCLID1,:pHSJG as HSJG1,round(:pHSJG/(1+XLXSBJCL_ZZSL/100),3)  as WSJG1,1 as JGBL1, ");
                     SQL.Add("       convert(datetime,'1900-01-01 00:00:00') as YXQS,convert(datetime,'1900-01-01 00:00:00') as YXQZ,");
                     SQL.Add("       ' ' as BZ,:pWHRID as WHRID,:pWHR as WHR,:pWHSJ as WHSJ ");
                     SQL.Add("from XLXSBJCL ");
