@@ -1205,9 +1205,9 @@ namespace BraraRia.CableSalesQuote
     
 
         /// <summary>
-        /// Records the table's current factor ids in sTZYZList, then opens the factor dialog. The
-        /// dialog then raises btnTB's click, which compares against the recorded ids to decide
-        /// whether to recalculate.
+        /// Records the table's current factor ids in the page's view state, then opens the factor
+        /// dialog. The dialog then raises btnTB's click, which compares against the recorded ids to
+        /// decide whether to recalculate.
         /// </summary>
         protected void btnTJYZ_Click(object sender, EventArgs e)
         {
@@ -1238,7 +1238,7 @@ namespace BraraRia.CableSalesQuote
                     sYZIDs += dr["XLXSJGBYZ_YZID"].ToString().Trim();
                 }
             }
-            sTZYZList = sYZIDs;
+            ViewState["TZYZList"] = sYZIDs;
 
             /// 打开子页面 判断MXBH
             if (sJJLY.Equals("D"))
@@ -1473,13 +1473,6 @@ namespace BraraRia.CableSalesQuote
             this.moduleGV_PageIndexChanging(null, null); 
        
         }
-        /// <summary>
-        /// Static field, so it is shared by every user and request in the application domain.
-        /// btnTJYZ_Click stores the factor list here before the dialog opens, and btnTB_Click
-        /// compares against it afterwards; a second user opening the dialog in between replaces the
-        /// value the first user's comparison uses.
-        /// </summary>
-        private static string sTZYZList = "";
         protected void btnTB_Click(object sender, EventArgs e)
         {
             // No check on the selected row is made here. A SelectedIndex of -1 would make DataKeys
@@ -1508,7 +1501,7 @@ namespace BraraRia.CableSalesQuote
             // If the comma-joined factor ids, in the same YZID order as when the dialog opened,
             // are unchanged, the dialog altered nothing, so recalculation is skipped. For example
             // "A1,B2" before and "A1,B2" after returns here, while "A1" against "A1,B2" goes on.
-            if (sYZIDs.Equals(sTZYZList))
+            if (sYZIDs.Equals(Convert.ToString(ViewState["TZYZList"])))
                 return;
 
             // Without detail rows there are no prices to recalculate.
