@@ -163,6 +163,7 @@ namespace BraraRia.CableSalesQuote
                                     dSet.Tables[0].Rows[i]["XLXSJGBMX_DYDJID"].ToString().Trim();
                             }
                             ShowMessage(strMessage);
+                            db.RollbackTrans();
                             return;
                         }
 
@@ -205,11 +206,13 @@ namespace BraraRia.CableSalesQuote
                         if (Confirm.GetValue("ask").Trim().Equals(""))
                         {
                             Confirm.Ask("ask");
+                            db.RollbackTrans();
                             return;
                         }
                         else if (Confirm.GetValue("ask").Trim().Equals("N"))
                         {
                             Confirm.Clear();
+                            db.RollbackTrans();
                             return;
                         }
                         else if (Confirm.GetValue("ask").Trim().Equals("Y"))
