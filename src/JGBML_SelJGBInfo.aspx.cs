@@ -289,7 +289,7 @@ namespace BraraRia.CableSalesQuote
                     sql.ParamByName("pJGBID").Value = sJGBID;
                     sql.ParamByName("pMXBH").Value = sMXBH;
                     // The link is updated before the prompt; when the prompt returns early, this
-                    // transaction is never committed or rolled back here, and the update is
+                    // transaction is rolled back, and the update is
                     // repeated on the answered pass.
                     oBase.ExecSQL(sql);
 
@@ -308,14 +308,15 @@ namespace BraraRia.CableSalesQuote
                         this.Confirm.ShowBtnText = TConfirm.cBtnText.btnYN;
                         if (this.Confirm.GetValue("IsQD").Trim().Equals(""))
                         {
+                            oBase.RollbackTrans();
                             this.Confirm.Ask("IsQD");
                             return;
                         }
                         if (this.Confirm.GetValue("IsQD").Trim().Equals("N"))
                         {
                             this.Confirm.Clear();
-                            // Cancelling returns without commit or rollback, leaving the open
-                            // transaction as it stands.
+                            // Cancelling rolls back the open transaction and returns.
+                            oBase.RollbackTrans();
                             return;
                         }
                         if (this.Confirm.GetValue("IsQD").Trim().Equals("Y"))
