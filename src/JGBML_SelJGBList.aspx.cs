@@ -149,9 +149,10 @@ namespace BraraRia.CableSalesQuote
                 }
             }
             SQL.Clear();
-            SQL.Add("update XLXSJGB set XLXSJGB_JGBIDS = :pJGBIDS where XLXSJGB_JGBID=:pJGBID");
+            SQL.Add("update XLXSJGB set XLXSJGB_JGBIDS = :pJGBIDS where XLXSJGB_JGBID=:pJGBID and XLXSJGB_MXBH = :pMXBH");
             SQL.ParamByName("pJGBIDS").Value = strJGBIDS;
             SQL.ParamByName("pJGBID").Value = strJGBID;
+            SQL.ParamByName("pMXBH").Value = PageParam.GetRTrimString("MXBH");
             db.ExecSQL(SQL);
             CacheNotify.TableIsUpdated("DBERP", "XLXSJGB");
             moduleGV_PageIndexChanging(null, null);
