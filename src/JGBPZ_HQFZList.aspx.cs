@@ -169,6 +169,10 @@ namespace BraraRia.CableSalesQuote
             gtSql.Add(" where " + CMISproDataBase.GetWhereEqual("XLXSBJCL_BJCLID", PageParam.GetRTrimString("BJCLIDS")));
             gtSql.Add(" order by XLXSBJCL_BJCLID");
             DataSet bjclDataSet = gtDatabase.OpenDataSet(gtSql);
+            // The markup's own columns (group number, price table id and name) stay; the columns
+            // added below are removed first, so a postback does not add them a second time.
+            while (QuoteGroupGrid.Columns.Count > 3) QuoteGroupGrid.Columns.RemoveAt(3);
+            QuoteGroupGrid.ColumnsEx.Clear();
             for (int i = 0; i < bjclDataSet.Tables[0].Rows.Count; i++)
             {
                 // The header is the material name plus "段号", so the material appears only once per
