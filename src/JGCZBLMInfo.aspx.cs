@@ -549,7 +549,7 @@ namespace BraraRia.CableSalesQuote
                 ShowMessage("材料种类不为空，材料代号也不允许为空！");
                 return;
             }
-            if (String.IsNullOrEmpty(cbxBJCL.SelectedValue))
+            if (String.IsNullOrEmpty(cbxBJCL.SelectedValue) || cbxBJCL.SelectedValue.Trim().Equals("新增报价材料"))
             {
                 ShowMessage("报价材料不允许为空！");
                 return;
