@@ -155,10 +155,10 @@ namespace BraraRia.CableSalesQuote
 
         private void SetQuerySQLString(SqlBuilder SQL)
         {
-            // When NewRecord is "Y", no inner select is added. The result is then "from( ) XX",
-            // with nothing between the parentheses.
+            // When NewRecord is "Y", the inner select has the same columns but returns no rows.
             if (!String.IsNullOrEmpty(NewRecord) && NewRecord.Equals("Y"))
             {
+                SQL.Add("select '' as CLQDL,'' as BJCLID,'' as CLMC,0 as CLSL,0 as SHL,0 as CLJGBL where 1=0 ");
             }
             else
             {
