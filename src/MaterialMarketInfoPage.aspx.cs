@@ -763,9 +763,9 @@ namespace BraraRia.CableSalesQuote
                 } 
             }
 
-            // The start date moves to now and the end date is cleared. A save then goes to the
+            // The start date moves to today and the end date is cleared. A save then goes to the
             // insert-and-close branch unless a row already starts on this date.
-            validFromDate.Text = DateTime.Now.ToString();
+            validFromDate.Text = CMISproConvert.ConvertDate(DateTime.Today);
             validToDate.Text = "";
         }
 
