@@ -180,6 +180,8 @@ namespace BraraRia.CableSalesQuote
                                     sql.Add(") as JJYZZ_" + oldId);
                                 else if (jjfs.Equals("SX"))
                                     sql.Add(") as SXYZZ_" + oldId);
+                                else
+                                    sql.Add(") as YZZ_" + oldId);
                                 oldId = dsJGJDYZ.Tables[0].Rows[i]["XLXSTZYZ_TJYZID"].ToString().Trim();
                                 jjfs = dsJGJDYZ.Tables[0].Rows[i]["XLXSTZYZ_JJFS"].ToString().Trim();
                                 sql.Add(",(");
@@ -194,6 +196,8 @@ namespace BraraRia.CableSalesQuote
                             sql.Add(") as JJYZZ_" + oldId);
                         else if (jjfs.Equals("SX"))
                             sql.Add(") as SXYZZ_" + oldId);
+                        else
+                            sql.Add(") as YZZ_" + oldId);
 
                         sql.Add(" from XLXSJGBYZZ0");
 
