@@ -68,6 +68,7 @@ namespace BraraRia.CableSalesQuote
                         sql.Add("insert into XLXSJGBYZZ0(XLXSJGBYZZ0_JGBID,XLXSJGBYZZ0_XH");
                         for (i = 0; i < arrTJYSList_.Length; i++)
                         {
+                            if (arrTJYSList_[i].Trim().Equals("")) continue;
                             sql.Add(string.Format(",XLXSJGBYZZ0_YZZ{0}", arrTJYSList_[i].Trim().Replace("JZ", "")));
                         }
                         sql.Add(") ");
@@ -77,6 +78,7 @@ namespace BraraRia.CableSalesQuote
                         // so the two loops must stay in step.
                         for (i = 0; i < arrTJYSList_.Length; i++)
                         {
+                        if (arrTJYSList_[i].Trim().Equals("")) continue;
                         // Pivots factor rows into columns, since each SUM keeps only the rows of
                         // factor i. For example, rows (JZ01, 2) and (JZ02, 5) give YZZ01 2 and
                         // YZZ02 5. Several rows for one factor add up.
@@ -165,8 +167,7 @@ namespace BraraRia.CableSalesQuote
                 arrTJYSList9 = sTJYSList9.Split(trimCharArr);
                 
                 // Becomes true once any SET item has been written, so items from later lists start
-                // with a comma. Inside the first non-empty list, i == 0 makes that decision
-                // instead.
+                // with a comma. Empty items are skipped, so b1 alone makes that decision.
                 bool b1=false;
 
                 #region 清空其他调价因子值
@@ -181,11 +182,12 @@ namespace BraraRia.CableSalesQuote
                 {
                     for (i = 0; i < arrTJYSList1.Length; i++)
                     {
+                        if (arrTJYSList1[i].Trim().Equals("")) continue;
                         j = 0;
                         // dic keys are compared with the trimmed factor ID.
                         if (dic.ContainsKey(arrTJYSList1[i].Trim()))
                             j = -9999;
-                        if (i == 0)
+                        if (!b1)
                             sqlupd.Add(string.Format("XLXSJGBYZZ0_YZZ{0}={1}", arrTJYSList1[i].Trim().Replace("JZ", ""), j));
                         else
                             sqlupd.Add(string.Format(",XLXSJGBYZZ0_YZZ{0}={1}", arrTJYSList1[i].Trim().Replace("JZ", ""), j));
@@ -196,6 +198,7 @@ namespace BraraRia.CableSalesQuote
                 {
                     for (i = 0; i < arrTJYSList3.Length; i++)
                     {
+                        if (arrTJYSList3[i].Trim().Equals("")) continue;
                         j = 0;
                         if (dic.ContainsKey(arrTJYSList3[i].Trim()))
                             j = -9999;
@@ -205,7 +208,7 @@ namespace BraraRia.CableSalesQuote
                         }
                         else
                         {
-                            if (i == 0)
+                            if (!b1)
                                 sqlupd.Add(string.Format("XLXSJGBYZZ0_YZZ{0}={1}", arrTJYSList3[i].Trim().Replace("JZ", ""), j));
                             else
                                 sqlupd.Add(string.Format(",XLXSJGBYZZ0_YZZ{0}={1}", arrTJYSList3[i].Trim().Replace("JZ", ""), j));
@@ -217,6 +220,7 @@ namespace BraraRia.CableSalesQuote
                 {
                     for (i = 0; i < arrTJYSList4.Length; i++)
                     {
+                        if (arrTJYSList4[i].Trim().Equals("")) continue;
                         j = 0;
                         if (dic.ContainsKey(arrTJYSList4[i].Trim()))
                             j = -9999;
@@ -226,7 +230,7 @@ namespace BraraRia.CableSalesQuote
                         }
                         else
                         {
-                            if (i == 0)
+                            if (!b1)
                                 sqlupd.Add(string.Format("XLXSJGBYZZ0_YZZ{0}={1}", arrTJYSList4[i].Trim().Replace("JZ", ""), j));
                             else
                                 sqlupd.Add(string.Format(",XLXSJGBYZZ0_YZZ{0}={1}", arrTJYSList4[i].Trim().Replace("JZ", ""), j));
@@ -238,6 +242,7 @@ namespace BraraRia.CableSalesQuote
                 {
                     for (i = 0; i < arrTJYSList5.Length; i++)
                     {
+                        if (arrTJYSList5[i].Trim().Equals("")) continue;
                         j = 0;
                         if (dic.ContainsKey(arrTJYSList5[i].Trim()))
                             j = -9999;
@@ -247,7 +252,7 @@ namespace BraraRia.CableSalesQuote
                         }
                         else
                         {
-                            if (i == 0)
+                            if (!b1)
                                 sqlupd.Add(string.Format("XLXSJGBYZZ0_YZZ{0}={1}", arrTJYSList5[i].Trim().Replace("JZ", ""), j));
                             else
                                 sqlupd.Add(string.Format(",XLXSJGBYZZ0_YZZ{0}={1}", arrTJYSList5[i].Trim().Replace("JZ", ""), j));
@@ -259,6 +264,7 @@ namespace BraraRia.CableSalesQuote
                 {
                     for (i = 0; i < arrTJYSList8.Length; i++)
                     {
+                        if (arrTJYSList8[i].Trim().Equals("")) continue;
                         j = 0;
                         if (dic.ContainsKey(arrTJYSList8[i].Trim()))
                             j = -9999;
@@ -268,7 +274,7 @@ namespace BraraRia.CableSalesQuote
                         }
                         else
                         {
-                            if (i == 0)
+                            if (!b1)
                                 sqlupd.Add(string.Format("XLXSJGBYZZ0_YZZ{0}={1}", arrTJYSList8[i].Trim().Replace("JZ", ""), j));
                             else
                                 sqlupd.Add(string.Format(",XLXSJGBYZZ0_YZZ{0}={1}", arrTJYSList8[i].Trim().Replace("JZ", ""), j));
@@ -280,6 +286,7 @@ namespace BraraRia.CableSalesQuote
                 {
                     for (i = 0; i < arrTJYSList9.Length; i++)
                     {
+                        if (arrTJYSList9[i].Trim().Equals("")) continue;
                         j = 0;
                         if (dic.ContainsKey(arrTJYSList9[i].Trim()))
                             j = -9999;
@@ -289,7 +296,7 @@ namespace BraraRia.CableSalesQuote
                         }
                         else
                         {
-                            if (i == 0)
+                            if (!b1)
                                 sqlupd.Add(string.Format("XLXSJGBYZZ0_YZZ{0}={1}", arrTJYSList9[i].Trim().Replace("JZ", ""), j));
                             else
                                 sqlupd.Add(string.Format(",XLXSJGBYZZ0_YZZ{0}={1}", arrTJYSList9[i].Trim().Replace("JZ", ""), j));
