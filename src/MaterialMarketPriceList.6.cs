@@ -190,6 +190,7 @@ namespace BraraRia.CableSalesQuote
                             else if (sJJLB.Equals("KD")) sqlStr.Add(") as KDYZZ_" + sYZ);
                             else if (sJJLB.Equals("JJ")) sqlStr.Add(") as JJYZZ_" + sYZ);
                             else if (sJJLB.Equals("SX")) sqlStr.Add(") as SXYZZ_" + sYZ);
+                            else sqlStr.Add(") as YZZ_" + sYZ);
 
 
                             sYZ = dsYZJGB.Tables[0].Rows[i]["XLXSTZYZ_TJYZID"].ToString().Trim();
@@ -202,6 +203,7 @@ namespace BraraRia.CableSalesQuote
                     else if (sJJLB.Equals("KD")) sqlStr.Add(") as KDYZZ_" + sYZ);
                     else if (sJJLB.Equals("JJ")) sqlStr.Add(") as JJYZZ_" + sYZ);
                     else if (sJJLB.Equals("SX")) sqlStr.Add(") as SXYZZ_" + sYZ);
+                    else sqlStr.Add(") as YZZ_" + sYZ);
                     sqlStr.Add(" from XLXSJGBYZZ0");
                     sqlStr.Add(" left join XLXSJGBMX on XLXSJGBMX_JGBID=:pJGBID and XLXSJGBMX_XH=XLXSJGBYZZ0_XH");
                     sqlStr.Add(" left join XLXSCLQD on XLXSCLQD_XLXHID=XLXSJGBMX_XLXHID and XLXSCLQD_XLGGID=XLXSJGBMX_XLGGID and XLXSCLQD_XLBZID=XLXSJGBMX_XLBZID and XLXSCLQD_DYDJID=XLXSJGBMX_DYDJID ");
