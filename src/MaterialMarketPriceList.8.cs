@@ -117,6 +117,36 @@ namespace BraraRia.CableSalesQuote
                     sql.Add("  group by XLXSJGBMX_JGBID,XLXSJGBMX_XH,XLXSJGBMX_JLDW");
                     sql.ParamByName("pJGBID").Value = sJGBID;
                     dberp.ExecSQL(sql);
+
+                    // Rewrites the base-factor columns of every selected line that has a row, so
+                    // the final unit rescale starts from unscaled values on each run.
+                    sql.Clear();
+                    sql.Add("merge into XLXSJGBYZZ0 using (");
+                    sql.Add("select XLXSJGBMX_JGBID as JGBID,XLXSJGBMX_XH as XH");
+                    for (int i = 0; i < aryTable.Length; i++)
+                    {
+                        string caseParam = "pCaseYZID" + i;
+                        sql.Add($",sum(CASE XLXSTZYZ_YZID WHEN :{caseParam} THEN XLXSJGBYZZ_YZZ ELSE 0 END) as YZZ{aryTable[i].Trim().Replace("JZ", "")}");
+                        sql.ParamByName(caseParam).Value = aryTable[i].Trim();
+                    }
+                    sql.Add(" from XLXSJGBMX,XLXSTZYZ,XLXSJGBYZZ ");
+                    sql.Add("where XLXSJGBMX_JGBID=:pJGBID ");
+                    if (maxXH != 0) //增量
+                    {
+                        sql.Add(" and XLXSJGBMX_XH > :pmaxXH ");
+                        sql.ParamByName("pmaxXH").Value = maxXH;
+                    }
+                    sql.Add("and XLXSTZYZ_MXBH='JZJ' and "+CMISproDataBase.GetWhereEqual("XLXSTZYZ_YZID", sTJYSList_.Trim()));
+                    sql.Add("and XLXSTZYZ_TJYS=' ' and XLXSJGBYZZ_JGBID=XLXSTZYZ_JGBID and XLXSJGBYZZ_YZID=XLXSTZYZ_YZID ");
+                    sql.Add("  group by XLXSJGBMX_JGBID,XLXSJGBMX_XH,XLXSJGBMX_JLDW");
+                    sql.Add(") sor on (XLXSJGBYZZ0_JGBID=JGBID and XLXSJGBYZZ0_XH=XH) ");
+                    sql.Add("when matched then update set ");
+                    for (int i = 0; i < aryTable.Length; i++)
+                    {
+                        sql.Add(string.Format("{0}XLXSJGBYZZ0_YZZ{1}=YZZ{1}", i == 0 ? "" : ",", aryTable[i].Trim().Replace("JZ", "")));
+                    }
+                    sql.ParamByName("pJGBID").Value = sJGBID;
+                    dberp.ExecSQL(sql);
                     Mac.MacLog.TraceFormat($"AddXLXSJGBYZZ0-InsXLXSJGBYZZ0-调价因素为空1-end");
                 }
                 else
@@ -1495,8 +1525,8 @@ namespace BraraRia.CableSalesQuote
                 // Values are multiplied in place, so each column must hold an unscaled value when
                 // this runs. For lists 1-9, the reset and the fills above write fresh values on
                 // every call, using the same maxXH and material filters as this merge. Base-factor
-                // columns (sTJYSList_) of rows that already existed are not rewritten by this
-                // call.
+                // columns (sTJYSList_) are rewritten for the selected lines before they are
+                // queued.
                 string[] aryTable = interestsList.Split(',');
                 for (int i = 0; i < aryTable.Length; i++)
                 {
