@@ -175,9 +175,9 @@ namespace BraraRia.CableSalesQuote
             sql.Add(" order by isnull(jgybjcl.PX0,1),XLXSBJCL_BJHQ,px,XLXSBJCL_BJCLID ");
 
             sql.ParamByName("pBJRQ").Value = sBJRQ;
-            // Today's date is passed as a short date string, so the date comparison depends on the
+            // Today's date is passed as a date value, so the date comparison does not depend on the
             // server's culture format.
-            sql.ParamByName("pCurDate").Value = System.DateTime.Now.ToShortDateString();
+            sql.ParamByName("pCurDate").Value = System.DateTime.Today;
             sql.ParamByName("pJGBID").Value = sJGBID;
             sql.ParamByName("pBJDID").Value = sBJDID;
             sql.ParamByName("pBJFLID").Value = sBJFLID;
