@@ -723,8 +723,8 @@ namespace BraraRia.CableSalesQuote
             oTsql.Add("      left join GYS on GYS_GYSID=CGJS_GYSID ");
             oTsql.Add("      where CGJS_HBID = HB_HBID and CGJSMX_JSDID = CGJS_JSDID  ");
             // Settlement lines whose rounded inbound amount and inbound quantity are both zero are
-            // left out of the totals and of the latest-price subquery C. Subquery B has no such
-            // condition, so its latest date can come from such a line.
+            // left out of the totals and of the latest-price subquery C. Subquery B has the same
+            // condition, so its latest date always comes from a counted line.
             oTsql.Add("        and ( RoundFix(CGJSMX_BBRKJE,2) <> 0 or RoundFix(CGJSMX_RKSL,3) <> 0 ) ");
             // sCGU009 is compared with Equals, so it must not be null. An empty string leaves out
             // the department filter. The same test guards all three subqueries, so they always
@@ -771,6 +771,7 @@ namespace BraraRia.CableSalesQuote
             oTsql.Add("                 left join GYS on GYS_GYSID=CGJS_GYSID ");
             oTsql.Add("                 left join HB on HB_HBID=CGJS_HBID ");
             oTsql.Add("                 where CGJS_JSDID = CGJSMX_JSDID ");
+            oTsql.Add("                   and ( RoundFix(CGJSMX_BBRKJE,2) <> 0 or RoundFix(CGJSMX_RKSL,3) <> 0 )");
             if (!sCGU009.Equals(""))
             {
                 oTsql.Add(" and " + CMISproDataBase.GetWhereEqual("CGJS_BMID", sCGU009));
