@@ -50,7 +50,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _XLXSBJSM_SMZT;
-        [ColumnMap(DbField = "XLXSBJSM_SMZT", CtrlName = "txtSMZT", Type = FieldType.INT, DbTitle = "说明主题",
+        [ColumnMap(DbField = "XLXSBJSM_SMZT", CtrlName = "txtSMZT", Type = FieldType.TEXT, DbTitle = "说明主题",
             DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 60)]
         public string XLXSBJSM_SMZT
         {
