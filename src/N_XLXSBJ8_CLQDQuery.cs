@@ -203,19 +203,20 @@ namespace BraraRia.CableSalesQuote
                 }
                 else
                 {
+                    string _XLGGID1 = fgid.Length > 0 ? fgid[0].Trim() : XLGGID;
                     if (chkXLGGIDJQPP.Checked)
                     {
                         // '*' is turned into '×' in both the column and the input, so "3*2.5" and
                         // "3×2.5" find the same spec.
                         _TSQL.Add("  and replace(XLXSCLQD_XLGGID,'*','×') = :pXLGGID ");
-                        _TSQL.ParamByName("pXLGGID").Value = this.txtXLGGID.Text.Trim().Replace('*', '×');
+                        _TSQL.ParamByName("pXLGGID").Value = _XLGGID1.Replace('*', '×');
                     }
                     else
                     {
                         // The pattern is wrapped in '%' on both sides, so a partial spec matches
                         // anywhere in the stored value.
                         _TSQL.Add("  and replace(XLXSCLQD_XLGGID,'*','×') like :pXLGGID ");
-                        _TSQL.ParamByName("pXLGGID").Value = "%" + this.txtXLGGID.Text.Trim().Replace('*', '×') + "%";
+                        _TSQL.ParamByName("pXLGGID").Value = "%" + _XLGGID1.Replace('*', '×') + "%";
                     }
                 }
             }
@@ -335,15 +336,16 @@ namespace BraraRia.CableSalesQuote
                 }
                 else
                 {
+                    string _XLGGID1 = fgid.Length > 0 ? fgid[0].Trim() : XLGGID;
                     if (chkXLGGIDJQPP.Checked)
                     {
                         _TSQL.Add("  and replace(XLXSCLQD_XLGGID,'*','×') = :pXLGGID ");
-                        _TSQL.ParamByName("pXLGGID").Value = this.txtXLGGID.Text.Trim().Replace('*', '×');
+                        _TSQL.ParamByName("pXLGGID").Value = _XLGGID1.Replace('*', '×');
                     }
                     else
                     {
                         _TSQL.Add("  and replace(XLXSCLQD_XLGGID,'*','×') like :pXLGGID ");
-                        _TSQL.ParamByName("pXLGGID").Value = "%" + this.txtXLGGID.Text.Trim().Replace('*', '×') + "%";
+                        _TSQL.ParamByName("pXLGGID").Value = "%" + _XLGGID1.Replace('*', '×') + "%";
                     }
                 }
             }
