@@ -231,9 +231,10 @@ namespace BraraRia.CableSalesQuote
         }
         private void SetQuerySQLString(SqlBuilder SQL)
         {
-            // For a new quotation (flag "Y") no inner query is appended.
+            // For a new quotation (flag "Y") an inner query returning no rows is appended.
             if (!String.IsNullOrEmpty(NewRecord) && NewRecord.Equals("Y"))
             {
+                SQL.Add("select ' ' as CLQDL,' ' as BJCLID,' ' as CLMC,' ' as WLXX,0 as CLJG,0 as CLSL,0 as SHL,0 as CLJGBL,0 as CLJE,0 as px where 1=0 ");
                 return;
             }
 
