@@ -231,7 +231,7 @@ namespace BraraRia.CableSalesQuote
             SQL.Add(" from XLXSBJDMX");
             SQL.Add(" left join XLBZ on XLBZ_XLBZID = XLXSBJDMX_XLBZID  ");
             SQL.Add(" left join XLXSCLQD on XLXSCLQD_XLXHID=XLXSBJDMX_XLXHID and XLXSCLQD_XLGGID=XLXSBJDMX_XLGGID");
-            SQL.Add("                   and XLXSCLQD_XLBZID=XLXSBJDMX_XLBZID and isnull(XLXSCLQD_DYDJID,' ') = isnull(XLXSBJDMX_DYDJID,' ')");
+            SQL.Add("                   and XLXSCLQD_XLBZID=XLXSBJDMX_XLBZID and isnull(XLXSCLQD_DYDJID,' ') = isnull(XLXSBJDMX_DYDJID,' ') and XLXSCLQD_WPID = 'ZZZZ'");
             SQL.Add("     WHERE XLXSBJDMX_BJDID = :pBJDID  ");
             SQL.Add(" order by XLXSBJDMX_XSSX");
             SQL.ParamByName("pBJDID").Value = sBJDID;
