@@ -142,6 +142,7 @@ namespace BraraRia.CableSalesQuote
 
             // After a successful delete the grid is re-queried so the removed row disappears, and
             // the selection is cleared because its index no longer holds.
+            InitEntityByCondition();
             entity.EntityTable.QuerySelSql = GetQuerySelSQL().ToString();
             entity.GridDataBind(grdContentGrid, tSession);
             grdContentGrid.SelectedIndex = -1;
