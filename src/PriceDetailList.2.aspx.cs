@@ -317,7 +317,7 @@ namespace BraraRia.CableSalesQuote
             // The factor columns come from the same table id that GetSQL uses, with page
             // parameters taking precedence.
             string sJGBID = CurQueryEntity.FieldByName("JGBID").Value.Trim();
-            if (!string.IsNullOrEmpty(PageParam.GetRTrimString("JGBID")))
+            if (!IsPostBack && !string.IsNullOrEmpty(PageParam.GetRTrimString("JGBID")))
             {
                 sJGBID = PageParam.GetRTrimString("JGBID");
             }
@@ -383,11 +383,13 @@ namespace BraraRia.CableSalesQuote
                     if (Confirm.GetValue("IsQD").Trim().Equals(""))
                     {
                         Confirm.Ask("IsQD");
+                        dberp.RollbackTrans();
                         return;
                     }
                     if (Confirm.GetValue("IsQD").Trim().Equals("N"))
                     {
                         Confirm.Clear();
+                        dberp.RollbackTrans();
                         return;
                     }
                     if (Confirm.GetValue("IsQD").Trim().Equals("Y"))
