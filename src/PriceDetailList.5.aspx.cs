@@ -387,10 +387,10 @@ namespace BraraRia.CableSalesQuote
                 },
                     ColumnType = new Dictionary<string, NpoiColumnType>()
                 };
-                // Indexes the remaining columns by position up to cols.Count. This assumes every
-                // key in cols survived as a column; if an adjustment factor's key has no matching
-                // TZYZ_JZnn alias, the table has fewer columns than cols and Columns[i] throws.
-                for (int i = 0; i < cols.Count; i++)
+                // Indexes the remaining columns by position. A key in cols need not have survived
+                // as a column; an adjustment factor's key with no matching TZYZ_JZnn alias is
+                // simply absent from the table.
+                for (int i = 0; i < ds.Tables[0].Columns.Count; i++)
                 {
                     // Marks the sequence, base price, factor and list price columns as integer
                     // cells in the sheet; the letter comes from the column's position after
