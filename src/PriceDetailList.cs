@@ -300,6 +300,9 @@ namespace BraraRia.CableSalesQuote
                                         dsOperator.ParamByName("XLXSJGBMX_DYDJID").Value = "";
                                         sDYDJ = "";
                                         dsOperator.ParamByName("XLXSJGBMX_JLDW").Value = sBJU003;
+                                        sSLDW = sBJU003;
+                                        sHSJJ = ""; sWSJJ = ""; sHSBJ = ""; sWSBJ = "";
+                                        sHSJJM = ""; sWSJJM = ""; sHSBJM = ""; sWSBJM = "";
                                         dsOperator.ParamByName("XLXSJGBMX_HSJJ").Value = 0;
                                         dsOperator.ParamByName("XLXSJGBMX_WSJJ").Value = 0;
                                         dsOperator.ParamByName("XLXSJGBMX_HSBJ").Value = 0;
