@@ -11,7 +11,7 @@ namespace BraraRia.CableSalesQuote
         IsWorkFlow = false,
         UseWhr = false,
         QuerySelSql = "select XLXSBJDYZZ4_JGBID, XLXSBJDYZZ4_YZID, XLXSBJDYZZ4_XLXHID, XLXSBJDYZZ4_YZZ, XLXSBJDYZZ4_WHR, XLXSBJDYZZ4_WHRID, XLXSBJDYZZ4_WHSJ " +
-                        "from XLXSBJDYZZ " +
+                        "from XLXSBJDYZZ4 " +
                         "where 1=1 ",
         EntitySelSql = " select XLXSBJDYZZ4_JGBID, XLXSBJDYZZ4_YZID, XLXSTZYZ_JJFS, XLXSBJDYZZ4_XLXHID, " +
                         "    XLXSBJDYZZ4_YZZ, XLXSBJDYZZ4_WHR, XLXSBJDYZZ4_WHRID, XLXSBJDYZZ4_WHSJ " +
