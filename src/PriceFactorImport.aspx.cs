@@ -335,6 +335,14 @@ namespace BraraRia.CableSalesQuote
                 {
                     throw new Exception("第" + (i + 2).ToString() + "行电压等级为空或不存在或已停用，不允许导入！");
                 }
+
+                // The value is read as the import stores it (CMISproConvert.StrToFloat); only text
+                // it cannot read would be stored as 0.
+                string sYZZ = sGetCellTest(ds.Tables[0].Rows[i], 4);
+                if (!sYZZ.Equals("") && double.IsNaN(CMISproConvert.StrToFloat(sYZZ, double.NaN)))
+                {
+                    throw new Exception("第" + (i + 2).ToString() + "行" + this.VoltageFactorComboBox.SelectedItem.Text.Trim() + "不是有效数值，不允许导入！");
+                }
             }        
         }
 
