@@ -36,6 +36,8 @@ namespace BraraRia.CableSalesQuote
         protected System.Web.UI.WebControls.HiddenField txtJGBID;
         protected System.Web.UI.WebControls.HiddenField txtXSWS; 
         private PriceRuleDetailManager entity = new PriceRuleDetailManager();
+        private static readonly object oStagingIDLock = new object();
+        private static int iLastStagingID = 0;
 
         public PriceFactorImportPage()
         {
@@ -90,7 +92,8 @@ namespace BraraRia.CableSalesQuote
                 {
                     // txtXSWS holds the number of decimal places used to round every imported
                     // factor value. It is reassigned on each loop pass, so the value kept after
-                    // the loop comes from the last row returned.
+                    // the loop comes from the last row returned; the import sets it again from
+                    // the selected factor.
                     this.txtXSWS.Value = "2";
                     string sTemp = "";
                     if (dsYZ.Tables[0].Rows[i]["XLXSTZYZ_JJFS"].ToString().Trim().Equals("JJ"))
@@ -136,6 +139,20 @@ namespace BraraRia.CableSalesQuote
             try
             {
                 this.lblTitle.Text = "正在导入数据，请稍后...";
+                sSQL.Clear();
+                sSQL.Add("select XLXSTZYZ_JJFS from XLXSTZYZ");
+                sSQL.Add(" where XLXSTZYZ_MXBH = 'BJD' and XLXSTZYZ_TJYS='A' ");
+                sSQL.Add(" and XLXSTZYZ_JGBID = :pJGBID and XLXSTZYZ_YZID = :pYZID");
+                sSQL.ParamByName("pJGBID").Value = txtJGBID.Value;
+                sSQL.ParamByName("pYZID").Value = this.cbxYZID.SelectedValue.Trim();
+                DataSet dsYZ = dberp.OpenDataSet(sSQL);
+                string sJJFS = dsYZ.Tables[0].Rows.Count > 0 ? dsYZ.Tables[0].Rows[0]["XLXSTZYZ_JJFS"].ToString().Trim() : "";
+                if (sJJFS.Equals("JJ"))
+                    this.txtXSWS.Value = this.GetOption(UMID, "BJU056");
+                else if (sJJFS.Equals("MX") || sJJFS.Equals("DX"))
+                    this.txtXSWS.Value = "4";
+                else
+                    this.txtXSWS.Value = "2";
                 // The validation, the writes and the history sync all run inside this transaction.
                 // Any exception, including a validation failure, lands in the catch and rolls
                 // back.
@@ -342,7 +359,12 @@ namespace BraraRia.CableSalesQuote
             // maxID tags every staging row of this import. The merge reads only the rows with this
             // ID, and the delete removes only those rows, so other data in V_XLXSBJDYZZ is left
             // alone.
-            int maxID = CMISproDataBase.GetMaxXH("DBERP", "V_XLXSBJDYZZ", "V_XLXSBJDYZZ_ID", "") + 1;
+            int maxID;
+            lock (oStagingIDLock)
+            {
+                maxID = Math.Max(CMISproDataBase.GetMaxXH("DBERP", "V_XLXSBJDYZZ", "V_XLXSBJDYZZ_ID", "") + 1, iLastStagingID + 1);
+                iLastStagingID = maxID;
+            }
             #region 加载标准数据
             Dictionary<string, string> BZXLZList = new Dictionary<string, string>();
             BZXLZList.Clear();
@@ -519,7 +541,7 @@ namespace BraraRia.CableSalesQuote
             SqlBuilder sSQL = new SqlBuilder(dberp);
             #region 加载型号数据
             sSQL.Clear();
-            sSQL.Add(" select XLXHB_XLXHID from XLXHB where isnull(XLXHB_TYBZ,'N')<>'Y' order by XLXHB_XLXHID ");
+            sSQL.Add(" select XLXHB_XLXHID from XLXHB where coalesce(XLXHB_TYBZ,'N')<>'Y' order by XLXHB_XLXHID ");
             DataSet dsXlXh = dberp.OpenDataSet(sSQL);
             if (dsXlXh.Tables[0].Rows.Count > 0)
             {
@@ -551,7 +573,7 @@ namespace BraraRia.CableSalesQuote
             #endregion
             #region 加载电压等级数据
             sSQL.Clear();
-            sSQL.Add(" select XLDYDJB_DYDJID from XLDYDJB where isnull(XLDYDJB_TYBZ,' ')<>'Y' order by XLDYDJB_XH ");
+            sSQL.Add(" select XLDYDJB_DYDJID from XLDYDJB where coalesce(XLDYDJB_TYBZ,' ')<>'Y' order by XLDYDJB_XH ");
             dsXlXh = dberp.OpenDataSet(sSQL);
             if (dsXlXh.Tables[0].Rows.Count > 0)
             {
