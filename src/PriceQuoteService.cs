@@ -1146,7 +1146,7 @@ DateTime.Now.ToString(),"");
                         for (int i = 0; i < sBJDYZArr.Length; i++)
                         {
                             string sYZID = "TZYZ_" + sBJDYZArr[i].Split('|')[0].Trim();//取ID号
-                            string sYZMC = sBJDYZArr[i].Split('|')[1].Trim().Replace("()", "").Replace("(JD)", "(%)").Replace("(DD)", "(%)").Replace("(JJ)", "(元)").Replace("(KD)", "(%)").Replace("(MD)", "(%)").Replace("(MP)", "(%)").Replace("(XX)", "(不参与调价)").Trim().Replace("()", "").Replace("(%)", "").Replace("(元)", "");
+                            string sYZMC = sBJDYZArr[i].Split('|')[1].Trim().Replace("()", "").Replace("(JD)", "(%)").Replace("(DD)", "(%)").Replace("(JJ)", "(元)").Replace("(KD)", "(%)").Replace("(MD)", "(%)").Replace("(MP)", "(%)").Replace("(XX)", "(不参与调价)").Trim().Replace("()", "").Replace("(%)", "").Replace("(元)", "").Replace("(MX)", "").Replace("(DX)", "").Replace("(SX)", "");
                             if (dic["BJDYZ"].Contains(sYZID.Substring(5) + "|" + sYZMC + "(JD)"))//如果某个因子是按进的方式调整基价
                             {
                                 // JD: markup. Example: 100 at 10 gives 110.
@@ -1283,6 +1283,16 @@ DateTime.Now.ToString(),"");
 
             if (XLBJDUtils.IsJGEJGB(cs_JGBID))
             {
+                string sDate = DateTime.Now.ToShortDateString().Trim();
+                if (XLBJDUtils.IsPriceGroupItem(sDate, sXLXHID, sXLGGID, sXLBZID, sDYDJID))
+                {
+                    double dHBL = 0, dZKL = 0;
+                    string sRetErrInfo = "";
+                    XLBJDUtils.GetPriceGroupRates(sDate, sXLXHID, sXLGGID, sXLBZID, sDYDJID, true, "N", ref dHBL, ref dZKL, ref sRetErrInfo);
+                    cs_BJ = dZKL.ToString().Trim();
+                }
+                else
+                {
                 if (cs_TJ.Equals("")) cs_TJ = "0";
                 if (cs_LJ.Equals("")) cs_LJ = "0";
                 Dictionary<string, double> CLCBdds = XLBJDUtils.GetCLCB_JGE(DateTime.Now.ToShortDateString().Trim(), sXLXHID, sXLGGID, sXLBZID, sDYDJID, cs_TBJCLID, cs_LBJCLID, cs_TJ, cs_LJ, true, false, "");
@@ -1341,6 +1351,7 @@ DateTime.Now.ToString(),"");
                 else
                 {
                     cs_BJ = FloatToString(dCLCB, iXSWS);
+                }
                 }
             }
 
@@ -1776,7 +1787,7 @@ DateTime.Now.ToString(),"");
                         for (int i = 0; i < sBJDYZArr.Length; i++)
                         {
                             string sYZID = "TZYZ_" + sBJDYZArr[i].Split('|')[0].Trim();//取ID号
-                            string sYZMC = sBJDYZArr[i].Split('|')[1].Trim().Replace("()", "").Replace("(JD)", "(%)").Replace("(DD)", "(%)").Replace("(JJ)", "(元)").Replace("(KD)", "(%)").Replace("(MD)", "(%)").Replace("(MP)", "(%)").Replace("(XX)", "(不参与调价)").Trim().Replace("()", "").Replace("(%)", "").Replace("(元)", "");
+                            string sYZMC = sBJDYZArr[i].Split('|')[1].Trim().Replace("()", "").Replace("(JD)", "(%)").Replace("(DD)", "(%)").Replace("(JJ)", "(元)").Replace("(KD)", "(%)").Replace("(MD)", "(%)").Replace("(MP)", "(%)").Replace("(XX)", "(不参与调价)").Trim().Replace("()", "").Replace("(%)", "").Replace("(元)", "").Replace("(MX)", "").Replace("(DX)", "").Replace("(SX)", "");
                             if (dic["BJDYZ"].Contains(sYZID.Substring(5) + "|" + sYZMC + "(JD)"))//如果某个因子是按进的方式调整基价
                             {
                                 if (dicTJYZ.ContainsKey(sYZID.Substring(5)))
