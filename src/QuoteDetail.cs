@@ -299,7 +299,7 @@ namespace BraraRia.CableSalesQuote
                         sql.Add("           where isnull(XLXLB_TYBZ,' ')<>'Y' ");
                         sql.Add("           and not exists(select 1 from XSBJXHTH where XSBJXHTH_XLXHID = XLXLB_XLXHID ) ");
                         sql.Add("           group by XLXLB_XLXHID,XLXLB_XLGGID,XLXLB_XLBZID,XLXLB_DYDJID ");
-                        sql.Add("           ) a on a.XLXHID= XLXSJGBMX_XLXHID and a.XLGGID=XLXSBJXLGGTHB_XLGGID and a.XLBZID=XLXSJGBMX_XLBZID and a.DYDJID=XLXSJGBMX_DYDJID ");
+                        sql.Add("           ) a on a.XLXHID= XLXSJGBMX_XLXHID and a.XLGGID= XLXSBJXLGGTHB_XLGGIDCH and a.XLBZID=XLXSJGBMX_XLBZID and a.DYDJID=XLXSJGBMX_DYDJID ");
                         sql.Add("left join WL on WL_WLID = a.minWLID ");
                     }
                     sql.Add(@"  left join XLWGCP on XLWGCP_XLXHID = XLXSJGBMX_XLXHID AND XLWGCP_XLGGID = XLXSJGBMX_XLGGID AND XLWGCP_XLBZID = XLXSJGBMX_XLBZID AND XLWGCP_DYDJID = XLXSJGBMX_DYDJID ");
@@ -657,12 +657,12 @@ namespace BraraRia.CableSalesQuote
                         {
                             if (SubSpecFilter.Equals("1"))
                             {
-                                sql.Add(" and (charindex('1×',XLXSBJXLGGTHB_XLGGIDCH)>0 or charindex('×',XLXSBJXLGGTHB_XLGGIDCH)<=0) ");
+                                sql.Add(" and (charindex('1×',isnull(XLXSBJXLGGTHB_XLGGIDCH,XLXSCLQD_XLGGID))>0 or charindex('×',isnull(XLXSBJXLGGTHB_XLGGIDCH,XLXSCLQD_XLGGID))<=0) ");
                                 sql.Add(" and charindex('+',XLXSCLQD_XLGGID)<=0 ");
                             }
                             else
                             {
-                                sql.Add(" and charindex(:pXXJG,XLXSBJXLGGTHB_XLGGIDCH)>0 ");
+                                sql.Add(" and charindex(:pXXJG,isnull(XLXSBJXLGGTHB_XLGGIDCH,XLXSCLQD_XLGGID))>0 ");
                                 sql.ParamByName("pXXJG").Value = SubSpecFilter + "×";
                                 sql.Add(" and charindex('+',XLXSCLQD_XLGGID)<=0 ");
                             }
@@ -672,11 +672,11 @@ namespace BraraRia.CableSalesQuote
                     if (!string.IsNullOrEmpty(ShortCodeFilter))
                     {
                         sql.Add(" and ((charindex('+',XLXSCLQD_XLGGID)<=0 ");
-                        sql.Add("and substring(XLXSCLQD_XLGGID,charindex('×',XLXSBJXLGGTHB_XLGGIDCH)+1,len(XLXSCLQD_XLGGID)-charindex('×',XLXSBJXLGGTHB_XLGGIDCH))=:pZJM1 ");
+                        sql.Add("and substring(isnull(XLXSBJXLGGTHB_XLGGIDCH,XLXSCLQD_XLGGID),charindex('×',isnull(XLXSBJXLGGTHB_XLGGIDCH,XLXSCLQD_XLGGID))+1,len(isnull(XLXSBJXLGGTHB_XLGGIDCH,XLXSCLQD_XLGGID))-charindex('×',isnull(XLXSBJXLGGTHB_XLGGIDCH,XLXSCLQD_XLGGID)))=:pZJM1 ");
                         sql.ParamByName("pZJM1").Value = ShortCodeFilter;
                         sql.Add("       ) ");
                         sql.Add("      or (charindex('+',XLXSCLQD_XLGGID)>0 ");
-                        sql.Add("and substring(XLXSCLQD_XLGGID,charindex('×',XLXSBJXLGGTHB_XLGGIDCH)+1,charindex('+',XLXSCLQD_XLGGID)-charindex('×',XLXSBJXLGGTHB_XLGGIDCH)-1)=:pZJM2 ");
+                        sql.Add("and substring(isnull(XLXSBJXLGGTHB_XLGGIDCH,XLXSCLQD_XLGGID),charindex('×',isnull(XLXSBJXLGGTHB_XLGGIDCH,XLXSCLQD_XLGGID))+1,charindex('+',isnull(XLXSBJXLGGTHB_XLGGIDCH,XLXSCLQD_XLGGID))-charindex('×',isnull(XLXSBJXLGGTHB_XLGGIDCH,XLXSCLQD_XLGGID))-1)=:pZJM2 ");
                         sql.ParamByName("pZJM2").Value = ShortCodeFilter;
                         sql.Add("          ) ");
                         sql.Add("     ) ");
