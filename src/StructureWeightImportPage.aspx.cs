@@ -424,8 +424,8 @@ namespace BraraRia.CableSalesQuote
         }
 
         /// <summary>
-        /// Jet only runs in 32-bit processes, so 64-bit hosts use the ACE provider. Both are told
-        /// to open the file as Excel 8.0.
+        /// Jet only runs in 32-bit processes, so 64-bit hosts use the ACE provider. Jet opens the
+        /// file as Excel 8.0, and ACE as Excel 12.0, which also reads XLSX.
         /// </summary>
         private string GetConnString(string sPath)
         {
@@ -443,7 +443,7 @@ namespace BraraRia.CableSalesQuote
                 connString =
                          "Provider=Microsoft.ACE.OLEDB.12.0;"
                        + "Data Source=" + sPath + ";"
-                       + "Extended Properties=Excel 8.0;";
+                       + "Extended Properties=Excel 12.0;";
             }
 
             return connString;
@@ -1185,7 +1185,7 @@ namespace BraraRia.CableSalesQuote
                 if (CheckModule("101421012"))
                     nIndex = 9;
 
-                if (aDataExcel.Tables[0].Columns.Count > nIndex + 3)
+                if (aDataExcel.Tables[0].Columns.Count > nIndex + 3 && aDataExcel.Tables[0].Rows[0][nIndex].ToString().Trim().Equals("客户代码"))
                 {
                     if (nIndex == 9)
                     {                        
