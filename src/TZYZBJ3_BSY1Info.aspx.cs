@@ -158,7 +158,7 @@ public class TZYZBJ3_BSY1Info : SingleCardBase
 
     protected override void AfterSave(TDatabase db, ref bool ActionIsDone)
     {
-        base.BeforeSave(db, ref ActionIsDone);
+        base.AfterSave(db, ref ActionIsDone);
     }
 
     protected override bool Master_AfterSaveAction(object sender, EventArgs e)
