@@ -144,9 +144,14 @@ namespace BraraRia.CableSalesQuote
         //逻辑检查
         protected override bool DataLogicValid()
         {
-            // The duplicate check runs only for New and Copy. Each value is trimmed and its single
+            // The duplicate check runs for New and Copy, and when the key differs from the one last
+            // saved. Each value is trimmed and its single
             // quotes are doubled, so it fits inside the quoted SQL literal.
-            if ((ControlState == TControlState.New) || (ControlState == TControlState.Copy))
+            if ((ControlState == TControlState.New) || (ControlState == TControlState.Copy)
+                || cbxXLXHID.SelectedValue.Trim() != txtOLDXLXHID.Value.Trim()
+                || txtXLGGID.Text.Trim() != txtOLDXLGGID.Value.Trim()
+                || cbxXLBZID.SelectedValue.Trim() != txtOLDXLBZID.Value.Trim()
+                || cbxDYDJID.SelectedValue.Trim() != txtOLDDYDJID.Value.Trim())
             {
                 string SqlStr1 = "select 1 from XLXSBJDYZZ3BSY2  where  XLXSBJDYZZ3BSY2_XLXHID ='{0}' and XLXSBJDYZZ3BSY2_XLGGID='{1}'     and XLXSBJDYZZ3BSY2_XLBZID='{2}' and XLXSBJDYZZ3BSY2_DYDJID='{3}' ";
                 if (CMISproDataBase.ExistsRecord("DBERP", string.Format(SqlStr1, new object[] { cbxXLXHID.SelectedValue.Trim().Replace("'", "''"), txtXLGGID.Text.Trim().Replace("'", "''"), cbxXLBZID.SelectedValue.Trim().Replace("'", "''"), cbxDYDJID.SelectedValue.Trim().Replace("'", "''") })))
@@ -175,7 +180,7 @@ namespace BraraRia.CableSalesQuote
         //保存数据库完成后执行方法
         protected override void AfterSave(TDatabase db, ref bool ActionIsDone)
         {
-            base.BeforeSave(db, ref ActionIsDone);
+            base.AfterSave(db, ref ActionIsDone);
         }
 
         //保存后重新加载记录
