@@ -1046,13 +1046,13 @@ namespace BraraRia.CableSalesQuote
                                 {
                                     if (CurQueryEntity.FieldByName("CPMLID").Value.Equals("空"))
                                     {
-                                        tSql.Add(" and not exists(select 1 from XLXSBJTJXHML where XLXSBJTJXHML_XLXHID=XLXSCLQD_XLXHID and XLXSBJTJXHML_DYDJID=isnull(XLXSCLQD_DYDJID,' '))");
-                                        tSql.Add(" and not exists(select 1 from XLXSBJTJXHML where XLXSBJTJXHML_XLXHID=XLXSCLQD_XLXHID and XLXSBJTJXHML_DYDJID=' ')");
+                                        tSql.Add(" and not exists(select 1 from XLXSBJTJXHML where XLXSBJTJXHML_XLXHID=XLXSBJDYZZ7_XLXHID and XLXSBJTJXHML_DYDJID=isnull(XLXSBJDYZZ7_DYDJID,' '))");
+                                        tSql.Add(" and not exists(select 1 from XLXSBJTJXHML where XLXSBJTJXHML_XLXHID=XLXSBJDYZZ7_XLXHID and XLXSBJTJXHML_DYDJID=' ')");
                                     }
                                     else
                                     {
-                                        tSql.Add(" and (exists(select 1 from XLXSBJTJXHML where XLXSBJTJXHML_XLXHID=XLXSCLQD_XLXHID and XLXSBJTJXHML_DYDJID=isnull(XLXSCLQD_DYDJID,' ') and XLXSBJTJXHML_CPMLID=:pCPMLID)");
-                                        tSql.Add("       or exists(select 1 from XLXSBJTJXHML where XLXSBJTJXHML_XLXHID=XLXSCLQD_XLXHID and XLXSBJTJXHML_DYDJID=' ' and XLXSBJTJXHML_CPMLID=:pCPMLID)");
+                                        tSql.Add(" and (exists(select 1 from XLXSBJTJXHML where XLXSBJTJXHML_XLXHID=XLXSBJDYZZ7_XLXHID and XLXSBJTJXHML_DYDJID=isnull(XLXSBJDYZZ7_DYDJID,' ') and XLXSBJTJXHML_CPMLID=:pCPMLID)");
+                                        tSql.Add("       or exists(select 1 from XLXSBJTJXHML where XLXSBJTJXHML_XLXHID=XLXSBJDYZZ7_XLXHID and XLXSBJTJXHML_DYDJID=' ' and XLXSBJTJXHML_CPMLID=:pCPMLID)");
                                         tSql.Add("     )");
                                         tSql.ParamByName("pCPMLID").Value = CurQueryEntity.FieldByName("CPMLID").Value.Trim();
                                     }
@@ -1118,27 +1118,27 @@ namespace BraraRia.CableSalesQuote
                                 }
                                 if (!string.IsNullOrEmpty(CurQueryEntity.FieldByName("XLJGID").Value.Trim()))
                                 {
-                                    tSql.Add(" and XXJGID like :pXLJGID ");
+                                    tSql.Add(" and ' ' like :pXLJGID ");
                                     tSql.ParamByName("pXLJGID").Value = "%" + CurQueryEntity.FieldByName("XLJGID").Value.Trim() + "%";
                                 }
                                 if (CurQueryEntity.FieldByName("ZXJMSDY").Value.ToString().Trim() != "0" && CurQueryEntity.FieldByName("ZXJMSDY").Value.ToString().Trim() != "")
                                 {
-                                    tSql.Add(" and ZXJMXX >= :pZXJMSDY ");
+                                    tSql.Add(" and convert(float,0) >= :pZXJMSDY ");
                                     tSql.ParamByName("pZXJMSDY").Value = CurQueryEntity.FieldByName("ZXJMSDY").Value.Trim();
                                 }
                                 if (CurQueryEntity.FieldByName("ZXJMSXY").Value.ToString().Trim() != "0" && CurQueryEntity.FieldByName("ZXJMSXY").Value.ToString().Trim() != "")
                                 {
-                                    tSql.Add(" and ZXJMXX <= :pZXJMSXY ");
+                                    tSql.Add(" and convert(float,0) <= :pZXJMSXY ");
                                     tSql.ParamByName("pZXJMSXY").Value = CurQueryEntity.FieldByName("ZXJMSXY").Value.Trim();
                                 }
                                 if (CurQueryEntity.FieldByName("ZXJMZDY").Value.ToString().Trim() != "0" && CurQueryEntity.FieldByName("ZXJMZDY").Value.ToString().Trim() != "")
                                 {
-                                    tSql.Add(" and ZXJMSX >= :pZXJMZDY ");
+                                    tSql.Add(" and convert(float,0) >= :pZXJMZDY ");
                                     tSql.ParamByName("pZXJMZDY").Value = CurQueryEntity.FieldByName("ZXJMZDY").Value.Trim();
                                 }
                                 if (CurQueryEntity.FieldByName("ZXJMZXY").Value.ToString().Trim() != "0" && CurQueryEntity.FieldByName("ZXJMZXY").Value.ToString().Trim() != "")
                                 {
-                                    tSql.Add(" and ZXJMSX <= :pZXJMZXY ");
+                                    tSql.Add(" and convert(float,0) <= :pZXJMZXY ");
                                     tSql.ParamByName("pZXJMZXY").Value = CurQueryEntity.FieldByName("ZXJMZXY").Value.Trim();
                                 }
 
@@ -1176,7 +1176,7 @@ namespace BraraRia.CableSalesQuote
                                 // holds another factor but not this one, so the update below
                                 // reaches every group.
                                 tSql.Add("insert into XLXSBJDYZZ7(XLXSBJDYZZ7_JGBID,XLXSBJDYZZ7_XLXHID,XLXSBJDYZZ7_DYDJID,XLXSBJDYZZ7_XXJGID,XLXSBJDYZZ7_ZXJMSX,XLXSBJDYZZ7_ZXJMXX,XLXSBJDYZZ7_YZID,XLXSBJDYZZ7_YZZ,XLXSBJDYZZ7_WHR,XLXSBJDYZZ7_WHRID,XLXSBJDYZZ7_WHSJ)");
-                                tSql.Add(" select :pJGBID,a.XLXSBJDYZZ7_XLXHID, a.XLXSBJDYZZ7_DYDJID, a.XLXSBJDYZZ7_XXJGID, a.XLXSBJDYZZ7_ZXJMSX,a.XLXSBJDYZZ7_ZXJMXX,:pYZID,0,:pWHR,:pWHRID,:pWHSJ ");
+                                tSql.Add(" select distinct :pJGBID,a.XLXSBJDYZZ7_XLXHID, a.XLXSBJDYZZ7_DYDJID, a.XLXSBJDYZZ7_XXJGID, a.XLXSBJDYZZ7_ZXJMSX,a.XLXSBJDYZZ7_ZXJMXX,:pYZID,0,:pWHR,:pWHRID,:pWHSJ ");
                                 tSql.Add(" from XLXSBJDYZZ7 a");
                                 tSql.Add(" where a.XLXSBJDYZZ7_JGBID = :pJGBID ");
                                 tSql.Add("   and a.XLXSBJDYZZ7_YZID<>:pYZID");
@@ -1504,6 +1504,23 @@ namespace BraraRia.CableSalesQuote
                 {
                     tSql.Add(" and XLXSBJDYZZ7_ZXJMSX  <= :pZXJMZXY ");
                     tSql.ParamByName("pZXJMZXY").Value = base.CurQueryEntity.FieldByName("ZXJMZXY").Value.Trim();
+                }
+
+                if (!CurQueryEntity.FieldByName("CPMLID").Value.Equals(""))
+                {
+                    if (CurQueryEntity.FieldByName("CPMLID").Value.Equals("空"))
+                    {
+                        tSql.Add(" and not exists(select 1 from XLXSBJTJXHML where XLXSBJTJXHML_XLXHID=XLXSBJDYZZ7_XLXHID and XLXSBJTJXHML_DYDJID=isnull(XLXSBJDYZZ7_DYDJID,' '))");
+                        tSql.Add(" and not exists(select 1 from XLXSBJTJXHML where XLXSBJTJXHML_XLXHID=XLXSBJDYZZ7_XLXHID and XLXSBJTJXHML_DYDJID=' ')");
+                    }
+                    else
+                    {
+                        tSql.Add(" and (exists(select 1 from XLXSBJTJXHML where XLXSBJTJXHML_XLXHID=XLXSBJDYZZ7_XLXHID and XLXSBJTJXHML_DYDJID=isnull(XLXSBJDYZZ7_DYDJID,' ') and XLXSBJTJXHML_CPMLID=:pCPMLID)");
+                        tSql.Add("       or (not exists(select 1 from XLXSBJTJXHML where XLXSBJTJXHML_XLXHID=XLXSBJDYZZ7_XLXHID and XLXSBJTJXHML_DYDJID=isnull(XLXSBJDYZZ7_DYDJID,' '))");
+                        tSql.Add("           and exists(select 1 from XLXSBJTJXHML where XLXSBJTJXHML_XLXHID=XLXSBJDYZZ7_XLXHID and XLXSBJTJXHML_DYDJID=' ' and XLXSBJTJXHML_CPMLID=:pCPMLID))");
+                        tSql.Add("     )");
+                        tSql.ParamByName("pCPMLID").Value = CurQueryEntity.FieldByName("CPMLID").Value.Trim();
+                    }
                 }
 
                 // Runs without a transaction as a single delete statement.
