@@ -314,10 +314,10 @@ namespace BraraRia.CableSalesQuote
                     MySQL.Add("select XLXSBJDYZZA_XLXHID, XLXSBJDYZZA_XLGGID, XLXSBJDYZZA_XLBZID,XLXSBJDYZZA_DYDJID ");
                     MySQL.Add("from XLXSBJDYZZA ");
                     MySQL.Add("where XLXSBJDYZZA_JGBID=:pJGBID and XLXSBJDYZZA_YZID=:pYZID ");
-                    // Edit mode looks only for rows that differ from the old key in all four parts
+                    // Edit mode looks only for rows that differ from the old key in at least one part
                     // and equal the new key in all four. Keeping an existing key finds nothing.
-                    MySQL.Add(" and XLXSBJDYZZA_XLXHID <> :pOLDXLXHID and XLXSBJDYZZA_XLGGID <> :pOLDXLGGID ");
-                    MySQL.Add(" and XLXSBJDYZZA_XLBZID <> :pOLDXLBZID and XLXSBJDYZZA_DYDJID <> :pOLDDYDJID ");
+                    MySQL.Add(" and not (XLXSBJDYZZA_XLXHID = :pOLDXLXHID and XLXSBJDYZZA_XLGGID = :pOLDXLGGID ");
+                    MySQL.Add(" and XLXSBJDYZZA_XLBZID = :pOLDXLBZID and XLXSBJDYZZA_DYDJID = :pOLDDYDJID) ");
                     MySQL.Add(" and XLXSBJDYZZA_XLXHID = :pXLXHID and XLXSBJDYZZA_XLGGID = :pXLGGID ");
                     MySQL.Add(" and XLXSBJDYZZA_XLBZID = :pXLBZID  ");
                     MySQL.Add(" and XLXSBJDYZZA_DYDJID = :pDYDJID ");
