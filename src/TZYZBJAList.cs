@@ -148,7 +148,7 @@ namespace BraraRia.CableSalesQuote
 
             // Grouping collapses several WLID rows for the same combination into one, and
             // min(XLXLB_WLID) keeps the smallest id as the representative.
-            sql.Add(" group by XLXLB_XLXHID,XLXLB_XLGGID,XLXLB_XLBZID,XLXLB_DYDJID,WL_MC,WL_PIID,PL_MC,XLBZ_XLBZLXMC ");
+            sql.Add(" group by case when isnull(XSBJXHTH_BJXLXHID,' ') = ' ' then XLXLB_XLXHID else XSBJXHTH_BJXLXHID end,XLXLB_XLGGID,XLXLB_XLBZID,XLXLB_DYDJID,WL_MC,WL_PIID,PL_MC,XLBZ_XLBZLXMC ");
             sql.Add(" order by XLXLB_WLID ");
             return sql;
         }
@@ -340,7 +340,7 @@ namespace BraraRia.CableSalesQuote
 
             // A quote material with no name yet shows "(尚未使用)"; instead of saving, a dialog opens
             // to name it and, on return, btnRefreshCLMC triggers the save again.
-            if (cbxBJCL.SelectedItem.Text.Trim().Equals("(尚未使用)"))
+            if (cbxBJCL.SelectedItem.Text.Trim().EndsWith("(尚未使用)"))
             {
                 txtCLMC.Value = "";
                 TPageParams sendItem = new TPageParams();
@@ -421,6 +421,7 @@ namespace BraraRia.CableSalesQuote
             TDatabase DBERP = TContextDatabases.GetDatabase("DBERP");
             SqlBuilder SqlBJCL = new SqlBuilder(DBERP);
 
+            string sBJCLID = cbxBJCL.SelectedValue.Trim();
             cbxBJCL.ClearItems();
             SqlBJCL.Clear();
             SqlBJCL.Add(" select XLXSBJCL_BJCLID, ");
@@ -434,7 +435,7 @@ namespace BraraRia.CableSalesQuote
             if (ControlState == TControlState.Edit)
             {
                 SqlBJCL.Add(" where XLXSBJCL_BJCLID = :pBJCLID ");
-                SqlBJCL.ParamByName("pBJCLID").Value = cbxBJCL.SelectedValue.Trim();
+                SqlBJCL.ParamByName("pBJCLID").Value = sBJCLID;
             }
             else
             {
