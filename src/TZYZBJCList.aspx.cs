@@ -283,6 +283,7 @@ namespace BraraRia.CableSalesQuote
             if (String.IsNullOrEmpty(CurQueryEntity.FieldByName("JGBID").Value.Trim()))
             {
                 sqlstr.AppendLine(" where 1<>1 ");
+                entity.Param.Add("pJGBID", CurQueryEntity.FieldByName("JGBID").Value.Trim());
             }
             else
             {
