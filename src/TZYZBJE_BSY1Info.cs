@@ -164,8 +164,8 @@ namespace BraraRia.CableSalesQuote
         }
         protected override void AfterSave(TDatabase db, ref Boolean ActionIsDone)
         {
-            // This calls base.BeforeSave, not base.AfterSave.
-            base.BeforeSave(db, ref ActionIsDone);
+            // This calls base.AfterSave.
+            base.AfterSave(db, ref ActionIsDone);
 
         }
         #endregion
