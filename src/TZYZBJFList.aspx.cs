@@ -489,8 +489,8 @@ namespace BraraRia.CableSalesQuote
                 }
                 if (!string.IsNullOrEmpty(CurQueryEntity.FieldByName("XXJGID").Value.Trim()))
                 {
-                    sql.Add(" and XLXSBJDYZZF_XXJGID = :pXXJGID ");
-                    sql.ParamByName("pXXJGID").Value = CurQueryEntity.FieldByName("XXJGID").Value.Trim();
+                    sql.Add(" and XLXSBJDYZZF_XXJGID like :pXXJGID ");
+                    sql.ParamByName("pXXJGID").Value = "%" + CurQueryEntity.FieldByName("XXJGID").Value.Trim() + "%";
                 }
                 if (CurQueryEntity.FieldByName("BJSLSDY").Value.ToString().Trim() != "0" && CurQueryEntity.FieldByName("BJSLSDY").Value.ToString().Trim() != "")
                 {
