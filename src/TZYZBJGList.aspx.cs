@@ -132,6 +132,7 @@ namespace BraraRia.CableSalesQuote
             entity.EntityTable.DeleteSql = "delete from XLXSBJDYZZG where " +
                         " XLXSBJDYZZG_JGBID =:XLXSBJDYZZG_JGBID" +
                         " and XLXSBJDYZZG_DTCLID=:XLXSBJDYZZG_DTCLID" +
+                        " and XLXSBJDYZZG_XXJGID=:XLXSBJDYZZG_XXJGID" +
                         " and XLXSBJDYZZG_DYDJID=isnull(:XLXSBJDYZZG_DYDJID,' ') " +
                         " and XLXSBJDYZZG_ZXJMSX=:XLXSBJDYZZG_ZXJMSX" +
                         " and XLXSBJDYZZG_ZXJMXX=:XLXSBJDYZZG_ZXJMXX" +
