@@ -447,6 +447,10 @@ namespace BraraRia.CableSalesQuote
                                 jjfsItems.Add(dsShas.Tables[0].Rows[n]["XLXSBJFLYZ_YZID"].ToString().Trim(), dsShas.Tables[0].Rows[n]["XLXSTZYZ_JJFS"].ToString().Trim());
                             }
                         }
+                        if (!jjfsItems.ContainsKey(txtYZID.Text.Trim()) && chkBCYTJ.Checked == false)
+                        {
+                            jjfsItems.Add(txtYZID.Text.Trim(), cbxJJFS.SelectedValue.Trim());
+                        }
 
                         // The order is compressed to runs: "0" for a JJ run and "1" for any other
                         // mode. For example, JJ, JD, JJ gives 0,1,0. That is three runs, which
