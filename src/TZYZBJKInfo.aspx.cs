@@ -209,7 +209,7 @@ namespace BraraRia.CableSalesQuote
             sql.Add(string.Format("     order by XLXSBJDYZZ{0}_YZID", "K"));
             sql.ParamByName("pJGBID").Value = this.txtJGBID.Value.Trim();
             sql.ParamByName("pDTLX").Value = this.ConductorTypeBox.SelectedValue.Trim();
-            sql.ParamByName("pDYDJID").Value = this.VoltageLevelBox.SelectedValue.Trim();
+            sql.ParamByName("pDYDJID").Value = this.VoltageLevelBox.SelectedValue.Trim().Equals("") ? " " : this.VoltageLevelBox.SelectedValue.Trim();
             DataSet ds = DB.OpenDataSet(sql);
             for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
             {
