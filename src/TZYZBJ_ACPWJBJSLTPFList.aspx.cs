@@ -119,6 +119,7 @@ namespace BraraRia.CableSalesQuote
 
             // The list is rebuilt after a delete so the removed row disappears, and the selection
             // is cleared because the old index may now point at another row.
+            InitEntityByCondition();
             entity.EntityTable.QuerySelSql = GetQuerySelSQL().ToString();
             entity.GridDataBind(grdContentGrid, tSession);
             grdContentGrid.SelectedIndex = -1;
