@@ -129,7 +129,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _OLD_XLXSBJDYZZ5_XLBZID;
-        [ColumnMap(DbField = "OLD_XLXSBJDYZZ5_XLBZID", CtrlName = "txtOLD_XLBZID", DbTitle = "原标准", Type = FieldType.STRING, DefaultValue = "", IsAllowNull = true,
+        [ColumnMap(DbField = "OLD_XLXSBJDYZZ5_XLBZID", CtrlName = "txtOLD_XLBZID", DbTitle = "原标准", Type = FieldType.STRING, DefaultValue = " ", IsAllowNull = true,
             IsKey = false, Length = 10, PrintVisible = false)]
         public string OldStandardId
         {
