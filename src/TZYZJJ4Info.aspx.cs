@@ -228,7 +228,7 @@ namespace BraraRia.CableSalesQuote
             string[] TJYZSplit = PageParam.GetRTrimString("TJYZList").Split(',');
             for (int i = 0; i < TJYZSplit.Length; i++)
             {
-                if ((ControlState == TControlState.Brow) || (ControlState == TControlState.New))
+                if ((ControlState == TControlState.Brow) || (ControlState == TControlState.New) || (ControlState == TControlState.Copy))
                 {
                     SQL.Clear();
                     SQL.Add("select XLXSJGBYZZ4_XLXHID, XLXSJGBYZZ4_DYDJID, XLXSJGBYZZ4_XXJGID, XLXSJGBYZZ4_ZXJMXX,XLXSJGBYZZ4_ZXJMSX ");
