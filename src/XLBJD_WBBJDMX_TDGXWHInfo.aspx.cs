@@ -164,7 +164,7 @@ namespace BraraRia.CableSalesQuote
         }
         protected override void AfterSave(TDatabase db, ref bool ActionIsDone)
         {
-            base.BeforeSave(db, ref ActionIsDone);
+            base.AfterSave(db, ref ActionIsDone);
         }
 
         protected override bool Master_AfterSaveAction(object sender, EventArgs e)
