@@ -569,8 +569,7 @@ namespace BraraRia.CableSalesQuote
                             }
                             else if (sJCLLX.Trim().Equals("4"))
                             {
-                                if (dLRL != 100)
-                                    dBJJE = NumberUtils.RoundX(dBJSL * dJGBBJ * (1 + dLRL / 100), 2);
+                                dBJJE = NumberUtils.RoundX(dBJSL * dJGBBJ * (1 + dLRL / 100), 2);
                                 dJGBBJJCE = NumberUtils.RoundX(dLRL * dBJSL * dJGBBJ / 100, 2);
                             }
 
