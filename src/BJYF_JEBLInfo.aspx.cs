@@ -245,6 +245,8 @@ namespace BraraRia.CableSalesQuote
             if (!IsPostBack)
                 return;
             cbxKHSZDCITY.ClearItems();
+            cbxKHSZDCOUNTY.ClearItems();
+            cbxKHSZDCOUNTY.SelectedValue = "";
             if (!cbxKHSZDPRO.SelectedValue.Trim().Equals(""))
             {
                 TDatabase dbERP = TContextDatabases.GetDatabase("DBERP");
