@@ -1,7 +1,7 @@
 // Filters of query forms and cards that act as they change, as a user changes them (tests/data/querywiring.sql):
 // the model and spec boxes of the import query (XLJGB_PLDRQuery) and of the price detail query (XLJGB_JGBMXQuery,
 // CablePriceDetailQuery) and their exact-match boxes narrow 结构尺重表号; two models tick 型号精确匹配 on the
-// feedback and default-model queries; a reference date other than today clears and locks 行情未设 on the
+// feedback, default-model and quote queries; a reference date other than today clears and locks 行情未设 on the
 // material and item market queries; 不允许调整表价 clears and locks 调整表价报价不变 on the category card; the
 // material card's 主材市场 lists that market's varieties.
 using System.Text.RegularExpressions;
@@ -37,6 +37,7 @@ namespace BraraRia.CableSalesQuote.Tests
                 new { Url = detail2, Steps = new[] { "PriceTableList=QWJGB001", "SpecBox=2×1.5", "SpecExactCheck=on" }, Then = new[] { "option=QWJG01|1", "option=QWJG03|1", "!option=QWJG02|1" } },
                 new { Url = "CXBJDQuery.aspx?UMID=100860046", Steps = new[] { "Model=QW-KVV,QW-VV" }, Then = new[] { "checked=ModelFuzzyMatch" } },
                 new { Url = "XSBJYWPZ_MRXHDYQuery.aspx?UMID=100860062", Steps = new[] { "txtXLXHID=QW-KVV,QW-VV" }, Then = new[] { "checked=chkXLXHIDJQPP" } },
+                new { Url = "XLXSBJCXQuery.aspx?UMID=100860069", Steps = new[] { "ModelNumberText=QW-KVV,QW-VV" }, Then = new[] { "checked=ModelNumberExactCheck" } },
                 new { Url = "CLHQList.aspx?UMID=100860003", Steps = new[] { "chkHQWS=on", "datCKRQ=2026-01-05" }, Then = new[] { "disabled=chkHQWS", "!checked=chkHQWS" } },
                 new { Url = "WLHQList.aspx?UMID=100860032", Steps = new[] { "TodayQuoteCheck=on", "ReferenceDateBox=2026-01-05" }, Then = new[] { "disabled=TodayQuoteCheck", "!checked=TodayQuoteCheck" } },
                 new { Url = "BJFLInfo.aspx?p.XLXSBJFL_BJFLID=QW01&_action=Edit&UMID=100860023", Steps = new[] { "cbxTZJGBBJ=1" }, Then = new[] { "disabled=chkTZBJBJBB", "!checked=chkTZBJBJBB" } },
