@@ -66,6 +66,20 @@ namespace BraraRia.CableSalesQuote.Tests
         }
     
         [Fact]
+        public void PieceFreightListShowsItsRegionsBeforeAnyPieceBandIsSet()
+        {
+            // Method 4 (运距运件) on a fresh setup, with no piece band yet: the list still shows region 650000.
+            Scalar("delete from xlxsbjyfjjqj where xlxsbjyfjjqj_yfjjqh = '01'");
+            try
+            {
+                SiteFixture.Response list = site.Get("BJYFList.aspx?UMID=100860071&Condition=" + System.Net.WebUtility.UrlEncode("YFJSFS=4^运距运件"));
+                Assert.Equal(200, list.Status);
+                Assert.Contains(">新疆维吾尔自治区<", list.Body);
+            }
+            finally { Scalar("insert into xlxsbjyfjjqj (xlxsbjyfjjqj_yfjjqh, xlxsbjyfjjqj_yfjjqjmc, xlxsbjyfjjqj_yfjsgs, xlxsbjyfjjqj_pjcz, xlxsbjyfjjqj_pjwjxx, xlxsbjyfjjqj_pjwjsx) values ('01', '区间1', '运率*运件', 'TMP', 0, 0)"); }
+        }
+
+        [Fact]
         public void RatesEditedFromTheQuotesFreightDialogKeepTheRegionsLowerLimit()
         {
             // The quote's freight dialog opens its region's rates (运价); the card shows the region's

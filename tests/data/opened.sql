@@ -27,6 +27,13 @@ delete from xlxsbjd where xlxsbjd_bjdid = 'OPBJD00003';
 insert into xlxsbjd (xlxsbjd_bjdid, xlxsbjd_bjflid, xlxsbjd_bjrq, xlxsbjd_xzqhid, xlxsbjd_zzl, xlxsbjd_whr, xlxsbjd_whrid, xlxsbjd_whsj) values ('OPBJD00003', 'SA01', '2026-12-13', '540000', 6000, '系统管理员', 'ADMIN', '2026-12-13 13:00:00');
 
 
+-- Region 650000 priced by distance and piece (method 4), which the freight list shows before any
+-- piece band is set.
+delete from xzqh where xzqh_xzqhid = '650000';
+insert into xzqh (xzqh_xzqhid, xzqh_fid, xzqh_province, xzqh_city, xzqh_county, xzqh_ssjc) values ('650000', '86', '新疆维吾尔自治区', '', '', '新');
+delete from xlxsbjdqyfzb where xlxsbjdqyfzb_xzqhid = '650000';
+insert into xlxsbjdqyfzb (xlxsbjdqyfzb_xzqhid, xlxsbjdqyfzb_yfjsfs, xlxsbjdqyfzb_ysjl) values ('650000', '4', 120);
+
 -- A quote of two lines (one bought in) whose price difference to the table price XLBJD_BJLRList lists.
 delete from xlxsbjdmx where xlxsbjdmx_bjdid = 'OPBJD00001';
 delete from xlxsbjd where xlxsbjd_bjdid = 'OPBJD00001';
