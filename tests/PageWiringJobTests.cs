@@ -2,8 +2,8 @@
 // site (tests/data/pagewiringjob.sql records): the markup expansion import's OK button, the catalogue
 // rule list's row links, the model-voltage rule's range entry, the line entries the seeded quote
 // configuration offers, the print of a quote's packaging list, the quote card's line filter in the
-// search state, the compare query's quote list by date and its 竞品报价单 link, and the lists a filter
-// narrows as it changes (the structure table dialog's filter, the import query's factory).
+// search state, the compare query's quote list by date and its 竞品报价单 link, the compare dialog's rate, and
+// the lists a filter narrows as it changes (the structure table dialog's filter, the import query's factory).
 using System;
 using System.Data;
 using System.IO;
@@ -172,6 +172,16 @@ namespace BraraRia.CableSalesQuote.Tests
             dialog.Body = dialog.Body.Replace("$grdContentGrid$chk\" value=\"" + row + "\"", "$grdContentGrid$chk\" value=\"" + row + "\" checked");
             dialog = site.PostBack(dialog, "ctl00$MasterLargeToolbar$ConfirmButton");
             Assert.Matches("getElementById\\('ctl00_MasterCenter_txtZBBJDID'\\);if\\(c\\)\\{c\\.value='PWBJD00004'", dialog.Body);
+        }
+
+        [Fact]
+        public void CompareDialogPricesALineAtARateOfAHundred()
+        {
+            // 比对报价's 表价价差率 dialog of a type 4 (markup) category: a rate of 100 doubles the table price.
+            SiteFixture.Response dialog = site.Get("XLBJD_BDBJInfo.aspx?p.FLAG=GLTZLRL&p.BJDID=PWBJD00005&p.BJDXH=1&p.JCLLX=4&p.LJJCLLX=1&p.iXSWS=2&UMID=100860000");
+            dialog = site.PostBack(Typed(dialog, "ctl00$MasterCenter$txtTZ", "100"), "ctl00$MasterCenter$txtTZ");
+            site.PostBack(dialog, "ctl00$MasterLargeToolbar$btnQR");
+            Assert.Equal(1000m, decimal.Parse(Scalar("select xlxsbjdmx_bjje from xlxsbjdmx where xlxsbjdmx_bjdid = 'PWBJD00005' and xlxsbjdmx_xh = 1")));
         }
 
         /// <summary>The material usage list's 指定结构尺重表 dialog: the filter typed (a table's id or name) leaves

@@ -34,6 +34,10 @@ insert into xlxsbjdmx (xlxsbjdmx_bjdid, xlxsbjdmx_xh, xlxsbjdmx_xssx, xlxsbjdmx_
   ('PWBJD00002', 1, 1, 'PW-YJV', '3×95', 'GB', '0.6/1kV', ' ', '米', 120), ('PWBJD00002', 2, 2, 'PW-VV', '4×25', 'GB', '0.6/1kV', ' ', '米', 80),
   ('PWBJD00002', 3, 3, 'PW-YJV22', '3×70', 'GB', '8.7/15kV', ' ', '米', 60),
   ('PWBJD00003', 1, 1, 'PW-YJV', '3×95', 'GB', '0.6/1kV', ' ', '米', 100), ('PWBJD00004', 1, 1, 'PW-VV', '4×25', 'GB', '0.6/1kV', ' ', '米', 50);
+-- A line of 10 at a table price of 50, whose list-price rate the compare dialog (XLBJD_BDBJInfo) sets.
+delete from xlxsbjdmx where xlxsbjdmx_bjdid = 'PWBJD00005';
+insert into xlxsbjdmx (xlxsbjdmx_bjdid, xlxsbjdmx_xh, xlxsbjdmx_xssx, xlxsbjdmx_xlxhid, xlxsbjdmx_xlggid, xlxsbjdmx_xlbzid, xlxsbjdmx_dydjid, xlxsbjdmx_jldw, xlxsbjdmx_bjsl, xlxsbjdmx_jgbbj) values
+  ('PWBJD00005', 1, 1, 'PW-YJV', '3×95', 'GB', '0.6/1kV', '米', 10, 50);
 -- The structure table dialog of the material usage list (CLYL_JGCZBInfo): size tables PWJG01..PWJG03 of kind A
 -- and quote PWBJD00012's two material lines awaiting ADMIN with none.
 delete from xljgczbml where xljgczbml_jgczbid in ('PWJG01', 'PWJG02', 'PWJG03');
