@@ -1850,7 +1850,7 @@ namespace BraraRia.CableSalesQuote
                     string sXDXLBZID = XLBJDUtils.GetReplacementStandardId(sTempXLXHID, sTempDYDJID, sTempXLGGID, sBJDXLBZID);
                     //修订导入的标志不判断
                     if (DSActiveModule.IsActiveModule(102577006)
-                        && !CMISproDataBase.ExistsRecord("DBERP", string.Format(@"SELECT 1 FROM XLBZ WHERE XLBZ_DZSC <> 'Y' or ( XLBZ_XLBZID in (select distinct XLXLB_XLBZID from XLXLB where isnull(XLXLB_TYBZ,'N') <> 'N' )) AND XLBZ_XLBZID='{0}' ", SqlText(sXLBZID))))
+                        && !CMISproDataBase.ExistsRecord("DBERP", string.Format(@"SELECT 1 FROM XLBZ WHERE (XLBZ_DZSC <> 'Y' or ( XLBZ_XLBZID in (select distinct XLXLB_XLBZID from XLXLB where isnull(XLXLB_TYBZ,'N') <> 'N' ))) AND XLBZ_XLBZID='{0}' ", SqlText(sXLBZID))))
                         sXDXLBZID = "";
                     e.ResultPairs.Add("XLXSBJYLZDMX_XDXLBZID", GetXLBZXX(sXDXLBZID));
                 }
@@ -1890,7 +1890,7 @@ namespace BraraRia.CableSalesQuote
                     string sXDXLBZID = XLBJDUtils.GetReplacementStandardId(sTempXLXHID, sTempDYDJID, sTempXLGGID, sBJDXLBZID);
                     //修订导入的标志不判断
                     if (DSActiveModule.IsActiveModule(102577006)
-                        && !CMISproDataBase.ExistsRecord("DBERP", string.Format(@"SELECT 1 FROM XLBZ WHERE XLBZ_DZSC <> 'Y' or ( XLBZ_XLBZID in (select distinct XLXLB_XLBZID from XLXLB where isnull(XLXLB_TYBZ,'N') <> 'N' )) AND XLBZ_XLBZID='{0}' ", SqlText(sXLBZID))))
+                        && !CMISproDataBase.ExistsRecord("DBERP", string.Format(@"SELECT 1 FROM XLBZ WHERE (XLBZ_DZSC <> 'Y' or ( XLBZ_XLBZID in (select distinct XLXLB_XLBZID from XLXLB where isnull(XLXLB_TYBZ,'N') <> 'N' ))) AND XLBZ_XLBZID='{0}' ", SqlText(sXLBZID))))
                         sXDXLBZID = "";
                     e.ResultPairs.Add("XLXSBJYLZDMX_XDXLBZID", GetXLBZXX(sXDXLBZID));
                 }
