@@ -1632,7 +1632,7 @@ namespace BraraRia.CableSalesQuote
                 string sXDXLBZID = XLBJDUtils.GetReplacementStandardId(sXLXHID, sDYDJID, sXLGGID, sXLBZLX);
                 //修订导入的标志不判断
                 if (DSActiveModule.IsActiveModule(102577006)
-                    && !CMISproDataBase.ExistsRecord("DBERP", string.Format(@"SELECT 1 FROM XLBZ WHERE (XLBZ_DZSC <> 'Y' or ( XLBZ_XLBZID in (select distinct XLXLB_XLBZID from XLXLB where isnull(XLXLB_TYBZ,'N') <> 'N' ))) AND XLBZ_XLBZID='{0}' ", SqlText(sXLBZLX))))
+                    && !CMISproDataBase.ExistsRecord("DBERP", string.Format(@"SELECT 1 FROM XLBZ WHERE (XLBZ_DZSC <> 'Y' or ( XLBZ_XLBZID in (select distinct XLXLB_XLBZID from XLXLB where isnull(XLXLB_TYBZ,'N') <> 'Y' ))) AND XLBZ_XLBZID='{0}' ", SqlText(sXLBZLX))))
                     sXDXLBZID = "";
                 e.ResultPairs.Add("XLXSBJYLZDMX_XDXLBZID", GetXLBZXX(sXDXLBZID));
 
@@ -1773,7 +1773,7 @@ namespace BraraRia.CableSalesQuote
                 SQL.Clear();
                 SQL.Add(" select XLBZ_XLBZID as ID,XLBZ_XLBZLXMC  as CODE from XLBZ ");
               
-                SQL.Add(" where XLBZ_DZSC <> 'Y' or ( XLBZ_XLBZID in (select distinct XLXLB_XLBZID from XLXLB where isnull(XLXLB_TYBZ,'N') <> 'N' )) order by XLBZ_PX,XLBZ_XLBZID");
+                SQL.Add(" where XLBZ_DZSC <> 'Y' or ( XLBZ_XLBZID in (select distinct XLXLB_XLBZID from XLXLB where isnull(XLXLB_TYBZ,'N') <> 'Y' )) order by XLBZ_PX,XLBZ_XLBZID");
                 DataSet Data2 = Database.OpenDataSet(SQL);
 
                 e.DropDownItems.Clear();
@@ -1850,7 +1850,7 @@ namespace BraraRia.CableSalesQuote
                     string sXDXLBZID = XLBJDUtils.GetReplacementStandardId(sTempXLXHID, sTempDYDJID, sTempXLGGID, sBJDXLBZID);
                     //修订导入的标志不判断
                     if (DSActiveModule.IsActiveModule(102577006)
-                        && !CMISproDataBase.ExistsRecord("DBERP", string.Format(@"SELECT 1 FROM XLBZ WHERE (XLBZ_DZSC <> 'Y' or ( XLBZ_XLBZID in (select distinct XLXLB_XLBZID from XLXLB where isnull(XLXLB_TYBZ,'N') <> 'N' ))) AND XLBZ_XLBZID='{0}' ", SqlText(sXLBZID))))
+                        && !CMISproDataBase.ExistsRecord("DBERP", string.Format(@"SELECT 1 FROM XLBZ WHERE (XLBZ_DZSC <> 'Y' or ( XLBZ_XLBZID in (select distinct XLXLB_XLBZID from XLXLB where isnull(XLXLB_TYBZ,'N') <> 'Y' ))) AND XLBZ_XLBZID='{0}' ", SqlText(sXLBZID))))
                         sXDXLBZID = "";
                     e.ResultPairs.Add("XLXSBJYLZDMX_XDXLBZID", GetXLBZXX(sXDXLBZID));
                 }
@@ -1890,7 +1890,7 @@ namespace BraraRia.CableSalesQuote
                     string sXDXLBZID = XLBJDUtils.GetReplacementStandardId(sTempXLXHID, sTempDYDJID, sTempXLGGID, sBJDXLBZID);
                     //修订导入的标志不判断
                     if (DSActiveModule.IsActiveModule(102577006)
-                        && !CMISproDataBase.ExistsRecord("DBERP", string.Format(@"SELECT 1 FROM XLBZ WHERE (XLBZ_DZSC <> 'Y' or ( XLBZ_XLBZID in (select distinct XLXLB_XLBZID from XLXLB where isnull(XLXLB_TYBZ,'N') <> 'N' ))) AND XLBZ_XLBZID='{0}' ", SqlText(sXLBZID))))
+                        && !CMISproDataBase.ExistsRecord("DBERP", string.Format(@"SELECT 1 FROM XLBZ WHERE (XLBZ_DZSC <> 'Y' or ( XLBZ_XLBZID in (select distinct XLXLB_XLBZID from XLXLB where isnull(XLXLB_TYBZ,'N') <> 'Y' ))) AND XLBZ_XLBZID='{0}' ", SqlText(sXLBZID))))
                         sXDXLBZID = "";
                     e.ResultPairs.Add("XLXSBJYLZDMX_XDXLBZID", GetXLBZXX(sXDXLBZID));
                 }
