@@ -116,12 +116,12 @@ namespace BraraRia.CableSalesQuote
 
                 // The split page opens without a date range, so every line of the quote is shown
                 // whatever its date. Every other entry defaults to the first of the current month
-                // through today. This expects the short date pattern to be year-month-day joined
-                // by '-'. For example, "2024-05-17" gives a start of "2024-05-01".
+                // through today. The start is written as year-month-day joined by '-'. For
+                // example, on 2024-05-17 the start is "2024-05-01".
                 if (!sBJDLX.Equals("CFBJ"))
                 {
                     string tmpYM = DateTime.Now.ToShortDateString().Trim();
-                    string tmpFrom = tmpYM.Split('-')[0] + "-" + tmpYM.Split('-')[1] + "-01";
+                    string tmpFrom = DateTime.Now.ToString("yyyy-MM", System.Globalization.CultureInfo.InvariantCulture) + "-01";
 
                     CurQueryEntity.FieldByName("BJRQS").Value = tmpFrom;
                     CurQueryEntity.FieldByName("BJRQZ").Value = tmpYM;
