@@ -3,7 +3,8 @@
 // versions, the usage list's weight calculation, the size table's material matching, a usage request
 // from a quote's lines, the product revision and catalogue imports, a product's process steps and
 // their factor, the materials list's add-material menu, the import of materials from usage results, the
-// usage list's 整单提交 of a quote's usage records (tests/data/batchsubmit.sql), and a usage request's workflow
+// usage list's 整单提交 of a quote's usage records (tests/data/batchsubmit.sql), its paste of material quantities
+// (tests/data/usagepaste.sql), and a usage request's workflow
 // sent on and back from its list, its card and its service (tests/data/usageflow.sql), sent back after it is
 // taken back (tests/data/pullbackreturn.sql), and its card's submit refused by the request's own check
 // (tests/data/usagecardsubmit.sql).
@@ -68,6 +69,26 @@ namespace BraraRia.CableSalesQuote.Tests
             Assert.Contains("材料重量计算完成", Messages(done));
             // 1000 x 1 x 1.02 + 300 x 1 x 1.05
             Assert.Equal(1335m, decimal.Parse(Scalar("select XLXSCLQD_CLZL from XLXSCLQD where XLXSCLQD_XLXHID = 'MT-YJLV' and XLXSCLQD_XLGGID = '3×120'")));
+        }
+
+        /// <summary>The usage list's paste of quantities (tests/data/usagepaste.sql): a row that is no record pending
+        /// with the user is skipped, and its quantities do not fill the next row's blank columns.</summary>
+        [Fact]
+        public void PastedUsageOfASkippedRowStaysOutOfTheNextRow()
+        {
+            Func<int, int, string, string> cell = (row, column, value) => "<C Row=\"" + row + "\" Column=\"" + column + "\" Value=\"" + value + "\"/>";
+            string report = "<Report><Cells><Cc>"
+                + cell(2, 1, "UP-NONE") + cell(2, 2, "3×95") + cell(2, 3, "GB") + cell(2, 4, "0.6/1kV") + cell(2, 6, "7")
+                + cell(3, 1, "UP-YJV") + cell(3, 2, "3×95") + cell(3, 3, "GB") + cell(3, 4, "0.6/1kV") + cell(3, 7, "2")
+                + "</Cc></Cells></Report>";
+            string fields = "";
+            foreach (string[] f in new[] { new[] { "BBYS", Convert.ToBase64String(BraraRia.N_COMPRESS.ZlibCompress.CompressBytes(System.Text.Encoding.Default.GetBytes(report))) },
+                new[] { "ColumnCount", "7" }, new[] { "JGCZBID", "UPJG01" }, new[] { "JGCZBBBID", "1" }, new[] { "WPID", "0030" }, new[] { "CZBJLDW", "Kg/Km" } })
+                fields += "<input type=\"hidden\" name=\"" + f[0] + "\" value=\"" + f[1] + "\">";
+            SiteFixture.Response list = site.Get("CLYLList.aspx?UMID=100860014");
+            site.PostBack(new SiteFixture.Response { Status = list.Status, Url = list.Url, Body = list.Body.Replace("</form>", fields + "</form>") }, "");
+            Assert.Equal(0m, decimal.Parse(Scalar("select XLXSCLQD_SL01 from XLXSCLQD where XLXSCLQD_XLXHID = 'UP-YJV'")));
+            Assert.Equal(2m, decimal.Parse(Scalar("select XLXSCLQD_SL02 from XLXSCLQD where XLXSCLQD_XLXHID = 'UP-YJV'")));
         }
 
         [Fact]
