@@ -184,12 +184,12 @@ namespace BraraRia.CableSalesQuote.Tests
             Assert.Equal(1000m, decimal.Parse(Scalar("select xlxsbjdmx_bjje from xlxsbjdmx where xlxsbjdmx_bjdid = 'PWBJD00005' and xlxsbjdmx_xh = 1")));
         }
 
-        /// <summary>The material usage list's 指定结构尺重表 dialog: the filter typed (a table's id or name) leaves
-        /// that table in the list, and 确定 writes it on the quote's pending material lines.</summary>
+        /// <summary>The material usage list's 指定结构尺重表 dialog: the filter typed (a table's id or name, or a part
+        /// of it) leaves that table in the list, and 确定 writes it on the quote's pending material lines.</summary>
         [Fact]
         public void StructureFilterNarrowsTheTableTheDialogWrites()
         {
-            foreach (string[] c in new[] { new[] { "PWJG02", "PWJG02" }, new[] { "测试筛选另一尺重表", "PWJG03" } })
+            foreach (string[] c in new[] { new[] { "PWJG02", "PWJG02" }, new[] { "测试筛选另一尺重表", "PWJG03" }, new[] { "另一尺重", "PWJG03" } })
             {
                 Exec("update XLXSCLQD set XLXSCLQD_JGCZBID = null, XLXSCLQD_JGCZBBBID = null where XLXSCLQD_BJDID = 'PWBJD00012'");
                 SiteFixture.Response dialog = site.Get("CLYL_JGCZBInfo.aspx?p.BJDID=PWBJD00012&p.XLXHID=PW-CLYL&p.DYDJID=0.6%2f1kV&p.JGCZB=&UMID=100860014");
