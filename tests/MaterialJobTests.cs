@@ -4,7 +4,8 @@
 // from a quote's lines, the product revision and catalogue imports, a product's process steps and
 // their factor, the materials list's add-material menu, the import of materials from usage results, the
 // usage list's 整单提交 of a quote's usage records (tests/data/batchsubmit.sql), its paste of material quantities
-// (tests/data/usagepaste.sql), and a usage request's workflow
+// (tests/data/usagepaste.sql), the catalogue list with a comma in an item's specification
+// (tests/data/cataloguecomma.sql), and a usage request's workflow
 // sent on and back from its list, its card and its service (tests/data/usageflow.sql), sent back after it is
 // taken back (tests/data/pullbackreturn.sql), and its card's submit refused by the request's own check
 // (tests/data/usagecardsubmit.sql).
@@ -159,6 +160,16 @@ namespace BraraRia.CableSalesQuote.Tests
             Assert.Contains("ShowConfirm('是否清空已有记录重新导入？','ctl00_MasterLargeToolbar_btnDR'", asked.Body);
             SiteFixture.Response agreed = site.PostBack(Typed(asked, "txtInfo", "true"), "ctl00$MasterLargeToolbar$btnDR");
             Assert.Contains("BBYS_YSSJ.aspx", Regex.Unescape(agreed.Body));
+        }
+
+        /// <summary>The catalogue list (tests/data/cataloguecomma.sql) shows an item whose specification holds a comma
+        /// in its own row.</summary>
+        [Fact]
+        public void CatalogueListShowsAnItemWithACommaInItsSpecification()
+        {
+            SiteFixture.Response form = site.PostBack(site.Get("CPWLCLLYHZList.aspx"), "ctl00$btnStdQuery");
+            SiteFixture.Response list = site.PostBack(Typed(form, "cbxCPWLML", "CMML01"), "ctl00$btnStdQuery");
+            Assert.Contains("测试逗号电缆 3×95+1×50,铠装", WebUtility.HtmlDecode(list.Body));
         }
 
         [Fact]
