@@ -411,6 +411,8 @@ namespace BraraRia.CableSalesQuote
                             tsql.Add(") as JJYZZ_" + tjyz);
                         else if (yzlx.Equals("SX"))
                             tsql.Add(") as SXYZZ_" + tjyz);
+                        else
+                            tsql.Add(") as YZZ_" + tjyz);
                         tjyz = ds1.Tables[0].Rows[i]["XLXSTZYZ_TJYZID"].ToString().Trim();
                         yzlx = ds1.Tables[0].Rows[i]["XLXSTZYZ_JJFS"].ToString().Trim();
                         tsql.Add(",(");
@@ -425,6 +427,8 @@ namespace BraraRia.CableSalesQuote
                     tsql.Add(") as JJYZZ_" + tjyz);
                 else if (yzlx.Equals("SX"))
                     tsql.Add(") as SXYZZ_" + tjyz);
+                else
+                    tsql.Add(") as YZZ_" + tjyz);
                 tsql.Add(" from XLXSJGBYZZ0");
                 tsql.Add(" where XLXSJGBYZZ0_JGBID=:pJGBID ");
                 // The factor row is picked by the XH of the price-list detail that matches the
