@@ -340,6 +340,7 @@ namespace BraraRia.CableSalesQuote
                             else if (iJJFS.Equals("KD")) SQLTemp.Add(") as KDYZZ_" + iTjyzid);
                             else if (iJJFS.Equals("JJ")) SQLTemp.Add(") as JJYZZ_" + iTjyzid);
                             else if (iJJFS.Equals("SX")) SQLTemp.Add(") as SXYZZ_" + iTjyzid);
+                            else SQLTemp.Add(") as YZZ_" + iTjyzid);
                             iTjyzid = Mds.Tables[0].Rows[i]["XLXSTZYZ_TJYZID"].ToString().Trim();
                             iJJFS = Mds.Tables[0].Rows[i]["XLXSTZYZ_JJFS"].ToString().Trim();                            
                             SQLTemp.Add(",(");
@@ -350,6 +351,7 @@ namespace BraraRia.CableSalesQuote
                     else if (iJJFS.Equals("KD")) SQLTemp.Add(") as KDYZZ_" + iTjyzid);
                     else if (iJJFS.Equals("JJ")) SQLTemp.Add(") as JJYZZ_" + iTjyzid);
                     else if (iJJFS.Equals("SX")) SQLTemp.Add(") as SXYZZ_" + iTjyzid);
+                    else SQLTemp.Add(") as YZZ_" + iTjyzid);
                     SQLTemp.Add(" from XLXSJGBYZZ0");
                     SQLTemp.Add(" where XLXSJGBYZZ0_JGBID=:pJGBID ");
                     SQLTemp.Add(" ) a");
