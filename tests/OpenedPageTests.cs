@@ -80,6 +80,26 @@ namespace BraraRia.CableSalesQuote.Tests
         }
 
         [Fact]
+        public void FreightRuleSavedAfterAnotherProvinceIsPickedGoesToThatProvincesCity()
+        {
+            // tests/data/freightprovince.sql: 测试甲省 and 测试甲市 are picked, whose one county 测试甲区 the card picks,
+            // then 测试乙省, whose one city 测试乙市 the card picks; the method-1 rule is saved for 测试乙市, not 测试甲区.
+            const string clear = "delete from xlxsbjdqyfb where xlxsbjdqyfb_xzqhid in ('830102', '840100'); delete from xlxsbjdqyfzb where xlxsbjdqyfzb_xzqhid in ('830102', '840100')";
+            Scalar(clear);
+            try
+            {
+                SiteFixture.Response card = site.Get("BJYF_YJYZInfo.aspx?p.XLXSBJDQYFZB_YFJSFS=1&_action=ADD&UMID=100860071");
+                card = site.PostBack(Typed(card, "ctl00$MasterCenter$cbxKHSZDPRO", "830000"), "ctl00$MasterCenter$cbxKHSZDPRO");
+                card = site.PostBack(Typed(card, "ctl00$MasterCenter$cbxKHSZDCITY", "830100"), "ctl00$MasterCenter$cbxKHSZDCITY");
+                card = site.PostBack(Typed(card, "ctl00$MasterCenter$cbxKHSZDPRO", "840000"), "ctl00$MasterCenter$cbxKHSZDPRO");
+                card = Typed(Typed(Typed(card, "ctl00$MasterCenter$txtDQYFXX", "400"), Band(card, "T1", 2), "90"), Band(card, "T2", 2), "80");
+                site.PostBack(card, "ctl00$btnStdOK");
+                Assert.Equal("840100", Scalar("select string_agg(xlxsbjdqyfzb_xzqhid, ',') from xlxsbjdqyfzb where xlxsbjdqyfzb_xzqhid in ('830102', '840100')"));
+            }
+            finally { Scalar(clear); }
+        }
+
+        [Fact]
         public void RatesEditedFromTheQuotesFreightDialogKeepTheRegionsLowerLimit()
         {
             // The quote's freight dialog opens its region's rates (运价); the card shows the region's
