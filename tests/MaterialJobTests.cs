@@ -2,14 +2,16 @@
 // a market price converted at its material's VAT rate, the usage and cost query forms' size table
 // versions, the usage list's weight calculation, the size table's material matching, a usage request
 // from a quote's lines, the product revision and catalogue imports, a product's process steps and
-// their factor, the materials list's add-material menu, the import of materials from usage results, the
-// usage list's 整单提交 of a quote's usage records (tests/data/batchsubmit.sql), its paste of material quantities
-// (tests/data/usagepaste.sql), the catalogue list with a comma in an item's specification
-// (tests/data/cataloguecomma.sql), and a usage request's workflow
+// their factor, the materials list's add-material menu and its query form's size tables of a spec,
+// the import of materials from usage results, the usage list's 整单提交 of a quote's usage records
+// (tests/data/batchsubmit.sql), its paste of material quantities (tests/data/usagepaste.sql), the
+// catalogue list with a comma in an item's specification (tests/data/cataloguecomma.sql), and a usage
+// request's workflow
 // sent on and back from its list, its card and its service (tests/data/usageflow.sql), sent back after it is
 // taken back (tests/data/pullbackreturn.sql), and its card's submit refused by the request's own check
 // (tests/data/usagecardsubmit.sql).
 using System;
+using System.Linq;
 using System.Net;
 using System.Text.RegularExpressions;
 using BraraRia.N_MISPRO.Data;
@@ -189,6 +191,17 @@ namespace BraraRia.CableSalesQuote.Tests
                 Assert.Equal(150m, decimal.Parse(Scalar(value)));
             }
             finally { Exec("delete from XLXSBJDYZZA where XLXSBJDYZZA_JGBID = 'A0000001' and XLXSBJDYZZA_XLXHID = 'YJV'; update XLXSTZYZ set XLXSTZYZ_QYGYGXXD = 'N' where XLXSTZYZ_MXBH = 'BJD' and XLXSTZYZ_YZID = 'BJ11'"); }
+        }
+
+        [Fact]
+        public void SpecTypedWithATrailingCommaListsItsSizeTable()
+        {
+            // The materials list's query form: model MT-KVV and its spec typed as "4×2.5," (one spec and a comma)
+            // offer the size table of that spec, MTJG03.
+            SiteFixture.Response form = site.PostBack(site.Get("CLQDList.aspx"), "ctl00$btnStdQuery");
+            form = site.PostBack(Typed(Typed(form, "txtXLXHID", "MT-KVV"), "txtXLGGID", "4×2.5,"), "ctl00$MasterCenter$txtXLGGID");
+            string tables = Regex.Match(form.Body, "<select[^>]*name=\"[^\"]*cbxJGCZB\"[^>]*>(.*?)</select>", RegexOptions.Singleline).Groups[1].Value;
+            Assert.Equal("MTJG03|1", string.Join(",", Regex.Matches(tables, "<option[^>]*value=\"([^\"]+)\"").Cast<Match>().Select(m => m.Groups[1].Value)));
         }
 
         [Fact]
