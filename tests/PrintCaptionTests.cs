@@ -1,6 +1,7 @@
 // Captions of fields and prints (records in tests/data/printcaption.sql): a column or label shows the
 // caption the program gives its field, a bill's print titles its columns as the card names them and
-// leaves out the fields nothing names, and the buttons the code clicks by script are not drawn.
+// leaves out the fields nothing names, a catalogue rule card's print shows its factor's four values, and
+// the buttons the code clicks by script are not drawn.
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -34,6 +35,17 @@ namespace BraraRia.CableSalesQuote.Tests
             Assert.Contains(cell, printed);
             // No column is titled with a field name (RNUM, XLXSBJDMX_BJSXRQS, BJ01_TJDH, BJ02 ...).
             Assert.DoesNotMatch("<th>[A-Z][A-Z0-9_]*</th>", printed);
+        }
+
+        [Fact]
+        public void CatalogueRuleCardPrintsItsFactorsFourValues()
+        {
+            // The rule C record of tests/data/tzyzbj.sql: factor BJ13 of catalogue T9, sections 900～999, at 5 (产品目录)
+            // and 1 (软导体, 屏蔽, 耐火).
+            string printed = site.PostBack(site.Get("TZYZBJCInfo.aspx?p.XLXSBJDYZZC_JGBID=C0000001&p.XLXSBJDYZZC_BJDID=&p.XLXSBJDYZZC_CPMLID=T9"
+                + "&p.XLXSBJDYZZC_ZXJMSX=999&p.XLXSBJDYZZC_ZXJMXX=900&p.XLXSBJDYZZC_YZID=BJ13&p.TJYZList=BJ13%7C&UMID=100860072&_action=View"), "ctl00$btnStdPrint").Body;
+            Assert.Contains("规则C调价因子(CPML)", printed);
+            Assert.Contains("5.0000", printed);
         }
 
         [Theory]
