@@ -384,6 +384,7 @@ namespace BraraRia.CableSalesQuote
                         if (Confirm.GetValue("IsQD").Trim().Equals(""))
                         {
                             Confirm.Ask("IsQD");
+                            dberp.RollbackTrans();
                             return;
                         }
                         else
@@ -391,6 +392,7 @@ namespace BraraRia.CableSalesQuote
                             if (Confirm.GetValue("IsQD").Trim().Equals("N"))
                             {
                                 Confirm.Clear();
+                                dberp.RollbackTrans();
                                 return;
                             }
                             else if (Confirm.GetValue("IsQD").Trim().Equals("Y"))
@@ -492,6 +494,7 @@ namespace BraraRia.CableSalesQuote
                         if (Confirm.GetValue("IsQD").Trim().Equals(""))
                         {
                             Confirm.Ask("IsQD");
+                            dberp.RollbackTrans();
                             return;
                         }
                         else
@@ -499,6 +502,7 @@ namespace BraraRia.CableSalesQuote
                             if (Confirm.GetValue("IsQD").Trim().Equals("N"))
                             {
                                 Confirm.Clear();
+                                dberp.RollbackTrans();
                                 return;
                             }
                             else if (Confirm.GetValue("IsQD").Trim().Equals("Y"))
