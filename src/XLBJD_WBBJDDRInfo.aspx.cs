@@ -284,8 +284,8 @@ namespace BraraRia.CableSalesQuote
         private string GetConnString(string sPath)
         {
             string aConnStr;
-            // Jet 4.0 opens only XLS and is used on 32-bit. ACE 12.0 is used otherwise. Both use
-            // the "Excel 8.0" extended property here.
+            // Jet 4.0 opens only XLS and is used on 32-bit. ACE 12.0 is used otherwise, with the
+            // "Excel 12.0" extended property, which also reads XLSX.
             if (AppRuntime.BitType == AppBitType.B32)
             {
                 aConnStr = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + sPath +
@@ -294,7 +294,7 @@ namespace BraraRia.CableSalesQuote
             else
             {
                 aConnStr = "Provider=Microsoft.ACE.OLEDB.12.0;Data Source=" + sPath +
-                    ";Extended Properties=Excel 8.0;";
+                    ";Extended Properties=Excel 12.0;";
             }
             return aConnStr;
         }
