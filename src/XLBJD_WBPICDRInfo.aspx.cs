@@ -308,9 +308,8 @@ namespace BraraRia.CableSalesQuote
             }
             else
             {
-                // The Excel 8.0 property is also used here, even though the file saved above is
-                // .xlsx.
-                connectionString = "Provider=Microsoft.ACE.OLEDB.12.0;Data Source=" + sFilePath + ";Extended Properties=Excel 8.0;";
+                // ACE opens the file as Excel 12.0, which reads the .xlsx saved above.
+                connectionString = "Provider=Microsoft.ACE.OLEDB.12.0;Data Source=" + sFilePath + ";Extended Properties=Excel 12.0;";
             }
             OleDbConnection conn = new OleDbConnection(connectionString);
             conn.Open();
