@@ -388,15 +388,15 @@ namespace BraraRia.CableSalesQuote
         private string GetConnString(string sPath)
         {
             string conn;
-            // The Jet provider exists only for 32-bit processes. 64-bit processes need ACE. Both
-            // use the Excel 8.0 extended property.
+            // The Jet provider exists only for 32-bit processes. 64-bit processes need ACE. Jet
+            // uses the Excel 8.0 extended property, ACE Excel 12.0, which also reads XLSX.
             if (AppRuntime.BitType == AppBitType.X86)
             {
                 conn = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + sPath + ";Extended Properties=Excel 8.0;";
             }
             else
             {
-                conn = "Provider=Microsoft.ACE.OLEDB.12.0;Data Source=" + sPath + ";Extended Properties=Excel 8.0;";
+                conn = "Provider=Microsoft.ACE.OLEDB.12.0;Data Source=" + sPath + ";Extended Properties=Excel 12.0;";
             }
 
             return conn;
