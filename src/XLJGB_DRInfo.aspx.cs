@@ -291,13 +291,13 @@ namespace BraraRia.CableSalesQuote
             string strConn;
             if (AppRuntime.BitType == AppBitType.Bit_32)
             {
-                // Both builds open the file as Excel 8.0 through OLE DB. Only the provider differs
-                // with the process bitness.
+                // The 32-bit build opens the file as Excel 8.0 through Jet, the 64-bit build as
+                // Excel 12.0 through ACE, which also reads XLSX.
                 strConn = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + sPath + ";Extended Properties=Excel 8.0;";
             }
             else
             {
-                strConn = "Provider=Microsoft.ACE.OLEDB.12.0;Data Source=" + sPath + ";Extended Properties=Excel 8.0;";
+                strConn = "Provider=Microsoft.ACE.OLEDB.12.0;Data Source=" + sPath + ";Extended Properties=Excel 12.0;";
             }
             return strConn;
         }
