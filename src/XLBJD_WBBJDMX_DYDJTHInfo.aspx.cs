@@ -175,7 +175,7 @@ namespace BraraRia.CableSalesQuote
 
         override protected void AfterSave(BraraRia.N_MISPRO.Data.TDatabase db, ref bool ActionIsDone)
         {
-            base.BeforeSave(db, ref ActionIsDone);
+            base.AfterSave(db, ref ActionIsDone);
         }
 
         override protected bool Master_AfterSaveAction(object sender, EventArgs e)
