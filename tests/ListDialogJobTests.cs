@@ -1,6 +1,9 @@
-// Jobs a list starts: its attach, a configuration card it opens, a price table import it opens (tests/data/zlistdialog.sql).
+// Jobs a list starts: its attach, a configuration card it opens, a price table import it opens (tests/data/zlistdialog.sql),
+// the lines pasted into a price list (tests/data/zpricepaste.sql).
 using System.Data;
 using System.IO;
+using System.Net;
+using System.Text;
 using BraraRia.N_MISPRO.Data;
 using Xunit;
 using static BraraRia.CableSalesQuote.Tests.SiteFixture;
@@ -52,6 +55,25 @@ namespace BraraRia.CableSalesQuote.Tests
             SiteFixture.Response done = site.PostBack(site.Get(dialog), "ctl00$MasterLargeToolbar$ImportButton", "", "ctl00$MasterCenter$fupdPost", "prices.xls", File.ReadAllBytes(path));
             Assert.Contains("导入完成", Messages(done));
             Assert.Equal("DD-KVV 4×2.5 Km", Scalar("select XLXSJGBMX_XLXHID||' '||XLXSJGBMX_XLGGID||' '||XLXSJGBMX_JLDW from XLXSJGBMX where XLXSJGBMX_JGBID = 'S1JGB001'"));
+        }
+
+        [Fact]
+        public void PastedPriceLineWithoutUnitOrPricesTakesTheQuoteUnitAndNoPrice()
+        {
+            // The report window hands the pasted rows on as cells; a row that ends early has no cells
+            // for its unit and prices. Row 2 is a full line, row 3 gives model, spec, standard and voltage only.
+            var xml = new StringBuilder("<Report><Cells><Style>");
+            string[][] rows = { new[] { "M4-KVV", "3*4", "GB", "0.6/1kV", "M", "10", "9" }, new[] { "M4-KVV", "3*6", "GB", "0.6/1kV" } };
+            for (int r = 0; r < rows.Length; r++)
+                for (int c = 0; c < rows[r].Length; c++)
+                    xml.AppendFormat("<Cell Row=\"{0}\" Column=\"{1}\" Value=\"{2}\"/>", r + 2, c + 1, rows[r][c]);
+            xml.Append("</Style></Cells></Report>");
+            string report = System.Convert.ToBase64String(BraraRia.N_COMPRESS.ZlibCompress.CompressBytes(Encoding.Default.GetBytes(xml.ToString())));
+            site.Send(site.BaseUrl + "XLJGB_JGBMXList.aspx?p.JGBID=M4JGB001&p.MXBH=JGB&UMID=100860001",
+                "BBYS=" + WebUtility.UrlEncode(report) + "&JGBID=M4JGB001&JGCIDS=&BJU003=Km&sDefaultXLBZID=GB&YXQS=2026-12-14&YXQZ=");
+            Assert.Equal("M", Scalar("select XLXSJGBMX_JLDW from XLXSJGBMX where XLXSJGBMX_JGBID = 'M4JGB001' and XLXSJGBMX_XLGGID like '3_4'"));
+            Assert.Equal("Km|0|0|0|0", Scalar("select XLXSJGBMX_JLDW||'|'||XLXSJGBMX_HSJJ::float8||'|'||XLXSJGBMX_WSJJ::float8||'|'||XLXSJGBMX_HSBJ::float8||'|'||XLXSJGBMX_WSBJ::float8"
+                + " from XLXSJGBMX where XLXSJGBMX_JGBID = 'M4JGB001' and XLXSJGBMX_XLGGID like '3_6'"));
         }
     }
 }
