@@ -1077,6 +1077,27 @@ namespace BraraRia.CableSalesQuote
             {
                 sql.Add(" and " + CMISproDataBase.GetWhereEqual("XLXSJGBYZZ9_YZID", sYZIDList));
             }        
+            if (!string.IsNullOrEmpty(CurQueryEntity.FieldByName("CLYLZDDH").Value.Trim()))
+            {
+                sql.Add(" and exists(select 1 from XLXSBJYLZDMX where XLXSBJYLZDMX_SQDH = :pSQDH and XLXSBJYLZDMX_XLXHID = XLXSJGBYZZ9_XLXHID "
+                    + " and XLXSBJYLZDMX_DYDJID = case when isnull(XLXSJGBYZZ9_DYDJID,' ') = ' ' then XLXSBJYLZDMX_DYDJID else XLXSJGBYZZ9_DYDJID end) ");
+                sql.ParamByName("pSQDH").Value = CurQueryEntity.FieldByName("CLYLZDDH").Value.Trim();
+            }
+            if (!CurQueryEntity.FieldByName("CPMLID").Value.Equals(""))
+            {
+                string sCPMLExpr = " isnull((select max(XLXSCPML_CPMLID) from XLXSCPML where XLXSCPML_CPMLID = isnull("
+                    + "(select max(AA.XLXSBJTJXHML_CPMLID) from XLXSBJTJXHML AA where AA.XLXSBJTJXHML_XLXHID = XLXSJGBYZZ9_XLXHID and AA.XLXSBJTJXHML_DYDJID = isnull(XLXSJGBYZZ9_DYDJID, ' ')),"
+                    + "(select max(BB.XLXSBJTJXHML_CPMLID) from XLXSBJTJXHML BB where BB.XLXSBJTJXHML_XLXHID = XLXSJGBYZZ9_XLXHID and BB.XLXSBJTJXHML_DYDJID = ' '))),' ') ";
+                if (CurQueryEntity.FieldByName("CPMLID").Value.Equals("空"))
+                {
+                    sql.Add(" and" + sCPMLExpr + "= ' ' ");
+                }
+                else
+                {
+                    sql.Add(" and" + sCPMLExpr + "= :pCPMLID ");
+                    sql.ParamByName("pCPMLID").Value = CurQueryEntity.FieldByName("CPMLID").Value;
+                }
+            }
             db.ExecSQL(sql);
             moduleGV_PageIndexChanging(null, null);
         }
