@@ -4,7 +4,8 @@
 // request copied from the list keeps its extra information, a quote ended by its 报价反馈 opens by the list's 修改
 // without 保存 and with its inputs disabled (新增 on its card starts a quote that may be saved), 新增
 // and 复制 on a request edited from its list start new requests, a factor expansion copied from
-// its list keeps its factor, 复制 on an edited freight catalogue's or material's card and 新增 on a
+// its list keeps its factor, a section range copied from its list is checked against its source,
+// 复制 on an edited freight catalogue's or material's card and 新增 on a
 // card opened for a freight row or a quote, or on a rule card the list's 新增 opened once it is
 // saved, start as the list's do, 复制 right after a 保存 on such a rule card copies the saved rule, a
 // market price is edited twice the same day, a quote material's price is changed four times the same
@@ -350,6 +351,21 @@ namespace BraraRia.CableSalesQuote.Tests
                 Assert.Equal("PW-YJV22", Scalar("select TJYZJDKCB_KCHXLXHID from TJYZJDKCB where " + Row));
             }
             finally { Scalar("delete from TJYZJDKCB where " + Row); }
+        }
+
+        [Fact]
+        public void SectionRangeCopiedFromItsListIsCheckedAgainstItsSource()
+        {
+            // tests/data/tzyzjj.sql: TZJJ-YJV 0.6/1kV of table 40000001 covers sections 0～240; its copy
+            // for 0～120 overlaps it. The copy was checked as an edit of the source and saved.
+            const string Row = "from XLXSJGBYZZ4 where XLXSJGBYZZ4_JGBID = '40000001' and XLXSJGBYZZ4_XLXHID = 'TZJJ-YJV' and XLXSJGBYZZ4_ZXJMSX = 120";
+            try
+            {
+                SiteFixture.Response copy = site.PostBack(ListWithRow("TZYZJJ4List.aspx?p.JGBID=40000001&UMID=100860047", "XLXHID=TZJJ-YJV&"), "ctl00$btnCopy");
+                Assert.Contains("有交集", Messages(site.PostBack(Typed(copy, "txtZXJMSX", "120"), "ctl00$btnStdSave")));
+                Assert.Equal("0", Scalar("select count(*) " + Row));
+            }
+            finally { Scalar("delete " + Row); }
         }
 
         [Fact]
