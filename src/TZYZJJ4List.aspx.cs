@@ -1052,27 +1052,27 @@ namespace BraraRia.CableSalesQuote
                                 }
                                 if (!string.IsNullOrEmpty(CurQueryEntity.FieldByName("XLJGID").Value.Trim()))
                                 {
-                                    sql.Add(" and XXJGID like :pXLJGID ");
+                                    sql.Add(" and ' ' like :pXLJGID ");
                                     sql.ParamByName("pXLJGID").Value = "%" + CurQueryEntity.FieldByName("XLJGID").Value.Trim() + "%";
                                 }
                                 if (CurQueryEntity.FieldByName("ZXJMSDY").Value.ToString().Trim() != "0" && CurQueryEntity.FieldByName("ZXJMSDY").Value.ToString().Trim() != "")
                                 {
-                                    sql.Add(" and ZXJMXX >= :pZXJMSDY ");
+                                    sql.Add(" and convert(float,0) >= :pZXJMSDY ");
                                     sql.ParamByName("pZXJMSDY").Value = CurQueryEntity.FieldByName("ZXJMSDY").Value.Trim();
                                 }
                                 if (CurQueryEntity.FieldByName("ZXJMSXY").Value.ToString().Trim() != "0" && CurQueryEntity.FieldByName("ZXJMSXY").Value.ToString().Trim() != "")
                                 {
-                                    sql.Add(" and ZXJMXX <= :pZXJMSXY ");
+                                    sql.Add(" and convert(float,0) <= :pZXJMSXY ");
                                     sql.ParamByName("pZXJMSXY").Value = CurQueryEntity.FieldByName("ZXJMSXY").Value.Trim();
                                 }
                                 if (CurQueryEntity.FieldByName("ZXJMZDY").Value.ToString().Trim() != "0" && CurQueryEntity.FieldByName("ZXJMZDY").Value.ToString().Trim() != "")
                                 {
-                                    sql.Add(" and ZXJMSX >= :pZXJMZDY ");
+                                    sql.Add(" and convert(float,0) >= :pZXJMZDY ");
                                     sql.ParamByName("pZXJMZDY").Value = CurQueryEntity.FieldByName("ZXJMZDY").Value.Trim();
                                 }
                                 if (CurQueryEntity.FieldByName("ZXJMZXY").Value.ToString().Trim() != "0" && CurQueryEntity.FieldByName("ZXJMZXY").Value.ToString().Trim() != "")
                                 {
-                                    sql.Add(" and ZXJMSX <= :pZXJMZXY ");
+                                    sql.Add(" and convert(float,0) <= :pZXJMZXY ");
                                     sql.ParamByName("pZXJMZXY").Value = CurQueryEntity.FieldByName("ZXJMZXY").Value.Trim();
                                 }
                                 if (!CurQueryEntity.FieldByName("CPMLID").Value.Equals(""))
