@@ -1108,7 +1108,7 @@ namespace BraraRia.CableSalesQuote
                                 //先补齐缺少该因子的记录，再按条件更新
                                 sql.Clear();
                                 sql.Add("insert into XLXSJGBYZZ4(XLXSJGBYZZ4_JGBID,XLXSJGBYZZ4_XLXHID,XLXSJGBYZZ4_DYDJID,XLXSJGBYZZ4_XXJGID,XLXSJGBYZZ4_ZXJMSX,XLXSJGBYZZ4_ZXJMXX,XLXSJGBYZZ4_YZID,XLXSJGBYZZ4_YZZ,XLXSJGBYZZ4_WHR,XLXSJGBYZZ4_WHRID,XLXSJGBYZZ4_WHSJ)");
-                                sql.Add(" select :pJGBID,a.XLXSJGBYZZ4_XLXHID, a.XLXSJGBYZZ4_DYDJID, a.XLXSJGBYZZ4_XXJGID, a.XLXSJGBYZZ4_ZXJMSX,a.XLXSJGBYZZ4_ZXJMXX,:pYZID,0,:pWHR,:pWHRID,:pWHSJ ");
+                                sql.Add(" select distinct :pJGBID,a.XLXSJGBYZZ4_XLXHID, a.XLXSJGBYZZ4_DYDJID, a.XLXSJGBYZZ4_XXJGID, a.XLXSJGBYZZ4_ZXJMSX,a.XLXSJGBYZZ4_ZXJMXX,:pYZID,0,:pWHR,:pWHRID,:pWHSJ ");
                                 sql.Add(" from XLXSJGBYZZ4 a");
                                 sql.Add(" where a.XLXSJGBYZZ4_JGBID = :pJGBID ");
                                 sql.Add("   and a.XLXSJGBYZZ4_YZID<>:pYZID");
