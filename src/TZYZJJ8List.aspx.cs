@@ -1110,7 +1110,7 @@ namespace BraraRia.CableSalesQuote
                             // this factor if it lacks one. The update below can then reach all of
                             // them.
                             SQL.Add("insert into XLXSJGBYZZ8(XLXSJGBYZZ8_JGBID,XLXSJGBYZZ8_XLXHID,XLXSJGBYZZ8_XLGGID,XLXSJGBYZZ8_XLBZID,XLXSJGBYZZ8_DYDJID,XLXSJGBYZZ8_YZID,XLXSJGBYZZ8_YZZ,XLXSJGBYZZ8_WHR,XLXSJGBYZZ8_WHRID,XLXSJGBYZZ8_WHSJ)");
-                            SQL.Add(" select :pJGBID,a.XLXSJGBYZZ8_XLXHID, a.XLXSJGBYZZ8_XLGGID, a.XLXSJGBYZZ8_XLBZID, a.XLXSJGBYZZ8_DYDJID,:pYZID,0, :pWHR,:pWHRID,:pWHSJ ");
+                            SQL.Add(" select distinct :pJGBID,a.XLXSJGBYZZ8_XLXHID, a.XLXSJGBYZZ8_XLGGID, a.XLXSJGBYZZ8_XLBZID, a.XLXSJGBYZZ8_DYDJID,:pYZID,0, :pWHR,:pWHRID,:pWHSJ ");
                             SQL.Add(" from XLXSJGBYZZ8 a");
                             SQL.Add(" where a.XLXSJGBYZZ8_JGBID = :pJGBID ");
                             SQL.Add("   and a.XLXSJGBYZZ8_YZID<>:pYZID");
