@@ -889,7 +889,7 @@ namespace BraraRia.CableSalesQuote
                                 //插入相同型号规格电压等级的数据
                                 sql1.Clear();
                                 sql1.Add("insert into XLXSJGBYZZ9(XLXSJGBYZZ9_JGBID,XLXSJGBYZZ9_XLXHID,XLXSJGBYZZ9_XLGGID,XLXSJGBYZZ9_DYDJID,XLXSJGBYZZ9_YZID,XLXSJGBYZZ9_YZZ,XLXSJGBYZZ9_WHR,XLXSJGBYZZ9_WHRID,XLXSJGBYZZ9_WHSJ)");
-                                sql1.Add(" select :pJGBID,a.XLXSJGBYZZ9_XLXHID, a.XLXSJGBYZZ9_XLGGID, a.XLXSJGBYZZ9_DYDJID, :pYZID,0,:pWHR,:pWHRID,:pWHSJ ");
+                                sql1.Add(" select distinct :pJGBID,a.XLXSJGBYZZ9_XLXHID, a.XLXSJGBYZZ9_XLGGID, a.XLXSJGBYZZ9_DYDJID, :pYZID,0,:pWHR,:pWHRID,:pWHSJ ");
                                 sql1.Add(" from XLXSJGBYZZ9 a");
                                 sql1.Add(" where a.XLXSJGBYZZ9_JGBID = :pJGBID ");
                                 sql1.Add("   and a.XLXSJGBYZZ9_YZID<>:pYZID");
