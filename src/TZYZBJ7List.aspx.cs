@@ -1506,6 +1506,12 @@ namespace BraraRia.CableSalesQuote
                     tSql.ParamByName("pZXJMZXY").Value = base.CurQueryEntity.FieldByName("ZXJMZXY").Value.Trim();
                 }
 
+                if (!string.IsNullOrEmpty(CurQueryEntity.FieldByName("CLYLZDDH").Value.Trim()))
+                {
+                    tSql.Add(" and exists(select 1 from XLXSBJYLZDMX where XLXSBJYLZDMX_SQDH = :pSQDH and XLXSBJYLZDMX_XLXHID = XLXSBJDYZZ7_XLXHID "
+                        + " and XLXSBJYLZDMX_DYDJID = case when isnull(XLXSBJDYZZ7_DYDJID,' ') = ' ' then XLXSBJYLZDMX_DYDJID else XLXSBJDYZZ7_DYDJID end) ");
+                    tSql.ParamByName("pSQDH").Value = CurQueryEntity.FieldByName("CLYLZDDH").Value.Trim();
+                }
                 if (!CurQueryEntity.FieldByName("CPMLID").Value.Equals(""))
                 {
                     if (CurQueryEntity.FieldByName("CPMLID").Value.Equals("空"))
