@@ -1,5 +1,5 @@
 // Stand-in for the server's regional settings: the program is run on a Chinese server (culture
-// zh-CN, short date yyyy-MM-dd), and its pages split DateTime.ToShortDateString() at '-'.
+// zh-CN, short date yyyy-MM-dd), and its pages write DateTime.ToShortDateString() into SQL text.
 // A host setting, not program logic: each request runs in the culture Web.config names
 // (<globalization culture="zh-CN">) with the short date pattern such a server shows; pages are
 // served with their charset (utf-8).
