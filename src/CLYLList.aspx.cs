@@ -1208,7 +1208,7 @@ namespace BraraRia.CableSalesQuote
                 return;
             }
 
-            if (!(lsWFAWAITER[0].Contains(tSession.UserId)))
+            if (!(lsWFAWAITER[0].Contains("," + tSession.UserId + ",")))
             {
                 ShowMessage("非待您处理的记录，无法整单提交！");
                 return;
