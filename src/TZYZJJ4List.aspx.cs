@@ -1052,27 +1052,27 @@ namespace BraraRia.CableSalesQuote
                                 }
                                 if (!string.IsNullOrEmpty(CurQueryEntity.FieldByName("XLJGID").Value.Trim()))
                                 {
-                                    sql.Add(" and XXJGID like :pXLJGID ");
+                                    sql.Add(" and ' ' like :pXLJGID ");
                                     sql.ParamByName("pXLJGID").Value = "%" + CurQueryEntity.FieldByName("XLJGID").Value.Trim() + "%";
                                 }
                                 if (CurQueryEntity.FieldByName("ZXJMSDY").Value.ToString().Trim() != "0" && CurQueryEntity.FieldByName("ZXJMSDY").Value.ToString().Trim() != "")
                                 {
-                                    sql.Add(" and ZXJMXX >= :pZXJMSDY ");
+                                    sql.Add(" and convert(float,0) >= :pZXJMSDY ");
                                     sql.ParamByName("pZXJMSDY").Value = CurQueryEntity.FieldByName("ZXJMSDY").Value.Trim();
                                 }
                                 if (CurQueryEntity.FieldByName("ZXJMSXY").Value.ToString().Trim() != "0" && CurQueryEntity.FieldByName("ZXJMSXY").Value.ToString().Trim() != "")
                                 {
-                                    sql.Add(" and ZXJMXX <= :pZXJMSXY ");
+                                    sql.Add(" and convert(float,0) <= :pZXJMSXY ");
                                     sql.ParamByName("pZXJMSXY").Value = CurQueryEntity.FieldByName("ZXJMSXY").Value.Trim();
                                 }
                                 if (CurQueryEntity.FieldByName("ZXJMZDY").Value.ToString().Trim() != "0" && CurQueryEntity.FieldByName("ZXJMZDY").Value.ToString().Trim() != "")
                                 {
-                                    sql.Add(" and ZXJMSX >= :pZXJMZDY ");
+                                    sql.Add(" and convert(float,0) >= :pZXJMZDY ");
                                     sql.ParamByName("pZXJMZDY").Value = CurQueryEntity.FieldByName("ZXJMZDY").Value.Trim();
                                 }
                                 if (CurQueryEntity.FieldByName("ZXJMZXY").Value.ToString().Trim() != "0" && CurQueryEntity.FieldByName("ZXJMZXY").Value.ToString().Trim() != "")
                                 {
-                                    sql.Add(" and ZXJMSX <= :pZXJMZXY ");
+                                    sql.Add(" and convert(float,0) <= :pZXJMZXY ");
                                     sql.ParamByName("pZXJMZXY").Value = CurQueryEntity.FieldByName("ZXJMZXY").Value.Trim();
                                 }
                                 if (!CurQueryEntity.FieldByName("CPMLID").Value.Equals(""))
@@ -1108,7 +1108,7 @@ namespace BraraRia.CableSalesQuote
                                 //先补齐缺少该因子的记录，再按条件更新
                                 sql.Clear();
                                 sql.Add("insert into XLXSJGBYZZ4(XLXSJGBYZZ4_JGBID,XLXSJGBYZZ4_XLXHID,XLXSJGBYZZ4_DYDJID,XLXSJGBYZZ4_XXJGID,XLXSJGBYZZ4_ZXJMSX,XLXSJGBYZZ4_ZXJMXX,XLXSJGBYZZ4_YZID,XLXSJGBYZZ4_YZZ,XLXSJGBYZZ4_WHR,XLXSJGBYZZ4_WHRID,XLXSJGBYZZ4_WHSJ)");
-                                sql.Add(" select :pJGBID,a.XLXSJGBYZZ4_XLXHID, a.XLXSJGBYZZ4_DYDJID, a.XLXSJGBYZZ4_XXJGID, a.XLXSJGBYZZ4_ZXJMSX,a.XLXSJGBYZZ4_ZXJMXX,:pYZID,0,:pWHR,:pWHRID,:pWHSJ ");
+                                sql.Add(" select distinct :pJGBID,a.XLXSJGBYZZ4_XLXHID, a.XLXSJGBYZZ4_DYDJID, a.XLXSJGBYZZ4_XXJGID, a.XLXSJGBYZZ4_ZXJMSX,a.XLXSJGBYZZ4_ZXJMXX,:pYZID,0,:pWHR,:pWHRID,:pWHSJ ");
                                 sql.Add(" from XLXSJGBYZZ4 a");
                                 sql.Add(" where a.XLXSJGBYZZ4_JGBID = :pJGBID ");
                                 sql.Add("   and a.XLXSJGBYZZ4_YZID<>:pYZID");
@@ -1420,6 +1420,27 @@ namespace BraraRia.CableSalesQuote
                     sql.ParamByName("pZXJMZXY").Value = CurQueryEntity.FieldByName("ZXJMZXY").Value.Trim();
                 }
 
+                if (!string.IsNullOrEmpty(CurQueryEntity.FieldByName("CLYLZDDH").Value.Trim()))
+                {
+                    sql.Add(" and exists(select 1 from XLXSBJYLZDMX where XLXSBJYLZDMX_SQDH = :pSQDH and XLXSBJYLZDMX_XLXHID = XLXSJGBYZZ4_XLXHID "
+                        + " and XLXSBJYLZDMX_DYDJID = case when isnull(XLXSJGBYZZ4_DYDJID,' ') = ' ' then XLXSBJYLZDMX_DYDJID else XLXSJGBYZZ4_DYDJID end) ");
+                    sql.ParamByName("pSQDH").Value = CurQueryEntity.FieldByName("CLYLZDDH").Value.Trim();
+                }
+                if (!CurQueryEntity.FieldByName("CPMLID").Value.Equals(""))
+                {
+                    string sCPMLExpr = " isnull((select max(XLXSCPML_CPMLID) from XLXSCPML where XLXSCPML_CPMLID = isnull("
+                        + "(select max(AA.XLXSBJTJXHML_CPMLID) from XLXSBJTJXHML AA where AA.XLXSBJTJXHML_XLXHID = XLXSJGBYZZ4_XLXHID and AA.XLXSBJTJXHML_DYDJID = isnull(XLXSJGBYZZ4_DYDJID, ' ')),"
+                        + "(select max(BB.XLXSBJTJXHML_CPMLID) from XLXSBJTJXHML BB where BB.XLXSBJTJXHML_XLXHID = XLXSJGBYZZ4_XLXHID and BB.XLXSBJTJXHML_DYDJID = ' '))),' ') ";
+                    if (CurQueryEntity.FieldByName("CPMLID").Value.Equals("空"))
+                    {
+                        sql.Add(" and" + sCPMLExpr + "= ' ' ");
+                    }
+                    else
+                    {
+                        sql.Add(" and" + sCPMLExpr + "= :pCPMLID ");
+                        sql.ParamByName("pCPMLID").Value = CurQueryEntity.FieldByName("CPMLID").Value;
+                    }
+                }
                 db.ExecSQL(sql);
 
                 moduleGV_PageIndexChanging(null, null);

@@ -889,7 +889,7 @@ namespace BraraRia.CableSalesQuote
                                 //插入相同型号规格电压等级的数据
                                 sql1.Clear();
                                 sql1.Add("insert into XLXSJGBYZZ9(XLXSJGBYZZ9_JGBID,XLXSJGBYZZ9_XLXHID,XLXSJGBYZZ9_XLGGID,XLXSJGBYZZ9_DYDJID,XLXSJGBYZZ9_YZID,XLXSJGBYZZ9_YZZ,XLXSJGBYZZ9_WHR,XLXSJGBYZZ9_WHRID,XLXSJGBYZZ9_WHSJ)");
-                                sql1.Add(" select :pJGBID,a.XLXSJGBYZZ9_XLXHID, a.XLXSJGBYZZ9_XLGGID, a.XLXSJGBYZZ9_DYDJID, :pYZID,0,:pWHR,:pWHRID,:pWHSJ ");
+                                sql1.Add(" select distinct :pJGBID,a.XLXSJGBYZZ9_XLXHID, a.XLXSJGBYZZ9_XLGGID, a.XLXSJGBYZZ9_DYDJID, :pYZID,0,:pWHR,:pWHRID,:pWHSJ ");
                                 sql1.Add(" from XLXSJGBYZZ9 a");
                                 sql1.Add(" where a.XLXSJGBYZZ9_JGBID = :pJGBID ");
                                 sql1.Add("   and a.XLXSJGBYZZ9_YZID<>:pYZID");
@@ -1077,6 +1077,27 @@ namespace BraraRia.CableSalesQuote
             {
                 sql.Add(" and " + CMISproDataBase.GetWhereEqual("XLXSJGBYZZ9_YZID", sYZIDList));
             }        
+            if (!string.IsNullOrEmpty(CurQueryEntity.FieldByName("CLYLZDDH").Value.Trim()))
+            {
+                sql.Add(" and exists(select 1 from XLXSBJYLZDMX where XLXSBJYLZDMX_SQDH = :pSQDH and XLXSBJYLZDMX_XLXHID = XLXSJGBYZZ9_XLXHID "
+                    + " and XLXSBJYLZDMX_DYDJID = case when isnull(XLXSJGBYZZ9_DYDJID,' ') = ' ' then XLXSBJYLZDMX_DYDJID else XLXSJGBYZZ9_DYDJID end) ");
+                sql.ParamByName("pSQDH").Value = CurQueryEntity.FieldByName("CLYLZDDH").Value.Trim();
+            }
+            if (!CurQueryEntity.FieldByName("CPMLID").Value.Equals(""))
+            {
+                string sCPMLExpr = " isnull((select max(XLXSCPML_CPMLID) from XLXSCPML where XLXSCPML_CPMLID = isnull("
+                    + "(select max(AA.XLXSBJTJXHML_CPMLID) from XLXSBJTJXHML AA where AA.XLXSBJTJXHML_XLXHID = XLXSJGBYZZ9_XLXHID and AA.XLXSBJTJXHML_DYDJID = isnull(XLXSJGBYZZ9_DYDJID, ' ')),"
+                    + "(select max(BB.XLXSBJTJXHML_CPMLID) from XLXSBJTJXHML BB where BB.XLXSBJTJXHML_XLXHID = XLXSJGBYZZ9_XLXHID and BB.XLXSBJTJXHML_DYDJID = ' '))),' ') ";
+                if (CurQueryEntity.FieldByName("CPMLID").Value.Equals("空"))
+                {
+                    sql.Add(" and" + sCPMLExpr + "= ' ' ");
+                }
+                else
+                {
+                    sql.Add(" and" + sCPMLExpr + "= :pCPMLID ");
+                    sql.ParamByName("pCPMLID").Value = CurQueryEntity.FieldByName("CPMLID").Value;
+                }
+            }
             db.ExecSQL(sql);
             moduleGV_PageIndexChanging(null, null);
         }

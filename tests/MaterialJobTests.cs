@@ -2,12 +2,16 @@
 // a market price converted at its material's VAT rate, the usage and cost query forms' size table
 // versions, the usage list's weight calculation, the size table's material matching, a usage request
 // from a quote's lines, the product revision and catalogue imports, a product's process steps and
-// their factor, the materials list's add-material menu, the import of materials from usage results, the
-// usage list's 整单提交 of a quote's usage records (tests/data/batchsubmit.sql), and a usage request's workflow
+// their factor, the materials list's add-material menu and its query form's size tables of a spec,
+// the import of materials from usage results, the usage list's 整单提交 of a quote's usage records
+// (tests/data/batchsubmit.sql), its paste of material quantities (tests/data/usagepaste.sql), the
+// catalogue list with a comma in an item's specification (tests/data/cataloguecomma.sql), and a usage
+// request's workflow
 // sent on and back from its list, its card and its service (tests/data/usageflow.sql), sent back after it is
 // taken back (tests/data/pullbackreturn.sql), and its card's submit refused by the request's own check
 // (tests/data/usagecardsubmit.sql).
 using System;
+using System.Linq;
 using System.Net;
 using System.Text.RegularExpressions;
 using BraraRia.N_MISPRO.Data;
@@ -68,6 +72,26 @@ namespace BraraRia.CableSalesQuote.Tests
             Assert.Contains("材料重量计算完成", Messages(done));
             // 1000 x 1 x 1.02 + 300 x 1 x 1.05
             Assert.Equal(1335m, decimal.Parse(Scalar("select XLXSCLQD_CLZL from XLXSCLQD where XLXSCLQD_XLXHID = 'MT-YJLV' and XLXSCLQD_XLGGID = '3×120'")));
+        }
+
+        /// <summary>The usage list's paste of quantities (tests/data/usagepaste.sql): a row that is no record pending
+        /// with the user is skipped, and its quantities do not fill the next row's blank columns.</summary>
+        [Fact]
+        public void PastedUsageOfASkippedRowStaysOutOfTheNextRow()
+        {
+            Func<int, int, string, string> cell = (row, column, value) => "<C Row=\"" + row + "\" Column=\"" + column + "\" Value=\"" + value + "\"/>";
+            string report = "<Report><Cells><Cc>"
+                + cell(2, 1, "UP-NONE") + cell(2, 2, "3×95") + cell(2, 3, "GB") + cell(2, 4, "0.6/1kV") + cell(2, 6, "7")
+                + cell(3, 1, "UP-YJV") + cell(3, 2, "3×95") + cell(3, 3, "GB") + cell(3, 4, "0.6/1kV") + cell(3, 7, "2")
+                + "</Cc></Cells></Report>";
+            string fields = "";
+            foreach (string[] f in new[] { new[] { "BBYS", Convert.ToBase64String(BraraRia.N_COMPRESS.ZlibCompress.CompressBytes(System.Text.Encoding.Default.GetBytes(report))) },
+                new[] { "ColumnCount", "7" }, new[] { "JGCZBID", "UPJG01" }, new[] { "JGCZBBBID", "1" }, new[] { "WPID", "0030" }, new[] { "CZBJLDW", "Kg/Km" } })
+                fields += "<input type=\"hidden\" name=\"" + f[0] + "\" value=\"" + f[1] + "\">";
+            SiteFixture.Response list = site.Get("CLYLList.aspx?UMID=100860014");
+            site.PostBack(new SiteFixture.Response { Status = list.Status, Url = list.Url, Body = list.Body.Replace("</form>", fields + "</form>") }, "");
+            Assert.Equal(0m, decimal.Parse(Scalar("select XLXSCLQD_SL01 from XLXSCLQD where XLXSCLQD_XLXHID = 'UP-YJV'")));
+            Assert.Equal(2m, decimal.Parse(Scalar("select XLXSCLQD_SL02 from XLXSCLQD where XLXSCLQD_XLXHID = 'UP-YJV'")));
         }
 
         [Fact]
@@ -140,6 +164,16 @@ namespace BraraRia.CableSalesQuote.Tests
             Assert.Contains("BBYS_YSSJ.aspx", Regex.Unescape(agreed.Body));
         }
 
+        /// <summary>The catalogue list (tests/data/cataloguecomma.sql) shows an item whose specification holds a comma
+        /// in its own row.</summary>
+        [Fact]
+        public void CatalogueListShowsAnItemWithACommaInItsSpecification()
+        {
+            SiteFixture.Response form = site.PostBack(site.Get("CPWLCLLYHZList.aspx"), "ctl00$btnStdQuery");
+            SiteFixture.Response list = site.PostBack(Typed(form, "cbxCPWLML", "CMML01"), "ctl00$btnStdQuery");
+            Assert.Contains("测试逗号电缆 3×95+1×50,铠装", WebUtility.HtmlDecode(list.Body));
+        }
+
         [Fact]
         public void ProcessStepsOfAQuoteLineAndTheirFactor()
         {
@@ -157,6 +191,17 @@ namespace BraraRia.CableSalesQuote.Tests
                 Assert.Equal(150m, decimal.Parse(Scalar(value)));
             }
             finally { Exec("delete from XLXSBJDYZZA where XLXSBJDYZZA_JGBID = 'A0000001' and XLXSBJDYZZA_XLXHID = 'YJV'; update XLXSTZYZ set XLXSTZYZ_QYGYGXXD = 'N' where XLXSTZYZ_MXBH = 'BJD' and XLXSTZYZ_YZID = 'BJ11'"); }
+        }
+
+        [Fact]
+        public void SpecTypedWithATrailingCommaListsItsSizeTable()
+        {
+            // The materials list's query form: model MT-KVV and its spec typed as "4×2.5," (one spec and a comma)
+            // offer the size table of that spec, MTJG03.
+            SiteFixture.Response form = site.PostBack(site.Get("CLQDList.aspx"), "ctl00$btnStdQuery");
+            form = site.PostBack(Typed(Typed(form, "txtXLXHID", "MT-KVV"), "txtXLGGID", "4×2.5,"), "ctl00$MasterCenter$txtXLGGID");
+            string tables = Regex.Match(form.Body, "<select[^>]*name=\"[^\"]*cbxJGCZB\"[^>]*>(.*?)</select>", RegexOptions.Singleline).Groups[1].Value;
+            Assert.Equal("MTJG03|1", string.Join(",", Regex.Matches(tables, "<option[^>]*value=\"([^\"]+)\"").Cast<Match>().Select(m => m.Groups[1].Value)));
         }
 
         [Fact]

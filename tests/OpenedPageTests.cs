@@ -66,6 +66,40 @@ namespace BraraRia.CableSalesQuote.Tests
         }
     
         [Fact]
+        public void PieceFreightListShowsItsRegionsBeforeAnyPieceBandIsSet()
+        {
+            // Method 4 (运距运件) on a fresh setup, with no piece band yet: the list still shows region 650000.
+            Scalar("delete from xlxsbjyfjjqj where xlxsbjyfjjqj_yfjjqh = '01'");
+            try
+            {
+                SiteFixture.Response list = site.Get("BJYFList.aspx?UMID=100860071&Condition=" + System.Net.WebUtility.UrlEncode("YFJSFS=4^运距运件"));
+                Assert.Equal(200, list.Status);
+                Assert.Contains(">新疆维吾尔自治区<", list.Body);
+            }
+            finally { Scalar("insert into xlxsbjyfjjqj (xlxsbjyfjjqj_yfjjqh, xlxsbjyfjjqj_yfjjqjmc, xlxsbjyfjjqj_yfjsgs, xlxsbjyfjjqj_pjcz, xlxsbjyfjjqj_pjwjxx, xlxsbjyfjjqj_pjwjsx) values ('01', '区间1', '运率*运件', 'TMP', 0, 0)"); }
+        }
+
+        [Fact]
+        public void FreightRuleSavedAfterAnotherProvinceIsPickedGoesToThatProvincesCity()
+        {
+            // tests/data/freightprovince.sql: 测试甲省 and 测试甲市 are picked, whose one county 测试甲区 the card picks,
+            // then 测试乙省, whose one city 测试乙市 the card picks; the method-1 rule is saved for 测试乙市, not 测试甲区.
+            const string clear = "delete from xlxsbjdqyfb where xlxsbjdqyfb_xzqhid in ('830102', '840100'); delete from xlxsbjdqyfzb where xlxsbjdqyfzb_xzqhid in ('830102', '840100')";
+            Scalar(clear);
+            try
+            {
+                SiteFixture.Response card = site.Get("BJYF_YJYZInfo.aspx?p.XLXSBJDQYFZB_YFJSFS=1&_action=ADD&UMID=100860071");
+                card = site.PostBack(Typed(card, "ctl00$MasterCenter$cbxKHSZDPRO", "830000"), "ctl00$MasterCenter$cbxKHSZDPRO");
+                card = site.PostBack(Typed(card, "ctl00$MasterCenter$cbxKHSZDCITY", "830100"), "ctl00$MasterCenter$cbxKHSZDCITY");
+                card = site.PostBack(Typed(card, "ctl00$MasterCenter$cbxKHSZDPRO", "840000"), "ctl00$MasterCenter$cbxKHSZDPRO");
+                card = Typed(Typed(Typed(card, "ctl00$MasterCenter$txtDQYFXX", "400"), Band(card, "T1", 2), "90"), Band(card, "T2", 2), "80");
+                site.PostBack(card, "ctl00$btnStdOK");
+                Assert.Equal("840100", Scalar("select string_agg(xlxsbjdqyfzb_xzqhid, ',') from xlxsbjdqyfzb where xlxsbjdqyfzb_xzqhid in ('830102', '840100')"));
+            }
+            finally { Scalar(clear); }
+        }
+
+        [Fact]
         public void RatesEditedFromTheQuotesFreightDialogKeepTheRegionsLowerLimit()
         {
             // The quote's freight dialog opens its region's rates (运价); the card shows the region's

@@ -2,8 +2,8 @@
 // site (tests/data/pagewiringjob.sql records): the markup expansion import's OK button, the catalogue
 // rule list's row links, the model-voltage rule's range entry, the line entries the seeded quote
 // configuration offers, the print of a quote's packaging list, the quote card's line filter in the
-// search state, the compare query's quote list by date and its 竞品报价单 link, and the lists a filter
-// narrows as it changes (the structure table dialog's filter, the import query's factory).
+// search state, the compare query's quote list by date and its 竞品报价单 link, the compare dialog's rate, and
+// the lists a filter narrows as it changes (the structure table dialog's filter, the import query's factory).
 using System;
 using System.Data;
 using System.IO;
@@ -174,12 +174,22 @@ namespace BraraRia.CableSalesQuote.Tests
             Assert.Matches("getElementById\\('ctl00_MasterCenter_txtZBBJDID'\\);if\\(c\\)\\{c\\.value='PWBJD00004'", dialog.Body);
         }
 
-        /// <summary>The material usage list's 指定结构尺重表 dialog: the filter typed (a table's id or name) leaves
-        /// that table in the list, and 确定 writes it on the quote's pending material lines.</summary>
+        [Fact]
+        public void CompareDialogPricesALineAtARateOfAHundred()
+        {
+            // 比对报价's 表价价差率 dialog of a type 4 (markup) category: a rate of 100 doubles the table price.
+            SiteFixture.Response dialog = site.Get("XLBJD_BDBJInfo.aspx?p.FLAG=GLTZLRL&p.BJDID=PWBJD00005&p.BJDXH=1&p.JCLLX=4&p.LJJCLLX=1&p.iXSWS=2&UMID=100860000");
+            dialog = site.PostBack(Typed(dialog, "ctl00$MasterCenter$txtTZ", "100"), "ctl00$MasterCenter$txtTZ");
+            site.PostBack(dialog, "ctl00$MasterLargeToolbar$btnQR");
+            Assert.Equal(1000m, decimal.Parse(Scalar("select xlxsbjdmx_bjje from xlxsbjdmx where xlxsbjdmx_bjdid = 'PWBJD00005' and xlxsbjdmx_xh = 1")));
+        }
+
+        /// <summary>The material usage list's 指定结构尺重表 dialog: the filter typed (a table's id or name, or a part
+        /// of it) leaves that table in the list, and 确定 writes it on the quote's pending material lines.</summary>
         [Fact]
         public void StructureFilterNarrowsTheTableTheDialogWrites()
         {
-            foreach (string[] c in new[] { new[] { "PWJG02", "PWJG02" }, new[] { "测试筛选另一尺重表", "PWJG03" } })
+            foreach (string[] c in new[] { new[] { "PWJG02", "PWJG02" }, new[] { "测试筛选另一尺重表", "PWJG03" }, new[] { "另一尺重", "PWJG03" } })
             {
                 Exec("update XLXSCLQD set XLXSCLQD_JGCZBID = null, XLXSCLQD_JGCZBBBID = null where XLXSCLQD_BJDID = 'PWBJD00012'");
                 SiteFixture.Response dialog = site.Get("CLYL_JGCZBInfo.aspx?p.BJDID=PWBJD00012&p.XLXHID=PW-CLYL&p.DYDJID=0.6%2f1kV&p.JGCZB=&UMID=100860014");
