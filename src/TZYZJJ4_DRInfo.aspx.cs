@@ -201,6 +201,10 @@ namespace BraraRia.CableSalesQuote
                     }
                     // columnIndex is 1-based to match the message text. Column 4 is the first
                     // section and is read from row index 3.
+                    while (columnIndex <= ds.Tables[0].Columns.Count && ds.Tables[0].Rows[0][columnIndex - 1].ToString().Trim().Equals(""))
+                    {
+                        columnIndex++;
+                    }
                     double factorValue = CMISproConvert.StrToFloat(row[columnIndex - 1].ToString().Trim(), 0d);
                     this.SaveFactorValue(dberp, sSQL, xlxhId, dydjId, xxjgId, lower, upper, factorValue,
                         "第" + lineNo.ToString().Trim() + "行第" + columnIndex.ToString().Trim() + "列因子{1}的记录与已有主芯截面区间【{0}】{2}的记录有交集！");
