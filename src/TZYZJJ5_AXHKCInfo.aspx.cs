@@ -82,7 +82,7 @@ namespace BraraRia.CableSalesQuote
 
         protected override void SetComboxItems()
         {
-            TComboBox.SetComboBox("DBERP", cbxXLXHID, "select distinct XLXSJGBYZZ5_XLXHID as ID,XLXSJGBYZZ5_XLXHID as Name from XLXSJGBYZZ5 where  1=1 order by ID ", false);
+            TComboBox.SetComboBox("DBERP", cbxXLXHID, "select distinct XLXSJGBYZZ5_XLXHID as ID,XLXSJGBYZZ5_XLXHID as Name from XLXSJGBYZZ5 where  1=1 and XLXSJGBYZZ5_JGBID='" + PageParam.GetRTrimString("XLXSJGBYZZ5_JGBID").Replace("'", "''") + "' order by ID ", false);
 
             base.SetComboxItems();
         }
