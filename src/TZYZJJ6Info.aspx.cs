@@ -293,6 +293,10 @@ namespace BraraRia.CableSalesQuote
 
             TDatabase ERPDB = TContextDatabases.GetDatabase("DBERP");
             SqlBuilder sql = new SqlBuilder(ERPDB);
+            if (PageParam.ContainsKey("XLXSJGBYZZ6_XLXHID"))
+                ModelComboBox.SelectedValue = PageParam.GetRTrimString("XLXSJGBYZZ6_XLXHID");
+            if (!string.IsNullOrEmpty(PageParam.GetRTrimString("XLXHID")))
+                ModelComboBox.SelectedValue = PageParam.GetRTrimString("XLXHID");
             VoltageLevelDropDown.ClearItems();
             sql.Clear();
             sql.Add("select distinct XLXHDYDJ_DYDJID as ID,XLXHDYDJ_DYDJID as Name,XLDYDJB_XH  from  XLXHDYDJ left join XLDYDJB on XLDYDJB_DYDJID = XLXHDYDJ_DYDJID ");
