@@ -164,7 +164,7 @@ namespace BraraRia.CableSalesQuote
             // Tells the cache that XLXSJGB changed, so cached price tables are reloaded after
             // saves and deletes.
             CacheNotify.TableIsUpdated("DBERP", "XLXSJGB");
-            return base.Master_AfterDeleteAction(sender, e);
+            return base.Master_AfterSaveAction(sender, e);
         }
         protected override bool Master_AfterDeleteAction(object sender, System.EventArgs e)
         {
