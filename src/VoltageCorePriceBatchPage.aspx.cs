@@ -320,7 +320,7 @@ namespace BraraRia.CableSalesQuote
                         tsql.Clear();
                         tsql.Add(@" merge into XLXSJGBYZZ4 a using ");
                         tsql.Add(@"  (select top 1 :pJGBID as JGBID,:pXLXHID as XLXHID,:pDYDJID as DYDJID, ");
-                        tsql.Add(@"   :pXXJGID as XXJGID, :pZXJMSX as ZXJMSX ,:pZXJMXX as ZXJMXX ,:pYZID as YZID from XLXSJGBYZZ4 b) c ");
+                        tsql.Add(@"   :pXXJGID as XXJGID, :pZXJMSX as ZXJMSX ,:pZXJMXX as ZXJMXX ,:pYZID as YZID) c ");
                         tsql.Add(@"   on(a.XLXSJGBYZZ4_JGBID = c.JGBID ");
                         tsql.Add(@"   and a.XLXSJGBYZZ4_XLXHID = c.XLXHID ");
                         tsql.Add(@"   and a.XLXSJGBYZZ4_DYDJID = c.DYDJID ");
