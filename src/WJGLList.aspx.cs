@@ -365,7 +365,7 @@ namespace BraraRia.CableSalesQuote
             string fileExt = "";
             string fileExtName = "";
             //文件模型
-            DocFileInfo[] files = FileService.GetFilesInfoOnlyAttach((double)CMISproConvert.StrToInt(CurSelectedNote.Value));
+            DocFileInfo[] files = CurSelectedNote == null ? new DocFileInfo[0] : FileService.GetFilesInfoOnlyAttach((double)CMISproConvert.StrToInt(CurSelectedNote.Value));
             DataTable dt = new DataTable();//声明
             dt.Columns.Add("WDWJ_MC", typeof(string));//文件名称
             dt.Columns.Add("WDWJ_KZM", typeof(string));//扩展名
