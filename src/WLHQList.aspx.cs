@@ -546,6 +546,7 @@ namespace BraraRia.CableSalesQuote
                         hsjgf = 0;
                         wscgjg = 0;
                         hscgjg = 0;
+                        zzl = 13;
                     }
                     // A zero rate is replaced with 13 so the net-price division below uses 1.13
                     // instead of 1.
