@@ -80,6 +80,7 @@ namespace BraraRia.CableSalesQuote
 					TDatabase db = TContextDatabases.GetDatabase("DBERP");
 					SqlBuilder sql = new SqlBuilder(db);
 					db.BeginTrans();
+					int iCurRow = -1;
                     try
                     {
 						// The added column carries each row's messages into the returned error
@@ -88,6 +89,7 @@ namespace BraraRia.CableSalesQuote
 						//遍历所有行
 						for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
 						{
+							iCurRow = i;
 							string strVerifyMsg = "";
 							string XLBJDYLZB_XLXHID= ds.Tables[0].Rows[i][0].ToString().Trim();
 							string XLBJDYLZB_DYDJID = ds.Tables[0].Rows[i][1].ToString().Trim();
@@ -185,6 +187,7 @@ namespace BraraRia.CableSalesQuote
 							ds.Tables[0].Rows[i]["错误信息"]=strVerifyMsg;
 						}
 						
+						iCurRow = -1;
 						string sExcelErrMsg = ErrMsg.ToString();
 						if (sExcelErrMsg != "")
 						{
@@ -195,9 +198,11 @@ namespace BraraRia.CableSalesQuote
 						db.CommitTrans();
 						this.ShowMessage("导入成功！");
 					}
-					catch
+					catch (Exception ex)
 					{
 						db.RollbackTrans();
+						if (iCurRow >= 0)
+							ds.Tables[0].Rows[iCurRow]["错误信息"] = Convert.ToString(ds.Tables[0].Rows[iCurRow]["错误信息"]) + ex.Message;
 						string sSrcFileName = "线缆报价盘具单位重量导入.xls";
 						// The GUID prefix keeps concurrent error files from overwriting each
 						// other.
