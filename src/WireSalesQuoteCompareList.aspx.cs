@@ -136,6 +136,7 @@ namespace BraraRia.CableSalesQuote
             sqlOption += " left join XLXSJGB C on C.XLXSJGB_JGBID = B.XLXSJGBMX_JGBID";
             sqlOption += " left join XLXSJGB D on D.XLXSJGB_JGBID = A.XLXSJGBMX_JGBID";
             sqlOption += " left join XLBZ on XLBZ_XLBZID=A.XLXSJGBMX_XLBZID";
+            sqlOption += " left join (select XLGGB_XLGGID as XLGGID,MIN(XLGGB_XH) as minXH from XLGGB GROUP BY XLGGB_XLGGID ) tmpXLGGB on XLGGID = REPLACE(A.XLXSJGBMX_XLGGID,'*','×')";
             sqlOption += " where 1=1 ";
 
             if (!string.IsNullOrEmpty(CurQueryEntity.FieldByName("YSJGB").Value.Trim()))
@@ -316,6 +317,7 @@ namespace BraraRia.CableSalesQuote
                 sql.Add(" left join XLXSJGB C on C.XLXSJGB_JGBID = B.XLXSJGBMX_JGBID");
                 sql.Add(" left join XLXSJGB D on D.XLXSJGB_JGBID = A.XLXSJGBMX_JGBID");
                 sql.Add(" left join XLBZ on XLBZ_XLBZID=A.XLXSJGBMX_XLBZID");
+                sql.Add(" left join (select XLGGB_XLGGID as XLGGID,MIN(XLGGB_XH) as minXH from XLGGB GROUP BY XLGGB_XLGGID ) tmpXLGGB on XLGGID = REPLACE(A.XLXSJGBMX_XLGGID,'*','×')");
                 sql.Add(" where 1=1 ");
 
                 if (!string.IsNullOrEmpty(CurQueryEntity.FieldByName("YSJGB").Value.Trim()))
