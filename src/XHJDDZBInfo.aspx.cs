@@ -34,6 +34,8 @@ namespace BraraRia.CableSalesQuote
         /// before the base loads the record.
         /// </summary>
         CableModelPriceMapping entity = new CableModelPriceMapping();
+        // Confirmed delete of extension rules; run in AfterSave once the new row is saved.
+        private SqlBuilder pendingDeleteCmd;
         protected void Page_Load(object sender, EventArgs e)
         {
             //-------------------初始化本页运行参数
@@ -560,8 +562,8 @@ namespace BraraRia.CableSalesQuote
                         Confirm.Clear();
                         //删除
                         SQLCmd.Clear();
-                        // Removes the listed extension rules before the base save writes the new
-                        // row. The delete is not undone if the base save then fails. Each blank
+                        // Builds the delete of the listed extension rules. It runs in AfterSave,
+                        // only after the new row is saved. Each blank
                         // column in the stored rows (" ") matches any entered value. The area
                         // intersection is the same as in the listing query.
                         SQLCmd.Add(" delete from XLXSJGBXHDZB where XLXSJGBXHDZB_JGBXLXHID <> :pJGBXLXHID and XLXSJGBXHDZB_BJDXLXHID = :pBJDXLXHID ");
@@ -619,7 +621,7 @@ namespace BraraRia.CableSalesQuote
                         SQLCmd.ParamByName("pOLDXXJGID").Value = sOLD_XXJGID;
                         SQLCmd.ParamByName("pOLDZXJMSX").Value = sOLD_ZXJMSX;
                         SQLCmd.ParamByName("pOLDZXJMXX").Value = sOLD_ZXJMXX;
-                        DB.ExecSQL(SQLCmd);
+                        pendingDeleteCmd = SQLCmd;
                     }
                 }
             }
@@ -657,6 +659,11 @@ namespace BraraRia.CableSalesQuote
 
         protected override void AfterSave(TDatabase db, ref bool ActionIsDone)
         {
+            if (pendingDeleteCmd != null)
+            {
+                db.ExecSQL(pendingDeleteCmd);
+                pendingDeleteCmd = null;
+            }
             base.AfterSave(db, ref ActionIsDone);
         }
 
