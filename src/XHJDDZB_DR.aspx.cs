@@ -233,6 +233,8 @@ namespace BraraRia.CableSalesQuote
                         double dZZH = 0;
                         for (int jd = nIndex; jd < ds.Tables[0].Columns.Count; jd++)
                         {
+                            if (jd == JSFSIndex)
+                                continue;
                             dZZH += CMISproConvert.StrToFloat(ds.Tables[0].Rows[i][jd].ToString().Trim(), 0);
                         }
                         dYZZ = dYZZ * (1.0 + dZZH / 100);
