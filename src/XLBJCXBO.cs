@@ -214,7 +214,7 @@ namespace BraraRia.CableSalesQuote
             dParams["pJGF2"] = sJGFID;
             sWhere += " and B.XLXSJGBMX_XLXHID = XLXSJGBMX.XLXSJGBMX_XLXHID ";
             sWhere += " and B.XLXSJGBMX_XLGGID = XLXSJGBMX.XLXSJGBMX_XLGGID ";
-            sWhere += " and B.XLXSJGBMX_XLBZID = XLXSJGBMX.XLXSJGBMX_XLBZID and B.XLXSJGBMX_DYDJID = XLXSJGBMX.XLXSJGBMX_DYDJID ) ";
+            sWhere += " and B.XLXSJGBMX_XLBZID = XLXSJGBMX.XLXSJGBMX_XLBZID and isnull(B.XLXSJGBMX_DYDJID,' ') = isnull(XLXSJGBMX.XLXSJGBMX_DYDJID,' ') ) ";
             sWhere += " ) C ";
             sWhere += " left join XLBZ on XLBZ_XLBZID = XLXSJGBMX_XLBZID ";
             sWhere += " left join XLXHB on XLXHB_XLXHID = XLXSJGBMX_XLXHID ";
