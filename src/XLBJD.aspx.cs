@@ -475,6 +475,7 @@ namespace BraraRia.CableSalesQuote
                         sql1.Add(" order by XZQH_XZQHID ");
                         sql1.ParamByName("pFID").Value = cbxKHSZDPRO.SelectedValue.Trim();
                         ds = dbERP.OpenDataSet(sql1);
+                        cbxKHSZDCITY.ClearItems();
                         cbxKHSZDCITY.Items.Add(new ListItem("", ""));
                         if (ds.Tables[0].Rows.Count > 0)
                         {
@@ -494,6 +495,7 @@ namespace BraraRia.CableSalesQuote
                         sql1.Add(" order by XZQH_XZQHID ");
                         sql1.ParamByName("pFID").Value = cbxKHSZDCITY.SelectedValue.Trim();
                         ds = dbERP.OpenDataSet(sql1);
+                        cbxKHSZDCOUNTY.ClearItems();
                         cbxKHSZDCOUNTY.Items.Add(new ListItem("", ""));
                         if (ds.Tables[0].Rows.Count > 0)
                         {
