@@ -347,12 +347,12 @@ namespace BraraRia.CableSalesQuote
                 SQL.Add("  and tar.XLXSJGBMX_SYXH=0 ");
                 SQL.Add(" ) ");
                 SQL.Add(" when matched then update set ");
-                // Each set expression reads the values from before the merge, so JJ and BJ both
-                // end as the newly computed change BJ plus the old list's BJ. For example, a
-                // change of 1.67 plus an old 100.00 gives 101.67 in both columns. This must run
-                // after the merge above, which writes the change into tar's BJ.
-                SQL.Add(" tar.XLXSJGBMX_HSJJ = tar.XLXSJGBMX_HSBJ + sor.XLXSJGBMX_HSBJ,    ");
-                SQL.Add(" tar.XLXSJGBMX_WSJJ = tar.XLXSJGBMX_WSBJ + sor.XLXSJGBMX_WSBJ,    ");
+                // Each set expression reads the values from before the merge, so JJ ends as the
+                // newly computed change JJ plus the old list's JJ, and BJ likewise from BJ. For
+                // example, a change of 1.67 plus an old 100.00 gives 101.67. This must run
+                // after the merge above, which writes the change into tar's JJ and BJ.
+                SQL.Add(" tar.XLXSJGBMX_HSJJ = tar.XLXSJGBMX_HSJJ + sor.XLXSJGBMX_HSJJ,    ");
+                SQL.Add(" tar.XLXSJGBMX_WSJJ = tar.XLXSJGBMX_WSJJ + sor.XLXSJGBMX_WSJJ,    ");
                 SQL.Add(" tar.XLXSJGBMX_HSBJ = tar.XLXSJGBMX_HSBJ + sor.XLXSJGBMX_HSBJ,    ");
                 SQL.Add(" tar.XLXSJGBMX_WSBJ = tar.XLXSJGBMX_WSBJ + sor.XLXSJGBMX_WSBJ   ");
                 SQL.ParamByName("pOLDJGBID").Value = sJGBID1;
