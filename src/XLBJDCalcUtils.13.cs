@@ -33,7 +33,7 @@ namespace BraraRia.CableSalesQuote
             sTZQCPBJGS = sTZQCPBJGS.Replace("JGBBJ", "XXX01");
             sTZQCPBJGS = sTZQCPBJGS.Replace("BJ", "tar.XLXSBJDYZZ0_YZZ");
             sTZQCPBJGS = sTZQCPBJGS.Replace("XXX01", "sor.XLXSBJDMX_JGBBJ");
-            sTZQCPBJGS = sTZQCPBJGS.Replace(" ", "").Replace("×", "*").Replace("100", "100.00");
+            sTZQCPBJGS = System.Text.RegularExpressions.Regex.Replace(sTZQCPBJGS.Replace(" ", "").Replace("×", "*"), @"(?<![\w.])100(?![\w.])", "100.00");
             sTZQCPBJGS = sTZQCPBJGS.Replace("round", "roundFix");//round在sqlsever中是算数进位方式，而roundFix是自定义的
             sTZQCPBJGS = sTZQCPBJGS.Replace("TZZDXJ", "sor.XLXSBJDMX_TZZDXJ");//自定义小计
             if (sTZQCPBJGS.Trim().Equals("")) sTZQCPBJGS = "sor.XLXSBJDMX_JGBBJ";
