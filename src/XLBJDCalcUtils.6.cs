@@ -403,8 +403,12 @@ namespace BraraRia.CableSalesQuote
                 }
                 sHSBL = sHSBL.TrimEnd(',');
                 sHSBL += ")";
-                // Any pair of two custom units counts as the same unit with factor 1, even when
-                // their own factors differ.
+                // Two different custom units convert by the ratio of their own factors. The same
+                // custom unit on both sides converts at 1.
+                foreach (string sCLDWA in dictCLDW.Keys)
+                    foreach (string sCLDWB in dictCLDW.Keys)
+                        if (sCLDWA != sCLDWB)
+                            SQL.Add(string.Format(" when upper(V_XSBJJSJGB_JGBJLDW) = '{0}' and XLXSBJDMX_JLDW='{1}' then 1.0*{3}/{2} ", sCLDWA, sCLDWB, dictCLDW[sCLDWA], dictCLDW[sCLDWB]));
                 SQL.Add("             when upper(V_XSBJJSJGB_JGBJLDW) in " + sHSBL + " and XLXSBJDMX_JLDW in " + sHSBL + " then 1.0");
 
                 SQL.Add("             when upper(V_XSBJJSJGB_JGBJLDW) in ('T', '吨') and XLXSBJDMX_JLDW in ('Kg', '千克', '公斤') then 0.001");
@@ -432,8 +436,8 @@ namespace BraraRia.CableSalesQuote
                         sClDW = sCLDW;
                         SQL.Add(string.Format(" when upper(V_XSBJJSJGB_JGBJLDW) in ('KG', '千克', '公斤') and XLXSBJDMX_JLDW='{0}' then {1}*V_XSBJJSJGB_CLZL/1000.0 ", sClDW, dictCLDW[sClDW]));
                         SQL.Add(string.Format(" when upper(V_XSBJJSJGB_JGBJLDW) in ('T', '吨') and XLXSBJDMX_JLDW='{0}' then {1}*V_XSBJJSJGB_CLZL/1000.0/1000.0 ", sClDW, dictCLDW[sClDW]));
-                        SQL.Add(string.Format(" when upper(V_XSBJJSJGB_JGBJLDW) = '{0}' and XLXSBJDMX_JLDW in ('KG', '千克', '公斤') then 1000.0/V_XSBJJSJGB_CLZL/{1} ", sClDW, dictCLDW[sClDW]));
-                        SQL.Add(string.Format(" when upper(V_XSBJJSJGB_JGBJLDW) = '{0}' and XLXSBJDMX_JLDW in ('T', '吨') then 1000.0*1000.0/V_XSBJJSJGB_CLZL/{1} ", sClDW, dictCLDW[sClDW]));
+                        SQL.Add(string.Format(" when upper(V_XSBJJSJGB_JGBJLDW) = '{0}' and XLXSBJDMX_JLDW in ('KG', '千克', '公斤') then (case when V_XSBJJSJGB_CLZL = 0 then 0 else 1000.0/V_XSBJJSJGB_CLZL/{1} end) ", sClDW, dictCLDW[sClDW]));
+                        SQL.Add(string.Format(" when upper(V_XSBJJSJGB_JGBJLDW) = '{0}' and XLXSBJDMX_JLDW in ('T', '吨') then (case when V_XSBJJSJGB_CLZL = 0 then 0 else 1000.0*1000.0/V_XSBJJSJGB_CLZL/{1} end) ", sClDW, dictCLDW[sClDW]));
                     }
                 }
                 else if (sBJU003.ToUpper().Equals("米") || sBJU003.ToUpper().Equals("M"))
@@ -452,8 +456,8 @@ namespace BraraRia.CableSalesQuote
                         sClDW = sCLDW;
                         SQL.Add(string.Format(" when upper(V_XSBJJSJGB_JGBJLDW) in ('KG', '千克', '公斤') and XLXSBJDMX_JLDW='{0}' then {1}*V_XSBJJSJGB_CLZL ", sClDW, dictCLDW[sClDW]));
                         SQL.Add(string.Format(" when upper(V_XSBJJSJGB_JGBJLDW) in ('T', '吨') and XLXSBJDMX_JLDW='{0}' then {1}*V_XSBJJSJGB_CLZL/1000.0 ", sClDW, dictCLDW[sClDW]));
-                        SQL.Add(string.Format(" when upper(V_XSBJJSJGB_JGBJLDW) = '{0}' and XLXSBJDMX_JLDW in ('KG', '千克', '公斤') then 1/V_XSBJJSJGB_CLZL/{1} ", sClDW, dictCLDW[sClDW]));
-                        SQL.Add(string.Format(" when upper(V_XSBJJSJGB_JGBJLDW) = '{0}' and XLXSBJDMX_JLDW in ('T', '吨') then 1000.0/V_XSBJJSJGB_CLZL/{1} ", sClDW, dictCLDW[sClDW]));
+                        SQL.Add(string.Format(" when upper(V_XSBJJSJGB_JGBJLDW) = '{0}' and XLXSBJDMX_JLDW in ('KG', '千克', '公斤') then (case when V_XSBJJSJGB_CLZL = 0 then 0 else 1/V_XSBJJSJGB_CLZL/{1} end) ", sClDW, dictCLDW[sClDW]));
+                        SQL.Add(string.Format(" when upper(V_XSBJJSJGB_JGBJLDW) = '{0}' and XLXSBJDMX_JLDW in ('T', '吨') then (case when V_XSBJJSJGB_CLZL = 0 then 0 else 1000.0/V_XSBJJSJGB_CLZL/{1} end) ", sClDW, dictCLDW[sClDW]));
                     }
                 }
                 // Any identical unit outside the known length, weight and custom lists converts at
