@@ -392,8 +392,8 @@ namespace BraraRia.CableSalesQuote
                     {
                         // Quantity is scaled by the usage ratio YLBL of the BJDCLYLBL row with the
                         // lowest XH for this quotation and product key. If no such row exists,
-                        // YLBL is null and so is that column's term.
-                        SQL.Add(string.Format(" XLXSCLQD_SL{0} * BJDCLYLBL_YLBL{0} as SL{0},XLXSCLQD_SHL{0} as SHL{0}, XLXSCLQD_CLJGBL{0} as CLJGBL{0},", sCPZL.Replace("第", "").Replace("列", "")));
+                        // SL is 0 and so is that column's term.
+                        SQL.Add(string.Format(" isnull(XLXSCLQD_SL{0} * BJDCLYLBL_YLBL{0},0) as SL{0},XLXSCLQD_SHL{0} as SHL{0}, XLXSCLQD_CLJGBL{0} as CLJGBL{0},", sCPZL.Replace("第", "").Replace("列", "")));
                     }
                 }
                 SQL.Add(" ' ' as MJBZ ");
@@ -719,9 +719,9 @@ namespace BraraRia.CableSalesQuote
                             sSQL_3 += "    and XLXSWLHQ_YXQS<=:pRQ and (XLXSWLHQ_YXQZ>=:pRQ or XLXSWLHQ_YXQZ is null)";
                             sSQL_3 += string.Format(") c{0} on c{0}.XLXSWLHQ_WLID=XLXSCLQDWL_WLID{0} ", sColumn);
                             sSQL_5 += string.Format(" when (XLXSCLQD_SL{0} > 0 and isnull(HSCB{0},0) = 0) then (-1) ", sColumn);
-                            sSQL_7 += string.Format(" + HSCB{0} ", sColumn);
+                            sSQL_7 += string.Format(" + isnull(HSCB{0},0) ", sColumn);
                             sSQL_9 += string.Format(" when (XLXSCLQD_SL{0} > 0 and isnull(WSCB{0},0) = 0) then (-1) ", sColumn);
-                            sSQL_11 += string.Format(" + WSCB{0} ", sColumn);
+                            sSQL_11 += string.Format(" + isnull(WSCB{0},0) ", sColumn);
 
                             // A batch runs after every 25th column and after the last one.
                             // Example: 60 columns run as 25, 25 and 10, and each batch adds its
