@@ -82,8 +82,8 @@ namespace BraraRia.CableSalesQuote
                     }
                     // These tables are cross-joined with the quote lines, and only the factor
                     // tables are linked to each other. Every line therefore gets the same sums. If
-                    // no factor row matches, no line gets a row at all, and the later merges
-                    // (update only) have nothing to update.
+                    // no factor row matches, the insert after this one adds rows with only the key
+                    // columns, so the later merges (update only) still find every line.
                     SQL.Add(" from V_XSBJJSJGB,XLXSTZYZ,XLXSJGBYZZ ");
                     SQL.Add("where V_XSBJJSJGB_ID=:pID ");
                     SQL.Add("  and V_XSBJJSJGB_BJDID=:pBJDID");
@@ -91,6 +91,16 @@ namespace BraraRia.CableSalesQuote
                     SQL.Add("and XLXSTZYZ_MXBH='JZJ' and " + CMISproDataBase.GetWhereEqual("XLXSTZYZ_YZID", sTJYSList_.Trim()));
                     SQL.Add("and XLXSTZYZ_TJYS=' ' and XLXSJGBYZZ_JGBID=XLXSTZYZ_JGBID and XLXSJGBYZZ_YZID=XLXSTZYZ_YZID ");
                     SQL.Add("  group by V_XSBJJSJGB_BJDID,V_XSBJJSJGB_BJDXH");
+                    SQL.ParamByName("pID").Value = VnewID; SQL.ParamByName("pBJDID").Value = sBJDID;
+                    dberp.ExecSQL(SQL);
+
+                    SQL.Clear(); SQL.Add("insert into XLXSBJDJJYZ(XLXSBJDJJYZ_BJDID,XLXSBJDJJYZ_XH) ");
+                    SQL.Add("select V_XSBJJSJGB_BJDID,V_XSBJJSJGB_BJDXH");
+                    SQL.Add(" from V_XSBJJSJGB ");
+                    SQL.Add("where V_XSBJJSJGB_ID=:pID ");
+                    SQL.Add("  and V_XSBJJSJGB_BJDID=:pBJDID");
+                    SQL.Add("  and V_XSBJJSJGB_WGCPBZ<>'Y' and V_XSBJJSJGB_JGFBZ<>'Y' ");
+                    SQL.Add("  and not exists(select 1 from XLXSBJDJJYZ where XLXSBJDJJYZ_BJDID=V_XSBJJSJGB_BJDID and XLXSBJDJJYZ_XH=V_XSBJJSJGB_BJDXH)");
                     SQL.ParamByName("pID").Value = VnewID; SQL.ParamByName("pBJDID").Value = sBJDID;
                     dberp.ExecSQL(SQL);
                 }
