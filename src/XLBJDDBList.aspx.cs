@@ -41,7 +41,7 @@ PageHeight=500;
 PageWidth=700;
 
 
-string[] myDataKeyNames ={"XLXSBJDMX_XLXHID","XLXSBJDMX_XLGGID","XLXSBJDMX_DYDJID"};
+string[] myDataKeyNames ={"XLXSBJDMX_XLXHID","XLXSBJDMX_XLGGID","XLXSBJDMX_DYDJID","XLXSBJDMX_XLBZID","XLXSBJDMX_XH"};
 DataKeyNames = myDataKeyNames;
 
 SetControlState();
@@ -121,11 +121,12 @@ if (!IsPostBack)
     {
         HJYFlag.Value = "Y";
     }
+    btnTraceLink.Visible = GetbtnLJZSXS();
 
     if (!PageParam.GetRTrimString("CXBJDID").Equals(""))
     {
         string sBJDHQLJBM;
-        sBJDHQLJBM = GetBJDHQLJBM(PageParam.GetRTrimString("CXBJDID"));
+        sBJDHQLJBM = GetBJDHQLJBM(PageParam.GetRTrimString("CXBJDID").Split(',')[0]);
         if (!sBJDHQLJBM.Equals(""))
         {
             // The trace button caption is the category's name with "追溯" added, and the width is
@@ -350,9 +351,8 @@ private string GetBJDHQLJBM(string sCurBJDID)
     mySql = new SqlBuilder(myDatabase);
 
     mySql.Clear();
-    // The join condition limits only XLXSBJD, so the first category row is returned whether or not
-    // it matches the quotation.
-    mySql.Add("SELECT XLXSBJFL_BJDHQLJBM FROM XLXSBJFL LEFT JOIN XLXSBJD ON XLXSBJD_BJFLID = XLXSBJFL_BJFLID AND XLXSBJD_BJDID=:pBJDID ");
+    // Only the category row of the given quotation is returned.
+    mySql.Add("SELECT XLXSBJFL_BJDHQLJBM FROM XLXSBJFL INNER JOIN XLXSBJD ON XLXSBJD_BJFLID = XLXSBJFL_BJFLID WHERE XLXSBJD_BJDID=:pBJDID ");
     mySql.ParamByName("pBJDID").Value = sCurBJDID;
     ds = myDatabase.OpenDataSet(mySql);
 
@@ -382,8 +382,8 @@ private void SetControlState()
         btnSubQuoteList.Visible = false;
     }
 
-    // This runs on every load, before the role flags are set on first load. On the initial request
-    // the flags are still at their default values when it is evaluated.
+    // This runs on every load, before the role flags are set on first load; the first load sets it
+    // again once the flags are set.
     btnTraceLink.Visible=GetbtnLJZSXS();
 
 
@@ -575,7 +575,7 @@ private DataSet GetDBMXDataSet()
         string sSELECT;
         string sSELECTX;
         sSELECT = @"    select 
-                                    b.XH,b.XLXSBJDMX_XLXHID,b.XLXSBJDMX_XLGGID,
+                                    b.XH,b.XLXSBJDMX_XLXHID,b.XLXSBJDMX_XLGGID,b.XLXSBJDMX_XLBZID,b.XH as XLXSBJDMX_XH,
                                     rtrim(b.XLXSBJDMX_XLBZID)+'|'+rtrim(XLBZ_XLBZLXMC) as XLBZID,
                                     case when b.ID=1 then b.XLXSBJDMX_DYDJID when b.ID=2 then '合计' end as XLXSBJDMX_DYDJID,
                                     b.BJSL,b.JGBBJ,b.CPBJ,b.BJJE  ";
