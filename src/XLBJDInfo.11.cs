@@ -478,7 +478,8 @@ namespace BraraRia.CableSalesQuote
             if (bWGCP) SQL.Add(" and XLXSBJDMX_WGCPBZ='Y'");
             if (bJXBGCP) SQL.Add(" and XLXSBJDMX_WGCPBZ<>'Y' ");
 
-            SQL.ParamByName("pJGBBJGXSJ").Value = MISproUtils.GetServerTime();
+            var dtJGBBJGXSJ = MISproUtils.GetServerTime();
+            SQL.ParamByName("pJGBBJGXSJ").Value = dtJGBBJGXSJ;
             SQL.ParamByName("pBJDID").Value = sBJDID;
             SQL.ParamByName("pstartBJDXH").Value = 0;
 
@@ -499,11 +500,11 @@ namespace BraraRia.CableSalesQuote
             SQL.Add("    and XLXSBJDMX_XH>=:pstartBJDXH");
             if (!sBJDXHList.Equals(""))
                 SQL.Add(" and " + CMISproDataBase.GetWhereEqual("XLXSBJDMX_XH", sBJDXHList));
-            if (bXJYK) SQL.Add(" and XLXSBJDMX_JGBBJ<>0.0");
+            if (bXJYK) SQL.Add(" and XLXSBJDMX_JGBBJ=0.0 and XLXSBJDMX_JGBBJGXSJ=:pJGBBJGXSJ");
             if (bWGCP) SQL.Add(" and XLXSBJDMX_WGCPBZ='Y'");
             if (bJXBGCP) SQL.Add(" and XLXSBJDMX_WGCPBZ<>'Y' ");
 
-            SQL.ParamByName("pJGBBJGXSJ").Value = MISproUtils.GetServerTime();
+            SQL.ParamByName("pJGBBJGXSJ").Value = dtJGBBJGXSJ;
             SQL.ParamByName("pBJDID").Value = sBJDID;
             SQL.ParamByName("pstartBJDXH").Value = 0;
 
