@@ -810,6 +810,7 @@ namespace BraraRia.CableSalesQuote
             finally
             {
                 fs.Close();
+                System.IO.File.Delete(sTempPDF);
             }
             #endregion
             #endregion
