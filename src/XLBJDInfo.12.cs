@@ -183,7 +183,7 @@ namespace BraraRia.CableSalesQuote
                 }
                 else if (sLJJCLLX.Equals("4"))
                 {
-                    tsql.Add("XLXSBJDMX_CLCBJCL =case when (" + expr1 + ")=0.0 then 0.0 else RoundFix(100*((XLXSBJDMX_BJDHQCLCB*XLXSBJDMX_BJSL)/(" + expr1 + "),2) end");
+                    tsql.Add("XLXSBJDMX_CLCBJCL =case when (" + expr1 + ")=0.0 then 0.0 else RoundFix(100*(XLXSBJDMX_BJDHQCLCB*XLXSBJDMX_BJSL)/(" + expr1 + "),2) end");
                 }
                 else
                 {
