@@ -518,8 +518,8 @@ namespace BraraRia.CableSalesQuote
 
           
 
-            // This overrides the txtCustomer.Enabled value set just above. When XSCBXKHID() is
-            // false, the customer text is always locked and narrowed to make room for txtKHID.
+            // When XSCBXKHID() is false this overrides the txtCustomer.Enabled value set just
+            // above: the customer text is always locked and narrowed to make room for txtKHID.
             if (!XSCBXKHID())
             {
                 txtKHID.Visible = true;
@@ -531,7 +531,7 @@ namespace BraraRia.CableSalesQuote
             {
                 txtKHID.Visible = false;
                 txtCustomer.Width = Unit.Pixel(354);
-                txtCustomer.Enabled = true;
+                txtCustomer.Enabled = ControlState != TControlState.Browse && ControlState != TControlState.Del && txtCustomer.Enabled;
             }
 
             if (ControlState == TControlState.Add)
