@@ -225,6 +225,7 @@ namespace BraraRia.CableSalesQuote
 				SQL.ParamByName("pBJDID").Value = sBJDID;
 				SQL.ParamByName("pSTARTXH").Value = startBJDXH;
 				SQL.ParamByName("pXLBZID").Value = this.txtMRBZID.Value; 
+				dberp.ExecSQL(SQL);
 				#endregion
 
 			}
