@@ -44,6 +44,10 @@ namespace BraraRia.CableSalesQuote
                 }
                 // Drops the trailing comma, so "1,2," becomes "1,2" for GetWhereEqual.
                 xhs = xhs.TrimEnd(',');
+                if (xhs.Trim().Equals(""))
+                {
+                    return;
+                }
             }
             //更新报价明细的客户物流
             TDatabase w_oDataBase = TContextDatabases.GetDatabase("DBERP");
