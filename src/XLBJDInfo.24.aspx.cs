@@ -19,8 +19,8 @@ namespace BraraRia.CableSalesQuote
         //批量调整所选标准 UpdateBJCPByXLBZID
         private void UpdateBJCPByXLBZID(string sBJDID,string sBJDXHList,string sDZSC)
         {
-            // Step 1 runs before BeginTrans further down, so the catch block's rollback does not
-            // undo the new standard written here. Only the recalculation steps are rolled back.
+            // Step 1 runs after BeginTrans, so the catch block's rollback also undoes the new
+            // standard written here together with the recalculation steps.
             TDatabase database = TContextDatabases.GetDatabase("DBERP");
             SqlBuilder sql = new SqlBuilder(database);
             string sIndex = "0";
@@ -36,6 +36,7 @@ namespace BraraRia.CableSalesQuote
             string sXlSysm = "";
             //1.更新所选明细的标准
             sIndex = "1";
+            database.BeginTrans();
             // Writes the standard chosen in txtPLSZBZID onto the lines. An empty sBJDXHList adds
             // no line filter, so every line of the quotation is touched.
             sql.Clear();
@@ -73,7 +74,7 @@ namespace BraraRia.CableSalesQuote
             sql.Add(" and not exists (select 1 from XLXSBJYLZDMX \r\n                        left join XLXSBJYLZD on XLXSBJYLZD_SQDH = XLXSBJYLZDMX_SQDH \r\n                        where XLXSBJYLZD_BJDID = :pXLXSBJDMX_BJDID and XLXSBJYLZDMX_BJDXH = XLXSBJDMX_XH \r\n                        and isnull(XLXSBJYLZDMX_BJDXH,0) <> 0 and isnull(XLXSBJYLZD_WPID,' ') <> ' '\r\n                    and ((isnull(XLXSBJYLZD_WPID,' ') <> '0060' and isnull(XLXSBJYLZD_WPID,' ') <> 'ZZZZ') or isnull(XLXSBJYLZDMX_BZDBZ,'N') <>'Y') )");
             sql.ParamByName("pXLXSBJDMX_BJDID").Value = sBJDID;
             DataSet dsBJDMX = database.OpenDataSet(sql);
-            // No matching lines means no temp rows, no transaction and no message.
+            // No matching lines means no temp rows and no message; the transaction is committed.
             if (dsBJDMX.Tables[0].Rows.Count > 0)
             {
                 DateTime dtNow = MISproUtils.GetServerTime();
@@ -101,9 +102,8 @@ namespace BraraRia.CableSalesQuote
                 string sBJFLID = "", sXSQYID = "", sPJLX = "", sFKQXNR = "", sSYDW = "", sLJJCLLX = "", sJCLLX = "", sCPBJMRXSWS = "";
                 try
                 {
-                    // Everything from here to CommitTrans succeeds or fails as one unit. sIndex
+                    // Everything from step 1 to CommitTrans succeeds or fails as one unit. sIndex
                     // records the last step reached, and the error message reports it.
-                    database.BeginTrans();
                     //①重新计算明细本次成本
                     sIndex = "2";
                     Dictionary<string, string> dicInit = new Dictionary<string,string>();
@@ -220,6 +220,7 @@ namespace BraraRia.CableSalesQuote
                         sql.ParamByName("pBJDID").Value = sBJDID;
                         sql.ParamByName("pXH").Value = sBJDXH;
                         database.ExecSQL(sql);
+                        dsBJDMX.Tables[0].Rows[iXSWS]["XLXSBJDMX_WGCPBZ"] = sKPBZ;
                     }
 
                     //②更新约定型号、标准、规格ID
@@ -238,8 +239,8 @@ namespace BraraRia.CableSalesQuote
                     {
                         //各项信息
                         sKPBZ = dsBJDMX.Tables[0].Rows[iXSWS]["XLXSBJDMX_WGCPBZ"].ToString().Trim();
-                        // sKPBZ comes from the snapshot taken before the first loop, so cost items
-                        // get the WGCPBZ value the line had before this recalculation.
+                        // sKPBZ comes from the snapshot, which the first loop updated, so cost items
+                        // get the WGCPBZ value written by this recalculation.
                         sBJDXH = dsBJDMX.Tables[0].Rows[iXSWS]["XLXSBJDMX_XH"].ToString().Trim();
                         sXlxhid = dsBJDMX.Tables[0].Rows[iXSWS]["XLXSBJDMX_XLXHID"].ToString().Trim();
                         sXlggid = dsBJDMX.Tables[0].Rows[iXSWS]["XLXSBJDMX_XLGGID"].ToString().Trim();
@@ -311,6 +312,10 @@ namespace BraraRia.CableSalesQuote
                 sql.ParamByName("pVID").Value = iID;
                 sql.ParamByName("pBJDID").Value = sBJDID;
                 database.ExecSQL(sql);
+            }
+            else
+            {
+                database.CommitTrans();
             }
         }
 
