@@ -77,6 +77,9 @@ namespace BraraRia.CableSalesQuote
                 sOldJGBID = pDataSet.Tables[0].Rows[0]["XLXSBJD_JGBID"].ToString().Trim();
             }
             string jjyzSQL = "";
+            string sPrevOLDBJDID2 = txtOLDBJDID2.Value;
+            string sPrevOldJGBID = txtOldJGBID.Value;
+            string sPrevOLDXM = txtOLDXM.Value;
             ComponentCategoryInfo pBJFLXXInfo = XLBJDUtils.GetBJFLXX(CategoryCombo.SelectedValue.Trim());
             BidFormConfig pXLXSBJPZXXInfo = XLBJDUtils.GetQuotationConfig(100860000);
             try
@@ -942,6 +945,9 @@ namespace BraraRia.CableSalesQuote
             catch (Exception ex)
             {
                 fDBERP.RollbackTrans();
+                txtOLDBJDID2.Value = sPrevOLDBJDID2;
+                txtOldJGBID.Value = sPrevOldJGBID;
+                txtOLDXM.Value = sPrevOLDXM;
                 // The text of jjyzSQL is shown together with the error, so the factor SQL that was
                 // being built can be seen. Validation text is cleared so no stale message is shown
                 // after a failed save.
