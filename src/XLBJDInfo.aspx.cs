@@ -111,8 +111,17 @@ namespace BraraRia.CableSalesQuote
                 {
                     IsHJY.Value = "Y";
                 }
+                ViewState["RoleFlags"] = IsXJY.Value + IsSJY.Value + IsHJY.Value;
                 #endregion
                 #endregion
+            }
+            else
+            {
+                // On postback the role flags come from the server-side page state, not the posted form.
+                string roleFlags = ViewState["RoleFlags"] as string ?? "NNN";
+                IsXJY.Value = roleFlags.Substring(0, 1);
+                IsSJY.Value = roleFlags.Substring(1, 1);
+                IsHJY.Value = roleFlags.Substring(2, 1);
             }
             #endregion
 
