@@ -619,7 +619,7 @@ namespace BraraRia.CableSalesQuote
                 if (strMsg.Equals(""))
                 {
                     FileInfo MyFileInfo = new FileInfo(strSvrFileName);
-                    string strURL = Page.ResolveClientUrl("~") + "/N_MODEL/Dialog/TempFileDownload.ashx?TempFileName=" + MyFileInfo.Name + "&FileName=" + sTitle + MyFileInfo.Extension;
+                    string strURL = Page.ResolveClientUrl("~") + "/N_MODEL/Dialog/TempFileDownload.ashx?TempFileName=" + HttpUtility.UrlEncode(MyFileInfo.Name) + "&FileName=" + HttpUtility.UrlEncode(sTitle + MyFileInfo.Extension);
 
 
                     string JSCode;
@@ -640,7 +640,7 @@ namespace BraraRia.CableSalesQuote
                                       , ""
                                       );
                     string ScriptText;
-                    ScriptText = string.Format(JSCode, strURL);
+                    ScriptText = string.Format(JSCode, HttpUtility.JavaScriptStringEncode(strURL));
                     AjaxRunScript("JLDC_EX", ScriptText);
                 }
                 else
