@@ -293,6 +293,13 @@ namespace BraraRia.CableSalesQuote
                                         sCol_9 = "";
                                         sCol_11Value = "";
                                         sFBH = "";
+                                        sBJCPXJ = "0";
+                                        sCPBJ = "0";
+                                        objSql.ParamByName("XLXSBJDMX_YZ").Value = "";
+                                        objSql.ParamByName("XLXSBJDMX_YSCP").Value = "";
+                                        objSql.ParamByName("XLXSBJDMX_FBH").Value = "";
+                                        objSql.ParamByName("XLXSBJDMX_CPBJXJ").Value = 0;
+                                        objSql.ParamByName("XLXSBJDMX_BJJEXJ").Value = 0;
                                         objSql.ParamByName("XLXSBJDMX_BZ").Value = "";
                                         objSql.ParamByName("XLXSBJDMX_BJCP").Value = "";
                                         objSql.ParamByName("XLXSBJDMX_WGCPBZ").Value = "N";
