@@ -253,7 +253,7 @@ namespace BraraRia.CableSalesQuote
 
                     // With pricing type 2 the region is not taken from the contact, so the region
                     // handler does not re-select the price table from here.
-                    if (!BJFLXXTemp.XLXSBJFL_JGBTJYSS.Contains("2"))
+                    if (!("," + BJFLXXTemp.XLXSBJFL_JGBTJYSS.TrimEnd() + ",").Contains(",2,"))
                     { 
                         //选项二定价，不关联通销员的销售区域
                         cbxXSQYID.SelectedValue = DataSetTemp.Tables[0].Rows[0]["XSY_XSQYID"].ToString().Trim();
@@ -267,7 +267,7 @@ namespace BraraRia.CableSalesQuote
             {
                 cbxXSJLMC.SelectedValue = "";
                 cbxXSBMID.SelectedValue = "";
-                if (!BJFLXXTemp.XLXSBJFL_JGBTJYSS.Contains("2"))
+                if (!("," + BJFLXXTemp.XLXSBJFL_JGBTJYSS.TrimEnd() + ",").Contains(",2,"))
                 {
                     cbxXSQYID.SelectedValue = "";
                     cbxXSQYID_SelectedIndexChanged(null, null);
