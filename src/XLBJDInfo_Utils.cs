@@ -224,12 +224,15 @@ namespace BraraRia.CableSalesQuote
             npoiColumnStyle.DataFormat = "0;-0;;@";
             sheetData.ColumnStyle.Add("A", npoiColumnStyle);
 
+            npoiColumnStyle = new NpoiColumnStyle();
             npoiColumnStyle.DataFormat = "0.000;-0.000;;@";
             sheetData.ColumnStyle.Add("H", npoiColumnStyle);
 
+            npoiColumnStyle = new NpoiColumnStyle();
             npoiColumnStyle.DataFormat = "0.000000;-0.000000;;@";
             sheetData.ColumnStyle.Add("I", npoiColumnStyle);
 
+            npoiColumnStyle = new NpoiColumnStyle();
             npoiColumnStyle.DataFormat = "0.0000;-0.0000;;@";
             sheetData.ColumnStyle.Add("J", npoiColumnStyle);
 
@@ -534,12 +537,15 @@ namespace BraraRia.CableSalesQuote
             npoiColumnStyle.DataFormat = "0;-0;;@";
             sheetData.ColumnStyle.Add("A", npoiColumnStyle);
 
+            npoiColumnStyle = new NpoiColumnStyle();
             npoiColumnStyle.DataFormat = "0.000;-0.000;;@";
             sheetData.ColumnStyle.Add("H", npoiColumnStyle);
 
+            npoiColumnStyle = new NpoiColumnStyle();
             npoiColumnStyle.DataFormat = "0.000000;-0.000000;;@";
             sheetData.ColumnStyle.Add("I", npoiColumnStyle);
 
+            npoiColumnStyle = new NpoiColumnStyle();
             npoiColumnStyle.DataFormat = "0.0000;-0.0000;;@";
             sheetData.ColumnStyle.Add("J", npoiColumnStyle);
 
