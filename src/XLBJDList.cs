@@ -43,6 +43,7 @@ namespace BraraRia.CableSalesQuote
         public static Dictionary<string,string> dicFJXSXSBZ=new Dictionary<string,string>();
         public static Dictionary<string, string> dicFJXXSYBJFL=new Dictionary<string,string>();
         public static Dictionary<string,string> dicZBLMBJFL=new Dictionary<string,string>();
+        private Dictionary<string, string> dicYHZBLMBJFL = new Dictionary<string, string>();
 
         public static string sFJXXSZ="";
         public string sYZBSPTJ="N";
@@ -78,9 +79,9 @@ namespace BraraRia.CableSalesQuote
             ContentGrid.FindColumnExByFieldName("XLXSBJD_TJ").NumberDecimalPlace = XLBJDUtils.BJCLPriceDecimal;
             ContentGrid.FindColumnExByFieldName("XLXSBJD_LJ").NumberDecimalPlace = XLBJDUtils.BJCLPriceDecimal;
             InitPage();
+            HidLMByJS();
             if (!this.IsPostBack)
             {
-                HidLMByJS();
                 TDatabase db = TContextDatabases.GetDatabase("DBERP");
                 SqlBuilder sql = new SqlBuilder(db);
                 sql.Clear();
@@ -91,16 +92,18 @@ namespace BraraRia.CableSalesQuote
                 sql.Add("  and  rtrim(convert(varchar(4000),isnull(XLXSBJKZXXSZ_MJSQL ,' ')))||' ' <> ' ' and  isnull(XLXSBJKZXXSZ_SRFS,' ') <> 'A' ");
                 sql.Add("  and isnull(XLXSBJKZXXSZ_LBXS,'N') = 'Y'");
                 DataSet ds = db.OpenDataSet(sql);
+                string sFJXXSZTemp = "";
                 if (ds.Tables[0].Rows.Count > 0)
                 {
                     for (int n = 0; n < ds.Tables[0].Rows.Count; n++)
                     {
                         // Builds a comma-joined field list, for example "KZZF01,KZZF03,", which
                         // the row binding searches by substring.
-                        sFJXXSZ += ds.Tables[0].Rows[n]["XLXSBJKZXXSZ_DYZD"].ToString().Trim() + ",";
+                        sFJXXSZTemp += ds.Tables[0].Rows[n]["XLXSBJKZXXSZ_DYZD"].ToString().Trim() + ",";
                     }
 
                 }
+                sFJXXSZ = sFJXXSZTemp;
 
                 sql.Clear();
                 sql.Add(" select XLXSBJKZXXSZ_XSBZ,XLXSBJKZXXSZ_DYZD from XLXSBJKZXXSZ ");
@@ -451,11 +454,11 @@ namespace BraraRia.CableSalesQuote
 
                 }
 
-                // dicZBLMBJFL maps a column to the categories for which the current user's role
+                // dicYHZBLMBJFL maps a column to the categories for which the current user's role
                 // hides it (filled by HidLMByJS).
-                foreach (string sZB in dicZBLMBJFL.Keys)
+                foreach (string sZB in dicYHZBLMBJFL.Keys)
                 {
-                    if (("," + dicZBLMBJFL[sZB] + ",").Contains("," + sBJFL + ","))
+                    if (("," + dicYHZBLMBJFL[sZB] + ",").Contains("," + sBJFL + ","))
                     {
                         colIndex = this.ContentGrid.Columns.IndexOf(this.ContentGrid.FindColumnByFieldName(sZB));
                         e.Row.Cells[colIndex].Text = "";
@@ -837,10 +840,10 @@ namespace BraraRia.CableSalesQuote
                     sLM = dicLM[sLM];
                     // Several categories hiding the same column are joined into one comma list,
                     // which the row check wraps in commas for whole-item matching.
-                    if (!dicZBLMBJFL.ContainsKey(sLM))
-                        dicZBLMBJFL.Add(sLM, sBJFL);
+                    if (!dicYHZBLMBJFL.ContainsKey(sLM))
+                        dicYHZBLMBJFL.Add(sLM, sBJFL);
                     else
-                        dicZBLMBJFL[sLM] += "," + sBJFL;
+                        dicYHZBLMBJFL[sLM] += "," + sBJFL;
                 }
             }
 
