@@ -511,7 +511,7 @@ namespace BraraRia.CableSalesQuote
                 dic.Add(index.ToString(), "报价金额限价");
             }
 
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < dic.Count && i < ds.Tables[0].Columns.Count; i++)
             {
                 try
                 {
