@@ -229,9 +229,9 @@ namespace BraraRia.CableSalesQuote
                          sClqdl.Replace("第", "").Replace("列", "")));
                 }
                 pSQLERP.Add("0 as CLCB, ");
-                // The JgIsZero CASE is built only when dic1 has columns; otherwise the flag is a
-                // fixed 'N'.
-                if (dic1.Keys.Count > 0)
+                // The JgIsZero CASE is built only when dic1 has columns outside dicBJRCLCB;
+                // otherwise the flag is a fixed 'N'.
+                if (dic1.Keys.Any(k => !dicBJRCLCB.ContainsKey(k)))
                 {
                     pSQLERP.Add("case ");
                     foreach (string sClqdl in dic1.Keys)
@@ -395,7 +395,7 @@ namespace BraraRia.CableSalesQuote
                         iNum++;
 
                         //25个一次更新
-                        if (iNum % 25 == 0 || iNum == dic2.Count)
+                        if (iNum % 25 == 0 || !dic2.Keys.Skip(iNum).Any(k => !dicBJRCLCB.ContainsKey(k)))
                         {
                             pSQLERP.Clear();
                             pSQLERP.Add(sqlLSQD);
