@@ -374,6 +374,14 @@ namespace BraraRia.CableSalesQuote
                     // iCount counts every dicWLCB column, flagged ones included. With 60 columns
                     // and none flagged, a query runs after columns 25, 50 and 60.
                     int iCount = 0;
+                    int iLast = 0;
+                    int iIdx = 0;
+                    foreach (string key in dicWLCB.Keys)
+                    {
+                        iIdx++;
+                        if (!dicBJRCLCB.ContainsKey(key))
+                            iLast = iIdx;
+                    }
                     foreach (string key in dicWLCB.Keys)
                     {
 
@@ -516,7 +524,7 @@ namespace BraraRia.CableSalesQuote
                         iCount++;
 
                         //每25列或最后一列执行一次查询
-                        if (iCount % 25 == 0 || iCount == dicWLCB.Count)
+                        if (iCount % 25 == 0 || iCount == iLast)
                         {
                             XSCBSQL.Clear();
                             XSCBSQL.Add(sSql1);
