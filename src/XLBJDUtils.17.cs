@@ -282,8 +282,8 @@ namespace BraraRia.CableSalesQuote
                     SQL.Add("                   else XLXSCLHQ_WSCGJG end," + permission + ") as CLJG, ");
 
                     // In untaxed mode the hand prices are taken as tax-exclusive and tax is added.
-                    // Example: 100 at 13 percent gives 113. WSJG1 and HSJG1 below still divide and
-                    // copy the hand price exactly as in the tax-inclusive branch.
+                    // Example: 100 at 13 percent gives 113. WSJG1 and HSJG1 below likewise take the
+                    // hand price as tax-exclusive.
                     SQL.Add(string.Format("RoundFix(case when isnull(BJCLID,' ')<>' ' and BJCLID=:pTBJCLID then {0}*(1+ZZSL/100.0)",fTJ));
                     SQL.Add(string.Format("     when isnull(BJCLID,' ')<>' ' and BJCLID=:pLBJCLID then {0}*(1+ZZSL/100.0)",fLJ));
                     SQL.Add(string.Format("     when isnull(JGYBJCLID,' ')<>' ' and JGYBJCLID=:pTBJCLID then {0}*XLXSCLHQ_JGBL1*(1+ZZSL/100.0)+XLXSCLHQ_HSJGF",fTJ));
@@ -291,10 +291,10 @@ namespace BraraRia.CableSalesQuote
                     SQL.Add("                   else XLXSCLHQ_HSCGJG end," + permission + ") as HSJG, ");
 
                     SQL.Add("          XLXSCLHQ_WSJGF,XLXSCLHQ_HSJGF,JGYBJCLID, ");
-                    SQL.Add(string.Format(" case when isnull(JGYBJCLID,' ')<>' ' and JGYBJCLID=:pTBJCLID then {0}/(1+ZZSL/100.0)   ", fTJ));
-                    SQL.Add(string.Format("      when isnull(JGYBJCLID,' ')<>' ' and JGYBJCLID=:pLBJCLID then {0}/(1+ZZSL/100.0) else XLXSCLHQ_WSJG1 end as WSJG1,   ", fLJ));
                     SQL.Add(string.Format(" case when isnull(JGYBJCLID,' ')<>' ' and JGYBJCLID=:pTBJCLID then {0}   ", fTJ));
-                    SQL.Add(string.Format("      when isnull(JGYBJCLID,' ')<>' ' and JGYBJCLID=:pLBJCLID then {0} else XLXSCLHQ_HSJG1 end as HSJG1,   ", fLJ));
+                    SQL.Add(string.Format("      when isnull(JGYBJCLID,' ')<>' ' and JGYBJCLID=:pLBJCLID then {0} else XLXSCLHQ_WSJG1 end as WSJG1,   ", fLJ));
+                    SQL.Add(string.Format(" case when isnull(JGYBJCLID,' ')<>' ' and JGYBJCLID=:pTBJCLID then {0}*(1+ZZSL/100.0)   ", fTJ));
+                    SQL.Add(string.Format("      when isnull(JGYBJCLID,' ')<>' ' and JGYBJCLID=:pLBJCLID then {0}*(1+ZZSL/100.0) else XLXSCLHQ_HSJG1 end as HSJG1,   ", fLJ));
                     SQL.Add("          XLXSCLHQ_JGBL1,:pWHR,:pWHRID,:pWHSJ");
                     SQL.Add("         from XLXSCLHQ,");
                     SQL.Add("              (");
