@@ -112,10 +112,10 @@ namespace BraraRia.CableSalesQuote
                     SQL.Add("     when isnull(JGYBJCLID,' ')<>' ' and JGYBJCLID=:pLBJCLID then :pLJ*XLXSCLHQ_JGBL1*(1+ZZSL/100.0)+XLXSCLHQ_HSJGF");
                     SQL.Add("                   else XLXSCLHQ_HSCGJG end," + sBJCLPriceDecimal + ") as HSJG, ");
                     SQL.Add("          XLXSCLHQ_WSJGF,XLXSCLHQ_HSJGF,JGYBJCLID, ");
-                    SQL.Add(" case when isnull(JGYBJCLID,' ')<>' ' and JGYBJCLID=:pTBJCLID then :pTJ/(1+ZZSL/100.0)   ");
-                    SQL.Add("      when isnull(JGYBJCLID,' ')<>' ' and JGYBJCLID=:pLBJCLID then :pLJ/(1+ZZSL/100.0) else XLXSCLHQ_WSJG1 end as WSJG1,   ");
                     SQL.Add(" case when isnull(JGYBJCLID,' ')<>' ' and JGYBJCLID=:pTBJCLID then :pTJ   ");
-                    SQL.Add("      when isnull(JGYBJCLID,' ')<>' ' and JGYBJCLID=:pLBJCLID then :pLJ else XLXSCLHQ_HSJG1 end as HSJG1,   ");
+                    SQL.Add("      when isnull(JGYBJCLID,' ')<>' ' and JGYBJCLID=:pLBJCLID then :pLJ else XLXSCLHQ_WSJG1 end as WSJG1,   ");
+                    SQL.Add(" case when isnull(JGYBJCLID,' ')<>' ' and JGYBJCLID=:pTBJCLID then :pTJ*(1+ZZSL/100.0)   ");
+                    SQL.Add("      when isnull(JGYBJCLID,' ')<>' ' and JGYBJCLID=:pLBJCLID then :pLJ*(1+ZZSL/100.0) else XLXSCLHQ_HSJG1 end as HSJG1,   ");
                     SQL.Add("          XLXSCLHQ_JGBL1,:pCLVID,:pRYID,:pRYGH,:pRYMC,:pTIMESTAMP,:pWHR,:pWHRID,:pWHSJ");
                     SQL.Add("         from XLXSCLHQ,");
                     SQL.Add("              (");
