@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Text.RegularExpressions;
 using BraraRia.N_MISPRO;
 using BraraRia.N_MISPRO.Data;
 using BraraRia.N_MISPRO.Utility;
@@ -87,7 +88,7 @@ namespace BraraRia.CableSalesQuote
                     sZDXJGS = sZDXJGS.Replace("XXX03", "sor.XLXSBJDMX_JGBBJ");
                     sZDXJGS = sZDXJGS.Replace("XXX04", "sor.XLXSBJDMX_CPBJ");
                     sZDXJGS = sZDXJGS.Replace("XXX05", "sor.XLXSBJDMX_BJDHQCLCB");
-                    sZDXJGS = sZDXJGS.Replace(" ", "").Replace("×", "*").Replace("100", "100.00");
+                    sZDXJGS = Regex.Replace(sZDXJGS.Replace(" ", "").Replace("×", "*"), @"(?<![\w.])100(?![\w.])", "100.00");
                     sZDXJGS = sZDXJGS.Replace("round", "roundFix");
                     //merge							
                     SQL.Clear();
