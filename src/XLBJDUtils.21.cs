@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Web;
+using System.Text.RegularExpressions;
 using BraraRia.N_MISPRO;
 using BraraRia.N_MISPRO.Data;
 using System.Data.SqlClient;
@@ -78,7 +79,7 @@ namespace BraraRia.CableSalesQuote
                     sJSJGS = sJSJGS.Replace("XXX04", "sor.XLXSBJDMX_CPBJ");
                     sJSJGS = sJSJGS.Replace("XXX05", "sor.XLXSBJDMX_ZDXJ");
                     sJSJGS = sJSJGS.Replace("XXX06", "sor.XLXSBJDMX_BJDHQCLCB");
-                    sJSJGS = sJSJGS.Replace(" ", "").Replace("×", "*").Replace("100", "100.00");					
+                    sJSJGS = Regex.Replace(sJSJGS.Replace(" ", "").Replace("×", "*"), @"(?<![\w.])100(?![\w.])", "100.00");
                     //增加对round函数的解析
                     sJSJGS = sJSJGS.Replace("round", "roundFix");
                     SQL.Clear();
