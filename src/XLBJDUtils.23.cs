@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Data;
+using System.Text.RegularExpressions;
 using BraraRia.N_MISPRO.Data;
 using BraraRia.N_MISPRO.Utility;
 using BraraRia.CableSalesQuote;
@@ -108,9 +109,7 @@ namespace BraraRia.CableSalesQuote
                     }
                 }
                 // The last group never meets an id change inside the loop, so its term is emitted
-                // here. Its SX term is a bare SXYZZ_ placeholder, not the case expression used for
-                // earlier groups; the sign-dependent form comes only from the replacement done
-                // when flag is "0".
+                // here, in the same form as the terms of earlier groups.
                 if (sXSJTZYZFS.Equals("JD"))
                 {
                     sJD = sJD + "*(1+JDYZZ_" + sXSJTZYZID + "/100.0)";
@@ -125,7 +124,7 @@ namespace BraraRia.CableSalesQuote
                 }
                 else if (sXSJTZYZFS.Equals("SX"))
                 {
-                    sSX = sSX + "*SXYZZ_" + sXSJTZYZID;
+                    sSX = sSX + "*(case when SXYZZ_" + sXSJTZYZID + ">=0 then 1/(1-SXYZZ_" + sXSJTZYZID + "/100.0) else (1+SXYZZ_" + sXSJTZYZID + "/100.0) end)";
                 }
 
                 Dictionary<string, string> dicXXJG = GetXXJGIDByXLGGID(dicXLJBXX["XLGGID"], dicXLJBXX["XLXHID"]);
@@ -269,20 +268,20 @@ namespace BraraRia.CableSalesQuote
                         dicJJZHByz[sYZZID] = dicJJZHByz[sYZZID] + dicJGBByz[sJGBYZ];
                     }
                 }
-                // Each group's placeholder is swapped for the sum of its factor values. For SX, a
-                // sum of 5 gives (1/(1-5/100.0)), about 1.0526, and a sum of -5 gives (1+-5/100.0)
-                // = 0.95.
-                foreach (KeyValuePair<string, double> kvp in dicJJZHByz)
+                // Each group's placeholder is swapped for the sum of its factor values. For SX, the
+                // case expression turns a sum of 5 into 1/(1-5/100.0), about 1.0526, and a sum of
+                // -5 into (1+(-5)/100.0) = 0.95.
+                foreach (KeyValuePair<string, double> kvp in dicJJZHByz.OrderByDescending(k => k.Key.Length))
                 {
-                    // Plain string Replace matches prefixes, so with group ids "1" and "12",
-                    // replacing JDYZZ_1 first also rewrites the start of JDYZZ_12.
+                    // Plain string Replace matches prefixes, so longer group ids are replaced first;
+                    // otherwise replacing JDYZZ_1 would also rewrite the start of JDYZZ_12.
                     sJD = sJD.Replace("JDYZZ_" + kvp.Key, kvp.Value.ToString().Trim());
                     sKD = sKD.Replace("KDYZZ_" + kvp.Key, kvp.Value.ToString().Trim());
                     sJJ = sJJ.Replace("JJYZZ_" + kvp.Key, kvp.Value.ToString().Trim());
                     if (kvp.Value >= 0)
-                        sSX = sSX.Replace("SXYZZ_" + kvp.Key, "(1/(1-" + kvp.Value.ToString().Trim() + "/100.0))");
+                        sSX = sSX.Replace("SXYZZ_" + kvp.Key, kvp.Value.ToString().Trim());
                     else
-                        sSX = sSX.Replace("SXYZZ_" + kvp.Key, "(1+" + kvp.Value.ToString().Trim() + "/100.0)");
+                        sSX = sSX.Replace("SXYZZ_" + kvp.Key, "(" + kvp.Value.ToString().Trim() + ")");
                 }
             }
 
@@ -519,12 +518,12 @@ namespace BraraRia.CableSalesQuote
                 SQL.Add(" tar.XLXSBJDMX_JGBBJGXSJ = :pJGBBJGXSJ,XLXSBJDMX_JGBBJTZ = 'N',");
                 // The formula is turned into SQL by text replacement: JGBJJ becomes the base
                 // price, JZnn becomes the matching slot column, and every "100" becomes "100.0" to
-                // avoid integer division. That last replacement also changes any longer number
-                // that contains "100".
-                SQL.Add(String.Format(" tar.XLXSBJDMX_JGBBJ = RoundFix({0} ", dicJGBTZYZGS["JSGS"].Trim()
+                // avoid integer division. That last replacement touches only the standalone
+                // number 100.
+                SQL.Add(String.Format(" tar.XLXSBJDMX_JGBBJ = RoundFix({0} ", Regex.Replace(dicJGBTZYZGS["JSGS"].Trim()
                     .Replace("JGBJJ", "isnull(tar.XLXSBJDMX_JGBJJ,0)")
-                    .Replace("JZ", "XLXSBJDJJYZ_YZZ")
-                    .Replace("100", "100.0")));
+                    .Replace("JZ", "XLXSBJDJJYZ_YZZ"),
+                    @"(?<![\w.])100(?![\w.])", "100.0")));
                 SQL.Add(" , " + CMISproConvert.StrToInt(dicXLJBXX["XSWS"]) + ") * case when isnull(tar.XLXSBJDMX_JGBJJ,0) = 0 then 0 else 1 end ");
 
                 SQL.ParamByName("pBJDID").Value = dicXLJBXX["BJDID"];
