@@ -327,7 +327,7 @@ namespace BraraRia.CableSalesQuote
                             {
                                 string sTemp_JGBID = dsTemp.Tables[0].Rows[i]["XLXSJGB_JGBID"].ToString().Trim();
                                 string sTemp_JGBMC = dsTemp.Tables[0].Rows[i]["XLXSJGB_JGBMC"].ToString().Trim();
-                                dicJGBINFOTemp.Add(sTemp_JGBID, sTemp_JGBMC);
+                                dicJGBINFOTemp[sTemp_JGBID] = sTemp_JGBMC;
                             }
                         }
                         // TJYS 0 lists always come first in the result, before any TJYS 1 or TJYS
@@ -338,11 +338,11 @@ namespace BraraRia.CableSalesQuote
                             {
                                 string sTemp_JGBID = dsTemp.Tables[0].Rows[i]["XLXSJGB_JGBID"].ToString().Trim();
                                 string sTemp_JGBMC = dsTemp.Tables[0].Rows[i]["XLXSJGB_JGBMC"].ToString().Trim();
-                                dicJGBINFOTemp.Add(sTemp_JGBID, sTemp_JGBMC);
+                                dicJGBINFOTemp[sTemp_JGBID] = sTemp_JGBMC;
                                 bhas = true;
                                 // Each TJYS 1 list is followed by the TJYS 2 lists whose JGBIDS
-                                // name it. Keys go in with Add, which throws on a repeated id, so
-                                // a TJYS 2 list naming two TJYS 1 lists stops the call.
+                                // name it. A repeated id keeps its first place, so a TJYS 2 list
+                                // naming two TJYS 1 lists appears once, after the first.
                                 for (Int32 j = 0; j < dsTemp.Tables[0].Rows.Count; j++)
                                 {
                                     if (dsTemp.Tables[0].Rows[j]["XLXSJGB_TJYS"].ToString().Trim().Equals("2"))
@@ -350,7 +350,7 @@ namespace BraraRia.CableSalesQuote
                                         if (("," + dsTemp.Tables[0].Rows[j]["XLXSJGB_JGBIDS"].ToString().Trim() + ",").IndexOf(
                                             "," + dsTemp.Tables[0].Rows[i]["XLXSJGB_JGBID"].ToString().Trim() + ",") >= 0)
                                         {
-                                            dicJGBINFOTemp.Add(dsTemp.Tables[0].Rows[j]["XLXSJGB_JGBID"].ToString().Trim(), dsTemp.Tables[0].Rows[j]["XLXSJGB_JGBMC"].ToString().Trim());
+                                            dicJGBINFOTemp[dsTemp.Tables[0].Rows[j]["XLXSJGB_JGBID"].ToString().Trim()] = dsTemp.Tables[0].Rows[j]["XLXSJGB_JGBMC"].ToString().Trim();
                                         }
                                     }
                                 }
@@ -364,7 +364,7 @@ namespace BraraRia.CableSalesQuote
                             {
                                 if (dsTemp.Tables[0].Rows[j]["XLXSJGB_TJYS"].ToString().Trim().Equals("2"))
                                 {
-                                    dicJGBINFOTemp.Add(dsTemp.Tables[0].Rows[j]["XLXSJGB_JGBID"].ToString().Trim(), dsTemp.Tables[0].Rows[j]["XLXSJGB_JGBMC"].ToString().Trim());
+                                    dicJGBINFOTemp[dsTemp.Tables[0].Rows[j]["XLXSJGB_JGBID"].ToString().Trim()] = dsTemp.Tables[0].Rows[j]["XLXSJGB_JGBMC"].ToString().Trim();
                                 }
                             }
                         }
@@ -406,10 +406,10 @@ namespace BraraRia.CableSalesQuote
                         if (sTemp_YXQZ.Equals("")) sTemp_YXQZ = "--"; else sTemp_YXQZ = CMISproConvert.ConvertDate(sTemp_YXQZ);
                         if (sTemp_JGBMC.Equals(""))
                         {
-                            dicJGBINFOTemp.Add(sTemp_JGBID, sTemp_JGBID + "|" + sTemp_YXQS + "至" + sTemp_YXQZ);
+                            dicJGBINFOTemp[sTemp_JGBID] = sTemp_JGBID + "|" + sTemp_YXQS + "至" + sTemp_YXQZ;
                         }
                         else
-                            dicJGBINFOTemp.Add(sTemp_JGBID, sTemp_JGBID + "|" + sTemp_YXQS + "至" + sTemp_YXQZ + "|" + sTemp_JGBMC);
+                            dicJGBINFOTemp[sTemp_JGBID] = sTemp_JGBID + "|" + sTemp_YXQS + "至" + sTemp_YXQZ + "|" + sTemp_JGBMC;
                     }
                 }
             }
