@@ -334,7 +334,7 @@ namespace BraraRia.CableSalesQuote
             }
             else if (sZDXJJCLLX.Equals("2"))
             {
-                if (!sZDXJ.Equals("0") && !sBJSL.Equals("0.00") && !sZDXJ.Equals("0") && !sBJSL.Equals("0.00"))
+                if (!sZDXJ.Equals("0") && !sZDXJ.Equals("0.00") && !sBJSL.Equals("0") && !sBJSL.Equals("0.00"))
                 {
                     // Type 2: sBJJE 100 over 8*10 gives 1.25, so 25.
                     string sExp = sBJJE + "/(" + sZDXJ + "*" + sBJSL + ")";
