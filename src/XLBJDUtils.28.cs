@@ -468,7 +468,7 @@ namespace BraraRia.CableSalesQuote
                                 string jjfs = ds.Tables[0].Rows[j]["XLXSTZYZ_JJFS"].ToString().Trim();
                                 if (jjfs.Equals("JJ") && !dicYSDHSBL.ContainsKey(yzid))
                                     dicYSDHSBL.Add(yzid, dJLDWHSBL);
-                                else
+                                else if (!dicYSDHSBL.ContainsKey(yzid))
                                     dicYSDHSBL.Add(yzid, 1);
                             }
                             // A JZ value is scaled only when its key is present both in dic1 and
