@@ -200,11 +200,12 @@ namespace BraraRia.CableSalesQuote
                 tsql.Clear();
                 tsql.Add("select XLXSBJDYZZE_YZZ,XLXSBJDYZZE_YZID,XLXSBJDYZZE_XLXHID,XLXSBJDYZZE_DYDJID,XLXSTZYZ_JJFS, ");
 
-                // A row with a blank model but a set grade gets no rank from this CASE. Its place
-                // in the ordering then depends on how the database sorts nulls.
+                // A row with a blank model but a set grade ranks after model rows and before fully
+                // generic rows.
                 tsql.Add("   case  WHEN XLXSBJDYZZE_XLXHID<>' ' and XLXSBJDYZZE_DYDJID<>' '  then 1 ");
                 tsql.Add("   WHEN XLXSBJDYZZE_XLXHID<>' ' and XLXSBJDYZZE_DYDJID=' '  then 2 ");
-                tsql.Add("   WHEN XLXSBJDYZZE_XLXHID=' ' and XLXSBJDYZZE_DYDJID=' '  then 3 ");
+                tsql.Add("   WHEN XLXSBJDYZZE_XLXHID=' ' and XLXSBJDYZZE_DYDJID<>' '  then 3 ");
+                tsql.Add("   WHEN XLXSBJDYZZE_XLXHID=' ' and XLXSBJDYZZE_DYDJID=' '  then 4 ");
                 tsql.Add("end as PX ");
 
 
