@@ -402,13 +402,15 @@ namespace BraraRia.CableSalesQuote
                 SQL.Add(" where XLXSBJCL_BJCLID=:pLBJCLID");
                 SQL.ParamByName("pLBJCLID").Value = sLBJCLID;
                 DataSet dsResult1 = DBERP.OpenDataSet(SQL);
+                dBHSCB = 0; dHSJJ = 0; dWSJJ = 0; dBHSJJ = 0; dWSBJ = 0; dBHSBJ = 0;
+                sWXSM = ""; dHTJG = 0;
                 if (dsResult1.Tables[0].Rows.Count > 0)
                 {
                     double dZZSL = CMISproConvert.StrToFloat(dsResult1.Tables[0].Rows[0]["XLXSBJCL_ZZSL"].ToString().Trim());
                     // Same tax split as for copper, here using the aluminium rate dLJ.
                     double dWHSJG = NumberUtils.RoundX(dLJ / (1 + dZZSL / 100), BJCLPriceDecimal);
-                    // The variables keep their copper values when no aluminium row exists, so this
-                    // block resets them only when a row is found.
+                    // The variables are reset to 0 above, so UpdateJGFLD runs with zeros when no
+                    // aluminium row exists; this block sets the prices when a row is found.
                     dBHSCB = 0; dHSJJ = 0; dWSJJ = 0; dBHSJJ = 0; dWSBJ = dWHSJG; dBHSBJ = dLJ;
                     sWXSM = ""; dHTJG = 0;
                 }
