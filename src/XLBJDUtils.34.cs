@@ -194,6 +194,7 @@ namespace BraraRia.CableSalesQuote
                 #region 先删除没用的数据
                 tsql.Clear();
                 tsql.Add(" delete from BJDCLYLBL where BJDCLYLBL_BJDID = :pBJDID ");
+                tsql.ParamByName("pBJDID").Value = sBJDID;
                 // A positive VBJDID selects the line numbers from V_BJDXH, and sBJDXHList is then
                 // ignored.
                 if (VBJDID > 0)
