@@ -234,9 +234,9 @@ namespace BraraRia.CableSalesQuote
                 dictYZZK = GetBJDYZZK(sBJFLID, fBJSLJS, sJLDW, sBJU003, sXLXHID, sXLGGID, sXLBZID, sXLDYDJ, sBJDID);
             }
 
-            // The merges run in a fixed order: 0, 1, 2, 3, E, F, 4–A, BZPF, B, C, D, G, H, K. When
-            // two categories return the same key, the later one wins. Reordering these loops
-            // changes the stored values.
+            // The merges run in a fixed order: 0, 1, 2, 3, E, F, 4–A, BZPF, CPWJPF, B, C, D, G, H,
+            // K. When two categories return the same key, the later one wins. Reordering these
+            // loops changes the stored values.
             foreach (string sKey in dictYZZ0.Keys)
             {
                 string sTmpKey = sKey;
@@ -349,6 +349,15 @@ namespace BraraRia.CableSalesQuote
                     dictYZZ[sTmpKey] = dictYZZBZPFYZ[sTmpKey];
                 else
                     dictYZZ.Add(sTmpKey, dictYZZBZPFYZ[sTmpKey]);
+            }
+
+            foreach (string sKey in dictYZZCPWJPFYZ.Keys)
+            {
+                string sTmpKey = sKey;
+                if (dictYZZ.ContainsKey(sTmpKey))
+                    dictYZZ[sTmpKey] = dictYZZCPWJPFYZ[sTmpKey];
+                else
+                    dictYZZ.Add(sTmpKey, dictYZZCPWJPFYZ[sTmpKey]);
             }
 
             foreach (string sKey in dictYZZB.Keys)
