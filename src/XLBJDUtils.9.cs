@@ -577,14 +577,14 @@ namespace BraraRia.CableSalesQuote
                         // decimals, so "4" and 2 give 4 decimals. Flagged zero factors zero it
                         // too.
                         SQL.Add("XLXSBJDMX_TZQCPBJ=RoundFix((XLXSBJDMX_JGBBJ + isnull(JJYZZ,0))* isnull(JDYZZ,1.0) * isnull(KDYZZ,1.0) * isnull(DDYZZ,1.0) * isnull(MDYZZ,1.0) * isnull(MPYZZ,1.0) * isnull(MXYZZ,1.0) * isnull(DXYZZ,1.0) * isnull(SXYZZ,1.0)*(case when XLXSBJDMX_JGBBJ = 0 then 0 else 1 end)," + (CMISproConvert.StrToInt(sCPBJMRXSWS) > tmpXSWS ? CMISproConvert.StrToInt(sCPBJMRXSWS) : tmpXSWS) + ")" + tmpZZYZTJ + ",");
-                        SQL.Add(string.Format("XLXSBJDMX_TZQBJJE=RoundFix(RoundFix(((XLXSBJDMX_JGBBJ + isnull(JJYZZ,0))* isnull(JDYZZ,1.0) * isnull(KDYZZ,1.0) * isnull(DDYZZ,1.0) * isnull(MDYZZ,1.0)* isnull(MXYZZ,1.0) * isnull(DXYZZ,1.0) * isnull(SXYZZ,1.0) )*(1+XLXSBJDMX_TZCPBJ/100)*(case when XLXSBJDMX_JGBBJ = 0 then 0 else 1 end)/{0},0)*{0}*XLXSBJDMX_BJSL,2)" + tmpZZYZTJ + ",", MRXSW));
+                        SQL.Add(string.Format("XLXSBJDMX_TZQBJJE=RoundFix(RoundFix(((XLXSBJDMX_JGBBJ + isnull(JJYZZ,0))* isnull(JDYZZ,1.0) * isnull(KDYZZ,1.0) * isnull(DDYZZ,1.0) * isnull(MDYZZ,1.0) * isnull(MPYZZ,1.0)* isnull(MXYZZ,1.0) * isnull(DXYZZ,1.0) * isnull(SXYZZ,1.0) )*(1+XLXSBJDMX_TZCPBJ/100)*(case when XLXSBJDMX_JGBBJ = 0 then 0 else 1 end)/{0},0)*{0}*XLXSBJDMX_BJSL,2)" + tmpZZYZTJ + ",", MRXSW));
                     }
                     else
                     {
                         // Only JJYZZ needs the zero-base case here, because the product term is
                         // already 0 when the base is 0.
                         SQL.Add("XLXSBJDMX_TZQCPBJ=RoundFix(XLXSBJDMX_JGBBJ * isnull(JDYZZ,1.0) * isnull(KDYZZ,1.0) * isnull(DDYZZ,1.0) * isnull(MDYZZ,1.0) * isnull(MPYZZ,1.0) * isnull(MXYZZ,1.0) * isnull(DXYZZ,1.0)  * isnull(SXYZZ,1.0) + isnull(JJYZZ,0)*(case when XLXSBJDMX_JGBBJ = 0 then 0 else 1 end)," + (CMISproConvert.StrToInt(sCPBJMRXSWS) > tmpXSWS ? CMISproConvert.StrToInt(sCPBJMRXSWS) : tmpXSWS) + ")" + tmpZZYZTJ + ",");
-                        SQL.Add(string.Format("XLXSBJDMX_TZQBJJE=RoundFix(RoundFix((XLXSBJDMX_JGBBJ * isnull(JDYZZ,1.0) * isnull(KDYZZ,1.0) * isnull(DDYZZ,1.0) * isnull(MDYZZ,1.0)* isnull(MXYZZ,1.0) * isnull(DXYZZ,1.0) * isnull(SXYZZ,1.0) + isnull(JJYZZ,0))*(1+XLXSBJDMX_TZCPBJ/100)*(case when XLXSBJDMX_JGBBJ = 0 then 0 else 1 end)/{0},0)*{0}*XLXSBJDMX_BJSL,2)" + tmpZZYZTJ + ",", MRXSW));
+                        SQL.Add(string.Format("XLXSBJDMX_TZQBJJE=RoundFix(RoundFix((XLXSBJDMX_JGBBJ * isnull(JDYZZ,1.0) * isnull(KDYZZ,1.0) * isnull(DDYZZ,1.0) * isnull(MDYZZ,1.0) * isnull(MPYZZ,1.0)* isnull(MXYZZ,1.0) * isnull(DXYZZ,1.0) * isnull(SXYZZ,1.0) + isnull(JJYZZ,0))*(1+XLXSBJDMX_TZCPBJ/100)*(case when XLXSBJDMX_JGBBJ = 0 then 0 else 1 end)/{0},0)*{0}*XLXSBJDMX_BJSL,2)" + tmpZZYZTJ + ",", MRXSW));
 
                     }
                     SQL.Add("XLXSBJDMX_CPBJ=" + tmpBJDJ + ",");
