@@ -1436,7 +1436,7 @@ namespace BraraRia.CableSalesQuote
                 sbSQL.Add(" XLXSBJDMX_JGBBJJCL = a.LRL,");
                 sbSQL.Add(" XLXSBJDMX_TZQBJJE=" + sCommon + " - XLXSBJDMX_TZBJJE,");
                 sbSQL.Add(" XLXSBJDMX_CPBJ=RoundFix(case when XLXSBJDMX_BJSL = 0 then 0 else (" + sCommon + " - XLXSBJDMX_TZBJJE)/XLXSBJDMX_BJSL end," + iXSWS + "), ");
-                sbSQL.Add(" XLXSBJDMX_TZCPBJ=case when XLXSBJDMX_TZQCPBJ=0 then 0 else 100*((" + sCommon + " - XLXSBJDMX_TZBJJE)/XLXSBJDMX_BJSL-XLXSBJDMX_TZQCPBJ)/XLXSBJDMX_TZQCPBJ end,");
+                sbSQL.Add(" XLXSBJDMX_TZCPBJ=case when XLXSBJDMX_TZQCPBJ=0 or XLXSBJDMX_BJSL = 0 then 0 else 100*((" + sCommon + " - XLXSBJDMX_TZBJJE)/XLXSBJDMX_BJSL-XLXSBJDMX_TZQCPBJ)/XLXSBJDMX_TZQCPBJ end,");
                 sbSQL.Add(" XLXSBJDMX_BJJE=" + sCommon + ",");
                 if (sJCLLX.Equals("1"))
                 {
