@@ -72,8 +72,8 @@ namespace BraraRia.CableSalesQuote
             //获取已参与比价的比价单
             sql.Clear();
             // Reads the compared quote ids for the current quote, skipping rows whose compared id
-            // is null or blank. Unlike the list query, this does not filter on XLXSBJDBDMX_BDBZ.
-            sql.Add(" SELECT distinct XLXSBJDBDMX_BDBJDID FROM XLXSBJDBDMX WHERE XLXSBJDBDMX_BJDID = :pXLXSBJDBDMX_BJDID and isnull(XLXSBJDBDMX_BDBJDID,' ' ) <> ' ' ");
+            // is null or blank. Like the list query, rows whose XLXSBJDBDMX_BDBZ is '0' are skipped.
+            sql.Add(" SELECT distinct XLXSBJDBDMX_BDBJDID FROM XLXSBJDBDMX WHERE XLXSBJDBDMX_BJDID = :pXLXSBJDBDMX_BJDID and XLXSBJDBDMX_BDBZ<>'0' and isnull(XLXSBJDBDMX_BDBJDID,' ' ) <> ' ' ");
             sql.ParamByName("pXLXSBJDBDMX_BJDID").Value = strBJDID;
             DataSet ds = database.OpenDataSet(sql);
             if (ds.Tables[0].Rows.Count > 0)
