@@ -1376,6 +1376,7 @@ namespace BraraRia.CableSalesQuote
 						drNew["TZYZ_JZ10"] = CMISproConvert.StrToFloat(dr["TZYZ_JZ10"].ToString().Trim());
 					}
 					if (IsFBJYY) {
+						InitDic();
 						drNew["XLXSBJDMX_JSYCBZ"] = XLBJD_FBJXQList.BuildExceptionText(dr["XLXSBJDMX_JSYCBZ"].ToString().Trim(), dicJGBTJYZ);
 					}
 					drNew["XLXSBJDMX_JGBBJ"] = CMISproConvert.StrToFloat(dr["XLXSBJDMX_JGBBJ"].ToString().Trim());
@@ -1970,7 +1971,6 @@ namespace BraraRia.CableSalesQuote
 						sBJJSGS += sJJ;
 						sBJJSGS = "(" + sBJJSGS + ")";
 					}
-					if (!sJJ.Equals("")) sBJJSGS += sJJ;
 					if (!sJD.Equals("")) sBJJSGS += sJD;
 					if (!sKD.Equals("")) sBJJSGS += sKD;
 				}
