@@ -175,7 +175,7 @@ namespace BraraRia.CableSalesQuote
                         // Marks only the cell whose value is above the limit. The whole row stays
                         // unmarked.
                         if (ldeValue > Lrfjczl)
-                            e.Row.Cells[8].Attributes["BackColor"] = "#FF6E69";
+                            e.Row.Cells[8].BackColor = ColorTranslator.FromHtml("#FF6E69");
                     }
                }
                else
@@ -189,7 +189,7 @@ namespace BraraRia.CableSalesQuote
                     {
                         ldeValue = CMISproConvert.StrToFloat(e.Row.Cells[7].Text.Trim());
                         if (ldeValue > Lrfjczl)
-                            e.Row.Cells[7].Attributes["BackColor"] = "#FF6E69";
+                            e.Row.Cells[7].BackColor = ColorTranslator.FromHtml("#FF6E69");
                     }
                }
            }
