@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Globalization;
 
 using BraraRia.N_MISPRO;
 using BraraRia.N_MISPRO.Utility;
@@ -161,7 +162,7 @@ namespace BraraRia.CableSalesQuote
                             string sYLBLFZ = dicCLYLXX[sXHTemp];
                             foreach (string sYLBLFZFZ in sYLBLFZ.Split(','))
                             {
-                                SQL.Add(string.Format(",BJDCLYLBL_YLBL{0}={1} ", sYLBLFZFZ, ylbl));
+                                SQL.Add(string.Format(CultureInfo.InvariantCulture, ",BJDCLYLBL_YLBL{0}={1} ", sYLBLFZFZ, ylbl));
                             }
 
 
@@ -372,7 +373,7 @@ namespace BraraRia.CableSalesQuote
                     SQL.Add(" union all ");
                 }
 
-                SQL.Add(string.Format(
+                SQL.Add(string.Format(CultureInfo.InvariantCulture,
                     "select '{0}' as XLXSBJCL_BJCLID,'{1}' as XLXSBJCL_BJCLMC,{2} as CLYLBL,{3} as CLYL,{4} as CLJG from IDX where IDX_ID = 1 ",
                     this.grdSHD.GetValueByFieldName("XLXSBJCL_BJCLID", this.grdSHD.NewRows[i]).Trim().Replace("'", "''"),
                     this.grdSHD.GetValueByFieldName("XLXSBJCL_BJCLMC", this.grdSHD.NewRows[i]).Trim().Replace("'", "''"),
