@@ -6,6 +6,7 @@ using BraraRia.N_MISPRO;
 using BraraRia.N_MODEL.Page;
 using BraraRia.N_MISPRO.Data;
 using BraraRia.N_MISPRO.Utility;
+using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
@@ -95,7 +96,7 @@ public class XLBJD_FBJXQList : SingleGridBase
               // The link carries series, spec, standard and voltage from columns 1 to 4 plus the
               // row's sequence key, for CellClick on the client.
               tCell.Text = "<A href='#' onclick=\"CellClick('{0}','{1}','{2}','{3}','{4}') \"><U>" + XLBJDUtils.strPadRight(e.Row.Cells[7].Text.Trim(),iXSWS) + "</U></A>";
-              tCell.Text = String.Format(tCell.Text,e.Row.Cells[1].Text.Trim(),e.Row.Cells[2].Text.Trim(),e.Row.Cells[3].Text.Trim(),e.Row.Cells[4].Text.Trim(),ContentGrid.DataKeys[e.Row.RowIndex]["XLXSBJDMX_XH"].ToString().Trim());
+              tCell.Text = String.Format(tCell.Text,JsArg(e.Row.Cells[1].Text.Trim()),JsArg(e.Row.Cells[2].Text.Trim()),JsArg(e.Row.Cells[3].Text.Trim()),JsArg(e.Row.Cells[4].Text.Trim()),HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(ContentGrid.DataKeys[e.Row.RowIndex]["XLXSBJDMX_XH"].ToString().Trim())));
           }
           // GridView renders an empty cell as "&nbsp;", so both that and blank are skipped before
           // decoding.
@@ -205,6 +206,11 @@ public class XLBJD_FBJXQList : SingleGridBase
       }
       return sOut;
       
+  }
+
+  private static string JsArg(string sCellText)
+  {
+      return HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(HttpUtility.HtmlDecode(sCellText)));
   }
 
   private void InitDic()
