@@ -122,8 +122,8 @@ namespace BraraRia.CableSalesQuote
             base.ReportDataSetAdd();
         }
         /// <summary>
-        /// Returns an empty DataSet with no tables when the quote has no XLXSBJDCLCB row. Callers
-        /// that read Tables[0] then throw.
+        /// Returns a DataSet with one empty table when the quote has no XLXSBJDCLCB row, so
+        /// callers can read Tables[0].
         /// </summary>
         private DataSet GetTable()
         {
@@ -151,7 +151,7 @@ namespace BraraRia.CableSalesQuote
             qry.ParamByName("pBJDID").Value = sBJDID;
             DataSet rsTmp = db.OpenDataSet(qry);
 
-            if (rsTmp.Tables[0].Rows.Count > 0)
+            if (rsTmp.Tables.Count > 0)
             {
                 foreach (DataRow row in rsTmp.Tables[0].Rows)
                 {
