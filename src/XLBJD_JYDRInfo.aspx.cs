@@ -930,10 +930,8 @@ namespace BraraRia.CableSalesQuote
             }
             catch (Exception e)
             {
-                // The error is shown but not rethrown, so btnQD_Click carries on and commits
-                // without this mapping.
-                ShowMessage("导入出现错误，请联系系统管理员。错误信息：" + e);
-                return;
+                // The error is passed on, so btnQD_Click rolls back the whole import.
+                throw new Exception("导入出现错误，请联系系统管理员。错误信息：" + e, e);
             }
         }
 
@@ -1010,9 +1008,9 @@ namespace BraraRia.CableSalesQuote
             catch (Exception e)
             {
                 // The code shown is the order letter followed by the last step reached, for
-                // example "B1.2". As in the mapping step, nothing is rethrown.
-                ShowMessage("匹配出现错误，请联系系统管理员。错误编码：" + sXLBZPPZXSX + ErrorNo + "；" + e);
-                return;
+                // example "B1.2". As in the mapping step, the error is passed on and the import
+                // is rolled back.
+                throw new Exception("匹配出现错误，请联系系统管理员。错误编码：" + sXLBZPPZXSX + ErrorNo + "；" + e, e);
             }
         }
 
