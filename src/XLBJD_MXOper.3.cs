@@ -2343,13 +2343,13 @@ namespace BraraRia.CableSalesQuote
                 SQL.ParamByName("XLXSBJDMX_JGBBJJCL").Value = dJLDZJBJ;
                 SQL.ParamByName("XLXSBJDMX_CLCBJCL").Value = dGLDJBJ;
 
-                // This margin against the list price uses the dJGBBJ and dBJDHQCLCB values as they
-                // stand at this point. It is 0 when the list amount is 0. Example: quantity 10,
-                // price 100, cost 80 gives 20.
+                // This margin against the list price uses the new list price dJGBBJL and the
+                // dBJDHQCLCB value as they stand at this point. It is 0 when the list amount is 0.
+                // Example: quantity 10, price 100, cost 80 gives 20.
                 double dJGBBJLJJCL = 0;
-                if (dBJSL * dJGBBJ != 0)
+                if (dBJSL * dJGBBJL != 0)
                 {
-                    dJGBBJLJJCL = NumberUtils.RoundX((dBJSL * dJGBBJ - dBJSL * dBJDHQCLCB) / (dBJSL * dJGBBJ) * 100, 2);
+                    dJGBBJLJJCL = NumberUtils.RoundX((dBJSL * dJGBBJL - dBJSL * dBJDHQCLCB) / (dBJSL * dJGBBJL) * 100, 2);
                 }
                 SQL.ParamByName("XLXSBJDMX_JGBBJLJJCL").Value = dJGBBJLJJCL;
 
