@@ -2028,11 +2028,11 @@ namespace BraraRia.CableSalesQuote
 
         //毛利率
         double dBJDHQGMLL = 0;
-        // Gross margin in percent from the passed-in dJGBBJ and the quote-day cost. Example: list
+        // Gross margin in percent from the computed list price dJGBBJJ and the quote-day cost. Example: list
         // 100 and cost 80 give 20.
-        if (dBJSL * dJGBBJ != 0)
+        if (dBJSL * dJGBBJJ != 0)
         {
-          dBJDHQGMLL = NumberUtils.RoundX((dBJSL * dJGBBJ - dBJSL * dBJDHQCLCB) / (dBJSL * dJGBBJ) * 100, 2);
+          dBJDHQGMLL = NumberUtils.RoundX((dBJSL * dJGBBJJ - dBJSL * dBJDHQCLCB) / (dBJSL * dJGBBJJ) * 100, 2);
         }
 
         //吨产品碳排
@@ -2067,11 +2067,11 @@ namespace BraraRia.CableSalesQuote
 
         dicResultPairs.Add("XLXSBJDMX_JGBBJ", dJGBBJJ.ToString());
         dicResultPairs.Add("XLXSBJDMX_CPBJ", dCPBJ.ToString());
-        // The string values written here are the ones from before the unit conversion and rounding
+        // The values written here are the ones after the unit conversion and rounding
         // applied to the double values above.
-        dicResultPairs.Add("XLXSBJDMX_JGBJJ", sJGBJJ);
-        dicResultPairs.Add("XLXSBJDMX_CLCB", sCLCB);
-        dicResultPairs.Add("XLXSBJDMX_BJDHQCLCB", sBJDHQCLCB);
+        dicResultPairs.Add("XLXSBJDMX_JGBJJ", dJGBJJ.ToString());
+        dicResultPairs.Add("XLXSBJDMX_CLCB", dCLCB.ToString());
+        dicResultPairs.Add("XLXSBJDMX_BJDHQCLCB", dBJDHQCLCB.ToString());
 
         dicResultPairs.Add("XLXSBJDMX_JGBBJJCL", dJGBBJJCL.ToString());
         dicResultPairs.Add("XLXSBJDMX_JGBBJJCE", dJGBBJJCE.ToString());
@@ -2087,9 +2087,9 @@ namespace BraraRia.CableSalesQuote
 
         AddChangedField(dicChangedField, "XLXSBJDMX_JGBBJ", dJGBBJJ.ToString());
         AddChangedField(dicChangedField, "XLXSBJDMX_CPBJ", dCPBJ.ToString());
-        AddChangedField(dicChangedField, "XLXSBJDMX_JGBJJ", sJGBJJ);
-        AddChangedField(dicChangedField, "XLXSBJDMX_CLCB", sCLCB);
-        AddChangedField(dicChangedField, "XLXSBJDMX_BJDHQCLCB", sBJDHQCLCB);
+        AddChangedField(dicChangedField, "XLXSBJDMX_JGBJJ", dJGBJJ.ToString());
+        AddChangedField(dicChangedField, "XLXSBJDMX_CLCB", dCLCB.ToString());
+        AddChangedField(dicChangedField, "XLXSBJDMX_BJDHQCLCB", dBJDHQCLCB.ToString());
         AddChangedField(dicChangedField, "XLXSBJDMX_JGBBJJCL", dJGBBJJCL.ToString().Trim());
         AddChangedField(dicChangedField, "XLXSBJDMX_JGBBJJCE", dJGBBJJCE.ToString().Trim());
         AddChangedField(dicChangedField, "XLXSBJDMX_CLCBJCL", dCLCBJCL.ToString().Trim());
