@@ -1734,10 +1734,7 @@ namespace BraraRia.CableSalesQuote
                     }
                     else if (sJCLLX.Equals("4"))
                     {
-                        if (jcl != 100.0)
-                        {
-                            bjje = NumberUtils.RoundX((double) ((bjsl * jgbbj) * (1.0 + (jcl / 100.0))), 2);
-                        }
+                        bjje = NumberUtils.RoundX((double) ((bjsl * jgbbj) * (1.0 + (jcl / 100.0))), 2);
                     }
                     // As with the cost margin, the price is rounded and the amounts rebuilt before
                     // the rate is recomputed, so the shown rate matches the stored amount.
