@@ -115,7 +115,7 @@ namespace BraraRia.CableSalesQuote
             string[] aryZDWP = sZDWPID.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
 
             // All 20 factor rows start hidden. The loop below shows one row per returned factor,
-            // in query order. Result row i drives the controls with suffix i padded to two digits,
+            // in query order, up to 20. Result row i drives the controls with suffix i padded to two digits,
             // so row 1 uses "01".
             trYZZ01.Style["display"] = "none"; trYZZ02.Style["display"] = "none"; trYZZ03.Style["display"] = "none";
             trYZZ04.Style["display"] = "none"; trYZZ05.Style["display"] = "none"; trYZZ06.Style["display"] = "none";
@@ -143,7 +143,7 @@ namespace BraraRia.CableSalesQuote
             // match ",34," by accident.
             sbSQL.ParamByName("pCurWPID").Value = "%," + sWPID + ",%";
             var ds = db.OpenDataSet(sbSQL);
-            for (int iRow = 1; iRow <= ds.Tables[0].Rows.Count; iRow++)
+            for (int iRow = 1; iRow <= ds.Tables[0].Rows.Count && iRow <= 20; iRow++)
             {
                 string sYZID = ds.Tables[0].Rows[iRow - 1]["XLXSBJFLYZ_YZID"].ToString().Trim();
                 string sYZMC = ds.Tables[0].Rows[iRow - 1]["XLXSTZYZ_YZMC"].ToString().Trim();
