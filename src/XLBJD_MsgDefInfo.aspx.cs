@@ -62,10 +62,11 @@ namespace BraraRia.CableSalesQuote
             if (!IsPostBack)
             {
                 
-                // The first load reads the key from the URL. Postbacks read it back from the
+                // The first load reads the SMID from the URL and the kind from the resolved hidden
+                // field. Postbacks read it back from the
                 // controls, because the URL key is missing for new records.
                 CurEntity.Param.Add("XLXSBJSM_SMID", PageParam.GetRTrimString("XLXSBJSM_SMID"));
-                CurEntity.Param.Add("XLXSBJSM_ZDM", PageParam.GetRTrimString("XLXSBJSM_ZDM"));
+                CurEntity.Param.Add("XLXSBJSM_ZDM", ColumnCodeField.Value.Trim());
             } 
             else
             {
