@@ -93,6 +93,7 @@ namespace BraraRia.CableSalesQuote
         /// </summary>
         protected override void OnCopyRecorder()
         {
+            ViewState["CopyPZXH"] = txtPZXH.Value;
             base.OnCopyRecorder();
 
             txtPZMC.Text = "";
@@ -155,9 +156,9 @@ namespace BraraRia.CableSalesQuote
                 SQL.ParamByName("pWHR").Value = tSession.UserName;
                 SQL.ParamByName("pWHRID").Value = tSession.UserId;
                 SQL.ParamByName("pWHSJ").Value = DateTime.Now;
-                // The source key is taken from the page parameter the copy was opened with, not
-                // from the number box, which already holds the new key.
-                SQL.ParamByName("pCopyPZXH").Value = PageParam.GetRTrimString("XLXSBJDDRZ_PZXH");
+                // The source key is the one shown when the copy was started, not the number
+                // box, which already holds the new key.
+                SQL.ParamByName("pCopyPZXH").Value = ViewState["CopyPZXH"];
                 db.ExecSQL(SQL);
             }
         }
