@@ -50,6 +50,8 @@ namespace BraraRia.CableSalesQuote
 
         public static Dictionary<string, string> dicReadBBYS = new Dictionary<string, string>();
 
+        private static readonly object dicReadBBYSLock = new object();
+
         //声明实体
         private XLBJD_WBBJDDREntity entity = new XLBJD_WBBJDDREntity();
 
@@ -126,7 +128,7 @@ namespace BraraRia.CableSalesQuote
             
             if (!String.IsNullOrEmpty(GetOption(tSession.SubWebId, tSession.LoginDB, "BJU045")))
             {
-                if (GetOption(tSession.SubWebId, tSession.LoginDB, "BJU045").Contains(tSession.UserId))
+                if (GetOption(tSession.SubWebId, tSession.LoginDB, "BJU045").Split(new char[] { ',', ';', '|', ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(s => s.Trim()).Contains(tSession.UserId))
                 {
                     this.btnXHTH.Visible = true;
                 }
@@ -838,13 +840,16 @@ namespace BraraRia.CableSalesQuote
         protected void OpenBB(string sBJDID, string sTimeSpan)
         {
             //首先设置写入的参数
-            if (dicReadBBYS.ContainsKey(tSession.UserId))
+            lock (dicReadBBYSLock)
             {
-                dicReadBBYS[tSession.UserId] = "N";
-            }
-            else
-            {
-                dicReadBBYS.Add(tSession.UserId, "N");
+                if (dicReadBBYS.ContainsKey(tSession.UserId))
+                {
+                    dicReadBBYS[tSession.UserId] = "N";
+                }
+                else
+                {
+                    dicReadBBYS.Add(tSession.UserId, "N");
+                }
             }
             //acx控件
             string strClientReportWizard = "";
@@ -989,9 +994,17 @@ namespace BraraRia.CableSalesQuote
 
         public void ReadBBYS(string sRep, string sBJDID, string sTimeSpan, string sXSYXJ, string sXSYZ, string sXSYSCP, string sXSBH, string sHTBH, string sXSCPBJXJ)
         {
-            if (dicReadBBYS.ContainsKey(tSession.UserId) && dicReadBBYS[tSession.UserId] == "N")
+            bool bReadFlag = false;
+            lock (dicReadBBYSLock)
             {
-                dicReadBBYS[tSession.UserId] = "Y";
+                if (dicReadBBYS.ContainsKey(tSession.UserId) && dicReadBBYS[tSession.UserId] == "N")
+                {
+                    dicReadBBYS[tSession.UserId] = "Y";
+                    bReadFlag = true;
+                }
+            }
+            if (bReadFlag)
+            {
                 Dictionary<String, String> dicLMBH = new Dictionary<String, String>();//获得栏目列表
                 BidFormConfig tPZXX = XLBJDUtils.GetQuotationConfig(100860000);
                 string sCPML = tPZXX.SalesProductCategory;
