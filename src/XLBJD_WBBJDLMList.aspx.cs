@@ -114,8 +114,8 @@ namespace BraraRia.CableSalesQuote
             zdlmlxlist.Clear();
             string DistinctStr = "";
             // Indexed by the numeric type code, so only codes 1 to 9 map to a name here. Index 0
-            // is unused, and letter codes such as "A" go through StrToInt before indexing, so
-            // their lookup does not follow this table.
+            // is unused, and letter codes such as "A" are listed by their code instead of a name
+            // from this table.
             string[] GridName = { "", "报价产品", "电压等级", "标准", "计量单位", "报价数量", "报价", "备注", "型号/型号-规格", "规格" };
             foreach (GridViewRow GV in QueryGrid.NewRows)
             {
@@ -129,7 +129,8 @@ namespace BraraRia.CableSalesQuote
                     {
                         // Each repeat after the first occurrence adds one name, so a type used
                         // three times is listed twice in the message.
-                        DistinctStr += GridName[CMISproConvert.StrToInt(QueryGrid.GetValueByFieldName("XLWBBJDLM_ZDLMLX", GV).ToString().Trim())];
+                        string sDup = QueryGrid.GetValueByFieldName("XLWBBJDLM_ZDLMLX", GV).ToString().Trim();
+                        DistinctStr += (sDup.Length == 1 && sDup[0] >= '1' && sDup[0] <= '9') ? GridName[CMISproConvert.StrToInt(sDup)] : sDup;
                     }
                 }
             }
@@ -301,8 +302,9 @@ namespace BraraRia.CableSalesQuote
                                 if (condition[strLMNR].Equals("H") == true)
                                     strLMLXNAME = "H|报价金额限价";
                                 ShowMessage(String.Format("存在明细记录在【栏目{0}】下的导入内容非数值，不允许指定为【{1}】！", strLMNR, strLMLXNAME));
-                                // Returns without rolling back the transaction that is already
-                                // open.
+                                // Rolls back the transaction that is already open before
+                                // returning.
+                                db.RollbackTrans();
                                 return false;
                             }
                         }
