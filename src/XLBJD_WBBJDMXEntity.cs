@@ -87,7 +87,7 @@ namespace BraraRia.CableSalesQuote
             // This join is needed by the CLQD branch of the CLQWSC case above. The condition must
             // stay in step with line 40.
             if (XLBJDUtils.IsJGEJGB(sJGBID))
-                tsql.Add("   left join XLXSCLQD on XLXSCLQD_XLXHID=XLWBBJDMX_XLXHID and XLXSCLQD_XLGGID=XLWBBJDMX_XLGGID and XLXSCLQD_XLBZID=XLWBBJDMX_XLBZID and XLXSCLQD_DYDJID=isnull(XLWBBJDMX_DYDJID,' ') ");
+                tsql.Add("   left join XLXSCLQD on XLXSCLQD_XLXHID=XLWBBJDMX_XLXHID and XLXSCLQD_XLGGID=XLWBBJDMX_XLGGID and XLXSCLQD_XLBZID=isnull(XLWBBJDMX_XLBZID,' ') and XLXSCLQD_DYDJID=isnull(XLWBBJDMX_DYDJID,' ') ");
 
             tsql.Add("   left join XLXHB on XLXHB_XLXHID=XLWBBJDMX_XLXHID ");
             // Specifications are first mapped through XLXSBJXLGGTHB, and XLGGB is matched on the
