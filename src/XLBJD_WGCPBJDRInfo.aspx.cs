@@ -368,6 +368,8 @@ namespace BraraRia.CableSalesQuote
                         SQL.Add(" where 1=1 ");
                         SQL.Add("   and XLXSBJDMX_BJDID = :pBJDID ");
                         SQL.Add("   and XLXSBJDMX_XH = :pXH ");
+                        SQL.Add("   and XLXSBJDMX_JGBBJ = 0 ");
+                        SQL.Add("   and not exists (select 1 from XLXSBJYLZDMX left join XLXSBJYLZD on XLXSBJYLZD_SQDH = XLXSBJYLZDMX_SQDH where XLXSBJYLZD_BJDID = XLXSBJDMX_BJDID and XLXSBJYLZDMX_BJDXH = XLXSBJDMX_XH ) ");
 
                         SQL.ParamByName("pJGBBJ").Value = fZHZJ;
                         SQL.ParamByName("pJGBBJGXSJ").Value = MISproUtils.GetServerTime();
