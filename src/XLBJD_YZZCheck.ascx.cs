@@ -1075,7 +1075,7 @@ namespace BraraRia.CableSalesQuote
                 else if (sZXJLDW.Equals("Km"))
                 {
                     SQL.Add(string.Format(" else 0.0 end)<> (case when tmp.XLXSBJDMX_JLDW in('M','米') then RoundFix(1000*XLXSBJDYZZ0_YZZ{0},6) ", sYZID.Replace("BJ", "")));
-                    foreach (string SJDW in LenJLDWTD.Keys) { SQL.Add(string.Format(" when tmp.XLXSBJDMX_JLDW='{0}' then RoundFix(XLXSBJDYZZ0_YZZ{2}*{1},6) ", SJDW, LenJLDWTD[SJDW], sYZID.Replace("BJ", ""))); }
+                    foreach (string SJDW in LenJLDWTD.Keys) { SQL.Add(string.Format(" when tmp.XLXSBJDMX_JLDW='{0}' then RoundFix(XLXSBJDYZZ0_YZZ{2}*1000.0/{1},6) ", SJDW, LenJLDWTD[SJDW], sYZID.Replace("BJ", ""))); }
                     SQL.Add(string.Format(" else XLXSBJDYZZ0_YZZ{0} end) ", sYZID.Replace("BJ", "")));
                 }
                 SQL.Add("          and BJD.sumYZZ > 0 ");
@@ -1210,7 +1210,7 @@ namespace BraraRia.CableSalesQuote
                 else if (sZXJLDW.Equals("Km"))
                 {
                     SQL.Add(string.Format(" else 0.0 end)<> (case when tmp.XLXSBJDMX_JLDW in('M','米') then RoundFix(1000*XLXSBJDYZZ0_YZZ{0},6) ", sYZID.Replace("BJ", "")));
-                    foreach (string SJDW in LenJLDWTD.Keys) { SQL.Add(string.Format(" when tmp.XLXSBJDMX_JLDW='{0}' then RoundFix(XLXSBJDYZZ0_YZZ{2}*{1},6) ", SJDW, LenJLDWTD[SJDW], sYZID.Replace("BJ", ""))); }
+                    foreach (string SJDW in LenJLDWTD.Keys) { SQL.Add(string.Format(" when tmp.XLXSBJDMX_JLDW='{0}' then RoundFix(XLXSBJDYZZ0_YZZ{2}*1000.0/{1},6) ", SJDW, LenJLDWTD[SJDW], sYZID.Replace("BJ", ""))); }
                     SQL.Add(string.Format(" else XLXSBJDYZZ0_YZZ{0} end) ", sYZID.Replace("BJ", "")));
                 }
                 SQL.Add("          and BJD.sumYZZ > 0 ");
