@@ -127,8 +127,8 @@ namespace BraraRia.CableSalesQuote
             sqlsb.AppendLine("group by XLXSBJDMX_XLXHID, XLXSBJDMX_XLGGID, XLXSBJDMX_XLBZID, XLXSBJDMX_DYDJID,XLGGB_GGZXS");
             // Only small groups qualify: under 300 when XLGGB_GGZXS is 3 and under 500 when it is
             // 1.
-            sqlsb.AppendLine("having  (XLGGB_GGZXS = 3 AND SUM(XLXSBJDMX_BJSL) < 300)");
-            sqlsb.AppendLine("    OR (XLGGB_GGZXS = 1 AND SUM(XLXSBJDMX_BJSL) < 500)");
+            sqlsb.AppendLine("having  (XLGGB_GGZXS = 3 AND SUM(case when XLXSBJDMX_JLDW in ('千米','Km','公里') then  XLXSBJDMX_BJSL*1000 when   XLXSBJDMX_JLDW in ('百米') then  XLXSBJDMX_BJSL*100  else XLXSBJDMX_BJSL end) < 300)");
+            sqlsb.AppendLine("    OR (XLGGB_GGZXS = 1 AND SUM(case when XLXSBJDMX_JLDW in ('千米','Km','公里') then  XLXSBJDMX_BJSL*1000 when   XLXSBJDMX_JLDW in ('百米') then  XLXSBJDMX_BJSL*100  else XLXSBJDMX_BJSL end) < 500)");
             sqlsb.AppendLine("order by XLXSBJDMX_XLXHID, XLXSBJDMX_DYDJID, XLXSBJDMX_XLGGID, XLXSBJDMX_XLBZID");
 
             entity.Param.Add("pBJDID", BJDID);
@@ -155,8 +155,8 @@ namespace BraraRia.CableSalesQuote
                         left join XLXSCPML on XLXSCPML_CPMLID = case when ISNULL(XHMLA.XLXSBJXHML_CPMLID,' ') = ' ' then ISNULL(XHMLB.XLXSBJXHML_CPMLID,' ') else ISNULL(XHMLA.XLXSBJXHML_CPMLID,' ') end
                         where XLXSBJDMX_BJDID=:pBJDID and (XLGGB_GGZXS=3 or XLGGB_GGZXS=1) and XLXSCPML_CPMLMC like '%中压%'
                         group by XLXSBJDMX_XLXHID, XLXSBJDMX_XLGGID, XLXSBJDMX_XLBZID, XLXSBJDMX_DYDJID,XLGGB_GGZXS
-                        having  (XLGGB_GGZXS = 3 AND SUM(XLXSBJDMX_BJSL) < 300)
-                            OR (XLGGB_GGZXS = 1 AND SUM(XLXSBJDMX_BJSL) < 500)");
+                        having  (XLGGB_GGZXS = 3 AND SUM(case when XLXSBJDMX_JLDW in ('千米','Km','公里') then  XLXSBJDMX_BJSL*1000 when   XLXSBJDMX_JLDW in ('百米') then  XLXSBJDMX_BJSL*100  else XLXSBJDMX_BJSL end) < 300)
+                            OR (XLGGB_GGZXS = 1 AND SUM(case when XLXSBJDMX_JLDW in ('千米','Km','公里') then  XLXSBJDMX_BJSL*1000 when   XLXSBJDMX_JLDW in ('百米') then  XLXSBJDMX_BJSL*100  else XLXSBJDMX_BJSL end) < 500)");
             sqlcz.ParamByName("pBJDID").Value = BJDID;
             DataSet dscz = tdb.OpenDataSet(sqlcz);
             if (dscz.Tables[0].Rows.Count > 0)
@@ -250,8 +250,8 @@ namespace BraraRia.CableSalesQuote
                         left join XLXSCPML on XLXSCPML_CPMLID = case when ISNULL(XHMLA.XLXSBJXHML_CPMLID,' ') = ' ' then ISNULL(XHMLB.XLXSBJXHML_CPMLID,' ') else ISNULL(XHMLA.XLXSBJXHML_CPMLID,' ') end
                         where XLXSBJDMX_BJDID=:pBJDID and (XLGGB_GGZXS=3 or XLGGB_GGZXS=1) and XLXSCPML_CPMLMC like '%中压%'
                         group by XLXSBJDMX_XLXHID, XLXSBJDMX_XLGGID, XLXSBJDMX_XLBZID, XLXSBJDMX_DYDJID,XLGGB_GGZXS
-                        having  (XLGGB_GGZXS = 3 AND SUM(XLXSBJDMX_BJSL) < 300)
-                            OR (XLGGB_GGZXS = 1 AND SUM(XLXSBJDMX_BJSL) < 500)");
+                        having  (XLGGB_GGZXS = 3 AND SUM(case when XLXSBJDMX_JLDW in ('千米','Km','公里') then  XLXSBJDMX_BJSL*1000 when   XLXSBJDMX_JLDW in ('百米') then  XLXSBJDMX_BJSL*100  else XLXSBJDMX_BJSL end) < 300)
+                            OR (XLGGB_GGZXS = 1 AND SUM(case when XLXSBJDMX_JLDW in ('千米','Km','公里') then  XLXSBJDMX_BJSL*1000 when   XLXSBJDMX_JLDW in ('百米') then  XLXSBJDMX_BJSL*100  else XLXSBJDMX_BJSL end) < 500)");
             sqlstr.ParamByName("pBJDID").Value = BJDID;
             DataSet ds= tdb.OpenDataSet(sqlstr);
 
