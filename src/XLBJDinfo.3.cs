@@ -355,12 +355,12 @@ namespace BraraRia.CableSalesQuote
                 if (sJCLLX.Equals("1"))//加工成本
                 {
                     SQL.Add("XLXSBJDMX_JGBBJJCL =case when " + sFormula + "=0.0 then 0.0 else RoundFix(100*(" + sFormula + "-XLXSBJDMX_JGBBJ*XLXSBJDMX_BJSL)/(" + sFormula + "),2) end,");
-                    SQL.Add(string.Format("XLXSBJDMX_JGBBJJCE =RoundFix((" + sFormula + " - RoundFix(XLXSBJDMX_JGBBJ*XLXSBJDMX_BJSL,2))/{0},0)*{0}, ", sCPBJBLXSWS));
+                    SQL.Add(string.Format("XLXSBJDMX_JGBBJJCE =RoundFix(" + sFormula + " - RoundFix(XLXSBJDMX_JGBBJ*XLXSBJDMX_BJSL,2),{0}), ", sCPBJBLXSWS));
                 }
                 else if (sJCLLX.Equals("2"))//报价定额
                 {
                     SQL.Add("XLXSBJDMX_JGBBJJCL =case when XLXSBJDMX_JGBBJ*XLXSBJDMX_BJSL=0.0 then 0.0 else RoundFix(100*(XLXSBJDMX_JGBBJ*XLXSBJDMX_BJSL-" + sFormula + ")/(XLXSBJDMX_JGBBJ*XLXSBJDMX_BJSL),2) end,");
-                    SQL.Add(string.Format("XLXSBJDMX_JGBBJJCE =RoundFix((RoundFix(XLXSBJDMX_JGBBJ*XLXSBJDMX_BJSL,2)-" + sFormula + ")/{0},0)*{0}, ", sCPBJBLXSWS));
+                    SQL.Add(string.Format("XLXSBJDMX_JGBBJJCE =RoundFix(RoundFix(XLXSBJDMX_JGBBJ*XLXSBJDMX_BJSL,2)-" + sFormula + ",{0}), ", sCPBJBLXSWS));
                 }
                 else if (sJCLLX.Equals("3"))//0
                 {
@@ -370,7 +370,7 @@ namespace BraraRia.CableSalesQuote
                 else if (sJCLLX.Equals("4"))//料价总价
                 {
                     SQL.Add("XLXSBJDMX_JGBBJJCL =case when XLXSBJDMX_JGBBJ*XLXSBJDMX_BJSL=0.0 then 0.0 else RoundFix(100*(" + sFormula + " - XLXSBJDMX_JGBBJ*XLXSBJDMX_BJSL)/(XLXSBJDMX_JGBBJ*XLXSBJDMX_BJSL),2) end,");
-                    SQL.Add(string.Format("XLXSBJDMX_JGBBJJCE =RoundFix((" + sFormula + " - RoundFix(XLXSBJDMX_JGBBJ*XLXSBJDMX_BJSL,2))/{0},0)*{0}, ", sCPBJBLXSWS));
+                    SQL.Add(string.Format("XLXSBJDMX_JGBBJJCE =RoundFix(" + sFormula + " - RoundFix(XLXSBJDMX_JGBBJ*XLXSBJDMX_BJSL,2),{0}), ", sCPBJBLXSWS));
                 }
                 else
                 {
