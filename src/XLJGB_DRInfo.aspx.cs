@@ -486,9 +486,9 @@ namespace BraraRia.CableSalesQuote
                                     ") " +
                               "when matched then update set " +
                                    "XLXSJGBMX_WSJJ = sor.JGBBJ ,XLXSJGBMX_HSJJ = sor.JGBJJ, " +
-                                   "XLXSJGBMX_HSBJ = sor.JGBJJ ,XLXSJGBMX_WSBJ=sor.JGBBJ,XLXSJGBMX_JLDW=sor.JLDW, " +
-                                   "XLXSJGBMX_HSJJM = RoundFix(sor.JGBJJ* sor.dJQJGXS,6),XLXSJGBMX_HSBJM=RoundFix(sor.JGBJJ* sor.dJQJGXS,6)," +
-                                   "XLXSJGBMX_WSJJM=RoundFix(sor.JGBBJ* sor.dJQJGXS,6),XLXSJGBMX_WSBJM=RoundFix(sor.JGBBJ* sor.dJQJGXS,6),    " +
+                                   "XLXSJGBMX_HSBJ = sor.HSBJ ,XLXSJGBMX_WSBJ=sor.WSBJ,XLXSJGBMX_JLDW=sor.JLDW, " +
+                                   "XLXSJGBMX_HSJJM = RoundFix(sor.JGBJJ* sor.dJQJGXS,6),XLXSJGBMX_HSBJM=RoundFix(sor.HSBJ* sor.dJQJGXS,6)," +
+                                   "XLXSJGBMX_WSJJM=RoundFix(sor.JGBBJ* sor.dJQJGXS,6),XLXSJGBMX_WSBJM=RoundFix(sor.WSBJ* sor.dJQJGXS,6),    " +
                                    "XLXSJGBMX_WHR = :XLXSJGBMX_WHR, XLXSJGBMX_WHRID=:XLXSJGBMX_WHRID, XLXSJGBMX_WHSJ=:XLXSJGBMX_WHSJ  " +
                             "when not matched then  insert ( " +
                                 "XLXSJGBMX_JGBID, XLXSJGBMX_XH,XLXSJGBMX_XLXHID,XLXSJGBMX_XLGGID,XLXSJGBMX_XLBZID,XLXSJGBMX_DYDJID,XLXSJGBMX_JLDW, " +
@@ -583,13 +583,15 @@ namespace BraraRia.CableSalesQuote
                 // previous values and goes on.
                 try
                 {
-                    str_HSJJ = sGetCellTest(dr, 7).Trim();
-                    str_WSJJ = sGetCellTest(dr, 8).Trim();
-
                     if (sJJLY.Equals("D") && sBJLY.Equals("D"))
                     {
                         str_HSJJ = sGetCellTest(dr, 9).Trim();
                         str_WSJJ = sGetCellTest(dr, 10).Trim();
+                    }
+                    else
+                    {
+                        str_HSJJ = sGetCellTest(dr, 7).Trim();
+                        str_WSJJ = sGetCellTest(dr, 8).Trim();
                     }
                 }
                 catch { }
