@@ -347,7 +347,7 @@ namespace BraraRia.CableSalesQuote
 
                 // Passing null sender and arguments makes the cost lookup run on the first
                 // request. The handler accepts this only when the page was opened from
-                // FromXLXSBJYLZDMX.
+                // FromXLXSBJYLZDMX or with a preset XLXHID.
                 cbxXLXHID_SelectedIndexChanged(null, null);
             }
 
@@ -710,10 +710,10 @@ namespace BraraRia.CableSalesQuote
 
         protected void cbxXLXHID_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (!PageParam.ContainsKey("FromXLXSBJYLZDMX"))
+            if (!PageParam.ContainsKey("FromXLXSBJYLZDMX") && string.IsNullOrEmpty(PageParam.GetRTrimString("XLXHID")))
             {
-                 // Except when the page was opened from FromXLXSBJYLZDMX, a call on the first
-                 // request is ignored.
+                 // Except when the page was opened from FromXLXSBJYLZDMX or with a preset XLXHID,
+                 // a call on the first request is ignored.
                  if (!IsPostBack) return;
             }
            
@@ -959,7 +959,7 @@ namespace BraraRia.CableSalesQuote
                     // Fixed-amount factors follow the money precision option, and the others use
                     // the fixed factor precision.
                     if (JJFS.Equals("JJ"))
-                        txt.DecimalPlaces = CMISproConvert.StrToInt(GetOption("BJU002"));
+                        txt.DecimalPlaces = Math.Min(8, Math.Max(0, string.IsNullOrEmpty(GetOption("BJU002")) ? 5 : CMISproConvert.StrToInt(GetOption("BJU002"))));
                     else
                         txt.DecimalPlaces = XLBJDUtils.JGBYZZDecimal;
                     txt.Attributes.Add("NAME", YZID);
@@ -1003,7 +1003,7 @@ namespace BraraRia.CableSalesQuote
                     txt2.Width = Unit.Pixel(80);
                     txt2.ID = string.Format("txt_{0}", YZID2);
                     if (JJFS2.Equals("JJ"))
-                        txt2.DecimalPlaces = CMISproConvert.StrToInt(GetOption("BJU002"));
+                        txt2.DecimalPlaces = Math.Min(8, Math.Max(0, string.IsNullOrEmpty(GetOption("BJU002")) ? 5 : CMISproConvert.StrToInt(GetOption("BJU002"))));
                     else
                         txt2.DecimalPlaces = XLBJDUtils.JGBYZZDecimal;
                     txt2.Attributes.Add("NAME", YZID2);
@@ -1051,7 +1051,7 @@ namespace BraraRia.CableSalesQuote
                     txt.Width = Unit.Pixel(80);
                     txt.ID = string.Format("txt_{0}", YZID);
                     if (JJFS.Equals("JJ"))
-                        txt.DecimalPlaces = CMISproConvert.StrToInt(GetOption("BJU002"));
+                        txt.DecimalPlaces = Math.Min(8, Math.Max(0, string.IsNullOrEmpty(GetOption("BJU002")) ? 5 : CMISproConvert.StrToInt(GetOption("BJU002"))));
                     else
                         txt.DecimalPlaces = XLBJDUtils.JGBYZZDecimal;
                     txt.Attributes.Add("NAME", YZID);
