@@ -133,10 +133,10 @@ namespace BraraRia.CableSalesQuote
                     #endregion
                     #region 组织数据
                     DateTime ServerTime = MISproUtils.GetServerTime();
-                    // A new ID one above the current maximum tags this call's rows in
-                    // V_XLXSCLQDWLHQ. The later merges, the final select and the delete all filter
-                    // on it, which keeps its rows apart from other rows in the table.
-                    int ID = CMISproDataBase.GetMaxXH("DBERP", "V_XLXSCLQDWLHQ", "V_XLXSCLQDWLHQ_ID", "") + 1;
+                    // A fresh ID from the counter tags this call's rows in V_XLXSCLQDWLHQ. The later
+                    // merges, the final select and the delete all filter on it, which keeps its rows
+                    // apart from those of other calls, even of calls running at the same time.
+                    int ID = CMISproDataBase.NewID("DBERP", "V_XLXSCLQDWLHQ");
                     TSql_query.Clear();
                     // Two scratch rows are written under the same ID, one flagged "N" for prices
                     // without tax and one flagged "Y" for prices with tax. The merges then fill a
