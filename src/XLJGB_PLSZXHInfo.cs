@@ -102,7 +102,8 @@ namespace BraraRia.CableSalesQuote
             cbxDYDJID.ClearItems();
             TDatabase DB = TContextDatabases.GetDatabase("DBERP");
             DataSet DS = DB.OpenDataSet("select distinct XLDYDJB_DYDJID from XLDYDJB where XLDYDJB_DYDJID in (select XLXSJGBMX_DYDJID from XLXSJGBMX where "
-                + CMISproDataBase.GetWhereEqual("XLXSJGBMX_XLXHID", cbxXLXHID.SelectedValue.Trim()) + ") order by XLDYDJB_DYDJID");
+                + CMISproDataBase.GetWhereEqual("XLXSJGBMX_XLXHID", cbxXLXHID.SelectedValue.Trim()) + " and "
+                + CMISproDataBase.GetWhereEqual("XLXSJGBMX_JGBID", PageParam.GetRTrimString("XLXSJGBMX_JGBID")) + ") order by XLDYDJB_DYDJID");
             for (int i = 0; i < DS.Tables[0].Rows.Count; i++)
             {
                 cbxDYDJID.Items.Add(new ListItem(DS.Tables[0].Rows[i]["XLDYDJB_DYDJID"].ToString().Trim(), DS.Tables[0].Rows[i]["XLDYDJB_DYDJID"].ToString().Trim()));
