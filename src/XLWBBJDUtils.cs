@@ -1305,10 +1305,9 @@ namespace BraraRia.CableSalesQuote
                                 }
                             }
                             #endregion
-                            // Rounding here uses sBJU002 as given, while iDecimal (default 5,
-                            // clamped to 0..8) is used for the factor values and the price
-                            // override.
-                            int iToFixed = CMISproConvert.StrToInt(sBJU002);
+                            // Rounding here uses iDecimal (default 5, clamped to 0..8), the same
+                            // as the factor values and the price override.
+                            int iToFixed = iDecimal;
                             // The order differs by unit. For cast units, values are converted
                             // first and then rounded. Otherwise they are rounded first and then
                             // converted. With 1.234567 per m, a ratio of 1000 and 2 decimals:
