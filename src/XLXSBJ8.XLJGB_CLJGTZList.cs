@@ -1302,9 +1302,10 @@ namespace BraraRia.CableSalesQuote
                             SQL.Add(" ) ");
                             SQL.Add(" when matched then update set a.XLXSCLQD_JGBWSCB= ");
                             // Second pass over values already written by the first merge. A value
-                            // that is already negative stays negative. A BJHQ '2' column with SLnn
+                            // that is already negative stays negative, except for isClzjgb, where
+                            // the first merge sets no sign. A BJHQ '2' column with SLnn
                             // > 0 and a WS price of 0 also forces -1. Otherwise the sign is +1.
-                            SQL.Add(" (case when XLXSCLQD_JGBWSCB < 0 then (-1)   ");
+                            SQL.Add(" (case when " + (isClzjgb ? "1=0" : "XLXSCLQD_JGBWSCB < 0") + " then (-1)   ");
 
                             for (int j = 0; j < dsIn1.Tables[0].Rows.Count; j++)
                             {
@@ -1323,7 +1324,8 @@ namespace BraraRia.CableSalesQuote
                             // from these columns gives 250 + 40 = 290, and stored -251 gives -290.
                             // The pass must run exactly once after the first merge. If it is
                             // skipped the total stays 1 too high, and if it runs twice it loses 1.
-                            SQL.Add(" (abs(XLXSCLQD_JGBWSCB)-1.0+ ");
+                            // For isClzjgb the signed value is used instead of abs(...).
+                            SQL.Add(isClzjgb ? " (XLXSCLQD_JGBWSCB-1.0+ " : " (abs(XLXSCLQD_JGBWSCB)-1.0+ ");
                             if (sJSBLFS.Equals("C1"))
                             {
                                 for (int j = 0; j < dsIn1.Tables[0].Rows.Count; j++)
@@ -1353,7 +1355,7 @@ namespace BraraRia.CableSalesQuote
                             SQL.Add("0), ");
 
                             SQL.Add(" XLXSCLQD_JGBHSCB=");
-                            SQL.Add(" (case when XLXSCLQD_JGBHSCB < 0 then (-1) ");
+                            SQL.Add(" (case when " + (isClzjgb ? "1=0" : "XLXSCLQD_JGBHSCB < 0") + " then (-1) ");
 
                             for (int j = 0; j < dsIn1.Tables[0].Rows.Count; j++)
                             {
@@ -1369,7 +1371,7 @@ namespace BraraRia.CableSalesQuote
                             SQL.Add(" else 1 end)*  ");
                             // Same offset removal and sign rule for XLXSCLQD_JGBHSCB, using the HS
                             // prices.
-                            SQL.Add(" (abs(XLXSCLQD_JGBHSCB)-1.0+ ");
+                            SQL.Add(isClzjgb ? " (XLXSCLQD_JGBHSCB-1.0+ " : " (abs(XLXSCLQD_JGBHSCB)-1.0+ ");
                             if (sJSBLFS.Equals("C1"))
                             {
                                 for (int j = 0; j < dsIn1.Tables[0].Rows.Count; j++)
@@ -2033,14 +2035,23 @@ namespace BraraRia.CableSalesQuote
                 SQL.Add(" where XLXSJGBMX_JGBID=:pJGBID ");
                 SQL.Add("   and XLXSJGBMX_SYXH=0 ");
 
-                // The scope is narrowed to one template only when both id and version are given.
-                // The merge below filters on each one separately.
-                if (!sJGCZBID.Trim().Equals("") && !sJGCZBBBID.Trim().Equals(""))
+                // The scope is narrowed by the template id and by the version, each when given,
+                // as the merge below filters on each one separately.
+                if (!sJGCZBID.Trim().Equals("") || !sJGCZBBBID.Trim().Equals(""))
                 {
                     SQL.Add(" and exists(select 1 from XLXSCLQD where XLXSCLQD_XLXHID=XLXSJGBMX_XLXHID and XLXSCLQD_XLGGID=XLXSJGBMX_XLGGID and XLXSCLQD_XLBZID=XLXSJGBMX_XLBZID");
-                    SQL.Add("            and XLXSCLQD_DYDJID=XLXSJGBMX_DYDJID and XLXSCLQD_WPID='ZZZZ' and XLXSCLQD_JGCZBID=:pJGCZBID and XLXSCLQD_JGCZBBBID=:pJGCZBBBID)");
-                    SQL.ParamByName("pJGCZBID").Value = sJGCZBID.Trim();
-                    SQL.ParamByName("pJGCZBBBID").Value = sJGCZBBBID.Trim();
+                    SQL.Add("            and XLXSCLQD_DYDJID=XLXSJGBMX_DYDJID and XLXSCLQD_WPID='ZZZZ'");
+                    if (!sJGCZBID.Trim().Equals(""))
+                    {
+                        SQL.Add("            and XLXSCLQD_JGCZBID=:pJGCZBID");
+                        SQL.ParamByName("pJGCZBID").Value = sJGCZBID.Trim();
+                    }
+                    if (!sJGCZBBBID.Trim().Equals(""))
+                    {
+                        SQL.Add("            and XLXSCLQD_JGCZBBBID=:pJGCZBBBID");
+                        SQL.ParamByName("pJGCZBBBID").Value = sJGCZBBBID.Trim();
+                    }
+                    SQL.Add("            )");
                 }
                 // maxXH 0 means all items. Otherwise only items with XH above maxXH are included.
                 if (maxXH != 0)
@@ -2107,6 +2118,7 @@ namespace BraraRia.CableSalesQuote
                     SQL.Add(" on ( ");
                     SQL.Add(" XLXSJGBMX_JGBID=:pJGBID ");
                     SQL.Add(" and XLXSJGBMX_XLXHID=XLXSCLQD_XLXHID and XLXSJGBMX_XLGGID=XLXSCLQD_XLGGID and XLXSJGBMX_XLBZID=XLXSCLQD_XLBZID and XLXSJGBMX_DYDJID=XLXSCLQD_DYDJID ");
+                    SQL.Add(" and XLXSCLQD_WPID='ZZZZ' ");
                     SQL.Add("   and XLXSJGBMX_SYXH=0 ");
                     if (!sJGCZBID.Trim().Equals(""))
                     {
@@ -2229,7 +2241,7 @@ namespace BraraRia.CableSalesQuote
                     SQL.Add(" insert into XLXSJGBYLLM(XLXSJGBYLLM_JGBID,XLXSJGBYLLM_JGCZBID,XLXSJGBYLLM_JGCZBBBID,XLXSJGBYLLM_CZBLMBH,XLXSJGBYLLM_HLMLX,XLXSJGBYLLM_JJFPSJ, ");
                     SQL.Add(" XLXSJGBYLLM_CZBLMMC,XLXSJGBYLLM_CLQDL,XLXSJGBYLLM_BJCLID,XLXSJGBYLLM_WHRID,XLXSJGBYLLM_WHR,XLXSJGBYLLM_WHSJ) ");
                     SQL.Add(" select :pJGBID as JGBID,XLJGCZBLM_JGCZBID,XLJGCZBLM_JGCZBBBID,XLJGCZBLM_CZBLMBH,XLJGCZBLM_HLMLX,:pJJFPSJ, ");
-                    SQL.Add(" XLJGCZBLM_CZBLMMC,XLJGCZBLM_CLQDL,XLJGCZBLM_BJCLID,:pWHR,:pWHRID,:pWHSJ ");
+                    SQL.Add(" XLJGCZBLM_CZBLMMC,XLJGCZBLM_CLQDL,XLJGCZBLM_BJCLID,:pWHRID,:pWHR,:pWHSJ ");
                     SQL.Add(" from XLJGCZBLM ");
                     SQL.Add(" where isnull(XLJGCZBLM_CLQDL,' ')<>' ' ");
                     SQL.Add(" and exists( ");
