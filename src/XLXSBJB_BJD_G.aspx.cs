@@ -63,13 +63,15 @@ namespace BraraRia.CableSalesQuote
                     int MultiRowIndex = CMISproConvert.StrToInt(MultiID.Trim());
                     string stargetItem = grdQuotationItems.GetValueByFieldName("XLXSBJDMX_XH", MultiRowIndex);
                     // Rows whose number is empty or "0" are left out. If every checked row is left
-                    // out, ItemID stays empty and the update covers the whole quotation.
+                    // out, nothing is updated.
                     if (!stargetItem.Equals("") && !stargetItem.Equals("0"))
                     {
                         ItemID = ItemID + stargetItem + ",";
                     }
                 }
                 ItemID = ItemID.TrimEnd(',');
+                if (ItemID.Equals(""))
+                    return;
             }
             else if (txtPLSZAll.Value.Trim().Equals("D"))
             {
@@ -233,6 +235,8 @@ namespace BraraRia.CableSalesQuote
                     }
                 }
                 ItemID = ItemID.TrimEnd(',');
+                if (ItemID.Equals(""))
+                    return;
             }
             else if (txtPLSZAll.Value.Trim().Equals("D"))
             {
