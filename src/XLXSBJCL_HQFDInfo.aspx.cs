@@ -204,8 +204,9 @@ namespace BraraRia.CableSalesQuote
             // The tax rate comes from the quote material linked to this range; if no row is found,
             // txtSL keeps its earlier value.
             SQL.Add("   select XLXSBJCL_ZZSL  from XLXSBJCL left join  XLXSCLHQFD on XLXSBJCL_BJCLID=XLXSCLHQFD_BJCLID ");
-            SQL.Add("           where XLXSCLHQFD_CLHQDH=:pCLHQDH");
+            SQL.Add("           where XLXSCLHQFD_CLHQDH=:pCLHQDH and XLXSBJCL_BJCLID=:pBJCLID");
             SQL.ParamByName("pCLHQDH").Value = base.PageParam.GetRTrimString("CLHQDH");
+            SQL.ParamByName("pBJCLID").Value = base.PageParam.GetRTrimString("BJCLID");
             DataSet dataset = db.OpenDataSet(SQL);
             if (dataset.Tables[0].Rows.Count > 0)
             {
