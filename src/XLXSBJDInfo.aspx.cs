@@ -191,10 +191,9 @@ namespace BraraRia.CableSalesQuote
             SqlBuilder mySql = new SqlBuilder(tDatabase);
             mySql.Clear();
             mySql.Add(" select XLXSBJD_BJRQ,XLXSBJD_JGBID,XLXSJGB_JGCIDS from XLXSBJD left join XLXSJGB on XLXSJGB_JGBID=XLXSBJD_JGBID where XLXSBJD_BJDID=:pBJDID ");
-            // The quote header is read by the XLXSBJD_BJDID page parameter, not by entity.BJDID.
-            // When the page is opened through a workflow, that parameter may be empty, no header
-            // row is found, and sBJRQ, sJGBID and sJGCIDS stay empty.
-            mySql.ParamByName("pBJDID").Value = this.PageParam.GetRTrimString("XLXSBJD_BJDID");
+            // The quote header is read by the id kept in the text box, which holds the id resolved
+            // on the first load, from either the page parameter or the workflow instance.
+            mySql.ParamByName("pBJDID").Value = txtBJDID.Text.Trim();
             ds = tDatabase.OpenDataSet(mySql);
             if (ds.Tables[0].Rows.Count > 0)
             {
