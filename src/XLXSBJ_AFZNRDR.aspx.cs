@@ -126,7 +126,7 @@ namespace BraraRia.CableSalesQuote
                     // ExistCLQD matches with any standard); ExistCLQD may replace the model, spec,
                     // standard and level through its ref arguments.
                     string xlbzid = XLBJDUtils.GetBZXLZBZID("", XLBJDUtils.GetDefaultXLBZID(), null);
-                    string xlmrdyid = item.PriceLevelId;
+                    string xlmrdyid = item.PriceLevelId ?? "";
                     bool bSFXLQD = XLBJDUtils.ExistCLQD(ref xlxhid, ref xlggid, ref xlbzid, ref xlmrdyid);
                     if (bSFXLQD)
                     {
@@ -237,9 +237,10 @@ namespace BraraRia.CableSalesQuote
         
         private void ShowAlert(string message)
         {
-            // Single quotes are escaped so the message cannot end the JavaScript string; the fixed
-            // key means only one alert of this kind is registered per response.
-            ClientScript.RegisterStartupScript(this.GetType(), "alert", "alert('" + message.Replace("'", "\\'") + "');", true);
+            // The message is encoded as a JavaScript string so it cannot end the string or the
+            // script block; the fixed key means only one alert of this kind is registered per
+            // response.
+            ClientScript.RegisterStartupScript(this.GetType(), "alert", "alert('" + HttpUtility.JavaScriptStringEncode(message) + "');", true);
         }
         
         /// <summary>
