@@ -102,6 +102,7 @@ namespace BraraRia.CableSalesQuote
         protected override bool Master_BeforeDeleteAction(object sender, EventArgs e)
         {
             bool val = base.Master_BeforeDeleteAction(sender, e);
+            if (val == false) return false;
 
             // Deletion is refused while any freight rate in XLXSBJDQYFB4 still points to this zone
             // number. The key is trimmed and single quotes are doubled because it is formatted
