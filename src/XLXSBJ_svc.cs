@@ -142,6 +142,20 @@ namespace BraraRia.CableSalesQuote
             TDatabase uDB = TContextDatabases.GetDatabase("DBERP");
             SqlBuilder uSql = new SqlBuilder(uDB);
             uSql.Clear();
+            uSql.Add(" select XLXSBJD_WPID,XLXSBJD_WFAWAITER from XLXSBJD where XLXSBJD_BJDID = :pBJDID ");
+            uSql.ParamByName("pBJDID").Value = sBJDID.Trim();
+            DataSet data = uDB.OpenDataSet(uSql);
+            if (data.Tables[0].Rows.Count > 0)
+            {
+                string wpid = data.Tables[0].Rows[0]["XLXSBJD_WPID"].ToString().Trim();
+                string wfawaiter = data.Tables[0].Rows[0]["XLXSBJD_WFAWAITER"].ToString().Trim();
+                CMISproSession uSession = CMISproSessionManager.GetCurrentSession();
+                if (wpid.Equals("ZZZZ") || !wfawaiter.Contains("," + uSession.UserId + ","))  //审批完成或不是受理人，不能删除
+                {
+                    return false;
+                }
+            }
+            uSql.Clear();
             uSql.Add("delete from XLXSBJKZXX where XLXSBJKZXX_BJDID = :pBJDID ");
             uSql.ParamByName("pBJDID").Value = sBJDID.Trim();
             try
