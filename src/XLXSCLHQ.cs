@@ -277,15 +277,17 @@ namespace BraraRia.CableSalesQuote
         " XLXSCLHQ_YXQZ as HIS_YXQZ,isnull(XLXSCLHQ_BZ, ' ') as HIS_BZ,isnull(XLXSCLHQ_WHRID, ' ') as HIS_WHRID," + 
         "  isnull(XLXSCLHQ_WHR, ' ') as  HIS_WHR, XLXSCLHQ_WHSJ as HIS_WHSJ \r\n" +
         " from XLXSBJCL \r\n" +
-        " where 1=1 andXLXSBJCL_BJCLID =:XLXSCLHQ_BJCLID and " +
+        " left join XLXSCLHQ on XLXSCLHQ_BJCLID = XLXSBJCL_BJCLID\r\n" +
+        " where 1=1 and XLXSBJCL_BJCLID =:XLXSCLHQ_BJCLID and " +
         " XLXSCLHQ_JGBID ='ZZZZZZZZ' "
         ,
         EntitySelSql =
         " select isnull(XLXSCLHQ_WSJG,0.0) as HIS_WSJG,isnull(XLXSCLHQ_HSJG,0.0) as HIS_HSJG, " +
-        ",XLXSCLHQ_YXQS as HIS_YXQS, \r\n" +
+        "XLXSCLHQ_YXQS as HIS_YXQS, \r\n" +
         "    XLXSCLHQ_YXQZ as HIS_YXQZ, isnull(XLXSCLHQ_BZ, ' ') as HIS_BZ, " +
         "isnull(XLXSCLHQ_WHRID, ' ') as HIS_WHRID, isnull(XLXSCLHQ_WHR, ' ') as HIS_WHR, XLXSCLHQ_WHSJ as HIS_WHSJ \r\n" +
         " from XLXSBJCL \r\n" +
+        " left join XLXSCLHQ on XLXSCLHQ_BJCLID = XLXSBJCL_BJCLID\r\n" +
         " where XLXSBJCL_BJCLID =:XLXSCLHQ_BJCLID and " +
         " XLXSCLHQ_JGBID ='ZZZZZZZZ' "
         ,
