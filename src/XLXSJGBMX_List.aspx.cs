@@ -77,12 +77,11 @@ namespace BraraRia.CableSalesQuote
 			// model, spec, standard, voltage-level order and voltage ID.
 			SQL.Add(" select XLXSJGBMX_JGBID,:maxXH + row_number()over(order by XLXSJGBMX_JGBID,XLXSJGBMX_XLXHID,XLXSJGBMX_XLGGID,XLXSJGBMX_XLBZID,XLDYDJB_XH,XLXSJGBMX_DYDJID)as XH,");
 			SQL.Add("        XLXSJGBMX_YXQS,XLXSJGBMX_YXQZ,XLXSJGBMX_XLXHID,");
-            // The core-size separator in spec IDs is '×' for "A" and '*' for "B". Any other
-            // sXLJGU007 value adds no NewXLGGID column, and the insert list then no longer matches
-            // the select list.
+            // The core-size separator in spec IDs is '×' for "A" and '*' for "B" or any other
+            // sXLJGU007 value, so the NewXLGGID column is always present.
             if (sXLJGU007.Equals("A"))
                 SQL.Add("         replace(XLXSJGBMX_XLGGID,rtrim(XLXSJGBDXKCB_XXJGID) || '×',rtrim(XLXSJGBDXKCB_KCHXXJGID) || '×')  as NewXLGGID ," );
-            else if (sXLJGU007.Equals("B"))
+            else
                 SQL.Add("         replace(XLXSJGBMX_XLGGID,rtrim(XLXSJGBDXKCB_XXJGID) || '*',rtrim(XLXSJGBDXKCB_KCHXXJGID) || '*')  as NewXLGGID ,");
 			SQL.Add("        XLXSJGBMX_XLBZID,XLXSJGBMX_DYDJID,");
 			// Rows that already came from an expansion (SYXH > 0) keep their base price. Original
