@@ -246,9 +246,9 @@ namespace BraraRia.CableSalesQuote
 			if(this.ControlState==TControlState.Edit)
 			{
 				// Material rows and price-table rows are removed by the old key when the material
-				// selection changed. This runs on the save's database, and rows under a key that
-				// changed without a material change are left in place.
-				if(!txtOLDBJCLIDS.Value.Equals(MaterialIds.SelectedValue.Trim()))
+				// selection or the key changed. This runs on the save's database.
+				if(!txtOLDBJCLIDS.Value.Equals(MaterialIds.SelectedValue.Trim())
+					|| !OldPriceListCode.Value.Trim().Equals(PriceListCode.Text.Trim()))
 				{
 					//需要删除对应的行情回钻信息
 					strsql.Clear();
