@@ -239,7 +239,7 @@ namespace BraraRia.CableSalesQuote
                     SQL.Add("           :XLXSBJD_WHRID,:XLXSBJD_WHR,:XLXSBJD_WHSJ ");
                     SQL.Add("       ) ");
                     SQL.ParamByName("XLXSBJD_BJDID").Value = sBJDID;
-                    if(CMISproDataBase.ExistsRecord("DBERP",String.Format("select top 1 XLXSBJFLBJRHQCL_BJCLID from XLXSBJFLBJRHQCL where XLXSBJFLBJRHQCL_BJFLID='{0}'",sJGBID.Replace("'", "''"))))
+                    if(CMISproDataBase.ExistsRecord("DBERP",String.Format("select top 1 XLXSBJFLBJRHQCL_BJCLID from XLXSBJFLBJRHQCL where XLXSBJFLBJRHQCL_BJFLID='{0}'",sBJFLID.Replace("'", "''"))))
                     {
                         SQL.ParamByName("XLXSBJD_CLHQJGBID").Value = "ZZZZZZZZ";
                     }else
