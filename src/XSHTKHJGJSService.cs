@@ -219,7 +219,7 @@ namespace BraraRia.CableSalesQuote
                     SQL.Add("       ) ");
                     SQL.ParamByName("XLXSBJD_BJDID").Value = sBJDID;
                     if (CMISproDataBase.ExistsRecord("DBERP",
-                        string.Format(@"select top 1 XLXSBJFLBJRHQCL_BJCLID from XLXSBJFLBJRHQCL where XLXSBJFLBJRHQCL_BJFLID='{0}'", sJGBID.Replace("'", "''"))))
+                        string.Format(@"select top 1 XLXSBJFLBJRHQCL_BJCLID from XLXSBJFLBJRHQCL where XLXSBJFLBJRHQCL_BJFLID='{0}'", sBJFLID.Replace("'", "''"))))
                     {
                         SQL.ParamByName("XLXSBJD_CLHQJGBID").Value = @"ZZZZZZZZ";
                     }
