@@ -67,7 +67,7 @@ namespace BraraRia.CableSalesQuote
         // the WHERE clause of the update; it has no column in XSY and is never inserted.
         private string _OLD_XSY_TXY;
         [ColumnMap(DbField = "OLD_XSY_TXY", CtrlName = "txtOLD_TXY", DbTitle = "原销售员姓名",
-Type = FieldType.TInt, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30, PrintVisible = false)]
+Type = FieldType.TString, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30, PrintVisible = false)]
         public string OLD_XSY_TXY
         {
             get { return this._OLD_XSY_TXY; }
@@ -217,7 +217,7 @@ Type = FieldType.TInt, DefaultValue = "", IsAllowNull = true, IsKey = false, Len
 
         private string _XSY_RYMC;
         [ColumnMap(DbField = "XSY_RYMC", CtrlName = "txtRYMC", DbTitle = "用户名称",
-            Type = FieldType.TInt, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
+            Type = FieldType.TString, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
         public string XSY_RYMC
         {
             get { return this._XSY_RYMC; }
