@@ -47,7 +47,9 @@ namespace BraraRia.CableSalesQuote
         	    "XLXSBJD_BJFLID",
         	    "XLXSBJD_XMMC",
         	    "XLXSBJD_BJRQ",
-        	    "XLXSBJD_ZJE"};
+        	    "XLXSBJD_ZJE",
+        	    "XLXSBJD_WFID",
+        	    "XLXSBJD_WFINST"};
             Master.EnableAttachBtn = true;
 
             // 第一次进入
@@ -62,6 +64,10 @@ namespace BraraRia.CableSalesQuote
             {
                 TDatabase db = TContextDatabases.GetDatabase("DBERP");
                 SqlBuilder sql = new SqlBuilder(db);
+
+                string sFJXXSZNew = "";
+                Dictionary<string, string> dicXSBZNew = new Dictionary<string, string>();
+                Dictionary<string, string> dicSYBJFLNew = new Dictionary<string, string>();
 
                 // 获取带枚举SQL的辅助信息设置
                 sql.Clear();
@@ -78,7 +84,7 @@ namespace BraraRia.CableSalesQuote
                         // Builds a comma-terminated list of field codes whose column values must
                         // be translated through their enumeration SQL, e.g. "KZZF01,KZZF03,"; rows
                         // with input mode A are excluded here.
-                        sFJXXSZ += ds.Tables[0].Rows[i]["XLXSBJKZXXSZ_DYZD"].ToString().Trim() + ",";
+                        sFJXXSZNew += ds.Tables[0].Rows[i]["XLXSBJKZXXSZ_DYZD"].ToString().Trim() + ",";
                     }
                 }
 
@@ -99,8 +105,8 @@ namespace BraraRia.CableSalesQuote
 
                         // The first row seen for a field code wins; later settings for the same
                         // code are ignored.
-                        if (!dicFJXXXSBZ.ContainsKey(sDYZD))
-                            dicFJXXXSBZ.Add(sDYZD, sXSBZ);
+                        if (!dicXSBZNew.ContainsKey(sDYZD))
+                            dicXSBZNew.Add(sDYZD, sXSBZ);
                     }
                 }
 
@@ -121,10 +127,14 @@ namespace BraraRia.CableSalesQuote
 
                         // As above, only the first applicable quote-category list per field code
                         // is kept.
-                        if (!dicFJXXSYBJFL.ContainsKey(sDYZD))
-                            dicFJXXSYBJFL.Add(sDYZD, sBJFL);
+                        if (!dicSYBJFLNew.ContainsKey(sDYZD))
+                            dicSYBJFLNew.Add(sDYZD, sBJFL);
                     }
                 }
+
+                sFJXXSZ = sFJXXSZNew;
+                dicFJXXXSBZ = dicXSBZNew;
+                dicFJXXSYBJFL = dicSYBJFLNew;
 
                 // Runs the standard query on first entry so the grid opens with the default "W"
                 // filter set earlier, which must be assigned before InitPage.
