@@ -401,12 +401,13 @@ namespace BraraRia.CableSalesQuote
                 // same rule so both reads select the same row.
                 sql.ParamByName("pDYDJID").Value = (sDYDJID.Trim().Equals("") ? " " : sDYDJID.Trim());
 
-                // Opening the first result's Rows[0] assumes at least one cable list row matches
-                // the four IDs. With no match, indexing the empty table throws before the main
-                // query is built.
+                // The first result's Rows[0] is read when at least one cable list row matches
+                // the four IDs. With no match, both values are taken as 0 and the main query
+                // returns no rows.
                 var ds2 = tDB.OpenDataSet(sql);
-                double fJGCZBXH = CMISproConvert.StrToFloat(ds2.Tables[0].Rows[0]["XLXSCLQD_JGCZBXH"].ToString());
-                double fDRHH = CMISproConvert.StrToFloat(ds2.Tables[0].Rows[0]["XLXSCLQD_DRHH"].ToString());
+                bool bHasCLQD = ds2.Tables[0].Rows.Count > 0;
+                double fJGCZBXH = bHasCLQD ? CMISproConvert.StrToFloat(ds2.Tables[0].Rows[0]["XLXSCLQD_JGCZBXH"].ToString()) : 0;
+                double fDRHH = bHasCLQD ? CMISproConvert.StrToFloat(ds2.Tables[0].Rows[0]["XLXSCLQD_DRHH"].ToString()) : 0;
 
                 #region 取行情动态列的物料ID
                 // This reads the material IDs for the 80 market columns of the price table row
