@@ -151,7 +151,7 @@ namespace BraraRia.CableSalesQuote
          IsKey = false,
          DefaultValue = " ",
          IsAllowNull = true,
-         Type = FieldType.Double)]
+         Type = FieldType.String)]
         public string CoreStructureId
         {
             get { return _CoreStructureId; }
@@ -334,7 +334,7 @@ namespace BraraRia.CableSalesQuote
          IsKey = false,
          DefaultValue = "",
          IsAllowNull = true,
-         Type = FieldType.Double)]
+         Type = FieldType.String)]
         public string Maintainer
         {
             get { return _Maintainer; }
