@@ -289,8 +289,8 @@ namespace BraraRia.CableSalesQuote
                     // The merge key is the full set of price table, model, voltage class, core
                     // structure, both bounds and factor. A match only rewrites the factor value
                     // and the maintainer fields.
-                    tSQL.Add("  (select top 1 :pJGBID as JGBID,:pXLXHID as XLXHID,:pDYDJID as DYDJID, ");
-                    tSQL.Add("   :pXXJGID as XXJGID, :pZXJMSX as ZXJMSX ,:pZXJMXX as ZXJMXX ,:pYZID as YZID from XLXSBJDYZZ7 b) c ");
+                    tSQL.Add("  (select :pJGBID as JGBID,:pXLXHID as XLXHID,:pDYDJID as DYDJID, ");
+                    tSQL.Add("   :pXXJGID as XXJGID, :pZXJMSX as ZXJMSX ,:pZXJMXX as ZXJMXX ,:pYZID as YZID) c ");
                     tSQL.Add("   on(a.XLXSBJDYZZ7_JGBID = c.JGBID ");
                     tSQL.Add("   and a.XLXSBJDYZZ7_XLXHID = c.XLXHID ");
                     tSQL.Add("   and a.XLXSBJDYZZ7_DYDJID = c.DYDJID ");
