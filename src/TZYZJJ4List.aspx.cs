@@ -952,8 +952,13 @@ namespace BraraRia.CableSalesQuote
 
                                     if (!string.IsNullOrEmpty(CurQueryEntity.FieldByName("XLXHID").Value.Trim()))
                                     {
-                                        sql.Add(" and XLXSJGBYZZ4_XLXHID = :pXLXHID ");
-                                        sql.ParamByName("pXLXHID").Value = CurQueryEntity.FieldByName("XLXHID").Value.Trim();
+                                        if (!CurQueryEntity.FieldByName("XLXHIDJQPP").Value.ToString().Trim().ToUpper().Equals("TRUE"))
+                                        {
+                                            sql.Add(" and XLXSJGBYZZ4_XLXHID like :pXLXHID ");
+                                            sql.ParamByName("pXLXHID").Value = "%" + CurQueryEntity.FieldByName("XLXHID").Value.Trim() + "%";
+                                        }
+                                        else
+                                            sql.Add(" and " + CMISproDataBase.GetWhereEqual("XLXSJGBYZZ4_XLXHID", CurQueryEntity.FieldByName("XLXHID").Value.Trim()));
                                     }
                                     if (!string.IsNullOrEmpty(CurQueryEntity.FieldByName("DYDJID").Value.Trim()))
                                     {
@@ -1042,8 +1047,13 @@ namespace BraraRia.CableSalesQuote
 
                                 if (!string.IsNullOrEmpty(CurQueryEntity.FieldByName("XLXHID").Value.Trim()))
                                 {
-                                    sql.Add(" and XLXSCLQD_XLXHID = :pXLXHID ");
-                                    sql.ParamByName("pXLXHID").Value = CurQueryEntity.FieldByName("XLXHID").Value.Trim();
+                                    if (!CurQueryEntity.FieldByName("XLXHIDJQPP").Value.ToString().Trim().ToUpper().Equals("TRUE"))
+                                    {
+                                        sql.Add(" and XLXSCLQD_XLXHID like :pXLXHID ");
+                                        sql.ParamByName("pXLXHID").Value = "%" + CurQueryEntity.FieldByName("XLXHID").Value.Trim() + "%";
+                                    }
+                                    else
+                                        sql.Add(" and " + CMISproDataBase.GetWhereEqual("XLXSCLQD_XLXHID", CurQueryEntity.FieldByName("XLXHID").Value.Trim()));
                                 }
                                 if (!string.IsNullOrEmpty(CurQueryEntity.FieldByName("DYDJID").Value.Trim()))
                                 {
