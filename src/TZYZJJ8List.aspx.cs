@@ -520,6 +520,7 @@ namespace BraraRia.CableSalesQuote
             dsTJYS8 = _DataSet;
 
             txtTJYZList.Value = "";
+            txtFirstYZID.Value = "";
             for (int i = 0; i < _DataSet.Tables[0].Rows.Count; i++)
             {
                 // The first factor is recorded. btnDRCLQD_Click refuses to import while this field
@@ -1138,15 +1139,33 @@ namespace BraraRia.CableSalesQuote
                             SQL.Add(" where XLXSJGBYZZ8_JGBID = :pJGBID and XLXSJGBYZZ8_YZID=:pYZID ");
                             // Only the model and voltage query filters narrow the update. Spec and
                             // standard filters from the grid query do not apply here.
-                            if (!String.IsNullOrEmpty(qryEntity.FieldByName("XLXHID").Value.Trim()))
+                            string sXLXHID = qryEntity.FieldByName("XLXHID").Value.Trim();
+                            if (!String.IsNullOrEmpty(sXLXHID))
                             {
-                                SQL.Add(" and XLXSJGBYZZ8_XLXHID = :pXLXHID ");
-                                SQL.ParamByName("pXLXHID").Value = qryEntity.FieldByName("XLXHID").Value.Trim();
+                                if (!qryEntity.FieldByName("XLXHIDJQPP").Value.ToString().Trim().ToUpper().Equals("TRUE"))
+                                {
+                                    SQL.Add(" and XLXSJGBYZZ8_XLXHID like :pXLXHID ");
+                                    SQL.ParamByName("pXLXHID").Value = "%" + sXLXHID + "%";
+                                }
+                                else if (sXLXHID.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Length >= 2)
+                                {
+                                    string[] arrXLXHID = SplitIDList(sXLXHID);
+                                    SQL.Add(" and " + GetWhereIn("XLXSJGBYZZ8_XLXHID", arrXLXHID, "pXLXHIDL"));
+                                    for (int k = 0; k < arrXLXHID.Length; k++)
+                                        SQL.ParamByName("pXLXHIDL" + k).Value = arrXLXHID[k];
+                                }
+                                else
+                                {
+                                    SQL.Add(" and XLXSJGBYZZ8_XLXHID = :pXLXHID ");
+                                    SQL.ParamByName("pXLXHID").Value = sXLXHID;
+                                }
                             }
                             if (!String.IsNullOrEmpty(qryEntity.FieldByName("DYDJID").Value.Trim()))
                             {
-                                SQL.Add(" and XLXSJGBYZZ8_DYDJID = :pDYDJID ");
-                                SQL.ParamByName("pDYDJID").Value = qryEntity.FieldByName("DYDJID").Value.Trim();
+                                string[] arrDYDJID = SplitIDList(qryEntity.FieldByName("DYDJID").Value.Trim());
+                                SQL.Add(" and " + GetWhereIn("XLXSJGBYZZ8_DYDJID", arrDYDJID, "pDYDJIDL"));
+                                for (int k = 0; k < arrDYDJID.Length; k++)
+                                    SQL.ParamByName("pDYDJIDL" + k).Value = arrDYDJID[k];
                             }
                             SQL.Add(" ) a");
                             SQL.Add(" where XLXSJGBYZZ8_JGBID = :pJGBID and XLXSJGBYZZ8_YZID=:pYZID ");
