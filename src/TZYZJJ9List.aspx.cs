@@ -875,7 +875,7 @@ namespace BraraRia.CableSalesQuote
                                         sql1.ParamByName("pCPMLID").Value = CurQueryEntity.FieldByName("CPMLID").Value.Trim();
                                     }
                                 }
-                                sql1.Add(" group by XLXSCLQD_XLXHID ,XLXSCLQD_DYDJID ");
+                                sql1.Add(" group by XLXSCLQD_XLXHID ,XLXSCLQD_XLGGID ,XLXSCLQD_DYDJID ");
                                 sql1.ParamByName("pJGBID").Value = CurQueryEntity.FieldByName("JGBID").Value.Trim();
                                 sql1.ParamByName("pYZID").Value = sklYZList[j].Split('|')[0].Trim();
                                 sql1.ParamByName("pYZZ").Value = CMISproConvert.StrToFloat(sklYZList[j].Split('|')[1], 0);
