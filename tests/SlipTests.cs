@@ -176,5 +176,13 @@ namespace BraraRia.CableSalesQuote.Tests
             SiteFixture.Response card = site.Get("XLBJDInfo.aspx?p.XLXSBJD_BJDID=QTBJD0002&_action=Edit&UMID=100860000");
             Assert.Matches("<input[^>]*value=\"[^\"]+\"[^>]*name=\"ctl00\\$MasterCenter\\$txtJY\"", card.Body);
         }
+
+        [Fact]
+        public void FactorPriceTableCardSavedStaysOpenAndTellsSo()
+        {
+            SiteFixture.Response card = site.Get("TZYZ_JGBInfo.aspx?p.XLXSJGB_MXBH=JZJ&p.XLXSJGB_JGBID=70000001&_action=Edit&UMID=100860004");
+            try { Assert.Contains("保存成功", site.PostBack(With(card, Form + "datYXQS", "2026-01-01"), "ctl00$btnStdSave").Body); }
+            finally { db.ExecSQL("update XLXSJGB set XLXSJGB_YXQS = null where XLXSJGB_JGBID = '70000001'"); }
+        }
     }
 }
