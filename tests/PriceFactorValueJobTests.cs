@@ -62,5 +62,21 @@ namespace BraraRia.CableSalesQuote.Tests
             }
             finally { Scalar(string.Format(factors, "1", "9")); }
         }
+
+        /// <summary>批量设置 of TZYZJJ4List (TZYZJJ4_PLSZInfo) in overwrite mode writes the model's value also while the
+        /// rule's factor table holds no row at all.</summary>
+        [Fact]
+        public void Rule4BatchOverwriteSavesIntoAnEmptyFactorTable()
+        {
+            Scalar("create table zt_yzz4 as select * from XLXSJGBYZZ4; delete from XLXSJGBYZZ4");
+            try
+            {
+                SiteFixture.Response page = site.Get("TZYZJJ4_PLSZInfo.aspx?p.XLXSJGBYZZ4_JGBID=40000001&p.TJYZList=JZ04&_action=INSERT&UMID=100860047");
+                page = Typed(Typed(Typed(Typed(page, "txtXLXH", "SW-YJV"), "txtZXJMSX", "95"), "txtYZZ", "2"), "chkSFFG", "on");
+                Assert.Contains("批量设置成功", Messages(site.PostBack(page, "ctl00$MasterLargeToolbar$btnOK")));
+                Assert.Equal("SW-YJV:JZ04:2", Scalar("select string_agg(XLXSJGBYZZ4_XLXHID||':'||XLXSJGBYZZ4_YZID||':'||XLXSJGBYZZ4_YZZ::float8, ',') from XLXSJGBYZZ4"));
+            }
+            finally { Scalar("delete from XLXSJGBYZZ4; insert into XLXSJGBYZZ4 select * from zt_yzz4; drop table zt_yzz4"); }
+        }
     }
 }
