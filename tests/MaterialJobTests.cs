@@ -332,5 +332,29 @@ namespace BraraRia.CableSalesQuote.Tests
                 Exec("delete from WFINST where WFINST_WFID = 'XLXSBJCLYL' and WFINST_WFINST in (select XLXSCLQD_WFINST from XLXSCLQD where XLXSCLQD_XLXHID = 'PB-YJV'); delete from XLXSCLQD where XLXSCLQD_XLXHID = 'PB-YJV'");
             }
         }
+
+        /// <summary>批量调整 of ticked materials' market prices: a material with no price yet is converted at the
+        /// default 13 %, not at the rate of the material before it (17 % here).</summary>
+        [Fact]
+        public void BatchPriceOfAMaterialWithoutPriceIsConvertedAtTheDefaultRate()
+        {
+            try
+            {
+                Exec("update xlxsbjcl set xlxsbjcl_zzsl = 17 where xlxsbjcl_bjclid = 'MTCL01'");
+                Exec("insert into xlxswlhq (xlxswlhq_wlid, xlxswlhq_jgbid, xlxswlhq_wsjg, xlxswlhq_hsjg, xlxswlhq_yxqs) values ('MTWL01', ' ', 100, 117, '2026-01-01')");
+                SiteFixture.Response list = site.PostBack(site.PostBack(site.Get("WLHQList.aspx"), "ctl00$btnStdQuery"), "ctl00$btnStdQuery");
+                var keys = Regex.Matches(list.Body, "data-keys=\"([^\"]*)\"").Cast<Match>().Select(m => m.Groups[1].Value).ToList();
+                foreach (string row in new[] { "MTWL01", "SAWL0001" }.Select(w => keys.FindIndex(k => k.Contains(w)).ToString()))
+                    list.Body = list.Body.Replace("$grdContentGrid$chk\" value=\"" + row + "\"", "$grdContentGrid$chk\" value=\"" + row + "\" checked");
+                list = Typed(Typed(list, "txtCallBackFlag", "CLJG"), "txtCallBackNum", "113");
+                site.PostBack(list, "ctl00$MasterLargeToolbar$btnCallBack");
+                Assert.Equal(100m, decimal.Parse(Scalar("select XLXSWLHQ_WSJG from XLXSWLHQ where XLXSWLHQ_WLID = 'SAWL0001' and XLXSWLHQ_JGBID = ' '")));
+            }
+            finally
+            {
+                Exec("delete from XLXSWLHQ where XLXSWLHQ_WLID in ('MTWL01', 'SAWL0001')");
+                Exec("update xlxsbjcl set xlxsbjcl_zzsl = 13 where xlxsbjcl_bjclid = 'MTCL01'");
+            }
+        }
     }
 }
