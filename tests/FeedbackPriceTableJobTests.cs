@@ -142,5 +142,15 @@ namespace BraraRia.CableSalesQuote.Tests
             Assert.Contains("型号加点对照表√", page.Body);
             Assert.DoesNotMatch(">lbl[A-Z]", page.Body);
         }
+
+        /// <summary>线缆销售价格表比对 (XLXSJGBBDList) sorted by 型号+标准+规格序号+电压等级 lists the lines of the tables
+        /// compared (PZJGB001 of tests/data/plsz.sql with itself) in that order.</summary>
+        [Fact]
+        public void PriceTableComparisonSortedByModelStandardSpecAndVoltageListsItsLines()
+        {
+            string condition = "PXFS=型号+标准+规格序号+电压等级|BDJGLX=HSBJ|BDGS=1|YSJGB=PZJGB001|BDJGB=PZJGB001";
+            SiteFixture.Response list = site.Get("XLXSJGBBDList.aspx?UMID=100860091&Condition=" + System.Uri.EscapeDataString(condition));
+            Assert.Matches(">PZ-VV<[\\s\\S]*?>PZ-YJV<[\\s\\S]*?>0.6/1kV<[\\s\\S]*?>PZ-YJV<[\\s\\S]*?>8.7/15kV<", list.Body);
+        }
     }
 }
