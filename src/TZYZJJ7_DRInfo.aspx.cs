@@ -435,9 +435,9 @@ namespace BraraRia.CableSalesQuote
                             throw new Exception("第" + j + "行电压等级[" + aDYDJID + "]不存在或已停用！");
                         }
 
-                        // The factor value for the k-th listed section is read from column index
-                        // k+2 (i-1, starting at 3), which follows the order of the headers
-                        // collected above.
+                        // The factor value for each listed section is read from the column under
+                        // its header (index i-1, starting at 3); blank header columns are passed
+                        // over, as they were when the headers were collected above.
                         int i = 4;
                         foreach (string str in yzztj.Split(','))
                         {
@@ -448,6 +448,10 @@ namespace BraraRia.CableSalesQuote
                             // 35 to 35.
                             double aSMinNum = CMISproConvert.StrToFloat(strYZ);
                             double aSMaxNum = CMISproConvert.StrToFloat(strYZ);
+                            while (i <= ds.Tables[0].Columns.Count && ds.Tables[0].Rows[0][i - 1].ToString().Trim().Equals(""))
+                            {
+                                i++;
+                            }
                             double aYZZ = CMISproConvert.StrToFloat(dr[i - 1].ToString().Trim(), 0);
 
                             if (!CMISproDataBase.ExistsRecord("DBERP", string.Format("select 1 from XLXSBJDYZZ7 where XLXSBJDYZZ7_JGBID='{0}' and XLXSBJDYZZ7_XLXHID='{1}' and XLXSBJDYZZ7_DYDJID='{2}' and XLXSBJDYZZ7_XXJGID='{3}' and XLXSBJDYZZ7_ZXJMSX='{4}' and XLXSBJDYZZ7_ZXJMXX='{5}' and XLXSBJDYZZ7_YZID='{6}'", EscapeSqlText(txtJGBID.Value.Trim()), EscapeSqlText(aXLXHID), EscapeSqlText(aDYDJID), EscapeSqlText(aXXJGID), aSMaxNum, aSMinNum, EscapeSqlText(VoltageFactorComboBox.SelectedValue.Trim()))))
@@ -652,6 +656,10 @@ namespace BraraRia.CableSalesQuote
                             // check when the headers were read.
                             double aSMinNum = CMISproConvert.StrToFloat(strYZ.Split('~')[0].ToString().Trim());
                             double aSMaxNum = CMISproConvert.StrToFloat(strYZ.Split('~')[1].ToString().Trim());
+                            while (i <= ds.Tables[0].Columns.Count && ds.Tables[0].Rows[0][i - 1].ToString().Trim().Equals(""))
+                            {
+                                i++;
+                            }
                             double aYZZ = CMISproConvert.StrToFloat(dr[i - 1].ToString().Trim(), 0);
 
                             if (!CMISproDataBase.ExistsRecord("DBERP", string.Format("select 1 from XLXSBJDYZZ7 where XLXSBJDYZZ7_JGBID='{0}' and XLXSBJDYZZ7_XLXHID='{1}' and XLXSBJDYZZ7_DYDJID='{2}' and XLXSBJDYZZ7_XXJGID='{3}' and XLXSBJDYZZ7_ZXJMSX='{4}' and XLXSBJDYZZ7_ZXJMXX='{5}' and XLXSBJDYZZ7_YZID='{6}'", EscapeSqlText(txtJGBID.Value.Trim()), EscapeSqlText(aXLXHID), EscapeSqlText(aDYDJID), EscapeSqlText(aXXJGID), aSMaxNum, aSMinNum, EscapeSqlText(VoltageFactorComboBox.SelectedValue.Trim()))))
