@@ -22,6 +22,8 @@ namespace BraraRia.CableSalesQuote
     public class CableFactorExpansionPage : SingleCardBase
     {
         CableVoltageUpgrade entity = new CableVoltageUpgrade();
+        // Confirmed delete of extension rules; run in AfterSave once the new row is saved.
+        private SqlBuilder pendingDeleteCmd;
 
         protected gtLabel GtLabel45;
         protected gtTextBox txtKCQXLXHID;
@@ -589,8 +591,8 @@ namespace BraraRia.CableSalesQuote
                             Confirm.Clear();
                             //删除同主芯截面不同扩充前线缆型号
                             sql.Clear();
-                            // The deletion runs inside validation, before the record itself is
-                            // saved. If the later save fails, the removed rules stay removed. The
+                            // Builds the delete of the listed extension rules. It runs in AfterSave,
+                            // only after the record itself is saved. The
                             // filters below mirror the conflict query, and also treat
                             // after-expansion voltage and core structure as wildcard-aware filters
                             // when they are filled in.
@@ -651,7 +653,7 @@ namespace BraraRia.CableSalesQuote
                             sql.ParamByName("pOLDXXJGID").Value = OLDXXJG;
                             sql.ParamByName("pOLDZXJMSX").Value = OLDZXJMSX;
                             sql.ParamByName("pOLDZXJMXX").Value = OLDZXJMXX;
-                            db.ExecSQL(sql);
+                            pendingDeleteCmd = sql;
                         }
 
                     }
@@ -700,7 +702,11 @@ namespace BraraRia.CableSalesQuote
         }
         protected override void AfterSave(TDatabase db, ref bool ActionIsDone)
         {
-      
+            if (pendingDeleteCmd != null)
+            {
+                db.ExecSQL(pendingDeleteCmd);
+                pendingDeleteCmd = null;
+            }
             base.AfterSave(db, ref ActionIsDone);
         }
 
