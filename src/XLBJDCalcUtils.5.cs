@@ -1484,8 +1484,8 @@ namespace BraraRia.CableSalesQuote
                     {
                         SQL.Add(string.Format(" when upper(V_XSBJJSJGB_JGBJLDW) in ('KG', '千克', '公斤') and XLXSBJDMX_JLDW='{0}' then {1}*V_XSBJJSJGB_CLZL/1000.0 ", sJLDW, XNBJDWTD[sJLDW]));
                         SQL.Add(string.Format(" when upper(V_XSBJJSJGB_JGBJLDW) in ('T', '吨') and XLXSBJDMX_JLDW='{0}' then {1}*V_XSBJJSJGB_CLZL/1000.0/1000.0 ", sJLDW, XNBJDWTD[sJLDW]));
-                        SQL.Add(string.Format(" when upper(V_XSBJJSJGB_JGBJLDW) = '{0}' and XLXSBJDMX_JLDW in ('KG', '千克', '公斤') then 1000.0/V_XSBJJSJGB_CLZL/{1} ", sJLDW, XNBJDWTD[sJLDW]));
-                        SQL.Add(string.Format(" when upper(V_XSBJJSJGB_JGBJLDW) = '{0}' and XLXSBJDMX_JLDW in ('T', '吨') then 1000.0*1000.0/V_XSBJJSJGB_CLZL/{1} ", sJLDW, XNBJDWTD[sJLDW]));
+                        SQL.Add(string.Format(" when upper(V_XSBJJSJGB_JGBJLDW) = '{0}' and XLXSBJDMX_JLDW in ('KG', '千克', '公斤') then (case when V_XSBJJSJGB_CLZL = 0 then 0 else 1000.0/V_XSBJJSJGB_CLZL/{1} end) ", sJLDW, XNBJDWTD[sJLDW]));
+                        SQL.Add(string.Format(" when upper(V_XSBJJSJGB_JGBJLDW) = '{0}' and XLXSBJDMX_JLDW in ('T', '吨') then (case when V_XSBJJSJGB_CLZL = 0 then 0 else 1000.0*1000.0/V_XSBJJSJGB_CLZL/{1} end) ", sJLDW, XNBJDWTD[sJLDW]));
                     }
                 }
                 else if (sBJU003.ToUpper().Equals("米") || sBJU003.ToUpper().Equals("M"))
@@ -1503,8 +1503,8 @@ namespace BraraRia.CableSalesQuote
                     {
                         SQL.Add(string.Format(" when upper(V_XSBJJSJGB_JGBJLDW) in ('KG', '千克', '公斤') and XLXSBJDMX_JLDW='{0}' then {1}*V_XSBJJSJGB_CLZL ", sJLDW, XNBJDWTD[sJLDW]));
                         SQL.Add(string.Format(" when upper(V_XSBJJSJGB_JGBJLDW) in ('T', '吨') and XLXSBJDMX_JLDW='{0}' then {1}*V_XSBJJSJGB_CLZL/1000.0 ", sJLDW, XNBJDWTD[sJLDW]));
-                        SQL.Add(string.Format(" when upper(V_XSBJJSJGB_JGBJLDW) = '{0}' and XLXSBJDMX_JLDW in ('KG', '千克', '公斤') then 1/V_XSBJJSJGB_CLZL/{1} ", sJLDW, XNBJDWTD[sJLDW]));
-                        SQL.Add(string.Format(" when upper(V_XSBJJSJGB_JGBJLDW) = '{0}' and XLXSBJDMX_JLDW in ('T', '吨') then 1000.0/V_XSBJJSJGB_CLZL/{1} ", sJLDW, XNBJDWTD[sJLDW]));
+                        SQL.Add(string.Format(" when upper(V_XSBJJSJGB_JGBJLDW) = '{0}' and XLXSBJDMX_JLDW in ('KG', '千克', '公斤') then (case when V_XSBJJSJGB_CLZL = 0 then 0 else 1/V_XSBJJSJGB_CLZL/{1} end) ", sJLDW, XNBJDWTD[sJLDW]));
+                        SQL.Add(string.Format(" when upper(V_XSBJJSJGB_JGBJLDW) = '{0}' and XLXSBJDMX_JLDW in ('T', '吨') then (case when V_XSBJJSJGB_CLZL = 0 then 0 else 1000.0/V_XSBJJSJGB_CLZL/{1} end) ", sJLDW, XNBJDWTD[sJLDW]));
                     }
                 }
                 // Same catch-all as in step 66-1. A unit pair not covered gives 0.0, so all four
