@@ -1464,6 +1464,10 @@ namespace BraraRia.CableSalesQuote
                 }
                 sDJZ = sDJZ.TrimEnd(',');
                 sDJZ += ")";
+                foreach (string sJLDWA in XNBJDWTD.Keys)
+                    foreach (string sJLDWB in XNBJDWTD.Keys)
+                        if (sJLDWA != sJLDWB)
+                            SQL.Add(string.Format(" when upper(V_XSBJJSJGB_JGBJLDW) = '{0}' and XLXSBJDMX_JLDW='{1}' then 1.0*{3}/{2} ", sJLDWA, sJLDWB, XNBJDWTD[sJLDWA], XNBJDWTD[sJLDWB]));
                 SQL.Add(@"             when upper(V_XSBJJSJGB_JGBJLDW) in " + sDJZ + " and XLXSBJDMX_JLDW in " + sDJZ + " then 1.0");
                 SQL.Add("             when upper(V_XSBJJSJGB_JGBJLDW) in ('T', '吨') and XLXSBJDMX_JLDW in ('Kg', '千克', '公斤') then 0.001");
                 SQL.Add("             when upper(V_XSBJJSJGB_JGBJLDW) in ('KG', '千克', '公斤') and XLXSBJDMX_JLDW in ('T', '吨') then 1000.0");
