@@ -176,8 +176,8 @@ namespace BraraRia.CableSalesQuote
                 CategoryCombo.Enabled = false;
                 cbxJGBID.Enabled = false;
                 // In Add mode the sales area is locked only when the category's JGBTJYSS setting
-                // contains "2".
-                if (XLBJDUtils.GetBJFLXX(CategoryCombo.SelectedValue.Trim()).XLXSBJFL_JGBTJYSS.Contains("2")) cbxXSQYID.Enabled = false;
+                // lists the item "2".
+                if (("," + XLBJDUtils.GetBJFLXX(CategoryCombo.SelectedValue.Trim()).XLXSBJFL_JGBTJYSS.TrimEnd() + ",").Contains(",2,")) cbxXSQYID.Enabled = false;
                 datQuotationDate.Enabled = false;
 
                 //3.行数大于0
