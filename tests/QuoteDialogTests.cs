@@ -105,6 +105,22 @@ namespace BraraRia.CableSalesQuote.Tests
             Assert.Equal("1:KW-001,2:", Scalar("select string_agg(round(XLXSBJDMX_XH)||':'||coalesce(XLXSBJDMX_KHWLID,''),',' order by XLXSBJDMX_XH) from XLXSBJDMX where XLXSBJDMX_BJDID='QTBJD0017'"));
         }
 
+        [Fact]
+        public void ListRateAdjustmentIsSavedForCostRateTypeFour()
+        {
+            ResetLines();
+            try
+            {
+                // The category's cost rate of type 4 (cost over amount), then 10 added to the list rate of every line.
+                Scalar("update XLXSBJFL set XLXSBJFL_LJJCLLX='4' where XLXSBJFL_BJFLID='QT17'");
+                Scalar("update XLXSBJDMX set XLXSBJDMX_BJTJCZ=null where XLXSBJDMX_BJDID='QTBJD0017'");
+                SiteFixture.Response card = site.Get(Card + "View");
+                site.PostBack(Typed(Typed(card, "txtTZZ", "BJ|10|N"), "txtPLSZAll", "Y"), "ctl00$MasterLargeToolbar$btnRefreshBJJCL");
+                Assert.Equal("2", Scalar("select count(*) from XLXSBJDMX where XLXSBJDMX_BJDID='QTBJD0017' and XLXSBJDMX_BJTJCZ='BJJCLTZ'"));
+            }
+            finally { Scalar("update XLXSBJFL set XLXSBJFL_LJJCLLX=null where XLXSBJFL_BJFLID='QT17'"); ResetLines(); }
+        }
+
         /// <summary>The quote's line of model and spec as spec|price|amount.</summary>
         private static string Line(string xlxhid, string xlggid)
         {
