@@ -121,6 +121,20 @@ namespace BraraRia.CableSalesQuote.Tests
             finally { Scalar("update XLXSBJFL set XLXSBJFL_LJJCLLX=null where XLXSBJFL_BJFLID='QT17'"); ResetLines(); }
         }
 
+        [Fact]
+        public void ListPriceResetOfLinesWithAListPriceMarksThem()
+        {
+            try
+            {
+                Scalar("update XLXSBJDMX set XLXSBJDMX_BJTJCZ=null where XLXSBJDMX_BJDID='QTBJD0017'");
+                SiteFixture.Response card = site.Get(Card + "View");
+                // 删除表价 of every line that has a list price (仅限有表价), as its dialog hands it back.
+                site.PostBack(Typed(Typed(card, "txtJGBBJTZ", "0|Y,N,N"), "txtPLSZAll", "Y"), "ctl00$MasterLargeToolbar$btnRefreshJGBBJSC");
+                Assert.Equal("0|JGBBJTZ,0|JGBBJTZ", Scalar("select string_agg(round(XLXSBJDMX_JGBBJ)||'|'||coalesce(XLXSBJDMX_BJTJCZ,''),',' order by XLXSBJDMX_XH) from XLXSBJDMX where XLXSBJDMX_BJDID='QTBJD0017'"));
+            }
+            finally { Scalar("update XLXSBJDMX set XLXSBJDMX_JGBBJ=50 where XLXSBJDMX_BJDID='QTBJD0017'"); ResetLines(); }
+        }
+
         /// <summary>The quote's line of model and spec as spec|price|amount.</summary>
         private static string Line(string xlxhid, string xlggid)
         {
