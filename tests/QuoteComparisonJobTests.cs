@@ -44,5 +44,21 @@ namespace BraraRia.CableSalesQuote.Tests
                 + ".*?250\\.000</td><td[^>]*>152\\.0+</td><td[^>]*>152\\.0+</td><td[^>]*>38,000\\.0+</td>", body);
             Assert.Matches("(?s)<td>合计</td>.*?42,000\\.0+</td>.*?38,000\\.0+</td>.*?42,000\\.0+</td>", body);
         }
+
+        [Fact]
+        public void ComparedLineIsTracedToItsMaterialPrices()
+        {
+            try
+            {
+                // A category whose quotes trace their lines to the material prices (报价单行情料价追溯).
+                SiteFixture.Scalar("update XLXSBJFL set XLXSBJFL_LJJCLLX='2' where XLXSBJFL_BJFLID='QC01'");
+                SiteFixture.Response list = site.Get("XLBJDDBList.aspx?p.CXBJDID=QCBJD0001,QCBJD0002&UMID=100860042");
+                list = site.PostBack(list, "ctl00$MasterLargeToolbar$btnOPEN");
+                list.Body = list.Body.Replace("name=\"__LISTSEL\" id=\"__LISTSEL\" value=\"-1\"", "name=\"__LISTSEL\" id=\"__LISTSEL\" value=\"0\"");
+                string url = SiteFixture.Opened(site.PostBack(list, "ctl00$MasterLargeToolbar$btnTraceLink"));
+                Assert.Contains("CBZSList.aspx", url);
+            }
+            finally { SiteFixture.Scalar("update XLXSBJFL set XLXSBJFL_LJJCLLX=null where XLXSBJFL_BJFLID='QC01'"); }
+        }
     }
 }
