@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Collections.Generic;
+using System.Linq;
 using System.Web;
 using System.Web.Security;
 using System.Web.UI;
@@ -151,9 +152,9 @@ namespace BraraRia.CableSalesQuote
                 SqlSentence.Add("0 as CLCB, ");
 
 
-                // With no price-book columns, a case without any when clause would not be valid
-                // SQL, so the constant 'N' is used instead.
-                if (Map_GSJWL.Keys.Count > 0)
+                // With no price-book columns outside Map_CLQDLBJRCLCB, a case without any when
+                // clause would not be valid SQL, so the constant 'N' is used instead.
+                if (Map_GSJWL.Keys.Any(k => !Map_CLQDLBJRCLCB.ContainsKey(k)))
                 {
                     SqlSentence.Add("case ");
                     foreach (string pCLQDL in Map_GSJWL.Keys)
