@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Globalization;
 using System.Collections.Generic;
+using System.Linq;
 using BraraRia.N_MISPRO.Data;
 using BraraRia.N_MISPRO.Utility;
 
@@ -177,8 +178,8 @@ namespace BraraRia.CableSalesQuote
                 XSCBSQL.Add("0 as CLCB, ");
 
 
-                // With no directly priced column, the flag is the constant 'N'.
-                if (dicCLQD.Keys.Count > 0)
+                // With no directly priced column outside dicBJRCLCB, the flag is the constant 'N'.
+                if (dicCLQD.Keys.Any(k => !dicBJRCLCB.ContainsKey(k)))
                 {
                     XSCBSQL.Add("case ");
                     foreach (string key in dicCLQD.Keys)
