@@ -27,6 +27,9 @@ namespace BraraRia.CableSalesQuote.Tests
             "delete from XLXSJGBMX where XLXSJGBMX_JGBID like 'SQLT%'",
             "delete from XLXSJGBXHDZB where XLXSJGBXHDZB_JGBXLXHID like 'SQLT%'",
             "delete from XLXSBJXLGGTHB where XLXSBJXLGGTHB_XLGGID like 'SQLT%'",
+            "delete from XLXSCLQDWL where XLXSCLQDWL_JGCZBID like 'SQLT%'",
+            "delete from XLXSWLHQ where XLXSWLHQ_WLID like 'SQLT%'",
+            "delete from XLXSBJCLWL where XLXSBJCLWL_WLID like 'SQLT%'",
         };
 
         public SqlTests() => Dispose();
@@ -127,6 +130,26 @@ namespace BraraRia.CableSalesQuote.Tests
 
             Assert.Equal(29.0975, cost["CLCB"], 6);
             Assert.Equal(25.75, cost["WSCLCB"], 6);
+        }
+
+        [Fact]
+        public void MaterialCostCountsItemPricedColumnsWhenTheLastColumnsAreKeptAtZeroPrice()
+        {
+            // 第01列 and 第03列 are kept at zero price (BJRCLCB 'Y'); 第02列 is priced per item: 2 * 11.3.
+            Exec("insert into XLXSCLQD (XLXSCLQD_XLXHID, XLXSCLQD_XLGGID, XLXSCLQD_XLBZID, XLXSCLQD_DYDJID, XLXSCLQD_WPID, XLXSCLQD_JGCZBID, XLXSCLQD_JGCZBBBID, XLXSCLQD_JGCZBXH, XLXSCLQD_DRHH, XLXSCLQD_SL01, XLXSCLQD_SL02)"
+                + " values (:p0, '3x95', 'GB', ' ', 'ZZZZ', :p1, '1', 1, 1, 1, 2)", "SQLTX", "SQLT1");
+            foreach (var (col, bjclid, bjhq, bjrclcb) in new[] { ("第01列", "SQLTC", "1", "Y"), ("第02列", "SQLTW", "2", "N"), ("第03列", "SQLTV", "2", "Y") })
+            {
+                Exec("insert into XLJGCZBLM (XLJGCZBLM_JGCZBID, XLJGCZBLM_JGCZBBBID, XLJGCZBLM_CLQDL, XLJGCZBLM_BJCLID, XLJGCZBLM_BJRCLCB) values ('SQLT1', '1', :p0, :p1, :p2)", col, bjclid, bjrclcb);
+                Exec("insert into XLXSBJCL (XLXSBJCL_BJCLID, XLXSBJCL_BJCLMC, XLXSBJCL_BJHQ) values (:p0, 'M', :p1)", bjclid, bjhq);
+            }
+            Exec("insert into XLXSCLQDWL (XLXSCLQDWL_JGCZBID, XLXSCLQDWL_JGCZBBBID, XLXSCLQDWL_JGCZBXH, XLXSCLQDWL_DRHH, XLXSCLQDWL_WLID02) values ('SQLT1', '1', 1, 1, 'SQLTW1')");
+            Exec("insert into XLXSBJCLWL (XLXSBJCLWL_WLID, XLXSBJCLWL_BJCLID) values ('SQLTW1', 'SQLTW')");
+            Exec("insert into XLXSWLHQ (XLXSWLHQ_JGBID, XLXSWLHQ_WLID, XLXSWLHQ_YXQS, XLXSWLHQ_WSJG, XLXSWLHQ_HSJG) values (' ', 'SQLTW1', :p0, 10, 11.3)", new DateTime(2020, 1, 1));
+
+            Assert.Equal(22.6, XLBJDUtils.GetCLCB_BJDHQ("SQLTB", "2026-01-01", "SQLTX", "3x95", "GB", "")["CLCB"], 6);
+            Assert.Equal(22.6, XLBJDUtils.GetCLCB_BJRHQ("2026-01-01", "SQLTX", "3x95", "GB", "")["CLCB"], 6);
+            Assert.Equal(22.6, XLBJDUtils.GetCLCB_JGE("2026-01-01", "SQLTX", "3x95", "GB", "", "", "", "0", "0", true, false, "")["CLCB"], 6);
         }
 
         [Fact]
