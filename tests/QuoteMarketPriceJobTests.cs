@@ -29,6 +29,16 @@ namespace BraraRia.CableSalesQuote.Tests
         }
 
         [Fact]
+        public void UntaxedPinnedCopperPriceIsTheExTaxBaseOfTheMaterialsPricedFromIt()
+        {
+            site.Call(100860000, "InsertQuotedMaterialPrices", "{\"sBJDID\":\"VHQBJD01\",\"sWLVID\":\"2\",\"sCLVID\":\"1\",\"tSession\":{\"UserId\":\"ADMIN\",\"UserName\":\"系统管理员\",\"RYID\":\"ADMIN\"},"
+                + "\"sBJRQ\":\"2026-12-10\",\"bHSBZ\":false,\"sTBJCLID\":\"VHQCU\",\"sLBJCLID\":\"\",\"fTJ\":100000,\"fLJ\":0,\"sWHR\":\"系统管理员\",\"sWHRID\":\"ADMIN\",\"sJGBID\":\"\"}");
+            // Untaxed, 100000 is the copper's ex-tax price: the rod priced from it keeps 100000 and 100000 × 1.13 as its bases.
+            Assert.Equal(100000m, Convert.ToDecimal(SiteFixture.Scalar("select V_XLXSBJDCLHQ_WSJG1 from V_XLXSBJDCLHQ where V_XLXSBJDCLHQ_BJDID = 'VHQBJD01' and V_XLXSBJDCLHQ_BJCLID = 'VHQCUJ'")));
+            Assert.Equal(113000m, Convert.ToDecimal(SiteFixture.Scalar("select V_XLXSBJDCLHQ_HSJG1 from V_XLXSBJDCLHQ where V_XLXSBJDCLHQ_BJDID = 'VHQBJD01' and V_XLXSBJDCLHQ_BJCLID = 'VHQCUJ'")));
+        }
+
+        [Fact]
         public void UsageRatiosOfATickedLineRepriceItsMaterialCost()
         {
             // The user ticks line 1 of quote YLBJD0001 (category YL01 adjusts usage ratios) and picks 调整材料用量比例.
