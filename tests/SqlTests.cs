@@ -1,6 +1,7 @@
 // The program's own T-SQL statements run on PostgreSQL (db/schema.sql, stubs/sql/tsql.sql and the
 // data layer's rewrite), each through the src/ method that issues it.
 using System;
+using System.Collections.Generic;
 using System.Data;
 using BraraRia.N_MISPRO.Data;
 using Xunit;
@@ -150,6 +151,22 @@ namespace BraraRia.CableSalesQuote.Tests
             Assert.Equal(22.6, XLBJDUtils.GetCLCB_BJDHQ("SQLTB", "2026-01-01", "SQLTX", "3x95", "GB", "")["CLCB"], 6);
             Assert.Equal(22.6, XLBJDUtils.GetCLCB_BJRHQ("2026-01-01", "SQLTX", "3x95", "GB", "")["CLCB"], 6);
             Assert.Equal(22.6, XLBJDUtils.GetCLCB_JGE("2026-01-01", "SQLTX", "3x95", "GB", "", "", "", "0", "0", true, false, "")["CLCB"], 6);
+        }
+
+        [Fact]
+        public void TheLastSxGroupOfAPriceTableIsAMultiplierLikeTheOthers()
+        {
+            // One SX group (id 1): its summed factor 5 gives 1 / (1 - 5 / 100).
+            var rows = new DataTable();
+            foreach (string c in new[] { "XLXSTZYZ_TJYS", "XLXSJGBYZ_YZID", "XLXSTZYZ_TJYZID", "XLXSTZYZ_JJFS" }) rows.Columns.Add(c);
+            rows.Rows.Add("", "JZ01", "1", "SX");
+            var ds = new DataSet();
+            ds.Tables.Add(rows);
+            var line = new Dictionary<string, string> { ["XLXHID"] = "SQLTX", ["XLGGID"] = "3x95", ["XLBZID"] = "GB", ["DYDJID"] = " " };
+
+            string sx = XLBJDUtils.GetJGBTZYZ_JGE("SQLTJ", "1", ds, line)["SX"];
+
+            Assert.Equal(1 / 0.95, Convert.ToDouble(db.OpenDataSet("select " + sx.Replace("SXYZZ_1", "5")).Tables[0].Rows[0][0]), 6);
         }
 
         [Fact]
