@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using BraraRia.N_MISPRO.Caching;
 using BraraRia.N_MISPRO.Data;
 using Xunit;
 
@@ -31,6 +32,8 @@ namespace BraraRia.CableSalesQuote.Tests
             "delete from XLXSCLQDWL where XLXSCLQDWL_JGCZBID like 'SQLT%'",
             "delete from XLXSWLHQ where XLXSWLHQ_WLID like 'SQLT%'",
             "delete from XLXSBJCLWL where XLXSBJCLWL_WLID like 'SQLT%'",
+            "delete from XLXSBJFL where XLXSBJFL_BJFLID like 'SQLT%'",
+            "delete from BJDCLYLBL where BJDCLYLBL_BJDID like 'SQLT%'",
         };
 
         public SqlTests() => Dispose();
@@ -167,6 +170,18 @@ namespace BraraRia.CableSalesQuote.Tests
             string sx = XLBJDUtils.GetJGBTZYZ_JGE("SQLTJ", "1", ds, line)["SX"];
 
             Assert.Equal(1 / 0.95, Convert.ToDouble(db.OpenDataSet("select " + sx.Replace("SXYZZ_1", "5")).Tables[0].Rows[0][0]), 6);
+        }
+
+        [Fact]
+        public void DeletingTheUsageRatiosOfAQuoteRemovesItsRows()
+        {
+            Exec("insert into XLXSBJFL (XLXSBJFL_BJFLID, XLXSBJFL_BJFLMC, XLXSBJFL_TZYLBL) values (:p0, 'T', 'Y')", "SQLTF");
+            CacheNotify.TableIsUpdated("DBERP", "XLXSBJFL");
+            Exec("insert into BJDCLYLBL (BJDCLYLBL_BJDID, BJDCLYLBL_XH) values (:p0, 1)", "SQLTB");
+
+            XLBJDUtils.DeleteBJDCLYLBL(db, "SQLTB", "SQLTF", "");
+
+            Assert.Equal(0, db.OpenDataSet("select 1 from BJDCLYLBL where BJDCLYLBL_BJDID = 'SQLTB'").Tables[0].Rows.Count);
         }
 
         [Fact]
