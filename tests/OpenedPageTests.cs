@@ -262,5 +262,14 @@ namespace BraraRia.CableSalesQuote.Tests
             Assert.Contains("value=\"销售员一；\" name=\"ctl00$MasterCenter$txtSJR\"", sent.Body);
             Assert.Contains("name=\"ctl00$MasterInfo$txtSJRGH\" value=\"XSY01\"", sent.Body);
         }
+
+        [Fact]
+        public void MissingPriceMaterialsOpenForAQuoteWithNoCostRows()
+        {
+            // The quote card's 价格缺失材料 on a quote whose material costs are not worked out yet: an empty list.
+            SiteFixture.Response list = site.Get("XLBJD_JGQSCLList.aspx?p.BJDID=OPBJD00001&UMID=100860044");
+            Assert.Equal(200, list.Status);
+            Assert.Contains("价格缺失材料", list.Body);
+        }
     }
 }
