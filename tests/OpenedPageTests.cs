@@ -271,5 +271,15 @@ namespace BraraRia.CableSalesQuote.Tests
             Assert.Equal(200, list.Status);
             Assert.Contains("价格缺失材料", list.Body);
         }
+
+        [Fact]
+        public void ColumnTypeGivenToTwoColumnsIsRefused()
+        {
+            // The outside quote content's 指定报价单栏目 with 意向价 (B) chosen for the quantity and the price columns.
+            SiteFixture.Response page = site.Get("XLBJD_WBBJDLMList.aspx?p.WBBJDID=OPWB2&p.SELBJDID=OPBJD00001&p.MLFZH=0");
+            SiteFixture.Response ok = site.PostBack(Typed(Typed(page, "QueryGrid$v2_2", "B"), "QueryGrid$v3_2", "B"), "ctl00$btnStdOK");
+            Assert.Contains("报价单栏目不允许重复：B", Messages(ok));
+            Assert.Equal("8,9,5,6", Scalar("select string_agg(trim(xlwbbjdlm_zdlmlx), ',' order by xlwbbjdlm_lmbh) from xlwbbjdlm where xlwbbjdlm_wbbjdid = 'OPWB2'"));
+        }
     }
 }
