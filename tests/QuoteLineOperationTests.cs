@@ -34,5 +34,26 @@ namespace BraraRia.CableSalesQuote.Tests
             Assert.Equal("10.00|80017.50|160035.00", Scalar("select round(XLXSBJDYZZ0_YZZ05,2)||'|'||round(XLXSBJDMX_CPBJ,2)||'|'||round(XLXSBJDMX_BJJE,2) from XLXSBJDMX"
                 + " join XLXSBJDYZZ0 on XLXSBJDYZZ0_BJDID=XLXSBJDMX_BJDID and XLXSBJDYZZ0_XH=XLXSBJDMX_XH where XLXSBJDMX_BJDID='QLBJD0001'"));
         }
+
+        [Fact]
+        public void ListPriceRateOfAHundredUnderRateKindFourDoublesTheLineAmount()
+        {
+            SiteFixture.Response card = site.Get("XLBJDInfo.aspx?p.XLXSBJD_BJDID=QLBJD0001&UMID=100860000&_action=View");
+            string url = Opened(site.PostBack(card, "ctl00$MasterLargeToolbar$btnMXOper"));
+            // The list price rate shown and editable, of kind 4: amount = list amount × (1 + rate).
+            foreach (string p in new[] { "JCLLX=4", "XSTZJG=Y", "XSJCL=Y" })
+                url = Regex.Replace(url, "p\\." + p.Split('=')[0] + "=[^&]*", "p." + p);
+            Scalar("update XLXSBJDMX set XLXSBJDMX_JGBBJJCL = 12.5 where XLXSBJDMX_BJDID = 'QLBJD0001'");
+            try
+            {
+                SiteFixture.Response page = site.Get(url);
+                string cell = Regex.Match(page.Body, "name=\"([^\"]*QueryGrid\\$v0_\\d+)\" value=\"12\\.5000\"").Groups[1].Value;
+                Assert.True(cell.Length > 0, "no list price rate cell");
+                page.Body = page.Body.Replace("name=\"" + cell + "\" value=\"12.5000\"", "name=\"" + cell + "\" value=\"100\"");
+                // 2 Km at the list price 80000 with 100%: 320000.
+                Assert.Contains(">320000.00<", site.PostBack(page, "").Body);
+            }
+            finally { Scalar("update XLXSBJDMX set XLXSBJDMX_JGBBJJCL = null where XLXSBJDMX_BJDID = 'QLBJD0001'"); }
+        }
     }
 }
