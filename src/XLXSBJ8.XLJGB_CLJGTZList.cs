@@ -1407,12 +1407,12 @@ namespace BraraRia.CableSalesQuote
                         {
                             #region "数量特别多的情况"
 
-                            // Large column lists are staged in V_XLXSCLQDWLHQ. tempID, one past
-                            // the current maximum id, tags this run's rows, so every later merge
-                            // and the final delete touch only them. d1 records when they were
-                            // written.
+                            // Large column lists are staged in V_XLXSCLQDWLHQ. tempID, a fresh id
+                            // from the counter, tags this run's rows, so every later merge and the
+                            // final delete touch only them, even with other runs at the same time.
+                            // d1 records when they were written.
                             DateTime d1 = MISproUtils.GetServerTime();
-                            int tempID = CMISproDataBase.GetMaxXH("DBERP", "V_XLXSCLQDWLHQ", "V_XLXSCLQDWLHQ_ID", "") + 1;
+                            int tempID = CMISproDataBase.NewID("DBERP", "V_XLXSCLQDWLHQ");
                             SQL.Clear();
                             // First copy of each selected XLXSCLQD row, flagged HSBZ 'N'; it
                             // receives WS prices per column.
