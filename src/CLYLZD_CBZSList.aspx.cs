@@ -219,10 +219,10 @@ namespace BraraRia.CableSalesQuote
                     string DRHH = dsBB.Tables[0].Rows[0]["XLXSCLQD_DRHH"].ToString().Trim();
 
                     DateTime dtTime = MISproUtils.GetServerTime();
-                    // The new id is the current maximum plus one. The insert, the merges, the
-                    // read-back and the delete all filter on this id, so rows left by other calls
-                    // stay apart.
-                    int id = CMISproDataBase.GetMaxXH("DBERP", "V_XLXSCLQDWLHQ", "V_XLXSCLQDWLHQ_ID", "") + 1;
+                    // The new id is a fresh one from the counter. The insert, the merges, the
+                    // read-back and the delete all filter on this id, so rows of other calls, even
+                    // of calls running at the same time, stay apart.
+                    int id = CMISproDataBase.NewID("DBERP", "V_XLXSCLQDWLHQ");
 
                     Q.Clear();
                     // This inserts the header row for this id with HSBZ 'Y'. The merge only
