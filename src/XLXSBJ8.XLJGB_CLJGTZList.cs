@@ -1824,7 +1824,7 @@ namespace BraraRia.CableSalesQuote
                             }
                             SQL.Add(" ) ");
                             SQL.Add(" when matched then update set a.XLXSCLQD_JGBWSCB= ");
-                            SQL.Add(" (case when XLXSCLQD_JGBWSCB < 0 then (-1)   ");
+                            SQL.Add(" (case when " + (isClzjgb ? "1=0" : "XLXSCLQD_JGBWSCB < 0") + " then (-1)   ");
 
                             for (int j = 0; j < dsIn1.Tables[0].Rows.Count; j++)
                             {
@@ -1838,7 +1838,7 @@ namespace BraraRia.CableSalesQuote
                             }
 
                             SQL.Add(" else 1 end)*  ");
-                            SQL.Add(" (abs(XLXSCLQD_JGBWSCB)-1.0+ ");
+                            SQL.Add(isClzjgb ? " (XLXSCLQD_JGBWSCB-1.0+ " : " (abs(XLXSCLQD_JGBWSCB)-1.0+ ");
                             if (sJSBLFS.Equals("C1"))
                             {
                                 for (int j = 0; j < dsIn1.Tables[0].Rows.Count; j++)
@@ -1913,7 +1913,7 @@ namespace BraraRia.CableSalesQuote
                             }
                             SQL.Add(" ) ");
                             SQL.Add(" when matched then update set a.XLXSCLQD_JGBHSCB= ");
-                            SQL.Add(" (case when XLXSCLQD_JGBHSCB < 0 then (-1) ");
+                            SQL.Add(" (case when " + (isClzjgb ? "1=0" : "XLXSCLQD_JGBHSCB < 0") + " then (-1) ");
 
                             for (int j = 0; j < dsIn1.Tables[0].Rows.Count; j++)
                             {
@@ -1927,7 +1927,7 @@ namespace BraraRia.CableSalesQuote
                             }
 
                             SQL.Add(" else 1 end)*  ");
-                            SQL.Add(" (abs(XLXSCLQD_JGBHSCB)-1.0+ ");
+                            SQL.Add(isClzjgb ? " (XLXSCLQD_JGBHSCB-1.0+ " : " (abs(XLXSCLQD_JGBHSCB)-1.0+ ");
                             if (sJSBLFS.Equals("C1"))
                             {
                                 for (int j = 0; j < dsIn1.Tables[0].Rows.Count; j++)
