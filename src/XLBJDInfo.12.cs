@@ -83,6 +83,8 @@ namespace BraraRia.CableSalesQuote
                     }
                 }
                 rows = rows.TrimEnd(',');
+                if (rows.Equals(""))
+                    return;
             }
 
             // The setting must be "BJ" or "BJ" plus one or two digits. The digits are appended
@@ -387,6 +389,8 @@ namespace BraraRia.CableSalesQuote
                     }
                 }
                 rows = rows.TrimEnd(',');
+                if (rows.Equals(""))
+                    return;
             }
 
             // Both the clamped decimal places and the raw BJU002 text are passed on.
@@ -462,6 +466,8 @@ namespace BraraRia.CableSalesQuote
                     }
                 }
                 rows = rows.TrimEnd(',');
+                if (rows.Equals(""))
+                    return;
             }
 
             string debugstr = "";
@@ -508,6 +514,8 @@ namespace BraraRia.CableSalesQuote
                     }
                 }
                 rows = rows.TrimEnd(',');
+                if (rows.Equals(""))
+                    return;
             }
 
             //批量刷新报价标准
