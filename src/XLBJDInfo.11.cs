@@ -174,6 +174,8 @@ namespace BraraRia.CableSalesQuote
                     }
                 }
                 sBJDXHList = sBJDXHList.TrimEnd(',');
+                if (sBJDXHList.Equals(""))
+                    return;
             }
 
             DoRefreshBJDYZClick(sBJDXHList, false);
