@@ -97,6 +97,29 @@ namespace BraraRia.CableSalesQuote.Tests
             finally { Scalar(clear); }
         }
 
+        /// <summary>Base and table prices both from the file (JJLY and BJLY D): a row imported again takes its
+        /// table prices from 含税表价/无税表价 as a new row does, not the base prices.</summary>
+        [Fact]
+        public void PriceTableRowImportedAgainKeepsItsTablePrices()
+        {
+            const string clear = "delete from XLXSJGBMX where XLXSJGBMX_JGBID = '26120001' and XLXSJGBMX_XLXHID = 'EX-YJV'";
+            Scalar(clear);
+            try
+            {
+                byte[] file = Sheet("电力电缆", new[] { "型号", "规格", "标准", "电压等级", "计量单位", "含税基价", "无税基价", "含税表价", "无税表价" },
+                    new[] { "EX-YJV", "3×120", "GB", "0.6/1kV", "Km", "100000", "88495.58", "120000", "106194.69" });
+                for (int i = 0; i < 2; i++)
+                {
+                    SiteFixture.Response page = site.Get("XLJGB_DRInfo.aspx?p.XLXSJGBMX_JGBID=26120001&p.XLXSJGBMX_JGBMC=x&p.JJLY=D&p.BJLY=D&p.btnRefreshCID=x&UMID=100860001");
+                    SiteFixture.Response listed = site.PostBack(Typed(page, "chkSheet", "on"), "ctl00$MasterCenter$chkSheet", "", "ctl00$MasterCenter$fupdPost", "prices.xls", file);
+                    Assert.Contains("成功导入数据：1条", Messages(site.PostBack(listed, "ctl00$MasterLargeToolbar$btnQD")));
+                }
+                Assert.Equal("100000:120000:106194.69", Scalar("select XLXSJGBMX_HSJJ::float8||':'||XLXSJGBMX_HSBJ::float8||':'||XLXSJGBMX_WSBJ::float8"
+                    + " from XLXSJGBMX where XLXSJGBMX_JGBID = '26120001' and XLXSJGBMX_XLXHID = 'EX-YJV'"));
+            }
+            finally { Scalar(clear); }
+        }
+
         [Fact]
         public void StructureWeightTableIsImportedFromItsFirstSheet()
         {
