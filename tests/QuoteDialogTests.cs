@@ -187,6 +187,29 @@ namespace BraraRia.CableSalesQuote.Tests
             finally { ResetLines(); }
         }
 
+        /// <summary>报价限价 of a category quoting whole yuan (SC01 of tests/data/scservice.sql: no decimals set,
+        /// difference type 1): the lines are priced at the cap less the discount, their difference to the list price in whole yuan.</summary>
+        [Fact]
+        public void PriceCapInWholeYuanPricesTheLines()
+        {
+            ResetLines();
+            Scalar("update XLXSBJD set XLXSBJD_BJFLID='SC01' where XLXSBJD_BJDID='QTBJD0017'");
+            Scalar("update XLXSBJDMX set XLXSBJDMX_CPBJXJ=60, XLXSBJDMX_JGBBJ=50 where XLXSBJDMX_BJDID='QTBJD0017'");
+            try
+            {
+                site.PostBack(Typed(site.Get(Card + "Edit"), "ctl00$MasterInfo$txtTZZ", "A|10|0|N"), "ctl00$MasterLargeToolbar$btnRefreshBJXJ");
+                // 60 less 10 % = 54 a metre: 200 m 10800, 800 above the list price 50.
+                Assert.Equal("54.00|10800.00|800.00", Scalar("select round(XLXSBJDMX_CPBJ,2)||'|'||round(XLXSBJDMX_BJJE,2)||'|'||round(XLXSBJDMX_JGBBJJCE,2)"
+                    + " from XLXSBJDMX where XLXSBJDMX_BJDID='QTBJD0017' and XLXSBJDMX_XH=1"));
+            }
+            finally
+            {
+                Scalar("update XLXSBJD set XLXSBJD_BJFLID='QT17' where XLXSBJD_BJDID='QTBJD0017'");
+                Scalar("update XLXSBJDMX set XLXSBJDMX_CPBJXJ=null where XLXSBJDMX_BJDID='QTBJD0017'");
+                ResetLines();
+            }
+        }
+
         [Fact]
         public void LineDialogsOpenFromTheCardsMenus()
         {
