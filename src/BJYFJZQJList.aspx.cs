@@ -82,6 +82,7 @@ namespace BraraRia.CableSalesQuote
         protected override bool Master_BeforeDeleteAction(object sender, EventArgs e)
         {
             bool result = base.Master_BeforeDeleteAction(sender, e);
+            if (result == false) return false;
             TDatabase dberp = TContextDatabases.GetDatabase("DBERP");
             SqlBuilder sql = new SqlBuilder(dberp);
             sql.Clear();
