@@ -445,9 +445,10 @@ select top 1 XLXSJGB_JGBID from XLXSJGB where ','||rtrim(isnull(XLXSJGB_JGBIDS,'
         protected override bool Master_BeforeDeleteAction(object sender, EventArgs e)
         {
             
-            // The base check runs first, but its result is returned only after all local checks
-            // pass. Any local refusal returns false whatever the base result was.
+            // The base check runs first; its refusal stops the delete before the selected keys are
+            // read. Any local refusal returns false as well.
             bool bSucc = base.Master_BeforeDeleteAction(sender, e);
+            if (bSucc == false) return false;
 
             TDatabase sqlDB = TContextDatabases.GetDatabase("DBERP");
             SqlBuilder sql = new SqlBuilder(sqlDB);
