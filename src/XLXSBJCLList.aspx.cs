@@ -115,6 +115,7 @@ namespace BraraRia.CableSalesQuote
     protected override bool Master_BeforeDeleteAction(object sender, EventArgs e)
     {
         bool b = base.Master_BeforeDeleteAction(sender, e);
+        if (b == false) return false;
         string strsel = "";
         string sError1 = "";
         string sError2 = "";
