@@ -436,19 +436,19 @@ namespace BraraRia.CableSalesQuote
             // Rows with no expansion target keep their own spec ID, so they still take part in the
             // duplicate grouping.
             SQL.Add(" case when isnull(XLXSJGBDXKCB_KCHXXJGID,' ') = ' ' then XLXSJGBMX_XLGGID else ");
-            // Mode A uses '×' as the separator after the structure and mode B uses '*'. The
-            // separator is part of the match, so only a leading structure followed by it is
-            // replaced.
+            // Mode A uses '×' as the separator after the structure; mode B, or any other value,
+            // uses '*'. The separator is part of the match, so only a leading structure followed
+            // by it is replaced.
             if (sXLJGU007.Equals("A"))
                 SQL.Add(" replace(XLXSJGBMX_XLGGID,rtrim(XLXSJGBDXKCB_XXJGID) || '×',rtrim(XLXSJGBDXKCB_KCHXXJGID) || '×') end as NewXLGGID , ");
-            else if (sXLJGU007.Equals("B"))
+            else
                 SQL.Add(" replace(XLXSJGBMX_XLGGID,rtrim(XLXSJGBDXKCB_XXJGID) || '*',rtrim(XLXSJGBDXKCB_KCHXXJGID) || '*') end as NewXLGGID , ");
             SQL.Add("  XLXSJGBMX_XLBZID as NewXLBZID,XLXSJGBMX_DYDJID as NewDYDJID \r\n                        from XLXSJGBMX\r\n                        left join XLXHB on XLXHB_XLXHID=XLXSJGBMX_XLXHID\r\n                        left join XLXSBJXLGGTHB XLXSBJXLGGTHB_DXKC on XLXSBJXLGGTHB_DXKC.XLXSBJXLGGTHB_XLGGID = XLXSJGBMX_XLGGID\r\n                        left join XLGGB on XLGGB_XLGGID = XLXSBJXLGGTHB_DXKC.XLXSBJXLGGTHB_XLGGIDCH and XLGGB_XLGGJDGZ = isnull(XLXHB_XLGGJDGZ,'0')\r\n                        left join XLXSJGBDXKCB on XLXSJGBMX_XLXHID = XLXSJGBDXKCB_XLXHID and XLGGB_XXJGID = XLXSJGBDXKCB_XXJGID \r\n                        left join XLDYDJB on XLDYDJB_DYDJID=XLXSJGBMX_DYDJID\r\n                        where XLXSJGBMX_JGBID = :pJGBID\r\n                        group by XLXSJGBMX_XLXHID,  case when isnull(XLXSJGBDXKCB_KCHXXJGID,' ') = ' ' then XLXSJGBMX_XLGGID else  ");
             // The GROUP BY repeats the same expression as the select list. Both must change
             // together or the query will no longer group by NewXLGGID.
             if (sXLJGU007.Equals("A"))
                 SQL.Add("  replace(XLXSJGBMX_XLGGID,rtrim(XLXSJGBDXKCB_XXJGID)|| '×',rtrim(XLXSJGBDXKCB_KCHXXJGID)|| '×') end, ");
-            else if (sXLJGU007.Equals("B"))
+            else
                 SQL.Add("  replace(XLXSJGBMX_XLGGID,rtrim(XLXSJGBDXKCB_XXJGID)|| '*',rtrim(XLXSJGBDXKCB_KCHXXJGID)|| '*') end, ");
             SQL.Add("   XLXSJGBMX_XLBZID,XLXSJGBMX_DYDJID\r\n                        having (count(1)>1) ");
 
