@@ -203,7 +203,7 @@ namespace BraraRia.CableSalesQuote
                     SQL.Add("           :XLXSBJD_WHRID,:XLXSBJD_WHR,:XLXSBJD_WHSJ ,:XLXSBJD_XMMC ,:XLXSBJD_KH");
                     SQL.Add("       ) ");
                     SQL.ParamByName("XLXSBJD_BJDID").Value = sBJDID;
-                    if (CMISproDataBase.ExistsRecord("DBERP", string.Format("select top 1 XLXSBJFLBJRHQCL_BJCLID from XLXSBJFLBJRHQCL where XLXSBJFLBJRHQCL_BJFLID='{0}'", sJGBID.Replace("'", "''"))))
+                    if (CMISproDataBase.ExistsRecord("DBERP", string.Format("select top 1 XLXSBJFLBJRHQCL_BJCLID from XLXSBJFLBJRHQCL where XLXSBJFLBJRHQCL_BJFLID='{0}'", sBJFLID.Replace("'", "''"))))
                     {//如果存在比价类型参数，则销售报价比价获取方式ID暂时赋值为“ZZZZZZZZ（默认就没有任何报价获取方式）”
                         SQL.ParamByName("XLXSBJD_CLHQJGBID").Value = "ZZZZZZZZ";
                     }
