@@ -75,5 +75,24 @@ namespace BraraRia.CableSalesQuote.Tests
             Assert.Equal("SPJGB1|0.0000|60000.0000", Scalar("select (select XLXSJGBPZJGB_JGBID from XLXSJGBPZJGB where XLXSJGBPZJGB_JGBPZDH = 'SPPZ01' and XLXSJGBPZJGB_CLHQZH = 'G2')"
                 + "||'|'||XLXSJGBCLHQFD_HSJGS||'|'||XLXSJGBCLHQFD_HSJGZ from XLXSJGBCLHQFD where XLXSJGBCLHQFD_JGBID = 'SPJGB1' and XLXSJGBCLHQFD_BJCLID = 'SPCU'"));
         }
+
+        [Fact]
+        public void PriceListConfigurationWhoseRuleChangesDropsTheOldCodesRows()
+        {
+            // JGB1PJ (tests/data/price.sql), no price table derived yet, saved with rule 2: its code becomes JGB2PJ.
+            const string clear = "delete from XLXSJGBPZCLHQFD where XLXSJGBPZCLHQFD_JGBPZDH = 'JGB1PJ';"
+                + "delete from XLXSJGBPZJGB where XLXSJGBPZJGB_JGBPZDH = 'JGB1PJ';"
+                + "update XLXSJGBPZ set XLXSJGBPZ_JGBPZDH = 'JGB1PJ', XLXSJGBPZ_TJYS = '1' where XLXSJGBPZ_JGBPZDH = 'JGB2PJ'";
+            Scalar(clear + ";insert into XLXSJGBPZCLHQFD values ('PJCU', '01', 'G1', 'JGB1PJ');"
+                + "insert into XLXSJGBPZJGB (XLXSJGBPZJGB_JGBPZDH, XLXSJGBPZJGB_CLHQZH, XLXSJGBPZJGB_JGBID) values ('JGB1PJ', 'G1', ' ')");
+            try
+            {
+                SiteFixture.Response card = site.Get("PriceListConfigPage.aspx?p.XLXSJGBPZ_JGBPZDH=JGB1PJ&_action=E&UMID=100860036");
+                Assert.Contains("保存成功", Messages(site.PostBack(Typed(card, "PricingRule", "2"), "ctl00$btnStdSave")));
+                Assert.Equal("1|0|0", Scalar("select (select count(*) from XLXSJGBPZ where XLXSJGBPZ_JGBPZDH = 'JGB2PJ')||'|'||"
+                    + "(select count(*) from XLXSJGBPZCLHQFD where XLXSJGBPZCLHQFD_JGBPZDH = 'JGB1PJ')||'|'||(select count(*) from XLXSJGBPZJGB where XLXSJGBPZJGB_JGBPZDH = 'JGB1PJ')"));
+            }
+            finally { Scalar(clear); }
+        }
     }
 }
