@@ -35,6 +35,21 @@ namespace BraraRia.CableSalesQuote.Tests
         }
 
         [Fact]
+        public void SalesOrderQuoteOfACategoryWithMaterialRulesTakesNoPriceTableAsItsPriceSource()
+        {
+            // Category QT01 given a quote-day material rule: the quote's material price source is none ('ZZZZZZZZ').
+            const string clear = "delete from XLXSBJFLBJRHQCL where XLXSBJFLBJRHQCL_BJFLID = 'QT01';"
+                + "delete from XLXSBJDMX where XLXSBJDMX_BJDID = 'SO-SD01_R'; delete from XLXSBJD where XLXSBJD_BJDID = 'SO-SD01_R'";
+            SiteFixture.Scalar(clear + ";insert into XLXSBJFLBJRHQCL (XLXSBJFLBJRHQCL_BJFLID, XLXSBJFLBJRHQCL_BJCLID) values ('QT01', 'QTCU')");
+            try
+            {
+                site.Call(100860076, "CreateXLXSBJD", "{\"sSOID\":\"SO-SD01\",\"fTJ\":72000,\"fLJ\":20000,\"sJGLX\":\"R\",\"sUserID\":\"ADMIN\"}");
+                Assert.Equal("ZZZZZZZZ", Rows("select XLXSBJD_CLHQJGBID from XLXSBJD where XLXSBJD_BJDID = 'SO-SD01_R'").Rows[0][0].ToString().Trim());
+            }
+            finally { SiteFixture.Scalar(clear); }
+        }
+
+        [Fact]
         public void ExtraInformationRefusesARequiredNumberLeftZero()
         {
             JToken r = site.Call(100860083, "InsertRecord", "{\"info\":{\"BJDID\":\"SDFJ0001\",\"WPID\":\"0090\",\"ExtraText02\":\"南京\"}}");
