@@ -42,54 +42,54 @@ namespace BraraRia.CableSalesQuote
         private string sBJDID = ""; //传入报价ID（HBBJ合并报价查询时可为空，CFBJ拆分报价查询时不能为空）
 
         /// <summary>
-        /// These static fields belong to the type, not the page instance. Every request in the
-        /// application domain shares them, and each InitGridView call overwrites them.
+        /// These fields belong to the page instance, so each request has its own. Each
+        /// InitGridView call overwrites them.
         /// </summary>
-        private static string sCXDX = "";
-        private static string sCurBJFLID = "";
+        private string sCXDX = "";
+        private string sCurBJFLID = "";
 
         private string sXSQYID = "";
         private string sSYDWID = "";
         private int tmpXSWS = 0;
 
-        private static int iXSWS = 0;
-        private static bool JcModule = false;
-        private static string sTcpList = "";
-        private static string sLcpList = "";
-        private static string sTLcpList = "";
+        private int iXSWS = 0;
+        private bool JcModule = false;
+        private string sTcpList = "";
+        private string sLcpList = "";
+        private string sTLcpList = "";
 
-        private static bool bXSBJDHQLJ = false;   //报价单行情料价
-        private static bool bXSLJ = false;        //价格表行情料价
-        private static bool bXSJCL = false;       //表价价差率
-        private static bool bXSLJJCL = false;     //料价价差率
-        private static bool bXSJGBBJJCE = false;  //列名称：表价表格价差额 （列名称动态）
-        private static bool bXSZDXJ = false;      //最底限价
-        private static bool bXSJSJG = false;      //结算价(报表项目)
-        private static bool bXSTZJG = false;      //调整价格
-        private static bool bXSTZJE = false;      //调整金额
+        private bool bXSBJDHQLJ = false;   //报价单行情料价
+        private bool bXSLJ = false;        //价格表行情料价
+        private bool bXSJCL = false;       //表价价差率
+        private bool bXSLJJCL = false;     //料价价差率
+        private bool bXSJGBBJJCE = false;  //列名称：表价表格价差额 （列名称动态）
+        private bool bXSZDXJ = false;      //最底限价
+        private bool bXSJSJG = false;      //结算价(报表项目)
+        private bool bXSTZJG = false;      //调整价格
+        private bool bXSTZJE = false;      //调整金额
 
-        private static string sCPBJMRXSWS = "";
-        private static string sMXBH = "";
-        private static string sTBJCLID = "";
-        private static string sLBJCLID = "";
+        private string sCPBJMRXSWS = "";
+        private string sMXBH = "";
+        private string sTBJCLID = "";
+        private string sLBJCLID = "";
 
-        private static int iNumberDecimalPlace = 0;//报价单小数点
-        private static string sKHLY = "";//获取客户分类顺序设定
+        private int iNumberDecimalPlace = 0;//报价单小数点
+        private string sKHLY = "";//获取客户分类顺序设定
 
         //报价要素
         //报价要素名称（key：要素ID，value：要素名称 及计价方式）
-        private static Dictionary<string, string> dicBJDYZMC = new Dictionary<string, string>();
+        private Dictionary<string, string> dicBJDYZMC = new Dictionary<string, string>();
 
         //报价要素计价方式（key：要素ID，value：要素计价方式）
-        private static Dictionary<string, string> dicBJDYZJJFS = new Dictionary<string, string>();
+        private Dictionary<string, string> dicBJDYZJJFS = new Dictionary<string, string>();
 
         //报价要素条件影响
-        private static List<string> lstTJYS = new List<string>();
+        private List<string> lstTJYS = new List<string>();
 
         /// <summary>
         /// 就否启用地区
         /// </summary>
-        private static bool QYXZQH = false;
+        private bool QYXZQH = false;
 
         public MasterSingleGrid Master
         {
@@ -802,7 +802,7 @@ namespace BraraRia.CableSalesQuote
             sbSql.Remove(0, sbSql.Length);
             TDatabase dberp = TContextDatabases.GetDatabase("DBERP");
             SqlBuilder SQL = new SqlBuilder(dberp);
-            // InitGridView runs first because it refreshes the static fields this SQL reads:
+            // InitGridView runs first because it refreshes the fields this SQL reads:
             // sCXDX, sCurBJFLID, sMXBH, sTBJCLID, sLBJCLID, sKHLY, QYXZQH and the list strings. It
             // fills them from the current query entity, so the columns and the SELECT list match.
             InitGridView();
@@ -2296,8 +2296,9 @@ namespace BraraRia.CableSalesQuote
 
 
                     #region ***SQL主表插入***
-                    // Header fields are copied from the quote in sBJDID. Applicant, dates, price
-                    // table, state, source list and maintainer are replaced with current values.
+                    // Header fields are copied from the quote in sBJDID, or from the first source
+                    // quote when none was passed in. Applicant, dates, price table, state, source
+                    // list and maintainer are replaced with current values.
                     SQL.Clear();
                     SQL.Add("insert into XLXSBJD ");
                     SQL.Add("       ( ");
@@ -2328,7 +2329,7 @@ namespace BraraRia.CableSalesQuote
                     SQL.Add("   and XLXSBJD_BJDID=:pBJDID  ");
 
                     SQL.ParamByName("pNewBJDID").Value = sNewBJDID;
-                    SQL.ParamByName("pBJDID").Value = sBJDID;
+                    SQL.ParamByName("pBJDID").Value = string.IsNullOrEmpty(sBJDID) ? sBJDIDS.Split(',')[0] : sBJDID;
 
                     SQL.ParamByName("XLXSBJD_SQR").Value = tSession.UserName;
                     SQL.ParamByName("XLXSBJD_SQRGH").Value = tSession.UserId;
