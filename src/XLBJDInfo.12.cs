@@ -83,6 +83,8 @@ namespace BraraRia.CableSalesQuote
                     }
                 }
                 rows = rows.TrimEnd(',');
+                if (rows.Equals(""))
+                    return;
             }
 
             // The setting must be "BJ" or "BJ" plus one or two digits. The digits are appended
@@ -183,7 +185,7 @@ namespace BraraRia.CableSalesQuote
                 }
                 else if (sLJJCLLX.Equals("4"))
                 {
-                    tsql.Add("XLXSBJDMX_CLCBJCL =case when (" + expr1 + ")=0.0 then 0.0 else RoundFix(100*((XLXSBJDMX_BJDHQCLCB*XLXSBJDMX_BJSL)/(" + expr1 + "),2) end");
+                    tsql.Add("XLXSBJDMX_CLCBJCL =case when (" + expr1 + ")=0.0 then 0.0 else RoundFix(100*(XLXSBJDMX_BJDHQCLCB*XLXSBJDMX_BJSL)/(" + expr1 + "),2) end");
                 }
                 else
                 {
@@ -387,6 +389,8 @@ namespace BraraRia.CableSalesQuote
                     }
                 }
                 rows = rows.TrimEnd(',');
+                if (rows.Equals(""))
+                    return;
             }
 
             // Both the clamped decimal places and the raw BJU002 text are passed on.
@@ -462,6 +466,8 @@ namespace BraraRia.CableSalesQuote
                     }
                 }
                 rows = rows.TrimEnd(',');
+                if (rows.Equals(""))
+                    return;
             }
 
             string debugstr = "";
@@ -508,6 +514,8 @@ namespace BraraRia.CableSalesQuote
                     }
                 }
                 rows = rows.TrimEnd(',');
+                if (rows.Equals(""))
+                    return;
             }
 
             //批量刷新报价标准

@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Globalization;
 using System.Collections.Generic;
+using System.Linq;
 using BraraRia.N_MISPRO.Data;
 using BraraRia.N_MISPRO.Utility;
 
@@ -177,8 +178,8 @@ namespace BraraRia.CableSalesQuote
                 XSCBSQL.Add("0 as CLCB, ");
 
 
-                // With no directly priced column, the flag is the constant 'N'.
-                if (dicCLQD.Keys.Count > 0)
+                // With no directly priced column outside dicBJRCLCB, the flag is the constant 'N'.
+                if (dicCLQD.Keys.Any(k => !dicBJRCLCB.ContainsKey(k)))
                 {
                     XSCBSQL.Add("case ");
                     foreach (string key in dicCLQD.Keys)
@@ -374,6 +375,14 @@ namespace BraraRia.CableSalesQuote
                     // iCount counts every dicWLCB column, flagged ones included. With 60 columns
                     // and none flagged, a query runs after columns 25, 50 and 60.
                     int iCount = 0;
+                    int iLast = 0;
+                    int iIdx = 0;
+                    foreach (string key in dicWLCB.Keys)
+                    {
+                        iIdx++;
+                        if (!dicBJRCLCB.ContainsKey(key))
+                            iLast = iIdx;
+                    }
                     foreach (string key in dicWLCB.Keys)
                     {
 
@@ -516,7 +525,7 @@ namespace BraraRia.CableSalesQuote
                         iCount++;
 
                         //每25列或最后一列执行一次查询
-                        if (iCount % 25 == 0 || iCount == dicWLCB.Count)
+                        if (iCount % 25 == 0 || iCount == iLast)
                         {
                             XSCBSQL.Clear();
                             XSCBSQL.Add(sSql1);

@@ -105,6 +105,36 @@ namespace BraraRia.CableSalesQuote.Tests
             Assert.Equal("1:KW-001,2:", Scalar("select string_agg(round(XLXSBJDMX_XH)||':'||coalesce(XLXSBJDMX_KHWLID,''),',' order by XLXSBJDMX_XH) from XLXSBJDMX where XLXSBJDMX_BJDID='QTBJD0017'"));
         }
 
+        [Fact]
+        public void ListRateAdjustmentIsSavedForCostRateTypeFour()
+        {
+            ResetLines();
+            try
+            {
+                // The category's cost rate of type 4 (cost over amount), then 10 added to the list rate of every line.
+                Scalar("update XLXSBJFL set XLXSBJFL_LJJCLLX='4' where XLXSBJFL_BJFLID='QT17'");
+                Scalar("update XLXSBJDMX set XLXSBJDMX_BJTJCZ=null where XLXSBJDMX_BJDID='QTBJD0017'");
+                SiteFixture.Response card = site.Get(Card + "View");
+                site.PostBack(Typed(Typed(card, "txtTZZ", "BJ|10|N"), "txtPLSZAll", "Y"), "ctl00$MasterLargeToolbar$btnRefreshBJJCL");
+                Assert.Equal("2", Scalar("select count(*) from XLXSBJDMX where XLXSBJDMX_BJDID='QTBJD0017' and XLXSBJDMX_BJTJCZ='BJJCLTZ'"));
+            }
+            finally { Scalar("update XLXSBJFL set XLXSBJFL_LJJCLLX=null where XLXSBJFL_BJFLID='QT17'"); ResetLines(); }
+        }
+
+        [Fact]
+        public void ListPriceResetOfLinesWithAListPriceMarksThem()
+        {
+            try
+            {
+                Scalar("update XLXSBJDMX set XLXSBJDMX_BJTJCZ=null where XLXSBJDMX_BJDID='QTBJD0017'");
+                SiteFixture.Response card = site.Get(Card + "View");
+                // 删除表价 of every line that has a list price (仅限有表价), as its dialog hands it back.
+                site.PostBack(Typed(Typed(card, "txtJGBBJTZ", "0|Y,N,N"), "txtPLSZAll", "Y"), "ctl00$MasterLargeToolbar$btnRefreshJGBBJSC");
+                Assert.Equal("0|JGBBJTZ,0|JGBBJTZ", Scalar("select string_agg(round(XLXSBJDMX_JGBBJ)||'|'||coalesce(XLXSBJDMX_BJTJCZ,''),',' order by XLXSBJDMX_XH) from XLXSBJDMX where XLXSBJDMX_BJDID='QTBJD0017'"));
+            }
+            finally { Scalar("update XLXSBJDMX set XLXSBJDMX_JGBBJ=50 where XLXSBJDMX_BJDID='QTBJD0017'"); ResetLines(); }
+        }
+
         /// <summary>The quote's line of model and spec as spec|price|amount.</summary>
         private static string Line(string xlxhid, string xlggid)
         {
@@ -155,6 +185,29 @@ namespace BraraRia.CableSalesQuote.Tests
                 Assert.Equal(23000m, decimal.Parse(Scalar("select XLXSBJD_ZJE from XLXSBJD where XLXSBJD_BJDID='QTBJD0017'")));
             }
             finally { ResetLines(); }
+        }
+
+        /// <summary>报价限价 of a category quoting whole yuan (SC01 of tests/data/scservice.sql: no decimals set,
+        /// difference type 1): the lines are priced at the cap less the discount, their difference to the list price in whole yuan.</summary>
+        [Fact]
+        public void PriceCapInWholeYuanPricesTheLines()
+        {
+            ResetLines();
+            Scalar("update XLXSBJD set XLXSBJD_BJFLID='SC01' where XLXSBJD_BJDID='QTBJD0017'");
+            Scalar("update XLXSBJDMX set XLXSBJDMX_CPBJXJ=60, XLXSBJDMX_JGBBJ=50 where XLXSBJDMX_BJDID='QTBJD0017'");
+            try
+            {
+                site.PostBack(Typed(site.Get(Card + "Edit"), "ctl00$MasterInfo$txtTZZ", "A|10|0|N"), "ctl00$MasterLargeToolbar$btnRefreshBJXJ");
+                // 60 less 10 % = 54 a metre: 200 m 10800, 800 above the list price 50.
+                Assert.Equal("54.00|10800.00|800.00", Scalar("select round(XLXSBJDMX_CPBJ,2)||'|'||round(XLXSBJDMX_BJJE,2)||'|'||round(XLXSBJDMX_JGBBJJCE,2)"
+                    + " from XLXSBJDMX where XLXSBJDMX_BJDID='QTBJD0017' and XLXSBJDMX_XH=1"));
+            }
+            finally
+            {
+                Scalar("update XLXSBJD set XLXSBJD_BJFLID='QT17' where XLXSBJD_BJDID='QTBJD0017'");
+                Scalar("update XLXSBJDMX set XLXSBJDMX_CPBJXJ=null where XLXSBJDMX_BJDID='QTBJD0017'");
+                ResetLines();
+            }
         }
 
         [Fact]

@@ -1,7 +1,9 @@
 // The program's own T-SQL statements run on PostgreSQL (db/schema.sql, stubs/sql/tsql.sql and the
 // data layer's rewrite), each through the src/ method that issues it.
 using System;
+using System.Collections.Generic;
 using System.Data;
+using BraraRia.N_MISPRO.Caching;
 using BraraRia.N_MISPRO.Data;
 using Xunit;
 
@@ -27,6 +29,11 @@ namespace BraraRia.CableSalesQuote.Tests
             "delete from XLXSJGBMX where XLXSJGBMX_JGBID like 'SQLT%'",
             "delete from XLXSJGBXHDZB where XLXSJGBXHDZB_JGBXLXHID like 'SQLT%'",
             "delete from XLXSBJXLGGTHB where XLXSBJXLGGTHB_XLGGID like 'SQLT%'",
+            "delete from XLXSCLQDWL where XLXSCLQDWL_JGCZBID like 'SQLT%'",
+            "delete from XLXSWLHQ where XLXSWLHQ_WLID like 'SQLT%'",
+            "delete from XLXSBJCLWL where XLXSBJCLWL_WLID like 'SQLT%'",
+            "delete from XLXSBJFL where XLXSBJFL_BJFLID like 'SQLT%'",
+            "delete from BJDCLYLBL where BJDCLYLBL_BJDID like 'SQLT%'",
         };
 
         public SqlTests() => Dispose();
@@ -127,6 +134,54 @@ namespace BraraRia.CableSalesQuote.Tests
 
             Assert.Equal(29.0975, cost["CLCB"], 6);
             Assert.Equal(25.75, cost["WSCLCB"], 6);
+        }
+
+        [Fact]
+        public void MaterialCostCountsItemPricedColumnsWhenTheLastColumnsAreKeptAtZeroPrice()
+        {
+            // 第01列 and 第03列 are kept at zero price (BJRCLCB 'Y'); 第02列 is priced per item: 2 * 11.3.
+            Exec("insert into XLXSCLQD (XLXSCLQD_XLXHID, XLXSCLQD_XLGGID, XLXSCLQD_XLBZID, XLXSCLQD_DYDJID, XLXSCLQD_WPID, XLXSCLQD_JGCZBID, XLXSCLQD_JGCZBBBID, XLXSCLQD_JGCZBXH, XLXSCLQD_DRHH, XLXSCLQD_SL01, XLXSCLQD_SL02)"
+                + " values (:p0, '3x95', 'GB', ' ', 'ZZZZ', :p1, '1', 1, 1, 1, 2)", "SQLTX", "SQLT1");
+            foreach (var (col, bjclid, bjhq, bjrclcb) in new[] { ("第01列", "SQLTC", "1", "Y"), ("第02列", "SQLTW", "2", "N"), ("第03列", "SQLTV", "2", "Y") })
+            {
+                Exec("insert into XLJGCZBLM (XLJGCZBLM_JGCZBID, XLJGCZBLM_JGCZBBBID, XLJGCZBLM_CLQDL, XLJGCZBLM_BJCLID, XLJGCZBLM_BJRCLCB) values ('SQLT1', '1', :p0, :p1, :p2)", col, bjclid, bjrclcb);
+                Exec("insert into XLXSBJCL (XLXSBJCL_BJCLID, XLXSBJCL_BJCLMC, XLXSBJCL_BJHQ) values (:p0, 'M', :p1)", bjclid, bjhq);
+            }
+            Exec("insert into XLXSCLQDWL (XLXSCLQDWL_JGCZBID, XLXSCLQDWL_JGCZBBBID, XLXSCLQDWL_JGCZBXH, XLXSCLQDWL_DRHH, XLXSCLQDWL_WLID02) values ('SQLT1', '1', 1, 1, 'SQLTW1')");
+            Exec("insert into XLXSBJCLWL (XLXSBJCLWL_WLID, XLXSBJCLWL_BJCLID) values ('SQLTW1', 'SQLTW')");
+            Exec("insert into XLXSWLHQ (XLXSWLHQ_JGBID, XLXSWLHQ_WLID, XLXSWLHQ_YXQS, XLXSWLHQ_WSJG, XLXSWLHQ_HSJG) values (' ', 'SQLTW1', :p0, 10, 11.3)", new DateTime(2020, 1, 1));
+
+            Assert.Equal(22.6, XLBJDUtils.GetCLCB_BJDHQ("SQLTB", "2026-01-01", "SQLTX", "3x95", "GB", "")["CLCB"], 6);
+            Assert.Equal(22.6, XLBJDUtils.GetCLCB_BJRHQ("2026-01-01", "SQLTX", "3x95", "GB", "")["CLCB"], 6);
+            Assert.Equal(22.6, XLBJDUtils.GetCLCB_JGE("2026-01-01", "SQLTX", "3x95", "GB", "", "", "", "0", "0", true, false, "")["CLCB"], 6);
+        }
+
+        [Fact]
+        public void TheLastSxGroupOfAPriceTableIsAMultiplierLikeTheOthers()
+        {
+            // One SX group (id 1): its summed factor 5 gives 1 / (1 - 5 / 100).
+            var rows = new DataTable();
+            foreach (string c in new[] { "XLXSTZYZ_TJYS", "XLXSJGBYZ_YZID", "XLXSTZYZ_TJYZID", "XLXSTZYZ_JJFS" }) rows.Columns.Add(c);
+            rows.Rows.Add("", "JZ01", "1", "SX");
+            var ds = new DataSet();
+            ds.Tables.Add(rows);
+            var line = new Dictionary<string, string> { ["XLXHID"] = "SQLTX", ["XLGGID"] = "3x95", ["XLBZID"] = "GB", ["DYDJID"] = " " };
+
+            string sx = XLBJDUtils.GetJGBTZYZ_JGE("SQLTJ", "1", ds, line)["SX"];
+
+            Assert.Equal(1 / 0.95, Convert.ToDouble(db.OpenDataSet("select " + sx.Replace("SXYZZ_1", "5")).Tables[0].Rows[0][0]), 6);
+        }
+
+        [Fact]
+        public void DeletingTheUsageRatiosOfAQuoteRemovesItsRows()
+        {
+            Exec("insert into XLXSBJFL (XLXSBJFL_BJFLID, XLXSBJFL_BJFLMC, XLXSBJFL_TZYLBL) values (:p0, 'T', 'Y')", "SQLTF");
+            CacheNotify.TableIsUpdated("DBERP", "XLXSBJFL");
+            Exec("insert into BJDCLYLBL (BJDCLYLBL_BJDID, BJDCLYLBL_XH) values (:p0, 1)", "SQLTB");
+
+            XLBJDUtils.DeleteBJDCLYLBL(db, "SQLTB", "SQLTF", "");
+
+            Assert.Equal(0, db.OpenDataSet("select 1 from BJDCLYLBL where BJDCLYLBL_BJDID = 'SQLTB'").Tables[0].Rows.Count);
         }
 
         [Fact]
