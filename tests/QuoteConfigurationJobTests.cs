@@ -16,8 +16,11 @@ namespace BraraRia.CableSalesQuote.Tests
 
         public QuoteConfigurationJobTests(SiteFixture site) { this.site = site; }
 
-        [Fact]
-        public void ModelMarkupSheetIsImportedByTheDialogsOkButton()
+        /// <summary>计算方式 JD multiplies the sheet's percentages (10 and 5 give 1.155); 01 adds them once (1.15), the mode's own cell being no percentage.</summary>
+        [Theory]
+        [InlineData("JD", "JD 1.155")]
+        [InlineData("01", "01 1.15")]
+        public void ModelMarkupSheetIsImportedByTheDialogsOkButton(string mode, string stored)
         {
             const string clear = "delete from XLXSJGBXHDZB where XLXSJGBXHDZB_JGBXLXHID = 'TZJJ-VV' and XLXSJGBXHDZB_BJDXLXHID = 'TZJJ-YJV'";
             Scalar(clear);
@@ -25,7 +28,7 @@ namespace BraraRia.CableSalesQuote.Tests
             {
                 var t = new DataTable("Sheet1");
                 foreach (string c in new[] { "价格表线缆型号", "报价单线缆型号", "电压等级", "芯线结构", "主芯截面 >=", "主芯截面 <=", "对照后电压等级", "型号(%)", "阻燃A级(%)", "计算方式" }) t.Columns.Add(c);
-                t.Rows.Add("TZJJ-VV", "TZJJ-YJV", "0.6/1kV", "3", "0", "100", "", "10", "5", "JD");
+                t.Rows.Add("TZJJ-VV", "TZJJ-YJV", "0.6/1kV", "3", "0", "100", "", "10", "5", mode);
                 var ds = new DataSet();
                 ds.Tables.Add(t);
                 string path = Path.GetTempFileName() + ".xls", message = "";
@@ -33,7 +36,7 @@ namespace BraraRia.CableSalesQuote.Tests
                 SiteFixture.Response done = site.PostBack(site.Get("XHJDDZB_DR.aspx?p.btnRefreshCID=x"),
                     "ctl00$MasterLargeToolbar$btnQD", "", "ctl00$MasterCenter$fupdPost", "markup.xls", File.ReadAllBytes(path));
                 Assert.Contains("导入成功", Messages(done));
-                Assert.Equal("JD 1.155", Scalar("select XLXSJGBXHDZB_YZZJSFS||' '||XLXSJGBXHDZB_YZZ::float8 from XLXSJGBXHDZB where XLXSJGBXHDZB_JGBXLXHID = 'TZJJ-VV' and XLXSJGBXHDZB_BJDXLXHID = 'TZJJ-YJV'"));
+                Assert.Equal(stored, Scalar("select XLXSJGBXHDZB_YZZJSFS||' '||XLXSJGBXHDZB_YZZ::float8 from XLXSJGBXHDZB where XLXSJGBXHDZB_JGBXLXHID = 'TZJJ-VV' and XLXSJGBXHDZB_BJDXLXHID = 'TZJJ-YJV'"));
             }
             finally { Scalar(clear); }
         }
@@ -49,29 +52,6 @@ namespace BraraRia.CableSalesQuote.Tests
             list = site.PostBack(list, post.Groups[1].Value, post.Groups[2].Value);
             Assert.DoesNotContain("不允许勾选", Messages(list));
             Assert.Equal("BJ02", Scalar("select string_agg(XLXSBJFLYZ_YZID, ',') from XLXSBJFLYZ where XLXSBJFLYZ_BJFLID = 'SW31'"));
-        }
-
-        /// <summary>计算方式 01 adds the sheet's percentages once (10 and 5 give 1.15); the mode's own cell is no percentage.</summary>
-        [Fact]
-        public void ModelMarkupSheetInMode01AddsOnlyItsPercentages()
-        {
-            const string clear = "delete from XLXSJGBXHDZB where XLXSJGBXHDZB_JGBXLXHID = 'TZJJ-VV' and XLXSJGBXHDZB_BJDXLXHID = 'TZJJ-YJV'";
-            Scalar(clear);
-            try
-            {
-                var t = new DataTable("Sheet1");
-                foreach (string c in new[] { "价格表线缆型号", "报价单线缆型号", "电压等级", "芯线结构", "主芯截面 >=", "主芯截面 <=", "对照后电压等级", "型号(%)", "阻燃A级(%)", "计算方式" }) t.Columns.Add(c);
-                t.Rows.Add("TZJJ-VV", "TZJJ-YJV", "0.6/1kV", "3", "0", "100", "", "10", "5", "01");
-                var ds = new DataSet();
-                ds.Tables.Add(t);
-                string path = Path.GetTempFileName() + ".xls", message = "";
-                TExcelData.CreateExcel_NPOI(path, ds, ref message);
-                SiteFixture.Response done = site.PostBack(site.Get("XHJDDZB_DR.aspx?p.btnRefreshCID=x"),
-                    "ctl00$MasterLargeToolbar$btnQD", "", "ctl00$MasterCenter$fupdPost", "markup.xls", File.ReadAllBytes(path));
-                Assert.Contains("导入成功", Messages(done));
-                Assert.Equal("1.15", Scalar("select XLXSJGBXHDZB_YZZ::float8 from XLXSJGBXHDZB where XLXSJGBXHDZB_JGBXLXHID = 'TZJJ-VV' and XLXSJGBXHDZB_BJDXLXHID = 'TZJJ-YJV'"));
-            }
-            finally { Scalar(clear); }
         }
     }
 }
