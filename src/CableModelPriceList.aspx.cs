@@ -220,13 +220,7 @@ namespace BraraRia.CableSalesQuote
             // ',' nor ';', or the split below misreads it. An empty result adds no fields.
             // The report asks for its fields before its data, so the filter Getfield reads is
             // taken from the current query here, as GetTable takes it.
-            this.pFL = CurQueryEntity.FieldByName("FL").Value.Trim();
-            this.pJGBID = CurQueryEntity.FieldByName("JGB").Value.Trim();
-            this.pXSFS = CurQueryEntity.FieldByName("XSFS").Value.Trim();
-            this.pXH = CurQueryEntity.FieldByName("XH").Value.Trim();
-            this.pBZ = CurQueryEntity.FieldByName("BZ").Value.Trim();
-            this.pDYDJ = CurQueryEntity.FieldByName("DYDJ").Value.Trim();
-            this.pHSBJ = CurQueryEntity.FieldByName("HSBJ").Value.Trim();
+            TakeQueryFilter();
             string ret = Getfield();
             if (!ret.Equals(""))
             {
@@ -274,22 +268,9 @@ namespace BraraRia.CableSalesQuote
             else if (n > 8)
                 n = 8;
 
-            string pFL = CurQueryEntity.FieldByName("FL").Value.Trim();
-            string pJGBID = CurQueryEntity.FieldByName("JGB").Value.Trim();
-            string pXSFS = CurQueryEntity.FieldByName("XSFS").Value.Trim();
-            string pXH = CurQueryEntity.FieldByName("XH").Value.Trim();
-            string pBZ = CurQueryEntity.FieldByName("BZ").Value.Trim();
-            string pDYDJ = CurQueryEntity.FieldByName("DYDJ").Value.Trim();
-            string pHSBJ = CurQueryEntity.FieldByName("HSBJ").Value.Trim();
-            // Copies the filter into fields of this page instance. The report field builders read
+            // Takes the filter into fields of this page instance. The report field builders read
             // them later in the same request.
-            this.pFL = pFL;
-            this.pJGBID = pJGBID;
-            this.pXSFS = pXSFS;
-            this.pXH = pXH;
-            this.pBZ = pBZ;
-            this.pDYDJ = pDYDJ;
-            this.pHSBJ = pHSBJ;
+            TakeQueryFilter();
 
             TDatabase tContextDB2 = TContextDatabases.GetDatabase("DBERP");
             SqlBuilder tSQL2 = new SqlBuilder(tContextDB2);
@@ -843,22 +824,9 @@ namespace BraraRia.CableSalesQuote
             else if (n > 8)
                 n = 8;
 
-            string pFL = CurQueryEntity.FieldByName("FL").Value.Trim();
-            string pJGBID = CurQueryEntity.FieldByName("JGB").Value.Trim();
-            string pXSFS = CurQueryEntity.FieldByName("XSFS").Value.Trim();
-            string pXH = CurQueryEntity.FieldByName("XH").Value.Trim();
-            string pBZ = CurQueryEntity.FieldByName("BZ").Value.Trim();
-            string pDYDJ = CurQueryEntity.FieldByName("DYDJ").Value.Trim();
-            string pHSBJ = CurQueryEntity.FieldByName("HSBJ").Value.Trim();
             // Stored in instance fields for Getfield. The stored values are whatever the
             // latest GetTable call on this page used.
-            this.pFL = pFL;
-            this.pJGBID = pJGBID;
-            this.pXSFS = pXSFS;
-            this.pXH = pXH;
-            this.pBZ = pBZ;
-            this.pDYDJ = pDYDJ;
-            this.pHSBJ = pHSBJ;
+            TakeQueryFilter();
 
             // Numbers the distinct requested model ids from 1 in the order given, e.g. "A,B,A"
             // gives A=1, B=2. An empty filter still yields one key, the empty string, numbered 1.
@@ -1434,6 +1402,20 @@ namespace BraraRia.CableSalesQuote
         private string pBZ = "";
         private string pDYDJ = "";
         private string pHSBJ = "";
+
+        /// <summary>
+        /// Takes the query filter into the fields that GetTable and the report field builders read.
+        /// </summary>
+        private void TakeQueryFilter()
+        {
+            pFL = CurQueryEntity.FieldByName("FL").Value.Trim();
+            pJGBID = CurQueryEntity.FieldByName("JGB").Value.Trim();
+            pXSFS = CurQueryEntity.FieldByName("XSFS").Value.Trim();
+            pXH = CurQueryEntity.FieldByName("XH").Value.Trim();
+            pBZ = CurQueryEntity.FieldByName("BZ").Value.Trim();
+            pDYDJ = CurQueryEntity.FieldByName("DYDJ").Value.Trim();
+            pHSBJ = CurQueryEntity.FieldByName("HSBJ").Value.Trim();
+        }
 
         /// <summary>
         /// 获得报表字段--2
