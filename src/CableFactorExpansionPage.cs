@@ -198,6 +198,15 @@ namespace BraraRia.CableSalesQuote
 
             }
             txtJDZ.Value = 1;
+            ClearOldKeys();
+        }
+
+        /// <summary>
+        /// A new or copied rule has no stored key yet: the old-key fields, which the save's update,
+        /// its checks and its delete of listed rules read, are cleared.
+        /// </summary>
+        private void ClearOldKeys()
+        {
             txtOLDKCQXLXHID.Value = "";
             txtOLDKCHXLXHID.Value = "";
             txtOLD_DYDJID.Value = "";
@@ -216,13 +225,7 @@ namespace BraraRia.CableSalesQuote
             // A copy clears the after-expansion voltage level. The copied rule then starts with
             // the same before and after keys, unless the user changes them.
             this.cbxKCHDYDJID.SelectedValue = "";
-            txtOLDKCQXLXHID.Value = "";
-            txtOLDKCHXLXHID.Value = "";
-            txtOLD_DYDJID.Value = "";
-            txtOLD_KCHDYDJID.Value = "";
-            txtOLD_XXJGID.Value = "";
-            txtOLD_ZXJMSX.Value = "0";
-            txtOLD_ZXJMXX.Value = "0";
+            ClearOldKeys();
         }
 
         /// <summary>
