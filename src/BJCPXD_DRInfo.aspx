@@ -1,4 +1,4 @@
-<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleCardMasterPage.master" AutoEventWireup="true" CodeBehind="BJCPXD_DR.2.aspx.cs" Inherits="BraraRia.CableSalesQuote.BJCPXD_DRInfo" %>
+<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleCardMasterPage.master" AutoEventWireup="true" CodeBehind="BJCPXD_DRInfo.aspx.cs" Inherits="BraraRia.CableSalesQuote.BJCPXD_DRInfo" %>
 <asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
 </asp:Content>
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
