@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="_XLXSBJD_JG7JFB.cs" Inherits="BraraRia.CableSalesQuote.H5XLXSJBGSX" %>
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="XLXSBJ_Entities.cs" Inherits="BraraRia.CableSalesQuote.H5XLXSJBGSX" %>
 <%@ Register Assembly="System.Web.Extensions" Namespace="System.Web.UI" TagPrefix="asp" %>
 <!DOCTYPE html>
 <html>
