@@ -7,11 +7,11 @@ using Xunit;
 
 namespace BraraRia.CableSalesQuote.Tests
 {
-    public class DataTests2 : IDisposable
+    public class MergeAndEmptyNumberTests : IDisposable
     {
         private readonly TDatabase db = TContextDatabases.GetDatabase("DBERP");
 
-        public DataTests2()
+        public MergeAndEmptyNumberTests()
         {
             db.ExecSQL("create table if not exists T_DATATEST2 (T_ID int, T_MC varchar(20), T_SL numeric(18,4))");
             db.ExecSQL("delete from T_DATATEST2");

@@ -8,11 +8,11 @@ using Xunit;
 
 namespace BraraRia.CableSalesQuote.Tests
 {
-    public class ModelTests2 : IDisposable
+    public class ReelChoiceTests : IDisposable
     {
         private readonly TDatabase db = TContextDatabases.GetDatabase("DBERP");
 
-        public ModelTests2()
+        public ReelChoiceTests()
         {
             Clean();
             // Barrel 300 is below 20 x 20 mm; the other two fit (capacities 622 m and 3169 m).
