@@ -65,7 +65,7 @@ namespace BraraRia.CableSalesQuote
             TComboBox.SetComboBox("DBERP", cbxLZCLWL,"select XLZCWL_ZCWLID,WL_MC from XLZCWL left join WL on WL_WLID=XLZCWL_ZCWLID" ,false);
         }
 
-        private QuoteEntity2 entity = new QuoteEntity2();
+        private QuoteMainMaterialEntity entity = new QuoteMainMaterialEntity();
         /// <summary>
         /// A plan is generated only for each list that has a value. The success message is shown
         /// even when both lists are empty and nothing is generated.

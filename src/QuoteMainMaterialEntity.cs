@@ -10,7 +10,7 @@ namespace BraraRia.CableSalesQuote
     /// </summary>
     [TableMapAttribute(DB = "DBERP", DbTableName = "XLXSBJD", Umid = 100860000, IsWorkFlow = false, UseWhr = false, IsAttach = false, QuerySelSql = ""
         , EntitySelSql = "", UpdateSql = "", InsertSql = "", DeleteSql = "")]
-    public class QuoteEntity2 : EntityManager
+    public class QuoteMainMaterialEntity : EntityManager
     {
     }
 }
