@@ -36,7 +36,7 @@ namespace BraraRia.CableSalesQuote
         protected gtLabel lblCZ;
         protected gtTextBox txtCZ;
 
-        private QuoteDetailEntity2 entity = new QuoteDetailEntity2();
+        private QuoteLineMaterialEntity entity = new QuoteLineMaterialEntity();
         public BraraRia.N_MODEL.Page.MasterSingleCard Master
         {
             get { return (BraraRia.N_MODEL.Page.MasterSingleCard)Page.Master; }

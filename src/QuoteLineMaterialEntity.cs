@@ -14,9 +14,9 @@ namespace BraraRia.CableSalesQuote
     /// base class.
     /// </summary>
     [TableMap(DB = "DBERP", DbTableName = "XLWBBJDMX", Umid = 100860043, IsWorkFlow = false)]
-    public class QuoteDetailEntity2 : EntityManager
+    public class QuoteLineMaterialEntity : EntityManager
     {
-        public QuoteDetailEntity2()
+        public QuoteLineMaterialEntity()
         {        
         }
     }
