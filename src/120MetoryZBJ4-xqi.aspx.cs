@@ -48,7 +48,7 @@ namespace BraraRia.CableSalesQuote
         protected HiddenField txtOLD_DYDJ;
         protected HiddenField txtOLD_DRH;
 
-        private QuoteDetailEntity3 entity = new QuoteDetailEntity3();
+        private StructureWeightRowEntity entity = new StructureWeightRowEntity();
         public MasterOperation Master
         {
             get { return (MasterOperation)Page.Master; }

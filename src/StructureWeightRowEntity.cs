@@ -14,7 +14,7 @@ namespace BraraRia.CableSalesQuote
         IsAttach = false)
     ]
 
-    public class QuoteDetailEntity3 : EntityObject
+    public class StructureWeightRowEntity : EntityObject
     {
         public string RowNo = "";
         public string CatalogId = "";
