@@ -33,7 +33,7 @@ namespace BraraRia.CableSalesQuote
         protected HiddenField txtBDBZ;
 
         //存放当前记录
-        private QuoteDetailEntity5 entity = new QuoteDetailEntity5();
+        private QuoteLinePriceEntity entity = new QuoteLinePriceEntity();
 
         public new MasterSingleCard Master
         {

@@ -41,7 +41,7 @@ namespace BraraRia.CableSalesQuote
         protected HiddenField refQuoteSeqField;
         protected HiddenField columnSpecField;
 
-        private QuoteDetailEntity5 entity = new QuoteDetailEntity5();
+        private QuoteLinePriceEntity entity = new QuoteLinePriceEntity();
         private CompetitorQuotationQuery queryentity = new CompetitorQuotationQuery();
 
         public new MasterSingleGrid Master

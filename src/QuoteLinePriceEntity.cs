@@ -8,7 +8,7 @@ using BraraRia.N_MODEL.Page;
 namespace BraraRia.CableSalesQuote
 {
     [TableMap(DB = "DBERP", DbTableName = "XLXSBJD", Umid = 100860000, IsWorkFlow = false, UseWhr = false, QuerySelSql = "")]
-    public class QuoteDetailEntity5 : EntityManager
+    public class QuoteLinePriceEntity : EntityManager
     {
         /// <summary>
         /// 取价格表 ds
