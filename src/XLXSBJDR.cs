@@ -274,7 +274,7 @@ namespace BraraRia.CableSalesQuote
         }
         #endregion
 
-        QuotationDetailManager2 entity = new QuotationDetailManager2();
+        OuterQuotationDetailManager entity = new OuterQuotationDetailManager();
 
         string sWBBJDID = ""; //传过来的外部标价单ID
         string sXLBJDID = ""; //传过来的内部线缆标价单ID

@@ -22,7 +22,7 @@ namespace BraraRia.CableSalesQuote
     /// base class.
     /// </summary>
     [TableMap(Umid = 100860043, DB = "DBERP", DbTableName = "XLWBBJDMX", IsWorkFlow = false)]
-    public class QuotationDetailManager2 : EntityManager
+    public class OuterQuotationDetailManager : EntityManager
     {
         #region 结尾
 
