@@ -1170,7 +1170,7 @@ namespace BraraRia.CableSalesQuote
         /// The page's data entity. It is assigned to CurEntity in Page_Load, and its Param
         /// collection carries the keys used in LoadRecord and Master_BeforeSaveAction.
         /// </summary>
-        private QuoteMaterial2 entity = new QuoteMaterial2();
+        private CableQuoteMaterialEntity entity = new CableQuoteMaterialEntity();
 
 
     }

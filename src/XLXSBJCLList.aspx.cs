@@ -22,7 +22,7 @@ namespace BraraRia.CableSalesQuote
 	//线缆销售报价材料列表页面档
 	public partial class XLXSBJCLList : N_MODEL.Page.SingleGridBase
 	{
-		private QuoteMaterial2 entity = new QuoteMaterial2();
+		private CableQuoteMaterialEntity entity = new CableQuoteMaterialEntity();
 		private QuoteMaterialQuery queryentity = new QuoteMaterialQuery();
 
 		public N_MODEL.Page.MasterSingleGrid Master

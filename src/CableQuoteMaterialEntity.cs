@@ -29,7 +29,7 @@ namespace BraraRia.CableSalesQuote
     + "\r\n   :XLXSBJCL_ZZSL,:XLXSBJCL_JGYBJCLID,:XLXSBJCL_CGY,:XLXSBJCL_HQBDPL,:XLXSBJCL_ZCSCPZ,:XLXSBJCL_ZCSCID,:XLXSBJCL_QYRQ,:XLXSBJCL_TYBZ,:XLXSBJCL_TYRQ,:XLXSBJCL_BZ,:XLXSBJCL_WHR,:XLXSBJCL_WHRID,:XLXSBJCL_WHSJ) ",
     DeleteSql = " delete from XLXSBJCL where XLXSBJCL_BJCLID =:XLXSBJCL_BJCLID "
     )]
-    public class QuoteMaterial2 : EntityManager
+    public class CableQuoteMaterialEntity : EntityManager
     {
         private string _XLXSBJCL_BJCLID;
         private string _XLXSBJCL_BJCLMC;
