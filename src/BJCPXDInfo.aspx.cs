@@ -43,7 +43,7 @@ namespace BraraRia.CableSalesQuote
         protected HiddenField txtWHRID;
         protected HiddenField txtDZSC;
 
-        private QuoteItem2 entity = new QuoteItem2();
+        private QuoteProductRevisionEntity entity = new QuoteProductRevisionEntity();
 
         /// <summary>
         /// 转换Master格式

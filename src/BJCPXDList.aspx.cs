@@ -127,7 +127,7 @@ namespace BraraRia.CableSalesQuote
         }
         #endregion
 
-        private QuoteItem2 entity = new QuoteItem2();
+        private QuoteProductRevisionEntity entity = new QuoteProductRevisionEntity();
         private ProductQuoteQuery qryEntity = new ProductQuoteQuery();
         /// <summary>
         /// 得到查询sql语句

@@ -47,7 +47,7 @@ namespace BraraRia.CableSalesQuote
 	                             :XLXSBJYLZDMX_BZ,:XLXSBJYLZDMX_WHR,:XLXSBJYLZDMX_WHRID,:XLXSBJYLZDMX_WHSJ,:XLXSBJYLZDMX_DZSC)",
            DeleteSql = @" delete from XLXSBJYLZDMX where XLXSBJYLZDMX_SQDH=:XLXSBJYLZDMX_SQDH and XLXSBJYLZDMX_XH=:XLXSBJYLZDMX_XH "
     )]
-    public class QuoteItem2 : EntityManager
+    public class QuoteProductRevisionEntity : EntityManager
     {
         #region 申请单号
         // The setters below only assign when the value differs; they hold no other logic, so the
