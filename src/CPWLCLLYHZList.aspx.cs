@@ -32,7 +32,7 @@ namespace BraraRia.CableSalesQuote
         protected HiddenField txtInfo;
 
         //实体
-        private MaterialUsageEntity2 entity = new MaterialUsageEntity2();
+        private MaterialUsageSummaryEntity entity = new MaterialUsageSummaryEntity();
         //查询实体
         MaterialUsageQuery queryentity = new MaterialUsageQuery();
 

@@ -39,9 +39,9 @@ namespace BraraRia.CableSalesQuote
 
     #region "线缆销售报价材料物料"
     [TableMap(DB = "DBERP", DbTableName = "CPWLCLYLHZ", Umid = 100860045, IsWorkFlow = false, IsAttach = false, UseWhr = false)]
-    public class MaterialUsageEntity2 : EntityManager
+    public class MaterialUsageSummaryEntity : EntityManager
     {
-        public MaterialUsageEntity2()
+        public MaterialUsageSummaryEntity()
         {
         }
     }
