@@ -27,7 +27,7 @@ namespace BraraRia.CableSalesQuote
     /// List page for product colour settings, keyed by product use, basic cable model and core
     /// structure together; the three key names must match the DataKeyNames set in Page_Load.
     /// </summary>
-    public class SalesQuoteConfigList2 : SingleGridBase
+    public class SalesQuoteColourConfigList : SingleGridBase
     {
 
         protected gtGridView grdGrid;
