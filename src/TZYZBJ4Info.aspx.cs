@@ -72,7 +72,7 @@ namespace BraraRia.CableSalesQuote
         protected HiddenField txtOLD_YZID;
         protected HiddenField txtOLD_XLXHID;
 
-        PriceFactorEntity2 entity = new PriceFactorEntity2();
+        PriceFactorByModelEntity entity = new PriceFactorByModelEntity();
 
         public new MasterSingleCard Master
         {

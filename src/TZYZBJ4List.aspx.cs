@@ -27,7 +27,7 @@ namespace BraraRia.CableSalesQuote
         protected HiddenField txtFirstYZID;
         protected HiddenField TjYzListField;
 
-        private PriceFactorEntity2 entity = new PriceFactorEntity2();
+        private PriceFactorByModelEntity entity = new PriceFactorByModelEntity();
         private MaterialUsageFactorQuery queryentity = new MaterialUsageFactorQuery();
         private DataSet dsTJYS1 = new DataSet();
         #region 页面级操作

@@ -24,7 +24,7 @@ namespace BraraRia.CableSalesQuote
         InsertSql = " select XLXSBJDYZZ4_JGBID from XLXSBJDYZZ4 where 1 <> 1 ",
         DeleteSql = " delete from XLXSBJDYZZ4 where XLXSBJDYZZ4_JGBID =:XLXSBJDYZZ4_JGBID and XLXSBJDYZZ4_XLXHID=:XLXSBJDYZZ4_XLXHID "
         )]
-    public class PriceFactorEntity2 : EntityManager
+    public class PriceFactorByModelEntity : EntityManager
     {
         /// <summary>
         /// 价格表编号
