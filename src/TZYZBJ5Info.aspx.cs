@@ -751,7 +751,7 @@ namespace BraraRia.CableSalesQuote
 
         #region 初始化界面上的控件
 
-        PriceFactorEntity3 entity = new PriceFactorEntity3();
+        PriceFactorByRegionEntity entity = new PriceFactorByRegionEntity();
 
         private void InitControls()
         {

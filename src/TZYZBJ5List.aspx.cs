@@ -36,7 +36,7 @@ namespace BraraRia.CableSalesQuote
         {
             get { return (BraraRia.N_MODEL.Page.MasterSingleGrid)base.Master; }
         }
-        private PriceFactorEntity3 entity = new PriceFactorEntity3();
+        private PriceFactorByRegionEntity entity = new PriceFactorByRegionEntity();
         private PriceTableQueryModel queryentity = new PriceTableQueryModel();
         private DataSet dsTJYS1 = new DataSet();
 

@@ -52,7 +52,7 @@ namespace BraraRia.CableSalesQuote
        and XLXSBJDYZZ5_XSQYID=isnull(:XLXSBJDYZZ5_XSQYID,' ') 
        and XLXSBJDYZZ5_XLXHID=:XLXSBJDYZZ5_XLXHID and XLXSBJDYZZ5_XLBZID=isnull(:XLXSBJDYZZ5_XLBZID,' ') 
        and XLXSBJDYZZ5_DYDJID=:XLXSBJDYZZ5_DYDJID and XLXSBJDYZZ5_ZXJMSX=:XLXSBJDYZZ5_ZXJMSX and XLXSBJDYZZ5_ZXJMXX=:XLXSBJDYZZ5_ZXJMXX ")]
-    public class PriceFactorEntity3 : EntityManager
+    public class PriceFactorByRegionEntity : EntityManager
     {
         private string _XLXSBJDYZZ5_JGBID;
         [ColumnMap(DbField = "XLXSBJDYZZ5_JGBID", CtrlName = "txtJGBID", DbTitle = "调价表编号", Type = FieldType.STRING, DefaultValue = "", IsAllowNull = false,
