@@ -42,7 +42,7 @@ namespace BraraRia.CableSalesQuote
         DeleteSql =
             @" delete from XLXSBJDYZZ7 where XLXSBJDYZZ7_JGBID =:XLXSBJDYZZ7_JGBID  and XLXSBJDYZZ7_XLXHID=:XLXSBJDYZZ7_XLXHID and XLXSBJDYZZ7_DYDJID=isnull(:XLXSBJDYZZ7_DYDJID,' ') and XLXSBJDYZZ7_XXJGID=isnull(:XLXSBJDYZZ7_XXJGID,' ') and XLXSBJDYZZ7_ZXJMSX=:XLXSBJDYZZ7_ZXJMSX and XLXSBJDYZZ7_ZXJMXX=:XLXSBJDYZZ7_ZXJMXX ")
     ]
-    public class PriceFactorEntity4 : EntityManager
+    public class PriceFactorByCoreStructureEntity : EntityManager
     {
         #region--------调价表编号 XLXSBJDYZZ7_JGBID---------
         // Key column, up to 8 characters; every statement filters on it, so a row never moves to

@@ -592,7 +592,7 @@ namespace BraraRia.CableSalesQuote
             get { return (BraraRia.N_MODEL.Page.MasterSingleCard)this.Page.Master; }
         }
 
-        private PriceFactorEntity4 entity = new PriceFactorEntity4();
+        private PriceFactorByCoreStructureEntity entity = new PriceFactorByCoreStructureEntity();
 
     }
 }

@@ -34,7 +34,7 @@ namespace BraraRia.CableSalesQuote
         /// Grid entity whose query text is rebuilt by GetSQL on every query, page change and
         /// delete.
         /// </summary>
-        private PriceFactorEntity4 entity = new PriceFactorEntity4();
+        private PriceFactorByCoreStructureEntity entity = new PriceFactorByCoreStructureEntity();
 
         /// <summary>
         /// 当前编辑数据模型实体对象
