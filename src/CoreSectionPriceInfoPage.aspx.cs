@@ -33,7 +33,7 @@ namespace BraraRia.CableSalesQuote
         /// Entity whose UpdateSql and DeleteSql are replaced before each save and delete, so those
         /// statements only touch the factors in TJYZList.
         /// </summary>
-        private PriceAdjustmentTable2 entity = new PriceAdjustmentTable2();
+        private CoreSectionPriceAdjustmentTable entity = new CoreSectionPriceAdjustmentTable();
         protected gtLabel GtLabel1;
         protected gtNumTextBox txtCoreSectionStart;
         protected gtLabel GtLabel2;

@@ -19,7 +19,7 @@ namespace BraraRia.CableSalesQuote
         protected HiddenField txtTJYZList;
         protected HiddenField txtTJYZValue;
 
-        PriceAdjustmentTable2 entity = new PriceAdjustmentTable2();
+        CoreSectionPriceAdjustmentTable entity = new CoreSectionPriceAdjustmentTable();
         PriceAdjustmentQuery6 qryEntity = new PriceAdjustmentQuery6();
         DataSet dsTJYSA = new DataSet();
 
