@@ -43,7 +43,7 @@ namespace BraraRia.CableSalesQuote
     /// Mapping for XLXSTZYZ with no SQL or fields of its own.
     /// </summary>
     [TableMap(DB = "DBERP", DbTableName = "XLXSTZYZ", Umid = 100860001, IsWorkFlow = false)]
-    public class PriceRuleManager2 : EntityManager
+    public class PriceListRuleManager : EntityManager
     {
 
     }

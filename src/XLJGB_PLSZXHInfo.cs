@@ -20,7 +20,7 @@ namespace BraraRia.CableSalesQuote
 {
     public partial class XLJGB_PLSZXHInfo : SingleCardBase
     {
-        private PriceRuleManager2 entity = new PriceRuleManager2();
+        private PriceListRuleManager entity = new PriceListRuleManager();
 
         public new MasterSingleCard Master
         {
