@@ -18,7 +18,7 @@ namespace BraraRia.CableSalesQuote
     ///</Summary>
     public class TZYZ_JGBInfo : SingleCardBase
     {
-        private PriceTable2 entity = new PriceTable2();
+        private AdjustFactorPriceTable entity = new AdjustFactorPriceTable();
         protected gtLabel GtLabel2;
         protected gtTextBox txtJGBID;
         protected gtLabel GtLabel6;

@@ -16,7 +16,7 @@ namespace BraraRia.CableSalesQuote
                           "\r\n where XLXSJGB_MXBH=:XLXSJGB_MXBH and XLXSJGB_JGBID =:XLXSJGB_JGBID "
                      ,InsertSql="insert into XLXSJGB(XLXSJGB_MXBH,XLXSJGB_JGBID, XLXSJGB_JGBMC, XLXSJGB_YXQS, XLXSJGB_YXQZ, XLXSJGB_BZ, XLXSJGB_WHR, XLXSJGB_WHRID, XLXSJGB_WHSJ,XLXSJGB_TJYS) values(:XLXSJGB_MXBH,:XLXSJGB_JGBID, :XLXSJGB_JGBMC, :XLXSJGB_YXQS, :XLXSJGB_YXQZ, :XLXSJGB_BZ, :XLXSJGB_WHR, :XLXSJGB_WHRID, :XLXSJGB_WHSJ,isnull(:XLXSJGB_TJYS,' '))"
 					,DeleteSql="delete from XLXSJGB where XLXSJGB_MXBH=:XLXSJGB_MXBH and XLXSJGB_JGBID=:XLXSJGB_JGBID")]
-	public class PriceTable2:EntityManager
+	public class AdjustFactorPriceTable:EntityManager
 	{
 		/// <summary>
 		/// Key fields of this record are XLXSJGB_MXBH and XLXSJGB_JGBID together; the select,
