@@ -6,12 +6,12 @@ using BraraRia.N_MISPRO.Utility;
 
 namespace BraraRia.CableSalesQuote
 {
-    public class PriceTableQueryModel2 : TBaseNamedQuery
+    public class MaterialLossByModelQuery : TBaseNamedQuery
     {
         /// <summary>
         /// JGBID is registered with false while the other two fields use the default.
         /// </summary>
-        public PriceTableQueryModel2()
+        public MaterialLossByModelQuery()
         {
             AddFieldDefs("JGBID", "调价表", false);
             AddFieldDefs("XLXHID", "线缆型号");

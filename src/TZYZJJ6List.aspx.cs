@@ -23,7 +23,7 @@ namespace BraraRia.CableSalesQuote
         /// SQL text and adds its parameters again before binding.
         /// </summary>
         TZYZJJ6Entity entity = new TZYZJJ6Entity();
-        PriceTableQueryModel2 qryEntity = new PriceTableQueryModel2();
+        MaterialLossByModelQuery qryEntity = new MaterialLossByModelQuery();
 
         /// <summary>
         /// This stays empty until InitGridView runs. GetSQL reads its rows, so InitGridView must

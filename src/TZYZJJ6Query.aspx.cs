@@ -24,7 +24,7 @@ namespace BraraRia.CableSalesQuote
         protected gtLabel GtLabel1;
         protected gtCheckedDropDownList drpDYDJ;
 
-        private PriceTableQueryModel2 queryentity = new PriceTableQueryModel2();
+        private MaterialLossByModelQuery queryentity = new MaterialLossByModelQuery();
         public MasterSingleQuery Master
         {
             get { return (MasterSingleQuery)base.Master; }
