@@ -34,7 +34,7 @@ namespace BraraRia.CableSalesQuote
         protected HiddenField txtTJYZList;
 
         private QuotePriceFactorEntity entity = new QuotePriceFactorEntity();
-        private PriceTableQuery2 queryentity = new PriceTableQuery2();
+        private ProductUseQuoteAdjustQuery queryentity = new ProductUseQuoteAdjustQuery();
 
         private DataSet dsTJYS1 = new DataSet();
         /// <summary>

@@ -16,7 +16,7 @@ namespace BraraRia.CableSalesQuote
         protected gtLabel GtLabel4;
         protected gtComboBox cbxJGBID;
 
-        private PriceTableQuery2 queryentity = new PriceTableQuery2();
+        private ProductUseQuoteAdjustQuery queryentity = new ProductUseQuoteAdjustQuery();
         public new MasterSingleQuery Master
         {
             get { return (MasterSingleQuery)base.Master; }

@@ -2,9 +2,9 @@ using BraraRia.N_MODEL.Page;
 
 namespace BraraRia.CableSalesQuote
 {
-    public class PriceTableQuery2: TBaseNamedQuery
+    public class ProductUseQuoteAdjustQuery: TBaseNamedQuery
 	{
-        public PriceTableQuery2()
+        public ProductUseQuoteAdjustQuery()
 		{
             // This defines the single query field, JGBID, which the list page reads and writes by
             // name.
