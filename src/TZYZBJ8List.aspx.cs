@@ -21,7 +21,7 @@ namespace BraraRia.CableSalesQuote
         protected HiddenField txtTJYZList;
 
         private PaymentTermPriceEntity entity = new PaymentTermPriceEntity();
-        private PriceTableQuery3 queryentity = new PriceTableQuery3();
+        private PaymentTermPriceQuery queryentity = new PaymentTermPriceQuery();
         private DataSet dsTJYS1 = new DataSet();
         public MasterSingleGrid Master
         {

@@ -19,7 +19,7 @@ namespace BraraRia.CableSalesQuote
     /// </summary>
     public class TZYZBJ8Query : SingleQueryBase
     {
-        private PriceTableQuery3 queryentity = new PriceTableQuery3();
+        private PaymentTermPriceQuery queryentity = new PaymentTermPriceQuery();
         #region//字段定义
         protected Table QueryTalbe;
         protected BraraRia.N_CONTROL.gtLabel GtLabel4;

@@ -393,9 +393,9 @@ namespace BraraRia.CableSalesQuote
         }
     }
 
-    public class PriceTableQuery3 : TBaseNamedQuery
+    public class PaymentTermPriceQuery : TBaseNamedQuery
     { 
-        public PriceTableQuery3() //constructor
+        public PaymentTermPriceQuery() //constructor
         {
             AddFieldDefs("JGBID", "调价表", false);
             AddFieldDefs("FKQX", "付款期限", true);
