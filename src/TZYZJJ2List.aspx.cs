@@ -32,7 +32,7 @@ namespace BraraRia.CableSalesQuote
         /// track the JGBID currently held in qryEntity.
         /// </summary>
         TZYZJJ2Entity entity = new TZYZJJ2Entity();
-        PriceTableQuery5 qryEntity = new PriceTableQuery5();
+        MaterialLossByProductUseQuery qryEntity = new MaterialLossByProductUseQuery();
 
         /// <summary>
         /// Filled by InitGridView; GetSQL reads it right afterwards to build one pivot column per

@@ -20,7 +20,7 @@ namespace BraraRia.CableSalesQuote
         protected gtLabel GtLabel1;
         protected gtComboBox cbxDYDJFL;
 
-        private PriceTableQuery5 queryentity = new PriceTableQuery5();
+        private MaterialLossByProductUseQuery queryentity = new MaterialLossByProductUseQuery();
         public new MasterSingleQuery Master
         {
             get { return (MasterSingleQuery)base.Master; }

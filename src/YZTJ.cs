@@ -19,9 +19,9 @@ using System.IO.Compression;
 namespace BraraRia.CableSalesQuote
 {
     #region "<MODEL>"
-    public class PriceTableQuery5 : TBaseNamedQuery
+    public class MaterialLossByProductUseQuery : TBaseNamedQuery
     {
-        public PriceTableQuery5()
+        public MaterialLossByProductUseQuery()
         {
             AddFieldDefs("JGBID", "调价表", false);
             AddFieldDefs("CPYT", "产品用途");
