@@ -18,7 +18,7 @@ namespace BraraRia.CableSalesQuote
     public partial class TZYZBJEList : SingleGridBase
     {
         private PriceFactorZone entity = new PriceFactorZone();
-        private PriceAdjustmentQuery2 queryentity = new PriceAdjustmentQuery2();
+        private PriceFactorZoneQuery queryentity = new PriceFactorZoneQuery();
         private System.Data.DataSet dsTJYS1 = new System.Data.DataSet();
 
         public new MasterSingleGrid Master

@@ -178,7 +178,7 @@ namespace BraraRia.CableSalesQuote
         protected BraraRia.N_CONTROL.gtNumTextBox txtBJSLZXY;
 
 
-        private PriceAdjustmentQuery2 queryentity = new PriceAdjustmentQuery2();
+        private PriceFactorZoneQuery queryentity = new PriceFactorZoneQuery();
         public new MasterSingleQuery Master
         {
             get

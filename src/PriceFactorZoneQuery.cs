@@ -4,9 +4,9 @@ using System.Web;
 namespace BraraRia.CableSalesQuote
 {
     //报价主界面模型
-    public class PriceAdjustmentQuery2 : TBaseNamedQuery
+    public class PriceFactorZoneQuery : TBaseNamedQuery
     {
-        public PriceAdjustmentQuery2()
+        public PriceFactorZoneQuery()
             : base()
         {
             // Only this field passes false as the third argument, and the rest take the default.
