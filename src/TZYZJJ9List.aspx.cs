@@ -24,7 +24,7 @@ namespace BraraRia.CableSalesQuote
     public partial class TZYZJJ9List : SingleGridBase
     {
         private PriceFactor entity = new PriceFactor();
-        private PriceAdjustmentQuery5 queryentity = new PriceAdjustmentQuery5();
+        private ListPriceByCoreStructureQuery queryentity = new ListPriceByCoreStructureQuery();
         private DataSet dsTJYS1 = new DataSet();
 
         public MasterSingleGrid Master

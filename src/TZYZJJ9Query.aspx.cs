@@ -19,7 +19,7 @@ namespace BraraRia.CableSalesQuote
         }
         #region 页面变量
 
-        private PriceAdjustmentQuery5 queryentity = new PriceAdjustmentQuery5();
+        private ListPriceByCoreStructureQuery queryentity = new ListPriceByCoreStructureQuery();
 
         #endregion
         protected void Page_Load(object sender, EventArgs e)

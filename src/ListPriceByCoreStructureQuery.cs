@@ -18,11 +18,11 @@ namespace BraraRia.CableSalesQuote
     /// false. The cross-section bounds come in &gt;= / &lt;= pairs for both the start and the end
     /// of the range.
     /// </summary>
-    public class PriceAdjustmentQuery5 : TBaseNamedQuery
+    public class ListPriceByCoreStructureQuery : TBaseNamedQuery
     {
         #region 构造函数
 
-        public PriceAdjustmentQuery5()
+        public ListPriceByCoreStructureQuery()
         {
             #region AddFieldDefs
 
