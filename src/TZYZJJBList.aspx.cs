@@ -20,7 +20,7 @@ namespace BraraRia.CableSalesQuote
         protected HiddenField txtTJYZValue;
 
         CoreSectionPriceAdjustmentTable entity = new CoreSectionPriceAdjustmentTable();
-        PriceAdjustmentQuery6 qryEntity = new PriceAdjustmentQuery6();
+        CoreSectionPriceAdjustmentQuery qryEntity = new CoreSectionPriceAdjustmentQuery();
         DataSet dsTJYSA = new DataSet();
 
         public new MasterSingleGrid Master

@@ -233,7 +233,7 @@ namespace BraraRia.CableSalesQuote
         protected gtLabel GtLabel5;
         protected gtNumTextBox txtZXJMZXY;
 
-        private PriceAdjustmentQuery6 queryentity = new PriceAdjustmentQuery6();
+        private CoreSectionPriceAdjustmentQuery queryentity = new CoreSectionPriceAdjustmentQuery();
 
         new public MasterSingleQuery Master { get { return (MasterSingleQuery)base.Master; } }
         protected void Page_Load(object sender, EventArgs e)

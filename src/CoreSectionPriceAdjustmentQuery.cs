@@ -7,9 +7,9 @@ namespace BraraRia.CableSalesQuote
     /// <summary>
     /// 调整有芯基价目的字段项定义类
     /// </summary>
-    public class PriceAdjustmentQuery6 : TBaseNamedQuery
+    public class CoreSectionPriceAdjustmentQuery : TBaseNamedQuery
     {
-        public PriceAdjustmentQuery6()
+        public CoreSectionPriceAdjustmentQuery()
         {
             // The third argument false applies only to the adjustment table field.
             this.AddFieldDefs("JGBID", "调价表", false);            
