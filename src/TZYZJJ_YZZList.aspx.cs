@@ -24,7 +24,7 @@ namespace BraraRia.CableSalesQuote
         protected gtGridView grdContentGrid;
 
         private PriceAdjustmentEntity entity = new PriceAdjustmentEntity();                    //定义要显示的实体名称
-        private PriceAdjustmentQuery7 queryentity = new PriceAdjustmentQuery7();
+        private PriceListFactorQuery queryentity = new PriceListFactorQuery();
 
         public new MasterSingleGrid Master
         {

@@ -39,7 +39,7 @@ namespace BraraRia.CableSalesQuote
         protected gtComboBox cbxJGBID;
 
 
-        PriceAdjustmentQuery7 queryentity = new PriceAdjustmentQuery7();
+        PriceListFactorQuery queryentity = new PriceListFactorQuery();
 
         public MasterSingleQuery Master
         {

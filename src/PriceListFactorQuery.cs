@@ -10,10 +10,10 @@ namespace BraraRia.CableSalesQuote
     /// Named lookup query over one field; the base class holds field definitions added in the
     /// constructor.
     /// </summary>
-    public class PriceAdjustmentQuery7 : TBaseNamedQuery
+    public class PriceListFactorQuery : TBaseNamedQuery
     {
 
-        public PriceAdjustmentQuery7()
+        public PriceListFactorQuery()
         {
             // Adds the only field, keyed "JGBID", with its display caption.
             AddFieldDefs("JGBID", "调价表", false);
