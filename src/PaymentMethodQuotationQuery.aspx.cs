@@ -25,7 +25,7 @@ namespace BraraRia.CableSalesQuote
         protected gtLabel GtLabel4;
         protected gtComboBox cbxJGBID;
 
-        PriceAdjustmentQuery8 queryentity = new PriceAdjustmentQuery8();
+        PaymentMethodPriceQuery queryentity = new PaymentMethodPriceQuery();
         
         //主控件
         public MasterSingleQuery Master

@@ -21,7 +21,7 @@ namespace BraraRia.CableSalesQuote
         protected HiddenField adjustFactorListField;
 
         private PriceTableFactorValue entity = new PriceTableFactorValue();
-        private PriceAdjustmentQuery8 queryentity = new PriceAdjustmentQuery8();
+        private PaymentMethodPriceQuery queryentity = new PaymentMethodPriceQuery();
         private DataSet dsTJYS1 = new DataSet();
 
         public new MasterSingleGrid Master

@@ -18,9 +18,9 @@ namespace BraraRia.CableSalesQuote
     /// Named query that declares one field, JGBID, captioned with the price table label; it is not
     /// false-flagged like the grid query fields.
     /// </summary>
-    public class PriceAdjustmentQuery8 : BraraRia.N_MODEL.Page.TBaseNamedQuery
+    public class PaymentMethodPriceQuery : BraraRia.N_MODEL.Page.TBaseNamedQuery
     {
-        public PriceAdjustmentQuery8()
+        public PaymentMethodPriceQuery()
         {
             AddFieldDefs("JGBID", "调价表", false);
         }
