@@ -35,7 +35,7 @@ namespace BraraRia.CableSalesQuote
         protected HiddenField txtTJYZList;
 
         private ConductorPriceAdjust entity = new ConductorPriceAdjust();
-        private PriceAdjustQuery2 queryentity = new PriceAdjustQuery2();
+        private ConductorPriceAdjustQuery queryentity = new ConductorPriceAdjustQuery();
         DataSet dsTJYS1 = new DataSet();             //调整因子
         public MasterSingleGrid Master
         {

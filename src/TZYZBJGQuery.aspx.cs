@@ -154,7 +154,7 @@ namespace BraraRia.CableSalesQuote
             TComboBox.SetComboBox("DBERP", cbxDYDJID, "select XLDYDJB_DYDJID as ID,XLDYDJB_DYDJID as Name from XLDYDJB where isnull(XLDYDJB_TYBZ,'N')<>'Y' order by XLDYDJB_XH ", true);
         }
 
-        private PriceAdjustQuery2 queryentity = new PriceAdjustQuery2();
+        private ConductorPriceAdjustQuery queryentity = new ConductorPriceAdjustQuery();
 
     }
 }

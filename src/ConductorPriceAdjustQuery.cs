@@ -7,9 +7,9 @@ namespace BraraRia.CableSalesQuote
 	/// pairs set lower and upper limits on the start and end of the main-core cross-section range
 	/// and of the quote-quantity range.
 	/// </summary>
-	public class PriceAdjustQuery2:TBaseNamedQuery
+	public class ConductorPriceAdjustQuery:TBaseNamedQuery
 	{
-		public PriceAdjustQuery2()
+		public ConductorPriceAdjustQuery()
 		{
             // The third argument is false only for the adjustment-table field.
             AddFieldDefs("JGBID", "调价表", false);
