@@ -24,7 +24,7 @@ namespace BraraRia.CableSalesQuote
     public class TZYZJJAList : SingleGridBase
     {
         private PriceAdjustmentTable entity = new PriceAdjustmentTable();//明细查询控制
-        private PriceAdjustQuery3 qryEntity = new PriceAdjustQuery3();//采编明细查询控制
+        private CatalogSpecPriceAdjustQuery qryEntity = new CatalogSpecPriceAdjustQuery();//采编明细查询控制
         private DataSet dsTJYSA = new DataSet();//调价因子
 
         protected Table CustomButton;

@@ -21,7 +21,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         //查询条件
-        PriceAdjustQuery3 queryentity = new PriceAdjustQuery3();
+        CatalogSpecPriceAdjustQuery queryentity = new CatalogSpecPriceAdjustQuery();
 
         protected void Page_Load(object sender, EventArgs e)
         {

@@ -7,12 +7,12 @@ namespace BraraRia.CableSalesQuote
     /// <summary>
     /// 调价表查询 类
     /// </summary>
-    public class PriceAdjustQuery3 : TBaseNamedQuery
+    public class CatalogSpecPriceAdjustQuery : TBaseNamedQuery
     {
         /// <summary>
         /// 构造
         /// </summary>
-        public PriceAdjustQuery3() 
+        public CatalogSpecPriceAdjustQuery() 
         {
             // The third argument is false only for JGBID. Its meaning comes from TBaseNamedQuery.
             base.AddFieldDefs("JGBID", "调价表", false);
