@@ -19,7 +19,7 @@ namespace BraraRia.CableSalesQuote
         {
             get { return (MasterSingleQuery)Page.Master; }
         }
-        private PriceAdjustQuery4 queryentity = new PriceAdjustQuery4();
+        private ProductFeatureAdjustmentQuery queryentity = new ProductFeatureAdjustmentQuery();
 
 
         protected System.Web.UI.WebControls.Table QueryTalbe;

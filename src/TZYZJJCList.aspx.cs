@@ -29,7 +29,7 @@ namespace BraraRia.CableSalesQuote
         protected gtGridView ContentGrid;
 
         private ProductFeatureAdjustment entity = new ProductFeatureAdjustment();
-        private PriceAdjustQuery4 qryEntity = new PriceAdjustQuery4();
+        private ProductFeatureAdjustmentQuery qryEntity = new ProductFeatureAdjustmentQuery();
 
         protected global::System.Web.UI.WebControls.HiddenField txtFirstYZID;
         protected global::System.Web.UI.WebControls.HiddenField txtTJYZList;

@@ -13,14 +13,14 @@ using BraraRia.N_CONTROL;
 namespace BraraRia.CableSalesQuote
 {
     /// <summary>
-    /// PriceAdjustQuery4
+    /// ProductFeatureAdjustmentQuery
     /// </summary>
-    public class PriceAdjustQuery4 : TBaseNamedQuery
+    public class ProductFeatureAdjustmentQuery : TBaseNamedQuery
     {
         /// <summary>
         /// Named query fields: JGBID is passed false, and CPTX uses the default for that argument.
         /// </summary>
-        public PriceAdjustQuery4()
+        public ProductFeatureAdjustmentQuery()
         {
             AddFieldDefs("JGBID", "调价表", false);
             AddFieldDefs("CPTX", "产品特性");
