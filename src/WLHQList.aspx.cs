@@ -41,7 +41,7 @@ namespace BraraRia.CableSalesQuote
             }
         }
         MaterialQuote entity = new MaterialQuote();
-        MaterialPriceQuery2 qryEntity = new MaterialPriceQuery2();
+        ItemMarketPriceQuery qryEntity = new ItemMarketPriceQuery();
         #region PageEvent
         /// <summary>
         /// 页面加载

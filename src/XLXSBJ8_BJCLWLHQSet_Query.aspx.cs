@@ -43,7 +43,7 @@ namespace BraraRia.CableSalesQuote
         protected gtComboBox DerivedStatusCombo;
         protected gtCheckBox TodayQuoteCheck;
 
-        private MaterialPriceQuery2 qryEntity = new MaterialPriceQuery2();
+        private ItemMarketPriceQuery qryEntity = new ItemMarketPriceQuery();
 
         public MasterSingleQuery Master
         {

@@ -7,12 +7,12 @@ namespace BraraRia.CableSalesQuote
     /// <summary>
     /// 物料行情_M
     /// </summary>
-    public class MaterialPriceQuery2 : TBaseNamedQuery
+    public class ItemMarketPriceQuery : TBaseNamedQuery
     {
         /// <summary>
         /// Field order here follows the search form's field list.
         /// </summary>
-        public MaterialPriceQuery2()
+        public ItemMarketPriceQuery()
         {
             // Only the reference date passes false as the third argument; the remaining fields use
             // the overload without it, so changing this flag alters only this field's
