@@ -32,7 +32,7 @@ namespace BraraRia.CableSalesQuote
         #endregion
 
         CableQuoteEntity entity = new CableQuoteEntity();
-        CableQuoteQuery2 queryentity = new CableQuoteQuery2();
+        QuoteComparisonQuery queryentity = new QuoteComparisonQuery();
 
         public new MasterSingleGrid Master
         {

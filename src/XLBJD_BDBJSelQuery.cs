@@ -20,7 +20,7 @@ namespace BraraRia.CableSalesQuote
     /// </summary>
     public class XLBJD_BDBJSelQuery : SingleQueryBase
     {
-        private CableQuoteQuery2 queryentity = new CableQuoteQuery2();
+        private QuoteComparisonQuery queryentity = new QuoteComparisonQuery();
 
          protected Table QueryTalbe;
          protected gtLabel lblBH;

@@ -4,9 +4,9 @@ namespace BraraRia.CableSalesQuote
     /// <summary>
     /// 销量销售报价单_比对表查询头视图
     /// </summary>
-    public class CableQuoteQuery2 : TBaseNamedQuery
+    public class QuoteComparisonQuery : TBaseNamedQuery
     {
-        public CableQuoteQuery2()
+        public QuoteComparisonQuery()
         {
             AddFieldDefs("BJFLID", "报价分类");
             AddFieldDefs("KH", "客户");
