@@ -11,7 +11,7 @@ using BraraRia.N_MISPRO.Utility;
 
 namespace BraraRia.CableSalesQuote
 {
-    public class CableQuoteImportPage2 : SingleCardBase
+    public class CableQuoteFormatImportPage : SingleCardBase
     {
         protected Table ImportTable;
         protected gtToolButton btnQD;
