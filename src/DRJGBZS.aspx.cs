@@ -11,7 +11,7 @@ using BraraRia.N_WORKFLOW;
 namespace BraraRia.CableSalesQuote
 {
     [TableMapAttribute(DB = "DBERP", DbTableName = "XLXSBJDMX", Umid = 100860000, IsWorkFlow = false)]
-    public class QuoteDetailEntity4 : EntityManager
+    public class QuoteBuiltInImportEntity : EntityManager
     {
     }
 }

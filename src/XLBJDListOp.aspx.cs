@@ -34,7 +34,7 @@ namespace BraraRia.CableSalesQuote
         protected Label lblTitle;
         protected HiddenField txtBJDID;
 
-        QuoteDetailEntity4 entity = new QuoteDetailEntity4();
+        QuoteBuiltInImportEntity entity = new QuoteBuiltInImportEntity();
 
         protected void Page_Load(object sender, EventArgs e)
         {
