@@ -37,7 +37,7 @@ namespace BraraRia.CableSalesQuote
             UMName = "线缆销售报价单盘费";
             this.CurMaster = this.Master;
             this.CurQueryTable = QueryTalbe;
-            this.CurQueryEntity = (CableReelFeeQuery)queryentity;
+            this.CurQueryEntity = queryentity;
 
             if (!IsPostBack)
             {

@@ -35,7 +35,7 @@ namespace BraraRia.CableSalesQuote
             UMName = "查询";
             this.CurMaster = this.Master;
             this.CurQueryTable = QueryTalbe;
-            this.CurQueryEntity = (WireCostQuery)queryentity;
+            this.CurQueryEntity = queryentity;
 
             if (!IsPostBack)
             {

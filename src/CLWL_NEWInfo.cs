@@ -48,7 +48,7 @@ namespace BraraRia.CableSalesQuote
         
         private void InitControls()
         {
-            ((gtLabel)MaterialNameLabel).Text = PageParam.GetRTrimString("BJCL").Trim() + "材料名称：";
+            MaterialNameLabel.Text = PageParam.GetRTrimString("BJCL").Trim() + "材料名称：";
         }
 
         protected void btnQD_Click(object sender, EventArgs e)

@@ -210,7 +210,7 @@ namespace BraraRia.CableSalesQuote
             tSQL.Add(" and XLXSCLQD_WPID='ZZZZ' and isnull(XLXSCLQD_JGCZBID,' ')<>' ' and XLJGCZBLM_ZDLMLX='4' and isnull(XLJGCZBLM_BJCLID,' ')=' '");
 
             tSQL.ParamByName("pCPWLMLID").Value = sCPWLMLID;
-            DataSet dsBJ = (DataSet)tDatabase.OpenDataSet(tSQL);
+            DataSet dsBJ = tDatabase.OpenDataSet(tSQL);
             if (dsBJ.Tables[0].Rows.Count > 0)
             {
                 //物料编码  物料所属尺重表【尺重表】的用量栏目【第几列】尚未匹配报价材料
@@ -270,7 +270,7 @@ namespace BraraRia.CableSalesQuote
                     " where XLXSBJCL_BJCLID = A.XLJGCZBLM_BJCLID " +
                     " order by XLXSBJCL_BJCLID");
                 tSQL.ParamByName("pCPWLMLID").Value = CurQueryEntity.FieldByName("CPWLML").Value.Trim();
-                DataSet dsBase = (DataSet)tDatabase.OpenDataSet(tSQL);
+                DataSet dsBase = tDatabase.OpenDataSet(tSQL);
 
                 string sCLID = "";
                 int iCLSL = 0;
@@ -302,7 +302,7 @@ namespace BraraRia.CableSalesQuote
                 tSQL.Add(" and  XLXSCPWLMX_CPWLMLID = :pCPWLMLID");
                 tSQL.ParamByName("pCPWLMLID").Value = CurQueryEntity.FieldByName("CPWLML").Value.Trim();
                 tSQL.Add(" order by XLXSCPWLMX_WLID ");
-                DataSet dsCL = (DataSet)tDatabase.OpenDataSet(tSQL);
+                DataSet dsCL = tDatabase.OpenDataSet(tSQL);
                 int iCLData = 0;
                 if (dsCL.Tables[0].Rows.Count > 0)
                 {
@@ -383,7 +383,7 @@ namespace BraraRia.CableSalesQuote
                             tSQL.ParamByName("pWLID").Value = sWPID;
                             tSQL.ParamByName("pCLID").Value = sColCLID;
                             dsCL.Clear();
-                            dsCL = (DataSet)tDatabase.OpenDataSet(tSQL);
+                            dsCL = tDatabase.OpenDataSet(tSQL);
                             if (dsCL.Tables[0].Rows.Count > 0)
                             {
                                 foreach (DataRow drModuleList in dsCL.Tables[0].Rows)
@@ -433,7 +433,7 @@ namespace BraraRia.CableSalesQuote
                 tSQL.Add(" and  XLXSCPWLMX_CPWLMLID = :pCPWLMLID");
                 tSQL.ParamByName("pCPWLMLID").Value = CurQueryEntity.FieldByName("CPWLML").Value.Trim();
                 tSQL.Add(" order by XLXSCPWLMX_WLID ");
-                DataSet dsCL = (DataSet)tDatabase.OpenDataSet(tSQL);
+                DataSet dsCL = tDatabase.OpenDataSet(tSQL);
                 if (dsCL.Tables[0].Rows.Count > 0)
                 {
                     string sRowText = "";
@@ -485,7 +485,7 @@ namespace BraraRia.CableSalesQuote
                     " where XLXSBJCL_BJCLID = A.XLJGCZBLM_BJCLID " +
                     " order by XLXSBJCL_BJCLID");
                 tSQL.ParamByName("pCPWLMLID").Value = CurQueryEntity.FieldByName("CPWLML").Value.Trim();
-                DataSet dsBase = (DataSet)tDatabase.OpenDataSet(tSQL);
+                DataSet dsBase = tDatabase.OpenDataSet(tSQL);
                 if (dsBase.Tables[0].Rows.Count > 0)
                 {
                     foreach (DataRow drModuleList in dsBase.Tables[0].Rows)
@@ -851,7 +851,7 @@ namespace BraraRia.CableSalesQuote
                 SqlBuilder tSQL = new SqlBuilder(tDatabase);
                 tSQL.Add("select  1 from XLXSCPWLMX where XLXSCPWLMX_CPWLMLID = :pCPWLMLID");
                 tSQL.ParamByName("pCPWLMLID").Value = CurQueryEntity.FieldByName("CPWLML").Value.Trim();
-                DataSet dsExists = (DataSet)tDatabase.OpenDataSet(tSQL);
+                DataSet dsExists = tDatabase.OpenDataSet(tSQL);
                 if (dsExists.Tables[0].Rows.Count > 0)
                 {
                     if (!SayYes("是否清空已有记录重新导入？", txtInfo, btnDR.ClientID, this))

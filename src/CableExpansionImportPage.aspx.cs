@@ -33,7 +33,7 @@ namespace BraraRia.CableSalesQuote
         protected void Page_Load(object sender, EventArgs e)
         {
 
-            this.UMID = (int)(int)CM_WorkSpace.ModuleNoType.TJYZJDKCB;
+            this.UMID = (int)CM_WorkSpace.ModuleNoType.TJYZJDKCB;
 
             this.UMName = "调价因子加点扩充表";
 

@@ -138,7 +138,7 @@ namespace BraraRia.CableSalesQuote
             string sBJCLID = PageParam.GetRTrimString("BJCLID");
             string sJGBID = PageParam.GetRTrimString("XLXSJGBMX_JGBID");
 
-            TDatabase DBERP = (TDatabase)TContextDatabases.GetDatabase("DBERP");
+            TDatabase DBERP = TContextDatabases.GetDatabase("DBERP");
             SqlBuilder SQL = new SqlBuilder(DBERP);
 
             // 检查关联
@@ -230,7 +230,7 @@ namespace BraraRia.CableSalesQuote
             double fJGBL1 = CMISproConvert.StrToFloat(PageParam.GetRTrimString("JGBL1"));
 
 
-            TDatabase DBERP = (TDatabase)TContextDatabases.GetDatabase("DBERP");
+            TDatabase DBERP = TContextDatabases.GetDatabase("DBERP");
             SqlBuilder SQL = new SqlBuilder(DBERP);
 
 

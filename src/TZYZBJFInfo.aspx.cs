@@ -62,7 +62,7 @@ namespace BraraRia.CableSalesQuote
             TDatabase db = TContextDatabases.GetDatabase("DBERP");
             SqlBuilder ltsql = new SqlBuilder(db);
             ltsql.Add(@"select XLXSTZYZ_YZID, XLXSTZYZ_YZMC from XLXSTZYZ where XLXSTZYZ_MXBH='BJD' and XLXSTZYZ_TJYS='F' order by XLXSTZYZ_XSXH,XLXSTZYZ_YZID  ");
-            DataSet ds = (DataSet)db.OpenDataSet(ltsql);
+            DataSet ds = db.OpenDataSet(ltsql);
 
             // Each factor found becomes a numeric report field named TZYZ_<ID>, matching the
             // column aliases produced in ReportRecordSetAdd.
@@ -87,7 +87,7 @@ namespace BraraRia.CableSalesQuote
             tmpTSQL.Add("select XLXSTZYZ_YZID, XLXSTZYZ_YZMC ");
             tmpTSQL.Add("  from XLXSTZYZ");
             tmpTSQL.Add(" where XLXSTZYZ_MXBH = 'BJD' and XLXSTZYZ_TJYS='F' order by XLXSTZYZ_XSXH,XLXSTZYZ_YZID ");
-            DataSet tmpTZYZDS = (DataSet)db.OpenDataSet(tmpTSQL);
+            DataSet tmpTZYZDS = db.OpenDataSet(tmpTSQL);
             for (int i = 0; i < tmpTZYZDS.Tables[0].Rows.Count; i++)
             {
                 ltsql.Add(string.Format(",sum(decode(XLXSBJDYZZF_YZID, '{0}', XLXSBJDYZZF_YZZ, 0)) as TZYZ_{0}", tmpTZYZDS.Tables[0].Rows[i][0].ToString().Trim()));
@@ -206,7 +206,7 @@ namespace BraraRia.CableSalesQuote
             openTSQL.ParamByName("pXXJGID").Value = ((this.txtXXJGID.Text.Trim().Equals("")) ? " " : this.txtXXJGID.Text.Trim());
             openTSQL.ParamByName("pBJSLSX").Value = this.txtBJSLSX.Value;
             openTSQL.ParamByName("pBJSLXX").Value = this.txtBJSLXX.Value;
-            DataSet ds = (DataSet)db.OpenDataSet(openTSQL);
+            DataSet ds = db.OpenDataSet(openTSQL);
 
             for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
             {
@@ -350,7 +350,7 @@ namespace BraraRia.CableSalesQuote
                     {
                         openTSQL.ParamByName("pBJSLSX").Value = this.txtBJSLSX.Value;
                     }
-                    DataSet ds = (DataSet)db.OpenDataSet(openTSQL);
+                    DataSet ds = db.OpenDataSet(openTSQL);
                     if (ds.Tables[0].Rows.Count > 0)
                     {
                         // {0} is the factor entry with its "(X)" marker removed, {1} the
@@ -424,7 +424,7 @@ namespace BraraRia.CableSalesQuote
                     {
                         openTSQL.ParamByName("pBJSLSX").Value = this.txtBJSLSX.Value;
                     }
-                    DataSet ds = (DataSet)db.OpenDataSet(openTSQL);
+                    DataSet ds = db.OpenDataSet(openTSQL);
                     if (ds.Tables[0].Rows.Count > 0)
                     {
                         ShowMessage(string.Format("因子{0}与已有报价数量区间【{2}】{1}的记录有交集，不允许保存！",

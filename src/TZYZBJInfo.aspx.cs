@@ -270,7 +270,7 @@ namespace BraraRia.CableSalesQuote
             if (!base.DataLogicValid())
                 return false;
 
-            string sTYZZYZID = (string)cbxTYZZYZID.SelectedValue;
+            string sTYZZYZID = cbxTYZZYZID.SelectedValue;
             // Split(',') on a multi-select value. More than two entries means more than two
             // value-setting factors, which is rejected.
             if (sTYZZYZID.Split(',').Length > 2)

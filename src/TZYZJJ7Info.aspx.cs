@@ -17,7 +17,7 @@ namespace BraraRia.CableSalesQuote
 		{
 			get
 			{
-				return (MasterOperation)(this.Page as Page).Master;
+				return (MasterOperation)this.Page.Master;
 			}
 		}
 

@@ -18,7 +18,7 @@ namespace BraraRia.CableSalesQuote
 		public new MasterSingleQuery Master
 		{
 			get{
-				return (MasterSingleQuery)(this.Page as Page).Master;
+				return (MasterSingleQuery)this.Page.Master;
 			}
 		}
 

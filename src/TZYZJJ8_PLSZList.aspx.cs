@@ -20,7 +20,7 @@ namespace BraraRia.CableSalesQuote
 		public new MasterOperation Master
 		{
 			get{
-				return (MasterOperation)(this.Page as Page).Master;
+				return (MasterOperation)this.Page.Master;
 			}
 		}
 

@@ -712,7 +712,7 @@ namespace BraraRia.CableSalesQuote {
                     gtNumTextBox txt = (gtNumTextBox)Master.ContentFormControl.FindControl("txtTJYZ" + j.ToString().Trim());
                     if (tempYZ[i].StartsWith(stempyz)) {
                         sql.ParamByName("pYZID").Value = stempyz.TrimEnd('|');
-                        sql.ParamByName("pYZZ").Value = (double)txt.Value;
+                        sql.ParamByName("pYZZ").Value = txt.Value;
                         db.ExecSQL(sql);
                     }
                 }

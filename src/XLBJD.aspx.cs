@@ -680,12 +680,12 @@ namespace BraraRia.CableSalesQuote
                 ReBuildYZColByBJFL(txtBJDYZ.Text.Trim(), txtTJYSList.Text.Trim(), txtYZWPIDList.Text.Trim(), txtReadOnlyYZ.Text.Trim(), txtZDWPIDList.Text.Trim());
 
                 //建立接驳报价索引列
-                txtTZJGBBJ.Text = (string)BJFLXX.XLXSBJFL_TZJGBBJ;
-                txtTZBJDHQLJ.Text = (string)BJFLXX.XLXSBJFL_TZBJDHQLJ;
+                txtTZJGBBJ.Text = BJFLXX.XLXSBJFL_TZJGBBJ;
+                txtTZBJDHQLJ.Text = BJFLXX.XLXSBJFL_TZBJDHQLJ;
                 ReBuildJJColByBJFL(txtTZJGBBJ.Text.Trim(), txtTZBJDHQLJ.Text.Trim(), DecimalPlaces, sHidJSLM);
 
                 // The label is shown only when the category has a ZLGZCLS value.
-                if (!((string)BJFLXX.XLXSBJFL_ZLGZCLS).Equals("")) lblZLGZCLS.Visible = true; else lblZLGZCLS.Visible = false;
+                if (!BJFLXX.XLXSBJFL_ZLGZCLS.Equals("")) lblZLGZCLS.Visible = true; else lblZLGZCLS.Visible = false;
             }
 
             //-------是否是试探单

@@ -214,7 +214,7 @@ namespace BraraRia.CableSalesQuote
             // Quotes are doubled here too, because the id ends up inside the update condition.
             _AttDoc.UpdCondition = string.Format(" XLXSBJD_BJDID='{0}'", ((TextBox)txtBJDID).Text.Trim().Replace("'", "''"));
             _AttDoc.FJSFieldName = "XLXSBJD_FJS";
-            _AttDoc.FJSComponentName = ((gtNumTextBox)txtFJS).ClientID;
+            _AttDoc.FJSComponentName = txtFJS.ClientID;
             base.BeforeAttach();
         }
     }

@@ -82,7 +82,7 @@ namespace BraraRia.CableSalesQuote
         private void DoAfterCalcCPBJ(CalculateFieldEventArgs e, bool bBJSDBZ, double dCLCB, double dBJDHQCLCB,
             double dCPJJ, double dCPBJ, double dBJSL, string sCPBJMRXSWS, ref Dictionary<string, string> dicChangedField)
         {
-            ComponentCategoryInfo entityBJFLXX = XLBJDUtils.GetBJFLXX((String)e.MasterDataSet["cbxBJFLID"].Trim());
+            ComponentCategoryInfo entityBJFLXX = XLBJDUtils.GetBJFLXX(e.MasterDataSet["cbxBJFLID"].Trim());
             double dTZBL = 0; //填制比例
 
             double dTZQBJJE = 0;//填制前报价金额

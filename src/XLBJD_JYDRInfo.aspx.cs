@@ -700,7 +700,7 @@ namespace BraraRia.CableSalesQuote
                 // The amount is quantity times price rounded to two decimals. For example, 12.5 ×
                 // 3.333 = 41.6625, stored as 41.66. The price is read back from the parameter just
                 // set, so it follows the branch above.
-                SQL.ParamByName("XLXSBJDMX_BJJE").Value = NumberUtils.RoundX(v1 * CMISproConvert.StrToFloat(((string)(SQL.ParamByName("XLXSBJDMX_CPBJ").Value).ToString()), 0),2).ToString();
+                SQL.ParamByName("XLXSBJDMX_BJJE").Value = NumberUtils.RoundX(v1 * CMISproConvert.StrToFloat(SQL.ParamByName("XLXSBJDMX_CPBJ").Value.ToString(), 0),2).ToString();
                 // The pre-adjustment amount starts equal to the amount, because no adjustment has
                 // happened yet.
                 SQL.ParamByName("XLXSBJDMX_TZQBJJE").Value = SQL.ParamByName("XLXSBJDMX_BJJE").Value;

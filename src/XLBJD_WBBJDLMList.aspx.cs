@@ -58,7 +58,7 @@ namespace BraraRia.CableSalesQuote
  
 
             //设置查询列表墙组件调用
-            base.AddListSetMap(new ListSet(DetailPanel.ID, null, (BraraRia.N_CONTROL.gtAjaxGridView)QueryGrid, entity, DetailUpdatePanel));
+            base.AddListSetMap(new ListSet(DetailPanel.ID, null, QueryGrid, entity, DetailUpdatePanel));
 
             InitPage();
             QueryGrid.EnabledToolBar = false;

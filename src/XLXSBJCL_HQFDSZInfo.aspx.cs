@@ -95,7 +95,7 @@ namespace BraraRia.CableSalesQuote
         {
             base.OnNewRecorder();
             //原材料子项税率                                              
-            TDatabase Database = (TDatabase)TContextDatabases.GetDatabase("DBERP");
+            TDatabase Database = TContextDatabases.GetDatabase("DBERP");
             SqlBuilder sBuff = new SqlBuilder(Database);
             sBuff.Clear();
             // The VAT rate comes from the material row named by the BJCLID page parameter. If
@@ -181,7 +181,7 @@ namespace BraraRia.CableSalesQuote
 
 
             string vBJCLID = PageParam.GetRTrimString("BJCLID");
-            TDatabase Database = (TDatabase)TContextDatabases.GetDatabase("DBERP");
+            TDatabase Database = TContextDatabases.GetDatabase("DBERP");
             SqlBuilder sBuff = new SqlBuilder(Database);
 
 
@@ -314,7 +314,7 @@ namespace BraraRia.CableSalesQuote
             CloseWindow();
         }
         public string getMAXDH(){
-            TDatabase Database = (TDatabase)TContextDatabases.GetDatabase("DBERP");      
+            TDatabase Database = TContextDatabases.GetDatabase("DBERP");      
             SqlBuilder sBuff = new SqlBuilder(Database);
             
             sBuff.Clear();
