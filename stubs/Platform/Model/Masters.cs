@@ -304,7 +304,7 @@ namespace BraraRia.N_MODEL.Page
         protected override void OnInit(EventArgs e)
         {
             base.OnInit(e);
-            System.Web.UI.Control left = FindControl("pnlLeft") ?? (System.Web.UI.Control)FindControl("form1") ?? this;
+            System.Web.UI.Control left = FindControl("pnlLeft") ?? FindControl("form1") ?? this;
             left.Controls.Add(_tree);
         }
     }

@@ -191,7 +191,7 @@ namespace BraraRia.N_MODEL.Page
         /// <summary>The question the delete button asks before it deletes.</summary>
         public void ConfirmDelete(string question)
         {
-            MasterBase m = CurMaster ?? Master as MasterBase;
+            MasterBase m = CurMaster ?? Master;
             if (m != null)
                 m.StandardDeleteButton.OnClientClick = "if(!confirm('" + HttpUtility.JavaScriptStringEncode(question ?? "") + "'))return false;";
         }
@@ -640,7 +640,7 @@ namespace BraraRia.N_MODEL.Page
         protected override void OnInit(EventArgs e)
         {
             base.OnInit(e);
-            MasterBase m = Master as MasterBase;
+            MasterBase m = Master;
             if (m != null && (Overrides("ReportDataSetAdd", typeof(PageBase)) || Overrides("ReportRecordSetAdd", typeof(PageBase))))
                 m.EnablePrintBtn = true;
             if (m != null && Overrides("BeforeAttach", typeof(PageBase))) m.EnableAttachBtn = true;
@@ -655,7 +655,7 @@ namespace BraraRia.N_MODEL.Page
         /// setting UMID, CurMaster and their entities.</summary>
         public virtual void InitPage()
         {
-            if (CurMaster == null) CurMaster = Master as MasterBase;
+            if (CurMaster == null) CurMaster = Master;
             if (_curWorkFlow == null) _curWorkFlow = _CurWorkFlow ?? new TWorkflow(tSession, null) { UMID = UMID };
             if (_CurWorkFlow == null) _CurWorkFlow = _curWorkFlow;
             string registered = RegisteredWorkflow(PageFile);
