@@ -163,13 +163,13 @@ namespace BraraRia.CableSalesQuote
                 SQLCommand.Add("update XLXSBJD set XLXSBJD_WPID=:pWPID, XLXSBJD_WFAWAITER=:pWFAWAITER, XLXSBJD_WFHANDLER=:pWFHANDLER, ");
                 SQLCommand.Add("XLXSBJD_WFINST=:pWFINST,XLXSBJD_WFID=:pWFID,XLXSBJD_ACTNAME=:pACTNAME ");
                 SQLCommand.Add("where XLXSBJD_BJDID = :pNBJDID ");
-                SQLCommand.ParamByName("pWPID").Value = Convert.ToString(AcaWF.WPID);
-                SQLCommand.ParamByName("pWFAWAITER").Value = Convert.ToString(AcaWF.Awaiter);
-                SQLCommand.ParamByName("pWFHANDLER").Value = Convert.ToString(AcaWF.Handler);
+                SQLCommand.ParamByName("pWPID").Value = AcaWF.WPID;
+                SQLCommand.ParamByName("pWFAWAITER").Value = AcaWF.Awaiter;
+                SQLCommand.ParamByName("pWFHANDLER").Value = AcaWF.Handler;
                 SQLCommand.ParamByName("pWFINST").Value = Convert.ToString(AcaWF.WFInst);
-                SQLCommand.ParamByName("pWFID").Value = Convert.ToString(AcaWF.WFID);
+                SQLCommand.ParamByName("pWFID").Value = AcaWF.WFID;
                 // Records the name of the workflow-new action as the current action of the copy.
-                SQLCommand.ParamByName("pACTNAME").Value = Convert.ToString(AcaWF.GetWFActionName(TWFAction.waWFN));
+                SQLCommand.ParamByName("pACTNAME").Value = AcaWF.GetWFActionName(TWFAction.waWFN);
                 SQLCommand.ParamByName("pNBJDID").Value = ReturnStr;
                 DB.ExecSQL(SQLCommand);
 

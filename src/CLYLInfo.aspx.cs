@@ -375,7 +375,7 @@ namespace BraraRia.CableSalesQuote
             // Any other value accepts both.
             if (txtXLGGID.Text.Trim().Contains("*")==true)
             {
-                if (GetOption(Convert.ToInt32(UMID), "XLJGU007").Equals("A"))
+                if (GetOption(UMID, "XLJGU007").Equals("A"))
                 {
                     string msgbodyBZAction = txtXLGGID.Text.Trim().Replace("*", "×");
                     ShowMessage("规格【" + txtXLGGID.Text.Trim() + "】格式有误，应为【" + msgbodyBZAction + "】！");
@@ -385,7 +385,7 @@ namespace BraraRia.CableSalesQuote
 
             if (txtXLGGID.Text.Trim().Contains("×") == true)
             {
-                if (GetOption(Convert.ToInt32(UMID), "XLJGU007").Equals("B"))
+                if (GetOption(UMID, "XLJGU007").Equals("B"))
                 {
                     string msgbodyBZAction = txtXLGGID.Text.Trim().Replace("×", "*");
                     ShowMessage("规格【" + txtXLGGID.Text.Trim() + "】格式有误，应为【" + msgbodyBZAction + "】！");

@@ -123,7 +123,7 @@ namespace BraraRia.CableSalesQuote
         private string getURL(int FUMID, string FWFID, string FWFINST)
         {
             TPageParams PageParams = new TPageParams();
-            PageParams.UrlPath = this.getURL(Convert.ToInt32(FUMID), FWFID.Trim());
+            PageParams.UrlPath = this.getURL(FUMID, FWFID.Trim());
             PageParams.CallAction = TPageCallAction.ByWorkFlowTask;
 
             PageParams.AddString("WFID", FWFID.Trim());
@@ -135,7 +135,7 @@ namespace BraraRia.CableSalesQuote
                 PageParams.AddString("FUNCID", FUMID.ToString());
             }
 
-            string Url = Utils.GetEncodedUrl(Convert.ToInt32(FUMID), PageParams);
+            string Url = Utils.GetEncodedUrl(FUMID, PageParams);
             return Url;
         }
 

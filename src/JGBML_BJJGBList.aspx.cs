@@ -133,9 +133,9 @@ namespace BraraRia.CableSalesQuote
                     string strJGCIDS = dataSet.Tables[0].Rows[0]["XLXSJGB_JGCIDS"].ToString().Trim();//基价价格表
                     string strAddIDS = "";//加入的
                     string strCancelMessage = "";//取消加入问询
-                    if (Convert.ToString("," + strJGCIDS + ",").Contains("," + strJGCID + ","))
+                    if (("," + strJGCIDS + ",").Contains("," + strJGCID + ","))
                     {
-                        strAddIDS = Convert.ToString("," + strJGCIDS + ",").Replace("," + strJGCID + ",", ",");
+                        strAddIDS = ("," + strJGCIDS + ",").Replace("," + strJGCID + ",", ",");
                         strAddIDS = strAddIDS.TrimStart(',').TrimEnd(',');//记录替换后反向去除前后逗号
                     }
                     else

@@ -253,7 +253,7 @@ namespace BraraRia.CableSalesQuote
 
         private void InsData(TDatabase dberp, SqlBuilder SQL, int i, string sJGCZBID, string sJGCZBBBID, DataSet dsQry, Dictionary<string, string> dic)
         {
-            if (!Convert.ToString(sJGCZBID).Trim().Equals(""))
+            if (!sJGCZBID.Trim().Equals(""))
             {
                 SQL.Clear();
                 SQL.Add(" select XLJGCZBLM_JGCZBID,XLJGCZBLM_JGCZBBBID,XLJGCZBLM_BJCLID,XLJGCZBLM_HLMLX,XLJGCZBLM_CLQDL from XLJGCZBLM  ");

@@ -483,7 +483,7 @@ namespace BraraRia.CableSalesQuote
                             sql.ParamByName("pDYDJIDS" + paramNo).Value = VoltageLevelDropDown.SelectedValue.Trim().Equals("") ? " " : VoltageLevelDropDown.SelectedValue.Trim();
                             sql.ParamByName("pBJCLID" + paramNo).Value = LossGrid.GetValueByFieldName("XLXSBJCL_BJCLID", grow);
                             sql.ParamByName("pWHR" + paramNo).Value = CurSession.UserName;
-                            sql.ParamByName("pWHRID" + paramNo).Value = Convert.ToString(CurSession.UserId);
+                            sql.ParamByName("pWHRID" + paramNo).Value = CurSession.UserId;
                             paramNo++;
                         }
                     }

@@ -335,7 +335,7 @@ namespace BraraRia.CableSalesQuote
                 // The feedback button shows when the current step is a whole item in the step list
                 // returned for "0030", or when sWPID is "ZZZZ".
                 String sBJFK = TWorkflow_Utils.WFGetYHSWID(this.WorkFlowId, "0030");
-                if (Convert.ToString("," + sBJFK + ",").Contains("," + sWPID + ",") || sWPID.Equals("ZZZZ")) {
+                if (("," + sBJFK + ",").Contains("," + sWPID + ",") || sWPID.Equals("ZZZZ")) {
                     btnBJFK.Visible = true;
                 } else {
                     btnBJFK.Visible = false;

@@ -131,7 +131,7 @@ namespace BraraRia.CableSalesQuote
                   string WPID = _curWorkFlow.GetWPID(WorkFlowId, WorkFlowInst); 
                   // The feedback button shows at the steps configured under "0030" and at the end
                   // step "ZZZZ". Commas are added on both sides so only whole step ids match.
-                  if ((Convert.ToString("," + WPIDList + ",").Contains("," + WPID + ","))
+                  if ((("," + WPIDList + ",").Contains("," + WPID + ","))
                       || (WPID.Equals("ZZZZ")))
                   {
                       btnBJFK.Visible = true;
