@@ -379,7 +379,7 @@ namespace BraraRia.CableSalesQuote
             // The hidden fields come from the client. When a mode has been set, the calculation is
             // run again from the stored row and the current entry before saving. BDBZ is cleared
             // first, so that only a successful recalculation sets it again.
-            if (!this.txtBDBZ.Value.ToString().Trim().Equals(""))
+            if (!this.txtBDBZ.Value.Trim().Equals(""))
             {
                 //依据调整值和数据库中的明细重新计算各项数值
                 this.txtBDBZ.Value = "";
@@ -387,7 +387,7 @@ namespace BraraRia.CableSalesQuote
             }
             // BDBZ is still empty if nothing was edited or the quantity was 0. In that case
             // nothing is written and the dialog just refreshes its owner and closes.
-            if (!this.txtBDBZ.Value.ToString().Trim().Equals(""))
+            if (!this.txtBDBZ.Value.Trim().Equals(""))
             {
                 try
                 {

@@ -112,7 +112,7 @@ namespace BraraRia.CableSalesQuote
             {
                 // Assumes every grid column is a BoundField. A column of any other type would make
                 // this cast throw.
-                string DataField = ((BoundField)this.ContentGrid.Columns[i]).DataField.ToString().Trim();
+                string DataField = ((BoundField)this.ContentGrid.Columns[i]).DataField.Trim();
                 string HeaderText = this.ContentGrid.Columns[i].HeaderText;
                 AddUserReportField("BJCPBZGX", DataField, HeaderText, "S");
             }

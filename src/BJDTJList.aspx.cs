@@ -2419,7 +2419,7 @@ namespace BraraRia.CableSalesQuote
             for (int i = 0; i < this.grdContentGrid.Columns.Count; i++)
             {
                 if (!this.grdContentGrid.Columns[i].Visible) continue;
-                string field = ((BoundField) this.grdContentGrid.Columns[i]).DataField.ToString().Trim();
+                string field = ((BoundField) this.grdContentGrid.Columns[i]).DataField.Trim();
                 string header = this.grdContentGrid.Columns[i].HeaderText;
                 base.AddUserReportField("CX_BJDTJ", field, header, "S");
             }

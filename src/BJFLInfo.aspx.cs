@@ -267,7 +267,7 @@ namespace BraraRia.CableSalesQuote
         protected override bool DataLogicValid()
         {
             string strSQL = "";
-            if (txtBJFLMC.Text.ToString().Trim().Equals(""))
+            if (txtBJFLMC.Text.Trim().Equals(""))
             {
                 ShowMessage("报价分类名称不能为空！");
                 return false;
@@ -305,13 +305,13 @@ namespace BraraRia.CableSalesQuote
             // unchanged code against the table would always find the record itself.
             if (this.ControlState == TControlState.Update)
             {
-                if (!this.txtOLDBJFLID.Value.ToString().Trim().Equals(this.txtBJFLID.Text.ToString().Trim()))
+                if (!this.txtOLDBJFLID.Value.Trim().Equals(this.txtBJFLID.Text.Trim()))
                 {
                     strSQL = string.Format("select XLXSBJFL_BJFLID from XLXSBJFL where XLXSBJFL_BJFLID = '{0}'"
-                            , this.txtBJFLID.Text.ToString().Trim().Replace("'", "''"));
+                            , this.txtBJFLID.Text.Trim().Replace("'", "''"));
                     if (CMISproDataBase.ExistsRecord("DBERP", strSQL))
                     {
-                        ShowMessage(string.Format("报价分类号'{0}'在线缆销售报价分类中已经存在，请重新输入编码！", this.txtBJFLID.Text.ToString().Trim()));
+                        ShowMessage(string.Format("报价分类号'{0}'在线缆销售报价分类中已经存在，请重新输入编码！", this.txtBJFLID.Text.Trim()));
                         return false;
                     }
                     // "--------" is reserved for the built-in demo category, so no other record
@@ -329,10 +329,10 @@ namespace BraraRia.CableSalesQuote
             if (this.ControlState == TControlState.Insert || this.ControlState == TControlState.Copy)
             {
                 strSQL = string.Format("select 1 from XLXSBJFL where XLXSBJFL_BJFLID = '{0}'"
-                        , this.txtBJFLID.Text.ToString().Replace("'", "''"));
+                        , this.txtBJFLID.Text.Replace("'", "''"));
                 if (CMISproDataBase.ExistsRecord("DBERP", strSQL))
                 {
-                    ShowMessage(string.Format("报价分类号'{0}'在线缆销售报价分类中已经存在，请重新输入编码！", this.txtBJFLID.Text.ToString().Trim()));
+                    ShowMessage(string.Format("报价分类号'{0}'在线缆销售报价分类中已经存在，请重新输入编码！", this.txtBJFLID.Text.Trim()));
                     return false;
                 }
                 if (this.txtBJFLID.Text.Trim().Equals("--------"))
@@ -1025,7 +1025,7 @@ namespace BraraRia.CableSalesQuote
         }
         protected void btnAJSYCLM_Click(object sender, EventArgs e)
         {
-            string strBJFLID = this.txtBJFLID.Text.ToString().Trim();
+            string strBJFLID = this.txtBJFLID.Text.Trim();
 
             TPageParams m_PageParams = new TPageParams();
             m_PageParams.UrlPath = "BJFLJSLM.aspx";
@@ -1323,7 +1323,7 @@ namespace BraraRia.CableSalesQuote
 
         protected void btnTJYZ_Click(object sender, EventArgs e)
         {
-            string strBJFLID = this.txtBJFLID.Text.ToString().Trim();
+            string strBJFLID = this.txtBJFLID.Text.Trim();
             TPageParams m_PageParams = new TPageParams();
             m_PageParams.UrlPath = "BJFL_TJYZList.aspx";
             m_PageParams.AddString("BJFLID", strBJFLID);

@@ -560,7 +560,7 @@ namespace BraraRia.CableSalesQuote
                             sPJPPQK += getPJCZ(sPJCZ) + "[" + sPJWJ.Trim() + "*" + sPJNJ.Trim() + "*" + sPJKD.Trim() + "]*" + sDS.Trim();
                         }
                         else
-                            sPJPPQK += "[]*" + sDS.ToString().Trim();
+                            sPJPPQK += "[]*" + sDS.Trim();
 
                         if (sPJHS.Equals("N"))
                         {

@@ -276,7 +276,7 @@ namespace BraraRia.CableSalesQuote
                 SqlBuilder tsql = new SqlBuilder(db);
                 tsql.Clear();
                 tsql.Add(" select XLXSBJCL_JGYBJCLID from XLXSBJCL where XLXSBJCL_BJCLID = :pBJCLID and isnull(XLXSBJCL_JGYBJCLID,' ') <> ' ' ");
-                tsql.ParamByName("pBJCLID").Value = txtBJCLID.Text.ToString().Trim();
+                tsql.ParamByName("pBJCLID").Value = txtBJCLID.Text.Trim();
                 DataSet dsTemp = db.OpenDataSet(tsql);
                 if (dsTemp.Tables[0].Rows.Count > 0)
                 {
@@ -340,7 +340,7 @@ namespace BraraRia.CableSalesQuote
                     SqlBuilder tsql = new SqlBuilder(db);
                     tsql.Clear();
                     tsql.Add(" select XLXSBJCL_JGYBJCLID,XLXSBJCL_BJCLID,XLXSBJCL_BJCLMC from XLXSBJCL where (XLXSBJCL_BJCLID = :pBJCLID or XLXSBJCL_JGYBJCLID = :pBJCLID) order by XLXSBJCL_JGYBJCLID ");
-                    tsql.ParamByName("pBJCLID").Value = txtBJCLID.Text.ToString().Trim();
+                    tsql.ParamByName("pBJCLID").Value = txtBJCLID.Text.Trim();
                     DataSet dsTemp = db.OpenDataSet(tsql);
                     if (dsTemp.Tables[0].Rows.Count > 0)
                     {
@@ -865,7 +865,7 @@ namespace BraraRia.CableSalesQuote
                 SqlBuilder tsql = new SqlBuilder(db);
                 tsql.Clear();
                 tsql.Add(" select XLXSBJCL_JGYBJCLID,XLXSBJCL_BJCLID from XLXSBJCL where XLXSBJCL_BJCLID = :pBJCLID ");
-                tsql.ParamByName("pBJCLID").Value = txtBJCLID.Text.ToString().Trim();
+                tsql.ParamByName("pBJCLID").Value = txtBJCLID.Text.Trim();
 
                 DataSet dsTemp = db.OpenDataSet(tsql);
                 if (dsTemp.Tables[0].Rows.Count > 0)
@@ -939,7 +939,7 @@ namespace BraraRia.CableSalesQuote
             SqlBuilder tsql = new SqlBuilder(db);
             tsql.Clear();
             tsql.Add(" select XLXSBJCL_JGYBJCLID,XLXSBJCL_BJCLID from XLXSBJCL where XLXSBJCL_BJCLID = :pBJCLID ");
-            tsql.ParamByName("pBJCLID").Value = txtBJCLID.Text.ToString().Trim();
+            tsql.ParamByName("pBJCLID").Value = txtBJCLID.Text.Trim();
 
             DataSet dsTemp = db.OpenDataSet(tsql);
             if (dsTemp.Tables[0].Rows.Count > 0)

@@ -635,7 +635,7 @@ namespace BraraRia.CableSalesQuote
             this._AttDoc.WorkTableName = "XLXSBJYLZD";
             // The attachment count is written back to this request's row, with quotes doubled in
             // the number.
-            this._AttDoc.UpdCondition = string.Format("XLXSBJYLZD_SQDH='{0}'", SqlText(this.txtSQDH.Text.ToString().Trim()));
+            this._AttDoc.UpdCondition = string.Format("XLXSBJYLZD_SQDH='{0}'", SqlText(this.txtSQDH.Text.Trim()));
             this._AttDoc.FJSFieldName = "XLXSBJYLZD_FJS";
             this._AttDoc.FJSComponentName = this.txtFJS.ClientID;
             base.BeforeAttach();

@@ -280,7 +280,7 @@ namespace BraraRia.CableSalesQuote
                     }
                     for (int i = 0; i < list.Count; i++)
                     {
-                        Value = Value + list[i].ToString().Trim() + ",";
+                        Value = Value + list[i].Trim() + ",";
                     }
                     // Value may already hold text from the base handler, so the joined list is
                     // appended and stray outer commas trimmed.

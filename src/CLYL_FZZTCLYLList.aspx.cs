@@ -497,7 +497,7 @@ namespace BraraRia.CableSalesQuote
             if (e.EventFieldName.Contains("CLWL"))
             {
                 string sEvFN = e.EventFieldName;
-                string sF = sEvFN.Split('_')[0].ToString().Trim();
+                string sF = sEvFN.Split('_')[0].Trim();
                 int n = CMISproConvert.StrToInt(sF.Substring(1));
                 string sBJCLID = dsCLYLLM.Tables[0].Rows[n]["XLJGCZBLM_BJCLID"].ToString().Trim();
                 TDatabase Databases = TContextDatabases.GetDatabase("DBERP");

@@ -285,7 +285,7 @@ namespace BraraRia.CableSalesQuote
                     }
                     else
                     {
-                        sName = sTmp[1].ToString().TrimEnd(new char[] { '>' });
+                        sName = sTmp[1].TrimEnd(new char[] { '>' });
                     }
                     if (!sRtn.Equals(""))
                         sRtn += ",";

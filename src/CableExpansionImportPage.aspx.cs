@@ -99,7 +99,7 @@ namespace BraraRia.CableSalesQuote
                     InsertDRJL(dberp, SQL, ds, sJDfields, ref DRXXMessage, hasZHJD, JSFSIndex);
                     dberp.CommitTrans();
 
-                    if (!DRXXMessage.ToString().Trim().Equals(""))
+                    if (!DRXXMessage.Trim().Equals(""))
                     {
                         this.ShowMessage("导入完成！" + "\r\n" + "存在如下数据未成功导入：" + "\r\n" + DRXXMessage.ToString());
                     }

@@ -282,8 +282,8 @@ namespace BraraRia.CableSalesQuote
             {
                 OLDXXJG = " ";
             }
-            string OLDZXJMSX = txtOLD_ZXJMSX.Value.ToString().Trim();
-            string OLDZXJMXX = txtOLD_ZXJMXX.Value.ToString().Trim();
+            string OLDZXJMSX = txtOLD_ZXJMSX.Value.Trim();
+            string OLDZXJMXX = txtOLD_ZXJMXX.Value.Trim();
 
             if (KCHDYDJ.Trim().Equals("") || KCHDYDJ.Trim().Equals(KCDYDJ))
             {

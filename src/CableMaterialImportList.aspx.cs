@@ -166,7 +166,7 @@ namespace BraraRia.CableSalesQuote
             {
                 string sTimeSpan = tSession.UserId + "|" + DateTime.Now.ToString().Trim();
                 string js = "";
-                js = "document.getElementById('" + txtTimeSpan.ClientID.ToString().Trim() + "').value = '" + sTimeSpan + "';";
+                js = "document.getElementById('" + txtTimeSpan.ClientID.Trim() + "').value = '" + sTimeSpan + "';";
                 AjaxRunScript(this, "setTreePic", js);
 
                 OpenBB(PageParam.GetRTrimString("BJDID"), sTimeSpan);

@@ -120,7 +120,7 @@ namespace BraraRia.CableSalesQuote
                 string yinzi = grdContentGrid.DataKeys[e.Row.RowIndex]["XLXSTZYZ_YZID"].ToString().Trim();
                 // Cell 4 is read here, before it is rewritten below. The link arguments must use
                 // the original factor name and not the text with dates appended.
-                string yinzimingcheng = e.Row.Cells[4].Text.ToString().Trim();
+                string yinzimingcheng = e.Row.Cells[4].Text.Trim();
                 string bZclqdtx = grdContentGrid.DataKeys[e.Row.RowIndex]["CLQDTX"].ToString().Trim();
 
                 string yxqs = grdContentGrid.DataKeys[e.Row.RowIndex]["XLXSJGB_YXQS"].ToString().Trim();
@@ -148,12 +148,12 @@ namespace BraraRia.CableSalesQuote
                     // price-table id would make Format throw. Flagged factors are shown in orange
                     // and the others in blue. Both links call CellClick with the name, type,
                     // factor id and flag, in that order.
-                    e.Row.Cells[gI].Text = "<A href='#' style=\"color:#ffbd09;\" onclick=\"CellClick('{0}','{1}','{2}','{3}') \"><U>" + e.Row.Cells[gI].Text.ToString().Trim() + "</U></A>";
+                    e.Row.Cells[gI].Text = "<A href='#' style=\"color:#ffbd09;\" onclick=\"CellClick('{0}','{1}','{2}','{3}') \"><U>" + e.Row.Cells[gI].Text.Trim() + "</U></A>";
                     e.Row.Cells[gI].Text = string.Format(e.Row.Cells[gI].Text, JsArg(HttpUtility.HtmlDecode(yinzimingcheng)), JsArg(biaoshi), JsArg(yinzi), JsArg(bZclqdtx));
                 }
                 else
                 {
-                    e.Row.Cells[gI].Text = "<A href='#' style=\"color:blue;\" onclick=\"CellClick('{0}','{1}','{2}','{3}') \"><U>" + e.Row.Cells[gI].Text.ToString().Trim() + "</U></A>";
+                    e.Row.Cells[gI].Text = "<A href='#' style=\"color:blue;\" onclick=\"CellClick('{0}','{1}','{2}','{3}') \"><U>" + e.Row.Cells[gI].Text.Trim() + "</U></A>";
                     e.Row.Cells[gI].Text = string.Format(e.Row.Cells[gI].Text, JsArg(HttpUtility.HtmlDecode(yinzimingcheng)), JsArg(biaoshi), JsArg(yinzi), JsArg(bZclqdtx));
                 }
 

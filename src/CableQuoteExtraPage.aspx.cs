@@ -95,15 +95,15 @@ namespace BraraRia.CableSalesQuote
             base.LoadRecord();
             if (cbxSJLX.SelectedValue.Trim().Equals("A"))
             {
-                txtSZXQSZ.Text = txtQSZ_hid.Value.ToString().Trim();
+                txtSZXQSZ.Text = txtQSZ_hid.Value.Trim();
             }
             else if (cbxSJLX.SelectedValue.Trim().Equals("B") || cbxSJLX.SelectedValue.Trim().Equals("D"))
             {
-                txtZFXQSZ.Text = txtQSZ_hid.Value.ToString().Trim();
+                txtZFXQSZ.Text = txtQSZ_hid.Value.Trim();
             }
             else
             {
-                datRQXQSZ.Text = txtQSZ_hid.Value.ToString().Trim();
+                datRQXQSZ.Text = txtQSZ_hid.Value.Trim();
             }
 
         }

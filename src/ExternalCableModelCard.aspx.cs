@@ -159,7 +159,7 @@ namespace BraraRia.CableSalesQuote
             {
                 // When editing, the duplicate check runs only if the external code changed,
                 // otherwise the record would match itself.
-                if (!((TextBox)OldExternalModelBox).Text.ToString().Trim().Equals(((TextBox)ExternalModelBox).Text.ToString().Trim()))
+                if (!((TextBox)OldExternalModelBox).Text.Trim().Equals(((TextBox)ExternalModelBox).Text.Trim()))
                 {
                     strSql = string.Format("select 1 from XLWBBJDXHDZB where XLWBBJDXHDZB_WBXLXHID = '{0}' ", ((TextBox)ExternalModelBox).Text.Trim().Replace("'", "''"));
                     if (CMISproDataBase.ExistsRecord("DBERP", strSql))
@@ -211,7 +211,7 @@ namespace BraraRia.CableSalesQuote
         protected override bool Master_AfterSaveAction(object sender, EventArgs e)
         {
 
-            ((TextBox)OldExternalModelBox).Text = ((TextBox)ExternalModelBox).Text.ToString().Trim();
+            ((TextBox)OldExternalModelBox).Text = ((TextBox)ExternalModelBox).Text.Trim();
             ((TextBox)OldSystemModelBox).Text = ((TextBox)SystemModelBox).Text.Trim();
 
 

@@ -653,7 +653,7 @@ namespace BraraRia.CableSalesQuote
                         sValue = sValue + GetPackTypeName(sPJCZ)
                             + "[" + sPJWJ.Trim() + "*" + sPJNJ.Trim() + "*" + sPJKD.Trim() + "]*" + sDS_Tmp.Trim();
                     else
-                        sValue += "[]*" + sDS_Tmp.ToString().Trim();
+                        sValue += "[]*" + sDS_Tmp.Trim();
                 }
             }
 

@@ -520,7 +520,7 @@ namespace BraraRia.CableSalesQuote
                 sql.Add("   from XLXSWLHQ");
                 sql.Add("   where XLXSWLHQ_WLID =:pXLXSWLHQ_WLID and  XLXSWLHQ_JGBID =' ' ");
                 sql.Add("    order by XLXSWLHQ_YXQS desc");
-                sql.ParamByName("pXLXSWLHQ_WLID").Value = txtWLID.Text.ToString().Trim();
+                sql.ParamByName("pXLXSWLHQ_WLID").Value = txtWLID.Text.Trim();
                 DataSet HQ_Data = Db.OpenDataSet(sql);
 
                 // This query never returns rows. The grid is filled directly from HQ_Data instead.

@@ -211,12 +211,12 @@ namespace BraraRia.CableSalesQuote
                             }
                             else
                             {
-                                str36Arr = int10Convert36(int36Convert10(str36START) - 1).ToString().PadLeft(2, '0');
+                                str36Arr = int10Convert36(int36Convert10(str36START) - 1).PadLeft(2, '0');
                             }
                         }
                         else
                         {
-                            str36Arr = int10Convert36(int36Convert10(str36START) - 1).ToString().PadLeft(2, '0');
+                            str36Arr = int10Convert36(int36Convert10(str36START) - 1).PadLeft(2, '0');
                         }
                         str36START = str36Arr;
 
@@ -261,7 +261,7 @@ namespace BraraRia.CableSalesQuote
                     {
                         // Backward codes count upward from the last segment in base 36, e.g. "0Z"
                         // becomes "10". PadLeft keeps them at least two characters.
-                        str36END = int10Convert36(int36Convert10(str36END) + 1).ToString().PadLeft(2, '0');
+                        str36END = int10Convert36(int36Convert10(str36END) + 1).PadLeft(2, '0');
                         str36Arr = str36END;
 
                         #region 插入分区信息
@@ -405,7 +405,7 @@ namespace BraraRia.CableSalesQuote
                                             GroupArr[i1] = new string[tmpClhqdh.Count];
                                             for (int i2 = 0; i2 < tmpClhqdh.Count; i2++)
                                             {
-                                                GroupArr[i1][i2] = tmpClhqdh[i2].ToString().Trim();
+                                                GroupArr[i1][i2] = tmpClhqdh[i2].Trim();
                                             }
                                         }
                                         else
@@ -685,7 +685,7 @@ namespace BraraRia.CableSalesQuote
                     // Material IDs and codes are paired by position. Element i of the combination
                     // belongs to lstBJCL[i] because both come from the same split of BJCLIDS.
                     SQL.ParamByName("XLXSJGBPZCLHQFD_BJCLID").Value = lstBJCL[i];
-                    SQL.ParamByName("XLXSJGBPZCLHQFD_CLHQDH").Value = strArr[i].ToString().Trim();
+                    SQL.ParamByName("XLXSJGBPZCLHQFD_CLHQDH").Value = strArr[i].Trim();
                     dberp.ExecSQL(SQL);
                 }
                 #endregion

@@ -387,7 +387,7 @@ namespace BraraRia.CableSalesQuote
                     }
                     for (int i = 0; i < UsersList.Count; i++)
                     {
-                        Value += UsersList[i].ToString().Trim() + ",";
+                        Value += UsersList[i].Trim() + ",";
                     }
                     // Strips stray commas at both ends, including a leading one if Value already
                     // held text.

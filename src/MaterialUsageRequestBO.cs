@@ -481,7 +481,7 @@ namespace BraraRia.CableSalesQuote
                     //获取工序环节办理人集合
                     for (int i = 0; i < zdr.Count; i++)
                     {
-                        Value += zdr[i].ToString().Trim() + ",";
+                        Value += zdr[i].Trim() + ",";
                     }
                     // The ids are joined with commas and no outer commas. For example, "001,002".
                     // Without lines, the value is empty.

@@ -119,7 +119,7 @@ namespace BraraRia.CableSalesQuote
             for (int i = 0; i < ContentGrid.Columns.Count; i++)
             {
                 // Every column is cast to BoundField. AddColumn only ever creates BoundFields.
-                string strField = ((BoundField)ContentGrid.Columns[i]).DataField.ToString().Trim();
+                string strField = ((BoundField)ContentGrid.Columns[i]).DataField.Trim();
                 string strName = ContentGrid.Columns[i].HeaderText;
                 AddUserReportField("CX_XLXSBJDMX_CLZL", strField, strName, "S");
             }

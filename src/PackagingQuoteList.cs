@@ -101,7 +101,7 @@ namespace BraraRia.CableSalesQuote
             {
                 // Every grid column must be a BoundField, or this cast throws. Each column is
                 // exported as a string field ("S") under its header text.
-                string fd = ((BoundField)ContentGrid.Columns[i]).DataField.ToString().Trim();
+                string fd = ((BoundField)ContentGrid.Columns[i]).DataField.Trim();
                 string title = ContentGrid.Columns[i].HeaderText;
                 AddUserReportField("BJCPBFSBZCD", fd, title, "S");
             }

@@ -1866,7 +1866,7 @@ DateTime.Now.ToString(),"");
                 // sMinYZZ is sent only when the edited factor was clamped, so the client can show
                 // the value actually applied.
                 if (!sTZYZID.Equals(""))
-                    s_bjd = s_bjd + "sMinYZZ =" + sTJYSSFL.ToString().Trim() + ";";
+                    s_bjd = s_bjd + "sMinYZZ =" + sTJYSSFL.Trim() + ";";
 
                 sResult = s_bjd;
             }

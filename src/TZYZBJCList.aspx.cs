@@ -202,10 +202,10 @@ namespace BraraRia.CableSalesQuote
                         int rdtygtindex = grdContentGrid.Columns.IndexOf(grdContentGrid.FindColumnByFieldName(string.Format("RDTTZYZ_{0}", dsTJYSC.Tables[0].Rows[i][0].ToString().Trim())));
                         int pbygtindex = grdContentGrid.Columns.IndexOf(grdContentGrid.FindColumnByFieldName(string.Format("PBTZYZ_{0}", dsTJYSC.Tables[0].Rows[i][0].ToString().Trim())));
                         int nhygtindex = grdContentGrid.Columns.IndexOf(grdContentGrid.FindColumnByFieldName(string.Format("NHTZYZ_{0}", dsTJYSC.Tables[0].Rows[i][0].ToString().Trim())));
-                        e.Row.Cells[cpmlygtindex].Text = "<A href='#' style=\"color:red;\" onclick=\"CellClick('" + jgbid + "','" + cpmlid + "','" + zxjmsx + "','" + zxjmxx + "') \"><U>" + XLBJDUtils.strPadRight(e.Row.Cells[cpmlygtindex].Text.ToString().Trim(), ngt) + "</U></A>";
-                        e.Row.Cells[rdtygtindex].Text = "<A href='#' style=\"color:red;\" onclick=\"CellClick('" + jgbid + "','" + cpmlid + "','" + zxjmsx + "','" + zxjmxx + "') \"><U>" + XLBJDUtils.strPadRight(e.Row.Cells[rdtygtindex].Text.ToString().Trim(), ngt) + "</U></A>";
-                        e.Row.Cells[pbygtindex].Text = "<A href='#' style=\"color:red;\" onclick=\"CellClick('" + jgbid + "','" + cpmlid + "','" + zxjmsx + "','" + zxjmxx + "') \"><U>" + XLBJDUtils.strPadRight(e.Row.Cells[pbygtindex].Text.ToString().Trim(), ngt) + "</U></A>";
-                        e.Row.Cells[nhygtindex].Text = "<A href='#' style=\"color:red;\" onclick=\"CellClick('" + jgbid + "','" + cpmlid + "','" + zxjmsx + "','" + zxjmxx + "') \"><U>" + XLBJDUtils.strPadRight(e.Row.Cells[nhygtindex].Text.ToString().Trim(), ngt) + "</U></A>";
+                        e.Row.Cells[cpmlygtindex].Text = "<A href='#' style=\"color:red;\" onclick=\"CellClick('" + jgbid + "','" + cpmlid + "','" + zxjmsx + "','" + zxjmxx + "') \"><U>" + XLBJDUtils.strPadRight(e.Row.Cells[cpmlygtindex].Text.Trim(), ngt) + "</U></A>";
+                        e.Row.Cells[rdtygtindex].Text = "<A href='#' style=\"color:red;\" onclick=\"CellClick('" + jgbid + "','" + cpmlid + "','" + zxjmsx + "','" + zxjmxx + "') \"><U>" + XLBJDUtils.strPadRight(e.Row.Cells[rdtygtindex].Text.Trim(), ngt) + "</U></A>";
+                        e.Row.Cells[pbygtindex].Text = "<A href='#' style=\"color:red;\" onclick=\"CellClick('" + jgbid + "','" + cpmlid + "','" + zxjmsx + "','" + zxjmxx + "') \"><U>" + XLBJDUtils.strPadRight(e.Row.Cells[pbygtindex].Text.Trim(), ngt) + "</U></A>";
+                        e.Row.Cells[nhygtindex].Text = "<A href='#' style=\"color:red;\" onclick=\"CellClick('" + jgbid + "','" + cpmlid + "','" + zxjmsx + "','" + zxjmxx + "') \"><U>" + XLBJDUtils.strPadRight(e.Row.Cells[nhygtindex].Text.Trim(), ngt) + "</U></A>";
 
                     }
                 }

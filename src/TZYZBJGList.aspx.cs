@@ -394,7 +394,7 @@ namespace BraraRia.CableSalesQuote
                     DecimalCount = 2;      //小数位
                 }
 
-                AddColumn("TZYZ_" + dsTJYS.Tables[0].Rows[i]["XLXSTZYZ_YZID"].ToString().Trim(), dsTJYS.Tables[0].Rows[i]["XLXSTZYZ_YZMC"].ToString().Trim() + (sUnit.Replace("(X)", "").ToString()), DecimalCount, 80);
+                AddColumn("TZYZ_" + dsTJYS.Tables[0].Rows[i]["XLXSTZYZ_YZID"].ToString().Trim(), dsTJYS.Tables[0].Rows[i]["XLXSTZYZ_YZMC"].ToString().Trim() + (sUnit.Replace("(X)", "")), DecimalCount, 80);
 
                 txtTJYZList.Value = txtTJYZList.Value + dsTJYS.Tables[0].Rows[i]["XLXSTZYZ_YZID"].ToString().Trim() + "|" + dsTJYS.Tables[0].Rows[i]["XLXSTZYZ_YZMC"].ToString().Trim() + sUnit + ",";
             }

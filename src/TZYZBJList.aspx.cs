@@ -155,7 +155,7 @@ namespace BraraRia.CableSalesQuote
                 string sTJYZID = grdContentGrid.DataKeys[e.Row.RowIndex]["XLXSTZYZ_YZID"].ToString().Trim();
                 // The price table ID is read from the cell before the cell is rewritten below. The
                 // later text holds dates, a name and a link.
-                string sJGBID = e.Row.Cells[iColJGBID].Text.ToString().Trim();
+                string sJGBID = e.Row.Cells[iColJGBID].Text.Trim();
                 string sCLQDTX = grdContentGrid.DataKeys[e.Row.RowIndex]["CLQDTX"].ToString().Trim();
                 string sYXQS = grdContentGrid.DataKeys[e.Row.RowIndex]["XLXSJGB_YXQS"].ToString().Trim();
                 string sYXQZ = grdContentGrid.DataKeys[e.Row.RowIndex]["XLXSJGB_YXQZ"].ToString().Trim();
@@ -187,11 +187,11 @@ namespace BraraRia.CableSalesQuote
                 // pass the same four values to the client CellClick function.
                 if (sCLQDTX.Equals("Y"))
                 {
-                    e.Row.Cells[iColJGBID].Text = string.Format("<A href='#' style=\"color:#ffbd09;\" onclick=\"CellClick('{0}','{1}','{2}','{3}') \"><U>" + e.Row.Cells[iColJGBID].Text.ToString().Trim() + "</U></A>", sJGBID, sTJYS, sTJYZID, sCLQDTX);
+                    e.Row.Cells[iColJGBID].Text = string.Format("<A href='#' style=\"color:#ffbd09;\" onclick=\"CellClick('{0}','{1}','{2}','{3}') \"><U>" + e.Row.Cells[iColJGBID].Text.Trim() + "</U></A>", sJGBID, sTJYS, sTJYZID, sCLQDTX);
                 }
                 else
                 {
-                    e.Row.Cells[iColJGBID].Text = string.Format("<A href='#' style=\"color:blue;\" onclick=\"CellClick('{0}','{1}','{2}','{3}') \"><U>" + e.Row.Cells[iColJGBID].Text.ToString().Trim() + "</U></A>", sJGBID, sTJYS, sTJYZID, sCLQDTX);
+                    e.Row.Cells[iColJGBID].Text = string.Format("<A href='#' style=\"color:blue;\" onclick=\"CellClick('{0}','{1}','{2}','{3}') \"><U>" + e.Row.Cells[iColJGBID].Text.Trim() + "</U></A>", sJGBID, sTJYS, sTJYZID, sCLQDTX);
                 }
                 // The row keys are added to the link parameters used by the base row handler, so
                 // they must be added before the base call.

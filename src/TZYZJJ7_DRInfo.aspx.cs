@@ -589,8 +589,8 @@ namespace BraraRia.CableSalesQuote
                                 if (strNum.Split('~').Length != 2)
                                     throw new Exception("第" + l.ToString().Trim() + "列主芯截面范围不合法！");
 
-                                double aSMinNum = CMISproConvert.StrToFloat(strNum.Split('~')[0].ToString().Trim());
-                                double aSMaxNum = CMISproConvert.StrToFloat(strNum.Split('~')[1].ToString().Trim());
+                                double aSMinNum = CMISproConvert.StrToFloat(strNum.Split('~')[0].Trim());
+                                double aSMaxNum = CMISproConvert.StrToFloat(strNum.Split('~')[1].Trim());
 
                                 if (aSMinNum < 0)
                                 {
@@ -654,8 +654,8 @@ namespace BraraRia.CableSalesQuote
 
                             // The split cannot fail here, because every entry passed the two-part
                             // check when the headers were read.
-                            double aSMinNum = CMISproConvert.StrToFloat(strYZ.Split('~')[0].ToString().Trim());
-                            double aSMaxNum = CMISproConvert.StrToFloat(strYZ.Split('~')[1].ToString().Trim());
+                            double aSMinNum = CMISproConvert.StrToFloat(strYZ.Split('~')[0].Trim());
+                            double aSMaxNum = CMISproConvert.StrToFloat(strYZ.Split('~')[1].Trim());
                             while (i <= ds.Tables[0].Columns.Count && ds.Tables[0].Rows[0][i - 1].ToString().Trim().Equals(""))
                             {
                                 i++;

@@ -248,8 +248,8 @@ namespace BraraRia.CableSalesQuote
             {
                 sOLD_XXJGID = " ";
             }
-            string sOLD_ZXJMSX = txtOLD_ZXJMSX.Value.ToString().Trim();
-            string sOLD_ZXJMXX = txtOLD_ZXJMXX.Value.ToString().Trim();
+            string sOLD_ZXJMSX = txtOLD_ZXJMSX.Value.Trim();
+            string sOLD_ZXJMXX = txtOLD_ZXJMXX.Value.Trim();
             //验证：如果对照后电压等级为空或者等于电压等级，则价格表线缆型号与报价单线缆型号不允许一致
             if (sDZHDYDJID.Trim().Equals("") || sDZHDYDJID.Trim().Equals(sDYDJID))
             {

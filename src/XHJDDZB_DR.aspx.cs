@@ -119,7 +119,7 @@ namespace BraraRia.CableSalesQuote
 
                 // Rows rejected by validation do not cause a rollback; they are only listed in
                 // this message after the valid rows are committed.
-                if (!sDRXXMessage.ToString().Trim().Equals(""))
+                if (!sDRXXMessage.Trim().Equals(""))
                 {
                     ShowMessage("导入完成！\r\n存在如下数据未成功导入：\r\n" + sDRXXMessage.ToString());
                 }

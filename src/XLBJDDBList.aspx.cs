@@ -329,7 +329,7 @@ for (int i = 0; i < ((GridView)grdGrid).Columns.Count; i++)
 {
     // Every grid column is cast to BoundField. This holds because AddColumn only adds BoundFields,
     // and any other column type would throw.
-    string DataField=((BoundField)((GridView)grdGrid).Columns[i]).DataField.ToString().Trim();
+    string DataField=((BoundField)((GridView)grdGrid).Columns[i]).DataField.Trim();
     string FieldName=((GridView)grdGrid).Columns[i].HeaderText;
     AddUserReportField("CX_XLXSBJDMX", DataField, FieldName, "S");
 }
@@ -424,7 +424,7 @@ private bool GetbtnLJZSXS()
         sCurBJDIDList = sCurBJDIDS.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
         if (sCurBJDIDList.Length > 0)
         {
-            sZBJDID = sCurBJDIDList[0].ToString().Trim();
+            sZBJDID = sCurBJDIDList[0].Trim();
         }
 
         TDatabase myDatabase;
@@ -815,10 +815,10 @@ protected void btnZJEDB_Click(object sender, EventArgs e)
         sCurBJDIDList = sCurBJDIDS.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
         if (sCurBJDIDList.Length > 0)
         {
-            sCurBJDID = sCurBJDIDList[0].ToString().Trim();
+            sCurBJDID = sCurBJDIDList[0].Trim();
             for (int i = 1; i < sCurBJDIDList.Length; i++)
             {
-                sLevBJDID = sLevBJDID + sCurBJDIDList[i].ToString().Trim() + ",";
+                sLevBJDID = sLevBJDID + sCurBJDIDList[i].Trim() + ",";
             }
             sLevBJDID = sLevBJDID.TrimEnd(new char[] { ',' });
         }
@@ -1058,7 +1058,7 @@ protected void btnLJZS_Click(object sender, EventArgs e)
             sCurBJDIDList = sCurBJDIDS.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
             if (sCurBJDIDList.Length > 0)
             {
-               sBJDID = sCurBJDIDList[0].ToString().Trim();
+               sBJDID = sCurBJDIDList[0].Trim();
             }
         }
         // A sequence of 0 or empty means either the total row or a line the main quotation lacks,

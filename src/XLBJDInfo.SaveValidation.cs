@@ -332,7 +332,7 @@ namespace BraraRia.CableSalesQuote
                             // Any non-zero TZYZ_<id> cell counts as a maintained factor, and blank
                             // text counts as zero. Two or more in one row stop the scan, so only
                             // the first offending row is reported.
-                            if (CMISproConvert.StrToFloat(this.grdQuotationItems.GetValueByFieldName("TZYZ_" + YZIDArray[i].ToString().Trim(), dr).Trim()) != 0)
+                            if (CMISproConvert.StrToFloat(this.grdQuotationItems.GetValueByFieldName("TZYZ_" + YZIDArray[i].Trim(), dr).Trim()) != 0)
                             {
                                 CYZS += 1;
                             }

@@ -377,7 +377,7 @@ namespace BraraRia.CableSalesQuote
                 string sFKQXNR = Request.Form["FKQXNR"].ToString();
                 string sSYDWID = Request.Form["SYDWID"].ToString();
                 string sBJU003 = Request.Form["BJU003"].ToString();
-                bool bHSBZ = Request.Form["HSBZ"].ToString().Trim().Equals("Y");
+                bool bHSBZ = Request.Form["HSBZ"].Trim().Equals("Y");
                 string sDefaultXLBZID = Request.Form["sDefaultXLBZID"].ToString();
                 string sBJLY = Request.Form["BJLY"].ToString();
                 string sTBJCLID = Request.Form["TBJCLID"].ToString();

@@ -101,13 +101,13 @@ namespace BraraRia.CableSalesQuote
                     // so on. Each term is qty*price*(1+loss%/100)*ratio, for example
                     // 2*10*(1+5/100)*1 = 21. The trailing "0" closes the chain of "+", so an empty
                     // map yields 0.
-                    tsql.Add(string.Format("XLXSCLQD_SL{0}*CLJG{0}*(1+XLXSCLQD_SHL{0}/100)*XLXSCLQD_CLJGBL{0}+", s.ToString().Replace("第", "").Replace("列", "")));
+                    tsql.Add(string.Format("XLXSCLQD_SL{0}*CLJG{0}*(1+XLXSCLQD_SHL{0}/100)*XLXSCLQD_CLJGBL{0}+", s.Replace("第", "").Replace("列", "")));
                 }
                 tsql.Add("0 as WSCLCB, ");
                 foreach (string s in hashMap.Keys)
                 {
                     // CLCB uses the tax-included HSJG, while WSCLCB above uses CLJG.
-                    tsql.Add(string.Format("XLXSCLQD_SL{0}*HSJG{0}*(1+XLXSCLQD_SHL{0}/100)*XLXSCLQD_CLJGBL{0}+", s.ToString().Replace("第", "").Replace("列", "")));
+                    tsql.Add(string.Format("XLXSCLQD_SL{0}*HSJG{0}*(1+XLXSCLQD_SHL{0}/100)*XLXSCLQD_CLJGBL{0}+", s.Replace("第", "").Replace("列", "")));
                 }
                 tsql.Add("0 as CLCB, ");
                 // A CASE with no WHEN is not valid SQL, so an empty map gets a plain 'N'. The flag
@@ -117,7 +117,7 @@ namespace BraraRia.CableSalesQuote
                     tsql.Add("case ");
                     foreach (string s in hashMap.Keys)
                     {
-                        tsql.Add(string.Format(" when (XLXSCLQD_SL{0}>0 and HSJG{0}=0) then 'Y' ", s.ToString().Replace("第", "").Replace("列", "")));
+                        tsql.Add(string.Format(" when (XLXSCLQD_SL{0}>0 and HSJG{0}=0) then 'Y' ", s.Replace("第", "").Replace("列", "")));
                     }
                     tsql.Add(" else 'N' end as JgIsZero ");
                 }
@@ -233,10 +233,10 @@ namespace BraraRia.CableSalesQuote
                     int Count = 0;
                     foreach (String s in hashMap2.Keys)
                     {
-                        sqltemp11 += String.Format("XLXSCLQD_SL{0}*(1+XLXSCLQD_SHL{0}/100)*XLXSCLQD_CLJGBL{0}*isnull(WSJG{0},0)+", s.ToString().Replace("第", "").Replace("列", ""));
-                        sqltemp21 += String.Format("XLXSCLQD_SL{0}*(1+XLXSCLQD_SHL{0}/100)*XLXSCLQD_CLJGBL{0}*isnull(HSJG{0},0)+", s.ToString().Replace("第", "").Replace("列", ""));
-                        sqltemp23 += String.Format(" when (XLXSCLQD_SL{0}>0 and isnull(HSJG{0},0)=0) then 'Y' ", s.ToString().Replace("第", "").Replace("列", ""));
-                        sqltemp31 += string.Format(" isnull(c{0}.XLXSWLHQ_WSJG,0) as WSJG{0},isnull(c{0}.XLXSWLHQ_HSJG,0) as HSJG{0}, ", s.ToString().Replace("第", "").Replace("列", ""));
+                        sqltemp11 += String.Format("XLXSCLQD_SL{0}*(1+XLXSCLQD_SHL{0}/100)*XLXSCLQD_CLJGBL{0}*isnull(WSJG{0},0)+", s.Replace("第", "").Replace("列", ""));
+                        sqltemp21 += String.Format("XLXSCLQD_SL{0}*(1+XLXSCLQD_SHL{0}/100)*XLXSCLQD_CLJGBL{0}*isnull(HSJG{0},0)+", s.Replace("第", "").Replace("列", ""));
+                        sqltemp23 += String.Format(" when (XLXSCLQD_SL{0}>0 and isnull(HSJG{0},0)=0) then 'Y' ", s.Replace("第", "").Replace("列", ""));
+                        sqltemp31 += string.Format(" isnull(c{0}.XLXSWLHQ_WSJG,0) as WSJG{0},isnull(c{0}.XLXSWLHQ_HSJG,0) as HSJG{0}, ", s.Replace("第", "").Replace("列", ""));
 
                         sqltemp41 += " left join";
                         sqltemp41 += " (";
@@ -251,9 +251,9 @@ namespace BraraRia.CableSalesQuote
                         sqltemp41 += "      group by XLXSWLHQ_WLID";
                         // The a and c aliases carry the column number so that joins for several
                         // columns in one query do not collide.
-                        sqltemp41 += string.Format(") a{0} ", s.ToString().Replace("第", "").Replace("列", ""));
+                        sqltemp41 += string.Format(") a{0} ", s.Replace("第", "").Replace("列", ""));
                         sqltemp41 += "  where XLXSWLHQ_JGBID=' ' and XLXSWLHQ_WLID=WLID and XLXSWLHQ_YXQS=maxYXQS";
-                        sqltemp41 += string.Format(") c{0} on c{0}.XLXSWLHQ_WLID=XLXSCLQDWL_WLID{0} ", s.ToString().Replace("第", "").Replace("列", ""));
+                        sqltemp41 += string.Format(") c{0} on c{0}.XLXSWLHQ_WLID=XLXSCLQDWL_WLID{0} ", s.Replace("第", "").Replace("列", ""));
 
                         Count++;
                         // The batch is flushed at every 25th column and at the last one, so a

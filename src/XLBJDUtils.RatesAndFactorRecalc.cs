@@ -267,7 +267,7 @@ namespace BraraRia.CableSalesQuote
                             // pipe-separated values, or the indexing throws outside the try below.
                             // "1|2|3|4|5|6|7|8|9|10" sets JZ01 to 1 through JZ10 to 10. Entries go
                             // in untrimmed, and blanks are not turned into "0".
-                            string[] arr = sUpdJJYZList.ToString().Trim().Split('|');
+                            string[] arr = sUpdJJYZList.Trim().Split('|');
                             sZDXJExp = sZDXJExp.Replace("JZ01", arr[0]).Replace("JZ02", arr[1]).Replace("JZ03", arr[2]).Replace("JZ04", arr[3]).Replace("JZ05", arr[4]);
                             sZDXJExp = sZDXJExp.Replace("JZ06", arr[5]).Replace("JZ07", arr[6]).Replace("JZ08", arr[7]).Replace("JZ09", arr[8]).Replace("JZ10", arr[9]);
                         }

@@ -287,7 +287,7 @@ namespace BraraRia.CableSalesQuote
                         //级差依据默认值加载
                         if (DsQuery.Tables[0].Rows[0]["XLXSBJFL_MXBH"].ToString().Trim().Equals("JGE"))
                         {
-                            string[] arrJJYZ = sUpdJJYZList.ToString().Trim().Split('|');
+                            string[] arrJJYZ = sUpdJJYZList.Trim().Split('|');
                             strExpress = strExpress.Replace("JZ01", arrJJYZ[0]).Replace("JZ02", arrJJYZ[1]).Replace("JZ03", arrJJYZ[2]).Replace("JZ04", arrJJYZ[3]).Replace("JZ05", arrJJYZ[4]);
                             strExpress = strExpress.Replace("JZ06", arrJJYZ[5]).Replace("JZ07", arrJJYZ[6]).Replace("JZ08", arrJJYZ[7]).Replace("JZ09", arrJJYZ[8]).Replace("JZ10", arrJJYZ[9]);
                         }

@@ -337,7 +337,7 @@ namespace BraraRia.CableSalesQuote
             {
                 // Only "Y", in any letter case, enables the feature. A missing key or any other
                 // value leaves it disabled.
-                useFlag = ConfigurationManager.AppSettings["UseXLXSBJXLGGTHB"].ToString().ToUpper() == "Y";
+                useFlag = ConfigurationManager.AppSettings["UseXLXSBJXLGGTHB"].ToUpper() == "Y";
             }
             return useFlag;
         }

@@ -169,11 +169,11 @@ namespace BraraRia.CableSalesQuote
                 int iCLCBLRLCell = this.grdGrid.Columns.IndexOf(this.grdGrid.FindColumnByFieldName("CLCBLRL"));
                 int iLRLCell = this.grdGrid.Columns.IndexOf(this.grdGrid.FindColumnByFieldName("LRL"));
 
-                if (e.Row.Cells[iBZCell].Text.ToString().Trim().Contains("改") || e.Row.Cells[iBZCell].Text.ToString().Trim().Contains("原值") ||  e.Row.Cells[iBZCell].Text.ToString().Trim().Equals("异常"))
+                if (e.Row.Cells[iBZCell].Text.Trim().Contains("改") || e.Row.Cells[iBZCell].Text.Trim().Contains("原值") ||  e.Row.Cells[iBZCell].Text.Trim().Equals("异常"))
                 {
-                    if (e.Row.Cells[iBZCell].Text.ToString().Trim().Contains("改"))
+                    if (e.Row.Cells[iBZCell].Text.Trim().Contains("改"))
                     {
-                        e.Row.Cells[iBZCell].Text = string.Format("<A href='#' style=\"color:red;\" onclick=\"RecoveryClick('Recovery','{0}','{1}','{2}','{3}') \"><U>" + e.Row.Cells[iBZCell].Text.ToString().Trim() + "</U></A>",
+                        e.Row.Cells[iBZCell].Text = string.Format("<A href='#' style=\"color:red;\" onclick=\"RecoveryClick('Recovery','{0}','{1}','{2}','{3}') \"><U>" + e.Row.Cells[iBZCell].Text.Trim() + "</U></A>",
                         grdGrid.DataKeys[e.Row.RowIndex]["BJDID"].ToString().Trim(),
                         grdGrid.DataKeys[e.Row.RowIndex]["BJDXH"].ToString().Trim(),
                         grdGrid.DataKeys[e.Row.RowIndex]["BDBJDID"].ToString().Trim(),
@@ -181,7 +181,7 @@ namespace BraraRia.CableSalesQuote
                         );
                     }
 
-                    e.Row.Cells[iCPBJCell].Text = string.Format("<A href='#' style=\"color:red;\" onclick=\"CellClick('GLTZBJ','{0}','{1}','{2}','{3}','{4}') \"><U>" + XLBJDUtils.strPadRight(e.Row.Cells[iCPBJCell].Text.ToString().Trim(), iXSWS) + "</U></A>",
+                    e.Row.Cells[iCPBJCell].Text = string.Format("<A href='#' style=\"color:red;\" onclick=\"CellClick('GLTZBJ','{0}','{1}','{2}','{3}','{4}') \"><U>" + XLBJDUtils.strPadRight(e.Row.Cells[iCPBJCell].Text.Trim(), iXSWS) + "</U></A>",
                         grdGrid.DataKeys[e.Row.RowIndex]["CPBJ"].ToString().Trim(),
                         grdGrid.DataKeys[e.Row.RowIndex]["BJDID"].ToString().Trim(),
                         grdGrid.DataKeys[e.Row.RowIndex]["BJDXH"].ToString().Trim(),
@@ -189,7 +189,7 @@ namespace BraraRia.CableSalesQuote
                         grdGrid.DataKeys[e.Row.RowIndex]["BDBJDXH"].ToString().Trim()
                         );
 
-                    e.Row.Cells[iCLCBLRLCell].Text = string.Format("<A href='#' style=\"color:red;\" onclick=\"CellClick('GLTZCLCBLRL','{0}','{1}','{2}','{3}','{4}') \"><U>" + XLBJDUtils.strPadRight(e.Row.Cells[iCLCBLRLCell].Text.ToString().Trim(), 2) + "</U></A>",
+                    e.Row.Cells[iCLCBLRLCell].Text = string.Format("<A href='#' style=\"color:red;\" onclick=\"CellClick('GLTZCLCBLRL','{0}','{1}','{2}','{3}','{4}') \"><U>" + XLBJDUtils.strPadRight(e.Row.Cells[iCLCBLRLCell].Text.Trim(), 2) + "</U></A>",
                         grdGrid.DataKeys[e.Row.RowIndex]["CLCBLRL"].ToString().Trim(),
                         grdGrid.DataKeys[e.Row.RowIndex]["BJDID"].ToString().Trim(),
                         grdGrid.DataKeys[e.Row.RowIndex]["BJDXH"].ToString().Trim(),
@@ -197,7 +197,7 @@ namespace BraraRia.CableSalesQuote
                         grdGrid.DataKeys[e.Row.RowIndex]["BDBJDXH"].ToString().Trim()
                         );
 
-                    e.Row.Cells[iLRLCell].Text = string.Format("<A href='#' style=\"color:red;\" onclick=\"CellClick('GLTZLRL','{0}','{1}','{2}','{3}','{4}') \"><U>" + XLBJDUtils.strPadRight(e.Row.Cells[iLRLCell].Text.ToString().Trim(), 2) + "</U></A>",
+                    e.Row.Cells[iLRLCell].Text = string.Format("<A href='#' style=\"color:red;\" onclick=\"CellClick('GLTZLRL','{0}','{1}','{2}','{3}','{4}') \"><U>" + XLBJDUtils.strPadRight(e.Row.Cells[iLRLCell].Text.Trim(), 2) + "</U></A>",
                         grdGrid.DataKeys[e.Row.RowIndex]["LRL"].ToString().Trim(),
                         grdGrid.DataKeys[e.Row.RowIndex]["BJDID"].ToString().Trim(),
                         grdGrid.DataKeys[e.Row.RowIndex]["BJDXH"].ToString().Trim(),
@@ -207,7 +207,7 @@ namespace BraraRia.CableSalesQuote
                 }
                 else
                 {
-                    e.Row.Cells[iCPBJCell].Text = string.Format("<A href='#' style=\"color:blue;\" onclick=\"CellClick('CPBJ','{0}','{1}','{2}','{3}','{4}') \"><U>" + XLBJDUtils.strPadRight(e.Row.Cells[iCPBJCell].Text.ToString().Trim(), iXSWS) + "</U></A>",
+                    e.Row.Cells[iCPBJCell].Text = string.Format("<A href='#' style=\"color:blue;\" onclick=\"CellClick('CPBJ','{0}','{1}','{2}','{3}','{4}') \"><U>" + XLBJDUtils.strPadRight(e.Row.Cells[iCPBJCell].Text.Trim(), iXSWS) + "</U></A>",
                         grdGrid.DataKeys[e.Row.RowIndex]["CPBJ"].ToString().Trim(),
                         grdGrid.DataKeys[e.Row.RowIndex]["BJDID"].ToString().Trim(),
                         grdGrid.DataKeys[e.Row.RowIndex]["BJDXH"].ToString().Trim(),
@@ -215,7 +215,7 @@ namespace BraraRia.CableSalesQuote
                         grdGrid.DataKeys[e.Row.RowIndex]["BDBJDXH"].ToString().Trim()
                         );
 
-                    e.Row.Cells[iCLCBLRLCell].Text = string.Format("<A href='#' style=\"color:blue;\" onclick=\"CellClick('CLCBLRL','{0}','{1}','{2}','{3}','{4}') \"><U>" + XLBJDUtils.strPadRight(e.Row.Cells[iCLCBLRLCell].Text.ToString().Trim(), 2) + "</U></A>",
+                    e.Row.Cells[iCLCBLRLCell].Text = string.Format("<A href='#' style=\"color:blue;\" onclick=\"CellClick('CLCBLRL','{0}','{1}','{2}','{3}','{4}') \"><U>" + XLBJDUtils.strPadRight(e.Row.Cells[iCLCBLRLCell].Text.Trim(), 2) + "</U></A>",
                         grdGrid.DataKeys[e.Row.RowIndex]["CLCBLRL"].ToString().Trim(),
                         grdGrid.DataKeys[e.Row.RowIndex]["BJDID"].ToString().Trim(),
                         grdGrid.DataKeys[e.Row.RowIndex]["BJDXH"].ToString().Trim(),
@@ -223,7 +223,7 @@ namespace BraraRia.CableSalesQuote
                         grdGrid.DataKeys[e.Row.RowIndex]["BDBJDXH"].ToString().Trim()
                         );
 
-                    e.Row.Cells[iLRLCell].Text = string.Format("<A href='#' style=\"color:blue;\" onclick=\"CellClick('LRL','{0}','{1}','{2}','{3}','{4}') \"><U>" + XLBJDUtils.strPadRight(e.Row.Cells[iLRLCell].Text.ToString().Trim(), 2) + "</U></A>",
+                    e.Row.Cells[iLRLCell].Text = string.Format("<A href='#' style=\"color:blue;\" onclick=\"CellClick('LRL','{0}','{1}','{2}','{3}','{4}') \"><U>" + XLBJDUtils.strPadRight(e.Row.Cells[iLRLCell].Text.Trim(), 2) + "</U></A>",
                         grdGrid.DataKeys[e.Row.RowIndex]["LRL"].ToString().Trim(),
                         grdGrid.DataKeys[e.Row.RowIndex]["BJDID"].ToString().Trim(),
                         grdGrid.DataKeys[e.Row.RowIndex]["BJDXH"].ToString().Trim(),
@@ -1542,17 +1542,17 @@ namespace BraraRia.CableSalesQuote
             //比较项最多支持4个，用字段识别
             string sBJDLST = PageParam.GetRTrimString("BJDID") + "," + this.CurQueryEntity.FieldByName("BJDHS").Value.Trim() + "," + this.CurQueryEntity.FieldByName("ZBBJDID").Value.Trim();
 
-            string[] sabc = sBJDLST.ToString().Trim().Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+            string[] sabc = sBJDLST.Trim().Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
 
             Dictionary<string, string> dic = new Dictionary<string, string>();
 
             for (int i = 0; i < sabc.Length; i++)
             {
-                if (!sabc[i].ToString().Trim().Equals(""))
+                if (!sabc[i].Trim().Equals(""))
                 {
-                    if (!dic.ContainsKey(sabc[i].ToString().Trim()))
+                    if (!dic.ContainsKey(sabc[i].Trim()))
                     {
-                        dic.Add(sabc[i].ToString().Trim(), "");
+                        dic.Add(sabc[i].Trim(), "");
                     }
                 }
             }

@@ -84,7 +84,7 @@ namespace BraraRia.CableSalesQuote
                 }
             }
             //检查新选择的比价单是否包括了原先参与过的比价单
-            arr = strBJDIDS.ToString().Trim().Split(',');
+            arr = strBJDIDS.Trim().Split(',');
             for (int i = 0; i < arr.Length; i++)
             { 
                 // Each id that is still selected is removed, so only missing ids are left. For

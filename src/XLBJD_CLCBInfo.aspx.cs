@@ -167,7 +167,7 @@ namespace BraraRia.CableSalesQuote
 			DataSet dataset = GetSQLDataSet();
 			for (int i = 0; i < grdXLBJDMX.Columns.Count; i++)
 			{
-				string sDataField = ((BoundField)grdXLBJDMX.Columns[i]).DataField.ToString().Trim();
+				string sDataField = ((BoundField)grdXLBJDMX.Columns[i]).DataField.Trim();
 				string HeadText = grdXLBJDMX.Columns[i].HeaderText;
 				AddUserReportField("CX_XLXSBJDMX_CLCB", sDataField, HeadText, "S");
 			}

@@ -193,7 +193,7 @@ namespace BraraRia.CableSalesQuote
                 // Rolls back and rethrows only the message, so the original exception type and
                 // stack are not passed on.
                 oDatabase.RollbackTrans();
-                throw new Exception(ee.Message.ToString().Trim());
+                throw new Exception(ee.Message.Trim());
             }
        
         }

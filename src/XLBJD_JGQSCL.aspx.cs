@@ -115,7 +115,7 @@ namespace BraraRia.CableSalesQuote
             {
                 // Every grid column is cast to BoundField, so adding any other column type makes
                 // this cast throw.
-                FieldName = ((BoundField)this.grdContentGrid.Columns[i]).DataField.ToString().Trim();
+                FieldName = ((BoundField)this.grdContentGrid.Columns[i]).DataField.Trim();
                 string FieldDesc = this.grdContentGrid.Columns[i].HeaderText;
                 this.AddUserReportField("XLXSBJDMXCLCB", FieldName, FieldDesc, "S");
             }

@@ -1264,7 +1264,7 @@ namespace BraraRia.CableSalesQuote
           // A found category value must contain at least one '|', or the [1] index throws. Only
           // the second segment is kept.
           if (sCPML_ID != null) 
-            sJSFSBZ = sCPML_ID.Split('|')[1].ToString().Trim();
+            sJSFSBZ = sCPML_ID.Split('|')[1].Trim();
         }
 
         string sBYYZ = "";

@@ -1440,7 +1440,7 @@ namespace BraraRia.CableSalesQuote
                     }
                     if (sXXJGFLID != null)
                     {
-                        sCPMLMC = sXXJGFLID.Split('|')[1].ToString().Trim();
+                        sCPMLMC = sXXJGFLID.Split('|')[1].Trim();
                     }
                 }
 

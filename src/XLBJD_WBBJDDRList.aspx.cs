@@ -219,7 +219,7 @@ namespace BraraRia.CableSalesQuote
         {
             //备份内容页的用户ID+“|”+当前时间
             string sNeiR_TimeSpan = tSession.UserId + "|" + DateTime.Now.ToString().Trim();
-            string btnUpdPicTree_Script = "document.getElementById('" + txtTimeSpan.ClientID.ToString().Trim() + "').value = '" + HttpUtility.JavaScriptStringEncode(sNeiR_TimeSpan) + "';";
+            string btnUpdPicTree_Script = "document.getElementById('" + txtTimeSpan.ClientID.Trim() + "').value = '" + HttpUtility.JavaScriptStringEncode(sNeiR_TimeSpan) + "';";
             AjaxRunScript(this, "setTreePic", btnUpdPicTree_Script);
             //使用网页控件打开报表设计界面
             if (txtIsWebCtrl.Value.Equals("Y"))

@@ -140,7 +140,7 @@ namespace BraraRia.CableSalesQuote
                 // In edit mode the duplicate check runs only when the external level changed,
                 // ignoring case and surrounding spaces, so saving an unchanged record does not
                 // find itself.
-                if (!txtOLDWBDYDJID.Text.ToString().Trim().ToUpper().Equals(txtWBDYDJID.Text.ToString().Trim().ToUpper()))
+                if (!txtOLDWBDYDJID.Text.Trim().ToUpper().Equals(txtWBDYDJID.Text.Trim().ToUpper()))
                 {
                     sql = $@"select 1 from XLWBBJDDYDZB where XLWBBJDDYDZB_WBDYDJID = '{txtWBDYDJID.Text.Trim().Replace("'", "''")}' ";
                     if (CMISproDataBase.ExistsRecord("DBERP", sql))

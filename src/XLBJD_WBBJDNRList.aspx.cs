@@ -104,7 +104,7 @@ namespace BraraRia.CableSalesQuote
             {
                 // Column names come from stored LMBH values, not from parameters, so each LMBH
                 // must match an existing XLWBBJDNR_LMNR column suffix.
-                sSQL += string.Format("XLWBBJDNR_LMNR{0},", item.Key.ToString().Trim());
+                sSQL += string.Format("XLWBBJDNR_LMNR{0},", item.Key.Trim());
             }
             sSQL += " XLWBBJDNR_BJDID ";
             sSQL += " from XLWBBJDNR where 1=1 ";
@@ -147,9 +147,9 @@ namespace BraraRia.CableSalesQuote
             string sHeadText = "";
             foreach (KeyValuePair<String, String> item in dicHeaderTextCPMC)
             {
-                sHeadText = item.Value.ToString().Trim();
-                AddColumn(0, "XLWBBJDNR_LMNR" + item.Key.ToString().Trim(),
-                                   item.Value.ToString().Trim(),
+                sHeadText = item.Value.Trim();
+                AddColumn(0, "XLWBBJDNR_LMNR" + item.Key.Trim(),
+                                   item.Value.Trim(),
                                    sHeadText.Length < 8 ? 160 : ((sHeadText.Length * 10) + 80), true);
             }
         }

@@ -106,7 +106,7 @@ namespace BraraRia.CableSalesQuote
             DataSet dsGrid = GetSQLDataSet();
             for (int i = 0; i < ContentGrid.Columns.Count; i++)
             {
-                string vFieldName = ((BoundField)this.ContentGrid.Columns[i]).DataField.ToString().Trim();
+                string vFieldName = ((BoundField)this.ContentGrid.Columns[i]).DataField.Trim();
                 string vFieldCaption = ContentGrid.Columns[i].HeaderText;//显示文字从属性中读取
                 AddUserReportField("CX_XLXSBJDMX_GZCL", vFieldName, vFieldCaption, "S");
             }

@@ -131,7 +131,7 @@ namespace BraraRia.CableSalesQuote
             {
                 // Every grid column is expected to be a BoundField. All AddColumn overloads add
                 // only BoundFields.
-                string sFieldName = ((BoundField)grdXLJGBMX.Columns[i]).DataField.ToString().Trim();
+                string sFieldName = ((BoundField)grdXLJGBMX.Columns[i]).DataField.Trim();
                 string sCaption = grdXLJGBMX.Columns[i].HeaderText;
                 AddUserReportField("CX_XLXSJGBMX_BJZS", sFieldName, sCaption, "S");
             }

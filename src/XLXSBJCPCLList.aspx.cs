@@ -105,7 +105,7 @@ namespace BraraRia.CableSalesQuote
       for (int i = 0; i < ContentGrid.Columns.Count; i++)
       {
         // Every grid column is cast to BoundField. A column of any other type would throw here.
-        string sFieldID = ((BoundField)ContentGrid.Columns[i]).DataField.ToString().Trim();
+        string sFieldID = ((BoundField)ContentGrid.Columns[i]).DataField.Trim();
         string sCaption = ContentGrid.Columns[i].HeaderText;
         AddUserReportField("CX_XLXSBJDMX_CLZL", sFieldID, sCaption, "S");
 

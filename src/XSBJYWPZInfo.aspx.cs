@@ -401,7 +401,7 @@ namespace BraraRia.CableSalesQuote
                 }
             }
             // A module is required because the whole record is keyed by the module.
-            if (this.cbxMDID.SelectedValue.Trim().ToString().Trim().Equals(""))
+            if (this.cbxMDID.SelectedValue.Trim().Trim().Equals(""))
             {
                 ShowMessage("模块不允许为空！");
                 return false;

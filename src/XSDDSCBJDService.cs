@@ -114,7 +114,7 @@ namespace BraraRia.CableSalesQuote
             catch (Exception e)
             {
                 objOUT.Success = false;
-                objOUT.ErrorMessage = e.Message.ToString().Trim();
+                objOUT.ErrorMessage = e.Message.Trim();
             }
 
             DateTime dEnd = DateTime.Now;
@@ -386,7 +386,7 @@ namespace BraraRia.CableSalesQuote
                 catch (Exception e)
                 {
                     dberp.RollbackTrans();
-                    throw new Exception(e.Message.ToString().Trim());
+                    throw new Exception(e.Message.Trim());
                 }
                 dStart9 = DateTime.Now;
                 MacLog.TraceFormat(string.Format("dt8：{0}---------------", dStart9.ToString().Trim()));

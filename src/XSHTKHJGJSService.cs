@@ -84,7 +84,7 @@ namespace BraraRia.CableSalesQuote
             catch (Exception ex)
             {
                 objOut.Success = false;
-                objOut.ErrorMessage = ex.Message.ToString().Trim();
+                objOut.ErrorMessage = ex.Message.Trim();
             }
 
             DateTime dJS = DateTime.Now;
@@ -464,7 +464,7 @@ namespace BraraRia.CableSalesQuote
                 catch (Exception ex)
                 {
                     dberp.RollbackTrans();
-                    throw new Exception(ex.Message.ToString().Trim());
+                    throw new Exception(ex.Message.Trim());
                 }
 
                 dt8 = DateTime.Now;

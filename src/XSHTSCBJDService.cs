@@ -63,7 +63,7 @@ namespace BraraRia.CableSalesQuote
             catch (Exception e)
             {
                 objOUT.Success = false;
-                objOUT.ErrorMessage = e.Message.ToString().Trim();
+                objOUT.ErrorMessage = e.Message.Trim();
             }
             //记录当前时间（结束）
             System.DateTime dTotal2 = System.DateTime.Now;
@@ -390,7 +390,7 @@ namespace BraraRia.CableSalesQuote
                 catch (Exception e)
                 {
                     dberp.RollbackTrans();
-                    throw (new Exception(e.Message.ToString().Trim()));
+                    throw (new Exception(e.Message.Trim()));
                 }
                 //记录当前时间
                 dTotal8 = System.DateTime.Now;

@@ -1013,7 +1013,7 @@ namespace BraraRia.CableSalesQuote
 
               //Sender的属性值不会变化
               string sSQL = "update XLXSBJD set XLXSBJD_WFID = '{0}', XLXSBJD_WPID = '{1}', XLXSBJD_WFAWAITER= '{2}', XLXSBJD_WFHANDLER = '{3}', XLXSBJD_WFINST = {4}, XLXSBJD_ACTNAME = '{5}' where XLXSBJD_BJDID = '{6}'";
-              db.ExecSQL(string.Format(sSQL, QuoteSql(Sender.WFID), QuoteSql(Sender.WPID), QuoteSql(Sender.Awaiter), QuoteSql(Sender.Handler), Sender.WFInst, QuoteSql(Sender.GetWFActionName(Action)), QuoteSql(txtBJDID.Text.ToString().Trim())));
+              db.ExecSQL(string.Format(sSQL, QuoteSql(Sender.WFID), QuoteSql(Sender.WPID), QuoteSql(Sender.Awaiter), QuoteSql(Sender.Handler), Sender.WFInst, QuoteSql(Sender.GetWFActionName(Action)), QuoteSql(txtBJDID.Text.Trim())));
               txtWFState.Text = _curWorkFlow.GetWPName(Sender.WFID, Sender.WPID);
 
               string sBZSWID = Utils.WFGetBZSWID(Sender.WFID, Sender.WPID);
@@ -1035,7 +1035,7 @@ namespace BraraRia.CableSalesQuote
               }
               //更新报价完成时间
               if (Sender.WPID.Equals("ZZZZ"))
-                  XLBJDUtils.UpdateQuoteCompletion(txtBJDID.Text.ToString().Trim());
+                  XLBJDUtils.UpdateQuoteCompletion(txtBJDID.Text.Trim());
           } 
 
           protected override void OnPreRender(EventArgs e)
