@@ -661,8 +661,7 @@ namespace BraraRia.CableSalesQuote
             sqladd.Add(" order by XLXSCLQD_JGCZBBBID,XLXSCLQD_JGCZBID");
             sqladd.ParamByName("pJGBID").Value = sJGBID;
             sqladd.ParamByName("pYZID").Value = sYZID;
-            DataSet ds = dberp.OpenDataSet(sqladd);
-            return ds;
+            return dberp.OpenDataSet(sqladd);
 
         }
 
@@ -681,8 +680,7 @@ namespace BraraRia.CableSalesQuote
             sqladd.ParamByName("pJGCZBID").Value = sJGCZBID;
             sqladd.ParamByName("pJGCZBBBID").Value = sJGCZBBBID;
             sqladd.ParamByName("pBJCLID").Value = sBJCLID;
-            DataSet ds = dberp.OpenDataSet(sqladd);
-            return ds;
+            return dberp.OpenDataSet(sqladd);
         }
 
         /// <summary>

@@ -93,8 +93,7 @@ namespace BraraRia.CableSalesQuote
        
         protected override bool Master_BeforeDeleteAction(object sender, EventArgs e)
         {
-            bool ActionOk = base.Master_BeforeDeleteAction(sender, e);
-            return ActionOk;
+            return base.Master_BeforeDeleteAction(sender, e);
         }
 
 

@@ -153,8 +153,7 @@ namespace BraraRia.CableSalesQuote
             CLYLZDSQModel Model = (CLYLZDSQModel)DBO.GetSingleModel(Key);
             if (Model != null)
             {
-                CLYLZDSQFWInfo ModelInfo = new CLYLZDSQFWInfo(Model, DBO.CanEdit(Model), DBO.CanDelete(Model));
-                return ModelInfo;
+                return new CLYLZDSQFWInfo(Model, DBO.CanEdit(Model), DBO.CanDelete(Model));
 
             }
             return null;
@@ -171,8 +170,7 @@ namespace BraraRia.CableSalesQuote
             CLYLZDSQModel Model = (CLYLZDSQModel)DBO.GetSingleModel(sWFID, dWFINST);
             if (Model != null)
             {
-                CLYLZDSQFWInfo ModelInfo = new CLYLZDSQFWInfo(Model, DBO.CanEdit(Model), DBO.CanDelete(Model));
-                return ModelInfo;
+                return new CLYLZDSQFWInfo(Model, DBO.CanEdit(Model), DBO.CanDelete(Model));
 
             }
             return null;

@@ -135,8 +135,7 @@ namespace BraraRia.CableSalesQuote
                 PageParams.AddString("FUNCID", FUMID.ToString());
             }
 
-            string Url = Utils.GetEncodedUrl(FUMID, PageParams);
-            return Url;
+            return Utils.GetEncodedUrl(FUMID, PageParams);
         }
 
         private string getURL(int UMID, string WFID)

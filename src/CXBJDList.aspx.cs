@@ -1153,8 +1153,7 @@ namespace BraraRia.CableSalesQuote
             }
             tSql.Add(" order by XLXSBJDMX_XSSX,XLXSBJDMX_XH");
             tSql.ParamByName("pBJDID").Value = sBJDID;
-            DataSet chkDS = database.OpenDataSet(tSql);
-            return chkDS;
+            return database.OpenDataSet(tSql);
         }
 
         /// <summary>

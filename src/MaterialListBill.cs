@@ -116,8 +116,7 @@ namespace BraraRia.CableSalesQuote
         /// <returns></returns>
         public override SqlBuilder SetQuerySqlByKey()
         {
-            SqlBuilder newSQL = base.SetQuerySqlByKey();
-            return newSQL;
+            return base.SetQuerySqlByKey();
         }
 
         /// <summary>

@@ -461,8 +461,7 @@ namespace BraraRia.CableSalesQuote
         protected override string CodeClass(string ComponentID)
         {
             //--根据用户界面构件定义自定义代码--
-            string result = base.CodeClass(ComponentID);
-            return result;
+            return base.CodeClass(ComponentID);
         } //end 
 
         protected override bool Master_BeforeEditAction(object sender, EventArgs e)

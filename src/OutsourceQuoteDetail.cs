@@ -787,8 +787,7 @@ namespace BraraRia.CableSalesQuote
         /// </summary>
         public override SqlBuilder SetQuerySqlByKey()
         {
-            SqlBuilder sql = base.SetQuerySqlByKey();
-            return sql;
+            return base.SetQuerySqlByKey();
         }
         /// <summary>
         /// Loads every row of one sheet within one quote. BJDID and TableNumber must be set first,

@@ -431,8 +431,7 @@ namespace BraraRia.CableSalesQuote
         /// <returns></returns>
         protected override bool Master_BeforeEditAction(object sender, EventArgs e)
         {
-            bool bb = base.Master_BeforeEditAction(sender, e);
-            return bb;
+            return base.Master_BeforeEditAction(sender, e);
         }
 
         /// <summary>

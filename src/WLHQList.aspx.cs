@@ -186,8 +186,7 @@ namespace BraraRia.CableSalesQuote
         /// <returns></returns>
         protected override bool Master_BeforeDeleteAction(object sender, EventArgs e)
         {
-            bool flag = base.Master_BeforeDeleteAction(sender, e);
-            return flag;
+            return base.Master_BeforeDeleteAction(sender, e);
         }
         /// <summary>
         /// 删除后

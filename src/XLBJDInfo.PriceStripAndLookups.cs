@@ -602,8 +602,7 @@ namespace BraraRia.CableSalesQuote
             //为复制后的副本创建新的组ID
             DocGroupResult ret = FileService.CopyGroup(dSrcGrp, CopyCount);
             // One new group id is returned for each copy requested.
-            double[] DocGrpIDs = ret.GroupIdArray;
-            return DocGrpIDs;
+            return ret.GroupIdArray;
         }
 
         #endregion

@@ -649,8 +649,7 @@ namespace BraraRia.CableSalesQuote
         {
             // The index is padded to 2 digits, so 5 gives "BJCLXX_ID_05"; 123 stays
             // "BJCLXX_ID_123".
-            string strCode = "BJCLXX_ID_" + i.ToString().PadLeft(2, '0');
-            return strCode;
+            return "BJCLXX_ID_" + i.ToString().PadLeft(2, '0');
         }
 
         // 获取报价分类的价格表推荐要素

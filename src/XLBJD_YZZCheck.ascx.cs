@@ -345,8 +345,7 @@ namespace BraraRia.CableSalesQuote
             SQL.Add("  order by XLXSBJDMX_XLXHID, XLXSBJDMX_DYDJID,XLXSBJDMX_XLBZID,XLXSBJDMX_XLGGID,PX,XLXSBJDMX_XSSX,XLXSBJDMX_XH   ");
 
             SQL.ParamByName("pBJDID").Value = BJDID;
-            DataSet ds = db.OpenDataSet(SQL);
-            return ds;
+            return db.OpenDataSet(SQL);
         }
         private static string[] SplitYZIDList(string sList)
         {

@@ -268,8 +268,7 @@ namespace BraraRia.CableSalesQuote
             // Returns null when the service gives no new model, so the client must check for null.
             if (MO != null)
             {
-                XSYBJSPInfo info = new XSYBJSPInfo(MO, BO.CanEdit(MO), BO.CanDelete(MO));
-                return info;
+                return new XSYBJSPInfo(MO, BO.CanEdit(MO), BO.CanDelete(MO));
             }
             else
                 return null;
@@ -356,8 +355,7 @@ namespace BraraRia.CableSalesQuote
             XSYBJSPModel MO = (XSYBJSPModel)BO.GetSingleModel(Key);
             if (MO != null)
             {
-                XSYBJSPInfo info = new XSYBJSPInfo(MO, BO.CanEdit(MO), BO.CanDelete(MO));
-                return info;
+                return new XSYBJSPInfo(MO, BO.CanEdit(MO), BO.CanDelete(MO));
             }
             else
                 return null;
@@ -377,8 +375,7 @@ namespace BraraRia.CableSalesQuote
             XSYBJSPModel MO = (XSYBJSPModel)BO.GetSingleModel(sWFID, dWFINST);
             if (MO != null)
             {
-                XSYBJSPInfo info = new XSYBJSPInfo(MO, BO.CanEdit(MO), BO.CanDelete(MO));
-                return info;
+                return new XSYBJSPInfo(MO, BO.CanEdit(MO), BO.CanDelete(MO));
             }
             else
                 return null;
@@ -495,8 +492,7 @@ namespace BraraRia.CableSalesQuote
         public static string GetXSYXX()
         {
             BidReportService BO = new BidReportService();
-            string sJGBID = BO.GetSalesmanInfo();
-            return sJGBID;
+            return BO.GetSalesmanInfo();
         }
 
         /// <summary>
@@ -510,8 +506,7 @@ namespace BraraRia.CableSalesQuote
         public static string BJFLCHanged(string BJFLID, string BJRQ, string JZBJHS)
         {
             BidReportService BO = new BidReportService();
-            string sJGBID = BO.BJFLCHanged(BJFLID, BJRQ, JZBJHS);
-            return sJGBID;
+            return BO.BJFLCHanged(BJFLID, BJRQ, JZBJHS);
         }
 
         /// <summary>
@@ -524,8 +519,7 @@ namespace BraraRia.CableSalesQuote
         public static string GetJGBID(string BJFLID, string BJRQ)
         {
             BidReportService BO = new BidReportService();
-            string sJGBID = BO.GetJGBID(BJFLID, BJRQ);
-            return sJGBID;
+            return BO.GetJGBID(BJFLID, BJRQ);
         }
 
         /// <summary>
@@ -536,8 +530,7 @@ namespace BraraRia.CableSalesQuote
         public static List<CodeInfo> GetBJFLList()
         {
             BidReportService BO = new BidReportService();
-            List<CodeInfo> outList = BO.GetBJFLList();
-            return outList;
+            return BO.GetBJFLList();
         }
 
         /// <summary>
@@ -548,8 +541,7 @@ namespace BraraRia.CableSalesQuote
         public static List<CodeInfo> GetXSDWList()
         {
             BidReportService BO = new BidReportService();
-            List<CodeInfo> outList = BO.GetXSDWList();
-            return outList;
+            return BO.GetXSDWList();
         }
 
         /// <summary>
@@ -561,8 +553,7 @@ namespace BraraRia.CableSalesQuote
         public static List<CodeInfo> GetBJGSBMList(string SYDWID)
         {
             BidReportService BO = new BidReportService();
-            List<CodeInfo> outList = BO.GetBJGSBMList(SYDWID);
-            return outList;
+            return BO.GetBJGSBMList(SYDWID);
         }
 
         /// <summary>
@@ -575,8 +566,7 @@ namespace BraraRia.CableSalesQuote
         public static List<CodeInfo> GetKHList(string KH, string KHLY)
         {
             BidReportService BO = new BidReportService();
-            List<CodeInfo> outList = BO.GetKHList(KH, KHLY);
-            return outList;
+            return BO.GetKHList(KH, KHLY);
         }
 
         /// <summary>
@@ -589,8 +579,7 @@ namespace BraraRia.CableSalesQuote
         public static List<CodeInfo> GetXMList(string XM, string XMLY)
         {
             BidReportService BO = new BidReportService();
-            List<CodeInfo> outList = BO.GetXMList(XM, XMLY);
-            return outList;
+            return BO.GetXMList(XM, XMLY);
         }
 
 
@@ -602,8 +591,7 @@ namespace BraraRia.CableSalesQuote
         public static List<CodeInfo> GetXMSZDSFList()
         {
             BidReportService BO = new BidReportService();
-            List<CodeInfo> outList = BO.GetXMSZDSFList();
-            return outList;
+            return BO.GetXMSZDSFList();
         }
 
         /// <summary>
@@ -615,8 +603,7 @@ namespace BraraRia.CableSalesQuote
         public static List<CodeInfo> GetXMSZDCSList(string FID)
         {
             BidReportService BO = new BidReportService();
-            List<CodeInfo> outList = BO.GetXMSZDCSList(FID);
-            return outList;
+            return BO.GetXMSZDCSList(FID);
         }
 
         /// <summary>
@@ -628,8 +615,7 @@ namespace BraraRia.CableSalesQuote
         public static CodeInfo GetMRXMSZCS(string FID)
         {
             BidReportService BO = new BidReportService();
-            CodeInfo outInfo = BO.GetMRXMSZCS(FID);
-            return outInfo;
+            return BO.GetMRXMSZCS(FID);
         }
 
         /// <summary>
@@ -640,8 +626,7 @@ namespace BraraRia.CableSalesQuote
         public static List<CodeInfo> GetXSYList()
         {
             BidReportService BO = new BidReportService();
-            List<CodeInfo> outList = BO.GetXSYList();
-            return outList;
+            return BO.GetXSYList();
         }
 
         /// <summary>
@@ -653,8 +638,7 @@ namespace BraraRia.CableSalesQuote
         public static CodeInfo GetXSYBMLXFS(string TXY)
         {
             BidReportService BO = new BidReportService();
-            CodeInfo outInfo = BO.GetXSYBMLXFS(TXY);
-            return outInfo;
+            return BO.GetXSYBMLXFS(TXY);
         }
         #endregion
         #region 明细信息
@@ -662,8 +646,7 @@ namespace BraraRia.CableSalesQuote
         public static XSYXX GetXSYXXbyKH(string sKH, string sOldKH, string TXY)
         {
             BidReportService BO = new BidReportService();
-            XSYXX outInfo = BO.GetXSYXXbyKH(sKH, sOldKH, TXY);
-            return outInfo;
+            return BO.GetXSYXXbyKH(sKH, sOldKH, TXY);
         }
 
         /// <summary>
@@ -675,8 +658,7 @@ namespace BraraRia.CableSalesQuote
         public static InfoList<QuoteItemInfo> GetXSBJSPMXInfoList(string BJDID)
         {
             BidReportService BO = new BidReportService();
-            InfoList<QuoteItemInfo> outList = BO.GetXSBJSPMXInfoList(BJDID);
-            return outList;
+            return BO.GetXSBJSPMXInfoList(BJDID);
         }
 
         /// <summary>
@@ -692,8 +674,7 @@ namespace BraraRia.CableSalesQuote
         public static InfoList<XSYBJSPJCLInfo> GetXSBJSPJCLInfoList(string BJDID, string BJFL, string HZFS, string XSMX, string XSXJ)
         {
             BidReportService BO = new BidReportService();
-            InfoList<XSYBJSPJCLInfo> outList = BO.GetXSBJSPJCLInfoList(BJDID, BJFL, HZFS, XSMX, XSXJ);
-            return outList;
+            return BO.GetXSBJSPJCLInfoList(BJDID, BJFL, HZFS, XSMX, XSXJ);
         }
         #endregion
         #region 命名查询
@@ -766,8 +747,7 @@ namespace BraraRia.CableSalesQuote
         {
             int sMODULECODE = 100860008;
             BidReportService BO = new BidReportService();
-            MNamedQuery outInfo = BO.GetMNamedQuery(sMODULECODE, sNQCLASSNAME);
-            return outInfo;
+            return BO.GetMNamedQuery(sMODULECODE, sNQCLASSNAME);
         }
 
         /// <summary>
@@ -781,8 +761,7 @@ namespace BraraRia.CableSalesQuote
         {
             int sMODULECODE = 100860008;
             BidReportService BO = new BidReportService();
-            MNamedQuery outInfo = BO.GetMNamedQueryByNQNAME(sMODULECODE,sNQCLASSNAME, sNQNAME);
-            return outInfo;
+            return BO.GetMNamedQueryByNQNAME(sMODULECODE,sNQCLASSNAME, sNQNAME);
         }
         #endregion
 
@@ -796,8 +775,7 @@ namespace BraraRia.CableSalesQuote
         public static string CopyXLBJD(string BJDID)
         {
             BidReportService BO = new BidReportService();
-            string outBJDID = BO.CopyXLBJD(BJDID);
-            return outBJDID;
+            return BO.CopyXLBJD(BJDID);
         }
         /// <summary>
         /// 获取销售合同分类
@@ -807,8 +785,7 @@ namespace BraraRia.CableSalesQuote
         public static List<CodeInfo> GetXSHTFL()
         {
             BidReportService BO = new BidReportService();
-            List<CodeInfo> outList = BO.GetXSHTFL();
-            return outList;
+            return BO.GetXSHTFL();
         }
 
         /// <summary>
@@ -820,8 +797,7 @@ namespace BraraRia.CableSalesQuote
         public static string GetBJQYJJDID(string sBJDID)
         {
             BidReportService BO = new BidReportService();
-            String outCode = BO.GetContractIdByQuote(sBJDID);
-            return outCode;
+            return BO.GetContractIdByQuote(sBJDID);
         }
         /// <summary>
         /// 根据报价单生成销售合同
@@ -833,8 +809,7 @@ namespace BraraRia.CableSalesQuote
         public static string InsertXSHT(string sBJDID,string sXSHTFLID)
         {
             BidReportService BO = new BidReportService();
-            String outCode = BO.InsertXSHT(sBJDID, sXSHTFLID);
-            return outCode;
+            return BO.InsertXSHT(sBJDID, sXSHTFLID);
         }
 
 
@@ -845,8 +820,7 @@ namespace BraraRia.CableSalesQuote
         public double ReportPDF(string sBJDID)
         {
             BidReportService BO = new BidReportService();
-            double outCode = BO.ReportPDF(sBJDID);
-            return outCode;
+            return BO.ReportPDF(sBJDID);
         }
 
         /// <summary>

@@ -89,8 +89,7 @@ namespace BraraRia.CableSalesQuote
         }
         protected override bool Master_BeforeDeleteAction(object sender, EventArgs e)
         {
-            bool result = base.Master_BeforeDeleteAction(sender, e);
-            return result;
+            return base.Master_BeforeDeleteAction(sender, e);
         }
         protected override bool Master_AfterDeleteAction(object sender, EventArgs e)
         {
