@@ -35,7 +35,7 @@ namespace BraraRia.CableSalesQuote
         private MessageDefinition entity = new MessageDefinition();
         protected void Page_Load(object sender, EventArgs e)
         {
-            UMID = 100860000;
+            UMID = WFCS.Data.ModuleCode.XLBJD_MsgDef;
             UMName = "线缆销售报价单";
 
             CurMaster = Master;
