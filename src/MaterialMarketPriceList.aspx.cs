@@ -545,7 +545,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         /// <summary>
-        /// 计算字段（bug8692用）
+        /// 计算字段
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>

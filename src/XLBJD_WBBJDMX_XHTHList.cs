@@ -182,7 +182,7 @@ namespace BraraRia.CableSalesQuote
 
             // Row numbers are comma separated with a trailing comma, e.g. "1,2,"; when empty every
             // row of the external quotation is processed.
-            string sSelHH = txtDRHHList.Value.Trim();//传过来的选中的记录行号 bug 27920 用隐藏控件存储，约定：用逗号分割，同时存在末尾位置，如1,2,
+            string sSelHH = txtDRHHList.Value.Trim();//传过来的选中的记录行号 用隐藏控件存储，约定：用逗号分割，同时存在末尾位置，如1,2,
             //如果未指定，则全部
 
             TDatabase db = TContextDatabases.GetDatabase("DBERP");
