@@ -1,1 +1,0 @@
-namespace BraraRia.N_MISPRO { }
