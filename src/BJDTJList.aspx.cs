@@ -261,7 +261,7 @@ namespace BraraRia.CableSalesQuote
             }
             // The date window is always applied at day granularity on XLXSBJD_BJRQ. Page_Load
             // seeds it on the first visit.
-            sqlCondition = sqlCondition + CMISproDataBase.GetTimeConditionSQL("XLXSBJD_BJRQ", base.CurQueryEntity.FieldByName("BJRQS").Value.ToString().Trim(), base.CurQueryEntity.FieldByName("BJRQZ").Value.ToString().Trim(), DateTimeType.Day, DateTimeType.Day);
+            sqlCondition = sqlCondition + CMISproDataBase.GetTimeConditionSQL("XLXSBJD_BJRQ", base.CurQueryEntity.FieldByName("BJRQS").Value.ToString().Trim(), base.CurQueryEntity.FieldByName("BJRQZ").Value.ToString().Trim(), DateTimeType.dyyMMdd, DateTimeType.dyyMMdd);
             // A blank STATE means no status filter. Otherwise GetWhereEqual builds the term, so
             // the value can be a list rather than a single ID.
             if (!string.IsNullOrEmpty(base.CurQueryEntity.FieldByName("STATE").Value.Trim()))

@@ -497,7 +497,7 @@ namespace BraraRia.CableSalesQuote
                 entity.Param.Add("pXLXSBJYLZD_BJDID", "%" + CurQueryEntity.FieldByName("BJDID").Value.Trim() + "%");
             }
             //申请时间
-            sb.AppendLine(CMISproDataBase.GetTimeConditionSQL("XLXSBJYLZD_SQSJ", CurQueryEntity.FieldByName("SQRQS").Value.Trim(), CurQueryEntity.FieldByName("SQRQZ").Value.Trim(), DateTimeType.DayType, DateTimeType.DayType));
+            sb.AppendLine(CMISproDataBase.GetTimeConditionSQL("XLXSBJYLZD_SQSJ", CurQueryEntity.FieldByName("SQRQS").Value.Trim(), CurQueryEntity.FieldByName("SQRQZ").Value.Trim(), DateTimeType.dyyMMdd, DateTimeType.dyyMMdd));
 
             // Newest request numbers come first, assuming the numbers sort in issue order.
             sb.AppendLine(" order by XLXSBJYLZD_SQDH desc ");

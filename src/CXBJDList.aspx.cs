@@ -608,7 +608,7 @@ namespace BraraRia.CableSalesQuote
                     // time of day is carried along but dropped again by ToShortDateString.
                     DateTime firstday = beginday.AddDays(-((Convert.ToInt32(beginday.DayOfWeek.ToString("d")) + 6) % 7));
                     DateTime lastday=firstday.AddDays(6);
-                    strB.AppendLine(CMISproDataBase.GetTimeConditionSQL("XLXSBJD_BJRQ", firstday.ToShortDateString(),lastday.ToShortDateString(), DateTimeType.DateTime, DateTimeType.DateTime));
+                    strB.AppendLine(CMISproDataBase.GetTimeConditionSQL("XLXSBJD_BJRQ", firstday.ToShortDateString(),lastday.ToShortDateString(), DateTimeType.dyyMMddhhmm, DateTimeType.dyyMMddhhmm));
                 }
                 else if (CurQueryEntity.FieldByName("BJRQFW").Value.Trim().Equals("2"))
                 {
@@ -617,7 +617,7 @@ namespace BraraRia.CableSalesQuote
                     // minus a day, gives its last day. For 15 March that is 1 March to 31 March.
                     DateTime firstday = now.AddDays(1 - now.Day);
                     DateTime lastday = firstday.AddMonths(1).AddDays(-1);
-                    strB.AppendLine(CMISproDataBase.GetTimeConditionSQL("XLXSBJD_BJRQ", firstday.ToShortDateString(), lastday.ToShortDateString(), DateTimeType.DateTime, DateTimeType.DateTime));
+                    strB.AppendLine(CMISproDataBase.GetTimeConditionSQL("XLXSBJD_BJRQ", firstday.ToShortDateString(), lastday.ToShortDateString(), DateTimeType.dyyMMddhhmm, DateTimeType.dyyMMddhhmm));
                 }
                 else if (CurQueryEntity.FieldByName("BJRQFW").Value.Trim().Equals("3"))
                 {
@@ -626,7 +626,7 @@ namespace BraraRia.CableSalesQuote
                     DateTime lastday = firstday.AddMonths(1).AddDays(-1);
                     // Range "3" reaches back two more months, so it covers three calendar months
                     // including the current one. On 15 March that is 1 January to 31 March.
-                    strB.AppendLine(CMISproDataBase.GetTimeConditionSQL("XLXSBJD_BJRQ", firstday.AddMonths(-2).ToShortDateString(), lastday.ToShortDateString(), DateTimeType.DateTime, DateTimeType.DateTime));
+                    strB.AppendLine(CMISproDataBase.GetTimeConditionSQL("XLXSBJD_BJRQ", firstday.AddMonths(-2).ToShortDateString(), lastday.ToShortDateString(), DateTimeType.dyyMMddhhmm, DateTimeType.dyyMMddhhmm));
                 }
                 else if (CurQueryEntity.FieldByName("BJRQFW").Value.Trim().Equals("4"))
                 {
@@ -634,7 +634,7 @@ namespace BraraRia.CableSalesQuote
                     DateTime firstday = now.AddDays(1 - now.Day);
                     DateTime lastday = firstday.AddMonths(1).AddDays(-1);
                     // Range "4" covers six calendar months including the current one.
-                    strB.AppendLine(CMISproDataBase.GetTimeConditionSQL("XLXSBJD_BJRQ", firstday.AddMonths(-5).ToShortDateString(), lastday.ToShortDateString(), DateTimeType.DateTime, DateTimeType.DateTime));
+                    strB.AppendLine(CMISproDataBase.GetTimeConditionSQL("XLXSBJD_BJRQ", firstday.AddMonths(-5).ToShortDateString(), lastday.ToShortDateString(), DateTimeType.dyyMMddhhmm, DateTimeType.dyyMMddhhmm));
                 }
                 else if (CurQueryEntity.FieldByName("BJRQFW").Value.Trim().Equals("ALL"))
                 {
@@ -665,7 +665,7 @@ namespace BraraRia.CableSalesQuote
                     strB.AppendLine(" and XLXSBJD_BJDID like :pBJDID ");
                     entity.Param.Add("pBJDID", "%" + CurQueryEntity.FieldByName("BJDID").Value.Trim() + "%");
                 }
-                strB.AppendLine(CMISproDataBase.GetTimeConditionSQL("XLXSBJD_BJRQ", CurQueryEntity.FieldByName("BJRQS").Value.ToString().Trim(), CurQueryEntity.FieldByName("BJRQZ").Value.ToString().Trim(), DateTimeType.DateTime, DateTimeType.DateTime));
+                strB.AppendLine(CMISproDataBase.GetTimeConditionSQL("XLXSBJD_BJRQ", CurQueryEntity.FieldByName("BJRQS").Value.ToString().Trim(), CurQueryEntity.FieldByName("BJRQZ").Value.ToString().Trim(), DateTimeType.dyyMMddhhmm, DateTimeType.dyyMMddhhmm));
 
                 if (!CurQueryEntity.FieldByName("TXY").Value.Trim().Equals(""))
                 {

@@ -176,7 +176,7 @@ namespace BraraRia.CableSalesQuote
 
             string sWhere = "";
             //时间条件
-            sWhere += CMISproDataBase.GetTimeConditionSQL("XLXSBJD_BJRQ", CurQueryEntity.FieldByName("BJRQS").Value.ToString().Trim(), CurQueryEntity.FieldByName("BJRQZ").Value.ToString().Trim(), DateTimeType.DateOnly, DateTimeType.DateOnly);
+            sWhere += CMISproDataBase.GetTimeConditionSQL("XLXSBJD_BJRQ", CurQueryEntity.FieldByName("BJRQS").Value.ToString().Trim(), CurQueryEntity.FieldByName("BJRQZ").Value.ToString().Trim(), DateTimeType.dyyMMdd, DateTimeType.dyyMMdd);
             //工作流号
             if (!CurQueryEntity.FieldByName("WFID").Value.Trim().Equals(""))
             {

@@ -212,7 +212,7 @@ namespace BraraRia.CableSalesQuote
                     CMISproDataBase.GetTimeConditionSQL("XLXSBJYLZD_SQSJ",
                         this.CurNameQuery.FieldByName("SQRQS").Value.Trim(),
                         this.CurNameQuery.FieldByName("SQRQZ").Value.Trim(),
-                        DateTimeType.SmallDateTime, DateTimeType.SmallDateTime);
+                        DateTimeType.dyyMMddhhmm, DateTimeType.dyyMMddhhmm);
             #endregion
             #endregion
             QueryFunctionSQL.Add(whereSQL);

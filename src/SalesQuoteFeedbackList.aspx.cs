@@ -194,7 +194,7 @@ namespace BraraRia.CableSalesQuote
                 entity.Param.Add("pBJDID", "%"+CurQueryEntity.FieldByName("BJDID").Value.Trim()+"%");
             }
             // Each start and end date is checked to the day.
-            sb.AppendLine(CMISproDataBase.GetTimeConditionSQL("XLXSBJD_BJRQ", CurQueryEntity.FieldByName("BJRQS").Value.ToString().Trim(), CurQueryEntity.FieldByName("BJRQZ").Value.ToString().Trim(), DateTimeType.Day, DateTimeType.Day));
+            sb.AppendLine(CMISproDataBase.GetTimeConditionSQL("XLXSBJD_BJRQ", CurQueryEntity.FieldByName("BJRQS").Value.ToString().Trim(), CurQueryEntity.FieldByName("BJRQZ").Value.ToString().Trim(), DateTimeType.dyyMMdd, DateTimeType.dyyMMdd));
             if (!CurQueryEntity.FieldByName("TXY").Value.Trim().Equals(""))
             {
                 sb.AppendLine(" and " + CMISproDataBase.GetWhereEqual("XLXSBJD_TXY", CurQueryEntity.FieldByName("TXY").Value.Trim()));
@@ -304,7 +304,7 @@ namespace BraraRia.CableSalesQuote
                     // same condition. Adding it again would register it twice.
                     sb.AppendLine(" and XLXSBJD_BJDID like :pBJDID ");
                 }
-                sb.AppendLine(CMISproDataBase.GetTimeConditionSQL("XLXSBJD_BJRQ", CurQueryEntity.FieldByName("BJRQS").Value.ToString().Trim(), CurQueryEntity.FieldByName("BJRQZ").Value.ToString().Trim(), DateTimeType.Day, DateTimeType.Day));
+                sb.AppendLine(CMISproDataBase.GetTimeConditionSQL("XLXSBJD_BJRQ", CurQueryEntity.FieldByName("BJRQS").Value.ToString().Trim(), CurQueryEntity.FieldByName("BJRQZ").Value.ToString().Trim(), DateTimeType.dyyMMdd, DateTimeType.dyyMMdd));
                 if (!CurQueryEntity.FieldByName("TXY").Value.Trim().Equals(""))
                 {
                     sb.AppendLine(" and " + CMISproDataBase.GetWhereEqual("XLXSBJD_TXY", CurQueryEntity.FieldByName("TXY").Value.Trim()));

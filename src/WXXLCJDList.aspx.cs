@@ -83,7 +83,7 @@ namespace BraraRia.CableSalesQuote
                 sql.AppendLine(" and isnull(WXXLCJD_ZT,' ') = ' ' ");
             else
                 AddCondition(sql, "ZT", " and WXXLCJD_ZT = :pZT ", "{0}");
-            sql.AppendLine(CMISproDataBase.GetTimeConditionSQL("WXXLCJD_CJRQ", CurQueryEntity.FieldByName("CJRQS").Value.Trim(), CurQueryEntity.FieldByName("CJRQZ").Value.Trim(), DateTimeType.Day, DateTimeType.Day));
+            sql.AppendLine(CMISproDataBase.GetTimeConditionSQL("WXXLCJD_CJRQ", CurQueryEntity.FieldByName("CJRQS").Value.Trim(), CurQueryEntity.FieldByName("CJRQZ").Value.Trim(), DateTimeType.dyyMMdd, DateTimeType.dyyMMdd));
             sql.AppendLine(" order by WXXLCJD_CJRQ desc,WXXLCJD_CJBH ");
             return sql.ToString();
         }

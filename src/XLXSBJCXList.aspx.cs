@@ -239,7 +239,7 @@ namespace BraraRia.CableSalesQuote
             #region "基础查询条件"
             // The quote date range is always the first condition. The later conditions each begin
             // with " and ", so they rely on it coming first.
-            tmpSB.AppendLine(CMISproDataBase.GetTimeConditionSQL("XLXSBJD_BJRQ", CurQueryEntity.FieldByName("BJRQS").Value.ToString().Trim(), CurQueryEntity.FieldByName("BJRQZ").Value.ToString().Trim(), DateTimeType.dttYMD, DateTimeType.dttYMD));
+            tmpSB.AppendLine(CMISproDataBase.GetTimeConditionSQL("XLXSBJD_BJRQ", CurQueryEntity.FieldByName("BJRQS").Value.ToString().Trim(), CurQueryEntity.FieldByName("BJRQZ").Value.ToString().Trim(), DateTimeType.dyyMMdd, DateTimeType.dyyMMdd));
 
             if (!CurQueryEntity.FieldByName("BJFLID").Value.Trim().Equals(""))
             {

@@ -142,9 +142,9 @@ namespace BraraRia.N_MISPRO.Utility
     public enum DateTimeType
     {
         /// <summary>Whole days: from the start of the first day to the end of the last.</summary>
-        dyyMMdd, DateOnly = dyyMMdd, Day = dyyMMdd, DayType = dyyMMdd, dttYMD = dyyMMdd,
+        dyyMMdd,
         /// <summary>Bounds taken to the minute / second as given.</summary>
-        dyyMMddhhmm, DateTime = dyyMMddhhmm, SmallDateTime = dyyMMddhhmm,
+        dyyMMddhhmm,
         /// <summary>The column holds text: compared as text.</summary>
         StringType,
     }
