@@ -785,17 +785,17 @@ namespace BraraRia.CableSalesQuote
                         if (dsPJFK.Tables[0].Columns[i].ColumnName.StartsWith("XLXSCLWLJG"))
                         {
                             key = TExcelData.ColIndexToReference(i);
-                            sheetData.ColumnType.Add(key, NpoiColumnType.TypeNumber);
+                            sheetData.ColumnType.Add(key, NpoiColumnType.Number);
                         }
                         else if (dsPJFK.Tables[0].Columns[i].ColumnName.StartsWith("XLXSCLWLCB"))
                         {
                             key = TExcelData.ColIndexToReference(i);
-                            sheetData.ColumnType.Add(key, NpoiColumnType.TypeNumber);
+                            sheetData.ColumnType.Add(key, NpoiColumnType.Number);
                         }
                         else if (!dsPJFK.Tables[0].Columns[i].ColumnName.StartsWith("XLXSCLWL"))
                         {
                             key = TExcelData.ColIndexToReference(i);
-                            sheetData.ColumnType.Add(key, NpoiColumnType.TypeNumber);
+                            sheetData.ColumnType.Add(key, NpoiColumnType.Number);
                         }
                     }
                 }

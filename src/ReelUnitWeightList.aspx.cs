@@ -219,7 +219,7 @@ namespace BraraRia.CableSalesQuote
             sheetData.ColumnType.Add("B", NpoiColumnType.String);
             sheetData.ColumnType.Add("C", NpoiColumnType.String);
             sheetData.ColumnType.Add("D", NpoiColumnType.String);
-            sheetData.ColumnType.Add("E", NpoiColumnType.Float);
+            sheetData.ColumnType.Add("E", NpoiColumnType.Number);
             sheetData.ColumnType.Add("F", NpoiColumnType.String);
 
             sheetData.ColumnStyle = new Dictionary<string, NpoiColumnStyle>();//设置列样式

@@ -444,57 +444,57 @@ namespace BraraRia.CableSalesQuote
                         if (DS.Tables[0].Columns[i].ColumnName.StartsWith("JGBXH"))
                         {
                             sExcelColIndex = TExcelData.ColIndexToReference(i);///以便判断excel列号和数据集列的顺序一致
-                            sheetData.ColumnType.Add(sExcelColIndex, NpoiColumnType.SHString);
+                            sheetData.ColumnType.Add(sExcelColIndex, NpoiColumnType.String);
                         }
                         else if (DS.Tables[0].Columns[i].ColumnName.StartsWith("XLXSJGBMX_XH"))
                         {
                             sExcelColIndex = TExcelData.ColIndexToReference(i);///以便判断excel列号和数据集列的顺序一致
-                            sheetData.ColumnType.Add(sExcelColIndex, NpoiColumnType.SHString);
+                            sheetData.ColumnType.Add(sExcelColIndex, NpoiColumnType.String);
                         }
                         else if (DS.Tables[0].Columns[i].ColumnName.StartsWith("WSJJ"))
                         {
                             sExcelColIndex = TExcelData.ColIndexToReference(i);///以便判断excel列号和数据集列的顺序一致
-                            sheetData.ColumnType.Add(sExcelColIndex, NpoiColumnType.SHString);
+                            sheetData.ColumnType.Add(sExcelColIndex, NpoiColumnType.String);
                         }
                         else if (DS.Tables[0].Columns[i].ColumnName.StartsWith("HSJJ"))
                         {
                             sExcelColIndex = TExcelData.ColIndexToReference(i);///以便判断excel列号和数据集列的顺序一致
-                            sheetData.ColumnType.Add(sExcelColIndex, NpoiColumnType.SHString);
+                            sheetData.ColumnType.Add(sExcelColIndex, NpoiColumnType.String);
                         }
                         else if (DS.Tables[0].Columns[i].ColumnName.StartsWith("WSBJ"))
                         {
                             sExcelColIndex = TExcelData.ColIndexToReference(i);///以便判断excel列号和数据集列的顺序一致
-                            sheetData.ColumnType.Add(sExcelColIndex, NpoiColumnType.SHString);
+                            sheetData.ColumnType.Add(sExcelColIndex, NpoiColumnType.String);
                         }
                         else if (DS.Tables[0].Columns[i].ColumnName.StartsWith("HSBJ"))
                         {
                             sExcelColIndex = TExcelData.ColIndexToReference(i);///以便判断excel列号和数据集列的顺序一致
-                            sheetData.ColumnType.Add(sExcelColIndex, NpoiColumnType.SHString);
+                            sheetData.ColumnType.Add(sExcelColIndex, NpoiColumnType.String);
                         }
                         else if (DS.Tables[0].Columns[i].ColumnName.StartsWith("XLXSJGBMX_WSJJ"))
                         {
                             sExcelColIndex = TExcelData.ColIndexToReference(i);///以便判断excel列号和数据集列的顺序一致
-                            sheetData.ColumnType.Add(sExcelColIndex, NpoiColumnType.SHString);
+                            sheetData.ColumnType.Add(sExcelColIndex, NpoiColumnType.String);
                         }
                         else if (DS.Tables[0].Columns[i].ColumnName.StartsWith("XLXSJGBMX_HSJJ"))
                         {
                             sExcelColIndex = TExcelData.ColIndexToReference(i);///以便判断excel列号和数据集列的顺序一致
-                            sheetData.ColumnType.Add(sExcelColIndex, NpoiColumnType.SHString);
+                            sheetData.ColumnType.Add(sExcelColIndex, NpoiColumnType.String);
                         }
                         else if (DS.Tables[0].Columns[i].ColumnName.StartsWith("XLXSJGBMX_WSBJ"))
                         {
                             sExcelColIndex = TExcelData.ColIndexToReference(i);///以便判断excel列号和数据集列的顺序一致
-                            sheetData.ColumnType.Add(sExcelColIndex, NpoiColumnType.SHString);
+                            sheetData.ColumnType.Add(sExcelColIndex, NpoiColumnType.String);
                         }
                         else if (DS.Tables[0].Columns[i].ColumnName.StartsWith("XLXSJGBMX_HSBJ"))
                         {
                             sExcelColIndex = TExcelData.ColIndexToReference(i);///以便判断excel列号和数据集列的顺序一致
-                            sheetData.ColumnType.Add(sExcelColIndex, NpoiColumnType.SHString);
+                            sheetData.ColumnType.Add(sExcelColIndex, NpoiColumnType.String);
                         }
                         else if (DS.Tables[0].Columns[i].ColumnName.StartsWith("BDJG"))
                         {
                             sExcelColIndex = TExcelData.ColIndexToReference(i);///以便判断excel列号和数据集列的顺序一致
-                            sheetData.ColumnType.Add(sExcelColIndex, NpoiColumnType.SHString);
+                            sheetData.ColumnType.Add(sExcelColIndex, NpoiColumnType.String);
                         }
                     }
                     TExcelData.CreateExcel_XLSX_NPOI(sFileName, DS, true, (NpoiCellData)null, sheetData, ref sErrMessage);

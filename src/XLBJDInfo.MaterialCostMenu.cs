@@ -465,9 +465,9 @@ namespace BraraRia.CableSalesQuote
                 shData.ColumnType = new Dictionary<string, NpoiColumnType>();
                 // Columns J, K and L are quantity, material price and list price, written as money
                 // cells.
-                shData.ColumnType.Add("J", NpoiColumnType.Money);
-                shData.ColumnType.Add("K", NpoiColumnType.Money);
-                shData.ColumnType.Add("L", NpoiColumnType.Money);
+                shData.ColumnType.Add("J", NpoiColumnType.Number);
+                shData.ColumnType.Add("K", NpoiColumnType.Number);
+                shData.ColumnType.Add("L", NpoiColumnType.Number);
 
                 TExcelData.CreateExcel_NPOI(filename, Outds, true, null, shData, ref sMsg);
                 // An empty sMsg means the workbook was written; any text is the error shown to the

@@ -577,7 +577,7 @@ namespace BraraRia.CableSalesQuote
                     NpoiColumnStyle ColumnStyle = new NpoiColumnStyle();
                     if (IColumn.EditType == TEditType.gtNumeric)
                     {
-                        SheetData.ColumnType.Add(sColReference, NpoiColumnType.gtFloat);
+                        SheetData.ColumnType.Add(sColReference, NpoiColumnType.Number);
                         // Zero decimals gives "#,##0;-#,##0;#". For 2 decimals the pad gives "00",
                         // so the format is "#,##0.00;-#,##0.00;#". The third section shows zero as
                         // blank.

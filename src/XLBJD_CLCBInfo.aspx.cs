@@ -1527,24 +1527,24 @@ namespace BraraRia.CableSalesQuote
 					{
 						//表格和excel编号因为中间加了几行空行，必须获取真实得excel列编码用于设置类型样式
 						sColumnref = TExcelData.ColIndexToReference(i);
-						sheet.ColumnType.Add(sColumnref, NpoiColumnType.numric);
+						sheet.ColumnType.Add(sColumnref, NpoiColumnType.Number);
 					}
 					else if (ds1.Tables[0].Columns[i].ColumnName.StartsWith("XLXSBJDMX_JGBJJ"))
 					{
 						sColumnref = TExcelData.ColIndexToReference(i);
-						sheet.ColumnType.Add(sColumnref, NpoiColumnType.numric);
+						sheet.ColumnType.Add(sColumnref, NpoiColumnType.Number);
 						strJGBBJ = GetLMZF(i + 1);//基价
 					}
 					else if (ds1.Tables[0].Columns[i].ColumnName.StartsWith("XLXSBJDMX_JGBBJ"))
 					{
 						sColumnref = TExcelData.ColIndexToReference(i);
-						sheet.ColumnType.Add(sColumnref, NpoiColumnType.numric);
+						sheet.ColumnType.Add(sColumnref, NpoiColumnType.Number);
 						strJGBLDJ = GetLMZF(i + 1);//表价
 					}
 					else if (ds1.Tables[0].Columns[i].ColumnName.StartsWith("TZYZ_JZ"))
 					{
 						sColumnref = TExcelData.ColIndexToReference(i);
-						sheet.ColumnType.Add(sColumnref, NpoiColumnType.numric);
+						sheet.ColumnType.Add(sColumnref, NpoiColumnType.Number);
 						string sCName = ds1.Tables[0].Columns[i].ColumnName;
 						sCName = sCName.Replace("TZYZ_", "");
 						// Factor placeholders such as JZ01 become "Frow", the column letter plus a
@@ -1554,12 +1554,12 @@ namespace BraraRia.CableSalesQuote
 					else if (ds1.Tables[0].Columns[i].ColumnName.StartsWith("CLZL"))
 					{
 						sColumnref = TExcelData.ColIndexToReference(i);
-						sheet.ColumnType.Add(sColumnref, NpoiColumnType.numric);
+						sheet.ColumnType.Add(sColumnref, NpoiColumnType.Number);
 					}
 					else if (ds1.Tables[0].Columns[i].ColumnName.EndsWith("_SL")) //材料的数量栏位是 材料名称+_SL
 					{
 						sColumnref = TExcelData.ColIndexToReference(i);
-						sheet.ColumnType.Add(sColumnref, NpoiColumnType.numric);
+						sheet.ColumnType.Add(sColumnref, NpoiColumnType.Number);
 						// columnSum grows as "+Hrow*Irow+Krow*Lrow": each quantity column is
 						// followed by its price column, so operator precedence forms
 						// quantity×price sums.
@@ -1573,7 +1573,7 @@ namespace BraraRia.CableSalesQuote
 					else if (ds1.Tables[0].Columns[i].ColumnName.EndsWith("_WLJG"))//材料物料价格
 					{
 						sColumnref = TExcelData.ColIndexToReference(i);
-						sheet.ColumnType.Add(sColumnref, NpoiColumnType.numric);
+						sheet.ColumnType.Add(sColumnref, NpoiColumnType.Number);
 						columnSum += "*" + GetLMZF(i + 1) + "row";//总计需要叠加的列字母标识
 						string sKey = ds1.Tables[0].Columns[i].ColumnName;
 						if (IsTCP(sKey.Split('_')[0].Trim()))
@@ -1584,7 +1584,7 @@ namespace BraraRia.CableSalesQuote
 					else if (ds1.Tables[0].Columns[i].ColumnName.EndsWith("_WLCB")) //材料的物料成本栏位是 材料名称+_WLCB
 					{
 						sColumnref = TExcelData.ColIndexToReference(i);
-						sheet.ColumnType.Add(sColumnref, NpoiColumnType.numric);
+						sheet.ColumnType.Add(sColumnref, NpoiColumnType.Number);
 						string sKey = ds1.Tables[0].Columns[i].ColumnName;
 						if (IsTCP(sKey.Split('_')[0].Trim()))
 							UATCPBSYS += GetLMZF(i + 1) + "1,";
@@ -1594,7 +1594,7 @@ namespace BraraRia.CableSalesQuote
 					else if (ds1.Tables[0].Columns[i].ColumnName.EndsWith("_CLJG"))
 					{
 						sColumnref = TExcelData.ColIndexToReference(i);
-						sheet.ColumnType.Add(sColumnref, NpoiColumnType.numric);
+						sheet.ColumnType.Add(sColumnref, NpoiColumnType.Number);
 						columnSum += "*" + GetLMZF(i + 1) + "row";
 						// dCL starts each material price column at "1", meaning no source row has
 						// been picked yet.
@@ -1609,7 +1609,7 @@ namespace BraraRia.CableSalesQuote
 					else if (ds1.Tables[0].Columns[i].ColumnName.EndsWith("_CLCB")) //材料的材料成本栏位是 材料名称+_CLCB
 					{
 						sColumnref = TExcelData.ColIndexToReference(i);
-						sheet.ColumnType.Add(sColumnref, NpoiColumnType.numric);
+						sheet.ColumnType.Add(sColumnref, NpoiColumnType.Number);
 						string sKey = ds1.Tables[0].Columns[i].ColumnName;
 						if (IsTCP(sKey.Split('_')[0].Trim()))
 							UATCPBSYS += GetLMZF(i + 1) + "1,";

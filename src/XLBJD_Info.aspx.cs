@@ -132,7 +132,7 @@ namespace BraraRia.CableSalesQuote
 
                     NpoiSheetData npoi = new NpoiSheetData();
                     npoi.ColumnType = new Dictionary<string, NpoiColumnType>();
-                    npoi.ColumnType.Add("F", NpoiColumnType.Text);
+                    npoi.ColumnType.Add("F", NpoiColumnType.String);
                     npoi.ColumnType.Add("G", NpoiColumnType.Number);
                     npoi.ColumnType.Add("H", NpoiColumnType.Number);
                     String excelError = "";

@@ -1343,25 +1343,25 @@ namespace BraraRia.CableSalesQuote
                     if (dsResult.Tables[0].Columns[i].ColumnName.StartsWith("XLXSJGBMX_XH"))
                     {
                         COLStyleAndType = TExcelData.ColIndexToReference(i);
-                        fmSheetData.ColumnType.Add(COLStyleAndType, NpoiColumnType.typeText);
+                        fmSheetData.ColumnType.Add(COLStyleAndType, NpoiColumnType.String);
 
                     }
                     else if (dsResult.Tables[0].Columns[i].ColumnName.StartsWith("XLXSJGBMX_JJ"))
                     {
                         COLStyleAndType = TExcelData.ColIndexToReference(i);
-                        fmSheetData.ColumnType.Add(COLStyleAndType, NpoiColumnType.typeText);
+                        fmSheetData.ColumnType.Add(COLStyleAndType, NpoiColumnType.String);
                         sD = GetLMZF(i + 1);
                     }
                     else if (dsResult.Tables[0].Columns[i].ColumnName.StartsWith("XLXSJGBMX_BJ"))
                     {
                         COLStyleAndType = TExcelData.ColIndexToReference(i);
-                        fmSheetData.ColumnType.Add(COLStyleAndType, NpoiColumnType.typeText);
+                        fmSheetData.ColumnType.Add(COLStyleAndType, NpoiColumnType.String);
                         sE = GetLMZF(i + 1);
                     }
                     else if (dsResult.Tables[0].Columns[i].ColumnName.StartsWith("TZYZ_JZ"))
                     {
                         COLStyleAndType = TExcelData.ColIndexToReference(i);
-                        fmSheetData.ColumnType.Add(COLStyleAndType, NpoiColumnType.typeText);
+                        fmSheetData.ColumnType.Add(COLStyleAndType, NpoiColumnType.String);
                         string sTZYZID = dsResult.Tables[0].Columns[i].ColumnName;
                         sTZYZID = sTZYZID.Replace("TZYZ_", "");
                         // Puts "letter + row" in place of each factor ID in the list-price
@@ -1372,12 +1372,12 @@ namespace BraraRia.CableSalesQuote
                     else if (dsResult.Tables[0].Columns[i].ColumnName.StartsWith("CLZL"))
                     {
                         COLStyleAndType = TExcelData.ColIndexToReference(i);
-                        fmSheetData.ColumnType.Add(COLStyleAndType, NpoiColumnType.typeText);
+                        fmSheetData.ColumnType.Add(COLStyleAndType, NpoiColumnType.String);
                     }
                     else if (dsResult.Tables[0].Columns[i].ColumnName.EndsWith("_SL"))
                     {
                         COLStyleAndType = TExcelData.ColIndexToReference(i);
-                        fmSheetData.ColumnType.Add(COLStyleAndType, NpoiColumnType.typeText);
+                        fmSheetData.ColumnType.Add(COLStyleAndType, NpoiColumnType.String);
                         // Builds the base-price formula as a sum of quantity times price. Each _SL
                         // column adds "+X", and the next _WLJG or _CLJG column adds "*Y". This
                         // relies on each price column coming right after its quantity column, with
@@ -1388,18 +1388,18 @@ namespace BraraRia.CableSalesQuote
                     else if (dsResult.Tables[0].Columns[i].ColumnName.EndsWith("_WLJG"))
                     {
                         COLStyleAndType = TExcelData.ColIndexToReference(i);
-                        fmSheetData.ColumnType.Add(COLStyleAndType, NpoiColumnType.typeText);
+                        fmSheetData.ColumnType.Add(COLStyleAndType, NpoiColumnType.String);
                         sFinalActionJJ = sFinalActionJJ + "*" + GetLMZF(i + 1) + "row";
                     }
                     else if (dsResult.Tables[0].Columns[i].ColumnName.EndsWith("_WLCB"))
                     {
                         COLStyleAndType = TExcelData.ColIndexToReference(i);
-                        fmSheetData.ColumnType.Add(COLStyleAndType, NpoiColumnType.typeText);
+                        fmSheetData.ColumnType.Add(COLStyleAndType, NpoiColumnType.String);
                     }
                     else if (dsResult.Tables[0].Columns[i].ColumnName.EndsWith("_CLJG"))
                     {
                         COLStyleAndType = TExcelData.ColIndexToReference(i);
-                        fmSheetData.ColumnType.Add(COLStyleAndType, NpoiColumnType.typeText);
+                        fmSheetData.ColumnType.Add(COLStyleAndType, NpoiColumnType.String);
                         sFinalActionJJ = sFinalActionJJ + "*" + GetLMZF(i + 1) + "row";
                         // The value "1" marks a material price column that has no anchor row yet.
                         // Later it holds the first row whose quantity is not zero.
@@ -1409,7 +1409,7 @@ namespace BraraRia.CableSalesQuote
                     else if (dsResult.Tables[0].Columns[i].ColumnName.EndsWith("_CLCB"))
                     {
                         COLStyleAndType = TExcelData.ColIndexToReference(i);
-                        fmSheetData.ColumnType.Add(COLStyleAndType, NpoiColumnType.typeText);
+                        fmSheetData.ColumnType.Add(COLStyleAndType, NpoiColumnType.String);
                     }
                 }
 

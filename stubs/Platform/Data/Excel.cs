@@ -14,11 +14,11 @@ using NPOI.XSSF.UserModel;
 
 namespace BraraRia.N_MISPRO.Data
 {
-    /// <summary>How a column's values are written: as text or as numbers (several spellings share a value).</summary>
+    /// <summary>How a column's values are written: as text, as numbers or as whole numbers.</summary>
     public enum NpoiColumnType
     {
-        String = 0, SHString = String, typeText = String, Text = String,
-        Number = 1, numric = Number, TypeNumber = Number, Float = Number, gtFloat = Number, Money = Number,
+        String = 0,
+        Number = 1,
         _int = 2,
     }
 
