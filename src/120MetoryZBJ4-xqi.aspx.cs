@@ -100,7 +100,7 @@ namespace BraraRia.CableSalesQuote
                 sql.Add(" from XLJGCZBNR ");
                 sql.Add(" where  XLJGCZBNR_DRHH=:pDRHH and XLJGCZBNR_JGCZBID=:pJGCZBID and XLJGCZBNR_JGCZBBBID=:pJGCZBBBID");
                 // The row number is bound as a string parameter of length 8.
-                sql.AddParam("pDRHH", DbColumnType.String, 8, strDRH);
+                sql.AddParam("pDRHH", DbColumnType.VarChar, 8, strDRH);
                 sql.ParamByName("pJGCZBID").Value = strJGCZBID;
                 sql.ParamByName("pJGCZBBBID").Value = strJGCZBBBID;
 

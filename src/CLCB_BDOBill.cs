@@ -103,7 +103,7 @@ namespace BraraRia.CableSalesQuote
 		}
 
 
-        [DataMember(DbField = "XLXSCLQD_XLXHID", DbTitle = "型号", IsKey = true, DbType = DbColumnType.dbString, Len = 40, IsNullable = false, DefValue = "", CtlName = "cbxXLXHID", CtlType = FieldType.ctDropdown)]
+        [DataMember(DbField = "XLXSCLQD_XLXHID", DbTitle = "型号", IsKey = true, DbType = DbColumnType.VarChar, Len = 40, IsNullable = false, DefValue = "", CtlName = "cbxXLXHID", CtlType = FieldType.ctDropdown)]
 		public String ModelCodeColumn
 		{
 			get
@@ -116,7 +116,7 @@ namespace BraraRia.CableSalesQuote
 			}
 		}
 
-		[DataMember(DbField ="XLXSCLQD_XLGGID", DbTitle = "规格", IsKey = true, DbType = DbColumnType.dbString, Len = 60, IsNullable = false, DefValue = "", CtlName = "txtXLGGID", CtlType = FieldType.ctText)]
+		[DataMember(DbField ="XLXSCLQD_XLGGID", DbTitle = "规格", IsKey = true, DbType = DbColumnType.VarChar, Len = 60, IsNullable = false, DefValue = "", CtlName = "txtXLGGID", CtlType = FieldType.ctText)]
 		public String SpecCodeColumn
 		{
 			get
@@ -128,7 +128,7 @@ namespace BraraRia.CableSalesQuote
 				SetField("XLXSCLQD_XLGGID",value);
 			}
 		}
-		[DataMember(DbField = "XLXSCLQD_XLBZID", DbTitle = "标准", IsKey = true, DbType = DbColumnType.dbString, Len = 10, IsNullable = false, DefValue = "", CtlName = "cbxST", CtlType = FieldType.ctDropdown)]
+		[DataMember(DbField = "XLXSCLQD_XLBZID", DbTitle = "标准", IsKey = true, DbType = DbColumnType.VarChar, Len = 10, IsNullable = false, DefValue = "", CtlName = "cbxST", CtlType = FieldType.ctDropdown)]
 		public String StandardCodeColumn
 		{
 			get
@@ -145,7 +145,7 @@ namespace BraraRia.CableSalesQuote
 		/// The default is a single space, but the getter trims it, so an unset grade reads back as
 		/// an empty string.
 		/// </summary>
-		[DataMember(DbField ="XLXSCLQD_DYDJID", DbTitle = "电压等级", IsKey = true, DbType = DbColumnType.dbString, Len = 20, IsNullable = true, DefValue = " ", CtlName = "cbxDYDJID", CtlType = FieldType.ctDropdown)]
+		[DataMember(DbField ="XLXSCLQD_DYDJID", DbTitle = "电压等级", IsKey = true, DbType = DbColumnType.VarChar, Len = 20, IsNullable = true, DefValue = " ", CtlName = "cbxDYDJID", CtlType = FieldType.ctDropdown)]
 		public String VoltageGradeColumn
 		{
 			get
@@ -161,7 +161,7 @@ namespace BraraRia.CableSalesQuote
 		/// The column is stored as a double but exposed as a string. The getter returns the trimmed
 		/// text, and the setter hands the string to SetField.
 		/// </summary>
-		[DataMember(DbField = "XLXSCLQD_XH", DbTitle = "显示顺序", IsKey = false, DbType = DbColumnType.dbDouble, Len = 0, IsNullable = true, DefValue = "0", CtlName = "txtXH", CtlType = FieldType.ctNumber)]
+		[DataMember(DbField = "XLXSCLQD_XH", DbTitle = "显示顺序", IsKey = false, DbType = DbColumnType.Number, Len = 0, IsNullable = true, DefValue = "0", CtlName = "txtXH", CtlType = FieldType.ctNumber)]
 		public String DisplayOrder
 		{
 			get
@@ -173,7 +173,7 @@ namespace BraraRia.CableSalesQuote
 				SetField("XLXSCLQD_XH",value);
 			}
 		}
-		[DataMember(DbField = "XLXSCLQD_CLZL", DbTitle = "材料重量", IsKey = false, DbType = DbColumnType.dbDouble, Len = 8, IsNullable = true, DefValue = "0", CtlName = "txtCLZL", CtlType = FieldType.ctNumber)]
+		[DataMember(DbField = "XLXSCLQD_CLZL", DbTitle = "材料重量", IsKey = false, DbType = DbColumnType.Number, Len = 8, IsNullable = true, DefValue = "0", CtlName = "txtCLZL", CtlType = FieldType.ctNumber)]
 		public String MaterialWeight
 		{
 			get
@@ -185,7 +185,7 @@ namespace BraraRia.CableSalesQuote
 				SetField("XLXSCLQD_CLZL",value);
 			}
 		}
-		[DataMember(DbField = "XLXSCLQD_JGCZBID", DbTitle = "结构尺重表号", IsKey = false, DbType = DbColumnType.dbString, Len = 10, IsNullable = false, DefValue = "", CtlName = "txtJGCZBID", CtlType = FieldType.ctDropdownvlist)]
+		[DataMember(DbField = "XLXSCLQD_JGCZBID", DbTitle = "结构尺重表号", IsKey = false, DbType = DbColumnType.VarChar, Len = 10, IsNullable = false, DefValue = "", CtlName = "txtJGCZBID", CtlType = FieldType.ctDropdownvlist)]
 		public String StructureSizeTableId
 		{
 			get
@@ -198,7 +198,7 @@ namespace BraraRia.CableSalesQuote
 			}
 		}
 
-		[DataMember(DbField ="XLXSCLQD_JGCZBBBID", DbTitle = "结构尺重表版本号", IsKey = false, DbType = DbColumnType.dbString, Len = 10, IsNullable = false, DefValue = "", CtlName = "txtJGCZBBBID", CtlType = FieldType.ctDropdownvlist)]
+		[DataMember(DbField ="XLXSCLQD_JGCZBBBID", DbTitle = "结构尺重表版本号", IsKey = false, DbType = DbColumnType.VarChar, Len = 10, IsNullable = false, DefValue = "", CtlName = "txtJGCZBBBID", CtlType = FieldType.ctDropdownvlist)]
 		public String StructureSizeTableVersion
 		{
 			get
@@ -210,7 +210,7 @@ namespace BraraRia.CableSalesQuote
 				SetField("XLXSCLQD_JGCZBBBID",value);
 			}
 		}
-		[DataMember(DbField = "XLXSCLQD_BZ", DbTitle = "备注", IsKey = false, DbType = DbColumnType.dbString, Len = 250, IsNullable = true, DefValue = "", CtlName = "txtBZ", CtlType = FieldType.ctText)]
+		[DataMember(DbField = "XLXSCLQD_BZ", DbTitle = "备注", IsKey = false, DbType = DbColumnType.VarChar, Len = 250, IsNullable = true, DefValue = "", CtlName = "txtBZ", CtlType = FieldType.ctText)]
 		public String Remark
 		{
 			get
@@ -222,7 +222,7 @@ namespace BraraRia.CableSalesQuote
 				SetField("XLXSCLQD_BZ",value);
 			}
 		}
-		[DataMember(DbField = "XLXSCLQD_WHR", DbTitle = "维护人", IsKey = false, DbType = DbColumnType.dbString, Len = 30, IsNullable = true, DefValue = "", CtlName = "txtWHR", CtlType = FieldType.ctText)]
+		[DataMember(DbField = "XLXSCLQD_WHR", DbTitle = "维护人", IsKey = false, DbType = DbColumnType.VarChar, Len = 30, IsNullable = true, DefValue = "", CtlName = "txtWHR", CtlType = FieldType.ctText)]
 		public String Maintainer
 		{
 			get
@@ -235,7 +235,7 @@ namespace BraraRia.CableSalesQuote
 			}
 		}
 
-		[DataMember(DbField ="XLXSCLQD_WHRID", DbTitle = "维护人工号", IsKey = false, DbType = DbColumnType.dbString, Len = 10, IsNullable = true, DefValue = "", CtlName = "txtWHRID", CtlType = FieldType.ctDropdownvlist)]
+		[DataMember(DbField ="XLXSCLQD_WHRID", DbTitle = "维护人工号", IsKey = false, DbType = DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue = "", CtlName = "txtWHRID", CtlType = FieldType.ctDropdownvlist)]
 		public String MaintainerId
 		{
 			get
@@ -248,7 +248,7 @@ namespace BraraRia.CableSalesQuote
 			}
 		}
 
-		[DataMember(DbField ="XLXSCLQD_WHSJ", DbTitle = "维护时间", IsKey = false, DbType = DbColumnType.dbDate, Len = 8, IsNullable = true, DefValue = "", CtlName = "datWHSJ", CtlType = FieldType.ctDate)]
+		[DataMember(DbField ="XLXSCLQD_WHSJ", DbTitle = "维护时间", IsKey = false, DbType = DbColumnType.DateTime, Len = 8, IsNullable = true, DefValue = "", CtlName = "datWHSJ", CtlType = FieldType.ctDate)]
 		public String MaintainedAt
 		{
 			get
@@ -268,10 +268,10 @@ namespace BraraRia.CableSalesQuote
 
             // Delete takes its key from the trimmed *Column values, unlike update and the key
             // query, which use the plain properties.
-            t.AddParam("XLXSCLQD_XLXHID", DbColumnType.dbString, 40, ModelCodeColumn);
-            t.AddParam("XLXSCLQD_XLGGID", DbColumnType.dbString, 60, SpecCodeColumn);
-            t.AddParam("XLXSCLQD_XLBZID", DbColumnType.dbString,10, StandardCodeColumn);
-            t.AddParam("XLXSCLQD_DYDJID", DbColumnType.dbString,20, VoltageGradeColumn);
+            t.AddParam("XLXSCLQD_XLXHID", DbColumnType.VarChar, 40, ModelCodeColumn);
+            t.AddParam("XLXSCLQD_XLGGID", DbColumnType.VarChar, 60, SpecCodeColumn);
+            t.AddParam("XLXSCLQD_XLBZID", DbColumnType.VarChar,10, StandardCodeColumn);
+            t.AddParam("XLXSCLQD_DYDJID", DbColumnType.VarChar,20, VoltageGradeColumn);
 			return t;
 		}
 		public override SqlBuilder SetInsertSql()
@@ -374,14 +374,14 @@ namespace BraraRia.CableSalesQuote
             // The new key values come from the ModelCode, SpecCode, StandardCode and VoltageGrade
             // backing fields, not from the *Column properties. Both sets must be filled before an
             // update.
-            t.AddParam("XLXSCLQD_XLXHID", DbColumnType.dbString, 40, ModelCode);
-            t.AddParam("XLXSCLQD_XLGGID", DbColumnType.dbString, 60, SpecCode);
-            t.AddParam("XLXSCLQD_XLBZID", DbColumnType.dbString, 10, StandardCode);
-            t.AddParam("XLXSCLQD_DYDJID", DbColumnType.dbString, 20, VoltageGrade);
-            t.AddParam("OLD_XLXSCLQD_XLXHID", DbColumnType.dbString, 40, OLD_XLXHID);
-            t.AddParam("OLD_XLXSCLQD_XLGGID", DbColumnType.dbString, 60, OLD_XLGGID);
-            t.AddParam("OLD_XLXSCLQD_XLBZID", DbColumnType.dbString, 10, OLD_ST);
-            t.AddParam("OLD_XLXSCLQD_DYDJID", DbColumnType.dbString, 20, OLD_DYDJ);
+            t.AddParam("XLXSCLQD_XLXHID", DbColumnType.VarChar, 40, ModelCode);
+            t.AddParam("XLXSCLQD_XLGGID", DbColumnType.VarChar, 60, SpecCode);
+            t.AddParam("XLXSCLQD_XLBZID", DbColumnType.VarChar, 10, StandardCode);
+            t.AddParam("XLXSCLQD_DYDJID", DbColumnType.VarChar, 20, VoltageGrade);
+            t.AddParam("OLD_XLXSCLQD_XLXHID", DbColumnType.VarChar, 40, OLD_XLXHID);
+            t.AddParam("OLD_XLXSCLQD_XLGGID", DbColumnType.VarChar, 60, OLD_XLGGID);
+            t.AddParam("OLD_XLXSCLQD_XLBZID", DbColumnType.VarChar, 10, OLD_ST);
+            t.AddParam("OLD_XLXSCLQD_DYDJID", DbColumnType.VarChar, 20, OLD_DYDJ);
 			return t;
 		}
 		
@@ -405,10 +405,10 @@ namespace BraraRia.CableSalesQuote
             // The lookup key comes from the backing fields that ModelCode, SpecCode, StandardCode
             // and VoltageGrade set. Filling only the *Column properties leaves these parameters
             // unset.
-            t.AddParam("XLXSCLQD_XLXHID", DbColumnType.dbString, 40, _XLXHID);
-            t.AddParam("XLXSCLQD_XLGGID", DbColumnType.dbString, 60, _XLGGID);
-            t.AddParam("XLXSCLQD_XLBZID", DbColumnType.dbString, 10, _ST);
-            t.AddParam("XLXSCLQD_DYDJID", DbColumnType.dbString, 20, _DYDJ);
+            t.AddParam("XLXSCLQD_XLXHID", DbColumnType.VarChar, 40, _XLXHID);
+            t.AddParam("XLXSCLQD_XLGGID", DbColumnType.VarChar, 60, _XLGGID);
+            t.AddParam("XLXSCLQD_XLBZID", DbColumnType.VarChar, 10, _ST);
+            t.AddParam("XLXSCLQD_DYDJID", DbColumnType.VarChar, 20, _DYDJ);
 			return t;
 		}
 

@@ -148,7 +148,7 @@ namespace BraraRia.CableSalesQuote
             set { _isKeyChange = value; }
         }
 
-        [DataMember(DbField = "XLXSCLQD_XLXHID", DbTitle = "型号", IsKey = true, DbType = DbColumnType.TYPE_VARCHAR, Len = 40, IsNullable = false, DefValue = "", CtlName = "cbxXLXHID", CtlType = FieldType.TV_SELECT)]
+        [DataMember(DbField = "XLXSCLQD_XLXHID", DbTitle = "型号", IsKey = true, DbType = DbColumnType.VarChar, Len = 40, IsNullable = false, DefValue = "", CtlName = "cbxXLXHID", CtlType = FieldType.TV_SELECT)]
         public string XLXSCLQD_XLXHID
         {
             get
@@ -164,7 +164,7 @@ namespace BraraRia.CableSalesQuote
             }
         }
 
-        [DataMember(DbField = "XLXSCLQD_XLGGID", DbTitle = "规格", IsKey = true, DbType = DbColumnType.TYPE_VARCHAR, Len = 60, IsNullable = false, DefValue = "", CtlName = "txtXLGGID", CtlType = FieldType.TV_TEXT)]
+        [DataMember(DbField = "XLXSCLQD_XLGGID", DbTitle = "规格", IsKey = true, DbType = DbColumnType.VarChar, Len = 60, IsNullable = false, DefValue = "", CtlName = "txtXLGGID", CtlType = FieldType.TV_TEXT)]
         public string XLXSCLQD_XLGGID
         {
             get
@@ -178,7 +178,7 @@ namespace BraraRia.CableSalesQuote
             }
         }
 
-        [DataMember(DbField = "XLXSCLQD_XLBZID", DbTitle = "标准", IsKey = true, DbType = DbColumnType.TYPE_VARCHAR, Len = 10, IsNullable = false, DefValue = "", CtlName = "cbxST", CtlType = FieldType.TV_SELECT)]
+        [DataMember(DbField = "XLXSCLQD_XLBZID", DbTitle = "标准", IsKey = true, DbType = DbColumnType.VarChar, Len = 10, IsNullable = false, DefValue = "", CtlName = "cbxST", CtlType = FieldType.TV_SELECT)]
         public string XLXSCLQD_XLBZID
         {
             get
@@ -196,7 +196,7 @@ namespace BraraRia.CableSalesQuote
         /// Voltage level is part of the key but is the only nullable key column. Its default of a
         /// single space reads back as an empty string through the trimming getter.
         /// </summary>
-        [DataMember(DbField = "XLXSCLQD_DYDJID", DbTitle = "电压等级", IsKey = true, DbType = DbColumnType.TYPE_VARCHAR, Len = 20, IsNullable = true, DefValue = " ", CtlName = "cbxDYDJID", CtlType = FieldType.TV_SELECT)]
+        [DataMember(DbField = "XLXSCLQD_DYDJID", DbTitle = "电压等级", IsKey = true, DbType = DbColumnType.VarChar, Len = 20, IsNullable = true, DefValue = " ", CtlName = "cbxDYDJID", CtlType = FieldType.TV_SELECT)]
         public string XLXSCLQD_DYDJID
         {
             get
@@ -214,7 +214,7 @@ namespace BraraRia.CableSalesQuote
         /// This is stored as a number but exposed as a string like every other field here, so
         /// callers must parse it before doing arithmetic.
         /// </summary>
-        [DataMember(DbField = "XLXSCLQD_XH", DbTitle = "显示顺序", IsKey = false, DbType = DbColumnType.TYPE_NUMBER, Len = 0, IsNullable = true, DefValue = "0", CtlName = "txtXH", CtlType = FieldType.TV_NUMBER)]
+        [DataMember(DbField = "XLXSCLQD_XH", DbTitle = "显示顺序", IsKey = false, DbType = DbColumnType.Number, Len = 0, IsNullable = true, DefValue = "0", CtlName = "txtXH", CtlType = FieldType.TV_NUMBER)]
         public string XLXSCLQD_XH
         {
             get
@@ -229,7 +229,7 @@ namespace BraraRia.CableSalesQuote
         }
 
 
-        [DataMember(DbField = "XLXSCLQD_CLZL", DbTitle = "材料重量", IsKey = false, DbType = DbColumnType.TYPE_NUMBER, Len = 8, IsNullable = true, DefValue = "0", CtlName = "txtCLZL", CtlType = FieldType.TV_NUMBER)]
+        [DataMember(DbField = "XLXSCLQD_CLZL", DbTitle = "材料重量", IsKey = false, DbType = DbColumnType.Number, Len = 8, IsNullable = true, DefValue = "0", CtlName = "txtCLZL", CtlType = FieldType.TV_NUMBER)]
         public string XLXSCLQD_CLZL
         {
             get
@@ -243,7 +243,7 @@ namespace BraraRia.CableSalesQuote
             }
         }
 
-        [DataMember(DbField = "XLXSCLQD_JGCZBID", DbTitle = "结构尺重表号", IsKey = false, DbType = DbColumnType.TYPE_VARCHAR, Len = 10, IsNullable = false, DefValue = "", CtlName = "txtJGCZBID", CtlType = FieldType.TV_HIDDEN)]
+        [DataMember(DbField = "XLXSCLQD_JGCZBID", DbTitle = "结构尺重表号", IsKey = false, DbType = DbColumnType.VarChar, Len = 10, IsNullable = false, DefValue = "", CtlName = "txtJGCZBID", CtlType = FieldType.TV_HIDDEN)]
         public string XLXSCLQD_JGCZBID
         {
             get
@@ -257,7 +257,7 @@ namespace BraraRia.CableSalesQuote
             }
         }
 
-        [DataMember(DbField = "XLXSCLQD_JGCZBBBID", DbTitle = "结构尺重表版本号", IsKey = false, DbType = DbColumnType.TYPE_VARCHAR, Len = 10, IsNullable = false, DefValue = "", CtlName = "txtJGCZBBBID", CtlType = FieldType.TV_HIDDEN)]
+        [DataMember(DbField = "XLXSCLQD_JGCZBBBID", DbTitle = "结构尺重表版本号", IsKey = false, DbType = DbColumnType.VarChar, Len = 10, IsNullable = false, DefValue = "", CtlName = "txtJGCZBBBID", CtlType = FieldType.TV_HIDDEN)]
         public string XLXSCLQD_JGCZBBBID
         {
             get
@@ -271,7 +271,7 @@ namespace BraraRia.CableSalesQuote
             }
         }
 
-        [DataMember(DbField = "XLXSCLQD_CPMLID", DbTitle = "产品目录", IsKey = false, DbType = DbColumnType.TYPE_VARCHAR, Len = 2, IsNullable = false, DefValue = "", CtlName = "cbxCPMLID", CtlType = FieldType.TV_SELECT)]
+        [DataMember(DbField = "XLXSCLQD_CPMLID", DbTitle = "产品目录", IsKey = false, DbType = DbColumnType.VarChar, Len = 2, IsNullable = false, DefValue = "", CtlName = "cbxCPMLID", CtlType = FieldType.TV_SELECT)]
         public string XLXSCLQD_CPMLID
         {
             get
@@ -285,7 +285,7 @@ namespace BraraRia.CableSalesQuote
             }
         }
 
-        [DataMember(DbField = "XLXSCLQD_BZ", DbTitle = "备注", IsKey = false, DbType = DbColumnType.TYPE_VARCHAR, Len = 250, IsNullable = true, DefValue = "", CtlName = "txtBZ", CtlType = FieldType.TV_TEXT)]
+        [DataMember(DbField = "XLXSCLQD_BZ", DbTitle = "备注", IsKey = false, DbType = DbColumnType.VarChar, Len = 250, IsNullable = true, DefValue = "", CtlName = "txtBZ", CtlType = FieldType.TV_TEXT)]
         public string XLXSCLQD_BZ
         {
             get
@@ -299,7 +299,7 @@ namespace BraraRia.CableSalesQuote
             }
         }
 
-        [DataMember(DbField = "XLXSCLQD_WHR", DbTitle = "维护人", IsKey = false, DbType = DbColumnType.TYPE_VARCHAR, Len = 30, IsNullable = true, DefValue = "", CtlName = "txtWHR", CtlType = FieldType.TV_TEXT)]
+        [DataMember(DbField = "XLXSCLQD_WHR", DbTitle = "维护人", IsKey = false, DbType = DbColumnType.VarChar, Len = 30, IsNullable = true, DefValue = "", CtlName = "txtWHR", CtlType = FieldType.TV_TEXT)]
         public string XLXSCLQD_WHR
         {
             get
@@ -313,7 +313,7 @@ namespace BraraRia.CableSalesQuote
             }
         }
 
-        [DataMember(DbField = "XLXSCLQD_WHRID", DbTitle = "维护人工号", IsKey = false, DbType = DbColumnType.TYPE_VARCHAR, Len = 10, IsNullable = true, DefValue = "", CtlName = "txtWHRID", CtlType = FieldType.TV_HIDDEN)]
+        [DataMember(DbField = "XLXSCLQD_WHRID", DbTitle = "维护人工号", IsKey = false, DbType = DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue = "", CtlName = "txtWHRID", CtlType = FieldType.TV_HIDDEN)]
         public string XLXSCLQD_WHRID
         {
             get
@@ -327,7 +327,7 @@ namespace BraraRia.CableSalesQuote
             }
         }
 
-        [DataMember(DbField = "XLXSCLQD_WHSJ", DbTitle = "维护时间", IsKey = false, DbType = DbColumnType.TYPE_DATETIME, Len = 8, IsNullable = true, DefValue = "", CtlName = "datWHSJ", CtlType = FieldType.TV_DATETIME)]
+        [DataMember(DbField = "XLXSCLQD_WHSJ", DbTitle = "维护时间", IsKey = false, DbType = DbColumnType.DateTime, Len = 8, IsNullable = true, DefValue = "", CtlName = "datWHSJ", CtlType = FieldType.TV_DATETIME)]
         public string XLXSCLQD_WHSJ
         {
             get
@@ -348,10 +348,10 @@ namespace BraraRia.CableSalesQuote
             mySql.Add("delete from XLXSCLQD where XLXSCLQD_XLXHID = :XLXSCLQD_XLXHID and XLXSCLQD_XLGGID = :XLXSCLQD_XLGGID and XLXSCLQD_XLBZID = :XLXSCLQD_XLBZID and XLXSCLQD_DYDJID=:XLXSCLQD_DYDJID");
             // Parameter lengths 40, 60, 10 and 20 match the Len values declared on the key
             // columns. Keep them equal if a column is resized.
-            mySql.AddParam("XLXSCLQD_XLXHID", DbColumnType.TYPE_VARCHAR, 40, this.XLXSCLQD_XLXHID);
-            mySql.AddParam("XLXSCLQD_XLGGID", DbColumnType.TYPE_VARCHAR, 60, this.XLXSCLQD_XLGGID);
-            mySql.AddParam("XLXSCLQD_XLBZID", DbColumnType.TYPE_VARCHAR, 10, this.XLXSCLQD_XLBZID);
-            mySql.AddParam("XLXSCLQD_DYDJID", DbColumnType.TYPE_VARCHAR, 20, this.XLXSCLQD_DYDJID);
+            mySql.AddParam("XLXSCLQD_XLXHID", DbColumnType.VarChar, 40, this.XLXSCLQD_XLXHID);
+            mySql.AddParam("XLXSCLQD_XLGGID", DbColumnType.VarChar, 60, this.XLXSCLQD_XLGGID);
+            mySql.AddParam("XLXSCLQD_XLBZID", DbColumnType.VarChar, 10, this.XLXSCLQD_XLBZID);
+            mySql.AddParam("XLXSCLQD_DYDJID", DbColumnType.VarChar, 20, this.XLXSCLQD_DYDJID);
             return mySql;
         }
 
@@ -452,14 +452,14 @@ namespace BraraRia.CableSalesQuote
             // If the OLD_ values are left unset while the new key is set, the old-key parameters
             // carry no key values and the update matches no existing row.
             mySql.Add(" where  XLXSCLQD_XLXHID = :OLD_XLXSCLQD_XLXHID and XLXSCLQD_XLGGID = :OLD_XLXSCLQD_XLGGID and XLXSCLQD_XLBZID=:OLD_XLXSCLQD_XLBZID and XLXSCLQD_DYDJID=:OLD_XLXSCLQD_DYDJID ");
-            mySql.AddParam("XLXSCLQD_XLXHID", DbColumnType.TYPE_VARCHAR, 40, this.ModelId);
-            mySql.AddParam("XLXSCLQD_XLGGID", DbColumnType.TYPE_VARCHAR, 60, this.Specification);
-            mySql.AddParam("XLXSCLQD_XLBZID", DbColumnType.TYPE_VARCHAR, 10, this.Standard);
-            mySql.AddParam("XLXSCLQD_DYDJID", DbColumnType.TYPE_VARCHAR, 20, this.VoltageLevel);
-            mySql.AddParam("OLD_XLXSCLQD_XLXHID", DbColumnType.TYPE_VARCHAR, 40, this.OLD_XLXHID);
-            mySql.AddParam("OLD_XLXSCLQD_XLGGID", DbColumnType.TYPE_VARCHAR, 60, this.OLD_XLGGID);
-            mySql.AddParam("OLD_XLXSCLQD_XLBZID", DbColumnType.TYPE_VARCHAR, 10, this.OLD_ST);
-            mySql.AddParam("OLD_XLXSCLQD_DYDJID", DbColumnType.TYPE_VARCHAR, 20, this.OLD_DYDJ);
+            mySql.AddParam("XLXSCLQD_XLXHID", DbColumnType.VarChar, 40, this.ModelId);
+            mySql.AddParam("XLXSCLQD_XLGGID", DbColumnType.VarChar, 60, this.Specification);
+            mySql.AddParam("XLXSCLQD_XLBZID", DbColumnType.VarChar, 10, this.Standard);
+            mySql.AddParam("XLXSCLQD_DYDJID", DbColumnType.VarChar, 20, this.VoltageLevel);
+            mySql.AddParam("OLD_XLXSCLQD_XLXHID", DbColumnType.VarChar, 40, this.OLD_XLXHID);
+            mySql.AddParam("OLD_XLXSCLQD_XLGGID", DbColumnType.VarChar, 60, this.OLD_XLGGID);
+            mySql.AddParam("OLD_XLXSCLQD_XLBZID", DbColumnType.VarChar, 10, this.OLD_ST);
+            mySql.AddParam("OLD_XLXSCLQD_DYDJID", DbColumnType.VarChar, 20, this.OLD_DYDJ);
             return mySql;
         }
 
@@ -487,10 +487,10 @@ namespace BraraRia.CableSalesQuote
             mySql.Add("        XLXSCLQD_BZ, XLXSCLQD_WHR, XLXSCLQD_WHRID, XLXSCLQD_WHSJ,XLXSCLQD_XH,XLXSCLQD_JGCZBID,XLXSCLQD_JGCZBBBID,XLXSCLQD_CPMLID ");
             mySql.Add(" from XLXSCLQD ");
             mySql.Add(" where XLXSCLQD_XLXHID = :XLXSCLQD_XLXHID and XLXSCLQD_XLGGID = :XLXSCLQD_XLGGID and XLXSCLQD_XLBZID=:XLXSCLQD_XLBZID and XLXSCLQD_DYDJID=:XLXSCLQD_DYDJID ");
-            mySql.AddParam("XLXSCLQD_XLXHID", DbColumnType.TYPE_VARCHAR, 40, this._XLXHID);
-            mySql.AddParam("XLXSCLQD_XLGGID", DbColumnType.TYPE_VARCHAR, 60, this._XLGGID);
-            mySql.AddParam("XLXSCLQD_XLBZID", DbColumnType.TYPE_VARCHAR, 10, this._ST);
-            mySql.AddParam("XLXSCLQD_DYDJID", DbColumnType.TYPE_VARCHAR, 20, this._DYDJ);
+            mySql.AddParam("XLXSCLQD_XLXHID", DbColumnType.VarChar, 40, this._XLXHID);
+            mySql.AddParam("XLXSCLQD_XLGGID", DbColumnType.VarChar, 60, this._XLGGID);
+            mySql.AddParam("XLXSCLQD_XLBZID", DbColumnType.VarChar, 10, this._ST);
+            mySql.AddParam("XLXSCLQD_DYDJID", DbColumnType.VarChar, 20, this._DYDJ);
             return mySql;
         }
 

@@ -92,7 +92,7 @@ namespace BraraRia.CableSalesQuote
         /// </summary>
 
         [DataMember(DbField = "XLXSBJD_TXY", DbTitle = "销售员", IsKey = false,
-            DbType = DbColumnType.DB_VARCHAR, Len = 30, IsNullable = true, DefValue = "", CtlName = "cbxTXY", CtlType = FieldType.CT_LISTBOX)]
+            DbType = DbColumnType.VarChar, Len = 30, IsNullable = true, DefValue = "", CtlName = "cbxTXY", CtlType = FieldType.CT_LISTBOX)]
         public string XLXSBJD_TXY
         {
             get { return GetField("XLXSBJD_TXY").ToString().Trim(); }
@@ -183,7 +183,7 @@ namespace BraraRia.CableSalesQuote
         /// </summary>
 
         [DataMember(DbField = "XLXSBJYLZD_WFID", DbTitle = "工作流号", IsKey = false,
-            DbType = DbColumnType.DB_VARCHAR, Len = 10, IsNullable = true, DefValue = "", CtlName = "txtWFID", CtlType = FieldType.CT_NUMBEREDIT, PrintVisible = false)]
+            DbType = DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue = "", CtlName = "txtWFID", CtlType = FieldType.CT_NUMBEREDIT, PrintVisible = false)]
         public string XLXSBJYLZD_WFID
         {
             get { return GetField("XLXSBJYLZD_WFID").ToString().Trim(); }
@@ -195,7 +195,7 @@ namespace BraraRia.CableSalesQuote
         /// </summary>
 
         [DataMember(DbField = "XLXSBJYLZD_WFINST", DbTitle = "实例号", IsKey = false,
-            DbType = DbColumnType.DB_INTEGER, Len = 0, IsNullable = true, DefValue = "", CtlName = "txtWFINST", CtlType = FieldType.CT_NUMBEREDIT, PrintVisible = false)]
+            DbType = DbColumnType.Integer, Len = 0, IsNullable = true, DefValue = "", CtlName = "txtWFINST", CtlType = FieldType.CT_NUMBEREDIT, PrintVisible = false)]
         public string XLXSBJYLZD_WFINST
         {
             get { return GetField("XLXSBJYLZD_WFINST").ToString().Trim(); }

@@ -77,7 +77,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 型号
         /// </summary>
-        [DataMember(DbField = "XLXSCLQD_XLXHID", DbTitle = "型号", IsKey = true, DbType = DbColumnType.varChar,
+        [DataMember(DbField = "XLXSCLQD_XLXHID", DbTitle = "型号", IsKey = true, DbType = DbColumnType.VarChar,
             Len = 40, IsNullable = false, DefValue = "",
             CtlName = "txtXLXSCLQD_XLXHID", CtlType = FieldType.varChar)]
         public String ModelId
@@ -90,7 +90,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 规格
         /// </summary>
-        [DataMember(DbField = "XLXSCLQD_XLGGID", DbTitle = "规格", IsKey = true, DbType = DbColumnType.varChar,
+        [DataMember(DbField = "XLXSCLQD_XLGGID", DbTitle = "规格", IsKey = true, DbType = DbColumnType.VarChar,
             Len = 60, IsNullable = false, DefValue = "",
             CtlName = "txtXLXSCLQD_XLGGID", CtlType = FieldType.varChar)]
         public String SpecId
@@ -102,7 +102,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 标准
         /// </summary>
-        [DataMember(DbField = "XLXSCLQD_XLBZID", DbTitle = "标准", IsKey = true, DbType = DbColumnType.varChar,
+        [DataMember(DbField = "XLXSCLQD_XLBZID", DbTitle = "标准", IsKey = true, DbType = DbColumnType.VarChar,
             Len = 10, IsNullable = false, DefValue = "",
             CtlName = "txtXLXSCLQD_XLBZID", CtlType = FieldType.varChar)]
         public String StandardId
@@ -114,7 +114,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 材料名称
         /// </summary>
-        [DataMember(DbField = "BJCLID", DbTitle = "材料名称", IsKey = true, DbType = DbColumnType.varChar,
+        [DataMember(DbField = "BJCLID", DbTitle = "材料名称", IsKey = true, DbType = DbColumnType.VarChar,
             Len = 500, IsNullable = false, DefValue = "",
             CtlName = "txtBJCLID", CtlType = FieldType.varChar)]
         public String BJCLID
@@ -126,7 +126,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 物料信息
         /// </summary>
-        [DataMember(DbField = "WLXX", DbTitle = "物料信息", IsKey = true, DbType = DbColumnType.varChar,
+        [DataMember(DbField = "WLXX", DbTitle = "物料信息", IsKey = true, DbType = DbColumnType.VarChar,
             Len = 30, IsNullable = false, DefValue = "",
             CtlName = "txtWLXX", CtlType = FieldType.varChar)]
         public String MaterialInfoCode
@@ -138,7 +138,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 配比
         /// </summary>
-        [DataMember(DbField = "CLJGBL", DbTitle = "材料用量比例", IsKey = false, DbType = DbColumnType.Decimal,
+        [DataMember(DbField = "CLJGBL", DbTitle = "材料用量比例", IsKey = false, DbType = DbColumnType.Number,
             IsNullable = true, DefValue = "0",
             CtlName = "txtCLJGBL", CtlType = FieldType.Decimal)]
         public String MaterialUsageRatio
@@ -150,7 +150,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 材料用量(Kg)
         /// </summary>
-        [DataMember(DbField = "CLSL", DbTitle = "材料用量(Kg)", IsKey = false, DbType = DbColumnType.Decimal,
+        [DataMember(DbField = "CLSL", DbTitle = "材料用量(Kg)", IsKey = false, DbType = DbColumnType.Number,
             Len = 8, IsNullable = true, DefValue = "0",
             CtlName = "txtCLSL", CtlType = FieldType.Decimal)]
         public String MaterialQuantity
@@ -162,7 +162,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 损耗率(%)
         /// </summary>
-        [DataMember(DbField = "SHL", DbTitle = "材料损耗率(%)", IsKey = false, DbType = DbColumnType.Decimal,
+        [DataMember(DbField = "SHL", DbTitle = "材料损耗率(%)", IsKey = false, DbType = DbColumnType.Number,
             Len = 8, IsNullable = true, DefValue = "0",
             CtlName = "txtSHL", CtlType = FieldType.Decimal)]
         public String MaterialLossRate
@@ -174,7 +174,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 材料价格
         /// </summary>
-        [DataMember(DbField = "CLJG", DbTitle = "材料价格", IsKey = false, DbType = DbColumnType.Decimal,
+        [DataMember(DbField = "CLJG", DbTitle = "材料价格", IsKey = false, DbType = DbColumnType.Number,
             Len = 0, IsNullable = true, DefValue = "0",
             CtlName = "txtCLJG", CtlType = FieldType.Decimal)]
         public String MaterialUnitPrice
@@ -186,7 +186,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 材料金额
         /// </summary>
-        [DataMember(DbField = "CLJE", DbTitle = "材料金额", IsKey = false, DbType = DbColumnType.Decimal,
+        [DataMember(DbField = "CLJE", DbTitle = "材料金额", IsKey = false, DbType = DbColumnType.Number,
             Len = 0, IsNullable = true, DefValue = "0",
             CtlName = "txtCLJE", CtlType = FieldType.Decimal)]
         public String CLJE

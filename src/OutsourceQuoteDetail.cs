@@ -103,7 +103,7 @@ namespace BraraRia.CableSalesQuote
         //导入行号
         [DataMemberAttribute(DbField = "XLWBBJDNR_DRHH",
             DbTitle = "导入行号", IsKey = true,
-            DbType = DbColumnType.NUMBER, Len = 0,
+            DbType = DbColumnType.Number, Len = 0,
             IsNullable = false, DefValue = "0",
             CtlName = "txtXLWBBJDNR_DRHH", CtlType = FieldType.NUMBER)]
         public string XLWBBJDNR_DRHH

@@ -157,7 +157,7 @@ namespace BraraRia.CableSalesQuote
             sql.Add(" ) BJD");
             sql.Add(" where 1=1");
             sql.Add(" order by RNum ");
-            sql.AddParam("XLXSBJDMX_BJDID", DbColumnType.Varchar, 20, _BJDID);
+            sql.AddParam("XLXSBJDMX_BJDID", DbColumnType.VarChar, 20, _BJDID);
             return sql;
         }
         public override bool Querying(SqlBuilder sql)

@@ -19,15 +19,15 @@ using NpgsqlTypes;
 
 namespace BraraRia.N_MISPRO.Data
 {
-    /// <summary>Column types given with AddParam and in entity attributes (several spellings of one type).</summary>
+    /// <summary>Column types given with AddParam and in entity attributes.</summary>
     public enum DbColumnType
     {
-        VarChar = 0, Varchar = 0, varChar = 0, String = 0, STRING = 0, dbString = 0, TYPE_VARCHAR = 0, DB_VARCHAR = 0,
+        VarChar = 0,
         Char = 1,
         Text = 2,
-        DateTime = 3, dbDate = 3, TYPE_DATETIME = 3,
-        Number = 4, NUMBER = 4, TYPE_NUMBER = 4, Decimal = 4, FLOAT = 4, dbDouble = 4,
-        Integer = 5, DB_INTEGER = 5,
+        DateTime = 3,
+        Number = 4,
+        Integer = 5,
     }
 
     /// <summary>One named parameter of a SqlBuilder.</summary>
