@@ -48,10 +48,10 @@ namespace BraraRia.CableSalesQuote
 		/// Second key field, declared as fixed-length Char of 8, so shorter ids may come back
 		/// padded when read.
 		/// </summary>
-		[ColumnMapAttribute(DbField="XLXSJGB_JGBID", CtrlName="txtJGBID", DbTitle="价格表编号", Type=FieldType.Char, DefaultValue="", IsAllowNull=false, IsKey=true, Length = 8)]  		
+		[ColumnMapAttribute(DbField="XLXSJGB_JGBID", CtrlName="txtJGBID", DbTitle="价格表编号", Type=FieldType.String, DefaultValue="", IsAllowNull=false, IsKey=true, Length = 8)]  		
 		public string XLXSJGB_JGBID { get { return _XLXSJGB_JGBID; } set { _XLXSJGB_JGBID = value;}}
 		
-		[ColumnMapAttribute(DbField="XLXSJGB_JGBMC", CtrlName="txtJGBMC", DbTitle="价格表名称", Type=FieldType.Char, DefaultValue="", IsAllowNull=false,IsKey =false, Length = 60)]  		
+		[ColumnMapAttribute(DbField="XLXSJGB_JGBMC", CtrlName="txtJGBMC", DbTitle="价格表名称", Type=FieldType.String, DefaultValue="", IsAllowNull=false,IsKey =false, Length = 60)]  		
 		public string XLXSJGB_JGBMC { get { return _XLXSJGB_JGBMC; } set { _XLXSJGB_JGBMC = value;}}
 		
 		/// <summary>
@@ -65,19 +65,19 @@ namespace BraraRia.CableSalesQuote
         /// Dates are carried as strings while the mapping declares them as Date; any conversion
         /// happens outside this class.
         /// </summary>
-        [ColumnMapAttribute(DbField = "XLXSJGB_YXQS", CtrlName = "datYXQS", DbTitle = "有效期始", Type = FieldType.Date, DefaultValue = "", IsAllowNull = false, IsKey = false, Length = 8)]
+        [ColumnMapAttribute(DbField = "XLXSJGB_YXQS", CtrlName = "datYXQS", DbTitle = "有效期始", Type = FieldType.DateTime, DefaultValue = "", IsAllowNull = false, IsKey = false, Length = 8)]
         public string XLXSJGB_YXQS { get { return _XLXSJGB_YXQS; } set { _XLXSJGB_YXQS = value; } }
 
         /// <summary>
         /// The end date may be null, while the start date is required.
         /// </summary>
-        [ColumnMapAttribute(DbField = "XLXSJGB_YXQZ", CtrlName = "datYXQZ", DbTitle = "有效期止", Type = FieldType.Date, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 8)]
+        [ColumnMapAttribute(DbField = "XLXSJGB_YXQZ", CtrlName = "datYXQZ", DbTitle = "有效期止", Type = FieldType.DateTime, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 8)]
         public string XLXSJGB_YXQZ { get { return _XLXSJGB_YXQZ; } set { _XLXSJGB_YXQZ = value; } }
 
-        [ColumnMapAttribute(DbField="XLXSJGB_BZ", CtrlName="txtBZ", DbTitle="备注", Type=FieldType.Char, DefaultValue="", IsAllowNull=true,IsKey =false, Length = 250)]  		
+        [ColumnMapAttribute(DbField="XLXSJGB_BZ", CtrlName="txtBZ", DbTitle="备注", Type=FieldType.String, DefaultValue="", IsAllowNull=true,IsKey =false, Length = 250)]  		
 		public string XLXSJGB_BZ { get { return _XLXSJGB_BZ; } set { _XLXSJGB_BZ = value;}}
 		
-		[ColumnMapAttribute(DbField="XLXSJGB_WHR", CtrlName="txtWHR", DbTitle="维护人", Type=FieldType.Char, DefaultValue="", IsAllowNull=true,IsKey =false, Length = 30)]  		
+		[ColumnMapAttribute(DbField="XLXSJGB_WHR", CtrlName="txtWHR", DbTitle="维护人", Type=FieldType.String, DefaultValue="", IsAllowNull=true,IsKey =false, Length = 30)]  		
 		public string XLXSJGB_WHR { get { return _XLXSJGB_WHR; } set { _XLXSJGB_WHR = value;}}
 		
 		[ColumnMapAttribute(DbField="XLXSJGB_WHRID", CtrlName="txtWHRID", DbTitle="维护人工号", Type=FieldType.String, DefaultValue="", IsAllowNull=true,IsKey =false, Length = 10)]  		

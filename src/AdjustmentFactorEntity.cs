@@ -51,7 +51,7 @@ namespace BraraRia.CableSalesQuote
 
         private string _XLXSBJDYZZ9_JGBID;
         // The price table ID is the only key part that cannot be null.
-        [ColumnMapAttribute(DbField = "XLXSBJDYZZ9_JGBID", CtrlName = "txtJGBID", DbTitle = "调价表编号", Type = FieldType.FtNumber, DefaultValue = "",
+        [ColumnMapAttribute(DbField = "XLXSBJDYZZ9_JGBID", CtrlName = "txtJGBID", DbTitle = "调价表编号", Type = FieldType.String, DefaultValue = "",
           IsAllowNull = false, IsKey = true, Length = 8)]
         public string XLXSBJDYZZ9_JGBID
         {
@@ -61,7 +61,7 @@ namespace BraraRia.CableSalesQuote
 
 
         private string _XLXSBJDYZZ9_DTCLID;
-        [ColumnMapAttribute(DbField = "XLXSBJDYZZ9_DTCLID", CtrlName = "cbxDTCLID", DbTitle = "导体材料ID", Type = FieldType.FtString, DefaultValue = "",
+        [ColumnMapAttribute(DbField = "XLXSBJDYZZ9_DTCLID", CtrlName = "cbxDTCLID", DbTitle = "导体材料ID", Type = FieldType.String, DefaultValue = "",
           IsAllowNull = true, IsKey = true, Length = 10)]
         public string XLXSBJDYZZ9_DTCLID
         {
@@ -70,7 +70,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _OLD_XLXSBJDYZZ9_DTCLID;
-        [ColumnMapAttribute(DbField = "OLD_XLXSBJDYZZ9_DTCLID", CtrlName = "txtOLD_DTCLID", DbTitle = "原导体材料ID", Type = FieldType.FtNumber, DefaultValue = "",
+        [ColumnMapAttribute(DbField = "OLD_XLXSBJDYZZ9_DTCLID", CtrlName = "txtOLD_DTCLID", DbTitle = "原导体材料ID", Type = FieldType.String, DefaultValue = "",
         IsAllowNull = true, IsKey = false, Length = 10, PrintVisible = false)]
         public string OLD_XLXSBJDYZZ9_DTCLID
         {
@@ -79,7 +79,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _XLXSBJDYZZ9_CPYT;
-        [ColumnMapAttribute(DbField = "XLXSBJDYZZ9_CPYT", CtrlName = "cbxCPYT", DbTitle = "产品用途", Type = FieldType.FtString, DefaultValue = "",
+        [ColumnMapAttribute(DbField = "XLXSBJDYZZ9_CPYT", CtrlName = "cbxCPYT", DbTitle = "产品用途", Type = FieldType.String, DefaultValue = "",
           IsAllowNull = true, IsKey = true, Length = 4)]
         public string XLXSBJDYZZ9_CPYT
         {
@@ -88,7 +88,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _OLD_XLXSBJDYZZ9_CPYT;
-        [ColumnMapAttribute(DbField = "OLD_XLXSBJDYZZ9_CPYT", CtrlName = "txtOLD_CPYT", DbTitle = "原产品用途", Type = FieldType.FtNumber, DefaultValue = "",
+        [ColumnMapAttribute(DbField = "OLD_XLXSBJDYZZ9_CPYT", CtrlName = "txtOLD_CPYT", DbTitle = "原产品用途", Type = FieldType.String, DefaultValue = "",
         IsAllowNull = true, IsKey = false, Length = 4, PrintVisible=false)]
         public string OLD_XLXSBJDYZZ9_CPYT
         {
@@ -99,7 +99,7 @@ namespace BraraRia.CableSalesQuote
         private string _XLXSBJDYZZ9_DYDJFL;
         // The default is a single space, matching the blank stored in DeleteSql and in the join
         // conditions.
-        [ColumnMapAttribute(DbField = "XLXSBJDYZZ9_DYDJFL", CtrlName = "cbxDYDJFL", DbTitle = "电压等级分类", Type = FieldType.FtString, DefaultValue = " ",
+        [ColumnMapAttribute(DbField = "XLXSBJDYZZ9_DYDJFL", CtrlName = "cbxDYDJFL", DbTitle = "电压等级分类", Type = FieldType.String, DefaultValue = " ",
           IsAllowNull = true, IsKey = true, Length = 10)]
         public string XLXSBJDYZZ9_DYDJFL
         {
@@ -108,7 +108,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _OLD_XLXSBJDYZZ9_DYDJFL;
-        [ColumnMapAttribute(DbField = "OLD_XLXSBJDYZZ9_DYDJFL", CtrlName = "txtOLD_DYDJFL", DbTitle = "原电压等级分类", Type = FieldType.FtNumber, DefaultValue = "",
+        [ColumnMapAttribute(DbField = "OLD_XLXSBJDYZZ9_DYDJFL", CtrlName = "txtOLD_DYDJFL", DbTitle = "原电压等级分类", Type = FieldType.String, DefaultValue = "",
         IsAllowNull = true, IsKey = false, Length = 10, PrintVisible=false)]
         public string OLD_XLXSBJDYZZ9_DYDJFL
         {
@@ -117,7 +117,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _XLXSBJDYZZ9_XLTXID;
-        [ColumnMapAttribute(DbField = "XLXSBJDYZZ9_XLTXID", CtrlName = "cbxXLTXID", DbTitle = "线缆特性ID", Type = FieldType.FtString, DefaultValue = "",
+        [ColumnMapAttribute(DbField = "XLXSBJDYZZ9_XLTXID", CtrlName = "cbxXLTXID", DbTitle = "线缆特性ID", Type = FieldType.String, DefaultValue = "",
           IsAllowNull = true, IsKey = true, Length = 20)]
         public string XLXSBJDYZZ9_XLTXID
         {
@@ -127,7 +127,7 @@ namespace BraraRia.CableSalesQuote
 
         private string _OLD_XLXSBJDYZZ9_XLTXID;
         // Unlike the other OLD_ fields, this one and OLD_YZID omit PrintVisible = false.
-        [ColumnMapAttribute(DbField = "OLD_XLXSBJDYZZ9_XLTXID", CtrlName = "txtOLD_XLTXID", DbTitle = "原线缆特性ID", Type = FieldType.FtNumber, DefaultValue = "",
+        [ColumnMapAttribute(DbField = "OLD_XLXSBJDYZZ9_XLTXID", CtrlName = "txtOLD_XLTXID", DbTitle = "原线缆特性ID", Type = FieldType.String, DefaultValue = "",
         IsAllowNull = true, IsKey = false, Length = 20)]
         public string OLD_XLXSBJDYZZ9_XLTXID
         {
@@ -136,7 +136,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _XLXSBJDYZZ9_YZID;
-        [ColumnMapAttribute(DbField = "XLXSBJDYZZ9_YZID",CtrlName="cbxYZID", DbTitle="调价因子编码",Type=FieldType.FtString,DefaultValue="",
+        [ColumnMapAttribute(DbField = "XLXSBJDYZZ9_YZID",CtrlName="cbxYZID", DbTitle="调价因子编码",Type=FieldType.String,DefaultValue="",
            IsAllowNull=true,IsKey=false,Length=10)]
         public string XLXSBJDYZZ9_YZID
         {
@@ -145,7 +145,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _OLD_XLXSBJDYZZ9_YZID;
-        [ColumnMapAttribute(DbField = "OLD_XLXSBJDYZZ9_YZID", CtrlName = "txtOLD_YZID", DbTitle = "原调价因子编码", Type = FieldType.FtNumber, DefaultValue = "",
+        [ColumnMapAttribute(DbField = "OLD_XLXSBJDYZZ9_YZID", CtrlName = "txtOLD_YZID", DbTitle = "原调价因子编码", Type = FieldType.String, DefaultValue = "",
         IsAllowNull = true, IsKey = false, Length = 10)]
         public string OLD_XLXSBJDYZZ9_YZID
         {
@@ -156,7 +156,7 @@ namespace BraraRia.CableSalesQuote
         private string _XLXSTZYZ_JJFS;
         // This value is read-only here. It comes from the join in EntitySelSql and is not written
         // by UpdateSql.
-        [ColumnMapAttribute(DbField = "XLXSTZYZ_JJFS", CtrlName = "cbxJJFS", DbTitle = "调价方式", Type = FieldType.FtString, DefaultValue = "",
+        [ColumnMapAttribute(DbField = "XLXSTZYZ_JJFS", CtrlName = "cbxJJFS", DbTitle = "调价方式", Type = FieldType.String, DefaultValue = "",
         IsAllowNull = true, IsKey = false, Length = 2)]
         public string XLXSTZYZ_JJFS
         {
@@ -165,8 +165,8 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _XLXSBJDYZZ9_YZZ;
-        // The default is "0" and the type is FtMoney. Length 0 is passed as declared.
-        [ColumnMapAttribute(DbField = "XLXSBJDYZZ9_YZZ",CtrlName="txtYZZ", DbTitle="因子值",Type=FieldType.FtMoney,DefaultValue="0",
+        // The default is "0" and the type is Number. Length 0 is passed as declared.
+        [ColumnMapAttribute(DbField = "XLXSBJDYZZ9_YZZ",CtrlName="txtYZZ", DbTitle="因子值",Type=FieldType.Number,DefaultValue="0",
            IsAllowNull=true,IsKey=false,Length=0)]
         public string XLXSBJDYZZ9_YZZ
         {
@@ -175,7 +175,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _XLXSBJDYZZ9_WHR;
-        [ColumnMapAttribute(DbField = "XLXSBJDYZZ9_WHR", CtrlName = "txtWHR", DbTitle = "维护人", Type = FieldType.FtChar, DefaultValue = "",
+        [ColumnMapAttribute(DbField = "XLXSBJDYZZ9_WHR", CtrlName = "txtWHR", DbTitle = "维护人", Type = FieldType.String, DefaultValue = "",
           IsAllowNull = true, IsKey = false, Length = 30)]
         public string XLXSBJDYZZ9_WHR
         {
@@ -184,7 +184,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _XLXSBJDYZZ9_WHRID;
-        [ColumnMapAttribute(DbField = "XLXSBJDYZZ9_WHRID", CtrlName = "txtWHRID", DbTitle = "维护人工号", Type = FieldType.FtNumber, DefaultValue = "",
+        [ColumnMapAttribute(DbField = "XLXSBJDYZZ9_WHRID", CtrlName = "txtWHRID", DbTitle = "维护人工号", Type = FieldType.String, DefaultValue = "",
           IsAllowNull = true, IsKey = false, Length = 10)]
         public string XLXSBJDYZZ9_WHRID
         {
@@ -193,7 +193,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _XLXSBJDYZZ9_WHSJ;
-        [ColumnMapAttribute(DbField = "XLXSBJDYZZ9_WHSJ", CtrlName = "datWHSJ", DbTitle = "维护时间", Type = FieldType.FtDateTime, DefaultValue = "",
+        [ColumnMapAttribute(DbField = "XLXSBJDYZZ9_WHSJ", CtrlName = "datWHSJ", DbTitle = "维护时间", Type = FieldType.DateTime, DefaultValue = "",
           IsAllowNull = true, IsKey = false, Length = 10)]
         public string XLXSBJDYZZ9_WHSJ
         {

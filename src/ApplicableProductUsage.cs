@@ -26,7 +26,7 @@ namespace BraraRia.CableSalesQuote {
         /// <summary>
         /// Required key, at most 4 characters.
         /// </summary>
-        [ColumnMap(DbField = "XLXSBJDYZZ2BSY1_CPYT", CtrlName = "cbxCPYT", Type = BraraRia.N_MODEL.Page.FieldType.ComboBox, DbTitle = "产品用途", DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 4)]
+        [ColumnMap(DbField = "XLXSBJDYZZ2BSY1_CPYT", CtrlName = "cbxCPYT", Type = BraraRia.N_MODEL.Page.FieldType.String, DbTitle = "产品用途", DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 4)]
         public string ProductUsage {
             get {
                 return this._XLXSBJDYZZ2BSY1_CPYT;
@@ -40,7 +40,7 @@ namespace BraraRia.CableSalesQuote {
         /// Not a table column. It carries the loaded key into the update's WHERE clause and is
         /// hidden from print.
         /// </summary>
-        [ColumnMap(DbField = "old_XLXSBJDYZZ2BSY1_CPYT", CtrlName = "txtOLDCPYT", Type = BraraRia.N_MODEL.Page.FieldType.Str, DbTitle = "产品用途", DefaultValue = "", PrintVisible = false, IsAllowNull = true, IsKey = true, Length = 4)]
+        [ColumnMap(DbField = "old_XLXSBJDYZZ2BSY1_CPYT", CtrlName = "txtOLDCPYT", Type = BraraRia.N_MODEL.Page.FieldType.String, DbTitle = "产品用途", DefaultValue = "", PrintVisible = false, IsAllowNull = true, IsKey = true, Length = 4)]
         public string OldProductUsage {
             get {
                 return this._old_XLXSBJDYZZ2BSY1_CPYT;
@@ -50,7 +50,7 @@ namespace BraraRia.CableSalesQuote {
             }
         }
         
-        [ColumnMap(DbField = "XLXSBJDYZZ2BSY1_BZ", CtrlName = "txtBZ", Type = BraraRia.N_MODEL.Page.FieldType.Text, DbTitle = "备注", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 250)]
+        [ColumnMap(DbField = "XLXSBJDYZZ2BSY1_BZ", CtrlName = "txtBZ", Type = BraraRia.N_MODEL.Page.FieldType.String, DbTitle = "备注", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 250)]
         public string Remark {
             get {
                 return this._XLXSBJDYZZ2BSY1_BZ;
@@ -60,7 +60,7 @@ namespace BraraRia.CableSalesQuote {
             }
         }
         
-        [ColumnMap(DbField = "XLXSBJDYZZ2BSY1_WHR", CtrlName = "txtWHR", Type = BraraRia.N_MODEL.Page.FieldType.Text, DbTitle = "维护人", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
+        [ColumnMap(DbField = "XLXSBJDYZZ2BSY1_WHR", CtrlName = "txtWHR", Type = BraraRia.N_MODEL.Page.FieldType.String, DbTitle = "维护人", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
         public string Maintainer {
             get {
                 return this._XLXSBJDYZZ2BSY1_WHR;
@@ -70,7 +70,7 @@ namespace BraraRia.CableSalesQuote {
             }
         }
         
-        [ColumnMap(DbField = "XLXSBJDYZZ2BSY1_WHRID", CtrlName = "txtWHRID", Type = BraraRia.N_MODEL.Page.FieldType.Str, DbTitle = "维护人工号", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+        [ColumnMap(DbField = "XLXSBJDYZZ2BSY1_WHRID", CtrlName = "txtWHRID", Type = BraraRia.N_MODEL.Page.FieldType.String, DbTitle = "维护人工号", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public string XLXSBJDYZZ2BSY1_WHRID {
             get {
                 return this._XLXSBJDYZZ2BSY1_WHRID;

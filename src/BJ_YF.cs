@@ -46,7 +46,7 @@ namespace BraraRia.CableSalesQuote
         /// fix YFJZQH to a single space, which marks the row per region that is not a distance
         /// band.
         /// </summary>
-        [ColumnMap(DbField = "XLXSBJDQYFB_XZQHID", CtrlName = "txtXZQHID", Type = FieldType.Chr, DbTitle = "地区",
+        [ColumnMap(DbField = "XLXSBJDQYFB_XZQHID", CtrlName = "txtXZQHID", Type = FieldType.String, DbTitle = "地区",
             DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 10)]
         public string XLXSBJDQYFB_XZQHID
         {
@@ -59,7 +59,7 @@ namespace BraraRia.CableSalesQuote
         /// code itself can be changed while the where clause still finds the stored row.
         /// </summary>
         private string _OLDXZQHID;
-        [ColumnMap(DbField = "OLDXZQHID", CtrlName = "txtOLDXZQHID", Type = FieldType.Chr, DbTitle = "原地区",
+        [ColumnMap(DbField = "OLDXZQHID", CtrlName = "txtOLDXZQHID", Type = FieldType.String, DbTitle = "原地区",
             DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10, PrintVisible = false)]
         public string OLDXZQHID
         {
@@ -71,7 +71,7 @@ namespace BraraRia.CableSalesQuote
         /// 维护人
         ///</summary>
         private string _XLXSBJDQYFB_WHR;
-        [ColumnMap(DbField = "XLXSBJDQYFB_WHR", CtrlName = "txtWHR", Type = FieldType.Str, DbTitle = "维护人",
+        [ColumnMap(DbField = "XLXSBJDQYFB_WHR", CtrlName = "txtWHR", Type = FieldType.String, DbTitle = "维护人",
             DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
         public string XLXSBJDQYFB_WHR
         {
@@ -83,7 +83,7 @@ namespace BraraRia.CableSalesQuote
         /// 维护人
         ///</summary>
         private string _XLXSBJDQYFB_WHRID;
-        [ColumnMap(DbField = "XLXSBJDQYFB_WHRID", CtrlName = "txtWHRID", Type = FieldType.Chr, DbTitle = "维护人ID",
+        [ColumnMap(DbField = "XLXSBJDQYFB_WHRID", CtrlName = "txtWHRID", Type = FieldType.String, DbTitle = "维护人ID",
             DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public string XLXSBJDQYFB_WHRID
         {
@@ -229,7 +229,7 @@ namespace BraraRia.CableSalesQuote
         /// 地区
         ///</summary>
         private string _XLXSBJDQYFZB_XZQHID;
-        [ColumnMap(DbField = "XLXSBJDQYFZB_XZQHID", CtrlName = "txtXZQHID", Type = FieldType.Chr, DbTitle = "地区", 
+        [ColumnMap(DbField = "XLXSBJDQYFZB_XZQHID", CtrlName = "txtXZQHID", Type = FieldType.String, DbTitle = "地区", 
             DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 10)]
         public string XLXSBJDQYFZB_XZQHID
         {
@@ -240,7 +240,7 @@ namespace BraraRia.CableSalesQuote
         // The region as it was loaded. Entity select and update match on it, so an edit may change
         // XZQHID. Delete instead matches on the current XZQHID together with YFJSFS.
         private string _OLDXZQHID;
-        [ColumnMap(DbField = "OLDXZQHID", CtrlName = "txtOLDXZQHID", Type = FieldType.Chr, DbTitle = "原地区",
+        [ColumnMap(DbField = "OLDXZQHID", CtrlName = "txtOLDXZQHID", Type = FieldType.String, DbTitle = "原地区",
             DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10, PrintVisible=false)]
         public string OLDXZQHID
         {
@@ -253,7 +253,7 @@ namespace BraraRia.CableSalesQuote
         ///</summary>
         private string _XLXSBJDQYFZB_YFJSFS;
         // Single-character enum column. Delete requires it to match along with the region.
-        [ColumnMap(DbField = "XLXSBJDQYFZB_YFJSFS", CtrlName = "cbxYFJSFS", Type = FieldType.Enum, DbTitle = "运费计算方式",
+        [ColumnMap(DbField = "XLXSBJDQYFZB_YFJSFS", CtrlName = "cbxYFJSFS", Type = FieldType.String, DbTitle = "运费计算方式",
             DefaultValue = "", IsAllowNull = false, IsKey = false, Length = 1)]
         public string XLXSBJDQYFZB_YFJSFS
         {
@@ -266,7 +266,7 @@ namespace BraraRia.CableSalesQuote
         ///</summary>
         private string _XLXSBJDQYFZB_DQYFXX;
         // Lower limit of the region's freight, in yuan. It defaults to 0 and may be null.
-        [ColumnMap(DbField = "XLXSBJDQYFZB_DQYFXX", CtrlName = "txtDQYFXX", Type = FieldType.Dec, DbTitle = "地区运费下限",
+        [ColumnMap(DbField = "XLXSBJDQYFZB_DQYFXX", CtrlName = "txtDQYFXX", Type = FieldType.Number, DbTitle = "地区运费下限",
             DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
         public string XLXSBJDQYFZB_DQYFXX
         {
@@ -280,7 +280,7 @@ namespace BraraRia.CableSalesQuote
         private string _XLXSBJDQYFZB_TCPBL;
         // Copper and aluminium products each have their own percentage. Both default to 0 and may
         // be null.
-        [ColumnMap(DbField = "XLXSBJDQYFZB_TCPBL", CtrlName = "txtTCPBL", Type = FieldType.Dec, DbTitle = "铜产品(%)",
+        [ColumnMap(DbField = "XLXSBJDQYFZB_TCPBL", CtrlName = "txtTCPBL", Type = FieldType.Number, DbTitle = "铜产品(%)",
             DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
         public string XLXSBJDQYFZB_TCPBL
         {
@@ -292,7 +292,7 @@ namespace BraraRia.CableSalesQuote
         /// 铝产品(%)
         ///</summary>
         private string _XLXSBJDQYFZB_LCPBL;
-        [ColumnMap(DbField = "XLXSBJDQYFZB_LCPBL", CtrlName = "txtLCPBL", Type = FieldType.Dec, DbTitle = "铝产品(%)",
+        [ColumnMap(DbField = "XLXSBJDQYFZB_LCPBL", CtrlName = "txtLCPBL", Type = FieldType.Number, DbTitle = "铝产品(%)",
             DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
         public string XLXSBJDQYFZB_LCPBL
         {
@@ -304,7 +304,7 @@ namespace BraraRia.CableSalesQuote
         /// 维护人
         ///</summary>
         private string _XLXSBJDQYFZB_WHR;
-        [ColumnMap(DbField = "XLXSBJDQYFZB_WHR", CtrlName = "txtWHR", Type = FieldType.Str, DbTitle = "维护人",
+        [ColumnMap(DbField = "XLXSBJDQYFZB_WHR", CtrlName = "txtWHR", Type = FieldType.String, DbTitle = "维护人",
             DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
         public string XLXSBJDQYFZB_WHR
         {
@@ -316,7 +316,7 @@ namespace BraraRia.CableSalesQuote
         /// 维护人
         ///</summary>
         private string _XLXSBJDQYFZB_WHRID;
-        [ColumnMap(DbField = "XLXSBJDQYFZB_WHRID", CtrlName = "txtWHRID", Type = FieldType.Chr, DbTitle = "维护人ID",
+        [ColumnMap(DbField = "XLXSBJDQYFZB_WHRID", CtrlName = "txtWHRID", Type = FieldType.String, DbTitle = "维护人ID",
             DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public string XLXSBJDQYFZB_WHRID
         {
@@ -375,7 +375,7 @@ namespace BraraRia.CableSalesQuote
         /// Product category ID, at most 2 characters. Each category appears at most once, because
         /// select, update and delete all match on this column alone.
         /// </summary>
-        [ColumnMap(DbField = "XLXSBJDQYFB4SY1_CPMLID", CtrlName = "cbxCPMLID", Type = FieldType.Key, DbTitle = "产品目录ID",
+        [ColumnMap(DbField = "XLXSBJDQYFB4SY1_CPMLID", CtrlName = "cbxCPMLID", Type = FieldType.String, DbTitle = "产品目录ID",
             DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 2)]
         public string XLXSBJDQYFB4SY1_CPMLID
         {
@@ -389,7 +389,7 @@ namespace BraraRia.CableSalesQuote
         /// still finds the stored row.
         /// </summary>
         private string _OLDCPMLID;
-        [ColumnMap(DbField = "OLDCPMLID", CtrlName = "txtOLD_CPMLID", Type = FieldType.Chr, DbTitle = "原产品目录ID",
+        [ColumnMap(DbField = "OLDCPMLID", CtrlName = "txtOLD_CPMLID", Type = FieldType.String, DbTitle = "原产品目录ID",
             DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 2, PrintVisible = false)]
         public string OLDCPMLID
         {
@@ -401,7 +401,7 @@ namespace BraraRia.CableSalesQuote
         /// 备注
         ///</summary>
         private string _XLXSBJDQYFB4SY1_BZ;
-        [ColumnMap(DbField = "XLXSBJDQYFB4SY1_BZ", CtrlName = "txtBZ", Type = FieldType.Str, DbTitle = "备注",
+        [ColumnMap(DbField = "XLXSBJDQYFB4SY1_BZ", CtrlName = "txtBZ", Type = FieldType.String, DbTitle = "备注",
             DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 250)]
         public string XLXSBJDQYFB4SY1_BZ
         {
@@ -413,7 +413,7 @@ namespace BraraRia.CableSalesQuote
         /// 维护人
         ///</summary>
         private string _XLXSBJDQYFB4SY1_WHR;
-        [ColumnMap(DbField = "XLXSBJDQYFB4SY1_WHR", CtrlName = "txtWHR", Type = FieldType.Str, DbTitle = "维护人",
+        [ColumnMap(DbField = "XLXSBJDQYFB4SY1_WHR", CtrlName = "txtWHR", Type = FieldType.String, DbTitle = "维护人",
             DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
         public string XLXSBJDQYFB4SY1_WHR
         {
@@ -425,7 +425,7 @@ namespace BraraRia.CableSalesQuote
         /// 维护人
         ///</summary>
         private string _XLXSBJDQYFB4SY1_WHRID;
-        [ColumnMap(DbField = "XLXSBJDQYFB4SY1_WHRID", CtrlName = "txtWHRID", Type = FieldType.Chr, DbTitle = "维护人ID",
+        [ColumnMap(DbField = "XLXSBJDQYFB4SY1_WHRID", CtrlName = "txtWHRID", Type = FieldType.String, DbTitle = "维护人ID",
             DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public string XLXSBJDQYFB4SY1_WHRID
         {

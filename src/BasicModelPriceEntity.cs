@@ -45,7 +45,7 @@ namespace BraraRia.CableSalesQuote
         private string _XLXSBJDYZZ3BSY3_WHR;
         private string _XLXSBJDYZZ3BSY3_WHRID;
         private string _XLXSBJDYZZ3BSY3_WHSJ;
-        [ColumnMap(DbField = "XLXSBJDYZZ3BSY3_XLJBXHID", CtrlName = "cbxXLJBXHID", Type = FieldType.Enum, DbTitle = "基本型号",
+        [ColumnMap(DbField = "XLXSBJDYZZ3BSY3_XLJBXHID", CtrlName = "cbxXLJBXHID", Type = FieldType.String, DbTitle = "基本型号",
                    DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 40)]
         public string XLXSBJDYZZ3BSY3_XLJBXHID
         {
@@ -63,7 +63,7 @@ namespace BraraRia.CableSalesQuote
             set { _old_XLXSBJDYZZ3BSY3_XLJBXHID = value; }
         }
 
-        [ColumnMap(DbField = "XLXSBJDYZZ3BSY3_BZ", CtrlName = "txtBZ", Type = FieldType.Text, DbTitle = "备注",
+        [ColumnMap(DbField = "XLXSBJDYZZ3BSY3_BZ", CtrlName = "txtBZ", Type = FieldType.String, DbTitle = "备注",
                    DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 250)]
 
         public string XLXSBJDYZZ3BSY3_BZ
@@ -72,7 +72,7 @@ namespace BraraRia.CableSalesQuote
             set { _XLXSBJDYZZ3BSY3_BZ = value; }
         }
 
-        [ColumnMap(DbField = "XLXSBJDYZZ3BSY3_WHR", CtrlName = "txtWHR", Type = FieldType.Text, DbTitle = "维护人",
+        [ColumnMap(DbField = "XLXSBJDYZZ3BSY3_WHR", CtrlName = "txtWHR", Type = FieldType.String, DbTitle = "维护人",
                    DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
         public string XLXSBJDYZZ3BSY3_WHR
         {

@@ -103,7 +103,7 @@ namespace BraraRia.CableSalesQuote
 		}
 
 
-        [DataMember(DbField = "XLXSCLQD_XLXHID", DbTitle = "型号", IsKey = true, DbType = DbColumnType.VarChar, Len = 40, IsNullable = false, DefValue = "", CtlName = "cbxXLXHID", CtlType = FieldType.ctDropdown)]
+        [DataMember(DbField = "XLXSCLQD_XLXHID", DbTitle = "型号", IsKey = true, DbType = DbColumnType.VarChar, Len = 40, IsNullable = false, DefValue = "", CtlName = "cbxXLXHID", CtlType = FieldType.String)]
 		public String ModelCodeColumn
 		{
 			get
@@ -116,7 +116,7 @@ namespace BraraRia.CableSalesQuote
 			}
 		}
 
-		[DataMember(DbField ="XLXSCLQD_XLGGID", DbTitle = "规格", IsKey = true, DbType = DbColumnType.VarChar, Len = 60, IsNullable = false, DefValue = "", CtlName = "txtXLGGID", CtlType = FieldType.ctText)]
+		[DataMember(DbField ="XLXSCLQD_XLGGID", DbTitle = "规格", IsKey = true, DbType = DbColumnType.VarChar, Len = 60, IsNullable = false, DefValue = "", CtlName = "txtXLGGID", CtlType = FieldType.String)]
 		public String SpecCodeColumn
 		{
 			get
@@ -128,7 +128,7 @@ namespace BraraRia.CableSalesQuote
 				SetField("XLXSCLQD_XLGGID",value);
 			}
 		}
-		[DataMember(DbField = "XLXSCLQD_XLBZID", DbTitle = "标准", IsKey = true, DbType = DbColumnType.VarChar, Len = 10, IsNullable = false, DefValue = "", CtlName = "cbxST", CtlType = FieldType.ctDropdown)]
+		[DataMember(DbField = "XLXSCLQD_XLBZID", DbTitle = "标准", IsKey = true, DbType = DbColumnType.VarChar, Len = 10, IsNullable = false, DefValue = "", CtlName = "cbxST", CtlType = FieldType.String)]
 		public String StandardCodeColumn
 		{
 			get
@@ -145,7 +145,7 @@ namespace BraraRia.CableSalesQuote
 		/// The default is a single space, but the getter trims it, so an unset grade reads back as
 		/// an empty string.
 		/// </summary>
-		[DataMember(DbField ="XLXSCLQD_DYDJID", DbTitle = "电压等级", IsKey = true, DbType = DbColumnType.VarChar, Len = 20, IsNullable = true, DefValue = " ", CtlName = "cbxDYDJID", CtlType = FieldType.ctDropdown)]
+		[DataMember(DbField ="XLXSCLQD_DYDJID", DbTitle = "电压等级", IsKey = true, DbType = DbColumnType.VarChar, Len = 20, IsNullable = true, DefValue = " ", CtlName = "cbxDYDJID", CtlType = FieldType.String)]
 		public String VoltageGradeColumn
 		{
 			get
@@ -161,7 +161,7 @@ namespace BraraRia.CableSalesQuote
 		/// The column is stored as a double but exposed as a string. The getter returns the trimmed
 		/// text, and the setter hands the string to SetField.
 		/// </summary>
-		[DataMember(DbField = "XLXSCLQD_XH", DbTitle = "显示顺序", IsKey = false, DbType = DbColumnType.Number, Len = 0, IsNullable = true, DefValue = "0", CtlName = "txtXH", CtlType = FieldType.ctNumber)]
+		[DataMember(DbField = "XLXSCLQD_XH", DbTitle = "显示顺序", IsKey = false, DbType = DbColumnType.Number, Len = 0, IsNullable = true, DefValue = "0", CtlName = "txtXH", CtlType = FieldType.Number)]
 		public String DisplayOrder
 		{
 			get
@@ -173,7 +173,7 @@ namespace BraraRia.CableSalesQuote
 				SetField("XLXSCLQD_XH",value);
 			}
 		}
-		[DataMember(DbField = "XLXSCLQD_CLZL", DbTitle = "材料重量", IsKey = false, DbType = DbColumnType.Number, Len = 8, IsNullable = true, DefValue = "0", CtlName = "txtCLZL", CtlType = FieldType.ctNumber)]
+		[DataMember(DbField = "XLXSCLQD_CLZL", DbTitle = "材料重量", IsKey = false, DbType = DbColumnType.Number, Len = 8, IsNullable = true, DefValue = "0", CtlName = "txtCLZL", CtlType = FieldType.Number)]
 		public String MaterialWeight
 		{
 			get
@@ -185,7 +185,7 @@ namespace BraraRia.CableSalesQuote
 				SetField("XLXSCLQD_CLZL",value);
 			}
 		}
-		[DataMember(DbField = "XLXSCLQD_JGCZBID", DbTitle = "结构尺重表号", IsKey = false, DbType = DbColumnType.VarChar, Len = 10, IsNullable = false, DefValue = "", CtlName = "txtJGCZBID", CtlType = FieldType.ctDropdownvlist)]
+		[DataMember(DbField = "XLXSCLQD_JGCZBID", DbTitle = "结构尺重表号", IsKey = false, DbType = DbColumnType.VarChar, Len = 10, IsNullable = false, DefValue = "", CtlName = "txtJGCZBID", CtlType = FieldType.String)]
 		public String StructureSizeTableId
 		{
 			get
@@ -198,7 +198,7 @@ namespace BraraRia.CableSalesQuote
 			}
 		}
 
-		[DataMember(DbField ="XLXSCLQD_JGCZBBBID", DbTitle = "结构尺重表版本号", IsKey = false, DbType = DbColumnType.VarChar, Len = 10, IsNullable = false, DefValue = "", CtlName = "txtJGCZBBBID", CtlType = FieldType.ctDropdownvlist)]
+		[DataMember(DbField ="XLXSCLQD_JGCZBBBID", DbTitle = "结构尺重表版本号", IsKey = false, DbType = DbColumnType.VarChar, Len = 10, IsNullable = false, DefValue = "", CtlName = "txtJGCZBBBID", CtlType = FieldType.String)]
 		public String StructureSizeTableVersion
 		{
 			get
@@ -210,7 +210,7 @@ namespace BraraRia.CableSalesQuote
 				SetField("XLXSCLQD_JGCZBBBID",value);
 			}
 		}
-		[DataMember(DbField = "XLXSCLQD_BZ", DbTitle = "备注", IsKey = false, DbType = DbColumnType.VarChar, Len = 250, IsNullable = true, DefValue = "", CtlName = "txtBZ", CtlType = FieldType.ctText)]
+		[DataMember(DbField = "XLXSCLQD_BZ", DbTitle = "备注", IsKey = false, DbType = DbColumnType.VarChar, Len = 250, IsNullable = true, DefValue = "", CtlName = "txtBZ", CtlType = FieldType.String)]
 		public String Remark
 		{
 			get
@@ -222,7 +222,7 @@ namespace BraraRia.CableSalesQuote
 				SetField("XLXSCLQD_BZ",value);
 			}
 		}
-		[DataMember(DbField = "XLXSCLQD_WHR", DbTitle = "维护人", IsKey = false, DbType = DbColumnType.VarChar, Len = 30, IsNullable = true, DefValue = "", CtlName = "txtWHR", CtlType = FieldType.ctText)]
+		[DataMember(DbField = "XLXSCLQD_WHR", DbTitle = "维护人", IsKey = false, DbType = DbColumnType.VarChar, Len = 30, IsNullable = true, DefValue = "", CtlName = "txtWHR", CtlType = FieldType.String)]
 		public String Maintainer
 		{
 			get
@@ -235,7 +235,7 @@ namespace BraraRia.CableSalesQuote
 			}
 		}
 
-		[DataMember(DbField ="XLXSCLQD_WHRID", DbTitle = "维护人工号", IsKey = false, DbType = DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue = "", CtlName = "txtWHRID", CtlType = FieldType.ctDropdownvlist)]
+		[DataMember(DbField ="XLXSCLQD_WHRID", DbTitle = "维护人工号", IsKey = false, DbType = DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue = "", CtlName = "txtWHRID", CtlType = FieldType.String)]
 		public String MaintainerId
 		{
 			get
@@ -248,7 +248,7 @@ namespace BraraRia.CableSalesQuote
 			}
 		}
 
-		[DataMember(DbField ="XLXSCLQD_WHSJ", DbTitle = "维护时间", IsKey = false, DbType = DbColumnType.DateTime, Len = 8, IsNullable = true, DefValue = "", CtlName = "datWHSJ", CtlType = FieldType.ctDate)]
+		[DataMember(DbField ="XLXSCLQD_WHSJ", DbTitle = "维护时间", IsKey = false, DbType = DbColumnType.DateTime, Len = 8, IsNullable = true, DefValue = "", CtlName = "datWHSJ", CtlType = FieldType.DateTime)]
 		public String MaintainedAt
 		{
 			get

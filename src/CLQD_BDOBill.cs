@@ -148,7 +148,7 @@ namespace BraraRia.CableSalesQuote
             set { _isKeyChange = value; }
         }
 
-        [DataMember(DbField = "XLXSCLQD_XLXHID", DbTitle = "型号", IsKey = true, DbType = DbColumnType.VarChar, Len = 40, IsNullable = false, DefValue = "", CtlName = "cbxXLXHID", CtlType = FieldType.TV_SELECT)]
+        [DataMember(DbField = "XLXSCLQD_XLXHID", DbTitle = "型号", IsKey = true, DbType = DbColumnType.VarChar, Len = 40, IsNullable = false, DefValue = "", CtlName = "cbxXLXHID", CtlType = FieldType.String)]
         public string XLXSCLQD_XLXHID
         {
             get
@@ -164,7 +164,7 @@ namespace BraraRia.CableSalesQuote
             }
         }
 
-        [DataMember(DbField = "XLXSCLQD_XLGGID", DbTitle = "规格", IsKey = true, DbType = DbColumnType.VarChar, Len = 60, IsNullable = false, DefValue = "", CtlName = "txtXLGGID", CtlType = FieldType.TV_TEXT)]
+        [DataMember(DbField = "XLXSCLQD_XLGGID", DbTitle = "规格", IsKey = true, DbType = DbColumnType.VarChar, Len = 60, IsNullable = false, DefValue = "", CtlName = "txtXLGGID", CtlType = FieldType.String)]
         public string XLXSCLQD_XLGGID
         {
             get
@@ -178,7 +178,7 @@ namespace BraraRia.CableSalesQuote
             }
         }
 
-        [DataMember(DbField = "XLXSCLQD_XLBZID", DbTitle = "标准", IsKey = true, DbType = DbColumnType.VarChar, Len = 10, IsNullable = false, DefValue = "", CtlName = "cbxST", CtlType = FieldType.TV_SELECT)]
+        [DataMember(DbField = "XLXSCLQD_XLBZID", DbTitle = "标准", IsKey = true, DbType = DbColumnType.VarChar, Len = 10, IsNullable = false, DefValue = "", CtlName = "cbxST", CtlType = FieldType.String)]
         public string XLXSCLQD_XLBZID
         {
             get
@@ -196,7 +196,7 @@ namespace BraraRia.CableSalesQuote
         /// Voltage level is part of the key but is the only nullable key column. Its default of a
         /// single space reads back as an empty string through the trimming getter.
         /// </summary>
-        [DataMember(DbField = "XLXSCLQD_DYDJID", DbTitle = "电压等级", IsKey = true, DbType = DbColumnType.VarChar, Len = 20, IsNullable = true, DefValue = " ", CtlName = "cbxDYDJID", CtlType = FieldType.TV_SELECT)]
+        [DataMember(DbField = "XLXSCLQD_DYDJID", DbTitle = "电压等级", IsKey = true, DbType = DbColumnType.VarChar, Len = 20, IsNullable = true, DefValue = " ", CtlName = "cbxDYDJID", CtlType = FieldType.String)]
         public string XLXSCLQD_DYDJID
         {
             get
@@ -214,7 +214,7 @@ namespace BraraRia.CableSalesQuote
         /// This is stored as a number but exposed as a string like every other field here, so
         /// callers must parse it before doing arithmetic.
         /// </summary>
-        [DataMember(DbField = "XLXSCLQD_XH", DbTitle = "显示顺序", IsKey = false, DbType = DbColumnType.Number, Len = 0, IsNullable = true, DefValue = "0", CtlName = "txtXH", CtlType = FieldType.TV_NUMBER)]
+        [DataMember(DbField = "XLXSCLQD_XH", DbTitle = "显示顺序", IsKey = false, DbType = DbColumnType.Number, Len = 0, IsNullable = true, DefValue = "0", CtlName = "txtXH", CtlType = FieldType.Number)]
         public string XLXSCLQD_XH
         {
             get
@@ -229,7 +229,7 @@ namespace BraraRia.CableSalesQuote
         }
 
 
-        [DataMember(DbField = "XLXSCLQD_CLZL", DbTitle = "材料重量", IsKey = false, DbType = DbColumnType.Number, Len = 8, IsNullable = true, DefValue = "0", CtlName = "txtCLZL", CtlType = FieldType.TV_NUMBER)]
+        [DataMember(DbField = "XLXSCLQD_CLZL", DbTitle = "材料重量", IsKey = false, DbType = DbColumnType.Number, Len = 8, IsNullable = true, DefValue = "0", CtlName = "txtCLZL", CtlType = FieldType.Number)]
         public string XLXSCLQD_CLZL
         {
             get
@@ -243,7 +243,7 @@ namespace BraraRia.CableSalesQuote
             }
         }
 
-        [DataMember(DbField = "XLXSCLQD_JGCZBID", DbTitle = "结构尺重表号", IsKey = false, DbType = DbColumnType.VarChar, Len = 10, IsNullable = false, DefValue = "", CtlName = "txtJGCZBID", CtlType = FieldType.TV_HIDDEN)]
+        [DataMember(DbField = "XLXSCLQD_JGCZBID", DbTitle = "结构尺重表号", IsKey = false, DbType = DbColumnType.VarChar, Len = 10, IsNullable = false, DefValue = "", CtlName = "txtJGCZBID", CtlType = FieldType.String)]
         public string XLXSCLQD_JGCZBID
         {
             get
@@ -257,7 +257,7 @@ namespace BraraRia.CableSalesQuote
             }
         }
 
-        [DataMember(DbField = "XLXSCLQD_JGCZBBBID", DbTitle = "结构尺重表版本号", IsKey = false, DbType = DbColumnType.VarChar, Len = 10, IsNullable = false, DefValue = "", CtlName = "txtJGCZBBBID", CtlType = FieldType.TV_HIDDEN)]
+        [DataMember(DbField = "XLXSCLQD_JGCZBBBID", DbTitle = "结构尺重表版本号", IsKey = false, DbType = DbColumnType.VarChar, Len = 10, IsNullable = false, DefValue = "", CtlName = "txtJGCZBBBID", CtlType = FieldType.String)]
         public string XLXSCLQD_JGCZBBBID
         {
             get
@@ -271,7 +271,7 @@ namespace BraraRia.CableSalesQuote
             }
         }
 
-        [DataMember(DbField = "XLXSCLQD_CPMLID", DbTitle = "产品目录", IsKey = false, DbType = DbColumnType.VarChar, Len = 2, IsNullable = false, DefValue = "", CtlName = "cbxCPMLID", CtlType = FieldType.TV_SELECT)]
+        [DataMember(DbField = "XLXSCLQD_CPMLID", DbTitle = "产品目录", IsKey = false, DbType = DbColumnType.VarChar, Len = 2, IsNullable = false, DefValue = "", CtlName = "cbxCPMLID", CtlType = FieldType.String)]
         public string XLXSCLQD_CPMLID
         {
             get
@@ -285,7 +285,7 @@ namespace BraraRia.CableSalesQuote
             }
         }
 
-        [DataMember(DbField = "XLXSCLQD_BZ", DbTitle = "备注", IsKey = false, DbType = DbColumnType.VarChar, Len = 250, IsNullable = true, DefValue = "", CtlName = "txtBZ", CtlType = FieldType.TV_TEXT)]
+        [DataMember(DbField = "XLXSCLQD_BZ", DbTitle = "备注", IsKey = false, DbType = DbColumnType.VarChar, Len = 250, IsNullable = true, DefValue = "", CtlName = "txtBZ", CtlType = FieldType.String)]
         public string XLXSCLQD_BZ
         {
             get
@@ -299,7 +299,7 @@ namespace BraraRia.CableSalesQuote
             }
         }
 
-        [DataMember(DbField = "XLXSCLQD_WHR", DbTitle = "维护人", IsKey = false, DbType = DbColumnType.VarChar, Len = 30, IsNullable = true, DefValue = "", CtlName = "txtWHR", CtlType = FieldType.TV_TEXT)]
+        [DataMember(DbField = "XLXSCLQD_WHR", DbTitle = "维护人", IsKey = false, DbType = DbColumnType.VarChar, Len = 30, IsNullable = true, DefValue = "", CtlName = "txtWHR", CtlType = FieldType.String)]
         public string XLXSCLQD_WHR
         {
             get
@@ -313,7 +313,7 @@ namespace BraraRia.CableSalesQuote
             }
         }
 
-        [DataMember(DbField = "XLXSCLQD_WHRID", DbTitle = "维护人工号", IsKey = false, DbType = DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue = "", CtlName = "txtWHRID", CtlType = FieldType.TV_HIDDEN)]
+        [DataMember(DbField = "XLXSCLQD_WHRID", DbTitle = "维护人工号", IsKey = false, DbType = DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue = "", CtlName = "txtWHRID", CtlType = FieldType.String)]
         public string XLXSCLQD_WHRID
         {
             get
@@ -327,7 +327,7 @@ namespace BraraRia.CableSalesQuote
             }
         }
 
-        [DataMember(DbField = "XLXSCLQD_WHSJ", DbTitle = "维护时间", IsKey = false, DbType = DbColumnType.DateTime, Len = 8, IsNullable = true, DefValue = "", CtlName = "datWHSJ", CtlType = FieldType.TV_DATETIME)]
+        [DataMember(DbField = "XLXSCLQD_WHSJ", DbTitle = "维护时间", IsKey = false, DbType = DbColumnType.DateTime, Len = 8, IsNullable = true, DefValue = "", CtlName = "datWHSJ", CtlType = FieldType.DateTime)]
         public string XLXSCLQD_WHSJ
         {
             get

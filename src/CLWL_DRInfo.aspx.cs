@@ -27,7 +27,7 @@ namespace BraraRia.CableSalesQuote
     public class CLYL : CableQuoteItemTable
     {
         private string _XLXSCLQD_BJDID;
-        [ColumnMap(DbField = "XLXSCLQD_BJDID", CtrlName = "txtBJDID", Type = FieldType.T_String, DbTitle = "报价单ID", DefaultValue = "",
+        [ColumnMap(DbField = "XLXSCLQD_BJDID", CtrlName = "txtBJDID", Type = FieldType.String, DbTitle = "报价单ID", DefaultValue = "",
         IsAllowNull = true, IsKey = false, Length = 40)]
         public string QuoteId
         {
@@ -35,7 +35,7 @@ namespace BraraRia.CableSalesQuote
             set { _XLXSCLQD_BJDID = value; }
         }
         private string _XLXSCLQD_XLXHID;
-        [ColumnMap(DbField = "XLXSCLQD_XLXHID", CtrlName = "cbxXLXHID", Type = FieldType.T_DropDown, DbTitle = "型号", DefaultValue = "",
+        [ColumnMap(DbField = "XLXSCLQD_XLXHID", CtrlName = "cbxXLXHID", Type = FieldType.String, DbTitle = "型号", DefaultValue = "",
         IsAllowNull = false, IsKey = true, Length = 40)]
         public string ModelId
         {
@@ -43,7 +43,7 @@ namespace BraraRia.CableSalesQuote
             set { _XLXSCLQD_XLXHID = value; }
         }
         private string _OLD_XLXSCLQD_XLXHID;
-        [ColumnMap(DbField = "OLD_XLXSCLQD_XLXHID", CtrlName = "txtOLD_XLXHID", Type = FieldType.T_String, DbTitle = "原型号", DefaultValue = "",
+        [ColumnMap(DbField = "OLD_XLXSCLQD_XLXHID", CtrlName = "txtOLD_XLXHID", Type = FieldType.String, DbTitle = "原型号", DefaultValue = "",
         IsAllowNull = true, IsKey = false, Length = 40, PrintVisible = false)]
         public string OldModelId
         {
@@ -51,7 +51,7 @@ namespace BraraRia.CableSalesQuote
             set { _OLD_XLXSCLQD_XLXHID = value; }
         }
         private string _XLXSCLQD_XLGGID;
-        [ColumnMap(DbField = "XLXSCLQD_XLGGID", CtrlName = "txtXLGGID", Type = FieldType.T_Text, DbTitle = "规格", DefaultValue = "",
+        [ColumnMap(DbField = "XLXSCLQD_XLGGID", CtrlName = "txtXLGGID", Type = FieldType.String, DbTitle = "规格", DefaultValue = "",
         IsAllowNull = false, IsKey = true, Length = 60)]
         public string SpecId
         {
@@ -59,7 +59,7 @@ namespace BraraRia.CableSalesQuote
             set { _XLXSCLQD_XLGGID = value; }
         }
         private string _OLD_XLXSCLQD_XLGGID;
-        [ColumnMap(DbField = "OLD_XLXSCLQD_XLGGID", CtrlName = "txtOLD_XLGGID", Type = FieldType.T_String, DbTitle = "原规格", DefaultValue = "",
+        [ColumnMap(DbField = "OLD_XLXSCLQD_XLGGID", CtrlName = "txtOLD_XLGGID", Type = FieldType.String, DbTitle = "原规格", DefaultValue = "",
         IsAllowNull = true, IsKey = false, Length = 60, PrintVisible = false)]
         public string OldSpecId
         {
@@ -67,7 +67,7 @@ namespace BraraRia.CableSalesQuote
             set { _OLD_XLXSCLQD_XLGGID = value; }
         }
         private string _XLXSCLQD_XLBZID;
-        [ColumnMap(DbField = "XLXSCLQD_XLBZID", CtrlName = "cbxXLBZID", Type = FieldType.T_DropDown, DbTitle = "标准", DefaultValue = "",
+        [ColumnMap(DbField = "XLXSCLQD_XLBZID", CtrlName = "cbxXLBZID", Type = FieldType.String, DbTitle = "标准", DefaultValue = "",
         IsAllowNull = false, IsKey = true, Length = 10)]
         public string StandardId
         {
@@ -75,7 +75,7 @@ namespace BraraRia.CableSalesQuote
             set { _XLXSCLQD_XLBZID = value; }
         }
         private string _OLD_XLXSCLQD_XLBZID;
-        [ColumnMap(DbField = "OLD_XLXSCLQD_XLBZID", CtrlName = "txtOLD_XLBZID", Type = FieldType.T_String, DbTitle = "原标准", DefaultValue = "",
+        [ColumnMap(DbField = "OLD_XLXSCLQD_XLBZID", CtrlName = "txtOLD_XLBZID", Type = FieldType.String, DbTitle = "原标准", DefaultValue = "",
         IsAllowNull = true, IsKey = false, Length = 10, PrintVisible = false)]
         public string OldStandardId
         {
@@ -83,7 +83,7 @@ namespace BraraRia.CableSalesQuote
             set { _OLD_XLXSCLQD_XLBZID = value; }
         }
         private string _XLXSCLQD_DYDJID;
-        [ColumnMap(DbField = "XLXSCLQD_DYDJID", CtrlName = "cbxDYDJID", Type = FieldType.T_DropDown, DbTitle = "电压等级", DefaultValue = " ",
+        [ColumnMap(DbField = "XLXSCLQD_DYDJID", CtrlName = "cbxDYDJID", Type = FieldType.String, DbTitle = "电压等级", DefaultValue = " ",
         IsAllowNull = true, IsKey = true, Length = 20)]
         public string VoltageLevelId
         {
@@ -91,7 +91,7 @@ namespace BraraRia.CableSalesQuote
             set { _XLXSCLQD_DYDJID = value; }
         }
         private string _OLD_XLXSCLQD_DYDJID;
-        [ColumnMap(DbField = "OLD_XLXSCLQD_DYDJID", CtrlName = "txtOLD_DYDJID", Type = FieldType.T_String, DbTitle = "原电压等级", DefaultValue = " ",
+        [ColumnMap(DbField = "OLD_XLXSCLQD_DYDJID", CtrlName = "txtOLD_DYDJID", Type = FieldType.String, DbTitle = "原电压等级", DefaultValue = " ",
         IsAllowNull = true, IsKey = false, Length = 20, PrintVisible = false)]
         public string OldVoltageLevelId
         {
@@ -99,7 +99,7 @@ namespace BraraRia.CableSalesQuote
             set { _OLD_XLXSCLQD_DYDJID = value; }
         }
         private string _XLXSCLQD_JGCZBID;
-        [ColumnMap(DbField = "XLXSCLQD_JGCZBID", CtrlName = "txtJGCZBID", Type = FieldType.T_String, DbTitle = "结构尺重表号", DefaultValue = "",
+        [ColumnMap(DbField = "XLXSCLQD_JGCZBID", CtrlName = "txtJGCZBID", Type = FieldType.String, DbTitle = "结构尺重表号", DefaultValue = "",
         IsAllowNull = false, IsKey = false, Length = 10)]
         public string StructWeightTableId
         {
@@ -107,7 +107,7 @@ namespace BraraRia.CableSalesQuote
             set { _XLXSCLQD_JGCZBID = value; }
         }
         private string _XLXSCLQD_JGCZBBBID;
-        [ColumnMap(DbField = "XLXSCLQD_JGCZBBBID", CtrlName = "txtJGCZBBBID", Type = FieldType.T_String, DbTitle = "结构尺重表版本号", DefaultValue = "",
+        [ColumnMap(DbField = "XLXSCLQD_JGCZBBBID", CtrlName = "txtJGCZBBBID", Type = FieldType.String, DbTitle = "结构尺重表版本号", DefaultValue = "",
         IsAllowNull = false, IsKey = false, Length = 10)]
         public string StructWeightTableVersionId
         {
@@ -115,7 +115,7 @@ namespace BraraRia.CableSalesQuote
             set { _XLXSCLQD_JGCZBBBID = value; }
         }
         private string _XLXSCLQD_CPMLID;
-        [ColumnMap(DbField = "XLXSCLQD_CPMLID", CtrlName = "cbxCPMLID", Type = FieldType.T_DropDown, DbTitle = "产品目录", DefaultValue = " ",
+        [ColumnMap(DbField = "XLXSCLQD_CPMLID", CtrlName = "cbxCPMLID", Type = FieldType.String, DbTitle = "产品目录", DefaultValue = " ",
         IsAllowNull = false, IsKey = false, Length = 2)]
         public string ProductCategoryId
         {
@@ -123,7 +123,7 @@ namespace BraraRia.CableSalesQuote
             set { _XLXSCLQD_CPMLID = value; }
         }
         private string _XLXSCLQD_WPID;
-        [ColumnMap(DbField = "XLXSCLQD_WPID", CtrlName = "txtWPID", Type = FieldType.T_String, DbTitle = "流程状态", DefaultValue = "",
+        [ColumnMap(DbField = "XLXSCLQD_WPID", CtrlName = "txtWPID", Type = FieldType.String, DbTitle = "流程状态", DefaultValue = "",
         IsAllowNull = true, IsKey = false, Length = 4)]
         public string FlowStatusId
         {
@@ -131,7 +131,7 @@ namespace BraraRia.CableSalesQuote
             set { _XLXSCLQD_WPID = value; }
         }
         private string _XLXSCLQD_WLID;
-        [ColumnMap(DbField = "XLXSCLQD_WLID", CtrlName = "txtXLWLID", Type = FieldType.T_Text, DbTitle = "物料编码", DefaultValue = "",
+        [ColumnMap(DbField = "XLXSCLQD_WLID", CtrlName = "txtXLWLID", Type = FieldType.String, DbTitle = "物料编码", DefaultValue = "",
         IsAllowNull = true, IsKey = false, Length = 20)]
         public string MaterialId
         {
@@ -139,7 +139,7 @@ namespace BraraRia.CableSalesQuote
             set { _XLXSCLQD_WLID = value; }
         }
         private string _WL_MC;
-        [ColumnMap(DbField = "WL_MC", CtrlName = "txtWLMC", Type = FieldType.T_Text, DbTitle = "物料名称", DefaultValue = "",
+        [ColumnMap(DbField = "WL_MC", CtrlName = "txtWLMC", Type = FieldType.String, DbTitle = "物料名称", DefaultValue = "",
         IsAllowNull = true, IsKey = false, Length = 80)]
         public string MaterialName
         {
@@ -147,7 +147,7 @@ namespace BraraRia.CableSalesQuote
             set { _WL_MC = value; }
         }
         private string _WL_GG;
-        [ColumnMap(DbField = "WL_GG", CtrlName = "txtWLGG", Type = FieldType.T_Text, DbTitle = "规格型号", DefaultValue = "",
+        [ColumnMap(DbField = "WL_GG", CtrlName = "txtWLGG", Type = FieldType.String, DbTitle = "规格型号", DefaultValue = "",
         IsAllowNull = true, IsKey = false, Length = 80)]
         public string MaterialSpec
         {
@@ -155,7 +155,7 @@ namespace BraraRia.CableSalesQuote
             set { _WL_GG = value; }
         }
         private string _WL_TZ;
-        [ColumnMap(DbField = "WL_TZ", CtrlName = "txtWLTZ", Type = FieldType.T_Text, DbTitle = "图号", DefaultValue = "",
+        [ColumnMap(DbField = "WL_TZ", CtrlName = "txtWLTZ", Type = FieldType.String, DbTitle = "图号", DefaultValue = "",
         IsAllowNull = true, IsKey = false, Length = 50)]
         public string DrawingNo
         {
@@ -163,7 +163,7 @@ namespace BraraRia.CableSalesQuote
             set { _WL_TZ = value; }
         }
         private string _WL_CL;
-        [ColumnMap(DbField = "WL_CL", CtrlName = "txtWLCL", Type = FieldType.T_Text, DbTitle = "材质", DefaultValue = "",
+        [ColumnMap(DbField = "WL_CL", CtrlName = "txtWLCL", Type = FieldType.String, DbTitle = "材质", DefaultValue = "",
         IsAllowNull = true, IsKey = false, Length = 30)]
         public string MaterialQuality
         {
@@ -171,7 +171,7 @@ namespace BraraRia.CableSalesQuote
             set { _WL_CL = value; }
         }
         private string _WL_JLDW;
-        [ColumnMap(DbField = "WL_JLDW", CtrlName = "txtJLDW", Type = FieldType.T_Text, DbTitle = "计量单位", DefaultValue = "",
+        [ColumnMap(DbField = "WL_JLDW", CtrlName = "txtJLDW", Type = FieldType.String, DbTitle = "计量单位", DefaultValue = "",
         IsAllowNull = true, IsKey = false, Length = 8)]
         public string MeasureUnit
         {
@@ -179,7 +179,7 @@ namespace BraraRia.CableSalesQuote
             set { _WL_JLDW = value; }
         }
         private string _XLXSCLQD_GCID;
-        [ColumnMap(DbField = "XLXSCLQD_GCID", CtrlName = "cbxGCID", Type = FieldType.T_DropDown, DbTitle = "工厂", DefaultValue = "",
+        [ColumnMap(DbField = "XLXSCLQD_GCID", CtrlName = "cbxGCID", Type = FieldType.String, DbTitle = "工厂", DefaultValue = "",
         IsAllowNull = true, IsKey = false, Length = 4)]
         public string PlantId
         {
@@ -187,7 +187,7 @@ namespace BraraRia.CableSalesQuote
             set { _XLXSCLQD_GCID = value; }
         }
         private string _XLXSCLQD_BZ;
-        [ColumnMap(DbField = "XLXSCLQD_BZ", CtrlName = "txtBZ", Type = FieldType.T_Text, DbTitle = "备注", DefaultValue = "",
+        [ColumnMap(DbField = "XLXSCLQD_BZ", CtrlName = "txtBZ", Type = FieldType.String, DbTitle = "备注", DefaultValue = "",
         IsAllowNull = true, IsKey = false, Length = 250)]
         public string Remark
         {
@@ -195,7 +195,7 @@ namespace BraraRia.CableSalesQuote
             set { _XLXSCLQD_BZ = value; }
         }
         private string _XLXSCLQD_WHR;
-        [ColumnMap(DbField = "XLXSCLQD_WHR", CtrlName = "txtWHR", Type = FieldType.T_Text, DbTitle = "维护人", DefaultValue = "",
+        [ColumnMap(DbField = "XLXSCLQD_WHR", CtrlName = "txtWHR", Type = FieldType.String, DbTitle = "维护人", DefaultValue = "",
         IsAllowNull = true, IsKey = false, Length = 30)]
         public string MaintainerName
         {
@@ -203,7 +203,7 @@ namespace BraraRia.CableSalesQuote
             set { _XLXSCLQD_WHR = value; }
         }
         private string _XLXSCLQD_WHRID;
-        [ColumnMap(DbField = "XLXSCLQD_WHRID", CtrlName = "txtWHRID", Type = FieldType.T_String, DbTitle = "维护人工号", DefaultValue = "",
+        [ColumnMap(DbField = "XLXSCLQD_WHRID", CtrlName = "txtWHRID", Type = FieldType.String, DbTitle = "维护人工号", DefaultValue = "",
         IsAllowNull = true, IsKey = false, Length = 10, PrintVisible = false)]
         public string MaintainerId
         {
@@ -211,7 +211,7 @@ namespace BraraRia.CableSalesQuote
             set { _XLXSCLQD_WHRID = value; }
         }
         private string _XLXSCLQD_WHSJ;
-        [ColumnMap(DbField = "XLXSCLQD_WHSJ", CtrlName = "datWHSJ", Type = FieldType.T_Date, DbTitle = "维护时间", DefaultValue = "",
+        [ColumnMap(DbField = "XLXSCLQD_WHSJ", CtrlName = "datWHSJ", Type = FieldType.DateTime, DbTitle = "维护时间", DefaultValue = "",
         IsAllowNull = true, IsKey = false, Length = 8)]
         public string MaintainTime
         {

@@ -39,7 +39,7 @@ namespace BraraRia.CableSalesQuote
 		private string _OldXLXSCPWLML_CPWLMLID;
 		[ColumnMap(DbField = "OldXLXSCPWLML_CPWLMLID", 
             		CtrlName = "txtOldXLXSCPWLML_CPWLMLID", 
-            		Type = FieldType.StringTrim,
+            		Type = FieldType.String,
 					DbTitle = "Old目录编码", 
             		DefaultValue = "", 
 	        		IsAllowNull = true,
@@ -79,7 +79,7 @@ namespace BraraRia.CableSalesQuote
 		private string _XLXSCPWLML_BZ;
 		[ColumnMap(DbField = "XLXSCPWLML_BZ", 
             		CtrlName = "txtXLXSCPWLML_BZ", 
-            		Type = FieldType.StringMultiLine,
+            		Type = FieldType.String,
 					DbTitle = "备注", 
             		DefaultValue = "", 
 	        		IsAllowNull = true,
@@ -119,7 +119,7 @@ namespace BraraRia.CableSalesQuote
 		private string _XLXSCPWLML_WHSJ;
 		[ColumnMap(DbField = "XLXSCPWLML_WHSJ", 
             		CtrlName = "datXLXSCPWLML_WHSJ", 
-            		Type = FieldType.Date,
+            		Type = FieldType.DateTime,
 					DbTitle = "维护时间", 
             		DefaultValue = "", 
 	        		IsAllowNull = true,
@@ -139,7 +139,7 @@ namespace BraraRia.CableSalesQuote
 		private string _XLXSCPWLML_WHRID;
 		[ColumnMap(DbField = "XLXSCPWLML_WHRID", 
             		CtrlName = "txtXLXSCPWLML_WHRID", 
-            		Type = FieldType.StringTrim,
+            		Type = FieldType.String,
 					DbTitle = "维护人ID", 
             		DefaultValue = "", 
 	        		IsAllowNull = true,

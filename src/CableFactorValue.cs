@@ -42,7 +42,7 @@ namespace BraraRia.CableSalesQuote
         // update matches it on its current value, so changing it makes the update miss the stored
         // row.
         private string  _AdjustTableId;
-        [ColumnMapAttribute(CtrlName="txtJGBID", DbTitle="调价表编号",  DbField = "XLXSJGBYZZ5_JGBID", DefaultValue="",  Type = FieldType.VARCHAR , Length = 8 , IsAllowNull = false , IsKey = true ) ]
+        [ColumnMapAttribute(CtrlName="txtJGBID", DbTitle="调价表编号",  DbField = "XLXSJGBYZZ5_JGBID", DefaultValue="",  Type = FieldType.String , Length = 8 , IsAllowNull = false , IsKey = true ) ]
         public string AdjustTableId
         {
             get { return this._AdjustTableId; }
@@ -50,7 +50,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string  _ModelId;
-        [ColumnMapAttribute(CtrlName="cbxXLXHID", DbTitle="型号",  DbField = "XLXSJGBYZZ5_XLXHID", DefaultValue="",  Type = FieldType.NVARCHAR , Length = 40 , IsAllowNull = false , IsKey = false ) ]
+        [ColumnMapAttribute(CtrlName="cbxXLXHID", DbTitle="型号",  DbField = "XLXSJGBYZZ5_XLXHID", DefaultValue="",  Type = FieldType.String , Length = 40 , IsAllowNull = false , IsKey = false ) ]
         public string ModelId
         {
             get { return this._ModelId; }
@@ -59,7 +59,7 @@ namespace BraraRia.CableSalesQuote
 
         // Holds the model as loaded; the update uses it to find the row being edited.
         private string  _OldModelId;
-        [ColumnMapAttribute(CtrlName="txtOLD_XLXHID", DbTitle="原型号", PrintVisible=false, DbField = "OLD_XLXSJGBYZZ5_XLXHID", DefaultValue="",  Type = FieldType.VARCHAR , Length = 40 , IsAllowNull = true , IsKey = false ) ]
+        [ColumnMapAttribute(CtrlName="txtOLD_XLXHID", DbTitle="原型号", PrintVisible=false, DbField = "OLD_XLXSJGBYZZ5_XLXHID", DefaultValue="",  Type = FieldType.String , Length = 40 , IsAllowNull = true , IsKey = false ) ]
         public string OldModelId
         {
             get { return this._OldModelId; }
@@ -68,7 +68,7 @@ namespace BraraRia.CableSalesQuote
 
         // May be empty. A null grade deletes only rows whose stored grade is a single space.
         private string  _VoltageGradeId;
-        [ColumnMapAttribute(CtrlName="cbxDYDJID", DbTitle="电压等级",  DbField = "XLXSJGBYZZ5_DYDJID", DefaultValue="",  Type = FieldType.NVARCHAR , Length = 20 , IsAllowNull = true , IsKey = false ) ]
+        [ColumnMapAttribute(CtrlName="cbxDYDJID", DbTitle="电压等级",  DbField = "XLXSJGBYZZ5_DYDJID", DefaultValue="",  Type = FieldType.String , Length = 20 , IsAllowNull = true , IsKey = false ) ]
         public string VoltageGradeId
         {
             get { return this._VoltageGradeId; }
@@ -77,7 +77,7 @@ namespace BraraRia.CableSalesQuote
 
         // Must keep the loaded grade until the update runs, because the update matches on it.
         private string  _OldVoltageGradeId;
-        [ColumnMapAttribute(CtrlName="txtOLD_DYDJID", DbTitle="原电压等级", PrintVisible=false, DbField = "OLD_XLXSJGBYZZ5_DYDJID", DefaultValue="",  Type = FieldType.VARCHAR , Length = 20 , IsAllowNull = true , IsKey = false ) ]
+        [ColumnMapAttribute(CtrlName="txtOLD_DYDJID", DbTitle="原电压等级", PrintVisible=false, DbField = "OLD_XLXSJGBYZZ5_DYDJID", DefaultValue="",  Type = FieldType.String , Length = 20 , IsAllowNull = true , IsKey = false ) ]
         public string OldVoltageGradeId
         {
             get { return this._OldVoltageGradeId; }
@@ -87,7 +87,7 @@ namespace BraraRia.CableSalesQuote
         // Numeric columns are held as strings and bound as FLOAT parameters. An empty value
         // defaults to "0".
         private string  _MainCoreSectionMax;
-        [ColumnMapAttribute(CtrlName="txtZXJMSX", DbTitle="主芯截面上限",  DbField = "XLXSJGBYZZ5_ZXJMSX", DefaultValue="0",  Type = FieldType.FLOAT , Length = 0 , IsAllowNull = false , IsKey = false ) ]
+        [ColumnMapAttribute(CtrlName="txtZXJMSX", DbTitle="主芯截面上限",  DbField = "XLXSJGBYZZ5_ZXJMSX", DefaultValue="0",  Type = FieldType.Number , Length = 0 , IsAllowNull = false , IsKey = false ) ]
         public string MainCoreSectionMax
         {
             get { return this._MainCoreSectionMax; }
@@ -97,7 +97,7 @@ namespace BraraRia.CableSalesQuote
         // Pre-edit copies of the range bounds are mapped as VARCHAR but compared against the FLOAT
         // columns in the update's where clause.
         private string  _OldMainCoreSectionMax;
-        [ColumnMapAttribute(CtrlName="txtOLD_ZXJMSX", DbTitle="原主芯截面上限", DbField = "OLD_XLXSJGBYZZ5_ZXJMSX", DefaultValue="0",  Type = FieldType.VARCHAR , Length = 0 , IsAllowNull = true , IsKey = false ) ]
+        [ColumnMapAttribute(CtrlName="txtOLD_ZXJMSX", DbTitle="原主芯截面上限", DbField = "OLD_XLXSJGBYZZ5_ZXJMSX", DefaultValue="0",  Type = FieldType.String , Length = 0 , IsAllowNull = true , IsKey = false ) ]
         public string OldMainCoreSectionMax
         {
             get { return this._OldMainCoreSectionMax; }
@@ -105,7 +105,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string  _MainCoreSectionMin;
-        [ColumnMapAttribute(CtrlName="txtZXJMXX", DbTitle="主芯截面下限",  DbField = "XLXSJGBYZZ5_ZXJMXX", DefaultValue="0",  Type = FieldType.FLOAT , Length = 0 , IsAllowNull = false , IsKey = false ) ]
+        [ColumnMapAttribute(CtrlName="txtZXJMXX", DbTitle="主芯截面下限",  DbField = "XLXSJGBYZZ5_ZXJMXX", DefaultValue="0",  Type = FieldType.Number , Length = 0 , IsAllowNull = false , IsKey = false ) ]
         public string MainCoreSectionMin
         {
             get { return this._MainCoreSectionMin; }
@@ -113,7 +113,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string  _OldMainCoreSectionMin;
-        [ColumnMapAttribute(CtrlName="txtOLD_ZXJMXX", DbTitle="原主芯截面下限", DbField = "OLD_XLXSJGBYZZ5_ZXJMXX", DefaultValue="0",  Type = FieldType.VARCHAR , Length = 0 , IsAllowNull = true , IsKey = false ) ]
+        [ColumnMapAttribute(CtrlName="txtOLD_ZXJMXX", DbTitle="原主芯截面下限", DbField = "OLD_XLXSJGBYZZ5_ZXJMXX", DefaultValue="0",  Type = FieldType.String , Length = 0 , IsAllowNull = true , IsKey = false ) ]
         public string OldMainCoreSectionMin
         {
             get { return this._OldMainCoreSectionMin; }
@@ -121,7 +121,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string  _TotalCoreCountMax;
-        [ColumnMapAttribute(CtrlName="txtZXSSX", DbTitle="总芯数上限",  DbField = "XLXSJGBYZZ5_ZXSSX", DefaultValue="0",  Type = FieldType.FLOAT , Length = 0 , IsAllowNull = false , IsKey = false ) ]
+        [ColumnMapAttribute(CtrlName="txtZXSSX", DbTitle="总芯数上限",  DbField = "XLXSJGBYZZ5_ZXSSX", DefaultValue="0",  Type = FieldType.Number , Length = 0 , IsAllowNull = false , IsKey = false ) ]
         public string TotalCoreCountMax
         {
             get { return this._TotalCoreCountMax; }
@@ -129,7 +129,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string  _OldTotalCoreCountMax;
-        [ColumnMapAttribute(CtrlName="txtOLD_ZXSSX", DbTitle="原总芯数上限", DbField = "OLD_XLXSJGBYZZ5_ZXSSX", DefaultValue="0",  Type = FieldType.VARCHAR , Length = 0 , IsAllowNull = true , IsKey = false ) ]
+        [ColumnMapAttribute(CtrlName="txtOLD_ZXSSX", DbTitle="原总芯数上限", DbField = "OLD_XLXSJGBYZZ5_ZXSSX", DefaultValue="0",  Type = FieldType.String , Length = 0 , IsAllowNull = true , IsKey = false ) ]
         public string OldTotalCoreCountMax
         {
             get { return this._OldTotalCoreCountMax; }
@@ -137,7 +137,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string  _TotalCoreCountMin;
-        [ColumnMapAttribute(CtrlName="txtZXSXX", DbTitle="总芯数下限",  DbField = "XLXSJGBYZZ5_ZXSXX", DefaultValue="0",  Type = FieldType.FLOAT , Length = 0 , IsAllowNull = false , IsKey = false ) ]
+        [ColumnMapAttribute(CtrlName="txtZXSXX", DbTitle="总芯数下限",  DbField = "XLXSJGBYZZ5_ZXSXX", DefaultValue="0",  Type = FieldType.Number , Length = 0 , IsAllowNull = false , IsKey = false ) ]
         public string TotalCoreCountMin
         {
             get { return this._TotalCoreCountMin; }
@@ -145,7 +145,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string  _OldTotalCoreCountMin;
-        [ColumnMapAttribute(CtrlName="txtOLD_ZXSXX", DbTitle="原总芯数下限", DbField = "OLD_XLXSJGBYZZ5_ZXSXX", DefaultValue="0",  Type = FieldType.VARCHAR , Length = 0 , IsAllowNull = true , IsKey = false ) ]
+        [ColumnMapAttribute(CtrlName="txtOLD_ZXSXX", DbTitle="原总芯数下限", DbField = "OLD_XLXSJGBYZZ5_ZXSXX", DefaultValue="0",  Type = FieldType.String , Length = 0 , IsAllowNull = true , IsKey = false ) ]
         public string OldTotalCoreCountMin
         {
             get { return this._OldTotalCoreCountMin; }
@@ -154,7 +154,7 @@ namespace BraraRia.CableSalesQuote
 
         // Part of the entity select's match and of the join that supplies AdjustMethod.
         private string  _FactorCode;
-        [ColumnMapAttribute(CtrlName="cbxYZID", DbTitle="调价因子编码",  DbField = "XLXSJGBYZZ5_YZID", DefaultValue="",  Type = FieldType.NVARCHAR , Length = 10 , IsAllowNull = true , IsKey = false ) ]
+        [ColumnMapAttribute(CtrlName="cbxYZID", DbTitle="调价因子编码",  DbField = "XLXSJGBYZZ5_YZID", DefaultValue="",  Type = FieldType.String , Length = 10 , IsAllowNull = true , IsKey = false ) ]
         public string FactorCode
         {
             get { return this._FactorCode; }
@@ -162,7 +162,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string  _OldFactorCode;
-        [ColumnMapAttribute(CtrlName="txtOLD_YZID", DbTitle="原调价因子编码", DbField = "OLD_XLXSJGBYZZ5_YZID", DefaultValue="",  Type = FieldType.VARCHAR , Length = 10 , IsAllowNull = true , IsKey = false ) ]
+        [ColumnMapAttribute(CtrlName="txtOLD_YZID", DbTitle="原调价因子编码", DbField = "OLD_XLXSJGBYZZ5_YZID", DefaultValue="",  Type = FieldType.String , Length = 10 , IsAllowNull = true , IsKey = false ) ]
         public string OldFactorCode
         {
             get { return this._OldFactorCode; }
@@ -172,7 +172,7 @@ namespace BraraRia.CableSalesQuote
         // Comes from the joined XLXSTZYZ table. None of the update, delete or insert statements
         // touches this column, so it is read-only here.
         private string  _AdjustMethod;
-        [ColumnMapAttribute(CtrlName="cbxJJFS", DbTitle="调价方式",  DbField = "XLXSTZYZ_JJFS", DefaultValue="",  Type = FieldType.NVARCHAR , Length = 2 , IsAllowNull = true , IsKey = false ) ]
+        [ColumnMapAttribute(CtrlName="cbxJJFS", DbTitle="调价方式",  DbField = "XLXSTZYZ_JJFS", DefaultValue="",  Type = FieldType.String , Length = 2 , IsAllowNull = true , IsKey = false ) ]
         public string AdjustMethod
         {
             get { return this._AdjustMethod; }
@@ -181,7 +181,7 @@ namespace BraraRia.CableSalesQuote
 
         // A null value is saved as 0 by the update.
         private string  _FactorValue;
-        [ColumnMapAttribute(CtrlName="txtYZZ", DbTitle="因子值",  DbField = "XLXSJGBYZZ5_YZZ", DefaultValue="0",  Type = FieldType.FLOAT , Length = 0 , IsAllowNull = true , IsKey = false ) ]
+        [ColumnMapAttribute(CtrlName="txtYZZ", DbTitle="因子值",  DbField = "XLXSJGBYZZ5_YZZ", DefaultValue="0",  Type = FieldType.Number , Length = 0 , IsAllowNull = true , IsKey = false ) ]
         public string FactorValue
         {
             get { return this._FactorValue; }
@@ -189,7 +189,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string  _Maintainer;
-        [ColumnMapAttribute(CtrlName="txtWHR", DbTitle="维护人",  DbField = "XLXSJGBYZZ5_WHR", DefaultValue="",  Type = FieldType.CHAR , Length = 30 , IsAllowNull = true , IsKey = false ) ]
+        [ColumnMapAttribute(CtrlName="txtWHR", DbTitle="维护人",  DbField = "XLXSJGBYZZ5_WHR", DefaultValue="",  Type = FieldType.String , Length = 30 , IsAllowNull = true , IsKey = false ) ]
         public string Maintainer
         {
             get { return this._Maintainer; }
@@ -197,7 +197,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string  _MaintainerId;
-        [ColumnMapAttribute(CtrlName="txtWHRID", DbTitle="维护人工号",  DbField = "XLXSJGBYZZ5_WHRID", DefaultValue="",  Type = FieldType.VARCHAR , Length = 10 , IsAllowNull = true , IsKey = false ) ]
+        [ColumnMapAttribute(CtrlName="txtWHRID", DbTitle="维护人工号",  DbField = "XLXSJGBYZZ5_WHRID", DefaultValue="",  Type = FieldType.String , Length = 10 , IsAllowNull = true , IsKey = false ) ]
         public string MaintainerId
         {
             get { return this._MaintainerId; }
@@ -206,7 +206,7 @@ namespace BraraRia.CableSalesQuote
 
         // Mapped as DATE but held as a string; the update writes it exactly as bound.
         private string  _MaintainTime;
-        [ColumnMapAttribute(CtrlName="datWHSJ", DbTitle="维护时间",  DbField = "XLXSJGBYZZ5_WHSJ", DefaultValue="",  Type = FieldType.DATE , Length = 10 , IsAllowNull = true , IsKey = false ) ]
+        [ColumnMapAttribute(CtrlName="datWHSJ", DbTitle="维护时间",  DbField = "XLXSJGBYZZ5_WHSJ", DefaultValue="",  Type = FieldType.DateTime , Length = 10 , IsAllowNull = true , IsKey = false ) ]
         public string MaintainTime
         {
             get { return this._MaintainTime; }

@@ -80,7 +80,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 价格表线缆型号
         /// </summary>
-        [ColumnMap( DbField = "OLDJGBXLXHID", CtrlName = "txtOLDJGBXLXHID", Type = FieldType.OldField, DbTitle = "价格表线缆型号", DefaultValue = "", IsAllowNull = true, IsKey = false, Length =40)]
+        [ColumnMap( DbField = "OLDJGBXLXHID", CtrlName = "txtOLDJGBXLXHID", Type = FieldType.String, DbTitle = "价格表线缆型号", DefaultValue = "", IsAllowNull = true, IsKey = false, Length =40)]
         public string OldPriceCableModelId
         {
             get { return _OldPriceCableModelId; }
@@ -104,7 +104,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 报价单线缆型号
         /// </summary>
-        [ColumnMap( DbField = "OLDBJDXLXHID", CtrlName = "txtOLDBJDXLXHID", Type = FieldType.OldField, DbTitle = "报价单线缆型号", DefaultValue = "", IsAllowNull = true, IsKey = false, Length =40)]
+        [ColumnMap( DbField = "OLDBJDXLXHID", CtrlName = "txtOLDBJDXLXHID", Type = FieldType.String, DbTitle = "报价单线缆型号", DefaultValue = "", IsAllowNull = true, IsKey = false, Length =40)]
         public string OldQuoteCableModelId
         {
             get { return _OldQuoteCableModelId; }
@@ -131,7 +131,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 电压等级ID
         /// </summary>
-        [ColumnMap(DbField = "OLD_XLXSJGBXHDZB_DYDJID", CtrlName = "txtOLD_DYDJID", DbTitle = "原电压等级", Type = FieldType.OldField, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 20, PrintVisible = false)]
+        [ColumnMap(DbField = "OLD_XLXSJGBXHDZB_DYDJID", CtrlName = "txtOLD_DYDJID", DbTitle = "原电压等级", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 20, PrintVisible = false)]
         public string OldVoltageLevelId
         {
             get { return _OldVoltageLevelId; }
@@ -158,20 +158,20 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 对照后电压等级ID
         /// </summary>
-        [ColumnMap(DbField = "OLD_XLXSJGBXHDZB_DZHDYDJID", CtrlName = "txtOLD_DZHDYDJID", DbTitle = "原对照后电压等级", Type = FieldType.OldField, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 20,PrintVisible=false)]
+        [ColumnMap(DbField = "OLD_XLXSJGBXHDZB_DZHDYDJID", CtrlName = "txtOLD_DZHDYDJID", DbTitle = "原对照后电压等级", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 20,PrintVisible=false)]
         public string OldMappedVoltageLevelId
         {
             get { return _OldMappedVoltageLevelId; }
             set { _OldMappedVoltageLevelId = value; }
         }
 
-        // This key part is declared as FieldType.Name, not String. In DeleteSql, a null value is
+        // This key part is declared as FieldType.String, not String. In DeleteSql, a null value is
         // compared as a single space, the same as the two voltage ids.
         string _ConductorStructureId;
         /// <summary>
         /// 芯线结构
         /// </summary>
-        [ColumnMap( DbField = "XLXSJGBXHDZB_XXJGID", CtrlName = "txtXXJGID", Type = FieldType.Name, DbTitle = "芯线结构", DefaultValue = "", IsAllowNull = true, IsKey = true, Length =30)]
+        [ColumnMap( DbField = "XLXSJGBXHDZB_XXJGID", CtrlName = "txtXXJGID", Type = FieldType.String, DbTitle = "芯线结构", DefaultValue = "", IsAllowNull = true, IsKey = true, Length =30)]
         public string ConductorStructureId
         {
             get { return _ConductorStructureId; }
@@ -184,7 +184,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 芯线结构
         /// </summary>
-        [ColumnMap(DbField = "OLD_XLXSJGBXHDZB_XXJGID", CtrlName = "txtOLD_XXJGID", DbTitle = "原芯线结构", Type = FieldType.OldField, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
+        [ColumnMap(DbField = "OLD_XLXSJGBXHDZB_XXJGID", CtrlName = "txtOLD_XXJGID", DbTitle = "原芯线结构", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
         public string OldConductorStructureId
         {
             get { return _OldConductorStructureId; }
@@ -212,7 +212,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 主芯截面下限
         /// </summary>
-        [ColumnMap(DbField = "OLD_XLXSJGBXHDZB_ZXJMXX", CtrlName = "txtOLD_ZXJMXX", DbTitle = "原主芯截面下限", Type = FieldType.OldField, DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
+        [ColumnMap(DbField = "OLD_XLXSJGBXHDZB_ZXJMXX", CtrlName = "txtOLD_ZXJMXX", DbTitle = "原主芯截面下限", Type = FieldType.String, DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
         public string OldCoreAreaMin
         {
             get { return _OldCoreAreaMin; }
@@ -239,7 +239,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 主芯截面上限
         /// </summary>
-        [ColumnMap(DbField = "OLD_XLXSJGBXHDZB_ZXJMSX", CtrlName = "txtOLD_ZXJMSX", DbTitle = "原主芯截面上限", Type = FieldType.OldField, DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
+        [ColumnMap(DbField = "OLD_XLXSJGBXHDZB_ZXJMSX", CtrlName = "txtOLD_ZXJMSX", DbTitle = "原主芯截面上限", Type = FieldType.String, DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
         public string OldCoreAreaMax
         {
             get { return _OldCoreAreaMax; }
@@ -519,7 +519,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 维护人
         /// </summary>
-        [ColumnMap( DbField = "XLXSJGBXHDZB_WHR", CtrlName = "txtWHR", Type = FieldType.Name, DbTitle = "维护人", DefaultValue = "", IsAllowNull = true, IsKey = false, Length =30)]
+        [ColumnMap( DbField = "XLXSJGBXHDZB_WHR", CtrlName = "txtWHR", Type = FieldType.String, DbTitle = "维护人", DefaultValue = "", IsAllowNull = true, IsKey = false, Length =30)]
 		public string MaintainerName
 		{
 			get{ return _MaintainerName; }
@@ -530,7 +530,7 @@ namespace BraraRia.CableSalesQuote
 		/// <summary>
         /// 维护人ID
 		/// </summary>
-        [ColumnMap( DbField = "XLXSJGBXHDZB_WHRID", CtrlName = "txtWHRID", Type = FieldType.OldField, DbTitle = "维护人ID", DefaultValue = "", IsAllowNull = true, IsKey = false, Length =10)]
+        [ColumnMap( DbField = "XLXSJGBXHDZB_WHRID", CtrlName = "txtWHRID", Type = FieldType.String, DbTitle = "维护人ID", DefaultValue = "", IsAllowNull = true, IsKey = false, Length =10)]
 		public string MaintainerId
 		{
 			get{ return _MaintainerId; }
@@ -543,7 +543,7 @@ namespace BraraRia.CableSalesQuote
 		/// <summary>
         /// 维护时间
 		/// </summary>
-        [ColumnMap( DbField = "XLXSJGBXHDZB_WHSJ", CtrlName = "datWHSJ", Type = FieldType.Date, DbTitle = "维护时间", DefaultValue = "", IsAllowNull = false, IsKey = true, Length =18)]
+        [ColumnMap( DbField = "XLXSJGBXHDZB_WHSJ", CtrlName = "datWHSJ", Type = FieldType.DateTime, DbTitle = "维护时间", DefaultValue = "", IsAllowNull = false, IsKey = true, Length =18)]
 		public string MaintenanceTime
 		{
 			get{ return _MaintenanceTime; }

@@ -332,7 +332,7 @@ and  XLXSBJXDWL_DYDJID =:XLXSBJXDWL_DYDJID and  XLXSBJXDWL_XLYSID =:XLXSBJXDWL_X
             /// 线材型号
             /// </summary>
             private string _XLXSBJXDWL_XLXHID;
-            [ColumnMap(DbField = "XLXSBJXDWL_XLXHID", CtrlName = "cbxXLXHID", Type = FieldType.皒ring, DbTitle = "线缆型号ID", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 40)]
+            [ColumnMap(DbField = "XLXSBJXDWL_XLXHID", CtrlName = "cbxXLXHID", Type = FieldType.String, DbTitle = "线缆型号ID", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 40)]
             public string XLXSBJXDWL_XLXHID
             {
                 get
@@ -352,7 +352,7 @@ and  XLXSBJXDWL_DYDJID =:XLXSBJXDWL_DYDJID and  XLXSBJXDWL_XLYSID =:XLXSBJXDWL_X
             private string _OLDXLXHID;
             // Holds the model ID as loaded. It is used only to find the row on update and is never
             // written as a column.
-            [ColumnMap(DbField = "OLDXLXHID", CtrlName = "txtOLDXLXHID", Type = FieldType.填值, DbTitle = "原线缆型号ID", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 40)]
+            [ColumnMap(DbField = "OLDXLXHID", CtrlName = "txtOLDXLXHID", Type = FieldType.String, DbTitle = "原线缆型号ID", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 40)]
             public string OLDXLXHID
             {
                 get
@@ -370,7 +370,7 @@ and  XLXSBJXDWL_DYDJID =:XLXSBJXDWL_DYDJID and  XLXSBJXDWL_XLYSID =:XLXSBJXDWL_X
             /// 线缆规格ID
             /// </summary>
             private string _XLXSBJXDWL_XLGGID;
-            [ColumnMap(DbField = "XLXSBJXDWL_XLGGID", CtrlName = "txtXLGGID", Type = FieldType.皒tring, DbTitle = "线缆规格ID", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 60)]
+            [ColumnMap(DbField = "XLXSBJXDWL_XLGGID", CtrlName = "txtXLGGID", Type = FieldType.String, DbTitle = "线缆规格ID", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 60)]
             public string XLXSBJXDWL_XLGGID
             {
                 get
@@ -389,7 +389,7 @@ and  XLXSBJXDWL_DYDJID =:XLXSBJXDWL_DYDJID and  XLXSBJXDWL_XLYSID =:XLXSBJXDWL_X
             /// 原线缆规格ID
             /// </summary>
             private string _OLDXLGGID;
-            [ColumnMap(DbField = "OLDXLGGID", CtrlName = "txtOLDXLGGID", Type = FieldType.填值, DbTitle = "原线缆规格ID", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 60)]
+            [ColumnMap(DbField = "OLDXLGGID", CtrlName = "txtOLDXLGGID", Type = FieldType.String, DbTitle = "原线缆规格ID", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 60)]
             public string OLDXLGGID
             {
                 get
@@ -407,7 +407,7 @@ and  XLXSBJXDWL_DYDJID =:XLXSBJXDWL_DYDJID and  XLXSBJXDWL_XLYSID =:XLXSBJXDWL_X
             /// 线缆标准
             /// </summary>
             private string _XLXSBJXDWL_XLBZID;
-            [ColumnMap(DbField = "XLXSBJXDWL_XLBZID", CtrlName = "cbxXLBZID", Type = FieldType.皒ring, DbTitle = "线缆标准ID", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+            [ColumnMap(DbField = "XLXSBJXDWL_XLBZID", CtrlName = "cbxXLBZID", Type = FieldType.String, DbTitle = "线缆标准ID", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
             public string XLXSBJXDWL_XLBZID
             {
                 get
@@ -425,7 +425,7 @@ and  XLXSBJXDWL_DYDJID =:XLXSBJXDWL_DYDJID and  XLXSBJXDWL_XLYSID =:XLXSBJXDWL_X
             /// 原线缆标准ID
             /// </summary>
             private string _OLDXLBZID;
-            [ColumnMap(DbField = "OLDXLBZID", CtrlName = "txtOLDXLBZID", Type = FieldType.填值, DbTitle = "原线缆标准ID", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+            [ColumnMap(DbField = "OLDXLBZID", CtrlName = "txtOLDXLBZID", Type = FieldType.String, DbTitle = "原线缆标准ID", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
             public string OLDXLBZID
             {
                 get
@@ -443,7 +443,7 @@ and  XLXSBJXDWL_DYDJID =:XLXSBJXDWL_DYDJID and  XLXSBJXDWL_XLYSID =:XLXSBJXDWL_X
             /// 电压等级
             /// </summary>
             private string _XLXSBJXDWL_DYDJID;
-            [ColumnMap(DbField = "XLXSBJXDWL_DYDJID", CtrlName = "cbxDYDJID", Type = FieldType.皒ring, DbTitle = "电压等级ID", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 20)]
+            [ColumnMap(DbField = "XLXSBJXDWL_DYDJID", CtrlName = "cbxDYDJID", Type = FieldType.String, DbTitle = "电压等级ID", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 20)]
             public string XLXSBJXDWL_DYDJID
             {
                 get
@@ -461,7 +461,7 @@ and  XLXSBJXDWL_DYDJID =:XLXSBJXDWL_DYDJID and  XLXSBJXDWL_XLYSID =:XLXSBJXDWL_X
             /// 原电压等级ID
             /// </summary>
             private string _OLDDYDJID;
-            [ColumnMap(DbField = "OLDDYDJID", CtrlName = "txtOLDDYDJID", Type = FieldType.填值, DbTitle = "原电压等级ID", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 20)]
+            [ColumnMap(DbField = "OLDDYDJID", CtrlName = "txtOLDDYDJID", Type = FieldType.String, DbTitle = "原电压等级ID", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 20)]
             public string OLDDYDJID
             {
                 get
@@ -479,7 +479,7 @@ and  XLXSBJXDWL_DYDJID =:XLXSBJXDWL_DYDJID and  XLXSBJXDWL_XLYSID =:XLXSBJXDWL_X
             /// 线缆颜色
             /// </summary>
             private string _XLXSBJXDWL_XLYSID;
-            [ColumnMap(DbField = "XLXSBJXDWL_XLYSID", CtrlName = "cbxXLYSID", Type = FieldType.皒ring, DbTitle = "线缆颜色ID", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+            [ColumnMap(DbField = "XLXSBJXDWL_XLYSID", CtrlName = "cbxXLYSID", Type = FieldType.String, DbTitle = "线缆颜色ID", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
             public string XLXSBJXDWL_XLYSID
             {
                 get
@@ -497,7 +497,7 @@ and  XLXSBJXDWL_DYDJID =:XLXSBJXDWL_DYDJID and  XLXSBJXDWL_XLYSID =:XLXSBJXDWL_X
             /// 原线缆颜色ID
             /// </summary>
             private string _OLDXLYSID;
-            [ColumnMap(DbField = "OLDXLYSID", CtrlName = "txtOLDXLYSID", Type = FieldType.填值, DbTitle = "原线缆颜色ID", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+            [ColumnMap(DbField = "OLDXLYSID", CtrlName = "txtOLDXLYSID", Type = FieldType.String, DbTitle = "原线缆颜色ID", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
             public string OLDXLYSID
             {
                 get
@@ -514,7 +514,7 @@ and  XLXSBJXDWL_DYDJID =:XLXSBJXDWL_DYDJID and  XLXSBJXDWL_XLYSID =:XLXSBJXDWL_X
             /// 物料ID
             /// </summary>
             private string _XLXSBJXDWL_WLID;
-            [ColumnMap(DbField = "XLXSBJXDWL_WLID", CtrlName = "txtWLID", Type = FieldType.皒tring, DbTitle = "物料ID", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 20)]
+            [ColumnMap(DbField = "XLXSBJXDWL_WLID", CtrlName = "txtWLID", Type = FieldType.String, DbTitle = "物料ID", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 20)]
             public string XLXSBJXDWL_WLID
             {
                 get
@@ -532,7 +532,7 @@ and  XLXSBJXDWL_DYDJID =:XLXSBJXDWL_DYDJID and  XLXSBJXDWL_XLYSID =:XLXSBJXDWL_X
             /// 维护人
             /// </summary>
             private string _XLXSBJXDWL_WHR;
-            [ColumnMap(DbField = "XLXSBJXDWL_WHR", CtrlName = "txtWHR", Type = FieldType.皒tring, DbTitle = "维护人", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
+            [ColumnMap(DbField = "XLXSBJXDWL_WHR", CtrlName = "txtWHR", Type = FieldType.String, DbTitle = "维护人", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
             public string XLXSBJXDWL_WHR
             {
                 get
@@ -549,7 +549,7 @@ and  XLXSBJXDWL_DYDJID =:XLXSBJXDWL_DYDJID and  XLXSBJXDWL_XLYSID =:XLXSBJXDWL_X
             /// 维护人ID
             /// </summary>
             private string _XLXSBJXDWL_WHRID;
-            [ColumnMap(DbField = "XLXSBJXDWL_WHRID", CtrlName = "txtWHRID", Type = FieldType.填值, DbTitle = "维护人ID", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+            [ColumnMap(DbField = "XLXSBJXDWL_WHRID", CtrlName = "txtWHRID", Type = FieldType.String, DbTitle = "维护人ID", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
             public string XLXSBJXDWL_WHRID
             {
                 get
@@ -569,7 +569,7 @@ and  XLXSBJXDWL_DYDJID =:XLXSBJXDWL_DYDJID and  XLXSBJXDWL_XLYSID =:XLXSBJXDWL_X
             private string _XLXSBJXDWL_WHSJ;
             // Marked as a key and not nullable, so every save must supply the time; BeforeSave
             // always stamps it.
-            [ColumnMap(DbField = "XLXSBJXDWL_WHSJ", CtrlName = "datWHSJ", Type = FieldType.瑃atetime, DbTitle = "维护时间", DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 18)]
+            [ColumnMap(DbField = "XLXSBJXDWL_WHSJ", CtrlName = "datWHSJ", Type = FieldType.DateTime, DbTitle = "维护时间", DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 18)]
             public string XLXSBJXDWL_WHSJ
             {
                 get

@@ -70,7 +70,7 @@ namespace BraraRia.CableSalesQuote
         /// Part of the key with LineSeq. Insert, update and delete always bind it from _KEY, not
         /// from this field's own value.
         /// </summary>
-        [DataMember(DbField = "XLXSBJYLZDMX_SQDH", DbTitle = "申请单号", IsKey = true, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = false, DefValue ="", CtlName = "txtXLXSBJYLZDMX_SQDH", CtlType = FieldType.LABEL) ]
+        [DataMember(DbField = "XLXSBJYLZDMX_SQDH", DbTitle = "申请单号", IsKey = true, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = false, DefValue ="", CtlName = "txtXLXSBJYLZDMX_SQDH", CtlType = FieldType.String) ]
         public string ApplicationNo
 		{
 			// Every column is exposed as a trimmed string, numbers and dates included, so callers
@@ -82,7 +82,7 @@ namespace BraraRia.CableSalesQuote
         /// Second key part. Inserting numbers it as one more than the current largest sequence for
         /// the same application.
         /// </summary>
-        [DataMember(DbField = "XLXSBJYLZDMX_XH", DbTitle = "序号", IsKey = true, DbType =  DbColumnType.Number, Len = 0, IsNullable = false, DefValue = "0", CtlName = "txtXLXSBJYLZDMX_XH", CtlType = FieldType.NUMBOX)]
+        [DataMember(DbField = "XLXSBJYLZDMX_XH", DbTitle = "序号", IsKey = true, DbType =  DbColumnType.Number, Len = 0, IsNullable = false, DefValue = "0", CtlName = "txtXLXSBJYLZDMX_XH", CtlType = FieldType.Number)]
         public string LineSeq
 		{
 			get{ return GetField("XLXSBJYLZDMX_XH").ToString().Trim();}
@@ -92,44 +92,44 @@ namespace BraraRia.CableSalesQuote
         /// Links the line to a quote detail row by sequence. The query uses it to join XLXSBJDMX
         /// and XLXSCLQD through the request's quote id.
         /// </summary>
-        [DataMember(DbField = "XLXSBJYLZDMX_BJDXH", DbTitle = "报价单序号", IsKey = false, DbType =  DbColumnType.Number, Len = 0, IsNullable = true, DefValue="", CtlName = "txtXLXSBJYLZDMX_BJDXH", CtlType = FieldType.NUMBOX)]
+        [DataMember(DbField = "XLXSBJYLZDMX_BJDXH", DbTitle = "报价单序号", IsKey = false, DbType =  DbColumnType.Number, Len = 0, IsNullable = true, DefValue="", CtlName = "txtXLXSBJYLZDMX_BJDXH", CtlType = FieldType.Number)]
         public string QuoteLineNo
 		{
 			get{ return GetField("XLXSBJYLZDMX_BJDXH").ToString().Trim();}
 			set{ SetField("XLXSBJYLZDMX_BJDXH", value);}
         }
-        [DataMember(DbField = "XLXSBJYLZDMX_BJDXLXHID", DbTitle = "线缆型号", IsKey = false, DbType =  DbColumnType.VarChar, Len = 40, IsNullable = true, DefValue="", CtlName = "txtXLXSBJYLZDMX_BJDXLXHID", CtlType = FieldType.LABEL)]
+        [DataMember(DbField = "XLXSBJYLZDMX_BJDXLXHID", DbTitle = "线缆型号", IsKey = false, DbType =  DbColumnType.VarChar, Len = 40, IsNullable = true, DefValue="", CtlName = "txtXLXSBJYLZDMX_BJDXLXHID", CtlType = FieldType.String)]
         public string QuoteCableModelId
 		{
 			get{ return GetField("XLXSBJYLZDMX_BJDXLXHID").ToString().Trim();}
 			set{ SetField("XLXSBJYLZDMX_BJDXLXHID", value);}
         }
-        [DataMember(DbField = "XLXSBJYLZDMX_BJDXLGGID", DbTitle = "线缆规格", IsKey = false, DbType =  DbColumnType.VarChar, Len = 60, IsNullable = true, DefValue="", CtlName = "txtXLXSBJYLZDMX_BJDXLGGID", CtlType = FieldType.LABEL)]
+        [DataMember(DbField = "XLXSBJYLZDMX_BJDXLGGID", DbTitle = "线缆规格", IsKey = false, DbType =  DbColumnType.VarChar, Len = 60, IsNullable = true, DefValue="", CtlName = "txtXLXSBJYLZDMX_BJDXLGGID", CtlType = FieldType.String)]
         public string QuoteCableSpecId
 		{
 			get{ return GetField("XLXSBJYLZDMX_BJDXLGGID").ToString().Trim();}
 			set{ SetField("XLXSBJYLZDMX_BJDXLGGID", value);}
         }
-        [DataMember(DbField = "XLXSBJYLZDMX_BJDXLBZID", DbTitle = "线缆标准", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtXLXSBJYLZDMX_BJDXLBZID", CtlType = FieldType.LABEL)]
+        [DataMember(DbField = "XLXSBJYLZDMX_BJDXLBZID", DbTitle = "线缆标准", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtXLXSBJYLZDMX_BJDXLBZID", CtlType = FieldType.String)]
         public string QuoteCableStandardId
 		{
 			get{ return GetField("XLXSBJYLZDMX_BJDXLBZID").ToString().Trim();}
 			set{ SetField("XLXSBJYLZDMX_BJDXLBZID", value);}
         }
-        [DataMember(DbField = "XLXSBJYLZDMX_BJDDYDJID", DbTitle = "电压等级", IsKey = false, DbType =  DbColumnType.VarChar, Len = 20, IsNullable = true, DefValue="", CtlName = "txtXLXSBJYLZDMX_BJDDYDJID", CtlType = FieldType.LABEL)]
+        [DataMember(DbField = "XLXSBJYLZDMX_BJDDYDJID", DbTitle = "电压等级", IsKey = false, DbType =  DbColumnType.VarChar, Len = 20, IsNullable = true, DefValue="", CtlName = "txtXLXSBJYLZDMX_BJDDYDJID", CtlType = FieldType.String)]
         public string QuoteVoltageLevelId
 		{
 			get{ return GetField("XLXSBJYLZDMX_BJDDYDJID").ToString().Trim();}
 			set{ SetField("XLXSBJYLZDMX_BJDDYDJID", value);}
         }
-        [DataMember(DbField = "XLXSBJYLZDMX_BJDXDXLBZID", DbTitle = "下单线缆标准", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtXLXSBJYLZDMX_BJDXDXLBZID", CtlType = FieldType.LABEL)]
+        [DataMember(DbField = "XLXSBJYLZDMX_BJDXDXLBZID", DbTitle = "下单线缆标准", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtXLXSBJYLZDMX_BJDXDXLBZID", CtlType = FieldType.String)]
         public string QuoteOrderCableStandardId
 		{
 			get{ return GetField("XLXSBJYLZDMX_BJDXDXLBZID").ToString().Trim();}
 			set{ SetField("XLXSBJYLZDMX_BJDXDXLBZID", value);}
         }
 
-        [DataMember(DbField = "XLXSBJYLZDMX_ZDRGH", DbTitle = "制定人", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtXLXSBJYLZDMX_ZDRGH", CtlType = FieldType.LABEL) ]
+        [DataMember(DbField = "XLXSBJYLZDMX_ZDRGH", DbTitle = "制定人", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtXLXSBJYLZDMX_ZDRGH", CtlType = FieldType.String) ]
         public string MakerEmployeeNo
 		{
 			get{ return GetField("XLXSBJYLZDMX_ZDRGH").ToString().Trim();}
@@ -138,13 +138,13 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// A one-character flag that defaults to "N".
         /// </summary>
-        [DataMember(DbField = "XLXSBJYLZDMX_BZDBZ", DbTitle = "不生产", IsKey = false, DbType =  DbColumnType.VarChar, Len = 1, IsNullable = true, DefValue="N", CtlName = "chkXLXSBJYLZDMX_BZDBZ", CtlType = FieldType.CHECKBOX) ]
+        [DataMember(DbField = "XLXSBJYLZDMX_BZDBZ", DbTitle = "不生产", IsKey = false, DbType =  DbColumnType.VarChar, Len = 1, IsNullable = true, DefValue="N", CtlName = "chkXLXSBJYLZDMX_BZDBZ", CtlType = FieldType.Boolean) ]
         public string NotProducedFlag
 		{
 			get{ return GetField("XLXSBJYLZDMX_BZDBZ").ToString().Trim();}
 			set{ SetField("XLXSBJYLZDMX_BZDBZ", value);}
         }
-        [DataMember(DbField = "XLXSBJYLZDMX_DZSC", DbTitle = "定制生产", IsKey = false, DbType =  DbColumnType.VarChar, Len = 1, IsNullable = true, DefValue="N", CtlName = "chkXLXSBJYLZDMX_DZSC", CtlType = FieldType.CHECKBOX) ]
+        [DataMember(DbField = "XLXSBJYLZDMX_DZSC", DbTitle = "定制生产", IsKey = false, DbType =  DbColumnType.VarChar, Len = 1, IsNullable = true, DefValue="N", CtlName = "chkXLXSBJYLZDMX_DZSC", CtlType = FieldType.Boolean) ]
         public string CustomMadeFlag
 		{
 			get{ return GetField("XLXSBJYLZDMX_DZSC").ToString().Trim();}
@@ -154,37 +154,37 @@ namespace BraraRia.CableSalesQuote
         /// Unlike the BJD-prefixed quote values above, these model, spec, standard and voltage ids
         /// are the keys used to match factor rows and list-price rows.
         /// </summary>
-        [DataMember(DbField = "XLXSBJYLZDMX_XLXHID", DbTitle = "线缆型号", IsKey = false, DbType =  DbColumnType.VarChar, Len = 40, IsNullable = true, DefValue="", CtlName = "txtXLXSBJYLZDMX_XLXHID", CtlType = FieldType.LABEL) ]
+        [DataMember(DbField = "XLXSBJYLZDMX_XLXHID", DbTitle = "线缆型号", IsKey = false, DbType =  DbColumnType.VarChar, Len = 40, IsNullable = true, DefValue="", CtlName = "txtXLXSBJYLZDMX_XLXHID", CtlType = FieldType.String) ]
         public string CableModelId
 		{
 			get{ return GetField("XLXSBJYLZDMX_XLXHID").ToString().Trim();}
 			set{ SetField("XLXSBJYLZDMX_XLXHID", value);}
         }
-        [DataMember(DbField = "XLXSBJYLZDMX_XLGGID", DbTitle = "线缆规格", IsKey = false, DbType =  DbColumnType.VarChar, Len = 60, IsNullable = true, DefValue="", CtlName = "txtXLXSBJYLZDMX_XLGGID", CtlType = FieldType.LABEL) ]
+        [DataMember(DbField = "XLXSBJYLZDMX_XLGGID", DbTitle = "线缆规格", IsKey = false, DbType =  DbColumnType.VarChar, Len = 60, IsNullable = true, DefValue="", CtlName = "txtXLXSBJYLZDMX_XLGGID", CtlType = FieldType.String) ]
         public string CableSpecId
 		{
 			get{ return GetField("XLXSBJYLZDMX_XLGGID").ToString().Trim();}
 			set{ SetField("XLXSBJYLZDMX_XLGGID", value);}
         }
-        [DataMember(DbField = "XLXSBJYLZDMX_XLBZID", DbTitle = "线缆标准", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtXLXSBJYLZDMX_XLBZID", CtlType = FieldType.LABEL) ]
+        [DataMember(DbField = "XLXSBJYLZDMX_XLBZID", DbTitle = "线缆标准", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtXLXSBJYLZDMX_XLBZID", CtlType = FieldType.String) ]
         public string CableStandardId
 		{
 			get{ return GetField("XLXSBJYLZDMX_XLBZID").ToString().Trim();}
 			set{ SetField("XLXSBJYLZDMX_XLBZID", value);}
         }
-        [DataMember(DbField = "XLXSBJYLZDMX_DYDJID", DbTitle = "电压等级", IsKey = false, DbType =  DbColumnType.VarChar, Len = 20, IsNullable = true, DefValue="", CtlName = "txtXLXSBJYLZDMX_DYDJID", CtlType = FieldType.LABEL) ]
+        [DataMember(DbField = "XLXSBJYLZDMX_DYDJID", DbTitle = "电压等级", IsKey = false, DbType =  DbColumnType.VarChar, Len = 20, IsNullable = true, DefValue="", CtlName = "txtXLXSBJYLZDMX_DYDJID", CtlType = FieldType.String) ]
         public string VoltageLevelId
 		{
 			get{ return GetField("XLXSBJYLZDMX_DYDJID").ToString().Trim();}
 			set{ SetField("XLXSBJYLZDMX_DYDJID", value);}
         }
-        [DataMember(DbField = "XLXSBJYLZDMX_XDXLBZID", DbTitle = "下单线缆标准", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtXLXSBJYLZDMX_XDXLBZID", CtlType = FieldType.LABEL) ]
+        [DataMember(DbField = "XLXSBJYLZDMX_XDXLBZID", DbTitle = "下单线缆标准", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtXLXSBJYLZDMX_XDXLBZID", CtlType = FieldType.String) ]
         public string OrderCableStandardId
 		{
 			get{ return GetField("XLXSBJYLZDMX_XDXLBZID").ToString().Trim();}
 			set{ SetField("XLXSBJYLZDMX_XDXLBZID", value);}
         }
-        [DataMember(DbField = "XLXSBJYLZDMX_HSCLCB", DbTitle = "含税材料成本", IsKey = false, DbType =  DbColumnType.Number, Len = 22, IsNullable = true, DefValue="0", CtlName = "txtXLXSBJYLZDMX_HSCLCB", CtlType = FieldType.NUMBOX) ]
+        [DataMember(DbField = "XLXSBJYLZDMX_HSCLCB", DbTitle = "含税材料成本", IsKey = false, DbType =  DbColumnType.Number, Len = 22, IsNullable = true, DefValue="0", CtlName = "txtXLXSBJYLZDMX_HSCLCB", CtlType = FieldType.Number) ]
         public string TaxInclusiveMaterialCost
 		{
 			get{ return GetField("XLXSBJYLZDMX_HSCLCB").ToString().Trim();}
@@ -194,181 +194,181 @@ namespace BraraRia.CableSalesQuote
         /// BJ01 to BJ20 and JZ01 to JZ10 are not stored in XLXSBJYLZDMX. They come only from the
         /// query's joins or from the zero defaults, and insert and update never write them.
         /// </summary>
-        [DataMember(DbField = "BJ01", DbTitle = "BJ01", IsKey = false, DbType =  DbColumnType.Number, Len = 8, IsNullable = true, DefValue="0", CtlName = "txtBJ01", CtlType = FieldType.NUMBOX) ]
+        [DataMember(DbField = "BJ01", DbTitle = "BJ01", IsKey = false, DbType =  DbColumnType.Number, Len = 8, IsNullable = true, DefValue="0", CtlName = "txtBJ01", CtlType = FieldType.Number) ]
         public string QuoteFactor01
 		{
 			get{ return GetField("BJ01").ToString().Trim();}
 			set{ SetField("BJ01", value);}
         }
-        [DataMember(DbField = "BJ02", DbTitle = "BJ02", IsKey = false, DbType =  DbColumnType.Number, Len = 8, IsNullable = true, DefValue="0", CtlName = "txtBJ02", CtlType = FieldType.NUMBOX) ]
+        [DataMember(DbField = "BJ02", DbTitle = "BJ02", IsKey = false, DbType =  DbColumnType.Number, Len = 8, IsNullable = true, DefValue="0", CtlName = "txtBJ02", CtlType = FieldType.Number) ]
         public string QuoteFactor02
 		{
 			get{ return GetField("BJ02").ToString().Trim();}
 			set{ SetField("BJ02", value);}
         }
-        [DataMember(DbField = "BJ03", DbTitle = "BJ03", IsKey = false, DbType =  DbColumnType.Number, Len = 8, IsNullable = true, DefValue="0", CtlName = "txtBJ03", CtlType = FieldType.NUMBOX) ]
+        [DataMember(DbField = "BJ03", DbTitle = "BJ03", IsKey = false, DbType =  DbColumnType.Number, Len = 8, IsNullable = true, DefValue="0", CtlName = "txtBJ03", CtlType = FieldType.Number) ]
         public string QuoteFactor03
 		{
 			get{ return GetField("BJ03").ToString().Trim();}
 			set{ SetField("BJ03", value);}
         }
-        [DataMember(DbField = "BJ04", DbTitle = "BJ04", IsKey = false, DbType =  DbColumnType.Number, Len = 8, IsNullable = true, DefValue="0", CtlName = "txtBJ04", CtlType = FieldType.NUMBOX) ]
+        [DataMember(DbField = "BJ04", DbTitle = "BJ04", IsKey = false, DbType =  DbColumnType.Number, Len = 8, IsNullable = true, DefValue="0", CtlName = "txtBJ04", CtlType = FieldType.Number) ]
         public string QuoteFactor04
 		{
 			get{ return GetField("BJ04").ToString().Trim();}
 			set{ SetField("BJ04", value);}
         }
-        [DataMember(DbField = "BJ05", DbTitle = "BJ05", IsKey = false, DbType =  DbColumnType.Number, Len = 8, IsNullable = true, DefValue="0", CtlName = "txtBJ05", CtlType = FieldType.NUMBOX) ]
+        [DataMember(DbField = "BJ05", DbTitle = "BJ05", IsKey = false, DbType =  DbColumnType.Number, Len = 8, IsNullable = true, DefValue="0", CtlName = "txtBJ05", CtlType = FieldType.Number) ]
         public string QuoteFactor05
 		{
 			get{ return GetField("BJ05").ToString().Trim();}
 			set{ SetField("BJ05", value);}
         }
-        [DataMember(DbField = "BJ06", DbTitle = "BJ06", IsKey = false, DbType =  DbColumnType.Number, Len = 8, IsNullable = true, DefValue="0", CtlName = "txtBJ06", CtlType = FieldType.NUMBOX) ]
+        [DataMember(DbField = "BJ06", DbTitle = "BJ06", IsKey = false, DbType =  DbColumnType.Number, Len = 8, IsNullable = true, DefValue="0", CtlName = "txtBJ06", CtlType = FieldType.Number) ]
         public string QuoteFactor06
 		{
 			get{ return GetField("BJ06").ToString().Trim();}
 			set{ SetField("BJ06", value);}
         }
-        [DataMember(DbField = "BJ07", DbTitle = "BJ07", IsKey = false, DbType =  DbColumnType.Number, Len = 8, IsNullable = true, DefValue="0", CtlName = "txtBJ07", CtlType = FieldType.NUMBOX) ]
+        [DataMember(DbField = "BJ07", DbTitle = "BJ07", IsKey = false, DbType =  DbColumnType.Number, Len = 8, IsNullable = true, DefValue="0", CtlName = "txtBJ07", CtlType = FieldType.Number) ]
         public string QuoteFactor07
 		{
 			get{ return GetField("BJ07").ToString().Trim();}
 			set{ SetField("BJ07", value);}
         }
-        [DataMember(DbField = "BJ08", DbTitle = "BJ08", IsKey = false, DbType =  DbColumnType.Number, Len = 8, IsNullable = true, DefValue="0", CtlName = "txtBJ08", CtlType = FieldType.NUMBOX) ]
+        [DataMember(DbField = "BJ08", DbTitle = "BJ08", IsKey = false, DbType =  DbColumnType.Number, Len = 8, IsNullable = true, DefValue="0", CtlName = "txtBJ08", CtlType = FieldType.Number) ]
         public string QuoteFactor08
 		{
 			get{ return GetField("BJ08").ToString().Trim();}
 			set{ SetField("BJ08", value);}
         }
-        [DataMember(DbField = "BJ09", DbTitle = "BJ09", IsKey = false, DbType =  DbColumnType.Number, Len = 8, IsNullable = true, DefValue="0", CtlName = "txtBJ09", CtlType = FieldType.NUMBOX) ]
+        [DataMember(DbField = "BJ09", DbTitle = "BJ09", IsKey = false, DbType =  DbColumnType.Number, Len = 8, IsNullable = true, DefValue="0", CtlName = "txtBJ09", CtlType = FieldType.Number) ]
         public string QuoteFactor09
 		{
 			get{ return GetField("BJ09").ToString().Trim();}
 			set{ SetField("BJ09", value);}
         }
-        [DataMember(DbField = "BJ10", DbTitle = "BJ10", IsKey = false, DbType =  DbColumnType.Number, Len = 8, IsNullable = true, DefValue="0", CtlName = "txtBJ10", CtlType = FieldType.NUMBOX) ]
+        [DataMember(DbField = "BJ10", DbTitle = "BJ10", IsKey = false, DbType =  DbColumnType.Number, Len = 8, IsNullable = true, DefValue="0", CtlName = "txtBJ10", CtlType = FieldType.Number) ]
         public string QuoteFactor10
 		{
 			get{ return GetField("BJ10").ToString().Trim();}
 			set{ SetField("BJ10", value);}
         }
-        [DataMember(DbField = "BJ11", DbTitle = "BJ11", IsKey = false, DbType =  DbColumnType.Number, Len = 8, IsNullable = true, DefValue="0", CtlName = "txtBJ11", CtlType = FieldType.NUMBOX) ]
+        [DataMember(DbField = "BJ11", DbTitle = "BJ11", IsKey = false, DbType =  DbColumnType.Number, Len = 8, IsNullable = true, DefValue="0", CtlName = "txtBJ11", CtlType = FieldType.Number) ]
         public string QuoteFactor11
 		{
 			get{ return GetField("BJ11").ToString().Trim();}
 			set{ SetField("BJ11", value);}
         }
-        [DataMember(DbField = "BJ12", DbTitle = "BJ12", IsKey = false, DbType =  DbColumnType.Number, Len = 8, IsNullable = true, DefValue="0", CtlName = "txtBJ12", CtlType = FieldType.NUMBOX) ]
+        [DataMember(DbField = "BJ12", DbTitle = "BJ12", IsKey = false, DbType =  DbColumnType.Number, Len = 8, IsNullable = true, DefValue="0", CtlName = "txtBJ12", CtlType = FieldType.Number) ]
         public string QuoteFactor12
 		{
 			get{ return GetField("BJ12").ToString().Trim();}
 			set{ SetField("BJ12", value);}
         }
-        [DataMember(DbField = "BJ13", DbTitle = "BJ13", IsKey = false, DbType =  DbColumnType.Number, Len = 8, IsNullable = true, DefValue="0", CtlName = "txtBJ13", CtlType = FieldType.NUMBOX) ]
+        [DataMember(DbField = "BJ13", DbTitle = "BJ13", IsKey = false, DbType =  DbColumnType.Number, Len = 8, IsNullable = true, DefValue="0", CtlName = "txtBJ13", CtlType = FieldType.Number) ]
         public string QuoteFactor13
 		{
 			get{ return GetField("BJ13").ToString().Trim();}
 			set{ SetField("BJ13", value);}
         }
-        [DataMember(DbField = "BJ14", DbTitle = "BJ14", IsKey = false, DbType =  DbColumnType.Number, Len = 8, IsNullable = true, DefValue="0", CtlName = "txtBJ14", CtlType = FieldType.NUMBOX) ]
+        [DataMember(DbField = "BJ14", DbTitle = "BJ14", IsKey = false, DbType =  DbColumnType.Number, Len = 8, IsNullable = true, DefValue="0", CtlName = "txtBJ14", CtlType = FieldType.Number) ]
         public string QuoteFactor14
 		{
 			get{ return GetField("BJ14").ToString().Trim();}
 			set{ SetField("BJ14", value);}
         }
-        [DataMember(DbField = "BJ15", DbTitle = "BJ15", IsKey = false, DbType =  DbColumnType.Number, Len = 8, IsNullable = true, DefValue="0", CtlName = "txtBJ15", CtlType = FieldType.NUMBOX) ]
+        [DataMember(DbField = "BJ15", DbTitle = "BJ15", IsKey = false, DbType =  DbColumnType.Number, Len = 8, IsNullable = true, DefValue="0", CtlName = "txtBJ15", CtlType = FieldType.Number) ]
         public string QuoteFactor15
 		{
 			get{ return GetField("BJ15").ToString().Trim();}
 			set{ SetField("BJ15", value);}
         }
-        [DataMember(DbField = "BJ16", DbTitle = "BJ16", IsKey = false, DbType =  DbColumnType.Number, Len = 8, IsNullable = true, DefValue="0", CtlName = "txtBJ16", CtlType = FieldType.NUMBOX) ]
+        [DataMember(DbField = "BJ16", DbTitle = "BJ16", IsKey = false, DbType =  DbColumnType.Number, Len = 8, IsNullable = true, DefValue="0", CtlName = "txtBJ16", CtlType = FieldType.Number) ]
         public string QuoteFactor16
 		{
 			get{ return GetField("BJ16").ToString().Trim();}
 			set{ SetField("BJ16", value);}
         }
-        [DataMember(DbField = "BJ17", DbTitle = "BJ17", IsKey = false, DbType =  DbColumnType.Number, Len = 8, IsNullable = true, DefValue="0", CtlName = "txtBJ17", CtlType = FieldType.NUMBOX) ]
+        [DataMember(DbField = "BJ17", DbTitle = "BJ17", IsKey = false, DbType =  DbColumnType.Number, Len = 8, IsNullable = true, DefValue="0", CtlName = "txtBJ17", CtlType = FieldType.Number) ]
         public string QuoteFactor17
 		{
 			get{ return GetField("BJ17").ToString().Trim();}
 			set{ SetField("BJ17", value);}
         }
-        [DataMember(DbField = "BJ18", DbTitle = "BJ18", IsKey = false, DbType =  DbColumnType.Number, Len = 8, IsNullable = true, DefValue="0", CtlName = "txtBJ18", CtlType = FieldType.NUMBOX) ]
+        [DataMember(DbField = "BJ18", DbTitle = "BJ18", IsKey = false, DbType =  DbColumnType.Number, Len = 8, IsNullable = true, DefValue="0", CtlName = "txtBJ18", CtlType = FieldType.Number) ]
         public string QuoteFactor18
 		{
 			get{ return GetField("BJ18").ToString().Trim();}
 			set{ SetField("BJ18", value);}
         }
-        [DataMember(DbField = "BJ19", DbTitle = "BJ19", IsKey = false, DbType =  DbColumnType.Number, Len = 8, IsNullable = true, DefValue="0", CtlName = "txtBJ19", CtlType = FieldType.NUMBOX) ]
+        [DataMember(DbField = "BJ19", DbTitle = "BJ19", IsKey = false, DbType =  DbColumnType.Number, Len = 8, IsNullable = true, DefValue="0", CtlName = "txtBJ19", CtlType = FieldType.Number) ]
         public string QuoteFactor19
 		{
 			get{ return GetField("BJ19").ToString().Trim();}
 			set{ SetField("BJ19", value);}
         }
-        [DataMember(DbField = "BJ20", DbTitle = "BJ20", IsKey = false, DbType =  DbColumnType.Number, Len = 8, IsNullable = true, DefValue="0", CtlName = "txtBJ20", CtlType = FieldType.NUMBOX) ]
+        [DataMember(DbField = "BJ20", DbTitle = "BJ20", IsKey = false, DbType =  DbColumnType.Number, Len = 8, IsNullable = true, DefValue="0", CtlName = "txtBJ20", CtlType = FieldType.Number) ]
         public string QuoteFactor20
 		{
 			get{ return GetField("BJ20").ToString().Trim();}
 			set{ SetField("BJ20", value);}
         }
-        [DataMember(DbField = "JZ01", DbTitle = "JZ01", IsKey = false, DbType =  DbColumnType.Number, Len = 8, IsNullable = true, DefValue="0", CtlName = "txtJZ01", CtlType = FieldType.NUMBOX) ]
+        [DataMember(DbField = "JZ01", DbTitle = "JZ01", IsKey = false, DbType =  DbColumnType.Number, Len = 8, IsNullable = true, DefValue="0", CtlName = "txtJZ01", CtlType = FieldType.Number) ]
         public string BaseFactor01
 		{
 			get{ return GetField("JZ01").ToString().Trim();}
 			set{ SetField("JZ01", value);}
         }
-        [DataMember(DbField = "JZ02", DbTitle = "JZ02", IsKey = false, DbType =  DbColumnType.Number, Len = 8, IsNullable = true, DefValue="0", CtlName = "txtJZ02", CtlType = FieldType.NUMBOX) ]
+        [DataMember(DbField = "JZ02", DbTitle = "JZ02", IsKey = false, DbType =  DbColumnType.Number, Len = 8, IsNullable = true, DefValue="0", CtlName = "txtJZ02", CtlType = FieldType.Number) ]
         public string BaseFactor02
 		{
 			get{ return GetField("JZ02").ToString().Trim();}
 			set{ SetField("JZ02", value);}
         }
-        [DataMember(DbField = "JZ03", DbTitle = "JZ03", IsKey = false, DbType =  DbColumnType.Number, Len = 8, IsNullable = true, DefValue="0", CtlName = "txtJZ03", CtlType = FieldType.NUMBOX) ]
+        [DataMember(DbField = "JZ03", DbTitle = "JZ03", IsKey = false, DbType =  DbColumnType.Number, Len = 8, IsNullable = true, DefValue="0", CtlName = "txtJZ03", CtlType = FieldType.Number) ]
         public string BaseFactor03
 		{
 			get{ return GetField("JZ03").ToString().Trim();}
 			set{ SetField("JZ03", value);}
         }
-        [DataMember(DbField = "JZ04", DbTitle = "JZ04", IsKey = false, DbType =  DbColumnType.Number, Len = 8, IsNullable = true, DefValue="0", CtlName = "txtJZ04", CtlType = FieldType.NUMBOX) ]
+        [DataMember(DbField = "JZ04", DbTitle = "JZ04", IsKey = false, DbType =  DbColumnType.Number, Len = 8, IsNullable = true, DefValue="0", CtlName = "txtJZ04", CtlType = FieldType.Number) ]
         public string BaseFactor04
 		{
 			get{ return GetField("JZ04").ToString().Trim();}
 			set{ SetField("JZ04", value);}
         }
-        [DataMember(DbField = "JZ05", DbTitle = "JZ05", IsKey = false, DbType =  DbColumnType.Number, Len = 8, IsNullable = true, DefValue="0", CtlName = "txtJZ05", CtlType = FieldType.NUMBOX) ]
+        [DataMember(DbField = "JZ05", DbTitle = "JZ05", IsKey = false, DbType =  DbColumnType.Number, Len = 8, IsNullable = true, DefValue="0", CtlName = "txtJZ05", CtlType = FieldType.Number) ]
         public string BaseFactor05
 		{
 			get{ return GetField("JZ05").ToString().Trim();}
 			set{ SetField("JZ05", value);}
         }
-        [DataMember(DbField = "JZ06", DbTitle = "JZ06", IsKey = false, DbType =  DbColumnType.Number, Len = 8, IsNullable = true, DefValue="0", CtlName = "txtJZ06", CtlType = FieldType.NUMBOX) ]
+        [DataMember(DbField = "JZ06", DbTitle = "JZ06", IsKey = false, DbType =  DbColumnType.Number, Len = 8, IsNullable = true, DefValue="0", CtlName = "txtJZ06", CtlType = FieldType.Number) ]
         public string BaseFactor06
 		{
 			get{ return GetField("JZ06").ToString().Trim();}
 			set{ SetField("JZ06", value);}
         }
-        [DataMember(DbField = "JZ07", DbTitle = "JZ07", IsKey = false, DbType =  DbColumnType.Number, Len = 8, IsNullable = true, DefValue="0", CtlName = "txtJZ07", CtlType = FieldType.NUMBOX) ]
+        [DataMember(DbField = "JZ07", DbTitle = "JZ07", IsKey = false, DbType =  DbColumnType.Number, Len = 8, IsNullable = true, DefValue="0", CtlName = "txtJZ07", CtlType = FieldType.Number) ]
         public string BaseFactor07
 		{
 			get{ return GetField("JZ07").ToString().Trim();}
 			set{ SetField("JZ07", value);}
         }
-        [DataMember(DbField = "JZ08", DbTitle = "JZ08", IsKey = false, DbType =  DbColumnType.Number, Len = 8, IsNullable = true, DefValue="0", CtlName = "txtJZ08", CtlType = FieldType.NUMBOX) ]
+        [DataMember(DbField = "JZ08", DbTitle = "JZ08", IsKey = false, DbType =  DbColumnType.Number, Len = 8, IsNullable = true, DefValue="0", CtlName = "txtJZ08", CtlType = FieldType.Number) ]
         public string BaseFactor08
 		{
 			get{ return GetField("JZ08").ToString().Trim();}
 			set{ SetField("JZ08", value);}
         }
-        [DataMember(DbField = "JZ09", DbTitle = "JZ09", IsKey = false, DbType =  DbColumnType.Number, Len = 8, IsNullable = true, DefValue="0", CtlName = "txtJZ09", CtlType = FieldType.NUMBOX) ]
+        [DataMember(DbField = "JZ09", DbTitle = "JZ09", IsKey = false, DbType =  DbColumnType.Number, Len = 8, IsNullable = true, DefValue="0", CtlName = "txtJZ09", CtlType = FieldType.Number) ]
         public string BaseFactor09
 		{
 			get{ return GetField("JZ09").ToString().Trim();}
 			set{ SetField("JZ09", value);}
         }
-        [DataMember(DbField = "JZ10", DbTitle = "JZ10", IsKey = false, DbType =  DbColumnType.Number, Len = 8, IsNullable = true, DefValue="0", CtlName = "txtJZ10", CtlType = FieldType.NUMBOX) ]
+        [DataMember(DbField = "JZ10", DbTitle = "JZ10", IsKey = false, DbType =  DbColumnType.Number, Len = 8, IsNullable = true, DefValue="0", CtlName = "txtJZ10", CtlType = FieldType.Number) ]
         public string BaseFactor10
 		{
 			get{ return GetField("JZ10").ToString().Trim();}
@@ -378,188 +378,188 @@ namespace BraraRia.CableSalesQuote
          /// An adjust code is filled only for factors read from XLXSBJDYZZA or XLXSJGBYZZ1. Factors
          /// read from XLXSJGBYZZ8, and unmapped factors, get a single blank.
          /// </summary>
-         [DataMember(DbField = "BJ01_TJDH", DbTitle = "调价代号BJ01", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtBJ01_TJDH", CtlType = FieldType.LABEL) ]
+         [DataMember(DbField = "BJ01_TJDH", DbTitle = "调价代号BJ01", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtBJ01_TJDH", CtlType = FieldType.String) ]
         public string QuoteFactor01AdjustCode
 		{
 			get{ return GetField("BJ01_TJDH").ToString().Trim();}
 			set{ SetField("BJ01_TJDH", value);}
         }
-         [DataMember(DbField = "BJ02_TJDH", DbTitle = "调价代号BJ02", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtBJ02_TJDH", CtlType = FieldType.LABEL) ]
+         [DataMember(DbField = "BJ02_TJDH", DbTitle = "调价代号BJ02", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtBJ02_TJDH", CtlType = FieldType.String) ]
         public string QuoteFactor02AdjustCode
 		{
 			get{ return GetField("BJ02_TJDH").ToString().Trim();}
 			set{ SetField("BJ02_TJDH", value);}
         }
-         [DataMember(DbField = "BJ03_TJDH", DbTitle = "调价代号BJ03", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtBJ03_TJDH", CtlType = FieldType.LABEL) ]
+         [DataMember(DbField = "BJ03_TJDH", DbTitle = "调价代号BJ03", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtBJ03_TJDH", CtlType = FieldType.String) ]
         public string QuoteFactor03AdjustCode
 		{
 			get{ return GetField("BJ03_TJDH").ToString().Trim();}
 			set{ SetField("BJ03_TJDH", value);}
         }
-         [DataMember(DbField = "BJ04_TJDH", DbTitle = "调价代号BJ04", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtBJ04_TJDH", CtlType = FieldType.LABEL) ]
+         [DataMember(DbField = "BJ04_TJDH", DbTitle = "调价代号BJ04", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtBJ04_TJDH", CtlType = FieldType.String) ]
         public string QuoteFactor04AdjustCode
 		{
 			get{ return GetField("BJ04_TJDH").ToString().Trim();}
 			set{ SetField("BJ04_TJDH", value);}
         }
-         [DataMember(DbField = "BJ05_TJDH", DbTitle = "调价代号BJ05", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtBJ05_TJDH", CtlType = FieldType.LABEL) ]
+         [DataMember(DbField = "BJ05_TJDH", DbTitle = "调价代号BJ05", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtBJ05_TJDH", CtlType = FieldType.String) ]
         public string QuoteFactor05AdjustCode
 		{
 			get{ return GetField("BJ05_TJDH").ToString().Trim();}
 			set{ SetField("BJ05_TJDH", value);}
         }
-         [DataMember(DbField = "BJ06_TJDH", DbTitle = "调价代号BJ06", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtBJ06_TJDH", CtlType = FieldType.LABEL) ]
+         [DataMember(DbField = "BJ06_TJDH", DbTitle = "调价代号BJ06", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtBJ06_TJDH", CtlType = FieldType.String) ]
         public string QuoteFactor06AdjustCode
 		{
 			get{ return GetField("BJ06_TJDH").ToString().Trim();}
 			set{ SetField("BJ06_TJDH", value);}
         }
-         [DataMember(DbField = "BJ07_TJDH", DbTitle = "调价代号BJ07", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtBJ07_TJDH", CtlType = FieldType.LABEL) ]
+         [DataMember(DbField = "BJ07_TJDH", DbTitle = "调价代号BJ07", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtBJ07_TJDH", CtlType = FieldType.String) ]
         public string QuoteFactor07AdjustCode
 		{
 			get{ return GetField("BJ07_TJDH").ToString().Trim();}
 			set{ SetField("BJ07_TJDH", value);}
         }
-         [DataMember(DbField = "BJ08_TJDH", DbTitle = "调价代号BJ08", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtBJ08_TJDH", CtlType = FieldType.LABEL) ]
+         [DataMember(DbField = "BJ08_TJDH", DbTitle = "调价代号BJ08", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtBJ08_TJDH", CtlType = FieldType.String) ]
         public string QuoteFactor08AdjustCode
 		{
 			get{ return GetField("BJ08_TJDH").ToString().Trim();}
 			set{ SetField("BJ08_TJDH", value);}
         }
-         [DataMember(DbField = "BJ09_TJDH", DbTitle = "调价代号BJ09", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtBJ09_TJDH", CtlType = FieldType.LABEL) ]
+         [DataMember(DbField = "BJ09_TJDH", DbTitle = "调价代号BJ09", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtBJ09_TJDH", CtlType = FieldType.String) ]
         public string QuoteFactor09AdjustCode
 		{
 			get{ return GetField("BJ09_TJDH").ToString().Trim();}
 			set{ SetField("BJ09_TJDH", value);}
         }
-         [DataMember(DbField = "BJ10_TJDH", DbTitle = "调价代号BJ10", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtBJ10_TJDH", CtlType = FieldType.LABEL) ]
+         [DataMember(DbField = "BJ10_TJDH", DbTitle = "调价代号BJ10", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtBJ10_TJDH", CtlType = FieldType.String) ]
         public string QuoteFactor10AdjustCode
 		{
 			get{ return GetField("BJ10_TJDH").ToString().Trim();}
 			set{ SetField("BJ10_TJDH", value);}
         }
-         [DataMember(DbField = "BJ11_TJDH", DbTitle = "调价代号BJ11", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtBJ11_TJDH", CtlType = FieldType.LABEL) ]
+         [DataMember(DbField = "BJ11_TJDH", DbTitle = "调价代号BJ11", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtBJ11_TJDH", CtlType = FieldType.String) ]
         public string QuoteFactor11AdjustCode
 		{
 			get{ return GetField("BJ11_TJDH").ToString().Trim();}
 			set{ SetField("BJ11_TJDH", value);}
         }
-         [DataMember(DbField = "BJ12_TJDH", DbTitle = "调价代号BJ12", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtBJ12_TJDH", CtlType = FieldType.LABEL) ]
+         [DataMember(DbField = "BJ12_TJDH", DbTitle = "调价代号BJ12", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtBJ12_TJDH", CtlType = FieldType.String) ]
         public string QuoteFactor12AdjustCode
 		{
 			get{ return GetField("BJ12_TJDH").ToString().Trim();}
 			set{ SetField("BJ12_TJDH", value);}
         }
-         [DataMember(DbField = "BJ13_TJDH", DbTitle = "调价代号BJ13", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtBJ13_TJDH", CtlType = FieldType.LABEL) ]
+         [DataMember(DbField = "BJ13_TJDH", DbTitle = "调价代号BJ13", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtBJ13_TJDH", CtlType = FieldType.String) ]
         public string QuoteFactor13AdjustCode
 		{
 			get{ return GetField("BJ13_TJDH").ToString().Trim();}
 			set{ SetField("BJ13_TJDH", value);}
         }
-         [DataMember(DbField = "BJ14_TJDH", DbTitle = "调价代号BJ14", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtBJ14_TJDH", CtlType = FieldType.LABEL) ]
+         [DataMember(DbField = "BJ14_TJDH", DbTitle = "调价代号BJ14", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtBJ14_TJDH", CtlType = FieldType.String) ]
         public string QuoteFactor14AdjustCode
 		{
 			get{ return GetField("BJ14_TJDH").ToString().Trim();}
 			set{ SetField("BJ14_TJDH", value);}
         }
-         [DataMember(DbField = "BJ15_TJDH", DbTitle = "调价代号BJ15", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtBJ15_TJDH", CtlType = FieldType.LABEL) ]
+         [DataMember(DbField = "BJ15_TJDH", DbTitle = "调价代号BJ15", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtBJ15_TJDH", CtlType = FieldType.String) ]
         public string QuoteFactor15AdjustCode
 		{
 			get{ return GetField("BJ15_TJDH").ToString().Trim();}
 			set{ SetField("BJ15_TJDH", value);}
         }
-         [DataMember(DbField = "BJ16_TJDH", DbTitle = "调价代号BJ16", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtBJ16_TJDH", CtlType = FieldType.LABEL) ]
+         [DataMember(DbField = "BJ16_TJDH", DbTitle = "调价代号BJ16", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtBJ16_TJDH", CtlType = FieldType.String) ]
         public string QuoteFactor16AdjustCode
 		{
 			get{ return GetField("BJ16_TJDH").ToString().Trim();}
 			set{ SetField("BJ16_TJDH", value);}
         }
-         [DataMember(DbField = "BJ17_TJDH", DbTitle = "调价代号BJ17", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtBJ17_TJDH", CtlType = FieldType.LABEL) ]
+         [DataMember(DbField = "BJ17_TJDH", DbTitle = "调价代号BJ17", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtBJ17_TJDH", CtlType = FieldType.String) ]
         public string QuoteFactor17AdjustCode
 		{
 			get{ return GetField("BJ17_TJDH").ToString().Trim();}
 			set{ SetField("BJ17_TJDH", value);}
         }
-         [DataMember(DbField = "BJ18_TJDH", DbTitle = "调价代号BJ18", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtBJ18_TJDH", CtlType = FieldType.LABEL) ]
+         [DataMember(DbField = "BJ18_TJDH", DbTitle = "调价代号BJ18", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtBJ18_TJDH", CtlType = FieldType.String) ]
         public string QuoteFactor18AdjustCode
 		{
 			get{ return GetField("BJ18_TJDH").ToString().Trim();}
 			set{ SetField("BJ18_TJDH", value);}
         }
-         [DataMember(DbField = "BJ19_TJDH", DbTitle = "调价代号BJ19", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtBJ19_TJDH", CtlType = FieldType.LABEL) ]
+         [DataMember(DbField = "BJ19_TJDH", DbTitle = "调价代号BJ19", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtBJ19_TJDH", CtlType = FieldType.String) ]
         public string QuoteFactor19AdjustCode
 		{
 			get{ return GetField("BJ19_TJDH").ToString().Trim();}
 			set{ SetField("BJ19_TJDH", value);}
         }
-         [DataMember(DbField = "BJ20_TJDH", DbTitle = "调价代号BJ20", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtBJ20_TJDH", CtlType = FieldType.LABEL) ]
+         [DataMember(DbField = "BJ20_TJDH", DbTitle = "调价代号BJ20", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtBJ20_TJDH", CtlType = FieldType.String) ]
         public string QuoteFactor20AdjustCode
 		{
 			get{ return GetField("BJ20_TJDH").ToString().Trim();}
 			set{ SetField("BJ20_TJDH", value);}
         }
-         [DataMember(DbField = "JZ01_TJDH", DbTitle = "调价代号JZ01", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtJZ01_TJDH", CtlType = FieldType.LABEL) ]
+         [DataMember(DbField = "JZ01_TJDH", DbTitle = "调价代号JZ01", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtJZ01_TJDH", CtlType = FieldType.String) ]
         public string BaseFactor01AdjustCode
 		{
 			get{ return GetField("JZ01_TJDH").ToString().Trim();}
 			set{ SetField("JZ01_TJDH", value);}
         }
-         [DataMember(DbField = "JZ02_TJDH", DbTitle = "调价代号JZ02", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtJZ02_TJDH", CtlType = FieldType.LABEL) ]
+         [DataMember(DbField = "JZ02_TJDH", DbTitle = "调价代号JZ02", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtJZ02_TJDH", CtlType = FieldType.String) ]
         public string BaseFactor02AdjustCode
 		{
 			get{ return GetField("JZ02_TJDH").ToString().Trim();}
 			set{ SetField("JZ02_TJDH", value);}
         }
-         [DataMember(DbField = "JZ03_TJDH", DbTitle = "调价代号JZ03", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtJZ03_TJDH", CtlType = FieldType.LABEL) ]
+         [DataMember(DbField = "JZ03_TJDH", DbTitle = "调价代号JZ03", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtJZ03_TJDH", CtlType = FieldType.String) ]
         public string BaseFactor03AdjustCode
 		{
 			get{ return GetField("JZ03_TJDH").ToString().Trim();}
 			set{ SetField("JZ03_TJDH", value);}
         }
-         [DataMember(DbField = "JZ04_TJDH", DbTitle = "调价代号JZ04", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtJZ04_TJDH", CtlType = FieldType.LABEL) ]
+         [DataMember(DbField = "JZ04_TJDH", DbTitle = "调价代号JZ04", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtJZ04_TJDH", CtlType = FieldType.String) ]
         public string BaseFactor04AdjustCode
 		{
 			get{ return GetField("JZ04_TJDH").ToString().Trim();}
 			set{ SetField("JZ04_TJDH", value);}
         }
-         [DataMember(DbField = "JZ05_TJDH", DbTitle = "调价代号JZ05", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtJZ05_TJDH", CtlType = FieldType.LABEL) ]
+         [DataMember(DbField = "JZ05_TJDH", DbTitle = "调价代号JZ05", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtJZ05_TJDH", CtlType = FieldType.String) ]
         public string BaseFactor05AdjustCode
 		{
 			get{ return GetField("JZ05_TJDH").ToString().Trim();}
 			set{ SetField("JZ05_TJDH", value);}
         }
-         [DataMember(DbField = "JZ06_TJDH", DbTitle = "调价代号JZ06", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtJZ06_TJDH", CtlType = FieldType.LABEL) ]
+         [DataMember(DbField = "JZ06_TJDH", DbTitle = "调价代号JZ06", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtJZ06_TJDH", CtlType = FieldType.String) ]
         public string BaseFactor06AdjustCode
 		{
 			get{ return GetField("JZ06_TJDH").ToString().Trim();}
 			set{ SetField("JZ06_TJDH", value);}
         }
-         [DataMember(DbField = "JZ07_TJDH", DbTitle = "调价代号JZ07", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtJZ07_TJDH", CtlType = FieldType.LABEL) ]
+         [DataMember(DbField = "JZ07_TJDH", DbTitle = "调价代号JZ07", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtJZ07_TJDH", CtlType = FieldType.String) ]
         public string BaseFactor07AdjustCode
 		{
 			get{ return GetField("JZ07_TJDH").ToString().Trim();}
 			set{ SetField("JZ07_TJDH", value);}
         }
-         [DataMember(DbField = "JZ08_TJDH", DbTitle = "调价代号JZ08", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtJZ08_TJDH", CtlType = FieldType.LABEL) ]
+         [DataMember(DbField = "JZ08_TJDH", DbTitle = "调价代号JZ08", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtJZ08_TJDH", CtlType = FieldType.String) ]
         public string BaseFactor08AdjustCode
 		{
 			get{ return GetField("JZ08_TJDH").ToString().Trim();}
 			set{ SetField("JZ08_TJDH", value);}
         }
-         [DataMember(DbField = "JZ09_TJDH", DbTitle = "调价代号JZ09", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtJZ09_TJDH", CtlType = FieldType.LABEL) ]
+         [DataMember(DbField = "JZ09_TJDH", DbTitle = "调价代号JZ09", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtJZ09_TJDH", CtlType = FieldType.String) ]
         public string BaseFactor09AdjustCode
 		{
 			get{ return GetField("JZ09_TJDH").ToString().Trim();}
 			set{ SetField("JZ09_TJDH", value);}
         }
-         [DataMember(DbField = "JZ10_TJDH", DbTitle = "调价代号JZ10", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtJZ10_TJDH", CtlType = FieldType.LABEL) ]
+         [DataMember(DbField = "JZ10_TJDH", DbTitle = "调价代号JZ10", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtJZ10_TJDH", CtlType = FieldType.String) ]
         public string BaseFactor10AdjustCode
 		{
 			get{ return GetField("JZ10_TJDH").ToString().Trim();}
 			set{ SetField("JZ10_TJDH", value);}
         }
         //因子值沒設置
-        [DataMember(DbField = "XLXSBJYLZDMX_YZZWSZ", DbTitle = "因子值未设置", IsKey = false, DbType =  DbColumnType.VarChar, Len = 250, IsNullable = true, DefValue="", CtlName = "txtXLXSBJYLZDMX_YZZWSZ", CtlType = FieldType.LABEL) ]
+        [DataMember(DbField = "XLXSBJYLZDMX_YZZWSZ", DbTitle = "因子值未设置", IsKey = false, DbType =  DbColumnType.VarChar, Len = 250, IsNullable = true, DefValue="", CtlName = "txtXLXSBJYLZDMX_YZZWSZ", CtlType = FieldType.String) ]
         public string UnsetFactorValues
 		{
 			get{ return GetField("XLXSBJYLZDMX_YZZWSZ").ToString().Trim();}
@@ -569,37 +569,37 @@ namespace BraraRia.CableSalesQuote
         /// HSBJ and WSBJ come from the price-table detail only when GetJGBIDS returns ids.
         /// Otherwise the query returns 0 for both.
         /// </summary>
-        [DataMember(DbField = "HSBJ", DbTitle = "含税表价", IsKey = false, DbType =  DbColumnType.Number, Len = 22, IsNullable = true, DefValue="0", CtlName = "txtHSBJ", CtlType = FieldType.NUMBOX) ]
+        [DataMember(DbField = "HSBJ", DbTitle = "含税表价", IsKey = false, DbType =  DbColumnType.Number, Len = 22, IsNullable = true, DefValue="0", CtlName = "txtHSBJ", CtlType = FieldType.Number) ]
         public string TaxInclusivePrice
 		{
 			get{ return GetField("HSBJ").ToString().Trim();}
 			set{ SetField("HSBJ", value);}
         }
-        [DataMember(DbField = "WSBJ", DbTitle = "无税表价", IsKey = false, DbType =  DbColumnType.Number, Len = 22, IsNullable = true, DefValue="0", CtlName = "txtWSBJ", CtlType = FieldType.NUMBOX) ]
+        [DataMember(DbField = "WSBJ", DbTitle = "无税表价", IsKey = false, DbType =  DbColumnType.Number, Len = 22, IsNullable = true, DefValue="0", CtlName = "txtWSBJ", CtlType = FieldType.Number) ]
         public string TaxExclusivePrice
 		{
 			get{ return GetField("WSBJ").ToString().Trim();}
 			set{ SetField("WSBJ", value);}
         }
-        [DataMember(DbField = "XLXSBJYLZDMX_BZ", DbTitle = "备注", IsKey = false, DbType =  DbColumnType.VarChar, Len = 250, IsNullable = true, DefValue="", CtlName = "txtXLXSBJYLZDMX_BZ", CtlType = FieldType.LABEL) ]
+        [DataMember(DbField = "XLXSBJYLZDMX_BZ", DbTitle = "备注", IsKey = false, DbType =  DbColumnType.VarChar, Len = 250, IsNullable = true, DefValue="", CtlName = "txtXLXSBJYLZDMX_BZ", CtlType = FieldType.String) ]
         public string Remark
 		{
 			get{ return GetField("XLXSBJYLZDMX_BZ").ToString().Trim();}
 			set{ SetField("XLXSBJYLZDMX_BZ", value);}
         }
-        [DataMember(DbField = "XLXSBJYLZDMX_WHR", DbTitle = "维护人", IsKey = false, DbType =  DbColumnType.VarChar, Len = 30, IsNullable = true, DefValue="", CtlName = "txtXLXSBJYLZDMX_WHR", CtlType = FieldType.LABEL) ]
+        [DataMember(DbField = "XLXSBJYLZDMX_WHR", DbTitle = "维护人", IsKey = false, DbType =  DbColumnType.VarChar, Len = 30, IsNullable = true, DefValue="", CtlName = "txtXLXSBJYLZDMX_WHR", CtlType = FieldType.String) ]
         public string MaintainerName
 		{
 			get{ return GetField("XLXSBJYLZDMX_WHR").ToString().Trim();}
 			set{ SetField("XLXSBJYLZDMX_WHR", value);}
         }
-        [DataMember(DbField = "XLXSBJYLZDMX_WHRID", DbTitle = "维护人ID", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtXLXSBJYLZDMX_WHRID", CtlType = FieldType.LABEL) ]
+        [DataMember(DbField = "XLXSBJYLZDMX_WHRID", DbTitle = "维护人ID", IsKey = false, DbType =  DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue="", CtlName = "txtXLXSBJYLZDMX_WHRID", CtlType = FieldType.String) ]
         public string MaintainerId
 		{
 			get{ return GetField("XLXSBJYLZDMX_WHRID").ToString().Trim();}
 			set{ SetField("XLXSBJYLZDMX_WHRID", value);}
         }
-        [DataMember(DbField = "XLXSBJYLZDMX_WHSJ", DbTitle = "维护时间", IsKey = false, DbType =  DbColumnType.DateTime, Len = 20, IsNullable = true, DefValue="", CtlName = "txtXLXSBJYLZDMX_WHSJ", CtlType = FieldType.TXT_DTCALBOXAN) ]
+        [DataMember(DbField = "XLXSBJYLZDMX_WHSJ", DbTitle = "维护时间", IsKey = false, DbType =  DbColumnType.DateTime, Len = 20, IsNullable = true, DefValue="", CtlName = "txtXLXSBJYLZDMX_WHSJ", CtlType = FieldType.String) ]
         public string MaintainTime
 		{
 			get{ return GetField("XLXSBJYLZDMX_WHSJ").ToString().Trim();}
@@ -608,7 +608,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// Computed by the query as "Y" or "N" and never saved.
         /// </summary>
-        [DataMember(DbField = "HasCLQD", DbTitle = "有无清单", IsKey = false, DbType = DbColumnType.VarChar, Len = 1, IsNullable = true, DefValue = "", CtlName = "txtHasCLQD", CtlType = FieldType.LABEL)]
+        [DataMember(DbField = "HasCLQD", DbTitle = "有无清单", IsKey = false, DbType = DbColumnType.VarChar, Len = 1, IsNullable = true, DefValue = "", CtlName = "txtHasCLQD", CtlType = FieldType.String)]
         public string HasCLQD
         {
             get { return GetField("HasCLQD").ToString().Trim(); }

@@ -152,7 +152,7 @@ namespace BraraRia.CableSalesQuote
         (
           DbField = "XLXSBJCL_BJHQ",
           CtrlName = "cbxBJHQ",
-          Type = FieldType.SingleDown,
+          Type = FieldType.String,
           DbTitle = "报价行情",
           DefaultValue = "",
           IsAllowNull = false,
@@ -210,7 +210,7 @@ namespace BraraRia.CableSalesQuote
         (
           DbField = "XLXSBJCL_JGYBJCLID",
           CtrlName = "cbxJGYBJCLID",
-          Type = FieldType.SingleDown,
+          Type = FieldType.String,
           DbTitle = "加工原报价材料ID",
           DefaultValue = "",
           IsAllowNull = true,
@@ -263,7 +263,7 @@ namespace BraraRia.CableSalesQuote
         (
           DbField = "XLXSBJCL_ZCSCPZ",
           CtrlName = "cbxZCSC",
-          Type = FieldType.SingleDown,
+          Type = FieldType.String,
           DbTitle = "主材市场",
           DefaultValue = "",
           IsAllowNull = true,
@@ -280,7 +280,7 @@ namespace BraraRia.CableSalesQuote
         (
           DbField = "XLXSBJCL_ZCSCID",
           CtrlName = "cbxZCSCPZ",
-          Type = FieldType.SingleDown,
+          Type = FieldType.String,
           DbTitle = "主材市场品种",
           DefaultValue = "",
           IsAllowNull = true,
@@ -299,7 +299,7 @@ namespace BraraRia.CableSalesQuote
         (
           DbField = "XLXSBJCL_QYRQ",
           CtrlName = "datQYRQ",
-          Type = FieldType.Date,
+          Type = FieldType.DateTime,
           DbTitle = "启用日期",
           DefaultValue = "",
           IsAllowNull = true,
@@ -352,7 +352,7 @@ namespace BraraRia.CableSalesQuote
         (
           DbField = "XLXSBJCL_TYRQ",
           CtrlName = "datTYRQ",
-          Type = FieldType.Date,
+          Type = FieldType.DateTime,
           DbTitle = "停用日期",
           DefaultValue = "",
           IsAllowNull = true,
@@ -382,14 +382,14 @@ namespace BraraRia.CableSalesQuote
             set { _XLXSBJCL_BZ = value; }
         }
 
-        // The FieldType.User type marks this column for the framework's handling of user IDs, and
+        // The FieldType.String type marks this column for the framework's handling of user IDs, and
         // it is limited to 10 characters. Maintainer holds the name separately, so the two values
         // can drift apart.
         [ColumnMapAttribute
         (
           DbField = "XLXSBJCL_WHRID",
           CtrlName = "txtWHRID",
-          Type = FieldType.User,
+          Type = FieldType.String,
           DbTitle = "维护人工号",
           DefaultValue = "",
           IsAllowNull = true,

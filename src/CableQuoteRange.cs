@@ -32,7 +32,7 @@ namespace BraraRia.CableSalesQuote
 		///<summary>
 		///产品外径下限属性:
 		///</summary>
-		[ColumnMap(DbField = "XLXSBJPJWJSLQJ_CPWJXX", CtrlName = "OuterDiameterMin", Type = FieldType.Int, DbTitle = "产品外径下限", IsAllowNull = false, Length = 22, DefaultValue = "0", IsKey = true)]
+		[ColumnMap(DbField = "XLXSBJPJWJSLQJ_CPWJXX", CtrlName = "OuterDiameterMin", Type = FieldType.Number, DbTitle = "产品外径下限", IsAllowNull = false, Length = 22, DefaultValue = "0", IsKey = true)]
 		public string ProductDiameterMin
 		{
 			get{ return _ProductDiameterMin;}
@@ -47,7 +47,7 @@ namespace BraraRia.CableSalesQuote
 		///<summary>
 		///原产品外径下限属性:
 		///</summary>
-		[ColumnMap(DbField = "OLD_XLXSBJPJWJSLQJ_CPWJXX", CtrlName = "OldOuterDiameterMin", Type = FieldType.Float, DbTitle = "原产品外径下限", IsAllowNull = true, Length = 22, DefaultValue = "0", IsKey = false)]
+		[ColumnMap(DbField = "OLD_XLXSBJPJWJSLQJ_CPWJXX", CtrlName = "OldOuterDiameterMin", Type = FieldType.Number, DbTitle = "原产品外径下限", IsAllowNull = true, Length = 22, DefaultValue = "0", IsKey = false)]
 		public string OriginalProductDiameterMin
 		{
 			get{ return _OriginalProductDiameterMin;}
@@ -60,7 +60,7 @@ namespace BraraRia.CableSalesQuote
 		///<summary>
 		///产品外径上限属性:
 		///</summary>
-		[ColumnMap(DbField = "XLXSBJPJWJSLQJ_CPWJSX", CtrlName = "OuterDiameterMax", Type = FieldType.Int, DbTitle = "产品外径上限", IsAllowNull = false, Length = 22, DefaultValue = "0", IsKey = true)]
+		[ColumnMap(DbField = "XLXSBJPJWJSLQJ_CPWJSX", CtrlName = "OuterDiameterMax", Type = FieldType.Number, DbTitle = "产品外径上限", IsAllowNull = false, Length = 22, DefaultValue = "0", IsKey = true)]
 		public string ProductDiameterMax
 		{
 			get{ return _ProductDiameterMax;}
@@ -73,7 +73,7 @@ namespace BraraRia.CableSalesQuote
 		///<summary>
 		///原产品外径上限属性:
 		///</summary>
-		[ColumnMap(DbField = "OLD_XLXSBJPJWJSLQJ_CPWJSX", CtrlName = "OldOuterDiameterMax", Type = FieldType.Float, DbTitle = "原产品外径上限", IsAllowNull = true, Length = 22, DefaultValue = "0", IsKey = false)]
+		[ColumnMap(DbField = "OLD_XLXSBJPJWJSLQJ_CPWJSX", CtrlName = "OldOuterDiameterMax", Type = FieldType.Number, DbTitle = "原产品外径上限", IsAllowNull = true, Length = 22, DefaultValue = "0", IsKey = false)]
 		public string OriginalProductDiameterMax
 		{
 			get{ return _OriginalProductDiameterMax;}
@@ -86,7 +86,7 @@ namespace BraraRia.CableSalesQuote
 		///<summary>
 		///报价数量下限属性:
 		///</summary>
-		[ColumnMap(DbField = "XLXSBJPJWJSLQJ_BJSLXX", CtrlName = "QuantityMin", Type = FieldType.Int, DbTitle = "报价数量下限", IsAllowNull = false, Length = 22, DefaultValue = "0", IsKey = true)]
+		[ColumnMap(DbField = "XLXSBJPJWJSLQJ_BJSLXX", CtrlName = "QuantityMin", Type = FieldType.Number, DbTitle = "报价数量下限", IsAllowNull = false, Length = 22, DefaultValue = "0", IsKey = true)]
 		public string QuoteQuantityMin
 		{
 			get{ return _QuoteQuantityMin;}
@@ -99,7 +99,7 @@ namespace BraraRia.CableSalesQuote
 		///<summary>
 		///原报价数量下限属性:
 		///</summary>
-		[ColumnMap(DbField = "OLD_XLXSBJPJWJSLQJ_BJSLXX", CtrlName = "OldQuantityMin", Type = FieldType.Float, DbTitle = "原报价数量下限", IsAllowNull = true, Length = 22, DefaultValue = "0", IsKey = false)]
+		[ColumnMap(DbField = "OLD_XLXSBJPJWJSLQJ_BJSLXX", CtrlName = "OldQuantityMin", Type = FieldType.Number, DbTitle = "原报价数量下限", IsAllowNull = true, Length = 22, DefaultValue = "0", IsKey = false)]
 		public string OriginalQuoteQuantityMin
 		{
 			get{ return _OriginalQuoteQuantityMin;}
@@ -110,7 +110,7 @@ namespace BraraRia.CableSalesQuote
 		///<summary>
 		///报价数量上限属性:
 		///</summary>
-		[ColumnMap(DbField = "XLXSBJPJWJSLQJ_BJSLSX", CtrlName = "QuantityMax", Type = FieldType.Int, DbTitle = "报价数量上限", IsAllowNull = false, Length = 22, DefaultValue = "0", IsKey = true)]
+		[ColumnMap(DbField = "XLXSBJPJWJSLQJ_BJSLSX", CtrlName = "QuantityMax", Type = FieldType.Number, DbTitle = "报价数量上限", IsAllowNull = false, Length = 22, DefaultValue = "0", IsKey = true)]
 		public string QuoteQuantityMax
 		{
 			get{ return _QuoteQuantityMax;}
@@ -123,7 +123,7 @@ namespace BraraRia.CableSalesQuote
 		///<summary>
 		///原报价数量上限属性:
 		///</summary>
-		[ColumnMap(DbField = "OLD_XLXSBJPJWJSLQJ_BJSLSX", CtrlName = "OldQuantityMax", Type = FieldType.Float, DbTitle = "原报价数量上限", IsAllowNull = true, Length = 22, DefaultValue = "0", IsKey = false)]
+		[ColumnMap(DbField = "OLD_XLXSBJPJWJSLQJ_BJSLSX", CtrlName = "OldQuantityMax", Type = FieldType.Number, DbTitle = "原报价数量上限", IsAllowNull = true, Length = 22, DefaultValue = "0", IsKey = false)]
 		public string OriginalQuoteQuantityMax
 		{
 			get{ return _OriginalQuoteQuantityMax;}
@@ -136,7 +136,7 @@ namespace BraraRia.CableSalesQuote
 		///<summary>
 		///盘具物料属性:
 		///</summary>
-		[ColumnMap(DbField = "XLXSBJPJWJSLQJ_PJWLID", CtrlName = "ReelMaterialSelect", Type = FieldType.VarChar, DbTitle = "盘具物料", IsAllowNull = true, Length = 20, DefaultValue = "", IsKey = false)]
+		[ColumnMap(DbField = "XLXSBJPJWJSLQJ_PJWLID", CtrlName = "ReelMaterialSelect", Type = FieldType.String, DbTitle = "盘具物料", IsAllowNull = true, Length = 20, DefaultValue = "", IsKey = false)]
 		public string ReelMaterialId
 		{
 			get{ return _ReelMaterialId;}
@@ -149,7 +149,7 @@ namespace BraraRia.CableSalesQuote
 		///<summary>
 		///维护人属性:
 		///</summary>
-		[ColumnMap(DbField = "XLXSBJPJWJSLQJ_WHR", CtrlName = "txtWHR", Type = FieldType.Char, DbTitle = "维护人", IsAllowNull = true, Length = 30, DefaultValue = "", IsKey = false)]
+		[ColumnMap(DbField = "XLXSBJPJWJSLQJ_WHR", CtrlName = "txtWHR", Type = FieldType.String, DbTitle = "维护人", IsAllowNull = true, Length = 30, DefaultValue = "", IsKey = false)]
 		public string MaintainedBy
 		{
 			get{ return _MaintainedBy;}
@@ -160,7 +160,7 @@ namespace BraraRia.CableSalesQuote
 		///<summary>
 		///维护人ID属性:
 		///</summary>
-		[ColumnMap(DbField = "XLXSBJPJWJSLQJ_WHRID", CtrlName = "txtWHRID", Type = FieldType.Float, DbTitle = "维护人ID", IsAllowNull = true, Length = 10, DefaultValue = "", IsKey = false)]
+		[ColumnMap(DbField = "XLXSBJPJWJSLQJ_WHRID", CtrlName = "txtWHRID", Type = FieldType.Number, DbTitle = "维护人ID", IsAllowNull = true, Length = 10, DefaultValue = "", IsKey = false)]
 		public string MaintainedById
 		{
 			get{ return _MaintainedById;}
@@ -171,7 +171,7 @@ namespace BraraRia.CableSalesQuote
 		///<summary>
 		///维护时间属性:
 		///</summary>
-		[ColumnMap(DbField = "XLXSBJPJWJSLQJ_WHSJ", CtrlName = "ModifiedTime", Type = FieldType.Datetime, DbTitle = "维护时间", IsAllowNull = true, Length = 18, DefaultValue = "", IsKey = false)]
+		[ColumnMap(DbField = "XLXSBJPJWJSLQJ_WHSJ", CtrlName = "ModifiedTime", Type = FieldType.DateTime, DbTitle = "维护时间", IsAllowNull = true, Length = 18, DefaultValue = "", IsKey = false)]
 		public string MaintainedAt
 		{
 			get{ return _MaintainedAt;}

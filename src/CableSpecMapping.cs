@@ -36,7 +36,7 @@ namespace BraraRia.CableSalesQuote
         private string _CableModelId;
         // Part of the row's identity together with CableSpecId: select, update and delete all
         // match on this pair, not on any IsKey column.
-        [ColumnMap(DbField = "XLXSBJCPMRBZDY_XLXHID", CtrlName = "cbxXLXHID", Type = FieldType.GeneralComboBox, DbTitle = "线缆型号ID", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 40)]
+        [ColumnMap(DbField = "XLXSBJCPMRBZDY_XLXHID", CtrlName = "cbxXLXHID", Type = FieldType.String, DbTitle = "线缆型号ID", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 40)]
         public string CableModelId
         {
             get
@@ -76,7 +76,7 @@ namespace BraraRia.CableSalesQuote
         private string _CableSpecId;
         // Second half of the model-and-spec pair that identifies the row; its length limit is 60,
         // not 40.
-        [ColumnMap(DbField = "XLXSBJCPMRBZDY_XLGGID", CtrlName = "txtXLGGID", Type = FieldType.GeneralText, DbTitle = "线缆规格ID", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 60)]
+        [ColumnMap(DbField = "XLXSBJCPMRBZDY_XLGGID", CtrlName = "txtXLGGID", Type = FieldType.String, DbTitle = "线缆规格ID", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 60)]
         public string CableSpecId
         {
             get
@@ -116,7 +116,7 @@ namespace BraraRia.CableSalesQuote
         private string _CableStandardId;
         // Insert and update store a single space when this is null, so a blank standard reads back
         // as " " rather than null.
-        [ColumnMap(DbField = "XLXSBJCPMRBZDY_XLBZID", CtrlName = "cbxXLBZID", Type = FieldType.GeneralComboBox, DbTitle = "线缆标准ID", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+        [ColumnMap(DbField = "XLXSBJCPMRBZDY_XLBZID", CtrlName = "cbxXLBZID", Type = FieldType.String, DbTitle = "线缆标准ID", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public string CableStandardId
         {
             get
@@ -135,7 +135,7 @@ namespace BraraRia.CableSalesQuote
         /// </summary>
         private string _VoltageLevelId;
         // Same rule as the standard: a null voltage level is saved as a single space.
-        [ColumnMap(DbField = "XLXSBJCPMRBZDY_DYDJID", CtrlName = "cbxDYDJID", Type = FieldType.GeneralComboBox, DbTitle = "电压等级ID", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 20)]
+        [ColumnMap(DbField = "XLXSBJCPMRBZDY_DYDJID", CtrlName = "cbxDYDJID", Type = FieldType.String, DbTitle = "电压等级ID", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 20)]
         public string VoltageLevelId
         {
             get
@@ -153,7 +153,7 @@ namespace BraraRia.CableSalesQuote
         /// 维护人
         /// </summary>
         private string _Maintainer;
-        [ColumnMap(DbField = "XLXSBJCPMRBZDY_WHR", CtrlName = "txtWHR", Type = FieldType.GeneralText, DbTitle = "维护人", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
+        [ColumnMap(DbField = "XLXSBJCPMRBZDY_WHR", CtrlName = "txtWHR", Type = FieldType.String, DbTitle = "维护人", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
         public string Maintainer
         {
             get
@@ -193,7 +193,7 @@ namespace BraraRia.CableSalesQuote
         private string _MaintenanceTime;
         // The only field flagged IsKey and not nullable, though the SQL never filters by it; the
         // row is found by model and spec.
-        [ColumnMap(DbField = "XLXSBJCPMRBZDY_WHSJ", CtrlName = "datWHSJ", Type = FieldType.GeneralDateTime, DbTitle = "维护时间", DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 18)]
+        [ColumnMap(DbField = "XLXSBJCPMRBZDY_WHSJ", CtrlName = "datWHSJ", Type = FieldType.DateTime, DbTitle = "维护时间", DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 18)]
         public string MaintenanceTime
         {
             get

@@ -37,7 +37,7 @@ namespace BraraRia.CableSalesQuote
 
         // This is one of four key parts (model, spec, standard, voltage level). DeleteSql and
         // EntitySelSql find a row only when all four match.
-        [ColumnMap(DbField = "XLXSBJDYZZ3BSY2_XLXHID", DbTitle = "线缆型号", CtrlName = "cbxXLXHID", Type = FieldType.DropDownList, IsKey = true, IsAllowNull = false, Length = 40, DefaultValue = "")]
+        [ColumnMap(DbField = "XLXSBJDYZZ3BSY2_XLXHID", DbTitle = "线缆型号", CtrlName = "cbxXLXHID", Type = FieldType.String, IsKey = true, IsAllowNull = false, Length = 40, DefaultValue = "")]
         public String XLXSBJDYZZ3BSY2_XLXHID
         {
             get { return _XLXSBJDYZZ3BSY2_XLXHID; }
@@ -46,7 +46,7 @@ namespace BraraRia.CableSalesQuote
 
         // Bound to a hidden text control and left out of printing. It has to round-trip through
         // the page, or the update's WHERE clause gets an empty key.
-        [ColumnMap(DbField = "old_XLXSBJDYZZ3BSY2_XLXHID", DbTitle = "线缆型号", CtrlName = "txtOLDXLXHID", Type = FieldType.Text, IsKey = false, IsAllowNull = true, Length = 40, PrintVisible =false, DefaultValue = "")]
+        [ColumnMap(DbField = "old_XLXSBJDYZZ3BSY2_XLXHID", DbTitle = "线缆型号", CtrlName = "txtOLDXLXHID", Type = FieldType.String, IsKey = false, IsAllowNull = true, Length = 40, PrintVisible =false, DefaultValue = "")]
         public String old_XLXSBJDYZZ3BSY2_XLXHID
         {
             get { return _old_XLXSBJDYZZ3BSY2_XLXHID; }
@@ -63,7 +63,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         // Carries the spec key as loaded and feeds the :old_ parameter in UpdateSql.
-        [ColumnMap(DbField = "old_XLXSBJDYZZ3BSY2_XLGGID", DbTitle = "线缆规格", CtrlName = "txtOLDXLGGID", Type = FieldType.Text, IsKey = false, IsAllowNull = true, Length = 60, PrintVisible = false,DefaultValue = "")]
+        [ColumnMap(DbField = "old_XLXSBJDYZZ3BSY2_XLGGID", DbTitle = "线缆规格", CtrlName = "txtOLDXLGGID", Type = FieldType.String, IsKey = false, IsAllowNull = true, Length = 60, PrintVisible = false,DefaultValue = "")]
         public String old_XLXSBJDYZZ3BSY2_XLGGID
         {
             get { return _old_XLXSBJDYZZ3BSY2_XLGGID; }
@@ -71,7 +71,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         // The standard key allows at most 10 characters, the shortest of the key columns.
-        [ColumnMap(DbField = "XLXSBJDYZZ3BSY2_XLBZID", DbTitle = "线缆标准", CtrlName = "cbxXLBZID", Type = FieldType.DropDownList, IsKey = true, IsAllowNull = false, Length = 10, DefaultValue = "")]
+        [ColumnMap(DbField = "XLXSBJDYZZ3BSY2_XLBZID", DbTitle = "线缆标准", CtrlName = "cbxXLBZID", Type = FieldType.String, IsKey = true, IsAllowNull = false, Length = 10, DefaultValue = "")]
         public String XLXSBJDYZZ3BSY2_XLBZID
         {
             get { return _XLXSBJDYZZ3BSY2_XLBZID; }
@@ -79,7 +79,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         // Carries the standard key as loaded and feeds the :old_ parameter in UpdateSql.
-        [ColumnMap(DbField = "old_XLXSBJDYZZ3BSY2_XLBZID", DbTitle = "线缆标准", CtrlName = "txtOLDXLBZID", Type = FieldType.Text, IsKey = false, IsAllowNull = true, Length = 10, PrintVisible = false,DefaultValue = "")]
+        [ColumnMap(DbField = "old_XLXSBJDYZZ3BSY2_XLBZID", DbTitle = "线缆标准", CtrlName = "txtOLDXLBZID", Type = FieldType.String, IsKey = false, IsAllowNull = true, Length = 10, PrintVisible = false,DefaultValue = "")]
         public String old_XLXSBJDYZZ3BSY2_XLBZID
         {
             get { return _old_XLXSBJDYZZ3BSY2_XLBZID; }
@@ -88,7 +88,7 @@ namespace BraraRia.CableSalesQuote
 
         // The voltage level is marked IsKey but also IsAllowNull. The SQL compares keys with "=",
         // so a row stored with a null voltage level is never matched by select, update or delete.
-        [ColumnMap(DbField = "XLXSBJDYZZ3BSY2_DYDJID", DbTitle = "电压等级", CtrlName = "cbxDYDJID", Type = FieldType.DropDownList, IsKey = true, IsAllowNull = true, Length = 20, DefaultValue = "")]
+        [ColumnMap(DbField = "XLXSBJDYZZ3BSY2_DYDJID", DbTitle = "电压等级", CtrlName = "cbxDYDJID", Type = FieldType.String, IsKey = true, IsAllowNull = true, Length = 20, DefaultValue = "")]
         public String XLXSBJDYZZ3BSY2_DYDJID
         {
             get { return _XLXSBJDYZZ3BSY2_DYDJID; }
@@ -96,7 +96,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         // Carries the voltage level as loaded and feeds the :old_ parameter in UpdateSql.
-        [ColumnMap(DbField = "old_XLXSBJDYZZ3BSY2_DYDJID", DbTitle = "电压等级", CtrlName = "txtOLDDYDJID", Type = FieldType.Text, IsKey = false, IsAllowNull = true, Length = 20, PrintVisible = false,DefaultValue = "")]
+        [ColumnMap(DbField = "old_XLXSBJDYZZ3BSY2_DYDJID", DbTitle = "电压等级", CtrlName = "txtOLDDYDJID", Type = FieldType.String, IsKey = false, IsAllowNull = true, Length = 20, PrintVisible = false,DefaultValue = "")]
         public String old_XLXSBJDYZZ3BSY2_DYDJID
         {
             get { return _old_XLXSBJDYZZ3BSY2_DYDJID; }
@@ -119,7 +119,7 @@ namespace BraraRia.CableSalesQuote
 
         // The staff number is stored next to the maintainer name, and both are written on insert
         // and on update.
-        [ColumnMap(DbField = "XLXSBJDYZZ3BSY2_WHRID", DbTitle = "维护人工号", CtrlName = "txtWHRID", Type = FieldType.Text, IsKey = false, IsAllowNull = true, Length = 10, DefaultValue = "")]
+        [ColumnMap(DbField = "XLXSBJDYZZ3BSY2_WHRID", DbTitle = "维护人工号", CtrlName = "txtWHRID", Type = FieldType.String, IsKey = false, IsAllowNull = true, Length = 10, DefaultValue = "")]
         public String XLXSBJDYZZ3BSY2_WHRID
         {
             get { return _XLXSBJDYZZ3BSY2_WHRID;}
@@ -128,7 +128,7 @@ namespace BraraRia.CableSalesQuote
 
         // The maintenance time is typed as a timestamp but held as a String of up to 18
         // characters, so its text format has to fit the database column.
-        [ColumnMap(DbField = "XLXSBJDYZZ3BSY2_WHSJ", DbTitle = "维护时间", CtrlName = "datWHSJ", Type = FieldType.TimeStamp, IsKey = false, IsAllowNull = true, Length = 18, DefaultValue = "")]
+        [ColumnMap(DbField = "XLXSBJDYZZ3BSY2_WHSJ", DbTitle = "维护时间", CtrlName = "datWHSJ", Type = FieldType.DateTime, IsKey = false, IsAllowNull = true, Length = 18, DefaultValue = "")]
         public String XLXSBJDYZZ3BSY2_WHSJ
         {
             get { return _XLXSBJDYZZ3BSY2_WHSJ;}

@@ -48,7 +48,7 @@ namespace BraraRia.CableSalesQuote
         private string _XLXSBJDXTHDZQD_XH;
         // Key column. The default "0" applies when no value is supplied, and the column is limited
         // to 8 characters.
-        [ColumnMap(DbTitle = "序号", DbField = "XLXSBJDXTHDZQD_XH", CtrlName = "txtXH", Type = FieldType.SDT_LONGSTRING,
+        [ColumnMap(DbTitle = "序号", DbField = "XLXSBJDXTHDZQD_XH", CtrlName = "txtXH", Type = FieldType.String,
             IsKey = true, IsAllowNull = false, Length = 8, DefaultValue = "0")]
         public string XLXSBJDXTHDZQD_XH
         {
@@ -59,7 +59,7 @@ namespace BraraRia.CableSalesQuote
         private string _XLXSBJDXTHDZQD_THLX;
         // Second key column. With an empty default, a row saved without a type is keyed on the
         // empty string.
-        [ColumnMap(DbTitle = "替换类型", DbField = "XLXSBJDXTHDZQD_THLX", CtrlName = "txtTHLX", Type = FieldType.SDT_LONGSTRING,
+        [ColumnMap(DbTitle = "替换类型", DbField = "XLXSBJDXTHDZQD_THLX", CtrlName = "txtTHLX", Type = FieldType.String,
             IsKey = true, IsAllowNull = false, Length = 30, DefaultValue = "")]
         public string XLXSBJDXTHDZQD_THLX
         {
@@ -70,7 +70,7 @@ namespace BraraRia.CableSalesQuote
         private string _XLXSBJDXTHDZQD_THYXJ;
         // Stored as a string, up to 20 characters, with default "0". Text sorting would not follow
         // numeric order, for example "10" sorts before "9".
-        [ColumnMap(DbTitle = "优先级", DbField = "XLXSBJDXTHDZQD_THYXJ", CtrlName = "txtTHYXJ", Type = FieldType.SDT_LONGSTRING,
+        [ColumnMap(DbTitle = "优先级", DbField = "XLXSBJDXTHDZQD_THYXJ", CtrlName = "txtTHYXJ", Type = FieldType.String,
             IsKey = false, IsAllowNull = true, Length = 20, DefaultValue = "0")]
         public string XLXSBJDXTHDZQD_THYXJ
         {
@@ -81,7 +81,7 @@ namespace BraraRia.CableSalesQuote
         private string _XLXSBJDXTHDZQD_THQXHZF;
         // The matching text before substitution; 500 characters, the same limit as the replacement
         // value.
-        [ColumnMap(DbTitle = "替换前型号", DbField = "XLXSBJDXTHDZQD_THQXHZF", CtrlName = "txtTHQXHZF", Type = FieldType.SDT_STRING,
+        [ColumnMap(DbTitle = "替换前型号", DbField = "XLXSBJDXTHDZQD_THQXHZF", CtrlName = "txtTHQXHZF", Type = FieldType.String,
             IsKey = false, IsAllowNull = true, Length = 500, DefaultValue = "")]
         public string XLXSBJDXTHDZQD_THQXHZF
         {
@@ -90,7 +90,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _XLXSBJDXTHDZQD_THHXHZF;
-        [ColumnMap(DbTitle = "替换后型号", DbField = "XLXSBJDXTHDZQD_THHXHZF", CtrlName = "txtTHHXHZF", Type = FieldType.SDT_STRING,
+        [ColumnMap(DbTitle = "替换后型号", DbField = "XLXSBJDXTHDZQD_THHXHZF", CtrlName = "txtTHHXHZF", Type = FieldType.String,
             IsKey = false, IsAllowNull = true, Length = 500, DefaultValue = "")]
         public string XLXSBJDXTHDZQD_THHXHZF
         {
@@ -99,7 +99,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _XLXSBJDXTHDZQD_THQGGZF;
-        [ColumnMap(DbTitle = "替换前规格", DbField = "XLXSBJDXTHDZQD_THQGGZF", CtrlName = "txtTHQGGZF", Type = FieldType.SDT_STRING,
+        [ColumnMap(DbTitle = "替换前规格", DbField = "XLXSBJDXTHDZQD_THQGGZF", CtrlName = "txtTHQGGZF", Type = FieldType.String,
             IsKey = false, IsAllowNull = true, Length = 500, DefaultValue = "")]
         public string XLXSBJDXTHDZQD_THQGGZF
         {
@@ -108,7 +108,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _XLXSBJDXTHDZQD_THHGGZF;
-        [ColumnMap(DbTitle = "替换后规格", DbField = "XLXSBJDXTHDZQD_THHGGZF", CtrlName = "txtTHHGGZF", Type = FieldType.SDT_STRING,
+        [ColumnMap(DbTitle = "替换后规格", DbField = "XLXSBJDXTHDZQD_THHGGZF", CtrlName = "txtTHHGGZF", Type = FieldType.String,
             IsKey = false, IsAllowNull = true, Length = 500, DefaultValue = "")]
         public string XLXSBJDXTHDZQD_THHGGZF
         {
@@ -118,7 +118,7 @@ namespace BraraRia.CableSalesQuote
 
         private string _XLXSBJDXTHDZQD_THQDYDJZF;
         // The voltage level pair allows 200 characters, less than the 500 for model and size.
-        [ColumnMap(DbTitle = "替换前电压等级", DbField = "XLXSBJDXTHDZQD_THQDYDJZF", CtrlName = "txtTHQDYDJZF", Type = FieldType.SDT_STRING,
+        [ColumnMap(DbTitle = "替换前电压等级", DbField = "XLXSBJDXTHDZQD_THQDYDJZF", CtrlName = "txtTHQDYDJZF", Type = FieldType.String,
             IsKey = false, IsAllowNull = true, Length = 200, DefaultValue = "")]
         public string XLXSBJDXTHDZQD_THQDYDJZF
         {
@@ -127,7 +127,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _XLXSBJDXTHDZQD_THHDYDJZF;
-        [ColumnMap(DbTitle = "替换后电压等级", DbField = "XLXSBJDXTHDZQD_THHDYDJZF", CtrlName = "txtTHHDYDJZF", Type = FieldType.SDT_STRING,
+        [ColumnMap(DbTitle = "替换后电压等级", DbField = "XLXSBJDXTHDZQD_THHDYDJZF", CtrlName = "txtTHHDYDJZF", Type = FieldType.String,
             IsKey = false, IsAllowNull = true, Length = 200, DefaultValue = "")]
         public string XLXSBJDXTHDZQD_THHDYDJZF
         {
@@ -136,7 +136,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _XLXSBJDXTHDZQD_BZ;
-        [ColumnMap(DbTitle = "备注", DbField = "XLXSBJDXTHDZQD_BZ", CtrlName = "txtBZ", Type = FieldType.SDT_STRING,
+        [ColumnMap(DbTitle = "备注", DbField = "XLXSBJDXTHDZQD_BZ", CtrlName = "txtBZ", Type = FieldType.String,
             IsKey = false, IsAllowNull = true, Length = 2000, DefaultValue = "")]
         public string XLXSBJDXTHDZQD_BZ
         {
@@ -145,7 +145,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _XLXSBJDXTHDZQD_WHR;
-        [ColumnMap(DbTitle = "维护人", DbField = "XLXSBJDXTHDZQD_WHR", CtrlName = "txtWHR", Type = FieldType.SDT_STRING,
+        [ColumnMap(DbTitle = "维护人", DbField = "XLXSBJDXTHDZQD_WHR", CtrlName = "txtWHR", Type = FieldType.String,
             IsKey = false, IsAllowNull = true, Length = 30, DefaultValue = "")]
         public string XLXSBJDXTHDZQD_WHR
         {
@@ -155,7 +155,7 @@ namespace BraraRia.CableSalesQuote
 
         private string _XLXSBJDXTHDZQD_WHRID;
         // Maintainer ID, up to 10 characters; it is stored next to the maintainer name in WHR.
-        [ColumnMap(DbTitle = "维护人工号", DbField = "XLXSBJDXTHDZQD_WHRID", CtrlName = "txtWHRID", Type = FieldType.SDT_LONGSTRING,
+        [ColumnMap(DbTitle = "维护人工号", DbField = "XLXSBJDXTHDZQD_WHRID", CtrlName = "txtWHRID", Type = FieldType.String,
             IsKey = false, IsAllowNull = true, Length = 10, DefaultValue = "")]
         public string XLXSBJDXTHDZQD_WHRID
         {
@@ -166,7 +166,7 @@ namespace BraraRia.CableSalesQuote
         private string _XLXSBJDXTHDZQD_WHSJ;
         // Mapped as a datetime but held as a string, so the format depends on how the framework
         // converts it.
-        [ColumnMap(DbTitle = "维护时间", DbField = "XLXSBJDXTHDZQD_WHSJ", CtrlName = "datWHSJ", Type = FieldType.SDT_DATETIME,
+        [ColumnMap(DbTitle = "维护时间", DbField = "XLXSBJDXTHDZQD_WHSJ", CtrlName = "datWHSJ", Type = FieldType.DateTime,
             IsKey = false, IsAllowNull = true, Length = 18, DefaultValue = "")]
         public string XLXSBJDXTHDZQD_WHSJ
         {
@@ -176,7 +176,7 @@ namespace BraraRia.CableSalesQuote
 
         private string _XLXSBJDXTHDZQD_SFYXL;
         // A single-character flag defaulting to "N"; the selects also turn null into "N".
-        [ColumnMap(DbTitle = "是否预训练", DbField = "XLXSBJDXTHDZQD_SFYXL", CtrlName = "txtSFYXL", Type = FieldType.SDT_LONGSTRING,
+        [ColumnMap(DbTitle = "是否预训练", DbField = "XLXSBJDXTHDZQD_SFYXL", CtrlName = "txtSFYXL", Type = FieldType.String,
             IsKey = false, IsAllowNull = true, Length = 1, DefaultValue = "N")]
         public string XLXSBJDXTHDZQD_SFYXL
         {
@@ -187,7 +187,7 @@ namespace BraraRia.CableSalesQuote
         private string _XLXSBJDXTHDZQD_TYBZ;
         // Disable flag, "N" by default. The update writes it, but the disable date TYRQ stays
         // null.
-        [ColumnMap(DbTitle = "停用", DbField = "XLXSBJDXTHDZQD_TYBZ", CtrlName = "txtTYBZ", Type = FieldType.SDT_LONGSTRING,
+        [ColumnMap(DbTitle = "停用", DbField = "XLXSBJDXTHDZQD_TYBZ", CtrlName = "txtTYBZ", Type = FieldType.String,
             IsKey = false, IsAllowNull = true, Length = 1, DefaultValue = "N")]
         public string XLXSBJDXTHDZQD_TYBZ
         {

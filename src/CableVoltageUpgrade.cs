@@ -34,7 +34,7 @@ namespace BraraRia.CableSalesQuote
 		// to the edited value before saving, the update finds no row whenever the model was
 		// changed.
 		private string _OLDKCQXLXHID;
-		[ColumnMap(DbField="OLDKCQXLXHID",CtrlName="txtOLDKCQXLXHID",Type=FieldType.Hidden,DbTitle="扩充前线缆型号",DefaultValue="",IsAllowNull=true,IsKey=false,Length=40)]
+		[ColumnMap(DbField="OLDKCQXLXHID",CtrlName="txtOLDKCQXLXHID",Type=FieldType.String,DbTitle="扩充前线缆型号",DefaultValue="",IsAllowNull=true,IsKey=false,Length=40)]
 		public string OLDKCQXLXHID 
 		{
 			get { return _OLDKCQXLXHID; }
@@ -48,7 +48,7 @@ namespace BraraRia.CableSalesQuote
 			set { _TJYZJDKCB_KCHXLXHID = value; }
 		}
 		private string _OLDKCHXLXHID;
-		[ColumnMap(DbField="OLDKCHXLXHID",CtrlName="txtOLDKCHXLXHID",Type=FieldType.Hidden,DbTitle="扩充后线缆型号",DefaultValue="",IsAllowNull=true,IsKey=false,Length=40)]
+		[ColumnMap(DbField="OLDKCHXLXHID",CtrlName="txtOLDKCHXLXHID",Type=FieldType.String,DbTitle="扩充后线缆型号",DefaultValue="",IsAllowNull=true,IsKey=false,Length=40)]
 		public string OLDKCHXLXHID 
 		{
 			get { return _OLDKCHXLXHID; }
@@ -66,7 +66,7 @@ namespace BraraRia.CableSalesQuote
 		// This is the loaded voltage level that the update matches on. It must stay untouched
 		// while the visible field is edited.
 		private string _OLD_TJYZJDKCB_DYDJID;
-		[ColumnMap(DbField="OLD_TJYZJDKCB_DYDJID",CtrlName="txtOLD_DYDJID",DbTitle="原电压等级",Type=FieldType.Hidden,DefaultValue="",IsAllowNull=true,IsKey=false,Length=20,PrintVisible=false)]
+		[ColumnMap(DbField="OLD_TJYZJDKCB_DYDJID",CtrlName="txtOLD_DYDJID",DbTitle="原电压等级",Type=FieldType.String,DefaultValue="",IsAllowNull=true,IsKey=false,Length=20,PrintVisible=false)]
 		public string OLD_TJYZJDKCB_DYDJID 
 		{
 			get { return _OLD_TJYZJDKCB_DYDJID; }
@@ -80,21 +80,21 @@ namespace BraraRia.CableSalesQuote
 			set { _TJYZJDKCB_KCHDYDJID = value; }
 		}
 		private string _OLD_TJYZJDKCB_KCHDYDJID;
-		[ColumnMap(DbField="OLD_TJYZJDKCB_KCHDYDJID",CtrlName="txtOLD_KCHDYDJID",DbTitle="原扩充后电压等级",Type=FieldType.Hidden,DefaultValue="",IsAllowNull=true,IsKey=false,Length=20,PrintVisible=false)]
+		[ColumnMap(DbField="OLD_TJYZJDKCB_KCHDYDJID",CtrlName="txtOLD_KCHDYDJID",DbTitle="原扩充后电压等级",Type=FieldType.String,DefaultValue="",IsAllowNull=true,IsKey=false,Length=20,PrintVisible=false)]
 		public string OLD_TJYZJDKCB_KCHDYDJID 
 		{
 			get { return _OLD_TJYZJDKCB_KCHDYDJID; }
 			set { _OLD_TJYZJDKCB_KCHDYDJID = value; }
 		}
 		private string _TJYZJDKCB_XXJGID;
-		[ColumnMap(DbField="TJYZJDKCB_XXJGID",CtrlName="txtXXJGID",Type=FieldType.Text,DbTitle="芯线结构",DefaultValue="",IsAllowNull=true,IsKey=true,Length=30)]
+		[ColumnMap(DbField="TJYZJDKCB_XXJGID",CtrlName="txtXXJGID",Type=FieldType.String,DbTitle="芯线结构",DefaultValue="",IsAllowNull=true,IsKey=true,Length=30)]
 		public string TJYZJDKCB_XXJGID 
 		{
 			get { return _TJYZJDKCB_XXJGID; }
 			set { _TJYZJDKCB_XXJGID = value; }
 		}
 		private string _OLD_TJYZJDKCB_XXJGID;
-		[ColumnMap(DbField="OLD_TJYZJDKCB_XXJGID",CtrlName="txtOLD_XXJGID",Type=FieldType.Hidden,DbTitle="原芯线结构",DefaultValue="",IsAllowNull=true,IsKey=false,Length=30)]
+		[ColumnMap(DbField="OLD_TJYZJDKCB_XXJGID",CtrlName="txtOLD_XXJGID",Type=FieldType.String,DbTitle="原芯线结构",DefaultValue="",IsAllowNull=true,IsKey=false,Length=30)]
 		public string OLD_TJYZJDKCB_XXJGID 
 		{
 			get { return _OLD_TJYZJDKCB_XXJGID; }
@@ -103,7 +103,7 @@ namespace BraraRia.CableSalesQuote
 		private string _TJYZJDKCB_ZXJMXX;
 		// The decimal bound is carried as a string. A null is stored and matched as 0, so a row
 		// with no lower bound is keyed as bound 0.
-		[ColumnMap(DbField="TJYZJDKCB_ZXJMXX",CtrlName="txtZXJMXX",Type=FieldType.Decimal,DbTitle="主芯截面下限",DefaultValue="0",IsAllowNull=true,IsKey=true,Length=8)]
+		[ColumnMap(DbField="TJYZJDKCB_ZXJMXX",CtrlName="txtZXJMXX",Type=FieldType.Number,DbTitle="主芯截面下限",DefaultValue="0",IsAllowNull=true,IsKey=true,Length=8)]
 		public string TJYZJDKCB_ZXJMXX 
 		{
 			get { return _TJYZJDKCB_ZXJMXX; }
@@ -112,21 +112,21 @@ namespace BraraRia.CableSalesQuote
 		private string _OLD_TJYZJDKCB_ZXJMXX;
 		// This is the loaded lower bound used by the update's WHERE clause. It gets no length
 		// because it is hidden and never entered.
-		[ColumnMap(DbField="OLD_TJYZJDKCB_ZXJMXX",CtrlName="txtOLD_ZXJMXX",DbTitle="原主芯截面下限",Type=FieldType.Hidden,DefaultValue="0",IsAllowNull=true,IsKey=false,Length=0)]
+		[ColumnMap(DbField="OLD_TJYZJDKCB_ZXJMXX",CtrlName="txtOLD_ZXJMXX",DbTitle="原主芯截面下限",Type=FieldType.String,DefaultValue="0",IsAllowNull=true,IsKey=false,Length=0)]
 		public string OLD_TJYZJDKCB_ZXJMXX 
 		{
 			get { return _OLD_TJYZJDKCB_ZXJMXX; }
 			set { _OLD_TJYZJDKCB_ZXJMXX = value; }
 		}
 		private string _TJYZJDKCB_ZXJMSX;
-		[ColumnMap(DbField="TJYZJDKCB_ZXJMSX",CtrlName="txtZXJMSX",Type=FieldType.Decimal,DbTitle="主芯截面上限",DefaultValue="0",IsAllowNull=true,IsKey=true,Length=8)]
+		[ColumnMap(DbField="TJYZJDKCB_ZXJMSX",CtrlName="txtZXJMSX",Type=FieldType.Number,DbTitle="主芯截面上限",DefaultValue="0",IsAllowNull=true,IsKey=true,Length=8)]
 		public string TJYZJDKCB_ZXJMSX 
 		{
 			get { return _TJYZJDKCB_ZXJMSX; }
 			set { _TJYZJDKCB_ZXJMSX = value; }
 		}
 		private string _OLD_TJYZJDKCB_ZXJMSX;
-		[ColumnMap(DbField="OLD_TJYZJDKCB_ZXJMSX",CtrlName="txtOLD_ZXJMSX",DbTitle="原主芯截面上限",Type=FieldType.Hidden,DefaultValue="0",IsAllowNull=true,IsKey=false,Length=0)]
+		[ColumnMap(DbField="OLD_TJYZJDKCB_ZXJMSX",CtrlName="txtOLD_ZXJMSX",DbTitle="原主芯截面上限",Type=FieldType.String,DefaultValue="0",IsAllowNull=true,IsKey=false,Length=0)]
 		public string OLD_TJYZJDKCB_ZXJMSX 
 		{
 			get { return _OLD_TJYZJDKCB_ZXJMSX; }
@@ -135,7 +135,7 @@ namespace BraraRia.CableSalesQuote
 		private string _TJYZJDKCB_YZID;
 		// There is no OLD copy of the factor id. The update matches on the value it is about to
 		// write, so this must equal the stored id for the update to reach the row.
-		[ColumnMap(DbField="TJYZJDKCB_YZID",CtrlName="txtYZID",Type=FieldType.Hidden,DbTitle="因子ID",DefaultValue="",IsAllowNull=true,IsKey=true,Length=10)]
+		[ColumnMap(DbField="TJYZJDKCB_YZID",CtrlName="txtYZID",Type=FieldType.String,DbTitle="因子ID",DefaultValue="",IsAllowNull=true,IsKey=true,Length=10)]
 		public string TJYZJDKCB_YZID 
 		{
 			get { return _TJYZJDKCB_YZID; }
@@ -144,21 +144,21 @@ namespace BraraRia.CableSalesQuote
 		private string _TJYZJDKCB_JDZ;
 		// The insert passes this without isnull, so a null stays null in the table instead of
 		// becoming 0.
-		[ColumnMap(DbField="TJYZJDKCB_JDZ",CtrlName="txtJDZ",Type=FieldType.Decimal,DbTitle="综合加点",DefaultValue="0",IsAllowNull=true,IsKey=false,Length=8)]
+		[ColumnMap(DbField="TJYZJDKCB_JDZ",CtrlName="txtJDZ",Type=FieldType.Number,DbTitle="综合加点",DefaultValue="0",IsAllowNull=true,IsKey=false,Length=8)]
 		public string TJYZJDKCB_JDZ 
 		{
 			get { return _TJYZJDKCB_JDZ; }
 			set { _TJYZJDKCB_JDZ = value; }
 		}
 		private string _TJYZJDKCB_WHR;
-		[ColumnMap(DbField="TJYZJDKCB_WHR",CtrlName="txtWHR",Type=FieldType.Text,DbTitle="维护人",DefaultValue="",IsAllowNull=true,IsKey=false,Length=30)]
+		[ColumnMap(DbField="TJYZJDKCB_WHR",CtrlName="txtWHR",Type=FieldType.String,DbTitle="维护人",DefaultValue="",IsAllowNull=true,IsKey=false,Length=30)]
 		public string TJYZJDKCB_WHR 
 		{
 			get { return _TJYZJDKCB_WHR; }
 			set { _TJYZJDKCB_WHR = value; }
 		}
 		private string _TJYZJDKCB_WHRID;
-		[ColumnMap(DbField="TJYZJDKCB_WHRID",CtrlName="txtWHRID",Type=FieldType.Hidden,DbTitle="维护人ID",DefaultValue="",IsAllowNull=true,IsKey=false,Length=10)]
+		[ColumnMap(DbField="TJYZJDKCB_WHRID",CtrlName="txtWHRID",Type=FieldType.String,DbTitle="维护人ID",DefaultValue="",IsAllowNull=true,IsKey=false,Length=10)]
 		public string TJYZJDKCB_WHRID 
 		{
 			get { return _TJYZJDKCB_WHRID; }

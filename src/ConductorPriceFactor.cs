@@ -73,7 +73,7 @@ DeleteSql = @" delete from XLXSBJDYZZI  where XLXSBJDYZZI_JGBID =:XLXSBJDYZZI_JG
         
         private string _MaintainedAt;
         
-        [ColumnMap(DbField="XLXSBJDYZZI_JGBID",CtrlName="txtJGBID",DbTitle="调价表编号", Type=FieldType.TEXT,
+        [ColumnMap(DbField="XLXSBJDYZZI_JGBID",CtrlName="txtJGBID",DbTitle="调价表编号", Type=FieldType.String,
                     DefaultValue="", IsAllowNull=false,IsKey=true,Length=8)]
         public string AdjustmentTableId
         {
@@ -87,7 +87,7 @@ DeleteSql = @" delete from XLXSBJDYZZI  where XLXSBJDYZZI_JGBID =:XLXSBJDYZZI_JG
             }
         }
         
-        [ColumnMap(DbField="XLXSBJDYZZI_GYFLBM",CtrlName="cbxGYFLBM",DbTitle="工艺分类编码", Type=FieldType.SELECT,
+        [ColumnMap(DbField="XLXSBJDYZZI_GYFLBM",CtrlName="cbxGYFLBM",DbTitle="工艺分类编码", Type=FieldType.String,
             DefaultValue="", IsAllowNull=true,IsKey=true,Length=20)]
         public string ProcessCategoryCode
         {
@@ -101,7 +101,7 @@ DeleteSql = @" delete from XLXSBJDYZZI  where XLXSBJDYZZI_JGBID =:XLXSBJDYZZI_JG
             }
         }
         
-        [ColumnMap(DbField="OLD_XLXSBJDYZZI_GYFLBM",CtrlName="txtOLD_GYFLBM",DbTitle="原工艺分类编码", Type=FieldType.TEXT,
+        [ColumnMap(DbField="OLD_XLXSBJDYZZI_GYFLBM",CtrlName="txtOLD_GYFLBM",DbTitle="原工艺分类编码", Type=FieldType.String,
             DefaultValue="", IsAllowNull=true,IsKey=false,Length=20, PrintVisible = false)]
         public string OldProcessCategoryCode
         {
@@ -115,7 +115,7 @@ DeleteSql = @" delete from XLXSBJDYZZI  where XLXSBJDYZZI_JGBID =:XLXSBJDYZZI_JG
             }
         }
         
-        [ColumnMap(DbField="XLXSBJDYZZI_DYDJID",CtrlName="cbxDYDJID",DbTitle="电压等级", Type=FieldType.SELECT,
+        [ColumnMap(DbField="XLXSBJDYZZI_DYDJID",CtrlName="cbxDYDJID",DbTitle="电压等级", Type=FieldType.String,
             DefaultValue="", IsAllowNull=true,IsKey=true,Length=20)]
         public string VoltageLevelId
         {
@@ -129,7 +129,7 @@ DeleteSql = @" delete from XLXSBJDYZZI  where XLXSBJDYZZI_JGBID =:XLXSBJDYZZI_JG
             }
         }
         
-        [ColumnMap(DbField="OLD_XLXSBJDYZZI_DYDJID",CtrlName="txtOLD_DYDJID",DbTitle="原电压等级ID", Type=FieldType.TEXT,
+        [ColumnMap(DbField="OLD_XLXSBJDYZZI_DYDJID",CtrlName="txtOLD_DYDJID",DbTitle="原电压等级ID", Type=FieldType.String,
             DefaultValue="", IsAllowNull=true,IsKey=false,Length=20, PrintVisible = false)]
         public string OldVoltageLevelId
         {
@@ -143,7 +143,7 @@ DeleteSql = @" delete from XLXSBJDYZZI  where XLXSBJDYZZI_JGBID =:XLXSBJDYZZI_JG
             }
         }
         
-        [ColumnMap(DbField="XLXSBJDYZZI_DTLX",CtrlName="cbxDTLX",DbTitle="导体类型", Type=FieldType.SELECT,
+        [ColumnMap(DbField="XLXSBJDYZZI_DTLX",CtrlName="cbxDTLX",DbTitle="导体类型", Type=FieldType.String,
             DefaultValue="", IsAllowNull=true,IsKey=true,Length=10)]
         public string ConductorType
         {
@@ -157,7 +157,7 @@ DeleteSql = @" delete from XLXSBJDYZZI  where XLXSBJDYZZI_JGBID =:XLXSBJDYZZI_JG
             }
         }
         
-        [ColumnMap(DbField="OLD_XLXSBJDYZZI_DTLX",CtrlName="txtOLD_DTLX",DbTitle="原导体类型", Type=FieldType.TEXT,
+        [ColumnMap(DbField="OLD_XLXSBJDYZZI_DTLX",CtrlName="txtOLD_DTLX",DbTitle="原导体类型", Type=FieldType.String,
             DefaultValue="", IsAllowNull=true,IsKey=false,Length=10, PrintVisible = false)]
         public string OldConductorType
         {
@@ -171,7 +171,7 @@ DeleteSql = @" delete from XLXSBJDYZZI  where XLXSBJDYZZI_JGBID =:XLXSBJDYZZI_JG
             }
         }
         
-        [ColumnMap(DbField="XLXSBJDYZZI_ZXJMSX",CtrlName="txtZXJMSX",DbTitle="主芯截面上限", Type=FieldType.DECIMAL,
+        [ColumnMap(DbField="XLXSBJDYZZI_ZXJMSX",CtrlName="txtZXJMSX",DbTitle="主芯截面上限", Type=FieldType.Number,
                     DefaultValue="0", IsAllowNull=false,IsKey=true,Length=0)]
         public string CoreSectionUpperLimit
         {
@@ -185,7 +185,7 @@ DeleteSql = @" delete from XLXSBJDYZZI  where XLXSBJDYZZI_JGBID =:XLXSBJDYZZI_JG
             }
         }
         
-        [ColumnMap(DbField="OLD_XLXSBJDYZZI_ZXJMSX",CtrlName="txtOLD_ZXJMSX",DbTitle="原主芯截面上限", Type=FieldType.TEXT,
+        [ColumnMap(DbField="OLD_XLXSBJDYZZI_ZXJMSX",CtrlName="txtOLD_ZXJMSX",DbTitle="原主芯截面上限", Type=FieldType.String,
                     DefaultValue="0", IsAllowNull=true,IsKey=false,Length=0)]
         public string OldCoreSectionUpperLimit
         {
@@ -199,7 +199,7 @@ DeleteSql = @" delete from XLXSBJDYZZI  where XLXSBJDYZZI_JGBID =:XLXSBJDYZZI_JG
             }
         }
         
-        [ColumnMap(DbField="XLXSBJDYZZI_ZXJMXX",CtrlName="txtZXJMXX",DbTitle="主芯截面下限", Type=FieldType.DECIMAL,
+        [ColumnMap(DbField="XLXSBJDYZZI_ZXJMXX",CtrlName="txtZXJMXX",DbTitle="主芯截面下限", Type=FieldType.Number,
                     DefaultValue="0", IsAllowNull=false,IsKey=true,Length=0)]
         public string CoreSectionLowerLimit
         {
@@ -213,7 +213,7 @@ DeleteSql = @" delete from XLXSBJDYZZI  where XLXSBJDYZZI_JGBID =:XLXSBJDYZZI_JG
             }
         }
         
-        [ColumnMap(DbField="OLD_XLXSBJDYZZI_ZXJMXX",CtrlName="txtOLD_ZXJMXX",DbTitle="原主芯截面下限", Type=FieldType.TEXT,
+        [ColumnMap(DbField="OLD_XLXSBJDYZZI_ZXJMXX",CtrlName="txtOLD_ZXJMXX",DbTitle="原主芯截面下限", Type=FieldType.String,
                     DefaultValue="0", IsAllowNull=true,IsKey=false,Length=0)]
         public string OldCoreSectionLowerLimit
         {
@@ -227,7 +227,7 @@ DeleteSql = @" delete from XLXSBJDYZZI  where XLXSBJDYZZI_JGBID =:XLXSBJDYZZI_JG
             }
         }
         
-        [ColumnMap(DbField="XLXSBJDYZZI_XHBHZF1",CtrlName="txtXHBHZF1",DbTitle="型号包含", Type=FieldType.VARCHAR,
+        [ColumnMap(DbField="XLXSBJDYZZI_XHBHZF1",CtrlName="txtXHBHZF1",DbTitle="型号包含", Type=FieldType.String,
             DefaultValue="", IsAllowNull=true,IsKey=true,Length=250)]
         public string ModelIncludeFilter1
         {
@@ -241,7 +241,7 @@ DeleteSql = @" delete from XLXSBJDYZZI  where XLXSBJDYZZI_JGBID =:XLXSBJDYZZI_JG
             }
         }
         
-        [ColumnMap(DbField="OLD_XLXSBJDYZZI_XHBHZF1",CtrlName="txtOLD_XHBHZF1",DbTitle="原型号包含", Type=FieldType.TEXT,
+        [ColumnMap(DbField="OLD_XLXSBJDYZZI_XHBHZF1",CtrlName="txtOLD_XHBHZF1",DbTitle="原型号包含", Type=FieldType.String,
             DefaultValue="", IsAllowNull=true,IsKey=false,Length=250)]
         public string OldModelIncludeFilter1
         {
@@ -255,7 +255,7 @@ DeleteSql = @" delete from XLXSBJDYZZI  where XLXSBJDYZZI_JGBID =:XLXSBJDYZZI_JG
             }
         }
         
-        [ColumnMap(DbField="XLXSBJDYZZI_XHBHZF2",CtrlName="txtXHBHZF2",DbTitle="型号包含", Type=FieldType.VARCHAR,
+        [ColumnMap(DbField="XLXSBJDYZZI_XHBHZF2",CtrlName="txtXHBHZF2",DbTitle="型号包含", Type=FieldType.String,
             DefaultValue="", IsAllowNull=true,IsKey=true,Length=250)]
         public string ModelIncludeFilter2
         {
@@ -269,7 +269,7 @@ DeleteSql = @" delete from XLXSBJDYZZI  where XLXSBJDYZZI_JGBID =:XLXSBJDYZZI_JG
             }
         }
         
-        [ColumnMap(DbField="OLD_XLXSBJDYZZI_XHBHZF2",CtrlName="txtOLD_XHBHZF2",DbTitle="原型号包含", Type=FieldType.TEXT,
+        [ColumnMap(DbField="OLD_XLXSBJDYZZI_XHBHZF2",CtrlName="txtOLD_XHBHZF2",DbTitle="原型号包含", Type=FieldType.String,
             DefaultValue="", IsAllowNull=true,IsKey=false,Length=250)]
         public string OldModelIncludeFilter2
         {
@@ -283,7 +283,7 @@ DeleteSql = @" delete from XLXSBJDYZZI  where XLXSBJDYZZI_JGBID =:XLXSBJDYZZI_JG
             }
         }
         
-        [ColumnMap(DbField="XLXSBJDYZZI_XHBBHZF",CtrlName="txtXHBBHZF",DbTitle="型号不包含", Type=FieldType.VARCHAR,
+        [ColumnMap(DbField="XLXSBJDYZZI_XHBBHZF",CtrlName="txtXHBBHZF",DbTitle="型号不包含", Type=FieldType.String,
             DefaultValue="", IsAllowNull=true,IsKey=true,Length=250)]
         public string ModelExcludeFilter
         {
@@ -297,7 +297,7 @@ DeleteSql = @" delete from XLXSBJDYZZI  where XLXSBJDYZZI_JGBID =:XLXSBJDYZZI_JG
             }
         }
         
-        [ColumnMap(DbField="OLD_XLXSBJDYZZI_XHBBHZF",CtrlName="txtOLD_XHBBHZF",DbTitle="原型号不包含", Type=FieldType.TEXT,
+        [ColumnMap(DbField="OLD_XLXSBJDYZZI_XHBBHZF",CtrlName="txtOLD_XHBBHZF",DbTitle="原型号不包含", Type=FieldType.String,
             DefaultValue="", IsAllowNull=true,IsKey=false,Length=250)]
         public string OldModelExcludeFilter
         {
@@ -311,7 +311,7 @@ DeleteSql = @" delete from XLXSBJDYZZI  where XLXSBJDYZZI_JGBID =:XLXSBJDYZZI_JG
             }
         }
         
-        [ColumnMap(DbField="XLXSBJDYZZI_YZID",CtrlName="cbxYZID",DbTitle="调价因子编码", Type=FieldType.SELECT,
+        [ColumnMap(DbField="XLXSBJDYZZI_YZID",CtrlName="cbxYZID",DbTitle="调价因子编码", Type=FieldType.String,
             DefaultValue="", IsAllowNull=true,IsKey=false,Length=10)]
         public string AdjustmentFactorId
         {
@@ -325,7 +325,7 @@ DeleteSql = @" delete from XLXSBJDYZZI  where XLXSBJDYZZI_JGBID =:XLXSBJDYZZI_JG
             }
         }
         
-        [ColumnMap(DbField="OLD_XLXSBJDYZZI_YZID",CtrlName="txtOLD_YZID",DbTitle="原调价因子编码", Type=FieldType.TEXT,
+        [ColumnMap(DbField="OLD_XLXSBJDYZZI_YZID",CtrlName="txtOLD_YZID",DbTitle="原调价因子编码", Type=FieldType.String,
             DefaultValue="", IsAllowNull=true,IsKey=false,Length=10)]
         public string OldAdjustmentFactorId
         {
@@ -339,7 +339,7 @@ DeleteSql = @" delete from XLXSBJDYZZI  where XLXSBJDYZZI_JGBID =:XLXSBJDYZZI_JG
             }
         }
         
-        [ColumnMap(DbField="XLXSTZYZ_JJFS",CtrlName="cbxJJFS",DbTitle="调价方式", Type=FieldType.SELECT,
+        [ColumnMap(DbField="XLXSTZYZ_JJFS",CtrlName="cbxJJFS",DbTitle="调价方式", Type=FieldType.String,
             DefaultValue="", IsAllowNull=true,IsKey=false,Length=2)]
         public string PricingMethod
         {
@@ -353,7 +353,7 @@ DeleteSql = @" delete from XLXSBJDYZZI  where XLXSBJDYZZI_JGBID =:XLXSBJDYZZI_JG
             }
         }
         
-        [ColumnMap(DbField="XLXSBJDYZZI_YZZ",CtrlName="txtYZZ",DbTitle="因子值", Type=FieldType.DECIMAL,
+        [ColumnMap(DbField="XLXSBJDYZZI_YZZ",CtrlName="txtYZZ",DbTitle="因子值", Type=FieldType.Number,
                     DefaultValue="0", IsAllowNull=true,IsKey=false,Length=0)]
         public string FactorValue
         {
@@ -367,7 +367,7 @@ DeleteSql = @" delete from XLXSBJDYZZI  where XLXSBJDYZZI_JGBID =:XLXSBJDYZZI_JG
             }
         }
         
-        [ColumnMap(DbField="XLXSBJDYZZI_WHR",CtrlName="txtWHR",DbTitle="维护人", Type=FieldType.VARCHAR,
+        [ColumnMap(DbField="XLXSBJDYZZI_WHR",CtrlName="txtWHR",DbTitle="维护人", Type=FieldType.String,
             DefaultValue="", IsAllowNull=true,IsKey=false,Length=30)]
         public string MaintainedBy
         {
@@ -381,7 +381,7 @@ DeleteSql = @" delete from XLXSBJDYZZI  where XLXSBJDYZZI_JGBID =:XLXSBJDYZZI_JG
             }
         }
         
-        [ColumnMap(DbField="XLXSBJDYZZI_WHRID",CtrlName="txtWHRID",DbTitle="维护人工号", Type=FieldType.TEXT,
+        [ColumnMap(DbField="XLXSBJDYZZI_WHRID",CtrlName="txtWHRID",DbTitle="维护人工号", Type=FieldType.String,
             DefaultValue="", IsAllowNull=true,IsKey=false,Length=10)]
         public string MaintainerNumber
         {
@@ -395,7 +395,7 @@ DeleteSql = @" delete from XLXSBJDYZZI  where XLXSBJDYZZI_JGBID =:XLXSBJDYZZI_JG
             }
         }
         
-        [ColumnMap(DbField="XLXSBJDYZZI_WHSJ",CtrlName="datWHSJ",DbTitle="维护时间", Type=FieldType.DATETIME,
+        [ColumnMap(DbField="XLXSBJDYZZI_WHSJ",CtrlName="datWHSJ",DbTitle="维护时间", Type=FieldType.DateTime,
             DefaultValue="", IsAllowNull=true,IsKey=false,Length=10)]
         public string MaintainedAt
         {

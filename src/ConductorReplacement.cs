@@ -23,7 +23,7 @@ namespace BraraRia.CableSalesQuote
         // This is part of the key with type. It is a string of up to 8 characters, so the list's
         // order by this column sorts as text unless the column type says otherwise, e.g. "10"
         // before "9".
-        [ColumnMapAttribute(DbField = "XLXSBJDXTHDZQD_XH", CtrlName = "txtXH", Type = FieldType.ssString, DbTitle = "序号", DefaultValue = "0", IsAllowNull = false, IsKey = true, Length = 8)]
+        [ColumnMapAttribute(DbField = "XLXSBJDXTHDZQD_XH", CtrlName = "txtXH", Type = FieldType.String, DbTitle = "序号", DefaultValue = "0", IsAllowNull = false, IsKey = true, Length = 8)]
         public string XLXSBJDXTHDZQD_XH
         {
             get { return _XLXSBJDXTHDZQD_XH; }
@@ -33,7 +33,7 @@ namespace BraraRia.CableSalesQuote
         private string _XLXSBJDXTHDZQD_THLX;
         // This is part of the key. The default XHZZTH must equal the list filter, or a saved row
         // will never show in the list.
-        [ColumnMapAttribute(DbField = "XLXSBJDXTHDZQD_THLX", CtrlName = "txtTHLX", Type = FieldType.ssString, DbTitle = "替换类型", DefaultValue = "XHZZTH", IsAllowNull = false, IsKey = true, Length = 20)]
+        [ColumnMapAttribute(DbField = "XLXSBJDXTHDZQD_THLX", CtrlName = "txtTHLX", Type = FieldType.String, DbTitle = "替换类型", DefaultValue = "XHZZTH", IsAllowNull = false, IsKey = true, Length = 20)]
         public string XLXSBJDXTHDZQD_THLX
         {
             get { return _XLXSBJDXTHDZQD_THLX; }
@@ -42,7 +42,7 @@ namespace BraraRia.CableSalesQuote
 
         private string _XLXSBJDXTHDZQD_THQGGZF;
         // This holds the model text before replacement, up to 500 characters. Null is allowed.
-        [ColumnMapAttribute(DbField = "XLXSBJDXTHDZQD_THQGGZF", CtrlName = "txtTHQGGZF", Type = FieldType.sqlstring, DbTitle = "替换前型号", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 500)]
+        [ColumnMapAttribute(DbField = "XLXSBJDXTHDZQD_THQGGZF", CtrlName = "txtTHQGGZF", Type = FieldType.String, DbTitle = "替换前型号", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 500)]
         public string XLXSBJDXTHDZQD_THQGGZF
         {
             get { return _XLXSBJDXTHDZQD_THQGGZF; }
@@ -51,7 +51,7 @@ namespace BraraRia.CableSalesQuote
 
         private string _XLXSBJDXTHDZQD_THHGGZF;
         // This holds the model text after replacement, up to 500 characters. Null is allowed.
-        [ColumnMapAttribute(DbField = "XLXSBJDXTHDZQD_THHGGZF", CtrlName = "txtTHHGGZF", Type = FieldType.sqlstring, DbTitle = "替换后型号", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 500)]
+        [ColumnMapAttribute(DbField = "XLXSBJDXTHDZQD_THHGGZF", CtrlName = "txtTHHGGZF", Type = FieldType.String, DbTitle = "替换后型号", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 500)]
         public string XLXSBJDXTHDZQD_THHGGZF
         {
             get { return _XLXSBJDXTHDZQD_THHGGZF; }
@@ -59,7 +59,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _XLXSBJDXTHDZQD_WHR;
-        [ColumnMapAttribute(DbField = "XLXSBJDXTHDZQD_WHR", CtrlName = "txtWHR", Type = FieldType.sqlstring, DbTitle = "维护人", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
+        [ColumnMapAttribute(DbField = "XLXSBJDXTHDZQD_WHR", CtrlName = "txtWHR", Type = FieldType.String, DbTitle = "维护人", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
         public string XLXSBJDXTHDZQD_WHR
         {
             get { return _XLXSBJDXTHDZQD_WHR; }
@@ -67,7 +67,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _XLXSBJDXTHDZQD_WHRID;
-        [ColumnMapAttribute(DbField = "XLXSBJDXTHDZQD_WHRID", CtrlName = "txtWHRID", Type = FieldType.ssString, DbTitle = "维护人工号", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+        [ColumnMapAttribute(DbField = "XLXSBJDXTHDZQD_WHRID", CtrlName = "txtWHRID", Type = FieldType.String, DbTitle = "维护人工号", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public string XLXSBJDXTHDZQD_WHRID
         {
             get { return _XLXSBJDXTHDZQD_WHRID; }
@@ -76,8 +76,8 @@ namespace BraraRia.CableSalesQuote
 
         private string _XLXSBJDXTHDZQD_WHSJ;
         // The time is kept as a string of up to 18 characters, even though the field type is
-        // dstime.
-        [ColumnMapAttribute(DbField = "XLXSBJDXTHDZQD_WHSJ", CtrlName = "datWHSJ", Type = FieldType.dstime, DbTitle = "维护时间", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 18)]
+        // DateTime.
+        [ColumnMapAttribute(DbField = "XLXSBJDXTHDZQD_WHSJ", CtrlName = "datWHSJ", Type = FieldType.DateTime, DbTitle = "维护时间", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 18)]
         public string XLXSBJDXTHDZQD_WHSJ
         {
             get { return _XLXSBJDXTHDZQD_WHSJ; }

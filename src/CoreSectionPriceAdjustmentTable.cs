@@ -116,7 +116,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 设置或获取 维护人。
         /// </summary>
-        [ColumnMap(DbField = "XLXSJGBYZZB_WHR", CtrlName = "txtWHR", DbTitle = "维护人", Type = FieldType.Varchar, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
+        [ColumnMap(DbField = "XLXSJGBYZZB_WHR", CtrlName = "txtWHR", DbTitle = "维护人", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
         public string Maintainer
         {
             get { return this._Maintainer; }

@@ -30,7 +30,7 @@ namespace BraraRia.CableSalesQuote
         private string _XLXSJGBDXKCB_WHRID;
         private string _XLXSJGBDXKCB_WHSJ;
 
-        [ColumnMap(DbField = "XLXSJGBDXKCB_XLXHID", CtrlName = "cbxXLXHID", Type = FieldType.Enum, DbTitle = "线缆型号", DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 40)]
+        [ColumnMap(DbField = "XLXSJGBDXKCB_XLXHID", CtrlName = "cbxXLXHID", Type = FieldType.String, DbTitle = "线缆型号", DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 40)]
         public string XLXSJGBDXKCB_XLXHID
         {
             get { return _XLXSJGBDXKCB_XLXHID; }
@@ -45,7 +45,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         // A key that allows null, while the model key does not.
-        [ColumnMap(DbField = "XLXSJGBDXKCB_XXJGID", CtrlName = "txtXXJGID", Type = FieldType.Text, DbTitle = "芯线结构", DefaultValue = "", IsAllowNull = true, IsKey = true, Length = 30)]
+        [ColumnMap(DbField = "XLXSJGBDXKCB_XXJGID", CtrlName = "txtXXJGID", Type = FieldType.String, DbTitle = "芯线结构", DefaultValue = "", IsAllowNull = true, IsKey = true, Length = 30)]
         public string XLXSJGBDXKCB_XXJGID
         {
             get { return _XLXSJGBDXKCB_XXJGID; }
@@ -61,14 +61,14 @@ namespace BraraRia.CableSalesQuote
 
         // The expanded conductor structure that a matching model and structure pair maps to; it is
         // not part of the key.
-        [ColumnMap(DbField = "XLXSJGBDXKCB_KCHXXJGID", CtrlName = "txtKCHXXJGID", Type = FieldType.Text, DbTitle = "扩充后芯线结构", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
+        [ColumnMap(DbField = "XLXSJGBDXKCB_KCHXXJGID", CtrlName = "txtKCHXXJGID", Type = FieldType.String, DbTitle = "扩充后芯线结构", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
         public string XLXSJGBDXKCB_KCHXXJGID
         {
             get { return _XLXSJGBDXKCB_KCHXXJGID; }
             set { _XLXSJGBDXKCB_KCHXXJGID = value; }
         }
 
-        [ColumnMap(DbField = "XLXSJGBDXKCB_WHR", CtrlName = "txtWHR", Type = FieldType.Text, DbTitle = "维护人", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
+        [ColumnMap(DbField = "XLXSJGBDXKCB_WHR", CtrlName = "txtWHR", Type = FieldType.String, DbTitle = "维护人", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
         public string XLXSJGBDXKCB_WHR
         {
             get { return _XLXSJGBDXKCB_WHR; }

@@ -41,7 +41,7 @@ namespace BraraRia.CableSalesQuote
 		}
 		private string _ConductorMaterial;
 		[ColumnMap(DbField = "XLXSBJDYZZG_DTCLID", CtrlName = "cbxDTCLID", DbTitle = "导体材料", 
-			Type = FieldType.AutoText, DefaultValue = "", IsAllowNull = true, IsKey = true, Length = 10   )]
+			Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = true, Length = 10   )]
 		public string ConductorMaterial 
 		{
 			set
@@ -74,7 +74,7 @@ namespace BraraRia.CableSalesQuote
 		// matched as a single space.
 		private string _VoltageLevel;
 		[ColumnMap(DbField = "XLXSBJDYZZG_DYDJID", CtrlName = "cbxDYDJID", DbTitle = "电压等级", 
-			Type = FieldType.AutoText, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 20   )]
+			Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 20   )]
 		public string VoltageLevel 
 		{
 			set
@@ -107,7 +107,7 @@ namespace BraraRia.CableSalesQuote
 		// space, and it is matched as given, with no null substitution.
 		private string _CoreStructure;
 		[ColumnMap(DbField = "XLXSBJDYZZG_XXJGID", CtrlName = "txtXXJGID", DbTitle = "芯线结构", 
-			Type = FieldType.NString, DefaultValue = " ", IsAllowNull = true, IsKey = false, Length = 20   )]
+			Type = FieldType.String, DefaultValue = " ", IsAllowNull = true, IsKey = false, Length = 20   )]
 		public string CoreStructure 
 		{
 			set
@@ -138,7 +138,7 @@ namespace BraraRia.CableSalesQuote
 		// delete it.
 		private string _MainCoreAreaUpper;
 		[ColumnMap(DbField = "XLXSBJDYZZG_ZXJMSX", CtrlName = "txtZXJMSX", DbTitle = "主芯截面上限", 
-			Type = FieldType.Decimal, DefaultValue = "0", IsAllowNull = false, IsKey = true, Length = 0   )]
+			Type = FieldType.Number, DefaultValue = "0", IsAllowNull = false, IsKey = true, Length = 0   )]
 		public string MainCoreAreaUpper 
 		{
 			set
@@ -168,7 +168,7 @@ namespace BraraRia.CableSalesQuote
 		}
 		private string _MainCoreAreaLower;
 		[ColumnMap(DbField = "XLXSBJDYZZG_ZXJMXX", CtrlName = "txtZXJMXX", DbTitle = "主芯截面下限", 
-			Type = FieldType.Decimal, DefaultValue = "0", IsAllowNull = false, IsKey = true, Length = 0   )]
+			Type = FieldType.Number, DefaultValue = "0", IsAllowNull = false, IsKey = true, Length = 0   )]
 		public string MainCoreAreaLower 
 		{
 			set
@@ -198,7 +198,7 @@ namespace BraraRia.CableSalesQuote
 		// in a quantity range are distinct entries.
 		private string _QuoteQuantityUpper;
 		[ColumnMap(DbField = "XLXSBJDYZZG_BJSLSX", CtrlName = "txtBJSLSX", DbTitle = "报价数量上限", 
-			Type = FieldType.Decimal, DefaultValue = "0", IsAllowNull = false, IsKey = true, Length = 0   )]
+			Type = FieldType.Number, DefaultValue = "0", IsAllowNull = false, IsKey = true, Length = 0   )]
 		public string QuoteQuantityUpper 
 		{
 			set
@@ -226,7 +226,7 @@ namespace BraraRia.CableSalesQuote
 		}
 		private string _QuoteQuantityLower;
 		[ColumnMap(DbField = "XLXSBJDYZZG_BJSLXX", CtrlName = "txtBJSLXX", DbTitle = "报价数量下限", 
-			Type = FieldType.Decimal, DefaultValue = "0", IsAllowNull = false, IsKey = true, Length = 0   )]
+			Type = FieldType.Number, DefaultValue = "0", IsAllowNull = false, IsKey = true, Length = 0   )]
 		public string QuoteQuantityLower 
 		{
 			set
@@ -257,7 +257,7 @@ namespace BraraRia.CableSalesQuote
 		// its factor.
 		private string _AdjustFactorCode;
 		[ColumnMap(DbField = "XLXSBJDYZZG_YZID", CtrlName = "cbxYZID", DbTitle = "调价因子编码", 
-			Type = FieldType.AutoText, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10   )]
+			Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10   )]
 		public string AdjustFactorCode 
 		{
 			set
@@ -287,7 +287,7 @@ namespace BraraRia.CableSalesQuote
 		// updated nor deleted with this table. If no joined row exists, it loads as null.
 		private string _AdjustMethod;
 		[ColumnMap(DbField = "XLXSTZYZ_JJFS", CtrlName = "cbxJJFS", DbTitle = "调价方式", 
-			Type = FieldType.AutoText, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 2   )]
+			Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 2   )]
 		public string AdjustMethod 
 		{
 			set
@@ -302,7 +302,7 @@ namespace BraraRia.CableSalesQuote
 		// Update writes null as 0, so a cleared factor value is saved as 0, not null.
 		private string _FactorValue;
 		[ColumnMap(DbField = "XLXSBJDYZZG_YZZ", CtrlName = "txtYZZ", 
-			Type = FieldType.Decimal, DbTitle = "因子值", DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0   )]
+			Type = FieldType.Number, DbTitle = "因子值", DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0   )]
 		public string FactorValue 
 		{
 			set
@@ -316,7 +316,7 @@ namespace BraraRia.CableSalesQuote
 		}
 		private string _Maintainer;
 		[ColumnMap(DbField = "XLXSBJDYZZG_WHR", CtrlName = "txtWHR", DbTitle = "维护人", 
-			Type = FieldType.NString, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30   )]
+			Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30   )]
 		public string Maintainer 
 		{
 			set

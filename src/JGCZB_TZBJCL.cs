@@ -97,7 +97,7 @@ namespace BraraRia.CableSalesQuote
     public class CLYLZDSQ_MAIL : EntityManager
     {
         private string _AFID;
-        [ColumnMap(DbField = "AFID", CtrlName = "txtAFID", Type = FieldType.TV_HIDDEN, DbTitle = "邮件ID", DefaultValue = "", IsAllowNull = true, Length = 10, IsKey = true)]
+        [ColumnMap(DbField = "AFID", CtrlName = "txtAFID", Type = FieldType.String, DbTitle = "邮件ID", DefaultValue = "", IsAllowNull = true, Length = 10, IsKey = true)]
         public string AFID
         {
             get { return _AFID; }

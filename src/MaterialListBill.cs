@@ -59,49 +59,49 @@ namespace BraraRia.CableSalesQuote
         }
 
         //和数据表里面的字段对应
-        [DataMemberAttribute(DbField = "XLXSCLQD_XLXHID", DbTitle = "型号", IsKey = true, DbType = DbColumnType.VarChar, Len = 40, IsNullable = false, DefValue = "", CtlType = FieldType.Edit, CtlName = "txtXLXSCLQD_XLXHID")]
+        [DataMemberAttribute(DbField = "XLXSCLQD_XLXHID", DbTitle = "型号", IsKey = true, DbType = DbColumnType.VarChar, Len = 40, IsNullable = false, DefValue = "", CtlType = FieldType.String, CtlName = "txtXLXSCLQD_XLXHID")]
         public string ModelKey
         {
             set { this.SetField("XLXSCLQD_XLXHID", value); }
             get { return this.GetField("XLXSCLQD_XLXHID").ToString().Trim(); }
         }
 
-        [DataMemberAttribute(DbField = "XLXSCLQD_XLGGID", DbTitle = "规格", IsKey = true, DbType = DbColumnType.VarChar, Len = 60, IsNullable = false, DefValue = "", CtlType = FieldType.Edit, CtlName = "txtXLXSCLQD_XLGGID")]
+        [DataMemberAttribute(DbField = "XLXSCLQD_XLGGID", DbTitle = "规格", IsKey = true, DbType = DbColumnType.VarChar, Len = 60, IsNullable = false, DefValue = "", CtlType = FieldType.String, CtlName = "txtXLXSCLQD_XLGGID")]
         public string SpecKey
         {
             set { this.SetField("XLXSCLQD_XLGGID", value); }
             get { return this.GetField("XLXSCLQD_XLGGID").ToString().Trim(); }
         }
 
-        [DataMemberAttribute(DbField = "XLXSCLQD_XLBZID", DbTitle = "标准", IsKey = true, DbType = DbColumnType.VarChar, Len = 10, IsNullable = false, DefValue = "", CtlType = FieldType.Edit, CtlName = "txtXLXSCLQD_XLBZID")]
+        [DataMemberAttribute(DbField = "XLXSCLQD_XLBZID", DbTitle = "标准", IsKey = true, DbType = DbColumnType.VarChar, Len = 10, IsNullable = false, DefValue = "", CtlType = FieldType.String, CtlName = "txtXLXSCLQD_XLBZID")]
         public string StandardKey
         {
             set { this.SetField("XLXSCLQD_XLBZID", value); }
             get { return this.GetField("XLXSCLQD_XLBZID").ToString().Trim(); }
         }
 
-        [DataMemberAttribute(DbField = "BJCLID", DbTitle = "材料名称", IsKey = true, DbType = DbColumnType.VarChar, Len = 30, IsNullable = false, DefValue = "", CtlType = FieldType.Edit, CtlName = "txtBJCLID")]
+        [DataMemberAttribute(DbField = "BJCLID", DbTitle = "材料名称", IsKey = true, DbType = DbColumnType.VarChar, Len = 30, IsNullable = false, DefValue = "", CtlType = FieldType.String, CtlName = "txtBJCLID")]
         public string BJCLID
         {
             set { this.SetField("BJCLID", value); }
             get { return this.GetField("BJCLID").ToString().Trim(); }
         }
 
-        [DataMemberAttribute(DbField = "CLJGBL", DbTitle = "材料用量比例", IsKey = false, DbType = DbColumnType.Number, IsNullable = true, DefValue = "0", CtlType = FieldType.Numedit, CtlName = "txtCLJGBL")]
+        [DataMemberAttribute(DbField = "CLJGBL", DbTitle = "材料用量比例", IsKey = false, DbType = DbColumnType.Number, IsNullable = true, DefValue = "0", CtlType = FieldType.Number, CtlName = "txtCLJGBL")]
         public string MaterialRatio
         {
             set { this.SetField("CLJGBL", value); }
             get { return this.GetField("CLJGBL").ToString().Trim(); }
         }
 
-        [DataMemberAttribute(DbField = "CLSL", DbTitle = "材料用量(Kg)", IsKey = false, DbType = DbColumnType.Number, Len = 8, IsNullable = true, DefValue = "0", CtlType = FieldType.Numedit, CtlName = "txtCLSL")]
+        [DataMemberAttribute(DbField = "CLSL", DbTitle = "材料用量(Kg)", IsKey = false, DbType = DbColumnType.Number, Len = 8, IsNullable = true, DefValue = "0", CtlType = FieldType.Number, CtlName = "txtCLSL")]
         public string MaterialQuantity
         {
             set { this.SetField("CLSL", value); }
             get { return this.GetField("CLSL").ToString().Trim(); }
         }
 
-        [DataMemberAttribute(DbField = "SHL", DbTitle = "材料损耗率(%)", IsKey = false, DbType = DbColumnType.Number, Len = 8, IsNullable = true, DefValue = "0", CtlType = FieldType.Numedit, CtlName = "txtSHL")]
+        [DataMemberAttribute(DbField = "SHL", DbTitle = "材料损耗率(%)", IsKey = false, DbType = DbColumnType.Number, Len = 8, IsNullable = true, DefValue = "0", CtlType = FieldType.Number, CtlName = "txtSHL")]
         public string LossRate
         {
             set { this.SetField("SHL", value); }

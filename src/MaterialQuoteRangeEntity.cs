@@ -125,7 +125,7 @@ namespace BraraRia.CableSalesQuote
             }
             return sum;
         }
-        [ColumnMapAttribute(DbField = "XLXSCLHQFD_BJCLID", CtrlName = "txtBJCLID", Type = FieldType.StringType, DbTitle = "材料编码", IsAllowNull = false, IsKey = true, Length = 20, DefaultValue = "")]
+        [ColumnMapAttribute(DbField = "XLXSCLHQFD_BJCLID", CtrlName = "txtBJCLID", Type = FieldType.String, DbTitle = "材料编码", IsAllowNull = false, IsKey = true, Length = 20, DefaultValue = "")]
         public string XLXSCLHQFD_BJCLID
         {
             set { _XLXSCLHQFD_BJCLID = value; }
@@ -134,49 +134,49 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// Segment number is limited to two characters, which is why Transform pads to width two.
         /// </summary>
-        [ColumnMapAttribute(DbField = "XLXSCLHQFD_CLHQDH", CtrlName = "txtCLHQDH", Type = FieldType.StringType, DbTitle = "材料行情段号", IsAllowNull = false, IsKey = true, Length = 2, DefaultValue = "")]
+        [ColumnMapAttribute(DbField = "XLXSCLHQFD_CLHQDH", CtrlName = "txtCLHQDH", Type = FieldType.String, DbTitle = "材料行情段号", IsAllowNull = false, IsKey = true, Length = 2, DefaultValue = "")]
         public string XLXSCLHQFD_CLHQDH
         {
             set { _XLXSCLHQFD_CLHQDH = value; }
             get { return _XLXSCLHQFD_CLHQDH; }
         }
-        [ColumnMapAttribute(DbField = "XLXSCLHQFD_HSJGS", CtrlName = "txtHSJGS", Type = FieldType.NumberType, DbTitle = "含税价格始", IsAllowNull = true, IsKey = false, Length = 0, DefaultValue = "0")]
+        [ColumnMapAttribute(DbField = "XLXSCLHQFD_HSJGS", CtrlName = "txtHSJGS", Type = FieldType.Number, DbTitle = "含税价格始", IsAllowNull = true, IsKey = false, Length = 0, DefaultValue = "0")]
         public string XLXSCLHQFD_HSJGS
         {
             set { _XLXSCLHQFD_HSJGS = value; }
             get { return _XLXSCLHQFD_HSJGS; }
         }
-        [ColumnMapAttribute(DbField = "XLXSCLHQFD_HSJGZ", CtrlName = "txtHSJGZ", Type = FieldType.NumberType, DbTitle = "含税价格终", IsAllowNull = true, IsKey = false, Length = 0, DefaultValue = "0")]
+        [ColumnMapAttribute(DbField = "XLXSCLHQFD_HSJGZ", CtrlName = "txtHSJGZ", Type = FieldType.Number, DbTitle = "含税价格终", IsAllowNull = true, IsKey = false, Length = 0, DefaultValue = "0")]
         public string XLXSCLHQFD_HSJGZ
         {
             set { _XLXSCLHQFD_HSJGZ = value; }
             get { return _XLXSCLHQFD_HSJGZ; }
         }
-        [ColumnMapAttribute(DbField = "XLXSCLHQFD_CLJGS", CtrlName = "txtCLJGS", Type = FieldType.NumberType, DbTitle = "材料价格始", IsAllowNull = true, IsKey = false, Length = 0, DefaultValue = "0")]
+        [ColumnMapAttribute(DbField = "XLXSCLHQFD_CLJGS", CtrlName = "txtCLJGS", Type = FieldType.Number, DbTitle = "材料价格始", IsAllowNull = true, IsKey = false, Length = 0, DefaultValue = "0")]
         public string XLXSCLHQFD_CLJGS
         {
             set { _XLXSCLHQFD_CLJGS = value; }
             get { return _XLXSCLHQFD_CLJGS; }
         }
-        [ColumnMapAttribute(DbField = "XLXSCLHQFD_CLJGZ", CtrlName = "txtCLJGZ", Type = FieldType.NumberType, DbTitle = "材料价格终", IsAllowNull = true, IsKey = false, Length = 0, DefaultValue = "0")]
+        [ColumnMapAttribute(DbField = "XLXSCLHQFD_CLJGZ", CtrlName = "txtCLJGZ", Type = FieldType.Number, DbTitle = "材料价格终", IsAllowNull = true, IsKey = false, Length = 0, DefaultValue = "0")]
         public string XLXSCLHQFD_CLJGZ
         {
             set { _XLXSCLHQFD_CLJGZ = value; }
             get { return _XLXSCLHQFD_CLJGZ; }
         }
-        [ColumnMapAttribute(DbField = "XLXSCLHQFD_WHRID", CtrlName = "txtWHRID", Type = FieldType.UserType, DbTitle = "维护人工号", IsAllowNull = true, IsKey = false, Length = 10, DefaultValue = "")]
+        [ColumnMapAttribute(DbField = "XLXSCLHQFD_WHRID", CtrlName = "txtWHRID", Type = FieldType.String, DbTitle = "维护人工号", IsAllowNull = true, IsKey = false, Length = 10, DefaultValue = "")]
         public string XLXSCLHQFD_WHRID
         {
             set { _XLXSCLHQFD_WHRID = value; }
             get { return _XLXSCLHQFD_WHRID; }
         }
-        [ColumnMapAttribute(DbField = "XLXSCLHQFD_WHR", CtrlName = "txtWHR", Type = FieldType.StringType, DbTitle = "维护人", IsAllowNull = true, IsKey = false, Length = 30, DefaultValue = "")]
+        [ColumnMapAttribute(DbField = "XLXSCLHQFD_WHR", CtrlName = "txtWHR", Type = FieldType.String, DbTitle = "维护人", IsAllowNull = true, IsKey = false, Length = 30, DefaultValue = "")]
         public string XLXSCLHQFD_WHR
         {
             set { _XLXSCLHQFD_WHR = value; }
             get { return _XLXSCLHQFD_WHR; }
         }
-        [ColumnMapAttribute(DbField = "XLXSCLHQFD_WHSJ", CtrlName = "datWHSJ", Type = FieldType.DateType, DbTitle = "维护时间", IsAllowNull = true, IsKey = false, Length = 8, DefaultValue = "")]
+        [ColumnMapAttribute(DbField = "XLXSCLHQFD_WHSJ", CtrlName = "datWHSJ", Type = FieldType.DateTime, DbTitle = "维护时间", IsAllowNull = true, IsKey = false, Length = 8, DefaultValue = "")]
         public string XLXSCLHQFD_WHSJ
         {
             set { _XLXSCLHQFD_WHSJ = value; }

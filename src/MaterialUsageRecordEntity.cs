@@ -35,7 +35,7 @@ namespace BraraRia.CableSalesQuote
         ///	'XLXSBJYLZD_SQDH','申请单号','Char',10,'','0','','txtSQDH','未知','','N',10,'','','Y'
         /// </summary>
 
-        [DataMember(DbField = "XLXSBJYLZD_SQDH", CtlName = "txtSQDH", DbTitle = "申请单号", CtlType = FieldType.CT_TEXT, DefValue = "", IsNullable = false, IsKey = true, Len = 10)]
+        [DataMember(DbField = "XLXSBJYLZD_SQDH", CtlName = "txtSQDH", DbTitle = "申请单号", CtlType = FieldType.String, DefValue = "", IsNullable = false, IsKey = true, Len = 10)]
         public string XLXSBJYLZD_SQDH
         {
             get { return GetField("XLXSBJYLZD_SQDH").ToString().Trim(); }
@@ -46,7 +46,7 @@ namespace BraraRia.CableSalesQuote
         ///	'XLXSBJYLZD_SQRGH','申请人','Char',10,'','0','','cbxSQRGH','未知','','Y',10,'','','N'
         /// </summary>
 
-        [DataMember(DbField = "XLXSBJYLZD_SQRGH", CtlName = "cbxSQRGH", DbTitle = "申请人", CtlType = FieldType.CT_LISTBOX, DefValue = "", Len = 10, IsNullable = true, IsKey = false)]
+        [DataMember(DbField = "XLXSBJYLZD_SQRGH", CtlName = "cbxSQRGH", DbTitle = "申请人", CtlType = FieldType.String, DefValue = "", Len = 10, IsNullable = true, IsKey = false)]
         public string XLXSBJYLZD_SQRGH
         {
             get { return GetField("XLXSBJYLZD_SQRGH").ToString().Trim(); }
@@ -57,7 +57,7 @@ namespace BraraRia.CableSalesQuote
         ///	'XLXSBJYLZD_SQSJ','申请时间','Date',10,'getdate()','0','','datSQSJ','未知','','Y',10,'','','N'
         /// </summary>
 
-        [DataMember(DbField = "XLXSBJYLZD_SQSJ", CtlName = "datSQSJ", DbTitle = "申请时间", CtlType = FieldType.CT_DATETIME, DefValue = "", Len = 10, IsNullable = true, IsKey = false)]
+        [DataMember(DbField = "XLXSBJYLZD_SQSJ", CtlName = "datSQSJ", DbTitle = "申请时间", CtlType = FieldType.DateTime, DefValue = "", Len = 10, IsNullable = true, IsKey = false)]
         public string XLXSBJYLZD_SQSJ
         {
             get { return GetField("XLXSBJYLZD_SQSJ").ToString().Trim(); }
@@ -68,7 +68,7 @@ namespace BraraRia.CableSalesQuote
         ///	'XLXSBJYLZD_WCSJ','完成时间','Date',10,'','0','','datWCSJ','未知','','Y',10,'','','N'
         /// </summary>
 
-        [DataMember(DbField = "XLXSBJYLZD_WCSJ", CtlName = "datWCSJ", DbTitle = "完成时间", CtlType = FieldType.CT_DATETIME, DefValue = "", Len = 10, IsNullable = true, IsKey = false)]
+        [DataMember(DbField = "XLXSBJYLZD_WCSJ", CtlName = "datWCSJ", DbTitle = "完成时间", CtlType = FieldType.DateTime, DefValue = "", Len = 10, IsNullable = true, IsKey = false)]
         public string XLXSBJYLZD_WCSJ
         {
             get { return GetField("XLXSBJYLZD_WCSJ").ToString().Trim(); }
@@ -79,7 +79,7 @@ namespace BraraRia.CableSalesQuote
         ///	'XLXSBJYLZD_BJDID','报价单号','Char',20,'','0','','txtBJDID','未知','','Y',20,'','','N'
         /// </summary>
 
-        [DataMember(DbField = "XLXSBJYLZD_BJDID", CtlName = "txtBJDID", DbTitle = "报价单号", CtlType = FieldType.CT_TEXT, DefValue = "", Len = 20, IsNullable = true, IsKey = false)]
+        [DataMember(DbField = "XLXSBJYLZD_BJDID", CtlName = "txtBJDID", DbTitle = "报价单号", CtlType = FieldType.String, DefValue = "", Len = 20, IsNullable = true, IsKey = false)]
         public string XLXSBJYLZD_BJDID
         {
             get { return GetField("XLXSBJYLZD_BJDID").ToString().Trim(); }
@@ -92,7 +92,7 @@ namespace BraraRia.CableSalesQuote
         /// </summary>
 
         [DataMember(DbField = "XLXSBJD_TXY", DbTitle = "销售员", IsKey = false,
-            DbType = DbColumnType.VarChar, Len = 30, IsNullable = true, DefValue = "", CtlName = "cbxTXY", CtlType = FieldType.CT_LISTBOX)]
+            DbType = DbColumnType.VarChar, Len = 30, IsNullable = true, DefValue = "", CtlName = "cbxTXY", CtlType = FieldType.String)]
         public string XLXSBJD_TXY
         {
             get { return GetField("XLXSBJD_TXY").ToString().Trim(); }
@@ -103,7 +103,7 @@ namespace BraraRia.CableSalesQuote
         ///	'XLXSBJYLZD_BZ','备注','Char',250,'','0','','txtBZ','未知','','Y',250,'','','N'
         /// </summary>
 
-        [DataMember(DbField = "XLXSBJYLZD_BZ", CtlName = "txtBZ", DbTitle = "备注", CtlType = FieldType.CT_TEXT, DefValue = "", Len = 250, IsNullable = true, IsKey = false)]
+        [DataMember(DbField = "XLXSBJYLZD_BZ", CtlName = "txtBZ", DbTitle = "备注", CtlType = FieldType.String, DefValue = "", Len = 250, IsNullable = true, IsKey = false)]
         public string XLXSBJYLZD_BZ
         {
             get { return GetField("XLXSBJYLZD_BZ").ToString().Trim(); }
@@ -115,7 +115,7 @@ namespace BraraRia.CableSalesQuote
         ///	'XLXSBJYLZD_FJS','附件数','',0,'','0','','txtFJS','未知','','Y',0,'','','N'
         /// </summary>
 
-        [DataMember(DbField = "XLXSBJYLZD_FJS", CtlName = "txtFJS", CtlType = FieldType.CT_HIDDEN, DbTitle = "附件数", DefValue = "0", IsNullable = true, IsKey = false, Len = 0)]
+        [DataMember(DbField = "XLXSBJYLZD_FJS", CtlName = "txtFJS", CtlType = FieldType.String, DbTitle = "附件数", DefValue = "0", IsNullable = true, IsKey = false, Len = 0)]
         public string XLXSBJYLZD_FJS
         {
             get { return GetField("XLXSBJYLZD_FJS").ToString().Trim(); }
@@ -126,7 +126,7 @@ namespace BraraRia.CableSalesQuote
         ///	'XLXSBJYLZD_DOCGRPID','文档组号','',0,'','0','','txtDOCGRPID','未知','','Y',0,'','','N'
         /// </summary>
 
-        [DataMember(DbField = "XLXSBJYLZD_DOCGRPID", CtlName = "txtDOCGRPID", CtlType = FieldType.CT_NUMBEREDIT, DbTitle = "文档组号", DefValue = "0", IsNullable = true, IsKey = false, Len = 0)]
+        [DataMember(DbField = "XLXSBJYLZD_DOCGRPID", CtlName = "txtDOCGRPID", CtlType = FieldType.Number, DbTitle = "文档组号", DefValue = "0", IsNullable = true, IsKey = false, Len = 0)]
         public string XLXSBJYLZD_DOCGRPID
         {
             get { return GetField("XLXSBJYLZD_DOCGRPID").ToString().Trim(); }
@@ -137,7 +137,7 @@ namespace BraraRia.CableSalesQuote
         ///	'XLXSBJYLZD_WHR','维护人','Char',30,'','0','','txtWHR','未知','','Y',30,'','','N'
         /// </summary>
 
-        [DataMember(DbField = "XLXSBJYLZD_WHR", CtlName = "txtWHR", CtlType = FieldType.CT_TEXT, DbTitle = "维护人", DefValue = "", IsNullable = true, IsKey = false, Len = 30)]
+        [DataMember(DbField = "XLXSBJYLZD_WHR", CtlName = "txtWHR", CtlType = FieldType.String, DbTitle = "维护人", DefValue = "", IsNullable = true, IsKey = false, Len = 30)]
         public string XLXSBJYLZD_WHR
         {
             get { return GetField("XLXSBJYLZD_WHR").ToString().Trim(); }
@@ -148,7 +148,7 @@ namespace BraraRia.CableSalesQuote
         ///	'XLXSBJYLZD_WHRID','维护人工号','Char',10,'','0','','txtWHRID','未知','','Y',10,'','','N'
         /// </summary>
 
-        [DataMember(DbField = "XLXSBJYLZD_WHRID", CtlName = "txtWHRID", CtlType = FieldType.CT_NUMBEREDIT, DbTitle = "维护人工号", DefValue = "", IsNullable = true, IsKey = false, Len = 10)]
+        [DataMember(DbField = "XLXSBJYLZD_WHRID", CtlName = "txtWHRID", CtlType = FieldType.Number, DbTitle = "维护人工号", DefValue = "", IsNullable = true, IsKey = false, Len = 10)]
         public string XLXSBJYLZD_WHRID
         {
             get { return GetField("XLXSBJYLZD_WHRID").ToString().Trim(); }
@@ -159,7 +159,7 @@ namespace BraraRia.CableSalesQuote
         ///	'XLXSBJYLZD_WHSJ','维护时间','Date',8,'','0','','datWHSJ','未知','','Y',8,'','','N'
         /// </summary>
 
-        [DataMember(DbField = "XLXSBJYLZD_WHSJ", CtlName = "datWHSJ", CtlType = FieldType.CT_DATETIME, DbTitle = "维护时间", DefValue = "", IsNullable = true, IsKey = false, Len = 8)]
+        [DataMember(DbField = "XLXSBJYLZD_WHSJ", CtlName = "datWHSJ", CtlType = FieldType.DateTime, DbTitle = "维护时间", DefValue = "", IsNullable = true, IsKey = false, Len = 8)]
         public string XLXSBJYLZD_WHSJ
         {
             get { return GetField("XLXSBJYLZD_WHSJ").ToString().Trim(); }
@@ -171,7 +171,7 @@ namespace BraraRia.CableSalesQuote
         ///	'XLXSBJYLZD_WPID','流程状态','Char',4,'','0','','txtWPID','未知','','Y',4,'','','N'
         /// </summary>
 
-        [DataMember(DbField = "XLXSBJYLZD_WPID", CtlName = "txtWPID", DbTitle = "流程状态", CtlType = FieldType.CT_NUMBEREDIT, DefValue = "", IsNullable = true, IsKey = false, Len = 4)]
+        [DataMember(DbField = "XLXSBJYLZD_WPID", CtlName = "txtWPID", DbTitle = "流程状态", CtlType = FieldType.Number, DefValue = "", IsNullable = true, IsKey = false, Len = 4)]
         public string XLXSBJYLZD_WPID
         {
             get { return GetField("XLXSBJYLZD_WPID").ToString().Trim(); }
@@ -183,7 +183,7 @@ namespace BraraRia.CableSalesQuote
         /// </summary>
 
         [DataMember(DbField = "XLXSBJYLZD_WFID", DbTitle = "工作流号", IsKey = false,
-            DbType = DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue = "", CtlName = "txtWFID", CtlType = FieldType.CT_NUMBEREDIT, PrintVisible = false)]
+            DbType = DbColumnType.VarChar, Len = 10, IsNullable = true, DefValue = "", CtlName = "txtWFID", CtlType = FieldType.Number, PrintVisible = false)]
         public string XLXSBJYLZD_WFID
         {
             get { return GetField("XLXSBJYLZD_WFID").ToString().Trim(); }
@@ -195,7 +195,7 @@ namespace BraraRia.CableSalesQuote
         /// </summary>
 
         [DataMember(DbField = "XLXSBJYLZD_WFINST", DbTitle = "实例号", IsKey = false,
-            DbType = DbColumnType.Integer, Len = 0, IsNullable = true, DefValue = "", CtlName = "txtWFINST", CtlType = FieldType.CT_NUMBEREDIT, PrintVisible = false)]
+            DbType = DbColumnType.Integer, Len = 0, IsNullable = true, DefValue = "", CtlName = "txtWFINST", CtlType = FieldType.Number, PrintVisible = false)]
         public string XLXSBJYLZD_WFINST
         {
             get { return GetField("XLXSBJYLZD_WFINST").ToString().Trim(); }

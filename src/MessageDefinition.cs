@@ -32,7 +32,7 @@ namespace BraraRia.CableSalesQuote
         // XLXSBJSM_ZDM and XLXSBJSM_SMID together form the key used by the select, update and
         // delete statements.
         private string _XLXSBJSM_ZDM;
-        [ColumnMap(DbField = "XLXSBJSM_ZDM", CtrlName = "txtZDM", Type = FieldType.TEXT, DbTitle = "字段名",
+        [ColumnMap(DbField = "XLXSBJSM_ZDM", CtrlName = "txtZDM", Type = FieldType.String, DbTitle = "字段名",
             DefaultValue = "", IsAllowNull = true, IsKey = true, Length = 32)]
         public string XLXSBJSM_ZDM
         {
@@ -41,7 +41,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _XLXSBJSM_SMID;
-        [ColumnMap(DbField = "XLXSBJSM_SMID", CtrlName = "txtSMID", Type = FieldType.INT, DbTitle = "信息编号",
+        [ColumnMap(DbField = "XLXSBJSM_SMID", CtrlName = "txtSMID", Type = FieldType.Number, DbTitle = "信息编号",
             DefaultValue = "", IsAllowNull = true, IsKey = true, Length = 10)]
         public string XLXSBJSM_SMID
         {
@@ -50,7 +50,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _XLXSBJSM_SMZT;
-        [ColumnMap(DbField = "XLXSBJSM_SMZT", CtrlName = "txtSMZT", Type = FieldType.TEXT, DbTitle = "说明主题",
+        [ColumnMap(DbField = "XLXSBJSM_SMZT", CtrlName = "txtSMZT", Type = FieldType.String, DbTitle = "说明主题",
             DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 60)]
         public string XLXSBJSM_SMZT
         {
@@ -59,7 +59,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _XLXSBJSM_SMNR;
-        [ColumnMap(DbField = "XLXSBJSM_SMNR", CtrlName = "txtSMNR", Type = FieldType.MEMO, DbTitle = "信息内容",
+        [ColumnMap(DbField = "XLXSBJSM_SMNR", CtrlName = "txtSMNR", Type = FieldType.String, DbTitle = "信息内容",
             DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 4000)]
         public string XLXSBJSM_SMNR
         {
@@ -68,7 +68,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _XLXSBJSM_WHR;
-        [ColumnMap(DbField = "XLXSBJSM_WHR", CtrlName = "txtWHR", Type = FieldType.INT, DbTitle = "维护人",
+        [ColumnMap(DbField = "XLXSBJSM_WHR", CtrlName = "txtWHR", Type = FieldType.Number, DbTitle = "维护人",
             DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
         public string XLXSBJSM_WHR
         {
@@ -78,7 +78,7 @@ namespace BraraRia.CableSalesQuote
 
 
         private string _XLXSBJSM_WHRID;
-        [ColumnMap(DbField = "XLXSBJSM_WHRID", CtrlName = "txtWHRID", Type = FieldType.TEXT, DbTitle = "维护人ID",
+        [ColumnMap(DbField = "XLXSBJSM_WHRID", CtrlName = "txtWHRID", Type = FieldType.String, DbTitle = "维护人ID",
             DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public string XLXSBJSM_WHRID
         {
@@ -89,7 +89,7 @@ namespace BraraRia.CableSalesQuote
 
 
         private string _XLXSBJSM_WHSJ;
-        [ColumnMap(DbField = "XLXSBJSM_WHSJ", CtrlName = "datWHSJ", Type = FieldType.DATETIME, DbTitle = "维护时间",
+        [ColumnMap(DbField = "XLXSBJSM_WHSJ", CtrlName = "datWHSJ", Type = FieldType.DateTime, DbTitle = "维护时间",
             DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 18)]
         public string XLXSBJSM_WHSJ
         {

@@ -41,7 +41,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 外部型号
         /// </summary>
-        [ColumnMap(DbField = "XLWBBJDXHDZB_WBXLXHID", CtrlName = "txtWBXLXHID", Type = FieldType.Txt, DbTitle = "外部型号", DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 40)]
+        [ColumnMap(DbField = "XLWBBJDXHDZB_WBXLXHID", CtrlName = "txtWBXLXHID", Type = FieldType.String, DbTitle = "外部型号", DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 40)]
         public string XLWBBJDXHDZB_WBXLXHID
         {
             set { _XLWBBJDXHDZB_WBXLXHID = value; }
@@ -50,7 +50,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 系统型号
         /// </summary>
-        [ColumnMap(DbField = "XLWBBJDXHDZB_XLXHID", CtrlName = "txtXLXHID", Type = FieldType.Txt, DbTitle = "系统型号", DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 40)]
+        [ColumnMap(DbField = "XLWBBJDXHDZB_XLXHID", CtrlName = "txtXLXHID", Type = FieldType.String, DbTitle = "系统型号", DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 40)]
         public string XLWBBJDXHDZB_XLXHID
         {
             set { _XLWBBJDXHDZB_XLXHID = value; }
@@ -59,7 +59,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 旧外部型号
         /// </summary>
-        [ColumnMap(DbField = "old_XLWBBJDXHDZB_WBXLXHID", CtrlName = "txtOLDWBXLXHID", Type = FieldType.Txt, DbTitle = "旧外部型号", DefaultValue = "", PrintVisible = false, IsAllowNull = true, IsKey = true, Length = 40)]
+        [ColumnMap(DbField = "old_XLWBBJDXHDZB_WBXLXHID", CtrlName = "txtOLDWBXLXHID", Type = FieldType.String, DbTitle = "旧外部型号", DefaultValue = "", PrintVisible = false, IsAllowNull = true, IsKey = true, Length = 40)]
         public string old_XLWBBJDXHDZB_WBXLXHID
         {
             set { _old_XLWBBJDXHDZB_WBXLXHID = value; }
@@ -68,7 +68,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 旧系统型号
         /// </summary>
-        [ColumnMap(DbField = "old_XLWBBJDXHDZB_XLXHID", CtrlName = "txtOLDXLXHID", Type = FieldType.Txt, DbTitle = "旧系统型号", DefaultValue = "", PrintVisible = false, IsAllowNull = true, IsKey = true, Length = 40)]
+        [ColumnMap(DbField = "old_XLWBBJDXHDZB_XLXHID", CtrlName = "txtOLDXLXHID", Type = FieldType.String, DbTitle = "旧系统型号", DefaultValue = "", PrintVisible = false, IsAllowNull = true, IsKey = true, Length = 40)]
         public string old_XLWBBJDXHDZB_XLXHID
         {
             set { _old_XLWBBJDXHDZB_XLXHID = value; }
@@ -77,7 +77,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 维护人
         /// </summary>
-        [ColumnMap(DbField = "XLWBBJDXHDZB_WHR", CtrlName = "txtWHR", Type = FieldType.Txt, DbTitle = "维护人", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
+        [ColumnMap(DbField = "XLWBBJDXHDZB_WHR", CtrlName = "txtWHR", Type = FieldType.String, DbTitle = "维护人", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
         public string XLWBBJDXHDZB_WHR
         {
             set { _XLWBBJDXHDZB_WHR = value; }
@@ -86,7 +86,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 维护人工号
         /// </summary>
-        [ColumnMap(DbField = "XLWBBJDXHDZB_WHRID", CtrlName = "txtWHRID", Type = FieldType.Int, DbTitle = "维护人工号", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+        [ColumnMap(DbField = "XLWBBJDXHDZB_WHRID", CtrlName = "txtWHRID", Type = FieldType.Number, DbTitle = "维护人工号", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public string XLWBBJDXHDZB_WHRID
         {
             set { _XLWBBJDXHDZB_WHRID = value; }
@@ -95,7 +95,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 维护时间
         /// </summary>
-        [ColumnMap(DbField = "XLWBBJDXHDZB_WHSJ", CtrlName = "datWHSJ", Type = FieldType.ShortTime, DbTitle = "维护时间", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 18)]
+        [ColumnMap(DbField = "XLWBBJDXHDZB_WHSJ", CtrlName = "datWHSJ", Type = FieldType.DateTime, DbTitle = "维护时间", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 18)]
         public string XLWBBJDXHDZB_WHSJ
         {
             set { _XLWBBJDXHDZB_WHSJ = value; }

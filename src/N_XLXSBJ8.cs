@@ -52,7 +52,7 @@ values
 		///<summary>
 		///线缆型号编码
 		///</summary>
-		[ColumnMapAttribute(DbField="XLBJPJDWZL_XLXHID", CtrlName="cbxXLXHID",DbTitle="线缆型号编码",Type = FieldType.DataDictionary,DefaultValue = "", IsAllowNull=false,IsKey = true,Length = 40)]
+		[ColumnMapAttribute(DbField="XLBJPJDWZL_XLXHID", CtrlName="cbxXLXHID",DbTitle="线缆型号编码",Type = FieldType.String,DefaultValue = "", IsAllowNull=false,IsKey = true,Length = 40)]
 		public string XLBJPJDWZL_XLXHID 
 		{
 			// This is one of four key columns (model, voltage class, specification, standard).
@@ -67,7 +67,7 @@ values
 		///<summary>
 		///原线缆型号编码
 		///</summary>
-		[ColumnMapAttribute(DbField="OLD_XLBJPJDWZL_XLXHID", CtrlName="cbxoldXLXHID",DbTitle="原线缆型号编码",Type = FieldType.ReadButton,DefaultValue = "", IsAllowNull=true,IsKey = false,Length = 40,PrintVisible=false)]
+		[ColumnMapAttribute(DbField="OLD_XLBJPJDWZL_XLXHID", CtrlName="cbxoldXLXHID",DbTitle="原线缆型号编码",Type = FieldType.String,DefaultValue = "", IsAllowNull=true,IsKey = false,Length = 40,PrintVisible=false)]
 		public string OLD_XLBJPJDWZL_XLXHID 
 		{
 			// This holds the model code the row had when it was loaded; EntitySelSql fills it
@@ -83,7 +83,7 @@ values
 		///<summary>
 		///电压等级编码
 		///</summary>
-		[ColumnMapAttribute(DbField="XLBJPJDWZL_DYDJID", CtrlName="cbxDYDJID",DbTitle="电压等级编码",Type = FieldType.DataDictionary,DefaultValue = "", IsAllowNull=false,IsKey = true,Length = 40)]
+		[ColumnMapAttribute(DbField="XLBJPJDWZL_DYDJID", CtrlName="cbxDYDJID",DbTitle="电压等级编码",Type = FieldType.String,DefaultValue = "", IsAllowNull=false,IsKey = true,Length = 40)]
 		public string XLBJPJDWZL_DYDJID 
 		{
 			get{ return _XLBJPJDWZL_DYDJID; }
@@ -95,7 +95,7 @@ values
 		///<summary>
 		///原电压等级编码
 		///</summary>
-		[ColumnMapAttribute(DbField="OLD_XLBJPJDWZL_DYDJID", CtrlName="cbxoldDYDJID",DbTitle="原电压等级编码",Type = FieldType.ReadButton,DefaultValue = "", IsAllowNull=true,IsKey = false,Length = 40,PrintVisible=false)]
+		[ColumnMapAttribute(DbField="OLD_XLBJPJDWZL_DYDJID", CtrlName="cbxoldDYDJID",DbTitle="原电压等级编码",Type = FieldType.String,DefaultValue = "", IsAllowNull=true,IsKey = false,Length = 40,PrintVisible=false)]
 		public string OLD_XLBJPJDWZL_DYDJID 
 		{
 			// This holds the voltage class as loaded, used in the WHERE clause of UpdateSql,
@@ -110,7 +110,7 @@ values
 		///<summary>
 		///线缆规格编码
 		///</summary>
-		[ColumnMapAttribute(DbField="XLBJPJDWZL_XLGGID", CtrlName="txtXLGGID",DbTitle="线缆规格编码",Type = FieldType.Text,DefaultValue = "", IsAllowNull=false,IsKey = true,Length = 40)]
+		[ColumnMapAttribute(DbField="XLBJPJDWZL_XLGGID", CtrlName="txtXLGGID",DbTitle="线缆规格编码",Type = FieldType.String,DefaultValue = "", IsAllowNull=false,IsKey = true,Length = 40)]
 		public string XLBJPJDWZL_XLGGID 
 		{
 			// Unlike the other three key columns, the specification is free text rather than a
@@ -125,7 +125,7 @@ values
 		///<summary>
 		///原线缆规格编码
 		///</summary>
-		[ColumnMapAttribute(DbField="OLD_XLBJPJDWZL_XLGGID", CtrlName="txtoldXLGGID",DbTitle="原线缆规格编码",Type = FieldType.ReadButton,DefaultValue = "", IsAllowNull=true,IsKey = false,Length = 40,PrintVisible=false)]
+		[ColumnMapAttribute(DbField="OLD_XLBJPJDWZL_XLGGID", CtrlName="txtoldXLGGID",DbTitle="原线缆规格编码",Type = FieldType.String,DefaultValue = "", IsAllowNull=true,IsKey = false,Length = 40,PrintVisible=false)]
 		public string OLD_XLBJPJDWZL_XLGGID 
 		{
 			// This holds the specification as loaded. It keeps the specification key changeable in
@@ -139,7 +139,7 @@ values
 		///<summary>
 		///线缆标准编码
 		///</summary>
-		[ColumnMapAttribute(DbField="XLBJPJDWZL_XLBZID", CtrlName="cbxXLBZID",DbTitle="线缆标准编码",Type = FieldType.DataDictionary,DefaultValue = "", IsAllowNull=false,IsKey = true,Length = 40)]
+		[ColumnMapAttribute(DbField="XLBJPJDWZL_XLBZID", CtrlName="cbxXLBZID",DbTitle="线缆标准编码",Type = FieldType.String,DefaultValue = "", IsAllowNull=false,IsKey = true,Length = 40)]
 		public string XLBJPJDWZL_XLBZID 
 		{
 			get{ return _XLBJPJDWZL_XLBZID; }
@@ -151,7 +151,7 @@ values
 		///<summary>
 		///原线缆规标准码
 		///</summary>
-		[ColumnMapAttribute(DbField="OLD_XLBJPJDWZL_XLBZID", CtrlName="cbxoldXLBZID",DbTitle="原线缆规标准码",Type = FieldType.ReadButton,DefaultValue = "", IsAllowNull=true,IsKey = false,Length = 40,PrintVisible=false)]
+		[ColumnMapAttribute(DbField="OLD_XLBJPJDWZL_XLBZID", CtrlName="cbxoldXLBZID",DbTitle="原线缆规标准码",Type = FieldType.String,DefaultValue = "", IsAllowNull=true,IsKey = false,Length = 40,PrintVisible=false)]
 		public string OLD_XLBJPJDWZL_XLBZID 
 		{
 			// This holds the standard as loaded. A delete needs all four OLD_ values set, since
@@ -165,11 +165,11 @@ values
 		///<summary>
 		///单位重量
 		///</summary>
-		[ColumnMapAttribute(DbField="XLBJPJDWZL_PJDWZL", CtrlName="txtDWZL",DbTitle="单位重量",Type = FieldType.TextNumber,DefaultValue = "0", IsAllowNull=false,IsKey = false,Length = 8)]
+		[ColumnMapAttribute(DbField="XLBJPJDWZL_PJDWZL", CtrlName="txtDWZL",DbTitle="单位重量",Type = FieldType.Number,DefaultValue = "0", IsAllowNull=false,IsKey = false,Length = 8)]
 		public string XLBJPJDWZL_PJDWZL 
 		{
 			// The weight is kept as a string with default "0" and a length of 8. Any numeric check
-			// falls to the TextNumber control type, not to this property, so callers must parse it
+			// falls to the Number control type, not to this property, so callers must parse it
 			// themselves.
 			get{ return _XLBJPJDWZL_PJDWZL; }
 			set{ _XLBJPJDWZL_PJDWZL = value; }
@@ -180,7 +180,7 @@ values
 		///<summary>
 		///报价产品计量单位
 		///</summary>
-		[ColumnMapAttribute(DbField="XLBJPJDWZL_BJCPJLDW", CtrlName="txtBJCPJLDW",DbTitle="报价产品计量单位",Type = FieldType.Text,DefaultValue = "", IsAllowNull=true,IsKey = false,Length = 8)]
+		[ColumnMapAttribute(DbField="XLBJPJDWZL_BJCPJLDW", CtrlName="txtBJCPJLDW",DbTitle="报价产品计量单位",Type = FieldType.String,DefaultValue = "", IsAllowNull=true,IsKey = false,Length = 8)]
 		public string XLBJPJDWZL_BJCPJLDW 
 		{
 			// This is the unit the weight in XLBJPJDWZL_PJDWZL is quoted against. It may be null,
@@ -194,7 +194,7 @@ values
 		///<summary>
 		///维护人
 		///</summary>
-		[ColumnMapAttribute(DbField="XLBJPJDWZL_WHR", CtrlName="txtWHR",DbTitle="维护人",Type = FieldType.Text,DefaultValue = "", IsAllowNull=true,IsKey = false,Length = 30)]
+		[ColumnMapAttribute(DbField="XLBJPJDWZL_WHR", CtrlName="txtWHR",DbTitle="维护人",Type = FieldType.String,DefaultValue = "", IsAllowNull=true,IsKey = false,Length = 30)]
 		public string XLBJPJDWZL_WHR 
 		{
 			get{ return _XLBJPJDWZL_WHR; }
@@ -206,7 +206,7 @@ values
 		///<summary>
 		///维护人工号
 		///</summary>
-		[ColumnMapAttribute(DbField="XLBJPJDWZL_WHRID", CtrlName="txtWHRID",DbTitle="维护人工号",Type = FieldType.ReadButton,DefaultValue = "", IsAllowNull=true,IsKey = false,Length = 10)]
+		[ColumnMapAttribute(DbField="XLBJPJDWZL_WHRID", CtrlName="txtWHRID",DbTitle="维护人工号",Type = FieldType.String,DefaultValue = "", IsAllowNull=true,IsKey = false,Length = 10)]
 		public string XLBJPJDWZL_WHRID 
 		{
 			// This is the maintainer's number, up to 10 characters, stored next to the name in
@@ -220,7 +220,7 @@ values
 		///<summary>
 		///维护时间
 		///</summary>
-		[ColumnMapAttribute(DbField="XLBJPJDWZL_WHSJ", CtrlName="datWHSJ",DbTitle="维护时间",Type = FieldType.Date,DefaultValue = "", IsAllowNull=true,IsKey = false,Length = 30)]
+		[ColumnMapAttribute(DbField="XLBJPJDWZL_WHSJ", CtrlName="datWHSJ",DbTitle="维护时间",Type = FieldType.DateTime,DefaultValue = "", IsAllowNull=true,IsKey = false,Length = 30)]
 		public string XLBJPJDWZL_WHSJ 
 		{
 			// The maintenance time is held as text with a Date control. Its format is whatever the

@@ -79,7 +79,7 @@ namespace BraraRia.CableSalesQuote
         /// </summary>
         [DataMember(DbField = "XLXSCLQD_XLXHID", DbTitle = "型号", IsKey = true, DbType = DbColumnType.VarChar,
             Len = 40, IsNullable = false, DefValue = "",
-            CtlName = "txtXLXSCLQD_XLXHID", CtlType = FieldType.varChar)]
+            CtlName = "txtXLXSCLQD_XLXHID", CtlType = FieldType.String)]
         public String ModelId
         {
             // Getters trim, so values with only spaces read back as empty strings.
@@ -92,7 +92,7 @@ namespace BraraRia.CableSalesQuote
         /// </summary>
         [DataMember(DbField = "XLXSCLQD_XLGGID", DbTitle = "规格", IsKey = true, DbType = DbColumnType.VarChar,
             Len = 60, IsNullable = false, DefValue = "",
-            CtlName = "txtXLXSCLQD_XLGGID", CtlType = FieldType.varChar)]
+            CtlName = "txtXLXSCLQD_XLGGID", CtlType = FieldType.String)]
         public String SpecId
         {
             get { return GetField("XLXSCLQD_XLGGID").ToString().Trim(); }
@@ -104,7 +104,7 @@ namespace BraraRia.CableSalesQuote
         /// </summary>
         [DataMember(DbField = "XLXSCLQD_XLBZID", DbTitle = "标准", IsKey = true, DbType = DbColumnType.VarChar,
             Len = 10, IsNullable = false, DefValue = "",
-            CtlName = "txtXLXSCLQD_XLBZID", CtlType = FieldType.varChar)]
+            CtlName = "txtXLXSCLQD_XLBZID", CtlType = FieldType.String)]
         public String StandardId
         {
             get { return GetField("XLXSCLQD_XLBZID").ToString().Trim(); }
@@ -116,7 +116,7 @@ namespace BraraRia.CableSalesQuote
         /// </summary>
         [DataMember(DbField = "BJCLID", DbTitle = "材料名称", IsKey = true, DbType = DbColumnType.VarChar,
             Len = 500, IsNullable = false, DefValue = "",
-            CtlName = "txtBJCLID", CtlType = FieldType.varChar)]
+            CtlName = "txtBJCLID", CtlType = FieldType.String)]
         public String BJCLID
         {
             get { return GetField("BJCLID").ToString().Trim(); }
@@ -128,7 +128,7 @@ namespace BraraRia.CableSalesQuote
         /// </summary>
         [DataMember(DbField = "WLXX", DbTitle = "物料信息", IsKey = true, DbType = DbColumnType.VarChar,
             Len = 30, IsNullable = false, DefValue = "",
-            CtlName = "txtWLXX", CtlType = FieldType.varChar)]
+            CtlName = "txtWLXX", CtlType = FieldType.String)]
         public String MaterialInfoCode
         {
             get { return GetField("WLXX").ToString().Trim(); }
@@ -140,7 +140,7 @@ namespace BraraRia.CableSalesQuote
         /// </summary>
         [DataMember(DbField = "CLJGBL", DbTitle = "材料用量比例", IsKey = false, DbType = DbColumnType.Number,
             IsNullable = true, DefValue = "0",
-            CtlName = "txtCLJGBL", CtlType = FieldType.Decimal)]
+            CtlName = "txtCLJGBL", CtlType = FieldType.Number)]
         public String MaterialUsageRatio
         {
             get { return GetField("CLJGBL").ToString().Trim(); }
@@ -152,7 +152,7 @@ namespace BraraRia.CableSalesQuote
         /// </summary>
         [DataMember(DbField = "CLSL", DbTitle = "材料用量(Kg)", IsKey = false, DbType = DbColumnType.Number,
             Len = 8, IsNullable = true, DefValue = "0",
-            CtlName = "txtCLSL", CtlType = FieldType.Decimal)]
+            CtlName = "txtCLSL", CtlType = FieldType.Number)]
         public String MaterialQuantity
         {
             get { return GetField("CLSL").ToString().Trim(); }
@@ -164,7 +164,7 @@ namespace BraraRia.CableSalesQuote
         /// </summary>
         [DataMember(DbField = "SHL", DbTitle = "材料损耗率(%)", IsKey = false, DbType = DbColumnType.Number,
             Len = 8, IsNullable = true, DefValue = "0",
-            CtlName = "txtSHL", CtlType = FieldType.Decimal)]
+            CtlName = "txtSHL", CtlType = FieldType.Number)]
         public String MaterialLossRate
         {
             get { return GetField("SHL").ToString().Trim(); }
@@ -176,7 +176,7 @@ namespace BraraRia.CableSalesQuote
         /// </summary>
         [DataMember(DbField = "CLJG", DbTitle = "材料价格", IsKey = false, DbType = DbColumnType.Number,
             Len = 0, IsNullable = true, DefValue = "0",
-            CtlName = "txtCLJG", CtlType = FieldType.Decimal)]
+            CtlName = "txtCLJG", CtlType = FieldType.Number)]
         public String MaterialUnitPrice
         {
             get { return GetField("CLJG").ToString().Trim(); }
@@ -188,7 +188,7 @@ namespace BraraRia.CableSalesQuote
         /// </summary>
         [DataMember(DbField = "CLJE", DbTitle = "材料金额", IsKey = false, DbType = DbColumnType.Number,
             Len = 0, IsNullable = true, DefValue = "0",
-            CtlName = "txtCLJE", CtlType = FieldType.Decimal)]
+            CtlName = "txtCLJE", CtlType = FieldType.Number)]
         public String CLJE
         {
             get { return GetField("CLJE").ToString().Trim(); }

@@ -79,7 +79,7 @@ namespace BraraRia.CableSalesQuote
             DbTitle = "报价单号", IsKey = true,
             DbType = DbColumnType.Char, Len = 20,
             IsNullable = false, DefValue = "",
-            CtlName = "txtXLWBBJDNR_BJDID", CtlType = FieldType.TEXT)]
+            CtlName = "txtXLWBBJDNR_BJDID", CtlType = FieldType.String)]
         public string XLWBBJDNR_BJDID
         {
             // Trim removes the blank padding that fixed-length Char columns return, so a
@@ -92,7 +92,7 @@ namespace BraraRia.CableSalesQuote
             DbTitle = "表号", IsKey = true,
             DbType = DbColumnType.Char, Len = 10,
             IsNullable = false, DefValue = "",
-            CtlName = "txtXLWBBJDNR_WBBJDID", CtlType = FieldType.TEXT)]
+            CtlName = "txtXLWBBJDNR_WBBJDID", CtlType = FieldType.String)]
         public string XLWBBJDNR_WBBJDID
         {
             // The Len of 10 here matches the length SetQuerySql, SetUpdateSql and SetDeleteSql use
@@ -105,7 +105,7 @@ namespace BraraRia.CableSalesQuote
             DbTitle = "导入行号", IsKey = true,
             DbType = DbColumnType.Number, Len = 0,
             IsNullable = false, DefValue = "0",
-            CtlName = "txtXLWBBJDNR_DRHH", CtlType = FieldType.NUMBER)]
+            CtlName = "txtXLWBBJDNR_DRHH", CtlType = FieldType.Number)]
         public string XLWBBJDNR_DRHH
         {
             // The column is numeric but is exposed as a string. Callers must supply digits, and
@@ -119,7 +119,7 @@ namespace BraraRia.CableSalesQuote
            DbTitle = "栏目01", IsKey = false,
            DbType = DbColumnType.Char, Len = 250,
            IsNullable = true, DefValue = "",
-           CtlName = "txtXLWBBJDNR_LMNR01", CtlType = FieldType.TEXT)]
+           CtlName = "txtXLWBBJDNR_LMNR01", CtlType = FieldType.String)]
         public string XLWBBJDNR_LMNR01
         {
             // Columns 01 to 24 allow up to 250 characters. From column 25 onward the limit drops
@@ -132,7 +132,7 @@ namespace BraraRia.CableSalesQuote
            DbTitle = "栏目02", IsKey = false,
            DbType = DbColumnType.Char, Len = 250,
            IsNullable = true, DefValue = "",
-           CtlName = "txtXLWBBJDNR_LMNR02", CtlType = FieldType.TEXT)]
+           CtlName = "txtXLWBBJDNR_LMNR02", CtlType = FieldType.String)]
         public string XLWBBJDNR_LMNR02
         {
             get { return GetField("XLWBBJDNR_LMNR02").ToString().Trim(); }
@@ -143,7 +143,7 @@ namespace BraraRia.CableSalesQuote
            DbTitle = "栏目03", IsKey = false,
            DbType = DbColumnType.Char, Len = 250,
            IsNullable = true, DefValue = "",
-           CtlName = "txtXLWBBJDNR_LMNR03", CtlType = FieldType.TEXT)]
+           CtlName = "txtXLWBBJDNR_LMNR03", CtlType = FieldType.String)]
         public string XLWBBJDNR_LMNR03
         {
             get { return GetField("XLWBBJDNR_LMNR03").ToString().Trim(); }
@@ -154,7 +154,7 @@ namespace BraraRia.CableSalesQuote
            DbTitle = "栏目04", IsKey = false,
            DbType = DbColumnType.Char, Len = 250,
            IsNullable = true, DefValue = "",
-           CtlName = "txtXLWBBJDNR_LMNR04", CtlType = FieldType.TEXT)]
+           CtlName = "txtXLWBBJDNR_LMNR04", CtlType = FieldType.String)]
         public string XLWBBJDNR_LMNR04
         {
             get { return GetField("XLWBBJDNR_LMNR04").ToString().Trim(); }
@@ -165,7 +165,7 @@ namespace BraraRia.CableSalesQuote
            DbTitle = "栏目05", IsKey = false,
            DbType = DbColumnType.Char, Len = 250,
            IsNullable = true, DefValue = "",
-           CtlName = "txtXLWBBJDNR_LMNR05", CtlType = FieldType.TEXT)]
+           CtlName = "txtXLWBBJDNR_LMNR05", CtlType = FieldType.String)]
         public string XLWBBJDNR_LMNR05
         {
             get { return GetField("XLWBBJDNR_LMNR05").ToString().Trim(); }
@@ -176,7 +176,7 @@ namespace BraraRia.CableSalesQuote
            DbTitle = "栏目06", IsKey = false,
            DbType = DbColumnType.Char, Len = 250,
            IsNullable = true, DefValue = "",
-           CtlName = "txtXLWBBJDNR_LMNR06", CtlType = FieldType.TEXT)]
+           CtlName = "txtXLWBBJDNR_LMNR06", CtlType = FieldType.String)]
         public string XLWBBJDNR_LMNR06
         {
             get { return GetField("XLWBBJDNR_LMNR06").ToString().Trim(); }
@@ -187,7 +187,7 @@ namespace BraraRia.CableSalesQuote
            DbTitle = "栏目07", IsKey = false,
            DbType = DbColumnType.Char, Len = 250,
            IsNullable = true, DefValue = "",
-           CtlName = "txtXLWBBJDNR_LMNR07", CtlType = FieldType.TEXT)]
+           CtlName = "txtXLWBBJDNR_LMNR07", CtlType = FieldType.String)]
         public string XLWBBJDNR_LMNR07
         {
             get { return GetField("XLWBBJDNR_LMNR07").ToString().Trim(); }
@@ -198,7 +198,7 @@ namespace BraraRia.CableSalesQuote
            DbTitle = "栏目08", IsKey = false,
            DbType = DbColumnType.Char, Len = 250,
            IsNullable = true, DefValue = "",
-           CtlName = "txtXLWBBJDNR_LMNR08", CtlType = FieldType.TEXT)]
+           CtlName = "txtXLWBBJDNR_LMNR08", CtlType = FieldType.String)]
         public string XLWBBJDNR_LMNR08
         {
             get { return GetField("XLWBBJDNR_LMNR08").ToString().Trim(); }
@@ -209,7 +209,7 @@ namespace BraraRia.CableSalesQuote
            DbTitle = "栏目09", IsKey = false,
            DbType = DbColumnType.Char, Len = 250,
            IsNullable = true, DefValue = "",
-           CtlName = "txtXLWBBJDNR_LMNR09", CtlType = FieldType.TEXT)]
+           CtlName = "txtXLWBBJDNR_LMNR09", CtlType = FieldType.String)]
         public string XLWBBJDNR_LMNR09
         {
             get { return GetField("XLWBBJDNR_LMNR09").ToString().Trim(); }
@@ -220,7 +220,7 @@ namespace BraraRia.CableSalesQuote
            DbTitle = "栏目10", IsKey = false,
            DbType = DbColumnType.Char, Len = 250,
            IsNullable = true, DefValue = "",
-           CtlName = "txtXLWBBJDNR_LMNR10", CtlType = FieldType.TEXT)]
+           CtlName = "txtXLWBBJDNR_LMNR10", CtlType = FieldType.String)]
         public string XLWBBJDNR_LMNR10
         {
             get { return GetField("XLWBBJDNR_LMNR10").ToString().Trim(); }
@@ -231,7 +231,7 @@ namespace BraraRia.CableSalesQuote
            DbTitle = "栏目11", IsKey = false,
            DbType = DbColumnType.Char, Len = 250,
            IsNullable = true, DefValue = "",
-           CtlName = "txtXLWBBJDNR_LMNR11", CtlType = FieldType.TEXT)]
+           CtlName = "txtXLWBBJDNR_LMNR11", CtlType = FieldType.String)]
         public string XLWBBJDNR_LMNR11
         {
             get { return GetField("XLWBBJDNR_LMNR11").ToString().Trim(); }
@@ -242,7 +242,7 @@ namespace BraraRia.CableSalesQuote
            DbTitle = "栏目12", IsKey = false,
            DbType = DbColumnType.Char, Len = 250,
            IsNullable = true, DefValue = "",
-           CtlName = "txtXLWBBJDNR_LMNR12", CtlType = FieldType.TEXT)]
+           CtlName = "txtXLWBBJDNR_LMNR12", CtlType = FieldType.String)]
         public string XLWBBJDNR_LMNR12
         {
             get { return GetField("XLWBBJDNR_LMNR12").ToString().Trim(); }
@@ -253,7 +253,7 @@ namespace BraraRia.CableSalesQuote
            DbTitle = "栏目13", IsKey = false,
            DbType = DbColumnType.Char, Len = 250,
            IsNullable = true, DefValue = "",
-           CtlName = "txtXLWBBJDNR_LMNR13", CtlType = FieldType.TEXT)]
+           CtlName = "txtXLWBBJDNR_LMNR13", CtlType = FieldType.String)]
         public string XLWBBJDNR_LMNR13
         {
             get { return GetField("XLWBBJDNR_LMNR13").ToString().Trim(); }
@@ -264,7 +264,7 @@ namespace BraraRia.CableSalesQuote
            DbTitle = "栏目14", IsKey = false,
            DbType = DbColumnType.Char, Len = 250,
            IsNullable = true, DefValue = "",
-           CtlName = "txtXLWBBJDNR_LMNR14", CtlType = FieldType.TEXT)]
+           CtlName = "txtXLWBBJDNR_LMNR14", CtlType = FieldType.String)]
         public string XLWBBJDNR_LMNR14
         {
             get { return GetField("XLWBBJDNR_LMNR14").ToString().Trim(); }
@@ -275,7 +275,7 @@ namespace BraraRia.CableSalesQuote
            DbTitle = "栏目15", IsKey = false,
            DbType = DbColumnType.Char, Len = 250,
            IsNullable = true, DefValue = "",
-           CtlName = "txtXLWBBJDNR_LMNR15", CtlType = FieldType.TEXT)]
+           CtlName = "txtXLWBBJDNR_LMNR15", CtlType = FieldType.String)]
         public string XLWBBJDNR_LMNR15
         {
             get { return GetField("XLWBBJDNR_LMNR15").ToString().Trim(); }
@@ -286,7 +286,7 @@ namespace BraraRia.CableSalesQuote
            DbTitle = "栏目16", IsKey = false,
            DbType = DbColumnType.Char, Len = 250,
            IsNullable = true, DefValue = "",
-           CtlName = "txtXLWBBJDNR_LMNR16", CtlType = FieldType.TEXT)]
+           CtlName = "txtXLWBBJDNR_LMNR16", CtlType = FieldType.String)]
         public string XLWBBJDNR_LMNR16
         {
             get { return GetField("XLWBBJDNR_LMNR16").ToString().Trim(); }
@@ -297,7 +297,7 @@ namespace BraraRia.CableSalesQuote
            DbTitle = "栏目17", IsKey = false,
            DbType = DbColumnType.Char, Len = 250,
            IsNullable = true, DefValue = "",
-           CtlName = "txtXLWBBJDNR_LMNR17", CtlType = FieldType.TEXT)]
+           CtlName = "txtXLWBBJDNR_LMNR17", CtlType = FieldType.String)]
         public string XLWBBJDNR_LMNR17
         {
             get { return GetField("XLWBBJDNR_LMNR17").ToString().Trim(); }
@@ -308,7 +308,7 @@ namespace BraraRia.CableSalesQuote
            DbTitle = "栏目18", IsKey = false,
            DbType = DbColumnType.Char, Len = 250,
            IsNullable = true, DefValue = "",
-           CtlName = "txtXLWBBJDNR_LMNR18", CtlType = FieldType.TEXT)]
+           CtlName = "txtXLWBBJDNR_LMNR18", CtlType = FieldType.String)]
         public string XLWBBJDNR_LMNR18
         {
             get { return GetField("XLWBBJDNR_LMNR18").ToString().Trim(); }
@@ -319,7 +319,7 @@ namespace BraraRia.CableSalesQuote
            DbTitle = "栏目19", IsKey = false,
            DbType = DbColumnType.Char, Len = 250,
            IsNullable = true, DefValue = "",
-           CtlName = "txtXLWBBJDNR_LMNR19", CtlType = FieldType.TEXT)]
+           CtlName = "txtXLWBBJDNR_LMNR19", CtlType = FieldType.String)]
         public string XLWBBJDNR_LMNR19
         {
             get { return GetField("XLWBBJDNR_LMNR19").ToString().Trim(); }
@@ -330,7 +330,7 @@ namespace BraraRia.CableSalesQuote
            DbTitle = "栏目20", IsKey = false,
            DbType = DbColumnType.Char, Len = 250,
            IsNullable = true, DefValue = "",
-           CtlName = "txtXLWBBJDNR_LMNR20", CtlType = FieldType.TEXT)]
+           CtlName = "txtXLWBBJDNR_LMNR20", CtlType = FieldType.String)]
         public string XLWBBJDNR_LMNR20
         {
             get { return GetField("XLWBBJDNR_LMNR20").ToString().Trim(); }
@@ -341,7 +341,7 @@ namespace BraraRia.CableSalesQuote
            DbTitle = "栏目21", IsKey = false,
            DbType = DbColumnType.Char, Len = 250,
            IsNullable = true, DefValue = "",
-           CtlName = "txtXLWBBJDNR_LMNR21", CtlType = FieldType.TEXT)]
+           CtlName = "txtXLWBBJDNR_LMNR21", CtlType = FieldType.String)]
         public string XLWBBJDNR_LMNR21
         {
             get { return GetField("XLWBBJDNR_LMNR21").ToString().Trim(); }
@@ -352,7 +352,7 @@ namespace BraraRia.CableSalesQuote
            DbTitle = "栏目22", IsKey = false,
            DbType = DbColumnType.Char, Len = 250,
            IsNullable = true, DefValue = "",
-           CtlName = "txtXLWBBJDNR_LMNR22", CtlType = FieldType.TEXT)]
+           CtlName = "txtXLWBBJDNR_LMNR22", CtlType = FieldType.String)]
         public string XLWBBJDNR_LMNR22
         {
             get { return GetField("XLWBBJDNR_LMNR22").ToString().Trim(); }
@@ -363,7 +363,7 @@ namespace BraraRia.CableSalesQuote
            DbTitle = "栏目23", IsKey = false,
            DbType = DbColumnType.Char, Len = 250,
            IsNullable = true, DefValue = "",
-           CtlName = "txtXLWBBJDNR_LMNR23", CtlType = FieldType.TEXT)]
+           CtlName = "txtXLWBBJDNR_LMNR23", CtlType = FieldType.String)]
         public string XLWBBJDNR_LMNR23
         {
             get { return GetField("XLWBBJDNR_LMNR23").ToString().Trim(); }
@@ -374,7 +374,7 @@ namespace BraraRia.CableSalesQuote
            DbTitle = "栏目24", IsKey = false,
            DbType = DbColumnType.Char, Len = 250,
            IsNullable = true, DefValue = "",
-           CtlName = "txtXLWBBJDNR_LMNR24", CtlType = FieldType.TEXT)]
+           CtlName = "txtXLWBBJDNR_LMNR24", CtlType = FieldType.String)]
         public string XLWBBJDNR_LMNR24
         {
             get { return GetField("XLWBBJDNR_LMNR24").ToString().Trim(); }
@@ -385,7 +385,7 @@ namespace BraraRia.CableSalesQuote
            DbTitle = "栏目25", IsKey = false,
            DbType = DbColumnType.Char, Len = 60,
            IsNullable = true, DefValue = "",
-           CtlName = "txtXLWBBJDNR_LMNR25", CtlType = FieldType.TEXT)]
+           CtlName = "txtXLWBBJDNR_LMNR25", CtlType = FieldType.String)]
         public string XLWBBJDNR_LMNR25
         {
             // The limit drops from 250 to 60 characters here and stays at 60 up to column 60. A
@@ -399,7 +399,7 @@ namespace BraraRia.CableSalesQuote
            DbTitle = "栏目26", IsKey = false,
            DbType = DbColumnType.Char, Len = 60,
            IsNullable = true, DefValue = "",
-           CtlName = "txtXLWBBJDNR_LMNR26", CtlType = FieldType.TEXT)]
+           CtlName = "txtXLWBBJDNR_LMNR26", CtlType = FieldType.String)]
         public string XLWBBJDNR_LMNR26
         {
             get { return GetField("XLWBBJDNR_LMNR26").ToString().Trim(); }
@@ -410,7 +410,7 @@ namespace BraraRia.CableSalesQuote
            DbTitle = "栏目27", IsKey = false,
            DbType = DbColumnType.Char, Len = 60,
            IsNullable = true, DefValue = "",
-           CtlName = "txtXLWBBJDNR_LMNR27", CtlType = FieldType.TEXT)]
+           CtlName = "txtXLWBBJDNR_LMNR27", CtlType = FieldType.String)]
         public string XLWBBJDNR_LMNR27
         {
             get { return GetField("XLWBBJDNR_LMNR27").ToString().Trim(); }
@@ -421,7 +421,7 @@ namespace BraraRia.CableSalesQuote
            DbTitle = "栏目28", IsKey = false,
            DbType = DbColumnType.Char, Len = 60,
            IsNullable = true, DefValue = "",
-           CtlName = "txtXLWBBJDNR_LMNR28", CtlType = FieldType.TEXT)]
+           CtlName = "txtXLWBBJDNR_LMNR28", CtlType = FieldType.String)]
         public string XLWBBJDNR_LMNR28
         {
             get { return GetField("XLWBBJDNR_LMNR28").ToString().Trim(); }
@@ -432,7 +432,7 @@ namespace BraraRia.CableSalesQuote
            DbTitle = "栏目29", IsKey = false,
            DbType = DbColumnType.Char, Len = 60,
            IsNullable = true, DefValue = "",
-           CtlName = "txtXLWBBJDNR_LMNR29", CtlType = FieldType.TEXT)]
+           CtlName = "txtXLWBBJDNR_LMNR29", CtlType = FieldType.String)]
         public string XLWBBJDNR_LMNR29
         {
             get { return GetField("XLWBBJDNR_LMNR29").ToString().Trim(); }
@@ -443,7 +443,7 @@ namespace BraraRia.CableSalesQuote
            DbTitle = "栏目30", IsKey = false,
            DbType = DbColumnType.Char, Len = 60,
            IsNullable = true, DefValue = "",
-           CtlName = "txtXLWBBJDNR_LMNR30", CtlType = FieldType.TEXT)]
+           CtlName = "txtXLWBBJDNR_LMNR30", CtlType = FieldType.String)]
         public string XLWBBJDNR_LMNR30
         {
             get { return GetField("XLWBBJDNR_LMNR30").ToString().Trim(); }
@@ -454,7 +454,7 @@ namespace BraraRia.CableSalesQuote
            DbTitle = "栏目31", IsKey = false,
            DbType = DbColumnType.Char, Len = 60,
            IsNullable = true, DefValue = "",
-           CtlName = "txtXLWBBJDNR_LMNR31", CtlType = FieldType.TEXT)]
+           CtlName = "txtXLWBBJDNR_LMNR31", CtlType = FieldType.String)]
         public string XLWBBJDNR_LMNR31
         {
             get { return GetField("XLWBBJDNR_LMNR31").ToString().Trim(); }
@@ -465,7 +465,7 @@ namespace BraraRia.CableSalesQuote
            DbTitle = "栏目32", IsKey = false,
            DbType = DbColumnType.Char, Len = 60,
            IsNullable = true, DefValue = "",
-           CtlName = "txtXLWBBJDNR_LMNR32", CtlType = FieldType.TEXT)]
+           CtlName = "txtXLWBBJDNR_LMNR32", CtlType = FieldType.String)]
         public string XLWBBJDNR_LMNR32
         {
             get { return GetField("XLWBBJDNR_LMNR32").ToString().Trim(); }
@@ -476,7 +476,7 @@ namespace BraraRia.CableSalesQuote
            DbTitle = "栏目33", IsKey = false,
            DbType = DbColumnType.Char, Len = 60,
            IsNullable = true, DefValue = "",
-           CtlName = "txtXLWBBJDNR_LMNR33", CtlType = FieldType.TEXT)]
+           CtlName = "txtXLWBBJDNR_LMNR33", CtlType = FieldType.String)]
         public string XLWBBJDNR_LMNR33
         {
             get { return GetField("XLWBBJDNR_LMNR33").ToString().Trim(); }
@@ -487,7 +487,7 @@ namespace BraraRia.CableSalesQuote
            DbTitle = "栏目34", IsKey = false,
            DbType = DbColumnType.Char, Len = 60,
            IsNullable = true, DefValue = "",
-           CtlName = "txtXLWBBJDNR_LMNR34", CtlType = FieldType.TEXT)]
+           CtlName = "txtXLWBBJDNR_LMNR34", CtlType = FieldType.String)]
         public string XLWBBJDNR_LMNR34
         {
             get { return GetField("XLWBBJDNR_LMNR34").ToString().Trim(); }
@@ -498,7 +498,7 @@ namespace BraraRia.CableSalesQuote
            DbTitle = "栏目35", IsKey = false,
            DbType = DbColumnType.Char, Len = 60,
            IsNullable = true, DefValue = "",
-           CtlName = "txtXLWBBJDNR_LMNR35", CtlType = FieldType.TEXT)]
+           CtlName = "txtXLWBBJDNR_LMNR35", CtlType = FieldType.String)]
         public string XLWBBJDNR_LMNR35
         {
             get { return GetField("XLWBBJDNR_LMNR35").ToString().Trim(); }
@@ -509,7 +509,7 @@ namespace BraraRia.CableSalesQuote
            DbTitle = "栏目36", IsKey = false,
            DbType = DbColumnType.Char, Len = 60,
            IsNullable = true, DefValue = "",
-           CtlName = "txtXLWBBJDNR_LMNR36", CtlType = FieldType.TEXT)]
+           CtlName = "txtXLWBBJDNR_LMNR36", CtlType = FieldType.String)]
         public string XLWBBJDNR_LMNR36
         {
             get { return GetField("XLWBBJDNR_LMNR36").ToString().Trim(); }
@@ -520,7 +520,7 @@ namespace BraraRia.CableSalesQuote
            DbTitle = "栏目37", IsKey = false,
            DbType = DbColumnType.Char, Len = 60,
            IsNullable = true, DefValue = "",
-           CtlName = "txtXLWBBJDNR_LMNR37", CtlType = FieldType.TEXT)]
+           CtlName = "txtXLWBBJDNR_LMNR37", CtlType = FieldType.String)]
         public string XLWBBJDNR_LMNR37
         {
             get { return GetField("XLWBBJDNR_LMNR37").ToString().Trim(); }
@@ -531,7 +531,7 @@ namespace BraraRia.CableSalesQuote
            DbTitle = "栏目38", IsKey = false,
            DbType = DbColumnType.Char, Len = 60,
            IsNullable = true, DefValue = "",
-           CtlName = "txtXLWBBJDNR_LMNR38", CtlType = FieldType.TEXT)]
+           CtlName = "txtXLWBBJDNR_LMNR38", CtlType = FieldType.String)]
         public string XLWBBJDNR_LMNR38
         {
             get { return GetField("XLWBBJDNR_LMNR38").ToString().Trim(); }
@@ -542,7 +542,7 @@ namespace BraraRia.CableSalesQuote
            DbTitle = "栏目39", IsKey = false,
            DbType = DbColumnType.Char, Len = 60,
            IsNullable = true, DefValue = "",
-           CtlName = "txtXLWBBJDNR_LMNR39", CtlType = FieldType.TEXT)]
+           CtlName = "txtXLWBBJDNR_LMNR39", CtlType = FieldType.String)]
         public string XLWBBJDNR_LMNR39
         {
             get { return GetField("XLWBBJDNR_LMNR39").ToString().Trim(); }
@@ -553,7 +553,7 @@ namespace BraraRia.CableSalesQuote
            DbTitle = "栏目40", IsKey = false,
            DbType = DbColumnType.Char, Len = 60,
            IsNullable = true, DefValue = "",
-           CtlName = "txtXLWBBJDNR_LMNR40", CtlType = FieldType.TEXT)]
+           CtlName = "txtXLWBBJDNR_LMNR40", CtlType = FieldType.String)]
         public string XLWBBJDNR_LMNR40
         {
             get { return GetField("XLWBBJDNR_LMNR40").ToString().Trim(); }
@@ -564,7 +564,7 @@ namespace BraraRia.CableSalesQuote
            DbTitle = "栏目41", IsKey = false,
            DbType = DbColumnType.Char, Len = 60,
            IsNullable = true, DefValue = "",
-           CtlName = "txtXLWBBJDNR_LMNR41", CtlType = FieldType.TEXT)]
+           CtlName = "txtXLWBBJDNR_LMNR41", CtlType = FieldType.String)]
         public string XLWBBJDNR_LMNR41
         {
             get { return GetField("XLWBBJDNR_LMNR41").ToString().Trim(); }
@@ -575,7 +575,7 @@ namespace BraraRia.CableSalesQuote
            DbTitle = "栏目42", IsKey = false,
            DbType = DbColumnType.Char, Len = 60,
            IsNullable = true, DefValue = "",
-           CtlName = "txtXLWBBJDNR_LMNR42", CtlType = FieldType.TEXT)]
+           CtlName = "txtXLWBBJDNR_LMNR42", CtlType = FieldType.String)]
         public string XLWBBJDNR_LMNR42
         {
             get { return GetField("XLWBBJDNR_LMNR42").ToString().Trim(); }
@@ -586,7 +586,7 @@ namespace BraraRia.CableSalesQuote
            DbTitle = "栏目43", IsKey = false,
            DbType = DbColumnType.Char, Len = 60,
            IsNullable = true, DefValue = "",
-           CtlName = "txtXLWBBJDNR_LMNR43", CtlType = FieldType.TEXT)]
+           CtlName = "txtXLWBBJDNR_LMNR43", CtlType = FieldType.String)]
         public string XLWBBJDNR_LMNR43
         {
             get { return GetField("XLWBBJDNR_LMNR43").ToString().Trim(); }
@@ -597,7 +597,7 @@ namespace BraraRia.CableSalesQuote
            DbTitle = "栏目44", IsKey = false,
            DbType = DbColumnType.Char, Len = 60,
            IsNullable = true, DefValue = "",
-           CtlName = "txtXLWBBJDNR_LMNR44", CtlType = FieldType.TEXT)]
+           CtlName = "txtXLWBBJDNR_LMNR44", CtlType = FieldType.String)]
         public string XLWBBJDNR_LMNR44
         {
             get { return GetField("XLWBBJDNR_LMNR44").ToString().Trim(); }
@@ -608,7 +608,7 @@ namespace BraraRia.CableSalesQuote
            DbTitle = "栏目45", IsKey = false,
            DbType = DbColumnType.Char, Len = 60,
            IsNullable = true, DefValue = "",
-           CtlName = "txtXLWBBJDNR_LMNR45", CtlType = FieldType.TEXT)]
+           CtlName = "txtXLWBBJDNR_LMNR45", CtlType = FieldType.String)]
         public string XLWBBJDNR_LMNR45
         {
             get { return GetField("XLWBBJDNR_LMNR45").ToString().Trim(); }
@@ -619,7 +619,7 @@ namespace BraraRia.CableSalesQuote
            DbTitle = "栏目46", IsKey = false,
            DbType = DbColumnType.Char, Len = 60,
            IsNullable = true, DefValue = "",
-           CtlName = "txtXLWBBJDNR_LMNR46", CtlType = FieldType.TEXT)]
+           CtlName = "txtXLWBBJDNR_LMNR46", CtlType = FieldType.String)]
         public string XLWBBJDNR_LMNR46
         {
             get { return GetField("XLWBBJDNR_LMNR46").ToString().Trim(); }
@@ -630,7 +630,7 @@ namespace BraraRia.CableSalesQuote
            DbTitle = "栏目47", IsKey = false,
            DbType = DbColumnType.Char, Len = 60,
            IsNullable = true, DefValue = "",
-           CtlName = "txtXLWBBJDNR_LMNR47", CtlType = FieldType.TEXT)]
+           CtlName = "txtXLWBBJDNR_LMNR47", CtlType = FieldType.String)]
         public string XLWBBJDNR_LMNR47
         {
             get { return GetField("XLWBBJDNR_LMNR47").ToString().Trim(); }
@@ -641,7 +641,7 @@ namespace BraraRia.CableSalesQuote
            DbTitle = "栏目48", IsKey = false,
            DbType = DbColumnType.Char, Len = 60,
            IsNullable = true, DefValue = "",
-           CtlName = "txtXLWBBJDNR_LMNR48", CtlType = FieldType.TEXT)]
+           CtlName = "txtXLWBBJDNR_LMNR48", CtlType = FieldType.String)]
         public string XLWBBJDNR_LMNR48
         {
             get { return GetField("XLWBBJDNR_LMNR48").ToString().Trim(); }
@@ -652,7 +652,7 @@ namespace BraraRia.CableSalesQuote
            DbTitle = "栏目49", IsKey = false,
            DbType = DbColumnType.Char, Len = 60,
            IsNullable = true, DefValue = "",
-           CtlName = "txtXLWBBJDNR_LMNR49", CtlType = FieldType.TEXT)]
+           CtlName = "txtXLWBBJDNR_LMNR49", CtlType = FieldType.String)]
         public string XLWBBJDNR_LMNR49
         {
             get { return GetField("XLWBBJDNR_LMNR49").ToString().Trim(); }
@@ -663,7 +663,7 @@ namespace BraraRia.CableSalesQuote
            DbTitle = "栏目50", IsKey = false,
            DbType = DbColumnType.Char, Len = 60,
            IsNullable = true, DefValue = "",
-           CtlName = "txtXLWBBJDNR_LMNR50", CtlType = FieldType.TEXT)]
+           CtlName = "txtXLWBBJDNR_LMNR50", CtlType = FieldType.String)]
         public string XLWBBJDNR_LMNR50
         {
             get { return GetField("XLWBBJDNR_LMNR50").ToString().Trim(); }
@@ -674,7 +674,7 @@ namespace BraraRia.CableSalesQuote
            DbTitle = "栏目51", IsKey = false,
            DbType = DbColumnType.Char, Len = 60,
            IsNullable = true, DefValue = "",
-           CtlName = "txtXLWBBJDNR_LMNR51", CtlType = FieldType.TEXT)]
+           CtlName = "txtXLWBBJDNR_LMNR51", CtlType = FieldType.String)]
         public string XLWBBJDNR_LMNR51
         {
             get { return GetField("XLWBBJDNR_LMNR51").ToString().Trim(); }
@@ -685,7 +685,7 @@ namespace BraraRia.CableSalesQuote
            DbTitle = "栏目52", IsKey = false,
            DbType = DbColumnType.Char, Len = 60,
            IsNullable = true, DefValue = "",
-           CtlName = "txtXLWBBJDNR_LMNR52", CtlType = FieldType.TEXT)]
+           CtlName = "txtXLWBBJDNR_LMNR52", CtlType = FieldType.String)]
         public string XLWBBJDNR_LMNR52
         {
             get { return GetField("XLWBBJDNR_LMNR52").ToString().Trim(); }
@@ -696,7 +696,7 @@ namespace BraraRia.CableSalesQuote
            DbTitle = "栏目53", IsKey = false,
            DbType = DbColumnType.Char, Len = 60,
            IsNullable = true, DefValue = "",
-           CtlName = "txtXLWBBJDNR_LMNR53", CtlType = FieldType.TEXT)]
+           CtlName = "txtXLWBBJDNR_LMNR53", CtlType = FieldType.String)]
         public string XLWBBJDNR_LMNR53
         {
             get { return GetField("XLWBBJDNR_LMNR53").ToString().Trim(); }
@@ -707,7 +707,7 @@ namespace BraraRia.CableSalesQuote
            DbTitle = "栏目54", IsKey = false,
            DbType = DbColumnType.Char, Len = 60,
            IsNullable = true, DefValue = "",
-           CtlName = "txtXLWBBJDNR_LMNR54", CtlType = FieldType.TEXT)]
+           CtlName = "txtXLWBBJDNR_LMNR54", CtlType = FieldType.String)]
         public string XLWBBJDNR_LMNR54
         {
             get { return GetField("XLWBBJDNR_LMNR54").ToString().Trim(); }
@@ -718,7 +718,7 @@ namespace BraraRia.CableSalesQuote
            DbTitle = "栏目55", IsKey = false,
            DbType = DbColumnType.Char, Len = 60,
            IsNullable = true, DefValue = "",
-           CtlName = "txtXLWBBJDNR_LMNR55", CtlType = FieldType.TEXT)]
+           CtlName = "txtXLWBBJDNR_LMNR55", CtlType = FieldType.String)]
         public string XLWBBJDNR_LMNR55
         {
             get { return GetField("XLWBBJDNR_LMNR55").ToString().Trim(); }
@@ -729,7 +729,7 @@ namespace BraraRia.CableSalesQuote
            DbTitle = "栏目56", IsKey = false,
            DbType = DbColumnType.Char, Len = 60,
            IsNullable = true, DefValue = "",
-           CtlName = "txtXLWBBJDNR_LMNR56", CtlType = FieldType.TEXT)]
+           CtlName = "txtXLWBBJDNR_LMNR56", CtlType = FieldType.String)]
         public string XLWBBJDNR_LMNR56
         {
             get { return GetField("XLWBBJDNR_LMNR56").ToString().Trim(); }
@@ -740,7 +740,7 @@ namespace BraraRia.CableSalesQuote
            DbTitle = "栏目57", IsKey = false,
            DbType = DbColumnType.Char, Len = 60,
            IsNullable = true, DefValue = "",
-           CtlName = "txtXLWBBJDNR_LMNR57", CtlType = FieldType.TEXT)]
+           CtlName = "txtXLWBBJDNR_LMNR57", CtlType = FieldType.String)]
         public string XLWBBJDNR_LMNR57
         {
             get { return GetField("XLWBBJDNR_LMNR57").ToString().Trim(); }
@@ -751,7 +751,7 @@ namespace BraraRia.CableSalesQuote
            DbTitle = "栏目58", IsKey = false,
            DbType = DbColumnType.Char, Len = 60,
            IsNullable = true, DefValue = "",
-           CtlName = "txtXLWBBJDNR_LMNR58", CtlType = FieldType.TEXT)]
+           CtlName = "txtXLWBBJDNR_LMNR58", CtlType = FieldType.String)]
         public string XLWBBJDNR_LMNR58
         {
             get { return GetField("XLWBBJDNR_LMNR58").ToString().Trim(); }
@@ -762,7 +762,7 @@ namespace BraraRia.CableSalesQuote
            DbTitle = "栏目59", IsKey = false,
            DbType = DbColumnType.Char, Len = 60,
            IsNullable = true, DefValue = "",
-           CtlName = "txtXLWBBJDNR_LMNR59", CtlType = FieldType.TEXT)]
+           CtlName = "txtXLWBBJDNR_LMNR59", CtlType = FieldType.String)]
         public string XLWBBJDNR_LMNR59
         {
             get { return GetField("XLWBBJDNR_LMNR59").ToString().Trim(); }
@@ -773,7 +773,7 @@ namespace BraraRia.CableSalesQuote
            DbTitle = "栏目60", IsKey = false,
            DbType = DbColumnType.Char, Len = 60,
            IsNullable = true, DefValue = "",
-           CtlName = "txtXLWBBJDNR_LMNR60", CtlType = FieldType.TEXT)]
+           CtlName = "txtXLWBBJDNR_LMNR60", CtlType = FieldType.String)]
         public string XLWBBJDNR_LMNR60
         {
             get { return GetField("XLWBBJDNR_LMNR60").ToString().Trim(); }

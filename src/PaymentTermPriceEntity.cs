@@ -38,7 +38,7 @@ namespace BraraRia.CableSalesQuote
             set { _XLXSBJDYZZ8_JGBID = value; }
         }
 
-        [ColumnMap(DbField = "XLXSBJDYZZ8_YZID", CtrlName = "cbxYZID", DbTitle = "调价因子编码", Type = FieldType.Enum, DefaultValue = "", IsAllowNull = true, IsKey = true, Length = 10)]
+        [ColumnMap(DbField = "XLXSBJDYZZ8_YZID", CtrlName = "cbxYZID", DbTitle = "调价因子编码", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = true, Length = 10)]
         public string XLXSBJDYZZ8_YZID
         {
             get { return _XLXSBJDYZZ8_YZID; }
@@ -56,7 +56,7 @@ namespace BraraRia.CableSalesQuote
         /// The payment term is part of the key and defaults to one space, not empty, so it lines up
         /// with the isnull(...,' ') in the delete and list queries.
         /// </summary>
-        [ColumnMap(DbField = "XLXSBJDYZZ8_FKQXNR", CtrlName = "txtFKQXNR", DbTitle = "付款期限", Type = FieldType.Text, DefaultValue = " ", IsAllowNull = true, IsKey = true, Length = 250)]
+        [ColumnMap(DbField = "XLXSBJDYZZ8_FKQXNR", CtrlName = "txtFKQXNR", DbTitle = "付款期限", Type = FieldType.String, DefaultValue = " ", IsAllowNull = true, IsKey = true, Length = 250)]
         public string XLXSBJDYZZ8_FKQXNR
         {
             get { return _XLXSBJDYZZ8_FKQXNR; }
@@ -77,7 +77,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// Comes from the joined factor table and is never written by the update.
         /// </summary>
-        [ColumnMap(DbField = "XLXSTZYZ_JJFS", CtrlName = "cbxJJFS", DbTitle = "调价方式", Type = FieldType.Enum, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 2)]
+        [ColumnMap(DbField = "XLXSTZYZ_JJFS", CtrlName = "cbxJJFS", DbTitle = "调价方式", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 2)]
         public string XLXSTZYZ_JJFS
         {
             get { return _XLXSTZYZ_JJFS; }
@@ -87,14 +87,14 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// A decimal value carried as a string; it defaults to 0.
         /// </summary>
-        [ColumnMap(DbField = "XLXSBJDYZZ8_YZZ", CtrlName = "txtYZZ", Type = FieldType.Decimal, DbTitle = "因子值", DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
+        [ColumnMap(DbField = "XLXSBJDYZZ8_YZZ", CtrlName = "txtYZZ", Type = FieldType.Number, DbTitle = "因子值", DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
         public string XLXSBJDYZZ8_YZZ
         {
             get { return _XLXSBJDYZZ8_YZZ; }
             set { _XLXSBJDYZZ8_YZZ = value; }
         }
 
-        [ColumnMap(DbField = "XLXSBJDYZZ8_WHR", CtrlName = "txtWHR", DbTitle = "维护人", Type = FieldType.Text, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
+        [ColumnMap(DbField = "XLXSBJDYZZ8_WHR", CtrlName = "txtWHR", DbTitle = "维护人", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
         public string XLXSBJDYZZ8_WHR
         {
             get { return _XLXSBJDYZZ8_WHR; }

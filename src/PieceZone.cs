@@ -52,7 +52,7 @@ namespace BraraRia.CableSalesQuote
         // WHERE clauses. It must be filled before either runs, or the statement matches no row.
         [ColumnMap(DbField = "OLD_XLXSBJYFJJQJ_YFJJQH",
              CtrlName = "txtOLD_YFJJQH",
-             IsKey = false, DbTitle = "原计件区号", Type = FieldType.Code, DefaultValue = "", IsAllowNull = true, Length = 10, PrintVisible = false)]
+             IsKey = false, DbTitle = "原计件区号", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, Length = 10, PrintVisible = false)]
         public string OLD_XLXSBJYFJJQJ_YFJJQH
         {
             get { return _OLD_XLXSBJYFJJQJ_YFJJQH; }
@@ -78,7 +78,7 @@ namespace BraraRia.CableSalesQuote
         // decides which piece zone a reel falls into.
         [ColumnMap(DbField = "XLXSBJYFJJQJ_PJCZ",
              CtrlName = "cbxPJCZ",
-             IsKey = false, DbTitle = "盘具材质", Type = FieldType.Combo, DefaultValue = "", IsAllowNull = false, Length = 30)]
+             IsKey = false, DbTitle = "盘具材质", Type = FieldType.String, DefaultValue = "", IsAllowNull = false, Length = 30)]
         public string XLXSBJYFJJQJ_PJCZ
         {
             get { return _XLXSBJYFJJQJ_PJCZ; }
@@ -92,7 +92,7 @@ namespace BraraRia.CableSalesQuote
         // reel diameter has to parse it first. An empty or unparsed value reads as the default.
         [ColumnMap(DbField = "XLXSBJYFJJQJ_PJWJXX",
              CtrlName = "txtPJWJXX",
-             IsKey = false, DbTitle = "盘具外径下限", Type = FieldType.Double, DefaultValue = "0", IsAllowNull = true, Length = 0)]
+             IsKey = false, DbTitle = "盘具外径下限", Type = FieldType.Number, DefaultValue = "0", IsAllowNull = true, Length = 0)]
         public string XLXSBJYFJJQJ_PJWJXX
         {
             get { return _XLXSBJYFJJQJ_PJWJXX; }
@@ -106,7 +106,7 @@ namespace BraraRia.CableSalesQuote
         // that upper is at least lower, or that bands for one material do not overlap.
         [ColumnMap(DbField = "XLXSBJYFJJQJ_PJWJSX",
              CtrlName = "txtPJWJSX",
-             IsKey = false, DbTitle = "盘具外径上限", Type = FieldType.Double, DefaultValue = "0", IsAllowNull = true, Length = 0)]
+             IsKey = false, DbTitle = "盘具外径上限", Type = FieldType.Number, DefaultValue = "0", IsAllowNull = true, Length = 0)]
         public string XLXSBJYFJJQJ_PJWJSX
         {
             get { return _XLXSBJYFJJQJ_PJWJSX; }
@@ -144,7 +144,7 @@ namespace BraraRia.CableSalesQuote
 
         [ColumnMap(DbField = "XLXSBJYFJJQJ_WHRID",
              CtrlName = "txtWHRID",
-             IsKey = false, DbTitle = "维护人工号", Type = FieldType.Code, DefaultValue = "", IsAllowNull = true, Length = 10)]
+             IsKey = false, DbTitle = "维护人工号", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, Length = 10)]
         public string XLXSBJYFJJQJ_WHRID
         {
             get { return _XLXSBJYFJJQJ_WHRID; }

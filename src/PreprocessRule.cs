@@ -49,7 +49,7 @@ namespace BraraRia.CableSalesQuote
         private string _XLXSBJDXYCLGZ_ZXSX;
         // Held as a string though mapped as an integer; the list query sorts on the database
         // column, so the numeric order of the column decides the run order.
-        [ColumnMap(DbField = "XLXSBJDXYCLGZ_ZXSX", CtrlName = "txtZXSX", Type = FieldType.Integer, DbTitle = "执行顺序", DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 8)]
+        [ColumnMap(DbField = "XLXSBJDXYCLGZ_ZXSX", CtrlName = "txtZXSX", Type = FieldType.Number, DbTitle = "执行顺序", DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 8)]
         public string XLXSBJDXYCLGZ_ZXSX
         {
             get { return _XLXSBJDXYCLGZ_ZXSX; }
@@ -81,7 +81,7 @@ namespace BraraRia.CableSalesQuote
         private string _XLXSBJDXYCLGZ_WHRID;
         // Mapped as numeric but held as a string, so a non-numeric value surfaces only when the
         // row is written.
-        [ColumnMap(DbField = "XLXSBJDXYCLGZ_WHRID", CtrlName = "txtWHRID", Type = FieldType.Numeric, DbTitle = "维护人工号", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+        [ColumnMap(DbField = "XLXSBJDXYCLGZ_WHRID", CtrlName = "txtWHRID", Type = FieldType.Number, DbTitle = "维护人工号", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public string XLXSBJDXYCLGZ_WHRID
         {
             get { return _XLXSBJDXYCLGZ_WHRID; }
@@ -95,14 +95,14 @@ namespace BraraRia.CableSalesQuote
             set { _XLXSBJDXYCLGZ_WHSJ = value; }
         }
         private string _XLXSBJDXYCLGZ_TYRQ;
-        [ColumnMap(DbField = "XLXSBJDXYCLGZ_TYRQ", CtrlName = "datTYRQ", Type = FieldType.Date, DbTitle = "停用日期", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+        [ColumnMap(DbField = "XLXSBJDXYCLGZ_TYRQ", CtrlName = "datTYRQ", Type = FieldType.DateTime, DbTitle = "停用日期", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public string XLXSBJDXYCLGZ_TYRQ
         {
             get { return _XLXSBJDXYCLGZ_TYRQ; }
             set { _XLXSBJDXYCLGZ_TYRQ = value; }
         }
         private string _XLXSBJDXYCLGZ_QYRQ;
-        [ColumnMap(DbField = "XLXSBJDXYCLGZ_QYRQ", CtrlName = "datQYRQ", Type = FieldType.Date, DbTitle = "启用日期", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+        [ColumnMap(DbField = "XLXSBJDXYCLGZ_QYRQ", CtrlName = "datQYRQ", Type = FieldType.DateTime, DbTitle = "启用日期", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public string XLXSBJDXYCLGZ_QYRQ
         {
             get { return _XLXSBJDXYCLGZ_QYRQ; }

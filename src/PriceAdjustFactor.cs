@@ -20,7 +20,7 @@ namespace BraraRia.CableSalesQuote
         /// This is one of three key columns. It must be non-null and at most 8 characters, and it
         /// appears in every lookup, update and delete.
         /// </summary>
-        [ColumnMap(DbField = "XLXSBJDYZZB_JGBID", CtrlName = "txtJGBID", DbTitle = "调价表编号", Type = FieldType.FPrimary, DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 8)]
+        [ColumnMap(DbField = "XLXSBJDYZZB_JGBID", CtrlName = "txtJGBID", DbTitle = "调价表编号", Type = FieldType.String, DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 8)]
         public string PriceTableId
         {
             get { return _PriceTableId; }
@@ -28,7 +28,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _FactorCode;
-        [ColumnMap(DbField = "XLXSBJDYZZB_YZID", CtrlName = "cbxYZID", DbTitle = "调价因子编码", Type = FieldType.FSelect, DefaultValue = "", IsAllowNull = true, IsKey = true, Length = 10)]
+        [ColumnMap(DbField = "XLXSBJDYZZB_YZID", CtrlName = "cbxYZID", DbTitle = "调价因子编码", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = true, Length = 10)]
         public string FactorCode
         {
             get { return _FactorCode; }
@@ -40,7 +40,7 @@ namespace BraraRia.CableSalesQuote
         /// This holds the factor code as it was loaded, before any edit. It has no column in the
         /// table and maps only to the parameter name and the txtOLD_YZID control.
         /// </summary>
-        [ColumnMap(DbField = "OLD_XLXSBJDYZZB_YZID", CtrlName = "txtOLD_YZID", DbTitle = "原调价因子编码", Type = FieldType.FPrimary, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+        [ColumnMap(DbField = "OLD_XLXSBJDYZZB_YZID", CtrlName = "txtOLD_YZID", DbTitle = "原调价因子编码", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public string OldFactorCode
         {
             get { return _OldFactorCode; }
@@ -48,7 +48,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _SalesUnitId;
-        [ColumnMap(DbField = "XLXSBJDYZZB_SYDWID", CtrlName = "cbxSYDWID", DbTitle = "销售单位ID", Type = FieldType.FSelect, DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 4)]
+        [ColumnMap(DbField = "XLXSBJDYZZB_SYDWID", CtrlName = "cbxSYDWID", DbTitle = "销售单位ID", Type = FieldType.String, DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 4)]
         public string SalesUnitId
         {
             get { return _SalesUnitId; }
@@ -60,7 +60,7 @@ namespace BraraRia.CableSalesQuote
         /// The update's WHERE clause binds this as :OLD_XLXSBJDYZZB_SYDWID. It must keep the stored
         /// sales unit, not the edited one, or the update will match a different row or none.
         /// </summary>
-        [ColumnMap(DbField = "OLD_XLXSBJDYZZB_SYDWID", CtrlName = "txtOLD_SYDWID", DbTitle = "原销售单位ID", Type = FieldType.FPrimary, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 4)]
+        [ColumnMap(DbField = "OLD_XLXSBJDYZZB_SYDWID", CtrlName = "txtOLD_SYDWID", DbTitle = "原销售单位ID", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 4)]
         public string OldSalesUnitId
         {
             get { return _OldSalesUnitId; }
@@ -72,7 +72,7 @@ namespace BraraRia.CableSalesQuote
         /// This value comes from the joined factor table, not from XLXSBJDYZZB. It is null when
         /// that table has no 'BJD' row for the factor. No write query sets it.
         /// </summary>
-        [ColumnMap(DbField = "XLXSTZYZ_JJFS", CtrlName = "cbxJJFS", DbTitle = "调价方式", Type = FieldType.FSelect, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 2)]
+        [ColumnMap(DbField = "XLXSTZYZ_JJFS", CtrlName = "cbxJJFS", DbTitle = "调价方式", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 2)]
         public string AdjustMethod
         {
             get { return _AdjustMethod; }
@@ -84,7 +84,7 @@ namespace BraraRia.CableSalesQuote
         /// The number is held as a string. When the field is empty, the framework's default is the
         /// text "0", not an empty string.
         /// </summary>
-        [ColumnMap(DbField = "XLXSBJDYZZB_YZZ", CtrlName = "txtYZZ", Type = FieldType.FNumber, DbTitle = "因子值", DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
+        [ColumnMap(DbField = "XLXSBJDYZZB_YZZ", CtrlName = "txtYZZ", Type = FieldType.Number, DbTitle = "因子值", DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
         public string FactorValue
         {
             get { return _FactorValue; }
@@ -96,7 +96,7 @@ namespace BraraRia.CableSalesQuote
         /// This is mapped as free text, not as a number, so the range bounds get no numeric checks
         /// at this layer.
         /// </summary>
-        [ColumnMap(DbField = "XLXSBJDYZZB_MINC", CtrlName = "txtMINC", DbTitle = "最小值", Type = FieldType.FText, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+        [ColumnMap(DbField = "XLXSBJDYZZB_MINC", CtrlName = "txtMINC", DbTitle = "最小值", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public string MinValue
         {
             get { return _MinValue; }
@@ -104,7 +104,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _MaxValue;
-        [ColumnMap(DbField = "XLXSBJDYZZB_MAXC", CtrlName = "txtMAXC", DbTitle = "最大值", Type = FieldType.FText, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+        [ColumnMap(DbField = "XLXSBJDYZZB_MAXC", CtrlName = "txtMAXC", DbTitle = "最大值", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public string MaxValue
         {
             get { return _MaxValue; }
@@ -112,7 +112,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _Maintainer;
-        [ColumnMap(DbField = "XLXSBJDYZZB_WHR", CtrlName = "txtWHR", DbTitle = "维护人", Type = FieldType.FText, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
+        [ColumnMap(DbField = "XLXSBJDYZZB_WHR", CtrlName = "txtWHR", DbTitle = "维护人", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
         public string Maintainer
         {
             get { return _Maintainer; }
@@ -120,7 +120,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _MaintainerId;
-        [ColumnMap(DbField = "XLXSBJDYZZB_WHRID", CtrlName = "txtWHRID", DbTitle = "维护人工号", Type = FieldType.FPrimary, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+        [ColumnMap(DbField = "XLXSBJDYZZB_WHRID", CtrlName = "txtWHRID", DbTitle = "维护人工号", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public string MaintainerId
         {
             get { return _MaintainerId; }
@@ -132,7 +132,7 @@ namespace BraraRia.CableSalesQuote
         /// The date and time are kept as a string of at most 10 characters and bound to the datWHSJ
         /// date control.
         /// </summary>
-        [ColumnMap(DbField = "XLXSBJDYZZB_WHSJ", CtrlName = "datWHSJ", DbTitle = "维护时间", Type = FieldType.FDateTime, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+        [ColumnMap(DbField = "XLXSBJDYZZB_WHSJ", CtrlName = "datWHSJ", DbTitle = "维护时间", Type = FieldType.DateTime, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public string MaintainTime
         {
             get { return _MaintainTime; }

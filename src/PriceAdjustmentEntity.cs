@@ -40,12 +40,12 @@ namespace BraraRia.CableSalesQuote {
 		/// Together with XLXSJGBYZZ_YZID this forms the composite key used by the entity selection,
 		/// update and delete. One sheet can hold each factor only once.
 		/// </summary>
-		[ColumnMap(DbField = "XLXSJGBYZZ_JGBID", CtrlName = "txtJGBID", DbTitle = "调价表编号", Type = FieldType.序列,
+		[ColumnMap(DbField = "XLXSJGBYZZ_JGBID", CtrlName = "txtJGBID", DbTitle = "调价表编号", Type = FieldType.String,
 			DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 8)]
 		public string XLXSJGBYZZ_JGBID { get{return _XLXSJGBYZZ_JGBID;} set{_XLXSJGBYZZ_JGBID =value;} }
 
 		private string _XLXSJGBYZZ_YZID;
-		[ColumnMap(DbField = "XLXSJGBYZZ_YZID", CtrlName = "txtYZID", DbTitle = "调价因子编码", Type = FieldType.字符串,
+		[ColumnMap(DbField = "XLXSJGBYZZ_YZID", CtrlName = "txtYZID", DbTitle = "调价因子编码", Type = FieldType.String,
 			DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 10)]
 		public string XLXSJGBYZZ_YZID { get{return _XLXSJGBYZZ_YZID;} set{_XLXSJGBYZZ_YZID =value;} }
 
@@ -54,12 +54,12 @@ namespace BraraRia.CableSalesQuote {
 		/// row exists, it comes back empty even though IsAllowNull is false.
 		/// </summary>
 		private string _XLXSTZYZ_YZMC;
-		[ColumnMap(DbField = "XLXSTZYZ_YZMC", CtrlName = "txtYZMC", DbTitle = "调价因子名称", Type = FieldType.字符串,
+		[ColumnMap(DbField = "XLXSTZYZ_YZMC", CtrlName = "txtYZMC", DbTitle = "调价因子名称", Type = FieldType.String,
 			DefaultValue = "", IsAllowNull = false, IsKey = false, Length = 30)]
 		public string XLXSTZYZ_YZMC { get{return _XLXSTZYZ_YZMC;} set{_XLXSTZYZ_YZMC =value;} }
 
 		private string _XLXSTZYZ_JJFS;
-		[ColumnMap(DbField = "XLXSTZYZ_JJFS", CtrlName = "cbxJJFS", DbTitle = "调价方式", Type = FieldType.下拉选择,
+		[ColumnMap(DbField = "XLXSTZYZ_JJFS", CtrlName = "cbxJJFS", DbTitle = "调价方式", Type = FieldType.String,
 			DefaultValue = "", IsAllowNull = false, IsKey = false, Length = 2)]
 		public string XLXSTZYZ_JJFS { get{return _XLXSTZYZ_JJFS;} set{_XLXSTZYZ_JJFS =value;} }
 
@@ -68,17 +68,17 @@ namespace BraraRia.CableSalesQuote {
 		/// Any parsing or arithmetic is left to the caller.
 		/// </summary>
 		private string _XLXSJGBYZZ_YZZ;
-		[ColumnMap(DbField = "XLXSJGBYZZ_YZZ", CtrlName = "txtYZZ", DbTitle = "因子值", Type = FieldType.数字,
+		[ColumnMap(DbField = "XLXSJGBYZZ_YZZ", CtrlName = "txtYZZ", DbTitle = "因子值", Type = FieldType.Number,
 			DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
 		public string XLXSJGBYZZ_YZZ { get{return _XLXSJGBYZZ_YZZ;} set{_XLXSJGBYZZ_YZZ =value;} }
 
 		private string _XLXSJGBYZZ_WHR;
-		[ColumnMap(DbField = "XLXSJGBYZZ_WHR", CtrlName = "txtWHR", DbTitle = "维护人", Type = FieldType.字符串,
+		[ColumnMap(DbField = "XLXSJGBYZZ_WHR", CtrlName = "txtWHR", DbTitle = "维护人", Type = FieldType.String,
 			DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
 		public string XLXSJGBYZZ_WHR { get{return _XLXSJGBYZZ_WHR;} set{_XLXSJGBYZZ_WHR =value;} }
 
 		private string _XLXSJGBYZZ_WHRID;
-		[ColumnMap(DbField = "XLXSJGBYZZ_WHRID", CtrlName = "txtWHRID", DbTitle = "维护人工号", Type = FieldType.序列,
+		[ColumnMap(DbField = "XLXSJGBYZZ_WHRID", CtrlName = "txtWHRID", DbTitle = "维护人工号", Type = FieldType.String,
 			DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
 		public string XLXSJGBYZZ_WHRID { get{return _XLXSJGBYZZ_WHRID;} set{_XLXSJGBYZZ_WHRID =value;} }
 
@@ -87,7 +87,7 @@ namespace BraraRia.CableSalesQuote {
 		/// time-of-day part has no room here.
 		/// </summary>
 		private string _XLXSJGBYZZ_WHSJ;
-		[ColumnMap(DbField = "XLXSJGBYZZ_WHSJ", CtrlName = "datWHSJ", DbTitle = "维护时间", Type = FieldType.日期,
+		[ColumnMap(DbField = "XLXSJGBYZZ_WHSJ", CtrlName = "datWHSJ", DbTitle = "维护时间", Type = FieldType.DateTime,
 			DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
 		public string XLXSJGBYZZ_WHSJ { get{return _XLXSJGBYZZ_WHSJ;} set{_XLXSJGBYZZ_WHSJ =value;} }
 

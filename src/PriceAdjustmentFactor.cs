@@ -53,31 +53,31 @@ namespace BraraRia.CableSalesQuote
         #endregion
 
         #region 字段属性
-        [ColumnMap(DbField = "XLXSJGBYZZ4_JGBID", CtrlName = "txtJGBID", DbTitle = "调价表编号", Type = FieldType.VarChar, DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 8)]
+        [ColumnMap(DbField = "XLXSJGBYZZ4_JGBID", CtrlName = "txtJGBID", DbTitle = "调价表编号", Type = FieldType.String, DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 8)]
         public string XLXSJGBYZZ4_JGBID
 		{
 			get{ return _XLXSJGBYZZ4_JGBID;}
 			set{ _XLXSJGBYZZ4_JGBID = value; }
 		}
-		[ColumnMap(DbField = "XLXSJGBYZZ4_XLXHID", CtrlName = "cbxXLXHID", DbTitle = "型号", Type = FieldType.ComboBox, DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 40)]
+		[ColumnMap(DbField = "XLXSJGBYZZ4_XLXHID", CtrlName = "cbxXLXHID", DbTitle = "型号", Type = FieldType.String, DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 40)]
 		public string XLXSJGBYZZ4_XLXHID
 		{
 			get{ return _XLXSJGBYZZ4_XLXHID;}
 			set{ _XLXSJGBYZZ4_XLXHID = value; }
 		}
-		[ColumnMap(DbField = "OLD_XLXSJGBYZZ4_XLXHID", CtrlName = "txtOLD_XLXHID", DbTitle = "原型号", Type = FieldType.VarChar, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 40,PrintVisible=false)]
+		[ColumnMap(DbField = "OLD_XLXSJGBYZZ4_XLXHID", CtrlName = "txtOLD_XLXHID", DbTitle = "原型号", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 40,PrintVisible=false)]
         public string OLD_XLXSJGBYZZ4_XLXHID
 		{
 			get{ return _OLD_XLXSJGBYZZ4_XLXHID;}
 			set{ _OLD_XLXSJGBYZZ4_XLXHID = value; }
 		}
-		[ColumnMap(DbField = "XLXSJGBYZZ4_DYDJID", CtrlName = "cbxDYDJID", DbTitle = "电压等级", Type = FieldType.ComboBox, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 20)]
+		[ColumnMap(DbField = "XLXSJGBYZZ4_DYDJID", CtrlName = "cbxDYDJID", DbTitle = "电压等级", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 20)]
 		public string XLXSJGBYZZ4_DYDJID
 		{
 			get{ return _XLXSJGBYZZ4_DYDJID;}
 			set{ _XLXSJGBYZZ4_DYDJID = value; }
 		}
-		[ColumnMap(DbField = "OLD_XLXSJGBYZZ4_DYDJID", CtrlName = "txtOLD_DYDJID", DbTitle = "原电压等级", Type = FieldType.VarChar, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 20,PrintVisible=false)]
+		[ColumnMap(DbField = "OLD_XLXSJGBYZZ4_DYDJID", CtrlName = "txtOLD_DYDJID", DbTitle = "原电压等级", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 20,PrintVisible=false)]
         public string OLD_XLXSJGBYZZ4_DYDJID
 		{
 			get{ return _OLD_XLXSJGBYZZ4_DYDJID;}
@@ -85,26 +85,26 @@ namespace BraraRia.CableSalesQuote
 		}
 		// Default is a single space, matching the isnull substitute in the update and delete
 		// statements.
-		[ColumnMap(DbField = "XLXSJGBYZZ4_XXJGID", CtrlName = "txtXXJGID", DbTitle = "芯线结构", Type = FieldType.Char, DefaultValue = " ", IsAllowNull = true, IsKey = false, Length = 20)]
+		[ColumnMap(DbField = "XLXSJGBYZZ4_XXJGID", CtrlName = "txtXXJGID", DbTitle = "芯线结构", Type = FieldType.String, DefaultValue = " ", IsAllowNull = true, IsKey = false, Length = 20)]
 		public string XLXSJGBYZZ4_XXJGID
 		{
 			get{ return _XLXSJGBYZZ4_XXJGID;}
 			set{ _XLXSJGBYZZ4_XXJGID = value; }
 		}
-		[ColumnMap(DbField = "OLD_XLXSJGBYZZ4_XXJGID", CtrlName = "txtOLD_XXJGID", DbTitle = "原芯线结构", Type = FieldType.VarChar, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 20,PrintVisible=false)]
+		[ColumnMap(DbField = "OLD_XLXSJGBYZZ4_XXJGID", CtrlName = "txtOLD_XXJGID", DbTitle = "原芯线结构", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 20,PrintVisible=false)]
         public string OLD_XLXSJGBYZZ4_XXJGID
 		{
 			get{ return _OLD_XLXSJGBYZZ4_XXJGID;}
 			set{ _OLD_XLXSJGBYZZ4_XXJGID = value; }
 		}
 		// ZXJMSX is the upper end of the cross-section range, titled as its end point.
-		[ColumnMap(DbField = "XLXSJGBYZZ4_ZXJMSX", CtrlName = "txtZXJMSX", DbTitle = "主芯截面止", Type = FieldType.Decimal, DefaultValue = "0", IsAllowNull = false, IsKey = true)]
+		[ColumnMap(DbField = "XLXSJGBYZZ4_ZXJMSX", CtrlName = "txtZXJMSX", DbTitle = "主芯截面止", Type = FieldType.Number, DefaultValue = "0", IsAllowNull = false, IsKey = true)]
 		public string XLXSJGBYZZ4_ZXJMSX
 		{
 			get{ return _XLXSJGBYZZ4_ZXJMSX;}
 			set{ _XLXSJGBYZZ4_ZXJMSX = value; }
 		}
-		[ColumnMap(DbField = "OLD_XLXSJGBYZZ4_ZXJMSX", CtrlName = "txtOLD_ZXJMSX", DbTitle = "原主芯截面上限", Type = FieldType.VarChar, DefaultValue = "0", IsAllowNull = true, IsKey = false)]
+		[ColumnMap(DbField = "OLD_XLXSJGBYZZ4_ZXJMSX", CtrlName = "txtOLD_ZXJMSX", DbTitle = "原主芯截面上限", Type = FieldType.String, DefaultValue = "0", IsAllowNull = true, IsKey = false)]
         public string OLD_XLXSJGBYZZ4_ZXJMSX
 		{
 			get{ return _OLD_XLXSJGBYZZ4_ZXJMSX;}
@@ -112,25 +112,25 @@ namespace BraraRia.CableSalesQuote
 		}
 		// ZXJMXX is the lower end of the cross-section range; with ZXJMSX it is part of the key,
 		// so two ranges for the same model differ only by their bounds.
-		[ColumnMap(DbField = "XLXSJGBYZZ4_ZXJMXX", CtrlName = "txtZXJMXX", DbTitle = "主芯截面始", Type = FieldType.Decimal, DefaultValue = "0", IsAllowNull = false, IsKey = true)]
+		[ColumnMap(DbField = "XLXSJGBYZZ4_ZXJMXX", CtrlName = "txtZXJMXX", DbTitle = "主芯截面始", Type = FieldType.Number, DefaultValue = "0", IsAllowNull = false, IsKey = true)]
 		public string XLXSJGBYZZ4_ZXJMXX
 		{
 			get{ return _XLXSJGBYZZ4_ZXJMXX;}
 			set{ _XLXSJGBYZZ4_ZXJMXX = value; }
 		}
-		[ColumnMap(DbField = "OLD_XLXSJGBYZZ4_ZXJMXX", CtrlName = "txtOLD_ZXJMXX", DbTitle = "原主芯截面下限", Type = FieldType.VarChar, DefaultValue = "0", IsAllowNull = true, IsKey = false)]
+		[ColumnMap(DbField = "OLD_XLXSJGBYZZ4_ZXJMXX", CtrlName = "txtOLD_ZXJMXX", DbTitle = "原主芯截面下限", Type = FieldType.String, DefaultValue = "0", IsAllowNull = true, IsKey = false)]
         public string OLD_XLXSJGBYZZ4_ZXJMXX
 		{
 			get{ return _OLD_XLXSJGBYZZ4_ZXJMXX;}
 			set{ _OLD_XLXSJGBYZZ4_ZXJMXX = value; }
 		}
-		[ColumnMap(DbField = "XLXSJGBYZZ4_YZID", CtrlName = "cbxYZID", DbTitle = "调价因子编码", Type = FieldType.ComboBox, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+		[ColumnMap(DbField = "XLXSJGBYZZ4_YZID", CtrlName = "cbxYZID", DbTitle = "调价因子编码", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
 		public string XLXSJGBYZZ4_YZID
 		{
 			get{ return _XLXSJGBYZZ4_YZID;}
 			set{ _XLXSJGBYZZ4_YZID = value; }
 		}
-		[ColumnMap(DbField = "OLD_XLXSJGBYZZ4_YZID", CtrlName = "txtOLD_YZID", DbTitle = "原调价因子编码", Type = FieldType.VarChar, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+		[ColumnMap(DbField = "OLD_XLXSJGBYZZ4_YZID", CtrlName = "txtOLD_YZID", DbTitle = "原调价因子编码", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public string OLD_XLXSJGBYZZ4_YZID
 		{
 			get{ return _OLD_XLXSJGBYZZ4_YZID;}
@@ -138,32 +138,32 @@ namespace BraraRia.CableSalesQuote
 		}
 		// Read from XLXSTZYZ through the join in the entity query; the update statement never
 		// writes it.
-		[ColumnMap(DbField = "XLXSTZYZ_JJFS", CtrlName = "cbxJJFS", DbTitle = "调价方式", Type = FieldType.ComboBox, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 2)]
+		[ColumnMap(DbField = "XLXSTZYZ_JJFS", CtrlName = "cbxJJFS", DbTitle = "调价方式", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 2)]
 		public string XLXSTZYZ_JJFS
 		{
 			get{ return _XLXSTZYZ_JJFS;}
 			set{ _XLXSTZYZ_JJFS = value; }
 		}				
 		// Numeric value kept as a string; a null is saved as 0 by the update.
-		[ColumnMap(DbField = "XLXSJGBYZZ4_YZZ", CtrlName = "txtYZZ", Type = FieldType.Decimal, DbTitle = "因子值", DefaultValue = "0", IsAllowNull = true, IsKey = false)]
+		[ColumnMap(DbField = "XLXSJGBYZZ4_YZZ", CtrlName = "txtYZZ", Type = FieldType.Number, DbTitle = "因子值", DefaultValue = "0", IsAllowNull = true, IsKey = false)]
 		public string XLXSJGBYZZ4_YZZ
 		{
 			get{ return _XLXSJGBYZZ4_YZZ;}
 			set{ _XLXSJGBYZZ4_YZZ = value; }
 		}
-		[ColumnMap(DbField = "XLXSJGBYZZ4_BZ", CtrlName = "txtBZ", DbTitle = "备注", Type = FieldType.Char, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 250)]
+		[ColumnMap(DbField = "XLXSJGBYZZ4_BZ", CtrlName = "txtBZ", DbTitle = "备注", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 250)]
 		public string XLXSJGBYZZ4_BZ
 		{
 			get{ return _XLXSJGBYZZ4_BZ;}
 			set{ _XLXSJGBYZZ4_BZ = value; }
 		}
-		[ColumnMap(DbField = "XLXSJGBYZZ4_WHR", CtrlName = "txtWHR", DbTitle = "维护人", Type = FieldType.Char, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
+		[ColumnMap(DbField = "XLXSJGBYZZ4_WHR", CtrlName = "txtWHR", DbTitle = "维护人", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
 		public string XLXSJGBYZZ4_WHR
 		{
 			get{ return _XLXSJGBYZZ4_WHR;}
 			set{ _XLXSJGBYZZ4_WHR = value; }
 		}
-		[ColumnMap(DbField = "XLXSJGBYZZ4_WHRID", CtrlName = "txtWHRID", DbTitle = "维护人工号", Type = FieldType.VarChar, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+		[ColumnMap(DbField = "XLXSJGBYZZ4_WHRID", CtrlName = "txtWHRID", DbTitle = "维护人工号", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
 		public string XLXSJGBYZZ4_WHRID
 		{
 			get{ return _XLXSJGBYZZ4_WHRID;}

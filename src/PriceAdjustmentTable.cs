@@ -58,7 +58,7 @@ DeleteSql = @" delete from XLXSJGBYZZA where XLXSJGBYZZA_JGBID =:XLXSJGBYZZA_JGB
         /// </summary>
         private string _MaintainedAt;
         
-        [ColumnMap(DbField="XLXSJGBYZZA_JGBID",CtrlName="txtJGBID",DbTitle="调价表", Type=FieldType.TEXT,
+        [ColumnMap(DbField="XLXSJGBYZZA_JGBID",CtrlName="txtJGBID",DbTitle="调价表", Type=FieldType.String,
             DefaultValue="", IsAllowNull=false,IsKey=false,Length=8)]
         public string AdjustmentTableId
         {
@@ -72,7 +72,7 @@ DeleteSql = @" delete from XLXSJGBYZZA where XLXSJGBYZZA_JGBID =:XLXSJGBYZZA_JGB
             }
         }
         
-        [ColumnMap(DbField="XLXSJGBYZZA_CPMLID",CtrlName="cbxCPMLID",DbTitle="产品目录", Type=FieldType.SELECT,
+        [ColumnMap(DbField="XLXSJGBYZZA_CPMLID",CtrlName="cbxCPMLID",DbTitle="产品目录", Type=FieldType.String,
             DefaultValue="", IsAllowNull=false,IsKey=true,Length=2)]
         public string ProductCategoryId
         {
@@ -86,7 +86,7 @@ DeleteSql = @" delete from XLXSJGBYZZA where XLXSJGBYZZA_JGBID =:XLXSJGBYZZA_JGB
             }
         }
         
-        [ColumnMap(DbField="OLD_XLXSJGBYZZA_CPMLID",CtrlName="txtOLD_CPMLID",DbTitle="原产品目录", Type=FieldType.TEXT,
+        [ColumnMap(DbField="OLD_XLXSJGBYZZA_CPMLID",CtrlName="txtOLD_CPMLID",DbTitle="原产品目录", Type=FieldType.String,
             DefaultValue="", IsAllowNull=true,IsKey=false,Length=40, PrintVisible = false)]
         public string OldProductCategoryId
         {
@@ -100,7 +100,7 @@ DeleteSql = @" delete from XLXSJGBYZZA where XLXSJGBYZZA_JGBID =:XLXSJGBYZZA_JGB
             }
         }
         
-        [ColumnMap(DbField="XLXSJGBYZZA_XLGGID",CtrlName="txtXLGGID",DbTitle="规格", Type=FieldType.VARCHAR,
+        [ColumnMap(DbField="XLXSJGBYZZA_XLGGID",CtrlName="txtXLGGID",DbTitle="规格", Type=FieldType.String,
             DefaultValue="", IsAllowNull=false,IsKey=true,Length=60)]
         public string SpecificationId
         {
@@ -114,7 +114,7 @@ DeleteSql = @" delete from XLXSJGBYZZA where XLXSJGBYZZA_JGBID =:XLXSJGBYZZA_JGB
             }
         }
         
-        [ColumnMap(DbField="OLD_XLXSJGBYZZA_XLGGID",CtrlName="txtOLD_XLGGID",DbTitle="原规格", Type=FieldType.TEXT,
+        [ColumnMap(DbField="OLD_XLXSJGBYZZA_XLGGID",CtrlName="txtOLD_XLGGID",DbTitle="原规格", Type=FieldType.String,
             DefaultValue="", IsAllowNull=true,IsKey=false,Length=60, PrintVisible = false)]
         public string OldSpecificationId
         {
@@ -128,7 +128,7 @@ DeleteSql = @" delete from XLXSJGBYZZA where XLXSJGBYZZA_JGBID =:XLXSJGBYZZA_JGB
             }
         }
         
-        [ColumnMap(DbField="XLXSJGBYZZA_YZID",CtrlName="txtYZID",DbTitle="调价因子编码", Type=FieldType.TEXT,
+        [ColumnMap(DbField="XLXSJGBYZZA_YZID",CtrlName="txtYZID",DbTitle="调价因子编码", Type=FieldType.String,
             DefaultValue="", IsAllowNull=true,IsKey=true,Length=10)]
         public string FactorId
         {
@@ -143,7 +143,7 @@ DeleteSql = @" delete from XLXSJGBYZZA where XLXSJGBYZZA_JGBID =:XLXSJGBYZZA_JGB
         }
         
         
-        [ColumnMap(DbField="XLXSJGBYZZA_WHR",CtrlName="txtWHR",DbTitle="维护人", Type=FieldType.VARCHAR,
+        [ColumnMap(DbField="XLXSJGBYZZA_WHR",CtrlName="txtWHR",DbTitle="维护人", Type=FieldType.String,
             DefaultValue="", IsAllowNull=true,IsKey=false,Length=30)]
         public string MaintainedBy
         {
@@ -157,7 +157,7 @@ DeleteSql = @" delete from XLXSJGBYZZA where XLXSJGBYZZA_JGBID =:XLXSJGBYZZA_JGB
             }
         }
         
-        [ColumnMap(DbField="XLXSJGBYZZA_WHRID",CtrlName="txtWHRID",DbTitle="维护人工号", Type=FieldType.TEXT,
+        [ColumnMap(DbField="XLXSJGBYZZA_WHRID",CtrlName="txtWHRID",DbTitle="维护人工号", Type=FieldType.String,
             DefaultValue="", IsAllowNull=true,IsKey=false,Length=10)]
         public string MaintainerNumber
         {
@@ -171,7 +171,7 @@ DeleteSql = @" delete from XLXSJGBYZZA where XLXSJGBYZZA_JGBID =:XLXSJGBYZZA_JGB
             }
         }
         
-        [ColumnMap(DbField="XLXSJGBYZZA_WHSJ",CtrlName="datWHSJ",DbTitle="维护时间", Type=FieldType.DATETIME,
+        [ColumnMap(DbField="XLXSJGBYZZA_WHSJ",CtrlName="datWHSJ",DbTitle="维护时间", Type=FieldType.DateTime,
             DefaultValue="", IsAllowNull=true,IsKey=false,Length=10)]
         public string MaintainedAt
         {

@@ -47,7 +47,7 @@ namespace BraraRia.CableSalesQuote
         private string _XLXSJGBMX_JGBID;
         [ColumnMap(DbField = "XLXSJGBMX_JGBID",
             CtrlName = "txtJGBID", DbTitle = "价格表编号",
-            Type = FieldType.CHAR, DefaultValue = "", PrintVisible = false, 
+            Type = FieldType.String, DefaultValue = "", PrintVisible = false, 
             IsAllowNull = false, IsKey = true, Length = 8)]
         public string XLXSJGBMX_JGBID
         {
@@ -62,7 +62,7 @@ namespace BraraRia.CableSalesQuote
         private string _XLXSJGBMX_XH;
         [ColumnMap(DbField = "XLXSJGBMX_XH",
             CtrlName = "txtXH", DbTitle = "序号",
-            Type = FieldType.INT, DefaultValue = "0", 
+            Type = FieldType.Number, DefaultValue = "0", 
             IsAllowNull = false, IsKey = true, Length = 8)]
         public string XLXSJGBMX_XH
         {
@@ -77,7 +77,7 @@ namespace BraraRia.CableSalesQuote
         // update.
         private string _OLD_XLXSJGBMX_XH;
         [ColumnMap(DbField = "OLD_XLXSJGBMX_XH", CtrlName = "txtOLD_XH", DbTitle = "原序号",
-            Type = FieldType.CHAR, DefaultValue = "0", IsAllowNull = true, IsKey = false,
+            Type = FieldType.String, DefaultValue = "0", IsAllowNull = true, IsKey = false,
             Length = 8, PrintVisible = false)]
         public string OLD_XLXSJGBMX_XH
         {
@@ -90,7 +90,7 @@ namespace BraraRia.CableSalesQuote
         private string _XLXSJGBMX_XLXHID;
         [ColumnMap(DbField = "XLXSJGBMX_XLXHID",
             CtrlName = "cbxXLXHID", DbTitle = "型号",
-            Type = FieldType.SelectList, DefaultValue = "",
+            Type = FieldType.String, DefaultValue = "",
             IsAllowNull = false, IsKey = false, Length = 40)]
         public string XLXSJGBMX_XLXHID
         {
@@ -103,7 +103,7 @@ namespace BraraRia.CableSalesQuote
         private string _XLXSJGBMX_XLGGID;
         [ColumnMap(DbField = "XLXSJGBMX_XLGGID",
             CtrlName = "txtXLGGID", DbTitle = "规格",
-            Type = FieldType.VARCHAR, DefaultValue = "", IsAllowNull = false,
+            Type = FieldType.String, DefaultValue = "", IsAllowNull = false,
             IsKey = false, Length = 60)]
         public string XLXSJGBMX_XLGGID
         {
@@ -115,7 +115,7 @@ namespace BraraRia.CableSalesQuote
         #region 字段属性[PriceDetail.XLXSJGBMX_XLBZID, 标准]
         private string _XLXSJGBMX_XLBZID;
         [ColumnMap(DbField = "XLXSJGBMX_XLBZID", CtrlName = "cbxST", DbTitle = "标准",
-            Type = FieldType.SelectList, DefaultValue = "",
+            Type = FieldType.String, DefaultValue = "",
             IsAllowNull = false, IsKey = false, Length = 10)]
         public string XLXSJGBMX_XLBZID
         {
@@ -129,7 +129,7 @@ namespace BraraRia.CableSalesQuote
         // Empty input is saved as a single space by the insert and update SQL. Any lookup on this
         // column has to pass a space rather than an empty string for a row without a grade.
         [ColumnMap(DbField = "XLXSJGBMX_DYDJID", CtrlName = "cbxDYDJ", DbTitle = "电压等级",
-            Type = FieldType.SelectList, DefaultValue = "", 
+            Type = FieldType.String, DefaultValue = "", 
             IsAllowNull = true, IsKey = false, Length = 20)]
         public string XLXSJGBMX_DYDJID
         {
@@ -140,7 +140,7 @@ namespace BraraRia.CableSalesQuote
 
         #region 字段属性[PriceDetail.XLXSJGBMX_YXQS, 有效期始]
         private string _XLXSJGBMX_YXQS;
-        [ColumnMap(DbField = "XLXSJGBMX_YXQS",CtrlName = "datYXQS", Type = FieldType.DATE, DbTitle = "有效期始", 
+        [ColumnMap(DbField = "XLXSJGBMX_YXQS",CtrlName = "datYXQS", Type = FieldType.DateTime, DbTitle = "有效期始", 
             DefaultValue = "", IsAllowNull = false, IsKey = false, Length = 8)]
         public string XLXSJGBMX_YXQS
         {
@@ -151,7 +151,7 @@ namespace BraraRia.CableSalesQuote
 
         #region 字段属性[PriceDetail.XLXSJGBMX_YXQZ,有效期止]
         private string _XLXSJGBMX_YXQZ;
-        [ColumnMap(DbField = "XLXSJGBMX_YXQZ", CtrlName = "datYXQZ", Type = FieldType.DATE, DbTitle = "有效期止",
+        [ColumnMap(DbField = "XLXSJGBMX_YXQZ", CtrlName = "datYXQZ", Type = FieldType.DateTime, DbTitle = "有效期止",
             DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 8)]
         public string XLXSJGBMX_YXQZ
         {
@@ -163,7 +163,7 @@ namespace BraraRia.CableSalesQuote
         #region 字段属性[PriceDetail.XLXSJGBMX_WSJJ, 无税基价]
         private string _XLXSJGBMX_WSJJ;
         [ColumnMap(DbField = "XLXSJGBMX_WSJJ",
-            CtrlName = "txtWSCLCB", DbTitle = "无税基价", Type = FieldType.INT,
+            CtrlName = "txtWSCLCB", DbTitle = "无税基价", Type = FieldType.Number,
             DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
         public string XLXSJGBMX_WSJJ
         {
@@ -176,7 +176,7 @@ namespace BraraRia.CableSalesQuote
         private string _XLXSJGBMX_HSJJ;
         [ColumnMap(DbField = "XLXSJGBMX_HSJJ",
             CtrlName = "txtCLCB", DbTitle = "含税基价",
-            Type = FieldType.INT, DefaultValue = "0", IsAllowNull = true, IsKey = false,
+            Type = FieldType.Number, DefaultValue = "0", IsAllowNull = true, IsKey = false,
             Length = 0)]
         public string XLXSJGBMX_HSJJ
         {
@@ -188,7 +188,7 @@ namespace BraraRia.CableSalesQuote
         #region 字段属性[PriceDetail.XLXSJGBMX_WSBJ, 无税表价]
         private string _XLXSJGBMX_WSBJ;
         [ColumnMap(DbField = "XLXSJGBMX_WSBJ", CtrlName = "txtWSCPJJ",
-            Type = FieldType.INT, DbTitle = "无税表价",
+            Type = FieldType.Number, DbTitle = "无税表价",
             DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
         public string XLXSJGBMX_WSBJ
         {
@@ -200,7 +200,7 @@ namespace BraraRia.CableSalesQuote
         #region 字段属性[PriceDetail.XLXSJGBMX_HSBJ, 含税表价]
         private string _XLXSJGBMX_HSBJ;
         [ColumnMap(DbField = "XLXSJGBMX_HSBJ",
-            CtrlName = "txtCPJJ", Type = FieldType.INT,
+            CtrlName = "txtCPJJ", Type = FieldType.Number,
             DbTitle = "含税表价", DefaultValue = "0",
             IsAllowNull = true, IsKey = false, Length = 0)]
         public string XLXSJGBMX_HSBJ
@@ -213,7 +213,7 @@ namespace BraraRia.CableSalesQuote
         #region 字段属性[PriceDetail.XLXSJGBMX_BZ, 备注]
         private string _XLXSJGBMX_BZ;
         [ColumnMap(DbField = "XLXSJGBMX_BZ", CtrlName = "txtBZ", DbTitle = "备注",
-            Type = FieldType.VARCHAR, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 250)]
+            Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 250)]
         public string XLXSJGBMX_BZ
         {
             get { return _XLXSJGBMX_BZ; }
@@ -224,7 +224,7 @@ namespace BraraRia.CableSalesQuote
         #region 字段属性[PriceDetail.XLXSJGBMX_SYXH, 所依序号]
         private string _XLXSJGBMX_SYXH;
         [ColumnMap(DbField = "XLXSJGBMX_SYXH",
-            CtrlName = "txtSYXH", DbTitle = "所依序号", Type = FieldType.CHAR,DefaultValue = "0",
+            CtrlName = "txtSYXH", DbTitle = "所依序号", Type = FieldType.String,DefaultValue = "0",
             IsAllowNull = true, IsKey = false, Length = 8)]
         public string XLXSJGBMX_SYXH
         {
@@ -237,7 +237,7 @@ namespace BraraRia.CableSalesQuote
         private string _XLXSJGBMX_JLDW;
         [ColumnMap(DbField = "XLXSJGBMX_JLDW",
             CtrlName = "txtJLDW", DbTitle = "计量单位",
-            Type = FieldType.VARCHAR,DefaultValue = "", IsAllowNull = true, IsKey = false, 
+            Type = FieldType.String,DefaultValue = "", IsAllowNull = true, IsKey = false, 
             Length = 8)]
         public string XLXSJGBMX_JLDW
         {
@@ -250,7 +250,7 @@ namespace BraraRia.CableSalesQuote
         private string _XLXSJGBMX_HSJJM;
         [ColumnMap(DbField = "XLXSJGBMX_HSJJM",
             CtrlName = "txtHSJJM", DbTitle = "含税基价M",
-            Type = FieldType.CHAR,DefaultValue = "0",
+            Type = FieldType.String,DefaultValue = "0",
             IsAllowNull = true, IsKey = false, Length = 22)]
         public string XLXSJGBMX_HSJJM
         {
@@ -262,7 +262,7 @@ namespace BraraRia.CableSalesQuote
         #region 字段属性[PriceDetail.XLXSJGBMX_HSBJM,含税表价M]
         private string _XLXSJGBMX_HSBJM;
         [ColumnMap(DbField = "XLXSJGBMX_HSBJM",
-            CtrlName = "txtHSBJM", DbTitle = "含税表价M", Type = FieldType.CHAR,
+            CtrlName = "txtHSBJM", DbTitle = "含税表价M", Type = FieldType.String,
             DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 22)]
         public string XLXSJGBMX_HSBJM
         {
@@ -274,7 +274,7 @@ namespace BraraRia.CableSalesQuote
         #region 字段属性[PriceDetail.XLXSJGBMX_WSJJM，无税基价M]
         private string _XLXSJGBMX_WSJJM;
         [ColumnMap(DbField = "XLXSJGBMX_WSJJM", CtrlName = "txtWSJJM", DbTitle = "无税基价M",
-            Type = FieldType.CHAR, DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 22)]
+            Type = FieldType.String, DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 22)]
         public string XLXSJGBMX_WSJJM
         {
             get { return _XLXSJGBMX_WSJJM; }
@@ -286,7 +286,7 @@ namespace BraraRia.CableSalesQuote
         private string _XLXSJGBMX_WSBJM;
         [ColumnMap(DbField = "XLXSJGBMX_WSBJM",
             CtrlName = "txtWSBJM", DbTitle = "无税表价M",
-            Type = FieldType.CHAR, DefaultValue = "0",
+            Type = FieldType.String, DefaultValue = "0",
             IsAllowNull = true, IsKey = false, Length = 22)]
         public string XLXSJGBMX_WSBJM
         {
@@ -298,7 +298,7 @@ namespace BraraRia.CableSalesQuote
         #region 字段属性[PriceDetail.XLXSJGBMX_WHR,维护人]
         private string _XLXSJGBMX_WHR;
         [ColumnMap(DbField = "XLXSJGBMX_WHR",
-            CtrlName = "txtWHR", DbTitle = "维护人", Type = FieldType.VARCHAR,
+            CtrlName = "txtWHR", DbTitle = "维护人", Type = FieldType.String,
             DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
         public string XLXSJGBMX_WHR
         {
@@ -310,7 +310,7 @@ namespace BraraRia.CableSalesQuote
         #region 字段属性[PriceDetail.XLXSJGBMX_WHRID, 维护人工号]
         private string _XLXSJGBMX_WHRID;
         [ColumnMap(DbField = "XLXSJGBMX_WHRID", CtrlName = "txtWHRID", DbTitle = "维护人工号",
-            Type = FieldType.CHAR, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+            Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public string XLXSJGBMX_WHRID
         {
             get { return _XLXSJGBMX_WHRID; }
@@ -321,7 +321,7 @@ namespace BraraRia.CableSalesQuote
         #region 字段属性[PriceDetail.XLXSJGBMX_WHSJ,维护时间]
         private string _XLXSJGBMX_WHSJ;
         [ColumnMap(DbField = "XLXSJGBMX_WHSJ",
-            CtrlName = "datWHSJ", DbTitle = "维护时间", Type = FieldType.DATETIME,
+            CtrlName = "datWHSJ", DbTitle = "维护时间", Type = FieldType.DateTime,
             DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public string XLXSJGBMX_WHSJ
         {

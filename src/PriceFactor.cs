@@ -19,7 +19,7 @@ namespace BraraRia.CableSalesQuote
         private string _PriceTableId;
         // Key column. The update matches it by its current value, so changing it retargets the
         // update rather than moving the row.
-        [ColumnMap(DbField = "XLXSJGBYZZ9_JGBID", CtrlName = "txtJGBID", DbTitle = "调价表编号", Type = FieldType.类型_varchar, DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 8)]
+        [ColumnMap(DbField = "XLXSJGBYZZ9_JGBID", CtrlName = "txtJGBID", DbTitle = "调价表编号", Type = FieldType.String, DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 8)]
         public string PriceTableId
         {
             get { return _PriceTableId; }
@@ -27,7 +27,7 @@ namespace BraraRia.CableSalesQuote
         }
         private string _ModelId;
         // Key column. Its edited value is written, while the row is located through OldModelId.
-        [ColumnMap(DbField = "XLXSJGBYZZ9_XLXHID", CtrlName = "cbxXLXHID", DbTitle = "型号", Type = FieldType.类型_decimal, DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 40)]
+        [ColumnMap(DbField = "XLXSJGBYZZ9_XLXHID", CtrlName = "cbxXLXHID", DbTitle = "型号", Type = FieldType.Number, DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 40)]
         public string ModelId
         {
             get { return _ModelId; }
@@ -36,7 +36,7 @@ namespace BraraRia.CableSalesQuote
         private string _OldModelId;
         // Must hold the model as loaded before editing. The update matches on it, so if it is left
         // empty while the stored model is not, no row is updated.
-        [ColumnMap(DbField = "OLD_XLXSJGBYZZ9_XLXHID", CtrlName = "txtOLD_XLXHID", DbTitle = "原型号", Type = FieldType.类型_varchar, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 40, PrintVisible = false)]
+        [ColumnMap(DbField = "OLD_XLXSJGBYZZ9_XLXHID", CtrlName = "txtOLD_XLXHID", DbTitle = "原型号", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 40, PrintVisible = false)]
         public string OldModelId
         {
             get { return _OldModelId; }
@@ -45,7 +45,7 @@ namespace BraraRia.CableSalesQuote
         private string _SpecificationId;
         // Defaults to a single space, matching the space the update and delete put in place of a
         // null specification.
-        [ColumnMap(DbField = "XLXSJGBYZZ9_XLGGID", CtrlName = "txtXLGGID", DbTitle = "规格", Type = FieldType.类型_nvarchar, DefaultValue = " ", IsAllowNull = true, IsKey = true, Length = 40)]
+        [ColumnMap(DbField = "XLXSJGBYZZ9_XLGGID", CtrlName = "txtXLGGID", DbTitle = "规格", Type = FieldType.String, DefaultValue = " ", IsAllowNull = true, IsKey = true, Length = 40)]
         public string SpecificationId
         {
             get { return _SpecificationId; }
@@ -54,7 +54,7 @@ namespace BraraRia.CableSalesQuote
         private string _OldSpecificationId;
         // Must hold the specification as loaded. The update matches it directly, without the
         // null-to-space conversion, so a stored space has to come back as a space here.
-        [ColumnMap(DbField = "OLD_XLXSJGBYZZ9_XLGGID", CtrlName = "txtOLD_XLGGID", DbTitle = "原规格", Type = FieldType.类型_varchar, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 40, PrintVisible = false)]
+        [ColumnMap(DbField = "OLD_XLXSJGBYZZ9_XLGGID", CtrlName = "txtOLD_XLGGID", DbTitle = "原规格", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 40, PrintVisible = false)]
         public string OldSpecificationId
         {
             get { return _OldSpecificationId; }
@@ -62,7 +62,7 @@ namespace BraraRia.CableSalesQuote
         }
         private string _VoltageLevelId;
         // Written through isnull, so a null becomes a single space in the table.
-        [ColumnMap(DbField = "XLXSJGBYZZ9_DYDJID", CtrlName = "cbxDYDJID", DbTitle = "电压等级", Type = FieldType.类型_decimal, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 20)]
+        [ColumnMap(DbField = "XLXSJGBYZZ9_DYDJID", CtrlName = "cbxDYDJID", DbTitle = "电压等级", Type = FieldType.Number, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 20)]
         public string VoltageLevelId
         {
             get { return _VoltageLevelId; }
@@ -70,21 +70,21 @@ namespace BraraRia.CableSalesQuote
         }
         private string _OldVoltageLevelId;
         // Must hold the voltage level as loaded, because the update matches on it to find the row.
-        [ColumnMap(DbField = "OLD_XLXSJGBYZZ9_DYDJID", CtrlName = "txtOLD_DYDJID", DbTitle = "原电压等级", Type = FieldType.类型_varchar, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 20, PrintVisible = false)]
+        [ColumnMap(DbField = "OLD_XLXSJGBYZZ9_DYDJID", CtrlName = "txtOLD_DYDJID", DbTitle = "原电压等级", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 20, PrintVisible = false)]
         public string OldVoltageLevelId
         {
             get { return _OldVoltageLevelId; }
             set { _OldVoltageLevelId = value; }
         }
         private string _FactorCode;
-        [ColumnMap(DbField = "XLXSJGBYZZ9_YZID", CtrlName = "cbxYZID", DbTitle = "调价因子编码", Type = FieldType.类型_decimal, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+        [ColumnMap(DbField = "XLXSJGBYZZ9_YZID", CtrlName = "cbxYZID", DbTitle = "调价因子编码", Type = FieldType.Number, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public string FactorCode
         {
             get { return _FactorCode; }
             set { _FactorCode = value; }
         }
         private string _OldFactorCode;
-        [ColumnMap(DbField = "OLD_XLXSJGBYZZ9_YZID", CtrlName = "txtOLD_YZID", DbTitle = "原调价因子编码", Type = FieldType.类型_varchar, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+        [ColumnMap(DbField = "OLD_XLXSJGBYZZ9_YZID", CtrlName = "txtOLD_YZID", DbTitle = "原调价因子编码", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public string OldFactorCode
         {
             get { return _OldFactorCode; }
@@ -93,7 +93,7 @@ namespace BraraRia.CableSalesQuote
         private string _AdjustmentMethod;
         // Read from the joined XLXSTZYZ table. The update statement never writes it, so edits here
         // are not saved.
-        [ColumnMap(DbField = "XLXSTZYZ_JJFS", CtrlName = "cbxJJFS", DbTitle = "调价方式", Type = FieldType.类型_decimal, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 2)]
+        [ColumnMap(DbField = "XLXSTZYZ_JJFS", CtrlName = "cbxJJFS", DbTitle = "调价方式", Type = FieldType.Number, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 2)]
         public string AdjustmentMethod
         {
             get { return _AdjustmentMethod; }
@@ -101,14 +101,14 @@ namespace BraraRia.CableSalesQuote
         }
         private string _FactorValue;
         // Defaults to "0", matching the 0 the update stores when this value is null.
-        [ColumnMap(DbField = "XLXSJGBYZZ9_YZZ", CtrlName = "txtYZZ", Type = FieldType.类型_float, DbTitle = "因子值", DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
+        [ColumnMap(DbField = "XLXSJGBYZZ9_YZZ", CtrlName = "txtYZZ", Type = FieldType.Number, DbTitle = "因子值", DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
         public string FactorValue
         {
             get { return _FactorValue; }
             set { _FactorValue = value; }
         }
         private string _Remark;
-        [ColumnMap(DbField = "XLXSJGBYZZ9_BZ", CtrlName = "txtBZ", DbTitle = "备注", Type = FieldType.类型_nvarchar, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 250)]
+        [ColumnMap(DbField = "XLXSJGBYZZ9_BZ", CtrlName = "txtBZ", DbTitle = "备注", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 250)]
         public string Remark
         {
             get { return _Remark; }
@@ -117,21 +117,21 @@ namespace BraraRia.CableSalesQuote
         private string _MaintainedBy;
         // The update statement writes this maintainer value as given; it is not filled in
         // automatically.
-        [ColumnMap(DbField = "XLXSJGBYZZ9_WHR", CtrlName = "txtWHR", DbTitle = "维护人", Type = FieldType.类型_nvarchar, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
+        [ColumnMap(DbField = "XLXSJGBYZZ9_WHR", CtrlName = "txtWHR", DbTitle = "维护人", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
         public string MaintainedBy
         {
             get { return _MaintainedBy; }
             set { _MaintainedBy = value; }
         }
         private string _MaintainerId;
-        [ColumnMap(DbField = "XLXSJGBYZZ9_WHRID", CtrlName = "txtWHRID", DbTitle = "维护人工号", Type = FieldType.类型_varchar, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+        [ColumnMap(DbField = "XLXSJGBYZZ9_WHRID", CtrlName = "txtWHRID", DbTitle = "维护人工号", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public string MaintainerId
         {
             get { return _MaintainerId; }
             set { _MaintainerId = value; }
         }
         private string _MaintainedTime;
-        [ColumnMap(DbField = "XLXSJGBYZZ9_WHSJ", CtrlName = "datWHSJ", DbTitle = "维护时间", Type = FieldType.类型_datetime, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+        [ColumnMap(DbField = "XLXSJGBYZZ9_WHSJ", CtrlName = "datWHSJ", DbTitle = "维护时间", Type = FieldType.DateTime, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public string MaintainedTime
         {
             get { return _MaintainedTime; }

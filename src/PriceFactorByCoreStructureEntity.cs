@@ -75,7 +75,7 @@ namespace BraraRia.CableSalesQuote
          IsKey = true,
          DefaultValue = "",
          IsAllowNull = false,
-         Type = FieldType.List)]
+         Type = FieldType.String)]
         public string ModelId
         {
             get { return _ModelId; }
@@ -114,7 +114,7 @@ namespace BraraRia.CableSalesQuote
          IsKey = false,
          DefaultValue = "",
          IsAllowNull = true,
-         Type = FieldType.List)]
+         Type = FieldType.String)]
         public string VoltageLevelId
         {
             get { return _VoltageLevelId; }
@@ -188,7 +188,7 @@ namespace BraraRia.CableSalesQuote
          IsKey = true,
          DefaultValue = "0",
          IsAllowNull = false,
-         Type = FieldType.Int)]
+         Type = FieldType.Number)]
         public string MainCoreSectionEnd
         {
             get { return _MainCoreSectionEnd; }
@@ -226,7 +226,7 @@ namespace BraraRia.CableSalesQuote
          IsKey = true,
          DefaultValue = "0",
          IsAllowNull = false,
-         Type = FieldType.Int)]
+         Type = FieldType.Number)]
         public string MainCoreSectionStart
         {
             get { return _MainCoreSectionStart; }
@@ -263,7 +263,7 @@ namespace BraraRia.CableSalesQuote
          IsKey = false,
          DefaultValue = "",
          IsAllowNull = true,
-         Type = FieldType.List)]
+         Type = FieldType.String)]
         public string FactorCode
         {
             get { return _FactorCode; }
@@ -299,7 +299,7 @@ namespace BraraRia.CableSalesQuote
          IsKey = false,
          DefaultValue = "",
          IsAllowNull = true,
-         Type = FieldType.List)]
+         Type = FieldType.String)]
         public string AdjustMethod
         {
             get { return _AdjustMethod; }
@@ -312,7 +312,7 @@ namespace BraraRia.CableSalesQuote
         [ColumnMap(
           DbField = "XLXSBJDYZZ7_YZZ",
           CtrlName = "txtYZZ",
-         Type = FieldType.Int,
+         Type = FieldType.Number,
          DbTitle = "因子值",
          Length = 0,
          IsKey = false,
@@ -368,7 +368,7 @@ namespace BraraRia.CableSalesQuote
          IsKey = false,
          DefaultValue = "",
          IsAllowNull = true,
-         Type = FieldType.Date)]
+         Type = FieldType.DateTime)]
         public string MaintainTime
         {
             get { return _MaintainTime; }

@@ -25,7 +25,7 @@ namespace BraraRia.CableSalesQuote
         // match on its current value, so changing it on a loaded record points those statements at
         // a different table.
         private string _XLXSBJDYZZJ_JGBID;
-        [ColumnMap(DbField = "XLXSBJDYZZJ_JGBID", CtrlName = "txtJGBID", DbTitle = "调价表编号",Type = FieldType.文本, DefaultValue = "",IsAllowNull = false, IsKey = true,Length = 8)]
+        [ColumnMap(DbField = "XLXSBJDYZZJ_JGBID", CtrlName = "txtJGBID", DbTitle = "调价表编号",Type = FieldType.String, DefaultValue = "",IsAllowNull = false, IsKey = true,Length = 8)]
         public string XLXSBJDYZZJ_JGBID
         {
             set { _XLXSBJDYZZJ_JGBID = value; }
@@ -33,7 +33,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _XLXSBJDYZZJ_TZLX;
-        [ColumnMap(DbField = "XLXSBJDYZZJ_TZLX", CtrlName = "cbxTZLX", DbTitle = "特征类型", Type = FieldType.下拉列表,DefaultValue = "", IsAllowNull = true, IsKey = true, Length = 20)]
+        [ColumnMap(DbField = "XLXSBJDYZZJ_TZLX", CtrlName = "cbxTZLX", DbTitle = "特征类型", Type = FieldType.String,DefaultValue = "", IsAllowNull = true, IsKey = true, Length = 20)]
         public string XLXSBJDYZZJ_TZLX
         {
             set { _XLXSBJDYZZJ_TZLX = value; }
@@ -43,7 +43,7 @@ namespace BraraRia.CableSalesQuote
         // Holds the feature type the row had before editing. UpdateSql locates the row by this
         // value, which lets the key column itself be changed.
         private string _OLD_XLXSBJDYZZJ_TZLX;
-        [ColumnMap(DbField = "OLD_XLXSBJDYZZJ_TZLX", CtrlName = "txtOLD_TZLX", DbTitle = "原特征类型",Type = FieldType.文本, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 20,PrintVisible=false)]
+        [ColumnMap(DbField = "OLD_XLXSBJDYZZJ_TZLX", CtrlName = "txtOLD_TZLX", DbTitle = "原特征类型",Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 20,PrintVisible=false)]
         public string OLD_XLXSBJDYZZJ_TZLX
         {
             set { _OLD_XLXSBJDYZZJ_TZLX = value; }
@@ -51,7 +51,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _XLXSBJDYZZJ_TZ;
-        [ColumnMap(DbField = "XLXSBJDYZZJ_TZ", CtrlName = "cbxTZ", DbTitle = "特征", Type = FieldType.下拉列表,DefaultValue = "", IsAllowNull = true, IsKey = true, Length = 20)]
+        [ColumnMap(DbField = "XLXSBJDYZZJ_TZ", CtrlName = "cbxTZ", DbTitle = "特征", Type = FieldType.String,DefaultValue = "", IsAllowNull = true, IsKey = true, Length = 20)]
         public string XLXSBJDYZZJ_TZ
         {
             set { _XLXSBJDYZZJ_TZ = value; }
@@ -59,7 +59,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _OLD_XLXSBJDYZZJ_TZ;
-        [ColumnMap(DbField = "OLD_XLXSBJDYZZJ_TZ", CtrlName = "txtOLD_TZ", DbTitle = "原特征",Type = FieldType.文本, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 20,PrintVisible=false)]
+        [ColumnMap(DbField = "OLD_XLXSBJDYZZJ_TZ", CtrlName = "txtOLD_TZ", DbTitle = "原特征",Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 20,PrintVisible=false)]
         public string OLD_XLXSBJDYZZJ_TZ
         {
             set { _OLD_XLXSBJDYZZJ_TZ = value; }
@@ -67,14 +67,14 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _XLXSBJDYZZJ_GYFLBM;
-        [ColumnMap(DbField = "XLXSBJDYZZJ_GYFLBM", CtrlName = "cbxGYFL", DbTitle = "工艺分类",Type = FieldType.下拉列表, DefaultValue = "", IsAllowNull = true, IsKey = true, Length = 20)]
+        [ColumnMap(DbField = "XLXSBJDYZZJ_GYFLBM", CtrlName = "cbxGYFL", DbTitle = "工艺分类",Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = true, Length = 20)]
         public string XLXSBJDYZZJ_GYFLBM
         {
             set { _XLXSBJDYZZJ_GYFLBM = value; }
             get { return _XLXSBJDYZZJ_GYFLBM; }
         }
         private string _OLD_XLXSBJDYZZJ_GYFLBM;
-        [ColumnMap(DbField = "OLD_XLXSBJDYZZJ_GYFLBM", CtrlName = "txtOLD_GYFL", DbTitle = "原工艺分类",Type = FieldType.文本, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 20,PrintVisible=false)]
+        [ColumnMap(DbField = "OLD_XLXSBJDYZZJ_GYFLBM", CtrlName = "txtOLD_GYFL", DbTitle = "原工艺分类",Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 20,PrintVisible=false)]
         public string OLD_XLXSBJDYZZJ_GYFLBM
         {
             set { _OLD_XLXSBJDYZZJ_GYFLBM = value; }
@@ -83,7 +83,7 @@ namespace BraraRia.CableSalesQuote
         // EntitySelSql filters on this column, but it is not one of the IsKey columns. UpdateSql
         // neither sets it nor matches on it, and DeleteSql ignores it.
         private string _XLXSBJDYZZJ_YZID;
-        [ColumnMap(DbField = "XLXSBJDYZZJ_YZID", CtrlName = "cbxYZID", DbTitle = "调价因子编码", Type = FieldType.下拉列表, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+        [ColumnMap(DbField = "XLXSBJDYZZJ_YZID", CtrlName = "cbxYZID", DbTitle = "调价因子编码", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public string XLXSBJDYZZJ_YZID
         {
             set { _XLXSBJDYZZJ_YZID = value; }
@@ -92,7 +92,7 @@ namespace BraraRia.CableSalesQuote
         private string _OLD_XLXSBJDYZZJ_YZID;
         // No SQL in this class references this value. It also lacks PrintVisible=false, unlike the
         // other OLD_ fields.
-        [ColumnMap(DbField = "OLD_XLXSBJDYZZJ_YZID", CtrlName = "txtOLD_YZID", DbTitle = "原调价因子编码",Type = FieldType.文本, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+        [ColumnMap(DbField = "OLD_XLXSBJDYZZJ_YZID", CtrlName = "txtOLD_YZID", DbTitle = "原调价因子编码",Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public string OLD_XLXSBJDYZZJ_YZID
         {
             set { _OLD_XLXSBJDYZZJ_YZID = value; }
@@ -102,7 +102,7 @@ namespace BraraRia.CableSalesQuote
         // restricted to XLXSTZYZ_MXBH='BJD'. It stays empty when no matching factor exists.
         // UpdateSql never writes it.
         private string _XLXSTZYZ_JJFS;
-        [ColumnMap(DbField = "XLXSTZYZ_JJFS", CtrlName = "cbxJJFS", DbTitle = "调价方式", Type = FieldType.下拉列表, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 2)]
+        [ColumnMap(DbField = "XLXSTZYZ_JJFS", CtrlName = "cbxJJFS", DbTitle = "调价方式", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 2)]
         public string XLXSTZYZ_JJFS
         {
             set { _XLXSTZYZ_JJFS = value; }
@@ -111,7 +111,7 @@ namespace BraraRia.CableSalesQuote
         // Although the field type is integer, the value is held as a string. UpdateSql stores a
         // null value as 0 through isnull.
         private string _XLXSBJDYZZJ_YZZ;
-        [ColumnMap(DbField = "XLXSBJDYZZJ_YZZ", CtrlName = "txtYZZ", Type = FieldType.整数, DbTitle = "因子值",DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
+        [ColumnMap(DbField = "XLXSBJDYZZJ_YZZ", CtrlName = "txtYZZ", Type = FieldType.Number, DbTitle = "因子值",DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
         public string XLXSBJDYZZJ_YZZ
         {
             set { _XLXSBJDYZZJ_YZZ = value; }
@@ -132,7 +132,7 @@ namespace BraraRia.CableSalesQuote
             get { return _XLXSBJDYZZJ_WHR; }
         }
         private string _XLXSBJDYZZJ_WHRID;
-        [ColumnMap(DbField = "XLXSBJDYZZJ_WHRID", CtrlName = "txtWHRID", DbTitle = "维护人工号",Type = FieldType.文本, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+        [ColumnMap(DbField = "XLXSBJDYZZJ_WHRID", CtrlName = "txtWHRID", DbTitle = "维护人工号",Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public string XLXSBJDYZZJ_WHRID
         {
             set { _XLXSBJDYZZJ_WHRID = value; }
@@ -141,7 +141,7 @@ namespace BraraRia.CableSalesQuote
         // The value is kept as a string even though the column is mapped as date-time. The text
         // must be in a form the database accepts for that column.
         private string _XLXSBJDYZZJ_WHSJ;
-        [ColumnMap(DbField = "XLXSBJDYZZJ_WHSJ", CtrlName = "datWHSJ", DbTitle = "维护时间",Type = FieldType.日期时间, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+        [ColumnMap(DbField = "XLXSBJDYZZJ_WHSJ", CtrlName = "datWHSJ", DbTitle = "维护时间",Type = FieldType.DateTime, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public string XLXSBJDYZZJ_WHSJ
         {
             set { _XLXSBJDYZZJ_WHSJ = value; }

@@ -55,7 +55,7 @@ namespace BraraRia.CableSalesQuote
 		
 		// Region and model default to a single space, matching the isnull(...,' ') used by select
 		// and update, so an empty choice compares equal to stored rows.
-		[ColumnMapAttribute(DbField="XLXSJGBYZZ3_XSQYID", CtrlName="cbxXSQYID", DbTitle="销售区域", Type=FieldType.List, DefaultValue=" ", IsAllowNull=true ,IsKey = true, Length = 20)]  		
+		[ColumnMapAttribute(DbField="XLXSJGBYZZ3_XSQYID", CtrlName="cbxXSQYID", DbTitle="销售区域", Type=FieldType.String, DefaultValue=" ", IsAllowNull=true ,IsKey = true, Length = 20)]  		
 		public string XLXSJGBYZZ3_XSQYID { get { return _XLXSJGBYZZ3_XSQYID; } set { _XLXSJGBYZZ3_XSQYID = value;}}
 		
 		// OLD_ fields are not columns of the table; they exist only as parameters for the update's
@@ -63,20 +63,20 @@ namespace BraraRia.CableSalesQuote
 		[ColumnMapAttribute(DbField="OLD_XLXSJGBYZZ3_XSQYID", CtrlName="txtOLD_XSQYID", DbTitle="原销售区域", Type=FieldType.String, DefaultValue="", IsAllowNull=true,IsKey =false, Length = 20, PrintVisible = false)]  		
 		public string OLD_XLXSJGBYZZ3_XSQYID { get { return _OLD_XLXSJGBYZZ3_XSQYID; } set { _OLD_XLXSJGBYZZ3_XSQYID = value;}}
 		
-		[ColumnMapAttribute(DbField="XLXSJGBYZZ3_DTCLID", CtrlName="cbxDTCLID", DbTitle="导体材料", Type=FieldType.List, DefaultValue="", IsAllowNull=false ,IsKey = true, Length = 10)]  		
+		[ColumnMapAttribute(DbField="XLXSJGBYZZ3_DTCLID", CtrlName="cbxDTCLID", DbTitle="导体材料", Type=FieldType.String, DefaultValue="", IsAllowNull=false ,IsKey = true, Length = 10)]  		
 		public string XLXSJGBYZZ3_DTCLID { get { return _XLXSJGBYZZ3_DTCLID; } set { _XLXSJGBYZZ3_DTCLID = value;}}
 		
 		[ColumnMapAttribute(DbField="OLD_XLXSJGBYZZ3_DTCLID", CtrlName="txtOLD_DTCLID", DbTitle="原导体材料", Type=FieldType.String, DefaultValue="", IsAllowNull=true,IsKey =false, Length = 10, PrintVisible = false)]  		
 		public string OLD_XLXSJGBYZZ3_DTCLID { get { return _OLD_XLXSJGBYZZ3_DTCLID; } set { _OLD_XLXSJGBYZZ3_DTCLID = value;}}
 		
 		// Model is nullable and stored as a space when empty, the same rule as region.
-		[ColumnMapAttribute(DbField="XLXSJGBYZZ3_XLXHID", CtrlName="cbxXLXHID", DbTitle="型号", Type=FieldType.List, DefaultValue=" ", IsAllowNull=true,IsKey =true, Length = 40)]  		
+		[ColumnMapAttribute(DbField="XLXSJGBYZZ3_XLXHID", CtrlName="cbxXLXHID", DbTitle="型号", Type=FieldType.String, DefaultValue=" ", IsAllowNull=true,IsKey =true, Length = 40)]  		
 		public string XLXSJGBYZZ3_XLXHID { get { return _XLXSJGBYZZ3_XLXHID; } set { _XLXSJGBYZZ3_XLXHID = value;}}
 		
 		[ColumnMapAttribute(DbField="OLD_XLXSJGBYZZ3_XLXHID", CtrlName="txtOLD_XLXHID", DbTitle="原型号", Type=FieldType.String, DefaultValue="", IsAllowNull=true,IsKey =false, Length = 40, PrintVisible = false)]  		
 		public string OLD_XLXSJGBYZZ3_XLXHID { get { return _OLD_XLXSJGBYZZ3_XLXHID; } set { _OLD_XLXSJGBYZZ3_XLXHID = value;}}
 		
-		[ColumnMapAttribute(DbField="XLXSJGBYZZ3_ZXJM", CtrlName="txtZXJM", DbTitle="主芯截面", Type=FieldType.Int, DefaultValue="0", IsAllowNull=false,IsKey =true, Length = 0)]  		
+		[ColumnMapAttribute(DbField="XLXSJGBYZZ3_ZXJM", CtrlName="txtZXJM", DbTitle="主芯截面", Type=FieldType.Number, DefaultValue="0", IsAllowNull=false,IsKey =true, Length = 0)]  		
 		public string XLXSJGBYZZ3_ZXJM { get { return _XLXSJGBYZZ3_ZXJM; } set { _XLXSJGBYZZ3_ZXJM = value;}}
 		
 		[ColumnMapAttribute(DbField="OLD_XLXSJGBYZZ3_ZXJM", CtrlName="txtOLD_ZXJM", DbTitle="原主芯截面", Type=FieldType.String, DefaultValue="", IsAllowNull=true,IsKey =false, Length = 20, PrintVisible = false)]  		
@@ -87,7 +87,7 @@ namespace BraraRia.CableSalesQuote
 		[ColumnMapAttribute(DbField="XLXSJGBYZZ3_YZID", CtrlName="txtYZID", DbTitle="调价因子编码", Type=FieldType.String, DefaultValue="", IsAllowNull=true ,IsKey = true, Length = 10)]  		
 		public string XLXSJGBYZZ3_YZID { get { return _XLXSJGBYZZ3_YZID; } set { _XLXSJGBYZZ3_YZID = value;}}
 		
-		[ColumnMapAttribute(DbField="XLXSJGBYZZ3_WHR", CtrlName="txtWHR", DbTitle="维护人", Type=FieldType.Char, DefaultValue="", IsAllowNull=true,IsKey =false, Length = 30)]  		
+		[ColumnMapAttribute(DbField="XLXSJGBYZZ3_WHR", CtrlName="txtWHR", DbTitle="维护人", Type=FieldType.String, DefaultValue="", IsAllowNull=true,IsKey =false, Length = 30)]  		
 		public string XLXSJGBYZZ3_WHR { get { return _XLXSJGBYZZ3_WHR; } set { _XLXSJGBYZZ3_WHR = value;}}
 		
 		[ColumnMapAttribute(DbField="XLXSJGBYZZ3_WHRID", CtrlName="txtWHRID", DbTitle="维护人工号", Type=FieldType.String, DefaultValue="", IsAllowNull=true,IsKey =false, Length = 10)]  		

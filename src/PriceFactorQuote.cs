@@ -43,14 +43,14 @@ namespace BraraRia.CableSalesQuote
 
 		// Price table id; UpdateSql matches it on its current value, not an OLD_ copy, so this key
 		// is not changed through an update.
-		[BraraRia.N_MODEL.Page.ColumnMapAttribute(DbField = "XLXSBJDYZZH_JGBID", CtrlName = "txtJGBID", DbTitle = "调价表编号", Type = BraraRia.N_MODEL.Page.FieldType.FIELD_TYPE_CHAR, DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 8)]
+		[BraraRia.N_MODEL.Page.ColumnMapAttribute(DbField = "XLXSBJDYZZH_JGBID", CtrlName = "txtJGBID", DbTitle = "调价表编号", Type = BraraRia.N_MODEL.Page.FieldType.String, DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 8)]
 		public string XLXSBJDYZZH_JGBID
 		{
 			get { return _XLXSBJDYZZH_JGBID; }
 			set { _XLXSBJDYZZH_JGBID = value; }
 		}
 
-		[BraraRia.N_MODEL.Page.ColumnMapAttribute(DbField = "XLXSBJDYZZH_XLXHID", CtrlName = "cbxXLXHID", DbTitle = "线缆型号ID", Type = BraraRia.N_MODEL.Page.FieldType.FIELD_TYPE_COMB, DefaultValue = "", IsAllowNull = true, IsKey = true, Length = 40)]
+		[BraraRia.N_MODEL.Page.ColumnMapAttribute(DbField = "XLXSBJDYZZH_XLXHID", CtrlName = "cbxXLXHID", DbTitle = "线缆型号ID", Type = BraraRia.N_MODEL.Page.FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = true, Length = 40)]
 		public string XLXSBJDYZZH_XLXHID
 		{
 			get { return _XLXSBJDYZZH_XLXHID; }
@@ -58,42 +58,42 @@ namespace BraraRia.CableSalesQuote
 		}
 
 		// Not a table column: it only feeds the :OLD_XLXSBJDYZZH_XLXHID parameter in UpdateSql.
-		[BraraRia.N_MODEL.Page.ColumnMapAttribute(DbField = "OLD_XLXSBJDYZZH_XLXHID", CtrlName = "txtOLD_XLXHID", DbTitle = "原线缆型号ID", Type = BraraRia.N_MODEL.Page.FieldType.FIELD_TYPE_CHAR, DefaultValue = "", IsAllowNull = true, IsKey = false, PrintVisible = false, Length = 40)]
+		[BraraRia.N_MODEL.Page.ColumnMapAttribute(DbField = "OLD_XLXSBJDYZZH_XLXHID", CtrlName = "txtOLD_XLXHID", DbTitle = "原线缆型号ID", Type = BraraRia.N_MODEL.Page.FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, PrintVisible = false, Length = 40)]
 		public string OLD_XLXSBJDYZZH_XLXHID
 		{
 			get { return _OLD_XLXSBJDYZZH_XLXHID; }
 			set { _OLD_XLXSBJDYZZH_XLXHID = value; }
 		}
 
-		[BraraRia.N_MODEL.Page.ColumnMapAttribute(DbField = "XLXSBJDYZZH_DYDJID", CtrlName = "cbxDYDJID", DbTitle = "电压等级", Type = BraraRia.N_MODEL.Page.FieldType.FIELD_TYPE_COMB, DefaultValue = "", IsAllowNull = true, IsKey = true, Length = 20)]
+		[BraraRia.N_MODEL.Page.ColumnMapAttribute(DbField = "XLXSBJDYZZH_DYDJID", CtrlName = "cbxDYDJID", DbTitle = "电压等级", Type = BraraRia.N_MODEL.Page.FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = true, Length = 20)]
 		public string XLXSBJDYZZH_DYDJID
 		{
 			get { return _XLXSBJDYZZH_DYDJID; }
 			set { _XLXSBJDYZZH_DYDJID = value; }
 		}
 
-		[BraraRia.N_MODEL.Page.ColumnMapAttribute(DbField = "OLD_XLXSBJDYZZH_DYDJID", CtrlName = "txtOLD_DYDJID", DbTitle = "原电压等级ID", Type = BraraRia.N_MODEL.Page.FieldType.FIELD_TYPE_CHAR, DefaultValue = "", IsAllowNull = true, IsKey = false, PrintVisible = false, Length = 20)]
+		[BraraRia.N_MODEL.Page.ColumnMapAttribute(DbField = "OLD_XLXSBJDYZZH_DYDJID", CtrlName = "txtOLD_DYDJID", DbTitle = "原电压等级ID", Type = BraraRia.N_MODEL.Page.FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, PrintVisible = false, Length = 20)]
 		public string OLD_XLXSBJDYZZH_DYDJID
 		{
 			get { return _OLD_XLXSBJDYZZH_DYDJID; }
 			set { _OLD_XLXSBJDYZZH_DYDJID = value; }
 		}
 
-		[BraraRia.N_MODEL.Page.ColumnMapAttribute(DbField = "XLXSBJDYZZH_XLYSID", CtrlName = "cbxXLYSID", DbTitle = "线缆颜色ID", Type = BraraRia.N_MODEL.Page.FieldType.FIELD_TYPE_COMB, DefaultValue = "", IsAllowNull = true, IsKey = true, Length = 10)]
+		[BraraRia.N_MODEL.Page.ColumnMapAttribute(DbField = "XLXSBJDYZZH_XLYSID", CtrlName = "cbxXLYSID", DbTitle = "线缆颜色ID", Type = BraraRia.N_MODEL.Page.FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = true, Length = 10)]
 		public string XLXSBJDYZZH_XLYSID
 		{
 			get { return _XLXSBJDYZZH_XLYSID; }
 			set { _XLXSBJDYZZH_XLYSID = value; }
 		}
 
-		[BraraRia.N_MODEL.Page.ColumnMapAttribute(DbField = "OLD_XLXSBJDYZZH_XLYSID", CtrlName = "txtOLD_XLYSID", DbTitle = "原线缆颜色ID", Type = BraraRia.N_MODEL.Page.FieldType.FIELD_TYPE_CHAR, DefaultValue = "", IsAllowNull = true, IsKey = false, PrintVisible = false, Length = 10)]
+		[BraraRia.N_MODEL.Page.ColumnMapAttribute(DbField = "OLD_XLXSBJDYZZH_XLYSID", CtrlName = "txtOLD_XLYSID", DbTitle = "原线缆颜色ID", Type = BraraRia.N_MODEL.Page.FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, PrintVisible = false, Length = 10)]
 		public string OLD_XLXSBJDYZZH_XLYSID
 		{
 			get { return _OLD_XLXSBJDYZZH_XLYSID; }
 			set { _OLD_XLXSBJDYZZH_XLYSID = value; }
 		}
 
-		[BraraRia.N_MODEL.Page.ColumnMapAttribute(DbField = "XLXSBJDYZZH_ZXJMSX", CtrlName = "txtZXJMSX", DbTitle = "主芯截面上限", Type = BraraRia.N_MODEL.Page.FieldType.FIELD_TYPE_INT, DefaultValue = "0", IsAllowNull = false, IsKey = true, Length = 0)]
+		[BraraRia.N_MODEL.Page.ColumnMapAttribute(DbField = "XLXSBJDYZZH_ZXJMSX", CtrlName = "txtZXJMSX", DbTitle = "主芯截面上限", Type = BraraRia.N_MODEL.Page.FieldType.Number, DefaultValue = "0", IsAllowNull = false, IsKey = true, Length = 0)]
 		public string XLXSBJDYZZH_ZXJMSX
 		{
 			get { return _XLXSBJDYZZH_ZXJMSX; }
@@ -102,49 +102,49 @@ namespace BraraRia.CableSalesQuote
 
 		// Bound as text while the live bound is INT; the UpdateSql where clause compares it with
 		// equality against the stored number.
-		[BraraRia.N_MODEL.Page.ColumnMapAttribute(DbField = "OLD_XLXSBJDYZZH_ZXJMSX", CtrlName = "txtOLD_ZXJMSX", DbTitle = "原主芯截面上限", Type = BraraRia.N_MODEL.Page.FieldType.FIELD_TYPE_CHAR, DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
+		[BraraRia.N_MODEL.Page.ColumnMapAttribute(DbField = "OLD_XLXSBJDYZZH_ZXJMSX", CtrlName = "txtOLD_ZXJMSX", DbTitle = "原主芯截面上限", Type = BraraRia.N_MODEL.Page.FieldType.String, DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
 		public string OLD_XLXSBJDYZZH_ZXJMSX
 		{
 			get { return _OLD_XLXSBJDYZZH_ZXJMSX; }
 			set { _OLD_XLXSBJDYZZH_ZXJMSX = value; }
 		}
 
-		[BraraRia.N_MODEL.Page.ColumnMapAttribute(DbField = "XLXSBJDYZZH_ZXJMXX", CtrlName = "txtZXJMXX", DbTitle = "主芯截面下限", Type = BraraRia.N_MODEL.Page.FieldType.FIELD_TYPE_INT, DefaultValue = "0", IsAllowNull = false, IsKey = true, Length = 0)]
+		[BraraRia.N_MODEL.Page.ColumnMapAttribute(DbField = "XLXSBJDYZZH_ZXJMXX", CtrlName = "txtZXJMXX", DbTitle = "主芯截面下限", Type = BraraRia.N_MODEL.Page.FieldType.Number, DefaultValue = "0", IsAllowNull = false, IsKey = true, Length = 0)]
 		public string XLXSBJDYZZH_ZXJMXX
 		{
 			get { return _XLXSBJDYZZH_ZXJMXX; }
 			set { _XLXSBJDYZZH_ZXJMXX = value; }
 		}
 
-		[BraraRia.N_MODEL.Page.ColumnMapAttribute(DbField = "OLD_XLXSBJDYZZH_ZXJMXX", CtrlName = "txtOLD_ZXJMXX", DbTitle = "原主芯截面下限", Type = BraraRia.N_MODEL.Page.FieldType.FIELD_TYPE_CHAR, DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
+		[BraraRia.N_MODEL.Page.ColumnMapAttribute(DbField = "OLD_XLXSBJDYZZH_ZXJMXX", CtrlName = "txtOLD_ZXJMXX", DbTitle = "原主芯截面下限", Type = BraraRia.N_MODEL.Page.FieldType.String, DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
 		public string OLD_XLXSBJDYZZH_ZXJMXX
 		{
 			get { return _OLD_XLXSBJDYZZH_ZXJMXX; }
 			set { _OLD_XLXSBJDYZZH_ZXJMXX = value; }
 		}
 
-		[BraraRia.N_MODEL.Page.ColumnMapAttribute(DbField = "XLXSBJDYZZH_BJSLSX", CtrlName = "txtBJSLSX", DbTitle = "报价数量上限", Type = BraraRia.N_MODEL.Page.FieldType.FIELD_TYPE_INT, DefaultValue = "0", IsAllowNull = false, IsKey = true, Length = 0)]
+		[BraraRia.N_MODEL.Page.ColumnMapAttribute(DbField = "XLXSBJDYZZH_BJSLSX", CtrlName = "txtBJSLSX", DbTitle = "报价数量上限", Type = BraraRia.N_MODEL.Page.FieldType.Number, DefaultValue = "0", IsAllowNull = false, IsKey = true, Length = 0)]
 		public string XLXSBJDYZZH_BJSLSX
 		{
 			get { return _XLXSBJDYZZH_BJSLSX; }
 			set { _XLXSBJDYZZH_BJSLSX = value; }
 		}
 
-		[BraraRia.N_MODEL.Page.ColumnMapAttribute(DbField = "OLD_XLXSBJDYZZH_BJSLSX", CtrlName = "txtOLD_BJSLSX", DbTitle = "原报价数量上限", Type = BraraRia.N_MODEL.Page.FieldType.FIELD_TYPE_CHAR, DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
+		[BraraRia.N_MODEL.Page.ColumnMapAttribute(DbField = "OLD_XLXSBJDYZZH_BJSLSX", CtrlName = "txtOLD_BJSLSX", DbTitle = "原报价数量上限", Type = BraraRia.N_MODEL.Page.FieldType.String, DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
 		public string OLD_XLXSBJDYZZH_BJSLSX
 		{
 			get { return _OLD_XLXSBJDYZZH_BJSLSX; }
 			set { _OLD_XLXSBJDYZZH_BJSLSX = value; }
 		}
 
-		[BraraRia.N_MODEL.Page.ColumnMapAttribute(DbField = "XLXSBJDYZZH_BJSLXX", CtrlName = "txtBJSLXX", DbTitle = "报价数量下限", Type = BraraRia.N_MODEL.Page.FieldType.FIELD_TYPE_INT, DefaultValue = "0", IsAllowNull = false, IsKey = true, Length = 0)]
+		[BraraRia.N_MODEL.Page.ColumnMapAttribute(DbField = "XLXSBJDYZZH_BJSLXX", CtrlName = "txtBJSLXX", DbTitle = "报价数量下限", Type = BraraRia.N_MODEL.Page.FieldType.Number, DefaultValue = "0", IsAllowNull = false, IsKey = true, Length = 0)]
 		public string XLXSBJDYZZH_BJSLXX
 		{
 			get { return _XLXSBJDYZZH_BJSLXX; }
 			set { _XLXSBJDYZZH_BJSLXX = value; }
 		}
 
-		[BraraRia.N_MODEL.Page.ColumnMapAttribute(DbField = "OLD_XLXSBJDYZZH_BJSLXX", CtrlName = "txtOLD_BJSLXX", DbTitle = "原报价数量下限", Type = BraraRia.N_MODEL.Page.FieldType.FIELD_TYPE_CHAR, DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
+		[BraraRia.N_MODEL.Page.ColumnMapAttribute(DbField = "OLD_XLXSBJDYZZH_BJSLXX", CtrlName = "txtOLD_BJSLXX", DbTitle = "原报价数量下限", Type = BraraRia.N_MODEL.Page.FieldType.String, DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
 		public string OLD_XLXSBJDYZZH_BJSLXX
 		{
 			get { return _OLD_XLXSBJDYZZH_BJSLXX; }
@@ -153,7 +153,7 @@ namespace BraraRia.CableSalesQuote
 
 		// Factor id is a non-key field here, yet EntitySelSql uses it in its filter. UpdateSql
 		// never sets it, so a changed factor id is not saved through an update.
-		[BraraRia.N_MODEL.Page.ColumnMapAttribute(DbField = "XLXSBJDYZZH_YZID", CtrlName = "cbxYZID", DbTitle = "调价因子编码", Type = BraraRia.N_MODEL.Page.FieldType.FIELD_TYPE_COMB, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+		[BraraRia.N_MODEL.Page.ColumnMapAttribute(DbField = "XLXSBJDYZZH_YZID", CtrlName = "cbxYZID", DbTitle = "调价因子编码", Type = BraraRia.N_MODEL.Page.FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
 		public string XLXSBJDYZZH_YZID
 		{
 			get { return _XLXSBJDYZZH_YZID; }
@@ -161,7 +161,7 @@ namespace BraraRia.CableSalesQuote
 		}
 
 		// No SQL statement shown reads this value.
-		[BraraRia.N_MODEL.Page.ColumnMapAttribute(DbField = "OLD_XLXSBJDYZZH_YZID", CtrlName = "txtOLD_YZID", DbTitle = "原调价因子编码", Type = BraraRia.N_MODEL.Page.FieldType.FIELD_TYPE_CHAR, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+		[BraraRia.N_MODEL.Page.ColumnMapAttribute(DbField = "OLD_XLXSBJDYZZH_YZID", CtrlName = "txtOLD_YZID", DbTitle = "原调价因子编码", Type = BraraRia.N_MODEL.Page.FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
 		public string OLD_XLXSBJDYZZH_YZID
 		{
 			get { return _OLD_XLXSBJDYZZH_YZID; }
@@ -170,7 +170,7 @@ namespace BraraRia.CableSalesQuote
 
 		// Comes from the joined XLXSTZYZ row through EntitySelSql; UpdateSql does not write it
 		// back.
-		[BraraRia.N_MODEL.Page.ColumnMapAttribute(DbField = "XLXSTZYZ_JJFS", CtrlName = "cbxJJFS", DbTitle = "调价方式", Type = BraraRia.N_MODEL.Page.FieldType.FIELD_TYPE_COMB, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 2)]
+		[BraraRia.N_MODEL.Page.ColumnMapAttribute(DbField = "XLXSTZYZ_JJFS", CtrlName = "cbxJJFS", DbTitle = "调价方式", Type = BraraRia.N_MODEL.Page.FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 2)]
 		public string XLXSTZYZ_JJFS
 		{
 			get { return _XLXSTZYZ_JJFS; }
@@ -178,28 +178,28 @@ namespace BraraRia.CableSalesQuote
 		}
 
 		// UpdateSql turns a null factor value into 0.
-		[BraraRia.N_MODEL.Page.ColumnMapAttribute(DbField = "XLXSBJDYZZH_YZZ", CtrlName = "txtYZZ", Type = BraraRia.N_MODEL.Page.FieldType.FIELD_TYPE_INT, DbTitle = "因子值", DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
+		[BraraRia.N_MODEL.Page.ColumnMapAttribute(DbField = "XLXSBJDYZZH_YZZ", CtrlName = "txtYZZ", Type = BraraRia.N_MODEL.Page.FieldType.Number, DbTitle = "因子值", DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
 		public string XLXSBJDYZZH_YZZ
 		{
 			get { return _XLXSBJDYZZH_YZZ; }
 			set { _XLXSBJDYZZH_YZZ = value; }
 		}
 
-		[BraraRia.N_MODEL.Page.ColumnMapAttribute(DbField = "XLXSBJDYZZH_WHR", CtrlName = "txtWHR", DbTitle = "维护人", Type = BraraRia.N_MODEL.Page.FieldType.FIELD_TYPE_VARCHAR, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
+		[BraraRia.N_MODEL.Page.ColumnMapAttribute(DbField = "XLXSBJDYZZH_WHR", CtrlName = "txtWHR", DbTitle = "维护人", Type = BraraRia.N_MODEL.Page.FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
 		public string XLXSBJDYZZH_WHR
 		{
 			get { return _XLXSBJDYZZH_WHR; }
 			set { _XLXSBJDYZZH_WHR = value; }
 		}
 
-		[BraraRia.N_MODEL.Page.ColumnMapAttribute(DbField = "XLXSBJDYZZH_WHRID", CtrlName = "txtWHRID", DbTitle = "维护人工号", Type = BraraRia.N_MODEL.Page.FieldType.FIELD_TYPE_CHAR, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+		[BraraRia.N_MODEL.Page.ColumnMapAttribute(DbField = "XLXSBJDYZZH_WHRID", CtrlName = "txtWHRID", DbTitle = "维护人工号", Type = BraraRia.N_MODEL.Page.FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
 		public string XLXSBJDYZZH_WHRID
 		{
 			get { return _XLXSBJDYZZH_WHRID; }
 			set { _XLXSBJDYZZH_WHRID = value; }
 		}
 
-		[BraraRia.N_MODEL.Page.ColumnMapAttribute(DbField = "XLXSBJDYZZH_WHSJ", CtrlName = "datWHSJ", DbTitle = "维护时间", Type = BraraRia.N_MODEL.Page.FieldType.FIELD_TYPE_DATETIME, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+		[BraraRia.N_MODEL.Page.ColumnMapAttribute(DbField = "XLXSBJDYZZH_WHSJ", CtrlName = "datWHSJ", DbTitle = "维护时间", Type = BraraRia.N_MODEL.Page.FieldType.DateTime, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
 		public string XLXSBJDYZZH_WHSJ
 		{
 			get { return _XLXSBJDYZZH_WHSJ; }

@@ -44,7 +44,7 @@ namespace BraraRia.CableSalesQuote
         // UpdateSql uses this one parameter both in its SET and its WHERE. The price table number
         // therefore cannot be changed by an update. Giving a different value here makes the update
         // look in another table's rows.
-        [ColumnMap(DbField = "XLXSBJDYZZE_JGBID", CtrlName = "txtJGBID", DbTitle = "调价表编号", Type = FieldType.INT, DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 8)]
+        [ColumnMap(DbField = "XLXSBJDYZZE_JGBID", CtrlName = "txtJGBID", DbTitle = "调价表编号", Type = FieldType.Number, DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 8)]
         public string PriceTableNumber
         {
             get
@@ -57,7 +57,7 @@ namespace BraraRia.CableSalesQuote
             }
         }
 
-        [ColumnMap(DbField = "XLXSBJDYZZE_XLXHID", CtrlName = "cbxXLXHID", DbTitle = "型号", Type = FieldType.STRING, DefaultValue = "", IsAllowNull = true, IsKey = true, Length = 40)]
+        [ColumnMap(DbField = "XLXSBJDYZZE_XLXHID", CtrlName = "cbxXLXHID", DbTitle = "型号", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = true, Length = 40)]
         public string ModelId
         {
             get
@@ -72,7 +72,7 @@ namespace BraraRia.CableSalesQuote
 
         // This holds the model as it was loaded. The UpdateSql WHERE clause matches on it, so the
         // model itself may be changed by an edit.
-        [ColumnMap(DbField = "OLD_XLXSBJDYZZE_XLXHID", CtrlName = "txtOLD_XLXHID", DbTitle = "原型号", Type = FieldType.INT, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 40, PrintVisible = false)]
+        [ColumnMap(DbField = "OLD_XLXSBJDYZZE_XLXHID", CtrlName = "txtOLD_XLXHID", DbTitle = "原型号", Type = FieldType.Number, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 40, PrintVisible = false)]
         public string OriginalModelId
         {
             get
@@ -88,7 +88,7 @@ namespace BraraRia.CableSalesQuote
         // UpdateSql stores a null voltage level as a single space. DeleteSql applies the same
         // isnull to its parameter, so a row saved with no voltage can still be deleted with a null
         // value. EntitySelSql has no such isnull and compares the value as given.
-        [ColumnMap(DbField = "XLXSBJDYZZE_DYDJID", CtrlName = "cbxDYDJID", DbTitle = "电压等级", Type = FieldType.STRING, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 20)]
+        [ColumnMap(DbField = "XLXSBJDYZZE_DYDJID", CtrlName = "cbxDYDJID", DbTitle = "电压等级", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 20)]
         public string VoltageLevelId
         {
             get
@@ -103,7 +103,7 @@ namespace BraraRia.CableSalesQuote
 
         // UpdateSql matches the stored voltage directly against this value with no isnull. A row
         // stored with a single space is only found again when this holds that same space.
-        [ColumnMap(DbField = "OLD_XLXSBJDYZZE_DYDJID", CtrlName = "txtOLD_DYDJID", DbTitle = "原电压等级", Type = FieldType.INT, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 20, PrintVisible = false)]
+        [ColumnMap(DbField = "OLD_XLXSBJDYZZE_DYDJID", CtrlName = "txtOLD_DYDJID", DbTitle = "原电压等级", Type = FieldType.Number, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 20, PrintVisible = false)]
         public string OriginalVoltageLevelId
         {
             get
@@ -119,7 +119,7 @@ namespace BraraRia.CableSalesQuote
         // This and the other three range limits are part of the key. UpdateSql writes a null limit
         // as 0, so the matching OLD_ value must then be "0" for the row to be found on a later
         // update. For example, a row saved with a blank upper limit is stored with upper limit 0.
-        [ColumnMap(DbField = "XLXSBJDYZZE_ZXJMSX", CtrlName = "txtZXJMSX", DbTitle = "主芯截面上限", Type = FieldType.DOUBLE, DefaultValue = "0", IsAllowNull = false, IsKey = true, Length = 0)]
+        [ColumnMap(DbField = "XLXSBJDYZZE_ZXJMSX", CtrlName = "txtZXJMSX", DbTitle = "主芯截面上限", Type = FieldType.Number, DefaultValue = "0", IsAllowNull = false, IsKey = true, Length = 0)]
         public string CoreSectionUpperLimit
         {
             get
@@ -134,7 +134,7 @@ namespace BraraRia.CableSalesQuote
 
         // This must equal the stored upper limit, not the newly entered one, for UpdateSql to
         // match.
-        [ColumnMap(DbField = "OLD_XLXSBJDYZZE_ZXJMSX", CtrlName = "txtOLD_ZXJMSX", DbTitle = "原主芯截面上限", Type = FieldType.INT, DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
+        [ColumnMap(DbField = "OLD_XLXSBJDYZZE_ZXJMSX", CtrlName = "txtOLD_ZXJMSX", DbTitle = "原主芯截面上限", Type = FieldType.Number, DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
         public string OriginalCoreSectionUpperLimit
         {
             get
@@ -147,7 +147,7 @@ namespace BraraRia.CableSalesQuote
             }
         }
 
-        [ColumnMap(DbField = "XLXSBJDYZZE_ZXJMXX", CtrlName = "txtZXJMXX", DbTitle = "主芯截面下限", Type = FieldType.DOUBLE, DefaultValue = "0", IsAllowNull = false, IsKey = true, Length = 0)]
+        [ColumnMap(DbField = "XLXSBJDYZZE_ZXJMXX", CtrlName = "txtZXJMXX", DbTitle = "主芯截面下限", Type = FieldType.Number, DefaultValue = "0", IsAllowNull = false, IsKey = true, Length = 0)]
         public string CoreSectionLowerLimit
         {
             get
@@ -160,7 +160,7 @@ namespace BraraRia.CableSalesQuote
             }
         }
 
-        [ColumnMap(DbField = "OLD_XLXSBJDYZZE_ZXJMXX", CtrlName = "txtOLD_ZXJMXX", DbTitle = "原主芯截面下限", Type = FieldType.INT, DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
+        [ColumnMap(DbField = "OLD_XLXSBJDYZZE_ZXJMXX", CtrlName = "txtOLD_ZXJMXX", DbTitle = "原主芯截面下限", Type = FieldType.Number, DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
         public string OriginalCoreSectionLowerLimit
         {
             get
@@ -173,7 +173,7 @@ namespace BraraRia.CableSalesQuote
             }
         }
 
-        [ColumnMap(DbField = "XLXSBJDYZZE_BJSLSX", CtrlName = "txtBJSLSX", DbTitle = "报价数量上限", Type = FieldType.DOUBLE, DefaultValue = "0", IsAllowNull = false, IsKey = true, Length = 0)]
+        [ColumnMap(DbField = "XLXSBJDYZZE_BJSLSX", CtrlName = "txtBJSLSX", DbTitle = "报价数量上限", Type = FieldType.Number, DefaultValue = "0", IsAllowNull = false, IsKey = true, Length = 0)]
         public string QuoteQuantityUpperLimit
         {
             get
@@ -186,7 +186,7 @@ namespace BraraRia.CableSalesQuote
             }
         }
 
-        [ColumnMap(DbField = "OLD_XLXSBJDYZZE_BJSLSX", CtrlName = "txtOLD_BJSLSX", DbTitle = "原报价数量上限", Type = FieldType.INT, DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
+        [ColumnMap(DbField = "OLD_XLXSBJDYZZE_BJSLSX", CtrlName = "txtOLD_BJSLSX", DbTitle = "原报价数量上限", Type = FieldType.Number, DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
         public string OriginalQuoteQuantityUpperLimit
         {
             get
@@ -201,7 +201,7 @@ namespace BraraRia.CableSalesQuote
 
         // The lower and upper limits are each stored and matched on their own. The shown code does
         // not check that the lower limit is at or below the upper limit.
-        [ColumnMap(DbField = "XLXSBJDYZZE_BJSLXX", CtrlName = "txtBJSLXX", DbTitle = "报价数量下限", Type = FieldType.DOUBLE, DefaultValue = "0", IsAllowNull = false, IsKey = true, Length = 0)]
+        [ColumnMap(DbField = "XLXSBJDYZZE_BJSLXX", CtrlName = "txtBJSLXX", DbTitle = "报价数量下限", Type = FieldType.Number, DefaultValue = "0", IsAllowNull = false, IsKey = true, Length = 0)]
         public string QuoteQuantityLowerLimit
         {
             get
@@ -214,7 +214,7 @@ namespace BraraRia.CableSalesQuote
             }
         }
 
-        [ColumnMap(DbField = "OLD_XLXSBJDYZZE_BJSLXX", CtrlName = "txtOLD_BJSLXX", DbTitle = "原报价数量下限", Type = FieldType.INT, DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
+        [ColumnMap(DbField = "OLD_XLXSBJDYZZE_BJSLXX", CtrlName = "txtOLD_BJSLXX", DbTitle = "原报价数量下限", Type = FieldType.Number, DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
         public string OriginalQuoteQuantityLowerLimit
         {
             get
@@ -229,7 +229,7 @@ namespace BraraRia.CableSalesQuote
 
         // EntitySelSql needs this code to load a row, but UpdateSql neither sets it nor filters on
         // it. An update leaves the stored factor code unchanged, and the row is found without it.
-        [ColumnMap(DbField = "XLXSBJDYZZE_YZID", CtrlName = "cbxYZID", DbTitle = "调价因子编码", Type = FieldType.STRING, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+        [ColumnMap(DbField = "XLXSBJDYZZE_YZID", CtrlName = "cbxYZID", DbTitle = "调价因子编码", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public string FactorCode
         {
             get
@@ -243,7 +243,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         // None of the mapped SQL statements uses this property as a parameter.
-        [ColumnMap(DbField = "OLD_XLXSBJDYZZE_YZID", CtrlName = "txtOLD_YZID", DbTitle = "原调价因子编码", Type = FieldType.INT, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+        [ColumnMap(DbField = "OLD_XLXSBJDYZZE_YZID", CtrlName = "txtOLD_YZID", DbTitle = "原调价因子编码", Type = FieldType.Number, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public string OLD_XLXSBJDYZZE_YZID
         {
             get
@@ -258,7 +258,7 @@ namespace BraraRia.CableSalesQuote
 
         // This comes from XLXSTZYZ through a left join limited to detail type 'BJD'. It is null
         // when that factor has no such detail row. No statement here writes it back to the table.
-        [ColumnMap(DbField = "XLXSTZYZ_JJFS", CtrlName = "cbxJJFS", DbTitle = "调价方式", Type = FieldType.STRING, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 2)]
+        [ColumnMap(DbField = "XLXSTZYZ_JJFS", CtrlName = "cbxJJFS", DbTitle = "调价方式", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 2)]
         public string PricingMethod
         {
             get
@@ -273,7 +273,7 @@ namespace BraraRia.CableSalesQuote
 
         // UpdateSql saves a null factor value as 0, so clearing the field stores 0 rather than
         // leaving it empty.
-        [ColumnMap(DbField = "XLXSBJDYZZE_YZZ", CtrlName = "txtYZZ", Type = FieldType.DOUBLE, DbTitle = "因子值", DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
+        [ColumnMap(DbField = "XLXSBJDYZZE_YZZ", CtrlName = "txtYZZ", Type = FieldType.Number, DbTitle = "因子值", DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
         public string FactorValue
         {
             get
@@ -288,7 +288,7 @@ namespace BraraRia.CableSalesQuote
 
         // UpdateSql writes the maintainer, the maintainer's ID and the time exactly as given,
         // without isnull. Null values here clear the stored audit columns.
-        [ColumnMap(DbField = "XLXSBJDYZZE_WHR", CtrlName = "txtWHR", DbTitle = "维护人", Type = FieldType.VARCHAR, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
+        [ColumnMap(DbField = "XLXSBJDYZZE_WHR", CtrlName = "txtWHR", DbTitle = "维护人", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
         public string MaintainedBy
         {
             get
@@ -301,7 +301,7 @@ namespace BraraRia.CableSalesQuote
             }
         }
 
-        [ColumnMap(DbField = "XLXSBJDYZZE_WHRID", CtrlName = "txtWHRID", DbTitle = "维护人工号", Type = FieldType.INT, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+        [ColumnMap(DbField = "XLXSBJDYZZE_WHRID", CtrlName = "txtWHRID", DbTitle = "维护人工号", Type = FieldType.Number, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public string XLXSBJDYZZE_WHRID
         {
             get
@@ -316,7 +316,7 @@ namespace BraraRia.CableSalesQuote
 
         // This is kept as a string, and the data layer converts it for the DATETIME column. Its
         // text must therefore be in a form that conversion accepts.
-        [ColumnMap(DbField = "XLXSBJDYZZE_WHSJ", CtrlName = "datWHSJ", DbTitle = "维护时间", Type = FieldType.DATETIME, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+        [ColumnMap(DbField = "XLXSBJDYZZE_WHSJ", CtrlName = "datWHSJ", DbTitle = "维护时间", Type = FieldType.DateTime, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public string MaintenanceTime
         {
             get

@@ -42,7 +42,7 @@ namespace BraraRia.CableSalesQuote
         /// First of two key columns. A line is identified by JGBID together with XH, never by
         /// either alone.
         /// </summary>
-        [ColumnMap(DbField = "XLXSJGBMX_JGBID", CtrlName = "txtJGBID", DbTitle = "价格表编号", Type = FieldType.Hidden, DefaultValue = "", PrintVisible = false, IsAllowNull = false, IsKey = true, Length = 8)]
+        [ColumnMap(DbField = "XLXSJGBMX_JGBID", CtrlName = "txtJGBID", DbTitle = "价格表编号", Type = FieldType.String, DefaultValue = "", PrintVisible = false, IsAllowNull = false, IsKey = true, Length = 8)]
         public string XLXSJGBMX_JGBID
         {
             get { return _XLXSJGBMX_JGBID; }
@@ -53,7 +53,7 @@ namespace BraraRia.CableSalesQuote
         /// Second key column. It is a Float column held as a string and defaults to "0". Keep it in
         /// step with OLD_XLXSJGBMX_XH, which the entity select uses to find the row.
         /// </summary>
-        [ColumnMap(DbField = "XLXSJGBMX_XH", CtrlName = "txtXH", DbTitle = "序号", Type = FieldType.Float, DefaultValue = "0", IsAllowNull = false, IsKey = true, Length = 8)]
+        [ColumnMap(DbField = "XLXSJGBMX_XH", CtrlName = "txtXH", DbTitle = "序号", Type = FieldType.Number, DefaultValue = "0", IsAllowNull = false, IsKey = true, Length = 8)]
         public string XLXSJGBMX_XH
         {
             get { return _XLXSJGBMX_XH; }
@@ -64,7 +64,7 @@ namespace BraraRia.CableSalesQuote
         /// Hidden and nullable. It is filled by the select alias "XLXSJGBMX_XH as
         /// OLD_XLXSJGBMX_XH", not by a real table column.
         /// </summary>
-        [ColumnMap(DbField = "OLD_XLXSJGBMX_XH", CtrlName = "txtOLD_XH", DbTitle = "原序号", Type = FieldType.Hidden, DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 8, PrintVisible = false)]
+        [ColumnMap(DbField = "OLD_XLXSJGBMX_XH", CtrlName = "txtOLD_XH", DbTitle = "原序号", Type = FieldType.String, DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 8, PrintVisible = false)]
         public string OLD_XLXSJGBMX_XH
         {
             get { return _OLD_XLXSJGBMX_XH; }
@@ -102,35 +102,35 @@ namespace BraraRia.CableSalesQuote
             set { _XLXSJGBMX_DYDJID = value; }
         }
 
-        [ColumnMap(DbField = "XLXSJGBMX_YXQS", CtrlName = "datYXQS", Type = FieldType.Date, DbTitle = "有效期始", DefaultValue = "", IsAllowNull = false, IsKey = false, Length = 8)]
+        [ColumnMap(DbField = "XLXSJGBMX_YXQS", CtrlName = "datYXQS", Type = FieldType.DateTime, DbTitle = "有效期始", DefaultValue = "", IsAllowNull = false, IsKey = false, Length = 8)]
         public string XLXSJGBMX_YXQS
         {
             get { return _XLXSJGBMX_YXQS; }
             set { _XLXSJGBMX_YXQS = value; }
         }
 
-        [ColumnMap(DbField = "XLXSJGBMX_YXQZ", CtrlName = "datYXQZ", Type = FieldType.Date, DbTitle = "有效期止", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 8)]
+        [ColumnMap(DbField = "XLXSJGBMX_YXQZ", CtrlName = "datYXQZ", Type = FieldType.DateTime, DbTitle = "有效期止", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 8)]
         public string XLXSJGBMX_YXQZ
         {
             get { return _XLXSJGBMX_YXQZ; }
             set { _XLXSJGBMX_YXQZ = value; }
         }
 
-        [ColumnMap(DbField = "XLXSJGBMX_HSJJ", CtrlName = "txtHSJJ", Type = FieldType.Float, DbTitle = "含税基价", DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
+        [ColumnMap(DbField = "XLXSJGBMX_HSJJ", CtrlName = "txtHSJJ", Type = FieldType.Number, DbTitle = "含税基价", DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
         public string XLXSJGBMX_HSJJ
         {
             get { return _XLXSJGBMX_HSJJ; }
             set { _XLXSJGBMX_HSJJ = value; }
         }
 
-        [ColumnMap(DbField = "XLXSJGBMX_WSBJ", CtrlName = "txtWSBJ", Type = FieldType.Float, DbTitle = "无税表价", DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
+        [ColumnMap(DbField = "XLXSJGBMX_WSBJ", CtrlName = "txtWSBJ", Type = FieldType.Number, DbTitle = "无税表价", DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
         public string XLXSJGBMX_WSBJ
         {
             get { return _XLXSJGBMX_WSBJ; }
             set { _XLXSJGBMX_WSBJ = value; }
         }
 
-        [ColumnMap(DbField = "XLXSJGBMX_HSBJ", CtrlName = "txtHSBJ", Type = FieldType.Float, DbTitle = "含税表价", DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
+        [ColumnMap(DbField = "XLXSJGBMX_HSBJ", CtrlName = "txtHSBJ", Type = FieldType.Number, DbTitle = "含税表价", DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
         public string XLXSJGBMX_HSBJ
         {
             get { return _XLXSJGBMX_HSBJ; }
@@ -151,7 +151,7 @@ namespace BraraRia.CableSalesQuote
             set { _XLXSJGBMX_WHR = value; }
         }
 
-        [ColumnMap(DbField = "XLXSJGBMX_WHRID", CtrlName = "txtWHRID", DbTitle = "维护人工号", Type = FieldType.Hidden, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+        [ColumnMap(DbField = "XLXSJGBMX_WHRID", CtrlName = "txtWHRID", DbTitle = "维护人工号", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public string XLXSJGBMX_WHRID
         {
             get { return _XLXSJGBMX_WHRID; }

@@ -117,13 +117,13 @@ namespace BraraRia.CableSalesQuote
             get { return _XLXSBJDDRZ_WHR; }
             set { _XLXSBJDDRZ_WHR = value; }
         }
-        [ColumnMapAttribute(DbField = "XLXSBJDDRZ_WHRID", CtrlName = "txtWHRID", DbTitle = "维护人工号", Length = 10, Type = FieldType.WHRID, DefaultValue = "", IsAllowNull = true, IsKey = false)]
+        [ColumnMapAttribute(DbField = "XLXSBJDDRZ_WHRID", CtrlName = "txtWHRID", DbTitle = "维护人工号", Length = 10, Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false)]
         public string MaintainerId
         {
             get { return _XLXSBJDDRZ_WHRID; }
             set { _XLXSBJDDRZ_WHRID = value; }
         }
-        [ColumnMapAttribute(DbField = "XLXSBJDDRZ_WHSJ", CtrlName = "datWHSJ", DbTitle = "维护时间", Length = 10, Type = FieldType.Date, DefaultValue = "", IsAllowNull = true, IsKey = false)]
+        [ColumnMapAttribute(DbField = "XLXSBJDDRZ_WHSJ", CtrlName = "datWHSJ", DbTitle = "维护时间", Length = 10, Type = FieldType.DateTime, DefaultValue = "", IsAllowNull = true, IsKey = false)]
         public string MaintainedAt
         {
             get { return _XLXSBJDDRZ_WHSJ; }

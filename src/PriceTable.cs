@@ -24,7 +24,7 @@ namespace BraraRia.CableSalesQuote
         // where clause, so it must be set before select, update or delete.
         private String _XLXSJGB_MXBH;
         [ColumnMap(DbField = "XLXSJGB_MXBH", CtrlName = "txtMXBH", DbTitle = "模型编号",
-            Type = FieldType.文本型, DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 3)]
+            Type = FieldType.String, DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 3)]
 
         public String XLXSJGB_MXBH
         {
@@ -38,7 +38,7 @@ namespace BraraRia.CableSalesQuote
         // update runs.
         private String _XLXSJGB_JGBID;
         [ColumnMap(DbField = "XLXSJGB_JGBID", CtrlName = "txtJGBID", DbTitle = "价格表编号",
-            Type = FieldType.字符型, DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 8)]
+            Type = FieldType.String, DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 8)]
 
         public String XLXSJGB_JGBID
         {
@@ -53,7 +53,7 @@ namespace BraraRia.CableSalesQuote
         // the insert or the delete, and it is hidden from printing.
         private String _OLD_XLXSJGB_JGBID;
         [ColumnMap(DbField = "OLD_XLXSJGB_JGBID", CtrlName = "txtOLDJGBID", DbTitle = "原价格表编号",
-            Type = FieldType.文本型, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 8,PrintVisible=false)]
+            Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 8,PrintVisible=false)]
 
         public String OLD_XLXSJGB_JGBID
         {
@@ -64,7 +64,7 @@ namespace BraraRia.CableSalesQuote
 
         private String _XLXSJGB_JGBMC;
         [ColumnMap(DbField = "XLXSJGB_JGBMC", CtrlName = "txtJGBMC", DbTitle = "价格表名称",
-            Type = FieldType.字符型, DefaultValue = "", IsAllowNull = false, IsKey = false, Length = 60)]
+            Type = FieldType.String, DefaultValue = "", IsAllowNull = false, IsKey = false, Length = 60)]
 
         public String XLXSJGB_JGBMC
         {
@@ -75,7 +75,7 @@ namespace BraraRia.CableSalesQuote
 
 		private String _XLXSJGB_CPMLID;
 		[ColumnMap(DbField = "XLXSJGB_CPMLID", CtrlName = "cbxCPMLID", DbTitle = "产品目录",
-			Type = FieldType.下拉列表, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 2)]
+			Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 2)]
 
 		public String XLXSJGB_CPMLID
 		{
@@ -88,7 +88,7 @@ namespace BraraRia.CableSalesQuote
 		// that the start is not after the end.
 		private String _XLXSJGB_YXQS;
 		[ColumnMap(DbField = "XLXSJGB_YXQS", CtrlName = "datYXQS", DbTitle = "有效期始",
-			Type = FieldType.日期型, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 8)]
+			Type = FieldType.DateTime, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 8)]
 
 		public String XLXSJGB_YXQS
 		{
@@ -99,7 +99,7 @@ namespace BraraRia.CableSalesQuote
 
 		private String _XLXSJGB_YXQZ;
 		[ColumnMap(DbField = "XLXSJGB_YXQZ", CtrlName = "datYXQZ", DbTitle = "有效期止",
-			Type = FieldType.日期型, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 8)]
+			Type = FieldType.DateTime, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 8)]
 
 		public String XLXSJGB_YXQZ
 		{
@@ -110,7 +110,7 @@ namespace BraraRia.CableSalesQuote
 
 		private String _XLXSJGB_BZ;
 		[ColumnMap(DbField = "XLXSJGB_BZ", CtrlName = "txtBZ", DbTitle = "备注",
-			Type = FieldType.字符型, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 250)]
+			Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 250)]
 
 		public String XLXSJGB_BZ
 		{
@@ -123,7 +123,7 @@ namespace BraraRia.CableSalesQuote
 		// set". The column allows one character.
 		private String _XLXSJGB_TJYS;
 		[ColumnMap(DbField = "XLXSJGB_TJYS", CtrlName = "cbxTJYS", DbTitle = "调价因素",
-			Type = FieldType.下拉列表, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 1)]
+			Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 1)]
 
 		public String XLXSJGB_TJYS
 		{
@@ -134,7 +134,7 @@ namespace BraraRia.CableSalesQuote
 
 		private String _XLXSJGB_JJLY;
 		[ColumnMap(DbField = "XLXSJGB_JJLY", CtrlName = "cbxJJLY", DbTitle = "基价来源",
-			Type = FieldType.下拉列表, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 1)]
+			Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 1)]
 
 		public String XLXSJGB_JJLY
 		{
@@ -144,7 +144,7 @@ namespace BraraRia.CableSalesQuote
 
 		private String _XLXSJGB_BJLY;
 		[ColumnMap(DbField = "XLXSJGB_BJLY", CtrlName = "cbxBJLY", DbTitle = "表价来源",
-			Type = FieldType.下拉列表, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 1)]
+			Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 1)]
 
 		public String XLXSJGB_BJLY
 		{
@@ -155,7 +155,7 @@ namespace BraraRia.CableSalesQuote
 
 		private String _XLXSJGB_JSBLFS;
 		[ColumnMap(DbField = "XLXSJGB_JSBLFS", CtrlName = "cbxJSBLFS", DbTitle = "计算保留方式",
-			Type = FieldType.下拉列表, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 2)]
+			Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 2)]
 
 		public String XLXSJGB_JSBLFS
 		{
@@ -165,7 +165,7 @@ namespace BraraRia.CableSalesQuote
 
 		private String _XLXSJGB_WSJGJSLY;
 		[ColumnMap(DbField = "XLXSJGB_WSJGJSLY", CtrlName = "cbxWSJGLY", DbTitle = "无税价格来源",
-			Type = FieldType.下拉列表, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 1)]
+			Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 1)]
 
 		public String XLXSJGB_WSJGJSLY
 		{
@@ -178,7 +178,7 @@ namespace BraraRia.CableSalesQuote
 		// convert.
 		private String _XLXSJGB_ZZSL;
 		[ColumnMap(DbField = "XLXSJGB_ZZSL", CtrlName = "txtSL", DbTitle = "税率",
-			Type = FieldType.高精度数字类, DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 8)]
+			Type = FieldType.Number, DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 8)]
 
 		public String XLXSJGB_ZZSL
 		{
@@ -191,7 +191,7 @@ namespace BraraRia.CableSalesQuote
 		// given and does not split or check them.
 		private String _XLXSJGB_JGBIDS;
 		[ColumnMap(DbField = "XLXSJGB_JGBIDS", CtrlName = "txtJGBIDS", DbTitle = "基价(出厂价)",
-			Type = FieldType.文本型, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 250)]
+			Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 250)]
 
 		public String XLXSJGB_JGBIDS
 		{
@@ -204,7 +204,7 @@ namespace BraraRia.CableSalesQuote
 		// As with the base price ids, its contents are not parsed here.
 		private String _XLXSJGB_XSQYIDS;
 		[ColumnMap(DbField = "XLXSJGB_XSQYIDS", CtrlName = "txtXSQYIDS", DbTitle = "适用销售区域",
-			Type = FieldType.文本型, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 250)]
+			Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 250)]
 
 		public String XLXSJGB_XSQYIDS
 		{
@@ -215,7 +215,7 @@ namespace BraraRia.CableSalesQuote
 
 		private String _XLXSJGB_TJRGH;
 		[ColumnMap(DbField = "XLXSJGB_TJRGH", CtrlName = "cbxTJR", DbTitle = "调价人",
-			Type = FieldType.下拉列表, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+			Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
 
 		public String XLXSJGB_TJRGH
 		{
@@ -225,7 +225,7 @@ namespace BraraRia.CableSalesQuote
 
 		private String _XLXSJGB_TJZT;
 		[ColumnMap(DbField = "XLXSJGB_TJZT", CtrlName = "cbxTJZT", DbTitle = "调价状态",
-			Type = FieldType.下拉列表, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 1)]
+			Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 1)]
 
 		public String XLXSJGB_TJZT
 		{
@@ -235,7 +235,7 @@ namespace BraraRia.CableSalesQuote
 
 		private String _XLXSJGB_DRZT;
 		[ColumnMap(DbField = "XLXSJGB_DRZT", CtrlName = "cbxDRZT", DbTitle = "导入状态",
-			Type = FieldType.下拉列表, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 1)]
+			Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 1)]
 
 		public String XLXSJGB_DRZT
 		{
@@ -247,7 +247,7 @@ namespace BraraRia.CableSalesQuote
 		// same insert and update as the other fields. They change only when the caller sets them.
 		private String _XLXSJGB_TJKSSJ;
 		[ColumnMap(DbField = "XLXSJGB_TJKSSJ", CtrlName = "datTJKSSJ", DbTitle = "调价开始时间",
-			Type = FieldType.日期时间型, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 22)]
+			Type = FieldType.DateTime, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 22)]
 
 		public String XLXSJGB_TJKSSJ
 		{
@@ -258,7 +258,7 @@ namespace BraraRia.CableSalesQuote
 
 		private String _XLXSJGB_TJWCSJ;
 		[ColumnMap(DbField = "XLXSJGB_TJWCSJ", CtrlName = "datTJWCSJ", DbTitle = "调价完成时间",
-			Type = FieldType.日期时间型, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 22)]
+			Type = FieldType.DateTime, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 22)]
 
 		public String XLXSJGB_TJWCSJ
 		{
@@ -270,7 +270,7 @@ namespace BraraRia.CableSalesQuote
 		// validated here.
 		private String _XLXSJGB_JSGS;
 		[ColumnMap(DbField = "XLXSJGB_JSGS", CtrlName = "txtJSGS", DbTitle = "计算公式",
-			Type = FieldType.文本型, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 250)]
+			Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 250)]
 
 		public String XLXSJGB_JSGS
 		{
@@ -282,7 +282,7 @@ namespace BraraRia.CableSalesQuote
 		// statement. The class itself never fills them in.
 		private String _XLXSJGB_WHR;
         [ColumnMap(DbField = "XLXSJGB_WHR", CtrlName = "txtWHR", DbTitle = "维护人",
-            Type = FieldType.字符型, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
+            Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
 
         public String XLXSJGB_WHR
         {
@@ -292,7 +292,7 @@ namespace BraraRia.CableSalesQuote
 
         private String _XLXSJGB_WHRID;
         [ColumnMap(DbField = "XLXSJGB_WHRID", CtrlName = "txtWHRID", DbTitle = "维护人工号",
-            Type = FieldType.文本型, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+            Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
 
         public String XLXSJGB_WHRID
         {
@@ -303,7 +303,7 @@ namespace BraraRia.CableSalesQuote
 
         private String _XLXSJGB_WHSJ;
         [ColumnMap(DbField = "XLXSJGB_WHSJ", CtrlName = "datWHSJ", DbTitle = "维护时间",
-            Type = FieldType.日期时间型, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+            Type = FieldType.DateTime, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
 
         public String XLXSJGB_WHSJ
         {
@@ -312,7 +312,7 @@ namespace BraraRia.CableSalesQuote
         }
 		private String _XLXSJGB_MXPXFS;
 		[ColumnMap(DbField = "XLXSJGB_MXPXFS", CtrlName = "cbxMXPXFS", DbTitle = "明细排序方式",
-			Type = FieldType.下拉列表, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 1)]
+			Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 1)]
 
 		public String XLXSJGB_MXPXFS
 		{

@@ -59,7 +59,7 @@ namespace BraraRia.CableSalesQuote
             DbField = "XLXSJGB_MXBH",
             CtrlName = "txtMXBH",
             DbTitle = "模型编号",
-            Type = FieldType.VARCHAR,
+            Type = FieldType.String,
             DefaultValue = "",
             IsKey = true,
             IsAllowNull = false,
@@ -76,7 +76,7 @@ namespace BraraRia.CableSalesQuote
             DbField = "XLXSJGB_JGBID",
             CtrlName = "txtJGBID",
             DbTitle = "价格表编号",
-            Type = FieldType.CHAR,
+            Type = FieldType.String,
             DefaultValue = "",
             IsKey = true,
             IsAllowNull = false,
@@ -95,7 +95,7 @@ namespace BraraRia.CableSalesQuote
             DbField = "XLXSJGB_YXQS",
             CtrlName = "datYXQS",
             DbTitle = "有效期始",
-            Type = FieldType.DATETIME,
+            Type = FieldType.DateTime,
             DefaultValue = "",
             IsKey = false,
             IsAllowNull = false,
@@ -114,7 +114,7 @@ namespace BraraRia.CableSalesQuote
             DbField = "XLXSJGB_YXQZ",
             CtrlName = "datYXQZ",
             DbTitle = "有效期止",
-            Type = FieldType.DATETIME,
+            Type = FieldType.DateTime,
             DefaultValue = "",
             IsAllowNull = true,
             IsKey = false,
@@ -131,7 +131,7 @@ namespace BraraRia.CableSalesQuote
             DbField = "XLXSJGB_BZ",
             CtrlName = "txtBZ",
             DbTitle = "备注",
-            Type = FieldType.CHAR,
+            Type = FieldType.String,
             DefaultValue = "",
             IsKey = false,
             IsAllowNull = true,
@@ -149,7 +149,7 @@ namespace BraraRia.CableSalesQuote
             DbField = "XLXSJGB_WHR",         //数据库字段 
             CtrlName = "txtWHR",             //控件
             DbTitle = "维护人",              //列表字段名称 
-            Type = FieldType.CHAR,
+            Type = FieldType.String,
             DefaultValue = "",
             IsKey = false,
             IsAllowNull = true,              // false=不允许为空,日期栏位必填
@@ -165,7 +165,7 @@ namespace BraraRia.CableSalesQuote
             DbField = "XLXSJGB_WHRID",         //数据库字段 
             CtrlName = "txtWHRID",             //控件
             DbTitle = "维护人工号",              //列表字段名称 
-            Type = FieldType.VARCHAR,
+            Type = FieldType.String,
             DefaultValue = "",
             IsKey = false,
             IsAllowNull = true,              // false=不允许为空,日期栏位必填
@@ -183,7 +183,7 @@ namespace BraraRia.CableSalesQuote
             DbField = "XLXSJGB_WHSJ",         //数据库字段 
             CtrlName = "datWHSJ",             //控件
             DbTitle = "维护时间",              //列表字段名称 
-            Type = FieldType.DATE,
+            Type = FieldType.DateTime,
             DefaultValue = "",
             IsKey = false,
             IsAllowNull = true,              // false=不允许为空,日期栏位必填

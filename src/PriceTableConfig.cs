@@ -36,7 +36,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 原配置单号
         /// </summary>
-        [ColumnMap(DbField = "OLDJGBPZDH", CtrlName = "txtOLDJGBPZDH", Type = FieldType.Guid, DbTitle = "原配置单号", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 6, PrintVisible = false)]
+        [ColumnMap(DbField = "OLDJGBPZDH", CtrlName = "txtOLDJGBPZDH", Type = FieldType.String, DbTitle = "原配置单号", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 6, PrintVisible = false)]
         public String OldPriceSheetNo
         {
             get { return _OLDJGBPZDH; }
@@ -47,7 +47,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 价格表类型
         /// </summary>
-        [ColumnMap(DbField = "XLXSJGBPZ_MXBH", CtrlName = "cbxMXBH", Type = FieldType.Combox, DbTitle = "价格表类型", DefaultValue = "", IsAllowNull = false, IsKey = false, Length = 3)]
+        [ColumnMap(DbField = "XLXSJGBPZ_MXBH", CtrlName = "cbxMXBH", Type = FieldType.String, DbTitle = "价格表类型", DefaultValue = "", IsAllowNull = false, IsKey = false, Length = 3)]
         public String PriceTableType
         {
             get { return _XLXSJGBPZ_MXBH; }
@@ -58,7 +58,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 价格表调价因素
         /// </summary>
-        [ColumnMap(DbField = "XLXSJGBPZ_TJYS", CtrlName = "cbxTJYS", Type = FieldType.Combox, DbTitle = "价格表调价因素", DefaultValue = "", IsAllowNull = false, IsKey = false, Length = 1)]
+        [ColumnMap(DbField = "XLXSJGBPZ_TJYS", CtrlName = "cbxTJYS", Type = FieldType.String, DbTitle = "价格表调价因素", DefaultValue = "", IsAllowNull = false, IsKey = false, Length = 1)]
         public String AdjustFactor
         {
             get { return _XLXSJGBPZ_TJYS; }
@@ -69,7 +69,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 产品目录
         /// </summary>
-        [ColumnMap(DbField = "XLXSJGBPZ_CPMLID", CtrlName = "cbxCPMLID", Type = FieldType.Combox, DbTitle = "产品目录", DefaultValue = "", IsAllowNull = false, IsKey = false, Length = 2)]
+        [ColumnMap(DbField = "XLXSJGBPZ_CPMLID", CtrlName = "cbxCPMLID", Type = FieldType.String, DbTitle = "产品目录", DefaultValue = "", IsAllowNull = false, IsKey = false, Length = 2)]
         public String ProductCategoryId
         {
             get { return _XLXSJGBPZ_CPMLID; }
@@ -82,7 +82,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 行情分段材料
         /// </summary>
-        [ColumnMap(DbField = "XLXSJGBPZ_BJCLIDS", CtrlName = "cbxBJCLIDS", Type = FieldType.MultiSelect, DbTitle = "行情分段材料", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 250)]
+        [ColumnMap(DbField = "XLXSJGBPZ_BJCLIDS", CtrlName = "cbxBJCLIDS", Type = FieldType.String, DbTitle = "行情分段材料", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 250)]
         public String QuoteMaterialIds
         {
             get { return _XLXSJGBPZ_BJCLIDS; }
@@ -115,7 +115,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 维护人ID
         /// </summary>
-        [ColumnMap(DbField = "XLXSJGBPZ_WHRID", CtrlName = "txtWHRID", Type = FieldType.Guid, DbTitle = "维护人ID", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+        [ColumnMap(DbField = "XLXSJGBPZ_WHRID", CtrlName = "txtWHRID", Type = FieldType.String, DbTitle = "维护人ID", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public String MaintainerId
         {
             get { return _XLXSJGBPZ_WHRID; }

@@ -38,7 +38,7 @@ DeleteSql = @" delete from XLXSJGBYZZC where XLXSJGBYZZC_JGBID =:XLXSJGBYZZC_JGB
         /// This column is not flagged as a key, yet every single-row statement filters on it, so it
         /// must be set before select, update or delete.
         /// </summary>
-        [ColumnMapAttribute(DbField = "XLXSJGBYZZC_JGBID", CtrlName = "txtJGBID", DbTitle = "调价表", Type = FieldType.ssString, DefaultValue = "", IsAllowNull = false, IsKey = false, Length = 8)]
+        [ColumnMapAttribute(DbField = "XLXSJGBYZZC_JGBID", CtrlName = "txtJGBID", DbTitle = "调价表", Type = FieldType.String, DefaultValue = "", IsAllowNull = false, IsKey = false, Length = 8)]
         public string XLXSJGBYZZC_JGBID
         {
             get
@@ -57,7 +57,7 @@ DeleteSql = @" delete from XLXSJGBYZZC where XLXSJGBYZZC_JGBID =:XLXSJGBYZZC_JGB
         /// This is a key chosen from a list. The update's SET writes the new value, while
         /// OLD_XLXSJGBYZZC_CPTX locates the row.
         /// </summary>
-        [ColumnMapAttribute(DbField = "XLXSJGBYZZC_CPTX", CtrlName = "cbxCPTX", DbTitle = "产品特性", Type = FieldType.SelectColumn, DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 50)]
+        [ColumnMapAttribute(DbField = "XLXSJGBYZZC_CPTX", CtrlName = "cbxCPTX", DbTitle = "产品特性", Type = FieldType.String, DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 50)]
         public string XLXSJGBYZZC_CPTX
         {
             get
@@ -76,7 +76,7 @@ DeleteSql = @" delete from XLXSJGBYZZC where XLXSJGBYZZC_JGBID =:XLXSJGBYZZC_JGB
         /// This must hold the CPTX loaded before the edit. If it is null, the update's equality
         /// test matches no row and nothing changes.
         /// </summary>
-        [ColumnMapAttribute(DbField = "OLD_XLXSJGBYZZC_CPTX", CtrlName = "txtOLD_CPTX", DbTitle = "原产品特性", Type = FieldType.ssString, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 50, PrintVisible = false)]
+        [ColumnMapAttribute(DbField = "OLD_XLXSJGBYZZC_CPTX", CtrlName = "txtOLD_CPTX", DbTitle = "原产品特性", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 50, PrintVisible = false)]
         public string OLD_XLXSJGBYZZC_CPTX
         {
             get
@@ -94,7 +94,7 @@ DeleteSql = @" delete from XLXSJGBYZZC where XLXSJGBYZZC_JGBID =:XLXSJGBYZZC_JGB
         /// <summary>
         /// This is flagged as a key and used by the single-row select. Update and delete ignore it.
         /// </summary>
-        [ColumnMapAttribute(DbField = "XLXSJGBYZZC_YZID", CtrlName = "txtYZID", DbTitle = "调价因子编码", Type = FieldType.ssString, DefaultValue = "", IsAllowNull = true, IsKey = true, Length = 10)]
+        [ColumnMapAttribute(DbField = "XLXSJGBYZZC_YZID", CtrlName = "txtYZID", DbTitle = "调价因子编码", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = true, Length = 10)]
         public string XLXSJGBYZZC_YZID
         {
             get
@@ -109,7 +109,7 @@ DeleteSql = @" delete from XLXSJGBYZZC where XLXSJGBYZZC_JGBID =:XLXSJGBYZZC_JGB
         #endregion
         #region XLXSJGBYZZC_WHR
         private string _XLXSJGBYZZC_WHR;
-        [ColumnMapAttribute(DbField = "XLXSJGBYZZC_WHR", CtrlName = "txtWHR", DbTitle = "维护人", Type = FieldType.sqlstring, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
+        [ColumnMapAttribute(DbField = "XLXSJGBYZZC_WHR", CtrlName = "txtWHR", DbTitle = "维护人", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
         public string XLXSJGBYZZC_WHR
         {
             get
@@ -124,7 +124,7 @@ DeleteSql = @" delete from XLXSJGBYZZC where XLXSJGBYZZC_JGBID =:XLXSJGBYZZC_JGB
         #endregion
         #region XLXSJGBYZZC_WHRID
         private string _XLXSJGBYZZC_WHRID;
-        [ColumnMapAttribute(DbField = "XLXSJGBYZZC_WHRID", CtrlName = "txtWHRID", DbTitle = "维护人工号", Type = FieldType.ssString, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+        [ColumnMapAttribute(DbField = "XLXSJGBYZZC_WHRID", CtrlName = "txtWHRID", DbTitle = "维护人工号", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public string XLXSJGBYZZC_WHRID
         {
             get
@@ -139,7 +139,7 @@ DeleteSql = @" delete from XLXSJGBYZZC where XLXSJGBYZZC_JGBID =:XLXSJGBYZZC_JGB
         #endregion
         #region XLXSJGBYZZC_WHSJ
         private string _XLXSJGBYZZC_WHSJ;
-        [ColumnMapAttribute(DbField = "XLXSJGBYZZC_WHSJ", CtrlName = "datWHSJ", DbTitle = "维护时间", Type = FieldType.dstime, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+        [ColumnMapAttribute(DbField = "XLXSJGBYZZC_WHSJ", CtrlName = "datWHSJ", DbTitle = "维护时间", Type = FieldType.DateTime, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public string XLXSJGBYZZC_WHSJ
         {
             get

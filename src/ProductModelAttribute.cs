@@ -51,7 +51,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 型号
         /// </summary>
-        [ColumnMapAttribute(DbField = "XLXHCPTXWH_XLXHID", CtrlName = "cbxXLXHID", DbTitle = "型号", Type = FieldType.Enum_combobox, DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 40)]
+        [ColumnMapAttribute(DbField = "XLXHCPTXWH_XLXHID", CtrlName = "cbxXLXHID", DbTitle = "型号", Type = FieldType.String, DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 40)]
         public string XLXHCPTXWH_XLXHID
         {
             get
@@ -73,7 +73,7 @@ namespace BraraRia.CableSalesQuote
             DbField = "XLXHCPTXWH_XLXHFJSX",
             CtrlName = "txtXLXHFJSX",
             DbTitle = "附加属性",
-            Type = FieldType.Enum_string,
+            Type = FieldType.String,
             DefaultValue = "",
             IsAllowNull = false, IsKey = true, Length = 50)]
         public string XLXHCPTXWH_XLXHFJSX
@@ -92,7 +92,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 附加属性 as loaded: an edit finds its row by it (the model is locked in edit).
         /// </summary>
-        [ColumnMapAttribute(DbField = "OLD_XLXHCPTXWH_XLXHFJSX", CtrlName = "txtOLD_XLXHFJSX", DbTitle = "原附加属性", Type = FieldType.Enum_string, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 50)]
+        [ColumnMapAttribute(DbField = "OLD_XLXHCPTXWH_XLXHFJSX", CtrlName = "txtOLD_XLXHFJSX", DbTitle = "原附加属性", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 50)]
         public string OLD_XLXHCPTXWH_XLXHFJSX { get; set; }
 
         private string _XLXHCPTXWH_WHR;
@@ -102,7 +102,7 @@ namespace BraraRia.CableSalesQuote
         [ColumnMapAttribute(
             DbField = "XLXHCPTXWH_WHR",
             CtrlName = "txtWHR",
-            Type = FieldType.Enum_string,
+            Type = FieldType.String,
             DbTitle = "维护人",
             DefaultValue = "",
             IsAllowNull = true, IsKey = false, Length = 30)]
@@ -126,7 +126,7 @@ namespace BraraRia.CableSalesQuote
         [ColumnMapAttribute(
             DbField = "XLXHCPTXWH_WHRID",
             CtrlName = "txtWHRID",
-            Type = FieldType.Enum_textbox,
+            Type = FieldType.String,
             DbTitle = "维护人ID",
             DefaultValue = "",
             IsAllowNull = true, IsKey = false, Length = 10)]
@@ -150,7 +150,7 @@ namespace BraraRia.CableSalesQuote
         [ColumnMapAttribute(
             DbField = "XLXHCPTXWH_WHSJ",
             CtrlName = "datWHSJ",
-            Type = FieldType.Enum_datetextbox,
+            Type = FieldType.DateTime,
             DbTitle = "维护时间",
             DefaultValue = "",
             IsAllowNull = true, IsKey = false, Length = 18)]

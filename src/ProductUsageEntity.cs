@@ -43,7 +43,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// The usage code is the only key and cannot be null. It allows up to 4 characters.
         /// </summary>
-        [ColumnMapAttribute(DbField = "XLXSBJDYZZEBSY1_CPYT", CtrlName = "cbxCPYT", Type = FieldType.FtString, DbTitle = "产品用途", DefaultValue = "",
+        [ColumnMapAttribute(DbField = "XLXSBJDYZZEBSY1_CPYT", CtrlName = "cbxCPYT", Type = FieldType.String, DbTitle = "产品用途", DefaultValue = "",
            IsAllowNull = false, IsKey = true, Length = 4)]
         public string XLXSBJDYZZEBSY1_CPYT
         {
@@ -56,7 +56,7 @@ namespace BraraRia.CableSalesQuote
         /// This holds the loaded key value, used only in UpdateSql's WHERE clause. It is not stored
         /// as a column of its own.
         /// </summary>
-        [ColumnMapAttribute(DbField = "old_XLXSBJDYZZEBSY1_CPYT", CtrlName = "txtOLDCPYT", Type = FieldType.FtNumber, DbTitle = "产品用途", DefaultValue = "",
+        [ColumnMapAttribute(DbField = "old_XLXSBJDYZZEBSY1_CPYT", CtrlName = "txtOLDCPYT", Type = FieldType.String, DbTitle = "产品用途", DefaultValue = "",
            PrintVisible = false, IsAllowNull = true, IsKey = true, Length = 4)]
         public string old_XLXSBJDYZZEBSY1_CPYT
         {
@@ -68,7 +68,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// The note is limited to 250 characters.
         /// </summary>
-        [ColumnMapAttribute(DbField = "XLXSBJDYZZEBSY1_BZ", CtrlName = "txtBZ", Type = FieldType.FtChar, DbTitle = "备注", DefaultValue = "",
+        [ColumnMapAttribute(DbField = "XLXSBJDYZZEBSY1_BZ", CtrlName = "txtBZ", Type = FieldType.String, DbTitle = "备注", DefaultValue = "",
            IsAllowNull = true, IsKey = false, Length = 250)]
         public string XLXSBJDYZZEBSY1_BZ
         {
@@ -77,7 +77,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _XLXSBJDYZZEBSY1_WHR;
-        [ColumnMapAttribute(DbField = "XLXSBJDYZZEBSY1_WHR", CtrlName = "txtWHR", Type = FieldType.FtChar, DbTitle = "维护人", DefaultValue = "",
+        [ColumnMapAttribute(DbField = "XLXSBJDYZZEBSY1_WHR", CtrlName = "txtWHR", Type = FieldType.String, DbTitle = "维护人", DefaultValue = "",
            IsAllowNull = true, IsKey = false, Length = 30)]
         public string XLXSBJDYZZEBSY1_WHR
         {
@@ -86,7 +86,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _XLXSBJDYZZEBSY1_WHRID;
-        [ColumnMapAttribute(DbField = "XLXSBJDYZZEBSY1_WHRID", CtrlName = "txtWHRID", Type = FieldType.FtNumber, DbTitle = "维护人工号", DefaultValue = "",
+        [ColumnMapAttribute(DbField = "XLXSBJDYZZEBSY1_WHRID", CtrlName = "txtWHRID", Type = FieldType.String, DbTitle = "维护人工号", DefaultValue = "",
            IsAllowNull = true, IsKey = false, Length = 10)]
         public string XLXSBJDYZZEBSY1_WHRID
         {
@@ -96,10 +96,10 @@ namespace BraraRia.CableSalesQuote
 
         private string _XLXSBJDYZZEBSY1_WHSJ;
         /// <summary>
-        /// The timestamp is kept as a string and typed FtDateTime, so any conversion happens in the
+        /// The timestamp is kept as a string and typed DateTime, so any conversion happens in the
         /// framework.
         /// </summary>
-        [ColumnMapAttribute(DbField = "XLXSBJDYZZEBSY1_WHSJ", CtrlName = "datWHSJ", Type = FieldType.FtDateTime, DbTitle = "维护时间", DefaultValue = "",
+        [ColumnMapAttribute(DbField = "XLXSBJDYZZEBSY1_WHSJ", CtrlName = "datWHSJ", Type = FieldType.DateTime, DbTitle = "维护时间", DefaultValue = "",
            IsAllowNull = true, IsKey = false, Length = 18)]
         public string XLXSBJDYZZEBSY1_WHSJ
         {

@@ -39,7 +39,7 @@ namespace BraraRia.CableSalesQuote
         /// drop-down. Insert and delete bind it directly, and delete removes only the row with this
         /// exact value.
         /// </summary>
-        [ColumnMap(DbField = "XLXSBJDYZZ3BSY1_CPYT", CtrlName = "cbxCPYT",Type = FieldType.下拉,DbTitle = "产品用途", DefaultValue = "",IsAllowNull = false, IsKey = true, Length =4)]
+        [ColumnMap(DbField = "XLXSBJDYZZ3BSY1_CPYT", CtrlName = "cbxCPYT",Type = FieldType.String,DbTitle = "产品用途", DefaultValue = "",IsAllowNull = false, IsKey = true, Length =4)]
         public string ProductUsage
         {
             get
@@ -56,7 +56,7 @@ namespace BraraRia.CableSalesQuote
         /// the loaded key until the update runs. If it differs from the stored key, the update
         /// changes no row.
         /// </summary>
-        [ColumnMap(DbField = "old_XLXSBJDYZZ3BSY1_CPYT", CtrlName = "txtOLDCPYT",Type = FieldType.文本,DbTitle = "产品用途", DefaultValue = "",PrintVisible = false,IsAllowNull = true, IsKey = true, Length = 4)]
+        [ColumnMap(DbField = "old_XLXSBJDYZZ3BSY1_CPYT", CtrlName = "txtOLDCPYT",Type = FieldType.String,DbTitle = "产品用途", DefaultValue = "",PrintVisible = false,IsAllowNull = true, IsKey = true, Length = 4)]
         public string OldProductUsage
         {
             get
@@ -68,7 +68,7 @@ namespace BraraRia.CableSalesQuote
                 _OldProductUsage = value;
             }
         }
-        [ColumnMap(DbField = "XLXSBJDYZZ3BSY1_BZ", CtrlName = "txtBZ",Type = FieldType.字符,DbTitle = "备注", DefaultValue = "",IsAllowNull = true, IsKey = false, Length =250)]
+        [ColumnMap(DbField = "XLXSBJDYZZ3BSY1_BZ", CtrlName = "txtBZ",Type = FieldType.String,DbTitle = "备注", DefaultValue = "",IsAllowNull = true, IsKey = false, Length =250)]
         public string Remark
         {
             get
@@ -80,7 +80,7 @@ namespace BraraRia.CableSalesQuote
                 _Remark = value;
             }
         }
-        [ColumnMap(DbField = "XLXSBJDYZZ3BSY1_WHR", CtrlName = "txtWHR",Type = FieldType.字符,DbTitle = "维护人", DefaultValue = "",IsAllowNull = true, IsKey = false, Length =30)]
+        [ColumnMap(DbField = "XLXSBJDYZZ3BSY1_WHR", CtrlName = "txtWHR",Type = FieldType.String,DbTitle = "维护人", DefaultValue = "",IsAllowNull = true, IsKey = false, Length =30)]
         public string Maintainer
         {
             get
@@ -95,7 +95,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// The maintainer's staff number has a length of at most 10.
         /// </summary>
-        [ColumnMap(DbField = "XLXSBJDYZZ3BSY1_WHRID", CtrlName = "txtWHRID",Type = FieldType.文本,DbTitle = "维护人工号", DefaultValue = "",IsAllowNull = true, IsKey = false, Length =10)]
+        [ColumnMap(DbField = "XLXSBJDYZZ3BSY1_WHRID", CtrlName = "txtWHRID",Type = FieldType.String,DbTitle = "维护人工号", DefaultValue = "",IsAllowNull = true, IsKey = false, Length =10)]
         public string MaintainerId
         {
             get
@@ -111,7 +111,7 @@ namespace BraraRia.CableSalesQuote
         /// The maintenance time is mapped as a date field but kept as a string of length up to 18.
         /// Its format is left to whatever the mapping layer produces.
         /// </summary>
-        [ColumnMap(DbField = "XLXSBJDYZZ3BSY1_WHSJ", CtrlName = "datWHSJ",Type = FieldType.日期,DbTitle = "维护时间", DefaultValue = "",IsAllowNull = true, IsKey = false, Length =18)]
+        [ColumnMap(DbField = "XLXSBJDYZZ3BSY1_WHSJ", CtrlName = "datWHSJ",Type = FieldType.DateTime,DbTitle = "维护时间", DefaultValue = "",IsAllowNull = true, IsKey = false, Length =18)]
         public string MaintainTime
         {
             get

@@ -86,9 +86,9 @@ namespace BraraRia.CableSalesQuote
 		// a new entity it stays empty, so it matters only for updates. It has no column of its own
 		// in the table.
 		private string _OLDBJFLID;
-		// FieldType.UnString and IsAllowNull=true let this helper value skip the checks applied to
+		// FieldType.String and IsAllowNull=true let this helper value skip the checks applied to
 		// real columns.
-		[ColumnMap(DbField="OLDBJFLID", CtrlName="txtOLDBJFLID", DbTitle="报价分类号", Type=FieldType.UnString, DefaultValue="", IsAllowNull=true,IsKey=false,Length=8)]
+		[ColumnMap(DbField="OLDBJFLID", CtrlName="txtOLDBJFLID", DbTitle="报价分类号", Type=FieldType.String, DefaultValue="", IsAllowNull=true,IsKey=false,Length=8)]
 		public string OLDBJFLID
 		{
 			set{ _OLDBJFLID=value;}
@@ -99,7 +99,7 @@ namespace BraraRia.CableSalesQuote
 		// Display order. It is typed Float in the mapping but kept as a string, so text like "1.5"
 		// must parse as a number to be saved. It defaults to "0".
 		private string _XLXSBJFL_XSXH;
-		[ColumnMap(DbField="XLXSBJFL_XSXH", CtrlName="txtXSXH", DbTitle="显示序号", Type=FieldType.Float, DefaultValue="0", IsAllowNull=false,IsKey=false,Length=22)]
+		[ColumnMap(DbField="XLXSBJFL_XSXH", CtrlName="txtXSXH", DbTitle="显示序号", Type=FieldType.Number, DefaultValue="0", IsAllowNull=false,IsKey=false,Length=22)]
 		public string XLXSBJFL_XSXH
 		{
 			set{ _XLXSBJFL_XSXH=value;}
@@ -124,17 +124,17 @@ namespace BraraRia.CableSalesQuote
 		// This is a code picked from a combo box, not a yes/no flag, and it may not be null. Its
 		// length is limited to 3 characters.
 		private string _XLXSBJFL_MXBH;
-		[ColumnMap(DbField="XLXSBJFL_MXBH", CtrlName="cbxMXBH", DbTitle="价格表类型", Type=FieldType.YesNo, DefaultValue="", IsAllowNull=false,IsKey=false,Length=3)]
+		[ColumnMap(DbField="XLXSBJFL_MXBH", CtrlName="cbxMXBH", DbTitle="价格表类型", Type=FieldType.String, DefaultValue="", IsAllowNull=false,IsKey=false,Length=3)]
 		public string XLXSBJFL_MXBH
 		{
 			set{ _XLXSBJFL_MXBH=value;}
 			get{return _XLXSBJFL_MXBH;}
 		}		
 
-		// MultiSelect fields keep every chosen value in one string of at most 250 characters, so a
+		// Multi-select fields keep every chosen value in one string of at most 250 characters, so a
 		// long selection can go over the column length.
 		private string _XLXSBJFL_JGBTJYSS;
-		[ColumnMap(DbField="XLXSBJFL_JGBTJYSS", CtrlName="cbxJGBTJYSS", DbTitle="价格表调价因素", Type=FieldType.MultiSelect, DefaultValue="", IsAllowNull=true,IsKey=false,Length=250)]
+		[ColumnMap(DbField="XLXSBJFL_JGBTJYSS", CtrlName="cbxJGBTJYSS", DbTitle="价格表调价因素", Type=FieldType.String, DefaultValue="", IsAllowNull=true,IsKey=false,Length=250)]
 		public string XLXSBJFL_JGBTJYSS
 		{
 			set{ _XLXSBJFL_JGBTJYSS=value;}
@@ -144,7 +144,7 @@ namespace BraraRia.CableSalesQuote
 		// The applicable price lists are stored as a single multi-select string. It is not a child
 		// table.
 		private string _XLXSBJFL_JGBIDS;
-		[ColumnMap(DbField="XLXSBJFL_JGBIDS", CtrlName="cbxJGBIDS", DbTitle="适用价格表", Type=FieldType.MultiSelect, DefaultValue="", IsAllowNull=true,IsKey=false,Length=250)]
+		[ColumnMap(DbField="XLXSBJFL_JGBIDS", CtrlName="cbxJGBIDS", DbTitle="适用价格表", Type=FieldType.String, DefaultValue="", IsAllowNull=true,IsKey=false,Length=250)]
 		public string XLXSBJFL_JGBIDS
 		{
 			set{ _XLXSBJFL_JGBIDS=value;}
@@ -152,7 +152,7 @@ namespace BraraRia.CableSalesQuote
 		}		
 
 		private string _XLXSBJFL_XSQYIDS;
-		[ColumnMap(DbField="XLXSBJFL_XSQYIDS", CtrlName="cbxXSQYIDS", DbTitle="适用销售区域", Type=FieldType.MultiSelect, DefaultValue="", IsAllowNull=true,IsKey=false,Length=250)]
+		[ColumnMap(DbField="XLXSBJFL_XSQYIDS", CtrlName="cbxXSQYIDS", DbTitle="适用销售区域", Type=FieldType.String, DefaultValue="", IsAllowNull=true,IsKey=false,Length=250)]
 		public string XLXSBJFL_XSQYIDS
 		{
 			set{ _XLXSBJFL_XSQYIDS=value;}
@@ -161,7 +161,7 @@ namespace BraraRia.CableSalesQuote
 
 		// YesOrNo fields hold "Y" or "N". The default is "N", so an unset flag counts as off.
 		private string _XLXSBJFL_MRCKC;
-		[ColumnMap(DbField="XLXSBJFL_MRCKC", CtrlName="chkMRCKC", DbTitle="默认查库存", Type=FieldType.YesOrNo, DefaultValue="N", IsAllowNull=true,IsKey=false,Length=1)]
+		[ColumnMap(DbField="XLXSBJFL_MRCKC", CtrlName="chkMRCKC", DbTitle="默认查库存", Type=FieldType.Boolean, DefaultValue="N", IsAllowNull=true,IsKey=false,Length=1)]
 		public string XLXSBJFL_MRCKC
 		{
 			set{ _XLXSBJFL_MRCKC=value;}
@@ -170,7 +170,7 @@ namespace BraraRia.CableSalesQuote
 		// Colour fields hold a code such as "#FF0000" or the word "无". GetColourMCByID turns the
 		// code into a display name.
 		private string _XLXSBJFL_BJDYBJTXS;
-		[ColumnMap(DbField="XLXSBJFL_BJDYBJTXS", CtrlName="txtBJDYBJTXS", DbTitle="报价低于表价提醒色", Type=FieldType.UnString, DefaultValue="", IsAllowNull=true,IsKey=false,Length=10)]
+		[ColumnMap(DbField="XLXSBJFL_BJDYBJTXS", CtrlName="txtBJDYBJTXS", DbTitle="报价低于表价提醒色", Type=FieldType.String, DefaultValue="", IsAllowNull=true,IsKey=false,Length=10)]
 		public string XLXSBJFL_BJDYBJTXS
 		{
 			set{ _XLXSBJFL_BJDYBJTXS=value;}
@@ -178,7 +178,7 @@ namespace BraraRia.CableSalesQuote
 		}	
 		
 		private string _XLXSBJFL_BJQSTXS;
-		[ColumnMap(DbField="XLXSBJFL_BJQSTXS", CtrlName="txtBJQSTXS", DbTitle="表价缺失提醒色", Type=FieldType.UnString, DefaultValue="", IsAllowNull=true,IsKey=false,Length=10)]
+		[ColumnMap(DbField="XLXSBJFL_BJQSTXS", CtrlName="txtBJQSTXS", DbTitle="表价缺失提醒色", Type=FieldType.String, DefaultValue="", IsAllowNull=true,IsKey=false,Length=10)]
 		public string XLXSBJFL_BJQSTXS
 		{
 			set{ _XLXSBJFL_BJQSTXS=value;}
@@ -188,7 +188,7 @@ namespace BraraRia.CableSalesQuote
 		// Lower limit of the minimum-price markup rate, stored as numeric text. It defaults to
 		// "0".
 		private string _XLXSBJFL_ZDXJJCLXX;
-		[ColumnMap(DbField="XLXSBJFL_ZDXJJCLXX", CtrlName="txtZDXJJCLXX", DbTitle="最低限价价差率下限", Type=FieldType.Float, DefaultValue="0", IsAllowNull=true,IsKey=false,Length=0)]
+		[ColumnMap(DbField="XLXSBJFL_ZDXJJCLXX", CtrlName="txtZDXJJCLXX", DbTitle="最低限价价差率下限", Type=FieldType.Number, DefaultValue="0", IsAllowNull=true,IsKey=false,Length=0)]
 		public string XLXSBJFL_ZDXJJCLXX
 		{
 			set{ _XLXSBJFL_ZDXJJCLXX=value;}
@@ -198,7 +198,7 @@ namespace BraraRia.CableSalesQuote
 		// Colour used when that limit is exceeded. It is read the same way as the other colour
 		// fields.
 		private string _XLXSBJFL_ZDXJJCLTXS;
-		[ColumnMap(DbField="XLXSBJFL_ZDXJJCLTXS", CtrlName="txtZDXJJCLTXS", DbTitle="超限提醒色", Type=FieldType.UnString, DefaultValue="", IsAllowNull=true,IsKey=false,Length=10)]
+		[ColumnMap(DbField="XLXSBJFL_ZDXJJCLTXS", CtrlName="txtZDXJJCLTXS", DbTitle="超限提醒色", Type=FieldType.String, DefaultValue="", IsAllowNull=true,IsKey=false,Length=10)]
 		public string XLXSBJFL_ZDXJJCLTXS
 		{
 			set{ _XLXSBJFL_ZDXJJCLTXS=value;}
@@ -206,7 +206,7 @@ namespace BraraRia.CableSalesQuote
 		}			
  
 		private string _XLXSBJFL_CPMLID;
-		[ColumnMap(DbField="XLXSBJFL_CPMLID", CtrlName="cbxCPMLID", DbTitle="产品目录", Type=FieldType.YesNo, DefaultValue="", IsAllowNull=true,IsKey=false,Length=2)]
+		[ColumnMap(DbField="XLXSBJFL_CPMLID", CtrlName="cbxCPMLID", DbTitle="产品目录", Type=FieldType.String, DefaultValue="", IsAllowNull=true,IsKey=false,Length=2)]
 		public string XLXSBJFL_CPMLID
 		{
 			set{ _XLXSBJFL_CPMLID=value;}
@@ -214,7 +214,7 @@ namespace BraraRia.CableSalesQuote
 		}		
 
 		private string _XLXSBJFL_SDJGBCLHQFW;
-		[ColumnMap(DbField="XLXSBJFL_SDJGBCLHQFW", CtrlName="chkSDJGBCLHQFW", DbTitle="锁定价格表材料行情范围", Type=FieldType.YesOrNo, DefaultValue="N", IsAllowNull=true,IsKey=false,Length=1)]
+		[ColumnMap(DbField="XLXSBJFL_SDJGBCLHQFW", CtrlName="chkSDJGBCLHQFW", DbTitle="锁定价格表材料行情范围", Type=FieldType.Boolean, DefaultValue="N", IsAllowNull=true,IsKey=false,Length=1)]
 		public string XLXSBJFL_SDJGBCLHQFW
 		{
 			set{ _XLXSBJFL_SDJGBCLHQFW=value;}
@@ -222,7 +222,7 @@ namespace BraraRia.CableSalesQuote
 		}		
 
 		private string _XLXSBJFL_XSJGBJJ;
-		[ColumnMap(DbField="XLXSBJFL_XSJGBJJ", CtrlName="chkXSJGBJJ", DbTitle="显示价格表基价", Type=FieldType.YesOrNo, DefaultValue="N", IsAllowNull=true,IsKey=false,Length=1)]
+		[ColumnMap(DbField="XLXSBJFL_XSJGBJJ", CtrlName="chkXSJGBJJ", DbTitle="显示价格表基价", Type=FieldType.Boolean, DefaultValue="N", IsAllowNull=true,IsKey=false,Length=1)]
 		public string XLXSBJFL_XSJGBJJ
 		{
 			set{ _XLXSBJFL_XSJGBJJ=value;}
@@ -230,7 +230,7 @@ namespace BraraRia.CableSalesQuote
 		}		
 
 		private string _XLXSBJFL_XSJGBBJJCE;
-		[ColumnMap(DbField="XLXSBJFL_XSJGBBJJCE", CtrlName="chkXSJGBBJJCE", DbTitle="显示价格表表价价差额", Type=FieldType.YesOrNo, DefaultValue="N", IsAllowNull=true,IsKey=false,Length=1)]
+		[ColumnMap(DbField="XLXSBJFL_XSJGBBJJCE", CtrlName="chkXSJGBBJJCE", DbTitle="显示价格表表价价差额", Type=FieldType.Boolean, DefaultValue="N", IsAllowNull=true,IsKey=false,Length=1)]
 		public string XLXSBJFL_XSJGBBJJCE
 		{
 			set{ _XLXSBJFL_XSJGBBJJCE=value;}
@@ -239,14 +239,14 @@ namespace BraraRia.CableSalesQuote
 
 		// This and the other "公式" combo fields hold a one-character option code, not formula text.
 		private string _XLXSBJFL_BJJCLLX;
-		[ColumnMap(DbField="XLXSBJFL_BJJCLLX", CtrlName="cbxBJJCLLX", DbTitle="表价价差率公式", Type=FieldType.YesNo, DefaultValue="", IsAllowNull=true,IsKey=false,Length=1)]
+		[ColumnMap(DbField="XLXSBJFL_BJJCLLX", CtrlName="cbxBJJCLLX", DbTitle="表价价差率公式", Type=FieldType.String, DefaultValue="", IsAllowNull=true,IsKey=false,Length=1)]
 		public string XLXSBJFL_BJJCLLX
 		{
 			set{ _XLXSBJFL_BJJCLLX=value;}
 			get{return _XLXSBJFL_BJJCLLX;}
 		}		
 		private string _XLXSBJFL_YXJJCLLX;
-		[ColumnMap(DbField="XLXSBJFL_YXJJCLLX", CtrlName="cbxYXJJCLLX", DbTitle="意向价价差率公式", Type=FieldType.YesNo, DefaultValue="", IsAllowNull=true,IsKey=false,Length=1)]
+		[ColumnMap(DbField="XLXSBJFL_YXJJCLLX", CtrlName="cbxYXJJCLLX", DbTitle="意向价价差率公式", Type=FieldType.String, DefaultValue="", IsAllowNull=true,IsKey=false,Length=1)]
 		public string XLXSBJFL_YXJJCLLX
 		{
 			set{ _XLXSBJFL_YXJJCLLX=value;}
@@ -254,7 +254,7 @@ namespace BraraRia.CableSalesQuote
 		}		
 
 		private string _XLXSBJFL_XSYLRYZID;
-		[ColumnMap(DbField="XLXSBJFL_XSYLRYZID", CtrlName="cbxLRYZ", DbTitle="录入因子", Type=FieldType.YesNo, DefaultValue="", IsAllowNull=true,IsKey=false,Length=10)]
+		[ColumnMap(DbField="XLXSBJFL_XSYLRYZID", CtrlName="cbxLRYZ", DbTitle="录入因子", Type=FieldType.String, DefaultValue="", IsAllowNull=true,IsKey=false,Length=10)]
 		public string XLXSBJFL_XSYLRYZID
 		{
 			set{ _XLXSBJFL_XSYLRYZID=value;}
@@ -262,7 +262,7 @@ namespace BraraRia.CableSalesQuote
 		}		
 
 		private string _XLXSBJFL_XSYKJJGHJ;
-		[ColumnMap(DbField="XLXSBJFL_XSYKJJGHJ", CtrlName="cbxKJJGHJ", DbTitle="可见价格环节", Type=FieldType.MultiSelect, DefaultValue="", IsAllowNull=true,IsKey=false,Length=60)]
+		[ColumnMap(DbField="XLXSBJFL_XSYKJJGHJ", CtrlName="cbxKJJGHJ", DbTitle="可见价格环节", Type=FieldType.String, DefaultValue="", IsAllowNull=true,IsKey=false,Length=60)]
 		public string XLXSBJFL_XSYKJJGHJ
 		{
 			set{ _XLXSBJFL_XSYKJJGHJ=value;}
@@ -270,7 +270,7 @@ namespace BraraRia.CableSalesQuote
 		}		
 
 		private string _XLXSBJFL_XSYKJJGLM;
-		[ColumnMap(DbField="XLXSBJFL_XSYKJJGLM", CtrlName="cbxKJJGLM", DbTitle="可见价格栏目", Type=FieldType.MultiSelect, DefaultValue="", IsAllowNull=true,IsKey=false,Length=30)]
+		[ColumnMap(DbField="XLXSBJFL_XSYKJJGLM", CtrlName="cbxKJJGLM", DbTitle="可见价格栏目", Type=FieldType.String, DefaultValue="", IsAllowNull=true,IsKey=false,Length=30)]
 		public string XLXSBJFL_XSYKJJGLM
 		{
 			set{ _XLXSBJFL_XSYKJJGLM=value;}
@@ -278,7 +278,7 @@ namespace BraraRia.CableSalesQuote
 		}		
 
 		private string _XLXSBJFL_TZCLHQ;
-		[ColumnMap(DbField="XLXSBJFL_TZCLHQ", CtrlName="chkTZCLHQ", DbTitle="调整材料行情", Type=FieldType.YesOrNo, DefaultValue="N", IsAllowNull=true,IsKey=false,Length=1)]
+		[ColumnMap(DbField="XLXSBJFL_TZCLHQ", CtrlName="chkTZCLHQ", DbTitle="调整材料行情", Type=FieldType.Boolean, DefaultValue="N", IsAllowNull=true,IsKey=false,Length=1)]
 		public string XLXSBJFL_TZCLHQ
 		{
 			set{ _XLXSBJFL_TZCLHQ=value;}
@@ -286,7 +286,7 @@ namespace BraraRia.CableSalesQuote
 		}		
 		
 		private string _XLXSBJFL_TZWLHQ;
-		[ColumnMap(DbField="XLXSBJFL_TZWLHQ", CtrlName="chkTZWLHQ", DbTitle="调整物料行情", Type=FieldType.YesOrNo, DefaultValue="N", IsAllowNull=true,IsKey=false,Length=1)]
+		[ColumnMap(DbField="XLXSBJFL_TZWLHQ", CtrlName="chkTZWLHQ", DbTitle="调整物料行情", Type=FieldType.Boolean, DefaultValue="N", IsAllowNull=true,IsKey=false,Length=1)]
 		public string XLXSBJFL_TZWLHQ
 		{
 			set{ _XLXSBJFL_TZWLHQ=value;}
@@ -296,28 +296,28 @@ namespace BraraRia.CableSalesQuote
 		// These three adjustment options default to "1" rather than "N", because each one is an
 		// option code and not a Y/N flag.
 		private string _XLXSBJFL_TZJGBBJ;
-		[ColumnMap(DbField="XLXSBJFL_TZJGBBJ", CtrlName="cbxTZJGBBJ", DbTitle="调整价格表表价", Type=FieldType.YesNo, DefaultValue="1", IsAllowNull=true,IsKey=false,Length=1)]
+		[ColumnMap(DbField="XLXSBJFL_TZJGBBJ", CtrlName="cbxTZJGBBJ", DbTitle="调整价格表表价", Type=FieldType.String, DefaultValue="1", IsAllowNull=true,IsKey=false,Length=1)]
 		public string XLXSBJFL_TZJGBBJ
 		{
 			set{ _XLXSBJFL_TZJGBBJ=value;}
 			get{return _XLXSBJFL_TZJGBBJ;}
 		}	
 		private string _XLXSBJFL_TZBJBJBB;
-		[ColumnMap(DbField="XLXSBJFL_TZBJBJBB", CtrlName="chkTZBJBJBB", DbTitle="调整表价报价不变", Type=FieldType.YesOrNo, DefaultValue="N", IsAllowNull=true,IsKey=false,Length=1)]
+		[ColumnMap(DbField="XLXSBJFL_TZBJBJBB", CtrlName="chkTZBJBJBB", DbTitle="调整表价报价不变", Type=FieldType.Boolean, DefaultValue="N", IsAllowNull=true,IsKey=false,Length=1)]
 		public string XLXSBJFL_TZBJBJBB
 		{
 			set{ _XLXSBJFL_TZBJBJBB=value;}
 			get{return _XLXSBJFL_TZBJBJBB;}
 		}	
  		private string _XLXSBJFL_TZBJDHQLJ;
-		[ColumnMap(DbField="XLXSBJFL_TZBJDHQLJ", CtrlName="cbxTZBJDHQLJ", DbTitle="调整报价单行情料价", Type=FieldType.YesNo, DefaultValue="1", IsAllowNull=true,IsKey=false,Length=1)]
+		[ColumnMap(DbField="XLXSBJFL_TZBJDHQLJ", CtrlName="cbxTZBJDHQLJ", DbTitle="调整报价单行情料价", Type=FieldType.String, DefaultValue="1", IsAllowNull=true,IsKey=false,Length=1)]
 		public string XLXSBJFL_TZBJDHQLJ
 		{
 			set{ _XLXSBJFL_TZBJDHQLJ=value;}
 			get{return _XLXSBJFL_TZBJDHQLJ;}
 		}	
 		private string _XLXSBJFL_TZBJ;
-		[ColumnMap(DbField="XLXSBJFL_TZBJ", CtrlName="cbxTZBJ", DbTitle="调整报价", Type=FieldType.YesNo, DefaultValue="1", IsAllowNull=true,IsKey=false,Length=1)]
+		[ColumnMap(DbField="XLXSBJFL_TZBJ", CtrlName="cbxTZBJ", DbTitle="调整报价", Type=FieldType.String, DefaultValue="1", IsAllowNull=true,IsKey=false,Length=1)]
 		public string XLXSBJFL_TZBJ
 		{
 			set{ _XLXSBJFL_TZBJ=value;}
@@ -351,7 +351,7 @@ namespace BraraRia.CableSalesQuote
 		// Names the category whose quotes supply the minimum price. Its length of 10 allows a
 		// category id.
 		private string _XLXSBJFL_ZDXJQZBJDFL;
-		[ColumnMap(DbField="XLXSBJFL_ZDXJQZBJDFL", CtrlName="cbxZDXJQZBJDFL", DbTitle="最低限价取自报价的分类", Type=FieldType.YesNo, DefaultValue="", IsAllowNull=true,IsKey=false,Length=10)]
+		[ColumnMap(DbField="XLXSBJFL_ZDXJQZBJDFL", CtrlName="cbxZDXJQZBJDFL", DbTitle="最低限价取自报价的分类", Type=FieldType.String, DefaultValue="", IsAllowNull=true,IsKey=false,Length=10)]
 		public string XLXSBJFL_ZDXJQZBJDFL
 		{
 			set{ _XLXSBJFL_ZDXJQZBJDFL=value;}
@@ -361,7 +361,7 @@ namespace BraraRia.CableSalesQuote
 		// Formula text is written using factor codes. GetZDXJGSMC turns it into readable names and
 		// GetZDXJGSBM turns it back. Both the form and the stored text use up to 250 characters.
 		private string _XLXSBJFL_ZDXJGS;
-		[ColumnMap(DbField="XLXSBJFL_ZDXJGS", CtrlName="txtValue", DbTitle="最低限价公式", Type=FieldType.UnString, DefaultValue="", IsAllowNull=true,IsKey=false,Length=250)]
+		[ColumnMap(DbField="XLXSBJFL_ZDXJGS", CtrlName="txtValue", DbTitle="最低限价公式", Type=FieldType.String, DefaultValue="", IsAllowNull=true,IsKey=false,Length=250)]
 		public string XLXSBJFL_ZDXJGS
 		{
 			set{ _XLXSBJFL_ZDXJGS=value;}
@@ -370,7 +370,7 @@ namespace BraraRia.CableSalesQuote
 		
 		// The settlement formula uses the same factor codes as the minimum-price formula.
 		private string _XLXSBJFL_JSJGS;
-		[ColumnMap(DbField="XLXSBJFL_JSJGS", CtrlName="txtJSJGSValue", DbTitle="结算价公式", Type=FieldType.UnString, DefaultValue="", IsAllowNull=true,IsKey=false,Length=250)]
+		[ColumnMap(DbField="XLXSBJFL_JSJGS", CtrlName="txtJSJGSValue", DbTitle="结算价公式", Type=FieldType.String, DefaultValue="", IsAllowNull=true,IsKey=false,Length=250)]
 		public string XLXSBJFL_JSJGS
 		{
 			set{ _XLXSBJFL_JSJGS=value;}
@@ -378,7 +378,7 @@ namespace BraraRia.CableSalesQuote
 		}	
 
 		private string _XLXSBJFL_BJDHQLY;
-		[ColumnMap(DbField="XLXSBJFL_BJDHQLY", CtrlName="cbxBJDHQLY", DbTitle="报价单行情来源", Type=FieldType.YesNo, DefaultValue="", IsAllowNull=true,IsKey=false,Length=1)]
+		[ColumnMap(DbField="XLXSBJFL_BJDHQLY", CtrlName="cbxBJDHQLY", DbTitle="报价单行情来源", Type=FieldType.String, DefaultValue="", IsAllowNull=true,IsKey=false,Length=1)]
 		public string XLXSBJFL_BJDHQLY
 		{
 			set{ _XLXSBJFL_BJDHQLY=value;}
@@ -388,7 +388,7 @@ namespace BraraRia.CableSalesQuote
 		// Default number of decimal places for quoted prices. It is numeric text and defaults to
 		// "0".
 		private string _XLXSBJFL_CPBJMRXSWS;
-		[ColumnMap(DbField="XLXSBJFL_CPBJMRXSWS", CtrlName="txtCPBJMRXSWS", DbTitle="报价默认小数位数", Type=FieldType.Float, DefaultValue="0", IsAllowNull=true,IsKey=false,Length=0)]
+		[ColumnMap(DbField="XLXSBJFL_CPBJMRXSWS", CtrlName="txtCPBJMRXSWS", DbTitle="报价默认小数位数", Type=FieldType.Number, DefaultValue="0", IsAllowNull=true,IsKey=false,Length=0)]
 		public string XLXSBJFL_CPBJMRXSWS
 		{
 			set{ _XLXSBJFL_CPBJMRXSWS=value;}
@@ -396,14 +396,14 @@ namespace BraraRia.CableSalesQuote
 		}	
 		
 		private string _XLXSBJFL_BJCPFZJS;
-		[ColumnMap(DbField="XLXSBJFL_BJCPFZJS", CtrlName="cbxBJCPFZJS", DbTitle="报价产品辅助检索", Type=FieldType.YesNo, DefaultValue="", IsAllowNull=true,IsKey=false,Length=1)]
+		[ColumnMap(DbField="XLXSBJFL_BJCPFZJS", CtrlName="cbxBJCPFZJS", DbTitle="报价产品辅助检索", Type=FieldType.String, DefaultValue="", IsAllowNull=true,IsKey=false,Length=1)]
 		public string XLXSBJFL_BJCPFZJS
 		{
 			set{ _XLXSBJFL_BJCPFZJS=value;}
 			get{return _XLXSBJFL_BJCPFZJS;}
 		}		
 		private string _XLXSBJFL_BABZFGDY;
-		[ColumnMap(DbField="XLXSBJFL_BABZFGDY", CtrlName="chkBABZFGDY", DbTitle="不按标准覆盖电压", Type=FieldType.YesOrNo, DefaultValue="N", IsAllowNull=true,IsKey=false,Length=1)]
+		[ColumnMap(DbField="XLXSBJFL_BABZFGDY", CtrlName="chkBABZFGDY", DbTitle="不按标准覆盖电压", Type=FieldType.Boolean, DefaultValue="N", IsAllowNull=true,IsKey=false,Length=1)]
 		public string XLXSBJFL_BABZFGDY
 		{
 			set{ _XLXSBJFL_BABZFGDY=value;}
@@ -411,7 +411,7 @@ namespace BraraRia.CableSalesQuote
 		}	
 
 		private string _XLXSBJFL_JJZJGBXH;
-		[ColumnMap(DbField="XLXSBJFL_JJZJGBXH", CtrlName="chkJJZJGBXH", DbTitle="仅加载价格型号", Type=FieldType.YesOrNo, DefaultValue="N", IsAllowNull=true,IsKey=false,Length=1)]
+		[ColumnMap(DbField="XLXSBJFL_JJZJGBXH", CtrlName="chkJJZJGBXH", DbTitle="仅加载价格型号", Type=FieldType.Boolean, DefaultValue="N", IsAllowNull=true,IsKey=false,Length=1)]
 		public string XLXSBJFL_JJZJGBXH
 		{
 			set{ _XLXSBJFL_JJZJGBXH=value;}
@@ -419,7 +419,7 @@ namespace BraraRia.CableSalesQuote
 		}	
 		
 		private string _XLXSBJFL_XHABJCSDP;
-		[ColumnMap(DbField="XLXSBJFL_XHABJCSDP", CtrlName="chkXHABJCSDP", DbTitle="型号按报价次数倒排", Type=FieldType.YesOrNo, DefaultValue="N", IsAllowNull=true,IsKey=false,Length=1)]
+		[ColumnMap(DbField="XLXSBJFL_XHABJCSDP", CtrlName="chkXHABJCSDP", DbTitle="型号按报价次数倒排", Type=FieldType.Boolean, DefaultValue="N", IsAllowNull=true,IsKey=false,Length=1)]
 		public string XLXSBJFL_XHABJCSDP
 		{
 			set{ _XLXSBJFL_XHABJCSDP=value;}
@@ -427,7 +427,7 @@ namespace BraraRia.CableSalesQuote
 		}		
 
 		private string _XLXSBJFL_LJJCLPLTJFW;
-		[ColumnMap(DbField="XLXSBJFL_LJJCLPLTJFW", CtrlName="cbxLJJCLPLTJFW", DbTitle="料价价差率批量调价范围", Type=FieldType.MultiSelect, DefaultValue="", IsAllowNull=true,IsKey=false,Length=30)]
+		[ColumnMap(DbField="XLXSBJFL_LJJCLPLTJFW", CtrlName="cbxLJJCLPLTJFW", DbTitle="料价价差率批量调价范围", Type=FieldType.String, DefaultValue="", IsAllowNull=true,IsKey=false,Length=30)]
 		public string XLXSBJFL_LJJCLPLTJFW
 		{
 			set{ _XLXSBJFL_LJJCLPLTJFW=value;}
@@ -435,7 +435,7 @@ namespace BraraRia.CableSalesQuote
 		}		
 
 		private string _XLXSBJFL_TLJTZGXQTCL;
-		[ColumnMap(DbField="XLXSBJFL_TLJTZGXQTCL", CtrlName="chkTLJTZGXQTCL", DbTitle="铜铝价调整默认更新其他材料", Type=FieldType.YesOrNo, DefaultValue="N", IsAllowNull=true,IsKey=false,Length=1)]
+		[ColumnMap(DbField="XLXSBJFL_TLJTZGXQTCL", CtrlName="chkTLJTZGXQTCL", DbTitle="铜铝价调整默认更新其他材料", Type=FieldType.Boolean, DefaultValue="N", IsAllowNull=true,IsKey=false,Length=1)]
 		public string XLXSBJFL_TLJTZGXQTCL
 		{
 			set{ _XLXSBJFL_TLJTZGXQTCL=value;}
@@ -443,7 +443,7 @@ namespace BraraRia.CableSalesQuote
 		}		
 
 		private string _XLXSBJFL_XSYXJ;
-		[ColumnMap(DbField="XLXSBJFL_XSYXJ", CtrlName="chkXSYXJ", DbTitle="显示意向价", Type=FieldType.YesOrNo, DefaultValue="N", IsAllowNull=true,IsKey=false,Length=1)]
+		[ColumnMap(DbField="XLXSBJFL_XSYXJ", CtrlName="chkXSYXJ", DbTitle="显示意向价", Type=FieldType.Boolean, DefaultValue="N", IsAllowNull=true,IsKey=false,Length=1)]
 		public string XLXSBJFL_XSYXJ
 		{
 			set{ _XLXSBJFL_XSYXJ=value;}
@@ -451,7 +451,7 @@ namespace BraraRia.CableSalesQuote
 		}		
 
 		private string _XLXSBJFL_XSYZ;
-		[ColumnMap(DbField="XLXSBJFL_XSYZ", CtrlName="chkXSYZ", DbTitle="显示印字", Type=FieldType.YesOrNo, DefaultValue="N", IsAllowNull=true,IsKey=false,Length=1)]
+		[ColumnMap(DbField="XLXSBJFL_XSYZ", CtrlName="chkXSYZ", DbTitle="显示印字", Type=FieldType.Boolean, DefaultValue="N", IsAllowNull=true,IsKey=false,Length=1)]
 		public string XLXSBJFL_XSYZ
 		{
 			set{ _XLXSBJFL_XSYZ=value;}
@@ -459,14 +459,14 @@ namespace BraraRia.CableSalesQuote
 		}		
 
 		private string _XLXSBJFL_XSFBH;
-		[ColumnMap(DbField="XLXSBJFL_XSFBH", CtrlName="chkXSBH", DbTitle="显示包号", Type=FieldType.YesOrNo, DefaultValue="N", IsAllowNull=true,IsKey=false,Length=1)]
+		[ColumnMap(DbField="XLXSBJFL_XSFBH", CtrlName="chkXSBH", DbTitle="显示包号", Type=FieldType.Boolean, DefaultValue="N", IsAllowNull=true,IsKey=false,Length=1)]
 		public string XLXSBJFL_XSFBH
 		{
 			set{ _XLXSBJFL_XSFBH=value;}
 			get{return _XLXSBJFL_XSFBH;}
 		}		
 		private string _XLXSBJFL_XSCPBJXJ;
-		[ColumnMap(DbField="XLXSBJFL_XSCPBJXJ", CtrlName="chkXSCPBJXJ", DbTitle="显示产品报价限价", Type=FieldType.YesOrNo, DefaultValue="N", IsAllowNull=true,IsKey=false,Length=1)]
+		[ColumnMap(DbField="XLXSBJFL_XSCPBJXJ", CtrlName="chkXSCPBJXJ", DbTitle="显示产品报价限价", Type=FieldType.Boolean, DefaultValue="N", IsAllowNull=true,IsKey=false,Length=1)]
 		public string XLXSBJFL_XSCPBJXJ
 		{
 			set{ _XLXSBJFL_XSCPBJXJ=value;}
@@ -474,7 +474,7 @@ namespace BraraRia.CableSalesQuote
 		}		
 
 		private string _XLXSBJFL_XSYSCP;
-		[ColumnMap(DbField="XLXSBJFL_XSYSCP", CtrlName="chkXSYSCP", DbTitle="显示原产品", Type=FieldType.YesOrNo, DefaultValue="N", IsAllowNull=true,IsKey=false,Length=1)]
+		[ColumnMap(DbField="XLXSBJFL_XSYSCP", CtrlName="chkXSYSCP", DbTitle="显示原产品", Type=FieldType.Boolean, DefaultValue="N", IsAllowNull=true,IsKey=false,Length=1)]
 		public string XLXSBJFL_XSYSCP
 		{
 			set{ _XLXSBJFL_XSYSCP=value;}
@@ -482,7 +482,7 @@ namespace BraraRia.CableSalesQuote
 		}		
  
 		private string _XLXSBJFL_XHGGYMHJS;
-		[ColumnMap(DbField="XLXSBJFL_XHGGYMHJS", CtrlName="chkXHGGYMHJS", DbTitle="型号规格右模糊检索", Type=FieldType.YesOrNo, DefaultValue="N", IsAllowNull=true,IsKey=false,Length=1)]
+		[ColumnMap(DbField="XLXSBJFL_XHGGYMHJS", CtrlName="chkXHGGYMHJS", DbTitle="型号规格右模糊检索", Type=FieldType.Boolean, DefaultValue="N", IsAllowNull=true,IsKey=false,Length=1)]
 		public string XLXSBJFL_XHGGYMHJS
 		{
 			set{ _XLXSBJFL_XHGGYMHJS=value;}
@@ -490,7 +490,7 @@ namespace BraraRia.CableSalesQuote
 		}		
 
 		private string _XLXSBJFL_LJJCLLX;
-		[ColumnMap(DbField="XLXSBJFL_LJJCLLX", CtrlName="cbxLJJCLLX", DbTitle="料价价差率类型", Type=FieldType.YesNo, DefaultValue="", IsAllowNull=true,IsKey=false,Length=1)]
+		[ColumnMap(DbField="XLXSBJFL_LJJCLLX", CtrlName="cbxLJJCLLX", DbTitle="料价价差率类型", Type=FieldType.String, DefaultValue="", IsAllowNull=true,IsKey=false,Length=1)]
 		public string XLXSBJFL_LJJCLLX
 		{
 			set{ _XLXSBJFL_LJJCLLX=value;}
@@ -498,7 +498,7 @@ namespace BraraRia.CableSalesQuote
 		}		
 
 		private string _XLXSBJFL_BJLJJCLLX;
-		[ColumnMap(DbField="XLXSBJFL_BJLJJCLLX", CtrlName="cbxBJLJJCL", DbTitle="表价料价价差率公式", Type=FieldType.YesNo, DefaultValue="", IsAllowNull=true,IsKey=false,Length=1)]
+		[ColumnMap(DbField="XLXSBJFL_BJLJJCLLX", CtrlName="cbxBJLJJCL", DbTitle="表价料价价差率公式", Type=FieldType.String, DefaultValue="", IsAllowNull=true,IsKey=false,Length=1)]
 		public string XLXSBJFL_BJLJJCLLX
 		{
 			set{ _XLXSBJFL_BJLJJCLLX=value;}
@@ -506,7 +506,7 @@ namespace BraraRia.CableSalesQuote
 		}		
 
 		private string _XLXSBJFL_XSTZCPBJ;
-		[ColumnMap(DbField="XLXSBJFL_XSTZCPBJ", CtrlName="chkXSTZCPBJ", DbTitle="显示调整报价", Type=FieldType.YesOrNo, DefaultValue="N", IsAllowNull=true,IsKey=false,Length=1)]
+		[ColumnMap(DbField="XLXSBJFL_XSTZCPBJ", CtrlName="chkXSTZCPBJ", DbTitle="显示调整报价", Type=FieldType.Boolean, DefaultValue="N", IsAllowNull=true,IsKey=false,Length=1)]
 		public string XLXSBJFL_XSTZCPBJ
 		{
 			set{ _XLXSBJFL_XSTZCPBJ=value;}
@@ -514,7 +514,7 @@ namespace BraraRia.CableSalesQuote
 		}		
 		
 		private string _XLXSBJFL_XSTZZDXJ;
-		[ColumnMap(DbField="XLXSBJFL_XSTZZDXJ", CtrlName="chkXSTZZDXJ", DbTitle="显示调整最低限价", Type=FieldType.YesOrNo, DefaultValue="N", IsAllowNull=true,IsKey=false,Length=1)]
+		[ColumnMap(DbField="XLXSBJFL_XSTZZDXJ", CtrlName="chkXSTZZDXJ", DbTitle="显示调整最低限价", Type=FieldType.Boolean, DefaultValue="N", IsAllowNull=true,IsKey=false,Length=1)]
 		public string XLXSBJFL_XSTZZDXJ
 		{
 			set{ _XLXSBJFL_XSTZZDXJ=value;}
@@ -522,7 +522,7 @@ namespace BraraRia.CableSalesQuote
 		}			
 		
 		private string _XLXSBJFL_XSTZBJJE;
-		[ColumnMap(DbField="XLXSBJFL_XSTZBJJE", CtrlName="chkXSTZBJJE", DbTitle="显示调整报价金额", Type=FieldType.YesOrNo, DefaultValue="N", IsAllowNull=true,IsKey=false,Length=1)]
+		[ColumnMap(DbField="XLXSBJFL_XSTZBJJE", CtrlName="chkXSTZBJJE", DbTitle="显示调整报价金额", Type=FieldType.Boolean, DefaultValue="N", IsAllowNull=true,IsKey=false,Length=1)]
 		public string XLXSBJFL_XSTZBJJE
 		{
 			set{ _XLXSBJFL_XSTZBJJE=value;}
@@ -530,7 +530,7 @@ namespace BraraRia.CableSalesQuote
 		}	
 		
 		private string _XLXSBJFL_XTCPBJYZ;
-		[ColumnMap(DbField="XLXSBJFL_XTCPBJYZ", CtrlName="cbxBJYZJY", DbTitle="报价一致校验", Type=FieldType.YesNo, DefaultValue="", IsAllowNull=true,IsKey=false,Length=1)]
+		[ColumnMap(DbField="XLXSBJFL_XTCPBJYZ", CtrlName="cbxBJYZJY", DbTitle="报价一致校验", Type=FieldType.String, DefaultValue="", IsAllowNull=true,IsKey=false,Length=1)]
 		public string XLXSBJFL_XTCPBJYZ
 		{
 			set{ _XLXSBJFL_XTCPBJYZ=value;}
@@ -540,7 +540,7 @@ namespace BraraRia.CableSalesQuote
 		// The copper and aluminium quote materials are ids of up to 20 characters, chosen from a
 		// combo box.
 		private string _XLXSBJFL_TBJCLID;
-		[ColumnMap(DbField="XLXSBJFL_TBJCLID", CtrlName="cbxTBJCLID", DbTitle="铜报价材料", Type=FieldType.YesNo, DefaultValue="", IsAllowNull=true,IsKey=false,Length=20)]
+		[ColumnMap(DbField="XLXSBJFL_TBJCLID", CtrlName="cbxTBJCLID", DbTitle="铜报价材料", Type=FieldType.String, DefaultValue="", IsAllowNull=true,IsKey=false,Length=20)]
 		public string XLXSBJFL_TBJCLID
 		{
 			set{ _XLXSBJFL_TBJCLID=value;}
@@ -548,7 +548,7 @@ namespace BraraRia.CableSalesQuote
 		}
 
 		private string _XLXSBJFL_LBJCLID;
-		[ColumnMap(DbField="XLXSBJFL_LBJCLID", CtrlName="cbxLBJCLID", DbTitle="铝报价材料", Type=FieldType.YesNo, DefaultValue="", IsAllowNull=true,IsKey=false,Length=20)]
+		[ColumnMap(DbField="XLXSBJFL_LBJCLID", CtrlName="cbxLBJCLID", DbTitle="铝报价材料", Type=FieldType.String, DefaultValue="", IsAllowNull=true,IsKey=false,Length=20)]
 		public string XLXSBJFL_LBJCLID
 		{
 			set{ _XLXSBJFL_LBJCLID=value;}
@@ -556,7 +556,7 @@ namespace BraraRia.CableSalesQuote
 		}
 		
 		private string _XLXSBJFL_JYF;
-		[ColumnMap(DbField="XLXSBJFL_JYF", CtrlName="chkJYF", DbTitle="计运费", Type=FieldType.YesOrNo, DefaultValue="N", IsAllowNull=true,IsKey=false,Length=1)]
+		[ColumnMap(DbField="XLXSBJFL_JYF", CtrlName="chkJYF", DbTitle="计运费", Type=FieldType.Boolean, DefaultValue="N", IsAllowNull=true,IsKey=false,Length=1)]
 		public string XLXSBJFL_JYF
 		{
 			set{ _XLXSBJFL_JYF=value;}
@@ -564,7 +564,7 @@ namespace BraraRia.CableSalesQuote
 		}	
 		// Freight material id, used together with the freight flags around it.
 		private string _XLXSBJFL_YFWLID;
-		[ColumnMap(DbField="XLXSBJFL_YFWLID", CtrlName="cbxYFWLID", DbTitle="运费物料ID", Type=FieldType.YesNo, DefaultValue="", IsAllowNull=true,IsKey=false,Length=20)]
+		[ColumnMap(DbField="XLXSBJFL_YFWLID", CtrlName="cbxYFWLID", DbTitle="运费物料ID", Type=FieldType.String, DefaultValue="", IsAllowNull=true,IsKey=false,Length=20)]
 		public string XLXSBJFL_YFWLID
 		{
 			set{ _XLXSBJFL_YFWLID=value;}
@@ -572,7 +572,7 @@ namespace BraraRia.CableSalesQuote
 		}
 		
  		private string _XLXSBJFL_BJHYF;
-		[ColumnMap(DbField="XLXSBJFL_BJHYF", CtrlName="chkBJHYF", DbTitle="报价含运费", Type=FieldType.YesOrNo, DefaultValue="N", IsAllowNull=true,IsKey=false,Length=1)]
+		[ColumnMap(DbField="XLXSBJFL_BJHYF", CtrlName="chkBJHYF", DbTitle="报价含运费", Type=FieldType.Boolean, DefaultValue="N", IsAllowNull=true,IsKey=false,Length=1)]
 		public string XLXSBJFL_BJHYF
 		{
 			set{ _XLXSBJFL_BJHYF=value;}
@@ -580,7 +580,7 @@ namespace BraraRia.CableSalesQuote
 		}	
 
 		private string _XLXSBJFL_JLBJDHQ;
-		[ColumnMap(DbField="XLXSBJFL_JLBJDHQ", CtrlName="chkJLBJDHQ", DbTitle="记录报价单行情", Type=FieldType.YesOrNo, DefaultValue="N", IsAllowNull=true,IsKey=false,Length=1)]
+		[ColumnMap(DbField="XLXSBJFL_JLBJDHQ", CtrlName="chkJLBJDHQ", DbTitle="记录报价单行情", Type=FieldType.Boolean, DefaultValue="N", IsAllowNull=true,IsKey=false,Length=1)]
 		public string XLXSBJFL_JLBJDHQ
 		{
 			set{ _XLXSBJFL_JLBJDHQ=value;}
@@ -588,7 +588,7 @@ namespace BraraRia.CableSalesQuote
 		}		
 		
 		private string _XLXSBJFL_ABJDHQJSBJ;
-		[ColumnMap(DbField="XLXSBJFL_ABJDHQJSBJ", CtrlName="chkABJDHQJSBJ", DbTitle="按报价单行情计算表价", Type=FieldType.YesOrNo, DefaultValue="N", IsAllowNull=true,IsKey=false,Length=1)]
+		[ColumnMap(DbField="XLXSBJFL_ABJDHQJSBJ", CtrlName="chkABJDHQJSBJ", DbTitle="按报价单行情计算表价", Type=FieldType.Boolean, DefaultValue="N", IsAllowNull=true,IsKey=false,Length=1)]
 		public string XLXSBJFL_ABJDHQJSBJ
 		{
 			set{ _XLXSBJFL_ABJDHQJSBJ=value;}
@@ -596,7 +596,7 @@ namespace BraraRia.CableSalesQuote
 		}
 
 		private string _XLXSBJFL_ZLGZCLS;
-		[ColumnMap(DbField="XLXSBJFL_ZLGZCLS", CtrlName="cbxZLGZCLS", DbTitle="重量关注材料", Type=FieldType.MultiSelect, DefaultValue="", IsAllowNull=true, IsKey=false, Length=250)]
+		[ColumnMap(DbField="XLXSBJFL_ZLGZCLS", CtrlName="cbxZLGZCLS", DbTitle="重量关注材料", Type=FieldType.String, DefaultValue="", IsAllowNull=true, IsKey=false, Length=250)]
 		public string XLXSBJFL_ZLGZCLS
 		{
     		set{ _XLXSBJFL_ZLGZCLS=value;}
@@ -604,7 +604,7 @@ namespace BraraRia.CableSalesQuote
 		}					
 		
 		private string _XLXSBJFL_ZDXJJCLLX;
-		[ColumnMap(DbField="XLXSBJFL_ZDXJJCLLX", CtrlName="cbxZDXJJCLLX", DbTitle="最低限价价差率公式", Type=FieldType.YesNo, DefaultValue="", IsAllowNull=true, IsKey=false, Length=1)]
+		[ColumnMap(DbField="XLXSBJFL_ZDXJJCLLX", CtrlName="cbxZDXJJCLLX", DbTitle="最低限价价差率公式", Type=FieldType.String, DefaultValue="", IsAllowNull=true, IsKey=false, Length=1)]
 		public string XLXSBJFL_ZDXJJCLLX
 		{
     		set{ _XLXSBJFL_ZDXJJCLLX=value;}
@@ -612,7 +612,7 @@ namespace BraraRia.CableSalesQuote
 		}			
 		
 		private string _XLXSBJFL_JMBGSYZID;
-		[ColumnMap(DbField="XLXSBJFL_JMBGSYZID", CtrlName="cbxJMBGSYZID", DbTitle="截面比公式适用因子", Type=FieldType.YesNo, DefaultValue="", IsAllowNull=true, IsKey=false, Length=10)]
+		[ColumnMap(DbField="XLXSBJFL_JMBGSYZID", CtrlName="cbxJMBGSYZID", DbTitle="截面比公式适用因子", Type=FieldType.String, DefaultValue="", IsAllowNull=true, IsKey=false, Length=10)]
 		public string XLXSBJFL_JMBGSYZID
 		{
     		set{ _XLXSBJFL_JMBGSYZID=value;}
@@ -620,7 +620,7 @@ namespace BraraRia.CableSalesQuote
 		}			
 		
 		private string _XLXSBJFL_XSZDXJ;
-		[ColumnMap(DbField="XLXSBJFL_XSZDXJ", CtrlName="chkXSDZXJ", DbTitle="显示最低限价", Type=FieldType.YesOrNo, DefaultValue="N", IsAllowNull=true, IsKey=false, Length=1)]
+		[ColumnMap(DbField="XLXSBJFL_XSZDXJ", CtrlName="chkXSDZXJ", DbTitle="显示最低限价", Type=FieldType.Boolean, DefaultValue="N", IsAllowNull=true, IsKey=false, Length=1)]
 		public string XLXSBJFL_XSZDXJ
 		{
     		set{ _XLXSBJFL_XSZDXJ=value;}
@@ -642,7 +642,7 @@ namespace BraraRia.CableSalesQuote
 		// The stop flag has no default, unlike the other Y/N flags, so it may be empty as well as
 		// "Y" or "N".
 		private string _XLXSBJFL_TYBZ;
-		[ColumnMap(DbField="XLXSBJFL_TYBZ", CtrlName="chkTYBZ", DbTitle="停用标志", Type=FieldType.YesOrNo, DefaultValue="", IsAllowNull=true,IsKey=false,Length=1)]
+		[ColumnMap(DbField="XLXSBJFL_TYBZ", CtrlName="chkTYBZ", DbTitle="停用标志", Type=FieldType.Boolean, DefaultValue="", IsAllowNull=true,IsKey=false,Length=1)]
 		public string XLXSBJFL_TYBZ
 		{
 			set{ _XLXSBJFL_TYBZ=value;}
@@ -666,7 +666,7 @@ namespace BraraRia.CableSalesQuote
 		}		
 
 		private string _XLXSBJFL_JLRBJCP;
-		[ColumnMap(DbField="XLXSBJFL_JLRBJCP", CtrlName="chkJLRBJCP", DbTitle="仅录入报价产品", Type=FieldType.YesOrNo, DefaultValue="N", IsAllowNull=true,IsKey=false,Length=1)]
+		[ColumnMap(DbField="XLXSBJFL_JLRBJCP", CtrlName="chkJLRBJCP", DbTitle="仅录入报价产品", Type=FieldType.Boolean, DefaultValue="N", IsAllowNull=true,IsKey=false,Length=1)]
 		public string XLXSBJFL_JLRBJCP
 		{
 			set{ _XLXSBJFL_JLRBJCP=value;}
@@ -682,7 +682,7 @@ namespace BraraRia.CableSalesQuote
 		}		
 
 		private string _XLXSBJFL_WHRID;
-		[ColumnMap(DbField="XLXSBJFL_WHRID", CtrlName="txtWHRID", DbTitle="维护人ID", Type=FieldType.UnString, DefaultValue="", IsAllowNull=true,IsKey=false,Length=10)]
+		[ColumnMap(DbField="XLXSBJFL_WHRID", CtrlName="txtWHRID", DbTitle="维护人ID", Type=FieldType.String, DefaultValue="", IsAllowNull=true,IsKey=false,Length=10)]
 		public string XLXSBJFL_WHRID
 		{
 			set{ _XLXSBJFL_WHRID=value;}
@@ -692,7 +692,7 @@ namespace BraraRia.CableSalesQuote
 		private string _XLXSBJFL_WHSJ;
 		// The maintenance time is typed TimeStamp and marked IsKey, together with XLXSBJFL_BJFLID.
 		// The where clauses in this attribute still use only the category id.
-		[ColumnMap(DbField="XLXSBJFL_WHSJ", CtrlName="datWHSJ", DbTitle="维护时间", Type=FieldType.TimeStamp, DefaultValue="", IsAllowNull=false,IsKey=true,Length=18)]
+		[ColumnMap(DbField="XLXSBJFL_WHSJ", CtrlName="datWHSJ", DbTitle="维护时间", Type=FieldType.DateTime, DefaultValue="", IsAllowNull=false,IsKey=true,Length=18)]
 		public string XLXSBJFL_WHSJ
 		{
 			set{ _XLXSBJFL_WHSJ=value;}
@@ -702,7 +702,7 @@ namespace BraraRia.CableSalesQuote
 		// Document group id for attached files. DOCGRPIDFieldName in TableMap refers to this
 		// column by name. It defaults to "0".
 		private string _XLXSBJFL_JGMBGRPID;
-		[ColumnMap(DbField="XLXSBJFL_JGMBGRPID", CtrlName="txtDOCGRPID", DbTitle="文档分组号", Type=FieldType.UnString, DefaultValue="0", IsAllowNull=true,IsKey=false,Length=10)]
+		[ColumnMap(DbField="XLXSBJFL_JGMBGRPID", CtrlName="txtDOCGRPID", DbTitle="文档分组号", Type=FieldType.String, DefaultValue="0", IsAllowNull=true,IsKey=false,Length=10)]
 		public string XLXSBJFL_JGMBGRPID
 		{
 			set{ _XLXSBJFL_JGMBGRPID=value;}
@@ -712,7 +712,7 @@ namespace BraraRia.CableSalesQuote
 		// Attachment count, which TableMap names through DOCFJSFieldName. None of the SQL
 		// statements in this attribute include this column.
 		private string _XLXSBJFL_JGMBFJS;
-		[ColumnMap(DbField="XLXSBJFL_JGMBFJS" ,CtrlName="txtFJS",DbTitle="附件数",Type=FieldType.UnString, DefaultValue="0", IsAllowNull=true,IsKey=false,Length=10)]
+		[ColumnMap(DbField="XLXSBJFL_JGMBFJS" ,CtrlName="txtFJS",DbTitle="附件数",Type=FieldType.String, DefaultValue="0", IsAllowNull=true,IsKey=false,Length=10)]
 		public string XLXSBJFL_JGMBFJS
 		{
 			set{ _XLXSBJFL_JGMBFJS=value;}

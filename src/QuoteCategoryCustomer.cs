@@ -32,14 +32,14 @@ namespace BraraRia.CableSalesQuote
         /// null.
         /// </summary>
         private string _XLXSBJFLKH_BJFLID;
-        [ColumnMap(DbField = "XLXSBJFLKH_BJFLID", CtrlName = "txtBJDFLID", Type = FieldType.TYPE_CHAR, DbTitle = "报价分类ID", DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 8)]
+        [ColumnMap(DbField = "XLXSBJFLKH_BJFLID", CtrlName = "txtBJDFLID", Type = FieldType.String, DbTitle = "报价分类ID", DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 8)]
         public string XLXSBJFLKH_BJFLID
         {
             get { return _XLXSBJFLKH_BJFLID; }
             set { _XLXSBJFLKH_BJFLID = value; }
         }
         private string _XLXSBJFLKH_KHID;
-        [ColumnMap(DbField = "XLXSBJFLKH_KHID", CtrlName = "txtKHID", Type = FieldType.TYPE_STRING, DbTitle = "客户ID", DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 8)]
+        [ColumnMap(DbField = "XLXSBJFLKH_KHID", CtrlName = "txtKHID", Type = FieldType.String, DbTitle = "客户ID", DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 8)]
         public string XLXSBJFLKH_KHID
         {
             get { return _XLXSBJFLKH_KHID; }
@@ -52,7 +52,7 @@ namespace BraraRia.CableSalesQuote
         /// move it to another customer. If this value is lost, the update finds no row.
         /// </summary>
         private string _old_XLXSBJFLKH_KHID;
-        [ColumnMap(DbField = "old_XLXSBJFLKH_KHID", CtrlName = "txtOLDKHID", Type = FieldType.TYPE_STRING, DbTitle = "旧客户ID", DefaultValue = "", IsAllowNull = true, IsKey = true, Length = 8, PrintVisible = false)]
+        [ColumnMap(DbField = "old_XLXSBJFLKH_KHID", CtrlName = "txtOLDKHID", Type = FieldType.String, DbTitle = "旧客户ID", DefaultValue = "", IsAllowNull = true, IsKey = true, Length = 8, PrintVisible = false)]
         public string old_XLXSBJFLKH_KHID
         {
             get { return _old_XLXSBJFLKH_KHID; }
@@ -64,7 +64,7 @@ namespace BraraRia.CableSalesQuote
         /// InsertSql and UpdateSql never write it.
         /// </summary>
         private string _KH_MC;
-        [ColumnMap(DbField = "KH_MC", CtrlName = "txtKHMC", Type = FieldType.TYPE_STRING, DbTitle = "客户名称", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 120)]
+        [ColumnMap(DbField = "KH_MC", CtrlName = "txtKHMC", Type = FieldType.String, DbTitle = "客户名称", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 120)]
         public string KH_MC
         {
             get { return _KH_MC; }
@@ -72,7 +72,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _XLXSBJFLKH_BZ;
-        [ColumnMap(DbField = "XLXSBJFLKH_BZ", CtrlName = "txtBZ", Type = FieldType.TYPE_STRING, DbTitle = "备注", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 250)]
+        [ColumnMap(DbField = "XLXSBJFLKH_BZ", CtrlName = "txtBZ", Type = FieldType.String, DbTitle = "备注", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 250)]
         public string XLXSBJFLKH_BZ
         {
             get { return _XLXSBJFLKH_BZ; }
@@ -80,7 +80,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _XLXSBJFLKH_WHR;
-        [ColumnMap(DbField = "XLXSBJFLKH_WHR", CtrlName = "txtWHR", Type = FieldType.TYPE_STRING, DbTitle = "维护人", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
+        [ColumnMap(DbField = "XLXSBJFLKH_WHR", CtrlName = "txtWHR", Type = FieldType.String, DbTitle = "维护人", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
         public string XLXSBJFLKH_WHR
         {
             get { return _XLXSBJFLKH_WHR; }
@@ -88,7 +88,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _XLXSBJFLKH_WHRID;
-        [ColumnMap(DbField = "XLXSBJFLKH_WHRID", CtrlName = "txtWHRID", Type = FieldType.TYPE_CHAR, DbTitle = "维护人工号", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+        [ColumnMap(DbField = "XLXSBJFLKH_WHRID", CtrlName = "txtWHRID", Type = FieldType.String, DbTitle = "维护人工号", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public string XLXSBJFLKH_WHRID
         {
             get { return _XLXSBJFLKH_WHRID; }
@@ -99,7 +99,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// Declared as a datetime column but stored here as a string, with a length of 18.
         /// </summary>
-        [ColumnMap(DbField = "XLXSBJFLKH_WHSJ", CtrlName = "datWHSJ", Type = FieldType.TYPE_DATETIME, DbTitle = "维护时间", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 18)]
+        [ColumnMap(DbField = "XLXSBJFLKH_WHSJ", CtrlName = "datWHSJ", Type = FieldType.DateTime, DbTitle = "维护时间", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 18)]
         public string XLXSBJFLKH_WHSJ
         {
             get { return _XLXSBJFLKH_WHSJ; }

@@ -32,35 +32,35 @@ namespace BraraRia.CableSalesQuote
 
 		#region public properties................................
 
-		[ColumnMapAttribute(DbField="XLXSBJDYZZ_JGBID", CtrlName="txtJGBID", DbTitle="调价表编号", Type=FieldType.NVARCHAR, DefaultValue="", IsAllowNull=false, IsKey=true, Length=8)]
+		[ColumnMapAttribute(DbField="XLXSBJDYZZ_JGBID", CtrlName="txtJGBID", DbTitle="调价表编号", Type=FieldType.String, DefaultValue="", IsAllowNull=false, IsKey=true, Length=8)]
 		public string XLXSBJDYZZ_JGBID
 		{
 			get{ return _XLXSBJDYZZ_JGBID; }
 			set{ _XLXSBJDYZZ_JGBID = value; }
 		}
 
-		[ColumnMapAttribute(DbField="XLXSBJDYZZ_YZID", CtrlName="txtYZID", DbTitle="调价因子编码", Type=FieldType.VARCHAR, DefaultValue="", IsAllowNull=false, IsKey=true, Length=10)]
+		[ColumnMapAttribute(DbField="XLXSBJDYZZ_YZID", CtrlName="txtYZID", DbTitle="调价因子编码", Type=FieldType.String, DefaultValue="", IsAllowNull=false, IsKey=true, Length=10)]
 		public string XLXSBJDYZZ_YZID
 		{
 			get{ return _XLXSBJDYZZ_YZID; }
 			set{ _XLXSBJDYZZ_YZID = value; }
 		}
 
-		[ColumnMapAttribute(DbField="XLXSTZYZ_YZMC", CtrlName="txtYZMC", DbTitle="调价因子名称", Type=FieldType.VARCHAR, DefaultValue="", IsAllowNull=false, IsKey=false, Length=30)]
+		[ColumnMapAttribute(DbField="XLXSTZYZ_YZMC", CtrlName="txtYZMC", DbTitle="调价因子名称", Type=FieldType.String, DefaultValue="", IsAllowNull=false, IsKey=false, Length=30)]
 		public string XLXSTZYZ_YZMC
 		{
 			get{ return _XLXSTZYZ_YZMC; }
 			set{ _XLXSTZYZ_YZMC = value; }
 		}
 
-		[ColumnMapAttribute(DbField="XLXSTZYZ_JJFS", CtrlName="cbxJJFS", DbTitle="调价方式", Type=FieldType.CHAR, DefaultValue="", IsAllowNull=false, IsKey=false, Length=2)]
+		[ColumnMapAttribute(DbField="XLXSTZYZ_JJFS", CtrlName="cbxJJFS", DbTitle="调价方式", Type=FieldType.String, DefaultValue="", IsAllowNull=false, IsKey=false, Length=2)]
 		public string XLXSTZYZ_JJFS
 		{
 			get{ return _XLXSTZYZ_JJFS; }
 			set{ _XLXSTZYZ_JJFS = value; }
 		}
 
-		[ColumnMapAttribute(DbField="XLXSBJDYZZ_YZZ", CtrlName="txtYZZ", Type=FieldType.NUMERIC, DbTitle="因子值", DefaultValue="0", IsAllowNull=true, IsKey=false, Length=0)]
+		[ColumnMapAttribute(DbField="XLXSBJDYZZ_YZZ", CtrlName="txtYZZ", Type=FieldType.Number, DbTitle="因子值", DefaultValue="0", IsAllowNull=true, IsKey=false, Length=0)]
 		public string XLXSBJDYZZ_YZZ
 		{
 			get{ return _XLXSBJDYZZ_YZZ; }
@@ -69,28 +69,28 @@ namespace BraraRia.CableSalesQuote
 
 		// The minimum and maximum limits are free text of up to 250 characters, not numbers. The
 		// code does not compare them against each other.
-		[ColumnMapAttribute(DbField="XLXSBJDYZZ_MINC", CtrlName="txtMINC", DbTitle="最小值", Type=FieldType.VARCHAR, DefaultValue="", IsAllowNull=true, IsKey=false, Length=250)]
+		[ColumnMapAttribute(DbField="XLXSBJDYZZ_MINC", CtrlName="txtMINC", DbTitle="最小值", Type=FieldType.String, DefaultValue="", IsAllowNull=true, IsKey=false, Length=250)]
 		public string XLXSBJDYZZ_MINC
 		{
 			get{ return _XLXSBJDYZZ_MINC; }
 			set{ _XLXSBJDYZZ_MINC = value; }
 		}
 
-		[ColumnMapAttribute(DbField="XLXSBJDYZZ_MAXC", CtrlName="txtMAXC", DbTitle="最大值", Type=FieldType.VARCHAR, DefaultValue="", IsAllowNull=true, IsKey=false, Length=250)]
+		[ColumnMapAttribute(DbField="XLXSBJDYZZ_MAXC", CtrlName="txtMAXC", DbTitle="最大值", Type=FieldType.String, DefaultValue="", IsAllowNull=true, IsKey=false, Length=250)]
 		public string XLXSBJDYZZ_MAXC
 		{
 			get{ return _XLXSBJDYZZ_MAXC; }
 			set{ _XLXSBJDYZZ_MAXC = value; }
 		}
 
-		[ColumnMapAttribute(DbField="XLXSBJDYZZ_WHR", CtrlName="txtWHR", DbTitle="维护人", Type=FieldType.VARCHAR, DefaultValue="", IsAllowNull=true, IsKey=false, Length=30)]
+		[ColumnMapAttribute(DbField="XLXSBJDYZZ_WHR", CtrlName="txtWHR", DbTitle="维护人", Type=FieldType.String, DefaultValue="", IsAllowNull=true, IsKey=false, Length=30)]
 		public string XLXSBJDYZZ_WHR
 		{
 			get{ return _XLXSBJDYZZ_WHR; }
 			set{ _XLXSBJDYZZ_WHR = value; }
 		}
 
-		[ColumnMapAttribute(DbField="XLXSBJDYZZ_WHRID", CtrlName="txtWHRID", DbTitle="维护人工号", Type=FieldType.NVARCHAR, DefaultValue="", IsAllowNull=true, IsKey=false, Length=10)]
+		[ColumnMapAttribute(DbField="XLXSBJDYZZ_WHRID", CtrlName="txtWHRID", DbTitle="维护人工号", Type=FieldType.String, DefaultValue="", IsAllowNull=true, IsKey=false, Length=10)]
 		public string XLXSBJDYZZ_WHRID
 		{
 			get{ return _XLXSBJDYZZ_WHRID; }
@@ -98,7 +98,7 @@ namespace BraraRia.CableSalesQuote
 		}
 
 		// This column is typed DATE but carries a string, with length 10.
-		[ColumnMapAttribute(DbField="XLXSBJDYZZ_WHSJ", CtrlName="datWHSJ", DbTitle="维护时间", Type=FieldType.DATE, DefaultValue="", IsAllowNull=true, IsKey=false, Length=10)]
+		[ColumnMapAttribute(DbField="XLXSBJDYZZ_WHSJ", CtrlName="datWHSJ", DbTitle="维护时间", Type=FieldType.DateTime, DefaultValue="", IsAllowNull=true, IsKey=false, Length=10)]
 		public string XLXSBJDYZZ_WHSJ
 		{
 			get{ return _XLXSBJDYZZ_WHSJ; }

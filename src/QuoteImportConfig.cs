@@ -59,7 +59,7 @@ namespace BraraRia.CableSalesQuote
             DbField = "XLXSBJDDR_PZXH",
             CtrlName = "txtPZXH",
             DbTitle = "配置序号",
-            Type = FieldType.VARCHAR,
+            Type = FieldType.String,
             DefaultValue = "0",
             IsKey = true,
             IsAllowNull = false,
@@ -77,7 +77,7 @@ namespace BraraRia.CableSalesQuote
             DbField = "XLXSBJDDR_EXCELLM",
             CtrlName = "txtEXCELLM",
             DbTitle = "EXCEL栏目",
-            Type = FieldType.CHAR,
+            Type = FieldType.String,
             DefaultValue = "",
             IsKey = true,
             IsAllowNull = false,
@@ -96,7 +96,7 @@ namespace BraraRia.CableSalesQuote
             DbField = "OLD_XLXSBJDDR_EXCELLM",
             CtrlName = "txtOLD_EXCELLM",
             DbTitle = "原EXCEL栏目",
-            Type = FieldType.VARCHAR,
+            Type = FieldType.String,
             DefaultValue = "",
             IsKey = false,
             IsAllowNull = true,
@@ -115,7 +115,7 @@ namespace BraraRia.CableSalesQuote
             DbField = "XLXSBJDDR_BJLM",
             CtrlName = "cbxBJLM",
             DbTitle = "报价栏目",
-            Type = FieldType.PK,
+            Type = FieldType.String,
             DefaultValue = "0",
             IsKey = false,
             IsAllowNull = false,
@@ -131,7 +131,7 @@ namespace BraraRia.CableSalesQuote
             DbField = "XLXSBJDDR_BZ",
             CtrlName = "txtBZ",
             DbTitle = "备注",
-            Type = FieldType.CHAR,
+            Type = FieldType.String,
             DefaultValue = "",
             IsKey = false,
             IsAllowNull = true,
@@ -147,7 +147,7 @@ namespace BraraRia.CableSalesQuote
             DbField = "XLXSBJDDR_WHR",         //数据库字段 
             CtrlName = "txtWHR",             //控件
             DbTitle = "维护人",              //列表字段名称 
-            Type = FieldType.CHAR,
+            Type = FieldType.String,
             DefaultValue = "",
             IsKey = false,
             IsAllowNull = true,              // false=不允许为空,日期栏位必填
@@ -163,7 +163,7 @@ namespace BraraRia.CableSalesQuote
             DbField = "XLXSBJDDR_WHRID",         //数据库字段 
             CtrlName = "txtWHRID",             //控件
             DbTitle = "维护人工号",              //列表字段名称 
-            Type = FieldType.VARCHAR,
+            Type = FieldType.String,
             DefaultValue = "",
             IsKey = false,
             IsAllowNull = true,              // false=不允许为空,日期栏位必填
@@ -179,7 +179,7 @@ namespace BraraRia.CableSalesQuote
             DbField = "XLXSBJDDR_WHSJ",         //数据库字段 
             CtrlName = "datWHSJ",             //控件
             DbTitle = "维护时间",              //列表字段名称 
-            Type = FieldType.DATE,
+            Type = FieldType.DateTime,
             DefaultValue = "",
             IsKey = false,
             IsAllowNull = true,              // false=不允许为空,日期栏位必填

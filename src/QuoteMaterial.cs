@@ -74,33 +74,33 @@ namespace BraraRia.CableSalesQuote
 
         // The key may not be empty. Changing it while a mapping for the new code already exists
         // runs into the table's key.
-        [ColumnMap(DbField = "XLXSBJCLWL_WLID", CtrlName = "txtWLID", Type = FieldType.CHAR, DbTitle = "物料编码", DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 20)]
+        [ColumnMap(DbField = "XLXSBJCLWL_WLID", CtrlName = "txtWLID", Type = FieldType.String, DbTitle = "物料编码", DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 20)]
         public String XLXSBJCLWL_WLID { get { return _XLXSBJCLWL_WLID; } set { _XLXSBJCLWL_WLID = value; } }
-        [ColumnMap(DbField = "OLD_XLXSBJCLWL_WLID", CtrlName = "txtOLD_WLID", DbTitle = "原物料编码", Type = FieldType.STRING, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 20, PrintVisible = false)]
+        [ColumnMap(DbField = "OLD_XLXSBJCLWL_WLID", CtrlName = "txtOLD_WLID", DbTitle = "原物料编码", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 20, PrintVisible = false)]
         public String OLD_XLXSBJCLWL_WLID { get { return _OLD_XLXSBJCLWL_WLID; } set { _OLD_XLXSBJCLWL_WLID = value; } }
-        [ColumnMap(DbField = "WL_MC", CtrlName = "txtWLMC", Type = FieldType.CHAR, DbTitle = "物料名称", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 80)]
+        [ColumnMap(DbField = "WL_MC", CtrlName = "txtWLMC", Type = FieldType.String, DbTitle = "物料名称", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 80)]
         public String WL_MC { get { return _WL_MC; } set { _WL_MC = value; } }
-        [ColumnMap(DbField = "WL_GG", CtrlName = "txtWLGG", Type = FieldType.CHAR, DbTitle = "规格型号", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 80)]
+        [ColumnMap(DbField = "WL_GG", CtrlName = "txtWLGG", Type = FieldType.String, DbTitle = "规格型号", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 80)]
         public String WL_GG { get { return _WL_GG; } set { _WL_GG = value; } }
-        [ColumnMap(DbField = "WL_TZ", CtrlName = "txtWLTZ", Type = FieldType.CHAR, DbTitle = "图号", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 50)]
+        [ColumnMap(DbField = "WL_TZ", CtrlName = "txtWLTZ", Type = FieldType.String, DbTitle = "图号", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 50)]
         public String WL_TZ { get { return _WL_TZ; } set { _WL_TZ = value; } }
-        [ColumnMap(DbField = "WL_CL", CtrlName = "txtWLCL", Type = FieldType.CHAR, DbTitle = "材质", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
+        [ColumnMap(DbField = "WL_CL", CtrlName = "txtWLCL", Type = FieldType.String, DbTitle = "材质", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
         public String WL_CL { get { return _WL_CL; } set { _WL_CL = value; } }
-        [ColumnMap(DbField = "WL_JLDW", CtrlName = "txtJLDW", Type = FieldType.CHAR, DbTitle = "计量单位", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 8)]
+        [ColumnMap(DbField = "WL_JLDW", CtrlName = "txtJLDW", Type = FieldType.String, DbTitle = "计量单位", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 8)]
         public String WL_JLDW { get { return _WL_JLDW; } set { _WL_JLDW = value; } }
 
         // The combobox value is the category id and is stored as is. Empty is allowed, and the row
         // then shows no category name.
-        [ColumnMap(DbField = "XLXSBJCLWL_BJCLID", CtrlName = "cbxBJCL", DbTitle = "报价材料", Type = FieldType.COMBOBOX, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 20)]
+        [ColumnMap(DbField = "XLXSBJCLWL_BJCLID", CtrlName = "cbxBJCL", DbTitle = "报价材料", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 20)]
         public String XLXSBJCLWL_BJCLID { get { return _XLXSBJCLWL_BJCLID; } set { _XLXSBJCLWL_BJCLID = value; } }
-        [ColumnMap(DbField = "XLXSBJCLWL_BZ", CtrlName = "txtBZ", DbTitle = "备注", Type = FieldType.CHAR, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 250)]
+        [ColumnMap(DbField = "XLXSBJCLWL_BZ", CtrlName = "txtBZ", DbTitle = "备注", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 250)]
         public String XLXSBJCLWL_BZ { get { return _XLXSBJCLWL_BZ; } set { _XLXSBJCLWL_BZ = value; } }
-        [ColumnMap(DbField = "XLXSBJCLWL_WHR", CtrlName = "txtWHR", DbTitle = "维护人", Type = FieldType.CHAR, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
+        [ColumnMap(DbField = "XLXSBJCLWL_WHR", CtrlName = "txtWHR", DbTitle = "维护人", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
         public String XLXSBJCLWL_WHR { get { return _XLXSBJCLWL_WHR; } set { _XLXSBJCLWL_WHR = value; } }
-        [ColumnMap(DbField = "XLXSBJCLWL_WHRID", CtrlName = "txtWHRID", DbTitle = "维护人工号", Type = FieldType.STRING, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+        [ColumnMap(DbField = "XLXSBJCLWL_WHRID", CtrlName = "txtWHRID", DbTitle = "维护人工号", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public String XLXSBJCLWL_WHRID { get { return _XLXSBJCLWL_WHRID; } set { _XLXSBJCLWL_WHRID = value; } }
         // Kept as a string and written by the save step of the page that owns the record.
-        [ColumnMap(DbField = "XLXSBJCLWL_WHSJ", CtrlName = "datWHSJ", DbTitle = "维护时间", Type = FieldType.DATE, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+        [ColumnMap(DbField = "XLXSBJCLWL_WHSJ", CtrlName = "datWHSJ", DbTitle = "维护时间", Type = FieldType.DateTime, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public String XLXSBJCLWL_WHSJ { get { return _XLXSBJCLWL_WHSJ; } set { _XLXSBJCLWL_WHSJ = value; } }
     }
 }

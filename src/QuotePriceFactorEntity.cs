@@ -42,7 +42,7 @@ namespace BraraRia.CableSalesQuote
             set { this._XLXSBJDYZZ3_JGBID = value; }
             get { return this._XLXSBJDYZZ3_JGBID; }
         }
-        [ColumnMap(DbField = "XLXSBJDYZZ3_YZID", CtrlName = "cbxYZID", DbTitle = "调价因子", Type = FieldType.MemoString,
+        [ColumnMap(DbField = "XLXSBJDYZZ3_YZID", CtrlName = "cbxYZID", DbTitle = "调价因子", Type = FieldType.String,
             DefaultValue = "", IsAllowNull = true, Length = 10, IsKey = true)]
         public string XLXSBJDYZZ3_YZID
         {
@@ -58,7 +58,7 @@ namespace BraraRia.CableSalesQuote
             set { this._OLD_XLXSBJDYZZ3_YZID = value; }
             get { return this._OLD_XLXSBJDYZZ3_YZID; }
         }
-        [ColumnMap(DbField = "XLXSBJDYZZ3_CPYT", CtrlName = "ProductUsageComboBox", DbTitle = "产品用途", Type = FieldType.MemoString,
+        [ColumnMap(DbField = "XLXSBJDYZZ3_CPYT", CtrlName = "ProductUsageComboBox", DbTitle = "产品用途", Type = FieldType.String,
             DefaultValue = "", IsAllowNull = true, Length = 4, IsKey = true)]
         public string XLXSBJDYZZ3_CPYT
         {
@@ -72,7 +72,7 @@ namespace BraraRia.CableSalesQuote
             set { this._OLDXLXSBJDYZZ3_CPYT = value; }
             get { return this._OLDXLXSBJDYZZ3_CPYT; }
         }
-        [ColumnMap(DbField = "XLXSBJDYZZ3_DYDJFL", CtrlName = "VoltageClassComboBox", DbTitle = "电压等级分类", Type = FieldType.MemoString,
+        [ColumnMap(DbField = "XLXSBJDYZZ3_DYDJFL", CtrlName = "VoltageClassComboBox", DbTitle = "电压等级分类", Type = FieldType.String,
             DefaultValue = "", IsAllowNull = true, Length = 10, IsKey = true)]
         public string XLXSBJDYZZ3_DYDJFL
         {
@@ -88,7 +88,7 @@ namespace BraraRia.CableSalesQuote
         }
         // Both quantity limits are keys and may not be null. Two rows for the same product use and
         // voltage class differ by their quantity range.
-        [ColumnMap(DbField = "XLXSBJDYZZ3_BJSLSX", CtrlName = "QuoteQuantityMaxBox", DbTitle = "报价数量上限", Type = FieldType.Numberic,
+        [ColumnMap(DbField = "XLXSBJDYZZ3_BJSLSX", CtrlName = "QuoteQuantityMaxBox", DbTitle = "报价数量上限", Type = FieldType.Number,
             DefaultValue = "0", IsAllowNull = false, IsKey = true, Length = 0)]
         public string XLXSBJDYZZ3_BJSLSX
         {
@@ -102,7 +102,7 @@ namespace BraraRia.CableSalesQuote
             set { this._OLD_XLXSBJDYZZ3_BJSLSX = value; }
             get { return this._OLD_XLXSBJDYZZ3_BJSLSX; }
         }
-        [ColumnMap(DbField = "XLXSBJDYZZ3_BJSLXX", CtrlName = "QuoteQuantityMinBox", DbTitle = "报价数量下限", Type = FieldType.Numberic,
+        [ColumnMap(DbField = "XLXSBJDYZZ3_BJSLXX", CtrlName = "QuoteQuantityMinBox", DbTitle = "报价数量下限", Type = FieldType.Number,
             DefaultValue = "0", IsAllowNull = false, IsKey = true, Length = 0)]
         public string XLXSBJDYZZ3_BJSLXX
         {
@@ -118,14 +118,14 @@ namespace BraraRia.CableSalesQuote
         }
         // This is read from the joined factor table. It is not a column of XLXSBJDYZZ3 and is not
         // written by the update.
-        [ColumnMap(DbField = "XLXSTZYZ_JJFS", CtrlName = "cbxJJFS", DbTitle = "调价方式", Type = FieldType.MemoString,
+        [ColumnMap(DbField = "XLXSTZYZ_JJFS", CtrlName = "cbxJJFS", DbTitle = "调价方式", Type = FieldType.String,
             DefaultValue = "", IsAllowNull = true, Length = 2)]
         public string XLXSTZYZ_JJFS
         {
             set { this._XLXSTZYZ_JJFS = value; }
             get { return this._XLXSTZYZ_JJFS; }
         }
-        [ColumnMap(DbField = "XLXSBJDYZZ3_YZZ", CtrlName = "txtYZZ", Type = FieldType.Numberic, DbTitle = "因子值",
+        [ColumnMap(DbField = "XLXSBJDYZZ3_YZZ", CtrlName = "txtYZZ", Type = FieldType.Number, DbTitle = "因子值",
             DefaultValue = "0", IsAllowNull = true, Length = 0)]
         public string XLXSBJDYZZ3_YZZ
         {

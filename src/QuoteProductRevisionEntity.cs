@@ -57,7 +57,7 @@ namespace BraraRia.CableSalesQuote
         // A new row starts with ten zeros as its request number, matching the declared length of
         // 10.
         [ColumnMap(DbField = "XLXSBJYLZDMX_SQDH", CtrlName = "txtSQDH", DbTitle = "申请单号",
-               Type = FieldType.PK_STRING, DefaultValue = "0000000000", IsAllowNull = true,
+               Type = FieldType.String, DefaultValue = "0000000000", IsAllowNull = true,
                IsKey = true, Length = 10)]
         public string XLXSBJYLZDMX_SQDH
         {
@@ -75,10 +75,10 @@ namespace BraraRia.CableSalesQuote
         #region 序号
         private string _XLXSBJYLZDMX_XH;
 
-        // XH is a string here although the column type is PK_INT; callers must supply digits or
+        // XH is a string here although the column type is Number; callers must supply digits or
         // the database conversion fails.
         [ColumnMap(DbField = "XLXSBJYLZDMX_XH", CtrlName = "txtXH", DbTitle = "序号",
-               Type = FieldType.PK_INT, DefaultValue = "0", IsAllowNull = true,
+               Type = FieldType.Number, DefaultValue = "0", IsAllowNull = true,
                IsKey = true, Length = 8)]
         public string XLXSBJYLZDMX_XH
         {
@@ -99,7 +99,7 @@ namespace BraraRia.CableSalesQuote
         // BJDXH is flagged IsKey but is absent from every where clause in the SQL above, so the
         // key flag does not make it part of the row identity.
         [ColumnMap(DbField = "XLXSBJYLZDMX_BJDXH", CtrlName = "txtBJDXH", DbTitle = "报价单序号",
-               Type = FieldType.PK_INT, DefaultValue = "0", IsAllowNull = true,
+               Type = FieldType.Number, DefaultValue = "0", IsAllowNull = true,
                IsKey = true, Length = 8)]
         public string XLXSBJYLZDMX_BJDXH
         {
@@ -120,7 +120,7 @@ namespace BraraRia.CableSalesQuote
         // The fields from here to the revised voltage grade are required; each original value has
         // a revised counterpart below it.
         [ColumnMap(DbField = "XLXSBJYLZDMX_BJDXLXHID", CtrlName = "cbxXLXHID", DbTitle = "型号",
-               Type = FieldType.STRING_LIST, DefaultValue = "", IsAllowNull = false,
+               Type = FieldType.String, DefaultValue = "", IsAllowNull = false,
                IsKey = false, Length = 40)]
         public string XLXSBJYLZDMX_BJDXLXHID
         {
@@ -139,7 +139,7 @@ namespace BraraRia.CableSalesQuote
         private string _XLXSBJYLZDMX_BJDXLGGID;
 
         [ColumnMap(DbField = "XLXSBJYLZDMX_BJDXLGGID", CtrlName = "txtXLGGID", DbTitle = "规格",
-               Type = FieldType.STRING, DefaultValue = "", IsAllowNull = false,
+               Type = FieldType.String, DefaultValue = "", IsAllowNull = false,
                IsKey = false, Length = 60)]
         public string XLXSBJYLZDMX_BJDXLGGID
         {
@@ -158,7 +158,7 @@ namespace BraraRia.CableSalesQuote
         private string _XLXSBJYLZDMX_BJDXLBZID;
 
         [ColumnMap(DbField = "XLXSBJYLZDMX_BJDXLBZID", CtrlName = "cbxST", DbTitle = "标准",
-               Type = FieldType.STRING_LIST, DefaultValue = "", IsAllowNull = false,
+               Type = FieldType.String, DefaultValue = "", IsAllowNull = false,
                IsKey = false, Length = 10)]
         public string XLXSBJYLZDMX_BJDXLBZID
         {
@@ -177,7 +177,7 @@ namespace BraraRia.CableSalesQuote
         private string _XLXSBJYLZDMX_BJDDYDJID;
 
         [ColumnMap(DbField = "XLXSBJYLZDMX_BJDDYDJID", CtrlName = "cbxDYDJ", DbTitle = "电压等级",
-               Type = FieldType.STRING_LIST, DefaultValue = "", IsAllowNull = false,
+               Type = FieldType.String, DefaultValue = "", IsAllowNull = false,
                IsKey = false, Length = 20)]
         public string XLXSBJYLZDMX_BJDDYDJID
         {
@@ -196,7 +196,7 @@ namespace BraraRia.CableSalesQuote
         private string _XLXSBJYLZDMX_XLXHID;
 
         [ColumnMap(DbField = "XLXSBJYLZDMX_XLXHID", CtrlName = "cbxXDXLXHID", DbTitle = "修订型号",
-               Type = FieldType.STRING_LIST, DefaultValue = "", IsAllowNull = false,
+               Type = FieldType.String, DefaultValue = "", IsAllowNull = false,
                IsKey = false, Length = 40)]
         public string XLXSBJYLZDMX_XLXHID
         {
@@ -215,7 +215,7 @@ namespace BraraRia.CableSalesQuote
         private string _XLXSBJYLZDMX_XLGGID;
 
         [ColumnMap(DbField = "XLXSBJYLZDMX_XLGGID", CtrlName = "txtXDXLGGID", DbTitle = "修订规格",
-               Type = FieldType.STRING, DefaultValue = "", IsAllowNull = false,
+               Type = FieldType.String, DefaultValue = "", IsAllowNull = false,
                IsKey = false, Length = 60)]
         public string XLXSBJYLZDMX_XLGGID
         {
@@ -234,7 +234,7 @@ namespace BraraRia.CableSalesQuote
         private string _XLXSBJYLZDMX_XLBZID;
 
         [ColumnMap(DbField = "XLXSBJYLZDMX_XLBZID", CtrlName = "cbxXDST", DbTitle = "修订标准",
-               Type = FieldType.STRING_LIST, DefaultValue = "", IsAllowNull = false,
+               Type = FieldType.String, DefaultValue = "", IsAllowNull = false,
                IsKey = false, Length = 10)]
         public string XLXSBJYLZDMX_XLBZID
         {
@@ -253,7 +253,7 @@ namespace BraraRia.CableSalesQuote
         private string _XLXSBJYLZDMX_DYDJID;
 
         [ColumnMap(DbField = "XLXSBJYLZDMX_DYDJID", CtrlName = "cbxXDDYDJ", DbTitle = "修订电压等级",
-               Type = FieldType.STRING_LIST, DefaultValue = "", IsAllowNull = false,
+               Type = FieldType.String, DefaultValue = "", IsAllowNull = false,
                IsKey = false, Length = 20)]
         public string XLXSBJYLZDMX_DYDJID
         {
@@ -274,7 +274,7 @@ namespace BraraRia.CableSalesQuote
         private string _XLXSBJYLZDMX_BZ;
 
         [ColumnMap(DbField = "XLXSBJYLZDMX_BZ", CtrlName = "txtBZ", DbTitle = "备注",
-               Type = FieldType.STRING, DefaultValue = "", IsAllowNull = true,
+               Type = FieldType.String, DefaultValue = "", IsAllowNull = true,
                IsKey = false, Length = 250)]
         public string XLXSBJYLZDMX_BZ
         {
@@ -290,7 +290,7 @@ namespace BraraRia.CableSalesQuote
         private string _XLXSBJYLZDMX_WHR;
 
         [ColumnMap(DbField = "XLXSBJYLZDMX_WHR", CtrlName = "txtWHR"
-            , Type = FieldType.STRING
+            , Type = FieldType.String
             , DbTitle = "维护人", DefaultValue = "", IsAllowNull = true,
             IsKey = false, Length = 30)]
         public string XLXSBJYLZDMX_WHR
@@ -310,7 +310,7 @@ namespace BraraRia.CableSalesQuote
         private string _XLXSBJYLZDMX_WHRID;
 
         [ColumnMap(DbField = "XLXSBJYLZDMX_WHRID", CtrlName = "txtWHRID"
-            , Type = FieldType.PK_STRING
+            , Type = FieldType.String
             , DbTitle = "维护人ID", DefaultValue = "", IsAllowNull = true,
             IsKey = false, Length = 10)]
         public string XLXSBJYLZDMX_WHRID
@@ -331,7 +331,7 @@ namespace BraraRia.CableSalesQuote
 
         // WHSJ is flagged IsKey yet it is updated by UpdateSql and is not used to locate the row.
         [ColumnMap(DbField = "XLXSBJYLZDMX_WHSJ", CtrlName = "datWHSJ"
-            , Type = FieldType.DATETIME_S
+            , Type = FieldType.DateTime
             , DbTitle = "维护时间", DefaultValue = "", IsAllowNull = true,
             IsKey = true, Length = 18)]
         public string XLXSBJYLZDMX_WHSJ
@@ -352,7 +352,7 @@ namespace BraraRia.CableSalesQuote
 
         // DZSC holds a single character and defaults to "N" on new rows.
         [ColumnMap(DbField = "XLXSBJYLZDMX_DZSC", CtrlName = "txtDZSC"
-            , Type = FieldType.PK_STRING
+            , Type = FieldType.String
             , DbTitle = "定制生产", DefaultValue = "N", IsAllowNull = true,
             IsKey = false, Length = 1)]
         public string XLXSBJYLZDMX_DZSC

@@ -144,7 +144,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 报价单单号
         /// </summary>
-        [ColumnMap(DbField = "XLXSBJD_BJDID", CtrlName="txtBJDID", DbTitle="报价单ID", Type=FieldType.Char, DefaultValue = "", IsAllowNull=false, IsKey=true, Length=20)]
+        [ColumnMap(DbField = "XLXSBJD_BJDID", CtrlName="txtBJDID", DbTitle="报价单ID", Type=FieldType.String, DefaultValue = "", IsAllowNull=false, IsKey=true, Length=20)]
         public string XLXSBJD_BJDID
         {
             get { return _XLXSBJD_BJDID; }
@@ -155,7 +155,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 报价分类
         /// </summary>
-        [ColumnMap(DbField = "XLXSBJD_BJFLID", CtrlName = "cbxBJFLID", DbTitle = "报价分类", Type = FieldType.VType, DefaultValue = "", IsAllowNull = false, IsKey = false, Length = 8)]
+        [ColumnMap(DbField = "XLXSBJD_BJFLID", CtrlName = "cbxBJFLID", DbTitle = "报价分类", Type = FieldType.String, DefaultValue = "", IsAllowNull = false, IsKey = false, Length = 8)]
         public string XLXSBJD_BJFLID
         {
             get { return _XLXSBJD_BJFLID; }
@@ -168,7 +168,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 状态 
         /// </summary>
-        [ColumnMap(DbField = "XLXSBJD_WPID", CtrlName = "txtWPID", DbTitle = "流程状态", Type = FieldType.Varchar, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 4)]
+        [ColumnMap(DbField = "XLXSBJD_WPID", CtrlName = "txtWPID", DbTitle = "流程状态", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 4)]
         public string XLXSBJD_WPID
         {
             get { return _XLXSBJD_WPID; }
@@ -180,7 +180,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 价格表ID
         /// </summary>
-        [ColumnMap(DbField = "XLXSBJD_JGBID", CtrlName = "txtJGBID", DbTitle = "价格表ID", Type = FieldType.Varchar, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 8)]
+        [ColumnMap(DbField = "XLXSBJD_JGBID", CtrlName = "txtJGBID", DbTitle = "价格表ID", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 8)]
         public string XLXSBJD_JGBID
         {
             get { return _XLXSBJD_JGBID; }
@@ -191,20 +191,20 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 材料清单价格表ID
         /// </summary>
-        [ColumnMap(DbField = "XLXSBJD_CLHQJGBID", CtrlName = "txtCLHQJGBID", DbTitle = "材料清单价格表ID", Type = FieldType.Varchar, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 8)]
+        [ColumnMap(DbField = "XLXSBJD_CLHQJGBID", CtrlName = "txtCLHQJGBID", DbTitle = "材料清单价格表ID", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 8)]
         public string XLXSBJD_CLHQJGBID
         {
             get { return _XLXSBJD_CLHQJGBID; }
             set { _XLXSBJD_CLHQJGBID = value; }
         }
 
-        // Dates are held as strings. FieldType.Date with length 0 tells the mapping layer how to
+        // Dates are held as strings. FieldType.DateTime with length 0 tells the mapping layer how to
         // convert the text.
         private string _XLXSBJD_BJRQ;
         /// <summary>
         /// 报价日期
         /// </summary>
-        [ColumnMap(DbField = "XLXSBJD_BJRQ", CtrlName = "datBJRQ", DbTitle = "报价日期", Type = FieldType.Date, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 0)]
+        [ColumnMap(DbField = "XLXSBJD_BJRQ", CtrlName = "datBJRQ", DbTitle = "报价日期", Type = FieldType.DateTime, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 0)]
         public string XLXSBJD_BJRQ
         {
             get { return _XLXSBJD_BJRQ; }
@@ -215,7 +215,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 销售单位ID
         /// </summary>
-        [ColumnMap(DbField = "XLXSBJD_SYDWID", CtrlName = "cbxSYDWID", DbTitle = "销售单位", Type = FieldType.VType, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 4)]
+        [ColumnMap(DbField = "XLXSBJD_SYDWID", CtrlName = "cbxSYDWID", DbTitle = "销售单位", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 4)]
         public string XLXSBJD_SYDWID
         {
             get { return _XLXSBJD_SYDWID; }
@@ -226,7 +226,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 销售部门ID
         /// </summary>
-        [ColumnMap(DbField = "XLXSBJD_XSBMID", CtrlName = "cbxXSBMID", DbTitle = "销售部门", Type = FieldType.VType, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 8)]
+        [ColumnMap(DbField = "XLXSBJD_XSBMID", CtrlName = "cbxXSBMID", DbTitle = "销售部门", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 8)]
         public string XLXSBJD_XSBMID
         {
             get { return _XLXSBJD_XSBMID; }
@@ -237,7 +237,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 客户ID
         /// </summary>
-        [ColumnMap(DbField = "XLXSBJD_KHID", CtrlName = "txtKHID", DbTitle = "客户ID", Type = FieldType.Char, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 8)]
+        [ColumnMap(DbField = "XLXSBJD_KHID", CtrlName = "txtKHID", DbTitle = "客户ID", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 8)]
         public string XLXSBJD_KHID
         {
             get { return _XLXSBJD_KHID; }
@@ -248,7 +248,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 客户
         /// </summary>
-        [ColumnMap(DbField = "XLXSBJD_KH", CtrlName = "txtKH", DbTitle = "客户", Type = FieldType.Char, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 120)]
+        [ColumnMap(DbField = "XLXSBJD_KH", CtrlName = "txtKH", DbTitle = "客户", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 120)]
         public string XLXSBJD_KH
         {
             get { return _XLXSBJD_KH; }
@@ -259,7 +259,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 项目名称
         /// </summary>
-        [ColumnMap(DbField = "XLXSBJD_XMMC", CtrlName = "txtXM", DbTitle = "项目", Type = FieldType.Char, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 160)]
+        [ColumnMap(DbField = "XLXSBJD_XMMC", CtrlName = "txtXM", DbTitle = "项目", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 160)]
         public string XLXSBJD_XMMC
         {
             get { return _XLXSBJD_XMMC; }
@@ -270,7 +270,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 行政区划ID
         /// </summary>
-        [ColumnMap(DbField = "XLXSBJD_XZQHID", CtrlName = "txtXZQHID", DbTitle = "行政区划", Type = FieldType.Varchar, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+        [ColumnMap(DbField = "XLXSBJD_XZQHID", CtrlName = "txtXZQHID", DbTitle = "行政区划", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public string XLXSBJD_XZQHID
         {
             get { return _XLXSBJD_XZQHID; }
@@ -281,7 +281,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 报价备注
         /// </summary>
-        [ColumnMap(DbField = "XLXSBJD_BZ", CtrlName = "txtBZ", DbTitle = "报价备注", Type = FieldType.Char, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 250)]
+        [ColumnMap(DbField = "XLXSBJD_BZ", CtrlName = "txtBZ", DbTitle = "报价备注", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 250)]
         public string XLXSBJD_BZ
         {
             get { return _XLXSBJD_BZ; }
@@ -292,7 +292,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 付款说明
         /// </summary>
-        [ColumnMap(DbField = "XLXSBJD_FKSM", CtrlName = "txtFKSM", DbTitle = "付款说明", Type = FieldType.Char, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 1000)]
+        [ColumnMap(DbField = "XLXSBJD_FKSM", CtrlName = "txtFKSM", DbTitle = "付款说明", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 1000)]
         public string XLXSBJD_FKSM
         {
             get { return _XLXSBJD_FKSM; }
@@ -303,7 +303,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 有无技术协议
         /// </summary>
-        [ColumnMap(DbField = "XLXSBJD_CZJSXY", CtrlName = "cbxCZJSXY", DbTitle = "有无技术协议", Type = FieldType.VType, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 1)]
+        [ColumnMap(DbField = "XLXSBJD_CZJSXY", CtrlName = "cbxCZJSXY", DbTitle = "有无技术协议", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 1)]
         public string XLXSBJD_CZJSXY
         {
             get { return _XLXSBJD_CZJSXY; }
@@ -314,7 +314,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 销售员
         /// </summary>
-        [ColumnMap(DbField = "XLXSBJD_TXY", CtrlName = "cbxTXY", DbTitle = "销售员", Type = FieldType.VType, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
+        [ColumnMap(DbField = "XLXSBJD_TXY", CtrlName = "cbxTXY", DbTitle = "销售员", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
         public string XLXSBJD_TXY
         {
             get { return _XLXSBJD_TXY; }
@@ -327,7 +327,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 用量制定申请时间
         /// </summary>
-        [ColumnMap(DbField = "XLXSBJYLZD_SQSJ", CtrlName = "datYLDZSJQ", DbTitle = "用量制定申请时间", Type = FieldType.Datetime, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 22)]
+        [ColumnMap(DbField = "XLXSBJYLZD_SQSJ", CtrlName = "datYLDZSJQ", DbTitle = "用量制定申请时间", Type = FieldType.DateTime, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 22)]
         public string XLXSBJYLZD_SQSJ
         {
             get { return _XLXSBJYLZD_SQSJ; }
@@ -340,7 +340,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 用量制定完成时间
         /// </summary>
-        [ColumnMap(DbField = "XLXSBJYLZD_WCSJ", CtrlName = "datYLDZSJZ", DbTitle = "用量制定完成时间", Type = FieldType.Datetime, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 22)]
+        [ColumnMap(DbField = "XLXSBJYLZD_WCSJ", CtrlName = "datYLDZSJZ", DbTitle = "用量制定完成时间", Type = FieldType.DateTime, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 22)]
         public string XLXSBJYLZD_WCSJ
         {
             get { return _XLXSBJYLZD_WCSJ; }
@@ -353,7 +353,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 申请人
         /// </summary>
-        [ColumnMap(DbField = "XLXSBJD_SQR", CtrlName = "txtSQR", DbTitle = "申请人", Type = FieldType.Varchar, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+        [ColumnMap(DbField = "XLXSBJD_SQR", CtrlName = "txtSQR", DbTitle = "申请人", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public string XLXSBJD_SQR
         {
             get { return _XLXSBJD_SQR; }
@@ -364,7 +364,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 申请人工号
         /// </summary>
-        [ColumnMap(DbField = "XLXSBJD_SQRGH", CtrlName = "txtSQRGH", DbTitle = "申请人工号", Type = FieldType.Varchar, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+        [ColumnMap(DbField = "XLXSBJD_SQRGH", CtrlName = "txtSQRGH", DbTitle = "申请人工号", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public string XLXSBJD_SQRGH
         {
             get { return _XLXSBJD_SQRGH; }
@@ -375,7 +375,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 申请人ID
         /// </summary>
-        [ColumnMap(DbField = "XLXSBJD_SQRID", CtrlName = "txtSQRID", DbTitle = "申请人ID", Type = FieldType.Varchar, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+        [ColumnMap(DbField = "XLXSBJD_SQRID", CtrlName = "txtSQRID", DbTitle = "申请人ID", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public string XLXSBJD_SQRID
         {
             get { return _XLXSBJD_SQRID; }
@@ -388,7 +388,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 申请日期
         /// </summary>
-        [ColumnMap(DbField = "XLXSBJD_SQRQ", CtrlName = "txtSQRQ", DbTitle = "申请日期", Type = FieldType.Varchar, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 22)]
+        [ColumnMap(DbField = "XLXSBJD_SQRQ", CtrlName = "txtSQRQ", DbTitle = "申请日期", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 22)]
         public string XLXSBJD_SQRQ
         {
             get { return _XLXSBJD_SQRQ; }
@@ -401,7 +401,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 文档分组号
         /// </summary>
-        [ColumnMap(DbField = "XLXSBJD_DOCGRPID", CtrlName = "txtDOCGRPID", DbTitle = "文档分组号", Type = FieldType.Varchar, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+        [ColumnMap(DbField = "XLXSBJD_DOCGRPID", CtrlName = "txtDOCGRPID", DbTitle = "文档分组号", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public string XLXSBJD_DOCGRPID
         {
             get { return _XLXSBJD_DOCGRPID; }
@@ -414,7 +414,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 附件数
         /// </summary>
-        [ColumnMap(DbField = "XLXSBJD_FJS", CtrlName = "txtFJS", DbTitle = "附件数", Type = FieldType.Decimal, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+        [ColumnMap(DbField = "XLXSBJD_FJS", CtrlName = "txtFJS", DbTitle = "附件数", Type = FieldType.Number, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public string XLXSBJD_FJS
         {
             get { return _XLXSBJD_FJS; }
@@ -426,7 +426,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 维护人工号
         /// </summary>
-        [ColumnMap(DbField = "XLXSBJD_WHRID", CtrlName = "txtWHRID", DbTitle = "维护人工号", Type = FieldType.Varchar, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+        [ColumnMap(DbField = "XLXSBJD_WHRID", CtrlName = "txtWHRID", DbTitle = "维护人工号", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public string XLXSBJD_WHRID
         {
             get { return _XLXSBJD_WHRID; }
@@ -437,7 +437,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 维护人
         /// </summary>
-        [ColumnMap(DbField = "XLXSBJD_WHR", CtrlName = "txtWHR", DbTitle = "维护人", Type = FieldType.Char, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
+        [ColumnMap(DbField = "XLXSBJD_WHR", CtrlName = "txtWHR", DbTitle = "维护人", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
         public string XLXSBJD_WHR
         {
             get { return _XLXSBJD_WHR; }
@@ -448,7 +448,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 维护时间
         /// </summary>
-        [ColumnMap(DbField = "XLXSBJD_WHSJ", CtrlName = "datWHSJ", DbTitle = "维护时间", Type = FieldType.Datetime, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 100)]
+        [ColumnMap(DbField = "XLXSBJD_WHSJ", CtrlName = "datWHSJ", DbTitle = "维护时间", Type = FieldType.DateTime, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 100)]
         public string XLXSBJD_WHSJ
         {
             get { return _XLXSBJD_WHSJ; }
@@ -462,7 +462,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 工作流流程
         /// </summary>
-        [ColumnMap(DbField = "XLXSBJD_WFID", CtrlName = "txtWFID", DbTitle = "工作流号", Type = FieldType.Varchar, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+        [ColumnMap(DbField = "XLXSBJD_WFID", CtrlName = "txtWFID", DbTitle = "工作流号", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public string XLXSBJD_WFID
         {
             get { return _XLXSBJD_WFID; }
@@ -473,7 +473,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 工作流实例
         /// </summary>
-        [ColumnMap(DbField = "XLXSBJD_WFINST", CtrlName = "txtWFINST", DbTitle = "工作流实例号", Type = FieldType.Varchar, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
+        [ColumnMap(DbField = "XLXSBJD_WFINST", CtrlName = "txtWFINST", DbTitle = "工作流实例号", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
         public string XLXSBJD_WFINST
         {
             get { return _XLXSBJD_WFINST; }
@@ -484,7 +484,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 工作流待处理人
         /// </summary>
-        [ColumnMap(DbField = "XLXSBJD_WFAWAITER", CtrlName = "txtWFAWAITER", DbTitle = "待处理人", Type = FieldType.Varchar, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 250)]
+        [ColumnMap(DbField = "XLXSBJD_WFAWAITER", CtrlName = "txtWFAWAITER", DbTitle = "待处理人", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 250)]
         public string XLXSBJD_WFAWAITER
         {
             get { return _XLXSBJD_WFAWAITER; }

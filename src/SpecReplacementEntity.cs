@@ -54,7 +54,7 @@ namespace BraraRia.CableSalesQuote{
         /// <summary>
 		/// 替换前规格
 		/// </summary>
-        [ColumnMap(DbField = "XLXSBJDXTHDZQD_THQGGZF", CtrlName = "txtTHQGGZF", Type = FieldType.Text, DbTitle = "替换前规格", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 500 )]	
+        [ColumnMap(DbField = "XLXSBJDXTHDZQD_THQGGZF", CtrlName = "txtTHQGGZF", Type = FieldType.String, DbTitle = "替换前规格", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 500 )]	
 		public string PreReplaceSpec
 		{
 			get{ return _XLXSBJDXTHDZQD_THQGGZF; }
@@ -64,7 +64,7 @@ namespace BraraRia.CableSalesQuote{
         /// <summary>
 		/// 替换后规格
 		/// </summary>
-        [ColumnMap(DbField = "XLXSBJDXTHDZQD_THHGGZF", CtrlName = "txtTHHGGZF", Type = FieldType.Text, DbTitle = "替换后规格", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 500 )]	
+        [ColumnMap(DbField = "XLXSBJDXTHDZQD_THHGGZF", CtrlName = "txtTHHGGZF", Type = FieldType.String, DbTitle = "替换后规格", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 500 )]	
 		public string PostReplaceSpec
 		{
 			get{ return _XLXSBJDXTHDZQD_THHGGZF; }
@@ -74,7 +74,7 @@ namespace BraraRia.CableSalesQuote{
         /// <summary>
 		/// 维护人
 		/// </summary>
-        [ColumnMap(DbField = "XLXSBJDXTHDZQD_WHR", CtrlName = "txtWHR", Type = FieldType.Text, DbTitle = "维护人", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30 )]	
+        [ColumnMap(DbField = "XLXSBJDXTHDZQD_WHR", CtrlName = "txtWHR", Type = FieldType.String, DbTitle = "维护人", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30 )]	
 		public string Maintainer
 		{
 			get{ return _XLXSBJDXTHDZQD_WHR; }

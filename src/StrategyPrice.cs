@@ -30,7 +30,7 @@ namespace BraraRia.CableSalesQuote
         private string _XLXSBJDMX_XLXHID;
         private string _XLXSBJDMX_XLYSID;
 
-        [ColumnMap(DbField="XLXSBJDMX_BJCP", CtrlName="txtXLXSBJDMX_BJCP", DbTitle="报价产品", Length=250, DefaultValue="", IsKey=false, IsAllowNull=true, Type=FieldType.VARCHAR)]
+        [ColumnMap(DbField="XLXSBJDMX_BJCP", CtrlName="txtXLXSBJDMX_BJCP", DbTitle="报价产品", Length=250, DefaultValue="", IsKey=false, IsAllowNull=true, Type=FieldType.String)]
         public string XLXSBJDMX_BJCP
         {
             get
@@ -45,7 +45,7 @@ namespace BraraRia.CableSalesQuote
 
         // Half of the row key used by the update, delete and select, even though IsKey is false
         // here.
-        [ColumnMap(DbField="XLXSBJDMX_BJDID", CtrlName="txtBJDID", DbTitle="报价单号", Length=20, DefaultValue="", IsKey=false, IsAllowNull=true, Type=FieldType.READ_UNIT)]
+        [ColumnMap(DbField="XLXSBJDMX_BJDID", CtrlName="txtBJDID", DbTitle="报价单号", Length=20, DefaultValue="", IsKey=false, IsAllowNull=true, Type=FieldType.String)]
         public string XLXSBJDMX_BJDID
         {
             get
@@ -60,7 +60,7 @@ namespace BraraRia.CableSalesQuote
 
         // Numeric columns are carried as strings, and the database does the conversion when the
         // statement runs.
-        [ColumnMap(DbField="XLXSBJDMX_BJJE", CtrlName="txtXLXSBJDMX_BJJE", DbTitle="报价金额", Length=8, DefaultValue="0", IsKey=false, IsAllowNull=true, Type=FieldType.NUMERIC)]
+        [ColumnMap(DbField="XLXSBJDMX_BJJE", CtrlName="txtXLXSBJDMX_BJJE", DbTitle="报价金额", Length=8, DefaultValue="0", IsKey=false, IsAllowNull=true, Type=FieldType.Number)]
         public string XLXSBJDMX_BJJE
         {
             get
@@ -73,7 +73,7 @@ namespace BraraRia.CableSalesQuote
             }
         }
 
-        [ColumnMap(DbField="XLXSBJDMX_BJSL", CtrlName="txtXLXSBJDMX_BJSL", DbTitle="报价数量", Length=8, DefaultValue="0", IsKey=false, IsAllowNull=true, Type=FieldType.NUMERIC)]
+        [ColumnMap(DbField="XLXSBJDMX_BJSL", CtrlName="txtXLXSBJDMX_BJSL", DbTitle="报价数量", Length=8, DefaultValue="0", IsKey=false, IsAllowNull=true, Type=FieldType.Number)]
         public string XLXSBJDMX_BJSL
         {
             get
@@ -86,7 +86,7 @@ namespace BraraRia.CableSalesQuote
             }
         }
 
-        [ColumnMap(DbField="XLXSBJDMX_BZ", CtrlName="txtXLXSBJDMX_BZ", DbTitle="备注", Length=250, DefaultValue="", IsKey=false, IsAllowNull=true, Type=FieldType.VARCHAR)]
+        [ColumnMap(DbField="XLXSBJDMX_BZ", CtrlName="txtXLXSBJDMX_BZ", DbTitle="备注", Length=250, DefaultValue="", IsKey=false, IsAllowNull=true, Type=FieldType.String)]
         public string XLXSBJDMX_BZ
         {
             get
@@ -99,7 +99,7 @@ namespace BraraRia.CableSalesQuote
             }
         }
 
-        [ColumnMap(DbField="XLXSBJDMX_CLCB", CtrlName="txtXLXSBJDMX_CLCB", DbTitle="线缆材料成本", Length=8, DefaultValue="0", IsKey=false, IsAllowNull=true, Type=FieldType.NUMERIC)]
+        [ColumnMap(DbField="XLXSBJDMX_CLCB", CtrlName="txtXLXSBJDMX_CLCB", DbTitle="线缆材料成本", Length=8, DefaultValue="0", IsKey=false, IsAllowNull=true, Type=FieldType.Number)]
         public string XLXSBJDMX_CLCB
         {
             get
@@ -112,7 +112,7 @@ namespace BraraRia.CableSalesQuote
             }
         }
 
-        [ColumnMap(DbField="XLXSBJDMX_CPBJ", CtrlName="txtXLXSBJDMX_CPBJ", DbTitle="报价", Length=8, DefaultValue="0", IsKey=false, IsAllowNull=true, Type=FieldType.NUMERIC)]
+        [ColumnMap(DbField="XLXSBJDMX_CPBJ", CtrlName="txtXLXSBJDMX_CPBJ", DbTitle="报价", Length=8, DefaultValue="0", IsKey=false, IsAllowNull=true, Type=FieldType.Number)]
         public string XLXSBJDMX_CPBJ
         {
             get
@@ -125,7 +125,7 @@ namespace BraraRia.CableSalesQuote
             }
         }
 
-        [ColumnMap(DbField="XLXSBJDMX_DZSC", CtrlName="txtXLXSBJDMX_DZSC", DbTitle="定制生产", Length=1, DefaultValue="", IsKey=false, IsAllowNull=true, Type=FieldType.VARCHAR)]
+        [ColumnMap(DbField="XLXSBJDMX_DZSC", CtrlName="txtXLXSBJDMX_DZSC", DbTitle="定制生产", Length=1, DefaultValue="", IsKey=false, IsAllowNull=true, Type=FieldType.String)]
         public string XLXSBJDMX_DZSC
         {
             get
@@ -139,7 +139,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         // The list price that the margin rate and margin amount below are measured against.
-        [ColumnMap(DbField="XLXSBJDMX_JGBBJ", CtrlName="txtXLXSBJDMX_JGBBJ", DbTitle="价格表表价", Length=8, DefaultValue="0", IsKey=false, IsAllowNull=true, Type=FieldType.NUMERIC)]
+        [ColumnMap(DbField="XLXSBJDMX_JGBBJ", CtrlName="txtXLXSBJDMX_JGBBJ", DbTitle="价格表表价", Length=8, DefaultValue="0", IsKey=false, IsAllowNull=true, Type=FieldType.Number)]
         public string XLXSBJDMX_JGBBJ
         {
             get
@@ -152,7 +152,7 @@ namespace BraraRia.CableSalesQuote
             }
         }
 
-        [ColumnMap(DbField="XLXSBJDMX_JGBBJJCE", CtrlName="txtXLXSBJDMX_JGBBJJCE", DbTitle="价格表表价价差额", Length=8, DefaultValue="0", IsKey=false, IsAllowNull=true, Type=FieldType.NUMERIC)]
+        [ColumnMap(DbField="XLXSBJDMX_JGBBJJCE", CtrlName="txtXLXSBJDMX_JGBBJJCE", DbTitle="价格表表价价差额", Length=8, DefaultValue="0", IsKey=false, IsAllowNull=true, Type=FieldType.Number)]
         public string XLXSBJDMX_JGBBJJCE
         {
             get
@@ -165,7 +165,7 @@ namespace BraraRia.CableSalesQuote
             }
         }
 
-        [ColumnMap(DbField="XLXSBJDMX_JGBBJJCL", CtrlName="txtXLXSBJDMX_JGBBJJCL", DbTitle="价格表表价价差率(%)", Length=8, DefaultValue="0", IsKey=false, IsAllowNull=true, Type=FieldType.NUMERIC)]
+        [ColumnMap(DbField="XLXSBJDMX_JGBBJJCL", CtrlName="txtXLXSBJDMX_JGBBJJCL", DbTitle="价格表表价价差率(%)", Length=8, DefaultValue="0", IsKey=false, IsAllowNull=true, Type=FieldType.Number)]
         public string XLXSBJDMX_JGBBJJCL
         {
             get
@@ -178,7 +178,7 @@ namespace BraraRia.CableSalesQuote
             }
         }
 
-        [ColumnMap(DbField="XLXSBJDMX_JLDW", CtrlName="cbxXLXSBJDMX_JLDW", DbTitle="计量单位", Length=8, DefaultValue="", IsKey=false, IsAllowNull=true, Type=FieldType.COMBO_BOX)]
+        [ColumnMap(DbField="XLXSBJDMX_JLDW", CtrlName="cbxXLXSBJDMX_JLDW", DbTitle="计量单位", Length=8, DefaultValue="", IsKey=false, IsAllowNull=true, Type=FieldType.String)]
         public string XLXSBJDMX_JLDW
         {
             get
@@ -191,7 +191,7 @@ namespace BraraRia.CableSalesQuote
             }
         }
 
-        [ColumnMap(DbField="XLXSBJDMX_WHR", CtrlName="txtWHR", DbTitle="维护人", Length=30, DefaultValue="", IsKey=false, IsAllowNull=true, Type=FieldType.VARCHAR)]
+        [ColumnMap(DbField="XLXSBJDMX_WHR", CtrlName="txtWHR", DbTitle="维护人", Length=30, DefaultValue="", IsKey=false, IsAllowNull=true, Type=FieldType.String)]
         public string XLXSBJDMX_WHR
         {
             get
@@ -204,7 +204,7 @@ namespace BraraRia.CableSalesQuote
             }
         }
 
-        [ColumnMap(DbField="XLXSBJDMX_WHRID", CtrlName="txtWHRID", DbTitle="维护人工号", Length=10, DefaultValue="", IsKey=false, IsAllowNull=true, Type=FieldType.READ_UNIT)]
+        [ColumnMap(DbField="XLXSBJDMX_WHRID", CtrlName="txtWHRID", DbTitle="维护人工号", Length=10, DefaultValue="", IsKey=false, IsAllowNull=true, Type=FieldType.String)]
         public string XLXSBJDMX_WHRID
         {
             get
@@ -217,7 +217,7 @@ namespace BraraRia.CableSalesQuote
             }
         }
 
-        [ColumnMap(DbField="XLXSBJDMX_WHSJ", CtrlName="datWHSJ", DbTitle="维护时间", Length=8, DefaultValue="", IsKey=false, IsAllowNull=true, Type=FieldType.DATE)]
+        [ColumnMap(DbField="XLXSBJDMX_WHSJ", CtrlName="datWHSJ", DbTitle="维护时间", Length=8, DefaultValue="", IsKey=false, IsAllowNull=true, Type=FieldType.DateTime)]
         public string XLXSBJDMX_WHSJ
         {
             get
@@ -232,7 +232,7 @@ namespace BraraRia.CableSalesQuote
 
         // The only column flagged as key, and the only one that may not be null; the other half of
         // the key is XLXSBJDMX_BJDID.
-        [ColumnMap(DbField="XLXSBJDMX_XH", CtrlName="txtXLXSBJDMX_XH", DbTitle="序号", Length=8, DefaultValue="0", IsKey=true, IsAllowNull=false, Type=FieldType.NUMERIC)]
+        [ColumnMap(DbField="XLXSBJDMX_XH", CtrlName="txtXLXSBJDMX_XH", DbTitle="序号", Length=8, DefaultValue="0", IsKey=true, IsAllowNull=false, Type=FieldType.Number)]
         public string XLXSBJDMX_XH
         {
             get
@@ -245,7 +245,7 @@ namespace BraraRia.CableSalesQuote
             }
         }
 
-        [ColumnMap(DbField="XLXSBJDMX_XLBZID", CtrlName="cbxXLXSBJDMX_XLBZID", DbTitle="标准", Length=10, DefaultValue="", IsKey=false, IsAllowNull=true, Type=FieldType.COMBO_BOX)]
+        [ColumnMap(DbField="XLXSBJDMX_XLBZID", CtrlName="cbxXLXSBJDMX_XLBZID", DbTitle="标准", Length=10, DefaultValue="", IsKey=false, IsAllowNull=true, Type=FieldType.String)]
         public string XLXSBJDMX_XLBZID
         {
             get
@@ -258,7 +258,7 @@ namespace BraraRia.CableSalesQuote
             }
         }
 
-        [ColumnMap(DbField="XLXSBJDMX_XLGGID", CtrlName="txtXLXSBJDMX_XLGGID", DbTitle="规格", Length=60, DefaultValue="", IsKey=false, IsAllowNull=true, Type=FieldType.VARCHAR)]
+        [ColumnMap(DbField="XLXSBJDMX_XLGGID", CtrlName="txtXLXSBJDMX_XLGGID", DbTitle="规格", Length=60, DefaultValue="", IsKey=false, IsAllowNull=true, Type=FieldType.String)]
         public string XLXSBJDMX_XLGGID
         {
             get
@@ -271,7 +271,7 @@ namespace BraraRia.CableSalesQuote
             }
         }
 
-        [ColumnMap(DbField="XLXSBJDMX_XLXHID", CtrlName="txtXLXSBJDMX_XLXHID", DbTitle="型号", Length=40, DefaultValue="", IsKey=false, IsAllowNull=true, Type=FieldType.VARCHAR)]
+        [ColumnMap(DbField="XLXSBJDMX_XLXHID", CtrlName="txtXLXSBJDMX_XLXHID", DbTitle="型号", Length=40, DefaultValue="", IsKey=false, IsAllowNull=true, Type=FieldType.String)]
         public string XLXSBJDMX_XLXHID
         {
             get
@@ -284,7 +284,7 @@ namespace BraraRia.CableSalesQuote
             }
         }
 
-        [ColumnMap(DbField="XLXSBJDMX_XLYSID", CtrlName="cbxXLXSBJDMX_XLYSID", DbTitle="颜色", Length=10, DefaultValue="", IsKey=false, IsAllowNull=true, Type=FieldType.COMBO_BOX)]
+        [ColumnMap(DbField="XLXSBJDMX_XLYSID", CtrlName="cbxXLXSBJDMX_XLYSID", DbTitle="颜色", Length=10, DefaultValue="", IsKey=false, IsAllowNull=true, Type=FieldType.String)]
         public string XLXSBJDMX_XLYSID
         {
             get

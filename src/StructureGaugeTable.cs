@@ -59,7 +59,7 @@ namespace BraraRia.CableSalesQuote
         /// Hidden field that carries the loaded key back on postback; it has no column of its own
         /// and only feeds the :OLD_ parameters.
         /// </summary>
-        [ColumnMap(DbField = "OLD_XLJGCZBML_JGCZBID", CtrlName = "txtOLD_JGCZBID", DbTitle = "原结构尺重表编号", Type = FieldType.Hidden,
+        [ColumnMap(DbField = "OLD_XLJGCZBML_JGCZBID", CtrlName = "txtOLD_JGCZBID", DbTitle = "原结构尺重表编号", Type = FieldType.String,
             DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10, PrintVisible = false)]
         public string OLD_XLJGCZBML_JGCZBID
         {
@@ -78,7 +78,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// Length 1, so the unit must fit a single stored character.
         /// </summary>
-        [ColumnMap(DbField = "XLJGCZBML_CZBJLDW", CtrlName = "cbxCZBJLDW", DbTitle = "尺重表计量单位", Type = FieldType.ComboBox,
+        [ColumnMap(DbField = "XLJGCZBML_CZBJLDW", CtrlName = "cbxCZBJLDW", DbTitle = "尺重表计量单位", Type = FieldType.String,
             DefaultValue = "", IsAllowNull = false, IsKey = false, Length = 1)]
         public string XLJGCZBML_CZBJLDW
         {
@@ -86,7 +86,7 @@ namespace BraraRia.CableSalesQuote
             set { _XLJGCZBML_CZBJLDW = value; }
         }
 
-        [ColumnMap(DbField = "XLJGCZBML_XLGGDW", CtrlName = "cbxXLGGDW", DbTitle = "线缆规格单位", Type = FieldType.ComboBox,
+        [ColumnMap(DbField = "XLJGCZBML_XLGGDW", CtrlName = "cbxXLGGDW", DbTitle = "线缆规格单位", Type = FieldType.String,
             DefaultValue = "", IsAllowNull = false, IsKey = false, Length = 10)]
         public string XLJGCZBML_XLGGDW
         {
@@ -105,7 +105,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// Length 2 caps the catalogue code at two characters.
         /// </summary>
-        [ColumnMap(DbField = "XLJGCZBML_CPMLID", CtrlName = "cbxCPMLID", DbTitle = "产品目录", Type = FieldType.ComboBox,
+        [ColumnMap(DbField = "XLJGCZBML_CPMLID", CtrlName = "cbxCPMLID", DbTitle = "产品目录", Type = FieldType.String,
             DefaultValue = "", IsAllowNull = false, IsKey = false, Length = 2)]
         public string XLJGCZBML_CPMLID
         {
@@ -113,7 +113,7 @@ namespace BraraRia.CableSalesQuote
             set { _XLJGCZBML_CPMLID = value; }
         }
 
-        [ColumnMap(DbField = "XLJGCZBML_WHRID", CtrlName = "txtWHRID", DbTitle = "维护人ID", Type = FieldType.Hidden,
+        [ColumnMap(DbField = "XLJGCZBML_WHRID", CtrlName = "txtWHRID", DbTitle = "维护人ID", Type = FieldType.String,
             DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public string XLJGCZBML_WHRID
         {

@@ -66,7 +66,7 @@ namespace BraraRia.CableSalesQuote
         /// The maintainer id is bound to the hidden field txtWHRID and is filled from the session
         /// user id.
         /// </summary>
-        [ColumnMap(DbTitle = "维护人工号", DbField = "XLXHTHGZ_WHRID", DefaultValue = "", Type = FieldType.int16, CtrlName = "txtWHRID", Length = 10, IsAllowNull = true, IsKey = false)]
+        [ColumnMap(DbTitle = "维护人工号", DbField = "XLXHTHGZ_WHRID", DefaultValue = "", Type = FieldType.Number, CtrlName = "txtWHRID", Length = 10, IsAllowNull = true, IsKey = false)]
         public string XLXHTHGZ_WHRID
         {
             get { return _XLXHTHGZ_WHRID; }

@@ -399,7 +399,7 @@ namespace BraraRia.CableSalesQuote
     {
 
         private string _XLXSBJDYZZ6_JGBID ;
-        [ColumnMapAttribute(DbField = "XLXSBJDYZZ6_JGBID", DbTitle = "调价表编号", CtrlName = "txtJGBID", Type = FieldType.VARCHAR, DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 8)]
+        [ColumnMapAttribute(DbField = "XLXSBJDYZZ6_JGBID", DbTitle = "调价表编号", CtrlName = "txtJGBID", Type = FieldType.String, DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 8)]
         public string XLXSBJDYZZ6_JGBID
         {
             get
@@ -416,7 +416,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// Part of the key together with the price table and both bounds.
         /// </summary>
-        [ColumnMapAttribute(DbField = "XLXSBJDYZZ6_YZID", DbTitle = "调价因子", CtrlName = "cbxYZID", Type = FieldType.CHAR, DefaultValue = "", IsAllowNull = true, IsKey = true, Length = 10)]
+        [ColumnMapAttribute(DbField = "XLXSBJDYZZ6_YZID", DbTitle = "调价因子", CtrlName = "cbxYZID", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = true, Length = 10)]
         public string XLXSBJDYZZ6_YZID
         {
             get
@@ -430,7 +430,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _OLD_XLXSBJDYZZ6_YZID ;
-        [ColumnMapAttribute(DbField = "OLD_XLXSBJDYZZ6_YZID", DbTitle = "原调价因子编码", CtrlName = "txtOLD_YZID", Type = FieldType.VARCHAR, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+        [ColumnMapAttribute(DbField = "OLD_XLXSBJDYZZ6_YZID", DbTitle = "原调价因子编码", CtrlName = "txtOLD_YZID", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public string OLD_XLXSBJDYZZ6_YZID
         {
             get
@@ -447,7 +447,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// Stored as a string here but mapped as INT with default "0".
         /// </summary>
-        [ColumnMapAttribute(DbField = "XLXSBJDYZZ6_BJSLSX", DbTitle = "报价数量上限", CtrlName = "txtBJSLSX", Type = FieldType.INT, DefaultValue = "0", IsAllowNull = false, IsKey = true, Length = 0)]
+        [ColumnMapAttribute(DbField = "XLXSBJDYZZ6_BJSLSX", DbTitle = "报价数量上限", CtrlName = "txtBJSLSX", Type = FieldType.Number, DefaultValue = "0", IsAllowNull = false, IsKey = true, Length = 0)]
         public string XLXSBJDYZZ6_BJSLSX
         {
             get
@@ -464,7 +464,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// Holds the upper bound before editing; the update's where clause uses it.
         /// </summary>
-        [ColumnMapAttribute(DbField = "OLD_XLXSBJDYZZ6_BJSLSX", DbTitle = "原报价数量上限", CtrlName = "txtOLD_BJSLSX", Type = FieldType.VARCHAR, DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
+        [ColumnMapAttribute(DbField = "OLD_XLXSBJDYZZ6_BJSLSX", DbTitle = "原报价数量上限", CtrlName = "txtOLD_BJSLSX", Type = FieldType.String, DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
         public string OLD_XLXSBJDYZZ6_BJSLSX
         {
             get
@@ -478,7 +478,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _XLXSBJDYZZ6_BJSLXX ;
-        [ColumnMapAttribute(DbField = "XLXSBJDYZZ6_BJSLXX", DbTitle = "报价数量下限", CtrlName = "txtBJSLXX", Type = FieldType.INT, DefaultValue = "0", IsAllowNull = false, IsKey = true, Length = 0)]
+        [ColumnMapAttribute(DbField = "XLXSBJDYZZ6_BJSLXX", DbTitle = "报价数量下限", CtrlName = "txtBJSLXX", Type = FieldType.Number, DefaultValue = "0", IsAllowNull = false, IsKey = true, Length = 0)]
         public string XLXSBJDYZZ6_BJSLXX
         {
             get
@@ -495,7 +495,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// Holds the lower bound before editing; the update's where clause uses it.
         /// </summary>
-        [ColumnMapAttribute(DbField = "OLD_XLXSBJDYZZ6_BJSLXX", DbTitle = "原报价数量下限", CtrlName = "txtOLD_BJSLXX", Type = FieldType.VARCHAR, DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
+        [ColumnMapAttribute(DbField = "OLD_XLXSBJDYZZ6_BJSLXX", DbTitle = "原报价数量下限", CtrlName = "txtOLD_BJSLXX", Type = FieldType.String, DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
         public string OLD_XLXSBJDYZZ6_BJSLXX
         {
             get
@@ -513,7 +513,7 @@ namespace BraraRia.CableSalesQuote
         /// Filled from the factor table by the left join, so it is empty when the factor id has no
         /// matching 'BJD' factor.
         /// </summary>
-        [ColumnMapAttribute(DbField = "XLXSTZYZ_JJFS", DbTitle = "调价方式", CtrlName = "cbxJJFS", Type = FieldType.CHAR, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 2)]
+        [ColumnMapAttribute(DbField = "XLXSTZYZ_JJFS", DbTitle = "调价方式", CtrlName = "cbxJJFS", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 2)]
         public string XLXSTZYZ_JJFS
         {
             get
@@ -530,7 +530,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// Null is saved as 0 by the update statement.
         /// </summary>
-        [ColumnMapAttribute(DbField = "XLXSBJDYZZ6_YZZ", DbTitle = "因子值", CtrlName = "txtYZZ",  Type = FieldType.INT, DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
+        [ColumnMapAttribute(DbField = "XLXSBJDYZZ6_YZZ", DbTitle = "因子值", CtrlName = "txtYZZ",  Type = FieldType.Number, DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
         public string XLXSBJDYZZ6_YZZ
         {
             get
@@ -546,7 +546,7 @@ namespace BraraRia.CableSalesQuote
 
 
         private string _XLXSBJDYZZ6_WHR;
-        [ColumnMapAttribute(DbField = "XLXSBJDYZZ6_WHR", DbTitle = "维护人", CtrlName = "txtWHR", Type = FieldType.STRING, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
+        [ColumnMapAttribute(DbField = "XLXSBJDYZZ6_WHR", DbTitle = "维护人", CtrlName = "txtWHR", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
         public string XLXSBJDYZZ6_WHR
         {
             get
@@ -560,7 +560,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _XLXSBJDYZZ6_WHRID;
-        [ColumnMapAttribute(DbField = "XLXSBJDYZZ6_WHRID", DbTitle = "维护人工号", CtrlName = "txtWHRID", Type = FieldType.VARCHAR, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+        [ColumnMapAttribute(DbField = "XLXSBJDYZZ6_WHRID", DbTitle = "维护人工号", CtrlName = "txtWHRID", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public string XLXSBJDYZZ6_WHRID
         {
             get
@@ -574,7 +574,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _XLXSBJDYZZ6_WHSJ;
-        [ColumnMapAttribute(DbField = "XLXSBJDYZZ6_WHSJ", DbTitle = "维护时间", CtrlName = "datWHSJ", Type = FieldType.DATETIME, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+        [ColumnMapAttribute(DbField = "XLXSBJDYZZ6_WHSJ", DbTitle = "维护时间", CtrlName = "datWHSJ", Type = FieldType.DateTime, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public string XLXSBJDYZZ6_WHSJ
         {
             get

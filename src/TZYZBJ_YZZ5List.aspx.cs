@@ -55,7 +55,7 @@ namespace BraraRia.CableSalesQuote
     public class PriceFactorByRegionEntity : EntityManager
     {
         private string _XLXSBJDYZZ5_JGBID;
-        [ColumnMap(DbField = "XLXSBJDYZZ5_JGBID", CtrlName = "txtJGBID", DbTitle = "调价表编号", Type = FieldType.STRING, DefaultValue = "", IsAllowNull = false,
+        [ColumnMap(DbField = "XLXSBJDYZZ5_JGBID", CtrlName = "txtJGBID", DbTitle = "调价表编号", Type = FieldType.String, DefaultValue = "", IsAllowNull = false,
             IsKey = true, Length = 8)]
         public string AdjustTableId
         {
@@ -67,7 +67,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _XLXSBJDYZZ5_XSQYID;
-        [ColumnMap(DbField = "XLXSBJDYZZ5_XSQYID", CtrlName = "cbxXSQYID", DbTitle = "销售区域", Type = FieldType.COMBOBOX, DefaultValue = "", IsAllowNull = true,
+        [ColumnMap(DbField = "XLXSBJDYZZ5_XSQYID", CtrlName = "cbxXSQYID", DbTitle = "销售区域", Type = FieldType.String, DefaultValue = "", IsAllowNull = true,
             IsKey = false, Length = 20)]
         public string SalesRegionId
         {
@@ -81,7 +81,7 @@ namespace BraraRia.CableSalesQuote
         // OLD_ key fields carry the key values as loaded, for the WHERE clause of UpdateSql. The
         // default of a single space matches how a null region is stored.
         private string _OLD_XLXSBJDYZZ5_XSQYID;
-        [ColumnMap(DbField = "OLD_XLXSBJDYZZ5_XSQYID", CtrlName = "txtOLD_XSQYID", DbTitle = "原销售区域", Type = FieldType.STRING, DefaultValue = " ", IsAllowNull = true,
+        [ColumnMap(DbField = "OLD_XLXSBJDYZZ5_XSQYID", CtrlName = "txtOLD_XSQYID", DbTitle = "原销售区域", Type = FieldType.String, DefaultValue = " ", IsAllowNull = true,
             IsKey = false, Length = 20, PrintVisible = false)]
         public string OldSalesRegionId
         {
@@ -93,7 +93,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _XLXSBJDYZZ5_XLXHID;
-        [ColumnMap(DbField = "XLXSBJDYZZ5_XLXHID", CtrlName = "cbxXLXHID", DbTitle = "型号", Type = FieldType.COMBOBOX, DefaultValue = "", IsAllowNull = false,
+        [ColumnMap(DbField = "XLXSBJDYZZ5_XLXHID", CtrlName = "cbxXLXHID", DbTitle = "型号", Type = FieldType.String, DefaultValue = "", IsAllowNull = false,
             IsKey = true, Length = 40)]
         public string ModelId
         {
@@ -105,7 +105,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _OLD_XLXSBJDYZZ5_XLXHID;
-        [ColumnMap(DbField = "OLD_XLXSBJDYZZ5_XLXHID", CtrlName = "txtOLD_XLXHID", DbTitle = "原型号", Type = FieldType.STRING, DefaultValue = "", IsAllowNull = true,
+        [ColumnMap(DbField = "OLD_XLXSBJDYZZ5_XLXHID", CtrlName = "txtOLD_XLXHID", DbTitle = "原型号", Type = FieldType.String, DefaultValue = "", IsAllowNull = true,
             IsKey = false, Length = 40, PrintVisible = false)]
         public string OldModelId
         {
@@ -117,7 +117,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _XLXSBJDYZZ5_XLBZID;
-        [ColumnMap(DbField = "XLXSBJDYZZ5_XLBZID", CtrlName = "cbxXLBZID", DbTitle = "标准", Type = FieldType.COMBOBOX, DefaultValue = " ", IsAllowNull = true,
+        [ColumnMap(DbField = "XLXSBJDYZZ5_XLBZID", CtrlName = "cbxXLBZID", DbTitle = "标准", Type = FieldType.String, DefaultValue = " ", IsAllowNull = true,
             IsKey = false, Length = 10)]
         public string StandardId
         {
@@ -129,7 +129,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _OLD_XLXSBJDYZZ5_XLBZID;
-        [ColumnMap(DbField = "OLD_XLXSBJDYZZ5_XLBZID", CtrlName = "txtOLD_XLBZID", DbTitle = "原标准", Type = FieldType.STRING, DefaultValue = " ", IsAllowNull = true,
+        [ColumnMap(DbField = "OLD_XLXSBJDYZZ5_XLBZID", CtrlName = "txtOLD_XLBZID", DbTitle = "原标准", Type = FieldType.String, DefaultValue = " ", IsAllowNull = true,
             IsKey = false, Length = 10, PrintVisible = false)]
         public string OldStandardId
         {
@@ -141,7 +141,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _XLXSBJDYZZ5_DYDJID;
-        [ColumnMap(DbField = "XLXSBJDYZZ5_DYDJID", CtrlName = "cbxDYDJID", DbTitle = "电压等级", Type = FieldType.COMBOBOX, DefaultValue = "", IsAllowNull = false,
+        [ColumnMap(DbField = "XLXSBJDYZZ5_DYDJID", CtrlName = "cbxDYDJID", DbTitle = "电压等级", Type = FieldType.String, DefaultValue = "", IsAllowNull = false,
             IsKey = true, Length = 20)]
         public string VoltageLevelId
         {
@@ -153,7 +153,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _OLD_XLXSBJDYZZ5_DYDJID;
-        [ColumnMap(DbField = "OLD_XLXSBJDYZZ5_DYDJID", CtrlName = "txtOLD_DYDJID", DbTitle = "原电压等级", Type = FieldType.STRING, DefaultValue = "", IsAllowNull = true,
+        [ColumnMap(DbField = "OLD_XLXSBJDYZZ5_DYDJID", CtrlName = "txtOLD_DYDJID", DbTitle = "原电压等级", Type = FieldType.String, DefaultValue = "", IsAllowNull = true,
             IsKey = false, Length = 20, PrintVisible = false)]
         public string OldVoltageLevelId
         {
@@ -167,7 +167,7 @@ namespace BraraRia.CableSalesQuote
         // The section bounds are keys compared by equality, not as a range. Editing a bound needs
         // the OLD_ value to find the existing row.
         private string _XLXSBJDYZZ5_ZXJMSX;
-        [ColumnMap(DbField = "XLXSBJDYZZ5_ZXJMSX", CtrlName = "txtZXJMSX", DbTitle = "主芯截面上限", Type = FieldType.NUMERIC, DefaultValue = "0", IsAllowNull = false,
+        [ColumnMap(DbField = "XLXSBJDYZZ5_ZXJMSX", CtrlName = "txtZXJMSX", DbTitle = "主芯截面上限", Type = FieldType.Number, DefaultValue = "0", IsAllowNull = false,
             IsKey = true, Length = 0)]
         public string CoreSectionUpperLimit
         {
@@ -179,7 +179,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _OLD_XLXSBJDYZZ5_ZXJMSX;
-        [ColumnMap(DbField = "OLD_XLXSBJDYZZ5_ZXJMSX", CtrlName = "txtOLD_ZXJMSX", DbTitle = "原主芯截面上限", Type = FieldType.STRING, DefaultValue = "0", IsAllowNull = true,
+        [ColumnMap(DbField = "OLD_XLXSBJDYZZ5_ZXJMSX", CtrlName = "txtOLD_ZXJMSX", DbTitle = "原主芯截面上限", Type = FieldType.String, DefaultValue = "0", IsAllowNull = true,
             IsKey = false, Length = 0)]
         public string OldCoreSectionUpperLimit
         {
@@ -191,7 +191,7 @@ namespace BraraRia.CableSalesQuote
         }
         
         private string _XLXSBJDYZZ5_ZXJMXX;
-        [ColumnMap(DbField = "XLXSBJDYZZ5_ZXJMXX", CtrlName = "txtZXJMXX", DbTitle = "主芯截面下限", Type = FieldType.NUMERIC, DefaultValue = "0", IsAllowNull = false,
+        [ColumnMap(DbField = "XLXSBJDYZZ5_ZXJMXX", CtrlName = "txtZXJMXX", DbTitle = "主芯截面下限", Type = FieldType.Number, DefaultValue = "0", IsAllowNull = false,
             IsKey = true, Length = 0)]
         public string CoreSectionLowerLimit
         {
@@ -203,7 +203,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _OLD_XLXSBJDYZZ5_ZXJMXX;
-        [ColumnMap(DbField = "OLD_XLXSBJDYZZ5_ZXJMXX", CtrlName = "txtOLD_ZXJMXX", DbTitle = "原主芯截面下限", Type = FieldType.STRING, DefaultValue = "0", IsAllowNull = true,
+        [ColumnMap(DbField = "OLD_XLXSBJDYZZ5_ZXJMXX", CtrlName = "txtOLD_ZXJMXX", DbTitle = "原主芯截面下限", Type = FieldType.String, DefaultValue = "0", IsAllowNull = true,
             IsKey = false, Length = 0)]
         public string OldCoreSectionLowerLimit
         {
@@ -215,7 +215,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _XLXSBJDYZZ5_YZID;
-        [ColumnMap(DbField = "XLXSBJDYZZ5_YZID", CtrlName = "cbxYZID", DbTitle = "调价因子编码", Type = FieldType.COMBOBOX, DefaultValue = "", IsAllowNull = true,
+        [ColumnMap(DbField = "XLXSBJDYZZ5_YZID", CtrlName = "cbxYZID", DbTitle = "调价因子编码", Type = FieldType.String, DefaultValue = "", IsAllowNull = true,
             IsKey = false, Length = 10)]
         public string AdjustFactorCode
         {
@@ -227,7 +227,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _OLD_XLXSBJDYZZ5_YZID;
-        [ColumnMap(DbField = "OLD_XLXSBJDYZZ5_YZID", CtrlName = "txtOLD_YZID", DbTitle = "原调价因子编码", Type = FieldType.STRING, DefaultValue = "", IsAllowNull = true,
+        [ColumnMap(DbField = "OLD_XLXSBJDYZZ5_YZID", CtrlName = "txtOLD_YZID", DbTitle = "原调价因子编码", Type = FieldType.String, DefaultValue = "", IsAllowNull = true,
             IsKey = false, Length = 10)]
         public string OldAdjustFactorCode
         {
@@ -241,7 +241,7 @@ namespace BraraRia.CableSalesQuote
         // This value comes from the joined factor table and is read-only here. UpdateSql never
         // writes it.
         private string _XLXSTZYZ_JJFS;
-        [ColumnMap(DbField = "XLXSTZYZ_JJFS", CtrlName = "cbxJJFS", DbTitle = "调价方式", Type = FieldType.COMBOBOX, DefaultValue = "", IsAllowNull = true,
+        [ColumnMap(DbField = "XLXSTZYZ_JJFS", CtrlName = "cbxJJFS", DbTitle = "调价方式", Type = FieldType.String, DefaultValue = "", IsAllowNull = true,
             IsKey = false, Length = 2)]
         public string AdjustMethod
         {
@@ -254,7 +254,7 @@ namespace BraraRia.CableSalesQuote
 
         // A null factor value is stored as 0 by UpdateSql.
         private string _XLXSBJDYZZ5_YZZ;
-        [ColumnMap(DbField = "XLXSBJDYZZ5_YZZ", CtrlName = "txtYZZ", Type = FieldType.NUMERIC, DbTitle = "因子值", DefaultValue = "0", IsAllowNull = true,
+        [ColumnMap(DbField = "XLXSBJDYZZ5_YZZ", CtrlName = "txtYZZ", Type = FieldType.Number, DbTitle = "因子值", DefaultValue = "0", IsAllowNull = true,
             IsKey = false, Length = 0)]
         public string FactorValue
         {
@@ -266,7 +266,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _XLXSBJDYZZ5_WHR;
-        [ColumnMap(DbField = "XLXSBJDYZZ5_WHR", CtrlName = "txtWHR", DbTitle = "维护人", Type = FieldType.CHAR, DefaultValue = "", IsAllowNull = true,
+        [ColumnMap(DbField = "XLXSBJDYZZ5_WHR", CtrlName = "txtWHR", DbTitle = "维护人", Type = FieldType.String, DefaultValue = "", IsAllowNull = true,
             IsKey = false, Length = 30)]
         public string Maintainer
         {
@@ -278,7 +278,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _XLXSBJDYZZ5_WHRID;
-        [ColumnMap(DbField = "XLXSBJDYZZ5_WHRID", CtrlName = "txtWHRID", DbTitle = "维护人工号", Type = FieldType.STRING, DefaultValue = "", IsAllowNull = true,
+        [ColumnMap(DbField = "XLXSBJDYZZ5_WHRID", CtrlName = "txtWHRID", DbTitle = "维护人工号", Type = FieldType.String, DefaultValue = "", IsAllowNull = true,
             IsKey = false, Length = 10)]
         public string MaintainerId
         {
@@ -290,7 +290,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _XLXSBJDYZZ5_WHSJ;
-        [ColumnMap(DbField = "XLXSBJDYZZ5_WHSJ", CtrlName = "datWHSJ", DbTitle = "维护时间", Type = FieldType.DATETIME, DefaultValue = "", IsAllowNull = true,
+        [ColumnMap(DbField = "XLXSBJDYZZ5_WHSJ", CtrlName = "datWHSJ", DbTitle = "维护时间", Type = FieldType.DateTime, DefaultValue = "", IsAllowNull = true,
             IsKey = false, Length = 10)]
         public string MaintainTime
         {

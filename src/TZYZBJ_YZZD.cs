@@ -35,7 +35,7 @@ where XLXSBJDYZZD_JGBID =:XLXSBJDYZZD_JGBID and XLXSBJDYZZD_XLYSID=:OLD_XLXSBJDY
         /// <summary>
         /// 调价表编号
         /// </summary>
-        [ColumnMap(DbField = "XLXSBJDYZZD_JGBID", CtrlName = "txtJGBID", DbTitle = "调价表编号", Type = FieldType.hcString, DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 8)]
+        [ColumnMap(DbField = "XLXSBJDYZZD_JGBID", CtrlName = "txtJGBID", DbTitle = "调价表编号", Type = FieldType.String, DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 8)]
         public String XLXSBJDYZZD_JGBID
         {
             get
@@ -56,7 +56,7 @@ where XLXSBJDYZZD_JGBID =:XLXSBJDYZZD_JGBID and XLXSBJDYZZD_XLYSID=:OLD_XLXSBJDY
         /// <summary>
         /// 调价因子编码
         /// </summary>
-        [ColumnMap(DbField = "XLXSBJDYZZD_YZID", CtrlName = "cbxYZID", DbTitle = "调价因子编码", Type = FieldType.hcComboBox, DefaultValue = "", IsAllowNull = true, IsKey = true, Length = 10)]
+        [ColumnMap(DbField = "XLXSBJDYZZD_YZID", CtrlName = "cbxYZID", DbTitle = "调价因子编码", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = true, Length = 10)]
         public String XLXSBJDYZZD_YZID
         {
             get
@@ -78,7 +78,7 @@ where XLXSBJDYZZD_JGBID =:XLXSBJDYZZD_JGBID and XLXSBJDYZZD_XLYSID=:OLD_XLXSBJDY
         /// <summary>
         /// 原调价因子编码
         /// </summary>
-        [ColumnMap(DbField = "OLD_XLXSBJDYZZD_YZID", CtrlName = "txtOLD_YZID", DbTitle = "原调价因子编码", Type = FieldType.hcString, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+        [ColumnMap(DbField = "OLD_XLXSBJDYZZD_YZID", CtrlName = "txtOLD_YZID", DbTitle = "原调价因子编码", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public String OLD_XLXSBJDYZZD_YZID
         {
             get
@@ -98,7 +98,7 @@ where XLXSBJDYZZD_JGBID =:XLXSBJDYZZD_JGBID and XLXSBJDYZZD_XLYSID=:OLD_XLXSBJDY
         /// <summary>
         /// 线缆颜色ID
         /// </summary>
-        [ColumnMap(DbField = "XLXSBJDYZZD_XLYSID", CtrlName = "cbxXLYSID", DbTitle = "线缆颜色ID", Type = FieldType.hcComboBox, DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 10)]
+        [ColumnMap(DbField = "XLXSBJDYZZD_XLYSID", CtrlName = "cbxXLYSID", DbTitle = "线缆颜色ID", Type = FieldType.String, DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 10)]
         public String XLXSBJDYZZD_XLYSID
         {
             get
@@ -120,7 +120,7 @@ where XLXSBJDYZZD_JGBID =:XLXSBJDYZZD_JGBID and XLXSBJDYZZD_XLYSID=:OLD_XLXSBJDY
         /// <summary>
         /// 原线缆颜色ID
         /// </summary>
-        [ColumnMap(DbField = "OLD_XLXSBJDYZZD_XLYSID", CtrlName = "txtOLD_XLYSID", DbTitle = "原线缆颜色ID", Type = FieldType.hcString, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+        [ColumnMap(DbField = "OLD_XLXSBJDYZZD_XLYSID", CtrlName = "txtOLD_XLYSID", DbTitle = "原线缆颜色ID", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public String OLD_XLXSBJDYZZD_XLYSID
         {
             get
@@ -142,7 +142,7 @@ where XLXSBJDYZZD_JGBID =:XLXSBJDYZZD_JGBID and XLXSBJDYZZD_XLYSID=:OLD_XLXSBJDY
         /// <summary>
         /// 主芯截面上限
         /// </summary>
-        [ColumnMap(DbField = "XLXSBJDYZZD_ZXJMSX", CtrlName = "txtZXJMSX", Type = FieldType.hcFloat, DbTitle = "主芯截面上限", DefaultValue = "0", IsAllowNull = true, IsKey = true, Length = 0)]
+        [ColumnMap(DbField = "XLXSBJDYZZD_ZXJMSX", CtrlName = "txtZXJMSX", Type = FieldType.Number, DbTitle = "主芯截面上限", DefaultValue = "0", IsAllowNull = true, IsKey = true, Length = 0)]
         public String XLXSBJDYZZD_ZXJMSX
         {
             get
@@ -163,7 +163,7 @@ where XLXSBJDYZZD_JGBID =:XLXSBJDYZZD_JGBID and XLXSBJDYZZD_XLYSID=:OLD_XLXSBJDY
         /// <summary>
         /// 原主芯截面上限
         /// </summary>
-        [ColumnMap(DbField = "OLD_XLXSBJDYZZD_ZXJMSX", CtrlName = "txtOLD_ZXJMSX", Type = FieldType.hcString, DbTitle = "原主芯截面上限", DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 22)]
+        [ColumnMap(DbField = "OLD_XLXSBJDYZZD_ZXJMSX", CtrlName = "txtOLD_ZXJMSX", Type = FieldType.String, DbTitle = "原主芯截面上限", DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 22)]
         public String OLD_XLXSBJDYZZD_ZXJMSX
         {
             get
@@ -185,7 +185,7 @@ where XLXSBJDYZZD_JGBID =:XLXSBJDYZZD_JGBID and XLXSBJDYZZD_XLYSID=:OLD_XLXSBJDY
         /// <summary>
         /// 主芯截面下限
         /// </summary>
-        [ColumnMap(DbField = "XLXSBJDYZZD_ZXJMXX", CtrlName = "txtZXJMXX", Type = FieldType.hcFloat, DbTitle = "主芯截面下限", DefaultValue = "0", IsAllowNull = true, IsKey = true, Length = 0)]
+        [ColumnMap(DbField = "XLXSBJDYZZD_ZXJMXX", CtrlName = "txtZXJMXX", Type = FieldType.Number, DbTitle = "主芯截面下限", DefaultValue = "0", IsAllowNull = true, IsKey = true, Length = 0)]
         public String XLXSBJDYZZD_ZXJMXX
         {
             get
@@ -204,7 +204,7 @@ where XLXSBJDYZZD_JGBID =:XLXSBJDYZZD_JGBID and XLXSBJDYZZD_XLYSID=:OLD_XLXSBJDY
         /// <summary>
         /// 原主芯截面下限
         /// </summary>
-        [ColumnMap(DbField = "OLD_XLXSBJDYZZD_ZXJMXX", CtrlName = "txtOLD_ZXJMXX", Type = FieldType.hcString, DbTitle = "原主芯截面下限", DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 22)]
+        [ColumnMap(DbField = "OLD_XLXSBJDYZZD_ZXJMXX", CtrlName = "txtOLD_ZXJMXX", Type = FieldType.String, DbTitle = "原主芯截面下限", DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 22)]
         public String OLD_XLXSBJDYZZD_ZXJMXX
         {
             get
@@ -226,7 +226,7 @@ where XLXSBJDYZZD_JGBID =:XLXSBJDYZZD_JGBID and XLXSBJDYZZD_XLYSID=:OLD_XLXSBJDY
         /// <summary>
         /// 调价方式
         /// </summary>
-        [ColumnMap(DbField = "XLXSTZYZ_JJFS", CtrlName = "cbxJJFS", DbTitle = "调价方式", Type = FieldType.hcComboBox, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 2)]
+        [ColumnMap(DbField = "XLXSTZYZ_JJFS", CtrlName = "cbxJJFS", DbTitle = "调价方式", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 2)]
         public String XLXSTZYZ_JJFS
         {
             get
@@ -247,7 +247,7 @@ where XLXSBJDYZZD_JGBID =:XLXSBJDYZZD_JGBID and XLXSBJDYZZD_XLYSID=:OLD_XLXSBJDY
         /// <summary>
         /// 因子值
         /// </summary>
-        [ColumnMap(DbField = "XLXSBJDYZZD_YZZ", CtrlName = "txtYZZ", Type = FieldType.hcFloat, DbTitle = "因子值", DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
+        [ColumnMap(DbField = "XLXSBJDYZZD_YZZ", CtrlName = "txtYZZ", Type = FieldType.Number, DbTitle = "因子值", DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
         public String XLXSBJDYZZD_YZZ
         {
             get
@@ -286,7 +286,7 @@ where XLXSBJDYZZD_JGBID =:XLXSBJDYZZD_JGBID and XLXSBJDYZZD_XLYSID=:OLD_XLXSBJDY
         /// <summary>
         /// 维护人工号
         /// </summary>
-        [ColumnMap(DbField = "XLXSBJDYZZD_WHRID", CtrlName = "txtWHRID", DbTitle = "维护人工号", Type = FieldType.hcString, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+        [ColumnMap(DbField = "XLXSBJDYZZD_WHRID", CtrlName = "txtWHRID", DbTitle = "维护人工号", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public String XLXSBJDYZZD_WHRID
         {
             get
@@ -307,7 +307,7 @@ where XLXSBJDYZZD_JGBID =:XLXSBJDYZZD_JGBID and XLXSBJDYZZD_XLYSID=:OLD_XLXSBJDY
         /// <summary>
         /// 维护时间
         /// </summary>
-        [ColumnMap(DbField = "XLXSBJDYZZD_WHSJ", CtrlName = "datWHSJ", DbTitle = "维护时间", Type = FieldType.hcDateTime, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+        [ColumnMap(DbField = "XLXSBJDYZZD_WHSJ", CtrlName = "datWHSJ", DbTitle = "维护时间", Type = FieldType.DateTime, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public String XLXSBJDYZZD_WHSJ
         {
             get

@@ -37,7 +37,7 @@ DeleteSql = @" delete from XLXSBJDYZZK where XLXSBJDYZZK_JGBID =:XLXSBJDYZZK_JGB
         #region XLXSBJDYZZK_JGBID
         private string _XLXSBJDYZZK_JGBID;
         // This is a key used in every single-row statement. It is up to 8 characters.
-        [ColumnMapAttribute(DbField = "XLXSBJDYZZK_JGBID", CtrlName = "txtJGBID", DbTitle = "调价表编号", Type = FieldType.ssString, DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 8)]
+        [ColumnMapAttribute(DbField = "XLXSBJDYZZK_JGBID", CtrlName = "txtJGBID", DbTitle = "调价表编号", Type = FieldType.String, DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 8)]
         public string XLXSBJDYZZK_JGBID
         {
             get
@@ -54,7 +54,7 @@ DeleteSql = @" delete from XLXSBJDYZZK where XLXSBJDYZZK_JGBID =:XLXSBJDYZZK_JGB
         private string _XLXSBJDYZZK_DTLX;
         // This is a key chosen from a list. The SET writes the new value, while
         // OLD_XLXSBJDYZZK_DTLX finds the row.
-        [ColumnMapAttribute(DbField = "XLXSBJDYZZK_DTLX", CtrlName = "ConductorTypeBox", DbTitle = "导体类型", Type = FieldType.SelectColumn, DefaultValue = "", IsAllowNull = true, IsKey = true, Length = 10)]
+        [ColumnMapAttribute(DbField = "XLXSBJDYZZK_DTLX", CtrlName = "ConductorTypeBox", DbTitle = "导体类型", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = true, Length = 10)]
         public string XLXSBJDYZZK_DTLX
         {
             get
@@ -70,7 +70,7 @@ DeleteSql = @" delete from XLXSBJDYZZK where XLXSBJDYZZK_JGBID =:XLXSBJDYZZK_JGB
         #region OLD_XLXSBJDYZZK_DTLX
         private string _OLD_XLXSBJDYZZK_DTLX;
         // This must hold the conductor type as loaded. If it is null, the update matches no row.
-        [ColumnMapAttribute(DbField = "OLD_XLXSBJDYZZK_DTLX", CtrlName = "txtOLD_DTLX", DbTitle = "原导体类型", Type = FieldType.ssString, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10, PrintVisible = false)]
+        [ColumnMapAttribute(DbField = "OLD_XLXSBJDYZZK_DTLX", CtrlName = "txtOLD_DTLX", DbTitle = "原导体类型", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10, PrintVisible = false)]
         public string OLD_XLXSBJDYZZK_DTLX
         {
             get
@@ -87,7 +87,7 @@ DeleteSql = @" delete from XLXSBJDYZZK where XLXSBJDYZZK_JGBID =:XLXSBJDYZZK_JGB
         private string _XLXSBJDYZZK_DYDJID;
         // This is a key chosen from a list. It is replaced on update and located through
         // OLD_XLXSBJDYZZK_DYDJID.
-        [ColumnMapAttribute(DbField = "XLXSBJDYZZK_DYDJID", CtrlName = "VoltageLevelBox", DbTitle = "电压等级", Type = FieldType.SelectColumn, DefaultValue = "", IsAllowNull = true, IsKey = true, Length = 20)]
+        [ColumnMapAttribute(DbField = "XLXSBJDYZZK_DYDJID", CtrlName = "VoltageLevelBox", DbTitle = "电压等级", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = true, Length = 20)]
         public string XLXSBJDYZZK_DYDJID
         {
             get
@@ -103,7 +103,7 @@ DeleteSql = @" delete from XLXSBJDYZZK where XLXSBJDYZZK_JGBID =:XLXSBJDYZZK_JGB
         #region OLD_XLXSBJDYZZK_DYDJID
         private string _OLD_XLXSBJDYZZK_DYDJID;
         // This must hold the voltage level as loaded. If it is null, the update matches no row.
-        [ColumnMapAttribute(DbField = "OLD_XLXSBJDYZZK_DYDJID", CtrlName = "txtOLD_DYDJID", DbTitle = "原电压等级", Type = FieldType.ssString, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 20, PrintVisible = false)]
+        [ColumnMapAttribute(DbField = "OLD_XLXSBJDYZZK_DYDJID", CtrlName = "txtOLD_DYDJID", DbTitle = "原电压等级", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 20, PrintVisible = false)]
         public string OLD_XLXSBJDYZZK_DYDJID
         {
             get
@@ -120,7 +120,7 @@ DeleteSql = @" delete from XLXSBJDYZZK where XLXSBJDYZZK_JGBID =:XLXSBJDYZZK_JGB
         private string _XLXSBJDYZZK_YZID;
         // The single-row select filters on this, but the update never writes it, so changing it in
         // the form is not saved.
-        [ColumnMapAttribute(DbField = "XLXSBJDYZZK_YZID", CtrlName = "cbxYZID", DbTitle = "调价因子编码", Type = FieldType.SelectColumn, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+        [ColumnMapAttribute(DbField = "XLXSBJDYZZK_YZID", CtrlName = "cbxYZID", DbTitle = "调价因子编码", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public string XLXSBJDYZZK_YZID
         {
             get
@@ -136,7 +136,7 @@ DeleteSql = @" delete from XLXSBJDYZZK where XLXSBJDYZZK_JGBID =:XLXSBJDYZZK_JGB
         #region OLD_XLXSBJDYZZK_YZID
         private string _OLD_XLXSBJDYZZK_YZID;
         // None of this class's statements refer to this column.
-        [ColumnMapAttribute(DbField = "OLD_XLXSBJDYZZK_YZID", CtrlName = "txtOLD_YZID", DbTitle = "原调价因子编码", Type = FieldType.ssString, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+        [ColumnMapAttribute(DbField = "OLD_XLXSBJDYZZK_YZID", CtrlName = "txtOLD_YZID", DbTitle = "原调价因子编码", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public string OLD_XLXSBJDYZZK_YZID
         {
             get
@@ -153,7 +153,7 @@ DeleteSql = @" delete from XLXSBJDYZZK where XLXSBJDYZZK_JGBID =:XLXSBJDYZZK_JGB
         private string _XLXSTZYZ_JJFS;
         // This is read only through the join. The update does not write it, and it is null when no
         // BJD factor matches.
-        [ColumnMapAttribute(DbField = "XLXSTZYZ_JJFS", CtrlName = "cbxJJFS", DbTitle = "调价方式", Type = FieldType.SelectColumn, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 2)]
+        [ColumnMapAttribute(DbField = "XLXSTZYZ_JJFS", CtrlName = "cbxJJFS", DbTitle = "调价方式", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 2)]
         public string XLXSTZYZ_JJFS
         {
             get
@@ -168,9 +168,9 @@ DeleteSql = @" delete from XLXSBJDYZZK where XLXSBJDYZZK_JGBID =:XLXSBJDYZZK_JGB
         #endregion
         #region XLXSBJDYZZK_YZZ
         private string _XLXSBJDYZZK_YZZ;
-        // It is kept as a string but typed dbdouble. A blank value becomes 0 on update through
+        // It is kept as a string but typed Number. A blank value becomes 0 on update through
         // isnull, matching the default "0".
-        [ColumnMapAttribute(DbField = "XLXSBJDYZZK_YZZ", CtrlName = "txtYZZ", Type = FieldType.dbdouble, DbTitle = "因子值", DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
+        [ColumnMapAttribute(DbField = "XLXSBJDYZZK_YZZ", CtrlName = "txtYZZ", Type = FieldType.Number, DbTitle = "因子值", DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
         public string XLXSBJDYZZK_YZZ
         {
             get
@@ -185,7 +185,7 @@ DeleteSql = @" delete from XLXSBJDYZZK where XLXSBJDYZZK_JGBID =:XLXSBJDYZZK_JGB
         #endregion
         #region XLXSBJDYZZK_WHR
         private string _XLXSBJDYZZK_WHR;
-        [ColumnMapAttribute(DbField = "XLXSBJDYZZK_WHR", CtrlName = "txtWHR", DbTitle = "维护人", Type = FieldType.sqlstring, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
+        [ColumnMapAttribute(DbField = "XLXSBJDYZZK_WHR", CtrlName = "txtWHR", DbTitle = "维护人", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
         public string XLXSBJDYZZK_WHR
         {
             get
@@ -200,7 +200,7 @@ DeleteSql = @" delete from XLXSBJDYZZK where XLXSBJDYZZK_JGBID =:XLXSBJDYZZK_JGB
         #endregion
         #region XLXSBJDYZZK_WHRID
         private string _XLXSBJDYZZK_WHRID;
-        [ColumnMapAttribute(DbField = "XLXSBJDYZZK_WHRID", CtrlName = "txtWHRID", DbTitle = "维护人工号", Type = FieldType.ssString, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+        [ColumnMapAttribute(DbField = "XLXSBJDYZZK_WHRID", CtrlName = "txtWHRID", DbTitle = "维护人工号", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public string XLXSBJDYZZK_WHRID
         {
             get
@@ -216,8 +216,8 @@ DeleteSql = @" delete from XLXSBJDYZZK where XLXSBJDYZZK_JGBID =:XLXSBJDYZZK_JGB
         #region XLXSBJDYZZK_WHSJ
         private string _XLXSBJDYZZK_WHSJ;
         // The time is kept as a string of up to 10 characters, even though the field type is
-        // dstime.
-        [ColumnMapAttribute(DbField = "XLXSBJDYZZK_WHSJ", CtrlName = "UpdateTime", DbTitle = "维护时间", Type = FieldType.dstime, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+        // DateTime.
+        [ColumnMapAttribute(DbField = "XLXSBJDYZZK_WHSJ", CtrlName = "UpdateTime", DbTitle = "维护时间", Type = FieldType.DateTime, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public string XLXSBJDYZZK_WHSJ
         {
             get

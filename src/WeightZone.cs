@@ -51,7 +51,7 @@ namespace BraraRia.CableSalesQuote
         // Leaving it empty makes both find no row.
         [ColumnMap(DbField = "OLD_XLXSBJYFJZQJ_YFJZQH",
              CtrlName = "txtOLD_YFJZQH",
-             IsKey = false, DbTitle = "原计重区号", Type = FieldType.Code, DefaultValue = "", IsAllowNull = true, Length = 10, PrintVisible = false)]
+             IsKey = false, DbTitle = "原计重区号", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, Length = 10, PrintVisible = false)]
         public string OLD_XLXSBJYFJZQJ_YFJZQH
         {
             get { return _OLD_XLXSBJYFJZQJ_YFJZQH; }
@@ -77,7 +77,7 @@ namespace BraraRia.CableSalesQuote
         // comparing a weight against it.
         [ColumnMap(DbField = "XLXSBJYFJZQJ_YFJZXX",
              CtrlName = "txtYFJZXX",
-             IsKey = false, DbTitle = "计重区间下限", Type = FieldType.Double, DefaultValue = "0", IsAllowNull = true, Length = 0)]
+             IsKey = false, DbTitle = "计重区间下限", Type = FieldType.Number, DefaultValue = "0", IsAllowNull = true, Length = 0)]
         public string XLXSBJYFJZQJ_YFJZXX
         {
             get { return _XLXSBJYFJZQJ_YFJZXX; }
@@ -91,7 +91,7 @@ namespace BraraRia.CableSalesQuote
         // overlapping.
         [ColumnMap(DbField = "XLXSBJYFJZQJ_YFJZSX",
              CtrlName = "txtYFJZSX",
-             IsKey = false, DbTitle = "计重区间上限", Type = FieldType.Double, DefaultValue = "0", IsAllowNull = true, Length = 0)]
+             IsKey = false, DbTitle = "计重区间上限", Type = FieldType.Number, DefaultValue = "0", IsAllowNull = true, Length = 0)]
         public string XLXSBJYFJZQJ_YFJZSX
         {
             get { return _XLXSBJYFJZQJ_YFJZSX; }
@@ -143,7 +143,7 @@ namespace BraraRia.CableSalesQuote
 
         [ColumnMap(DbField = "XLXSBJYFJZQJ_WHRID",
              CtrlName = "txtWHRID",
-             IsKey = false, DbTitle = "维护人工号", Type = FieldType.Code, DefaultValue = "", IsAllowNull = true, Length = 10)]
+             IsKey = false, DbTitle = "维护人工号", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, Length = 10)]
         public string XLXSBJYFJZQJ_WHRID
         {
             get { return _XLXSBJYFJZQJ_WHRID; }

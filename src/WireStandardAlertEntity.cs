@@ -30,7 +30,7 @@ namespace BraraRia.CableSalesQuote
 	     /// <summary>
 	     /// 线缆标准ID
 	     /// </summary>
-	     [ColumnMap(DbField = "XLXSBJBZTXS_XLBZID", CtrlName = "cbxXLBZID", Type = FieldType.Choice,DbTitle="线缆标准ID",IsAllowNull=false, IsKey=true,DefaultValue="",Length=10)]
+	     [ColumnMap(DbField = "XLXSBJBZTXS_XLBZID", CtrlName = "cbxXLBZID", Type = FieldType.String,DbTitle="线缆标准ID",IsAllowNull=false, IsKey=true,DefaultValue="",Length=10)]
 	     public string XLXSBJBZTXS_XLBZID
 	     {
 	         get { return _XLXSBJBZTXS_XLBZID; }
@@ -43,7 +43,7 @@ namespace BraraRia.CableSalesQuote
 	     /// <summary>
 	     /// 提醒色
 	     /// </summary>
-	     [ColumnMap(DbField = "XLXSBJBZTXS_TXS", CtrlName = "txtTXS", Type = FieldType.AlphaNum,DbTitle="提醒色",IsAllowNull=true, IsKey=false,DefaultValue="",Length=10)]
+	     [ColumnMap(DbField = "XLXSBJBZTXS_TXS", CtrlName = "txtTXS", Type = FieldType.String,DbTitle="提醒色",IsAllowNull=true, IsKey=false,DefaultValue="",Length=10)]
 	     public string XLXSBJBZTXS_TXS
 	     {
 	         get { return _XLXSBJBZTXS_TXS; }
@@ -53,7 +53,7 @@ namespace BraraRia.CableSalesQuote
 	     /// <summary>
 	     /// 维护人
 	     /// </summary>
-	     [ColumnMap(DbField = "XLXSBJBZTXS_WHR", CtrlName = "txtWHR", Type = FieldType.Text,DbTitle="维护人",IsAllowNull=true, IsKey=false,DefaultValue="",Length=30)]
+	     [ColumnMap(DbField = "XLXSBJBZTXS_WHR", CtrlName = "txtWHR", Type = FieldType.String,DbTitle="维护人",IsAllowNull=true, IsKey=false,DefaultValue="",Length=30)]
 	     public string XLXSBJBZTXS_WHR
 	     {
 	         get { return _XLXSBJBZTXS_WHR; }
@@ -63,7 +63,7 @@ namespace BraraRia.CableSalesQuote
 	     /// <summary>
 	     /// 维护人工号
 	     /// </summary>
-	     [ColumnMap(DbField = "XLXSBJBZTXS_WHRID", CtrlName = "txtWHRID", Type = FieldType.AlphaNum,DbTitle="维护人工号",IsAllowNull=true, IsKey=false,DefaultValue="",Length=10)]
+	     [ColumnMap(DbField = "XLXSBJBZTXS_WHRID", CtrlName = "txtWHRID", Type = FieldType.String,DbTitle="维护人工号",IsAllowNull=true, IsKey=false,DefaultValue="",Length=10)]
 	     public string XLXSBJBZTXS_WHRID
 	     {
 	         get { return _XLXSBJBZTXS_WHRID; }

@@ -64,137 +64,137 @@ namespace BraraRia.CableSalesQuote
             return fCanE;
         }
 
-        [DataMember(DbField = "XLXSBJD_BJDID", DbTitle = "报价单号", IsKey = true, DbType = DbColumnType.VarChar, Len = 20, IsNullable = false, CtlName = "txtBJDID", CtlType = FieldType.varChar)]
+        [DataMember(DbField = "XLXSBJD_BJDID", DbTitle = "报价单号", IsKey = true, DbType = DbColumnType.VarChar, Len = 20, IsNullable = false, CtlName = "txtBJDID", CtlType = FieldType.String)]
         public string BJDID
         {
             get { return GetField("XLXSBJD_BJDID").ToString().Trim(); }
             set { SetField("XLXSBJD_BJDID", value); _XLXSBJDMX.BJDID = value; }
         }
 
-        [DataMember(DbField = "XLXSBJD_BJFLID", DbTitle = "报价分类", DbType = DbColumnType.VarChar, Len = 20, CtlName = "CategoryCombo", CtlType = FieldType.varChar)]
+        [DataMember(DbField = "XLXSBJD_BJFLID", DbTitle = "报价分类", DbType = DbColumnType.VarChar, Len = 20, CtlName = "CategoryCombo", CtlType = FieldType.String)]
         public string BJFLID { get { return GetField("XLXSBJD_BJFLID").ToString().Trim(); } set { SetField("XLXSBJD_BJFLID", value); } }
 
         [DataMember(DbField = "XLXSBJD_BJRQ", DbTitle = "报价日期", DbType = DbColumnType.DateTime, CtlName = "datQuotationDate", CtlType = FieldType.DateTime)]
         public string BJRQ { get { return GetField("XLXSBJD_BJRQ").ToString().Trim(); } set { SetField("XLXSBJD_BJRQ", value); } }
 
-        [DataMember(DbField = "XLXSBJD_JGBID", DbTitle = "价格表", DbType = DbColumnType.VarChar, Len = 20, CtlName = "cbxJGBID", CtlType = FieldType.varChar)]
+        [DataMember(DbField = "XLXSBJD_JGBID", DbTitle = "价格表", DbType = DbColumnType.VarChar, Len = 20, CtlName = "cbxJGBID", CtlType = FieldType.String)]
         public string JGBID { get { return GetField("XLXSBJD_JGBID").ToString().Trim(); } set { SetField("XLXSBJD_JGBID", value); } }
 
-        [DataMember(DbField = "XLXSBJD_CLHQJGBID", DbTitle = "材料行情价格表", DbType = DbColumnType.VarChar, Len = 20, CtlName = "txtCLHQJGBID", CtlType = FieldType.varChar)]
+        [DataMember(DbField = "XLXSBJD_CLHQJGBID", DbTitle = "材料行情价格表", DbType = DbColumnType.VarChar, Len = 20, CtlName = "txtCLHQJGBID", CtlType = FieldType.String)]
         public string CLHQJGBID { get { return GetField("XLXSBJD_CLHQJGBID").ToString().Trim(); } set { SetField("XLXSBJD_CLHQJGBID", value); } }
 
-        [DataMember(DbField = "XLXSBJD_TJ", DbTitle = "铜价", DbType = DbColumnType.Number, DefValue = "0", CtlName = "txtTJ", CtlType = FieldType.Decimal)]
+        [DataMember(DbField = "XLXSBJD_TJ", DbTitle = "铜价", DbType = DbColumnType.Number, DefValue = "0", CtlName = "txtTJ", CtlType = FieldType.Number)]
         public string TJ { get { return GetField("XLXSBJD_TJ").ToString().Trim(); } set { SetField("XLXSBJD_TJ", value); } }
 
-        [DataMember(DbField = "XLXSBJD_LJ", DbTitle = "铝价", DbType = DbColumnType.Number, DefValue = "0", CtlName = "txtLJ", CtlType = FieldType.Decimal)]
+        [DataMember(DbField = "XLXSBJD_LJ", DbTitle = "铝价", DbType = DbColumnType.Number, DefValue = "0", CtlName = "txtLJ", CtlType = FieldType.Number)]
         public string LJ { get { return GetField("XLXSBJD_LJ").ToString().Trim(); } set { SetField("XLXSBJD_LJ", value); } }
 
-        [DataMember(DbField = "XLXSBJD_XSQYID", DbTitle = "销售区域", DbType = DbColumnType.VarChar, Len = 20, CtlName = "cbxXSQYID", CtlType = FieldType.varChar)]
+        [DataMember(DbField = "XLXSBJD_XSQYID", DbTitle = "销售区域", DbType = DbColumnType.VarChar, Len = 20, CtlName = "cbxXSQYID", CtlType = FieldType.String)]
         public string XSQYID { get { return GetField("XLXSBJD_XSQYID").ToString().Trim(); } set { SetField("XLXSBJD_XSQYID", value); } }
 
-        [DataMember(DbField = "XLXSBJD_SYDWID", DbTitle = "使用单位", DbType = DbColumnType.VarChar, Len = 20, CtlName = "cbxSYDWID", CtlType = FieldType.varChar)]
+        [DataMember(DbField = "XLXSBJD_SYDWID", DbTitle = "使用单位", DbType = DbColumnType.VarChar, Len = 20, CtlName = "cbxSYDWID", CtlType = FieldType.String)]
         public string SYDWID { get { return GetField("XLXSBJD_SYDWID").ToString().Trim(); } set { SetField("XLXSBJD_SYDWID", value); } }
 
-        [DataMember(DbField = "XLXSBJD_XSBMID", DbTitle = "销售部门", DbType = DbColumnType.VarChar, Len = 20, CtlName = "cbxXSBMID", CtlType = FieldType.varChar)]
+        [DataMember(DbField = "XLXSBJD_XSBMID", DbTitle = "销售部门", DbType = DbColumnType.VarChar, Len = 20, CtlName = "cbxXSBMID", CtlType = FieldType.String)]
         public string XSBMID { get { return GetField("XLXSBJD_XSBMID").ToString().Trim(); } set { SetField("XLXSBJD_XSBMID", value); } }
 
-        [DataMember(DbField = "XLXSBJD_XSJLMC", DbTitle = "销售经理", DbType = DbColumnType.VarChar, Len = 50, CtlName = "cbxXSJLMC", CtlType = FieldType.varChar)]
+        [DataMember(DbField = "XLXSBJD_XSJLMC", DbTitle = "销售经理", DbType = DbColumnType.VarChar, Len = 50, CtlName = "cbxXSJLMC", CtlType = FieldType.String)]
         public string XSJLMC { get { return GetField("XLXSBJD_XSJLMC").ToString().Trim(); } set { SetField("XLXSBJD_XSJLMC", value); } }
 
-        [DataMember(DbField = "XLXSBJD_KHID", DbTitle = "客户编号", DbType = DbColumnType.VarChar, Len = 20, CtlName = "txtKHID", CtlType = FieldType.varChar)]
+        [DataMember(DbField = "XLXSBJD_KHID", DbTitle = "客户编号", DbType = DbColumnType.VarChar, Len = 20, CtlName = "txtKHID", CtlType = FieldType.String)]
         public string KHID { get { return GetField("XLXSBJD_KHID").ToString().Trim(); } set { SetField("XLXSBJD_KHID", value); } }
 
-        [DataMember(DbField = "XLXSBJD_KH", DbTitle = "客户", DbType = DbColumnType.VarChar, Len = 200, CtlName = "txtCustomer", CtlType = FieldType.varChar)]
+        [DataMember(DbField = "XLXSBJD_KH", DbTitle = "客户", DbType = DbColumnType.VarChar, Len = 200, CtlName = "txtCustomer", CtlType = FieldType.String)]
         public string KH { get { return GetField("XLXSBJD_KH").ToString().Trim(); } set { SetField("XLXSBJD_KH", value); } }
 
-        [DataMember(DbField = "XLXSBJD_XMMC", DbTitle = "项目", DbType = DbColumnType.VarChar, Len = 160, CtlName = "txtXM", CtlType = FieldType.varChar)]
+        [DataMember(DbField = "XLXSBJD_XMMC", DbTitle = "项目", DbType = DbColumnType.VarChar, Len = 160, CtlName = "txtXM", CtlType = FieldType.String)]
         public string XMMC { get { return GetField("XLXSBJD_XMMC").ToString().Trim(); } set { SetField("XLXSBJD_XMMC", value); } }
 
-        [DataMember(DbField = "XLXSBJD_TXY", DbTitle = "业务员", DbType = DbColumnType.VarChar, Len = 20, CtlName = "cbxTXY", CtlType = FieldType.varChar)]
+        [DataMember(DbField = "XLXSBJD_TXY", DbTitle = "业务员", DbType = DbColumnType.VarChar, Len = 20, CtlName = "cbxTXY", CtlType = FieldType.String)]
         public string TXY { get { return GetField("XLXSBJD_TXY").ToString().Trim(); } set { SetField("XLXSBJD_TXY", value); } }
 
-        [DataMember(DbField = "XLXSBJD_KHLXR", DbTitle = "客户联系人", DbType = DbColumnType.VarChar, Len = 50, CtlName = "txtKHLXR", CtlType = FieldType.varChar)]
+        [DataMember(DbField = "XLXSBJD_KHLXR", DbTitle = "客户联系人", DbType = DbColumnType.VarChar, Len = 50, CtlName = "txtKHLXR", CtlType = FieldType.String)]
         public string KHLXR { get { return GetField("XLXSBJD_KHLXR").ToString().Trim(); } set { SetField("XLXSBJD_KHLXR", value); } }
 
-        [DataMember(DbField = "XLXSBJD_LXDH", DbTitle = "联系电话", DbType = DbColumnType.VarChar, Len = 50, CtlName = "txtLXDH", CtlType = FieldType.varChar)]
+        [DataMember(DbField = "XLXSBJD_LXDH", DbTitle = "联系电话", DbType = DbColumnType.VarChar, Len = 50, CtlName = "txtLXDH", CtlType = FieldType.String)]
         public string LXDH { get { return GetField("XLXSBJD_LXDH").ToString().Trim(); } set { SetField("XLXSBJD_LXDH", value); } }
 
-        [DataMember(DbField = "XLXSBJD_KHDH", DbTitle = "客户单号", DbType = DbColumnType.VarChar, Len = 50, CtlName = "txtKHDH", CtlType = FieldType.varChar)]
+        [DataMember(DbField = "XLXSBJD_KHDH", DbTitle = "客户单号", DbType = DbColumnType.VarChar, Len = 50, CtlName = "txtKHDH", CtlType = FieldType.String)]
         public string KHDH { get { return GetField("XLXSBJD_KHDH").ToString().Trim(); } set { SetField("XLXSBJD_KHDH", value); } }
 
-        [DataMember(DbField = "XLXSBJD_XMID", DbTitle = "项目编号", DbType = DbColumnType.VarChar, Len = 20, CtlName = "txtXMID", CtlType = FieldType.varChar)]
+        [DataMember(DbField = "XLXSBJD_XMID", DbTitle = "项目编号", DbType = DbColumnType.VarChar, Len = 20, CtlName = "txtXMID", CtlType = FieldType.String)]
         public string XMID { get { return GetField("XLXSBJD_XMID").ToString().Trim(); } set { SetField("XLXSBJD_XMID", value); } }
 
-        [DataMember(DbField = "XLXSBJD_XZQHID", DbTitle = "行政区划", DbType = DbColumnType.VarChar, Len = 20, CtlName = "txtXZQHID", CtlType = FieldType.varChar)]
+        [DataMember(DbField = "XLXSBJD_XZQHID", DbTitle = "行政区划", DbType = DbColumnType.VarChar, Len = 20, CtlName = "txtXZQHID", CtlType = FieldType.String)]
         public string XZQHID { get { return GetField("XLXSBJD_XZQHID").ToString().Trim(); } set { SetField("XLXSBJD_XZQHID", value); } }
 
-        [DataMember(DbField = "XLXSBJD_PJLX", DbTitle = "票据类型", DbType = DbColumnType.VarChar, Len = 20, CtlName = "cbxPJLX", CtlType = FieldType.varChar)]
+        [DataMember(DbField = "XLXSBJD_PJLX", DbTitle = "票据类型", DbType = DbColumnType.VarChar, Len = 20, CtlName = "cbxPJLX", CtlType = FieldType.String)]
         public string PJLX { get { return GetField("XLXSBJD_PJLX").ToString().Trim(); } set { SetField("XLXSBJD_PJLX", value); } }
 
-        [DataMember(DbField = "XLXSBJD_FKQXNR", DbTitle = "付款期限", DbType = DbColumnType.VarChar, Len = 200, CtlName = "cbxFKQXNR", CtlType = FieldType.varChar)]
+        [DataMember(DbField = "XLXSBJD_FKQXNR", DbTitle = "付款期限", DbType = DbColumnType.VarChar, Len = 200, CtlName = "cbxFKQXNR", CtlType = FieldType.String)]
         public string FKQXNR { get { return GetField("XLXSBJD_FKQXNR").ToString().Trim(); } set { SetField("XLXSBJD_FKQXNR", value); } }
 
-        [DataMember(DbField = "XLXSBJD_FKSM", DbTitle = "付款说明", DbType = DbColumnType.VarChar, Len = 500, CtlName = "txtFKSM", CtlType = FieldType.varChar)]
+        [DataMember(DbField = "XLXSBJD_FKSM", DbTitle = "付款说明", DbType = DbColumnType.VarChar, Len = 500, CtlName = "txtFKSM", CtlType = FieldType.String)]
         public string FKSM { get { return GetField("XLXSBJD_FKSM").ToString().Trim(); } set { SetField("XLXSBJD_FKSM", value); } }
 
-        [DataMember(DbField = "XLXSBJD_CZJSXY", DbTitle = "承兑结算协议", DbType = DbColumnType.VarChar, Len = 20, CtlName = "cbxCZJSXY", CtlType = FieldType.varChar)]
+        [DataMember(DbField = "XLXSBJD_CZJSXY", DbTitle = "承兑结算协议", DbType = DbColumnType.VarChar, Len = 20, CtlName = "cbxCZJSXY", CtlType = FieldType.String)]
         public string CZJSXY { get { return GetField("XLXSBJD_CZJSXY").ToString().Trim(); } set { SetField("XLXSBJD_CZJSXY", value); } }
 
-        [DataMember(DbField = "XLXSBJD_YSJDID", DbTitle = "验收阶段", DbType = DbColumnType.VarChar, Len = 20, CtlName = "cbxYSJDID", CtlType = FieldType.varChar)]
+        [DataMember(DbField = "XLXSBJD_YSJDID", DbTitle = "验收阶段", DbType = DbColumnType.VarChar, Len = 20, CtlName = "cbxYSJDID", CtlType = FieldType.String)]
         public string YSJDID { get { return GetField("XLXSBJD_YSJDID").ToString().Trim(); } set { SetField("XLXSBJD_YSJDID", value); } }
 
-        [DataMember(DbField = "XLXSBJD_GYSID", DbTitle = "供应商", DbType = DbColumnType.VarChar, Len = 20, CtlName = "cbxGYSID", CtlType = FieldType.varChar)]
+        [DataMember(DbField = "XLXSBJD_GYSID", DbTitle = "供应商", DbType = DbColumnType.VarChar, Len = 20, CtlName = "cbxGYSID", CtlType = FieldType.String)]
         public string GYSID { get { return GetField("XLXSBJD_GYSID").ToString().Trim(); } set { SetField("XLXSBJD_GYSID", value); } }
 
-        [DataMember(DbField = "XLXSBJD_YSFY", DbTitle = "运输费用", DbType = DbColumnType.Number, DefValue = "0", CtlName = "txtYSFY", CtlType = FieldType.Decimal)]
+        [DataMember(DbField = "XLXSBJD_YSFY", DbTitle = "运输费用", DbType = DbColumnType.Number, DefValue = "0", CtlName = "txtYSFY", CtlType = FieldType.Number)]
         public string YSFY { get { return GetField("XLXSBJD_YSFY").ToString().Trim(); } set { SetField("XLXSBJD_YSFY", value); } }
 
-        [DataMember(DbField = "XLXSBJD_LRL", DbTitle = "利润率", DbType = DbColumnType.Number, DefValue = "0", CtlName = "txtLRL", CtlType = FieldType.Decimal)]
+        [DataMember(DbField = "XLXSBJD_LRL", DbTitle = "利润率", DbType = DbColumnType.Number, DefValue = "0", CtlName = "txtLRL", CtlType = FieldType.Number)]
         public string LRL { get { return GetField("XLXSBJD_LRL").ToString().Trim(); } set { SetField("XLXSBJD_LRL", value); } }
 
-        [DataMember(DbField = "XLXSBJD_ZJE", DbTitle = "总金额", DbType = DbColumnType.Number, DefValue = "0", CtlName = "txtZJE", CtlType = FieldType.Decimal)]
+        [DataMember(DbField = "XLXSBJD_ZJE", DbTitle = "总金额", DbType = DbColumnType.Number, DefValue = "0", CtlName = "txtZJE", CtlType = FieldType.Number)]
         public string ZJE { get { return GetField("XLXSBJD_ZJE").ToString().Trim(); } set { SetField("XLXSBJD_ZJE", value); } }
 
-        [DataMember(DbField = "XLXSBJD_ZZL", DbTitle = "总重量", DbType = DbColumnType.Number, DefValue = "0", CtlName = "txtZZL", CtlType = FieldType.Decimal)]
+        [DataMember(DbField = "XLXSBJD_ZZL", DbTitle = "总重量", DbType = DbColumnType.Number, DefValue = "0", CtlName = "txtZZL", CtlType = FieldType.Number)]
         public string ZZL { get { return GetField("XLXSBJD_ZZL").ToString().Trim(); } set { SetField("XLXSBJD_ZZL", value); } }
 
-        [DataMember(DbField = "XLXSBJD_ZDXJJCL", DbTitle = "最低限价价差率", DbType = DbColumnType.Number, DefValue = "0", CtlName = "txtZDXJJCL", CtlType = FieldType.Decimal)]
+        [DataMember(DbField = "XLXSBJD_ZDXJJCL", DbTitle = "最低限价价差率", DbType = DbColumnType.Number, DefValue = "0", CtlName = "txtZDXJJCL", CtlType = FieldType.Number)]
         public string ZDXJJCL { get { return GetField("XLXSBJD_ZDXJJCL").ToString().Trim(); } set { SetField("XLXSBJD_ZDXJJCL", value); } }
 
-        [DataMember(DbField = "XLXSBJD_JZBJHS", DbTitle = "基准报价函数", DbType = DbColumnType.VarChar, Len = 200, CtlName = "txtJZBJHS", CtlType = FieldType.varChar)]
+        [DataMember(DbField = "XLXSBJD_JZBJHS", DbTitle = "基准报价函数", DbType = DbColumnType.VarChar, Len = 200, CtlName = "txtJZBJHS", CtlType = FieldType.String)]
         public string JZBJHS { get { return GetField("XLXSBJD_JZBJHS").ToString().Trim(); } set { SetField("XLXSBJD_JZBJHS", value); } }
 
-        [DataMember(DbField = "XLXSBJD_BJSQDH", DbTitle = "报价申请单号", DbType = DbColumnType.VarChar, Len = 20, CtlName = "txtBJSQDH", CtlType = FieldType.varChar)]
+        [DataMember(DbField = "XLXSBJD_BJSQDH", DbTitle = "报价申请单号", DbType = DbColumnType.VarChar, Len = 20, CtlName = "txtBJSQDH", CtlType = FieldType.String)]
         public string BJSQDH { get { return GetField("XLXSBJD_BJSQDH").ToString().Trim(); } set { SetField("XLXSBJD_BJSQDH", value); } }
 
-        [DataMember(DbField = "XLXSBJD_YBJDIDS", DbTitle = "原报价单号", DbType = DbColumnType.VarChar, Len = 200, CtlName = "txtYBJDIDS", CtlType = FieldType.varChar)]
+        [DataMember(DbField = "XLXSBJD_YBJDIDS", DbTitle = "原报价单号", DbType = DbColumnType.VarChar, Len = 200, CtlName = "txtYBJDIDS", CtlType = FieldType.String)]
         public string YBJDIDS { get { return GetField("XLXSBJD_YBJDIDS").ToString().Trim(); } set { SetField("XLXSBJD_YBJDIDS", value); } }
 
-        [DataMember(DbField = "XLXSBJD_FZBZ", DbTitle = "复制标志", DbType = DbColumnType.VarChar, Len = 1, CtlName = "txtFZBZ", CtlType = FieldType.varChar)]
+        [DataMember(DbField = "XLXSBJD_FZBZ", DbTitle = "复制标志", DbType = DbColumnType.VarChar, Len = 1, CtlName = "txtFZBZ", CtlType = FieldType.String)]
         public string FZBZ { get { return GetField("XLXSBJD_FZBZ").ToString().Trim(); } set { SetField("XLXSBJD_FZBZ", value); } }
 
-        [DataMember(DbField = "XLXSBJD_BZ", DbTitle = "备注", DbType = DbColumnType.VarChar, Len = 500, CtlName = "txtBZ", CtlType = FieldType.varChar)]
+        [DataMember(DbField = "XLXSBJD_BZ", DbTitle = "备注", DbType = DbColumnType.VarChar, Len = 500, CtlName = "txtBZ", CtlType = FieldType.String)]
         public string BZ { get { return GetField("XLXSBJD_BZ").ToString().Trim(); } set { SetField("XLXSBJD_BZ", value); } }
 
-        [DataMember(DbField = "XLXSBJD_FJS", DbTitle = "附件数", DbType = DbColumnType.Number, DefValue = "0", CtlName = "txtFJS", CtlType = FieldType.Decimal)]
+        [DataMember(DbField = "XLXSBJD_FJS", DbTitle = "附件数", DbType = DbColumnType.Number, DefValue = "0", CtlName = "txtFJS", CtlType = FieldType.Number)]
         public string FJS { get { return GetField("XLXSBJD_FJS").ToString().Trim(); } set { SetField("XLXSBJD_FJS", value); } }
 
-        [DataMember(DbField = "XLXSBJD_SQR", DbTitle = "申请人", DbType = DbColumnType.VarChar, Len = 10, CtlName = "txtSQR", CtlType = FieldType.varChar)]
+        [DataMember(DbField = "XLXSBJD_SQR", DbTitle = "申请人", DbType = DbColumnType.VarChar, Len = 10, CtlName = "txtSQR", CtlType = FieldType.String)]
         public string SQR { get { return GetField("XLXSBJD_SQR").ToString().Trim(); } set { SetField("XLXSBJD_SQR", value); } }
 
-        [DataMember(DbField = "XLXSBJD_SQRGH", DbTitle = "申请人工号", DbType = DbColumnType.VarChar, Len = 10, CtlName = "txtSQRGH", CtlType = FieldType.varChar)]
+        [DataMember(DbField = "XLXSBJD_SQRGH", DbTitle = "申请人工号", DbType = DbColumnType.VarChar, Len = 10, CtlName = "txtSQRGH", CtlType = FieldType.String)]
         public string SQRGH { get { return GetField("XLXSBJD_SQRGH").ToString().Trim(); } set { SetField("XLXSBJD_SQRGH", value); } }
 
-        [DataMember(DbField = "XLXSBJD_SQRID", DbTitle = "申请人ID", DbType = DbColumnType.VarChar, Len = 10, CtlName = "txtSQRID", CtlType = FieldType.varChar)]
+        [DataMember(DbField = "XLXSBJD_SQRID", DbTitle = "申请人ID", DbType = DbColumnType.VarChar, Len = 10, CtlName = "txtSQRID", CtlType = FieldType.String)]
         public string SQRID { get { return GetField("XLXSBJD_SQRID").ToString().Trim(); } set { SetField("XLXSBJD_SQRID", value); } }
 
         [DataMember(DbField = "XLXSBJD_SQRQ", DbTitle = "申请日期", DbType = DbColumnType.DateTime, CtlName = "txtSQRQ", CtlType = FieldType.DateTime)]
         public string SQRQ { get { return GetField("XLXSBJD_SQRQ").ToString().Trim(); } set { SetField("XLXSBJD_SQRQ", value); } }
 
-        [DataMember(DbField = "XLXSBJD_WHR", DbTitle = "维护人", DbType = DbColumnType.VarChar, Len = 50, CtlName = "txtWHR", CtlType = FieldType.varChar)]
+        [DataMember(DbField = "XLXSBJD_WHR", DbTitle = "维护人", DbType = DbColumnType.VarChar, Len = 50, CtlName = "txtWHR", CtlType = FieldType.String)]
         public string WHR { get { return GetField("XLXSBJD_WHR").ToString().Trim(); } set { SetField("XLXSBJD_WHR", value); } }
 
-        [DataMember(DbField = "XLXSBJD_WHRID", DbTitle = "维护人ID", DbType = DbColumnType.VarChar, Len = 20, CtlName = "txtWHRID", CtlType = FieldType.varChar)]
+        [DataMember(DbField = "XLXSBJD_WHRID", DbTitle = "维护人ID", DbType = DbColumnType.VarChar, Len = 20, CtlName = "txtWHRID", CtlType = FieldType.String)]
         public string WHRID { get { return GetField("XLXSBJD_WHRID").ToString().Trim(); } set { SetField("XLXSBJD_WHRID", value); } }
 
         [DataMember(DbField = "XLXSBJD_WHSJ", DbTitle = "维护时间", DbType = DbColumnType.DateTime, CtlName = "datWHSJ", CtlType = FieldType.DateTime)]

@@ -47,7 +47,7 @@ namespace BraraRia.CableSalesQuote
 		/// <summary>
 		/// This is half of the composite key. It is limited to 10 characters and cannot be null.
 		/// </summary>
-		[ColumnMap(DbField = "XLXSBJSM_SMID", CtrlName = "txtSMID", Type = FieldType.CHAR, DbTitle = "意见编号", DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 10)]
+		[ColumnMap(DbField = "XLXSBJSM_SMID", CtrlName = "txtSMID", Type = FieldType.String, DbTitle = "意见编号", DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 10)]
 		public string RemarkId
 		{
 			get { return _XLXSBJSM_SMID; }
@@ -58,21 +58,21 @@ namespace BraraRia.CableSalesQuote
 		/// This is the other key half. It is marked nullable, yet the entity, update and delete
 		/// statements all match it with equality. In SQL, equality with null is never true.
 		/// </summary>
-		[ColumnMap(DbField = "XLXSBJSM_ZDM", CtrlName = "txtZDM", Type = FieldType.TEXT, DbTitle = "字段名", DefaultValue = "", IsAllowNull = true, IsKey = true, Length = 32)]
+		[ColumnMap(DbField = "XLXSBJSM_ZDM", CtrlName = "txtZDM", Type = FieldType.String, DbTitle = "字段名", DefaultValue = "", IsAllowNull = true, IsKey = true, Length = 32)]
 		public string FieldName
 		{
 			get { return _XLXSBJSM_ZDM; }
 			set { _XLXSBJSM_ZDM = value; }
 		}
 
-		[ColumnMap(DbField = "XLXSBJSM_SMZT", CtrlName = "txtSMZT", Type = FieldType.CHAR, DbTitle = "说明主题", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 60)]
+		[ColumnMap(DbField = "XLXSBJSM_SMZT", CtrlName = "txtSMZT", Type = FieldType.String, DbTitle = "说明主题", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 60)]
 		public string RemarkTitle
 		{
 			get { return _XLXSBJSM_SMZT; }
 			set { _XLXSBJSM_SMZT = value; }
 		}
 
-		[ColumnMap(DbField = "XLXSBJSM_SMNR", CtrlName = "txtSMNR", Type = FieldType.CHAR, DbTitle = "说明内容", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 8000)]
+		[ColumnMap(DbField = "XLXSBJSM_SMNR", CtrlName = "txtSMNR", Type = FieldType.String, DbTitle = "说明内容", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 8000)]
 		public string RemarkContent
 		{
 			get { return _XLXSBJSM_SMNR; }
@@ -82,28 +82,28 @@ namespace BraraRia.CableSalesQuote
 		/// <summary>
 		/// LOGICAL flag bound to a checkbox. It defaults to "N" when no value is given.
 		/// </summary>
-		[ColumnMap(DbField = "XLXSBJSM_MRBZ", CtrlName = "chkMRBZ", Type = FieldType.LOGICAL, DbTitle = "默认标志", DefaultValue = "N", IsAllowNull = true, IsKey = false, Length = 1)]
+		[ColumnMap(DbField = "XLXSBJSM_MRBZ", CtrlName = "chkMRBZ", Type = FieldType.Boolean, DbTitle = "默认标志", DefaultValue = "N", IsAllowNull = true, IsKey = false, Length = 1)]
 		public string DefaultFlag
 		{
 			get { return _XLXSBJSM_MRBZ; }
 			set { _XLXSBJSM_MRBZ = value; }
 		}
 
-		[ColumnMap(DbField = "XLXSBJSM_KH", CtrlName = "txtKH", Type = FieldType.CHAR, DbTitle = "客户", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 120)]
+		[ColumnMap(DbField = "XLXSBJSM_KH", CtrlName = "txtKH", Type = FieldType.String, DbTitle = "客户", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 120)]
 		public string Customer
 		{
 			get { return _XLXSBJSM_KH; }
 			set { _XLXSBJSM_KH = value; }
 		}
 
-		[ColumnMap(DbField = "XLXSBJSM_WHRID", CtrlName = "txtWHRID", Type = FieldType.TEXT, DbTitle = "维护人工号", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10, PrintVisible = false)]
+		[ColumnMap(DbField = "XLXSBJSM_WHRID", CtrlName = "txtWHRID", Type = FieldType.String, DbTitle = "维护人工号", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10, PrintVisible = false)]
 		public string MaintainerId
 		{
 			get { return _XLXSBJSM_WHRID; }
 			set { _XLXSBJSM_WHRID = value; }
 		}
 
-		[ColumnMap(DbField = "XLXSBJSM_WHR", CtrlName = "txtWHR", Type = FieldType.CHAR, DbTitle = "维护人", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
+		[ColumnMap(DbField = "XLXSBJSM_WHR", CtrlName = "txtWHR", Type = FieldType.String, DbTitle = "维护人", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
 		public string Maintainer
 		{
 			get { return _XLXSBJSM_WHR; }
@@ -114,7 +114,7 @@ namespace BraraRia.CableSalesQuote
 		/// Stored as a DATETIME column but held here as a string. Its format therefore depends on
 		/// the framework's conversion.
 		/// </summary>
-		[ColumnMap(DbField = "XLXSBJSM_WHSJ", CtrlName = "datWHSJ", Type = FieldType.DATETIME, DbTitle = "维护时间", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 8)]
+		[ColumnMap(DbField = "XLXSBJSM_WHSJ", CtrlName = "datWHSJ", Type = FieldType.DateTime, DbTitle = "维护时间", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 8)]
 		public string MaintainTime
 		{
 			get { return _XLXSBJSM_WHSJ; }

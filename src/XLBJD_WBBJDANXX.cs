@@ -40,7 +40,7 @@ namespace BraraRia.CableSalesQuote
 
         #region  按钮类型
         private System.String _XLWBBJDANXX_ANLX;
-        [ColumnMap(DbField = "XLWBBJDANXX_ANLX", CtrlName = "txtANLX", Type = FieldType.Code, DefaultValue = "", IsAllowNull = false, IsKey = false, Length = 2, DbTitle = "按钮类型")]
+        [ColumnMap(DbField = "XLWBBJDANXX_ANLX", CtrlName = "txtANLX", Type = FieldType.String, DefaultValue = "", IsAllowNull = false, IsKey = false, Length = 2, DbTitle = "按钮类型")]
         public System.String XLWBBJDANXX_ANLX
         {
             get { return _XLWBBJDANXX_ANLX; }
@@ -50,7 +50,7 @@ namespace BraraRia.CableSalesQuote
 
         #region  按钮信息
         private System.String _XLWBBJDANXX_ANXX;
-        [ColumnMap(DbField = "XLWBBJDANXX_ANXX", CtrlName = "cbxANXX", Type = FieldType.Options, DefaultValue = "", IsAllowNull = false, IsKey = false, Length = 10, DbTitle = "按钮信息")]
+        [ColumnMap(DbField = "XLWBBJDANXX_ANXX", CtrlName = "cbxANXX", Type = FieldType.String, DefaultValue = "", IsAllowNull = false, IsKey = false, Length = 10, DbTitle = "按钮信息")]
         public System.String XLWBBJDANXX_ANXX
         {
             get { return _XLWBBJDANXX_ANXX; }
@@ -65,7 +65,7 @@ namespace BraraRia.CableSalesQuote
         /// WHERE clause. Overwriting it before saving would make the update match a different row,
         /// or none. It is left out of printing.
         /// </summary>
-        [ColumnMap(DbField = "old_XLWBBJDANXX_ANXX", CtrlName = "txtOLDANXX", Type = FieldType.Code, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10, DbTitle = "旧按钮信息", PrintVisible = false)]
+        [ColumnMap(DbField = "old_XLWBBJDANXX_ANXX", CtrlName = "txtOLDANXX", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10, DbTitle = "旧按钮信息", PrintVisible = false)]
         public System.String old_XLWBBJDANXX_ANXX
         {
             get { return _old_XLWBBJDANXX_ANXX; }
@@ -75,7 +75,7 @@ namespace BraraRia.CableSalesQuote
 
         #region  显示顺序
         private System.String _XLWBBJDANXX_XSSX;
-        [ColumnMap(DbField = "XLWBBJDANXX_XSSX", CtrlName = "txtXSSX", Type = FieldType.Int, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 0, DbTitle = "显示顺序")]
+        [ColumnMap(DbField = "XLWBBJDANXX_XSSX", CtrlName = "txtXSSX", Type = FieldType.Number, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 0, DbTitle = "显示顺序")]
         public System.String XLWBBJDANXX_XSSX
         {
             get { return _XLWBBJDANXX_XSSX; }
@@ -95,7 +95,7 @@ namespace BraraRia.CableSalesQuote
 
         #region  维护人工号
         private System.String _XLWBBJDANXX_WHRID;
-        [ColumnMap(DbField = "XLWBBJDANXX_WHRID", CtrlName = "txtWHRID", Type = FieldType.Code, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10, DbTitle = "维护人工号")]
+        [ColumnMap(DbField = "XLWBBJDANXX_WHRID", CtrlName = "txtWHRID", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10, DbTitle = "维护人工号")]
         public System.String XLWBBJDANXX_WHRID
         {
             get { return _XLWBBJDANXX_WHRID; }

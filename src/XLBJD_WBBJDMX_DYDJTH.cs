@@ -31,36 +31,36 @@ namespace BraraRia.CableSalesQuote
         private string _XLWBBJDDYDZB_WHRID;
         private string _XLWBBJDDYDZB_WHSJ;
         
-        [ColumnMap(DbField = "XLWBBJDDYDZB_WBDYDJID", CtrlName = "txtWBDYDJID", Type = FieldType.TString, DbTitle = "外部电压等级", DefaultValue = "",
+        [ColumnMap(DbField = "XLWBBJDDYDZB_WBDYDJID", CtrlName = "txtWBDYDJID", Type = FieldType.String, DbTitle = "外部电压等级", DefaultValue = "",
             IsAllowNull = true, IsKey = true, Length = 20)]
         public string XLWBBJDDYDZB_WBDYDJID { get => _XLWBBJDDYDZB_WBDYDJID; set => _XLWBBJDDYDZB_WBDYDJID = value; }
 
-        [ColumnMap(DbField = "XLWBBJDDYDZB_DYDJID", CtrlName = "cbxDYDJID", Type = FieldType.OneToOne, DbTitle = "系统电压等级", DefaultValue = "",
+        [ColumnMap(DbField = "XLWBBJDDYDZB_DYDJID", CtrlName = "cbxDYDJID", Type = FieldType.String, DbTitle = "系统电压等级", DefaultValue = "",
             IsAllowNull = true, IsKey = true, Length = 20)]
         public string XLWBBJDDYDZB_DYDJID { get => _XLWBBJDDYDZB_DYDJID; set => _XLWBBJDDYDZB_DYDJID = value; }
 
         // old_XLWBBJDDYDZB_WBDYDJID is filled only from the old_ alias in EntitySelSql. UpdateSql
         // uses it in the WHERE clause, so changing either key column in an edit updates the
         // existing row rather than adding a new one.
-        [ColumnMap(DbField = "old_XLWBBJDDYDZB_WBDYDJID", CtrlName = "txtOLDWBDYDJID", Type = FieldType.TString, DbTitle = "旧外部电压等级", DefaultValue = "", PrintVisible = false,
+        [ColumnMap(DbField = "old_XLWBBJDDYDZB_WBDYDJID", CtrlName = "txtOLDWBDYDJID", Type = FieldType.String, DbTitle = "旧外部电压等级", DefaultValue = "", PrintVisible = false,
             IsAllowNull = true, IsKey = true, Length = 20)]
         public string old_XLWBBJDDYDZB_WBDYDJID { get => _old_XLWBBJDDYDZB_WBDYDJID; set => _old_XLWBBJDDYDZB_WBDYDJID = value; }
 
 
         // The backing field's name differs from the property's, but only this property reads and
         // writes it.
-        [ColumnMap(DbField = "old_XLWBBJDDYDZB_DYDJID", CtrlName = "txtOLDDYDJID", Type = FieldType.TString, DbTitle = "旧系统电压等级", DefaultValue = "", PrintVisible = false,
+        [ColumnMap(DbField = "old_XLWBBJDDYDZB_DYDJID", CtrlName = "txtOLDDYDJID", Type = FieldType.String, DbTitle = "旧系统电压等级", DefaultValue = "", PrintVisible = false,
             IsAllowNull = true, IsKey = true, Length = 20)]
         public string old_XLWBBJDDYDZB_DYDJID { get => _old_XLWBBJDXHDZB_XLXHID; set => _old_XLWBBJDXHDZB_XLXHID = value; }
 
 
-        [ColumnMap(DbField = "XLWBBJDDYDZB_WHR", CtrlName = "txtWHR", Type = FieldType.TString, DbTitle = "维护人", DefaultValue = "",
+        [ColumnMap(DbField = "XLWBBJDDYDZB_WHR", CtrlName = "txtWHR", Type = FieldType.String, DbTitle = "维护人", DefaultValue = "",
             IsAllowNull = true, IsKey = false, Length = 30)]
         public string XLWBBJDDYDZB_WHR { get => _XLWBBJDDYDZB_WHR; set => _XLWBBJDDYDZB_WHR = value; }
 
 
         // Length 10 limits the maintainer id, which is filled from the session user id.
-        [ColumnMap(DbField = "XLWBBJDDYDZB_WHRID", CtrlName = "txtWHRID", Type = FieldType.PopRefUser, DbTitle = "维护人工号", DefaultValue = "",
+        [ColumnMap(DbField = "XLWBBJDDYDZB_WHRID", CtrlName = "txtWHRID", Type = FieldType.String, DbTitle = "维护人工号", DefaultValue = "",
             IsAllowNull = true, IsKey = false, Length = 10)]
         public string XLWBBJDDYDZB_WHRID { get => _XLWBBJDDYDZB_WHRID; set => _XLWBBJDDYDZB_WHRID = value; }
 

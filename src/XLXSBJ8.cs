@@ -37,7 +37,7 @@ namespace BraraRia.CableSalesQuote
             Length = 8)]
         public string TableId { get; set; }
         [ColumnMap(DbField = "XLXSJGBYZZ8_XLXHID", CtrlName = "cbxXLXHID", DbTitle = "型号",
-            Type = FieldType.DropList, DefaultValue = "", IsAllowNull = false, IsKey = true,
+            Type = FieldType.String, DefaultValue = "", IsAllowNull = false, IsKey = true,
             Length = 40)]
         public string ModelId { get; set; }
         // The OLD_ fields hold the key values before editing; the update needs them to find the
@@ -50,7 +50,7 @@ namespace BraraRia.CableSalesQuote
 
 
         [ColumnMap(DbField = "XLXSJGBYZZ8_XLGGID", CtrlName = "txtXLGGID", DbTitle = "规格",
-            Type = FieldType.Text, DefaultValue = "", IsAllowNull = false, IsKey = true,
+            Type = FieldType.String, DefaultValue = "", IsAllowNull = false, IsKey = true,
             Length = 60)]
         public string SpecId { get; set; }
         [ColumnMap(DbField = "OLD_XLXSJGBYZZ8_XLGGID", CtrlName = "txtOLD_XLGGID", DbTitle = "原规格",
@@ -60,7 +60,7 @@ namespace BraraRia.CableSalesQuote
         public string OldSpecId { get; set; }
 
         [ColumnMap(DbField = "XLXSJGBYZZ8_XLBZID", CtrlName = "cbxST", DbTitle = "标准",
-            Type = FieldType.DropList, DefaultValue = "", IsAllowNull = false, IsKey = true,
+            Type = FieldType.String, DefaultValue = "", IsAllowNull = false, IsKey = true,
             Length = 10)]
         public string StandardId { get; set; }
         [ColumnMap(DbField = "OLD_XLXSJGBYZZ8_XLBZID", CtrlName = "txtOLD_XLBZID", DbTitle = "原标准",
@@ -70,7 +70,7 @@ namespace BraraRia.CableSalesQuote
         public string OldStandardId { get; set; }
 
         [ColumnMap(DbField = "XLXSJGBYZZ8_DYDJID", CtrlName = "cbxDYDJID", DbTitle = "电压等级",
-            Type = FieldType.DropList, DefaultValue = "", IsAllowNull = false, IsKey = true,
+            Type = FieldType.String, DefaultValue = "", IsAllowNull = false, IsKey = true,
             Length = 20)]
         public string VoltageLevelId { get; set; }
         [ColumnMap(DbField = "OLD_XLXSJGBYZZ8_DYDJID", CtrlName = "txtOLD_DYDJID", DbTitle = "原电压等级",
@@ -85,7 +85,7 @@ namespace BraraRia.CableSalesQuote
         public string FactorId { get; set; }
 
         [ColumnMap(DbField = "XLXSJGBYZZ8_WHR", CtrlName = "txtWHR", DbTitle = "维护人",
-            Type = FieldType.Text, DefaultValue = "", IsAllowNull = true, IsKey = false,
+            Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false,
             Length = 30)]
         public string Maintainer { get; set; }
         [ColumnMap(DbField = "XLXSJGBYZZ8_WHRID", CtrlName = "txtWHRID", DbTitle = "维护人工号",
@@ -93,7 +93,7 @@ namespace BraraRia.CableSalesQuote
             Length = 10)]
         public string MaintainerId { get; set; }
         [ColumnMap(DbField = "XLXSJGBYZZ8_WHSJ", CtrlName = "datWHSJ", DbTitle = "维护时间",
-            Type = FieldType.Date, DefaultValue = "", IsAllowNull = true, IsKey = false,
+            Type = FieldType.DateTime, DefaultValue = "", IsAllowNull = true, IsKey = false,
             Length = 10)]
         public string MaintainedAt { get; set; }
 

@@ -112,7 +112,7 @@ namespace BraraRia.CableSalesQuote
 		{
 
 		    string _XLXSBJDYZZEBSY2_XLJBXHID;
-		    [ColumnMap(DbField = "XLXSBJDYZZEBSY2_XLJBXHID", CtrlName = "cbxXLJBXHID", Type = FieldType.Select,
+		    [ColumnMap(DbField = "XLXSBJDYZZEBSY2_XLJBXHID", CtrlName = "cbxXLJBXHID", Type = FieldType.String,
 		              DbTitle = "基本型号", DefaultValue = "",
 		              IsAllowNull = false, IsKey = true, Length = 40)]
 		    public string XLXSBJDYZZEBSY2_XLJBXHID
@@ -124,7 +124,7 @@ namespace BraraRia.CableSalesQuote
 		    // This field carries the key as it was loaded. The update statement locates the row by
 		    // this old value, so the base model ID itself can be changed in the edit.
 		    string _old_XLXSBJDYZZEBSY2_XLJBXHID;
-		    [ColumnMap(DbField = "old_XLXSBJDYZZEBSY2_XLJBXHID", CtrlName = "txtOLDXLJBXHID", Type = FieldType.Hidden,
+		    [ColumnMap(DbField = "old_XLXSBJDYZZEBSY2_XLJBXHID", CtrlName = "txtOLDXLJBXHID", Type = FieldType.String,
 		              DbTitle = "原基本型号", DefaultValue = "", PrintVisible = false,
 		              IsAllowNull = true, IsKey = true, Length = 40)]
 		    public string old_XLXSBJDYZZEBSY2_XLJBXHID
@@ -154,7 +154,7 @@ namespace BraraRia.CableSalesQuote
 		    }
 
 		    string _XLXSBJDYZZEBSY2_WHRID;
-		    [ColumnMap(DbField = "XLXSBJDYZZEBSY2_WHRID", CtrlName = "txtWHRID", Type = FieldType.Hidden,
+		    [ColumnMap(DbField = "XLXSBJDYZZEBSY2_WHRID", CtrlName = "txtWHRID", Type = FieldType.String,
 		              DbTitle = "维护人工号", DefaultValue = "",
 		              IsAllowNull = true, IsKey = false, Length = 10)]
 		    public string XLXSBJDYZZEBSY2_WHRID

@@ -70,7 +70,7 @@ namespace BraraRia.CableSalesQuote
         // never binds this property. Rows under any other price table value are neither read nor
         // written here.
         private string _XLXSCLHQ_JGBID;
-        [ColumnMap(DbField = "XLXSCLHQ_JGBID", CtrlName = "", DbTitle = "价格表", Type = FieldType.F_CHAR, DefaultValue = "", IsAllowNull = true, IsKey = true, Length = 10)]
+        [ColumnMap(DbField = "XLXSCLHQ_JGBID", CtrlName = "", DbTitle = "价格表", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = true, Length = 10)]
         public string XLXSCLHQ_JGBID
         {
             get { return _XLXSCLHQ_JGBID; }
@@ -78,7 +78,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _XLXSCLHQ_BJCLID;
-        [ColumnMap(DbField = "XLXSCLHQ_BJCLID", CtrlName = "txtBJCLID", DbTitle = "材料编码", Type = FieldType.F_VARCHAR, DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 20)]
+        [ColumnMap(DbField = "XLXSCLHQ_BJCLID", CtrlName = "txtBJCLID", DbTitle = "材料编码", Type = FieldType.String, DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 20)]
         public string XLXSCLHQ_BJCLID
         {
             get { return _XLXSCLHQ_BJCLID; }
@@ -89,7 +89,7 @@ namespace BraraRia.CableSalesQuote
         // :OLD_XLXSCLHQ_BJCLID, so this must be filled before any of them run. Changing
         // XLXSCLHQ_BJCLID alone does not change which row they touch.
         private string _OLD_XLXSCLHQ_BJCLID;
-        [ColumnMap(DbField = "OLD_XLXSCLHQ_BJCLID", CtrlName = "txtOLD_BJCLID", DbTitle = "原材料编码", Type = FieldType.F_CHAR, DefaultValue = "", IsAllowNull = false, IsKey = false, Length = 20, PrintVisible = false)]
+        [ColumnMap(DbField = "OLD_XLXSCLHQ_BJCLID", CtrlName = "txtOLD_BJCLID", DbTitle = "原材料编码", Type = FieldType.String, DefaultValue = "", IsAllowNull = false, IsKey = false, Length = 20, PrintVisible = false)]
         public string OLD_XLXSCLHQ_BJCLID
         {
             get { return _OLD_XLXSCLHQ_BJCLID; }
@@ -103,7 +103,7 @@ namespace BraraRia.CableSalesQuote
         private string _XLXSCLHQ_WSJG;
         // XLXSCLHQ_WSJG and XLXSCLHQ_HSJG share the same display title. Per the summary, they are
         // the prices without and with tax.
-        [ColumnMap(DbField = "XLXSCLHQ_WSJG", CtrlName = "txtWSJG", DbTitle = "材料价格（元/Kg）", Type = FieldType.F_FLOAT, DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
+        [ColumnMap(DbField = "XLXSCLHQ_WSJG", CtrlName = "txtWSJG", DbTitle = "材料价格（元/Kg）", Type = FieldType.Number, DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
         public string XLXSCLHQ_WSJG
         {
             get { return _XLXSCLHQ_WSJG; }
@@ -111,7 +111,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _XLXSCLHQ_HSJG;
-        [ColumnMap(DbField = "XLXSCLHQ_HSJG", CtrlName = "txtHSJG", DbTitle = "材料价格（元/Kg）", Type = FieldType.F_FLOAT, DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
+        [ColumnMap(DbField = "XLXSCLHQ_HSJG", CtrlName = "txtHSJG", DbTitle = "材料价格（元/Kg）", Type = FieldType.Number, DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
         public string XLXSCLHQ_HSJG
         {
             get { return _XLXSCLHQ_HSJG; }
@@ -119,7 +119,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _XLXSCLHQ_HSJGF;
-        [ColumnMap(DbField = "XLXSCLHQ_HSJGF", CtrlName = "txtHSJGF", DbTitle = "含税加工费", Type = FieldType.F_FLOAT, DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
+        [ColumnMap(DbField = "XLXSCLHQ_HSJGF", CtrlName = "txtHSJGF", DbTitle = "含税加工费", Type = FieldType.Number, DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
         public string XLXSCLHQ_HSJGF
         {
             get { return _XLXSCLHQ_HSJGF; }
@@ -127,7 +127,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _XLXSCLHQ_WSJGF;
-        [ColumnMap(DbField = "XLXSCLHQ_WSJGF", CtrlName = "txtWSJGF", DbTitle = "无税加工费", Type = FieldType.F_FLOAT, DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
+        [ColumnMap(DbField = "XLXSCLHQ_WSJGF", CtrlName = "txtWSJGF", DbTitle = "无税加工费", Type = FieldType.Number, DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
         public string XLXSCLHQ_WSJGF
         {
             get { return _XLXSCLHQ_WSJGF; }
@@ -135,7 +135,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _XLXSCLHQ_HSCGJG;
-        [ColumnMap(DbField = "XLXSCLHQ_HSCGJG", CtrlName = "txtHSCGJG", DbTitle = "含税采购价格", Type = FieldType.F_FLOAT, DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
+        [ColumnMap(DbField = "XLXSCLHQ_HSCGJG", CtrlName = "txtHSCGJG", DbTitle = "含税采购价格", Type = FieldType.Number, DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
         public string XLXSCLHQ_HSCGJG
         {
             get { return _XLXSCLHQ_HSCGJG; }
@@ -144,7 +144,7 @@ namespace BraraRia.CableSalesQuote
 
 
         private string _XLXSCLHQ_WSCGJG;
-        [ColumnMap(DbField = "XLXSCLHQ_WSCGJG", CtrlName = "txtWSCGJG", DbTitle = "无税采购价格", Type = FieldType.F_FLOAT, DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
+        [ColumnMap(DbField = "XLXSCLHQ_WSCGJG", CtrlName = "txtWSCGJG", DbTitle = "无税采购价格", Type = FieldType.Number, DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
         public string XLXSCLHQ_WSCGJG
         {
             get { return _XLXSCLHQ_WSCGJG; }
@@ -155,7 +155,7 @@ namespace BraraRia.CableSalesQuote
         // row with the same material and start date duplicates that key, so each new price period
         // needs its own start date.
         private string _XLXSCLHQ_YXQS;
-        [ColumnMap(DbField = "XLXSCLHQ_YXQS", CtrlName = "datYXQS", Type = FieldType.F_DATE, DbTitle = "有效期始", DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 100)]
+        [ColumnMap(DbField = "XLXSCLHQ_YXQS", CtrlName = "datYXQS", Type = FieldType.DateTime, DbTitle = "有效期始", DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 100)]
         public string XLXSCLHQ_YXQS
         {
             get { return _XLXSCLHQ_YXQS; }
@@ -166,7 +166,7 @@ namespace BraraRia.CableSalesQuote
         // because both match XLXSCLHQ_YXQS against :OLD_XLXSCLHQ_YXQS. A material can have several
         // price rows, one per start date, and this value picks the row.
         private string _OLD_XLXSCLHQ_YXQS;
-        [ColumnMap(DbField = "OLD_XLXSCLHQ_YXQS", CtrlName = "txtOLD_YXQS", Type = FieldType.F_CHAR, DbTitle = "原有效期始", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 100, PrintVisible = false)]
+        [ColumnMap(DbField = "OLD_XLXSCLHQ_YXQS", CtrlName = "txtOLD_YXQS", Type = FieldType.String, DbTitle = "原有效期始", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 100, PrintVisible = false)]
         public string OLD_XLXSCLHQ_YXQS
         {
             get { return _OLD_XLXSCLHQ_YXQS; }
@@ -174,7 +174,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _XLXSCLHQ_YXQZ;
-        [ColumnMap(DbField = "XLXSCLHQ_YXQZ", CtrlName = "datYXQZ", Type = FieldType.F_DATE, DbTitle = "有效期止", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 100)]
+        [ColumnMap(DbField = "XLXSCLHQ_YXQZ", CtrlName = "datYXQZ", Type = FieldType.DateTime, DbTitle = "有效期止", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 100)]
         public string XLXSCLHQ_YXQZ
         {
             get { return _XLXSCLHQ_YXQZ; }
@@ -184,7 +184,7 @@ namespace BraraRia.CableSalesQuote
         // This comes from XLXSBJCL, not the price table. Only the entity query selects it, with
         // 'N' when null, and the insert does not write it.
         private string _XLXSBJCL_TYBZ;
-        [ColumnMap(DbField = "XLXSBJCL_TYBZ", CtrlName = "txtTYBZ", DbTitle = "停用标志", Type = FieldType.F_CHAR, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 1)]
+        [ColumnMap(DbField = "XLXSBJCL_TYBZ", CtrlName = "txtTYBZ", DbTitle = "停用标志", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 1)]
         public string XLXSBJCL_TYBZ
         {
             get { return _XLXSBJCL_TYBZ; }
@@ -192,7 +192,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _XLXSCLHQ_BZ;
-        [ColumnMap(DbField = "XLXSCLHQ_BZ", CtrlName = "txtBZ", DbTitle = "备注", Type = FieldType.F_VARCHAR, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 250)]
+        [ColumnMap(DbField = "XLXSCLHQ_BZ", CtrlName = "txtBZ", DbTitle = "备注", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 250)]
         public string XLXSCLHQ_BZ
         {
             get { return _XLXSCLHQ_BZ; }
@@ -200,7 +200,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _XLXSCLHQ_WHR;
-        [ColumnMap(DbField = "XLXSCLHQ_WHR", CtrlName = "txtWHR", DbTitle = "维护人", Type = FieldType.F_VARCHAR, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
+        [ColumnMap(DbField = "XLXSCLHQ_WHR", CtrlName = "txtWHR", DbTitle = "维护人", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
         public string XLXSCLHQ_WHR
         {
             get { return _XLXSCLHQ_WHR; }
@@ -208,7 +208,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _XLXSCLHQ_WHRID;
-        [ColumnMap(DbField = "XLXSCLHQ_WHRID", CtrlName = "txtWHRID", DbTitle = "维护人工号", Type = FieldType.F_CHAR, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+        [ColumnMap(DbField = "XLXSCLHQ_WHRID", CtrlName = "txtWHRID", DbTitle = "维护人工号", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public string XLXSCLHQ_WHRID
         {
             get { return _XLXSCLHQ_WHRID; }
@@ -216,7 +216,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _XLXSCLHQ_WHSJ;
-        [ColumnMap(DbField = "XLXSCLHQ_WHSJ", CtrlName = "datWHSJ", DbTitle = "维护时间", Type = FieldType.F_DATETIME, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+        [ColumnMap(DbField = "XLXSCLHQ_WHSJ", CtrlName = "datWHSJ", DbTitle = "维护时间", Type = FieldType.DateTime, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public string XLXSCLHQ_WHSJ
         {
             get { return _XLXSCLHQ_WHSJ; }
@@ -226,7 +226,7 @@ namespace BraraRia.CableSalesQuote
         // InsertSql does not list this column or the next three. Values set on these properties
         // are not stored when a row is added, and the queries return them as zero or null.
         private string _XLXSCLHQ_WSJG1;
-        [ColumnMap(DbField = "XLXSCLHQ_WSJG1", CtrlName = "txtJGYLWSJG1", DbTitle = "加工原料无税价格1", Type = FieldType.F_CHAR, DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 10)]
+        [ColumnMap(DbField = "XLXSCLHQ_WSJG1", CtrlName = "txtJGYLWSJG1", DbTitle = "加工原料无税价格1", Type = FieldType.String, DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 10)]
         public string XLXSCLHQ_WSJG1
         {
             get { return _XLXSCLHQ_WSJG1; }
@@ -234,7 +234,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _XLXSCLHQ_HSJG1;
-        [ColumnMap(DbField = "XLXSCLHQ_HSJG1", CtrlName = "txtJGYLHSJG1", DbTitle = "加工原料含税价格1", Type = FieldType.F_CHAR, DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 10)]
+        [ColumnMap(DbField = "XLXSCLHQ_HSJG1", CtrlName = "txtJGYLHSJG1", DbTitle = "加工原料含税价格1", Type = FieldType.String, DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 10)]
         public string XLXSCLHQ_HSJG1
         {
             get { return _XLXSCLHQ_HSJG1; }
@@ -242,7 +242,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _XLXSCLHQ_JGBL1;
-        [ColumnMap(DbField = "XLXSCLHQ_JGBL1", CtrlName = "txtJGBL1", DbTitle = "价格比例1", Type = FieldType.F_CHAR, DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 10)]
+        [ColumnMap(DbField = "XLXSCLHQ_JGBL1", CtrlName = "txtJGBL1", DbTitle = "价格比例1", Type = FieldType.String, DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 10)]
         public string XLXSCLHQ_JGBL1
         {
             get { return _XLXSCLHQ_JGBL1; }
@@ -250,7 +250,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _XLXSCLHQ_JGYBJCLID1;
-        [ColumnMap(DbField = "XLXSCLHQ_JGYBJCLID1", CtrlName = "txtJGYBJCLID1", DbTitle = "加工原报价材料1", Type = FieldType.F_CHAR, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 20)]
+        [ColumnMap(DbField = "XLXSCLHQ_JGYBJCLID1", CtrlName = "txtJGYBJCLID1", DbTitle = "加工原报价材料1", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 20)]
         public string XLXSCLHQ_JGYBJCLID1
         {
             get { return _XLXSCLHQ_JGYBJCLID1; }

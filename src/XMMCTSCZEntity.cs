@@ -14,7 +14,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// The key is an auto INT mapped to a string property, defaulting to "0".
         /// </summary>
-        [ColumnMap(DbField = "XLXSBJPZ_MDID", CtrlName = "txtMDID", Type = FieldType.INT_AUTO_KEY, DbTitle = "MDID", DefaultValue = "0", IsAllowNull = true, IsKey = true, Length = 9)]
+        [ColumnMap(DbField = "XLXSBJPZ_MDID", CtrlName = "txtMDID", Type = FieldType.Number, DbTitle = "MDID", DefaultValue = "0", IsAllowNull = true, IsKey = true, Length = 9)]
         public string XLXSBJPZ_MDID
         {
             get { return _XLXSBJPZ_MDID; }
@@ -24,7 +24,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// The phrase list is stored as one text field capped at 4000 characters.
         /// </summary>
-        [ColumnMap(DbField ="XLXSBJPZ_XMMCTSCZ", CtrlName ="txtTSCZ", Type =FieldType.TEXT,DbTitle ="项目名称特殊词组",DefaultValue ="",IsAllowNull =true,IsKey =false,Length =4000)]
+        [ColumnMap(DbField ="XLXSBJPZ_XMMCTSCZ", CtrlName ="txtTSCZ", Type =FieldType.String,DbTitle ="项目名称特殊词组",DefaultValue ="",IsAllowNull =true,IsKey =false,Length =4000)]
         public string XLXSBJPZ_XMMCTSCZ
         {
             get { return _XLXSBJPZ_XMMCTSCZ; }

@@ -258,7 +258,7 @@ namespace BraraRia.CableSalesQuote
 
         private string _XLXSBJCPYS_CPYT;
 
-        [ColumnMap(CtrlName = "ProductTypeComboBox", Type = FieldType.Select, DbField = "XLXSBJCPYS_CPYT", DbTitle = "产品用途", DefaultValue = "", IsKey = true, IsAllowNull = false, Length = 4)]
+        [ColumnMap(CtrlName = "ProductTypeComboBox", Type = FieldType.String, DbField = "XLXSBJCPYS_CPYT", DbTitle = "产品用途", DefaultValue = "", IsKey = true, IsAllowNull = false, Length = 4)]
 
         public string XLXSBJCPYS_CPYT
         {
@@ -271,7 +271,7 @@ namespace BraraRia.CableSalesQuote
 
         private string _OLDCPYT;
 
-        [ColumnMap(CtrlName = "OldProductTypeField", Type = FieldType.TextBox, DbField = "OLDCPYT", DbTitle = "原产品用途", DefaultValue = "", IsKey = false, IsAllowNull = true, Length = 4)]
+        [ColumnMap(CtrlName = "OldProductTypeField", Type = FieldType.String, DbField = "OLDCPYT", DbTitle = "原产品用途", DefaultValue = "", IsKey = false, IsAllowNull = true, Length = 4)]
 
         public string OLDCPYT
         {
@@ -282,7 +282,7 @@ namespace BraraRia.CableSalesQuote
 
         private string _XLXSBJCPYS_XLJBXHID;
 
-        [ColumnMap(CtrlName = "BasicModelComboBox", Type = FieldType.Select, DbField = "XLXSBJCPYS_XLJBXHID", DbTitle = "线缆基本型号", DefaultValue = "", IsKey = true, IsAllowNull = true, Length = 40)]
+        [ColumnMap(CtrlName = "BasicModelComboBox", Type = FieldType.String, DbField = "XLXSBJCPYS_XLJBXHID", DbTitle = "线缆基本型号", DefaultValue = "", IsKey = true, IsAllowNull = true, Length = 40)]
 
         public string XLXSBJCPYS_XLJBXHID
         {
@@ -295,7 +295,7 @@ namespace BraraRia.CableSalesQuote
 
         private string _OLDXLJBXHID;
 
-        [ColumnMap(CtrlName = "OldBasicModelField", Type = FieldType.TextBox, DbField = "OLDXLJBXHID", DbTitle = "原线缆基本型号", DefaultValue = "", IsKey = false, IsAllowNull = true, Length = 40)]
+        [ColumnMap(CtrlName = "OldBasicModelField", Type = FieldType.String, DbField = "OLDXLJBXHID", DbTitle = "原线缆基本型号", DefaultValue = "", IsKey = false, IsAllowNull = true, Length = 40)]
 
         public string OLDXLJBXHID
         {
@@ -308,7 +308,7 @@ namespace BraraRia.CableSalesQuote
 
         private string _XLXSBJCPYS_XXJGID;
 
-        [ColumnMap(CtrlName = "StructureTextBox", Type = FieldType.TextEdit, DbField = "XLXSBJCPYS_XXJGID", DbTitle = "芯线结构", DefaultValue = "", IsKey = true, IsAllowNull = true, Length = 30)]
+        [ColumnMap(CtrlName = "StructureTextBox", Type = FieldType.String, DbField = "XLXSBJCPYS_XXJGID", DbTitle = "芯线结构", DefaultValue = "", IsKey = true, IsAllowNull = true, Length = 30)]
 
         public string XLXSBJCPYS_XXJGID
         {
@@ -321,7 +321,7 @@ namespace BraraRia.CableSalesQuote
 
         private string _OLDXXJGID;
 
-        [ColumnMap(CtrlName = "txtOLDXXJGID", Type = FieldType.TextBox, DbField = "OLDXXJGID", DbTitle = "原芯线结构", DefaultValue = "", IsKey = false, IsAllowNull = true, Length = 30)]
+        [ColumnMap(CtrlName = "txtOLDXXJGID", Type = FieldType.String, DbField = "OLDXXJGID", DbTitle = "原芯线结构", DefaultValue = "", IsKey = false, IsAllowNull = true, Length = 30)]
 
         public string OLDXXJGID
         {
@@ -332,7 +332,7 @@ namespace BraraRia.CableSalesQuote
 
         private string _XLXSBJCPYS_XLYSID;
 
-        [ColumnMap(CtrlName = "ColorComboBox", Type = FieldType.Select, DbField = "XLXSBJCPYS_XLYSID", DbTitle = "颜色", DefaultValue = "", IsKey = false, IsAllowNull = false, Length = 10)]
+        [ColumnMap(CtrlName = "ColorComboBox", Type = FieldType.String, DbField = "XLXSBJCPYS_XLYSID", DbTitle = "颜色", DefaultValue = "", IsKey = false, IsAllowNull = false, Length = 10)]
 
         public string XLXSBJCPYS_XLYSID
         {
@@ -343,7 +343,7 @@ namespace BraraRia.CableSalesQuote
 
         private string _XLXSBJCPYS_WHR;
 
-        [ColumnMap(CtrlName = "txtWHR", Type = FieldType.TextEdit, DbField = "XLXSBJCPYS_WHR", DbTitle = "维护人", DefaultValue = "", IsKey = false, IsAllowNull = true, Length = 30)]
+        [ColumnMap(CtrlName = "txtWHR", Type = FieldType.String, DbField = "XLXSBJCPYS_WHR", DbTitle = "维护人", DefaultValue = "", IsKey = false, IsAllowNull = true, Length = 30)]
 
         public string XLXSBJCPYS_WHR
         {
@@ -354,7 +354,7 @@ namespace BraraRia.CableSalesQuote
 
         private string _XLXSBJCPYS_WHRID;
 
-        [ColumnMap(CtrlName = "txtWHRID", Type = FieldType.TextBox, DbField = "XLXSBJCPYS_WHRID", DbTitle = "维护人ID", DefaultValue = "", IsKey = false, IsAllowNull = true, Length = 10)]
+        [ColumnMap(CtrlName = "txtWHRID", Type = FieldType.String, DbField = "XLXSBJCPYS_WHRID", DbTitle = "维护人ID", DefaultValue = "", IsKey = false, IsAllowNull = true, Length = 10)]
 
         public string XLXSBJCPYS_WHRID
         {
@@ -367,7 +367,7 @@ namespace BraraRia.CableSalesQuote
 
         // Maintenance time is also flagged as a key, but the select, update and delete SQL above
         // use only the three product keys.
-        [ColumnMap(CtrlName = "MaintainTimeBox", Type = FieldType.Date, DbField = "XLXSBJCPYS_WHSJ", DbTitle = "维护时间", DefaultValue = "", IsKey = true, IsAllowNull = false, Length = 18)]
+        [ColumnMap(CtrlName = "MaintainTimeBox", Type = FieldType.DateTime, DbField = "XLXSBJCPYS_WHSJ", DbTitle = "维护时间", DefaultValue = "", IsKey = true, IsAllowNull = false, Length = 18)]
 
         public string XLXSBJCPYS_WHSJ
         {

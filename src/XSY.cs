@@ -44,7 +44,7 @@ namespace BraraRia.CableSalesQuote
         // any subordinates whose superior link holds the old code.
         private string _XSY_XSYBH;
         [ColumnMap(DbField = "XSY_XSYBH", CtrlName = "RepCodeBox", DbTitle = "销售员编码",
-            Type = FieldType.TString, DefaultValue = "", IsAllowNull = false, IsKey = false, Length = 10)]
+            Type = FieldType.String, DefaultValue = "", IsAllowNull = false, IsKey = false, Length = 10)]
         public string XSY_XSYBH
         {
             get { return this._XSY_XSYBH; }
@@ -56,7 +56,7 @@ namespace BraraRia.CableSalesQuote
         // cannot both be stored.
         private string _XSY_TXY;
         [ColumnMap(DbField = "XSY_TXY", CtrlName = "txtTXY", DbTitle = "销售员姓名",
-            Type = FieldType.TString, DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 30)]
+            Type = FieldType.String, DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 30)]
         public string XSY_TXY
         {
             get { return this._XSY_TXY; }
@@ -67,7 +67,7 @@ namespace BraraRia.CableSalesQuote
         // the WHERE clause of the update; it has no column in XSY and is never inserted.
         private string _OLD_XSY_TXY;
         [ColumnMap(DbField = "OLD_XSY_TXY", CtrlName = "txtOLD_TXY", DbTitle = "原销售员姓名",
-Type = FieldType.TString, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30, PrintVisible = false)]
+Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30, PrintVisible = false)]
         public string OLD_XSY_TXY
         {
             get { return this._OLD_XSY_TXY; }
@@ -75,7 +75,7 @@ Type = FieldType.TString, DefaultValue = "", IsAllowNull = true, IsKey = false, 
         }
 
         private string _XSY_ZJM;
-        [ColumnMap(DbField = "XSY_ZJM", CtrlName = "MnemonicBox", DbTitle = "助记码", Type = FieldType.TString,
+        [ColumnMap(DbField = "XSY_ZJM", CtrlName = "MnemonicBox", DbTitle = "助记码", Type = FieldType.String,
             DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 8)]
         public string XSY_ZJM
         {
@@ -84,7 +84,7 @@ Type = FieldType.TString, DefaultValue = "", IsAllowNull = true, IsKey = false, 
         }
 
         private string _XSY_ZZ;
-        [ColumnMap(DbField = "XSY_ZZ", CtrlName = "txtZZ", DbTitle = "住址", Type = FieldType.TString,
+        [ColumnMap(DbField = "XSY_ZZ", CtrlName = "txtZZ", DbTitle = "住址", Type = FieldType.String,
             DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 50)]
         public string XSY_ZZ
         {
@@ -93,7 +93,7 @@ Type = FieldType.TString, DefaultValue = "", IsAllowNull = true, IsKey = false, 
         }
 
         private string _XSY_SJ;
-        [ColumnMap(DbField = "XSY_SJ", CtrlName = "MobileBox", DbTitle = "移动电话", Type = FieldType.TString,
+        [ColumnMap(DbField = "XSY_SJ", CtrlName = "MobileBox", DbTitle = "移动电话", Type = FieldType.String,
             DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 20)]
         public string XSY_SJ
         {
@@ -102,7 +102,7 @@ Type = FieldType.TString, DefaultValue = "", IsAllowNull = true, IsKey = false, 
         }
 
         private string _XSY_DH;
-        [ColumnMap(DbField = "XSY_DH", CtrlName = "PhoneBox", DbTitle = "固定电话", Type = FieldType.TString,
+        [ColumnMap(DbField = "XSY_DH", CtrlName = "PhoneBox", DbTitle = "固定电话", Type = FieldType.String,
             DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 20)]
         public string XSY_DH
         {
@@ -112,7 +112,7 @@ Type = FieldType.TString, DefaultValue = "", IsAllowNull = true, IsKey = false, 
 
         private string _XSY_BMID;
         [ColumnMap(DbField = "XSY_BMID", CtrlName = "DepartmentList", DbTitle = "销售部门",
-            Type = FieldType.TList, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 8)]
+            Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 8)]
         public string XSY_BMID
         {
             get { return this._XSY_BMID; }
@@ -121,7 +121,7 @@ Type = FieldType.TString, DefaultValue = "", IsAllowNull = true, IsKey = false, 
 
         private string _XSY_DQ;
         [ColumnMap(DbField = "XSY_DQ", CtrlName = "RegionList", DbTitle = "地区",
-            Type = FieldType.tSingleList, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 250)]
+            Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 250)]
         public string XSY_DQ
         {
             get { return this._XSY_DQ; }
@@ -129,7 +129,7 @@ Type = FieldType.TString, DefaultValue = "", IsAllowNull = true, IsKey = false, 
         }
 
         private string _XSY_XSQYID;
-        [ColumnMap(DbField = "XSY_XSQYID", CtrlName = "AreaList", DbTitle = "区域", Type = FieldType.TList,
+        [ColumnMap(DbField = "XSY_XSQYID", CtrlName = "AreaList", DbTitle = "区域", Type = FieldType.String,
             DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 250)]
         public string XSY_XSQYID
         {
@@ -139,7 +139,7 @@ Type = FieldType.TString, DefaultValue = "", IsAllowNull = true, IsKey = false, 
 
         private string _XSY_RSGWMC;
         [ColumnMap(DbField = "XSY_RSGWMC", CtrlName = "PositionNameBox", DbTitle = "岗位",
-            Type = FieldType.TString, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 50)]
+            Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 50)]
         public string XSY_RSGWMC
         {
             get { return this._XSY_RSGWMC; }
@@ -149,7 +149,7 @@ Type = FieldType.TString, DefaultValue = "", IsAllowNull = true, IsKey = false, 
         // Superior's staff code; the self join in the select statements turns it into SJXSYMC,
         // which stays empty when no row has that code.
         private string _XSY_SJXSYBH;
-        [ColumnMap(DbField = "XSY_SJXSYBH", CtrlName = "SuperiorCodeBox", DbTitle = "上级销售员编码", Type = FieldType.TString,
+        [ColumnMap(DbField = "XSY_SJXSYBH", CtrlName = "SuperiorCodeBox", DbTitle = "上级销售员编码", Type = FieldType.String,
             DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public string XSY_SJXSYBH
         {
@@ -159,7 +159,7 @@ Type = FieldType.TString, DefaultValue = "", IsAllowNull = true, IsKey = false, 
 
         // Read only value from the self join on XSY_XSYBH; neither insert nor update writes it.
         private string _SJXSYMC;
-        [ColumnMap(DbField = "SJXSYMC", CtrlName = "SuperiorNameBox", DbTitle = "上级销售员姓名", Type = FieldType.TString,
+        [ColumnMap(DbField = "SJXSYMC", CtrlName = "SuperiorNameBox", DbTitle = "上级销售员姓名", Type = FieldType.String,
             DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
         public string SJXSYMC
         {
@@ -169,7 +169,7 @@ Type = FieldType.TString, DefaultValue = "", IsAllowNull = true, IsKey = false, 
 
         private string _XSY_QYRQ;
         [ColumnMap(DbField = "XSY_QYRQ", CtrlName = "StartDateBox",
-            Type = FieldType.TDate, DbTitle = "启用日期", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 0)]
+            Type = FieldType.DateTime, DbTitle = "启用日期", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 0)]
         public string XSY_QYRQ
         {
             get { return this._XSY_QYRQ; }
@@ -179,7 +179,7 @@ Type = FieldType.TString, DefaultValue = "", IsAllowNull = true, IsKey = false, 
         // Stop flag stored as one character, defaulting to "N".
         private string _XSY_TYBZ;
         [ColumnMap(DbField = "XSY_TYBZ", CtrlName = "DisabledCheck",
-            Type = FieldType.TBoolean, DbTitle = "停用", DefaultValue = "N", IsAllowNull = true, IsKey = false, Length = 1)]
+            Type = FieldType.Boolean, DbTitle = "停用", DefaultValue = "N", IsAllowNull = true, IsKey = false, Length = 1)]
         public string XSY_TYBZ
         {
             get { return this._XSY_TYBZ; }
@@ -188,7 +188,7 @@ Type = FieldType.TString, DefaultValue = "", IsAllowNull = true, IsKey = false, 
 
         private string _XSY_TYRQ;
         [ColumnMap(DbField = "XSY_TYRQ", CtrlName = "EndDateBox",
-            Type = FieldType.TDate, DbTitle = "停用日期", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 0)]
+            Type = FieldType.DateTime, DbTitle = "停用日期", DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 0)]
         public string XSY_TYRQ
         {
             get { return this._XSY_TYRQ; }
@@ -198,7 +198,7 @@ Type = FieldType.TString, DefaultValue = "", IsAllowNull = true, IsKey = false, 
         // XSY_RYID, XSY_GH and XSY_RYMC are all written by insert and update and read back by both
         // selects, so adding or removing one means editing every SQL string in the TableMap.
         private string _XSY_RYID;
-        [ColumnMap(DbField = "XSY_RYID", CtrlName = "txtRYID", DbTitle = "用户ID", Type = FieldType.TInt,
+        [ColumnMap(DbField = "XSY_RYID", CtrlName = "txtRYID", DbTitle = "用户ID", Type = FieldType.Number,
             DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public string XSY_RYID
         {
@@ -208,7 +208,7 @@ Type = FieldType.TString, DefaultValue = "", IsAllowNull = true, IsKey = false, 
 
         private string _XSY_GH;
         [ColumnMap(DbField = "XSY_GH", CtrlName = "EmployeeList", DbTitle = "用户工号",
-            Type = FieldType.TList, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+            Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public string XSY_GH
         {
             get { return this._XSY_GH; }
@@ -217,7 +217,7 @@ Type = FieldType.TString, DefaultValue = "", IsAllowNull = true, IsKey = false, 
 
         private string _XSY_RYMC;
         [ColumnMap(DbField = "XSY_RYMC", CtrlName = "txtRYMC", DbTitle = "用户名称",
-            Type = FieldType.TString, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
+            Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
         public string XSY_RYMC
         {
             get { return this._XSY_RYMC; }
@@ -227,7 +227,7 @@ Type = FieldType.TString, DefaultValue = "", IsAllowNull = true, IsKey = false, 
         // Maintainer fields; UseWhr on the TableMap relates to them, and the query select returns
         // them along with the rest.
         private string _XSY_WHR;
-        [ColumnMap(DbField = "XSY_WHR", CtrlName = "txtWHR", DbTitle = "维护人", Type = FieldType.TString, DefaultValue = "",
+        [ColumnMap(DbField = "XSY_WHR", CtrlName = "txtWHR", DbTitle = "维护人", Type = FieldType.String, DefaultValue = "",
             IsAllowNull = true, IsKey = false, Length = 30)]
         public string XSY_WHR
         {
@@ -236,7 +236,7 @@ Type = FieldType.TString, DefaultValue = "", IsAllowNull = true, IsKey = false, 
         }
 
         private string _XSY_WHRID;
-        [ColumnMap(DbField = "XSY_WHRID", CtrlName = "txtWHRID", DbTitle="维护人工号", Type = FieldType.TInt, DefaultValue = "",
+        [ColumnMap(DbField = "XSY_WHRID", CtrlName = "txtWHRID", DbTitle="维护人工号", Type = FieldType.Number, DefaultValue = "",
             IsAllowNull = true, IsKey = false, Length = 10)]
         public string XSY_WHRID
         {
@@ -246,7 +246,7 @@ Type = FieldType.TString, DefaultValue = "", IsAllowNull = true, IsKey = false, 
 
         private string _XSY_WHSJ;
         [ColumnMap(DbField = "XSY_WHSJ", CtrlName = "ModifiedTimeBox", DbTitle = "维护时间",
-            Type = FieldType.TDateTime, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 0)]
+            Type = FieldType.DateTime, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 0)]
         public string XSY_WHSJ
         {
             get { return this._XSY_WHSJ; }

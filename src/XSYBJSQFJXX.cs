@@ -175,7 +175,7 @@ namespace BraraRia.CableSalesQuote
             set { _XLXSBJKZXXSZ_BH = value; }
         }
         [ColumnMap(DbField = "XLXSBJKZXXSZ_MC", CtrlName = "txtKZXXMC",
-           Type = FieldType.Text,
+           Type = FieldType.String,
            DbTitle = "附加信息名称",
            DefaultValue = "", IsAllowNull = false, IsKey = false,
            Length = 30)]
@@ -185,7 +185,7 @@ namespace BraraRia.CableSalesQuote
             set { _XLXSBJKZXXSZ_MC = value; }
         }
         [ColumnMap(DbField = "XLXSBJKZXXSZ_SJLX", CtrlName = "cbxSJLX",
-           Type = FieldType.CodeM,
+           Type = FieldType.String,
            DbTitle = "数据类型",
            DefaultValue = "", IsAllowNull = false, IsKey = false,
            Length = 1)]
@@ -229,7 +229,7 @@ namespace BraraRia.CableSalesQuote
             set { _XLXSBJKZXXSZ_LBXS = value; }
         }
         [ColumnMap(DbField = "XLXSBJKZXXSZ_SRFS", CtrlName = "cbxSRFS",
-           Type = FieldType.CodeM,
+           Type = FieldType.String,
            DbTitle = "输入方式",
            DefaultValue = "", IsAllowNull = false, IsKey = false,
            Length = 1)]
@@ -239,7 +239,7 @@ namespace BraraRia.CableSalesQuote
             set { _XLXSBJKZXXSZ_SRFS = value; }
         }
         [ColumnMap(DbField = "XLXSBJKZXXSZ_MJLB", CtrlName = "txtMJLB",
-           Type = FieldType.Longtxt,
+           Type = FieldType.String,
            DbTitle = "枚举列表",
            DefaultValue = "", IsAllowNull = true, IsKey = false,
            Length = 4000)]
@@ -249,7 +249,7 @@ namespace BraraRia.CableSalesQuote
             set { _XLXSBJKZXXSZ_MJLB = value; }
         }
         [ColumnMap(DbField = "XLXSBJKZXXSZ_MJSQL", CtrlName = "txtMJSQL",
-           Type = FieldType.Longtxt,
+           Type = FieldType.String,
            DbTitle = "SQL命令",
            DefaultValue = "", IsAllowNull = true, IsKey = false,
            Length = 4000)]
@@ -268,7 +268,7 @@ namespace BraraRia.CableSalesQuote
             set { _XLXSBJKZXXSZ_QSZ = value; }
         }
         [ColumnMap(DbField = "XLXSBJKZXXSZ_WIDTH", CtrlName = "txtWIDTH",
-           Type = FieldType.Integer,
+           Type = FieldType.Number,
            DbTitle = "显示宽度",
            DefaultValue = "", IsAllowNull = true, IsKey = false,
            Length = 8)]
@@ -278,7 +278,7 @@ namespace BraraRia.CableSalesQuote
             set { _XLXSBJKZXXSZ_WIDTH = value; }
         }
         [ColumnMap(DbField = "XLXSBJKZXXSZ_ROWS", CtrlName = "txtROWS",
-           Type = FieldType.Integer,
+           Type = FieldType.Number,
            DbTitle = "显示行数",
            DefaultValue = "", IsAllowNull = true, IsKey = false,
            Length = 8)]
@@ -288,7 +288,7 @@ namespace BraraRia.CableSalesQuote
             set { _XLXSBJKZXXSZ_ROWS = value; }
         }
         [ColumnMap(DbField = "XLXSBJKZXXSZ_JLDW", CtrlName = "txtJLDW",
-           Type = FieldType.Text,
+           Type = FieldType.String,
            DbTitle = "计量单位",
            DefaultValue = "", IsAllowNull = true, IsKey = false,
            Length = 8)]
@@ -299,7 +299,7 @@ namespace BraraRia.CableSalesQuote
         }
         // Sort order of the fields in the list summary, with ties broken by code.
         [ColumnMap(DbField = "XLXSBJKZXXSZ_BJSX", CtrlName = "txtBJSX",
-           Type = FieldType.Integer,
+           Type = FieldType.Number,
            DbTitle = "编辑顺序",
            DefaultValue = "", IsAllowNull = true, IsKey = false)]
         public string XLXSBJKZXXSZ_BJSX
@@ -308,7 +308,7 @@ namespace BraraRia.CableSalesQuote
             set { _XLXSBJKZXXSZ_BJSX = value; }
         }
         [ColumnMap(DbField = "XLXSBJKZXXSZ_WHBZ", CtrlName = "cbxWHBZ",
-           Type = FieldType.CodeMs,
+           Type = FieldType.String,
            DbTitle = "维护步骤",
            DefaultValue = "", IsAllowNull = true, IsKey = false,
            Length = 500)]
@@ -318,7 +318,7 @@ namespace BraraRia.CableSalesQuote
             set { _XLXSBJKZXXSZ_WHBZ = value; }
         }
         [ColumnMap(DbField = "XLXSBJKZXXSZ_XSBZ", CtrlName = "cbxXSBZ",
-           Type = FieldType.CodeMs,
+           Type = FieldType.String,
            DbTitle = "显示步骤",
            DefaultValue = "", IsAllowNull = true, IsKey = false,
            Length = 500)]
@@ -328,7 +328,7 @@ namespace BraraRia.CableSalesQuote
             set { _XLXSBJKZXXSZ_XSBZ = value; }
         }
         [ColumnMap(DbField = "XLXSBJKZXXSZ_SYBJFLID", CtrlName = "cbxSYBJFL",
-           Type = FieldType.CodeMs,
+           Type = FieldType.String,
            DbTitle = "适用报价分类",
            DefaultValue = "", IsAllowNull = true, IsKey = false,
            Length = 500)]
@@ -349,7 +349,7 @@ namespace BraraRia.CableSalesQuote
         }
      
         [ColumnMap(DbField = "XLXSBJKZXXSZ_WHR", CtrlName = "txtWHR",
-           Type = FieldType.Text,
+           Type = FieldType.String,
            DbTitle = "维护人",
            DefaultValue = "", IsAllowNull = true, IsKey = false,
            Length = 30)]

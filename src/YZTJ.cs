@@ -56,14 +56,14 @@ namespace BraraRia.CableSalesQuote
         // Part of the key for select, update and delete; it is also the update's own match
         // condition, which is why it has no OLD_ twin.
         private string _PriceTableCode;
-        [ColumnMap(DbField = "XLXSBJDYZZ2_JGBID", DbTitle = "调价表编号", CtrlName = "txtJGBID", Type = FieldType.文本类型, IsKey = true, DefaultValue = "", Length = 8, IsAllowNull = false)]
+        [ColumnMap(DbField = "XLXSBJDYZZ2_JGBID", DbTitle = "调价表编号", CtrlName = "txtJGBID", Type = FieldType.String, IsKey = true, DefaultValue = "", Length = 8, IsAllowNull = false)]
         public string PriceTableCode
         {
             get { return _PriceTableCode; }
             set { _PriceTableCode = value; }
         }
         private string _AdjustFactorId;
-        [ColumnMap(DbField = "XLXSBJDYZZ2_YZID", DbTitle = "调价因子", CtrlName = "cbxYZID", Type = FieldType.选择类型, IsKey = true, DefaultValue = "", Length = 10, IsAllowNull = true)]
+        [ColumnMap(DbField = "XLXSBJDYZZ2_YZID", DbTitle = "调价因子", CtrlName = "cbxYZID", Type = FieldType.String, IsKey = true, DefaultValue = "", Length = 10, IsAllowNull = true)]
         public string AdjustFactorId
         {
             get { return _AdjustFactorId; }
@@ -71,7 +71,7 @@ namespace BraraRia.CableSalesQuote
         }
         // Holds the factor id as loaded, beside the value the user may edit.
         private string _OldAdjustFactorId;
-        [ColumnMap(DbField = "OLD_XLXSBJDYZZ2_YZID", DbTitle = "原调价因子编码", CtrlName = "txtOLD_YZID", Type = FieldType.文本类型, IsKey = false, DefaultValue = "", Length = 10, IsAllowNull = true)]
+        [ColumnMap(DbField = "OLD_XLXSBJDYZZ2_YZID", DbTitle = "原调价因子编码", CtrlName = "txtOLD_YZID", Type = FieldType.String, IsKey = false, DefaultValue = "", Length = 10, IsAllowNull = true)]
         public string OldAdjustFactorId
         {
             get { return _OldAdjustFactorId; }
@@ -79,7 +79,7 @@ namespace BraraRia.CableSalesQuote
         }
 
         private string _ConductorMaterialId;
-        [ColumnMap(DbField = "XLXSBJDYZZ2_DTCLID", DbTitle = "导体材料", CtrlName = "ConductorTypeBox", Type = FieldType.选择类型, IsKey = true, DefaultValue = "", Length = 10, IsAllowNull = true)]
+        [ColumnMap(DbField = "XLXSBJDYZZ2_DTCLID", DbTitle = "导体材料", CtrlName = "ConductorTypeBox", Type = FieldType.String, IsKey = true, DefaultValue = "", Length = 10, IsAllowNull = true)]
         public string ConductorMaterialId
         {
             get { return _ConductorMaterialId; }
@@ -87,14 +87,14 @@ namespace BraraRia.CableSalesQuote
         }
         // The update's WHERE uses this, not the edited material, to find the existing row.
         private string _OLD_XLXSBJDYZZ2_DTCLID;
-        [ColumnMap(DbField = "OLD_XLXSBJDYZZ2_DTCLID", DbTitle = "原导体材料", CtrlName = "txtOLD_DTCLID", Type = FieldType.文本类型, IsKey = false, DefaultValue = "", Length = 10, IsAllowNull = true, PrintVisible = false)]
+        [ColumnMap(DbField = "OLD_XLXSBJDYZZ2_DTCLID", DbTitle = "原导体材料", CtrlName = "txtOLD_DTCLID", Type = FieldType.String, IsKey = false, DefaultValue = "", Length = 10, IsAllowNull = true, PrintVisible = false)]
         public string OLD_XLXSBJDYZZ2_DTCLID
         {
             get { return _OLD_XLXSBJDYZZ2_DTCLID; }
             set { _OLD_XLXSBJDYZZ2_DTCLID = value; }
         }
         private string _VoltageUpperLimit;
-        [ColumnMap(DbField = "XLXSBJDYZZ2_DYSX", DbTitle = "电压上限", CtrlName = "VoltageUpperValueField", Type = FieldType.文本类型, IsKey = true, DefaultValue = "0", Length = 0, IsAllowNull = false)]
+        [ColumnMap(DbField = "XLXSBJDYZZ2_DYSX", DbTitle = "电压上限", CtrlName = "VoltageUpperValueField", Type = FieldType.String, IsKey = true, DefaultValue = "0", Length = 0, IsAllowNull = false)]
         public string VoltageUpperLimit
         {
             get { return _VoltageUpperLimit; }
@@ -103,56 +103,56 @@ namespace BraraRia.CableSalesQuote
         // Stays as loaded; if it were overwritten by the edited upper limit, the update would look
         // for a row that does not exist yet and change nothing.
         private string _OldVoltageUpperLimit;
-        [ColumnMap(DbField = "OLD_XLXSBJDYZZ2_DYSX", DbTitle = "原电压上限", CtrlName = "txtOLD_DYSX", Type = FieldType.文本类型, IsKey = false, DefaultValue = "0", Length = 0, IsAllowNull = true)]
+        [ColumnMap(DbField = "OLD_XLXSBJDYZZ2_DYSX", DbTitle = "原电压上限", CtrlName = "txtOLD_DYSX", Type = FieldType.String, IsKey = false, DefaultValue = "0", Length = 0, IsAllowNull = true)]
         public string OldVoltageUpperLimit
         {
             get { return _OldVoltageUpperLimit; }
             set { _OldVoltageUpperLimit = value; }
         }
         private string _VoltageLowerLimit;
-        [ColumnMap(DbField = "XLXSBJDYZZ2_DYXX", DbTitle = "电压下限", CtrlName = "VoltageLowerValueField", Type = FieldType.文本类型, IsKey = true, DefaultValue = "0", Length = 0, IsAllowNull = false)]
+        [ColumnMap(DbField = "XLXSBJDYZZ2_DYXX", DbTitle = "电压下限", CtrlName = "VoltageLowerValueField", Type = FieldType.String, IsKey = true, DefaultValue = "0", Length = 0, IsAllowNull = false)]
         public string VoltageLowerLimit
         {
             get { return _VoltageLowerLimit; }
             set { _VoltageLowerLimit = value; }
         }
         private string _OldVoltageLowerLimit;
-        [ColumnMap(DbField = "OLD_XLXSBJDYZZ2_DYXX", DbTitle = "原电压下限", CtrlName = "txtOLD_DYXX", Type = FieldType.文本类型, IsKey = false, DefaultValue = "0", Length = 0, IsAllowNull = true)]
+        [ColumnMap(DbField = "OLD_XLXSBJDYZZ2_DYXX", DbTitle = "原电压下限", CtrlName = "txtOLD_DYXX", Type = FieldType.String, IsKey = false, DefaultValue = "0", Length = 0, IsAllowNull = true)]
         public string OldVoltageLowerLimit
         {
             get { return _OldVoltageLowerLimit; }
             set { _OldVoltageLowerLimit = value; }
         }
         private string _VoltageUnit;
-        [ColumnMap(DbField = "XLXSBJDYZZ2_DYJLDW", DbTitle = "电压计量单位", CtrlName = "VoltageUnitBox", Type = FieldType.选择类型, IsKey = false, DefaultValue = "", Length = 8, IsAllowNull = false)]
+        [ColumnMap(DbField = "XLXSBJDYZZ2_DYJLDW", DbTitle = "电压计量单位", CtrlName = "VoltageUnitBox", Type = FieldType.String, IsKey = false, DefaultValue = "", Length = 8, IsAllowNull = false)]
         public string VoltageUnit
         {
             get { return _VoltageUnit; }
             set { _VoltageUnit = value; }
         }
         private string _QuoteQuantityUpperLimit;
-        [ColumnMap(DbField = "XLXSBJDYZZ2_BJSLSX", DbTitle = "报价数量上限", CtrlName = "QuantityUpperInput", Type = FieldType.数值类型, IsKey = true, DefaultValue = "0", Length = 0, IsAllowNull = false)]
+        [ColumnMap(DbField = "XLXSBJDYZZ2_BJSLSX", DbTitle = "报价数量上限", CtrlName = "QuantityUpperInput", Type = FieldType.Number, IsKey = true, DefaultValue = "0", Length = 0, IsAllowNull = false)]
         public string QuoteQuantityUpperLimit
         {
             get { return _QuoteQuantityUpperLimit; }
             set { _QuoteQuantityUpperLimit = value; }
         }
         private string _OldQuoteQuantityUpperLimit;
-        [ColumnMap(DbField = "OLD_XLXSBJDYZZ2_BJSLSX", DbTitle = "原报价数量上限", CtrlName = "txtOLD_BJSLSX", Type = FieldType.文本类型, IsKey = false, DefaultValue = "0", Length = 0, IsAllowNull = true)]
+        [ColumnMap(DbField = "OLD_XLXSBJDYZZ2_BJSLSX", DbTitle = "原报价数量上限", CtrlName = "txtOLD_BJSLSX", Type = FieldType.String, IsKey = false, DefaultValue = "0", Length = 0, IsAllowNull = true)]
         public string OldQuoteQuantityUpperLimit
         {
             get { return _OldQuoteQuantityUpperLimit; }
             set { _OldQuoteQuantityUpperLimit = value; }
         }
         private string _QuoteQuantityLowerLimit;
-        [ColumnMap(DbField = "XLXSBJDYZZ2_BJSLXX", DbTitle = "报价数量下限", CtrlName = "QuantityLowerInput", Type = FieldType.数值类型, IsKey = true, DefaultValue = "0", Length = 0, IsAllowNull = false)]
+        [ColumnMap(DbField = "XLXSBJDYZZ2_BJSLXX", DbTitle = "报价数量下限", CtrlName = "QuantityLowerInput", Type = FieldType.Number, IsKey = true, DefaultValue = "0", Length = 0, IsAllowNull = false)]
         public string QuoteQuantityLowerLimit
         {
             get { return _QuoteQuantityLowerLimit; }
             set { _QuoteQuantityLowerLimit = value; }
         }
         private string _OldQuoteQuantityLowerLimit;
-        [ColumnMap(DbField = "OLD_XLXSBJDYZZ2_BJSLXX", DbTitle = "原报价数量下限", CtrlName = "txtOLD_BJSLXX", Type = FieldType.文本类型, IsKey = false, DefaultValue = "0", Length = 0, IsAllowNull = true)]
+        [ColumnMap(DbField = "OLD_XLXSBJDYZZ2_BJSLXX", DbTitle = "原报价数量下限", CtrlName = "txtOLD_BJSLXX", Type = FieldType.String, IsKey = false, DefaultValue = "0", Length = 0, IsAllowNull = true)]
         public string OldQuoteQuantityLowerLimit
         {
             get { return _OldQuoteQuantityLowerLimit; }
@@ -161,7 +161,7 @@ namespace BraraRia.CableSalesQuote
         // Comes from the joined XLXSTZYZ table, so it is read-only here; the update never writes
         // it.
         private string _AdjustMethod;
-        [ColumnMap(DbField = "XLXSTZYZ_JJFS", DbTitle = "调价方式", CtrlName = "cbxJJFS", Type = FieldType.选择类型, IsKey = false, DefaultValue = "", Length = 2, IsAllowNull = true)]
+        [ColumnMap(DbField = "XLXSTZYZ_JJFS", DbTitle = "调价方式", CtrlName = "cbxJJFS", Type = FieldType.String, IsKey = false, DefaultValue = "", Length = 2, IsAllowNull = true)]
         public string AdjustMethod
         {
             get { return _AdjustMethod; }
@@ -169,7 +169,7 @@ namespace BraraRia.CableSalesQuote
         }
         // Left empty, this is stored as 0 through isnull in the update.
         private string _FactorValue;
-        [ColumnMap(DbField = "XLXSBJDYZZ2_YZZ", DbTitle = "因子值", CtrlName = "txtYZZ", Type = FieldType.数值类型, IsKey = false, DefaultValue = "0", Length = 0, IsAllowNull = true)]
+        [ColumnMap(DbField = "XLXSBJDYZZ2_YZZ", DbTitle = "因子值", CtrlName = "txtYZZ", Type = FieldType.Number, IsKey = false, DefaultValue = "0", Length = 0, IsAllowNull = true)]
         public string FactorValue
         {
             get { return _FactorValue; }
@@ -183,14 +183,14 @@ namespace BraraRia.CableSalesQuote
             set { _MaintainedBy = value; }
         }
         private string _MaintainerId;
-        [ColumnMap(DbField = "XLXSBJDYZZ2_WHRID", DbTitle = "维护人工号", CtrlName = "txtWHRID", Type = FieldType.文本类型, IsKey = false, DefaultValue = "", Length = 10, IsAllowNull = true)]
+        [ColumnMap(DbField = "XLXSBJDYZZ2_WHRID", DbTitle = "维护人工号", CtrlName = "txtWHRID", Type = FieldType.String, IsKey = false, DefaultValue = "", Length = 10, IsAllowNull = true)]
         public string MaintainerId
         {
             get { return _MaintainerId; }
             set { _MaintainerId = value; }
         }
         private string _MaintainedTime;
-        [ColumnMap(DbField = "XLXSBJDYZZ2_WHSJ", DbTitle = "维护时间", CtrlName = "ModifiedTimeBox", Type = FieldType.日期类型, IsKey = false, DefaultValue = "", Length = 10, IsAllowNull = true)]
+        [ColumnMap(DbField = "XLXSBJDYZZ2_WHSJ", DbTitle = "维护时间", CtrlName = "ModifiedTimeBox", Type = FieldType.DateTime, IsKey = false, DefaultValue = "", Length = 10, IsAllowNull = true)]
         public string MaintainedTime
         {
             get { return _MaintainedTime; }

@@ -48,7 +48,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 调价表编号
         /// </summary>
-        [ColumnMapAttribute(DbField = "XLXSBJDYZZC_JGBID", CtrlName = "txtJGBID", DbTitle = "调价表编号", Type = FieldType.CHAR, DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 8)]
+        [ColumnMapAttribute(DbField = "XLXSBJDYZZC_JGBID", CtrlName = "txtJGBID", DbTitle = "调价表编号", Type = FieldType.String, DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 8)]
         public string XLXSBJDYZZC_JGBID
         {
             get { return _XLXSBJDYZZC_JGBID; }
@@ -59,7 +59,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 报价单ID
         /// </summary>
-        [ColumnMapAttribute(DbField = "XLXSBJDYZZC_BJDID", CtrlName = "txtBJDID", DbTitle = "报价单ID", Type = FieldType.CHAR, DefaultValue = "", IsAllowNull = true, IsKey = true, Length = 20)]
+        [ColumnMapAttribute(DbField = "XLXSBJDYZZC_BJDID", CtrlName = "txtBJDID", DbTitle = "报价单ID", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = true, Length = 20)]
         public string XLXSBJDYZZC_BJDID
         {
             get { return _XLXSBJDYZZC_BJDID; }
@@ -70,7 +70,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 产品目录
         /// </summary>
-        [ColumnMapAttribute(DbField = "XLXSBJDYZZC_CPMLID", CtrlName = "cbxCPML", DbTitle = "产品目录", Type = FieldType.DBNull, DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 2)]
+        [ColumnMapAttribute(DbField = "XLXSBJDYZZC_CPMLID", CtrlName = "cbxCPML", DbTitle = "产品目录", Type = FieldType.String, DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 2)]
         public string XLXSBJDYZZC_CPMLID
         {
             get { return _XLXSBJDYZZC_CPMLID; }
@@ -81,7 +81,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 原产品目录Id
         /// </summary>
-        [ColumnMapAttribute(DbField = "OLD_XLXSBJDYZZC_CPMLID", CtrlName = "txtOldCPMLID", DbTitle = "原产品目录ID", Type = FieldType.CHAR, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 2)]
+        [ColumnMapAttribute(DbField = "OLD_XLXSBJDYZZC_CPMLID", CtrlName = "txtOldCPMLID", DbTitle = "原产品目录ID", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 2)]
         public string OLD_XLXSBJDYZZC_CPMLID
         {
             get { return _OLD_XLXSBJDYZZC_CPMLID; }
@@ -92,7 +92,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 主芯截面上限
         /// </summary>
-        [ColumnMapAttribute(DbField = "XLXSBJDYZZC_ZXJMSX", CtrlName = "txtZXJMSX", Type = FieldType.F_Num, DbTitle = "主芯截面上限", DefaultValue = "0", IsAllowNull = true, IsKey = true, Length = 0)]
+        [ColumnMapAttribute(DbField = "XLXSBJDYZZC_ZXJMSX", CtrlName = "txtZXJMSX", Type = FieldType.Number, DbTitle = "主芯截面上限", DefaultValue = "0", IsAllowNull = true, IsKey = true, Length = 0)]
         public string XLXSBJDYZZC_ZXJMSX
         {
             get { return _XLXSBJDYZZC_ZXJMSX; }
@@ -103,7 +103,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 原主芯截面上限id
         /// </summary>
-        [ColumnMapAttribute(DbField = "OLD_XLXSBJDYZZC_ZXJMSX", CtrlName = "txtOldZXJMSX", Type = FieldType.CHAR, DbTitle = "原主芯截面上限", DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 22)]
+        [ColumnMapAttribute(DbField = "OLD_XLXSBJDYZZC_ZXJMSX", CtrlName = "txtOldZXJMSX", Type = FieldType.String, DbTitle = "原主芯截面上限", DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 22)]
         public string OLD_XLXSBJDYZZC_ZXJMSX
         {
             get { return _OLD_XLXSBJDYZZC_ZXJMSX; }
@@ -114,7 +114,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 主芯截面下限
         /// </summary>
-        [ColumnMapAttribute(DbField = "XLXSBJDYZZC_ZXJMXX", CtrlName = "txtZXJMXX", Type = FieldType.F_Num, DbTitle = "主芯截面下限", DefaultValue = "0", IsAllowNull = true, IsKey = true, Length = 0)]
+        [ColumnMapAttribute(DbField = "XLXSBJDYZZC_ZXJMXX", CtrlName = "txtZXJMXX", Type = FieldType.Number, DbTitle = "主芯截面下限", DefaultValue = "0", IsAllowNull = true, IsKey = true, Length = 0)]
         public string XLXSBJDYZZC_ZXJMXX
         {
             get { return _XLXSBJDYZZC_ZXJMXX; }
@@ -125,7 +125,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 原主芯截面下限ID
         /// </summary>
-        [ColumnMapAttribute(DbField = "OLD_XLXSBJDYZZC_ZXJMXX", CtrlName = "txtOldZXJMXX", Type = FieldType.CHAR, DbTitle = "原主芯截面下限", DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 22)]
+        [ColumnMapAttribute(DbField = "OLD_XLXSBJDYZZC_ZXJMXX", CtrlName = "txtOldZXJMXX", Type = FieldType.String, DbTitle = "原主芯截面下限", DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 22)]
         public string OLD_XLXSBJDYZZC_ZXJMXX
         {
             get { return _OLD_XLXSBJDYZZC_ZXJMXX; }
@@ -136,7 +136,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 调价因子编码
         /// </summary>
-        [ColumnMapAttribute(DbField = "XLXSBJDYZZC_YZID", CtrlName = "cbxYZID", DbTitle = "调价因子编码", Type = FieldType.DBNull, DefaultValue = "", IsAllowNull = true, IsKey = true, Length = 10)]
+        [ColumnMapAttribute(DbField = "XLXSBJDYZZC_YZID", CtrlName = "cbxYZID", DbTitle = "调价因子编码", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = true, Length = 10)]
         public string XLXSBJDYZZC_YZID
         {
             get { return _XLXSBJDYZZC_YZID; }
@@ -147,7 +147,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 调价方式
         /// </summary>
-        [ColumnMapAttribute(DbField = "XLXSTZYZ_JJFS", CtrlName = "cbxJJFS", DbTitle = "调价方式", Type = FieldType.DBNull, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 2)]
+        [ColumnMapAttribute(DbField = "XLXSTZYZ_JJFS", CtrlName = "cbxJJFS", DbTitle = "调价方式", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 2)]
         public string XLXSTZYZ_JJFS
         {
             get { return _XLXSTZYZ_JJFS; }
@@ -158,7 +158,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 产品目录因子值
         /// </summary>
-        [ColumnMapAttribute(DbField = "XLXSBJDYZZC_CPMLYZZ", CtrlName = "txtCPMLYZZ", Type = FieldType.F_Num, DbTitle = "产品目录因子值", DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
+        [ColumnMapAttribute(DbField = "XLXSBJDYZZC_CPMLYZZ", CtrlName = "txtCPMLYZZ", Type = FieldType.Number, DbTitle = "产品目录因子值", DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
         public string XLXSBJDYZZC_CPMLYZZ
         {
             get { return _XLXSBJDYZZC_CPMLYZZ; }
@@ -169,7 +169,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 软导体因子值
         /// </summary>
-        [ColumnMapAttribute(DbField = "XLXSBJDYZZC_RDTYZZ", CtrlName = "txtRDTYZZ", Type = FieldType.F_Num, DbTitle = "软导体因子值", DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
+        [ColumnMapAttribute(DbField = "XLXSBJDYZZC_RDTYZZ", CtrlName = "txtRDTYZZ", Type = FieldType.Number, DbTitle = "软导体因子值", DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
         public string XLXSBJDYZZC_RDTYZZ
         {
             get { return _XLXSBJDYZZC_RDTYZZ; }
@@ -180,7 +180,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 屏蔽因子值
         /// </summary>
-        [ColumnMapAttribute(DbField = "XLXSBJDYZZC_PBYZZ", CtrlName = "txtPBYZZ", Type = FieldType.F_Num, DbTitle = "屏蔽因子值", DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
+        [ColumnMapAttribute(DbField = "XLXSBJDYZZC_PBYZZ", CtrlName = "txtPBYZZ", Type = FieldType.Number, DbTitle = "屏蔽因子值", DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
         public string XLXSBJDYZZC_PBYZZ
         {
             get { return _XLXSBJDYZZC_PBYZZ; }
@@ -191,7 +191,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 耐火因子值
         /// </summary>
-        [ColumnMapAttribute(DbField = "XLXSBJDYZZC_NHYZZ", CtrlName = "txtNHYZZ", Type = FieldType.F_Num, DbTitle = "耐火因子值", DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
+        [ColumnMapAttribute(DbField = "XLXSBJDYZZC_NHYZZ", CtrlName = "txtNHYZZ", Type = FieldType.Number, DbTitle = "耐火因子值", DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
         public string XLXSBJDYZZC_NHYZZ
         {
             get { return _XLXSBJDYZZC_NHYZZ; }
@@ -202,7 +202,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 备注
         /// </summary>
-        [ColumnMapAttribute(DbField = "XLXSBJDYZZC_BZ", CtrlName = "txtBZ", DbTitle = "备注", Type = FieldType.Char, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 500)]
+        [ColumnMapAttribute(DbField = "XLXSBJDYZZC_BZ", CtrlName = "txtBZ", DbTitle = "备注", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 500)]
         public string XLXSBJDYZZC_BZ
         {
             get { return _XLXSBJDYZZC_BZ; }
@@ -213,7 +213,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 维护人
         /// </summary>
-        [ColumnMapAttribute(DbField = "XLXSBJDYZZC_WHR", CtrlName = "txtWHR", DbTitle = "维护人", Type = FieldType.Char, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
+        [ColumnMapAttribute(DbField = "XLXSBJDYZZC_WHR", CtrlName = "txtWHR", DbTitle = "维护人", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
         public string XLXSBJDYZZC_WHR
         {
             get { return _XLXSBJDYZZC_WHR; }
@@ -224,7 +224,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// 维护人工号
         /// </summary>
-        [ColumnMapAttribute(DbField = "XLXSBJDYZZC_WHRID", CtrlName = "txtWHRID", DbTitle = "维护人工号", Type = FieldType.CHAR, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+        [ColumnMapAttribute(DbField = "XLXSBJDYZZC_WHRID", CtrlName = "txtWHRID", DbTitle = "维护人工号", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public string XLXSBJDYZZC_WHRID
         {
             get { return _XLXSBJDYZZC_WHRID; }

@@ -49,7 +49,7 @@ UpdateSql = @" update XLXSBJDYZZ1
         /// 调价表编号
         /// </summary>
         [ColumnMapAttribute(DbField = "XLXSBJDYZZ1_JGBID", CtrlName = "txtJGBID", DbTitle = "调价表编号",
-            Type = FieldType.varCharType, DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 8)]
+            Type = FieldType.String, DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 8)]
         public String PriceTableNo
         {
             get { return _PriceTableNo; }
@@ -61,7 +61,7 @@ UpdateSql = @" update XLXSBJDYZZ1
         /// 调价因子编码
         /// </summary>
         [ColumnMapAttribute(DbField = "XLXSBJDYZZ1_YZID", CtrlName = "cbxYZID", DbTitle = "调价因子编码",
-            Type = FieldType.CheckBoxType, DefaultValue = "", IsAllowNull = true, IsKey = true, Length = 10)]
+            Type = FieldType.Boolean, DefaultValue = "", IsAllowNull = true, IsKey = true, Length = 10)]
         public String FactorCode
         {
             get { return _FactorCode; }
@@ -76,7 +76,7 @@ UpdateSql = @" update XLXSBJDYZZ1
         /// 原调价因子编码
         /// </summary>
         [ColumnMapAttribute(DbField = "OLD_XLXSBJDYZZ1_YZID", CtrlName = "txtOLD_YZID", DbTitle = "原调价因子编码",
-            Type = FieldType.varCharType, DefaultValue = "", IsAllowNull = true, IsKey = false,Length=10)]
+            Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false,Length=10)]
         public String OldFactorCode
         {
             get { return _OldFactorCode; }
@@ -88,7 +88,7 @@ UpdateSql = @" update XLXSBJDYZZ1
         /// 付款方式
         /// </summary>
          [ColumnMapAttribute(DbField = "XLXSBJDYZZ1_PJLX", CtrlName = "cbxPJLX", DbTitle = "付款方式",
-            Type = FieldType.CheckBoxType, DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 2)]
+            Type = FieldType.Boolean, DefaultValue = "", IsAllowNull = false, IsKey = true, Length = 2)]
         public String PaymentMethod
         {
             set { _PaymentMethod = value; }
@@ -103,7 +103,7 @@ UpdateSql = @" update XLXSBJDYZZ1
         /// 原付款方式
         /// </summary>
          [ColumnMapAttribute(DbField = "OLD_XLXSBJDYZZ1_PJLX", CtrlName = "txtOLD_PJLX", DbTitle = "原付款方式",
-            Type = FieldType.varCharType, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 2)]
+            Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 2)]
         public String OldPaymentMethod
         {
             set { _OldPaymentMethod = value; }
@@ -119,7 +119,7 @@ UpdateSql = @" update XLXSBJDYZZ1
         /// 调价方式
         /// </summary>
          [ColumnMapAttribute(DbField = "XLXSTZYZ_JJFS", CtrlName = "cbxJJFS", DbTitle = "调价方式",
-            Type = FieldType.CheckBoxType, DefaultValue = "", IsAllowNull = true, IsKey = false,Length=2)]
+            Type = FieldType.Boolean, DefaultValue = "", IsAllowNull = true, IsKey = false,Length=2)]
         public String AdjustMethod
         {
             set { _AdjustMethod = value; }
@@ -131,7 +131,7 @@ UpdateSql = @" update XLXSBJDYZZ1
         /// <summary>
         /// 调价因子值
         /// </summary>
-        [ColumnMapAttribute(DbField = "XLXSBJDYZZ1_YZZ", CtrlName = "txtYZZ", Type = FieldType.MoneyType, DbTitle = "因子值",
+        [ColumnMapAttribute(DbField = "XLXSBJDYZZ1_YZZ", CtrlName = "txtYZZ", Type = FieldType.Number, DbTitle = "因子值",
             DefaultValue = "0", IsAllowNull = true, IsKey = false, Length = 0)]
         public String FactorValue
         {
@@ -144,7 +144,7 @@ UpdateSql = @" update XLXSBJDYZZ1
         /// 维护人
         /// </summary>
         [ColumnMapAttribute(DbField = "XLXSBJDYZZ1_WHR", CtrlName = "txtWHR", DbTitle = "维护人", 
-      Type = FieldType.stringType, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
+      Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 30)]
         public String Maintainer
         {
             get { return _Maintainer; }
@@ -156,7 +156,7 @@ UpdateSql = @" update XLXSBJDYZZ1
         /// 维护人ID
         /// </summary>
         [ColumnMapAttribute(DbField = "XLXSBJDYZZ1_WHRID", CtrlName = "txtWHRID", DbTitle = "维护人工号", 
-      Type = FieldType.varCharType, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+      Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public String MaintainerId
         {
             get { return _MaintainerId; }
@@ -168,7 +168,7 @@ UpdateSql = @" update XLXSBJDYZZ1
         /// 维护时间
         /// </summary>
         [ColumnMapAttribute(DbField = "XLXSBJDYZZ1_WHSJ", CtrlName = "datWHSJ", DbTitle = "维护时间", 
-    Type = FieldType.DateTimeType, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
+    Type = FieldType.DateTime, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 10)]
         public String MaintainTime
         {
             get { return _MaintainTime; }

@@ -37,9 +37,9 @@ namespace BraraRia.N_MODEL.Page
             get { return Member is PropertyInfo p ? p.PropertyType : ((FieldInfo)Member).FieldType; }
         }
 
-        public bool IsNumber { get { return Type > FieldType.NumberKinds && Type < FieldType.DateKinds; } }
-        public bool IsDate { get { return Type > FieldType.DateKinds && Type < FieldType.YesNoKinds; } }
-        public bool IsYesNo { get { return Type > FieldType.YesNoKinds; } }
+        public bool IsNumber { get { return Type == FieldType.Number; } }
+        public bool IsDate { get { return Type == FieldType.DateTime; } }
+        public bool IsYesNo { get { return Type == FieldType.Boolean; } }
 
         public object GetValue(object owner)
         {
