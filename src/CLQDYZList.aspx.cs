@@ -624,7 +624,7 @@ namespace BraraRia.CableSalesQuote
             if (XSWHR())
             {
                 AddColumn("WHR", "维护人", 72);
-                AddColumn("WHSJ", "维护时间", TDateTimeEditKinds.detkTimeEdit);
+                AddColumn("WHSJ", "维护时间", TDateTimeEditKinds.Time);
             }
         }
 
@@ -841,8 +841,8 @@ namespace BraraRia.CableSalesQuote
             System.Web.UI.WebControls.BoundField bfield = new System.Web.UI.WebControls.BoundField();
             bfield.DataField = sDataField;
             bfield.HeaderText = HeadText;
-            bfield.ItemStyle.Width = DateTimeKind == TDateTimeEditKinds.detkTimeEdit ? 125 : 72;
-            bfield.HeaderStyle.Width = DateTimeKind == TDateTimeEditKinds.detkTimeEdit ? 125 : 72;
+            bfield.ItemStyle.Width = DateTimeKind == TDateTimeEditKinds.Time ? 125 : 72;
+            bfield.HeaderStyle.Width = DateTimeKind == TDateTimeEditKinds.Time ? 125 : 72;
             ContentGrid.Columns.Add(bfield);
 
             gtGridView_Column gtgvcol = new gtGridView_Column();

@@ -787,7 +787,7 @@ namespace BraraRia.CableSalesQuote
             column.DataField = "XLXSBJYLZDMX_WHSJ";
             column.Width = Unit.Pixel(125);
             column.EditType = TEditType.DATE_TIME;
-            column.DateTimeEditKind = TDateTimeEditKinds.DATE_TIME;
+            column.DateTimeEditKind = TDateTimeEditKinds.DateTime;
             column.ReadOnly = true;
             this.grdXLXSBJYLZDMX.Columns.Add(column);
             

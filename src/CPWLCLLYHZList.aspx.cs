@@ -825,8 +825,8 @@ namespace BraraRia.CableSalesQuote
             BoundField bfield = new BoundField();
             bfield.DataField = sDataField;
             bfield.HeaderText = HeadText;
-            bfield.ItemStyle.Width = (DateTimeKind == TDateTimeEditKinds.时间复合型 ? 125 : 72);
-            bfield.HeaderStyle.Width = (DateTimeKind == TDateTimeEditKinds.时间复合型 ? 125 : 72);
+            bfield.ItemStyle.Width = (DateTimeKind == TDateTimeEditKinds.DateTime ? 125 : 72);
+            bfield.HeaderStyle.Width = (DateTimeKind == TDateTimeEditKinds.DateTime ? 125 : 72);
             grdContentGrid.Columns.Add(bfield);
 
             gtGridView_Column gridColumn = new gtGridView_Column();

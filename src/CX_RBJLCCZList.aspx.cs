@@ -527,8 +527,8 @@ namespace BraraRia.CableSalesQuote
             vField.DataField = sDataField;
             vField.HeaderText = HeadText;
             // Date-and-seconds columns get 125 pixels; all other date kinds get 72.
-            vField.ItemStyle.Width = DateTimeKind == TDateTimeEditKinds.TDateTimeSecond ? 125 : 72;
-            vField.HeaderStyle.Width = DateTimeKind == TDateTimeEditKinds.TDateTimeSecond ? 125 : 72;
+            vField.ItemStyle.Width = DateTimeKind == TDateTimeEditKinds.DateTime ? 125 : 72;
+            vField.HeaderStyle.Width = DateTimeKind == TDateTimeEditKinds.DateTime ? 125 : 72;
             ContentGrid.Columns.Add(vField);
 
             //添加表格头定义

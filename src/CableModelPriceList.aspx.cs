@@ -2126,8 +2126,8 @@ namespace BraraRia.CableSalesQuote
             tBoundField.HeaderText = HeadText;
             // Date-and-time columns get 125 px and date-only columns 72 px, for both item and
             // header.
-            tBoundField.ItemStyle.Width = DateTimeKind == TDateTimeEditKinds.dtkDataAndTime ? 125 : 72;
-            tBoundField.HeaderStyle.Width = DateTimeKind == TDateTimeEditKinds.dtkDataAndTime ? 125 : 72;
+            tBoundField.ItemStyle.Width = DateTimeKind == TDateTimeEditKinds.DateTime ? 125 : 72;
+            tBoundField.HeaderStyle.Width = DateTimeKind == TDateTimeEditKinds.DateTime ? 125 : 72;
             grdContentGrid.Columns.Add(tBoundField);
 
             gtGridView_Column tColumn = new gtGridView_Column();

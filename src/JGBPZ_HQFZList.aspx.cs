@@ -185,7 +185,7 @@ namespace BraraRia.CableSalesQuote
             }
             AddColumn("XLXSJGBPZJGB_BZ", "备注", 150);
             AddColumn("XLXSJGBPZJGB_WHR", "维护人", 72);
-            AddColumn("XLXSJGBPZJGB_WHSJ", "维护时间", TDateTimeEditKinds.dtShortDateTime);
+            AddColumn("XLXSJGBPZJGB_WHSJ", "维护时间", TDateTimeEditKinds.DateTimeNoSeconds);
            
         }
         
@@ -234,8 +234,8 @@ namespace BraraRia.CableSalesQuote
             BoundField bdf = new BoundField();
             bdf.DataField = sDataField;
             bdf.HeaderText = HeadText;
-            bdf.ItemStyle.Width = (DateTimeKind == TDateTimeEditKinds.dtShortDateTime) ? 125 : 72;
-            bdf.HeaderStyle.Width = (DateTimeKind == TDateTimeEditKinds.dtShortDateTime) ? 125 : 72;
+            bdf.ItemStyle.Width = (DateTimeKind == TDateTimeEditKinds.DateTimeNoSeconds) ? 125 : 72;
+            bdf.HeaderStyle.Width = (DateTimeKind == TDateTimeEditKinds.DateTimeNoSeconds) ? 125 : 72;
             QuoteGroupGrid.Columns.Add(bdf);
 
             gtGridView_Column gcol = new gtGridView_Column();

@@ -346,8 +346,8 @@ namespace BraraRia.CableSalesQuote
             TempField.DataField = sDataField;	// 字段名称
             TempField.HeaderText = HeadText;
             // Date-time columns are 125 wide and date-only columns are 72.
-            TempField.ItemStyle.Width = (DateTimeKind == TDateTimeEditKinds.dtYMDHM) ? 125 : 72;
-            TempField.HeaderStyle.Width = (DateTimeKind == TDateTimeEditKinds.dtYMDHM) ? 125 : 72;
+            TempField.ItemStyle.Width = (DateTimeKind == TDateTimeEditKinds.DateTimeNoSeconds) ? 125 : 72;
+            TempField.HeaderStyle.Width = (DateTimeKind == TDateTimeEditKinds.DateTimeNoSeconds) ? 125 : 72;
             grdContentGrid.Columns.Add(TempField);
 
             gtGridView_Column Column = new gtGridView_Column();

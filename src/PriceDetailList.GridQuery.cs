@@ -356,7 +356,7 @@ namespace BraraRia.CableSalesQuote
 
             AddColumn("XLXSJGBMX_BZ", "备注", 150);
             AddColumn("XLXSJGBMX_WHR", "维护人", 72);
-            AddColumn("XLXSJGBMX_WHSJ", "维护时间", TDateTimeEditKinds.DateAndTime);
+            AddColumn("XLXSJGBMX_WHSJ", "维护时间", TDateTimeEditKinds.DateTime);
         }
 
         private void ImportPriceBasis(TDatabase dberp, string sMXBH, string sJGBID, string sJGBIDS, int iXSWS, string sJSBLFS)

@@ -586,8 +586,8 @@ namespace BraraRia.CableSalesQuote
             column = new BoundField();
             column.DataField = sDataField;
             column.HeaderText = HeadText;
-            column.ItemStyle.Width = DateTimeKind == TDateTimeEditKinds.TTime ? 125 : 72;
-            column.HeaderStyle.Width = DateTimeKind == TDateTimeEditKinds.TTime ? 125 : 72;
+            column.ItemStyle.Width = DateTimeKind == TDateTimeEditKinds.Time ? 125 : 72;
+            column.HeaderStyle.Width = DateTimeKind == TDateTimeEditKinds.Time ? 125 : 72;
             this.grdContentGrid.Columns.Add(column);
 
             gtGridView_Column gtColumn = new gtGridView_Column();

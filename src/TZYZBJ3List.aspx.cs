@@ -420,8 +420,8 @@ namespace BraraRia.CableSalesQuote
             boundfield.DataField = sDataField;
             boundfield.HeaderText = HeadText;
             // Full date-time columns get 125 pixels; every other date kind gets 72.
-            boundfield.ItemStyle.Width = (DateTimeKind == TDateTimeEditKinds.dtYMDHMS) ? 125 : 72;
-            boundfield.HeaderStyle.Width = (DateTimeKind == TDateTimeEditKinds.dtYMDHMS) ? 125 : 72;
+            boundfield.ItemStyle.Width = (DateTimeKind == TDateTimeEditKinds.DateTime) ? 125 : 72;
+            boundfield.HeaderStyle.Width = (DateTimeKind == TDateTimeEditKinds.DateTime) ? 125 : 72;
             ((GridView)this.grdContentGrid).Columns.Add(boundfield);
 
             gtGridView_Column columnEX = new gtGridView_Column();

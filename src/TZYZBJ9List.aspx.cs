@@ -381,8 +381,8 @@ namespace BraraRia.CableSalesQuote
             b.DataField = sDataField;
             b.HeaderText = HeadText;
             // Date-time columns are 125 wide and date-only columns are 72.
-            b.ItemStyle.Width = DateTimeKind == TDateTimeEditKinds.ekDateTime ? 125 : 72;
-            b.HeaderStyle.Width = DateTimeKind == TDateTimeEditKinds.ekDateTime ? 125 : 72;
+            b.ItemStyle.Width = DateTimeKind == TDateTimeEditKinds.DateTime ? 125 : 72;
+            b.HeaderStyle.Width = DateTimeKind == TDateTimeEditKinds.DateTime ? 125 : 72;
             grdContentGrid.Columns.Add(b);
 
             gtGridView_Column cogt = new gtGridView_Column();

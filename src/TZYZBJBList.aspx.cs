@@ -383,8 +383,8 @@ namespace BraraRia.CableSalesQuote
             System.Web.UI.WebControls.BoundField c = new System.Web.UI.WebControls.BoundField();
             c.DataField = sDataField;
             c.HeaderText = HeadText;
-            c.ItemStyle.Width = (DateTimeKind == TDateTimeEditKinds.DATE_TIME_MINUTE) ? 125 : 72;
-            c.HeaderStyle.Width = (DateTimeKind == TDateTimeEditKinds.DATE_TIME_MINUTE) ? 125 : 72;
+            c.ItemStyle.Width = (DateTimeKind == TDateTimeEditKinds.DateTimeNoSeconds) ? 125 : 72;
+            c.HeaderStyle.Width = (DateTimeKind == TDateTimeEditKinds.DateTimeNoSeconds) ? 125 : 72;
             grdContentGrid.Columns.Add(c);
 
             gtGridView_Column col = new gtGridView_Column();

@@ -656,8 +656,8 @@ namespace BraraRia.CableSalesQuote
             BoundField col = new BoundField();
             col.DataField = sDataField;
             col.HeaderText = HeadText;
-            col.ItemStyle.Width = DateTimeKind == TDateTimeEditKinds.dtDateTime ? 125 : 72;
-            col.HeaderStyle.Width = DateTimeKind == TDateTimeEditKinds.dtDateTime ? 125 : 72;
+            col.ItemStyle.Width = DateTimeKind == TDateTimeEditKinds.DateTime ? 125 : 72;
+            col.HeaderStyle.Width = DateTimeKind == TDateTimeEditKinds.DateTime ? 125 : 72;
             grdContentGrid.Columns.Add(col);
 
             gtGridView_Column gv_col = new gtGridView_Column();

@@ -628,8 +628,8 @@ namespace BraraRia.CableSalesQuote
             BoundField newColumn = new BoundField();
             newColumn.DataField = sDataField;
             newColumn.HeaderText = HeadText;
-            newColumn.ItemStyle.Width = DateTimeKind == TDateTimeEditKinds.dtDateTime ? 125 : 72;
-            newColumn.HeaderStyle.Width = DateTimeKind == TDateTimeEditKinds.dtDateTime ? 125 : 72;
+            newColumn.ItemStyle.Width = DateTimeKind == TDateTimeEditKinds.DateTime ? 125 : 72;
+            newColumn.HeaderStyle.Width = DateTimeKind == TDateTimeEditKinds.DateTime ? 125 : 72;
             grdContentGrid.Columns.Add(newColumn);
 
             gtGridView_Column gCol = new gtGridView_Column();

@@ -431,8 +431,8 @@ namespace BraraRia.CableSalesQuote
             column.DataField = sDataField;
             column.HeaderText = HeadText;
             // Date-time columns are 125 wide; other date kinds are 72.
-            column.ItemStyle.Width = (DateTimeKind == TDateTimeEditKinds.bkDataTime) ? 125 : 72;
-            column.HeaderStyle.Width = (DateTimeKind == TDateTimeEditKinds.bkDataTime) ? 125 : 72;
+            column.ItemStyle.Width = (DateTimeKind == TDateTimeEditKinds.DateTime) ? 125 : 72;
+            column.HeaderStyle.Width = (DateTimeKind == TDateTimeEditKinds.DateTime) ? 125 : 72;
             grdContentGrid.Columns.Add(column);
 
             //类型是关键

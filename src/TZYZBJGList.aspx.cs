@@ -451,8 +451,8 @@ namespace BraraRia.CableSalesQuote
             BoundField bountcolumn = new BoundField();
             bountcolumn.DataField = sDataField;
             bountcolumn.HeaderText = HeadText;
-            bountcolumn.ItemStyle.Width = (DateTimeKind == TDateTimeEditKinds.Full) ? 125 : 72;
-            bountcolumn.HeaderStyle.Width = (DateTimeKind == TDateTimeEditKinds.Full) ? 125 : 72;
+            bountcolumn.ItemStyle.Width = (DateTimeKind == TDateTimeEditKinds.DateTime) ? 125 : 72;
+            bountcolumn.HeaderStyle.Width = (DateTimeKind == TDateTimeEditKinds.DateTime) ? 125 : 72;
             grdContentGrid.Columns.Add(bountcolumn);
             gtGridView_Column GVColumn = new gtGridView_Column();
             GVColumn.DataField = sDataField;

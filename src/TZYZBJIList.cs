@@ -582,8 +582,8 @@ namespace BraraRia.CableSalesQuote
             BoundField bField = new BoundField();
             bField.DataField = sDataField;   //数据字段名
             bField.HeaderText = HeadText;    //列标题
-            bField.ItemStyle.Width = (DateTimeKind == TDateTimeEditKinds.dtFullDateTime ? 125 : 72);
-            bField.HeaderStyle.Width = (DateTimeKind == TDateTimeEditKinds.dtFullDateTime ? 125 : 72);
+            bField.ItemStyle.Width = (DateTimeKind == TDateTimeEditKinds.DateTime ? 125 : 72);
+            bField.HeaderStyle.Width = (DateTimeKind == TDateTimeEditKinds.DateTime ? 125 : 72);
             grdContentGrid.Columns.Add(bField);
             gtGridView_Column colField = new gtGridView_Column();
             colField.DataField = sDataField;

@@ -102,8 +102,8 @@ namespace BraraRia.CableSalesQuote
             BoundField Column = new BoundField();
             Column.DataField = sDataField;
             Column.HeaderText = HeadText;
-            Column.ItemStyle.Width = DateTimeKind == TDateTimeEditKinds.Enum_DateTimeEdit ? 125 : 72;            
-            Column.HeaderStyle.Width = DateTimeKind == TDateTimeEditKinds.Enum_DateTimeEdit ? 125 : 72; 
+            Column.ItemStyle.Width = DateTimeKind == TDateTimeEditKinds.DateTime ? 125 : 72;            
+            Column.HeaderStyle.Width = DateTimeKind == TDateTimeEditKinds.DateTime ? 125 : 72; 
             // 将此列插入到后置列的最后
             grdContentGrid.Columns.Add(Column);
             gtGridView_Column newColumnInfo = new gtGridView_Column();

@@ -351,8 +351,8 @@ namespace BraraRia.CableSalesQuote
             BoundField Column = new BoundField();
             Column.DataField = sDataField;
             Column.HeaderText = HeadText;
-            Column.ItemStyle.Width = DateTimeKind == TDateTimeEditKinds.edkDateTime ? 125 : 72;
-            Column.HeaderStyle.Width = DateTimeKind == TDateTimeEditKinds.edkDateTime ? 125 : 72;
+            Column.ItemStyle.Width = DateTimeKind == TDateTimeEditKinds.DateTime ? 125 : 72;
+            Column.HeaderStyle.Width = DateTimeKind == TDateTimeEditKinds.DateTime ? 125 : 72;
             this.ContentGrid.Columns.Add(Column);
 
             gtGridView_Column ColItem = new gtGridView_Column();

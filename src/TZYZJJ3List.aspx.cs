@@ -362,8 +362,8 @@ namespace BraraRia.CableSalesQuote
             BoundField UMUM = new BoundField();
             UMUM.DataField = sDataField;
             UMUM.HeaderText = HeadText;
-            UMUM.ItemStyle.Width = (DateTimeKind == TDateTimeEditKinds.edkDate) ? 125 : 72;
-            UMUM.HeaderStyle.Width = (DateTimeKind == TDateTimeEditKinds.edkDate) ? 125 : 72;
+            UMUM.ItemStyle.Width = (DateTimeKind == TDateTimeEditKinds.Date) ? 125 : 72;
+            UMUM.HeaderStyle.Width = (DateTimeKind == TDateTimeEditKinds.Date) ? 125 : 72;
             ContentGrid.Columns.Add(UMUM);
 
             gtGridView_Column Column = new gtGridView_Column();

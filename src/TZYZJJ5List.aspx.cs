@@ -703,7 +703,7 @@ namespace BraraRia.CableSalesQuote
             BoundField bc = new BoundField();
             bc.DataField = sDataField;
             bc.HeaderText = HeadText;
-            if (DateTimeKind == TDateTimeEditKinds.DateTimeKind)
+            if (DateTimeKind == TDateTimeEditKinds.DateTime)
             {
                 bc.ItemStyle.Width = 125;
                 bc.HeaderStyle.Width = 125;

@@ -391,8 +391,8 @@ namespace BraraRia.CableSalesQuote
             thisField.DataField = sDataField;
             thisField.HeaderText = HeadText;
             // A date-and-time column is 125 wide; a date-only column is 72 wide.
-            thisField.ItemStyle.Width = (DateTimeKind == TDateTimeEditKinds.DayAndTime ? 125 : 72);
-            thisField.HeaderStyle.Width = (DateTimeKind == TDateTimeEditKinds.DayAndTime ? 125 : 72);
+            thisField.ItemStyle.Width = (DateTimeKind == TDateTimeEditKinds.DateTime ? 125 : 72);
+            thisField.HeaderStyle.Width = (DateTimeKind == TDateTimeEditKinds.DateTime ? 125 : 72);
             ContentGrid.Columns.Add(thisField);
 
             gtGridView_Column newColumn = new gtGridView_Column();

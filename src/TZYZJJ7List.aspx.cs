@@ -379,8 +379,8 @@ namespace BraraRia.CableSalesQuote
 
             BF.DataField = sDataField;
             BF.HeaderText = HeadText;
-            BF.ItemStyle.Width = DateTimeKind == TDateTimeEditKinds.ckDateTime ? 125 : 72;
-            BF.HeaderStyle.Width = DateTimeKind == TDateTimeEditKinds.ckDateTime ? 125 : 72;
+            BF.ItemStyle.Width = DateTimeKind == TDateTimeEditKinds.DateTime ? 125 : 72;
+            BF.HeaderStyle.Width = DateTimeKind == TDateTimeEditKinds.DateTime ? 125 : 72;
             this.ContentGrid.Columns.Add(BF);
 
             gtGridView_Column GC = new gtGridView_Column();

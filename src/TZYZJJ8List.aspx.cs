@@ -554,7 +554,7 @@ namespace BraraRia.CableSalesQuote
             if (XSWHR())
             {
                 AddColumn("WHR", "维护人", 72);
-                AddColumn("WHSJ", "维护时间", TDateTimeEditKinds.cdDateTime);
+                AddColumn("WHSJ", "维护时间", TDateTimeEditKinds.DateTime);
             }
         }
 
@@ -1351,8 +1351,8 @@ namespace BraraRia.CableSalesQuote
             nColumn.DataField = sDataField;
             nColumn.HeaderText = HeadText;
             // Date-time columns are 125 wide and date-only columns are 72.
-            nColumn.ItemStyle.Width = DateTimeKind == TDateTimeEditKinds.cdDateTime ? 125 : 72;
-            nColumn.HeaderStyle.Width = DateTimeKind == TDateTimeEditKinds.cdDateTime ? 125 : 72;
+            nColumn.ItemStyle.Width = DateTimeKind == TDateTimeEditKinds.DateTime ? 125 : 72;
+            nColumn.HeaderStyle.Width = DateTimeKind == TDateTimeEditKinds.DateTime ? 125 : 72;
             ContentGrid.Columns.Add(nColumn);
 
             gtGridView_Column glColumn = new gtGridView_Column();

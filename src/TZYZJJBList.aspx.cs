@@ -374,7 +374,7 @@ namespace BraraRia.CableSalesQuote
             if (XSWHR())
             {
                 AddColumn("WHR", "维护人", 72);
-                AddColumn("WHSJ", "维护时间", TDateTimeEditKinds.datetime);
+                AddColumn("WHSJ", "维护时间", TDateTimeEditKinds.DateTime);
             }
         }
 
@@ -507,8 +507,8 @@ namespace BraraRia.CableSalesQuote
             bdfColumn.HeaderText = HeadText;
 
             //设置列宽度
-            bdfColumn.ItemStyle.Width = (DateTimeKind == TDateTimeEditKinds.datetime ? 125 : 72);
-            bdfColumn.HeaderStyle.Width = (DateTimeKind == TDateTimeEditKinds.datetime ? 125 : 72);
+            bdfColumn.ItemStyle.Width = (DateTimeKind == TDateTimeEditKinds.DateTime ? 125 : 72);
+            bdfColumn.HeaderStyle.Width = (DateTimeKind == TDateTimeEditKinds.DateTime ? 125 : 72);
 
             ContentGrid.Columns.Add(bdfColumn);
 

@@ -295,7 +295,7 @@ namespace BraraRia.CableSalesQuote
             if (XSWHR())
             {
                 AddColumn("WHR", "维护人", 72);
-                AddColumn("WHSJ", "维护时间", TDateTimeEditKinds.DateHMS);
+                AddColumn("WHSJ", "维护时间", TDateTimeEditKinds.DateTime);
             }
         }
 
@@ -394,8 +394,8 @@ namespace BraraRia.CableSalesQuote
             BoundField bfield = new BoundField();
             bfield.DataField = sDataField;
             bfield.HeaderText = HeadText;
-            bfield.ItemStyle.Width = (DateTimeKind == TDateTimeEditKinds.DateHMS) ? 125 : 72;
-            bfield.HeaderStyle.Width = (DateTimeKind == TDateTimeEditKinds.DateHMS) ? 125 : 72;
+            bfield.ItemStyle.Width = (DateTimeKind == TDateTimeEditKinds.DateTime) ? 125 : 72;
+            bfield.HeaderStyle.Width = (DateTimeKind == TDateTimeEditKinds.DateTime) ? 125 : 72;
             ContentGrid.Columns.Add(bfield);
 
             gtGridView_Column gc = new gtGridView_Column();

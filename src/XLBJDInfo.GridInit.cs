@@ -1086,7 +1086,7 @@ namespace BraraRia.CableSalesQuote
             gwhsj.DataField = "XLXSBJDMX_WHSJ";
             gwhsj.Width = Unit.Pixel(125);
             gwhsj.EditType = TEditType.DateTimeEdit;
-            gwhsj.DateTimeEditKind = TDateTimeEditKinds.Datetime;
+            gwhsj.DateTimeEditKind = TDateTimeEditKinds.DateTime;
             gwhsj.ReadOnly = true;
             gwhsj.FilterColumn = false;
             this.grdQuotationItems.Columns.Add(gwhsj);

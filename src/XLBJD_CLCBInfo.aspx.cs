@@ -2364,8 +2364,8 @@ namespace BraraRia.CableSalesQuote
 			BoundField bf = new BoundField();
 			bf.DataField = sDataField;
 			bf.HeaderText = HeadText;
-			bf.ItemStyle.Width = (DateTimeKind == TDateTimeEditKinds.DateTimeEditor ? 125 : 72);
-			bf.HeaderStyle.Width = (DateTimeKind == TDateTimeEditKinds.DateTimeEditor ? 125 : 72);
+			bf.ItemStyle.Width = (DateTimeKind == TDateTimeEditKinds.DateTime ? 125 : 72);
+			bf.HeaderStyle.Width = (DateTimeKind == TDateTimeEditKinds.DateTime ? 125 : 72);
 			this.grdXLBJDMX.Columns.Add(bf);
 
 			gtGridView_Column cl = new gtGridView_Column();

@@ -1663,7 +1663,7 @@ namespace BraraRia.CableSalesQuote
                 //根据报价范围添加报价单显示列
                 AddColumn("XLXSBJD_BJDID", "报价单号", 80, true);
                 AddColumn("BJFLID", "报价分类", 150, true);
-                AddColumn("XLXSBJD_BJRQ", "报价日期", 72, TDateTimeEditKinds.dtetDate, true);
+                AddColumn("XLXSBJD_BJRQ", "报价日期", 72, TDateTimeEditKinds.Date, true);
                 AddColumn("XLXSBJD_SQR", "申请人", 72, true);
                 AddColumn("JGBID", "价格表", 160, true);
                 AddColumn("TJJG", "铜价", 2, 72, true);
@@ -1690,7 +1690,7 @@ namespace BraraRia.CableSalesQuote
                 AddColumn("XLXSBJD_ZJE", "报价总金额", 2, 120, true);
                 AddColumn("CPJJJE", "表价总金额", 2, 120, bXSJCL);
                 AddColumn("ZDXJZJE", "最低限价总金额", 2, 120, bXSZDXJ);
-                AddColumn("TBBJFK_FKRQ", "反馈日期", 72, TDateTimeEditKinds.dtetDate, true);
+                AddColumn("TBBJFK_FKRQ", "反馈日期", 72, TDateTimeEditKinds.Date, true);
                 AddColumn("ZBZJE", "中标总金额", 2, 120, true);
                 if (!sZBLRGS.Equals("")) AddColumn("ZBZLR", "中标总利润", 2, 120, true);
                 AddColumn("XLXSBJD_BJSM", "报价说明", 120, true);
@@ -1733,7 +1733,7 @@ namespace BraraRia.CableSalesQuote
 
                 AddColumn("XLXSBJD_WHRID", "维护人工号", 70, false);
                 AddColumn("XLXSBJD_WHR", "维护人", 72, true);
-                AddColumn("XLXSBJD_WHSJ", "维护时间", 125, TDateTimeEditKinds.dtetDateTime, true);
+                AddColumn("XLXSBJD_WHSJ", "维护时间", 125, TDateTimeEditKinds.DateTime, true);
 
 
             }
@@ -1783,11 +1783,11 @@ namespace BraraRia.CableSalesQuote
 
 
                 AddColumn("XLXSBJDMX_BJDID", "报价单号", 80, true);
-                AddColumn("XLXSBJD_BJRQ", "报价日期", 72, TDateTimeEditKinds.dtetDate, true);
+                AddColumn("XLXSBJD_BJRQ", "报价日期", 72, TDateTimeEditKinds.Date, true);
                 AddColumn("XLXSBJD_SQR", "申请人", 72, true);
                 AddColumn("BJFLID", "报价分类", 150, true);
                 AddColumn("JGBID", "价格表", 160, true);
-                AddColumn("TBBJFK_FKRQ", "反馈日期", 72, TDateTimeEditKinds.dtetDate, true);
+                AddColumn("TBBJFK_FKRQ", "反馈日期", 72, TDateTimeEditKinds.Date, true);
                 AddColumn("TJJG", "铜价", 2, 72, true);
                 AddColumn("LJJG", "铝价", 2, 72, true);
 
@@ -1901,7 +1901,7 @@ namespace BraraRia.CableSalesQuote
                 AddColumn("XLXSBJDMX_CLCBJCLSDBZ", "按料价价差率算报价", 60, TEditType.eboCheckBox, bXSBJDHQLJ);
                 AddColumn("XLXSBJDMX_WHRID", "维护人工号", 70, false);
                 AddColumn("XLXSBJDMX_WHR", "维护人", 72, true);
-                AddColumn("XLXSBJDMX_WHSJ", "维护时间", 125, TDateTimeEditKinds.dtetDateTime, true);
+                AddColumn("XLXSBJDMX_WHSJ", "维护时间", 125, TDateTimeEditKinds.DateTime, true);
 
                 AddColumn("HasCLQD", "有无清单", 72, false);
                 AddColumn("HasYLDZSQ", "有无用量制定申请", 72, false);
@@ -2813,8 +2813,8 @@ namespace BraraRia.CableSalesQuote
             bfTmp.Visible = bVisible;
             // The Width argument is not used for date columns. They are 125 px for date-time and
             // 72 px otherwise.
-            bfTmp.ItemStyle.Width = Unit.Pixel(DateTimeKind == TDateTimeEditKinds.dtetDateTime ? 125 : 72);
-            bfTmp.HeaderStyle.Width = Unit.Pixel(DateTimeKind == TDateTimeEditKinds.dtetDateTime ? 125 : 72);
+            bfTmp.ItemStyle.Width = Unit.Pixel(DateTimeKind == TDateTimeEditKinds.DateTime ? 125 : 72);
+            bfTmp.HeaderStyle.Width = Unit.Pixel(DateTimeKind == TDateTimeEditKinds.DateTime ? 125 : 72);
             this.grdContentGrid.Columns.Add(bfTmp);
 
             gtGridView_Column gvcTmp = new gtGridView_Column();

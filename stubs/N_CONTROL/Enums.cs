@@ -1,25 +1,16 @@
 // Stand-in for the platform's web control enums (BraraRia.N_CONTROL): the date/time kinds of date
 // boxes and grid columns, the editor kinds of grid columns, and the save flag of editable grids.
-// The program spells the same kind in many ways; each spelling is an alias of one of the few
-// real values, so comparisons between spellings hold.
+// The editor kinds and the save flag are spelt in many ways; each spelling is an alias of one of
+// the few real values, so comparisons between spellings hold.
 namespace BraraRia.N_CONTROL
 {
     /// <summary>What a date box or date column edits: the date alone, or date and time.</summary>
     public enum TDateTimeEditKinds
     {
-        Date = 0, dtetDate = Date, edkDate = Date,
-
-        DateTime = 1, DATE_TIME = DateTime, DateAndTime = DateTime, DateHMS = DateTime, DateTimeEditor = DateTime,
-        DateTimeKind = DateTime, Datetime = DateTime, datetime = DateTime, DayAndTime = DateTime,
-        Enum_DateTimeEdit = DateTime, Full = DateTime, TDateTimeSecond = DateTime, bkDataTime = DateTime,
-        cdDateTime = DateTime, ckDateTime = DateTime, dtDateTime = DateTime, dtFullDateTime = DateTime,
-        dtYMDHMS = DateTime, dtetDateTime = DateTime, dtkDataAndTime = DateTime, edkDateTime = DateTime,
-        ekDateTime = DateTime, 时间复合型 = DateTime,
-
-        DateTimeNoSeconds = 2, DATE_TIME_MINUTE = DateTimeNoSeconds, dtShortDateTime = DateTimeNoSeconds,
-        dtYMDHM = DateTimeNoSeconds,
-
-        Time = 3, TTime = Time, detkTimeEdit = Time,
+        Date = 0,
+        DateTime = 1,
+        DateTimeNoSeconds = 2,
+        Time = 3,
     }
 
     /// <summary>The editor a grid column uses for its cells.</summary>
