@@ -55,7 +55,7 @@ namespace BraraRia.CableSalesQuote
             this.grdContentGrid.Columns.Add(field);
             gtGridView_Column item = new gtGridView_Column();
             item.DataField = sDataField;
-            item.EditType = TEditType.etCheckBox;
+            item.EditType = TEditType.CheckBox;
             this.grdContentGrid.ColumnsEx.Insert(0, item);
         }
 
@@ -73,7 +73,7 @@ namespace BraraRia.CableSalesQuote
             this.grdContentGrid.Columns.Add(field);
             gtGridView_Column item = new gtGridView_Column();
             item.DataField = sDataField;
-            item.EditType = TEditType.etText;
+            item.EditType = TEditType.Text;
             item.ShowHint = true;
             this.grdContentGrid.ColumnsEx.Insert(0, item);
         }
@@ -93,7 +93,7 @@ namespace BraraRia.CableSalesQuote
             this.grdContentGrid.Columns.Add(field);
             gtGridView_Column item = new gtGridView_Column();
             item.DataField = sDataField;
-            item.EditType = TEditType.etNumber;
+            item.EditType = TEditType.Number;
             item.ShowHint = true;
             item.NumberDecimalPlace = NumberDecimalPlace;
             this.grdContentGrid.ColumnsEx.Insert(0, item);
@@ -115,7 +115,7 @@ namespace BraraRia.CableSalesQuote
             this.grdContentGrid.Columns.Add(field);
             gtGridView_Column item = new gtGridView_Column();
             item.DataField = sDataField;
-            item.EditType = TEditType.etNumber;
+            item.EditType = TEditType.Number;
             item.ShowHint = true;
             item.NumberDecimalPlace = NumberDecimalPlace;
             item.ShowZero = bShowZero;
@@ -137,7 +137,7 @@ namespace BraraRia.CableSalesQuote
             this.grdContentGrid.Columns.Add(field);
             gtGridView_Column item = new gtGridView_Column();
             item.DataField = sDataField;
-            item.EditType = TEditType.etNumber;
+            item.EditType = TEditType.Number;
             item.ShowHint = true;
             item.NumberIsQuantity = NumberIsQuantity;
             item.NumberDecimalPlace = NumberDecimalPlace;
@@ -158,7 +158,7 @@ namespace BraraRia.CableSalesQuote
             this.grdContentGrid.Columns.Add(field);
             gtGridView_Column item = new gtGridView_Column();
             item.DataField = sDataField;
-            item.EditType = TEditType.etDateTime;
+            item.EditType = TEditType.DateTime;
             item.DateTimeEditKins = DateTimeKind;
             this.grdContentGrid.ColumnsEx.Insert(0, item);
         }
@@ -177,7 +177,7 @@ namespace BraraRia.CableSalesQuote
             this.grdContentGrid.Columns.Add(field);
             gtGridView_Column item = new gtGridView_Column();
             item.DataField = sDataField;
-            item.EditType = TEditType.etCheckBox;
+            item.EditType = TEditType.CheckBox;
             this.grdContentGrid.ColumnsEx.Insert(0, item);
         }
 
@@ -196,7 +196,7 @@ namespace BraraRia.CableSalesQuote
             this.grdContentGrid.Columns.Add(field);
             gtGridView_Column item = new gtGridView_Column();
             item.DataField = sDataField;
-            item.EditType = TEditType.etText;
+            item.EditType = TEditType.Text;
             item.ShowHint = true;
             this.grdContentGrid.ColumnsEx.Insert(0, item);
         }
@@ -217,7 +217,7 @@ namespace BraraRia.CableSalesQuote
             this.grdContentGrid.Columns.Add(field);
             gtGridView_Column item = new gtGridView_Column();
             item.DataField = sDataField;
-            item.EditType = TEditType.etNumber;
+            item.EditType = TEditType.Number;
             item.ShowHint = true;
             item.NumberDecimalPlace = NumberDecimalPlace;
             this.grdContentGrid.ColumnsEx.Insert(0, item);
@@ -238,7 +238,7 @@ namespace BraraRia.CableSalesQuote
             this.grdContentGrid.Columns.Add(field);
             gtGridView_Column item = new gtGridView_Column();
             item.DataField = sDataField;
-            item.EditType = TEditType.etDateTime;
+            item.EditType = TEditType.DateTime;
             item.DateTimeEditKins = DateTimeKind;
             this.grdContentGrid.ColumnsEx.Insert(0, item);
         }

@@ -598,7 +598,7 @@ namespace BraraRia.CableSalesQuote
 
             N_CONTROL.gtGridView_Column _colEx = new N_CONTROL.gtGridView_Column();
             _colEx.DataField = sDataField;
-            _colEx.EditType = N_CONTROL.TEditType.Double;
+            _colEx.EditType = N_CONTROL.TEditType.Number;
             _colEx.ShowHint = true;
             _colEx.NumberDecimalPlace = NumberDecimalPlace;
             grdContentGrid.ColumnsEx.Insert(0, _colEx);

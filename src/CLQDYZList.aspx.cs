@@ -799,7 +799,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column gtgvcol = new gtGridView_Column();
             gtgvcol.DataField = sDataField;
-            gtgvcol.EditType = TEditType.etText;
+            gtgvcol.EditType = TEditType.Text;
             ContentGrid.ColumnsEx.Insert(0, gtgvcol);
         }
         private void AddColumn(String sDataField, String HeadText, int Width)
@@ -813,7 +813,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column gtgvcol = new gtGridView_Column();
             gtgvcol.DataField = sDataField;
-            gtgvcol.EditType = TEditType.etNone;
+            gtgvcol.EditType = TEditType.Text;
             gtgvcol.ShowHint = true;
             ContentGrid.ColumnsEx.Insert(0, gtgvcol);
         }
@@ -830,7 +830,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column gtgvcol = new gtGridView_Column();
             gtgvcol.DataField = sDataField;
-            gtgvcol.EditType = TEditType.etFloat;
+            gtgvcol.EditType = TEditType.Number;
             gtgvcol.ShowHint = true;
             gtgvcol.NumberDecimalPlace = NumberDecimalPlace;
             ContentGrid.ColumnsEx.Insert(0, gtgvcol);
@@ -847,7 +847,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column gtgvcol = new gtGridView_Column();
             gtgvcol.DataField = sDataField;
-            gtgvcol.EditType = TEditType.etDate;
+            gtgvcol.EditType = TEditType.DateTime;
             gtgvcol.DateTimeEditKins = DateTimeKind;
             ContentGrid.ColumnsEx.Insert(0, gtgvcol);
         }

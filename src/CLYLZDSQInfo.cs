@@ -720,7 +720,7 @@ namespace BraraRia.CableSalesQuote
                 column.HeaderText = "调价代号";
                 column.DataField = sKey + "_TJDH";
                 column.Width = Unit.Pixel(80);
-                column.EditType = TEditType.READ_ONLY;
+                column.EditType = TEditType.ReadOnly;
                 column.Visible = false;
                 this.grdXLXSBJYLZDMX.Columns.Add(column);
            
@@ -728,7 +728,7 @@ namespace BraraRia.CableSalesQuote
                 column.HeaderText = this.YZDIC[sKey].Split('|')[1];
                 column.DataField = sKey;
                 column.Width = Unit.Pixel(72);
-                column.EditType = TEditType.NUM_TEXTBOX;
+                column.EditType = TEditType.Number;
                 column.Visible = false;
                 this.grdXLXSBJYLZDMX.Columns.Add(column);
             }
@@ -736,7 +736,7 @@ namespace BraraRia.CableSalesQuote
             column.HeaderText = "因子值未设置";
             column.DataField = "XLXSBJYLZDMX_YZZWSZ";
             column.Width = Unit.Pixel(200);
-            column.EditType = TEditType.READ_ONLY;
+            column.EditType = TEditType.ReadOnly;
             column.ReadOnly = true;
             column.Visible = false;
             this.grdXLXSBJYLZDMX.Columns.Add(column);
@@ -745,7 +745,7 @@ namespace BraraRia.CableSalesQuote
             column.HeaderText = "含税表价";
             column.DataField = "HSBJ";
             column.Width = Unit.Pixel(72);
-            column.EditType = TEditType.NUM_TEXTBOX;
+            column.EditType = TEditType.Number;
             column.ReadOnly = true;
             column.Visible = false;
             this.grdXLXSBJYLZDMX.Columns.Add(column);
@@ -754,7 +754,7 @@ namespace BraraRia.CableSalesQuote
             column.HeaderText = "无税表价";
             column.DataField = "WSBJ";
             column.Width = Unit.Pixel(72);
-            column.EditType = TEditType.NUM_TEXTBOX;
+            column.EditType = TEditType.Number;
             column.ReadOnly = true;
             column.Visible = false;
             this.grdXLXSBJYLZDMX.Columns.Add(column);
@@ -763,14 +763,14 @@ namespace BraraRia.CableSalesQuote
             column.HeaderText = "备注";
             column.DataField = "XLXSBJYLZDMX_BZ";
             column.Width = Unit.Pixel(200);
-            column.EditType = TEditType.READ_ONLY;
+            column.EditType = TEditType.ReadOnly;
             this.grdXLXSBJYLZDMX.Columns.Add(column);
 
             column = new gtAjaxGridViewColumn();
             column.HeaderText = "维护人";
             column.DataField = "XLXSBJYLZDMX_WHR";
             column.Width = Unit.Pixel(72);
-            column.EditType = TEditType.READ_ONLY;
+            column.EditType = TEditType.ReadOnly;
             column.ReadOnly = true;
             this.grdXLXSBJYLZDMX.Columns.Add(column);
 
@@ -778,7 +778,7 @@ namespace BraraRia.CableSalesQuote
             column.HeaderText = "维护人工号";
             column.DataField = "XLXSBJYLZDMX_WHRID";
             column.Width = Unit.Pixel(70);
-            column.EditType = TEditType.READ_ONLY;
+            column.EditType = TEditType.ReadOnly;
             column.Visible = false;
             this.grdXLXSBJYLZDMX.Columns.Add(column);
 
@@ -786,7 +786,7 @@ namespace BraraRia.CableSalesQuote
             column.HeaderText = "维护时间";
             column.DataField = "XLXSBJYLZDMX_WHSJ";
             column.Width = Unit.Pixel(125);
-            column.EditType = TEditType.DATE_TIME;
+            column.EditType = TEditType.DateTime;
             column.DateTimeEditKind = TDateTimeEditKinds.DateTime;
             column.ReadOnly = true;
             this.grdXLXSBJYLZDMX.Columns.Add(column);
@@ -795,7 +795,7 @@ namespace BraraRia.CableSalesQuote
             column.HeaderText = "有无清单";
             column.DataField = "HasCLQD";
             column.Width = Unit.Pixel(72);
-            column.EditType = TEditType.READ_ONLY;
+            column.EditType = TEditType.ReadOnly;
             column.Visible = false;
             this.grdXLXSBJYLZDMX.Columns.Add(column);
         }

@@ -457,7 +457,7 @@ namespace BraraRia.CableSalesQuote
             newColumn.HeaderText = HeadText;
             newColumn.DataField = sDataField;
             newColumn.Width = Width;
-            newColumn.EditType = TEditType.eString;
+            newColumn.EditType = TEditType.Text;
             newColumn.ReadOnly = ReadOnly;
             grdFZZTCLYL.Columns.Add(newColumn);
         }
@@ -472,7 +472,7 @@ namespace BraraRia.CableSalesQuote
             newColumn.HeaderText = HeadText;
             newColumn.DataField = sDataField;
             newColumn.Width = Width;
-            newColumn.EditType = TEditType.eNumeric;
+            newColumn.EditType = TEditType.Number;
             newColumn.NumberDecimalPlace = NumberDecimalPlace;
             grdFZZTCLYL.Columns.Add(newColumn);
         }
@@ -486,7 +486,7 @@ namespace BraraRia.CableSalesQuote
             newColumn.HeaderText = HeadText;
             newColumn.DataField = sDataField;
             newColumn.Width = Width;
-            newColumn.EditType = TEditType.eDropDownList;
+            newColumn.EditType = TEditType.DropDownList;
             grdFZZTCLYL.Columns.Add(newColumn);
         }
         #endregion

@@ -764,7 +764,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column gridColumn = new gtGridView_Column();
             gridColumn.DataField = sDataField;
-            gridColumn.EditType = TEditType.Edit_整数型;
+            gridColumn.EditType = TEditType.Number;
             grdContentGrid.ColumnsEx.Insert(0, gridColumn);
         }
 
@@ -779,7 +779,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column gridColumn = new gtGridView_Column();
             gridColumn.DataField = sDataField;
-            gridColumn.EditType = TEditType.Edit_文字型;
+            gridColumn.EditType = TEditType.Text;
             gridColumn.ShowHint = true;
             grdContentGrid.ColumnsEx.Insert(0, gridColumn);
         }
@@ -796,7 +796,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column gridColumn = new gtGridView_Column();
             gridColumn.DataField = sDataField;
-            gridColumn.EditType = TEditType.Edit_文字型;
+            gridColumn.EditType = TEditType.Text;
             gridColumn.ShowHint = true;
             grdContentGrid.ColumnsEx.Insert(0, gridColumn);
         }
@@ -813,7 +813,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column gridColumn = new gtGridView_Column();
             gridColumn.DataField = sDataField;
-            gridColumn.EditType = TEditType.Edit_数值型;
+            gridColumn.EditType = TEditType.Number;
             gridColumn.ShowHint = true;
             gridColumn.ShowZero = false;
             gridColumn.NumberDecimalPlace = NumberDecimalPlace;
@@ -831,7 +831,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column gridColumn = new gtGridView_Column();
             gridColumn.DataField = sDataField;
-            gridColumn.EditType = TEditType.Edit_日期型;
+            gridColumn.EditType = TEditType.DateTime;
             gridColumn.DateTimeEditKins = DateTimeKind;
             grdContentGrid.ColumnsEx.Insert(0, gridColumn);
         }

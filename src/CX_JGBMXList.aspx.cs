@@ -313,7 +313,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column columnEx = new gtGridView_Column();
             columnEx.DataField = sDataField;
-            columnEx.EditType = TEditType.String;
+            columnEx.EditType = TEditType.Text;
             columnEx.ShowHint = true;
             ContentGrid.ColumnsEx.Insert(0, columnEx);
         }
@@ -329,7 +329,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column columnEx = new gtGridView_Column();
             columnEx.DataField = sDataField;
-            columnEx.EditType = TEditType.Decimal;
+            columnEx.EditType = TEditType.Number;
             columnEx.ShowHint = true;
             columnEx.NumberDecimalPlace = NumberDecimalPlace;
             ContentGrid.ColumnsEx.Insert(0, columnEx);

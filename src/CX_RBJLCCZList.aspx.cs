@@ -462,7 +462,7 @@ namespace BraraRia.CableSalesQuote
             //添加表格头定义
             gtGridView_Column vColumn = new gtGridView_Column();
             vColumn.DataField = sDataField;
-            vColumn.EditType = TEditType.TCheckBox;
+            vColumn.EditType = TEditType.CheckBox;
             // Column definitions are inserted at the front, so ColumnsEx ends up in reverse order
             // of Columns.
             ContentGrid.ColumnsEx.Insert(0, vColumn);
@@ -487,7 +487,7 @@ namespace BraraRia.CableSalesQuote
             //添加表格头定义
             gtGridView_Column vColumn = new gtGridView_Column();
             vColumn.DataField = sDataField;
-            vColumn.EditType = TEditType.TString;
+            vColumn.EditType = TEditType.Text;
             vColumn.ShowHint = true;
             ContentGrid.ColumnsEx.Insert(0, vColumn);
         }
@@ -513,7 +513,7 @@ namespace BraraRia.CableSalesQuote
             //添加表格头定义
             gtGridView_Column vColumn = new gtGridView_Column();
             vColumn.DataField = sDataField;
-            vColumn.EditType = TEditType.TNumber;
+            vColumn.EditType = TEditType.Number;
             vColumn.NumberDecimalPlace = NumberDecimalPlace;
             vColumn.ShowSubBit = ShowSubBit;
             vColumn.ShowZero = ShowZero;
@@ -534,7 +534,7 @@ namespace BraraRia.CableSalesQuote
             //添加表格头定义
             gtGridView_Column vColumn = new gtGridView_Column();
             vColumn.DataField = sDataField;
-            vColumn.EditType = TEditType.TDateTime;
+            vColumn.EditType = TEditType.DateTime;
             vColumn.DateTimeEditKins = DateTimeKind;
             ContentGrid.ColumnsEx.Insert(0, vColumn);
         }

@@ -2058,7 +2058,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column tColumn = new gtGridView_Column();
             tColumn.DataField = sDataField;
-            tColumn.EditType = TEditType.etCheckBox;
+            tColumn.EditType = TEditType.CheckBox;
             // ColumnsEx gets each new column at index 0, so it ends up in the reverse of the
             // Columns order. This overload always sets the checkbox edit type.
             grdContentGrid.ColumnsEx.Insert(0, tColumn);
@@ -2075,7 +2075,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column tColumn = new gtGridView_Column();
             tColumn.DataField = sDataField;
-            tColumn.EditType = TEditType.etString;
+            tColumn.EditType = TEditType.Text;
             tColumn.ShowHint = true;
             grdContentGrid.ColumnsEx.Insert(0, tColumn);
         }
@@ -2094,7 +2094,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column tColumn = new gtGridView_Column();
             tColumn.DataField = sDataField;
-            tColumn.EditType = TEditType.etString;
+            tColumn.EditType = TEditType.Text;
             tColumn.ShowHint = true;
             grdContentGrid.ColumnsEx.Insert(0, tColumn);
         }
@@ -2113,7 +2113,7 @@ namespace BraraRia.CableSalesQuote
             tColumn.DataField = sDataField;
             // A right-aligned numeric column. NumberDecimalPlace sets the digits shown, separately
             // from the rounding applied to the values beforehand.
-            tColumn.EditType = TEditType.etDigit;
+            tColumn.EditType = TEditType.Number;
             tColumn.ShowHint = true;
             tColumn.NumberDecimalPlace = NumberDecimalPlace;
             grdContentGrid.ColumnsEx.Insert(0, tColumn);
@@ -2132,7 +2132,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column tColumn = new gtGridView_Column();
             tColumn.DataField = sDataField;
-            tColumn.EditType = TEditType.etTime;
+            tColumn.EditType = TEditType.DateTime;
             tColumn.DateTimeEditKins = DateTimeKind;
             grdContentGrid.ColumnsEx.Insert(0, tColumn);
         }

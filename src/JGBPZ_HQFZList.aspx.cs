@@ -204,7 +204,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column gcol = new gtGridView_Column();
             gcol.DataField = sDataField;
-            gcol.EditType = TEditType.etNone;
+            gcol.EditType = TEditType.Text;
             gcol.ShowHint = true;
             // Extended columns are inserted at the front, so their order is the reverse of the
             // bound columns; they are matched by DataField.
@@ -223,7 +223,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column gcol = new gtGridView_Column();
             gcol.DataField = sDataField;
-            gcol.EditType = TEditType.etNumber;
+            gcol.EditType = TEditType.Number;
             gcol.ShowHint = true;
             gcol.NumberDecimalPlace = NumberDecimalPlace;
             QuoteGroupGrid.ColumnsEx.Insert(0, gcol);
@@ -240,7 +240,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column gcol = new gtGridView_Column();
             gcol.DataField = sDataField;
-            gcol.EditType = TEditType.etDateTime;
+            gcol.EditType = TEditType.DateTime;
             gcol.DateTimeEditKins = DateTimeKind;
             QuoteGroupGrid.ColumnsEx.Insert(0, gcol);
         }

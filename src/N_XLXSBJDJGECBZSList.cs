@@ -343,7 +343,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column gtfield = new gtGridView_Column();
             gtfield.DataField = sDataField;
-            gtfield.EditType = TEditType.NumBox;
+            gtfield.EditType = TEditType.Number;
             gtfield.NumberDecimalPlace = NumberDecimalPlace;
             gtfield.ShowSubBit = ShowSubBit;
             gtfield.ShowZero = ShowZero;

@@ -294,7 +294,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column Column = new gtGridView_Column();
             Column.DataField = sDataField;	// 字段名称
-            Column.EditType = TEditType.etAutoNumber;
+            Column.EditType = TEditType.Number;
             grdContentGrid.ColumnsEx.Insert(0, Column);
 
         }
@@ -310,7 +310,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column Column = new gtGridView_Column();
             Column.DataField = sDataField;
-            Column.EditType = TEditType.etText;
+            Column.EditType = TEditType.Text;
             Column.ShowHint = true;
             grdContentGrid.ColumnsEx.Insert(0, Column);
 
@@ -332,7 +332,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column Column = new gtGridView_Column();
             Column.DataField = sDataField;	// 字段名称
-            Column.EditType = TEditType.etFloat;
+            Column.EditType = TEditType.Number;
             Column.ShowHint = true;
             Column.NumberDecimalPlace = NumberDecimalPlace;
             // Inserting at index 0 leaves ColumnsEx in reverse order of Columns.
@@ -352,7 +352,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column Column = new gtGridView_Column();
             Column.DataField = sDataField;
-            Column.EditType = TEditType.etDateTime;
+            Column.EditType = TEditType.DateTime;
             Column.DateTimeEditKins = DateTimeKind;
             grdContentGrid.ColumnsEx.Insert(0, Column);
         }

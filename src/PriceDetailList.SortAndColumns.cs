@@ -131,7 +131,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column iEntity = new gtGridView_Column();
             iEntity.DataField = sDataField;
-            iEntity.EditType = TEditType.Check;
+            iEntity.EditType = TEditType.CheckBox;
 
             // Each extended column goes in at position 0, so ColumnsEx ends up in the reverse of
             // the order the bound columns were added to Columns.
@@ -167,7 +167,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column iEntity = new gtGridView_Column();
             iEntity.DataField = sDataField;
-            iEntity.EditType = TEditType.Currency;
+            iEntity.EditType = TEditType.Number;
             iEntity.ShowHint = true;
             iEntity.NumberDecimalPlace = NumberDecimalPlace;
 

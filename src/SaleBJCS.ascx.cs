@@ -556,7 +556,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column gtColumn = new gtGridView_Column();
             gtColumn.DataField = sDataField;
-            gtColumn.EditType = TEditType.String;
+            gtColumn.EditType = TEditType.Text;
             gtColumn.ShowHint = true;
             this.grdContentGrid.ColumnsEx.Insert(0, gtColumn);
         }
@@ -574,7 +574,7 @@ namespace BraraRia.CableSalesQuote
             
             gtGridView_Column gtColumn = new gtGridView_Column();
             gtColumn.DataField = sDataField;
-            gtColumn.EditType = TEditType.FloatNumber;
+            gtColumn.EditType = TEditType.Number;
             gtColumn.ShowHint = true;
             gtColumn.NumberDecimalPlace = NumberDecimalPlace;
             this.grdContentGrid.ColumnsEx.Insert(0, gtColumn);
@@ -592,7 +592,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column gtColumn = new gtGridView_Column();
             gtColumn.DataField = sDataField;
-            gtColumn.EditType = TEditType.Date;
+            gtColumn.EditType = TEditType.DateTime;
             gtColumn.DateTimeEditKins = DateTimeKind;
             this.grdContentGrid.ColumnsEx.Insert(0, gtColumn);
         }

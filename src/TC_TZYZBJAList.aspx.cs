@@ -1565,7 +1565,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column cn = new gtGridView_Column();
             cn.DataField = sDataField;
-            cn.EditType = TEditType.String;
+            cn.EditType = TEditType.Text;
             cn.ShowHint = true;
             grdContentGrid.ColumnsEx.Insert(0, cn);
         }
@@ -1582,7 +1582,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column cn = new gtGridView_Column();
             cn.DataField = sDataField;
-            cn.EditType = TEditType.Numeric;
+            cn.EditType = TEditType.Number;
             cn.ShowHint = true;
             cn.NumberDecimalPlace = NumberDecimalPlace;
             grdContentGrid.ColumnsEx.Insert(0, cn);

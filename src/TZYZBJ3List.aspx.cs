@@ -377,7 +377,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column columnEX = new gtGridView_Column();
             columnEX.DataField = sDataField;
-            columnEX.EditType = TEditType.etCheckBox;
+            columnEX.EditType = TEditType.CheckBox;
             // ColumnsEx entries are inserted at index 0, so their order is the reverse of the
             // Columns order.
             this.grdContentGrid.ColumnsEx.Insert(0, columnEX);//插入第一列
@@ -393,7 +393,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column columnEX = new gtGridView_Column();
             columnEX.DataField = sDataField;
-            columnEX.EditType = TEditType.etText;
+            columnEX.EditType = TEditType.Text;
             columnEX.ShowHint = true;
             this.grdContentGrid.ColumnsEx.Insert(0, columnEX);//插入第一列
         }
@@ -409,7 +409,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column columnEX = new gtGridView_Column();
             columnEX.DataField = sDataField;
-            columnEX.EditType = TEditType.etNumber;
+            columnEX.EditType = TEditType.Number;
             columnEX.ShowHint = true;
             columnEX.NumberDecimalPlace = NumberDecimalPlace;
             this.grdContentGrid.ColumnsEx.Insert(0, columnEX);//插入第一列
@@ -426,7 +426,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column columnEX = new gtGridView_Column();
             columnEX.DataField = sDataField;
-            columnEX.EditType = TEditType.etDateTime;
+            columnEX.EditType = TEditType.DateTime;
             columnEX.DateTimeEditKins = DateTimeKind;
             this.grdContentGrid.ColumnsEx.Insert(0, columnEX);//插入第一列
         }

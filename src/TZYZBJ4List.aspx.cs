@@ -471,7 +471,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column col1 = new gtGridView_Column();
             col1.DataField = sDataField; //必须写
-            col1.EditType = TEditType.Numeric;
+            col1.EditType = TEditType.Number;
             col1.ShowHint = true;
             col1.NumberDecimalPlace = NumberDecimalPlace;
             grdContentGrid.ColumnsEx.Insert(0, col1);

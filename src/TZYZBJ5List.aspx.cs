@@ -69,7 +69,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column gvfield = new gtGridView_Column();
             gvfield.DataField = sDataField;
-            gvfield.EditType = TEditType.Normal;
+            gvfield.EditType = TEditType.Text;
             gvfield.ShowHint = true;    //鼠标悬浮值太长时，用ToolTip显示SQL裁减后的数据
             grdContentGrid.ColumnsEx.Insert(0, gvfield);
         }
@@ -87,7 +87,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column gvfield = new gtGridView_Column();
             gvfield.DataField = sDataField;
-            gvfield.EditType = TEditType.Digit;
+            gvfield.EditType = TEditType.Number;
             gvfield.ShowHint = true;
             gvfield.NumberDecimalPlace = NumberDecimalPlace;
             grdContentGrid.ColumnsEx.Insert(0, gvfield);

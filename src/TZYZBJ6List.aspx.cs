@@ -321,7 +321,7 @@ namespace BraraRia.CableSalesQuote
             grdContentGrid.Columns.Add(f2);
             gtGridView_Column c1 = new gtGridView_Column();
             c1.DataField = sDataField;
-            c1.EditType = TEditType.Label;
+            c1.EditType = TEditType.ReadOnly;
             c1.ShowHint = true;
             this.grdContentGrid.ColumnsEx.Insert(0, c1);
 
@@ -338,7 +338,7 @@ namespace BraraRia.CableSalesQuote
             grdContentGrid.Columns.Add(f2);
             gtGridView_Column c1 = new gtGridView_Column();
             c1.DataField = sDataField;
-            c1.EditType = TEditType.NumberEdit;
+            c1.EditType = TEditType.Number;
             c1.ShowHint = true;
             c1.NumberDecimalPlace = NumberDecimalPlace;
             this.grdContentGrid.ColumnsEx.Insert(0, c1);
@@ -359,7 +359,7 @@ namespace BraraRia.CableSalesQuote
             grdContentGrid.Columns.Add(f2);
             gtGridView_Column c1 = new gtGridView_Column();
             c1.DataField = sDataField;
-            c1.EditType = TEditType.NumberEdit;
+            c1.EditType = TEditType.Number;
             c1.ShowHint = true;
             c1.NumberIsQuantity = NumberIsQuantity;
             c1.NumberDecimalPlace = NumberDecimalPlace;

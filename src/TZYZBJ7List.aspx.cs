@@ -732,7 +732,7 @@ namespace BraraRia.CableSalesQuote
             grdContentGrid.Columns.Add(bf);
             gtGridView_Column CardField1 = new gtGridView_Column();
             CardField1.DataField = sDataField;
-            CardField1.EditType = TEditType.Numeric;
+            CardField1.EditType = TEditType.Number;
             CardField1.ShowHint = true;
             grdContentGrid.ColumnsEx.Insert(0, CardField1);
         }
@@ -751,7 +751,7 @@ namespace BraraRia.CableSalesQuote
             grdContentGrid.Columns.Add(bf);
             gtGridView_Column CardField1 = new gtGridView_Column();
             CardField1.DataField = sDataField;
-            CardField1.EditType = TEditType.Money;
+            CardField1.EditType = TEditType.Number;
             CardField1.ShowHint = true;
             CardField1.NumberDecimalPlace = NumberDecimalPlace;
             grdContentGrid.ColumnsEx.Insert(0, CardField1);

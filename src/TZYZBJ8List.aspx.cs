@@ -301,7 +301,7 @@ namespace BraraRia.CableSalesQuote
             this.grdContentGrid.Columns.Add(colBoundField);
             gtGridView_Column c = new gtGridView_Column();
             c.DataField = sDataField;
-            c.EditType = TEditType.None;
+            c.EditType = TEditType.Text;
             c.ShowHint = true;
             this.grdContentGrid.ColumnsEx.Insert(0, c);
         }
@@ -320,7 +320,7 @@ namespace BraraRia.CableSalesQuote
             this.grdContentGrid.Columns.Add(colBoundField);
             gtGridView_Column c = new gtGridView_Column();
             c.DataField = sDataField;
-            c.EditType = TEditType.Numbers;
+            c.EditType = TEditType.Number;
             c.ShowHint = true;
             c.NumberDecimalPlace = NumberDecimalPlace;
             this.grdContentGrid.ColumnsEx.Insert(0, c);

@@ -324,7 +324,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column cogt = new gtGridView_Column();
             cogt.DataField = sDataField;
-            cogt.EditType = TEditType.eeCheckBox;
+            cogt.EditType = TEditType.CheckBox;
             // The extended column descriptors are inserted at index 0, so ColumnsEx ends up in
             // reverse order of Columns.
             grdContentGrid.ColumnsEx.Insert(0, cogt);
@@ -346,7 +346,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column cogt = new gtGridView_Column();
             cogt.DataField = sDataField;
-            cogt.EditType = TEditType.eeGridViewText;
+            cogt.EditType = TEditType.Text;
             cogt.ShowHint = true;
             grdContentGrid.ColumnsEx.Insert(0, cogt);
 
@@ -367,7 +367,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column cogt = new gtGridView_Column();
             cogt.DataField = sDataField;
-            cogt.EditType = TEditType.eeGridViewFloat;
+            cogt.EditType = TEditType.Number;
             cogt.ShowHint = true;
             cogt.NumberDecimalPlace = NumberDecimalPlace; //设置小数点后位数
             grdContentGrid.ColumnsEx.Insert(0, cogt);
@@ -387,7 +387,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column cogt = new gtGridView_Column();
             cogt.DataField = sDataField;
-            cogt.EditType = TEditType.eeGridViewDateTime;
+            cogt.EditType = TEditType.DateTime;
             cogt.DateTimeEditKins = DateTimeKind;
             grdContentGrid.ColumnsEx.Insert(0, cogt);
         }

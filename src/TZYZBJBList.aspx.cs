@@ -337,7 +337,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column col = new gtGridView_Column();
             col.DataField = sDataField;
-            col.EditType = TEditType.INT;
+            col.EditType = TEditType.Number;
             // Extended column definitions are inserted at the front, so their order is the reverse
             // of the visible columns.
             grdContentGrid.ColumnsEx.Insert(0, col);
@@ -355,7 +355,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column col = new gtGridView_Column();
             col.DataField = sDataField;
-            col.EditType = TEditType.STRING;
+            col.EditType = TEditType.Text;
             col.ShowHint = true;
             grdContentGrid.ColumnsEx.Insert(0, col);
         }
@@ -372,7 +372,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column col = new gtGridView_Column();
             col.DataField = sDataField;
-            col.EditType = TEditType.NUMB;
+            col.EditType = TEditType.Number;
             col.ShowHint = true;
             col.NumberDecimalPlace = NumberDecimalPlace;
             grdContentGrid.ColumnsEx.Insert(0, col);
@@ -389,7 +389,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column col = new gtGridView_Column();
             col.DataField = sDataField;
-            col.EditType = TEditType.DATE_TIME;
+            col.EditType = TEditType.DateTime;
             col.DateTimeEditKins = DateTimeKind;
             grdContentGrid.ColumnsEx.Insert(0, col);
         }

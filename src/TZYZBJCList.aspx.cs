@@ -621,7 +621,7 @@ namespace BraraRia.CableSalesQuote
             grdContentGrid.Columns.Add(col);
             gtGridView_Column gv_col = new gtGridView_Column();
             gv_col.DataField = sDataField;
-            gv_col.EditType = TEditType.Normal;
+            gv_col.EditType = TEditType.Text;
             gv_col.ShowHint = true;
             grdContentGrid.ColumnsEx.Insert(0, gv_col);
             return col;
@@ -641,7 +641,7 @@ namespace BraraRia.CableSalesQuote
             grdContentGrid.Columns.Add(col);
             gtGridView_Column gv_col = new gtGridView_Column();
             gv_col.DataField = sDataField;
-            gv_col.EditType = TEditType.NumberEdit;
+            gv_col.EditType = TEditType.Number;
             gv_col.ShowHint = true;
             gv_col.NumberDecimalPlace = NumberDecimalPlace;
             grdContentGrid.ColumnsEx.Insert(0, gv_col);

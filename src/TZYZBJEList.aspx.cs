@@ -600,7 +600,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column gCol = new gtGridView_Column();
             gCol.DataField = sDataField;
-            gCol.EditType = TEditType.NoEdit;
+            gCol.EditType = TEditType.ReadOnly;
             gCol.ShowHint = true;
             grdContentGrid.ColumnsEx.Insert(0, gCol);
         }
@@ -617,7 +617,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column gCol = new gtGridView_Column();
             gCol.DataField = sDataField;
-            gCol.EditType = TEditType.InLineEdit;
+            gCol.EditType = TEditType.Text;
             gCol.ShowHint = true;
             gCol.NumberDecimalPlace = NumberDecimalPlace;
             grdContentGrid.ColumnsEx.Insert(0, gCol);

@@ -396,7 +396,7 @@ namespace BraraRia.CableSalesQuote
             //类型是关键
             BraraRia.N_CONTROL.gtGridView_Column gtGV = new BraraRia.N_CONTROL.gtGridView_Column();
             gtGV.DataField = sDataField;
-            gtGV.EditType = TEditType.ReadOnlyText;
+            gtGV.EditType = TEditType.ReadOnly;
             gtGV.ShowHint = true;      //注意，只读文本模式，显示有提示信息
             this.grdContentGrid.ColumnsEx.Insert(0, gtGV);
         }
@@ -418,7 +418,7 @@ namespace BraraRia.CableSalesQuote
             //类型是关键
             BraraRia.N_CONTROL.gtGridView_Column gtGV = new BraraRia.N_CONTROL.gtGridView_Column();
             gtGV.DataField = sDataField;
-            gtGV.EditType = TEditType.Float;
+            gtGV.EditType = TEditType.Number;
             gtGV.ShowHint = true;
             gtGV.NumberDecimalPlace = NumberDecimalPlace;
             this.grdContentGrid.ColumnsEx.Insert(0, gtGV);
@@ -438,7 +438,7 @@ namespace BraraRia.CableSalesQuote
             //类型是关键
             BraraRia.N_CONTROL.gtGridView_Column gtGV = new BraraRia.N_CONTROL.gtGridView_Column();
             gtGV.DataField = sDataField;
-            gtGV.EditType = TEditType.BkDateTime;
+            gtGV.EditType = TEditType.DateTime;
             gtGV.DateTimeEditKins = DateTimeKind;
             this.grdContentGrid.ColumnsEx.Insert(0, gtGV);
         }

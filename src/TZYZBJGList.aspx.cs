@@ -456,7 +456,7 @@ namespace BraraRia.CableSalesQuote
             grdContentGrid.Columns.Add(bountcolumn);
             gtGridView_Column GVColumn = new gtGridView_Column();
             GVColumn.DataField = sDataField;
-            GVColumn.EditType = TEditType.Date;
+            GVColumn.EditType = TEditType.DateTime;
             GVColumn.DateTimeEditKins = DateTimeKind;
             grdContentGrid.ColumnsEx.Insert(0, GVColumn);
         }

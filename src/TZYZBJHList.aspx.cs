@@ -402,7 +402,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column Column = new gtGridView_Column();
             Column.DataField = sDataField;
-            Column.EditType = TEditType.BoolCheckBoxEdit;
+            Column.EditType = TEditType.CheckBox;
            
             grdContentGrid.ColumnsEx.Insert(0, Column);
         }
@@ -443,7 +443,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column Column = new gtGridView_Column();
             Column.DataField = sDataField;
-            Column.EditType = TEditType.MoneyEdit;
+            Column.EditType = TEditType.Number;
             Column.ShowHint = true;
             Column.NumberDecimalPlace = NumberDecimalPlace;
             grdContentGrid.ColumnsEx.Insert(0, Column);
@@ -461,7 +461,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column Column = new gtGridView_Column();
             Column.DataField = sDataField;
-            Column.EditType = TEditType.DateTimeBrowse;
+            Column.EditType = TEditType.DateTime;
             Column.DateTimeEditKins = DateTimeKind;
 
             grdContentGrid.ColumnsEx.Insert(0, Column);

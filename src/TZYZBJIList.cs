@@ -542,7 +542,7 @@ namespace BraraRia.CableSalesQuote
             grdContentGrid.Columns.Add(bField);
             gtGridView_Column colField = new gtGridView_Column();
             colField.DataField = sDataField;
-            colField.EditType = TEditType.etIntegerEdit;
+            colField.EditType = TEditType.Number;
             grdContentGrid.ColumnsEx.Insert(0, colField);
         }
         void AddColumn(string sDataField, string HeadText, int Width)
@@ -555,7 +555,7 @@ namespace BraraRia.CableSalesQuote
             grdContentGrid.Columns.Add(bField);
             gtGridView_Column colField = new gtGridView_Column();           
             colField.DataField = sDataField;
-            colField.EditType = TEditType.etString;
+            colField.EditType = TEditType.Text;
             colField.ShowHint = true;
             grdContentGrid.ColumnsEx.Insert(0, colField);
         }
@@ -571,7 +571,7 @@ namespace BraraRia.CableSalesQuote
             grdContentGrid.Columns.Add(bField);
             gtGridView_Column colField = new gtGridView_Column();           
             colField.DataField = sDataField;
-            colField.EditType = TEditType.etFloatEdit;
+            colField.EditType = TEditType.Number;
             colField.ShowHint = true;
             colField.NumberDecimalPlace = NumberDecimalPlace;
             grdContentGrid.ColumnsEx.Insert(0, colField);
@@ -587,7 +587,7 @@ namespace BraraRia.CableSalesQuote
             grdContentGrid.Columns.Add(bField);
             gtGridView_Column colField = new gtGridView_Column();
             colField.DataField = sDataField;
-            colField.EditType = TEditType.etDateTime;
+            colField.EditType = TEditType.DateTime;
             colField.DateTimeEditKins = DateTimeKind;
             grdContentGrid.ColumnsEx.Insert(0, colField);
         }

@@ -67,7 +67,7 @@ namespace BraraRia.CableSalesQuote
             gtGridView_Column newColumnInfo = new gtGridView_Column();
             newColumnInfo.DataField = sDataField;
             //0-显示文本(默认)
-            newColumnInfo.EditType = TEditType.NoWrite;
+            newColumnInfo.EditType = TEditType.ReadOnly;
             newColumnInfo.ShowHint = true;
             grdContentGrid.ColumnsEx.Insert(0, newColumnInfo);
         }
@@ -109,7 +109,7 @@ namespace BraraRia.CableSalesQuote
             gtGridView_Column newColumnInfo = new gtGridView_Column();
             newColumnInfo.DataField = sDataField;
             // 2-日期时间编辑框
-            newColumnInfo.EditType = TEditType.DateTimeEdit;
+            newColumnInfo.EditType = TEditType.DateTime;
             newColumnInfo.DateTimeEditKins = DateTimeKind;
             grdContentGrid.ColumnsEx.Insert(0, newColumnInfo);
         }

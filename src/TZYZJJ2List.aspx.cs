@@ -305,7 +305,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column ColItem = new gtGridView_Column();
             ColItem.DataField = sDataField;
-            ColItem.EditType = TEditType.eeNE;
+            ColItem.EditType = TEditType.Number;
             // Each extended column is inserted at index 0, so ColumnsEx ends up in reverse order
             // of the Columns collection.
             this.ContentGrid.ColumnsEx.Insert(0, ColItem);
@@ -322,7 +322,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column ColItem = new gtGridView_Column();
             ColItem.DataField = sDataField;
-            ColItem.EditType = TEditType.eeTB;
+            ColItem.EditType = TEditType.Text;
             ColItem.ShowHint = true;
             this.ContentGrid.ColumnsEx.Insert(0, ColItem);
         }
@@ -339,7 +339,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column ColItem = new gtGridView_Column();
             ColItem.DataField = sDataField;
-            ColItem.EditType = TEditType.eeSE;
+            ColItem.EditType = TEditType.Text;
             ColItem.ShowHint = true;
             ColItem.NumberDecimalPlace = NumberDecimalPlace;
             this.ContentGrid.ColumnsEx.Insert(0, ColItem);
@@ -357,7 +357,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column ColItem = new gtGridView_Column();
             ColItem.DataField = sDataField;
-            ColItem.EditType = TEditType.eeDT;
+            ColItem.EditType = TEditType.DateTime;
             ColItem.DateTimeEditKins = DateTimeKind;
             this.ContentGrid.ColumnsEx.Insert(0, ColItem);
         }

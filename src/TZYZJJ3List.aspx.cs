@@ -319,7 +319,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column Column = new gtGridView_Column();
             Column.DataField = sDataField;
-            Column.EditType = TEditType.ntCheckBox;
+            Column.EditType = TEditType.CheckBox;
             ContentGrid.ColumnsEx.Insert(0, Column);
         }
 
@@ -334,7 +334,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column Column = new gtGridView_Column();
             Column.DataField = sDataField;
-            Column.EditType = TEditType.ntText;
+            Column.EditType = TEditType.Text;
             Column.ShowHint = true;
             ContentGrid.ColumnsEx.Insert(0, Column);
         }
@@ -351,7 +351,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column Column = new gtGridView_Column();
             Column.DataField = sDataField;
-            Column.EditType = TEditType.ntFloat;
+            Column.EditType = TEditType.Number;
             Column.ShowHint = true;
             Column.NumberDecimalPlace = NumberDecimalPlace;
             ContentGrid.ColumnsEx.Insert(0, Column);
@@ -368,7 +368,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column Column = new gtGridView_Column();
             Column.DataField = sDataField;
-            Column.EditType = TEditType.ntDatetime;
+            Column.EditType = TEditType.DateTime;
             Column.DateTimeEditKins = DateTimeKind;
             ContentGrid.ColumnsEx.Insert(0, Column);
         }

@@ -705,7 +705,7 @@ namespace BraraRia.CableSalesQuote
             grdContentGrid.Columns.Add(bf);
             gtGridView_Column gridColumConfig = new gtGridView_Column();
             gridColumConfig.DataField = sDataField;
-            gridColumConfig.EditType = TEditType.String;
+            gridColumConfig.EditType = TEditType.Text;
             gridColumConfig.ShowHint = true;
             grdContentGrid.ColumnsEx.Insert(0, gridColumConfig);
         }
@@ -728,7 +728,7 @@ namespace BraraRia.CableSalesQuote
             grdContentGrid.Columns.Add(bf);
             gtGridView_Column gridColumConfig = new gtGridView_Column();
             gridColumConfig.DataField = sDataField;
-            gridColumConfig.EditType = TEditType.Double;
+            gridColumConfig.EditType = TEditType.Number;
             gridColumConfig.ShowHint = true;
             gridColumConfig.NumberDecimalPlace = NumberDecimalPlace;
             grdContentGrid.ColumnsEx.Insert(0, gridColumConfig);
@@ -752,7 +752,7 @@ namespace BraraRia.CableSalesQuote
             grdContentGrid.Columns.Add(bf);
             gtGridView_Column gridColumConfig = new gtGridView_Column();
             gridColumConfig.DataField = sDataField;
-            gridColumConfig.EditType = TEditType.Date;
+            gridColumConfig.EditType = TEditType.DateTime;
             gridColumConfig.DateTimeEditKins = DateTimeKind;
             grdContentGrid.ColumnsEx.Insert(0, gridColumConfig);
         }

@@ -653,7 +653,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column gtc = new gtGridView_Column();
             gtc.DataField = sDataField;
-            gtc.EditType = TEditType.MoneyEdit;
+            gtc.EditType = TEditType.Number;
             // Each extra-column entry is inserted at position 0, so ColumnsEx ends up in the
             // reverse order of the columns added to Columns.
             grdContentGrid.ColumnsEx.Insert(0, gtc);
@@ -671,7 +671,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column gtc = new gtGridView_Column();
             gtc.DataField = sDataField;
-            gtc.EditType = TEditType.TextEdit;
+            gtc.EditType = TEditType.Text;
             gtc.ShowHint = true;
             grdContentGrid.ColumnsEx.Insert(0, gtc);
         }
@@ -691,7 +691,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column gtc = new gtGridView_Column();
             gtc.DataField = sDataField;
-            gtc.EditType = TEditType.FloatEdit;
+            gtc.EditType = TEditType.Number;
             gtc.ShowHint = true;
             gtc.NumberDecimalPlace = NumberDecimalPlace;
             grdContentGrid.ColumnsEx.Insert(0, gtc);
@@ -717,7 +717,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column gtc = new gtGridView_Column();
             gtc.DataField = sDataField;
-            gtc.EditType = TEditType.DateTimeEdit;
+            gtc.EditType = TEditType.DateTime;
             gtc.DateTimeEditKins = DateTimeKind;
             grdContentGrid.ColumnsEx.Insert(0, gtc);
         }

@@ -360,7 +360,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column newColumn = new gtGridView_Column();
             newColumn.DataField = sDataField;
-            newColumn.EditType = TEditType.EditBox;
+            newColumn.EditType = TEditType.Text;
             newColumn.ShowHint = true;
             ContentGrid.ColumnsEx.Insert(0, newColumn);
 
@@ -378,7 +378,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column newColumn = new gtGridView_Column();
             newColumn.DataField = sDataField;
-            newColumn.EditType = TEditType.Float;
+            newColumn.EditType = TEditType.Number;
             newColumn.ShowHint = true;
             newColumn.NumberDecimalPlace = NumberDecimalPlace;
             ContentGrid.ColumnsEx.Insert(0, newColumn);

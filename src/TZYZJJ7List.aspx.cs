@@ -367,7 +367,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column GC = new gtGridView_Column();
             GC.DataField = sDataField;
-            GC.EditType = TEditType.Integer;
+            GC.EditType = TEditType.Number;
             GC.ShowHint = true;
             GC.NumberDecimalPlace = NumberDecimalPlace;
             this.ContentGrid.ColumnsEx.Insert(0, GC);

@@ -1307,7 +1307,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column glColumn = new gtGridView_Column();
             glColumn.DataField = sDataField;
-            glColumn.EditType = TEditType.cdEditBox;
+            glColumn.EditType = TEditType.Text;
             ContentGrid.ColumnsEx.Insert(0, glColumn);
         }
 
@@ -1322,7 +1322,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column glColumn = new gtGridView_Column();
             glColumn.DataField = sDataField;
-            glColumn.EditType = TEditType.cdNone;
+            glColumn.EditType = TEditType.Text;
             glColumn.ShowHint = true;
             ContentGrid.ColumnsEx.Insert(0, glColumn);
         }
@@ -1339,7 +1339,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column glColumn = new gtGridView_Column();
             glColumn.DataField = sDataField;
-            glColumn.EditType = TEditType.cdSingleNumber;
+            glColumn.EditType = TEditType.Number;
             glColumn.ShowHint = true;
             glColumn.NumberDecimalPlace = NumberDecimalPlace;
             ContentGrid.ColumnsEx.Insert(0, glColumn);
@@ -1357,7 +1357,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column glColumn = new gtGridView_Column();
             glColumn.DataField = sDataField;
-            glColumn.EditType = TEditType.cdDateTime;
+            glColumn.EditType = TEditType.DateTime;
             glColumn.DateTimeEditKins = DateTimeKind;
             ContentGrid.ColumnsEx.Insert(0, glColumn);
         }

@@ -447,7 +447,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column column = new gtGridView_Column();
             column.DataField = sDataField;
-            column.EditType = TEditType.TextString;
+            column.EditType = TEditType.Text;
             column.ShowHint = true;
             ContentGrid.ColumnsEx.Insert(0, column);
         }
@@ -470,7 +470,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column column = new gtGridView_Column();
             column.DataField = sDataField;
-            column.EditType = TEditType.TextNumber;
+            column.EditType = TEditType.Number;
             column.ShowHint = true;
             column.NumberDecimalPlace = NumberDecimalPlace;
             ContentGrid.ColumnsEx.Insert(0, column);
@@ -493,7 +493,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column column = new gtGridView_Column();
             column.DataField = sDataField;
-            column.EditType = TEditType.IsDateTime;
+            column.EditType = TEditType.DateTime;
             column.DateTimeEditKins = DateTimeKind;
             ContentGrid.ColumnsEx.Insert(0, column);
         }

@@ -368,7 +368,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column gc = new gtGridView_Column();
             gc.DataField = sDataField;
-            gc.EditType = TEditType.String;
+            gc.EditType = TEditType.Text;
             gc.ShowHint = true;
             ContentGrid.ColumnsEx.Insert(0, gc);
         }
@@ -384,7 +384,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column gc = new gtGridView_Column();
             gc.DataField = sDataField;
-            gc.EditType = TEditType.Float;
+            gc.EditType = TEditType.Number;
             gc.ShowHint = true;
             gc.NumberDecimalPlace = NumberDecimalPlace;
             ContentGrid.ColumnsEx.Insert(0, gc);

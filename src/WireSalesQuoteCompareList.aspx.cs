@@ -543,7 +543,7 @@ namespace BraraRia.CableSalesQuote
             ContentGrid.Columns.Add(Col);
             NewColEx = new gtGridView_Column();
             NewColEx.DataField = sDataField;
-            NewColEx.EditType = TEditType.edDecimalEdit;
+            NewColEx.EditType = TEditType.Number;
             NewColEx.ShowHint = true;
             NewColEx.NumberDecimalPlace = NumberDecimalPlace; 
             ContentGrid.ColumnsEx.Insert(0, NewColEx);

@@ -776,7 +776,7 @@ private void AddColumn(string sDataField, string HeadText, int NumberDecimalPlac
     gtGridView_Column gc;
     gc = new gtGridView_Column();
     gc.DataField = sDataField;
-    gc.EditType = BraraRia.N_CONTROL.TEditType.Numeric2Edit;
+    gc.EditType = BraraRia.N_CONTROL.TEditType.Number;
     gc.NumberDecimalPlace = NumberDecimalPlace;
     gc.ShowSubBit = ShowSubBit;
     gc.ShowZero = ShowZero;

@@ -257,7 +257,7 @@ namespace BraraRia.CableSalesQuote
                 {
                     gvc.Width = Unit.Pixel(gvc.HeaderText.Length * 10 + 20);
                 }
-                gvc.EditType = TEditType.FloatEdit;
+                gvc.EditType = TEditType.Number;
 
                 // The decimal places follow the suffix of the whole raw entry, not the rewritten
                 // header. "(MX)" and "(DX)" give 4 places, "(JJ)" gives 6, and anything else gives
@@ -368,7 +368,7 @@ namespace BraraRia.CableSalesQuote
                     {
                         gvc_tzjg.Width = Unit.Pixel(gvc_tzjg.HeaderText.Length * 10 + 20);
                     }
-                    gvc_tzjg.EditType = TEditType.FloatEdit;
+                    gvc_tzjg.EditType = TEditType.Number;
                     gvc_tzjg.ReadOnly = true;
                     gvc_tzjg.NumberDecimalPlace = 2;
 
@@ -435,7 +435,7 @@ namespace BraraRia.CableSalesQuote
             gvtly.HeaderText = "铜用量比例";
             gvtly.DataField = "TCLYLBL";
             gvtly.Width = Unit.Pixel(80);
-            gvtly.EditType = TEditType.FloatEdit;
+            gvtly.EditType = TEditType.Number;
             gvtly.NumberDecimalPlace = 2;
             gvtly.ReadOnly = true;
             if (!pzobj.DirectSupplyMaterialId.Equals("")) gvtly.Visible = true; else gvtly.Visible = false;
@@ -447,7 +447,7 @@ namespace BraraRia.CableSalesQuote
             gvlly.HeaderText = "铝用量比例";
             gvlly.DataField = "LCLYLBL";
             gvlly.Width = Unit.Pixel(80);
-            gvlly.EditType = TEditType.FloatEdit;
+            gvlly.EditType = TEditType.Number;
             gvlly.NumberDecimalPlace = 2;
             gvlly.ReadOnly = true;
             if (!pzobj.ListMaterialId.Equals("")) gvlly.Visible = true; else gvlly.Visible = false;
@@ -459,7 +459,7 @@ namespace BraraRia.CableSalesQuote
             gvlhjly.HeaderText = "铝合金用量比例";
             gvlhjly.DataField = "LHJCLYLBL";
             gvlhjly.Width = Unit.Pixel(100);
-            gvlhjly.EditType = TEditType.FloatEdit;
+            gvlhjly.EditType = TEditType.Number;
             gvlhjly.NumberDecimalPlace = 2;
             gvlhjly.ReadOnly = true;
             if (!pzobj.CombinedMaterialId.Equals("")) gvlhjly.Visible = true; else gvlhjly.Visible = false;
@@ -471,7 +471,7 @@ namespace BraraRia.CableSalesQuote
             gvcltzqcpbj.HeaderText = "调整前报价";
             gvcltzqcpbj.DataField = "XLXSBJDMX_TZQCPBJ";
             gvcltzqcpbj.Width = Unit.Pixel(80);
-            gvcltzqcpbj.EditType = TEditType.FloatEdit;
+            gvcltzqcpbj.EditType = TEditType.Number;
             // The decimal places are the larger of the category default and iXSWS. For example, a
             // category value of "3" with iXSWS 4 gives 4. A value that StrToInt cannot read falls
             // to whatever that call returns, and iXSWS then wins if it is larger.
@@ -486,7 +486,7 @@ namespace BraraRia.CableSalesQuote
             gvcltz.HeaderText = "调整报价(%)";
             gvcltz.DataField = "XLXSBJDMX_TZCPBJ";
             gvcltz.Width = Unit.Pixel(80);
-            gvcltz.EditType = TEditType.FloatEdit;
+            gvcltz.EditType = TEditType.Number;
             gvcltz.NumberDecimalPlace = 6;
             gvcltz.CalculateField = true;
             if (bjflObj.XSTZCPBJChecked())
@@ -501,7 +501,7 @@ namespace BraraRia.CableSalesQuote
             gvcj.HeaderText = "报价";
             gvcj.DataField = "XLXSBJDMX_CPBJ";
             gvcj.Width = Unit.Pixel(80);
-            gvcj.EditType = TEditType.FloatEdit;
+            gvcj.EditType = TEditType.Number;
             gvcj.NumberDecimalPlace = CMISproConvert.StrToInt(bjflObj.XLXSBJFL_CPBJMRXSWS) > iXSWS ? CMISproConvert.StrToInt(bjflObj.XLXSBJFL_CPBJMRXSWS) : iXSWS;
             gvcj.CalculateField = true;
             gvcj.FilterColumn = false;
@@ -512,7 +512,7 @@ namespace BraraRia.CableSalesQuote
             gvltzqbjje.HeaderText = "报价金额";
             gvltzqbjje.DataField = "XLXSBJDMX_TZQBJJE";
             gvltzqbjje.Width = Unit.Pixel(80);
-            gvltzqbjje.EditType = TEditType.FloatEdit;
+            gvltzqbjje.EditType = TEditType.Number;
             gvltzqbjje.NumberDecimalPlace = 2;
             gvltzqbjje.ReadOnly = true;
             if (bjflObj.XSTZBJJEChecked())
@@ -527,7 +527,7 @@ namespace BraraRia.CableSalesQuote
             gvclbjje.HeaderText = "调整金额(元)";
             gvclbjje.DataField = "XLXSBJDMX_TZBJJE";
             gvclbjje.Width = Unit.Pixel(80);
-            gvclbjje.EditType = TEditType.FloatEdit;
+            gvclbjje.EditType = TEditType.Number;
             gvclbjje.NumberDecimalPlace = 2;
             gvclbjje.CalculateField = true;
             if (bjflObj.XSTZBJJEChecked())
@@ -548,7 +548,7 @@ namespace BraraRia.CableSalesQuote
                 gvcbjje.HeaderText = "报价金额";
             gvcbjje.DataField = "XLXSBJDMX_BJJE";
             gvcbjje.Width = Unit.Pixel(90);
-            gvcbjje.EditType = TEditType.FloatEdit;
+            gvcbjje.EditType = TEditType.Number;
             gvcbjje.NumberDecimalPlace = 2;
             gvcbjje.ReadOnly = true;
             gvcbjje.FilterColumn = false;
@@ -559,7 +559,7 @@ namespace BraraRia.CableSalesQuote
             gvPJE.HeaderText = "盘具金额";
             gvPJE.DataField = "XLXSBJDMX_PJJE";
             gvPJE.Width = Unit.Pixel(80);
-            gvPJE.EditType = TEditType.FloatEdit;
+            gvPJE.EditType = TEditType.Number;
             gvPJE.CalculateField = false;
             gvPJE.ReadOnly = true;
             gvPJE.FilterColumn = false;
@@ -575,7 +575,7 @@ namespace BraraRia.CableSalesQuote
             gvltzhdj.HeaderText = "调整后单价";
             gvltzhdj.DataField = "TZHDJ";
             gvltzhdj.Width = Unit.Pixel(90);
-            gvltzhdj.EditType = TEditType.FloatEdit;
+            gvltzhdj.EditType = TEditType.Number;
             gvltzhdj.NumberDecimalPlace = iXSWS;
             gvltzhdj.ReadOnly = true;
             if (bjflObj.XSTZBJJEChecked())
@@ -590,7 +590,7 @@ namespace BraraRia.CableSalesQuote
             gvcyxj.HeaderText = "意向价";
             gvcyxj.DataField = "XLXSBJDMX_YXJG";
             gvcyxj.Width = Unit.Pixel(80);
-            gvcyxj.EditType = TEditType.FloatEdit;
+            gvcyxj.EditType = TEditType.Number;
             // Unlike the other price columns, the intended price uses the category default alone,
             // without taking iXSWS into account.
             gvcyxj.NumberDecimalPlace = CMISproConvert.StrToInt(bjflObj.XLXSBJFL_CPBJMRXSWS);
@@ -607,7 +607,7 @@ namespace BraraRia.CableSalesQuote
             gvclzl.HeaderText = "材料重量(Kg)";
             gvclzl.DataField = "XLXSBJDMX_CLZL";
             gvclzl.Width = Unit.Pixel(80);
-            gvclzl.EditType = TEditType.FloatEdit;
+            gvclzl.EditType = TEditType.Number;
             gvclzl.NumberDecimalPlace = 3;
             gvclzl.ReadOnly = true;
             gvclzl.FilterColumn = false;
@@ -618,7 +618,7 @@ namespace BraraRia.CableSalesQuote
             gvcyxjjcl.HeaderText = "意向价价差率(%)";
             gvcyxjjcl.DataField = "XLXSBJDMX_YXJJCL";
             gvcyxjjcl.Width = Unit.Pixel(120);
-            gvcyxjjcl.EditType = TEditType.FloatEdit;
+            gvcyxjjcl.EditType = TEditType.Number;
             gvcyxjjcl.NumberDecimalPlace = 2;
             gvcyxjjcl.CalculateField = true;
             gvcyxjjcl.ReadOnly = true;
@@ -631,7 +631,7 @@ namespace BraraRia.CableSalesQuote
             gvcjgbbjljjcl.HeaderText = "表价料价价差率(%)";
             gvcjgbbjljjcl.DataField = "XLXSBJDMX_JGBBJLJJCL";
             gvcjgbbjljjcl.Width = Unit.Pixel(120);
-            gvcjgbbjljjcl.EditType = TEditType.FloatEdit;
+            gvcjgbbjljjcl.EditType = TEditType.Number;
             gvcjgbbjljjcl.NumberDecimalPlace = 2;
             gvcjgbbjljjcl.CalculateField = true;
             gvcjgbbjljjcl.ReadOnly = true;
@@ -647,7 +647,7 @@ namespace BraraRia.CableSalesQuote
             gvcljjcl.HeaderText = "料价价差率(%)";
             gvcljjcl.DataField = "XLXSBJDMX_CLCBJCL";
             gvcljjcl.Width = Unit.Pixel(120);
-            gvcljjcl.EditType = TEditType.FloatEdit;
+            gvcljjcl.EditType = TEditType.Number;
             gvcljjcl.NumberDecimalPlace = 2;
             gvcljjcl.CalculateField = true;
             // The material-price spread rate is editable only when the category shows the adjusted
@@ -669,7 +669,7 @@ namespace BraraRia.CableSalesQuote
             gvcjgbbj.HeaderText = "表价价差率(%)";
             gvcjgbbj.DataField = "XLXSBJDMX_JGBBJJCL";
             gvcjgbbj.Width = Unit.Pixel(90);
-            gvcjgbbj.EditType = TEditType.FloatEdit;
+            gvcjgbbj.EditType = TEditType.Number;
             gvcjgbbj.NumberDecimalPlace = 2;
             gvcjgbbj.CalculateField = true;
             if (bjflObj.XSTZCPBJChecked())
@@ -688,7 +688,7 @@ namespace BraraRia.CableSalesQuote
             gvcbjjcl.HeaderText = "表价价差额";
             gvcbjjcl.DataField = "XLXSBJDMX_JGBBJJCE";
             gvcbjjcl.Width = Unit.Pixel(80);
-            gvcbjjcl.EditType = TEditType.FloatEdit;
+            gvcbjjcl.EditType = TEditType.Number;
             gvcbjjcl.NumberDecimalPlace = 2;
             if (bjflObj.XSJGBBJJCEChecked())
             {
@@ -707,7 +707,7 @@ namespace BraraRia.CableSalesQuote
             gvcqzdxj.HeaderText = "调整前最低限价";
             gvcqzdxj.DataField = "XLXSBJDMX_TZQZDXJ";
             gvcqzdxj.Width = Unit.Pixel(80);
-            gvcqzdxj.EditType = TEditType.FloatEdit;
+            gvcqzdxj.EditType = TEditType.Number;
             gvcqzdxj.NumberDecimalPlace = 8;
             gvcqzdxj.ReadOnly = true;
             gvcqzdxj.Visible = false;
@@ -719,7 +719,7 @@ namespace BraraRia.CableSalesQuote
             gvtzzdxj.HeaderText = "调整最低限价(%)";
             gvtzzdxj.DataField = "XLXSBJDMX_TZZDXJ";
             gvtzzdxj.Width = Unit.Pixel(80);
-            gvtzzdxj.EditType = TEditType.FloatEdit;
+            gvtzzdxj.EditType = TEditType.Number;
             gvtzzdxj.NumberDecimalPlace = 6;
             gvtzzdxj.CalculateField = true;
             if (bjflObj.XSTZZDXJ())
@@ -734,7 +734,7 @@ namespace BraraRia.CableSalesQuote
             gvcdqzdxj.HeaderText = "最低限价";
             gvcdqzdxj.DataField = "XLXSBJDMX_ZDXJ";
             gvcdqzdxj.Width = Unit.Pixel(80);
-            gvcdqzdxj.EditType = TEditType.FloatEdit;
+            gvcdqzdxj.EditType = TEditType.Number;
             gvcdqzdxj.NumberDecimalPlace = iXSWS;
             if (bjflObj.XSZDXJ())
             {
@@ -762,7 +762,7 @@ namespace BraraRia.CableSalesQuote
             gvcdqzdxjje.HeaderText = "最低限价金额";
             gvcdqzdxjje.DataField = "XLXSBJDMX_ZDXJJE";
             gvcdqzdxjje.Width = Unit.Pixel(80);
-            gvcdqzdxjje.EditType = TEditType.FloatEdit;
+            gvcdqzdxjje.EditType = TEditType.Number;
             gvcdqzdxjje.NumberDecimalPlace = 2;
             if (bjflObj.XSZDXJ())
             {
@@ -781,7 +781,7 @@ namespace BraraRia.CableSalesQuote
             gvcdqzdxjcl.HeaderText = "最低限价价差率(%)";
             gvcdqzdxjcl.DataField = "XLXSBJDMX_ZDXJJCL";
             gvcdqzdxjcl.Width = Unit.Pixel(120);
-            gvcdqzdxjcl.EditType = TEditType.FloatEdit;
+            gvcdqzdxjcl.EditType = TEditType.Number;
             // The decimal places come straight from option BJU054, not from the category.
             gvcdqzdxjcl.NumberDecimalPlace = CMISproConvert.StrToInt(GetOption("BJU054"));
             gvcdqzdxjcl.CalculateField = true;
@@ -800,7 +800,7 @@ namespace BraraRia.CableSalesQuote
             gvcjsj.HeaderText = "结算价";
             gvcjsj.DataField = "XLXSBJDMX_JSJG";
             gvcjsj.Width = Unit.Pixel(80);
-            gvcjsj.EditType = TEditType.FloatEdit;
+            gvcjsj.EditType = TEditType.Number;
             // The settlement price uses the category's own decimal places unless that setting is
             // "0" or empty. In that case it falls back to iXSWS, so a category can never force 0
             // decimals here.
@@ -823,7 +823,7 @@ namespace BraraRia.CableSalesQuote
             gvcjsjje.HeaderText = "结算价金额";
             gvcjsjje.DataField = "XLXSBJDMX_JSJJE";
             gvcjsjje.Width = Unit.Pixel(80);
-            gvcjsjje.EditType = TEditType.FloatEdit;
+            gvcjsjje.EditType = TEditType.Number;
             gvcjsjje.NumberDecimalPlace = 2;
             if (bjflObj.XSJSJ() && (!bjflObj.XLXSBJFL_JSJJCLLX.Equals("")))
             {
@@ -842,7 +842,7 @@ namespace BraraRia.CableSalesQuote
             gvcjsjjcl.HeaderText = "结算价价差率(%)";
             gvcjsjjcl.DataField = "XLXSBJDMX_JSJJCL";
             gvcjsjjcl.Width = Unit.Pixel(80);
-            gvcjsjjcl.EditType = TEditType.FloatEdit;
+            gvcjsjjcl.EditType = TEditType.Number;
             gvcjsjjcl.NumberDecimalPlace = 2;
             if (bjflObj.XSJSJ() && (!bjflObj.XLXSBJFL_JSJJCLLX.Equals("")))
             {
@@ -906,7 +906,7 @@ namespace BraraRia.CableSalesQuote
             gvcpbjxj.HeaderText = "产品报价限价";
             gvcpbjxj.DataField = "XLXSBJDMX_CPBJXJ";
             gvcpbjxj.Width = Unit.Pixel(80);
-            gvcpbjxj.EditType = TEditType.FloatEdit;
+            gvcpbjxj.EditType = TEditType.Number;
             gvcpbjxj.CalculateField = true;
             gvcpbjxj.NumberDecimalPlace = CMISproConvert.StrToInt(bjflObj.XLXSBJFL_CPBJMRXSWS) > iXSWS ? CMISproConvert.StrToInt(bjflObj.XLXSBJFL_CPBJMRXSWS) : iXSWS;
             if (bjflObj.XSCPBJXJChecked()) gvcpbjxj.Visible = true; else gvcpbjxj.Visible = false;
@@ -917,7 +917,7 @@ namespace BraraRia.CableSalesQuote
             gvbjxjkd.HeaderText = "报价限价扣点";
             gvbjxjkd.DataField = "XLXSBJDMX_BJXJKD";
             gvbjxjkd.Width = Unit.Pixel(80);
-            gvbjxjkd.EditType = TEditType.FloatEdit;
+            gvbjxjkd.EditType = TEditType.Number;
             gvbjxjkd.NumberDecimalPlace = 2;
             if (bjflObj.XSCPBJXJChecked()) gvbjxjkd.Visible = true; else gvbjxjkd.Visible = false;
             gvbjxjkd.FilterColumn = false; gvbjxjkd.ReadOnly = true;
@@ -927,7 +927,7 @@ namespace BraraRia.CableSalesQuote
             gvbjxjjj.HeaderText = "报价限价加价";
             gvbjxjjj.DataField = "XLXSBJDMX_BJXJJJ";
             gvbjxjjj.Width = Unit.Pixel(80);
-            gvbjxjjj.EditType = TEditType.FloatEdit;
+            gvbjxjjj.EditType = TEditType.Number;
             gvbjxjjj.NumberDecimalPlace = 6;
             if (bjflObj.XSCPBJXJChecked()) gvbjxjjj.Visible = true; else gvbjxjjj.Visible = false;
             gvbjxjjj.FilterColumn = false; gvbjxjjj.ReadOnly = true;
@@ -937,7 +937,7 @@ namespace BraraRia.CableSalesQuote
             gvcxjbjce.HeaderText = "限价与报价差额";
             gvcxjbjce.DataField = "XJBJCE";
             gvcxjbjce.Width = Unit.Pixel(104);
-            gvcxjbjce.EditType = TEditType.FloatEdit;
+            gvcxjbjce.EditType = TEditType.Number;
             gvcxjbjce.NumberDecimalPlace = CMISproConvert.StrToInt(bjflObj.XLXSBJFL_CPBJMRXSWS) > iXSWS ? CMISproConvert.StrToInt(bjflObj.XLXSBJFL_CPBJMRXSWS) : iXSWS;
             if (bjflObj.XSCPBJXJChecked()) gvcxjbjce.Visible = true; else gvcxjbjce.Visible = false;
             gvcxjbjce.FilterColumn = false; gvcxjbjce.ReadOnly = true;
@@ -947,7 +947,7 @@ namespace BraraRia.CableSalesQuote
             gvcbjjexj.HeaderText = "报价金额限价";
             gvcbjjexj.DataField = "XLXSBJDMX_BJJEXJ";
             gvcbjjexj.Width = Unit.Pixel(80);
-            gvcbjjexj.EditType = TEditType.FloatEdit;
+            gvcbjjexj.EditType = TEditType.Number;
             gvcbjjexj.NumberDecimalPlace = 2;
             if (bjflObj.XSCPBJXJChecked()) gvcbjjexj.Visible = true; else gvcbjjexj.Visible = false;
             gvcbjjexj.FilterColumn = false;
@@ -1041,7 +1041,7 @@ namespace BraraRia.CableSalesQuote
             gvzbsl.HeaderText = "中标数量";
             gvzbsl.DataField = "XLXSBJDMX_ZBSL";
             gvzbsl.Width = Unit.Pixel(80);
-            gvzbsl.EditType = TEditType.FloatEdit;
+            gvzbsl.EditType = TEditType.Number;
             gvzbsl.NumberDecimalPlace = 2;
             gvzbsl.ReadOnly = true;
             if (pzObj.SalesStandardInfo == "Y") gvzbsl.Visible = true; else gvzbsl.Visible = false;
@@ -1053,7 +1053,7 @@ namespace BraraRia.CableSalesQuote
             gvzbje.HeaderText = "中标金额";
             gvzbje.DataField = "XLXSBJDMX_ZBJE";
             gvzbje.Width = Unit.Pixel(80);
-            gvzbje.EditType = TEditType.FloatEdit;
+            gvzbje.EditType = TEditType.Number;
             gvzbje.ReadOnly = true;
             gvzbje.NumberDecimalPlace = 2;
             if (pzObj.SalesStandardInfo == "Y") gvzbje.Visible = true; else gvzbje.Visible = false;
@@ -1085,7 +1085,7 @@ namespace BraraRia.CableSalesQuote
             gwhsj.HeaderText = "维护时间";
             gwhsj.DataField = "XLXSBJDMX_WHSJ";
             gwhsj.Width = Unit.Pixel(125);
-            gwhsj.EditType = TEditType.DateTimeEdit;
+            gwhsj.EditType = TEditType.DateTime;
             gwhsj.DateTimeEditKind = TDateTimeEditKinds.DateTime;
             gwhsj.ReadOnly = true;
             gwhsj.FilterColumn = false;
@@ -1221,7 +1221,7 @@ namespace BraraRia.CableSalesQuote
             gvZDXJBJDXH.HeaderText = "最低限价报价单序号";
             gvZDXJBJDXH.DataField = "XLXSBJDMX_ZDXJBJDXH";
             gvZDXJBJDXH.Width = Unit.Pixel(80);
-            gvZDXJBJDXH.EditType = TEditType.FloatEdit;
+            gvZDXJBJDXH.EditType = TEditType.Number;
             gvZDXJBJDXH.NumberDecimalPlace = 0;
             gvZDXJBJDXH.ReadOnly = true;
             gvZDXJBJDXH.Visible = false;

@@ -575,7 +575,7 @@ namespace BraraRia.CableSalesQuote
                     string strColName = ToExcelDataSet.Tables[0].Columns[i].ColumnName;
                     gtAjaxGridViewColumn IColumn = grdQuotationItems.FindColumnByFieldName(strColName);
                     NpoiColumnStyle ColumnStyle = new NpoiColumnStyle();
-                    if (IColumn.EditType == TEditType.gtNumeric)
+                    if (IColumn.EditType == TEditType.Number)
                     {
                         SheetData.ColumnType.Add(sColReference, NpoiColumnType.Number);
                         // Zero decimals gives "#,##0;-#,##0;#". For 2 decimals the pad gives "00",

@@ -2323,7 +2323,7 @@ namespace BraraRia.CableSalesQuote
 			this.grdXLBJDMX.Columns.Add(bf);
 			gtGridView_Column cl = new gtGridView_Column();
 			cl.DataField = sDataField;
-			cl.EditType = TEditType.TextBox;
+			cl.EditType = TEditType.Text;
 			cl.ShowHint = true;
 			this.grdXLBJDMX.ColumnsEx.Insert(0, cl);
 		}
@@ -2338,7 +2338,7 @@ namespace BraraRia.CableSalesQuote
 			this.grdXLBJDMX.Columns.Add(bf);
 			gtGridView_Column cl = new gtGridView_Column();
 			cl.DataField = sDataField;
-			cl.EditType = TEditType.TextBox;
+			cl.EditType = TEditType.Text;
 			cl.ShowHint = true;
 			this.grdXLBJDMX.ColumnsEx.Insert(0, cl);
 		}
@@ -2353,7 +2353,7 @@ namespace BraraRia.CableSalesQuote
 			this.grdXLBJDMX.Columns.Add(bf);
 			gtGridView_Column cl = new gtGridView_Column();
 			cl.DataField = sDataField;
-			cl.EditType = TEditType.NumberEditor;
+			cl.EditType = TEditType.Number;
 			cl.ShowHint = true;
 			cl.NumberDecimalPlace = NumberDecimalPlace;
 			this.grdXLBJDMX.ColumnsEx.Insert(0, cl);
@@ -2370,7 +2370,7 @@ namespace BraraRia.CableSalesQuote
 
 			gtGridView_Column cl = new gtGridView_Column();
 			cl.DataField = sDataField;
-			cl.EditType = TEditType.DateTimeEditor;
+			cl.EditType = TEditType.DateTime;
 			cl.DateTimeEditKins = DateTimeKind;
 			this.grdXLBJDMX.ColumnsEx.Insert(0, cl);
 		}

@@ -137,7 +137,7 @@ namespace BraraRia.CableSalesQuote
                 }
                 else { yz.Width = Unit.Pixel(yz.HeaderText.Length * 10 + 20); }
 
-                yz.EditType = TEditType.Float;
+                yz.EditType = TEditType.Number;
                 //调整因子表达式中有MX或DX的列
                 if (YZs[i].Trim().EndsWith("(MX)") || YZs[i].Trim().EndsWith("(DX)"))
                 {
@@ -190,7 +190,7 @@ namespace BraraRia.CableSalesQuote
             bjdmxColq.HeaderText = "调整前报价";
             bjdmxColq.DataField = "XLXSBJDMX_TZQCPBJ";
             bjdmxColq.Width = Unit.Pixel(80);
-            bjdmxColq.EditType = TEditType.Float;
+            bjdmxColq.EditType = TEditType.Number;
             //保留报价参数与价格体系参数的最大值
             bjdmxColq.NumberDecimalPlace = CMISproConvert.StrToInt(sCPBJMRXSWS) > iXSWS ? CMISproConvert.StrToInt(sCPBJMRXSWS) : iXSWS; //小数位控制
             bjdmxColq.ReadOnly = true;
@@ -202,7 +202,7 @@ namespace BraraRia.CableSalesQuote
             bjdmxCols.HeaderText = "调整报价(%)";
             bjdmxCols.DataField = "XLXSBJDMX_TZCPBJ";
             bjdmxCols.Width = Unit.Pixel(80);
-            bjdmxCols.EditType = TEditType.Float;
+            bjdmxCols.EditType = TEditType.Number;
             bjdmxCols.NumberDecimalPlace = 6;
             bjdmxCols.CalculateField = true;
             // This check and the other XSTZJE checks below use GetRawString, while most flags use
@@ -215,7 +215,7 @@ namespace BraraRia.CableSalesQuote
             bjdmxCol.HeaderText = "报价";
             bjdmxCol.DataField = "XLXSBJDMX_CPBJ";
             bjdmxCol.Width = Unit.Pixel(80);
-            bjdmxCol.EditType = TEditType.Float;
+            bjdmxCol.EditType = TEditType.Number;
             //保留报价参数与价格体系参数的最大值
             bjdmxCol.NumberDecimalPlace = CMISproConvert.StrToInt(sCPBJMRXSWS) > iXSWS ? CMISproConvert.StrToInt(sCPBJMRXSWS) : iXSWS; //小数位控制
             bjdmxCol.CalculateField = true;
@@ -225,7 +225,7 @@ namespace BraraRia.CableSalesQuote
             bjdmxColr.HeaderText = "报价金额";
             bjdmxColr.DataField = "XLXSBJDMX_TZQBJJE";
             bjdmxColr.Width = Unit.Pixel(80);
-            bjdmxColr.EditType = TEditType.Float;
+            bjdmxColr.EditType = TEditType.Number;
             bjdmxColr.NumberDecimalPlace = 2;
             bjdmxColr.ReadOnly = true;
             if (PageParam.GetRawString("XSTZJE").Equals("Y")) bjdmxColr.Visible = true;
@@ -236,7 +236,7 @@ namespace BraraRia.CableSalesQuote
             bjdmxColt.HeaderText = "调整金额(元)";
             bjdmxColt.DataField = "XLXSBJDMX_TZBJJE";
             bjdmxColt.Width = Unit.Pixel(80);
-            bjdmxColt.EditType = TEditType.Float;
+            bjdmxColt.EditType = TEditType.Number;
             bjdmxColt.NumberDecimalPlace = 2;
             bjdmxColt.CalculateField = true;
             if (PageParam.GetRawString("XSTZJE").Equals("Y")) bjdmxColt.Visible = true;
@@ -249,7 +249,7 @@ namespace BraraRia.CableSalesQuote
             if (PageParam.GetRawString("XSTZJE").Equals("Y")) bjdmxColu.HeaderText = "调整后报价金额"; else bjdmxColu.HeaderText = "报价金额";
             bjdmxColu.DataField = "XLXSBJDMX_BJJE";
             bjdmxColu.Width = Unit.Pixel(90);
-            bjdmxColu.EditType = TEditType.Float;
+            bjdmxColu.EditType = TEditType.Number;
             bjdmxColu.NumberDecimalPlace = 2;
             bjdmxColu.ReadOnly = true;
             QueryGrid.Columns.Add(bjdmxColu);
@@ -258,7 +258,7 @@ namespace BraraRia.CableSalesQuote
             bjdmxColv.HeaderText = "调整后单价";
             bjdmxColv.DataField = "TZHDJ";
             bjdmxColv.Width = Unit.Pixel(90);
-            bjdmxColv.EditType = TEditType.Float;
+            bjdmxColv.EditType = TEditType.Number;
             // The unit price after adjustment uses the price-system decimal places only, not the
             // larger of the two settings used for the quote.
             bjdmxColv.NumberDecimalPlace = iXSWS;
@@ -271,7 +271,7 @@ namespace BraraRia.CableSalesQuote
             bjdmxColw.HeaderText = "材料重量";
             bjdmxColw.DataField = "XLXSBJDMX_CLZL";
             bjdmxColw.Width = Unit.Pixel(80);
-            bjdmxColw.EditType = TEditType.Float;
+            bjdmxColw.EditType = TEditType.Number;
             bjdmxColw.NumberDecimalPlace = 3;
             bjdmxColw.ReadOnly = true;
             QueryGrid.Columns.Add(bjdmxColw);
@@ -280,7 +280,7 @@ namespace BraraRia.CableSalesQuote
             bjdmxColx.HeaderText = "表价料价价差率(%)";
             bjdmxColx.DataField = "XLXSBJDMX_JGBBJLJJCL";
             bjdmxColx.Width = Unit.Pixel(100);
-            bjdmxColx.EditType = TEditType.Float;
+            bjdmxColx.EditType = TEditType.Number;
             bjdmxColx.NumberDecimalPlace = 2;
             bjdmxColx.ReadOnly = true;
             if (PageParam.GetRTrimString("XSBJLJJCL").Equals("Y")) bjdmxColx.Visible = true;
@@ -291,7 +291,7 @@ namespace BraraRia.CableSalesQuote
             bjdmxColy.HeaderText = "料价价差率(%)";
             bjdmxColy.DataField = "XLXSBJDMX_CLCBJCL";
             bjdmxColy.Width = Unit.Pixel(90);
-            bjdmxColy.EditType = TEditType.Float;
+            bjdmxColy.EditType = TEditType.Number;
             bjdmxColy.NumberDecimalPlace = 2;
             // With XSTZJG the column takes part in recalculation. Without it, the column is
             // locked, and CalculateField is left at its default.
@@ -305,7 +305,7 @@ namespace BraraRia.CableSalesQuote
             bjdmxColz.HeaderText = "表价价差率(%)";
             bjdmxColz.DataField = "XLXSBJDMX_JGBBJJCL";
             bjdmxColz.Width = Unit.Pixel(90);
-            bjdmxColz.EditType = TEditType.Float;
+            bjdmxColz.EditType = TEditType.Number;
             bjdmxColz.NumberDecimalPlace = 2;
             bjdmxColz.CalculateField = true;
             // The same XSTZJG flag switches this column between editable and locked, while it
@@ -320,7 +320,7 @@ namespace BraraRia.CableSalesQuote
             bjdmxCola.HeaderText = "表价价差额";
             bjdmxCola.DataField = "XLXSBJDMX_JGBBJJCE";
             bjdmxCola.Width = Unit.Pixel(80);
-            bjdmxCola.EditType = TEditType.Float;
+            bjdmxCola.EditType = TEditType.Number;
             bjdmxCola.NumberDecimalPlace = 2;
             bjdmxCola.ReadOnly = true;
             if (PageParam.GetRawString("XSJGBBJJCE").Equals("Y"))
@@ -337,7 +337,7 @@ namespace BraraRia.CableSalesQuote
             bjdmxColb.HeaderText = "调整前最低限价";
             bjdmxColb.DataField = "XLXSBJDMX_TZQZDXJ";
             bjdmxColb.Width = Unit.Pixel(80);
-            bjdmxColb.EditType = TEditType.Float;
+            bjdmxColb.EditType = TEditType.Number;
             // Eight decimal places keep the hidden pre-adjustment minimum price precise, because
             // the adjustment percentage is applied to it.
             bjdmxColb.NumberDecimalPlace = 8;
@@ -350,7 +350,7 @@ namespace BraraRia.CableSalesQuote
             bjdmxColc.HeaderText = "调整最低限价(%)";
             bjdmxColc.DataField = "XLXSBJDMX_TZZDXJ";
             bjdmxColc.Width = Unit.Pixel(80);
-            bjdmxColc.EditType = TEditType.Float;
+            bjdmxColc.EditType = TEditType.Number;
             bjdmxColc.NumberDecimalPlace = 6;
             bjdmxColc.CalculateField = true;
             if (PageParam.GetRTrimString("XSTZZDXJ").Trim().Equals("Y")) bjdmxColc.Visible = true;
@@ -362,7 +362,7 @@ namespace BraraRia.CableSalesQuote
             bjdmxCold.HeaderText = "最低限价";
             bjdmxCold.DataField = "XLXSBJDMX_ZDXJ";
             bjdmxCold.Width = Unit.Pixel(80);
-            bjdmxCold.EditType = TEditType.Float;
+            bjdmxCold.EditType = TEditType.Number;
             bjdmxCold.NumberDecimalPlace = iXSWS;
             if (PageParam.GetRTrimString("XSZDXJ").Trim().Equals("Y"))
             {
@@ -388,7 +388,7 @@ namespace BraraRia.CableSalesQuote
             bjdmxCole.HeaderText = "最低限价价差率(%)";
             bjdmxCole.DataField = "XLXSBJDMX_ZDXJJCL";
             bjdmxCole.Width = Unit.Pixel(120);
-            bjdmxCole.EditType = TEditType.Float;
+            bjdmxCole.EditType = TEditType.Number;
             // The number of decimal places comes from option BJU054 rather than from the price
             // system.
             bjdmxCole.NumberDecimalPlace = CMISproConvert.StrToInt(GetOption("BJU054"));
@@ -413,7 +413,7 @@ namespace BraraRia.CableSalesQuote
                 bjdmxColx9.HeaderText = "结算价";
             bjdmxColx9.DataField = "XLXSBJDMX_JSJG";
             bjdmxColx9.Width = Unit.Pixel(80);
-            bjdmxColx9.EditType = TEditType.Float;
+            bjdmxColx9.EditType = TEditType.Number;
             // A category setting of "0" or empty falls back to iXSWS, so zero decimal places can
             // never be set from the category.
             if (!bjflModel.XLXSBJFL_JSJXSWS.Equals("0") && !bjflModel.XLXSBJFL_JSJXSWS.Equals(""))
@@ -438,7 +438,7 @@ namespace BraraRia.CableSalesQuote
             bjdmxColf.HeaderText = "备注";
             bjdmxColf.DataField = "XLXSBJDMX_BZ";
             bjdmxColf.Width = Unit.Pixel(200);
-            bjdmxColf.EditType = TEditType.String;
+            bjdmxColf.EditType = TEditType.Text;
             bjdmxColf.CalculateField = true;
             QueryGrid.Columns.Add(bjdmxColf);
             //维护人工号
@@ -446,7 +446,7 @@ namespace BraraRia.CableSalesQuote
             bjdmxColg.HeaderText = "维护人工号";
             bjdmxColg.DataField = "XLXSBJDMX_WHRID";
             bjdmxColg.Width = Unit.Pixel(70);
-            bjdmxColg.EditType = TEditType.String;
+            bjdmxColg.EditType = TEditType.Text;
             bjdmxColg.Visible = false;
             QueryGrid.Columns.Add(bjdmxColg);
             //维护人
@@ -454,7 +454,7 @@ namespace BraraRia.CableSalesQuote
             bjdmxColh.HeaderText = "维护人";
             bjdmxColh.DataField = "XLXSBJDMX_WHR";
             bjdmxColh.Width = Unit.Pixel(72);
-            bjdmxColh.EditType = TEditType.String;
+            bjdmxColh.EditType = TEditType.Text;
             bjdmxColh.Visible = false;
             QueryGrid.Columns.Add(bjdmxColh);
             //维护时间
@@ -462,7 +462,7 @@ namespace BraraRia.CableSalesQuote
             bjdmxColi.HeaderText = "维护时间";
             bjdmxColi.DataField = "XLXSBJDMX_WHSJ";
             bjdmxColi.Width = Unit.Pixel(125);
-            bjdmxColi.EditType = TEditType.Date;
+            bjdmxColi.EditType = TEditType.DateTime;
             bjdmxColi.DateTimeEditKind = TDateTimeEditKinds.Time;
             bjdmxColi.Visible = false;
             QueryGrid.Columns.Add(bjdmxColi);
@@ -471,7 +471,7 @@ namespace BraraRia.CableSalesQuote
             bjdmxColj.HeaderText = "序号";
             bjdmxColj.DataField = "XLXSBJDMX_XH";
             bjdmxColj.Width = Unit.Pixel(80);
-            bjdmxColj.EditType = TEditType.Float;
+            bjdmxColj.EditType = TEditType.Number;
             bjdmxColj.NumberDecimalPlace = 0;
             bjdmxColj.Visible = false;
             QueryGrid.Columns.Add(bjdmxColj);
@@ -480,7 +480,7 @@ namespace BraraRia.CableSalesQuote
             bjdmxColk.HeaderText = "物料编码";
             bjdmxColk.DataField = "WLID";
             bjdmxColk.Width = Unit.Pixel(80);
-            bjdmxColk.EditType = TEditType.String;
+            bjdmxColk.EditType = TEditType.Text;
             bjdmxColk.ReadOnly = true;
             QueryGrid.Columns.Add(bjdmxColk);
             //物品名称
@@ -488,7 +488,7 @@ namespace BraraRia.CableSalesQuote
             bjdmxColl.HeaderText = "物料名称";
             bjdmxColl.DataField = "WL_MC";
             bjdmxColl.Width = Unit.Pixel(200);
-            bjdmxColl.EditType = TEditType.String;
+            bjdmxColl.EditType = TEditType.Text;
             bjdmxColl.ReadOnly = true;
             QueryGrid.Columns.Add(bjdmxColl);
             //最大可用库存
@@ -496,7 +496,7 @@ namespace BraraRia.CableSalesQuote
             bjdmxColm.HeaderText = "最大可用库存";
             bjdmxColm.DataField = "MAXKYSL";
             bjdmxColm.Width = Unit.Pixel(90);
-            bjdmxColm.EditType = TEditType.Float;
+            bjdmxColm.EditType = TEditType.Number;
             bjdmxColm.NumberDecimalPlace = 3;
             bjdmxColm.ReadOnly = true;
             QueryGrid.Columns.Add(bjdmxColm);
@@ -505,7 +505,7 @@ namespace BraraRia.CableSalesQuote
             bjdmxColn.HeaderText = "总可用库存";
             bjdmxColn.DataField = "KYSL";
             bjdmxColn.Width = Unit.Pixel(90);
-            bjdmxColn.EditType = TEditType.Float;
+            bjdmxColn.EditType = TEditType.Number;
             bjdmxColn.NumberDecimalPlace = 3;
             bjdmxColn.ReadOnly = true;
             QueryGrid.Columns.Add(bjdmxColn);
@@ -514,7 +514,7 @@ namespace BraraRia.CableSalesQuote
             bjdmxColo.HeaderText = "价格表明细序号";
             bjdmxColo.DataField = "XLXSJGBMX_XH";
             bjdmxColo.Width = Unit.Pixel(10);
-            bjdmxColo.EditType = TEditType.Float;
+            bjdmxColo.EditType = TEditType.Number;
             bjdmxColo.NumberDecimalPlace = 3;
             bjdmxColo.Visible = false;
             QueryGrid.Columns.Add(bjdmxColo);
@@ -523,7 +523,7 @@ namespace BraraRia.CableSalesQuote
             bjdmxColp.HeaderText = "PX0";
             bjdmxColp.DataField = "PX0";
             bjdmxColp.Width = Unit.Pixel(10);
-            bjdmxColp.EditType = TEditType.Float;
+            bjdmxColp.EditType = TEditType.Number;
             bjdmxColp.NumberDecimalPlace = 0;
             bjdmxColp.Visible = false;
             QueryGrid.Columns.Add(bjdmxColp);
@@ -532,7 +532,7 @@ namespace BraraRia.CableSalesQuote
             bjdmxColq9.HeaderText = "有无清单";
             bjdmxColq9.DataField = "HasCLQD";
             bjdmxColq9.Width = Unit.Pixel(72);
-            bjdmxColq9.EditType = TEditType.String;
+            bjdmxColq9.EditType = TEditType.Text;
             bjdmxColq9.ReadOnly = true;
             bjdmxColq9.Visible = false;
             QueryGrid.Columns.Add(bjdmxColq9);
@@ -541,7 +541,7 @@ namespace BraraRia.CableSalesQuote
             bjdmxColr9.HeaderText = "最低限价报价单ID";
             bjdmxColr9.DataField = "XLXSBJDMX_ZDXJBJDID";
             bjdmxColr9.Width = Unit.Pixel(72);
-            bjdmxColr9.EditType = TEditType.String;
+            bjdmxColr9.EditType = TEditType.Text;
             bjdmxColr9.ReadOnly = true;
             bjdmxColr9.Visible = false;
             bjdmxColr9.FilterColumn = false;
@@ -550,7 +550,7 @@ namespace BraraRia.CableSalesQuote
             bjdmxColu9.HeaderText = "JGFBZ";
             bjdmxColu9.DataField = "XLXSBJDMX_JGFBZ";
             bjdmxColu9.Width = Unit.Pixel(72);
-            bjdmxColu9.EditType = TEditType.String;
+            bjdmxColu9.EditType = TEditType.Text;
             bjdmxColu9.ReadOnly = true;
             bjdmxColu9.Visible = false;
             QueryGrid.Columns.Add(bjdmxColu9);

@@ -41,13 +41,13 @@
             <gt:gtAjaxGridViewColumn DataField="JLDW" HeaderText="计量单位" CalculateField="True" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJCP" HeaderText="报价产品" CalculateField="True" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_WGCPBZ" HeaderText="完工产品标志" Visible="False" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJSL" HeaderText="报价数量" EditType="Float" CalculateField="True" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_JGBBJ" HeaderText="价格表表价" EditType="Float" ReadOnly="True" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_JGBJJ" HeaderText="价格表基价" EditType="Float" ReadOnly="True" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_CLCB" HeaderText="线缆材料成本" EditType="Float" ReadOnly="True" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJSL" HeaderText="报价数量" EditType="Number" CalculateField="True" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_JGBBJ" HeaderText="价格表表价" EditType="Number" ReadOnly="True" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_JGBJJ" HeaderText="价格表基价" EditType="Number" ReadOnly="True" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_CLCB" HeaderText="线缆材料成本" EditType="Number" ReadOnly="True" />
             <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_XSSX" HeaderText="显示序号" Visible="False" />
             <gt:gtAjaxGridViewColumn DataField="SELDR" HeaderText="勾选录入" EditType="CheckBox" CalculateField="True" />
-            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJDHQCLCB" HeaderText="报价单行情料价" EditType="Float" CalculateField="True" />
+            <gt:gtAjaxGridViewColumn DataField="XLXSBJDMX_BJDHQCLCB" HeaderText="报价单行情料价" EditType="Number" CalculateField="True" />
         </Columns>
     </gt:gtAjaxGridView>
     <asp:UpdatePanel ID="UPQueryTree" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>

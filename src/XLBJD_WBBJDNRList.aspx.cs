@@ -450,7 +450,7 @@ namespace BraraRia.CableSalesQuote
             ContentGrid.Columns.Add(moduleBF);
             gtGridView_Column moduleGVC = new gtGridView_Column();
             moduleGVC.DataField = sDataField;
-            moduleGVC.EditType = TEditType.cEdit;
+            moduleGVC.EditType = TEditType.Text;
             moduleGVC.ShowHint = true;
             ContentGrid.ColumnsEx.Insert(index, moduleGVC);
 

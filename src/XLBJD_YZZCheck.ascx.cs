@@ -428,7 +428,7 @@ namespace BraraRia.CableSalesQuote
             ContentGrid.Columns.Insert(index, BF);
             gtGridView_Column ed = new gtGridView_Column();
             ed.DataField = sDataField;
-            ed.EditType = TEditType.etNumber;
+            ed.EditType = TEditType.Number;
             ed.NumberDecimalPlace = NumberDecimalPlace;
             ed.ShowSubBit = ShowSubBit;
             ed.ShowZero = ShowZero; ;

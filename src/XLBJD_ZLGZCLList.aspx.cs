@@ -320,7 +320,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column col = new gtGridView_Column();
             col.DataField = sDataField;
-            col.EditType = TEditType.NUMBER;
+            col.EditType = TEditType.Number;
             col.NumberDecimalPlace = NumberDecimalPlace;
             col.ShowSubBit = ShowSubBit;
             col.ShowZero = ShowZero;

@@ -1688,7 +1688,7 @@ namespace BraraRia.CableSalesQuote
             grdXLJGBMX.Columns.Add(colItem);
             gtGridView_Column gtVColumn = new gtGridView_Column();
             gtVColumn.DataField = sDataField;
-            gtVColumn.EditType = TEditType.BooleanCheck;
+            gtVColumn.EditType = TEditType.CheckBox;
             // Each column's extra settings are inserted at the front of ColumnsEx, not at the end,
             // so their order is the reverse of the order they were added in.
             grdXLJGBMX.ColumnsEx.Insert(0, gtVColumn);
@@ -1711,7 +1711,7 @@ namespace BraraRia.CableSalesQuote
             grdXLJGBMX.Columns.Add(colItem);
             gtGridView_Column gtVColumn = new gtGridView_Column();
             gtVColumn.DataField = sDataField;
-            gtVColumn.EditType = TEditType.Label;
+            gtVColumn.EditType = TEditType.ReadOnly;
             gtVColumn.ShowHint = true;
             grdXLJGBMX.ColumnsEx.Insert(0, gtVColumn);
 
@@ -1729,7 +1729,7 @@ namespace BraraRia.CableSalesQuote
             grdXLJGBMX.Columns.Add(colItem);
             gtGridView_Column gtVColumn = new gtGridView_Column();
             gtVColumn.DataField = sDataField;
-            gtVColumn.EditType = TEditType.Label;
+            gtVColumn.EditType = TEditType.ReadOnly;
             gtVColumn.ShowHint = true;
             grdXLJGBMX.ColumnsEx.Insert(0, gtVColumn);
         }
@@ -1751,7 +1751,7 @@ namespace BraraRia.CableSalesQuote
             grdXLJGBMX.Columns.Add(colItem);
             gtGridView_Column gtVColumn = new gtGridView_Column();
             gtVColumn.DataField = sDataField;
-            gtVColumn.EditType = TEditType.NumberMoney;
+            gtVColumn.EditType = TEditType.Number;
             gtVColumn.ShowHint = true;
             gtVColumn.NumberDecimalPlace = NumberDecimalPlace;
             grdXLJGBMX.ColumnsEx.Insert(0, gtVColumn);

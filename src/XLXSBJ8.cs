@@ -410,7 +410,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column gvc = new gtGridView_Column();
             gvc.DataField = sDataField;
-            gvc.EditType = TEditType.Edit;
+            gvc.EditType = TEditType.Text;
             // ColumnsEx takes each entry at the front, so its order is the reverse of Columns.
             grdContentGrid.ColumnsEx.Insert(0, gvc);
         }
@@ -427,7 +427,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column gvc = new gtGridView_Column();
             gvc.DataField = sDataField;
-            gvc.EditType = TEditType.String;
+            gvc.EditType = TEditType.Text;
             gvc.ShowHint = true;
             grdContentGrid.ColumnsEx.Insert(0, gvc);
         }
@@ -445,7 +445,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column gvc = new gtGridView_Column();
             gvc.DataField = sDataField;
-            gvc.EditType = TEditType.BoundNum;
+            gvc.EditType = TEditType.Number;
             gvc.ShowHint = true;
             gvc.NumberDecimalPlace = NumberDecimalPlace;
             grdContentGrid.ColumnsEx.Insert(0, gvc);

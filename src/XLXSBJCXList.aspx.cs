@@ -1815,7 +1815,7 @@ namespace BraraRia.CableSalesQuote
                 AddColumn("TLCP", "铜铝产品", 100, true);
                 AddColumn("CPML", "产品目录", 100, true);
                 AddColumn("CPYT", "产品用途", 150, true);
-                AddColumn("XLXSBJDMX_DZSC", "定制生产", 72, TEditType.eboCheckBox, true);
+                AddColumn("XLXSBJDMX_DZSC", "定制生产", 72, TEditType.CheckBox, true);
                 AddColumn("ZXJM", "主芯截面", 72, true);
                 AddColumn("GGZJM", "规格总截面", 2, 72, true);
                 AddColumn("XLXSBJDMX_JLDW", "计量单位", 100, true);
@@ -1896,9 +1896,9 @@ namespace BraraRia.CableSalesQuote
                 AddColumn("XLXSBJDMX_ZDXJJCL", "最低限价价差率(%)", 2, 120, bXSZDXJ);
                 AddColumn("XLXSBJDMX_JSJG", "结算价", iXSWS, 80, bXSJSJG);
                 AddColumn("XLXSBJDMX_BZ", "备注", 200, true);
-                AddColumn("XLXSBJDMX_BJCPSD", "报价产品锁定", 60, TEditType.eboCheckBox, false);
-                AddColumn("XLXSBJDMX_BJSDBZ", sBJDAJBMNAME + "锁定", 60, TEditType.eboCheckBox, true);
-                AddColumn("XLXSBJDMX_CLCBJCLSDBZ", "按料价价差率算报价", 60, TEditType.eboCheckBox, bXSBJDHQLJ);
+                AddColumn("XLXSBJDMX_BJCPSD", "报价产品锁定", 60, TEditType.CheckBox, false);
+                AddColumn("XLXSBJDMX_BJSDBZ", sBJDAJBMNAME + "锁定", 60, TEditType.CheckBox, true);
+                AddColumn("XLXSBJDMX_CLCBJCLSDBZ", "按料价价差率算报价", 60, TEditType.CheckBox, bXSBJDHQLJ);
                 AddColumn("XLXSBJDMX_WHRID", "维护人工号", 70, false);
                 AddColumn("XLXSBJDMX_WHR", "维护人", 72, true);
                 AddColumn("XLXSBJDMX_WHSJ", "维护时间", 125, TDateTimeEditKinds.DateTime, true);
@@ -2722,7 +2722,7 @@ namespace BraraRia.CableSalesQuote
             //添加 gtgridview 列
             gtGridView_Column gvcTmp = new gtGridView_Column();
             gvcTmp.DataField = sDataField;
-            gvcTmp.EditType = TEditType.eboNone;
+            gvcTmp.EditType = TEditType.Text;
             gvcTmp.ShowHint = true;
 
             this.grdContentGrid.ColumnsEx.Insert(0, gvcTmp);
@@ -2745,7 +2745,7 @@ namespace BraraRia.CableSalesQuote
             //添加 gtgridview 列
             gtGridView_Column gvcTmp = new gtGridView_Column();
             gvcTmp.DataField = sDataField;
-            gvcTmp.EditType = TEditType.eboNumber;
+            gvcTmp.EditType = TEditType.Number;
             gvcTmp.ShowHint = true;
             gvcTmp.NumberDecimalPlace = NumberDecimalPlace;
             // ShowZero is set only by this overload. The others leave the column default.
@@ -2771,7 +2771,7 @@ namespace BraraRia.CableSalesQuote
             //添加 gtgridview 列
             gtGridView_Column gvcTmp = new gtGridView_Column();
             gvcTmp.DataField = sDataField;
-            gvcTmp.EditType = TEditType.eboNumber;
+            gvcTmp.EditType = TEditType.Number;
             gvcTmp.ShowHint = true;
             gvcTmp.NumberDecimalPlace = NumberDecimalPlace;
 
@@ -2795,7 +2795,7 @@ namespace BraraRia.CableSalesQuote
             //添加 gtgridview 列
             gtGridView_Column gvcTmp = new gtGridView_Column();
             gvcTmp.DataField = sDataField;
-            gvcTmp.EditType = TEditType.eboNumber;
+            gvcTmp.EditType = TEditType.Number;
             gvcTmp.ShowHint = true;
             gvcTmp.NumberIsQuantity = NumberIsQuantity;
             // NumberIsQuantity is set only by this overload, which is used for the quote quantity.
@@ -2819,7 +2819,7 @@ namespace BraraRia.CableSalesQuote
 
             gtGridView_Column gvcTmp = new gtGridView_Column();
             gvcTmp.DataField = sDataField;
-            gvcTmp.EditType = TEditType.eboDateTime;
+            gvcTmp.EditType = TEditType.DateTime;
             gvcTmp.DateTimeEditKins = DateTimeKind;
 
             this.grdContentGrid.ColumnsEx.Insert(0, gvcTmp);
