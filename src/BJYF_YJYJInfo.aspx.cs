@@ -535,7 +535,7 @@ namespace BraraRia.CableSalesQuote
             grdSHD.DataBind();
             // The rebound grid is marked as having no pending data, so loading another region's
             // rates is not itself treated as an edit.
-            grdSHD.SaveDataInfo.SaveDataFlag = DSaveDataFlag.DATA_NODATA;//解决cdatagird.dll版本
+            grdSHD.SaveDataInfo.SaveDataFlag = DSaveDataFlag.None;//解决cdatagird.dll版本
             this.FormAreaUpdate();
         }
 

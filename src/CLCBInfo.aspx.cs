@@ -418,7 +418,7 @@ namespace BraraRia.CableSalesQuote
             this.entity.MaterialCostDetail.Query();
             this.grdCLQDMX.DataSource = this.entity.MaterialCostDetail.Entites;
             this.grdCLQDMX.DataBind();
-            this.grdCLQDMX.SaveDataInfo.SaveDataFlag = DSaveDataFlag.NoSaveData;
+            this.grdCLQDMX.SaveDataInfo.SaveDataFlag = DSaveDataFlag.None;
 
             this.FormAreaUpdate();
             return base.Master_AfterSaveAction(sender, e);
@@ -593,7 +593,7 @@ namespace BraraRia.CableSalesQuote
         {
             this.grdCLQDMX.DataSource = this.entity.MaterialCostDetail.Entites;
             this.grdCLQDMX.DataBind();
-            this.grdCLQDMX.SaveDataInfo.SaveDataFlag = DSaveDataFlag.NoSaveData;
+            this.grdCLQDMX.SaveDataInfo.SaveDataFlag = DSaveDataFlag.None;
         }
     }
 }

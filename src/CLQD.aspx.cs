@@ -422,7 +422,7 @@ namespace BraraRia.CableSalesQuote
             entity.MaterialDetails.Query();
             grdCLQDMX.DataSource = entity.MaterialDetails.Entites;
             grdCLQDMX.DataBind();
-            grdCLQDMX.SaveDataInfo.SaveDataFlag = DSaveDataFlag.csNone;
+            grdCLQDMX.SaveDataInfo.SaveDataFlag = DSaveDataFlag.None;
 
             FormAreaUpdate();
 
@@ -568,7 +568,7 @@ namespace BraraRia.CableSalesQuote
         {
             grdCLQDMX.DataSource = entity.MaterialDetails.Entites;
             grdCLQDMX.DataBind();
-            grdCLQDMX.SaveDataInfo.SaveDataFlag = DSaveDataFlag.csNone;
+            grdCLQDMX.SaveDataInfo.SaveDataFlag = DSaveDataFlag.None;
         }
 
         /// <summary>

@@ -1,7 +1,5 @@
 // Stand-in for the platform's web control enums (BraraRia.N_CONTROL): the date/time kinds of date
 // boxes and grid columns, the editor kinds of grid columns, and the save flag of editable grids.
-// The save flag's "no rows" is spelt in several ways; each spelling is an alias of that value,
-// so comparisons between spellings hold.
 namespace BraraRia.N_CONTROL
 {
     /// <summary>What a date box or date column edits: the date alone, or date and time.</summary>
@@ -28,7 +26,7 @@ namespace BraraRia.N_CONTROL
     /// <summary>Which rows an editable grid posts back for saving.</summary>
     public enum DSaveDataFlag
     {
-        None = 0, csNone = None, NoSaveData = None, DATA_NODATA = None,
+        None = 0,
         Insert = 1, DataOld = 2, ALL = 3,
     }
 
