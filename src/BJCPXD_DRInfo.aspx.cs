@@ -61,7 +61,7 @@ namespace BraraRia.CableSalesQuote
             // set again after InitPage.
             Server.ScriptTimeout = 3600;
 
-            fupdPost.FileSaveType = gtAsyncFileUpload.DFileSaveType.fsUser;
+            fupdPost.FileSaveType = gtAsyncFileUpload.DFileSaveType.AppRoot;
             //过滤文件名
             if (AppRuntime.BitType == AppBitType.x32)
                 fupdPost.Filter = "XLS";

@@ -54,7 +54,7 @@ namespace BraraRia.CableSalesQuote
             // at 3600 seconds whichever value InitPage leaves.
             Server.ScriptTimeout = 3600;
 
-            this.fupdPost.FileSaveType = gtAsyncFileUpload.DFileSaveType.eExls;
+            this.fupdPost.FileSaveType = gtAsyncFileUpload.DFileSaveType.Temp;
             // On a 32-bit runtime only XLS is offered, matching the separate reader used for that
             // case in btnUnDis_Click.
             if (AppRuntime.BitType == N_MISPROAS.AppBitType.b32)

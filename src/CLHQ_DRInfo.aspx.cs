@@ -63,7 +63,7 @@ namespace BraraRia.CableSalesQuote
             this.Master.EnableSaveBtn = false;
             // The upload is kept in the cache, and FilePath points at the cached copy that
             // btnQD_Click reads.
-            fupdPost.FileSaveType = gtAsyncFileUpload.DFileSaveType.CACHE;
+            fupdPost.FileSaveType = gtAsyncFileUpload.DFileSaveType.Temp;
             // A 32-bit process only accepts XLS, because that file is read by
             // XLBJDUtils.ReadFromExcelFile. A 64-bit process also accepts XLSX, read by TExcelData
             // through ReadWJ.

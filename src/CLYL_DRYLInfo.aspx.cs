@@ -67,7 +67,7 @@ namespace BraraRia.CableSalesQuote
             Master.EnableRefreshBtn = false;
             Master.EnableSaveBtn = false;
 
-            this.fupdPost.FileSaveType = BraraRia.N_CONTROL.gtAsyncFileUpload.DFileSaveType.fstPHYSICAL;
+            this.fupdPost.FileSaveType = BraraRia.N_CONTROL.gtAsyncFileUpload.DFileSaveType.AppRoot;
             this.fupdPost.Filter = "XLS,XLSX";
 
             if (!this.IsPostBack)

@@ -55,7 +55,7 @@ namespace BraraRia.CableSalesQuote
 
             Server.ScriptTimeout = 3600;
 
-            this.fupdPost.FileSaveType = gtAsyncFileUpload.DFileSaveType.CustomerPath;
+            this.fupdPost.FileSaveType = gtAsyncFileUpload.DFileSaveType.AppRoot;
             if (AppRuntime.BitType == AppBitType._32Bit)
                 this.fupdPost.Filter = "XLS";
             else

@@ -46,7 +46,7 @@ namespace BraraRia.CableSalesQuote
             Master.EnablePrintBtn = false;
             Master.EnableRefreshBtn = false;
             Master.EnableSaveBtn = false;
-            fupdPost.FileSaveType = gtAsyncFileUpload.DFileSaveType.CACHE;
+            fupdPost.FileSaveType = gtAsyncFileUpload.DFileSaveType.Temp;
             fupdPost.Filter = "XLS";
             InitPage();
         }

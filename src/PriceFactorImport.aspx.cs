@@ -64,7 +64,7 @@ namespace BraraRia.CableSalesQuote
             Master.EnableSaveBtn = false;
 
             //文件类型：1-附件 0-全部
-            fupdPost.FileSaveType = gtAsyncFileUpload.DFileSaveType.Attach;
+            fupdPost.FileSaveType = gtAsyncFileUpload.DFileSaveType.AppRoot;
             fupdPost.Filter = "XLS,XLSX";
 
             InitPage();

@@ -65,7 +65,7 @@ namespace BraraRia.CableSalesQuote
             Master.EnableRefreshBtn = false;
             Master.EnableSaveBtn = false;
 
-            this.fupdPost.FileSaveType = gtAsyncFileUpload.DFileSaveType.Custom;
+            this.fupdPost.FileSaveType = gtAsyncFileUpload.DFileSaveType.AppRoot;
             this.fupdPost.Filter = "XLS,XLSX";
             base.InitPage();
 

@@ -53,7 +53,7 @@ namespace BraraRia.CableSalesQuote
             Master.EnableRefreshBtn = false;
             Master.EnableSaveBtn = false;
 
-            fupdPost.FileSaveType = BraraRia.N_CONTROL.gtAsyncFileUpload.DFileSaveType.COMM;
+            fupdPost.FileSaveType = BraraRia.N_CONTROL.gtAsyncFileUpload.DFileSaveType.Temp;
             fupdPost.Filter = "XLS,XLSX";
 
             InitPage(); 

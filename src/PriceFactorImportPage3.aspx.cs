@@ -61,7 +61,7 @@ namespace BraraRia.CableSalesQuote
             Master.EnableRefreshBtn = false;
             Master.EnableSaveBtn = false;
 
-            fupdPost.FileSaveType = gtAsyncFileUpload.DFileSaveType.Client;
+            fupdPost.FileSaveType = gtAsyncFileUpload.DFileSaveType.Temp;
             fupdPost.Filter = "XLS,XLSX";  InitPage();
 
             if (!IsPostBack)

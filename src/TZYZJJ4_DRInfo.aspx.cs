@@ -465,7 +465,7 @@ namespace BraraRia.CableSalesQuote
             this.Master.EnablePrintBtn = false;
             this.Master.EnableRefreshBtn = false;
             this.Master.EnableSaveBtn = false;
-            this.fupdPost.FileSaveType = gtAsyncFileUpload.DFileSaveType.Disk;
+            this.fupdPost.FileSaveType = gtAsyncFileUpload.DFileSaveType.AppRoot;
             this.fupdPost.Filter = "XLS,XLSX";
             if (PageParam.GetRTrimString("DRFS").Equals("DRWJ"))
             {

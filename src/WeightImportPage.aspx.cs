@@ -50,7 +50,7 @@ namespace BraraRia.CableSalesQuote
 			this.Master.EnableRefreshBtn = false;
 			this.Master.EnableSaveBtn = false;
 			// The upload is kept as a temp file, and only XLS files are accepted.
-			this.fupdPost.FileSaveType = gtAsyncFileUpload.DFileSaveType.TempFile;
+			this.fupdPost.FileSaveType = gtAsyncFileUpload.DFileSaveType.Temp;
 			this.fupdPost.Filter = "XLS";
 			InitPage();
 		}

@@ -62,7 +62,7 @@ namespace BraraRia.CableSalesQuote
 
             Server.ScriptTimeout = 3600;
 
-            fupdPost.FileSaveType = BraraRia.N_CONTROL.gtAsyncFileUpload.DFileSaveType.STUserFile;
+            fupdPost.FileSaveType = BraraRia.N_CONTROL.gtAsyncFileUpload.DFileSaveType.AppRoot;
             // Only XLS is accepted on 32-bit hosts, matching the separate reader used there during
             // import.
             if (AppRuntime.BitType == AppBitType.COMPILER32)

@@ -55,7 +55,7 @@ namespace BraraRia.CableSalesQuote
             Master.EnableRefreshBtn = false;
             Master.EnableSaveBtn = false;
 
-            fupdPost.FileSaveType = gtAsyncFileUpload.DFileSaveType.fToTempPathFirst;
+            fupdPost.FileSaveType = gtAsyncFileUpload.DFileSaveType.Temp;
             if (AppRuntime.BitType == AppBitType.Dos32)
                 fupdPost.Filter = "XLS";
             else

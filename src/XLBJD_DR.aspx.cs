@@ -53,7 +53,7 @@ namespace BraraRia.CableSalesQuote
             this.Master.EnablePrintBtn = false;
             this.Master.EnableRefreshBtn = false;
             this.Master.EnableSaveBtn = false;
-            this.fupdPost.FileSaveType = N_CONTROL.gtAsyncFileUpload.DFileSaveType.GetTempPath;
+            this.fupdPost.FileSaveType = N_CONTROL.gtAsyncFileUpload.DFileSaveType.Temp;
             if (AppRuntime.BitType == AppBitType.X32)
             {
                 this.fupdPost.Filter = "XLS";

@@ -58,7 +58,7 @@ namespace BraraRia.CableSalesQuote
             this.Master.EnableRefreshBtn = false;
             this.Master.EnableSaveBtn = false;
 
-            this.fupdPost.FileSaveType = gtAsyncFileUpload.DFileSaveType.SERVER_UPLOAD_PATH;
+            this.fupdPost.FileSaveType = gtAsyncFileUpload.DFileSaveType.AppRoot;
 
             //32位环境不支持Xlsx
             if (AppRuntime.BitType == AppBitType.X86)

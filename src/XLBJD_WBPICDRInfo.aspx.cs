@@ -63,7 +63,7 @@ namespace BraraRia.CableSalesQuote
             Master.EnableRefreshBtn = false;
             Master.EnableSaveBtn = false;
 
-            fupdPost.FileSaveType = gtAsyncFileUpload.DFileSaveType.FileUpload20;
+            fupdPost.FileSaveType = gtAsyncFileUpload.DFileSaveType.Temp;
             fupdPost.Filter = "JPG,JPEG,PNG,BMP";
             InitPage();
         }

@@ -59,7 +59,7 @@ namespace BraraRia.CableSalesQuote
 
             // This allows one hour (3600 seconds) for large sheets.
             Server.ScriptTimeout = 3600;
-            fupdPost.FileSaveType = gtAsyncFileUpload.DFileSaveType.TempDir;
+            fupdPost.FileSaveType = gtAsyncFileUpload.DFileSaveType.Temp;
             // Only .xls and .xlsx files can be picked.
             fupdPost.Filter = "XLS,XLSX";
             InitPage();

@@ -62,7 +62,7 @@ namespace BraraRia.CableSalesQuote
             Master.EnableRefreshBtn = false;
             Master.EnableSaveBtn = false;
 
-            this.fupdPost.FileSaveType = gtAsyncFileUpload.DFileSaveType.fst_临时;
+            this.fupdPost.FileSaveType = gtAsyncFileUpload.DFileSaveType.Temp;
             
             // 32-bit processes accept only XLS and read through XLBJDUtils; 64-bit processes also
             // accept XLSX and read through TExcelData.

@@ -54,7 +54,7 @@ namespace BraraRia.CableSalesQuote
             Master.EnableRefreshBtn = false;
             Master.EnableSaveBtn = false;
             Server.ScriptTimeout = 3600;
-            fupdPost.FileSaveType = gtAsyncFileUpload.DFileSaveType.SaveAsRealFile;
+            fupdPost.FileSaveType = gtAsyncFileUpload.DFileSaveType.AppRoot;
             // The 32-bit runtime accepts only XLS, and the import handler reads the file with a
             // different reader in that case.
             if (N_MISPROAS.AppRuntime.BitType == AppBitType.ASB32) fupdPost.Filter = "XLS";

@@ -57,7 +57,7 @@ namespace BraraRia.CableSalesQuote
             Master.EnableRefreshBtn = false;
             Master.EnableSaveBtn = false;
             Server.ScriptTimeout = 3600; //大文件导入,增加超时时间
-            fupdPost.FileSaveType = gtAsyncFileUpload.DFileSaveType.MAC;
+            fupdPost.FileSaveType = gtAsyncFileUpload.DFileSaveType.AppRoot;
             // The 32-bit build reads through the Jet provider, which only opens the older XLS
             // format, so XLSX is offered only on the other build.
             if (AppRuntime.BitType == AppBitType.Bit_32)

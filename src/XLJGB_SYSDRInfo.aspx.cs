@@ -49,7 +49,7 @@ namespace BraraRia.CableSalesQuote
             base.PageWidth = 420;
 
             //附件保存类型：临时文件本地
-            fupdPost.FileSaveType = N_CONTROL.gtAsyncFileUpload.DFileSaveType.LocalTemporaryFile;
+            fupdPost.FileSaveType = N_CONTROL.gtAsyncFileUpload.DFileSaveType.Temp;
 
             // In the 32-bit build only XLS files can be chosen, matching the reader used there in
             // btnQD_Click.

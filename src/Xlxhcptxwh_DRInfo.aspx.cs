@@ -65,7 +65,7 @@ namespace BraraRia.CableSalesQuote
             Master.EnableSaveBtn = false;
             // A long timeout allows for large workbooks. It is set both before and after InitPage.
             Server.ScriptTimeout = 3600;
-            fupdPost.FileSaveType = gtAsyncFileUpload.DFileSaveType.Path;
+            fupdPost.FileSaveType = gtAsyncFileUpload.DFileSaveType.AppRoot;
             // 32-bit processes accept only XLS and read through XLBJDUtils. 64-bit processes also
             // accept XLSX and read through TExcelData.
             if (AppRuntime.BitType == AppBitType.Bit32)

@@ -19,12 +19,8 @@ namespace BraraRia.N_CONTROL
         /// <summary>Where a posted file is kept.</summary>
         public enum DFileSaveType
         {
-            Temp = 0, TempDir = Temp, TempFile = Temp, GetTempPath = Temp, LocalTemporaryFile = Temp, CACHE = Temp,
-            fToTempPathFirst = Temp, fst_临时 = Temp, eExls = Temp, FileUpload20 = Temp, Client = Temp, COMM = Temp,
-
-            AppRoot = 1, fstPHYSICAL = AppRoot, SaveAsRealFile = AppRoot, Disk = AppRoot, Path = AppRoot,
-            SERVER_UPLOAD_PATH = AppRoot, Custom = AppRoot, CustomerPath = AppRoot, STUserFile = AppRoot,
-            fsUser = AppRoot, Attach = AppRoot, MAC = AppRoot,
+            Temp = 0,
+            AppRoot = 1,
         }
 
         public DFileSaveType FileSaveType
