@@ -511,13 +511,13 @@ namespace BraraRia.CableSalesQuote
             // requires a full match.
             if (oBJFLXX.XLXSBJFL_XHGGYMHJS.Equals("Y"))
             {
-                this.grdQuotationItems.FindColumnByFieldName("XLXSBJDMX_XLXHID").SearchModle = TSearchModle.smFuzzy;
-                this.grdQuotationItems.FindColumnByFieldName("XLXSBJDMX_XLGGID").SearchModle = TSearchModle.smFuzzy;
+                this.grdQuotationItems.FindColumnByFieldName("XLXSBJDMX_XLXHID").SearchModle = TSearchModle.Like;
+                this.grdQuotationItems.FindColumnByFieldName("XLXSBJDMX_XLGGID").SearchModle = TSearchModle.Like;
             }
             else
             {
-                this.grdQuotationItems.FindColumnByFieldName("XLXSBJDMX_XLXHID").SearchModle = TSearchModle.smFull;
-                this.grdQuotationItems.FindColumnByFieldName("XLXSBJDMX_XLGGID").SearchModle = TSearchModle.smFull;
+                this.grdQuotationItems.FindColumnByFieldName("XLXSBJDMX_XLXHID").SearchModle = TSearchModle.Full;
+                this.grdQuotationItems.FindColumnByFieldName("XLXSBJDMX_XLGGID").SearchModle = TSearchModle.Full;
             }
 
             // These four lines run after all the category rules, so they override any visibility

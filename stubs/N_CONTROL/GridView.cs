@@ -29,8 +29,8 @@ namespace BraraRia.N_CONTROL
     /// <summary>How a grid column's filter compares.</summary>
     public enum TSearchModle
     {
-        Like = 0, smFuzzy = Like,
-        Full = 1, smFull = Full,
+        Like = 0,
+        Full = 1,
         Null = 2,
     }
 
