@@ -775,11 +775,11 @@ namespace BraraRia.CableSalesQuote
             }
             if (PriceTableBox.ItemsCount > 0 )
             {
-                PriceTableBox.Tag = gtComboBox.DTagStates.dtsFull;
+                PriceTableBox.Tag = gtComboBox.DTagStates.Normal;
             }
             else
             {
-                PriceTableBox.Tag = gtComboBox.DTagStates.dtsEmpty;
+                PriceTableBox.Tag = gtComboBox.DTagStates.MustSelect;
             }
             setcbxMRTBYZ();
             base.SetComboxItems();
@@ -1061,11 +1061,11 @@ namespace BraraRia.CableSalesQuote
                 PriceTableBox.SelectedIndex = 0;
             if (PriceTableBox.ItemsCount > 0)
             {
-                PriceTableBox.Tag = gtComboBox.DTagStates.dtsFull;
+                PriceTableBox.Tag = gtComboBox.DTagStates.Normal;
             }
             else
             {
-                PriceTableBox.Tag = gtComboBox.DTagStates.dtsEmpty;
+                PriceTableBox.Tag = gtComboBox.DTagStates.MustSelect;
             }
             // The default factor follows the rule as on loading (its choices, and SetControlState's enabling).
             setcbxMRTBYZ();

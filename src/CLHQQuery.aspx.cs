@@ -241,7 +241,7 @@ namespace BraraRia.CableSalesQuote
                 cbxXLXHID.SelectedValue = "";
                 cbxDYDJID.SelectedValue = "";
                 cbxJGCZB.SelectedValue = "";
-                cbxJGCZB.Tag = gtComboBox.DTagStates.dtWhole;
+                cbxJGCZB.Tag = gtComboBox.DTagStates.Normal;
                 cbxXLXHID.Enabled = false;
                 cbxDYDJID.Enabled = false;
                 cbxJGCZB.Enabled = false;

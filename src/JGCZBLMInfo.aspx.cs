@@ -425,13 +425,13 @@ namespace BraraRia.CableSalesQuote
             {
                 if (cbxXLCLID.SelectedValue.Trim().Equals(""))
                 {
-                    cbxXLCLZLID.Tag = gtComboBox.DTagStates.正常;
-                    cbxXLCLID.Tag = gtComboBox.DTagStates.正常;
+                    cbxXLCLZLID.Tag = gtComboBox.DTagStates.Normal;
+                    cbxXLCLID.Tag = gtComboBox.DTagStates.Normal;
                 }
                 else
                 {
-                    cbxXLCLZLID.Tag = gtComboBox.DTagStates.必填提示;
-                    cbxXLCLID.Tag = gtComboBox.DTagStates.必填提示;
+                    cbxXLCLZLID.Tag = gtComboBox.DTagStates.MustSelect;
+                    cbxXLCLID.Tag = gtComboBox.DTagStates.MustSelect;
                 }
 
                 cbxXLCLID.ClearItems();
@@ -440,8 +440,8 @@ namespace BraraRia.CableSalesQuote
             }
             else
             { 
-                cbxXLCLZLID.Tag = gtComboBox.DTagStates.必填提示;
-                cbxXLCLID.Tag = gtComboBox.DTagStates.必填提示;
+                cbxXLCLZLID.Tag = gtComboBox.DTagStates.MustSelect;
+                cbxXLCLID.Tag = gtComboBox.DTagStates.MustSelect;
                 sql.Clear();
                 sql.Add(" SELECT  XLCLID, XLCLMC ");
                 sql.Add(" from  (");
@@ -498,16 +498,16 @@ namespace BraraRia.CableSalesQuote
             {
                 if (cbxXLCLZLID.SelectedValue.Trim().Equals(""))
                 {
-                    cbxXLCLZLID.Tag = gtComboBox.DTagStates.正常;
-                    cbxXLCLID.Tag = gtComboBox.DTagStates.正常;
+                    cbxXLCLZLID.Tag = gtComboBox.DTagStates.Normal;
+                    cbxXLCLID.Tag = gtComboBox.DTagStates.Normal;
                 }
                 else
                 {
-                    cbxXLCLZLID.Tag = gtComboBox.DTagStates.必填提示;
-                    cbxXLCLID.Tag = gtComboBox.DTagStates.必填提示;
+                    cbxXLCLZLID.Tag = gtComboBox.DTagStates.MustSelect;
+                    cbxXLCLID.Tag = gtComboBox.DTagStates.MustSelect;
                 }
             }
-            else { cbxXLCLZLID.Tag = gtComboBox.DTagStates.必填提示; cbxXLCLID.Tag = gtComboBox.DTagStates.必填提示; }
+            else { cbxXLCLZLID.Tag = gtComboBox.DTagStates.MustSelect; cbxXLCLID.Tag = gtComboBox.DTagStates.MustSelect; }
         }
         #endregion
 

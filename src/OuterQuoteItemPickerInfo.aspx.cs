@@ -208,7 +208,7 @@ namespace BraraRia.CableSalesQuote
                 else if (PageParam.ContainsKey("WGCPBZ"))
                 {
                     lblcbx.Text = "外购：";
-                    cbxDefault.Tag = gtComboBox.DTagStates.DefaultItem;
+                    cbxDefault.Tag = gtComboBox.DTagStates.Normal;
                     cbxDefault.ClearItems();
                     cbxDefault.Items.Add(new ListItem("外购", "Y"));
                     cbxDefault.Items.Add(new ListItem("非外购", "N"));

@@ -784,7 +784,7 @@ namespace BraraRia.CableSalesQuote
             }
             else
             {
-                cbxJGBID.Tag = gtComboBox.DTagStates.None;
+                cbxJGBID.Tag = gtComboBox.DTagStates.Normal;
             }
 
             if (this.ControlState == TControlState.View)
@@ -1142,7 +1142,7 @@ namespace BraraRia.CableSalesQuote
             }
             else
             {
-                cbxJGBID.Tag = gtComboBox.DTagStates.None;
+                cbxJGBID.Tag = gtComboBox.DTagStates.Normal;
             }
 
             if (cbxTJYS.SelectedValue.Equals("A"))

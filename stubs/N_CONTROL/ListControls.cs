@@ -19,9 +19,9 @@ namespace BraraRia.N_CONTROL
         /// <summary>States a page marks a combo with (required, normal, locked ...).</summary>
         public enum DTagStates
         {
-            Normal = 0, None = Normal, 正常 = Normal, DefaultItem = Normal, dtWhole = Normal, dtsFull = Normal,
-            MustSelect = 1, 必填提示 = MustSelect, dtsEmpty = MustSelect,
-            Disable = 2, LockedInBackcolor = Disable,
+            Normal = 0,
+            MustSelect = 1,
+            Disable = 2,
             dtSearch = 3,
         }
 
