@@ -63,7 +63,7 @@ namespace BraraRia.CableSalesQuote
 
             fupdPost.FileSaveType = gtAsyncFileUpload.DFileSaveType.AppRoot;
             //过滤文件名
-            if (AppRuntime.BitType == AppBitType.x32)
+            if (AppRuntime.BitType == AppBitType.X86)
                 fupdPost.Filter = "XLS";
             else
                 fupdPost.Filter = "XLS,XLSX";
@@ -93,7 +93,7 @@ namespace BraraRia.CableSalesQuote
                 DBERP.BeginTrans();
                 DataSet dsRead = new DataSet();
                 //readExcel
-                if (AppRuntime.BitType == AppBitType.x32)
+                if (AppRuntime.BitType == AppBitType.X86)
                 {
                     dsRead = XLBJDUtils.ReadFromExcelFile(fupdPost.FilePath, 0, "");
                 }

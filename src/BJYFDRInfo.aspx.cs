@@ -57,7 +57,7 @@ namespace BraraRia.CableSalesQuote
             this.fupdPost.FileSaveType = gtAsyncFileUpload.DFileSaveType.Temp;
             // On a 32-bit runtime only XLS is offered, matching the separate reader used for that
             // case in btnUnDis_Click.
-            if (AppRuntime.BitType == N_MISPROAS.AppBitType.b32)
+            if (AppRuntime.BitType == N_MISPROAS.AppBitType.X86)
                 this.fupdPost.Filter = "XLS";
             else
                 this.fupdPost.Filter = "XLS,XLSX";
@@ -87,7 +87,7 @@ namespace BraraRia.CableSalesQuote
                 database.BeginTrans();
 
                 DataSet ds = new DataSet();
-                if (AppRuntime.BitType == N_MISPROAS.AppBitType.b32)
+                if (AppRuntime.BitType == N_MISPROAS.AppBitType.X86)
                 {
                     ds = XLBJDUtils.ReadFromExcelFile(this.fupdPost.FilePath, 0, "");
                 }

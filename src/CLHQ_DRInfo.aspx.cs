@@ -67,7 +67,7 @@ namespace BraraRia.CableSalesQuote
             // A 32-bit process only accepts XLS, because that file is read by
             // XLBJDUtils.ReadFromExcelFile. A 64-bit process also accepts XLSX, read by TExcelData
             // through ReadWJ.
-            if (AppRuntime.BitType == AppBitType.BITS32)
+            if (AppRuntime.BitType == AppBitType.X86)
                 fupdPost.Filter = "XLS";
             else
                 fupdPost.Filter = "XLS,XLSX";
@@ -108,7 +108,7 @@ namespace BraraRia.CableSalesQuote
                 DBUSER.BeginTrans();
 
                 DataSet ds = new DataSet();
-                if (AppRuntime.BitType == AppBitType.BITS32)
+                if (AppRuntime.BitType == AppBitType.X86)
                     ds = XLBJDUtils.ReadFromExcelFile(fupdPost.FilePath, 0, "");
                 else
                     this.ReadWJ(fupdPost.FilePath, ref ds);

@@ -56,7 +56,7 @@ namespace BraraRia.CableSalesQuote
             Server.ScriptTimeout = 3600;
 
             this.fupdPost.FileSaveType = gtAsyncFileUpload.DFileSaveType.AppRoot;
-            if (AppRuntime.BitType == AppBitType._32Bit)
+            if (AppRuntime.BitType == AppBitType.X86)
                 this.fupdPost.Filter = "XLS";
             else
                 this.fupdPost.Filter = "XLS,XLSX";
@@ -84,7 +84,7 @@ namespace BraraRia.CableSalesQuote
                     dberp.BeginTrans();
                     string DRXXMessage = string.Empty;
                     DataSet ds = new DataSet();
-                    if (AppRuntime.BitType == AppBitType._32Bit)
+                    if (AppRuntime.BitType == AppBitType.X86)
                     {
                         ds = XLBJDUtils.ReadFromExcelFile(fupdPost.FilePath, 0, "");
                     }

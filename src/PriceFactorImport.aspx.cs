@@ -125,7 +125,7 @@ namespace BraraRia.CableSalesQuote
                 lblTitle.Text = "正在导入数据，请稍后...";
                 dberp.BeginTrans();
                 DataSet ds = new DataSet();
-                if (AppRuntime.BitType == AppBitType.R32)
+                if (AppRuntime.BitType == AppBitType.X86)
                     ds = XLBJDUtils.ReadFromExcelFile(this.fupdPost.FilePath, 0, "");
                 else
                     ReadWJ(this.fupdPost.FilePath, ref ds);

@@ -160,7 +160,7 @@ namespace BraraRia.CableSalesQuote
                 DataSet ds = new DataSet();
                 // Both readers must yield a DataSet whose first table has the header row as column
                 // names, because ExcelColumnValid checks the columns by name and by position.
-                if (AppRuntime.BitType == BraraRia.N_MISPROAS.AppBitType.Bits32)
+                if (AppRuntime.BitType == BraraRia.N_MISPROAS.AppBitType.X86)
                     ds = XLBJDUtils.ReadFromExcelFile(fupdPost.FilePath, 0, "");
                 else
                     this.ReadWJ(fupdPost.FilePath, ref ds);

@@ -124,7 +124,7 @@ namespace BraraRia.CableSalesQuote
                 DataSet ds = new DataSet();
                 // 32-bit processes use one reader and other bitness uses TExcelData; both must
                 // yield the header row as column names for ExcelColumnValid to work.
-                if (AppRuntime.BitType == AppBitType.Bit32)
+                if (AppRuntime.BitType == AppBitType.X86)
                     ds = XLBJDUtils.ReadFromExcelFile(fupdPost.FilePath, 0, "");
                 else
                     ReadWJ(fupdPost.FilePath, ref ds);

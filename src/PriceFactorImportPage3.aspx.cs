@@ -133,7 +133,7 @@ namespace BraraRia.CableSalesQuote
                         DataSet DS = new DataSet();
                         // 32-bit processes use XLBJDUtils to read the file; others use TExcelData
                         // through ReadWJ.
-                        if (AppRuntime.BitType == AppBitType.x32)
+                        if (AppRuntime.BitType == AppBitType.X86)
                             DS = XLBJDUtils.ReadFromExcelFile(fupdPost.FilePath, 0, "");
                         else
                             ReadWJ(fupdPost.FilePath, ref DS);

@@ -85,7 +85,7 @@ namespace BraraRia.CableSalesQuote
 
             // XLSX is offered only outside 32-bit hosts, because there the Jet provider can read
             // only XLS.
-            if (AppRuntime.BitType == AppBitType.X32)
+            if (AppRuntime.BitType == AppBitType.X86)
                 fupdPost.Filter = "XLS";
             else
                 fupdPost.Filter = "XLS,XLSX";
@@ -268,7 +268,7 @@ namespace BraraRia.CableSalesQuote
                     DataSet aDataExcel= new DataSet();
                     // On 32-bit hosts the shared Excel reader is used. Other hosts use TExcelData,
                     // which accepts XLSX.
-                    if (AppRuntime.BitType == AppBitType.X32)
+                    if (AppRuntime.BitType == AppBitType.X86)
                         aDataExcel = XLBJDUtils.ReadFromExcelFile(fupdPost.FilePath, false, "");
                     else
                         ReadWJ(fupdPost.FilePath, "", ref aDataExcel);
@@ -292,7 +292,7 @@ namespace BraraRia.CableSalesQuote
                     for (int i = 0; i < SheetList.Length; i++)
                     {
                         DataSet aDataExcel = new DataSet();
-                        if (AppRuntime.BitType == AppBitType.X32)
+                        if (AppRuntime.BitType == AppBitType.X86)
                             aDataExcel = XLBJDUtils.ReadFromExcelFile(fupdPost.FilePath, false, SheetList[i]);
                         else
                             ReadWJ(fupdPost.FilePath, SheetList[i], ref aDataExcel);
@@ -431,7 +431,7 @@ namespace BraraRia.CableSalesQuote
         {
             String connString;
 
-            if (AppRuntime.BitType == AppBitType.X32)
+            if (AppRuntime.BitType == AppBitType.X86)
             {
                 connString =
                          "Provider=Microsoft.Jet.OLEDB.4.0;"

@@ -49,7 +49,7 @@ namespace BraraRia.CableSalesQuote
                     // The reader depends on the process bitness. DRWJ reads the first row as
                     // column names. The other layouts need that row as plain data, so they pass
                     // different options.
-                    if (AppRuntime.BitType == AppBitType.Bit32)
+                    if (AppRuntime.BitType == AppBitType.X86)
                     {
                         if (PageParam.GetRTrimString("DRFS").Equals("DRWJ"))
                         {

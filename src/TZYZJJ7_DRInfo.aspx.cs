@@ -148,7 +148,7 @@ namespace BraraRia.CableSalesQuote
                 // A 32-bit process uses the XLBJDUtils reader, and any other process uses
                 // TExcelData. The range format calls a different overload from the column formats,
                 // so that header cells come back as the first data row.
-                if (AppRuntime.BitType == AppBitType.Bit32)
+                if (AppRuntime.BitType == AppBitType.X86)
                 {
                     if (PageParam.GetRTrimString("DRFS").Equals("DRWJ"))
                         dtset = XLBJDUtils.ReadFromExcelFile(fupdPost.FilePath, 0, "");

@@ -65,7 +65,7 @@ namespace BraraRia.CableSalesQuote
             fupdPost.FileSaveType = BraraRia.N_CONTROL.gtAsyncFileUpload.DFileSaveType.AppRoot;
             // Only XLS is accepted on 32-bit hosts, matching the separate reader used there during
             // import.
-            if (AppRuntime.BitType == AppBitType.COMPILER32)
+            if (AppRuntime.BitType == AppBitType.X86)
                 fupdPost.Filter = "XLS";
             else
                 fupdPost.Filter = "XLS,XLSX";
@@ -100,7 +100,7 @@ namespace BraraRia.CableSalesQuote
 
                 DataSet dsDRXX = new DataSet();
 
-                if (AppRuntime.BitType == AppBitType.COMPILER32)
+                if (AppRuntime.BitType == AppBitType.X86)
                 {
                     dsDRXX = XLBJDUtils.ReadFromExcelFile(this.fupdPost.FilePath, 0, "");    //32位服务器
                 }

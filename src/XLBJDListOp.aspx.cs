@@ -56,7 +56,7 @@ namespace BraraRia.CableSalesQuote
             Master.EnableSaveBtn = false;
 
             fupdPost.FileSaveType = gtAsyncFileUpload.DFileSaveType.Temp;
-            if (AppRuntime.BitType == AppBitType.Dos32)
+            if (AppRuntime.BitType == AppBitType.X86)
                 fupdPost.Filter = "XLS";
             else
                 fupdPost.Filter = "XLS,XLSX";
@@ -103,7 +103,7 @@ namespace BraraRia.CableSalesQuote
                 dberp.BeginTrans();
 
                 DataSet ds = new DataSet();
-                if (AppRuntime.BitType == AppBitType.Dos32)
+                if (AppRuntime.BitType == AppBitType.X86)
                     ds = XLBJDUtils.ReadFromExcelFile(fupdPost.FilePath, 0, "");
                 else
                     ReadWJ(fupdPost.FilePath, ref ds);

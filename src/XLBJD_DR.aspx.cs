@@ -54,7 +54,7 @@ namespace BraraRia.CableSalesQuote
             this.Master.EnableRefreshBtn = false;
             this.Master.EnableSaveBtn = false;
             this.fupdPost.FileSaveType = N_CONTROL.gtAsyncFileUpload.DFileSaveType.Temp;
-            if (AppRuntime.BitType == AppBitType.X32)
+            if (AppRuntime.BitType == AppBitType.X86)
             {
                 this.fupdPost.Filter = "XLS";
             }
@@ -85,7 +85,7 @@ namespace BraraRia.CableSalesQuote
                 // column validation failure, rolls back the whole file.
                 dberp.BeginTrans();
                 DataSet aDataExcel = new DataSet();
-                if (AppRuntime.BitType == AppBitType.X32)
+                if (AppRuntime.BitType == AppBitType.X86)
                 {
                     // 32-bit processes read through the older reader and only accept XLS, which
                     // matches the filter set in Page_Load.

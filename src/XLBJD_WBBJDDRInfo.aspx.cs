@@ -55,7 +55,7 @@ namespace BraraRia.CableSalesQuote
             //文件类型
             fupdPost.FileSaveType = (gtAsyncFileUpload.DFileSaveType)1;
             //文件类型限制
-            if (AppRuntime.BitType == AppBitType.B32)
+            if (AppRuntime.BitType == AppBitType.X86)
                 fupdPost.Filter = "XLS";
             else
                 fupdPost.Filter = "XLS,XLSX";
@@ -136,7 +136,7 @@ namespace BraraRia.CableSalesQuote
                     // The 32-bit runtime reads through XLBJDUtils, and other runtimes read through
                     // TExcelData. This matches the file filter, which allows XLSX only outside
                     // 32-bit.
-                    if (AppRuntime.BitType == AppBitType.B32)
+                    if (AppRuntime.BitType == AppBitType.X86)
                         ds = XLBJDUtils.ReadFromExcelFile(this.fupdPost.FilePath, false, "");
                     else
                         this.ReadWJ(this.fupdPost.FilePath, "", ref ds);
@@ -156,7 +156,7 @@ namespace BraraRia.CableSalesQuote
                     foreach (string sSheetItem in cbxSheetList.SelectedValue.Split(','))
                     {
                         ds = new DataSet();
-                        if (AppRuntime.BitType == AppBitType.B32)
+                        if (AppRuntime.BitType == AppBitType.X86)
 
                             ds = XLBJDUtils.ReadFromExcelFile(this.fupdPost.FilePath, false, sSheetItem);
                         else
@@ -286,7 +286,7 @@ namespace BraraRia.CableSalesQuote
             string aConnStr;
             // Jet 4.0 opens only XLS and is used on 32-bit. ACE 12.0 is used otherwise, with the
             // "Excel 12.0" extended property, which also reads XLSX.
-            if (AppRuntime.BitType == AppBitType.B32)
+            if (AppRuntime.BitType == AppBitType.X86)
             {
                 aConnStr = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + sPath +
                         ";Extended Properties=Excel 8.0;";

@@ -78,7 +78,7 @@ namespace BraraRia.CableSalesQuote
 
             // Sheet reading uses the 64-bit ACE provider, so the import is refused when the
             // application pool runs as 32-bit.
-            if (AppRuntime.BitType == AppBitType.Bit32)
+            if (AppRuntime.BitType == AppBitType.X86)
             {
                 ShowMessage("请联系系统管理员，将Web服务器[IIS管理器-应用程序池-启用32位应用程序]设为False后再试！");
                 return;
@@ -302,7 +302,7 @@ namespace BraraRia.CableSalesQuote
         {
             ArrayList SheetNames = new ArrayList();
             string connectionString = "";
-            if (AppRuntime.BitType.Equals(AppBitType.Bit32))
+            if (AppRuntime.BitType.Equals(AppBitType.X86))
             {
                 connectionString = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + sFilePath + ";Extended Properties=Excel 8.0;";
             }

@@ -66,7 +66,7 @@ namespace BraraRia.CableSalesQuote
             
             // 32-bit processes accept only XLS and read through XLBJDUtils; 64-bit processes also
             // accept XLSX and read through TExcelData.
-            if (AppRuntime.BitType == AppBitType.bit_32)
+            if (AppRuntime.BitType == AppBitType.X86)
             {
                 this.fupdPost.Filter = "XLS";
             }
@@ -103,7 +103,7 @@ namespace BraraRia.CableSalesQuote
                     dberp.BeginTrans();
 
                     //读取数据到DataSet
-                    if (AppRuntime.BitType == AppBitType.bit_32)
+                    if (AppRuntime.BitType == AppBitType.X86)
                     {
                         dsExcel = XLBJDUtils.ReadFromExcelFile(this.fupdPost.FilePath, 0, "");
                     }

@@ -57,7 +57,7 @@ namespace BraraRia.CableSalesQuote
             fupdPost.FileSaveType = gtAsyncFileUpload.DFileSaveType.AppRoot;
             // The 32-bit runtime accepts only XLS, and the import handler reads the file with a
             // different reader in that case.
-            if (N_MISPROAS.AppRuntime.BitType == AppBitType.ASB32) fupdPost.Filter = "XLS";
+            if (N_MISPROAS.AppRuntime.BitType == AppBitType.X86) fupdPost.Filter = "XLS";
             else fupdPost.Filter = "XLS,XLSX";
 
             InitPage();
@@ -91,7 +91,7 @@ namespace BraraRia.CableSalesQuote
                 // mismatch also lands in the rollback path.
                 dberp.BeginTrans();
                 DataSet ds = new DataSet();
-                if (N_MISPROAS.AppRuntime.BitType == AppBitType.ASB32)
+                if (N_MISPROAS.AppRuntime.BitType == AppBitType.X86)
                 {
                     // Reads the first sheet of the uploaded file.
                     ds = XLBJDUtils.ReadFromExcelFile(fupdPost.FilePath, 0, "");

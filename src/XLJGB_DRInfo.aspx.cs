@@ -60,7 +60,7 @@ namespace BraraRia.CableSalesQuote
             fupdPost.FileSaveType = gtAsyncFileUpload.DFileSaveType.AppRoot;
             // The 32-bit build reads through the Jet provider, which only opens the older XLS
             // format, so XLSX is offered only on the other build.
-            if (AppRuntime.BitType == AppBitType.Bit_32)
+            if (AppRuntime.BitType == AppBitType.X86)
                 fupdPost.Filter = "XLS";
             else
                 fupdPost.Filter = "XLS,XLSX"; 
@@ -150,7 +150,7 @@ namespace BraraRia.CableSalesQuote
                 if (cbxSheetList.SelectedValue.Trim().Equals(""))
                 {
                     DataSet aDataExcel = new DataSet();
-                    if (AppRuntime.BitType == AppBitType.Bit_32)
+                    if (AppRuntime.BitType == AppBitType.X86)
                         aDataExcel = XLBJDUtils.ReadFromExcelFile(fupdPost.FilePath, 0, "");
                     else
                         ReadWJ(fupdPost.FilePath, "", ref aDataExcel);
@@ -170,7 +170,7 @@ namespace BraraRia.CableSalesQuote
                     for (int i = 0; i < sArray.Length; i++)
                     {
                         DataSet aDataExcel = new DataSet();
-                        if (AppRuntime.BitType == AppBitType.Bit_32)
+                        if (AppRuntime.BitType == AppBitType.X86)
                             aDataExcel = XLBJDUtils.ReadFromExcelFile(fupdPost.FilePath, 0, sArray[i]);
                         else
                             ReadWJ(fupdPost.FilePath, sArray[i], ref aDataExcel);
@@ -289,7 +289,7 @@ namespace BraraRia.CableSalesQuote
         private string GetConnString(string sPath)
         {
             string strConn;
-            if (AppRuntime.BitType == AppBitType.Bit_32)
+            if (AppRuntime.BitType == AppBitType.X86)
             {
                 // The 32-bit build opens the file as Excel 8.0 through Jet, the 64-bit build as
                 // Excel 12.0 through ACE, which also reads XLSX.

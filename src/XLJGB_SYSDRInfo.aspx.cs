@@ -53,7 +53,7 @@ namespace BraraRia.CableSalesQuote
 
             // In the 32-bit build only XLS files can be chosen, matching the reader used there in
             // btnQD_Click.
-            if (AppRuntime.BitType == AppBitType.Bit32)
+            if (AppRuntime.BitType == AppBitType.X86)
             {
                 fupdPost.Filter = "XLS";
             }
@@ -103,7 +103,7 @@ namespace BraraRia.CableSalesQuote
 
                 // The 32-bit build reads through a different reader, which matches the XLS-only
                 // filter set in Page_Load.
-                if (AppRuntime.BitType == AppBitType.Bit32)
+                if (AppRuntime.BitType == AppBitType.X86)
                 {
                     dataExcel = XLBJDUtils.ReadFromExcelFile(fupdPost.FilePath, 0, "");   
                 }

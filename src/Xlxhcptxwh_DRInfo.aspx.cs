@@ -68,7 +68,7 @@ namespace BraraRia.CableSalesQuote
             fupdPost.FileSaveType = gtAsyncFileUpload.DFileSaveType.AppRoot;
             // 32-bit processes accept only XLS and read through XLBJDUtils. 64-bit processes also
             // accept XLSX and read through TExcelData.
-            if (AppRuntime.BitType == AppBitType.Bit32)
+            if (AppRuntime.BitType == AppBitType.X86)
                 fupdPost.Filter = "XLS";
             else
                 fupdPost.Filter = "XLS,XLSX";
@@ -94,7 +94,7 @@ namespace BraraRia.CableSalesQuote
                 // written before it.
                 dberp.BeginTrans();
                 DataSet ds = new DataSet();
-                if (AppRuntime.BitType == AppBitType.Bit32)
+                if (AppRuntime.BitType == AppBitType.X86)
                 {
                     ds = XLBJDUtils.ReadFromExcelFile(fupdPost.FilePath, 0, "");
                 }

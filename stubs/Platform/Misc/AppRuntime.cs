@@ -6,20 +6,18 @@ using System.Configuration;
 
 namespace BraraRia.N_MISPROAS
 {
-    /// <summary>Bitness of the running process. The program names the 32-bit value in several
-    /// ways; they are all the same value.</summary>
+    /// <summary>Bitness of the running process.</summary>
     public enum AppBitType
     {
-        b32 = 32, B32 = 32, Bit32 = 32, Bits32 = 32, BITS32 = 32, Bit_32 = 32, bit_32 = 32, ASB32 = 32,
-        COMPILER32 = 32, Dos32 = 32, R32 = 32, X32 = 32, x32 = 32, X86 = 32, _32Bit = 32,
-        b64 = 64, X64 = 64
+        X86 = 32,
+        X64 = 64
     }
 
     public static class AppRuntime
     {
         public static AppBitType BitType
         {
-            get { return Environment.Is64BitProcess ? AppBitType.b64 : AppBitType.b32; }
+            get { return Environment.Is64BitProcess ? AppBitType.X64 : AppBitType.X86; }
         }
 
         public static string GtipsVerStr
