@@ -52,7 +52,7 @@ namespace BraraRia.CableSalesQuote
 		/// First half of the composite key; every key-based statement matches on this together with
 		/// XLWBBJDML_BJDID.
 		/// </summary>
-		[N_MODEL.Page.DataMemberAttribute(DbField="XLWBBJDML_WBBJDID",DbTitle="表号",IsKey=true,DbType=(DbColumnType)0,Len=10,IsNullable=false,DefValue="",CtlName="txtWBBJDID",CtlType=(N_MODEL.Page.FieldType)0)] 
+		[N_MODEL.Page.DataMemberAttribute(DbField="XLWBBJDML_WBBJDID",DbTitle="表号",IsKey=true,DbType=DbColumnType.VarChar,Len=10,IsNullable=false,DefValue="",CtlName="txtWBBJDID",CtlType=N_MODEL.Page.FieldType.String)] 
         public string TableNumberColumn
         {
             get
@@ -68,7 +68,7 @@ namespace BraraRia.CableSalesQuote
 		/// <summary>
 		/// Second half of the composite key, up to 20 characters.
 		/// </summary>
-		[N_MODEL.Page.DataMemberAttribute(DbField="XLWBBJDML_BJDID",DbTitle="报价单号",IsKey=true,DbType=(DbColumnType)0,Len=20,IsNullable=false,DefValue="",CtlName="txtBJDID",CtlType=(N_MODEL.Page.FieldType)10)] 
+		[N_MODEL.Page.DataMemberAttribute(DbField="XLWBBJDML_BJDID",DbTitle="报价单号",IsKey=true,DbType=DbColumnType.VarChar,Len=20,IsNullable=false,DefValue="",CtlName="txtBJDID",CtlType=(N_MODEL.Page.FieldType)10)] 
         public string QuoteNumberColumn
         {
             get
@@ -81,7 +81,7 @@ namespace BraraRia.CableSalesQuote
             }
         }
 
-		[N_MODEL.Page.DataMemberAttribute(DbField="XLWBBJDML_WBBJDMC",DbTitle="表名",IsKey=false,DbType=(DbColumnType)0,Len=100,IsNullable=true,DefValue="",CtlName="txtWBBJDMC",CtlType=(N_MODEL.Page.FieldType)0)] 
+		[N_MODEL.Page.DataMemberAttribute(DbField="XLWBBJDML_WBBJDMC",DbTitle="表名",IsKey=false,DbType=DbColumnType.VarChar,Len=100,IsNullable=true,DefValue="",CtlName="txtWBBJDMC",CtlType=N_MODEL.Page.FieldType.String)] 
         public string TableName
         {
             get
@@ -94,7 +94,7 @@ namespace BraraRia.CableSalesQuote
             }
         }
 
-		[N_MODEL.Page.DataMemberAttribute(DbField="XLWBBJDML_DRSJ",DbTitle="导入时间",IsKey=false,DbType=(DbColumnType)3,Len=0,IsNullable=true,DefValue="",CtlName="datDRSJ",CtlType=(N_MODEL.Page.FieldType)4)] 
+		[N_MODEL.Page.DataMemberAttribute(DbField="XLWBBJDML_DRSJ",DbTitle="导入时间",IsKey=false,DbType=DbColumnType.DateTime,Len=0,IsNullable=true,DefValue="",CtlName="datDRSJ",CtlType=(N_MODEL.Page.FieldType)4)] 
         public string ImportTime
         {
             get
@@ -107,7 +107,7 @@ namespace BraraRia.CableSalesQuote
             }
         }
 
-		[N_MODEL.Page.DataMemberAttribute(DbField="XLWBBJDML_PICNAME",DbTitle="图片",IsKey=false,DbType=(DbColumnType)0,Len=60,IsNullable=false,DefValue="",CtlName="txtPICNAME",CtlType=(N_MODEL.Page.FieldType)0)] 
+		[N_MODEL.Page.DataMemberAttribute(DbField="XLWBBJDML_PICNAME",DbTitle="图片",IsKey=false,DbType=DbColumnType.VarChar,Len=60,IsNullable=false,DefValue="",CtlName="txtPICNAME",CtlType=N_MODEL.Page.FieldType.String)] 
         public string XLWBBJDML_PICNAME
         {
             get
@@ -123,7 +123,7 @@ namespace BraraRia.CableSalesQuote
 		/// <summary>
 		/// Row range values are stored as text here; a blank start or end defaults to "0".
 		/// </summary>
-		[N_MODEL.Page.DataMemberAttribute(DbField="XLWBBJDML_LMHHS",DbTitle="栏目行号始",IsKey=false,DbType=(DbColumnType)4,Len=0,IsNullable=true,DefValue="0",CtlName="txtLMHHS",CtlType=(N_MODEL.Page.FieldType)2)] 
+		[N_MODEL.Page.DataMemberAttribute(DbField="XLWBBJDML_LMHHS",DbTitle="栏目行号始",IsKey=false,DbType=DbColumnType.Number,Len=0,IsNullable=true,DefValue="0",CtlName="txtLMHHS",CtlType=(N_MODEL.Page.FieldType)2)] 
         public string ColumnRowStart
         {
             get
@@ -136,7 +136,7 @@ namespace BraraRia.CableSalesQuote
             }
         }
 
-		[N_MODEL.Page.DataMemberAttribute(DbField="XLWBBJDML_LMHHZ",DbTitle="栏目行号止",IsKey=false,DbType=(DbColumnType)4,Len=0,IsNullable=true,DefValue="0",CtlName="txtLMHHZ",CtlType=(N_MODEL.Page.FieldType)2)] 
+		[N_MODEL.Page.DataMemberAttribute(DbField="XLWBBJDML_LMHHZ",DbTitle="栏目行号止",IsKey=false,DbType=DbColumnType.Number,Len=0,IsNullable=true,DefValue="0",CtlName="txtLMHHZ",CtlType=(N_MODEL.Page.FieldType)2)] 
         public string ColumnRowEnd
         {
             get
@@ -149,7 +149,7 @@ namespace BraraRia.CableSalesQuote
             }
         }
 
-		[N_MODEL.Page.DataMemberAttribute(DbField="XLWBBJDML_NRHHS",DbTitle="内容行号始",IsKey=false,DbType=(DbColumnType)4,Len=0,IsNullable=true,DefValue="0",CtlName="txtNRHHS",CtlType=(N_MODEL.Page.FieldType)2)] 
+		[N_MODEL.Page.DataMemberAttribute(DbField="XLWBBJDML_NRHHS",DbTitle="内容行号始",IsKey=false,DbType=DbColumnType.Number,Len=0,IsNullable=true,DefValue="0",CtlName="txtNRHHS",CtlType=(N_MODEL.Page.FieldType)2)] 
         public string ContentRowStart
         {
             get
@@ -166,7 +166,7 @@ namespace BraraRia.CableSalesQuote
 		/// Together with ContentRowStart this bounds the content rows taken from the imported
 		/// sheet.
 		/// </summary>
-		[N_MODEL.Page.DataMemberAttribute(DbField="XLWBBJDML_NRHHZ",DbTitle="内容行号止",IsKey=false,DbType=(DbColumnType)4,Len=0,IsNullable=true,DefValue="0",CtlName="txtNRHHZ",CtlType=(N_MODEL.Page.FieldType)2)] 
+		[N_MODEL.Page.DataMemberAttribute(DbField="XLWBBJDML_NRHHZ",DbTitle="内容行号止",IsKey=false,DbType=DbColumnType.Number,Len=0,IsNullable=true,DefValue="0",CtlName="txtNRHHZ",CtlType=(N_MODEL.Page.FieldType)2)] 
         public string ContentRowEnd
         {
             get
@@ -179,7 +179,7 @@ namespace BraraRia.CableSalesQuote
             }
         }
 
-		[N_MODEL.Page.DataMemberAttribute(DbField="XLWBBJDML_WHR",DbTitle="维护人",IsKey=false,DbType=(DbColumnType)0,Len=30,IsNullable=true,DefValue="",CtlName="txtWHR",CtlType=(N_MODEL.Page.FieldType)0)] 
+		[N_MODEL.Page.DataMemberAttribute(DbField="XLWBBJDML_WHR",DbTitle="维护人",IsKey=false,DbType=DbColumnType.VarChar,Len=30,IsNullable=true,DefValue="",CtlName="txtWHR",CtlType=N_MODEL.Page.FieldType.String)] 
         public string MaintainerName
         {
             get
@@ -192,7 +192,7 @@ namespace BraraRia.CableSalesQuote
             }
         }
 
-		[N_MODEL.Page.DataMemberAttribute(DbField="XLWBBJDML_WHRID",DbTitle="维护人工号",IsKey=false,DbType=(DbColumnType)0,PrintVisible=false,Len=10,IsNullable=true,DefValue="",CtlName="txtWHRID",CtlType=(N_MODEL.Page.FieldType)10)] 
+		[N_MODEL.Page.DataMemberAttribute(DbField="XLWBBJDML_WHRID",DbTitle="维护人工号",IsKey=false,DbType=DbColumnType.VarChar,PrintVisible=false,Len=10,IsNullable=true,DefValue="",CtlName="txtWHRID",CtlType=(N_MODEL.Page.FieldType)10)] 
         public string MaintainerId
         {
             get
@@ -205,7 +205,7 @@ namespace BraraRia.CableSalesQuote
             }
         }
 
-		[N_MODEL.Page.DataMemberAttribute(DbField="XLWBBJDML_WHSJ",DbTitle="维护时间",IsKey=false,DbType=(DbColumnType)3,Len=8,IsNullable=true,DefValue="",CtlName="datWHSJ",CtlType=(N_MODEL.Page.FieldType)4)] 
+		[N_MODEL.Page.DataMemberAttribute(DbField="XLWBBJDML_WHSJ",DbTitle="维护时间",IsKey=false,DbType=DbColumnType.DateTime,Len=8,IsNullable=true,DefValue="",CtlName="datWHSJ",CtlType=(N_MODEL.Page.FieldType)4)] 
         public string MaintainTime
         {
             get
@@ -293,8 +293,8 @@ namespace BraraRia.CableSalesQuote
 			sql.Add("        XLWBBJDML_DRSJ,XLWBBJDML_WHR,XLWBBJDML_WHRID,XLWBBJDML_WHSJ ");
 			sql.Add(" from XLWBBJDML ");
 			sql.Add(" where XLWBBJDML_BJDID=:XLWBBJDML_BJDID and XLWBBJDML_WBBJDID=:XLWBBJDML_WBBJDID");
-			sql.AddParam("XLWBBJDML_BJDID",(DbColumnType)0,20,_BJDID);
-			sql.AddParam("XLWBBJDML_WBBJDID",(DbColumnType)0,10,_WBBJDID);
+			sql.AddParam("XLWBBJDML_BJDID",DbColumnType.VarChar,20,_BJDID);
+			sql.AddParam("XLWBBJDML_WBBJDID",DbColumnType.VarChar,10,_WBBJDID);
 			return sql;
 		}
 		

@@ -53,7 +53,7 @@ namespace BraraRia.CableSalesQuote
             // The hour-long script timeout allows large workbooks to finish within one request.
             Server.ScriptTimeout = 60 * 60;
             //文件类型
-            fupdPost.FileSaveType = (gtAsyncFileUpload.DFileSaveType)1;
+            fupdPost.FileSaveType = gtAsyncFileUpload.DFileSaveType.AppRoot;
             //文件类型限制
             if (AppRuntime.BitType == AppBitType.X86)
                 fupdPost.Filter = "XLS";

@@ -6,7 +6,7 @@ namespace BraraRia.N_MODEL.Page
     public enum FieldType
     {
         // Text, also codes and combos held as text. Any number but those below is text too: the
-        // program gives some columns their kind as a bare number (0, 2, 4, 10).
+        // program gives some columns their kind as a bare number (2, 4, 10).
         String = 0,
         Number = 1000,
         // dates and times, held as text and bound as dates
