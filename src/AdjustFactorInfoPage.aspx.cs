@@ -135,7 +135,7 @@ namespace BraraRia.CableSalesQuote
 
             // The adjust type is locked once any price table references this factor, because
             // changing it would invalidate those links.
-            if (ControlState != TControlState.csBrowse)
+            if (ControlState != TControlState.Browse)
             {
                 if (YZIDisUsed(txtYZID.Text.Trim()))
                     AdjustTypeBox.Enabled = false;
@@ -143,7 +143,7 @@ namespace BraraRia.CableSalesQuote
                     AdjustTypeBox.Enabled = true;
             }
 
-            if (ControlState == TControlState.csModify)
+            if (ControlState == TControlState.Edit)
             {                
                 if (AdjustTypeBox.SelectedValue.Trim().Equals("2"))
                 {
@@ -237,7 +237,7 @@ namespace BraraRia.CableSalesQuote
             // Both the key and the name must be unique within the detail code when a record is
             // added. On modify, the name is checked only if it changed, so a record does not clash
             // with its own row.
-            if (ControlState == TControlState.csAppended || ControlState == TControlState.csCopyAdded)
+            if (ControlState == TControlState.Add || ControlState == TControlState.Copy)
             {
                 if (CMISproDataBase.ExistsRecord("DBERP",
                     "select 1 from XLXSTZYZ where XLXSTZYZ_MXBH='"+QuoteSql(DetailCodeBox.Text)+"' and XLXSTZYZ_YZID='"+QuoteSql(txtYZID.Text.Trim())+"' "))
@@ -253,7 +253,7 @@ namespace BraraRia.CableSalesQuote
                 }
             }
 
-            if (ControlState == TControlState.csModify)
+            if (ControlState == TControlState.Edit)
             {
                 if (!FactorNameBox.Text.Trim().Equals(OldFactorNameField.Value.Trim()))
                 {
@@ -381,7 +381,7 @@ namespace BraraRia.CableSalesQuote
                     }
                 }
 
-                if (ControlState == TControlState.csAppended||ControlState == TControlState.csCopyAdded)
+                if (ControlState == TControlState.Add||ControlState == TControlState.Copy)
                 {
                     sql.Clear();
                     sql.Add("select distinct XLXSTZYZ_TJYZID from XLXSTZYZ where XLXSTZYZ_MXBH='JZJ' and (XLXSTZYZ_TJYS='2' or XLXSTZYZ_TJYS='6' or "+
@@ -585,7 +585,7 @@ namespace BraraRia.CableSalesQuote
 
                 // For new records the old key fields are filled before the save. LoadRecord can
                 // then reload the row it just inserted using those keys.
-                if (ControlState == TControlState.csAppended || ControlState == TControlState.csCopyAdded)
+                if (ControlState == TControlState.Add || ControlState == TControlState.Copy)
                 {
                     txtOLD_MXBH.Value = DetailCodeBox.Text.Trim();
                     txtOLD_YZID.Value = txtYZID.Text.Trim();
@@ -724,7 +724,7 @@ namespace BraraRia.CableSalesQuote
             AdjustMethodBox.Items.Add(new ListItem("上点除、下点乘", "SX"));
             AdjustMethodBox.ShowValue = false;
 
-            if(ControlState==TControlState.csBrowse)
+            if(ControlState==TControlState.Browse)
                 setcbxTYZZYZID();
 
             // For the "adjust factor value" type (2), the factor can only adjust itself.
@@ -963,7 +963,7 @@ namespace BraraRia.CableSalesQuote
         protected void cbxTJLX_SelectedIndexChanged(object sender, EventArgs e)
         {
             
-            if (ControlState == TControlState.csModify)
+            if (ControlState == TControlState.Edit)
             {                
                 if (AdjustTypeBox.SelectedValue.Trim().Equals("2"))
                 {

@@ -192,7 +192,7 @@ namespace BraraRia.CableSalesQuote
             base.SetSqlParamWithMO(SQL, MO);
             // Only new and edited records carry these parameters; a delete binds nothing but
             // BJDID.
-            if ((ControlState == TControlState.New) || (ControlState == TControlState.Edit))
+            if ((ControlState == TControlState.Add) || (ControlState == TControlState.Edit))
             {
                 FJXXModel mo = MO as FJXXModel;
 

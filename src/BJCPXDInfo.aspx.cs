@@ -169,7 +169,7 @@ namespace BraraRia.CableSalesQuote
         protected override bool Master_BeforeSaveAction(object sender, EventArgs e)
         {
             //新增
-            if (ControlState == TControlState.New || ControlState == TControlState.Copy)
+            if (ControlState == TControlState.Add || ControlState == TControlState.Copy)
             {
                 // New and copied records all go under this fixed application number. The sequence
                 // number is the current highest under it plus one; for example, if the highest is

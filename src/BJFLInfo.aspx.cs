@@ -303,7 +303,7 @@ namespace BraraRia.CableSalesQuote
 
             // On update, the duplicate check runs only when the code was changed. Comparing the
             // unchanged code against the table would always find the record itself.
-            if (this.ControlState == TControlState.Update)
+            if (this.ControlState == TControlState.Edit)
             {
                 if (!this.txtOLDBJFLID.Value.Trim().Equals(this.txtBJFLID.Text.Trim()))
                 {
@@ -326,7 +326,7 @@ namespace BraraRia.CableSalesQuote
 
             // Insert and copy always check for a duplicate code. Here the code is not trimmed
             // before quoting, unlike in the update branch.
-            if (this.ControlState == TControlState.Insert || this.ControlState == TControlState.Copy)
+            if (this.ControlState == TControlState.Add || this.ControlState == TControlState.Copy)
             {
                 strSQL = string.Format("select 1 from XLXSBJFL where XLXSBJFL_BJFLID = '{0}'"
                         , this.txtBJFLID.Text.Replace("'", "''"));
@@ -437,7 +437,7 @@ namespace BraraRia.CableSalesQuote
             
             // In the edit states the factor button is disabled, because it works on the saved
             // code. In view state it is enabled.
-            if (this.ControlState == TControlState.Copy || this.ControlState == TControlState.Insert || this.ControlState == TControlState.Update)
+            if (this.ControlState == TControlState.Copy || this.ControlState == TControlState.Add || this.ControlState == TControlState.Edit)
             {
                 btnTJYZ.Enabled = false;
                 if (chkJYF.Checked)
@@ -488,7 +488,7 @@ namespace BraraRia.CableSalesQuote
             // Once a category is used by a quote or a customer link, or is the demo category, its
             // code and detail type are frozen. Existing rows keyed by the code would otherwise
             // lose their category. The demo category's name is also frozen.
-            if (this.ControlState == TControlState.Update)
+            if (this.ControlState == TControlState.Edit)
             {
                 if (CMISproDataBase.ExistsRecord("DBERP", string.Format("select 1 from XLXSBJD where XLXSBJD_BJFLID = '{0}'", this.txtBJFLID.Text.Trim().Replace("'", "''"))) ||
                     CMISproDataBase.ExistsRecord("DBERP", string.Format("select 1 from XLXSBJFLKH where XLXSBJFLKH_BJFLID = '{0}'", this.txtBJFLID.Text.Trim().Replace("'", "''"))) ||
@@ -502,14 +502,14 @@ namespace BraraRia.CableSalesQuote
                     this.txtBJFLMC.Enabled = false;
                 }
             }
-            else if (this.ControlState == TControlState.Insert || this.ControlState == TControlState.Copy)
+            else if (this.ControlState == TControlState.Add || this.ControlState == TControlState.Copy)
             {
                 this.txtBJFLID.Enabled = true;
                 this.txtBJFLMC.Enabled = true;
             }
 
             //明细类型
-            if (this.ControlState == TControlState.Copy || this.ControlState == TControlState.Insert || this.ControlState == TControlState.Update)
+            if (this.ControlState == TControlState.Copy || this.ControlState == TControlState.Add || this.ControlState == TControlState.Edit)
             {
                 if (cbxMXBH.SelectedValue.Trim().Equals("JGE"))
                 {
@@ -552,18 +552,18 @@ namespace BraraRia.CableSalesQuote
             // Locking the price-list material range needs a product catalogue and a non-JGE type,
             // and is never available in view state.
             this.chkSDJGBCLHQFW.Enabled = false;
-            if (!(this.ControlState == TControlState.View))
+            if (!(this.ControlState == TControlState.Browse))
             {
                 if (!this.cbxCPMLID.SelectedValue.Trim().Equals("") && !cbxMXBH.SelectedValue.Trim().Equals("JGE")) this.chkSDJGBCLHQFW.Enabled = true;
             }
 
             // These dialogs open on the saved record only, so they are available just in view
             // state.
-            this.btnSZ.Enabled = this.ControlState == TControlState.View;
-            this.btnJSJGSSZ.Enabled = this.ControlState == TControlState.View;
-            this.btnAJSYCLM.Enabled = this.ControlState == TControlState.View;
+            this.btnSZ.Enabled = this.ControlState == TControlState.Browse;
+            this.btnJSJGSSZ.Enabled = this.ControlState == TControlState.Browse;
+            this.btnAJSYCLM.Enabled = this.ControlState == TControlState.Browse;
 
-            if (this.ControlState == TControlState.View || this.ControlState == TControlState.Delete)
+            if (this.ControlState == TControlState.Browse || this.ControlState == TControlState.Browse)
             {
                 this.altAttachList.ReadOnly = true;
             }
@@ -584,7 +584,7 @@ namespace BraraRia.CableSalesQuote
 
             SqlBuilder SQL;
             //当保存前和保存后的单据分类发生变化
-            if (this.ControlState == TControlState.Update && !this.txtOLDBJFLID.Value.Trim().Equals(this.txtBJFLID.Text.Trim()))
+            if (this.ControlState == TControlState.Edit && !this.txtOLDBJFLID.Value.Trim().Equals(this.txtBJFLID.Text.Trim()))
             {
                 SQL = new SqlBuilder(db);
                 SQL.Clear();
@@ -740,7 +740,7 @@ namespace BraraRia.CableSalesQuote
             DataSet DS = new DataSet();
             // In view state, each lookup list is reduced to just the currently saved selection so
             // its text can be shown. Edit states load all active choices.
-            if (this.ControlState == TControlState.View)
+            if (this.ControlState == TControlState.Browse)
             {
                 // “销售区域IDS下拉菜单”控件
                 SQL.Clear();
@@ -1042,7 +1042,7 @@ namespace BraraRia.CableSalesQuote
         /// </summary>
         protected void cbxMXBH_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (this.ControlState == TControlState.Copy || this.ControlState == TControlState.Insert || this.ControlState == TControlState.Update)
+            if (this.ControlState == TControlState.Copy || this.ControlState == TControlState.Add || this.ControlState == TControlState.Edit)
             {
                 this.InitcbxJGBIDS();
                 this.InitcbxCPMLID();
@@ -1122,7 +1122,7 @@ namespace BraraRia.CableSalesQuote
         {
 
             this.chkSDJGBCLHQFW.Enabled = false;
-            if (!(this.ControlState == TControlState.View))
+            if (!(this.ControlState == TControlState.Browse))
             {
                 // Choosing a catalogue under JGB turns the material-range lock on by default.
                 // Clearing the catalogue, or JGE, turns it off.
@@ -1337,7 +1337,7 @@ namespace BraraRia.CableSalesQuote
         /// <param name="e"></param>
         protected void OncbxTZJGBBJSelected(object sender, EventArgs e)
         {
-            if (this.ControlState == TControlState.Copy || this.ControlState == TControlState.Insert || this.ControlState == TControlState.Update)
+            if (this.ControlState == TControlState.Copy || this.ControlState == TControlState.Add || this.ControlState == TControlState.Edit)
             {
                 // Option "1" forbids list-price adjustment, so the related flag is cleared and
                 // locked.

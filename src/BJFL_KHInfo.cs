@@ -221,7 +221,7 @@ namespace BraraRia.CableSalesQuote
         {
             // For new or copied records, the category from the URL overrides the hidden field. If
             // the URL has none, the hidden value is kept.
-            if ((ControlState == TControlState.New) || (ControlState == TControlState.Copy))
+            if ((ControlState == TControlState.Add) || (ControlState == TControlState.Copy))
             {
                 if(!PageParam.GetRTrimString("FromBJFLID").Equals(""))
                     txtBJDFLID.Value = PageParam.GetRTrimString("FromBJFLID");

@@ -816,7 +816,7 @@ namespace BraraRia.CableSalesQuote
             txtBJCLID.Enabled = false;
             // JTZ and JLZ can be changed only while weight-based quoting is on. This mirrors
             // chkBJJZ_CheckedChanged so the state survives a reload.
-            if (ControlState != TControlState.View)
+            if (ControlState != TControlState.Browse)
             {
                 if (chkBJJZ.Checked)
                 {
@@ -842,7 +842,7 @@ namespace BraraRia.CableSalesQuote
 
             // In view mode the raw-material list holds only the blank item and the current
             // selection, which is enough to show its name.
-            if (ControlState == TControlState.View)
+            if (ControlState == TControlState.Browse)
             {
                 esql.Clear();
                 esql.Add("select XLXSBJCL_BJCLID,XLXSBJCL_BJCLMC ");
@@ -1072,7 +1072,7 @@ namespace BraraRia.CableSalesQuote
         {
             // Checking the box stamps today as the stop date. Unchecking it clears the stop date
             // and resets the start date to today.
-            if (ControlState != TControlState.View)
+            if (ControlState != TControlState.Browse)
             {
                 if (chkTYBZ.Checked)
                     datTYRQ.Text = CMISproConvert.ConvertDate(System.DateTime.Today);

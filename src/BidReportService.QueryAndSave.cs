@@ -306,7 +306,7 @@ WHERE XLXSBJD_BJDID = :XLXSBJD_BJDID
 
             // Only an insert gets a fresh quote number: the UPDATE sets XLXSBJD_BJDID and also
             // filters on :XLXSBJD_BJDID, so an edit keeps the stored number.
-            if (ControlState == TControlState.dsInsert)
+            if (ControlState == TControlState.Add)
             {
                 TLogicContext context = TLogicContext.Current;
                 _curWorkFlow.UMID = context.RefUmId;

@@ -92,7 +92,7 @@ namespace BraraRia.CableSalesQuote
             {
                 // NewRecord tells the detail whether it belongs to a record that does not exist
                 // yet.
-                if (this.ControlState == TControlState.tcsNewRecord)
+                if (this.ControlState == TControlState.Add)
                 {
                     this.entity.MaterialCostDetail.NewRecord = "Y";
                 }
@@ -117,7 +117,7 @@ namespace BraraRia.CableSalesQuote
             base.SetControlState();
             // Model and specification are the record keys, so they can only be entered for a new
             // or copied record.
-            if (this.ControlState == TControlState.tcsNewRecord || this.ControlState == TControlState.tcsCopyRecord)
+            if (this.ControlState == TControlState.Add || this.ControlState == TControlState.Copy)
             {
                 this.cbxXLXHID.Enabled = true;
                 this.txtXLGGID.Enabled = true;
@@ -430,7 +430,7 @@ namespace BraraRia.CableSalesQuote
         {
             // The duplicate check only runs when a record is created or copied. An edit keeps its
             // own keys, so it would always match itself.
-            if (this.ControlState == TControlState.tcsNewRecord || this.ControlState == TControlState.tcsCopyRecord)
+            if (this.ControlState == TControlState.Add || this.ControlState == TControlState.Copy)
             {
                 TDatabase lDb = TContextDatabases.GetDatabase("DBERP");
                 SqlBuilder lCheckSQL = new SqlBuilder(lDb);
@@ -505,7 +505,7 @@ namespace BraraRia.CableSalesQuote
 
             // Once validation passes, every row's edit flag is reset: to "N" when editing and to
             // "D" otherwise.
-            if (this.ControlState == TControlState.tcsEditRecord)
+            if (this.ControlState == TControlState.Edit)
             {
                 foreach (GridViewRow lgvwRow in this.grdCLQDMX.NewRows)
                 {
@@ -527,7 +527,7 @@ namespace BraraRia.CableSalesQuote
             // In display state only the saved structure table entry is loaded. The model and
             // voltage combos are cut down to their current value, so that value stays selectable
             // for edit and delete.
-            if (this.ControlState == TControlState.tcsInit) {
+            if (this.ControlState == TControlState.Browse) {
                 //显示界面
                 TDatabase db = TContextDatabases.GetDatabase("DBERP");
                 SqlBuilder lSQL = new SqlBuilder(db);
@@ -553,7 +553,7 @@ namespace BraraRia.CableSalesQuote
                 this.cbxDYDJID.ClearItems();
                 this.cbxDYDJID.Items.Add(new ListItem(this.cbxDYDJID.SelectedValue.Trim(), this.cbxDYDJID.SelectedValue.Trim()));
             }
-            else if (this.ControlState == TControlState.tcsNewRecord || this.ControlState == TControlState.tcsCopyRecord || this.ControlState == TControlState.tcsEditRecord)
+            else if (this.ControlState == TControlState.Add || this.ControlState == TControlState.Copy || this.ControlState == TControlState.Edit)
             {
                 TDatabase db = TContextDatabases.GetDatabase("DBERP");
                 SqlBuilder lSQL = new SqlBuilder(db);
@@ -569,7 +569,7 @@ namespace BraraRia.CableSalesQuote
                     this.cbxJGCZB.Items.Add(new ListItem(ds.Tables[0].Rows[i]["XLJGCZBML_JGCZBID"].ToString().Trim() + "|" + ds.Tables[0].Rows[i]["XLJGCZBML_JGCZBMC"].ToString().Trim()
                         + "|" + txtJGCZBID, (ds.Tables[0].Rows[i]["XLJGCZBML_JGCZBID"].ToString().Trim()+"|"+txtJGCZBID)));
                 }
-                if ((this.ControlState == TControlState.tcsNewRecord || this.ControlState == TControlState.tcsCopyRecord))
+                if ((this.ControlState == TControlState.Add || this.ControlState == TControlState.Copy))
                 {
                     // For a new or copied record, a single available structure table is selected
                     // automatically.

@@ -113,7 +113,7 @@ namespace BraraRia.CableSalesQuote
         {
             base.SetControlState();
             #region 对象启用状态
-            if (ControlState == TControlState.New || ControlState == TControlState.Copy)
+            if (ControlState == TControlState.Add || ControlState == TControlState.Copy)
             {
                 txtBJCLID.Enabled = true;
             }
@@ -129,13 +129,13 @@ namespace BraraRia.CableSalesQuote
             datYXQZ.Enabled = false;
             btnBL.Enabled = ControlState == TControlState.Browse;
 
-            if (ControlState == TControlState.Modify)
+            if (ControlState == TControlState.Edit)
             {
                 set_BeforeEdit();
             }
 
             string sJGYBJ = GetOption("BJU013");
-            if (ControlState == TControlState.Modify)
+            if (ControlState == TControlState.Edit)
             {
                 if (sJGYBJ.Equals("1"))
                 {
@@ -325,7 +325,7 @@ namespace BraraRia.CableSalesQuote
 
         protected override void AfterSave(TDatabase db, ref bool ActionIsDone)
         {
-            if (ControlState == TControlState.Modify)
+            if (ControlState == TControlState.Edit)
             {
                 try
                 {

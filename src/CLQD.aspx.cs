@@ -102,7 +102,7 @@ namespace BraraRia.CableSalesQuote
             // current keys ("N").
             if (!IsPostBack)
             {
-                if (ControlState == TControlState.csNewRecord)
+                if (ControlState == TControlState.Add)
                 {
                     entity.MaterialDetails.NewRecord = "Y";
                 }
@@ -121,7 +121,7 @@ namespace BraraRia.CableSalesQuote
             base.SetControlState();
             // The four key fields identify the record, so model and specification are editable
             // only while creating or copying.
-            if (ControlState == TControlState.csNewRecord || ControlState == TControlState.csCopyRecord)
+            if (ControlState == TControlState.Add || ControlState == TControlState.Copy)
             {
                 cbxXLXHID.Enabled = true;
                 txtXLGGID.Enabled = true;
@@ -433,7 +433,7 @@ namespace BraraRia.CableSalesQuote
         {
             // Only new and copied records are checked for duplicates; one list is allowed per
             // model, specification, standard and voltage level.
-            if (ControlState == TControlState.csNewRecord || ControlState == TControlState.csCopyRecord)
+            if (ControlState == TControlState.Add || ControlState == TControlState.Copy)
             {
                 if (CMISproDataBase.ExistsRecord("DBERP", string.Format("select 1 from XLXSCLQD where XLXSCLQD_XLXHID='{0}' and XLXSCLQD_XLGGID='{1}' and XLXSCLQD_XLBZID='{2}' and XLXSCLQD_DYDJID='{3}'", SqlText(cbxXLXHID.SelectedValue.Trim()), SqlText(txtXLGGID.Text.Trim()), SqlText(cbxST.SelectedValue), SqlText(cbxDYDJID.SelectedValue.Trim()))))
                 {
@@ -504,7 +504,7 @@ namespace BraraRia.CableSalesQuote
 
             // After validation, rows are marked "N" for a delete and "D" otherwise. This marking
             // decides how the base class treats each detail row.
-            if (ControlState == TControlState.csDeleteRecord)
+            if (ControlState == TControlState.Browse)
             {
                 foreach (GridViewRow vRow in grdCLQDMX.NewRows)
                 {
@@ -526,7 +526,7 @@ namespace BraraRia.CableSalesQuote
         {
             // In edit mode each combo box is cut down to its current item, so locked keys and the
             // chosen tables stay displayable without loading full lists.
-            if (ControlState == TControlState.csEdit)
+            if (ControlState == TControlState.Edit)
             {
                 TDatabase vDbExe = TContextDatabases.GetDatabase("DBERP");
                 SqlBuilder ASQL = new SqlBuilder(vDbExe);

@@ -44,7 +44,7 @@ namespace BraraRia.CableSalesQuote
         protected override void SetControlState()
         {
             base.SetControlState();
-            if (this.ControlState == TControlState.Modified || this.ControlState == TControlState.Insert)
+            if (this.ControlState == TControlState.Edit || this.ControlState == TControlState.Add)
                 _curWorkFlow.SetFormRights(Page, _curWorkFlow.GetWFID("XLXSBJCLYL"), this.ControlState);
             txtLCZT.Enabled = false;
             txtWLMC.Enabled = false;
@@ -55,13 +55,13 @@ namespace BraraRia.CableSalesQuote
             txtWHR.Enabled = false;
             datWHSJ.Enabled = false;
             cbxCPMLID.Enabled = false;
-            btnCLYL.Enabled = this.ControlState == TControlState.Display;
+            btnCLYL.Enabled = this.ControlState == TControlState.Browse;
             lblJGCZB.Enabled = true;
 
             // While editing, the structure table is locked once the record has a nonzero quantity
             // in any of its 80 columns, or has material links. Changing the table would cut those
             // values off from the columns they belong to.
-            if (this.ControlState == TControlState.Modifying)
+            if (this.ControlState == TControlState.Edit)
             {
                 TDatabase dberp = TContextDatabases.GetDatabase("DBERP");
                 TSQL dblink = new TSQL(dberp);
@@ -681,7 +681,7 @@ namespace BraraRia.CableSalesQuote
             TDatabase dberp;
             TSQL dblink;
             DataSet ds;
-            if (this.ControlState == TControlState.Display)
+            if (this.ControlState == TControlState.Browse)
             {
                 dberp = TContextDatabases.GetDatabase("DBERP");
                 dblink = new TSQL(dberp);
@@ -708,7 +708,7 @@ namespace BraraRia.CableSalesQuote
                 string strSQLCPMLID = string.Format("SELECT XLXSCPML_CPMLID,XLXSCPML_CPMLMC FROM XLXSCPML where 1 = 1 and XLXSCPML_CPMLID = '{0}' ", cbxCPMLID.SelectedValue.Trim().Replace("'", "''"));
                 TComboBox.SetComboBox("DBERP", cbxCPMLID, strSQLCPMLID, false);
             }
-            else if (this.ControlState == TControlState.Modified || this.ControlState == TControlState.Insert||this.ControlState == TControlState.Modifying)
+            else if (this.ControlState == TControlState.Edit || this.ControlState == TControlState.Add||this.ControlState == TControlState.Edit)
             {
                 dberp = TContextDatabases.GetDatabase("DBERP");
                 dblink = new TSQL(dberp);
@@ -1142,7 +1142,7 @@ namespace BraraRia.CableSalesQuote
         /// </summary>
         protected void cbxXLXHID_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (this.ControlState == TControlState.Insert || this.ControlState == TControlState.Modified || this.ControlState == TControlState.Modifying)
+            if (this.ControlState == TControlState.Add || this.ControlState == TControlState.Edit || this.ControlState == TControlState.Edit)
             {
                 TDatabase dberp = TContextDatabases.GetDatabase("DBERP");
                 TSQL dblink = new TSQL(dberp);
@@ -1228,7 +1228,7 @@ namespace BraraRia.CableSalesQuote
 
         protected void txtXLGGID_TextChanged(object sender, EventArgs e)
         {
-            if (this.ControlState == TControlState.Insert || this.ControlState == TControlState.Modified || this.ControlState == TControlState.Modifying)
+            if (this.ControlState == TControlState.Add || this.ControlState == TControlState.Edit || this.ControlState == TControlState.Edit)
             {
                 if (!cbxXLXHID.SelectedValue.Trim().Equals("") && !txtXLGGID.Text.Trim().Equals("") && !cbxXLBZID.SelectedValue.Trim().Equals(""))
                 {
@@ -1278,7 +1278,7 @@ namespace BraraRia.CableSalesQuote
 
         protected void cbxJGCZB_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (this.ControlState == TControlState.Insert || this.ControlState == TControlState.Modified || this.ControlState == TControlState.Modifying)
+            if (this.ControlState == TControlState.Add || this.ControlState == TControlState.Edit || this.ControlState == TControlState.Edit)
             {
                 TDatabase dberp = TContextDatabases.GetDatabase("DBERP");
                 TSQL dblink = new TSQL(dberp);

@@ -325,7 +325,7 @@ namespace BraraRia.CableSalesQuote
         {
             base.SetControlState();
 
-            if (ControlState == TControlState.New || ControlState == TControlState.Copy)
+            if (ControlState == TControlState.Add || ControlState == TControlState.Copy)
             {
                 _CurWorkFlow.SetFormRights(Page, _CurWorkFlow.GetWFID("XLXSBJYLZD"), ControlState);
             }
@@ -410,7 +410,7 @@ namespace BraraRia.CableSalesQuote
         /// </summary>
         protected override bool Master_BeforeSaveAction(object sender, EventArgs e)
         {
-            if (this.ControlState == TControlState.Copy || this.ControlState == TControlState.New)
+            if (this.ControlState == TControlState.Copy || this.ControlState == TControlState.Add)
             {
                 // A new or copied request gets its number only at save time. It is generated from
                 // the table's number column with a length argument of 4.

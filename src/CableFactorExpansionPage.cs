@@ -330,7 +330,7 @@ namespace BraraRia.CableSalesQuote
 
                 // New and copied records have no stored row of their own yet, so they skip the
                 // exclusion of the original key that edit mode needs.
-                if (ControlState == TControlState.New || ControlState == TControlState.Copy)
+                if (ControlState == TControlState.Add || ControlState == TControlState.Copy)
                 {
                     //判断是否已存在相交的主芯截面 新增判断
                     sql.Clear();

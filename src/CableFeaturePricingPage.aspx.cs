@@ -177,7 +177,7 @@ namespace BraraRia.CableSalesQuote
             txtWHR.Enabled = false;
             datWHSJ.Enabled = false;
 
-            if (this.ControlState == TControlState.New 
+            if (this.ControlState == TControlState.Add 
                 || this.ControlState == TControlState.Copy 
                 || this.ControlState == TControlState.Edit)
             {

@@ -184,7 +184,7 @@ namespace BraraRia.CableSalesQuote
 
             // In scsComInfo the selected value is written into the SQL literal, so single quotes
             // are doubled to keep the statement well formed.
-            if (this.ControlState == TControlState.scsComInfo)
+            if (this.ControlState == TControlState.Browse)
             {
                 TComboBox.SetComboBox("DBERP", ProductTypeComboBox, string.Format(@"select XLCPYT_CPYT,XLCPYT_CPYTMC from XLCPYT where 1=1 
                            and XLCPYT_CPYT = '{0}' 

@@ -181,7 +181,7 @@ namespace BraraRia.CableSalesQuote
             txtWHR.Enabled = false;
             datWHSJ.Enabled = false;
 
-            if (ControlState == TControlState.NEW || ControlState == TControlState.COPY || ControlState == TControlState.EDIT)
+            if (ControlState == TControlState.Add || ControlState == TControlState.Copy || ControlState == TControlState.Edit)
             {
                 // All 20 factor boxes are disabled first, and then only those whose "BJnn|" prefix
                 // appears in TJYZList are turned back on. Boxes with no listed factor stay
@@ -374,7 +374,7 @@ namespace BraraRia.CableSalesQuote
             string[] sTJYZszList = sTJYZList.Split(',');
             for (int i = 0; i < sTJYZszList.Length; i++)
             {
-                if (ControlState == TControlState.NEW || ControlState == TControlState.COPY)
+                if (ControlState == TControlState.Add || ControlState == TControlState.Copy)
                 {
                     sql1.Clear();
                     sql1.Add("select XLXSBJDYZZH_XLXHID,XLXSBJDYZZH_DYDJID,XLXSBJDYZZH_XLYSID, XLXSBJDYZZH_ZXJMXX,XLXSBJDYZZH_ZXJMSX, XLXSBJDYZZH_BJSLXX,XLXSBJDYZZH_BJSLSX ");

@@ -138,7 +138,7 @@ namespace BraraRia.CableSalesQuote
             base.SetControlState();
             txtWHR.Enabled = false;
             datWHSJ.Enabled = false;
-            if (ControlState != TControlState.Info && ControlState != TControlState.Detail)
+            if (ControlState != TControlState.Browse && ControlState != TControlState.Browse)
             {
                 cbxSJLX.Enabled = true;
                 cbxSRFS.Enabled = cbxSJLX.SelectedValue.Trim().Equals("B");
@@ -275,7 +275,7 @@ namespace BraraRia.CableSalesQuote
 
         protected override bool Master_BeforeSaveAction(object sender, EventArgs e)
         {
-            if (ControlState == TControlState.New || ControlState == TControlState.Copy)
+            if (ControlState == TControlState.Add || ControlState == TControlState.Copy)
             {
                 // The number and slot are assigned only for new or copied records. An edited
                 // record keeps its number, and its data type combo is locked in SetControlState,
@@ -337,7 +337,7 @@ namespace BraraRia.CableSalesQuote
             sql.Clear();
             // Info view also lists disabled categories, with a "(停用)" suffix, so saved selections
             // still show a label. Editing views offer only active categories.
-            if (ControlState == TControlState.Info)
+            if (ControlState == TControlState.Browse)
                 sql.Add(" select XLXSBJFL_BJFLID,"
                         + "case isnull(XLXSBJFL_TYBZ,'N') when 'Y' then rtrim(XLXSBJFL_BJFLMC)||'(停用)' else XLXSBJFL_BJFLMC end as BJFLMC"
                         + " from XLXSBJFL where 1=1 order by XLXSBJFL_XSXH,XLXSBJFL_BJFLID ");

@@ -108,7 +108,7 @@ namespace BraraRia.CableSalesQuote
             string sql;
             // Uniqueness is checked only on the trimmed before-pattern within the XHZZTH replace
             // type.
-            if (this.ControlState == TControlState.New || this.ControlState == TControlState.Copy)
+            if (this.ControlState == TControlState.Add || this.ControlState == TControlState.Copy)
             {
                 sql = string.Format("select 1 from XLXSBJDXTHDZQD where XLXSBJDXTHDZQD_THLX = '{0}' and XLXSBJDXTHDZQD_THQGGZF = '{1}' ",
                                     THLX_XHZZTH, temTHQGGZF);
@@ -143,7 +143,7 @@ namespace BraraRia.CableSalesQuote
         }
         protected override bool Master_BeforeSaveAction(object sender, EventArgs e)
         {
-            if (this.ControlState == TControlState.New || this.ControlState == TControlState.Copy)
+            if (this.ControlState == TControlState.Add || this.ControlState == TControlState.Copy)
             {
                 // A new or copied rule gets the highest serial number among rules of this replace
                 // type plus one; with rules 1..7 stored, the new one becomes 8.

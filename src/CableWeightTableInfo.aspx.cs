@@ -127,7 +127,7 @@ namespace BraraRia.CableSalesQuote
         {
             // Only new and copied records get a generated number; a modified record keeps its
             // existing ID.
-            if (this.ControlState == TControlState.New || this.ControlState == TControlState.Copy)
+            if (this.ControlState == TControlState.Add || this.ControlState == TControlState.Copy)
             {
                 txtJGCZBID.Text = GetNewJGCZBID();
             }
@@ -158,16 +158,16 @@ namespace BraraRia.CableSalesQuote
         {
             // In view mode the list holds only the catalogue currently selected; quotes in the
             // value are doubled before it is placed into the SQL text.
-            if (ControlState == TControlState.View)
+            if (ControlState == TControlState.Browse)
             {
                 string sql = string.Format(@"SELECT XLXSCPML_CPMLID,XLXSCPML_CPMLMC FROM XLXSCPML where 1 = 1 and XLXSCPML_CPMLID = '{0}' ",
                                         cbxCPMLID.SelectedValue.Trim().Replace("'", "''"));
 
                 TComboBox.SetComboBox("DBERP", cbxCPMLID, sql, false);
             }    
-            else if (ControlState == TControlState.New ||
+            else if (ControlState == TControlState.Add ||
                      ControlState == TControlState.Copy ||
-                     ControlState == TControlState.Modify )
+                     ControlState == TControlState.Edit )
             {
                 // When editing, only catalogues whose TYBZ flag is not 'Y' are offered, with a
                 // null flag counted as 'N'.

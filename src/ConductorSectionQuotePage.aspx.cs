@@ -213,7 +213,7 @@ namespace BraraRia.CableSalesQuote
             this.txtWHR.Enabled = false;
             this.datWHSJ.Enabled = false;
 
-            if (this.ControlState == TControlState.New || this.ControlState == TControlState.Copy || 
+            if (this.ControlState == TControlState.Add || this.ControlState == TControlState.Copy || 
                 this.ControlState == TControlState.Edit)
             {
                 // All twenty factor boxes are disabled first and then only those with an entry in
@@ -419,7 +419,7 @@ namespace BraraRia.CableSalesQuote
             for (int i = 0; i < TJYZArr.Length; i++)
             {
 
-                if (this.ControlState == TControlState.New || this.ControlState == TControlState.Copy)
+                if (this.ControlState == TControlState.Add || this.ControlState == TControlState.Copy)
                 {
                     //检查新增项目不允许与已有项目交集(同一部件，同一调价因子条件下，芯线结构、导体材料相同，判断主芯截面范围不重叠，判断报价数量范围不重叠)
                     sql.Clear();

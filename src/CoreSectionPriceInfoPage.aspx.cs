@@ -95,7 +95,7 @@ namespace BraraRia.CableSalesQuote
                 string str;
                 // New and copied records have no stored rows of their own yet, so every matching
                 // row counts as a conflict.
-                if ((base.ControlState == TControlState.srcNew) || (base.ControlState == TControlState.srcCopy))
+                if ((base.ControlState == TControlState.Add) || (base.ControlState == TControlState.Copy))
                 {
                     tsql.Clear();
                     tsql.Add("select XLXSJGBYZZB_ZXJMS, XLXSJGBYZZB_ZXJMZ ");
@@ -541,7 +541,7 @@ namespace BraraRia.CableSalesQuote
             base.SetControlState();
             this.txtWHR.Enabled = false;
             this.datMaintainTime.Enabled = false;
-            if (((base.ControlState == TControlState.srcNew) || (base.ControlState == TControlState.srcCopy)) || (base.ControlState == TControlState.srcEdit))
+            if (((base.ControlState == TControlState.Add) || (base.ControlState == TControlState.Copy)) || (base.ControlState == TControlState.Edit))
             {
                 // All ten boxes are disabled first, so factors absent from the list stay
                 // read-only.

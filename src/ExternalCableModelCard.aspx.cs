@@ -146,7 +146,7 @@ namespace BraraRia.CableSalesQuote
             }
             // New and copied records must not reuse an external code already present in
             // XLWBBJDXHDZB, keeping each external code mapped once.
-            if (base.ControlState == TControlState.New || base.ControlState == TControlState.Copy)
+            if (base.ControlState == TControlState.Add || base.ControlState == TControlState.Copy)
             {
                 strSql = string.Format("select 1 from XLWBBJDXHDZB where XLWBBJDXHDZB_WBXLXHID = '{0}' ", ((TextBox)ExternalModelBox).Text.Trim().Replace("'", "''"));
                 if (CMISproDataBase.ExistsRecord("DBERP", strSql))

@@ -537,7 +537,7 @@ namespace BraraRia.CableSalesQuote
 
                 // For insert and copy, every existing row for the same key counts as a conflict.
                 // There is no own record yet to exclude.
-                if (ControlState == TControlState.tcsInsert || ControlState == TControlState.tcsCopy)
+                if (ControlState == TControlState.Add || ControlState == TControlState.Copy)
                 {
                     SQL.Clear();
                     SQL.Add("select XLXSBJDYZZC_JGBID, XLXSBJDYZZC_BJDID, XLXSBJDYZZC_CPMLID, XLXSBJDYZZC_ZXJMXX,XLXSBJDYZZC_ZXJMSX, ");

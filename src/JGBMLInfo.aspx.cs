@@ -188,7 +188,7 @@ namespace BraraRia.CableSalesQuote
             else btnTBZXSJGB.Visible = false;
             txtTBJCLID.Enabled = false;
             txtLBJCLID.Enabled = false;
-            if (ControlState != TControlState.Browse && ControlState != TControlState.View)
+            if (ControlState != TControlState.Browse && ControlState != TControlState.Browse)
             {
                 if (txtMXBH.Value.Trim().Equals("JGB") || txtMXBH.Value.Trim().Equals("JGC"))
                 {
@@ -202,7 +202,7 @@ namespace BraraRia.CableSalesQuote
                 }
             }
 
-            if (ControlState == TControlState.Updating)
+            if (ControlState == TControlState.Edit)
             {
                 if (txtMXBH.Value.Trim().Equals("JGB") || txtMXBH.Value.Trim().Equals("JGC"))
                 {
@@ -247,7 +247,7 @@ namespace BraraRia.CableSalesQuote
                     cbxCPMLID.Enabled = false;
                 }
             }
-            else if (ControlState == TControlState.Copy || ControlState == TControlState.Inserting)
+            else if (ControlState == TControlState.Copy || ControlState == TControlState.Add)
             {
                 txtJGBMC.Enabled = true;
                 if (txtMXBH.Value.Trim().Equals("JGB") || txtMXBH.Value.Trim().Equals("JGC"))
@@ -613,11 +613,11 @@ namespace BraraRia.CableSalesQuote
                         }
                     }
                 }
-                else if (ControlState == TControlState.Inserting)
+                else if (ControlState == TControlState.Add)
                 {
                     ctrlState.Value = "I";
                 }
-                else if (ControlState == TControlState.Updating)
+                else if (ControlState == TControlState.Edit)
                 {
                     ctrlState.Value = "E";
                 }
@@ -757,7 +757,7 @@ namespace BraraRia.CableSalesQuote
         {
             // New and copied records get a fresh id just before saving. The number is taken at
             // save time, not when the form opens.
-            if (this.ControlState == TControlState.Inserting || this.ControlState == TControlState.Copy)
+            if (this.ControlState == TControlState.Add || this.ControlState == TControlState.Copy)
             {
                 if (txtMXBH.Value.Trim().Equals("JGB") || txtMXBH.Value.Trim().Equals("JGC") || txtMXBH.Value.Trim().Equals("JGE") || txtMXBH.Value.Trim().Equals("JGF"))
                
@@ -794,7 +794,7 @@ namespace BraraRia.CableSalesQuote
             SqlBuilder SQL = new SqlBuilder(dberp);
             if (txtMXBH.Value.Trim().Equals("JGB") || txtMXBH.Value.Trim().Equals("JGC"))
             {
-                if (!txtOLDJGBMC.Value.Equals(txtJGBMC.Text.Trim()) && this.ControlState == TControlState.Updating)
+                if (!txtOLDJGBMC.Value.Equals(txtJGBMC.Text.Trim()) && this.ControlState == TControlState.Edit)
                 {
                     SQL.Clear();
                     SQL.Add(" update XLXSJGBPZJGB set XLXSJGBPZJGB_JGBMC=:pJGBMC where XLXSJGBPZJGB_JGBID=:pJGBID ");
@@ -1857,7 +1857,7 @@ namespace BraraRia.CableSalesQuote
                 else
                 {
                     cbxMXPXFS.Enabled = true;
-                    if (ControlState == TControlState.Inserting)
+                    if (ControlState == TControlState.Add)
                         cbxMXPXFS.SelectedValue = "B";
                 }
             }
@@ -1887,11 +1887,11 @@ namespace BraraRia.CableSalesQuote
                 if (cbxTJYS.SelectedValue.Trim().Equals("0"))
                 {
                     cbxJJLY.Items.Add(new ListItem("A|sum(材料用量*材料价格)", "A"));
-                    if (ControlState == TControlState.Inserting || ControlState == TControlState.Copy)
+                    if (ControlState == TControlState.Add || ControlState == TControlState.Copy)
                     {
                         cbxJJLY.SelectedValue = "A";
                     }
-                    else if (ControlState == TControlState.Updating)
+                    else if (ControlState == TControlState.Edit)
                     {
                         cbxJJLY.SelectedValue = "A";
                     }
@@ -1913,7 +1913,7 @@ namespace BraraRia.CableSalesQuote
                     txtBZ.Rows = 4 - ikrow;
                     cbxJJLY.Items.Add(new ListItem("A|sum(材料用量*材料价格)", "A"));
                     cbxJJLY.Items.Add(new ListItem("D|直接导入", "D"));
-                    if (ControlState == TControlState.Inserting)
+                    if (ControlState == TControlState.Add)
                     {
                         cbxJJLY.SelectedValue = "A";
                     }
@@ -1921,11 +1921,11 @@ namespace BraraRia.CableSalesQuote
                 else if (cbxTJYS.SelectedValue.Trim().Equals("2"))
                 {
                     cbxJJLY.Items.Add(new ListItem("B|出厂价", "B"));
-                    if (ControlState == TControlState.Inserting || ControlState == TControlState.Copy)
+                    if (ControlState == TControlState.Add || ControlState == TControlState.Copy)
                     {
                         cbxJJLY.SelectedValue = "B";
                     }
-                    else if (ControlState == TControlState.Updating)
+                    else if (ControlState == TControlState.Edit)
                     {
                         cbxJJLY.SelectedValue = "B";
                     }
@@ -1933,11 +1933,11 @@ namespace BraraRia.CableSalesQuote
                 else if (cbxTJYS.SelectedValue.Trim().Equals("3"))
                 {
                     cbxJJLY.Items.Add(new ListItem("C|出厂价+材料价价差", "C"));
-                    if (ControlState == TControlState.Inserting || ControlState == TControlState.Copy)
+                    if (ControlState == TControlState.Add || ControlState == TControlState.Copy)
                     {
                         cbxJJLY.SelectedValue = "C";
                     }
-                    else if (ControlState == TControlState.Updating)
+                    else if (ControlState == TControlState.Edit)
                     {
                         cbxJJLY.SelectedValue = "C";
                     }
@@ -1990,7 +1990,7 @@ namespace BraraRia.CableSalesQuote
                 else
                 {
                     cbxMXPXFS.Enabled = true;
-                    if (ControlState == TControlState.Inserting)
+                    if (ControlState == TControlState.Add)
                         cbxMXPXFS.SelectedValue = "B";
                 }
             }
@@ -2046,7 +2046,7 @@ namespace BraraRia.CableSalesQuote
             {
                 txtTBJCLID.Enabled = false;
                 txtLBJCLID.Enabled = false;
-                if (ControlState != TControlState.Browse && ControlState != TControlState.View)
+                if (ControlState != TControlState.Browse && ControlState != TControlState.Browse)
                 {
                     if (txtMXBH.Value.Trim().Equals("JGB") || txtMXBH.Value.Trim().Equals("JGC"))
                     {
@@ -2065,7 +2065,7 @@ namespace BraraRia.CableSalesQuote
                 else
                 {
                     cbxMXPXFS.Enabled = true;
-                    if (ControlState == TControlState.Inserting)
+                    if (ControlState == TControlState.Add)
                         cbxMXPXFS.SelectedValue = "B";
                 }
             }

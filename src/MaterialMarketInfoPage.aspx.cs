@@ -132,7 +132,7 @@ namespace BraraRia.CableSalesQuote
             recordTime.Enabled = false;
             cbxBJCL.Enabled = false;
             btnGXCGJG.Enabled = false;
-            if(ControlState == TControlState.cEdit)
+            if(ControlState == TControlState.Edit)
             {
                 btnGXCGJG.Enabled = true;
             }
@@ -155,7 +155,7 @@ namespace BraraRia.CableSalesQuote
             validFromDate.Enabled = false;
             validToDate.Enabled = false;
 
-            if(ControlState == TControlState.cEdit)
+            if(ControlState == TControlState.Edit)
             {
                 set_BeforeEdit();
 
@@ -173,7 +173,7 @@ namespace BraraRia.CableSalesQuote
             // Option BJU013 set to 1 locks the purchase price in purchase-price mode. Set to 2, it
             // locks the material price instead. InitControls applies the same rules.
             string BJU013 = GetOption("BJU013");
-            if (ControlState == TControlState.cEdit)
+            if (ControlState == TControlState.Edit)
             {
                 if (BJU013.Equals("1")) // 1   产品的采购价格自物料对应报价材料的极限值；
                 {
@@ -320,7 +320,7 @@ namespace BraraRia.CableSalesQuote
         /// </summary>
         protected override void AfterSave(TDatabase db, ref bool ActionIsDone)
         {
-            if (ControlState == TControlState.cEdit)
+            if (ControlState == TControlState.Edit)
             {
                 SqlBuilder sql = new SqlBuilder(db);
                 sql.Clear();
@@ -603,7 +603,7 @@ namespace BraraRia.CableSalesQuote
                 // 2   取销售环节的最近价格
 
                 string BJU013 = GetOption("BJU013");
-                if (ControlState == TControlState.cEdit)
+                if (ControlState == TControlState.Edit)
                 {
                     if (BJU013.Equals("1")) // 1   产品的采购价格自物料对应报价材料的极限值；
                     {

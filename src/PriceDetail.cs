@@ -354,7 +354,7 @@ namespace BraraRia.CableSalesQuote
                     // disabled because their value is filled in from the adjustment definition.
                     // The remaining boxes are editable. Every other state makes all numeric boxes
                     // read-only.
-                    if (ct == TControlState.Add || ct == TControlState.View || ct == TControlState.Approve)
+                    if (ct == TControlState.Add || ct == TControlState.Browse || ct == TControlState.Approve)
                     {//新增或者查看或审批时可录入性  范围： 型号、电压等级、规格、价格、质量
                         //遍历调整定义中自动获取价格的位置
                         if (!gtTxt.Attributes["TJYS"].Trim().Equals(""))

@@ -143,7 +143,7 @@ namespace BraraRia.CableSalesQuote
         /// </summary>
         protected override bool Master_BeforeSaveAction(object sender, EventArgs e)
         {
-            if ((this.ControlState == N_MISPRO.TControlState.New) || (this.ControlState == N_MISPRO.TControlState.Copynew))
+            if ((this.ControlState == N_MISPRO.TControlState.Add) || (this.ControlState == N_MISPRO.TControlState.Copy))
                 txtXH.Value = (double)(CMISproDataBase.GetMaxXH("DBERP", "XLXHTHGZ", "XLXHTHGZ_XH", "") + 1);
             // Every save, including an edit, sets the maintainer to the current user and the
             // current time.

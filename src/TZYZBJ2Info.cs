@@ -202,7 +202,7 @@ namespace BraraRia.CableSalesQuote
             this.txtWHR.Enabled = false;//维护人
             this.ModifiedTimeBox.Enabled = false;//维护时间
 
-            if ((this.ControlState == TControlState.NEW) || (this.ControlState == TControlState.COPY) || (this.ControlState == TControlState.EDIT))
+            if ((this.ControlState == TControlState.Add) || (this.ControlState == TControlState.Copy) || (this.ControlState == TControlState.Edit))
             {
                 // All 20 factor boxes are disabled first. Only those named in TJYZList are enabled
                 // again, so unconfigured boxes cannot be edited.
@@ -432,7 +432,7 @@ namespace BraraRia.CableSalesQuote
                     }
                 }
 
-                if (this.ControlState == TControlState.NEW || this.ControlState == TControlState.COPY)
+                if (this.ControlState == TControlState.Add || this.ControlState == TControlState.Copy)
                 {
                     HF.Clear();
 

@@ -124,7 +124,7 @@ namespace BraraRia.CableSalesQuote
 
             // New and copied records are always checked, since they have no existing row of their
             // own.
-            if (ControlState == TControlState.Insert || ControlState == TControlState.InsertCopy)
+            if (ControlState == TControlState.Add || ControlState == TControlState.Copy)
             {
                 if (CMISproDataBase.ExistsRecord("DBERP", string.Format("select 1 from XLXSBJDYZZ2BSY1 where  XLXSBJDYZZ2BSY1_CPYT = '{0}'", cbxCPYT.SelectedValue.Trim().Replace("'", "''"))))
                 {

@@ -178,7 +178,7 @@ namespace BraraRia.CableSalesQuote
             // All twenty factor boxes are disabled first. Only those whose "BJnn|" prefix appears
             // in TJYZList are enabled again for New, Edit or Copy, so unlisted slots can never be
             // typed into.
-            if (ControlState == TControlState.Edit || ControlState == TControlState.New || ControlState == TControlState.Copy)
+            if (ControlState == TControlState.Edit || ControlState == TControlState.Add || ControlState == TControlState.Copy)
             {
                 {
                     for (int i = 1; i <= 20; i++)
@@ -339,7 +339,7 @@ namespace BraraRia.CableSalesQuote
                 // have only a voltage class. When such a row exists, the save is refused.
                 if (VoltageClassComboBox.SelectedValue.Trim().Equals("") && !ProductUsageComboBox.SelectedValue.Trim().Equals(""))
                 {
-                    if (ControlState == TControlState.New || ControlState == TControlState.Copy)
+                    if (ControlState == TControlState.Add || ControlState == TControlState.Copy)
                     {
                         mysql.Clear();
                         mysql.Add("select  XLXSBJDYZZ3_CPYT,XLXSBJDYZZ3_DYDJFL,");
@@ -395,7 +395,7 @@ namespace BraraRia.CableSalesQuote
                 // usage-only records exist for the same JGBID.
                 if (!VoltageClassComboBox.SelectedValue.Trim().Equals("") && ProductUsageComboBox.SelectedValue.Trim().Equals(""))
                 {
-                    if (ControlState == TControlState.New || ControlState == TControlState.Copy)
+                    if (ControlState == TControlState.Add || ControlState == TControlState.Copy)
                     {
                         mysql.Clear();
                         mysql.Add("select  XLXSBJDYZZ3_CPYT,XLXSBJDYZZ3_DYDJFL,");
@@ -447,7 +447,7 @@ namespace BraraRia.CableSalesQuote
                 string[] arr = PageParam.GetRTrimString("TJYZList").Split(',');
                 for (int i = 0; i < arr.Length; i++)
                 {
-                    if (ControlState == TControlState.New || ControlState == TControlState.Copy)
+                    if (ControlState == TControlState.Add || ControlState == TControlState.Copy)
                     {
                         mysql.Clear();
                         mysql.Add("select XLXSBJDYZZ3_BJSLXX,XLXSBJDYZZ3_BJSLSX ");

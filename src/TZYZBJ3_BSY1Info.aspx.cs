@@ -136,7 +136,7 @@ public class TZYZBJ3_BSY1Info : SingleCardBase
             }
         }
         // A new or copied record must not reuse a usage already present in the table.
-        if (ControlState == TControlState.NEW || ControlState == TControlState.COPY)
+        if (ControlState == TControlState.Add || ControlState == TControlState.Copy)
         {
             if (CMISproDataBase.ExistsRecord("DBERP", string.Format("select 1 from XLXSBJDYZZ3BSY1 where  XLXSBJDYZZ3BSY1_CPYT = '{0}'", cbxCPYT.SelectedValue.Trim().Replace("'", "''"))))
             {

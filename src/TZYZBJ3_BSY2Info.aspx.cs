@@ -147,7 +147,7 @@ namespace BraraRia.CableSalesQuote
             // The duplicate check runs for New and Copy, and when the key differs from the one last
             // saved. Each value is trimmed and its single
             // quotes are doubled, so it fits inside the quoted SQL literal.
-            if ((ControlState == TControlState.New) || (ControlState == TControlState.Copy)
+            if ((ControlState == TControlState.Add) || (ControlState == TControlState.Copy)
                 || cbxXLXHID.SelectedValue.Trim() != txtOLDXLXHID.Value.Trim()
                 || txtXLGGID.Text.Trim() != txtOLDXLGGID.Value.Trim()
                 || cbxXLBZID.SelectedValue.Trim() != txtOLDXLBZID.Value.Trim()

@@ -169,7 +169,7 @@ namespace BraraRia.CableSalesQuote
             MakeTimeBox.Enabled = false;
             // Maintainer and time are always read-only; they are filled in by the page on new,
             // copy and save.
-            if (this.ControlState == TControlState.New || this.ControlState == TControlState.Copy || this.ControlState == TControlState.Edit)
+            if (this.ControlState == TControlState.Add || this.ControlState == TControlState.Copy || this.ControlState == TControlState.Edit)
             {
                 for (int i = 1; i <= 20; i++)
                 {
@@ -298,7 +298,7 @@ namespace BraraRia.CableSalesQuote
             string[] myFactorList = TJYZList.Split(new char[] { ',' });
             for (int j = 0; j < myFactorList.Length; j++)
             {
-                if (ControlState == TControlState.New || ControlState == TControlState.Copy)
+                if (ControlState == TControlState.Add || ControlState == TControlState.Copy)
                 {
                     SQL.Clear();
                     SQL.Add("select XLXSBJDYZZ4_XLXHID ");

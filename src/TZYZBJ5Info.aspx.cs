@@ -200,9 +200,9 @@ namespace BraraRia.CableSalesQuote
             txtWHR.Enabled = false;
             datWHSJ.Enabled = false;
 
-            if (ControlState == TControlState.NewRecord
-                || ControlState == TControlState.CopyRecord
-                || ControlState == TControlState.UpdateRecord)
+            if (ControlState == TControlState.Add
+                || ControlState == TControlState.Copy
+                || ControlState == TControlState.Edit)
             {
                 // Every factor box is disabled first, so only the factors named in TJYZList can be
                 // edited on a new, copied or updated record.
@@ -421,7 +421,7 @@ namespace BraraRia.CableSalesQuote
             {
                 // A new or copied record has no row of its own in the table yet, so any matching
                 // row with an intersecting range is a conflict.
-                if (ControlState == TControlState.NewRecord || ControlState == TControlState.CopyRecord)
+                if (ControlState == TControlState.Add || ControlState == TControlState.Copy)
                 {
                     //因子调整价格本次调整的记录的性质范围不允许有交集
                     sql.Clear();

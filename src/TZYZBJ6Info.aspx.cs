@@ -200,7 +200,7 @@ namespace BraraRia.CableSalesQuote
                 lblYZDW.Text = "(" + sBJSLDW + ")/报价数量(" + sBJSLDW + ")";
             }
 
-            if (this.ControlState == TControlState.Insert || this.ControlState == TControlState.Update||this.ControlState==TControlState.Copy)
+            if (this.ControlState == TControlState.Add || this.ControlState == TControlState.Edit||this.ControlState==TControlState.Copy)
             {
                 //先禁用中间表区间列表所有的控件
                 for (int i = 1; i <= 20; i++)
@@ -335,7 +335,7 @@ namespace BraraRia.CableSalesQuote
             string[] TJYZList = PageParam.GetRTrimString("TJYZList").Split(',');
             for (int i = 0; i < TJYZList.Length; i++)
             {
-                if (this.ControlState == TControlState.Insert || this.ControlState == TControlState.Copy)
+                if (this.ControlState == TControlState.Add || this.ControlState == TControlState.Copy)
                 {
                     //比较
                     vSQL.Clear();

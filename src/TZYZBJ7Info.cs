@@ -157,7 +157,7 @@ namespace BraraRia.CableSalesQuote
             base.SetControlState();
             this.txtWHR.Enabled = false;
             this.WriteTimeBox.Enabled = false;
-            if (this.ControlState == TControlState.CopyNew || this.ControlState == TControlState.Edit || this.ControlState == TControlState.New)
+            if (this.ControlState == TControlState.Copy || this.ControlState == TControlState.Edit || this.ControlState == TControlState.Add)
             {
                 for (int i = 1; i <= 20; i++)
                 {
@@ -317,7 +317,7 @@ namespace BraraRia.CableSalesQuote
             string[] TJYZArray = TJYZList.Split(new char[] { ',' });
             for (int i = 0; i < TJYZArray.Length; i++)
             {
-                if (ControlState == TControlState.New || ControlState == TControlState.CopyNew)
+                if (ControlState == TControlState.Add || ControlState == TControlState.Copy)
                 {
                     tSQL.Clear();
                     tSQL.Add("select XLXSBJDYZZ7_XLXHID, XLXSBJDYZZ7_DYDJID, XLXSBJDYZZ7_XXJGID, XLXSBJDYZZ7_ZXJMXX,XLXSBJDYZZ7_ZXJMSX ");

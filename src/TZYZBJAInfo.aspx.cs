@@ -86,9 +86,9 @@ namespace BraraRia.CableSalesQuote
             txtWHR.Enabled = false;
             datWHSJ.Enabled = false;
 
-            if (ControlState == TControlState.csNew ||
-                ControlState == TControlState.csCopyNew ||
-                ControlState == TControlState.csEdit)
+            if (ControlState == TControlState.Add ||
+                ControlState == TControlState.Copy ||
+                ControlState == TControlState.Edit)
             {
                 //将默认文本框设置为禁用
                 for (int i = 1; i <= 20; i++)
@@ -278,7 +278,7 @@ namespace BraraRia.CableSalesQuote
                 // A new or copied record is a duplicate if any factor in TJYZList already has a
                 // row under the same price list and full key. One hit stops the save and names the
                 // clashing record.
-                if (ControlState == TControlState.csNew || ControlState == TControlState.csCopyNew)
+                if (ControlState == TControlState.Add || ControlState == TControlState.Copy)
                 {
                     MySQL.Clear();
                     MySQL.Add("select XLXSBJDYZZA_XLXHID, XLXSBJDYZZA_XLGGID, XLXSBJDYZZA_XLBZID,XLXSBJDYZZA_DYDJID ");

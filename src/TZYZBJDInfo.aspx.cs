@@ -164,7 +164,7 @@ namespace BraraRia.CableSalesQuote
             txtWHR.Enabled = false;
             datWHSJ.Enabled = false;
 
-            if ((ControlState == TControlState.New) || (ControlState == TControlState.Copy) || (ControlState == TControlState.Edit))
+            if ((ControlState == TControlState.Add) || (ControlState == TControlState.Copy) || (ControlState == TControlState.Edit))
             {
                 for (int i = 1; i <= 20; i++)
                 {
@@ -304,7 +304,7 @@ namespace BraraRia.CableSalesQuote
 
             for (int i = 0; i < temp.Length; i++)
             {
-                if ((ControlState == TControlState.New) || (ControlState == TControlState.Copy))
+                if ((ControlState == TControlState.Add) || (ControlState == TControlState.Copy))
                 {
                     SQLSQL.Clear();
                     SQLSQL.Add("select XLXSBJDYZZD_XLYSID,XLXSBJDYZZD_ZXJMSX,XLXSBJDYZZD_ZXJMXX ");

@@ -128,7 +128,7 @@ namespace BraraRia.CableSalesQuote
             }
             // New and copied records always need the duplicate check, since no existing row
             // belongs to them yet.
-            if (this.ControlState == TControlState.新登录 || this.ControlState == TControlState.复制登录)
+            if (this.ControlState == TControlState.Add || this.ControlState == TControlState.Copy)
             {
                 // Single quotes are doubled so a model value cannot end the SQL string literal
                 // early.

@@ -125,7 +125,7 @@ namespace BraraRia.CableSalesQuote
             txtWHR.Enabled = false;
             datWHSJ.Enabled = false;
 
-            if (ControlState == TControlState.New || ControlState == TControlState.Copy || ControlState == TControlState.Edit)
+            if (ControlState == TControlState.Add || ControlState == TControlState.Copy || ControlState == TControlState.Edit)
             {
                 // All 20 factor boxes are disabled first, then only those whose ID ("BJ" plus two
                 // digits plus "|") starts an entry in TJYZList are enabled again. Unused boxes
@@ -305,7 +305,7 @@ namespace BraraRia.CableSalesQuote
 
             for (int i = 0; i < tmpTJYZs.Length; i++)
             {
-                if (ControlState == TControlState.New || ControlState == TControlState.Copy)
+                if (ControlState == TControlState.Add || ControlState == TControlState.Copy)
                 {
                     openTSQL.Clear();
                     openTSQL.Add(@"select XLXSBJDYZZF_DYDJID, XLXSBJDYZZF_XXJGID,XLXSBJDYZZF_DTCLID, XLXSBJDYZZF_BJSLXX,XLXSBJDYZZF_BJSLSX ");

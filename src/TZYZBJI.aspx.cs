@@ -346,7 +346,7 @@ namespace BraraRia.CableSalesQuote
 
             txtWHR.Enabled = false;
             datWHSJ.Enabled = false;
-            if (ControlState == TControlState.NewRecord || ControlState == TControlState.Copy || ControlState == TControlState.Update)
+            if (ControlState == TControlState.Add || ControlState == TControlState.Copy || ControlState == TControlState.Edit)
             {
                 gtNumTextBox txtControl;
                 for (int i = 1; i <= 20; i++)
@@ -504,7 +504,7 @@ namespace BraraRia.CableSalesQuote
             string[] arrTJYZ = sTJYZList.Split(',');
             for (int i = 0; i < arrTJYZ.Length; i++)
             {
-                if (ControlState == TControlState.NewRecord || ControlState == TControlState.Copy)
+                if (ControlState == TControlState.Add || ControlState == TControlState.Copy)
                 {//新增记录或拷贝记录
                     SQL.Clear();
                     SQL.Add("select XLXSBJDYZZI_GYFLBM,XLXSBJDYZZI_DYDJID,XLXSBJDYZZI_DTLX, XLXSBJDYZZI_ZXJMXX,XLXSBJDYZZI_ZXJMSX ");

@@ -122,7 +122,7 @@ namespace BraraRia.CableSalesQuote
             else
                 chkSFFZF.Visible = false;
 
-            if (ControlState != TControlState.View)
+            if (ControlState != TControlState.Browse)
             {
                 if (cbxTJYS.SelectedValue.Equals("A"))
                 {
@@ -151,7 +151,7 @@ namespace BraraRia.CableSalesQuote
 
             }
 
-            if (ControlState == TControlState.Modify)
+            if (ControlState == TControlState.Edit)
             {
                 // Type "2" (adjusts another factor's value) cannot carry the add flag, the
                 // exclusion flag or attached workflows, so these are cleared and disabled.
@@ -299,7 +299,7 @@ namespace BraraRia.CableSalesQuote
 
             }
 
-            if (ControlState == TControlState.Modify)
+            if (ControlState == TControlState.Edit)
             {
                 if (!txtYZMC.Text.Trim().Equals(txtOLD_YZMC.Value.Trim()))
                 {
@@ -787,7 +787,7 @@ namespace BraraRia.CableSalesQuote
                 cbxJGBID.Tag = gtComboBox.DTagStates.Normal;
             }
 
-            if (this.ControlState == TControlState.View)
+            if (this.ControlState == TControlState.Browse)
             {
                 //调因子值因子
                 TComboBox.SetComboBox("DBERP", cbxTJYZID, "select XLXSTZYZ_YZID as ID,XLXSTZYZ_YZID as Name from XLXSTZYZ where XLXSTZYZ_MXBH='BJD' order by XLXSTZYZ_XSXH,ID", false);
@@ -810,7 +810,7 @@ namespace BraraRia.CableSalesQuote
                 cbxJJFS.Items.Add(new System.Web.UI.WebControls.ListItem("除以(1+上点(%))", "DD"));
 
             }
-            else if (this.ControlState == TControlState.Modify)
+            else if (this.ControlState == TControlState.Edit)
             {
                 if (cbxTJLX.SelectedValue.Trim().Equals("2"))
                 {
@@ -1164,7 +1164,7 @@ namespace BraraRia.CableSalesQuote
         protected void cbxTJLX_SelectedIndexChanged(object sender, EventArgs e)
         {
 
-            if (ControlState == TControlState.Modify)
+            if (ControlState == TControlState.Edit)
             {
                 if (cbxTJLX.SelectedValue.Trim().Equals("2"))
                 {
@@ -1224,7 +1224,7 @@ namespace BraraRia.CableSalesQuote
         protected void chkYZZZD_OnCheckedChanged(object sender, EventArgs e)
         {
             //计算关联调因子
-            if (ControlState == TControlState.Add || ControlState == TControlState.Copy|| ControlState == TControlState.Modify)
+            if (ControlState == TControlState.Add || ControlState == TControlState.Copy|| ControlState == TControlState.Edit)
             {
                 if (chkYZZZD.Checked == true)
                 {

@@ -156,8 +156,8 @@ namespace BraraRia.CableSalesQuote
             datWHSJ.Enabled = false;
 
             //所有因子的值，都是不允许录入的需通过调价因子目录第定价因子目录维护增删调价因子
-            if (ControlState == TControlState.emNew || ControlState == TControlState.emCopyNew
-                || ControlState == TControlState.emEdit)
+            if (ControlState == TControlState.Add || ControlState == TControlState.Copy
+                || ControlState == TControlState.Edit)
             {
                 // Every box starts disabled; only factors named in TJYZList are re-enabled below,
                 // so unlisted boxes among the 20 stay read-only.
@@ -280,7 +280,7 @@ namespace BraraRia.CableSalesQuote
             {
                 // New and copied records must not reuse a price table, factor and payment method
                 // combination that already exists; one hit stops the save.
-                if (ControlState == TControlState.emNew || ControlState == TControlState.emCopyNew)
+                if (ControlState == TControlState.Add || ControlState == TControlState.Copy)
                 {
                     //检查：新价格表，因子ID对应的付款方式是否未曾维护过？
                     SQL1.Clear();

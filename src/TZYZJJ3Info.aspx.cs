@@ -135,7 +135,7 @@ namespace BraraRia.CableSalesQuote
             txtWHR.Enabled = false;
             ModifiedTimeBox.Enabled = false;
 
-            if (ControlState == TControlState.SCSNew || ControlState == TControlState.SCSCopy || ControlState == TControlState.SCSEdit)
+            if (ControlState == TControlState.Add || ControlState == TControlState.Copy || ControlState == TControlState.Edit)
             {
                 PriceAdjustBox1.Enabled = false;
                 PriceAdjustBox2.Enabled = false;
@@ -286,7 +286,7 @@ namespace BraraRia.CableSalesQuote
         }
         protected override bool DataLogicValid()
         {
-            if (ControlState == TControlState.SCSNew || ControlState == TControlState.SCSCopy)
+            if (ControlState == TControlState.Add || ControlState == TControlState.Copy)
             {
                 string databaseName = "DBERP";
                 string sql = "select 1 from XLXSJGBYZZ3 where XLXSJGBYZZ3_JGBID='{0}' and XLXSJGBYZZ3_XSQYID='{1}' and XLXSJGBYZZ3_DTCLID='{2}' and XLXSJGBYZZ3_XLXHID='{3}' and XLXSJGBYZZ3_ZXJM={4}";
@@ -449,13 +449,13 @@ namespace BraraRia.CableSalesQuote
         protected override void SetComboxItems()
         {
             //设置销售区域
-            if (ControlState == TControlState.SCSSaved)
+            if (ControlState == TControlState.Browse)
             {
                 TComboBox.SetComboBox("DBERP", SalesAreaComboBox, string.Format(@"select XSQY_XSQYID,XSQY_XSQYMC from XSQY where XSQY_XSQYID='{0}' order by XSQY_XSQYID ", SalesAreaComboBox.SelectedValue.Trim().Replace("'", "''")), false);
                 ModelComboBox.ClearItems();
                 ModelComboBox.Items.Add(new ListItem(ModelComboBox.SelectedValue.Trim(), ModelComboBox.SelectedValue.Trim()));
             }
-            else if (ControlState == TControlState.SCSCopy || ControlState == TControlState.SCSNew || ControlState == TControlState.SCSEdit)
+            else if (ControlState == TControlState.Copy || ControlState == TControlState.Add || ControlState == TControlState.Edit)
             {
                 TComboBox.SetComboBox("DBERP", SalesAreaComboBox, "select XSQY_XSQYID,XSQY_XSQYMC from XSQY where isnull(XSQY_TYBZ,' ')<>'Y' order by XSQY_XSQYID ", true);
                 TComboBox.SetComboBox("DBERP", ModelComboBox, string.Format(@"select XLXHB_XLXHID as ID,XLXHB_XLXHID as Name from XLXHB where isnull(XLXHB_TYBZ,'N')<>'Y' and XLXHB_DTCLID='{0}' order by ID ", ConductorMaterialComboBox.SelectedValue.Trim().Replace("'", "''")), true);

@@ -80,7 +80,7 @@ namespace BraraRia.CableSalesQuote
             //日期、人员不可维护
             txtWHR.Enabled = false;
             datWHSJ.Enabled = false;
-            if ((ControlState == TControlState.Brow) || (ControlState == TControlState.New)
+            if ((ControlState == TControlState.Browse) || (ControlState == TControlState.Add)
                 || (ControlState == TControlState.Copy))//浏览、新增、复制
             {
                 //使调表价系数输入框一直不可维护 
@@ -228,7 +228,7 @@ namespace BraraRia.CableSalesQuote
             string[] TJYZSplit = PageParam.GetRTrimString("TJYZList").Split(',');
             for (int i = 0; i < TJYZSplit.Length; i++)
             {
-                if ((ControlState == TControlState.Brow) || (ControlState == TControlState.New) || (ControlState == TControlState.Copy))
+                if ((ControlState == TControlState.Browse) || (ControlState == TControlState.Add) || (ControlState == TControlState.Copy))
                 {
                     SQL.Clear();
                     SQL.Add("select XLXSJGBYZZ4_XLXHID, XLXSJGBYZZ4_DYDJID, XLXSJGBYZZ4_XXJGID, XLXSJGBYZZ4_ZXJMXX,XLXSJGBYZZ4_ZXJMSX ");

@@ -168,7 +168,7 @@ namespace BraraRia.CableSalesQuote
             base.SetControlState();
             this.txtWHR.Enabled = false;
             this.ModifiedTime.Enabled = false;
-            if (this.ControlState == TControlState.New || this.ControlState == TControlState.Update || this.ControlState == TControlState.Copy)
+            if (this.ControlState == TControlState.Add || this.ControlState == TControlState.Edit || this.ControlState == TControlState.Copy)
             {
                 ///默认将所有条件都置灰
                 for (int i = 1; i <= 10; i++)
@@ -380,7 +380,7 @@ namespace BraraRia.CableSalesQuote
                 #region 
                 // New and Copy compare against all rows. The other state, Update, excludes the row
                 // identified by the old key so the record does not clash with itself.
-                if (this.ControlState == TControlState.New || this.ControlState == TControlState.Copy)
+                if (this.ControlState == TControlState.Add || this.ControlState == TControlState.Copy)
                 {
                     mySqlText.Clear();
                     mySqlText.Add("select XLXSJGBYZZ5_XLXHID, XLXSJGBYZZ5_DYDJID, XLXSJGBYZZ5_ZXJMXX,XLXSJGBYZZ5_ZXJMSX, XLXSJGBYZZ5_ZXSXX,XLXSJGBYZZ5_ZXSSX  ");

@@ -140,7 +140,7 @@ namespace BraraRia.CableSalesQuote
             txtWHR.Enabled = false;
             datWHSJ.Enabled = false;
 
-            if (ControlState == TControlState.csAdd || ControlState == TControlState.csCopy || ControlState == TControlState.csEdit)
+            if (ControlState == TControlState.Add || ControlState == TControlState.Copy || ControlState == TControlState.Edit)
             {
                 //先处理因子
                 for (int i = 1; i <= 10; i++)
@@ -381,7 +381,7 @@ namespace BraraRia.CableSalesQuote
             string[] aList = s.Split(',');
             for (int i = 0; i < aList.Length; i++)
             {
-                if (ControlState == TControlState.csAdd || ControlState == TControlState.csCopy)
+                if (ControlState == TControlState.Add || ControlState == TControlState.Copy)
                 {
                     string sDB = "DBERP";
                     string sql = "select 1 from XLXSJGBYZZ8 where XLXSJGBYZZ8_JGBID='{0}' and XLXSJGBYZZ8_XLXHID='{1}' and XLXSJGBYZZ8_XLGGID='{2}' and XLXSJGBYZZ8_XLBZID='{3}' and XLXSJGBYZZ8_DYDJID='{4}' and XLXSJGBYZZ8_YZID='{5}'";
@@ -587,14 +587,14 @@ namespace BraraRia.CableSalesQuote
         /// </summary>
         protected override void SetComboxItems()
         {
-            if (ControlState == TControlState.csView)
+            if (ControlState == TControlState.Browse)
             {
                 cbxXLXHID.ClearItems();
                 cbxXLXHID.Items.Add(new ListItem(cbxXLXHID.SelectedValue.Trim(), cbxXLXHID.SelectedValue.Trim()));
                 cbxDYDJID.ClearItems();
                 cbxDYDJID.Items.Add(new ListItem(cbxDYDJID.SelectedValue.Trim(), cbxDYDJID.SelectedValue.Trim()));
             }
-            else if (ControlState == TControlState.csEdit || ControlState == TControlState.csAdd || ControlState == TControlState.csCopy)
+            else if (ControlState == TControlState.Edit || ControlState == TControlState.Add || ControlState == TControlState.Copy)
             {
                 TComboBox.SetComboBox("DBERP", cbxXLXHID, "select XLXHB_XLXHID as ID,XLXHB_XLXHID as Name from XLXHB where isnull(XLXHB_TYBZ,'N')<>'Y' order by ID ", false);
                 TComboBox.SetComboBox("DBERP", cbxDYDJID, "select distinct XLDYDJB_DYDJID as ID,XLDYDJB_DYDJID as Name from XLDYDJB where isnull(XLDYDJB_TYBZ,'N')<>'Y' order by ID ", true);

@@ -151,7 +151,7 @@ namespace BraraRia.CableSalesQuote
             base.SetControlState();
             txtWHR.Enabled = false;
             datWHSJ.Enabled = false;
-            if (ControlState == TControlState.Adding || ControlState == TControlState.Copying || ControlState == TControlState.Editing)
+            if (ControlState == TControlState.Add || ControlState == TControlState.Copy || ControlState == TControlState.Edit)
             {
                 for (int i = 1; i <= 10; i++)
                 {
@@ -287,7 +287,7 @@ namespace BraraRia.CableSalesQuote
                 // On adding or copying, any existing row for the same table, factor and key is a
                 // duplicate. The first clash found stops the save and names the factor entry in
                 // the message.
-                if (ControlState == TControlState.Adding || ControlState == TControlState.Copying)
+                if (ControlState == TControlState.Add || ControlState == TControlState.Copy)
                 {
                     SQL.Clear();
                     SQL.Add("select XLXSJGBYZZ9_XLXHID, XLXSJGBYZZ9_XLGGID, XLXSJGBYZZ9_DYDJID ");

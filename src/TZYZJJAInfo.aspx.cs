@@ -109,7 +109,7 @@ namespace BraraRia.CableSalesQuote
             base.SetControlState();
             this.txtWHR.Enabled = false;
             this.MaintainTime.Enabled = false;
-            if (this.ControlState == TControlState.cstNew || this.ControlState == TControlState.cstCopy || this.ControlState == TControlState.cstEdit)
+            if (this.ControlState == TControlState.Add || this.ControlState == TControlState.Copy || this.ControlState == TControlState.Edit)
             {
                 // All ten factor boxes are first disabled, then only those named in TJYZList are
                 // re-enabled, so unconfigured factors can never be edited. FindControl expects
@@ -358,7 +358,7 @@ namespace BraraRia.CableSalesQuote
             {
                 // New and copied records must not collide with any existing row for any configured
                 // factor ID. The first clash stops the save.
-                if (this.ControlState == TControlState.cstNew || this.ControlState == TControlState.cstCopy)
+                if (this.ControlState == TControlState.Add || this.ControlState == TControlState.Copy)
                 {
                     TmpSql.Clear();
                     TmpSql.Add("select 1 from XLXSJGBYZZA where XLXSJGBYZZA_JGBID=:pJGBID and XLXSJGBYZZA_CPMLID=:pCPMLID and XLXSJGBYZZA_XLGGID=:pXLGGID and XLXSJGBYZZA_YZID=:pYZID");

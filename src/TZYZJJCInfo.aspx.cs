@@ -173,7 +173,7 @@ namespace BraraRia.CableSalesQuote
 
             // All ten factor boxes are disabled first, then re-enabled only for factors listed in
             // TJYZList. An unlisted box stays read-only while the record is being edited.
-            if (this.ControlState == TControlState.New || this.ControlState == TControlState.Copy || this.ControlState == TControlState.Edit)
+            if (this.ControlState == TControlState.Add || this.ControlState == TControlState.Copy || this.ControlState == TControlState.Edit)
             {
                 for (int i = 1; i <= 10; i++)
                 {
@@ -388,7 +388,7 @@ namespace BraraRia.CableSalesQuote
                 // In new or copy mode, any existing row with the same price table, characteristic
                 // and factor blocks the save. One listed factor already present is enough to
                 // reject the whole record.
-                if (this.ControlState == TControlState.New || this.ControlState == TControlState.Copy)
+                if (this.ControlState == TControlState.Add || this.ControlState == TControlState.Copy)
                 {
                     // Values are embedded into the SQL text, so single quotes are doubled first to
                     // keep the statement intact.

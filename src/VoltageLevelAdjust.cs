@@ -74,7 +74,7 @@ namespace BraraRia.CableSalesQuote
                 else if (c is gtNumTextBox)
                 {
                     gtNumTextBox txt = (gtNumTextBox)c;
-                    if (ct == TControlState.csNoEdit || ct == TControlState.csView || ct == TControlState.csList)
+                    if (ct == TControlState.Browse || ct == TControlState.Browse || ct == TControlState.Browse)
                     {
                         txt.Enabled = true;
                     }

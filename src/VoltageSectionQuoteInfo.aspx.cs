@@ -203,7 +203,7 @@ namespace BraraRia.CableSalesQuote {
             txtWHR.Enabled = false;
             datWHSJ.Enabled = false;
 
-            if ((this.ControlState == TControlState.Insert) 
+            if ((this.ControlState == TControlState.Add) 
                 || (this.ControlState == TControlState.Copy)
                 || (this.ControlState == TControlState.Edit)) {
 
@@ -412,7 +412,7 @@ namespace BraraRia.CableSalesQuote {
             for (int i = 0; i < tempList.Length; i++) {
                 // Insert and copy compare against every existing row. Edit adds a filter that
                 // leaves out the record's own old key, so a record does not clash with itself.
-                if (this.ControlState == TControlState.Insert || (this.ControlState == TControlState.Copy)) {
+                if (this.ControlState == TControlState.Add || (this.ControlState == TControlState.Copy)) {
                     sql.Clear();
                     sql.Add("select XLXSBJDYZZE_XLXHID, XLXSBJDYZZE_DYDJID, XLXSBJDYZZE_ZXJMXX,XLXSBJDYZZE_ZXJMSX, XLXSBJDYZZE_BJSLXX,XLXSBJDYZZE_BJSLSX ");
                     sql.Add("from XLXSBJDYZZE ");

@@ -135,7 +135,7 @@ namespace BraraRia.CableSalesQuote
                 string sql = "select 1 from XLXSBJPJWJSLQJ where  not (XLXSBJPJWJSLQJ_CPWJSX < " + s_CPWJXX_Y + " or XLXSBJPJWJSLQJ_CPWJXX > " + s_CPWJXX_S + ") and not (XLXSBJPJWJSLQJ_BJSLSX < " + s_BJSL_Y + " or XLXSBJPJWJSLQJ_BJSLXX > " + s_BJSL_S + ")";
                 // When editing, the row being saved is excluded by its original four bounds, so it
                 // is not reported as overlapping itself. New records get no exclusion.
-                if (ControlState != TControlState.dsBrowse && ControlState != TControlState.dsInsert)
+                if (ControlState != TControlState.Browse && ControlState != TControlState.Add)
                 {
                     sql += " and not (XLXSBJPJWJSLQJ_CPWJXX = " + ToSqlNumber(OldOuterDiameterMin.Value.Trim()) + " and XLXSBJPJWJSLQJ_CPWJSX = " + ToSqlNumber(OldOuterDiameterMax.Value.Trim()) + " and XLXSBJPJWJSLQJ_BJSLXX = " + ToSqlNumber(OldQuantityMin.Value.Trim()) + " and XLXSBJPJWJSLQJ_BJSLSX = " + ToSqlNumber(OldQuantityMax.Value.Trim()) + ")";
                 } 

@@ -296,7 +296,7 @@ namespace BraraRia.CableSalesQuote
             // Overlap check for a new or copied row. A stored row of the same key conflicts when
             // its area range intersects the entered one. Upper bound 0 counts as open-ended on
             // either side.
-            if ((ControlState == BraraRia.N_MISPRO.TControlState.Insert) ||
+            if ((ControlState == BraraRia.N_MISPRO.TControlState.Add) ||
                 (ControlState == BraraRia.N_MISPRO.TControlState.Copy))
             {
                 SQLCmd.Clear();

@@ -100,7 +100,7 @@ namespace BraraRia.CableSalesQuote
                 {
                     throw new Exception(sErrMsg);
                 }
-                XLBJDInfo.InsertCLCBandJJYZ(dberp, SQL, TControlState.CS_Insert, sBJDID, sJGBID, sBJRQ, sWHRID, sWHR, sBJU003, bJZBJHS);
+                XLBJDInfo.InsertCLCBandJJYZ(dberp, SQL, TControlState.Add, sBJDID, sJGBID, sBJRQ, sWHRID, sWHR, sBJU003, bJZBJHS);
 
                 // On Oracle, the work done so far is committed and a new transaction opened, so
                 // material costs, price items and factors are already saved before the line
@@ -260,7 +260,7 @@ namespace BraraRia.CableSalesQuote
                 {
                     throw new Exception(sErrMsg);
                 }
-                XLBJDInfo.InsertCLCBandJJYZ(dberp, SQL, TControlState.CS_Insert, sBJDID, sJGBID, sBJRQ, sWHRID, sWHR, sBJU003, bJZBJHS);
+                XLBJDInfo.InsertCLCBandJJYZ(dberp, SQL, TControlState.Add, sBJDID, sJGBID, sBJRQ, sWHRID, sWHR, sBJU003, bJZBJHS);
                 XLBJDUtils.UpdateBJDMX(dberp, SQL, sBJFLID, sBJDID, iSXDW, sBJJCLLX, sLJJCLLX, sCPBJMRXSWS, "", startBJDXH);
                 bool bChanged = false;
 
@@ -360,9 +360,9 @@ namespace BraraRia.CableSalesQuote
                 // sLJRQ is used only when forced. Otherwise the quote's own date from XLXSBJD_BJRQ
                 // applies.
                 if (bQLJRQJ)
-                    XLBJDInfo.InsertCLCBandJJYZ(dberp, SQL, TControlState.CS_Insert, sBJDID, sJGBID, sLJRQ, sWHRID, sWHR, sBJU003, bJZBJHS);
+                    XLBJDInfo.InsertCLCBandJJYZ(dberp, SQL, TControlState.Add, sBJDID, sJGBID, sLJRQ, sWHRID, sWHR, sBJU003, bJZBJHS);
                 else
-                    XLBJDInfo.InsertCLCBandJJYZ(dberp, SQL, TControlState.CS_Insert, sBJDID, sJGBID, sBJRQ, sWHRID, sWHR, sBJU003, bJZBJHS);
+                    XLBJDInfo.InsertCLCBandJJYZ(dberp, SQL, TControlState.Add, sBJDID, sJGBID, sBJRQ, sWHRID, sWHR, sBJU003, bJZBJHS);
                 XLBJDUtils.UpdateBJDMX(dberp, SQL, sBJFLID, sBJDID, iSXDW, sBJJCLLX, sLJJCLLX, sCPBJMRXSWS, "", startBJDXH);
                 bool bChanged = false;
                 if (sZDXJGS.Contains("CLCB") || sZDXJGS.Contains("JGBJJ") || sZDXJGS.Contains("JGBBJ") || sZDXJGS.Contains("CPBJ"))

@@ -27,7 +27,7 @@ namespace BraraRia.CableSalesQuote
             // The first page load and a blank form are skipped, because there is no quotation
             // whose lines could be recalculated.
             if (!IsPostBack) return;
-            if (ControlState == TControlState.csBlank) return;
+            if (ControlState == TControlState.None) return;
 
             ComponentCategoryInfo bjflxx = XLBJDUtils.GetBJFLXX(CategoryCombo.SelectedValue.Trim());
             TDatabase dbERP = TContextDatabases.GetDatabase("DBERP");
@@ -246,7 +246,7 @@ namespace BraraRia.CableSalesQuote
         protected void cbxFKQXNR_SelectedIndexChanged(object sender, EventArgs e)
         {
             if (!IsPostBack) return;
-            if (ControlState == TControlState.csBlank) return;
+            if (ControlState == TControlState.None) return;
 
             ComponentCategoryInfo bjflxx = XLBJDUtils.GetBJFLXX(CategoryCombo.SelectedValue.Trim());
             TDatabase dbERP = TContextDatabases.GetDatabase("DBERP");

@@ -46,7 +46,7 @@ namespace BraraRia.CableSalesQuote
                 return;
             }
 
-            if (tmpState == TControlState.CS_EDIT)
+            if (tmpState == TControlState.Edit)
             {
                 SQL.Clear();
                 SQL.Add("delete from XLXSBJDCLCB where XLXSBJDCLCB_BJDID=:pBJDID ");
@@ -159,7 +159,7 @@ namespace BraraRia.CableSalesQuote
             {//创品价格表不需要保存判断因子
             }
 
-            if (tmpState == TControlState.CS_EDIT)
+            if (tmpState == TControlState.Edit)
             {//更新列
                 SQL.Clear();
                 SQL.Add("select XLXSBJD_BJFLID,XLXSBJD_TJ,XLXSBJD_LJ,XLXSBJFL_JLBJDHQ, ");

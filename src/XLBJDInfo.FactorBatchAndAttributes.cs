@@ -637,7 +637,7 @@ namespace BraraRia.CableSalesQuote
 
             // In add mode the first organisation is selected, and its change handler is called by
             // hand because setting SelectedIndex in code does not raise the event.
-            if (base.ControlState == TControlState.CS_ADD && cbxJGBID.Items.Count > 0)
+            if (base.ControlState == TControlState.Add && cbxJGBID.Items.Count > 0)
             {
                 cbxJGBID.SelectedIndex = 0;
                 cbxJGBID_SelectedIndexChanged(null, null); 

@@ -31,8 +31,8 @@ namespace BraraRia.CableSalesQuote
             pgBar.ShowPublicOpt = isSupervisorUser;
             pgBar.IsPublic = false;
             // The filter row on the items grid is only offered while searching.
-            if (this.ControlState == TControlState.Search) grdQuotationItems.EnabledFilterRow = true;
-            if (this.ControlState == TControlState.Insert)
+            if (this.ControlState == TControlState.Query) grdQuotationItems.EnabledFilterRow = true;
+            if (this.ControlState == TControlState.Add)
             {
                 // When CanCopyMX is "Y" on insert, the items grid toolbar is hidden so rows are
                 // not edited by hand.

@@ -73,11 +73,11 @@ namespace BraraRia.CableSalesQuote
             }
 
             // In the inactive state the boxes keep their current Enabled setting.
-            if (ControlState != TControlState.cInactive)
+            if (ControlState != TControlState.None)
             {
                 // A browsed quote that already has items locks both boxes whatever the category
                 // is.
-                if (this.grdQuotationItems.RowCount > 0 && ControlState == TControlState.cBrowsing)
+                if (this.grdQuotationItems.RowCount > 0 && ControlState == TControlState.Browse)
                 {
                     this.AdjustmentBox.Enabled = false;
                     this.LeftoverNumBox.Enabled = false;
@@ -113,7 +113,7 @@ namespace BraraRia.CableSalesQuote
                 else
                     this.cbxJGBID.Width = 242;
                 // The adjustment link is shown only while inserting or editing.
-                if (ControlState == TControlState.cInserting || ControlState == TControlState.cEditing)
+                if (ControlState == TControlState.Add || ControlState == TControlState.Edit)
                     this.aRefTLJ.Style["display"] = "block";
                 else
                     this.aRefTLJ.Style["display"] = "none";
@@ -121,7 +121,7 @@ namespace BraraRia.CableSalesQuote
                 // Defaults are pulled only for a new quote, keyed by quote date, category, tax
                 // flag and price group. The dictionary indexer throws KeyNotFoundException if "TJ"
                 // or "LJ" is absent. Values that cannot be parsed become 0.
-                if (ControlState == TControlState.cInserting)
+                if (ControlState == TControlState.Add)
                 {
                     Dictionary<string, string> dicTLJ = GetTLJByRQ(this.datQuotationDate.Text, this.CategoryCombo.SelectedValue.Trim(), this.TaxInclusiveCheck.Checked,
                         this.cbxJGBID.SelectedValue.Trim());

@@ -364,7 +364,7 @@ namespace BraraRia.CableSalesQuote
                     #region 更新材料成本和基价因子
 
                     sStep = "4";
-                    TControlState vctBJTJQDBJEX = TControlState.add;
+                    TControlState vctBJTJQDBJEX = TControlState.Add;
                     InsertCLCBandJJYZ(vctBJTJQDBJEX, sBJDID, cbxJGBID.SelectedValue.Trim(), CurSession.UserId, CurSession.UserName
                         , GetOption("BJU003"), TaxInclusiveCheck.Checked);
 

@@ -149,7 +149,7 @@ namespace BraraRia.CableSalesQuote
         {
             InitQueryString();
             // View state is forced before reloading, so any edit state is dropped.
-            ControlState = TControlState.View;
+            ControlState = TControlState.Browse;
             LoadRecord();
             RefreshForm();
             SetControlState();

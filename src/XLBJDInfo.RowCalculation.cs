@@ -635,7 +635,7 @@ namespace BraraRia.CableSalesQuote
             //创建报价单生成明细小计
             if ((!String.IsNullOrEmpty(txtBJDID.Text.Trim()))
                 && (CheckModule("100860008"))//增加[报价单页面显示合计信息]
-                && (this.ControlState == TControlState.Update))
+                && (this.ControlState == TControlState.Edit))
             {
                 LoadTotalsInfo(txtBJDID.Text.Trim(), CategoryCombo.SelectedValue.Trim(), JSLMList);
             }

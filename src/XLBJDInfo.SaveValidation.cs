@@ -223,7 +223,7 @@ namespace BraraRia.CableSalesQuote
                 }
             }
             string Message = "";
-            if (this.ControlState == TControlState.csUpdate)
+            if (this.ControlState == TControlState.Edit)
             {
               // On update, a detail row already tied to a usage-determination request may not be
               // deleted, and when this flag is "Y" its model, spec, standard and voltage grade are
@@ -354,7 +354,7 @@ namespace BraraRia.CableSalesQuote
             // When a new bill is copied and keeps the same price table as its source, the user is
             // asked whether to refresh list prices. The answer is stored in txtRefOldJGBBJ as "Y"
             // or "N" for later use, and either answer lets validation continue.
-            if (this.ControlState == TControlState.csAppend)
+            if (this.ControlState == TControlState.Copy)
             {
                 if (CanCopyMX.Value.Equals("Y"))
                 {
@@ -390,8 +390,8 @@ namespace BraraRia.CableSalesQuote
             
             // ctrlState records the mode as C (append), I (insert) or E (update); any other state
             // leaves it unchanged.
-            if (this.ControlState == TControlState.csAppend) { ctrlState.Value = "C"; } else if (this.ControlState == TControlState.csInsert) { ctrlState.Value = "I"; }
-            else if (this.ControlState == TControlState.csUpdate) { ctrlState.Value = "E"; }
+            if (this.ControlState == TControlState.Copy) { ctrlState.Value = "C"; } else if (this.ControlState == TControlState.Add) { ctrlState.Value = "I"; }
+            else if (this.ControlState == TControlState.Edit) { ctrlState.Value = "E"; }
 
 
 

@@ -32,7 +32,7 @@ namespace BraraRia.CableSalesQuote
                 this.txtJZBJHS.Text = "N";
             // Conversion runs only while the bill is being inserted or modified; in browse mode
             // only the hidden Y/N flag changes.
-            if (ControlState == TControlState.tcsInsert || ControlState == TControlState.tcsModify)
+            if (ControlState == TControlState.Add || ControlState == TControlState.Edit)
             {
                 Dictionary<string, string> TJYZIDXX = XLBJDUtils.GetTJYZIDXX("BJD");
                 //提转息编码提起

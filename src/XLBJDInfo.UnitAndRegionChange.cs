@@ -31,7 +31,7 @@ namespace BraraRia.CableSalesQuote
             }
 
             // Only an existing bill is recalculated. A bill still being created is left as it is.
-            if (ControlState == TControlState.New)
+            if (ControlState == TControlState.Add)
             {
                 return;
             }
@@ -292,7 +292,7 @@ namespace BraraRia.CableSalesQuote
                 return;
             }
 
-            if (ControlState == TControlState.New)
+            if (ControlState == TControlState.Add)
             {
                 return;
             }

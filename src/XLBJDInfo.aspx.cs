@@ -314,18 +314,18 @@ namespace BraraRia.CableSalesQuote
             // still renders without them.
             try
             {
-                if (ControlState == TControlState.csAdd)
+                if (ControlState == TControlState.Add)
                 {
                     //表格类增加附加信息
                     LoadFJXX(true, "A", txtBJDID.Text, divFJXX, ReadOnlyStr.Trim());
                     this.setFJXXControlState(divFJXX, true, this.txtBJDID.Text, false, "");//附加信息都可编辑
                 }
-                else if (ControlState == TControlState.csUpdate)
+                else if (ControlState == TControlState.Edit)
                 {
                     LoadFJXX(true, "C", txtBJDID.Text, divFJXX,ReadOnlyStr.Trim());
                     this.setFJXXControlState(divFJXX, true, this.txtBJDID.Text, false, "");//附加信息都可编辑
                 }
-                else if (ControlState == TControlState.csView)
+                else if (ControlState == TControlState.Browse)
                 {
                     LoadFJXX(true, "E", txtBJDID.Text, divFJXX,ReadOnlyStr.Trim());
                     this.setFJXXControlState(divFJXX, true, this.txtBJDID.Text, false, ""); //附加信息可编辑

@@ -63,7 +63,7 @@ namespace BraraRia.CableSalesQuote
 
             // Recalculation runs only while the bill is being set up or modified, and only the new
             // rows below are touched. Rows already saved keep their prices.
-            if (this.ControlState == TControlState.csSetup || this.ControlState == TControlState.csModify)
+            if (this.ControlState == TControlState.Edit || this.ControlState == TControlState.Edit)
             {
                     
                 Dictionary<string, string> TJYZIDXX = XLBJDUtils.GetTJYZIDXX("BJD");
@@ -227,7 +227,7 @@ namespace BraraRia.CableSalesQuote
         {
             // && binds tighter than ||, so this returns when the page is not a postback and the
             // state is not csSetup, or whenever the state is csDelete or csView.
-            if (((System.Web.UI.Page)this).IsPostBack == false && this.ControlState != TControlState.csSetup || this.ControlState == TControlState.csDelete || this.ControlState == TControlState.csView)
+            if (((System.Web.UI.Page)this).IsPostBack == false && this.ControlState != TControlState.Edit || this.ControlState == TControlState.Browse || this.ControlState == TControlState.Browse)
                 return;
 
             ComponentCategoryInfo BJFLXXTemp = XLBJDUtils.GetBJFLXX(CategoryCombo.SelectedValue.Trim());

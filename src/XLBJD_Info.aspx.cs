@@ -517,7 +517,7 @@ namespace BraraRia.CableSalesQuote
             InsertCLQDorJGBMX(this.txtBJDID.Text.Trim(), this.cbxJGBID.SelectedValue.Trim(), this.txtJGCIDS.Text.Trim(), CurSession);
 
             //更新材料成本或加解藕
-            InsertCLCBandJJYZ(TControlState.Normal, this.txtBJDID.Text.Trim(), this.cbxJGBID.SelectedValue.Trim(),
+            InsertCLCBandJJYZ(TControlState.None, this.txtBJDID.Text.Trim(), this.cbxJGBID.SelectedValue.Trim(),
                 CurSession.UserId, CurSession.UserName, GetOption("BJU003"), this.TaxInclusiveCheck.Checked);
 
             TDatabase database = TContextDatabases.GetDatabase("DBERP");

@@ -118,7 +118,7 @@ namespace BraraRia.CableSalesQuote
         {
             // A new SMID is allocated from the ZDM only for new or copied records. Edits keep
             // their existing id.
-            if (ControlState == TControlState.cCopy || ControlState == TControlState.cNew )
+            if (ControlState == TControlState.Copy || ControlState == TControlState.Add )
             {
                 txtSMID.Text = MessageDefinition.getNewBH(this.ColumnCodeField.Value.Trim());
             }

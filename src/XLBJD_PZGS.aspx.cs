@@ -91,7 +91,7 @@ namespace BraraRia.CableSalesQuote
                 return false;
             }
             // On add or copy no row exists yet, so any match is a conflict.
-            if ((base.ControlState == TControlState.saAdd) || (base.ControlState == TControlState.saCopy))
+            if ((base.ControlState == TControlState.Add) || (base.ControlState == TControlState.Copy))
             {
                 if (CMISproDataBase.ExistsRecord("DBERP", string.Format("select 1 from XLXSBJDDR where XLXSBJDDR_BJLM='{0}' and XLXSBJDDR_PZXH='{1}'", SqlText(this.cbxBJLM.SelectedValue), SqlText(this.txtPZXH.Value))))
                 {

@@ -122,8 +122,8 @@ namespace BraraRia.CableSalesQuote
 
             // New and copied formats get the next key as the current maximum plus one, for example
             // 7 when 6 is the highest, and a default name such as "配置格式7".
-            if (ControlState == TControlState.NewRecordState
-                || ControlState == TControlState.CopyRecordState)
+            if (ControlState == TControlState.Add
+                || ControlState == TControlState.Copy)
             {
                 // The maximum is read before the insert, so two saves running at once could
                 // compute the same key.
@@ -142,7 +142,7 @@ namespace BraraRia.CableSalesQuote
         {
             base.AfterSave(db, ref ActionIsDone);
 
-            if (ControlState == TControlState.CopyRecordState)
+            if (ControlState == TControlState.Copy)
             {
                 SqlBuilder SQL = new SqlBuilder(db);
 

@@ -415,10 +415,10 @@ namespace BraraRia.CableSalesQuote
             // Required fields are checked before the duplicate query, so the query never runs with
             // a blank key for a field the type requires.
             string excludeXh = "";
-            if (ControlState == TControlState.Updatetion) { excludeXh = txtXH.Value.Trim(); }
+            if (ControlState == TControlState.Edit) { excludeXh = txtXH.Value.Trim(); }
             // New and copied rules are compared with every rule of the type. An edited rule is
             // compared with all of them except itself.
-            if (ControlState == TControlState.Adding || ControlState == TControlState.Coping)
+            if (ControlState == TControlState.Add || ControlState == TControlState.Copy)
             {
                 if (HasDuplicate(th, ""))
                 {
@@ -426,7 +426,7 @@ namespace BraraRia.CableSalesQuote
                     return false;
                 }
             }
-            else if (ControlState == TControlState.Updatetion)
+            else if (ControlState == TControlState.Edit)
             {
                 if (HasDuplicate(th, excludeXh))
                 {
@@ -457,7 +457,7 @@ namespace BraraRia.CableSalesQuote
             // Numbers are counted per type: the highest XH among rules of this type plus one. For
             // example, if the highest is 7 the new rule gets 8, and the first rule of a type gets
             // the highest plus one. Existing rules keep their number.
-            if (ControlState == TControlState.Adding || ControlState == TControlState.Coping)
+            if (ControlState == TControlState.Add || ControlState == TControlState.Copy)
             {
                 int maxXh = CMISproDataBase.GetMaxXH("DBERP", "XLXSBJDXTHDZQD", "XLXSBJDXTHDZQD_XH",
                     "XLXSBJDXTHDZQD_THLX ='" + SqlEsc(th) + "'") + 1;

@@ -148,7 +148,7 @@ namespace BraraRia.CableSalesQuote
             //3 替换前规格替换规格不能重复
             string sJYZFGZF = txtTHQGGZF.Text.Trim().Replace("'", "''");
             string sSQL;
-            if (this.ControlState == TControlState.Insert || this.ControlState == TControlState.Copy)
+            if (this.ControlState == TControlState.Add || this.ControlState == TControlState.Copy)
             {
                 sSQL = string.Format("select 1 from XLXSBJDXTHDZQD where XLXSBJDXTHDZQD_THLX = '{0}' and XLXSBJDXTHDZQD_THQGGZF = '{1}' ",
                     THLX_GGZZTH, sJYZFGZF);
@@ -178,7 +178,7 @@ namespace BraraRia.CableSalesQuote
 
         protected override bool Master_BeforeSaveAction(object sender, EventArgs e)
         {
-            if (this.ControlState == TControlState.Insert || this.ControlState == TControlState.Copy)
+            if (this.ControlState == TControlState.Add || this.ControlState == TControlState.Copy)
             {
                 int iXH = CMISproDataBase.GetMaxXH("DBERP", "XLXSBJDXTHDZQD", "XLXSBJDXTHDZQD_XH", "XLXSBJDXTHDZQD_THLX ='GGZZTH'") + 1;
                 txtXH.Value = iXH.ToString();

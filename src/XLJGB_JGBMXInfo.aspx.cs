@@ -259,10 +259,10 @@ namespace BraraRia.CableSalesQuote
 
             // Paging to the previous or next row is allowed only in view mode, so unsaved edits
             // are not left behind.
-            btnNEXT.Enabled = (ControlState == BraraRia.N_MISPRO.TControlState.View);
-            btnPrevious.Enabled = (ControlState == BraraRia.N_MISPRO.TControlState.View);
+            btnNEXT.Enabled = (ControlState == BraraRia.N_MISPRO.TControlState.Browse);
+            btnPrevious.Enabled = (ControlState == BraraRia.N_MISPRO.TControlState.Browse);
 
-            if (ControlState != BraraRia.N_MISPRO.TControlState.View)
+            if (ControlState != BraraRia.N_MISPRO.TControlState.Browse)
             {
                 // The base cost boxes can be edited by hand only when JJLY is D. Otherwise they
                 // are filled by lookup.
@@ -541,7 +541,7 @@ namespace BraraRia.CableSalesQuote
             if ((txtJLDW.Text.Trim().ToUpper().Equals("KM"))) txtJLDW.Text = "Km";
             else if (txtJLDW.Text.Trim().ToUpper().Equals("M")) txtJLDW.Text = "M";
 
-            if (ControlState == BraraRia.N_MISPRO.TControlState.Insert || ControlState == BraraRia.N_MISPRO.TControlState.Copy)
+            if (ControlState == BraraRia.N_MISPRO.TControlState.Add || ControlState == BraraRia.N_MISPRO.TControlState.Copy)
             {
                 // New and copied rows get the next free sequence number only at save time, so two
                 // users editing at once do not take the same number in advance.
@@ -589,7 +589,7 @@ namespace BraraRia.CableSalesQuote
             //同步填写线缆规格统一表内材料单价
             XLBJDUtils.SyncSpecHistoryOne(db, txtXLGGID.Text.Trim(), tSession);
 
-            if (ControlState == BraraRia.N_MISPRO.TControlState.Insert || ControlState == BraraRia.N_MISPRO.TControlState.Copy)
+            if (ControlState == BraraRia.N_MISPRO.TControlState.Add || ControlState == BraraRia.N_MISPRO.TControlState.Copy)
             {
                 // Sort order is rebuilt only when a row has been added.
                 JGBMLInfo.UpdateDetailSortOrderByMode(db, txtJGBID.Value.Trim(), "");
@@ -618,7 +618,7 @@ namespace BraraRia.CableSalesQuote
         protected override void SetComboxItems()
         {
 
-            if (ControlState == BraraRia.N_MISPRO.TControlState.View)
+            if (ControlState == BraraRia.N_MISPRO.TControlState.Browse)
             {
                 
                 // In view mode each combo box holds only its current value, which avoids querying
@@ -717,7 +717,7 @@ namespace BraraRia.CableSalesQuote
                  if (!IsPostBack) return;
             }
            
-            if (ControlState == BraraRia.N_MISPRO.TControlState.View) return;
+            if (ControlState == BraraRia.N_MISPRO.TControlState.Browse) return;
 
             PriceTableRecord JGBEntity = XLBJDUtils.GetPriceRecordById(txtJGBID.Value.Trim());
 

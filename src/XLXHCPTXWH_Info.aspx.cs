@@ -100,7 +100,7 @@ namespace BraraRia.CableSalesQuote
 		{
 			// The duplicate check runs in every mode except read-only, but not for an edit that
 			// keeps its pair, which would find its own row.
-			if(this.ControlState!=TControlState.ReadOnly && !(this.ControlState==TControlState.Edit && txtXLXHFJSX.Text.Trim()==txtOLD_XLXHFJSX.Value.Trim()))
+			if(this.ControlState!=TControlState.Browse && !(this.ControlState==TControlState.Edit && txtXLXHFJSX.Text.Trim()==txtOLD_XLXHFJSX.Value.Trim()))
 			{
                 TDatabase dberp = TContextDatabases.GetDatabase("DBERP");
                 SqlBuilder SQL = new SqlBuilder(dberp);
@@ -134,7 +134,7 @@ namespace BraraRia.CableSalesQuote
 			base.SetControlState();
 			this.txtWHR.Enabled=false;
 			this.datWHSJ.Enabled=false;
-			if(this.ControlState==TControlState.ReadOnly)
+			if(this.ControlState==TControlState.Browse)
 			{
 				cbxXLXHID.Enabled = false;
                 txtXLXHFJSX.Enabled = false;

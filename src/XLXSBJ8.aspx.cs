@@ -188,7 +188,7 @@ namespace BraraRia.CableSalesQuote
 
             // Each of the twenty boxes txtTJYZ1 to txtTJYZ20 must exist in the content form,
             // because FindControl results are cast and used without a null check.
-            if (ControlState == TControlState.tcsInsert || ControlState == TControlState.tcsCopy || ControlState == TControlState.tcsUpdate)
+            if (ControlState == TControlState.Add || ControlState == TControlState.Copy || ControlState == TControlState.Edit)
             {
                 gtNumTextBox txt;
                 for (int i = 1; i <= 20; i++)
@@ -344,7 +344,7 @@ namespace BraraRia.CableSalesQuote
 
                 // A new or copied record must not reuse a payment term that already has a value
                 // for this factor in the same price table.
-                if (ControlState == TControlState.tcsInsert || ControlState == TControlState.tcsCopy)
+                if (ControlState == TControlState.Add || ControlState == TControlState.Copy)
                 {
                     pSQL.Clear();
                     pSQL.Add("select XLXSBJDYZZ8_FKQXNR ");

@@ -161,7 +161,7 @@ namespace BraraRia.CableSalesQuote
             txtWHR.Enabled = false;
             datWHSJ.Enabled = false;
 
-            if (ControlState == TControlState.Add || ControlState == TControlState.Copy || ControlState == TControlState.Update)
+            if (ControlState == TControlState.Add || ControlState == TControlState.Copy || ControlState == TControlState.Edit)
             {
                 // All twenty factor boxes are disabled first. Only the ones named in TJYZList are
                 // then enabled, so unlisted boxes can never be edited in add, copy or update mode.

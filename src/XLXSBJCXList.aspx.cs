@@ -2644,7 +2644,7 @@ namespace BraraRia.CableSalesQuote
 
                     //临时调价材料插入，更新材料成本
                     XLBJDInfo.InsertCLQDorJGBMX(sNewBJDID, sJGBID, PageParam.GetRTrimString("JGCIDS"), tSession);
-                    XLBJDInfo.InsertCLCBandJJYZ(TControlState.csNull, sNewBJDID, sJGBID, tSession.UserId, tSession.UserName, sBJU003, PageParam.GetRTrimString("HSBZ").Equals("Y"));
+                    XLBJDInfo.InsertCLCBandJJYZ(TControlState.None, sNewBJDID, sJGBID, tSession.UserId, tSession.UserName, sBJU003, PageParam.GetRTrimString("HSBZ").Equals("Y"));
 
                     #region ***更新序列操作***
                     string sBJDMX_XH = string.Empty;

@@ -99,7 +99,7 @@ namespace BraraRia.CableSalesQuote
             ifjxxInfo uinfo = new ifjxxInfo();
             AttachmentBO uBO = new AttachmentBO();
             uBO.SetModel(info);
-            uBO.ControlState = TControlState.csInsert;
+            uBO.ControlState = TControlState.Add;
             uBO.Save();
             FJXXModel MO = (FJXXModel)uBO.GetModel();
             uinfo = new ifjxxInfo(MO);
@@ -114,7 +114,7 @@ namespace BraraRia.CableSalesQuote
             ifjxxInfo uinfo = new ifjxxInfo();
             AttachmentBO uBO = new AttachmentBO();
             uBO.SetModel(info);
-            uBO.ControlState = TControlState.csUpdate;
+            uBO.ControlState = TControlState.Edit;
             uBO.Save();
             FJXXModel MO = (FJXXModel)uBO.GetModel();
             uinfo = new ifjxxInfo(MO);
@@ -128,7 +128,7 @@ namespace BraraRia.CableSalesQuote
         {
             ifjxxInfo uinfo = new ifjxxInfo();
             AttachmentBO uBO = new AttachmentBO();
-            uBO.ControlState = TControlState.csDelete;
+            uBO.ControlState = TControlState.Browse;
             uBO.SetModel(info);
             uBO.Delete();
             uinfo.StateMessage.State = uBO.StateMessage.State;

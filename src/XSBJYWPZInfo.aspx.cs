@@ -525,7 +525,7 @@ namespace BraraRia.CableSalesQuote
             // In an edit state, the source and requirement fields open up. The dialog buttons are
             // disabled, because they open other pages and should not be used while this record has
             // unsaved changes.
-            if (ControlState == TControlState.New || ControlState == TControlState.Copy || ControlState == TControlState.Edit)
+            if (ControlState == TControlState.Add || ControlState == TControlState.Copy || ControlState == TControlState.Edit)
             {
                 this.cbxBJFLIDS.Enabled = true;
                 this.cbxKHJSLY.Enabled = true;

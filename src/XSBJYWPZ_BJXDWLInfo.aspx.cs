@@ -206,7 +206,7 @@ namespace BraraRia.CableSalesQuote
             // After a read only the stored values are needed: model and voltage grade lists are
             // reduced to the current value, keeping the loaded selection shown without querying
             // the full lists.
-            if (ControlState == TControlState.csAfterRead)
+            if (ControlState == TControlState.Browse)
             {
                 //先清空，再添加
                 cbxXLXHID.ClearItems();

@@ -164,7 +164,7 @@ namespace BraraRia.CableSalesQuote
             // as its twin XSBJYWPZ_BJXDWLInfo does; a new one offers the full lists. The type combo
             // gets the full XLBZ list again; with its "1=1 or" condition the current type is
             // always included.
-            if ( this.ControlState == TControlState.csAfterRead )
+            if ( this.ControlState == TControlState.Browse )
             {
                 this.cbxXLXHID.ClearItems();
                 this.cbxXLXHID.Items.Add(new ListItem(this.cbxXLXHID.SelectedValue.Trim(), this.cbxXLXHID.SelectedValue.Trim()));

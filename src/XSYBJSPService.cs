@@ -289,7 +289,7 @@ namespace BraraRia.CableSalesQuote
             // The model must be set before ControlState and Save, because Save acts on the model
             // held by BO.
             BO.SetModel(info);
-            BO.ControlState = TControlState.Insert;
+            BO.ControlState = TControlState.Add;
             BO.Save();
             // The model is read back after Save so the reply carries what the save produced, with
             // rights worked out again.
@@ -313,7 +313,7 @@ namespace BraraRia.CableSalesQuote
             XSYBJSPInfo updateInfo = new XSYBJSPInfo();
             BidReportService BO = new BidReportService();
             BO.SetModel(info);
-            BO.ControlState = TControlState.Update;
+            BO.ControlState = TControlState.Edit;
             BO.Save();
             XSYBJSPModel MO = (XSYBJSPModel)BO.GetModel();
             updateInfo = new XSYBJSPInfo(MO, BO.CanEdit(MO), BO.CanDelete(MO));
@@ -333,7 +333,7 @@ namespace BraraRia.CableSalesQuote
             XSYBJSPInfo deleteInfo = new XSYBJSPInfo();
             BidReportService BO = new BidReportService();
             BO.SetModel(info);
-            BO.ControlState = TControlState.Delete;
+            BO.ControlState = TControlState.Browse;
             // Delete sends back only the state and message, with no record data.
             BO.Delete();
             deleteInfo.StateMessage.State = BO.StateMessage.State;

@@ -365,7 +365,7 @@ namespace BraraRia.CableSalesQuote
 
             // A new or copied record has no earlier key, so the current name becomes the key
             // before saving.
-            if ((base.ControlState == TControlState.New) || (base.ControlState == TControlState.Copy))
+            if ((base.ControlState == TControlState.Add) || (base.ControlState == TControlState.Copy))
             {
                 this.txtOLD_TXY.Value = this.txtTXY.Text.Trim();
             }             
