@@ -249,7 +249,7 @@ namespace BraraRia.CableSalesQuote
         protected void btnInsert_Click(object sender, EventArgs e)
         {
             TPageParams LinkPageParam1 = new TPageParams(); 
-            LinkPageParam1.CallAction = N_MISPRO.TPageCallAction.paNew;
+            LinkPageParam1.CallAction = N_MISPRO.TPageCallAction.Add;
             if (this.txtYFJSFS.Value.Trim().Equals("1"))
             {
                 LinkPageParam1.UrlPath = "BJYF_YJYZInfo.aspx";  

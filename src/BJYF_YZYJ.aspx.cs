@@ -675,7 +675,7 @@ namespace BraraRia.CableSalesQuote
             // the dialog returns.
             TPageParams pageParams = new TPageParams();
             pageParams.UrlPath = "BJYF_YJZPList.aspx";
-            pageParams.CallAction = TPageCallAction.pcaUpdate;
+            pageParams.CallAction = TPageCallAction.Edit;
             //明细ID
             pageParams.AddString("XLXSBJDMX_BJDID",
                     ContentGrid.DataKeys[ContentGrid.SelectedIndex]["XLXSBJDMX_BJDID"].ToString().Trim());

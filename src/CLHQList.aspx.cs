@@ -422,7 +422,7 @@ namespace BraraRia.CableSalesQuote
                         tpPageParams = new TPageParams();
                         tpPageParams.UrlPath = "WLHQList.aspx";
                         tpPageParams.AddString("XLXSCLHQ_BJCLID", BJCLID);
-                        tpPageParams.CallAction = TPageCallAction.paView;
+                        tpPageParams.CallAction = TPageCallAction.View;
                         OpenModuleDialog(100860032, tpPageParams);
                     }
                     else
@@ -477,7 +477,7 @@ namespace BraraRia.CableSalesQuote
             TPageParams tpPageParams;
             tpPageParams = new TPageParams();
             tpPageParams.UrlPath = "CLHQ_DRInfo.aspx";
-            tpPageParams.CallAction = TPageCallAction.paAdd;
+            tpPageParams.CallAction = TPageCallAction.Add;
             OpenDialogClickBtn(tpPageParams, btnRefresh.ClientID);
         }
 
@@ -497,7 +497,7 @@ namespace BraraRia.CableSalesQuote
 
         protected void grdContentGrid_RowDoubleClick(object sender, RowDoubleClickEventArgs e)
         {
-            OpenInfo(TPageCallAction.paView);
+            OpenInfo(TPageCallAction.View);
         }
 
         protected void StandardEditButton_Click(object sender, EventArgs e)
@@ -527,7 +527,7 @@ namespace BraraRia.CableSalesQuote
                 {
                     ShowMessage("报价材料未确认，不允许编辑！");
                 }
-                else OpenInfo(TPageCallAction.paEdit);
+                else OpenInfo(TPageCallAction.Edit);
             }
         }
 
@@ -537,7 +537,7 @@ namespace BraraRia.CableSalesQuote
             {
                 ShowMessage("请选择处理记录！");
             }
-            else OpenInfo(TPageCallAction.paView);
+            else OpenInfo(TPageCallAction.View);
         }
 
         public MasterSingleGrid Master

@@ -868,17 +868,17 @@ namespace BraraRia.CableSalesQuote
             InitEntityByCondition();
 
             if (CurQueryEntity.FieldByName("YCLQDCXWSZ").Value == "True")
-                OpenInfo(TPageCallAction.pcaAdd, "Y");
+                OpenInfo(TPageCallAction.Add, "Y");
             else if (!string.IsNullOrEmpty(CurQueryEntity.FieldByName("CLYLZDDH").Value.Trim()))
             {
                 String sYZID = GetCLFirstYZ();
                 if (!sYZID.Equals(""))
-                    OpenInfo(TPageCallAction.pcaEdit, "N", sYZID);
+                    OpenInfo(TPageCallAction.Edit, "N", sYZID);
                 else
-                    OpenInfo(TPageCallAction.pcaAdd, "Y");
+                    OpenInfo(TPageCallAction.Add, "Y");
             }
             else
-                OpenInfo(TPageCallAction.pcaView, "N");
+                OpenInfo(TPageCallAction.View, "N");
 
             #endregion
         }

@@ -1024,7 +1024,7 @@ namespace BraraRia.CableSalesQuote
             { 
                 dtNow.Value = System.DateTime.Now.ToString();
                 TPageParams PageParam = new TPageParams();
-                PageParam.CallAction = TPageCallAction.cWindow;
+                PageParam.CallAction = TPageCallAction.TAB;
                 PageParam.UrlPath = "../Components/N_XLJC/XLDZBZInfo.aspx";
                 base.OpenFuncModuleDialog(Convert.ToInt32("101421011"), PageParam, btnRefresh.ClientID);
             }else
@@ -1092,7 +1092,7 @@ namespace BraraRia.CableSalesQuote
             dtNow.Value = System.DateTime.Now.ToString();
             TPageParams PageParam = new TPageParams();
             PageParam.UrlPath = "../Components/N_XLJC/XLJGCZBInfo.aspx";
-            PageParam.CallAction = TPageCallAction.cWindow;
+            PageParam.CallAction = TPageCallAction.TAB;
             PageParam.AddString("FromCLYL", "Y");
             base.OpenFuncModuleDialog(Convert.ToInt32("101421008"), PageParam, btnRefresh.ClientID);
         }
@@ -1103,7 +1103,7 @@ namespace BraraRia.CableSalesQuote
             {
                 TPageParams PageParam = new TPageParams();
                 PageParam.UrlPath = "CLQDList.aspx";
-                PageParam.CallAction = TPageCallAction.cInfo;
+                PageParam.CallAction = TPageCallAction.View;
                 PageParam.AddString("JGCZBIDFromJGCZBML", cbxJGCZB.SelectedValue.Trim());
                 PageParam.AddString("JGCZBBBIDFromJGCZBML", cbxJGCZB.SelectedValue.Trim().Split('|')[1].Trim());
                 base.OpenFuncModuleDialog(100860002, PageParam);

@@ -1826,7 +1826,7 @@ namespace BraraRia.CableSalesQuote
             this.InitEntityByCondition();
             TPageParams pa = new TPageParams();
             pa.UrlPath = "CLYL_DRInfo.aspx";
-            pa.CallAction = TPageCallAction.Browse;
+            pa.CallAction = TPageCallAction.View;
             pa.AddString("JGCZBID", CurQueryEntity.FieldByName("JGCZBID").Value.Trim().Split('|')[0]);
             pa.AddString("JGCZBBBID", CurQueryEntity.FieldByName("JGCZBBBID").Value.Trim());
             OpenDialogClickBtn(pa, btnRefresh.ClientID);

@@ -1159,7 +1159,7 @@ namespace BraraRia.CableSalesQuote
         private void OpenInsJGBMX(string sMXBH, string sJGBID, string sCPMLLX, string sTJYS, string sBJLY, string sJJLY, string sXLXHID, string sXLGGID, string sXLBZID, string sDYDJID)
         {
             TPageParams pageParams = new TPageParams();
-            pageParams.CallAction = TPageCallAction.NEW;// new action
+            pageParams.CallAction = TPageCallAction.Add;// new action
             pageParams.UrlPath = "XLJGB_JGBMXInfo.aspx";
             pageParams.AddString("MXBH", sMXBH);
             pageParams.AddString("XLXSJGBMX_JGBID", sJGBID);
@@ -1957,7 +1957,7 @@ namespace BraraRia.CableSalesQuote
             if (dsErp.Tables[0].Rows.Count > 0)
             {
                 TPageParams pageParams = new TPageParams();
-                pageParams.CallAction = TPageCallAction.NEW;
+                pageParams.CallAction = TPageCallAction.Add;
 
                 pageParams.UrlPath = "../Components/N_XLJC/XLDZBZInfo.aspx";
 
@@ -2790,7 +2790,7 @@ namespace BraraRia.CableSalesQuote
 
                 TPageParams pageParams = new TPageParams();
                 pageParams.UrlPath = "CLYL_YJGTInfo.aspx";
-                pageParams.CallAction = TPageCallAction.NEW;
+                pageParams.CallAction = TPageCallAction.Add;
                 pageParams.AddString("tmpBJDID", sBJDID);
                 pageParams.AddString("tmpWFID", sWFID);
                 pageParams.AddString("tmpWFINST", sWFINST);

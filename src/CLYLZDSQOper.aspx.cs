@@ -815,7 +815,7 @@ namespace BraraRia.CableSalesQuote
                         if (ds.Tables[0].Rows.Count > 0)
                         {
                             TPageParams tPageSQD = new TPageParams();
-                            tPageSQD.CallAction = TPageCallAction.paEdit;
+                            tPageSQD.CallAction = TPageCallAction.Edit;
                             tPageSQD.UrlPath = "CLYLZDSQInfo.aspx";
                             tPageSQD.AddString("XLXSBJYLZD_SQDH", ds.Tables[0].Rows[0]["XLXSBJYLZD_SQDH"].ToString().Trim());
                             tPageSQD.AddString("WFID", ds.Tables[0].Rows[0]["XLXSBJYLZD_WFID"].ToString().Trim());

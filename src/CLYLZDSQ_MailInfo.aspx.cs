@@ -176,7 +176,7 @@ namespace BraraRia.CableSalesQuote
 
             TPageParams vParams = new TPageParams();
             vParams.UrlPath = "CLYL_YJGTInfo.aspx";
-            vParams.CallAction = TPageCallAction.paNewPage;
+            vParams.CallAction = TPageCallAction.Add;
             vParams.AddString("MailInfo", "Y");
             vParams.AddString("AFID", txtAFID.Value.Trim());
 

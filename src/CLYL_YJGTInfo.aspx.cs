@@ -124,7 +124,7 @@ namespace BraraRia.CableSalesQuote
         {
             TPageParams PageParams = new TPageParams();
             PageParams.UrlPath = this.getURL(FUMID, FWFID.Trim());
-            PageParams.CallAction = TPageCallAction.ByWorkFlowTask;
+            PageParams.CallAction = TPageCallAction.View;
 
             PageParams.AddString("WFID", FWFID.Trim());
             PageParams.AddString("WFINST", FWFINST);

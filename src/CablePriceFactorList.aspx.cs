@@ -533,7 +533,7 @@ namespace BraraRia.CableSalesQuote
             else { }
             TPageParams pageparams = new TPageParams();
             pageparams.UrlPath = "TZYZ_JGBInfo.aspx";
-            pageparams.CallAction = TPageCallAction.paInsert;
+            pageparams.CallAction = TPageCallAction.Add;
             pageparams.AddString("MXBH", "JZJ");
             pageparams.AddString("TJYS", XLXSTZYZ_TJYS);
             pageparams.AddString("TJYSMC", TJYSMC);

@@ -242,7 +242,7 @@ namespace BraraRia.CableSalesQuote
         {
             TPageParams pageParams = new TPageParams();
             pageParams.UrlPath = "JGBMLInfo.aspx";
-            pageParams.CallAction = TPageCallAction.Ins;
+            pageParams.CallAction = TPageCallAction.Add;
             pageParams.AddString("FLID", "JGB");
             pageParams.AddString("FROM", "BJJGBList");
             if (!PageParam.GetRTrimString("multiCPMLIDS").Contains(",")) pageParams.AddString("DefCPMLID", PageParam.GetRTrimString("multiCPMLIDS"));

@@ -268,7 +268,7 @@ namespace BraraRia.CableSalesQuote
                 }
                 TPageParams pageparam = new TPageParams();
                 pageparam.UrlPath = "JGBPZ_HQFZJGBInfo.aspx";
-                pageparam.CallAction = TPageCallAction.cpNodeEdit;
+                pageparam.CallAction = TPageCallAction.Edit;
                 pageparam.AddString("JGBPZDH", PageParam.GetRTrimString("JGBPZDH"));
                 pageparam.AddString("CPMLID", PageParam.GetRTrimString("CPMLID"));
                 pageparam.AddString("CLHQZH", QuoteGroupGrid.DataKeys[QuoteGroupGrid.SelectedIndex]["XLXSJGBPZJGB_CLHQZH"].ToString().Trim());

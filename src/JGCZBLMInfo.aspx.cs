@@ -528,7 +528,7 @@ namespace BraraRia.CableSalesQuote
                 && PageParam.GetRTrimString("CZBLMBH").Equals("") == false)
             {
                 TPageParams Params = new TPageParams();
-                Params.CallAction = TPageCallAction.OpenPage;
+                Params.CallAction = TPageCallAction.TAB;
                 Params.UrlPath = "XLXSBJCLInfo.aspx";
                 Params.AddString("CLMC", PageParam.GetRTrimString("BJCLMC"));
                 Params.AddString("txtCLID", this.txtCLID.ClientID);

@@ -181,7 +181,7 @@ namespace BraraRia.CableSalesQuote
             else
             {
             TPageParams pp = new TPageParams();
-            pp.CallAction = TPageCallAction.DialogModal;
+            pp.CallAction = TPageCallAction.Dialog;
             pp.UrlPath = "XLXSBJCL_HQFDSZInfo.aspx";
             pp.AddString("BJCLID", strBJCLID);
             // The dialog gets the refresh button's client id so it can trigger the list reload
@@ -199,7 +199,7 @@ namespace BraraRia.CableSalesQuote
             string strBJCLID = PageParam.GetRTrimString("BJCLID"); 
 
             TPageParams pp = new TPageParams();
-            pp.CallAction = TPageCallAction.DialogModal;
+            pp.CallAction = TPageCallAction.Dialog;
             pp.UrlPath = "XLXSBJCL_HQFDKRInfo.aspx";
             pp.AddString("BJCLID", strBJCLID);
             pp.AddString("btnRefresh1CID", btnRefresh.ClientID);

@@ -655,7 +655,7 @@ select top 1 XLXSJGB_JGBID from XLXSJGB where ','||rtrim(isnull(XLXSJGB_JGBIDS,'
                 }
                 TPageParams FormParams = new TPageParams();
                 FormParams.UrlPath = sURLTarget;
-                FormParams.CallAction = TPageCallAction.UPDATE;
+                FormParams.CallAction = TPageCallAction.Edit;
                 FormParams.AddString("XLXSJGBMX_JGBID", XLXSJGBMX_JGBID);
                 FormParams.AddString("XLXSJGBMX_XH", XLXSJGBMX_XH);
                 FormParams.AddString("TJYS", ContentGrid.SelectedDataKey["XLXSJGB_TJYS"].ToString().Trim());

@@ -632,17 +632,17 @@ namespace BraraRia.CableSalesQuote
         {
             InitEntityByCondition();
             if (CurQueryEntity.FieldByName("YCLQDCXWSZ").Value == "True")
-                OpenInfo(TPageCallAction.CA_VIEW, "Y");
+                OpenInfo(TPageCallAction.View, "Y");
             else if (!string.IsNullOrEmpty(CurQueryEntity.FieldByName("CLYLZDDH").Value.Trim()))
             {
                 string sFirstYZ = GetCLFirstYZ();
                 if (!sFirstYZ.Equals(""))
-                    OpenInfo(TPageCallAction.CA_NEW, "N", sFirstYZ);
+                    OpenInfo(TPageCallAction.Add, "N", sFirstYZ);
                 else
-                    OpenInfo(TPageCallAction.CA_VIEW, "Y");
+                    OpenInfo(TPageCallAction.View, "Y");
             }
             else
-                OpenInfo(TPageCallAction.CA_EDIT, "N");
+                OpenInfo(TPageCallAction.Edit, "N");
         }
 
         /// <summary>

@@ -319,7 +319,7 @@ namespace BraraRia.CableSalesQuote
         private void btnCPYT()
         {
             TPageParams Param = new TPageParams();
-            Param.CallAction = TPageCallAction.InsertRecord;
+            Param.CallAction = TPageCallAction.Add;
             Param.UrlPath = "../components/N_XLXSBJ/TZYZBJ2_BSY1List.aspx";
             OpenDialog(Param);
         }

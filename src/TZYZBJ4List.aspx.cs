@@ -444,12 +444,12 @@ namespace BraraRia.CableSalesQuote
             {
                 string sCLFirstYZ = GetCLFirstYZ();
                 if (!sCLFirstYZ.Equals(""))
-                    OpenInfo(TPageCallAction.EDIT, "N",sCLFirstYZ);
+                    OpenInfo(TPageCallAction.Edit, "N",sCLFirstYZ);
                 else
-                    OpenInfo(TPageCallAction.ADD, "Y");
+                    OpenInfo(TPageCallAction.Add, "Y");
             }
             else
-                OpenInfo(TPageCallAction.EDIT, "N");
+                OpenInfo(TPageCallAction.Edit, "N");
         }
 
         /// <summary>

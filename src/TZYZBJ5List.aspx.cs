@@ -512,12 +512,12 @@ namespace BraraRia.CableSalesQuote
             {
                 string sCLFirstYZ = GetCLFirstYZ();
                 if (!sCLFirstYZ.Equals(""))
-                    OpenInfo(TPageCallAction.PageSmartInfoModal, "N", sCLFirstYZ);
+                    OpenInfo(TPageCallAction.Dialog, "N", sCLFirstYZ);
                 else
-                    OpenInfo(TPageCallAction.PageInsert, "Y");
+                    OpenInfo(TPageCallAction.Add, "Y");
             }
             else
-                OpenInfo(TPageCallAction.PageSmartInfoModal, "N");
+                OpenInfo(TPageCallAction.Dialog, "N");
         }
     }
 }

@@ -786,17 +786,17 @@ namespace BraraRia.CableSalesQuote
             // Rows made from the sales list open as new records; a sales-list row opens read-only
             // when a stored value exists, otherwise as new.
             if (CurQueryEntity.FieldByName("YCLQDCXWSZ").Value == "True")
-                OpenInfo(TPageCallAction.INSERT, "Y");
+                OpenInfo(TPageCallAction.Add, "Y");
             else if (!string.IsNullOrEmpty(CurQueryEntity.FieldByName("CLYLZDDH").Value.Trim()))
             {
                 string sYZID = GetCLFirstYZ();
                 if (!sYZID.Equals(""))
-                    OpenInfo(TPageCallAction.VIEWINFO, "N", sYZID);
+                    OpenInfo(TPageCallAction.View, "N", sYZID);
                 else
-                    OpenInfo(TPageCallAction.INSERT, "Y");
+                    OpenInfo(TPageCallAction.Add, "Y");
             }
             else
-                OpenInfo(TPageCallAction.VIEWINFO, "N");
+                OpenInfo(TPageCallAction.View, "N");
         }
 
         /// <summary>
@@ -1405,7 +1405,7 @@ namespace BraraRia.CableSalesQuote
                     tPageParams3.UrlPath = "TZYZBJ7_PLSZInfo.aspx";
                     tPageParams3.AddString("XLXSBJDYZZ7_JGBID", base.CurQueryEntity.FieldByName("JGBID").Value.Trim());
                     tPageParams3.AddString("TJYZList", AdjustItemListField.Value.Trim());
-                    tPageParams3.CallAction = TPageCallAction.INSERT;
+                    tPageParams3.CallAction = TPageCallAction.Add;
 
                     OpenDialogClickBtn(tPageParams3, this.btnRefresh2.ClientID);
                     break;

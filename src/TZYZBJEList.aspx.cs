@@ -644,14 +644,14 @@ namespace BraraRia.CableSalesQuote
         {
             InitEntityByCondition();
 
-            if (CurQueryEntity.FieldByName("YCLQDCXWSZ").Value == "True") OpenInfo(TPageCallAction.EDIT, "Y");
+            if (CurQueryEntity.FieldByName("YCLQDCXWSZ").Value == "True") OpenInfo(TPageCallAction.Edit, "Y");
             else if (!string.IsNullOrEmpty(CurQueryEntity.FieldByName("CLYLZDDH").Value.Trim()))
             {
                 string sCLFirstYZ = GetCLFirstYZ();
-                if (!sCLFirstYZ.Equals("")) OpenInfo(TPageCallAction.VIEW, "N", sCLFirstYZ);
-                else OpenInfo(TPageCallAction.EDIT, "Y");
+                if (!sCLFirstYZ.Equals("")) OpenInfo(TPageCallAction.View, "N", sCLFirstYZ);
+                else OpenInfo(TPageCallAction.Edit, "Y");
             }
-            else OpenInfo(TPageCallAction.VIEW, "N");
+            else OpenInfo(TPageCallAction.View, "N");
         }
 
         protected void btnRefreshDRJGBMX_Click(object sender, EventArgs e)
@@ -910,7 +910,7 @@ namespace BraraRia.CableSalesQuote
         private void btnCPYT()
         {
             TPageParams tParams = new TPageParams();
-            tParams.CallAction = TPageCallAction.VIEW;
+            tParams.CallAction = TPageCallAction.View;
 
             tParams.UrlPath = "../components/N_XLXSBJ/TZYZBJE_BSY1List.aspx";
             base.OpenDialog(tParams);
@@ -921,7 +921,7 @@ namespace BraraRia.CableSalesQuote
         {
             TPageParams tParams = new TPageParams();
 
-            tParams.CallAction = TPageCallAction.VIEW;
+            tParams.CallAction = TPageCallAction.View;
 
             tParams.UrlPath = "../components/N_XLXSBJ/TZYZBJE_BSY2List.aspx";
             base.OpenDialog(tParams);

@@ -688,7 +688,7 @@ namespace BraraRia.CableSalesQuote
 
             TPageParams jxdParam = new TPageParams();
             jxdParam.UrlPath = "TZYZ_JGBInfo.aspx";
-            jxdParam.CallAction = TPageCallAction.paInsert;
+            jxdParam.CallAction = TPageCallAction.Add;
             jxdParam.AddString("MXBH", "BJD");
             jxdParam.AddString("TJYS", sTJYS);
             jxdParam.AddString("TJYSMC", str);

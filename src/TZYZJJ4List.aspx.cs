@@ -1335,7 +1335,7 @@ namespace BraraRia.CableSalesQuote
                     pTPageParams.UrlPath = "TZYZJJ4_PLSZInfo.aspx";
                     pTPageParams.AddString("XLXSJGBYZZ4_JGBID", CurQueryEntity.FieldByName("JGBID").Value.Trim());
                     pTPageParams.AddString("TJYZList", this.txtTJYZList.Value.Trim());
-                    pTPageParams.CallAction = TPageCallAction.INSERT;
+                    pTPageParams.CallAction = TPageCallAction.Add;
                     OpenDialogClickBtn(pTPageParams, btnRefresh2.ClientID);
                     break;
                 default:

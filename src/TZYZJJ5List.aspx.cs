@@ -729,7 +729,7 @@ namespace BraraRia.CableSalesQuote
             pageParams.UrlPath = "TZYZJJ5_AXHKCInfo.aspx";
             pageParams.AddString("XLXSJGBYZZ5_JGBID", CurQueryEntity.FieldByName("JGBID").Value.Trim());
             pageParams.AddString("TJYZList", txtTJYZList.Value.Trim());
-            pageParams.CallAction = TPageCallAction.Insert;
+            pageParams.CallAction = TPageCallAction.Add;
 
             // After the dialog closes, btnRefresh is clicked so that the columns and data are
             // rebuilt.
@@ -759,7 +759,7 @@ namespace BraraRia.CableSalesQuote
                 if (!sCLFirstYZ.Equals(""))
                     OpenInfo(TPageCallAction.Edit, "N", sCLFirstYZ);
                 else 
-                    OpenInfo(TPageCallAction.Insert, "Y");
+                    OpenInfo(TPageCallAction.Add, "Y");
             }
             else
                 OpenInfo(TPageCallAction.Edit, "N");

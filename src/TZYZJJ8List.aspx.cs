@@ -632,7 +632,7 @@ namespace BraraRia.CableSalesQuote
             if (PageParam.ContainsKey("BJDID"))
                 tpParams.AddString("BJDID", this.PageParam.GetRTrimString("BJDID"));
 
-            if (tpCallAction == TPageCallAction.pcFORM_NEW)
+            if (tpCallAction == TPageCallAction.Add)
             {
                 tpParams.AddString("CLYLZDSZ", "Y");
             }
@@ -689,12 +689,12 @@ namespace BraraRia.CableSalesQuote
                 // opens for editing. Outside a request, rows open read-only.
                 string sYZID = GetCLFirstYZ();
                 if (!sYZID.Equals(""))
-                    OpenInfo(TPageCallAction.pcFORM_EDIT);
+                    OpenInfo(TPageCallAction.Edit);
                 else
-                    OpenInfo(TPageCallAction.pcFORM_NEW);
+                    OpenInfo(TPageCallAction.Add);
             }
             else
-                OpenInfo(TPageCallAction.pcFORM_VIEW);
+                OpenInfo(TPageCallAction.View);
         }
 
         protected void btnRefreshDRJGBMX_Click(object sender, EventArgs e)

@@ -977,12 +977,12 @@ namespace BraraRia.CableSalesQuote
             {
                 string sCLFirstYZ = GetCLFirstYZ();
                 if (!sCLFirstYZ.Equals(""))
-                    OpenInfo(TPageCallAction.Update, "N", sCLFirstYZ);
+                    OpenInfo(TPageCallAction.Edit, "N", sCLFirstYZ);
                 else
                     OpenInfo(TPageCallAction.View, "Y");
             }
             else
-                OpenInfo(TPageCallAction.Update, "N");
+                OpenInfo(TPageCallAction.Edit, "N");
         }
 
         protected void btnRefreshDRJGBMX_Click(object sender, EventArgs e)

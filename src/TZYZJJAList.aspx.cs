@@ -404,7 +404,7 @@ namespace BraraRia.CableSalesQuote
         }
         protected void ContentGrid_RowDoubleClick(object sender, RowDoubleClickEventArgs e)
         {
-            OpenInfo(TPageCallAction.caQuery);
+            OpenInfo(TPageCallAction.Query);
         }
 
         /// <summary>

@@ -341,7 +341,7 @@ namespace BraraRia.CableSalesQuote
         }
         protected void ContentGrid_RowDoubleClick(object sender, RowDoubleClickEventArgs e)
         {
-            OpenInfo(TPageCallAction.Browse);
+            OpenInfo(TPageCallAction.View);
         }
         private void AddColumn(string sDataField, string HeadText, int Width, TEditType CheckBox)
         {

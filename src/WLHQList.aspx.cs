@@ -1104,7 +1104,7 @@ namespace BraraRia.CableSalesQuote
                 this.ShowMessage("物料对应的报价材料已停用！");
                 return;
             }
-            this.OpenInfo(TPageCallAction.tpcaEdit);
+            this.OpenInfo(TPageCallAction.Edit);
         }
         #endregion
     }

@@ -82,7 +82,7 @@ namespace BraraRia.CableSalesQuote
         {
             TPageParams v_oParams;
             v_oParams = new TPageParams();
-            v_oParams.CallAction = TPageCallAction.caShowDialog;
+            v_oParams.CallAction = TPageCallAction.Dialog;
             v_oParams.UrlPath = "XLXSBJ_AFZNRDR.aspx";
             v_oParams.AddString("BJDID", txtBJDID.Text.Trim());
             v_oParams.AddString("BJFLID", CategoryCombo.SelectedValue.Trim());
@@ -106,7 +106,7 @@ namespace BraraRia.CableSalesQuote
                 IsHJY.Value.Equals("Y"));
             TPageParams v_oParams;
             v_oParams = new TPageParams();
-            v_oParams.CallAction = TPageCallAction.caShowDialog;
+            v_oParams.CallAction = TPageCallAction.Dialog;
             v_oParams.UrlPath = "XLBJD_BJLRList.aspx";
             v_oParams.AddString("BJDID", txtBJDID.Text.Trim());
             v_oParams.AddString("JCLLX", bjflxx.XLXSBJFL_BJJCLLX);
@@ -157,7 +157,7 @@ namespace BraraRia.CableSalesQuote
                                                            IsHJY.Value.Equals("Y"));
             TPageParams v_oParams;
             v_oParams = new TPageParams();
-            v_oParams.CallAction = TPageCallAction.caShowDialog;
+            v_oParams.CallAction = TPageCallAction.Dialog;
             v_oParams.UrlPath = "XLBJD_BJLRList.aspx";
             v_oParams.AddString("BJDID", txtBJDID.Text.Trim());
             v_oParams.AddString("XHList", xhs);
@@ -356,7 +356,7 @@ namespace BraraRia.CableSalesQuote
                 paramsT.AddString("XLXSBJD_BJDID",sBJDID );
                 paramsT.AddString("WFID", sWFID);
                 paramsT.AddString("WFINST", sWFINST);
-                paramsT.CallAction = TPageCallAction.caShowDialog;
+                paramsT.CallAction = TPageCallAction.Dialog;
                 OpenDialog(paramsT);
             }
             else

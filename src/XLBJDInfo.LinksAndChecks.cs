@@ -49,7 +49,7 @@ namespace BraraRia.CableSalesQuote
                 if (!ds.Tables[0].Rows[0]["YXXM_WFID"].ToString().Trim().Equals(""))
                 {
                     TPageParams pParams = new TPageParams();
-                    pParams.CallAction = TPageCallAction.Detail;
+                    pParams.CallAction = TPageCallAction.View;
                     pParams.UrlPath = "../Components/N_SQXM/SQXMDJInfo.aspx"; //目的页面
                     pParams.AddString("YXXM_XMID", ds.Tables[0].Rows[0]["XLXSBJD_XMID"].ToString().Trim()); //值传值
                     pParams.AddString("WFID", ds.Tables[0].Rows[0]["YXXM_WFID"].ToString().Trim());
@@ -132,7 +132,7 @@ namespace BraraRia.CableSalesQuote
                 if (ds.Tables[0].Rows.Count>0)
                 {
                     TPageParams pParams = new TPageParams();
-                    pParams.CallAction = TPageCallAction.Detail;
+                    pParams.CallAction = TPageCallAction.View;
                     pParams.UrlPath = "../Components/N_SQKH/KHDJInfo.aspx"; //目的页面
                     pParams.AddString("CRMKHID", ds.Tables[0].Rows[0]["KHXX_CRMKHID"].ToString().Trim());
                     OpenModuleDialog(100956000, pParams);

@@ -50,7 +50,7 @@ namespace BraraRia.CableSalesQuote
                 if (!XLBJDUtils.IsJGEJGB(cbxJGBID.SelectedValue.Trim()))
                 {
                     fmPageParams = new TPageParams();
-                    fmPageParams.CallAction = TPageCallAction.LOAD_DIALOG;
+                    fmPageParams.CallAction = TPageCallAction.Dialog;
                     fmPageParams.UrlPath = "XLBJD_CLCBInfo.aspx";
                     fmPageParams.AddString("BJDID", txtBJDID.Text.Trim());
                     fmPageParams.AddString("BJRQ", datQuotationDate.Text.Trim());
@@ -95,7 +95,7 @@ namespace BraraRia.CableSalesQuote
                     if (ds.Tables[0].Rows.Count > 0 && sSF.Equals("1"))
                     {
                         fmPageParams = new TPageParams();
-                        fmPageParams.CallAction = TPageCallAction.LOAD_DIALOG;
+                        fmPageParams.CallAction = TPageCallAction.Dialog;
                         fmPageParams.UrlPath = "XLBJD_CLCBInfo.aspx";
                         fmPageParams.AddString("BJDID", txtBJDID.Text.Trim());
                         fmPageParams.AddString("BJRQ", datQuotationDate.Text.Trim());
@@ -207,7 +207,7 @@ namespace BraraRia.CableSalesQuote
             else
             {//分部项行式产品材料成本
                 fmPageParams = new TPageParams();
-                fmPageParams.CallAction = TPageCallAction.LOAD_DIALOG;
+                fmPageParams.CallAction = TPageCallAction.Dialog;
                 fmPageParams.UrlPath = "XLBJD_FBJXQList.aspx";
                 fmPageParams.AddString("BJDID", txtBJDID.Text.Trim());
                 fmPageParams.AddString("BJRQ", datQuotationDate.Text.Trim());
@@ -527,7 +527,7 @@ namespace BraraRia.CableSalesQuote
             ComponentCategoryInfo tBJFLXX = XLBJDUtils.GetBJFLXX(CategoryCombo.SelectedValue.Trim());
 
             TPageParams fmPageParams = new TPageParams();
-            fmPageParams.CallAction = TPageCallAction.LOAD_DIALOG;
+            fmPageParams.CallAction = TPageCallAction.Dialog;
             fmPageParams.UrlPath = "XLBJD_CLHQList.aspx";
             fmPageParams.AddString("JGBID", cbxJGBID.SelectedValue.Trim());
             fmPageParams.AddString("BJRQ", datQuotationDate.Text.Trim());

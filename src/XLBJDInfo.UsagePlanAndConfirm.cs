@@ -193,7 +193,7 @@ namespace BraraRia.CableSalesQuote
             if (zDataSet.Tables[0].Rows.Count > 0)
             {
                 TPageParams PageParams = new TPageParams();
-                PageParams.CallAction = TPageCallAction.PCAUpdate;
+                PageParams.CallAction = TPageCallAction.Edit;
                 PageParams.UrlPath = "../Components/N_XLBJCL/CLYLZDSQInfo.aspx";
                 PageParams.AddString("XLXSBJYLZD_SQDH", zDataSet.Tables[0].Rows[0]["XLXSBJYLZD_SQDH"].ToString().Trim());
                 PageParams.AddString("WFID", zDataSet.Tables[0].Rows[0]["XLXSBJYLZD_WFID"].ToString().Trim());

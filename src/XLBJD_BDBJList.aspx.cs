@@ -1529,7 +1529,7 @@ namespace BraraRia.CableSalesQuote
             pPageParams.AddString("XLXSBJD_BJDID", BJDID);
             pPageParams.AddString("WFID", WFID); //业务流程模型
             pPageParams.AddString("WFINST", WFINST);
-            pPageParams.CallAction = TPageCallAction.NewWFOnlyView; //报价单-打开查看
+            pPageParams.CallAction = TPageCallAction.View; //报价单-打开查看
             this.OpenDialog(pPageParams);
         }
 

@@ -310,7 +310,7 @@ namespace BraraRia.CableSalesQuote
             MyParams.AddString("WFID", sWFID);
             MyParams.AddString("WFINST", sWFINST);
             // REDIT opens the quote on XLBJDInfo.aspx together with its workflow ID and instance.
-            MyParams.CallAction = TPageCallAction.REDIT;
+            MyParams.CallAction = TPageCallAction.Edit;
             OpenDialog(MyParams);
         }
     }

@@ -260,7 +260,7 @@ namespace BraraRia.CableSalesQuote
             objPageParams.UrlPath = "XLBJD_CYSMInfo.aspx";
             objPageParams.AddString("SMID", CommonRemarkCombo.SelectedValue.Trim());
             objPageParams.AddString("ZDM", "BJSM");
-            objPageParams.CallAction = TPageCallAction.ShowNewPage;
+            objPageParams.CallAction = TPageCallAction.TAB;
 
             // 用对话框方式打开这个单据输入界面
             OpenDialog(objPageParams);
@@ -313,7 +313,7 @@ namespace BraraRia.CableSalesQuote
             objPageParams.UrlPath = "XLBJD_CYSMInfo.aspx";
             objPageParams.AddString("SMID", strBH);
             objPageParams.AddString("ZDM", "BJSM");
-            objPageParams.CallAction = TPageCallAction.Refresh;
+            objPageParams.CallAction = TPageCallAction.None;
             // The dialog opens on the new remark; when it closes, btnRefresh is clicked so the
             // list reloads and includes the new remark.
             OpenDialogClickBtn(objPageParams, btnRefresh.ClientID);

@@ -1020,7 +1020,7 @@ namespace BraraRia.CableSalesQuote
 				prms.UrlPath = "XLBJD_JGECBZSList.aspx";
 			else
 				prms.UrlPath = "XLBJD_CBZSList.aspx";
-			prms.CallAction = TPageCallAction.New;
+			prms.CallAction = TPageCallAction.Add;
 			prms.AddString("XLXHID", XLXHID);
 			prms.AddString("XLGGID", XLGGID);
 			prms.AddString("XLBZID", XLBZID);

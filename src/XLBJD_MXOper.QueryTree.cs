@@ -330,7 +330,7 @@ namespace BraraRia.CableSalesQuote
 
                 TPageParams pParams = new TPageParams();
                 pParams.UrlPath = "XLBJD_MXOperCPYT.aspx";
-                pParams.CallAction = TPageCallAction.EDIT;
+                pParams.CallAction = TPageCallAction.Edit;
                 pParams.AddString("CPYT", sCPYTID);
                 pParams.AddString("RefreshCtrlID", btnRefreshCPYT.ClientID.Trim());
                 OpenDialog(pParams);
@@ -351,7 +351,7 @@ namespace BraraRia.CableSalesQuote
                 {
                     TPageParams pParams = new TPageParams();
                     pParams.UrlPath = "XLBJD_MXOperXLXH.aspx";
-                    pParams.CallAction = TPageCallAction.EDIT;
+                    pParams.CallAction = TPageCallAction.Edit;
                     pParams.AddString("XLXHID", sXLXHID);
                     // Every editor gets the same refresh button, so saving any of them refreshes
                     // through one handler.
@@ -362,7 +362,7 @@ namespace BraraRia.CableSalesQuote
                 {
                     TPageParams pParams = new TPageParams();
                     pParams.UrlPath = "XLBJD_MXOperDYDJ.aspx";
-                    pParams.CallAction = TPageCallAction.EDIT;
+                    pParams.CallAction = TPageCallAction.Edit;
                     pParams.AddString("DYDJID", sDYDJID);
                     pParams.AddString("RefreshCtrlID", btnRefreshCPYT.ClientID.Trim());
                     OpenDialog(pParams);

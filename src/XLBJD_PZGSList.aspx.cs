@@ -242,7 +242,7 @@ namespace BraraRia.CableSalesQuote
             dlgParam.UrlPath = "XLBJD_PZGSMXInfo.aspx";
             // Opened in add mode with only PZXH, so a new column mapping is created under the
             // selected configuration.
-            dlgParam.CallAction = TPageCallAction.paAdd;
+            dlgParam.CallAction = TPageCallAction.Add;
             dlgParam.AddString("PZXH", grdContentGrid.DataKeys[iSelectedIdx]["XLXSBJDDRZ_PZXH"].ToString().Trim());
             OpenDialog(dlgParam);
         }
@@ -263,7 +263,7 @@ namespace BraraRia.CableSalesQuote
             dlgParam.UrlPath = "XLBJD_PZGSMXInfo.aspx";
             // Edit mode needs both the configuration number and Excel column to locate one mapping
             // row.
-            dlgParam.CallAction = TPageCallAction.paEdit;
+            dlgParam.CallAction = TPageCallAction.Edit;
             dlgParam.AddString("XLXSBJDDR_PZXH", grdContentGrid.DataKeys[iSelectedIdx]["XLXSBJDDRZ_PZXH"].ToString().Trim());
             dlgParam.AddString("XLXSBJDDR_EXCELLM", sEXCELLM); //Excel列名
             OpenDialog(dlgParam);

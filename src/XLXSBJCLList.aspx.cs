@@ -419,7 +419,7 @@ namespace BraraRia.CableSalesQuote
           return;
       }
       TPageParams param = new TPageParams();
-      param.CallAction = TPageCallAction.OpenDialog;
+      param.CallAction = TPageCallAction.Dialog;
       param.UrlPath = "XLXSBJCL_HQFDList.aspx";
       param.AddString("BJCLID", sBJCLID);
       param.AddBool("USED", used);

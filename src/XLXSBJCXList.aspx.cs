@@ -2673,7 +2673,7 @@ namespace BraraRia.CableSalesQuote
                     tPp.AddString("XLXSBJD_BJDID", sNewBJDID);
                     tPp.AddString("WFID", sWFID);
                     tPp.AddString("WFINST", sWFINST);
-                    tPp.CallAction = TPageCallAction.pcaEdit;
+                    tPp.CallAction = TPageCallAction.Edit;
                     this.OpenModuleDialog(100860000, tPp);
                     #endregion
                 }

@@ -1623,7 +1623,7 @@ namespace BraraRia.CableSalesQuote
             TPageParams PageParams = new TPageParams();
             PageParams.UrlPath = "XSBJYWPZ_TSCZInfo.aspx";
             // The dialog is opened with an ID-allocation action and is given the current module.
-            PageParams.CallAction = TPageCallAction.AllocateID;
+            PageParams.CallAction = TPageCallAction.Add;
             PageParams.AddString("XLXSBJPZ_MDID", this.cbxMDID.SelectedValue.Trim());
             OpenDialog(PageParams);
         }

@@ -426,13 +426,13 @@ namespace BraraRia.CableSalesQuote
         protected void btnBJCPWL_Click(object sender, EventArgs e) {
             TPageParams tParams = new TPageParams();
             // caNone: the dialog returns nothing, so this page does not refresh when it closes.
-            tParams.CallAction = TPageCallAction.caNone;
+            tParams.CallAction = TPageCallAction.None;
             tParams.UrlPath = "XSBJYWPZ_BJXDWLList.aspx";
             OpenDialog(tParams);
         }
         protected void btnBJCPMRBZDY_Click(object sender, EventArgs e) {
             TPageParams tParams = new TPageParams();
-            tParams.CallAction = TPageCallAction.caNone;
+            tParams.CallAction = TPageCallAction.None;
             tParams.UrlPath = "XSBJYWPZ_MRXHDYList.aspx";
             OpenDialog(tParams);
         }
@@ -453,7 +453,7 @@ namespace BraraRia.CableSalesQuote
         protected void btnWGCP_Click(object sender, EventArgs e)
         {
             TPageParams tParams = new TPageParams();
-            tParams.CallAction = TPageCallAction.caNone;
+            tParams.CallAction = TPageCallAction.None;
             tParams.UrlPath = "../Components/N_XLBJPZ/WGCPList.aspx";
             OpenModuleDialog(102577009,tParams);
         }

@@ -116,7 +116,7 @@ namespace BraraRia.CableSalesQuote
         protected void btnBJLR_Click(object sender, EventArgs e)
         {
             TPageParams PageParam = new TPageParams();
-            PageParam.CallAction = TPageCallAction.pcaView;
+            PageParam.CallAction = TPageCallAction.View;
             PageParam.UrlPath = "XLBJD_BJLRList.aspx";
 
             // The request id goes to the quote entry page under the name BJDID.

@@ -34,7 +34,7 @@ namespace BraraRia.CableSalesQuote.Tests
             Clear("XLXSCLQD", row);
             try
             {
-                SiteFixture.Response card = site.Get("CLYLInfo.aspx?_action=ADD&UMID=100860014");
+                SiteFixture.Response card = site.Get("CLYLInfo.aspx?_action=Add&UMID=100860014");
                 foreach (string[] f in new[] { new[] { "cbxXLXHID", "SA-YJV22" }, new[] { "txtXLGGID", "4×25" }, new[] { "cbxXLBZID", "GB" },
                     new[] { "cbxDYDJID", "0.6/1kV" }, new[] { "cbxJGCZB", "SAJG01|1" }, new[] { "cbxCPMLID", "PW" } })
                     card = Typed(card, P + f[0], f[1]);

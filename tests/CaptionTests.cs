@@ -19,7 +19,7 @@ namespace BraraRia.CableSalesQuote.Tests
         [InlineData("XLBJD_WBBJDXYCLGZList.aspx", ">停用<|>启用<", ">btnYclTy<|>btnYclQy<")]
         [InlineData("BJPF_FDQuery.aspx", ">系统型号<|>型号精确匹配<|>规格精确匹配<", ">ModelLabel<|>ModelCheckBox<")]
         [InlineData("XLXSBJCXQuery.aspx", ">报价日期始<|>排序方式<|>反馈状态<", ">GtLabel5<|>GtLabel21<|>GtLabel16<")]
-        [InlineData("XLBJDInfo.aspx?_action=ADD&UMID=100860000", ">计算成本附件<|>净铜<|>成本估价差率<|>行政区划<|value=\"批发政策\"", ">btnJSCQFJ<|>txtJY<|>hidCustomerList<|>LinkZZLMH<|value=\"btnPFZP\"")]
+        [InlineData("XLBJDInfo.aspx?_action=Add&UMID=100860000", ">计算成本附件<|>净铜<|>成本估价差率<|>行政区划<|value=\"批发政策\"", ">btnJSCQFJ<|>txtJY<|>hidCustomerList<|>LinkZZLMH<|value=\"btnPFZP\"")]
         [InlineData("TZYZBJBInfo.aspx", ">最小值<|>最大值<", ">lblMINCTJYZ1<|>lblMAXCTJYZ1<|>lblTJYZ1<")]
         [InlineData("FreightPieceRateList.aspx", ">计件区号<|>区间名称<|>盘具材质<", ">XLXSBJYFJJQJ_YFJJQH<|>XLXSBJYFJJQJ_PJCZ<")]
         [InlineData("BJCPFZGXList.aspx?p.BJDID=MTBJD00001&p.BJFLID=SA01&p.XLXHID=YJV&p.XLGGID=3%C3%97120&p.XLBZID=GB&p.DYDJID=0.6%2f1kV", ">结构尺重表号<|>标准工序<|>材料代号<", ">XLXHGGGXB_JGCZBID<|>XLXHGGGXB_BZGXID<|>XLXHGGGXB_JSXH<")]
@@ -56,7 +56,7 @@ namespace BraraRia.CableSalesQuote.Tests
                 new[] { "XLBJD_MX_YZInfo.aspx?p.TZBZ=BJJCLLX&p.BJFLID=QT17", "AdjustItemLabel", "调整项目" },
                 new[] { "XLBJD_TLJInfo.aspx?p.BJDID=QTBJD0017&p.BJFLID=QT17", "GtLabel3", "铜铝价日期", "lblTodayTJ", "【最新】铜价：", "lblTodayLJ", "铝价：", "GtLabel1", "铜价维护时间", "GtLabel2", "铝价维护时间", "chkZDTJ", "指定铜价", "chkZDLJ", "指定铝价" },
                 new[] { "XLBJD_YZ_KJFInfo.aspx?p.BJDID=QTBJD0017", "lblDCKJF", "单次开机费", "GtLabel1", "统一单价", "lblZKJF", "总开机费", "chkTS", "统一单价", "chkFGGS", "分规格单价" },
-                new[] { "XLBJDInfo.aspx?_action=ADD&UMID=100860000", "txtFirstBJSL", null, "txtFirstJLDW", null },
+                new[] { "XLBJDInfo.aspx?_action=Add&UMID=100860000", "txtFirstBJSL", null, "txtFirstJLDW", null },
                 new[] { "JGBML_TBZXSJGBInfo.aspx", "PeriodCodeBox", null },
                 new[] { "XLBJD_HTBDJGDRInfo.aspx", "txtHTMC", "合同名称" },
                 new[] { "XLBJD_WBBJDMX_HTBDInfo.aspx?p.WBBJDID=OPWB1&p.SELBJDID=&p.HTBH=OPHT0001", "txtHTMC", "合同名称" },

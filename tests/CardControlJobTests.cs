@@ -44,7 +44,7 @@ namespace BraraRia.CableSalesQuote.Tests
         public void NewRuleThreeRecordKeepsItsModel()
         {
             // The card lists the models of the conductor material it shows first (TCU).
-            SiteFixture.Response card = site.Get("TZYZJJ3Info.aspx?p.XLXSJGBYZZ3_JGBID=30000001&p.TJYZList=JZ03|测试&_action=ADD&UMID=100860026");
+            SiteFixture.Response card = site.Get("TZYZJJ3Info.aspx?p.XLXSJGBYZZ3_JGBID=30000001&p.TJYZList=JZ03|测试&_action=Add&UMID=100860026");
             card = Typed(Typed(Typed(card, "ModelComboBox", "CC-YJV"), "CoreSectionBox", "150"), "PriceAdjustBox3", "2.5");
             try
             {
@@ -59,7 +59,7 @@ namespace BraraRia.CableSalesQuote.Tests
         public void ClosingTheBandDialogRefreshesTheFreightList()
         {
             SiteFixture.Response opened = site.PostBack(site.Get("BJYFList.aspx?UMID=100860071"), "ctl00$MasterLargeToolbar$btnYFJZQJ");
-            SiteFixture.Response card = site.Get(Opened(opened).Replace("BJYFJZQJList.aspx?", "BJYFJZQJInfo.aspx?").Replace("_action=Refresh", "_action=ADD"));
+            SiteFixture.Response card = site.Get(Opened(opened).Replace("BJYFJZQJList.aspx?", "BJYFJZQJInfo.aspx?").Replace("_action=None", "_action=Add"));
             // Room above the open-ended band T2 (tests/data/opened.sql) for the new one.
             Scalar("update xlxsbjyfjzqj set xlxsbjyfjzqj_yfjzsx = 10 where xlxsbjyfjzqj_yfjzqh = 'T2'");
             try
@@ -96,7 +96,7 @@ namespace BraraRia.CableSalesQuote.Tests
         {
             // The mail of tests/data/mailpost.sql quoted in the mail card's 沟通过程 (txtGTGC) and in the 沟通内容
             // (txtGTNR) of its reply, which is sent as it comes back.
-            foreach (string[] c in new[] { new[] { "CLYLZDSQ_MAILInfo.aspx?p.AFID=65040001", "txtGTGC" }, new[] { "CLYL_YJGTInfo.aspx?p.MailInfo=Y&p.AFID=65040001&_action=ADD", "txtGTNR" } })
+            foreach (string[] c in new[] { new[] { "CLYLZDSQ_MAILInfo.aspx?p.AFID=65040001", "txtGTGC" }, new[] { "CLYL_YJGTInfo.aspx?p.MailInfo=Y&p.AFID=65040001&_action=Add", "txtGTNR" } })
             {
                 Func<SiteFixture.Response, string> editor = page => WebUtility.HtmlDecode(Regex.Match(page.Body,
                     "<textarea[^>]*id=\"ctl00_MasterCenter_" + c[1] + "\"[^>]*>\\r?\\n?(.*?)</textarea>", RegexOptions.Singleline).Groups[1].Value);

@@ -22,7 +22,7 @@ namespace BraraRia.CableSalesQuote.Tests
             Scalar("delete from xlxsbjdyzza where xlxsbjdyzza_jgbid = 'A0000001' and xlxsbjdyzza_xlggid = '3×998'");
             // The list's factor list when table A0000001 has two factors (辐照费 and 地区系数).
             SiteFixture.Response card = site.Get("TZYZBJAInfo.aspx?p.XLXSBJDYZZA_JGBID=A0000001&p.TJYZList="
-                + Uri.EscapeDataString("BJ11|辐照费(元),BJ12|地区系数(X)") + "&p.FirstYZID=BJ11&_action=ADD&UMID=100860041");
+                + Uri.EscapeDataString("BJ11|辐照费(元),BJ12|地区系数(X)") + "&p.FirstYZID=BJ11&_action=Add&UMID=100860041");
             const string P = "ctl00$MasterCenter$";
             card = Typed(Typed(Typed(Typed(card, P + "cbxXLXHID", "TZB-YJV"), P + "txtXLGGID", "3×998"), P + "cbxXLBZID", "GB"), P + "cbxDYDJID", "8.7/15kV");
             card = site.PostBack(Typed(Typed(card, P + "txtTJYZ11", "12.5"), P + "txtTJYZ12", "1.035"), "ctl00$btnStdSave");
@@ -36,7 +36,7 @@ namespace BraraRia.CableSalesQuote.Tests
         {
             Scalar("delete from xlxsbjdyzz2 where xlxsbjdyzz2_jgbid = '20000001' and xlxsbjdyzz2_bjslxx = 800000");
             SiteFixture.Response card = site.Get("TZYZBJ2Info.aspx?p.XLXSBJDYZZ2_JGBID=20000001&p.TJYZList="
-                + Uri.EscapeDataString("BJ03|规则2调价因子(元)") + "&p.FirstYZID=BJ03&_action=ADD&UMID=100860021");
+                + Uri.EscapeDataString("BJ03|规则2调价因子(元)") + "&p.FirstYZID=BJ03&_action=Add&UMID=100860021");
             const string P = "ctl00$MasterCenter$";
             Assert.Contains("规则2调价因子(元)：", card.Body);
             card = Typed(Typed(Typed(card, P + "ConductorTypeBox", "TCU"), P + "VoltageUpperInput", "35"), P + "QuantityLowerInput", "800000");

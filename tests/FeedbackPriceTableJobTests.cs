@@ -111,7 +111,7 @@ namespace BraraRia.CableSalesQuote.Tests
         public void ModelMarkupFactorIsSavedAsComputed()
         {
             Reset();
-            SiteFixture.Response card = site.Get("XHJDDZBInfo.aspx?_action=ADD&UMID=100860038&ReturnUrl=%2fXHJDDZBList.aspx");
+            SiteFixture.Response card = site.Get("XHJDDZBInfo.aspx?_action=Add&UMID=100860038&ReturnUrl=%2fXHJDDZBList.aspx");
             card = Typed(Typed(card, "ctl00$MasterCenter$cbxJGBXLXHID", "MF-YJV"), "ctl00$MasterCenter$cbxBJDXLXHID", "MF-ZRYJV");
             card = Typed(Typed(Typed(card, "ctl00$MasterCenter$txtZXJMSX", "300"), "ctl00$MasterCenter$txtZA", "10"), "ctl00$MasterCenter$txtXH", "5");
             card = site.PostBack(card, "ctl00$MasterCenter$txtXH");

@@ -15,7 +15,7 @@ namespace BraraRia.CableSalesQuote.Tests
         public void FreightListNamesTheRegionOfARule()
         {
             // 运费 新增: a city's rule of method 1; the list's 地区 names it as province and city.
-            SiteFixture.Response card = site.Get("BJYF_YJYZInfo.aspx?p.XLXSBJDQYFZB_YFJSFS=1&_action=ADD&UMID=100860071");
+            SiteFixture.Response card = site.Get("BJYF_YJYZInfo.aspx?p.XLXSBJDQYFZB_YFJSFS=1&_action=Add&UMID=100860071");
             card = site.PostBack(Typed(card, "ctl00$MasterCenter$cbxKHSZDPRO", "440000"), "ctl00$MasterCenter$cbxKHSZDPRO");
             card = site.PostBack(Typed(card, "ctl00$MasterCenter$cbxKHSZDCITY", "440100"), "ctl00$MasterCenter$cbxKHSZDCITY");
             Assert.Contains("设置成功", Messages(site.PostBack(Typed(card, "ctl00$MasterCenter$grdSHD$v0_2", "130"), "ctl00$btnStdOK")));
@@ -26,7 +26,7 @@ namespace BraraRia.CableSalesQuote.Tests
         public void CategoryColumnHidingNamesItsFourthRole()
         {
             // 报价分类 按角色隐藏栏目: the roles 询价员, 审价员, 核价员 and the rest (QTR, role kind Q).
-            SiteFixture.Response page = site.Get("BJFLJSLM.aspx?p.BJFLID=QT01&p.BJFLMC=x&_action=Refresh&UMID=100860023");
+            SiteFixture.Response page = site.Get("BJFLJSLM.aspx?p.BJFLID=QT01&p.BJFLMC=x&_action=None&UMID=100860023");
             Assert.Contains(">核价员</th><th scope=\"col\">其他人<", page.Body);
         }
     }

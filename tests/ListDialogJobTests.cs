@@ -32,7 +32,7 @@ namespace BraraRia.CableSalesQuote.Tests
             Scalar(clear);
             try
             {
-                SiteFixture.Response card = site.Get("XSBJYWPZ_MRXHDYInfo.aspx?_action=ADD&UMID=100860062");
+                SiteFixture.Response card = site.Get("XSBJYWPZ_MRXHDYInfo.aspx?_action=Add&UMID=100860062");
                 card = Typed(Typed(Typed(Typed(card, P + "cbxXLXHID", "MF-YJV"), P + "txtXLGGID", "3×95"), P + "cbxXLBZID", "GB"), P + "cbxDYDJID", "0.6/1kV");
                 Assert.Contains("保存成功", Messages(site.PostBack(card, "ctl00$btnStdSave")));
                 Assert.Equal("3×95 GB 0.6/1kV", Scalar("select XLXSBJCPMRBZDY_XLGGID||' '||XLXSBJCPMRBZDY_XLBZID||' '||XLXSBJCPMRBZDY_DYDJID from XLXSBJCPMRBZDY where XLXSBJCPMRBZDY_XLXHID = 'MF-YJV'"));

@@ -21,7 +21,7 @@ namespace BraraRia.CableSalesQuote.Tests
             Scalar(clear);
             try
             {
-                SiteFixture.Response card = site.Get("BJFLInfo.aspx?_action=ADD&UMID=100860023");
+                SiteFixture.Response card = site.Get("BJFLInfo.aspx?_action=Add&UMID=100860023");
                 card = Typed(Typed(Typed(Typed(card, "txtBJFLID", "ZW01"), "txtBJFLMC", "试分类甲"), "cbxJGBTJYSS", "1"), "cbxJGBIDS", "CUR");
                 SiteFixture.Response saved = site.PostBack(card, "ctl00$btnStdSave");
                 Assert.Contains("保存成功", saved.Body);

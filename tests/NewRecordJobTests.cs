@@ -57,7 +57,7 @@ namespace BraraRia.CableSalesQuote.Tests
             Scalar(clear);
             try
             {
-                SiteFixture.Response card = site.PostBack(site.Get("XLBJD_MsgDefList.aspx?p.XLXSBJSM_ZDM=FKSM&_action=Refresh&UMID=100860000"), "ctl00$btnStdNew");
+                SiteFixture.Response card = site.PostBack(site.Get("XLBJD_MsgDefList.aspx?p.XLXSBJSM_ZDM=FKSM&_action=None&UMID=100860000"), "ctl00$btnStdNew");
                 Assert.Contains("p.ZDMFromList=FKSM", card.Url);
                 Assert.Contains("保存成功", Messages(site.PostBack(Typed(card, "ContentTextBox", "新用户付款说明"), "ctl00$btnStdSave")));
                 Assert.Equal("FKSM", Scalar("select XLXSBJSM_ZDM from XLXSBJSM where XLXSBJSM_SMNR = '新用户付款说明'"));

@@ -44,7 +44,7 @@ namespace BraraRia.CableSalesQuote.Tests
         public void FreightRulesOfMethodsOneAndThreeAreSavedAndListed()
         {
             // BJYFList's new button: method 1 (运价运重), a rate a ton for each weight band and a floor.
-            SiteFixture.Response card = site.Get("BJYF_YJYZInfo.aspx?p.XLXSBJDQYFZB_YFJSFS=1&_action=ADD&UMID=100860071");
+            SiteFixture.Response card = site.Get("BJYF_YJYZInfo.aspx?p.XLXSBJDQYFZB_YFJSFS=1&_action=Add&UMID=100860071");
             card = site.PostBack(Typed(card, "ctl00$MasterCenter$cbxKHSZDPRO", "110000"), "ctl00$MasterCenter$cbxKHSZDPRO");
             card = Typed(Typed(Typed(card, "ctl00$MasterCenter$txtDQYFXX", "500"), Band(card, "T1", 2), "120"), Band(card, "T2", 2), "100");
             site.PostBack(card, "ctl00$btnStdOK");
@@ -54,7 +54,7 @@ namespace BraraRia.CableSalesQuote.Tests
             Assert.Contains(">120.00<", list.Body);
 
             // Method 3 (运距运重): a distance, and a rate a ton and kilometre for each band.
-            card = site.Get("BJYF_YJYZInfo.aspx?p.XLXSBJDQYFZB_YFJSFS=3&_action=ADD&UMID=100860071");
+            card = site.Get("BJYF_YJYZInfo.aspx?p.XLXSBJDQYFZB_YFJSFS=3&_action=Add&UMID=100860071");
             card = site.PostBack(Typed(card, "ctl00$MasterCenter$cbxKHSZDPRO", "310000"), "ctl00$MasterCenter$cbxKHSZDPRO");
             card = Typed(Typed(Typed(card, "ctl00$MasterCenter$txtYJ", "300"), Band(card, "T1", 3), "8"), Band(card, "T2", 3), "6");
             site.PostBack(card, "ctl00$btnStdOK");
@@ -88,7 +88,7 @@ namespace BraraRia.CableSalesQuote.Tests
             Scalar(clear);
             try
             {
-                SiteFixture.Response card = site.Get("BJYF_YJYZInfo.aspx?p.XLXSBJDQYFZB_YFJSFS=1&_action=ADD&UMID=100860071");
+                SiteFixture.Response card = site.Get("BJYF_YJYZInfo.aspx?p.XLXSBJDQYFZB_YFJSFS=1&_action=Add&UMID=100860071");
                 card = site.PostBack(Typed(card, "ctl00$MasterCenter$cbxKHSZDPRO", "830000"), "ctl00$MasterCenter$cbxKHSZDPRO");
                 card = site.PostBack(Typed(card, "ctl00$MasterCenter$cbxKHSZDCITY", "830100"), "ctl00$MasterCenter$cbxKHSZDCITY");
                 card = site.PostBack(Typed(card, "ctl00$MasterCenter$cbxKHSZDPRO", "840000"), "ctl00$MasterCenter$cbxKHSZDPRO");
@@ -143,8 +143,8 @@ namespace BraraRia.CableSalesQuote.Tests
         {
             // The factor list's 调价表 opens rule 7's list as a dialog; its 新增 opens the card in that window.
             // The card's 确定 saves and goes back to the rule list there, leaving the dialog open (its opener shows the factor list).
-            const string list = "/TZYZJJ7List.aspx?p.JGBID=OKP70001&_action=Refresh&UMID=102579009&ReturnUrl=%2fTZYZJJList.aspx";
-            SiteFixture.Response card = site.Get("TZYZJJ7Info.aspx?p.XLXSJGBYZZ7_JGBID=OKP70001&p.TJYZList=JZ01%7cLoss(%25)&p.PXFS=0&_action=ADD&UMID=100860065&ReturnUrl=" + System.Uri.EscapeDataString(list));
+            const string list = "/TZYZJJ7List.aspx?p.JGBID=OKP70001&_action=None&UMID=102579009&ReturnUrl=%2fTZYZJJList.aspx";
+            SiteFixture.Response card = site.Get("TZYZJJ7Info.aspx?p.XLXSJGBYZZ7_JGBID=OKP70001&p.TJYZList=JZ01%7cLoss(%25)&p.PXFS=0&_action=Add&UMID=100860065&ReturnUrl=" + System.Uri.EscapeDataString(list));
             string row = Regex.Match(card.Body, "name=\"ctl00\\$MasterCenter\\$MaterialGrid\\$v(\\d+)_0\"[^>]*value=\"BJCL009901\"").Groups[1].Value;
             SiteFixture.Response ok = site.PostBack(Typed(card, "ctl00$MasterCenter$MaterialGrid$v" + row + "_2", "3.2"), "ctl00$btnStdOK");
             Assert.Equal("3.2000", Scalar("select xlxsjgbyzz7_yzz from xlxsjgbyzz7 where xlxsjgbyzz7_jgbid = 'OKP70001' and xlxsjgbyzz7_bjclid = 'BJCL009901' and xlxsjgbyzz7_yzid = 'JZ01'"));

@@ -85,7 +85,7 @@ namespace BraraRia.CableSalesQuote.Tests
             Exec(clear);
             try
             {
-                SiteFixture.Response page = site.Get("TZYZBJ7_PLSZInfo.aspx?p.XLXSBJDYZZ7_JGBID=PW700001&p.TJYZList=" + Uri.EscapeDataString("BJ18|测试因子(元)") + "&_action=INSERT&UMID=100860031");
+                SiteFixture.Response page = site.Get("TZYZBJ7_PLSZInfo.aspx?p.XLXSBJDYZZ7_JGBID=PW700001&p.TJYZList=" + Uri.EscapeDataString("BJ18|测试因子(元)") + "&_action=Add&UMID=100860031");
                 page.Body = Regex.Replace(page.Body, "(<select[^>]*name=\"[^\"]*cbxXLXHID\".*?</select>)",
                     m => m.Value.Replace(" selected=\"selected\"", "").Replace("<option value=\"PW-YJV\"", "<option selected=\"selected\" value=\"PW-YJV\""), RegexOptions.Singleline);
                 // Two ranges, one a line, in the value box.

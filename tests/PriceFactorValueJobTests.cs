@@ -23,7 +23,7 @@ namespace BraraRia.CableSalesQuote.Tests
             Scalar(clear + "; " + string.Format(factor, "4", "40000001"));
             try
             {
-                SiteFixture.Response list = site.Get("TZYZJJ4List.aspx?p.JGBID=40000001&_action=Refresh&UMID=100860047");
+                SiteFixture.Response list = site.Get("TZYZJJ4List.aspx?p.JGBID=40000001&_action=None&UMID=100860047");
                 SiteFixture.Response card = site.Get(WebUtility.HtmlDecode(Regex.Match(list.Body, "__LISTNEWURL\" value=\"([^\"]*)\"").Groups[1].Value));
                 card = Typed(Typed(Typed(Typed(card, "cbxXLXHID", "SW-YJV"), "cbxDYDJID", "0.6/1kV"), "txtXXJGID", "3+1"), "txtZXJMSX", "95");
                 SiteFixture.Response saved = site.PostBack(Typed(Typed(card, "txtTJYZ4", "2"), "txtTJYZ10", "3"), "ctl00$btnStdSave");
@@ -71,7 +71,7 @@ namespace BraraRia.CableSalesQuote.Tests
             Scalar("create table zt_yzz4 as select * from XLXSJGBYZZ4; delete from XLXSJGBYZZ4");
             try
             {
-                SiteFixture.Response page = site.Get("TZYZJJ4_PLSZInfo.aspx?p.XLXSJGBYZZ4_JGBID=40000001&p.TJYZList=JZ04&_action=INSERT&UMID=100860047");
+                SiteFixture.Response page = site.Get("TZYZJJ4_PLSZInfo.aspx?p.XLXSJGBYZZ4_JGBID=40000001&p.TJYZList=JZ04&_action=Add&UMID=100860047");
                 page = Typed(Typed(Typed(Typed(page, "txtXLXH", "SW-YJV"), "txtZXJMSX", "95"), "txtYZZ", "2"), "chkSFFG", "on");
                 Assert.Contains("批量设置成功", Messages(site.PostBack(page, "ctl00$MasterLargeToolbar$btnOK")));
                 Assert.Equal("SW-YJV:JZ04:2", Scalar("select string_agg(XLXSJGBYZZ4_XLXHID||':'||XLXSJGBYZZ4_YZID||':'||XLXSJGBYZZ4_YZZ::float8, ',') from XLXSJGBYZZ4"));

@@ -16,7 +16,7 @@ namespace BraraRia.CableSalesQuote.Tests
         [Fact]
         public void PriceBuildUpShowsMaterialCostsAsItsQueryFormSays()
         {
-            SiteFixture.Response list = site.Get("XLJGB_BJZSDCList.aspx?p.JGBID=QC000001&UMID=100860001&_action=DialogModal");
+            SiteFixture.Response list = site.Get("XLJGB_BJZSDCList.aspx?p.JGBID=QC000001&UMID=100860001&_action=Dialog");
             Assert.Contains(">材料成本<", list.Body);
             // Queried as the form opens (the box ticked, as the list had it): the columns stay.
             SiteFixture.Response query = site.PostBack(list, "ctl00$btnStdQuery");

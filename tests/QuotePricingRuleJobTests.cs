@@ -74,7 +74,7 @@ namespace BraraRia.CableSalesQuote.Tests
             Scalar(clear);
             try
             {
-                SiteFixture.Response card = site.Get("TZYZBJJInfo.aspx?p.XLXSBJDYZZJ_JGBID=J0000001&p.TJYZList=BJ20%7C&p.FirstYZID=BJ20&_action=ADD&UMID=100860150");
+                SiteFixture.Response card = site.Get("TZYZBJJInfo.aspx?p.XLXSBJDYZZJ_JGBID=J0000001&p.TJYZList=BJ20%7C&p.FirstYZID=BJ20&_action=Add&UMID=100860150");
                 card = site.PostBack(Typed(card, "cbxTZLX", "报价材料"), "ctl00$MasterCenter$cbxTZLX");
                 Assert.Contains("保存成功", Messages(site.PostBack(Typed(Typed(card, "cbxTZ", "N-2"), "txtTJYZ20", "7.5"), "ctl00$btnStdSave")));
                 SiteFixture.Response query = site.PostBack(site.Get("TZYZBJJList.aspx?UMID=100860150"), "ctl00$btnStdQuery");

@@ -58,7 +58,7 @@ namespace BraraRia.CableSalesQuote.Tests
             Scalar("delete from XLXSBJFL where XLXSBJFL_BJFLID='SRF02'");
             try
             {
-                SiteFixture.Response card = site.Get("BJFLInfo.aspx?_action=ADD&UMID=100860023");
+                SiteFixture.Response card = site.Get("BJFLInfo.aspx?_action=Add&UMID=100860023");
                 card = Typed(Typed(Typed(Typed(Typed(card, "txtBJFLID", "SRF02"), "txtBJFLMC", "重量关注报价"), "txtXSXH", "78"), "cbxJGBTJYSS", "1"), "cbxZLGZCLS", "CU");
                 Assert.Contains("保存成功", Messages(site.PostBack(card, "ctl00$btnStdSave")));
                 Assert.Equal("CU", Scalar("select XLXSBJFL_ZLGZCLS from XLXSBJFL where XLXSBJFL_BJFLID='SRF02'"));

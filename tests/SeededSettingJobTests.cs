@@ -43,7 +43,7 @@ namespace BraraRia.CableSalesQuote.Tests
             Scalar(clear);
             try
             {
-                SiteFixture.Response card = site.Get("TZYZBJ_ACPWJBJSLTPFInfo.aspx?_action=ADD&UMID=100860162");
+                SiteFixture.Response card = site.Get("TZYZBJ_ACPWJBJSLTPFInfo.aspx?_action=Add&UMID=100860162");
                 card = Typed(Typed(Typed(Typed(card, "OuterDiameterMin", "31"), "OuterDiameterMax", "47"), "QuantityMax", "5000"), "ReelMaterialSelect", "PJ1600");
                 Assert.Contains("保存成功", Messages(site.PostBack(card, "ctl00$btnStdSave")));
                 Assert.Equal("PJ1600", Scalar("select XLXSBJPJWJSLQJ_PJWLID from XLXSBJPJWJSLQJ where XLXSBJPJWJSLQJ_CPWJXX = 31 and XLXSBJPJWJSLQJ_CPWJSX = 47"));

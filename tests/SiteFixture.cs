@@ -182,7 +182,7 @@ namespace BraraRia.CableSalesQuote.Tests
         public Response NewQuoteCard(string category)
         {
             Scalar("update sysoption set sysoption_value = '" + category + "' where sysoption_opid = 'BJU019'");
-            try { return Get("XLBJDInfo.aspx?_action=ADD&UMID=100860000"); }
+            try { return Get("XLBJDInfo.aspx?_action=Add&UMID=100860000"); }
             finally { Scalar("update sysoption set sysoption_value = '' where sysoption_opid = 'BJU019'"); }
         }
 

@@ -126,7 +126,7 @@ namespace BraraRia.CableSalesQuote.Tests
             int row = keys.FindIndex(k => k.Contains("XLXSTZYZ_TJYS=E"));
             SiteFixture.Response opened = site.PostBack(With(list, "__LISTSEL", row.ToString()), "ctl00$MasterLargeToolbar$btnTJB");
             string card = Regex.Unescape(Regex.Match(opened.Body, "window.open\\('([^']*TZYZ_JGBInfo[^']*)'").Groups[1].Value);
-            Assert.Contains("_action=ADD", card, StringComparison.OrdinalIgnoreCase);
+            Assert.Contains("_action=Add", card, StringComparison.OrdinalIgnoreCase);
             SiteFixture.Response form = site.Get(card);
             Assert.DoesNotContain("记录不存在", form.Body);
             Assert.Contains("报价单调价因子价格表-", form.Body);

@@ -45,7 +45,7 @@ namespace BraraRia.CableSalesQuote.Tests
             Scalar(clear);
             try
             {
-                SiteFixture.Response card = site.Get("XSBJYWPZ_BJXDWLInfo.aspx?_action=ADD&UMID=100860062");
+                SiteFixture.Response card = site.Get("XSBJYWPZ_BJXDWLInfo.aspx?_action=Add&UMID=100860062");
                 card = site.PostBack(Typed(Typed(Typed(Typed(card, "cbxXLXHID", "SD-VV"), "txtXLGGID", "3×120"), "cbxXLBZID", "GB"), "txtWLID", "SAWL0001"), "ctl00$MasterCenter$txtWLID");
                 Assert.Contains("保存成功", Messages(site.PostBack(card, "ctl00$btnStdSave")));
                 Assert.Equal("SAWL0001 1", Scalar("select XLXSBJXDWL_WLID||' '||count(XLXSBJXDWL_WHSJ) from XLXSBJXDWL where XLXSBJXDWL_XLXHID = 'SD-VV' group by XLXSBJXDWL_WLID"));

@@ -30,7 +30,7 @@ namespace BraraRia.CableSalesQuote.Tests
             Scalar(clear);
             try
             {
-                SiteFixture.Response list = site.Get("TZYZJJ4List.aspx?p.JGBID=40000001&_action=Refresh&UMID=100860047");
+                SiteFixture.Response list = site.Get("TZYZJJ4List.aspx?p.JGBID=40000001&_action=None&UMID=100860047");
                 SiteFixture.Response opened = site.PostBack(list, "ctl00$MasterLargeToolbar$BatchSetButton", "menu:XHDYDR");
                 Match url = Regex.Match(opened.Body, "window\\.open\\('/?([^']*)'");
                 Assert.True(url.Success, "no dialog opened");
@@ -51,7 +51,7 @@ namespace BraraRia.CableSalesQuote.Tests
             Scalar(clear);
             try
             {
-                SiteFixture.Response page = site.Get("TZYZBJ7_PLSZInfo.aspx?p.XLXSBJDYZZ7_JGBID=SM700001&p.TJYZList=" + Uri.EscapeDataString("BJ11|辐照费(元)") + "&_action=INSERT&UMID=100860031");
+                SiteFixture.Response page = site.Get("TZYZBJ7_PLSZInfo.aspx?p.XLXSBJDYZZ7_JGBID=SM700001&p.TJYZList=" + Uri.EscapeDataString("BJ11|辐照费(元)") + "&_action=Add&UMID=100860031");
                 page.Body = Regex.Replace(page.Body, "(<select[^>]*name=\"[^\"]*cbxXLXHID\".*?</select>)",
                     m => m.Value.Replace(" selected=\"selected\"", "").Replace("<option value=\"SM-VV\"", "<option selected=\"selected\" value=\"SM-VV\""), RegexOptions.Singleline);
                 SiteFixture.Response saved = site.PostBack(Typed(page, "txtYZZ", "0,50|10\n50.01,0|20"), "ctl00$MasterLargeToolbar$btnOK");

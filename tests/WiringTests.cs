@@ -35,7 +35,7 @@ namespace BraraRia.CableSalesQuote.Tests
         {
             TDatabase db = TContextDatabases.GetDatabase("DBERP");
             db.ExecSQL("delete from XLXSJGBYZZ2 where XLXSJGBYZZ2_JGBID='20000001' and XLXSJGBYZZ2_DYDJFL='ZY'");
-            SiteFixture.Response card = site.Get("TZYZJJ2Info.aspx?p.XLXSJGBYZZ2_JGBID=20000001&p.TJYZList=JZ02%7cLoss(%25)&_action=ADD&UMID=100860025");
+            SiteFixture.Response card = site.Get("TZYZJJ2Info.aspx?p.XLXSJGBYZZ2_JGBID=20000001&p.TJYZList=JZ02%7cLoss(%25)&_action=Add&UMID=100860025");
             card = Pick(card, "ctl00$MasterCenter$cbxCPYT", "TJ01");
             card = Pick(card, "ctl00$MasterCenter$cbxDYDJFL", "ZY");
             card = Pick(card, "ctl00$MasterCenter$cbxDTCLID", "TZJJCU");
@@ -98,9 +98,9 @@ namespace BraraRia.CableSalesQuote.Tests
         public void TablePriceRuleListsShowTheirRowFieldsAndFactorOnce()
         {
             // Each list: its first row field, then the factor column its code adds.
-            foreach (string[] page in new[] { new[] { "TZYZJJ2List.aspx?p.JGBID=20000001&_action=Refresh&UMID=102579011", "产品用途" },
-                new[] { "TZYZJJ3List.aspx?p.JGBID=30000001&_action=Refresh&UMID=100860026", "销售区域" },
-                new[] { "TZYZJJ6List.aspx?p.JGBID=60000001&_action=Refresh&UMID=102579010", "型号" } })
+            foreach (string[] page in new[] { new[] { "TZYZJJ2List.aspx?p.JGBID=20000001&_action=None&UMID=102579011", "产品用途" },
+                new[] { "TZYZJJ3List.aspx?p.JGBID=30000001&_action=None&UMID=100860026", "销售区域" },
+                new[] { "TZYZJJ6List.aspx?p.JGBID=60000001&_action=None&UMID=102579010", "型号" } })
             {
                 string[] headers = Regex.Matches(site.Get(page[0]).Body, "<th[^>]*>(.*?)</th>").Cast<Match>().Select(m => m.Groups[1].Value).ToArray();
                 Assert.Equal(page[1], headers.FirstOrDefault(h => h.Length > 0 && h != "&nbsp;"));

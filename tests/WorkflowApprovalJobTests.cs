@@ -27,7 +27,7 @@ namespace BraraRia.CableSalesQuote.Tests
         {
             // The model first (its choice picks the model's own table), then the size, standard, voltage and table.
             const string P = "ctl00$MasterCenter$";
-            SiteFixture.Response card = site.PostBack(Typed(site.Get("CLYLInfo.aspx?_action=ADD&UMID=100860014"), P + "cbxXLXHID", "WA-YJV"), P + "cbxXLXHID");
+            SiteFixture.Response card = site.PostBack(Typed(site.Get("CLYLInfo.aspx?_action=Add&UMID=100860014"), P + "cbxXLXHID", "WA-YJV"), P + "cbxXLXHID");
             foreach (string[] f in new[] { new[] { "txtXLGGID", gg }, new[] { "cbxXLBZID", "GB" }, new[] { "cbxDYDJID", "0.6/1kV" }, new[] { "cbxJGCZB", "WAJG01|1" } })
                 card = Typed(card, P + f[0], f[1]);
             card = site.PostBack(site.PostBack(card, P + "cbxJGCZB"), "ctl00$btnStdSave");
