@@ -165,9 +165,9 @@ namespace BraraRia.CableSalesQuote
                 ShowMessage("调整后报价材料已停用！");
                 return false;
             }
-            Confirm.ShowBtnText = TConfirm.cBtnText.OkCancel;
+            Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
             Confirm.Register("IsQD", "将以“调整后报价材料”替换所选尺重表的报价材料，是否继续？");
-            Confirm.ShowBtnText = TConfirm.cBtnText.OkCancel;
+            Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
             // Two-pass confirmation: the first pass asks and returns false; the postback after the
             // answer carries Y or N. The value is cleared after an answer so that the next save
             // asks again.

@@ -938,7 +938,7 @@ namespace BraraRia.CableSalesQuote
         protected void lblBJMS_Click(object sender, EventArgs e)
         {
             Confirm.Register("IsQD", "将按照报价米数匹配盘具，是否继续？");
-            Confirm.ShowBtnText = TConfirm.cBtnText.QD;
+            Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
             if (Confirm.GetValue("IsQD").Trim().Equals(""))
             {
                 Confirm.Ask("IsQD");
@@ -994,7 +994,7 @@ namespace BraraRia.CableSalesQuote
         protected void lblZDZP_Click(object sender, EventArgs e)
         {
             Confirm.Register("IsQD", "将按照最大装盘长度匹配盘具，是否继续？");
-            Confirm.ShowBtnText = TConfirm.cBtnText.QD;
+            Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
             if (Confirm.GetValue("IsQD").Trim().Equals(""))
             {
                 Confirm.Ask("IsQD");
@@ -1129,7 +1129,7 @@ namespace BraraRia.CableSalesQuote
             else
             {
                 Confirm.Register("IsQD", "将按照最新线缆外径、最小弯曲倍数匹配盘具，是否继续？");
-                Confirm.ShowBtnText = TConfirm.cBtnText.QD;
+                Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
                 if (Confirm.GetValue("IsQD").Trim().Equals(""))
                 {
                     Confirm.Ask("IsQD");
@@ -1314,7 +1314,7 @@ namespace BraraRia.CableSalesQuote
         protected void btnQKPF_Click(object sender, EventArgs e)
         {
             Confirm.Register("IsQD", "将清空当前序号的分段要求和匹盘记录，并重新计算产品的盘费、报价，是否继续？");
-            Confirm.ShowBtnText = TConfirm.cBtnText.QD;
+            Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
             if (Confirm.GetValue("IsQD").Trim().Equals(""))
             {
                 Confirm.Ask("IsQD");

@@ -176,7 +176,7 @@ namespace BraraRia.CableSalesQuote
                     else if (sMSG.Equals("L")) strMsg = "是否要更新【" + sXZQH + "】【铝产品】的比例？";
                     else strMsg = "是否要更新【" + sXZQH + "】【铜、铝产品】的比例？";
                     Confirm.Register("IsQD", strMsg );
-                    Confirm.ShowBtnText = TConfirm.cBtnText.btnStr_YesNo;
+                    Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
                     // The first postback has no answer yet, so it asks and returns; the user's
                     // answer runs this handler again from the top.
                     if (Confirm.GetValue("IsQD").Trim().Equals(""))

@@ -296,7 +296,7 @@ namespace BraraRia.CableSalesQuote
         protected void btnDel_Click(object sender, EventArgs e)
         {
             Confirm.Register("IsQD", "将删除当前记录，是否继续？");
-            Confirm.ShowBtnText = TConfirm.cBtnText.Yes_No;
+            Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
             if (Confirm.GetValue("IsQD").Trim().Equals(""))
             {
                 Confirm.Ask("IsQD");

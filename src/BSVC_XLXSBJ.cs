@@ -420,7 +420,7 @@ namespace BraraRia.CableSalesQuote
                 // records.
                 if (this.PageParam.GetRTrimString("GXDR").Equals("Y")) sMsg = "将批量更新勾选记录的因子值，是否继续？";
                 Confirm.Register("IsQD", sMsg);
-                Confirm.ShowBtnText = TConfirm.cBtnText.Y_N;
+                Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
                 // The prompt is answered on a later postback: an empty answer means the question
                 // has not been asked yet, so it is raised and this call returns false to wait for
                 // the user's reply.

@@ -763,7 +763,7 @@ namespace BraraRia.CableSalesQuote
             // The confirmation takes two round trips. The first pass finds no answer, asks, and
             // cancels the delete. The repeated delete then reads "Y" and continues, or reads "N"
             // and stops. Clear resets the answer for the next attempt.
-            Confirm.ShowBtnText = TConfirm.cBtnText.Custom;
+            Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
             Confirm.Register("askDelete", "报价材料将删除，包含报价材料行情、材料行情分段，是否继续？");
             if (Confirm.GetValue("askDelete").Trim().Equals(""))
             {

@@ -1515,7 +1515,7 @@ namespace BraraRia.CableSalesQuote
                 return;
             }
             Confirm.Register("IsQD", "将按照材料清单数据生成待设置记录，是否继续？");
-            Confirm.ShowBtnText = BraraRia.N_MODEL.Page.TConfirm.cBtnText.Both;
+            Confirm.ShowBtnText = BraraRia.N_MODEL.Page.TConfirm.cBtnText.YesNo;
             if (Confirm.GetValue("IsQD").Trim().Equals(""))
             {
                 Confirm.Ask("IsQD");
@@ -1572,7 +1572,7 @@ namespace BraraRia.CableSalesQuote
 
             string msg = "当前数据将同步至价格表【" + PageParam.GetRTrimString("XLJGBMC") + "】的" + PageParam.GetRTrimString("XLJGBTJYZMC") + "中，并重算表价，是否继续？";
             Confirm.Register("IsQD", msg);
-            Confirm.ShowBtnText = BraraRia.N_MODEL.Page.TConfirm.cBtnText.Both;
+            Confirm.ShowBtnText = BraraRia.N_MODEL.Page.TConfirm.cBtnText.YesNo;
             if (Confirm.GetValue("IsQD").Trim().Equals(""))
             {
                 Confirm.Ask("IsQD");
@@ -1628,7 +1628,7 @@ namespace BraraRia.CableSalesQuote
                     string TJYZMC = GetFactorName(TJYZID, "JZJ");
                     string msg = "将同步【" + TJYZMC + "】价格表因子调价表数据至【" + ds.Tables[0].Rows[0]["XLXSTZYZ_YZMC"].ToString().Trim() + "】报价单因子调价表，是否确认？";
                     Confirm.Register("IsQD", msg);
-                    Confirm.ShowBtnText = BraraRia.N_MODEL.Page.TConfirm.cBtnText.Both;
+                    Confirm.ShowBtnText = BraraRia.N_MODEL.Page.TConfirm.cBtnText.YesNo;
 
                     if (Confirm.GetValue("IsQD").Trim().Equals(""))
                     {

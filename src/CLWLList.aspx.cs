@@ -303,7 +303,7 @@ namespace BraraRia.CableSalesQuote
         {
             string sErrorInfo = "将按照派生材料用量时，报价材料匹配的物料导入至材料物料，是否继续？";
             Confirm.Register("IsQD", sErrorInfo);
-            Confirm.ShowBtnText = TConfirm.cBtnText.ANSWER;
+            Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
             // The handler is entered again after the user answers. An empty answer shows the
             // prompt, "N" abandons, and anything else proceeds with the import.
             if (Confirm.GetValue("IsQD").Trim().Equals(""))

@@ -810,7 +810,7 @@ namespace BraraRia.CableSalesQuote
             // Confirm works across postbacks: an empty value shows the question and ends this
             // request, and the method starts again when the answer comes in.
             Confirm.Register("GO", string.Format("即将自动退回当前记录报价单号下的记录，是否继续？"));
-            Confirm.ShowBtnText = TConfirm.cBtnText.cb_YesNo;
+            Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
 
             if (Confirm.GetValue("GO").Trim().Equals(""))
             {
@@ -1238,7 +1238,7 @@ namespace BraraRia.CableSalesQuote
             string strConfirm = "";
             strConfirm = "即将自动提交当前记录对应报价单号下的材料用量记录，是否继续？";
             Confirm.Register("GO", strConfirm);
-            Confirm.ShowBtnText = TConfirm.cBtnText.cb_YesNo;
+            Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
 
             if (Confirm.GetValue("GO").Trim().Equals(""))
             {
@@ -1887,7 +1887,7 @@ namespace BraraRia.CableSalesQuote
             }
 
             Confirm.Register("IsQD", "将重新计算当前结构尺重表下的材料重量，是否继续？");
-            Confirm.ShowBtnText = TConfirm.cBtnText.cb_YesNo;
+            Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
 
             if (Confirm.GetValue("IsQD").Trim().Equals(""))
             {

@@ -609,7 +609,7 @@ namespace BraraRia.CableSalesQuote
                     {
                         string sHint = "存在制定人为空的记录，是否继续？";
                         Confirm.Register("IsQD",sHint);
-                        Confirm.ShowBtnText=TConfirm.cBtnText.btngeneral;
+                        Confirm.ShowBtnText=TConfirm.cBtnText.YesNo;
                         if (Confirm.GetValue("IsQD").Trim().Equals(""))
                         {
                             dbTmp.RollbackTrans();

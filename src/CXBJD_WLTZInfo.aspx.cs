@@ -333,7 +333,7 @@ namespace BraraRia.CableSalesQuote
                             else
                             {
                                 Confirm.Register("ask", "当前报价产品已对应物料【" + sold + "】，与您选择的物料不一致，是否继续并对应到所选物料上？");
-                                Confirm.ShowBtnText = TConfirm.cBtnText.YesNoCancel;
+                                Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
                                 // After the prompt is registered, a value other than "", "Y" or
                                 // "N" (for example Cancel) falls through without changing the
                                 // mapping, but the quote line is still updated.

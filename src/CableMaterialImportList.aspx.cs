@@ -265,7 +265,7 @@ namespace BraraRia.CableSalesQuote
                 sXLBJDID = XLBJDUtils.FetEmptyStr(ContentGrid.DataKeys[ContentGrid.SelectedIndex]["XLWBBJDML_BJDID"].ToString().Trim());
                 
                 Confirm.Register("IsQD", "重新导入将覆盖报价单明细，是否继续？");
-                Confirm.ShowBtnText = TConfirm.cBtnText.Yes_No;
+                Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
                 if (Confirm.GetValue("IsQD").Trim().Equals(""))
                 {
                     Confirm.Ask("IsQD");
@@ -491,7 +491,7 @@ namespace BraraRia.CableSalesQuote
             if (sXLBJDID.Trim().Equals(""))
             {
                 Confirm.Register("IsQD", "是否确认删除导入内容？");
-                Confirm.ShowBtnText = TConfirm.cBtnText.Yes_No;
+                Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
                 if (Confirm.GetValue("IsQD").Trim().Equals(""))
                 {
                     Confirm.Ask("IsQD");
@@ -532,7 +532,7 @@ namespace BraraRia.CableSalesQuote
                 }
 
                 Confirm.Register("IsQD", "是否确认删除导入内容？");
-                Confirm.ShowBtnText = TConfirm.cBtnText.Yes_No;
+                Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
                 if (Confirm.GetValue("IsQD").Trim().Equals(""))
                 {
                     Confirm.Ask("IsQD");

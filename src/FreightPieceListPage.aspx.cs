@@ -351,7 +351,7 @@ namespace BraraRia.CableSalesQuote
             // arrives on a later postback. "N" only clears the prompt, and any other answer goes
             // on to the delete.
             Confirm.Register("IsQD", "将清空当前序号的分段要求和匹盘记录，是否继续？");
-            Confirm.ShowBtnText = BraraRia.N_MODEL.Page.TConfirm.cBtnText.No;
+            Confirm.ShowBtnText = BraraRia.N_MODEL.Page.TConfirm.cBtnText.YesNo;
             if (Confirm.GetValue("IsQD").Trim().Equals(""))
             { Confirm.Ask("IsQD"); }
             else if (Confirm.GetValue("IsQD").Trim().Equals("N"))

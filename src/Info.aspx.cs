@@ -681,7 +681,7 @@ namespace BraraRia.CableSalesQuote
             {
                 txtUpdateAll.Value = "";
                 Confirm.Register("IsQD", "是否要按当前记录的特性加点更新报价单下其他产品目录的记录？");
-                Confirm.ShowBtnText = TConfirm.cBtnText.btYesNO;
+                Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
                 if (Confirm.GetValue("IsQD").Trim().Equals(""))
                 {
                     this.Confirm.Ask("IsQD");

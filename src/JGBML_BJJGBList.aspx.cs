@@ -202,7 +202,7 @@ namespace BraraRia.CableSalesQuote
                     if (!strCancelMessage.Equals(""))
                     {
                         Confirm.Register("ask", strCancelMessage);
-                        Confirm.ShowBtnText = TConfirm.cBtnText.YesNoCancel;
+                        Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
                         if (Confirm.GetValue("ask").Trim().Equals(""))
                         {
                             Confirm.Ask("ask");

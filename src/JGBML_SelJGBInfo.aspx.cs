@@ -218,7 +218,7 @@ namespace BraraRia.CableSalesQuote
                 string s_TSTR = "";
                 s_TSTR = "主辅材是否按所依价格表行情更新？";
                 this.Confirm.Register("IsQD", s_TSTR);
-                this.Confirm.ShowBtnText = TConfirm.cBtnText.btnYN;
+                this.Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
                 if (this.Confirm.GetValue("IsQD").Trim().Equals(""))
                 {
                     this.Confirm.Ask("IsQD");
@@ -305,7 +305,7 @@ namespace BraraRia.CableSalesQuote
                     {
                         string s_TSTR = "已有数据将清空，按所依出厂价重新导入，是否继续？";
                         this.Confirm.Register("IsQD", s_TSTR);
-                        this.Confirm.ShowBtnText = TConfirm.cBtnText.btnYN;
+                        this.Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
                         if (this.Confirm.GetValue("IsQD").Trim().Equals(""))
                         {
                             oBase.RollbackTrans();

@@ -275,7 +275,7 @@ namespace BraraRia.CableSalesQuote
                 string mMessagex = "";
                 mMessagex = "是否需要用新派生的价格表替换原价格表【" + JGBID + "|" + JGBMC + "】？";
                 Confirm.Register("IsQD", mMessagex);
-                Confirm.ShowBtnText = TConfirm.cBtnText.YN;
+                Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
                 // First click: no answer yet, so the question is shown and the handler returns.
                 // The answer arrives on the next postback, which runs this handler again.
                 if (Confirm.GetValue("IsQD").Trim().Equals(""))

@@ -117,7 +117,7 @@ namespace BraraRia.CableSalesQuote
             if (oldJGBID.Equals(""))//为产品目录价格表
             {
                 Confirm.Register("IsQD", "被选中的价格表现为非产品目录价格表，将被设置材料行情范围成为产品目录价格表，是否继续？");
-                Confirm.ShowBtnText = TConfirm.cBtnText.ctYN;
+                Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
                 if (Confirm.GetValue("IsQD").Trim().Equals(""))
                 {
                     Confirm.Ask("IsQD");
@@ -247,7 +247,7 @@ namespace BraraRia.CableSalesQuote
                 Message = "将用价格表【" + selNewJGBID + "|" + selNewJGBMC + "】替换价格表【" + oldJGBID + "|" + oldJGBMC + "】，是否继续？";
 
                 Confirm.Register("IsQD", Message);
-                Confirm.ShowBtnText = TConfirm.cBtnText.ctYN;
+                Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
                 if (Confirm.GetValue("IsQD").Trim().Equals(""))
                 {
                     Confirm.Ask("IsQD");

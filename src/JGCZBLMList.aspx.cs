@@ -268,7 +268,7 @@ namespace BraraRia.CableSalesQuote
                         }
                         XYPPBH = XYPPBH.TrimEnd('、').Trim();
                         Confirm.Register("ask", "存在栏目编号" + XYPPBH + "未匹配上报价材料，是否新增？");
-                        Confirm.ShowBtnText = TConfirm.cBtnText.YN;
+                        Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
                         if (Confirm.GetValue("ask").Trim().Equals(""))
                         {
                             // Returning here skips UpdatCLZL. It runs on the next postback, after
@@ -553,7 +553,7 @@ namespace BraraRia.CableSalesQuote
                         }
                         XYPPBH = XYPPBH.TrimEnd('、').Trim();
                         Confirm.Register("ask", "存在栏目编号" + XYPPBH + "未匹配上报价材料，是否新增？");
-                        Confirm.ShowBtnText = TConfirm.cBtnText.YN;
+                        Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
                         if (Confirm.GetValue("ask").Trim().Equals(""))
                         {
                             Confirm.Ask("ask");
@@ -687,7 +687,7 @@ namespace BraraRia.CableSalesQuote
             string JGCZBID = PageParam.GetRTrimString("JGCZBID");
             string JGCZBBBID = PageParam.GetRTrimString("JGCZBBBID");
             Confirm.Register("IsQQ", "即将清空报价材料，是否继续？");
-            Confirm.ShowBtnText = TConfirm.cBtnText.YN;
+            Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
             if (Confirm.GetValue("IsQQ").Trim().Equals(""))
             {
                 Confirm.Ask("IsQQ");

@@ -854,7 +854,7 @@ namespace BraraRia.CableSalesQuote
             string strMsg = "将用最新进价更新采购价格，是否继续？";
 
             Confirm.Register("IsQD", strMsg);
-            Confirm.ShowBtnText = TConfirm.cBtnText.YsN;
+            Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
 
             //--用户未作出选择时，输出提示about对话框
             if (Confirm.GetValue("IsQD").Trim().Equals(""))

@@ -273,7 +273,7 @@ namespace BraraRia.CableSalesQuote
                         }
                         //不显示保存
                         Confirm.Register("IsQD", sMsg);//是|否
-                        Confirm.ShowBtnText = BraraRia.N_MODEL.Page.TConfirm.cBtnText.cbtYNC;//是(Y)|否(N)|取消查询(C)
+                        Confirm.ShowBtnText = BraraRia.N_MODEL.Page.TConfirm.cBtnText.YesNo;//是(Y)|否(N)|取消查询(C)
 
                         // The confirm dialog takes two round trips. The first pass asks the
                         // question and returns false without saving, and the next postback comes

@@ -379,7 +379,7 @@ namespace BraraRia.CableSalesQuote
                     // clears the answer and stops, and "Y" clears it and goes on. Clearing it
                     // makes the next import ask again.
                     Confirm.Register("IsQD", strRetu);
-                    Confirm.ShowBtnText = BraraRia.N_MODEL.Page.TConfirm.cBtnText.OkCancel;
+                    Confirm.ShowBtnText = BraraRia.N_MODEL.Page.TConfirm.cBtnText.YesNo;
                     if (Confirm.GetValue("IsQD").Trim().Equals(""))
                     {
                         Confirm.Ask("IsQD");

@@ -209,7 +209,7 @@ namespace BraraRia.CableSalesQuote
                     if (!sJGBIDS.Equals("") && !sTJYS.Equals("1"))
                     {
                         Confirm.Register("ask", "将按型号加点对照表扩充价格表明细产品，是否继续？");
-                        Confirm.ShowBtnText = TConfirm.cBtnText.YESORNO;
+                        Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
                         // Ask is called only if no answer has been stored yet, which avoids
                         // prompting twice on the same postback.
                         if (Confirm.GetValue("ask").Trim().Equals(""))

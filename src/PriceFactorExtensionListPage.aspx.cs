@@ -403,7 +403,7 @@ namespace BraraRia.CableSalesQuote
         {
             string message = string.Format("将删除当前因子扩充表记录，并同步报价单型号加点对照表记录，是否确认？");
             Confirm.Register("IsQD", message);
-            Confirm.ShowBtnText = TConfirm.cBtnText.Ok_Cancel;
+            Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
             if (Confirm.GetValue("IsQD").Trim().Equals(""))
             {
                 Confirm.Ask("IsQD");

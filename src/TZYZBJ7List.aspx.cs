@@ -1425,7 +1425,7 @@ namespace BraraRia.CableSalesQuote
             // The confirm dialog works over two postbacks: the first click asks, the second
             // carries "Y" or "N" back to this handler.
             Confirm.Register("IsQD", sConfirmMsg);
-            Confirm.ShowBtnText = TConfirm.cBtnText.Yes_No;
+            Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
             //询问
             if (Confirm.GetValue("IsQD").Trim().Equals(""))
             {
@@ -1567,7 +1567,7 @@ namespace BraraRia.CableSalesQuote
                 string sTJYZMC = CLQDYZList.GetFactorName(sTJYZID, "BJD");
                 string sConfirmMsg = "将同步【" + sTJYZMC + "】报价单因子调价表数据至【" + ds.Tables[0].Rows[0]["XLXSTZYZ_YZMC"].ToString().Trim() + "】" + "价格表因子调价表，是否确认？";
                 Confirm.Register("IsQD", sConfirmMsg);
-                Confirm.ShowBtnText = TConfirm.cBtnText.Yes_No;
+                Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
                 //询问
                 if (Confirm.GetValue("IsQD").Trim().Equals(""))
                 {

@@ -255,7 +255,7 @@ namespace BraraRia.CableSalesQuote
             // yet, so the question is asked and the handler returns without saving. The second
             // pass reads Y or N, clears the answer for the next use and goes on to save.
             this.Confirm.Register("IsQD", "是否要按当前记录的特性加点更新报价单下其他产品目录的记录？");
-            this.Confirm.ShowBtnText = TConfirm.cBtnText.yesno;
+            this.Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
             if (this.Confirm.GetValue("IsQD").Trim().Equals(""))
             {
                 this.Confirm.Ask("IsQD"); return;

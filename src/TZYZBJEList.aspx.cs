@@ -665,7 +665,7 @@ namespace BraraRia.CableSalesQuote
             String strComment = "将删除所有当前查询结果记录，是否继续？";
 
             Confirm.Register("IsQD", strComment);
-            Confirm.ShowBtnText = TConfirm.cBtnText.btYES_NO;
+            Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
 
 
 
@@ -819,7 +819,7 @@ namespace BraraRia.CableSalesQuote
                 string sComment = "将同步【" + sTJYZMC + "】报价单因子调价表数据至【" + ds.Tables[0].Rows[0]["XLXSTZYZ_YZMC"].ToString().Trim() + "】价格表因子调价表，是否确认？";
 
                 Confirm.Register("IsQD", sComment);
-                Confirm.ShowBtnText = TConfirm.cBtnText.btYES_NO;
+                Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
 
                 if (Confirm.GetValue("IsQD").Trim().Equals(""))
                 {

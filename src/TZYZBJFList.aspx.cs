@@ -452,7 +452,7 @@ namespace BraraRia.CableSalesQuote
             string sIsQD = "将删除所有当前查询结果记录，是否继续？";
 
             Confirm.Register("IsQD", sIsQD);
-            Confirm.ShowBtnText = TConfirm.cBtnText.btOKCancel;
+            Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
             if (Confirm.GetValue("IsQD").Trim().Equals(""))
             {
                 Confirm.Ask("IsQD");

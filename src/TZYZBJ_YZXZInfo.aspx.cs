@@ -153,7 +153,7 @@ namespace BraraRia.CableSalesQuote
                 // The first click finds no answer yet and asks; the reply comes back on a new
                 // postback as "Y" or "N" and re-enters this handler.
                 Confirm.Register("IsQD", s);
-                Confirm.ShowBtnText = TConfirm.cBtnText.btnYes;
+                Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
                 if (Confirm.GetValue("IsQD").Trim().Equals(""))
                 {
                     Confirm.Ask("IsQD");

@@ -245,7 +245,7 @@ namespace BraraRia.CableSalesQuote
                 {
                     sMsg = "电压等级分类为空，导体材料为空，将替换当前产品用途下所有已经设置的记录，是否继续？";
                     Confirm.Register("IsQD", sMsg);
-                    Confirm.ShowBtnText = TConfirm.cBtnText.YN;
+                    Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
                     // Confirmation takes two requests. The first call sees no answer, asks and
                     // returns false. The resubmitted save reads Y or N from the same "IsQD" key.
                     if (Confirm.GetValue("IsQD").Trim().Equals(""))
@@ -275,7 +275,7 @@ namespace BraraRia.CableSalesQuote
                     }                
                     sMsg = "电压等级分类为空，导体材料不为空，将替换当前产品用途，当前导体材料下所有已经设置的记录，是否继续？";
                     Confirm.Register("IsQD", sMsg);
-                    Confirm.ShowBtnText = TConfirm.cBtnText.YN;
+                    Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
                     if (Confirm.GetValue("IsQD").Trim().Equals(""))
                     {
                         Confirm.Ask("IsQD");
@@ -300,7 +300,7 @@ namespace BraraRia.CableSalesQuote
                     }
                     sMsg = "电压等级分类不为空，导体材料为空，将替换当前产品用途，当前电压等级分类下所有已经设置的记录，是否继续？";
                     Confirm.Register("IsQD", sMsg);
-                    Confirm.ShowBtnText = TConfirm.cBtnText.YN;
+                    Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
                     if (Confirm.GetValue("IsQD").Trim().Equals(""))
                     {
                         Confirm.Ask("IsQD");
@@ -384,7 +384,7 @@ namespace BraraRia.CableSalesQuote
         protected void btnDel_Click(object sender, EventArgs e)
         {
             Confirm.Register("IsQD", "将删除当前记录，是否继续？");
-            Confirm.ShowBtnText = TConfirm.cBtnText.YN;
+            Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
             if (Confirm.GetValue("IsQD").Trim().Equals(""))
             {
                 Confirm.Ask("IsQD");

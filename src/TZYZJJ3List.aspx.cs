@@ -284,7 +284,7 @@ namespace BraraRia.CableSalesQuote
             string IsQD;
             IsQD = "当前数据将同步至价格表【" + PageParam.GetRTrimString("XLJGBMC") + "】的" + PageParam.GetRTrimString("XLJGBTJYZMC") + "中，并重算表价，是否继续？";
             Confirm.Register("IsQD", IsQD);
-            Confirm.ShowBtnText = TConfirm.cBtnText.b1;
+            Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
             // A two-pass confirm: an empty answer asks and returns, N cancels, Y clears and goes
             // on to sync.
             if (Confirm.GetValue("IsQD").Trim().Equals(""))

@@ -1350,7 +1350,7 @@ namespace BraraRia.CableSalesQuote
             string sMessage = "将删除所有当前查询结果记录，是否继续？";
 
             Confirm.Register(sConfirmID, sMessage);
-            Confirm.ShowBtnText = TConfirm.cBtnText.OK_YES_NO;
+            Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
             if (Confirm.GetValue(sConfirmID).Trim().Equals(""))
             {
                 Confirm.Ask(sConfirmID);
@@ -1469,7 +1469,7 @@ namespace BraraRia.CableSalesQuote
             string sMessage = "当前数据将同步至价格表【" + PageParam.GetRTrimString("XLJGBMC") + "】的"+ PageParam.GetRTrimString("XLJGBTJYZMC") + "中，并重算表价，是否继续？";
 
             Confirm.Register(sConfirmID, sMessage);
-            Confirm.ShowBtnText = TConfirm.cBtnText.OK_YES_NO;
+            Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
             if (Confirm.GetValue(sConfirmID).Trim().Equals(""))
             {
                 Confirm.Ask(sConfirmID);
@@ -1526,7 +1526,7 @@ namespace BraraRia.CableSalesQuote
                 string sConfirmInfo = "将同步【" + sYZMC + "】价格表因子调价表数据至【" + ds.Tables[0].Rows[0]["XLXSTZYZ_YZMC"].ToString().Trim() + "】报价单因子调价表，是否确认？";
 
                 Confirm.Register("IsQD", sConfirmInfo);
-                Confirm.ShowBtnText = TConfirm.cBtnText.OK_YES_NO;
+                Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
 
                 if (Confirm.GetValue("IsQD").Trim().Equals(""))
                 {

@@ -617,7 +617,7 @@ namespace BraraRia.CableSalesQuote
         {
             string sMsg = "当前数据将同步至价格表【" + PageParam.GetRTrimString("XLJGBMC") + "】的" + PageParam.GetRTrimString("XLJGBTJYZMC") + "中，并重算表价，是否继续？";
             Confirm.Register("IsQD", sMsg);
-            Confirm.ShowBtnText = TConfirm.cBtnText.cbtOkCancel;
+            Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
             // The confirm is handled in two rounds. The first click asks the question. A later
             // postback with "N" drops it. Any other answer clears the confirm, clicks the owner's
             // refresh button named by btnRefreshTBCID and closes this dialog.

@@ -500,7 +500,7 @@ namespace BraraRia.CableSalesQuote
             // Two-step confirm: the first click asks, and the answer comes back on the next
             // postback, when it is read and cleared.
             Confirm.Register("IsQD", "将删除当前记录，是否继续？");
-            Confirm.ShowBtnText = TConfirm.cBtnText.bt_YESorNO;
+            Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
             if (Confirm.GetValue("IsQD").Trim().Equals(""))
             {
                 Confirm.Ask("IsQD");

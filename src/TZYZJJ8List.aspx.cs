@@ -784,7 +784,7 @@ namespace BraraRia.CableSalesQuote
             // Confirm spans two postbacks. The first pass finds no answer, asks and returns. The
             // next pass sees Y or N.
             Confirm.Register("IsQD", "将按照材料清单数据生成待设置记录，是否继续？");
-            Confirm.ShowBtnText = TConfirm.cBtnText.OKCancel;
+            Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
             if (Confirm.GetValue("IsQD").Trim().Equals(""))
             {
                 Confirm.Ask("IsQD");
@@ -855,7 +855,7 @@ namespace BraraRia.CableSalesQuote
             string msg = "当前数据将同步至价格表【" + PageParam.GetRTrimString("XLJGBMC") + "】的" + PageParam.GetRTrimString("XLJGBTJYZMC") + "中，并重算表价，是否继续？";
 
             Confirm.Register("IsQD", msg);
-            Confirm.ShowBtnText = TConfirm.cBtnText.OKCancel;
+            Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
             if (Confirm.GetValue("IsQD").Trim().Equals(""))
             {
                 Confirm.Ask("IsQD");
@@ -912,7 +912,7 @@ namespace BraraRia.CableSalesQuote
                 string msgStr = "将同步【" + sTJYZMC + "】价格表因子调价表数据至【" + _DataSet.Tables[0].Rows[0]["XLXSTZYZ_YZMC"].ToString().Trim() + "】报价单因子调价表，是否确认？";
 
                 Confirm.Register("IsQD", msgStr);
-                Confirm.ShowBtnText = TConfirm.cBtnText.OKCancel;
+                Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
                 if (Confirm.GetValue("IsQD").Trim().Equals(""))
                 {
                     Confirm.Ask("IsQD");
@@ -1206,7 +1206,7 @@ namespace BraraRia.CableSalesQuote
             string msgStr = "将同步与当前查询结果相同型号规格记录的因子值，是否确认？";
 
             Confirm.Register("IsQD", msgStr);
-            Confirm.ShowBtnText = TConfirm.cBtnText.OKCancel;
+            Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
             if (Confirm.GetValue("IsQD").Trim().Equals(""))
             {
                 Confirm.Ask("IsQD");

@@ -132,7 +132,7 @@ namespace BraraRia.CableSalesQuote
                 sMsg = "将同步【" + txtYZMC.Value.Trim() + "】报价单因子调价表数据至【" + cbxYZID.SelectedItem.Text.Trim() + "】价格表因子调价表，是否确认？";
             }
             Confirm.Register("IsQD", sMsg);
-            Confirm.ShowBtnText = TConfirm.cBtnText.公共;
+            Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
             // Confirm works across two postbacks. The first click asks the question and returns;
             // the next click sees "Y" or "N". Clear resets the answer so the question can be asked
             // again.

@@ -878,7 +878,7 @@ namespace BraraRia.CableSalesQuote
             // runs again with Y or N stored under IsQD, and the work below runs only on that
             // second pass.
             Confirm.Register("IsQD", sMsg);
-            this.Confirm.ShowBtnText = TConfirm.cBtnText.YesNoText;
+            this.Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
             if (Confirm.GetValue("IsQD").Trim().Equals(""))
             {
                 this.Confirm.Ask("IsQD");

@@ -544,7 +544,7 @@ namespace BraraRia.CableSalesQuote
                         + " " + cbxDZHDYDJID.SelectedValue.Trim() + " " + this.txtXXJGID.Text.Trim()
                         + "进行扩展是否继续？<br>"
                         + sContent1);
-                    Confirm.ShowBtnText = TConfirm.cBtnText.NormalBtn;
+                    Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
                     if (Confirm.GetValue("IsQD").Trim().Equals(""))
                     {
                         Confirm.Ask("IsQD");

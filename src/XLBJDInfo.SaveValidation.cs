@@ -288,7 +288,7 @@ namespace BraraRia.CableSalesQuote
                 if (!string.IsNullOrEmpty(YLZDMXMC))
                 {
                     Confirm.Register("IsQD", "如下报价单明细型号规格标准电压等级与材料用量制定申请明细不一致，是否继续？\r\n" + YLZDMXMC);
-                    Confirm.ShowBtnText = TConfirm.cBtnText.YesNoType;
+                    Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
                     if (Confirm.GetValue("IsQD").Trim().Equals(""))
                     {
                         Confirm.Ask("IsQD");
@@ -365,7 +365,7 @@ namespace BraraRia.CableSalesQuote
                             if (XLBJDUtils.HasSummaryItemForGroup(this.cbxJGBID.SelectedValue.Trim()))
                             {
                                 Confirm.Register("IsQD", "是否按价格表最新价刷新表价、重算报价？");
-                                Confirm.ShowBtnText = TConfirm.cBtnText.YesNoType;
+                                Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
                                 if (Confirm.GetValue("IsQD").Trim().Equals(""))
                                 {
                                     Confirm.Ask("IsQD");

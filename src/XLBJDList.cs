@@ -760,7 +760,7 @@ namespace BraraRia.CableSalesQuote
                    if (!strMXBH.Equals(""))
                    {
                        Confirm.Register("ask", "显示序号为" + strMXBH + "的相同报价产品的报价不同，是否确认提交？");
-                       Confirm.ShowBtnText = TConfirm.cBtnText.btYesNo;
+                       Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
                        // Confirm is a post-back round trip. An empty answer shows the question and
                        // cancels this attempt; "N" cancels and clears; "Y" clears and falls
                        // through to the base confirmation.
@@ -1234,7 +1234,7 @@ namespace BraraRia.CableSalesQuote
         {
             Confirm.Register("ask",
               "将更新报价单反馈结果历史数据，是否确认？");
-            Confirm.ShowBtnText = TConfirm.cBtnText.btYesNo;
+            Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
             // First click has no answer yet, so the question is shown and nothing runs; the
             // post-back that carries the answer comes back into this method.
             if (Confirm.GetValue("ask").Trim().Equals(""))

@@ -23,7 +23,7 @@ namespace BraraRia.CableSalesQuote
         {
             string sConfirmMsg = "即将更新所有明细的产品目录，是否继续？";
             Confirm.Register("IsQD", sConfirmMsg);
-            Confirm.ShowBtnText = TConfirm.cBtnText.advYesAndNo;
+            Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
             // The confirm dialog needs a postback round trip. An empty answer means the question
             // has not been asked yet, so ask and stop. This method runs again once the user
             // answers, and it only continues past here on "Y".

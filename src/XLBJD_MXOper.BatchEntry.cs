@@ -52,7 +52,7 @@ namespace BraraRia.CableSalesQuote
 
             //确认追加至报价单
             Confirm.Register("IsQD", "勾选产品即将追加至报价单中，是否继续？"); 
-            Confirm.ShowBtnText = TConfirm.cBtnText.cbRadYesNoCancel;
+            Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
             // An empty answer means the question has not been asked yet. The handler asks and
             // returns, and runs again on the postback that carries the answer.
             if (Confirm.GetValue("IsQD").Trim().Equals(""))

@@ -577,7 +577,7 @@ namespace BraraRia.CableSalesQuote
             if (sSelBJDID.Equals(""))//不用生成外部报价单的
             {
                 Confirm.Register("IsQD", "是否确认删除导入内容？");
-                Confirm.ShowBtnText = TConfirm.cBtnText.bOKCancel;
+                Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
                 if (Confirm.GetValue("IsQD").Trim().Equals(""))
                 {
                     Confirm.Ask("IsQD");
@@ -636,7 +636,7 @@ namespace BraraRia.CableSalesQuote
                     return;
                 }
                 Confirm.Register("IsQD", "是否确认删除导入内容？");
-                Confirm.ShowBtnText = TConfirm.cBtnText.bOKCancel;
+                Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
                 if (Confirm.GetValue("IsQD").Trim().Equals(""))
                 {
                     Confirm.Ask("IsQD");

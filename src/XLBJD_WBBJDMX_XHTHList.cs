@@ -160,7 +160,7 @@ namespace BraraRia.CableSalesQuote
             // The confirm dialog takes two postbacks: an empty answer asks and returns, N clears
             // and stops, Y clears and continues to the replace.
             Confirm.Register("IsQD", "将按替换关系进行型号替换（不区分大小写），是否继续？");
-            Confirm.ShowBtnText = TConfirm.cBtnText.YesNoBtn;
+            Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
             if (Confirm.GetValue("IsQD").Trim().Equals(""))
             {
                 Confirm.Ask("IsQD");

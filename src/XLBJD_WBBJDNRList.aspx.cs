@@ -191,7 +191,7 @@ namespace BraraRia.CableSalesQuote
             }
 
             Confirm.Register("IsQD", "即将根据导入内容重新生成外部报价单明细，是否继续？");
-            Confirm.ShowBtnText = TConfirm.cBtnText.cYesNo;
+            Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
             // First pass: no answer yet, so ask and return. The confirm answer comes back on a
             // later postback, which re-enters this method.
             if (Confirm.GetValue("IsQD").Trim().Equals(""))

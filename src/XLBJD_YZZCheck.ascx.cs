@@ -1226,7 +1226,7 @@ namespace BraraRia.CableSalesQuote
             XXBJBM = XXBJBM.TrimEnd('、');
             XXBJBM = "将按小计行【" + XXBJBM + "】数值回填对应明细行，是否继续？";
             Confirm.Register("IsQD", XXBJBM);
-            Confirm.ShowBtnText = TConfirm.cBtnText.btnYesNo;
+            Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
             if (Confirm.GetValue("IsQD").Trim().Equals(""))
             {
                 Confirm.Ask("IsQD");

@@ -76,7 +76,7 @@ namespace BraraRia.CableSalesQuote
                         ss = ss + dsTBQY.Tables[0].Rows[i]["XLXSJGB_JGBID"].ToString().Trim() + "|" + dsTBQY.Tables[0].Rows[i]["XLXSJGB_JGBMC"].ToString().Trim() + "\r\n";
                     }
                     Confirm.Register("IsQD", ss);
-                    Confirm.ShowBtnText = TConfirm.cBtnText.Ignore;
+                    Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
                     // The confirm dialog works across postbacks. An empty answer means the user
                     // has not been asked yet, so the method returns and runs again after the
                     // reply. Any answer other than "Y" or "N" falls through with no change to
@@ -111,7 +111,7 @@ namespace BraraRia.CableSalesQuote
                         ss = "将同步当前价格表下尺重表【" + sJGCZBID.Trim() + "|" + sJGCZBBBID.Trim() + "】包含产品的基价、表价，是否继续？";
 
                     Confirm.Register("IsQD", ss);
-                    Confirm.ShowBtnText = TConfirm.cBtnText.Ignore;
+                    Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
                     if (Confirm.GetValue("IsQD").Trim().Equals(""))
                     {
                         Confirm.Ask("IsQD");
@@ -380,7 +380,7 @@ namespace BraraRia.CableSalesQuote
                         string ss = "已有数据将清空，按所依出厂价重新导入，是否继续？";
 
                         Confirm.Register("IsQD", ss);
-                        Confirm.ShowBtnText = TConfirm.cBtnText.Ignore;
+                        Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
                         if (Confirm.GetValue("IsQD").Trim().Equals(""))
                         {
                             Confirm.Ask("IsQD");
@@ -490,7 +490,7 @@ namespace BraraRia.CableSalesQuote
                     if (dMaxXh > 0)
                     {
                         Confirm.Register("IsQD", "已有数据将清空，按所依出厂价重新导入，是否继续？");
-                        Confirm.ShowBtnText = TConfirm.cBtnText.Ignore;
+                        Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
                         if (Confirm.GetValue("IsQD").Trim().Equals(""))
                         {
                             Confirm.Ask("IsQD");

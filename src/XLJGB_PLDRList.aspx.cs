@@ -274,7 +274,7 @@ namespace BraraRia.CableSalesQuote
             // that follows carries "N", which only clears the answer, or another value, which
             // proceeds.
             Confirm.Register("IsQD", "当前查询记录即将进行全部导入，是否继续？");
-            Confirm.ShowBtnText = TConfirm.cBtnText.ybtText;
+            Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
             if (Confirm.GetValue("IsQD").Trim().Equals(""))
             {
                 Confirm.Ask("IsQD");

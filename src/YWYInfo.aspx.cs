@@ -170,7 +170,7 @@ namespace BraraRia.CableSalesQuote
                     if (!ds.Tables[0].Rows[0][0].ToString().Trim().Equals(this.AreaList.SelectedValue.Trim()))
                     {
                         Confirm.Register("IsQD", "当前区域和上级销售员的区域不一致，是否继续？");
-                        Confirm.ShowBtnText = TConfirm.cBtnText.YN;
+                        Confirm.ShowBtnText = TConfirm.cBtnText.YesNo;
                         // An empty answer means the question has not been asked yet. Validation
                         // stops here, and the next save pass reads the Y or N reply.
                         if (Confirm.GetValue("IsQD").Trim().Equals(""))

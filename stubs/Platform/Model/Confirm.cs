@@ -16,10 +16,7 @@ namespace BraraRia.N_MODEL.Page
     {
         public enum cBtnText
         {
-            YesNo, OkCancel, ANSWER, Both, Custom, Ignore, No, NormalBtn, OKCancel, OK_YES_NO, Ok_Cancel, QD, YESORNO, YN,
-            Y_N, YesNoBtn, YesNoCancel, YesNoText, YesNoType, Yes_No, YsN, advYesAndNo, b1, bOKCancel, btOKCancel,
-            btYES_NO, btYesNO, btYesNo, bt_YESorNO, btnStr_YesNo, btnYN, btnYes, btnYesNo, btngeneral, cYesNo,
-            cbRadYesNoCancel, cb_YesNo, cbtOkCancel, cbtYNC, ctYN, ybtText, yesno, 公共
+            YesNo
         }
 
         private const string AnswerField = "__CONFIRM_";
