@@ -169,7 +169,7 @@ namespace BraraRia.CableSalesQuote
                 SQLCommand.ParamByName("pWFINST").Value = Convert.ToString(AcaWF.WFInst);
                 SQLCommand.ParamByName("pWFID").Value = AcaWF.WFID;
                 // Records the name of the workflow-new action as the current action of the copy.
-                SQLCommand.ParamByName("pACTNAME").Value = AcaWF.GetWFActionName(TWFAction.waWFN);
+                SQLCommand.ParamByName("pACTNAME").Value = AcaWF.GetWFActionName(TWFAction.Start);
                 SQLCommand.ParamByName("pNBJDID").Value = ReturnStr;
                 DB.ExecSQL(SQLCommand);
 

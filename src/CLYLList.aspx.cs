@@ -418,7 +418,7 @@ namespace BraraRia.CableSalesQuote
             // aborts the action before the state is written.
             if (Sender.WPID.Equals("ZZZZ"))   //结束状态
             {
-                if (Action == TWFAction.M_Submit)
+                if (Action == TWFAction.Send)
                 {
                     if (sJGCZBID.Equals(""))
                     {
@@ -453,7 +453,7 @@ namespace BraraRia.CableSalesQuote
 
 
             // The usage is written back only when the record has just been completed by a submit.
-            if (Sender.WPID.Equals("ZZZZ") && Action == TWFAction.M_Submit)   //当结束方式[ZZZZ|完成]时
+            if (Sender.WPID.Equals("ZZZZ") && Action == TWFAction.Send)   //当结束方式[ZZZZ|完成]时
             {
                 if (ds.Tables[0].Rows.Count > 0)
                 {
@@ -951,7 +951,7 @@ namespace BraraRia.CableSalesQuote
 
                     
                             // A hook that runs before the action, not inside the transaction.
-                            Master_wfBeforeAction(TWFAction.M_Submit);
+                            Master_wfBeforeAction(TWFAction.Send);
                             WFNow.dbe.BeginTrans();
                             try
                             {
@@ -1412,7 +1412,7 @@ namespace BraraRia.CableSalesQuote
                         TWFActionParam paramNew = default(TWFActionParam);
                         paramNew.sNextWFID = sWFID;
                         paramNew.sNextWPID = sNextPath;
-                        paramNew.WFAction = TWFAction.M_Submit;
+                        paramNew.WFAction = TWFAction.Send;
                         // When the current user's share of the node is done, the node is closed
                         // (9), and the workflow is marked ended when the next node is a stop node.
                         if (wfNew.WFWorkIsDone(sWFID, dWFINST, tSession.UserId))
@@ -1448,7 +1448,7 @@ namespace BraraRia.CableSalesQuote
                             tempSQL.ParamByName("XLXSCLQD_WFAWAITER").Value = wfNew.Awaiter;
                             tempSQL.ParamByName("XLXSCLQD_WFHANDLER").Value = wfNew.Handler;
                             tempSQL.ParamByName("XLXSCLQD_WFINST").Value = wfNew.WFInst;
-                            tempSQL.ParamByName("XLXSCLQD_ACTNAME").Value = wfNew.GetWFActionName(TWFAction.M_Submit);
+                            tempSQL.ParamByName("XLXSCLQD_ACTNAME").Value = wfNew.GetWFActionName(TWFAction.Send);
 
                             tempSQL.ParamByName("pXLXHID").Value = dcLS[dKey].KeyModelId;
                             tempSQL.ParamByName("pXLGGID").Value = dcLS[dKey].KeySpecId;

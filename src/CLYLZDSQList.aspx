@@ -1,4 +1,4 @@
-<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleGridMasterPage.master" AutoEventWireup="true" CodeBehind="CLYLZDSQList.aspx.cs" Inherits="BraraRia.CableSalesQuote.CLYLZDSQList" WorkflowActions="DoSuccess,DoBack" %>
+<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleGridMasterPage.master" AutoEventWireup="true" CodeBehind="CLYLZDSQList.aspx.cs" Inherits="BraraRia.CableSalesQuote.CLYLZDSQList" WorkflowActions="Agree,Reject" %>
 <asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
 </asp:Content>
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">

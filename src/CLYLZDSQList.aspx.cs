@@ -351,7 +351,7 @@ namespace BraraRia.CableSalesQuote
             SqlBuilder sqlERP = new SqlBuilder(Sender.dbe);
 
             //插入销售成本材料清单
-            if (BZSWID.Equals("0050") && Action == TWFAction.DoSuccess)
+            if (BZSWID.Equals("0050") && Action == TWFAction.Agree)
             {
                 string VMsg = "";
                 MaterialUsageRecordEntity.InsXLXSCLQD(sqlERP, Sender.dbe, SQDH, tSession, ref VMsg);
@@ -363,7 +363,7 @@ namespace BraraRia.CableSalesQuote
             }
 
             //修改清单与合作配置单耗
-            if (BZSWID.Equals("0055") && Action == TWFAction.DoSuccess)
+            if (BZSWID.Equals("0055") && Action == TWFAction.Agree)
             {
                 string VMsg = "";
                 MaterialUsageRecordEntity.UpdateHZBZ(sqlERP, Sender.dbe, SQDH, ref VMsg);
@@ -375,7 +375,7 @@ namespace BraraRia.CableSalesQuote
             }
 
             //修改完成时间
-            if (BZSWID.Equals("0060") && Action == TWFAction.DoSuccess)
+            if (BZSWID.Equals("0060") && Action == TWFAction.Agree)
             {
                 string VMsg = "";
                 MaterialUsageRecordEntity.UpdateWCSJ(sqlERP, Sender.dbe, SQDH, ref VMsg);
@@ -388,7 +388,7 @@ namespace BraraRia.CableSalesQuote
 
 
             //修订
-            if (BZSWID.Equals("0030") && Action == TWFAction.DoBack)
+            if (BZSWID.Equals("0030") && Action == TWFAction.Reject)
             {
                 string VMsg = "";
 

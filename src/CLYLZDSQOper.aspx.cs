@@ -569,7 +569,7 @@ namespace BraraRia.CableSalesQuote
                     // submitted. isnull(...,0) keeps the instance column at 0 when the instance
                     // value formats as empty.
                     dbTmp.ExecSQL(string.Format("update XLXSBJYLZD set XLXSBJYLZD_WFID='{0}', XLXSBJYLZD_WPID='{1}', XLXSBJYLZD_WFAWAITER='{2}',XLXSBJYLZD_WFHANDLER='{3}',XLXSBJYLZD_WFINST=isnull({4},0),XLXSBJYLZD_ACTNAME='{5}' where XLXSBJYLZD_SQDH='{6}' ",
-                        bwf_1.WFID, bwf_1.WPID, bwf_1.Awaiter, bwf_1.Handler, bwf_1.WFInst, bwf_1.GetWFActionName(TWFAction.submit), sSQDH));
+                        bwf_1.WFID, bwf_1.WPID, bwf_1.Awaiter, bwf_1.Handler, bwf_1.WFInst, bwf_1.GetWFActionName(TWFAction.Send), sSQDH));
 
                     #endregion
 
@@ -783,7 +783,7 @@ namespace BraraRia.CableSalesQuote
                                 // not on dbTmp, so it is not part of the transaction committed
                                 // above.
                                 bwf_1.dbe.ExecSQL(string.Format("update XLXSBJYLZD set XLXSBJYLZD_WPID='{0}', XLXSBJYLZD_WFAWAITER='{1}', XLXSBJYLZD_WFHANDLER='{2}' ,XLXSBJYLZD_WFINST={3},XLXSBJYLZD_WFID='{4}',XLXSBJYLZD_ACTNAME='{5}' where XLXSBJYLZD_SQDH='{6}'  ",
-                                bwf_1.WPID, bwf_1.Awaiter, bwf_1.Handler, bwf_1.WFInst, bwf_1.WFID, bwf_1.GetWFActionName(TWFAction.agree), sSQDH));
+                                bwf_1.WPID, bwf_1.Awaiter, bwf_1.Handler, bwf_1.WFInst, bwf_1.WFID, bwf_1.GetWFActionName(TWFAction.Agree), sSQDH));
 
                                 string sCurWPIdLegacy = TWorkflow.Utils.WFGetBZSWID(bwf_1.WFID, bwf_1.WPID);
                                 // When the step now reached maps to 0055, UpdateHZBZ runs as part

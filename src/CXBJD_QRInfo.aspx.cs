@@ -421,7 +421,7 @@ namespace BraraRia.CableSalesQuote
                                             }
                                             tt.WFSubmit(bsWFID, dbWFInst, bsUserID, tp);
                                             tt.dbe.ExecSQL(string.Format("update GCXM set GCXM_WPID='{0}', GCXM_WFAWAITER='{1}', GCXM_WFHANDLER='{2}' ,GCXM_WFINST={3},GCXM_WFID='{4}',GCXM_ACTNAME='{5}' where GCXM_XMID='{6}'  ",
-                                                tt.WPID, tt.Awaiter, tt.Handler, tt.WFInst.ToString(), tt.WFID, tt.GetWFActionName(TWFAction.Next), ProjectIdBox.Text.Trim().Replace("'", "''")));
+                                                tt.WPID, tt.Awaiter, tt.Handler, tt.WFInst.ToString(), tt.WFID, tt.GetWFActionName(TWFAction.Send), ProjectIdBox.Text.Trim().Replace("'", "''")));
                                         }
                                     }
                                 }
@@ -565,7 +565,7 @@ namespace BraraRia.CableSalesQuote
                                             }
                                             tt.WFSubmit(bsWFID, dbWFInst, bsUserID, tp);
                                             tt.dbe.ExecSQL(string.Format("update GCXM set GCXM_WPID='{0}', GCXM_WFAWAITER='{1}', GCXM_WFHANDLER='{2}' ,GCXM_WFINST={3},GCXM_WFID='{4}',GCXM_ACTNAME='{5}' where GCXM_XMID='{6}'  ",
-                                                tt.WPID, tt.Awaiter, tt.Handler, tt.WFInst.ToString(), tt.WFID, tt.GetWFActionName(TWFAction.Next), ProjectIdBox.Text.Trim().Replace("'", "''")));
+                                                tt.WPID, tt.Awaiter, tt.Handler, tt.WFInst.ToString(), tt.WFID, tt.GetWFActionName(TWFAction.Send), ProjectIdBox.Text.Trim().Replace("'", "''")));
                                         }
                                     }
                                 }
@@ -1343,7 +1343,7 @@ namespace BraraRia.CableSalesQuote
                         }
                         tt1.WFSubmit(bsWFID, dbWFInst, bsUserID, tp);
                         tt1.dbe.ExecSQL(string.Format("update XLXSBJD set XLXSBJD_WPID='{0}', XLXSBJD_WFAWAITER='{1}', XLXSBJD_WFHANDLER='{2}' ,XLXSBJD_WFINST={3},XLXSBJD_WFID='{4}',XLXSBJD_ACTNAME='{5}' where XLXSBJD_BJDID='{6}'  ",
-                            tt1.WPID, tt1.Awaiter, tt1.Handler, tt1.WFInst.ToString(), tt1.WFID, tt1.GetWFActionName(TWFAction.Next), sBJDID.Replace("'", "''")));
+                            tt1.WPID, tt1.Awaiter, tt1.Handler, tt1.WFInst.ToString(), tt1.WFID, tt1.GetWFActionName(TWFAction.Send), sBJDID.Replace("'", "''")));
                         // toWFName stays empty when no submit happened. The message below then
                         // omits the target step.
                         toWFName = tt1.GetWPName(tt1.WFID, tt1.WPID);

@@ -210,7 +210,7 @@ namespace BraraRia.CableSalesQuote
 				// Writes the new instance's step, awaiter and handler onto the request before any
 				// attempt to move it on.
 				db.ExecSQL(string.Format("update KHSQ set KHSQ_WPID='{0}', KHSQ_WFAWAITER='{1}', KHSQ_WFHANDLER='{2}' ,KHSQ_WFINST={3},KHSQ_WFID='{4}',KHSQ_ACTNAME='{5}' where KHSQ_SQDH='{6}' ",
-				                         wf.WPID, wf.Awaiter, wf.Handler, wf.WFInst, wf.WFID, wf.GetWFActionName(TWFAction.wfaSubmit), strSQDH));
+				                         wf.WPID, wf.Awaiter, wf.Handler, wf.WFInst, wf.WFID, wf.GetWFActionName(TWFAction.Send), strSQDH));
 				//试着接受
 				string sWFID = wf.WFID;
 				double dWFInst = wf.WFInst;
@@ -270,7 +270,7 @@ namespace BraraRia.CableSalesQuote
 						wf.WFSubmit(sWFID, dWFInst, wf.CurUserID, wfparam);
 						// Copies the workflow state after the submit onto the request row again.
 						db.ExecSQL(string.Format("update KHSQ set KHSQ_WPID='{0}', KHSQ_WFAWAITER='{1}', KHSQ_WFHANDLER='{2}' ,KHSQ_WFINST={3},KHSQ_WFID='{4}',KHSQ_ACTNAME='{5}' where KHSQ_SQDH='{6}' ",
-				                         wf.WPID, wf.Awaiter, wf.Handler, wf.WFInst, wf.WFID, wf.GetWFActionName(TWFAction.wfaSubmit), strSQDH));
+				                         wf.WPID, wf.Awaiter, wf.Handler, wf.WFInst, wf.WFID, wf.GetWFActionName(TWFAction.Send), strSQDH));
 									
 					}
 				}

@@ -326,7 +326,7 @@ namespace BraraRia.CableSalesQuote
             string WFINST = (CurMO as CLYLZDSQModel).XLXSBJYLZD_SQDH;
             // Approving step 0050 inserts the material list work record. Any error message aborts
             // the action by throwing.
-            if (BZSWID.Equals("0050") && Action == TWFAction.FA_YES)
+            if (BZSWID.Equals("0050") && Action == TWFAction.Agree)
             {
                 string ErrMsg = "";
                 #region 工作记录“XLXSCLQD”
@@ -339,7 +339,7 @@ namespace BraraRia.CableSalesQuote
                 #endregion
             }
             // Approving step 0060 records the completion time.
-            if (BZSWID.Equals("0060") && Action == TWFAction.FA_YES)
+            if (BZSWID.Equals("0060") && Action == TWFAction.Agree)
             {
                 string ErrMsg = "";
 
@@ -356,7 +356,7 @@ namespace BraraRia.CableSalesQuote
             #endregion
             #region 实时修订环节指定主办人为XLXSBJYLZD_WFAWAITER
             //实时修订
-            if (BZSWID.Equals("0030") && Action == TWFAction.FA_COMMIT)
+            if (BZSWID.Equals("0030") && Action == TWFAction.Reject)
             {
                 string ErrMsg = "";
                 string temp = Sender.Awaiter.TrimEnd(',').TrimStart(',');

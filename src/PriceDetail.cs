@@ -690,7 +690,7 @@ namespace BraraRia.CableSalesQuote
                     sqlWF.ParamByName("pWFHANDLER").Value = WF.Handler;
                     sqlWF.ParamByName("pWFINST").Value = WF.WFInst;
                     sqlWF.ParamByName("pWFID").Value = WF.WFID;
-                    sqlWF.ParamByName("pACTNAME").Value = WF.GetWFActionName(TWFAction.NewAct);
+                    sqlWF.ParamByName("pACTNAME").Value = WF.GetWFActionName(TWFAction.Start);
                     sqlWF.ParamByName("pXLXHID").Value = sXLXHID;
                     sqlWF.ParamByName("pXLGGID").Value = sXLGGID;
                     sqlWF.ParamByName("pXLBZID").Value = sXLBZID;

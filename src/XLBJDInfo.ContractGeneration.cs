@@ -334,7 +334,7 @@ namespace BraraRia.CableSalesQuote
                 tSQL.ParamByName("HT_WFINST").Value = Workflow.WFInst;
                 tSQL.ParamByName("HT_WFHANDLER").Value = Workflow.Handler;
                 tSQL.ParamByName("HT_WFAWAITER").Value = Workflow.Awaiter;
-                tSQL.ParamByName("HT_ACTNAME").Value = Workflow.GetWFActionName(TWFAction.开始处理);
+                tSQL.ParamByName("HT_ACTNAME").Value = Workflow.GetWFActionName(TWFAction.Start);
                 #endregion
 
                 tSQL.ParamByName("HT_XSZRR").Value = sXSY;
@@ -523,7 +523,7 @@ namespace BraraRia.CableSalesQuote
                         tSQLWF.ParamByName("pWFHANDLER").Value = Workflow.Handler;
                         tSQLWF.ParamByName("pWFINST").Value = Workflow.WFInst;
                         tSQLWF.ParamByName("pWFID").Value = Workflow.WFID;
-                        tSQLWF.ParamByName("pACTNAME").Value = Workflow.GetWFActionName(TWFAction.提交);
+                        tSQLWF.ParamByName("pACTNAME").Value = Workflow.GetWFActionName(TWFAction.Send);
                         tSQLWF.ParamByName("pJJDID").Value = sJJDID;
                         Workflow.dbe.ExecSQL(tSQLWF);
                     }

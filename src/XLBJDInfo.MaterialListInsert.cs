@@ -196,7 +196,7 @@ namespace BraraRia.CableSalesQuote
                     wf1.WFNewInst(wf1.GetWFID("XLXSBJCLYL"), cSession.UserId);
                     // The update matches only on the four item keys. This is enough because the
                     // select above excluded combinations already in any list.
-                    UpdateCLQDWorkflow(dberp, SQL, wf1, wf1.GetWFActionName(TWFAction.DOANDSTART), ds.Tables[0].Rows[i]["XLXSBJDMX_XLXHID"].ToString().Trim(), ds.Tables[0].Rows[i]["XLXSBJDMX_XLGGID"].ToString().Trim(), ds.Tables[0].Rows[i]["XLXSBJDMX_XLBZID"].ToString().Trim(), sDYDJID);
+                    UpdateCLQDWorkflow(dberp, SQL, wf1, wf1.GetWFActionName(TWFAction.Start), ds.Tables[0].Rows[i]["XLXSBJDMX_XLXHID"].ToString().Trim(), ds.Tables[0].Rows[i]["XLXSBJDMX_XLGGID"].ToString().Trim(), ds.Tables[0].Rows[i]["XLXSBJDMX_XLBZID"].ToString().Trim(), sDYDJID);
                     string wfID1 = wf1.WFID;
                     double wfInst1 = wf1.WFInst;
                     string wfAwaiter1 = wf1.Awaiter;

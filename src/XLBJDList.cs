@@ -647,9 +647,9 @@ namespace BraraRia.CableSalesQuote
                 }
             }
 
-            if (Action == TWFAction.Reject || Action == TWFAction.Cancel)
+            if (Action == TWFAction.Reject || Action == TWFAction.Pullback)
             {
-                // On reject or cancel the option is read from the step arrived at (Sender.WPID),
+                // On reject or pull back the option is read from the step arrived at (Sender.WPID),
                 // and arriving at a flagged step resets the flag to "N" and deletes the material
                 // plan rows for this quote.
                 sGenerateContract = Sender.GetWPOption(Sender.WFID, Sender.WPID, "预中标审批").ToString().Trim();

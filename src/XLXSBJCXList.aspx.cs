@@ -2359,7 +2359,7 @@ namespace BraraRia.CableSalesQuote
                     KZP.WFNewInst(KZP.GetWFID("XLXSBJ_BJD"), tSession.UserId);
 
                     string strSQLTmp = "update XLXSBJD set XLXSBJD_WFID='{0}', XLXSBJD_WPID='{1}', XLXSBJD_ACTNAME = '{2}', XLXSBJD_WFAWAITER='{3}', XLXSBJD_WFHANDLER='{4}', XLXSBJD_WFINST={5} where XLXSBJD_BJDID='{6}' ";
-                    KZP.dbe.ExecSQL(string.Format(strSQLTmp, KZP.WFID, KZP.WPID, KZP.GetWFActionName(TWFAction.waDraft), KZP.Awaiter, KZP.Handler, KZP.WFInst, sNewBJDID));
+                    KZP.dbe.ExecSQL(string.Format(strSQLTmp, KZP.WFID, KZP.WPID, KZP.GetWFActionName(TWFAction.Start), KZP.Awaiter, KZP.Handler, KZP.WFInst, sNewBJDID));
                     #endregion
 
                     double dFJS = 0;

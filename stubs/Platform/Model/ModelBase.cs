@@ -404,8 +404,8 @@ namespace BraraRia.N_MODEL.ModelBase
             {
                 _curWorkFlow = new TWorkflow(CMISproSessionManager.GetCurrentSession(), null) { UMID = UMID };
                 _curWorkFlow.OnBeforeAction += (TWorkflow s, TWFAction a, ref bool can) => WFBeforeActionEvent(s, a, ref can);
-                // A business object names a submit FA_YES and a send-back FA_COMMIT.
-                _curWorkFlow.OnAfterAction += (s, a, done) => WFAfterActionEvent(s, s.NamedFor(a, TWFAction.FA_YES, TWFAction.FA_COMMIT), done);
+                // A business object names a submit Agree and a send-back Reject.
+                _curWorkFlow.OnAfterAction += (s, a, done) => WFAfterActionEvent(s, s.NamedFor(a, TWFAction.Agree, TWFAction.Reject), done);
                 _curWorkFlow.OnGetParam += (TWorkflow s, string n, ref string v, ref bool ok) => WFOnGetParamEvent(s, n, ref v, ref ok);
             }
             return _curWorkFlow;

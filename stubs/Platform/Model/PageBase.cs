@@ -522,7 +522,7 @@ namespace BraraRia.N_MODEL.Page
         private bool _wfWired;
 
         /// <summary>The names the page's Master_wfAfterActionEvent gives a submit and a send-back,
-        /// as its markup names them (@Page WorkflowActions="DoSuccess,DoBack"); else the engine's.</summary>
+        /// as its markup names them (@Page WorkflowActions="Agree,Reject"); else the engine's.</summary>
         public string WorkflowActions { get; set; }
 
         private TWFAction PageAction(TWorkflow wf, TWFAction a)

@@ -848,7 +848,7 @@ function OpenCardForm(action){var url='" + HttpUtility.JavaScriptStringEncode(ca
                 if (insert && WorkFlowId != "")
                 {
                     StartWorkflow();
-                    foreach (KeyValuePair<string, object> v in WorkflowValues(_curWorkFlow, TWFAction.waDraft))
+                    foreach (KeyValuePair<string, object> v in WorkflowValues(_curWorkFlow, TWFAction.Start))
                     {
                         EntityColumn c = CurEntity.ColumnByField(CurEntity.EntityTable.DbTableName + "_" + v.Key);
                         if (c != null) c.SetValue(CurEntity, Convert.ToString(v.Value));

@@ -250,7 +250,7 @@ namespace BraraRia.N_WORKFLOW
             sql.ParamByName("pNOW").Value = now;
             dbe.ExecSQL(sql);
             OpenWork(wfid, inst, start, awaiter, now);
-            AddLog(wfid, inst, "", start, GetWFActionName(TWFAction.开始处理), sUserID, awaiter, "", now);
+            AddLog(wfid, inst, "", start, GetWFActionName(TWFAction.Start), sUserID, awaiter, "", now);
             WFInfo(wfid, inst, sUserID);
         }
 
@@ -260,7 +260,7 @@ namespace BraraRia.N_WORKFLOW
         public void WFStart(string sWFID, string sUserID)
         {
             WFNewInst(sWFID, sUserID);
-            OnAfterAction?.Invoke(this, TWFAction.waDraft, true);
+            OnAfterAction?.Invoke(this, TWFAction.Start, true);
         }
 
         /// <summary>Loads an instance and the rights sUserID has on it; false when there is none.</summary>
@@ -537,14 +537,13 @@ namespace BraraRia.N_WORKFLOW
         {
             switch (action)
             {
-                case TWFAction.NewAct: case TWFAction.Start: case TWFAction.开始处理:
-                case TWFAction.DOANDSTART: case TWFAction.waDraft: case TWFAction.waWFN:
+                case TWFAction.Start:
                     return "开始处理";
-                case TWFAction.agree: case TWFAction.FA_YES: case TWFAction.waApprove: case TWFAction.DoSuccess:
+                case TWFAction.Agree: case TWFAction.waApprove:
                     return "同意";
-                case TWFAction.Back: case TWFAction.DoBack: case TWFAction.Reject: case TWFAction.FA_COMMIT:
+                case TWFAction.Back: case TWFAction.Reject:
                     return "退回";
-                case TWFAction.Cancel: case TWFAction.Pullback:
+                case TWFAction.Pullback:
                     return "取回";
                 case TWFAction.Dispatch: return "指派";
                 case TWFAction.Deliver: return "传递";

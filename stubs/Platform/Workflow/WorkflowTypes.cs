@@ -6,15 +6,16 @@ using System.Data;
 
 namespace BraraRia.N_MISPRO
 {
-    /// <summary>A workflow action. Several names stand for the same action in different modules;
+    /// <summary>A workflow action. Submit, waApprove (the submit that ends the workflow) and Back are
+    /// the engine's; a handler hears them under its own names (TWorkflow.NamedFor: Send, Agree, Reject).
     /// TWorkflow.GetWFActionName gives the name written to a bill's *_ACTNAME column.</summary>
     public enum TWFAction
     {
-        NewAct, Start, 开始处理, DOANDSTART, waDraft, waWFN,
-        Submit, submit, wfaSubmit, M_Submit, 提交, FA_COMMIT, Send, Next,
-        agree, FA_YES, waApprove, DoSuccess,
-        Back, DoBack, Reject,
-        Cancel, Pullback,
+        Start,
+        Submit, Send,
+        Agree, waApprove,
+        Back, Reject,
+        Pullback,
         Dispatch, Deliver,
         M_Delete
     }
