@@ -173,7 +173,7 @@ namespace BraraRia.CableSalesQuote
 
 
         /// <summary>
-        /// Fills the drop-downs. In scsComInfo each list is loaded with only the currently selected
+        /// Fills the drop-downs. In the browse state each list is loaded with only the currently selected
         /// row; in other states the full lists are loaded.
         /// </summary>
         protected override void SetComboxItems()
@@ -182,7 +182,7 @@ namespace BraraRia.CableSalesQuote
                 TDatabase db = TContextDatabases.GetDatabase("DBERP");
             SqlBuilder sql = new SqlBuilder(db);
 
-            // In scsComInfo the selected value is written into the SQL literal, so single quotes
+            // In the browse state the selected value is written into the SQL literal, so single quotes
             // are doubled to keep the statement well formed.
             if (this.ControlState == TControlState.Browse)
             {

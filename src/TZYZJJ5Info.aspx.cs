@@ -378,7 +378,7 @@ namespace BraraRia.CableSalesQuote
             for (int j = 0; j < YZArr.Length; j++)
             {
                 #region 
-                // New and Copy compare against all rows. The other state, Update, excludes the row
+                // Add and Copy compare against all rows. The other state, Edit, excludes the row
                 // identified by the old key so the record does not clash with itself.
                 if (this.ControlState == TControlState.Add || this.ControlState == TControlState.Copy)
                 {

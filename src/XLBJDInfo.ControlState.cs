@@ -408,7 +408,7 @@ namespace BraraRia.CableSalesQuote
             linkFKQXNR.Enabled = ControlState == TControlState.Browse && _CurWorkFlow.Awaiter.IndexOf("," + CurSession.UserId + ",") >= 0 && Master.CanEdit;
             lblPJLX.Enabled = ControlState == TControlState.Browse && _CurWorkFlow.Awaiter.IndexOf("," + CurSession.UserId + ",") >= 0 && Master.CanEdit;
             lblZJE.Enabled = ControlState == TControlState.Browse && _CurWorkFlow.Awaiter.IndexOf("," + CurSession.UserId + ",") >= 0 && Master.CanEdit;      
-            // These notes are editable only in Insert, Add or Edit. The Browse-only items below
+            // These notes are editable only in Add or Edit. The Browse-only items below
             // are the reverse.
             lblFKSM.Enabled = ControlState == TControlState.Add || ControlState == TControlState.Add || ControlState == TControlState.Edit;
             lblBZ.Enabled = ControlState == TControlState.Add || ControlState == TControlState.Add || ControlState == TControlState.Edit;

@@ -226,7 +226,7 @@ namespace BraraRia.CableSalesQuote
         protected void cbxTXY_SelectedIndexChanged(object sender, EventArgs e)
         {
             // && binds tighter than ||, so this returns when the page is not a postback and the
-            // state is not csSetup, or whenever the state is csDelete or csView.
+            // state is not Edit, or whenever the state is Browse.
             if (((System.Web.UI.Page)this).IsPostBack == false && this.ControlState != TControlState.Edit || this.ControlState == TControlState.Browse || this.ControlState == TControlState.Browse)
                 return;
 

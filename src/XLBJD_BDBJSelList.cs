@@ -309,7 +309,7 @@ namespace BraraRia.CableSalesQuote
             MyParams.AddString("XLXSBJD_BJDID", BJDID);
             MyParams.AddString("WFID", sWFID);
             MyParams.AddString("WFINST", sWFINST);
-            // REDIT opens the quote on XLBJDInfo.aspx together with its workflow ID and instance.
+            // Edit opens the quote on XLBJDInfo.aspx together with its workflow ID and instance.
             MyParams.CallAction = TPageCallAction.Edit;
             OpenDialog(MyParams);
         }

@@ -425,7 +425,7 @@ namespace BraraRia.CableSalesQuote
         }
         protected void btnBJCPWL_Click(object sender, EventArgs e) {
             TPageParams tParams = new TPageParams();
-            // caNone: the dialog returns nothing, so this page does not refresh when it closes.
+            // None: the dialog returns nothing, so this page does not refresh when it closes.
             tParams.CallAction = TPageCallAction.None;
             tParams.UrlPath = "XSBJYWPZ_BJXDWLList.aspx";
             OpenDialog(tParams);
