@@ -563,7 +563,7 @@ namespace BraraRia.CableSalesQuote
             this.btnJSJGSSZ.Enabled = this.ControlState == TControlState.Browse;
             this.btnAJSYCLM.Enabled = this.ControlState == TControlState.Browse;
 
-            if (this.ControlState == TControlState.Browse || this.ControlState == TControlState.Browse)
+            if (this.ControlState == TControlState.Browse || this.ControlState == TControlState.Delete)
             {
                 this.altAttachList.ReadOnly = true;
             }

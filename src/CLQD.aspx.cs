@@ -504,7 +504,7 @@ namespace BraraRia.CableSalesQuote
 
             // After validation, rows are marked "N" for a delete and "D" otherwise. This marking
             // decides how the base class treats each detail row.
-            if (ControlState == TControlState.Browse)
+            if (ControlState == TControlState.Delete)
             {
                 foreach (GridViewRow vRow in grdCLQDMX.NewRows)
                 {

@@ -708,7 +708,7 @@ namespace BraraRia.CableSalesQuote
                 string strSQLCPMLID = string.Format("SELECT XLXSCPML_CPMLID,XLXSCPML_CPMLMC FROM XLXSCPML where 1 = 1 and XLXSCPML_CPMLID = '{0}' ", cbxCPMLID.SelectedValue.Trim().Replace("'", "''"));
                 TComboBox.SetComboBox("DBERP", cbxCPMLID, strSQLCPMLID, false);
             }
-            else if (this.ControlState == TControlState.Edit || this.ControlState == TControlState.Add||this.ControlState == TControlState.Edit)
+            else if (this.ControlState == TControlState.Edit || this.ControlState == TControlState.Add)
             {
                 dberp = TContextDatabases.GetDatabase("DBERP");
                 dblink = new TSQL(dberp);
@@ -1142,7 +1142,7 @@ namespace BraraRia.CableSalesQuote
         /// </summary>
         protected void cbxXLXHID_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (this.ControlState == TControlState.Add || this.ControlState == TControlState.Edit || this.ControlState == TControlState.Edit)
+            if (this.ControlState == TControlState.Add || this.ControlState == TControlState.Edit)
             {
                 TDatabase dberp = TContextDatabases.GetDatabase("DBERP");
                 TSQL dblink = new TSQL(dberp);
@@ -1228,7 +1228,7 @@ namespace BraraRia.CableSalesQuote
 
         protected void txtXLGGID_TextChanged(object sender, EventArgs e)
         {
-            if (this.ControlState == TControlState.Add || this.ControlState == TControlState.Edit || this.ControlState == TControlState.Edit)
+            if (this.ControlState == TControlState.Add || this.ControlState == TControlState.Edit)
             {
                 if (!cbxXLXHID.SelectedValue.Trim().Equals("") && !txtXLGGID.Text.Trim().Equals("") && !cbxXLBZID.SelectedValue.Trim().Equals(""))
                 {
@@ -1278,7 +1278,7 @@ namespace BraraRia.CableSalesQuote
 
         protected void cbxJGCZB_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (this.ControlState == TControlState.Add || this.ControlState == TControlState.Edit || this.ControlState == TControlState.Edit)
+            if (this.ControlState == TControlState.Add || this.ControlState == TControlState.Edit)
             {
                 TDatabase dberp = TContextDatabases.GetDatabase("DBERP");
                 TSQL dblink = new TSQL(dberp);

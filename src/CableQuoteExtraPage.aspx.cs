@@ -138,7 +138,7 @@ namespace BraraRia.CableSalesQuote
             base.SetControlState();
             txtWHR.Enabled = false;
             datWHSJ.Enabled = false;
-            if (ControlState != TControlState.Browse && ControlState != TControlState.Browse)
+            if (ControlState != TControlState.Browse)
             {
                 cbxSJLX.Enabled = true;
                 cbxSRFS.Enabled = cbxSJLX.SelectedValue.Trim().Equals("B");

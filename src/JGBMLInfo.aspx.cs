@@ -188,7 +188,7 @@ namespace BraraRia.CableSalesQuote
             else btnTBZXSJGB.Visible = false;
             txtTBJCLID.Enabled = false;
             txtLBJCLID.Enabled = false;
-            if (ControlState != TControlState.Browse && ControlState != TControlState.Browse)
+            if (ControlState != TControlState.Browse)
             {
                 if (txtMXBH.Value.Trim().Equals("JGB") || txtMXBH.Value.Trim().Equals("JGC"))
                 {
@@ -2046,7 +2046,7 @@ namespace BraraRia.CableSalesQuote
             {
                 txtTBJCLID.Enabled = false;
                 txtLBJCLID.Enabled = false;
-                if (ControlState != TControlState.Browse && ControlState != TControlState.Browse)
+                if (ControlState != TControlState.Browse)
                 {
                     if (txtMXBH.Value.Trim().Equals("JGB") || txtMXBH.Value.Trim().Equals("JGC"))
                     {

@@ -148,7 +148,7 @@ namespace BraraRia.CableSalesQuote
             this.UpdateTime.Enabled = false;
             // In browse, view and approve states, every factor field is disabled first. The ones
             // listed in TJYZList are then enabled again.
-            if (ControlState == TControlState.Browse || ControlState == TControlState.Browse || ControlState == TControlState.Approve)
+            if (ControlState == TControlState.Browse || ControlState == TControlState.Approve)
             {
                 // The loop assumes controls AdjustValue1 to AdjustValue20 all exist. A missing one
                 // makes the cast result null and throws on use.

@@ -141,7 +141,7 @@ namespace BraraRia.CableSalesQuote
         {
             // A number is generated only for new or inserted records. Edits keep the stored
             // number, because the number field is disabled in SetControlState.
-            if (ControlState == TControlState.Add || ControlState == TControlState.Add)
+            if (ControlState == TControlState.Add)
             {
                 txtJGBID.Text = getNewBH(txtMXBH.Value.Trim(), txtTJYS.Value);
             }

@@ -74,7 +74,7 @@ namespace BraraRia.CableSalesQuote
                 else if (c is gtNumTextBox)
                 {
                     gtNumTextBox txt = (gtNumTextBox)c;
-                    if (ct == TControlState.Browse || ct == TControlState.Browse || ct == TControlState.Browse)
+                    if (ct == TControlState.Browse)
                     {
                         txt.Enabled = true;
                     }

@@ -46,7 +46,7 @@ namespace BraraRia.CableSalesQuote
             string sSelectCPML;
             switch (ControlState)
             {
-                case TControlState.Browse:
+                case TControlState.Change:
                     // In Change state the list holds only the saved payment type, so the stored
                     // value still shows even if that type has since been disabled. Disabled rows
                     // get the "(停用)" suffix instead of being filtered out.
@@ -199,7 +199,7 @@ namespace BraraRia.CableSalesQuote
                     // For a new quote the customer comes from the current user's JXSXX record.
                     // Only the first row, ordered by customer ID, is used, and it also supplies
                     // the region.
-                    if (ControlState == TControlState.Add || ControlState == TControlState.Add)
+                    if (ControlState == TControlState.Add)
                     {
                         //--清空页面的客户等，由客户带出报价分类         
                         sql1.Clear();
@@ -441,7 +441,7 @@ namespace BraraRia.CableSalesQuote
                     }
                     sSql += " order by BM_BMID";
                     CMISproUtility.TComboBox.SetComboBox("DBERP", cbxXSBMID, sSql, true);
-                    if (ControlState == TControlState.Add || ControlState == TControlState.Add)
+                    if (ControlState == TControlState.Add)
                     {
                         // When exactly two entries exist, the second is selected automatically.
                         if (cbxXSBMID.ItemsCount == 2) cbxXSBMID.SelectedIndex = 1;
@@ -702,7 +702,7 @@ namespace BraraRia.CableSalesQuote
             }
 
             //-------页面初始化时动态加载汇兑数
-            if (!string.IsNullOrEmpty(txtBJDID.Text.Trim()) && CheckModule("100860008") && ControlState == TControlState.Browse)
+            if (!string.IsNullOrEmpty(txtBJDID.Text.Trim()) && CheckModule("100860008") && ControlState == TControlState.Change)
             {
                 LoadTotalsInfo(txtBJDID.Text.Trim(), CategoryCombo.SelectedValue.Trim(), sHidJSLM);
             }

@@ -100,7 +100,7 @@ namespace BraraRia.CableSalesQuote
             // Outside Browse and Del, the bid-flag and planned-date fields reopen after being
             // locked just above.
             if (ControlState != TControlState.Browse
-               && ControlState != TControlState.Browse)
+               && ControlState != TControlState.Delete)
             {
                 chkYZB.Enabled = true;
                 datYZBRQ.Enabled = true;
@@ -410,15 +410,15 @@ namespace BraraRia.CableSalesQuote
             lblZJE.Enabled = ControlState == TControlState.Browse && _CurWorkFlow.Awaiter.IndexOf("," + CurSession.UserId + ",") >= 0 && Master.CanEdit;      
             // These notes are editable only in Add or Edit. The Browse-only items below
             // are the reverse.
-            lblFKSM.Enabled = ControlState == TControlState.Add || ControlState == TControlState.Add || ControlState == TControlState.Edit;
-            lblBZ.Enabled = ControlState == TControlState.Add || ControlState == TControlState.Add || ControlState == TControlState.Edit;
+            lblFKSM.Enabled = ControlState == TControlState.Add || ControlState == TControlState.Edit;
+            lblBZ.Enabled = ControlState == TControlState.Add || ControlState == TControlState.Edit;
             lblZLGZCLS.Enabled = ControlState == TControlState.Browse;
             lblBJDID.Enabled = ControlState == TControlState.Browse;
             btnZDFX.Enabled = ControlState == TControlState.Browse;
             btnBJFK.Enabled = ControlState == TControlState.Browse;
             btnBDBJ.Enabled = ControlState == TControlState.Browse;
             btnBJSM.Enabled = ControlState == TControlState.Browse;
-            lblFKQXTJB.Enabled = ControlState == TControlState.Add || ControlState == TControlState.Add || ControlState == TControlState.Edit;
+            lblFKQXTJB.Enabled = ControlState == TControlState.Add || ControlState == TControlState.Edit;
             linkZZL.Enabled = ControlState == TControlState.Browse;    
             btnZCJH.Enabled = ControlState == TControlState.Browse; //转产建议
             btnCLCYZD.Enabled = false; //材料采用制单
@@ -510,7 +510,7 @@ namespace BraraRia.CableSalesQuote
             }
             // While editing, the customer stays locked once the quotation id already exists in
             // BJD. The XSCBXKHID block below can still override this.
-            if (ControlState != TControlState.Browse && ControlState != TControlState.Browse)
+            if (ControlState != TControlState.Browse && ControlState != TControlState.Delete)
             { 
                 if (ExistsParamRecord(cnnDB, "select 1 from BJD where BJD_BJDID=:pBJDID", "pBJDID", txtBJDID.Text.Trim())) txtCustomer.Enabled = false;
                 else txtCustomer.Enabled = true;
@@ -531,7 +531,7 @@ namespace BraraRia.CableSalesQuote
             {
                 txtKHID.Visible = false;
                 txtCustomer.Width = Unit.Pixel(354);
-                txtCustomer.Enabled = ControlState != TControlState.Browse && ControlState != TControlState.Browse && txtCustomer.Enabled;
+                txtCustomer.Enabled = ControlState != TControlState.Browse && ControlState != TControlState.Delete && txtCustomer.Enabled;
             }
 
             if (ControlState == TControlState.Add)

@@ -63,7 +63,7 @@ namespace BraraRia.CableSalesQuote
 
             // Recalculation runs only while the bill is being set up or modified, and only the new
             // rows below are touched. Rows already saved keep their prices.
-            if (this.ControlState == TControlState.Edit || this.ControlState == TControlState.Edit)
+            if (this.ControlState == TControlState.Edit)
             {
                     
                 Dictionary<string, string> TJYZIDXX = XLBJDUtils.GetTJYZIDXX("BJD");
@@ -226,8 +226,8 @@ namespace BraraRia.CableSalesQuote
         protected void cbxTXY_SelectedIndexChanged(object sender, EventArgs e)
         {
             // && binds tighter than ||, so this returns when the page is not a postback and the
-            // state is not Edit, or whenever the state is Browse.
-            if (((System.Web.UI.Page)this).IsPostBack == false && this.ControlState != TControlState.Edit || this.ControlState == TControlState.Browse || this.ControlState == TControlState.Browse)
+            // state is not Edit, or whenever the state is Delete or Browse.
+            if (((System.Web.UI.Page)this).IsPostBack == false && this.ControlState != TControlState.Edit || this.ControlState == TControlState.Delete || this.ControlState == TControlState.Browse)
                 return;
 
             ComponentCategoryInfo BJFLXXTemp = XLBJDUtils.GetBJFLXX(CategoryCombo.SelectedValue.Trim());

@@ -1527,7 +1527,7 @@ namespace BraraRia.CableSalesQuote
                     }
                     // Cost rows are rebuilt only when at least one line was updated.
                     if (bHasUpdRow) {
-                        XLBJDInfo.InsertCLCBandJJYZ(TControlState.Browse,
+                        XLBJDInfo.InsertCLCBandJJYZ(TControlState.Delete,
                         sBJDID, sJGBID, tSession.UserId, tSession.UserName, sBJU003, sHSBZ.Equals("Y"));
                     }
                     #endregion

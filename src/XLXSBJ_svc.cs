@@ -128,7 +128,7 @@ namespace BraraRia.CableSalesQuote
         {
             ifjxxInfo uinfo = new ifjxxInfo();
             AttachmentBO uBO = new AttachmentBO();
-            uBO.ControlState = TControlState.Browse;
+            uBO.ControlState = TControlState.Delete;
             uBO.SetModel(info);
             uBO.Delete();
             uinfo.StateMessage.State = uBO.StateMessage.State;

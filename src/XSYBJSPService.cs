@@ -333,7 +333,7 @@ namespace BraraRia.CableSalesQuote
             XSYBJSPInfo deleteInfo = new XSYBJSPInfo();
             BidReportService BO = new BidReportService();
             BO.SetModel(info);
-            BO.ControlState = TControlState.Browse;
+            BO.ControlState = TControlState.Delete;
             // Delete sends back only the state and message, with no record data.
             BO.Delete();
             deleteInfo.StateMessage.State = BO.StateMessage.State;

@@ -500,7 +500,7 @@ namespace BraraRia.CableSalesQuote
               datYLDZSJZ.Enabled = false;
 
               // The feedback button is enabled only in the Delete (browse) state.
-              btnBJFK.Enabled = (ControlState == TControlState.Browse);
+              btnBJFK.Enabled = (ControlState == TControlState.Delete);
 
               //附件信息的显示状态
               Boolean bShow = false;
@@ -565,7 +565,7 @@ namespace BraraRia.CableSalesQuote
               }
               // In the Delete state, the stored value is appended with OR so it still shows even
               // if a filter excludes it. The same pattern is used for the lists below.
-              if (ControlState == TControlState.Browse)
+              if (ControlState == TControlState.Delete)
                   sSQL = sSQL + "  or XLXSBJFL_BJFLID = '" + QuoteSql(cbxBJFLID.SelectedValue.Trim()) + "'";
               sSQL += " order by XLXSBJFL_XSXH,XLXSBJFL_BJFLID ";
               cbxBJFLID.ClearItems();
@@ -577,7 +577,7 @@ namespace BraraRia.CableSalesQuote
               {
                   sSQL = sSQL + " and " + CMISproDataBase.GetWhereEqual("GS_SYDWID", base.GetOption("KZZXU003").Trim());
               }
-              if (ControlState == TControlState.Browse)
+              if (ControlState == TControlState.Delete)
                   sSQL = sSQL + "  or GS_SYDWID = '" + QuoteSql(cbxSYDWID.SelectedValue.Trim()) + "'";
               sSQL += " order by GS_SYDWID  ";
               cbxSYDWID.ClearItems();
@@ -587,7 +587,7 @@ namespace BraraRia.CableSalesQuote
               sSQL = "select distinct rtrim(BM_BMID) as ID, BM_MC as MC from BM  ";
               sSQL += " where 1=1 and isnull(BM_TYBZ,'N')<>'Y'  ";
               cbxTXYBMID.ClearItems();
-              if (ControlState == TControlState.Browse)
+              if (ControlState == TControlState.Delete)
                   TComboBox.SetComboBox("DBERP", cbxTXYBMID, sSQL + " or BM_BMID = '" + QuoteSql(cbxXSBMID.SelectedValue.Trim()) + "' ", true);
               else
                   TComboBox.SetComboBox("DBERP", cbxTXYBMID, sSQL, true);
@@ -601,7 +601,7 @@ namespace BraraRia.CableSalesQuote
               }
               if (!string.IsNullOrEmpty(cbxSYDWID.SelectedValue.Trim()))
                   sSQL = sSQL + " and BM_SYDWID = '" + QuoteSql(cbxSYDWID.SelectedValue.Trim()) + "'";
-              if (ControlState == TControlState.Browse)
+              if (ControlState == TControlState.Delete)
                   sSQL = sSQL + " or BM_BMID = '" + QuoteSql(cbxXSBMID.SelectedValue.Trim()) + "' ";
               sSQL += " order by rtrim(BM_BMID) ";
               cbxXSBMID.ClearItems();
@@ -625,7 +625,7 @@ namespace BraraRia.CableSalesQuote
               cbxCZJSXY.ShowValue = false;
 
               //向导式维护客户属地省市
-              if (ControlState == TControlState.Browse)
+              if (ControlState == TControlState.Delete)
               {
                   TComboBox.SetComboBox("DBERP", cbxKHSZDPRO, string.Format("select XZQH_XZQHID,XZQH_PROVINCE from XZQH where XZQH_XZQHID = '{0}' and XZQH_XZQHID <> '86' ORDER BY XZQH_XZQHID ", QuoteSql(cbxKHSZDPRO.SelectedValue.Trim())), true);
                   TComboBox.SetComboBox("DBERP", cbxKHSZDCITY, string.Format("select XZQH_XZQHID,XZQH_CITY from XZQH where XZQH_FID = '{0}' and XZQH_XZQHID <> '86'  ORDER BY XZQH_XZQHID ", QuoteSql(cbxKHSZDPRO.SelectedValue.Trim())), true);
@@ -2104,7 +2104,7 @@ namespace BraraRia.CableSalesQuote
               }
               if (!string.IsNullOrEmpty(cbxSYDWID.SelectedValue.Trim()))
                   sSQL = sSQL + " and BM_SYDWID = '" + QuoteSql(cbxSYDWID.SelectedValue.Trim()) + "'";
-              if (ControlState == TControlState.Browse)
+              if (ControlState == TControlState.Delete)
                   sSQL = sSQL + " or BM_BMID = '" + QuoteSql(cbxXSBMID.SelectedValue.Trim()) + "' ";
               sSQL += " order by rtrim(BM_BMID) ";
 
