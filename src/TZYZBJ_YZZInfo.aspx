@@ -1,4 +1,4 @@
-<%@ Page Language="C#" MasterPageFile="~/MasterControl/SingleMaster.Master" codebehind="tzyzbj_yzzinfo.aspx.cs" Inherits="BraraRia.CableSalesQuote.PriceFactorCardPage" %>
+<%@ Page Language="C#" MasterPageFile="~/MasterControl/SingleMaster.Master" codebehind="TZYZJJ2.aspx.cs" Inherits="BraraRia.CableSalesQuote.PriceFactorCardPage" %>
 <%@ Register Assembly="BraraRia.N_CONTROL" Namespace="BraraRia.N_CONTROL" TagPrefix="cc1" %>
 <%@ Register Assembly="System.Web.Extensions" Namespace="System.Web.UI" TagPrefix="asp" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="cphHead" runat="server">

@@ -1,5 +1,5 @@
 <%@ Page Language="C#" MasterPageFile="~/MasterControl/SimpleGrid.Master"  AutoEventWireup="true" 
-    Inherits="BraraRia.CableSalesQuote.PriceFactorValueListPage" Codebehind="tzyzbj_yzzlist.aspx.cs" %>
+    Inherits="BraraRia.CableSalesQuote.PriceFactorValueListPage" Codebehind="../TZYZBJ_YZZList.aspx.cs" %>
 <%@ Register Assembly="BraraRia.N_CONTROL" Namespace="BraraRia.N_CONTROL" TagPrefix="cc1" %>
 
 <asp:Content ID="Content1" ContentPlaceHolderID="cphHead" runat="server">
