@@ -16,7 +16,7 @@ namespace BraraRia.CableSalesQuote
     using System.Web.UI.HtmlControls;
     using System.Web.UI.WebControls;
 
-    public class QuoteImportPage2 : BraraRia.N_MODEL.Page.SingleCardBase
+    public class QuotePasteImportPage : BraraRia.N_MODEL.Page.SingleCardBase
     {
         private BraraRia.CableSalesQuote.QuoteContentEntity entity = new BraraRia.CableSalesQuote.QuoteContentEntity();
         protected Table ItemTable;
