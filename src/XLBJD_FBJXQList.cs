@@ -25,7 +25,7 @@ public class XLBJD_FBJXQList : SingleGridBase
   protected HiddenField VoltageIdField;
   protected HiddenField SerialNoField;
 
-  private QuoteDetailEntity6 entity=new QuoteDetailEntity6();
+  private NegativeListPriceAnalysisEntity entity=new NegativeListPriceAnalysisEntity();
   public new MasterSingleGrid Master
   {
      get { return (MasterSingleGrid)base.Master; }

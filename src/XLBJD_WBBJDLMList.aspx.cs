@@ -495,9 +495,9 @@ namespace BraraRia.CableSalesQuote
 
     [TableMapAttribute(DB = "DBERP", DbTableName = "XLXSBJDMX", Umid = 100860000,
                        IsWorkFlow = false, IsAttach = false, UseWhr = false)]
-    public class QuoteDetailEntity6 : EntityManager
+    public class NegativeListPriceAnalysisEntity : EntityManager
     {
-        public QuoteDetailEntity6()
+        public NegativeListPriceAnalysisEntity()
         {
         }
     }
