@@ -33,7 +33,7 @@ namespace BraraRia.CableSalesQuote
         protected gtLabel NoteLabel;
         protected Label lblTitle;
         protected System.Web.UI.WebControls.HiddenField txtBJDID;   
-        private QuoteDetailEntity7 entity = new QuoteDetailEntity7();
+        private QuoteProductTextImportEntity entity = new QuoteProductTextImportEntity();
         public MasterSingleCard Master
         {
             get { return (MasterSingleCard)this.Page.Master; }

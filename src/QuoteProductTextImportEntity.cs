@@ -30,7 +30,7 @@ namespace BraraRia.CableSalesQuote
     /// Entity bound to the quote line table XLXSBJDMX under the quote module id.
     /// </summary>
     [TableMap(DB = "DBERP", DbTableName = "XLXSBJDMX", Umid = 100860000, IsWorkFlow = false)]
-    public class QuoteDetailEntity7 : EntityManager
+    public class QuoteProductTextImportEntity : EntityManager
     {
         #region Constructors
 
