@@ -25,7 +25,7 @@ namespace BraraRia.CableSalesQuote
             get { return ((MasterSingleGrid)((Page)this).Master); }
         }
 
-        private QuotationDetailManager3 entity = new QuotationDetailManager3();
+        private WatchedMaterialWeightManager entity = new WatchedMaterialWeightManager();
         Dictionary<string, string> dicBJCLCloums_Index = new Dictionary<string, string>();//材料列索引
         Dictionary<string, string> dicBJCLCloums_Iname = new Dictionary<string, string>();//材料列名
         protected void Page_Load(object sender, EventArgs e)

@@ -36,10 +36,10 @@ Umid = 100860000, IsWorkFlow = false,
 IsAttach = false,
 UseWhr=false
 )]
-    public class QuotationDetailManager3 : EntityManager
+    public class WatchedMaterialWeightManager : EntityManager
     {//具体报价单取值
         
-        public QuotationDetailManager3()
+        public WatchedMaterialWeightManager()
         {
             
         }
@@ -78,7 +78,7 @@ IsWhr = false, WhrPrefix = "", IsAttach = false, DocGrpId = "", DocFjs = "")]
         }
     }
     /// <summary>
-    /// This maps the same XLXSBJDMX table as QuotationDetailManager3 but enables UseWhr and the
+    /// This maps the same XLXSBJDMX table as WatchedMaterialWeightManager but enables UseWhr and the
     /// tree query.
     /// </summary>
     [TableMapAttribute(DB = "DBERP", DbTableName = "XLXSBJDMX",//定义数据表与业务操作区域的关系
