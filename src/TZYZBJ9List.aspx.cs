@@ -17,7 +17,7 @@ namespace BraraRia.CableSalesQuote
         private
 
         AdjustmentFactorEntity entity = new AdjustmentFactorEntity();
-        private PriceTableQuery4 queryentity = new PriceTableQuery4();
+        private ConductorMaterialQuoteAdjustQuery queryentity = new ConductorMaterialQuoteAdjustQuery();
         private DataSet dsTJYS1 = new DataSet();
         public MasterSingleGrid Master
         {

@@ -23,7 +23,7 @@ namespace BraraRia.CableSalesQuote
         protected gtLabel GtLabel4;
         protected gtComboBox JgbidComboBox;
 
-        private PriceTableQuery4 queryentity = new PriceTableQuery4();
+        private ConductorMaterialQuoteAdjustQuery queryentity = new ConductorMaterialQuoteAdjustQuery();
         public MasterSingleQuery Master
         {
             get{return (MasterSingleQuery)Page.Master;}

@@ -23,9 +23,9 @@ namespace BraraRia.CableSalesQuote
     /// <summary>
     /// Named query that looks up by price-table id.
     /// </summary>
-    public class PriceTableQuery4 : TBaseNamedQuery
+    public class ConductorMaterialQuoteAdjustQuery : TBaseNamedQuery
     {
-        public PriceTableQuery4()
+        public ConductorMaterialQuoteAdjustQuery()
         {
             AddFieldDefs("JGBID", "调价表", false);
         }
