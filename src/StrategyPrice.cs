@@ -313,7 +313,7 @@ namespace BraraRia.CableSalesQuote
     /// voltage class and conductor material.
     /// </summary>
     [EntityType(Db="DBERP", Table="XLXSJGBYZZ2", IsWf=false, IsWhr=false, WhrPrefix="", IsAttach=false)]
-    public class PriceAdjustmentQuery4 : EntityObject
+    public class MaterialLossFactorEntity : EntityObject
     {
         /// <summary>
         /// When true, only materials referenced by cost-matrix entries are listed, ordered by ID.

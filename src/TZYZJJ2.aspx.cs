@@ -60,7 +60,7 @@ namespace BraraRia.CableSalesQuote
         /// Query behind grdSHD. Master_OnQuery fills its filters from the three combo boxes and the
         /// page parameters before each bind.
         /// </summary>
-        private PriceAdjustmentQuery4 entity = new PriceAdjustmentQuery4();
+        private MaterialLossFactorEntity entity = new MaterialLossFactorEntity();
      
         public BraraRia.N_MODEL.Page.MasterOperation Master
         {
