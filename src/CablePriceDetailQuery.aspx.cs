@@ -299,7 +299,7 @@ namespace BraraRia.CableSalesQuote
         /// The base class runs queries through this entity, which it gets via CurQueryEntity in
         /// Page_Load.
         /// </summary>
-        private PriceTableDetailQuery2 queryentity = new PriceTableDetailQuery2();
+        private PriceDetailListQuery queryentity = new PriceDetailListQuery();
 
         protected void Page_Load(object sender, EventArgs e)
         {

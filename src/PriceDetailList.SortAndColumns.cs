@@ -21,7 +21,7 @@ namespace BraraRia.CableSalesQuote
     public partial class PriceDetailList : SingleGridBase
     {
         private PriceDetail entity = new PriceDetail();
-        private PriceTableDetailQuery2 qryEntity = new PriceTableDetailQuery2();
+        private PriceDetailListQuery qryEntity = new PriceDetailListQuery();
         Dictionary<string, List<DataRow>> indexXLXHID = new Dictionary<string, List<DataRow>>();
         Dictionary<string, List<DataRow>> indexXLGGID = new Dictionary<string, List<DataRow>>();
         Dictionary<string, List<DataRow>> indexDYDJID = new Dictionary<string, List<DataRow>>();

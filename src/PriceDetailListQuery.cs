@@ -17,10 +17,10 @@ namespace BraraRia.CableSalesQuote
     /// <summary>
     /// Named query over price-table detail fields; each field is registered with its display label.
     /// </summary>
-    public class PriceTableDetailQuery2 : TBaseNamedQuery
+    public class PriceDetailListQuery : TBaseNamedQuery
     {
         #region 构造函数
-        public PriceTableDetailQuery2()
+        public PriceDetailListQuery()
         {
             // MXBH passes false as a third argument, unlike every other field here, which uses the
             // two-argument form.
