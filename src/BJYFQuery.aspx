@@ -1,4 +1,4 @@
-<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleQueryMasterPage.master" AutoEventWireup="true" CodeBehind="BJQY_R_P.aspx.cs" Inherits="BraraRia.CableSalesQuote.BJYFQuery" %>
+<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleQueryMasterPage.master" AutoEventWireup="true" CodeBehind="BJYFQuery.aspx.cs" Inherits="BraraRia.CableSalesQuote.BJYFQuery" %>
 <asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
 </asp:Content>
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
