@@ -1,4 +1,4 @@
-<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleQueryMasterPage.master" AutoEventWireup="true" CodeBehind="DDGL_ZHCPBGL_WYFTZLKCGHVIEW_SwitchBJ.aspx.cs" Inherits="BraraRia.CableSalesQuote.XLJGB_PLDRQuery" %>
+<%@ Page Language="C#" MasterPageFile="~/Public/MasterPage/SingleQueryMasterPage.master" AutoEventWireup="true" CodeBehind="XLJGB_PLDRQuery.aspx.cs" Inherits="BraraRia.CableSalesQuote.XLJGB_PLDRQuery" %>
 <asp:Content ID="cSearchBar" ContentPlaceHolderID="MasterSearchBar" runat="server">
 </asp:Content>
 <asp:Content ID="cSmallToolbar" ContentPlaceHolderID="MasterSmallToolbar" runat="server">
