@@ -558,7 +558,7 @@ namespace BraraRia.CableSalesQuote
             }
         }
 
-        [AjaxMethod(AuthRequried = false)]
+        [AjaxMethod]
         public static XSDDSCBJDDel DelteXLXSBJD(string sBJDID)
         {
             XSDDSCBJDDel objOUT = new XSDDSCBJDDel();

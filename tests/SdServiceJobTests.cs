@@ -1,4 +1,4 @@
-// Jobs of the services (sales order to quote, extra information, price table adjustment) called
+// Jobs of the services (sales order and contract to quote and their quote delete, extra information, price table adjustment) called
 // through the service gateway as their callers call them, and of the freight list (records of
 // tests/data/sdservices.sql).
 using System;
@@ -6,6 +6,7 @@ using System.Data;
 using System.Net;
 using System.Text.RegularExpressions;
 using BraraRia.N_MISPRO.Data;
+using BraraRia.N_MISPROAS;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -47,6 +48,22 @@ namespace BraraRia.CableSalesQuote.Tests
                 Assert.Equal("ZZZZZZZZ", Rows("select XLXSBJD_CLHQJGBID from XLXSBJD where XLXSBJD_BJDID = 'SO-SD01_R'").Rows[0][0].ToString().Trim());
             }
             finally { SiteFixture.Scalar(clear); }
+        }
+
+        [Fact]
+        public void QuoteDeleteOfTheContractServiceNeedsASignedInCaller()
+        {
+            // The registration src/Mac.cs makes for the service.
+            var mac = new BraraRia.N_MISPRO.Mac();
+            mac.AddAjaxService(100860087, "", typeof(XSHTSCBJDService));
+            foreach (int umid in new[] { 100860087 })
+            {
+                SiteFixture.Scalar("delete from XLXSBJD where XLXSBJD_BJDID = 'SDDEL01'; insert into XLXSBJD (XLXSBJD_BJDID) values ('SDDEL01')");
+                Assert.Equal(401, ServiceGateway.Call(mac, umid.ToString(), "DelteXLXSBJD", "{\"sBJDID\":\"SDDEL01\"}", false).Status);
+                Assert.Equal(1, Rows("select 1 from XLXSBJD where XLXSBJD_BJDID = 'SDDEL01'").Rows.Count);
+                Assert.True((bool)site.Call(umid, "DelteXLXSBJD", "{\"sBJDID\":\"SDDEL01\"}")["Success"]);
+                Assert.Equal(0, Rows("select 1 from XLXSBJD where XLXSBJD_BJDID = 'SDDEL01'").Rows.Count);
+            }
         }
 
         [Fact]
