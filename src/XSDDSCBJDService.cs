@@ -491,7 +491,7 @@ namespace BraraRia.CableSalesQuote
         }
         #endregion
         #region 删除报价单
-        [AjaxMethod(AuthRequried = false)]
+        [AjaxMethod]
         public static XSDDSCBJDDel DelteXLXSBJD(string sBJDID)
         {
             XSDDSCBJDDel objOUT = new XSDDSCBJDDel();

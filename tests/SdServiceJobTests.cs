@@ -51,12 +51,13 @@ namespace BraraRia.CableSalesQuote.Tests
         }
 
         [Fact]
-        public void QuoteDeleteOfTheContractServiceNeedsASignedInCaller()
+        public void QuoteDeleteOfTheOrderAndContractServicesNeedsASignedInCaller()
         {
-            // The registration src/Mac.cs makes for the service.
+            // The registrations src/Mac.cs makes for the two services.
             var mac = new BraraRia.N_MISPRO.Mac();
+            mac.AddAjaxService(100860076, "", typeof(XSDDSCBJDService));
             mac.AddAjaxService(100860087, "", typeof(XSHTSCBJDService));
-            foreach (int umid in new[] { 100860087 })
+            foreach (int umid in new[] { 100860076, 100860087 })
             {
                 SiteFixture.Scalar("delete from XLXSBJD where XLXSBJD_BJDID = 'SDDEL01'; insert into XLXSBJD (XLXSBJD_BJDID) values ('SDDEL01')");
                 Assert.Equal(401, ServiceGateway.Call(mac, umid.ToString(), "DelteXLXSBJD", "{\"sBJDID\":\"SDDEL01\"}", false).Status);
