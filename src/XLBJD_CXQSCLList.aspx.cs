@@ -103,7 +103,7 @@ namespace BraraRia.CableSalesQuote
        
         /// <summary>
         /// Turns the single cost row of one quote line (BJDID plus XH) into one grid row per
-        /// material slot; no matching row gives a DataSet with no table.
+        /// material slot; no matching row gives a DataSet with one empty table.
         /// </summary>
         private DataSet GetTableFromJGE()
         {
@@ -130,7 +130,7 @@ namespace BraraRia.CableSalesQuote
             oSQL.ParamByName("pXH").Value = sXH;
             DataSet odsTmp = oDatabase.OpenDataSet(oSQL);
 
-            if (odsTmp.Tables[0].Rows.Count > 0)
+            if (odsTmp.Tables.Count > 0)
             {
                 DataTable odt = new DataTable();
                 odt.Columns.Add("BJCLID", typeof(string));//报价材料ID
@@ -141,7 +141,7 @@ namespace BraraRia.CableSalesQuote
                 odt.Columns.Add("px0", typeof(double));
                 odt.Columns.Add("CLCB", typeof(double));//材料成本
 
-                for (int i = 1; i <= 80; i++)
+                for (int i = 1; i <= 80 && odsTmp.Tables[0].Rows.Count > 0; i++)
                 {
                     string sMATERIALID = odsTmp.Tables[0].Rows[0][string.Format("XLXSBJDCLCB_CLID{0}", i.ToString().PadLeft(2, '0').Trim())].ToString().Trim();//材料ID
                     // Empty slots are skipped, so the slots in use need not be contiguous.

@@ -273,6 +273,16 @@ namespace BraraRia.CableSalesQuote.Tests
         }
 
         [Fact]
+        public void MaterialCostsOpenForAQuoteLineWithNoCostRow()
+        {
+            // The step calculation's 材料成本 on a quote line whose material costs are not worked out yet: an empty list.
+            SiteFixture.Response list = site.Get("XLBJD_CXQSCLList.aspx?p.XLXHID=YJV&p.XLGGID=3%C3%9795&p.BJDID=OPBJD00001&p.XH=1&UMID=100860000");
+            Assert.Equal(200, list.Status);
+            Assert.DoesNotContain("Exception", list.Body);
+            Assert.Contains("YJV&nbsp;&nbsp;3&#215;95", list.Body);
+        }
+
+        [Fact]
         public void ColumnTypeGivenToTwoColumnsIsRefused()
         {
             // The outside quote content's 指定报价单栏目 with 意向价 (B) chosen for the quantity and the price columns.
