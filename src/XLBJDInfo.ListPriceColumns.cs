@@ -239,31 +239,6 @@ namespace BraraRia.CableSalesQuote
                             grdQuotationItems.FindColumnByFieldName("XLXSBJDMX_CPBJ").Visible = false;
 
 
-                            // With no step list in the category, the listed columns are shown at
-                            // every step for the applicant. Otherwise sWPID itself, not its
-                            // standard step ID, must appear as a whole item in the list.
-                            if (bjflxx.XLXSBJFL_XSYKJJGHJ.Trim().Equals("")) {
-                                if (!bjflxx.XLXSBJFL_XSYKJJGLM.Trim().Equals("")) {
-                                    String[] HideColData = bjflxx.XLXSBJFL_XSYKJJGLM.Trim().Split(',');
-                                    for (int k = 0; k < HideColData.Length; k++) {
-                                        grdQuotationItems.FindColumnByFieldName("XLXSBJDMX_" + HideColData[k].Trim()).Visible = true;
-                                    }
-                                }
-                            } else { // 有环节
-                                if (("," + bjflxx.XLXSBJFL_XSYKJJGHJ.Trim() + ",").Contains("," + sWPID + ",")) {
-                                    if (!bjflxx.XLXSBJFL_XSYKJJGLM.Trim().Equals("")) {
-                                        String[] HideColData = bjflxx.XLXSBJFL_XSYKJJGLM.Trim().Split(',');
-                                        for (int k = 0; k < HideColData.Length; k++) {
-                                            grdQuotationItems.FindColumnByFieldName("XLXSBJDMX_" + HideColData[k].Trim()).Visible = true;
-                                        }
-                                    }
-                                }
-                            }
-
-
-                            // The columns hidden from here on are hidden after the category
-                            // columns above were shown. A column named in both places ends up
-                            // hidden.
                             grdQuotationItems.FindColumnByFieldName("XLXSBJDMX_BJDHQCLCB").Visible = false;
                             grdQuotationItems.FindColumnByFieldName("XLXSBJDMX_CLCB").Visible = false;
                             grdQuotationItems.FindColumnByFieldName("XLXSBJDMX_JGBJJ").Visible = false;
@@ -292,6 +267,26 @@ namespace BraraRia.CableSalesQuote
                             grdQuotationItems.FindColumnByFieldName("XLXSBJDMX_ZDXJ").Visible = false;
                             grdQuotationItems.FindColumnByFieldName("XLXSBJDMX_ZDXJJCL").Visible = false;
 
+                            // With no step list in the category, the listed columns are shown at
+                            // every step for the applicant. Otherwise sWPID itself, not its
+                            // standard step ID, must appear as a whole item in the list.
+                            if (bjflxx.XLXSBJFL_XSYKJJGHJ.Trim().Equals("")) {
+                                if (!bjflxx.XLXSBJFL_XSYKJJGLM.Trim().Equals("")) {
+                                    String[] HideColData = bjflxx.XLXSBJFL_XSYKJJGLM.Trim().Split(',');
+                                    for (int k = 0; k < HideColData.Length; k++) {
+                                        grdQuotationItems.FindColumnByFieldName("XLXSBJDMX_" + HideColData[k].Trim()).Visible = true;
+                                    }
+                                }
+                            } else { // 有环节
+                                if (("," + bjflxx.XLXSBJFL_XSYKJJGHJ.Trim() + ",").Contains("," + sWPID + ",")) {
+                                    if (!bjflxx.XLXSBJFL_XSYKJJGLM.Trim().Equals("")) {
+                                        String[] HideColData = bjflxx.XLXSBJFL_XSYKJJGLM.Trim().Split(',');
+                                        for (int k = 0; k < HideColData.Length; k++) {
+                                            grdQuotationItems.FindColumnByFieldName("XLXSBJDMX_" + HideColData[k].Trim()).Visible = true;
+                                        }
+                                    }
+                                }
+                            }
 
 
                             btnBJLR.Visible = false;            // 标价录入按钮

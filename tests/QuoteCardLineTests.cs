@@ -8,7 +8,7 @@ namespace BraraRia.CableSalesQuote.Tests
     /// <summary>
     /// The quote card (XLBJDInfo, module 100860000) of category QA01 (tests/data/zqa.sql): lines typed before a
     /// payment-term change, the default standard of a line over usage-unit changes, the usage unit of a quote
-    /// opened from the list.
+    /// opened from the list, the columns its category lets the applicant see.
     /// </summary>
     [Collection("Site")]
     public class QuoteCardLineTests
@@ -79,6 +79,15 @@ namespace BraraRia.CableSalesQuote.Tests
             // Unit 02's rule value is 3: 80000 + 7.5 + 2.5 + 3.
             Assert.Equal("02", Scalar("select XLXSBJD_SYDWID from XLXSBJD where XLXSBJD_BJDID='" + id + "'"));
             Assert.Equal("GB|80013.00|160026.00;GB|95013.00|95013.00", Lines(id));
+        }
+
+        [Fact]
+        public void ApplicantAtTheReviewStepSeesTheFloorPriceColumnHisCategoryNames()
+        {
+            // Category QA02 (tests/data/qlimit.sql) hides the prices from the applicant but names the floor price column.
+            SiteFixture.Response card = site.Get("XLBJDInfo.aspx?p.XLXSBJD_BJDID=QLBJD0002&UMID=100860000&_action=View");
+            Assert.Contains(">最低限价</th>", card.Body);
+            Assert.DoesNotContain(">价格表表价</th>", card.Body);
         }
     }
 }
