@@ -285,15 +285,16 @@ namespace BraraRia.CableSalesQuote
             string vCPBJMRXSWS = PageParam.GetRTrimString("CPBJMRXSWS");
             foreach (GridViewRow dr in QueryGrid.Rows)
             {
-                // Each grid row is handled according to its check state. Checked rows generate
-                // lines; unchecked rows are cleared so that only generated data stays.
+                // Each grid row is handled according to its check state. Checked rows get their
+                // line values generated; unchecked rows are cleared so that only generated data
+                // stays.
                 bool bCheck = QueryGrid.RowIsChecked(dr);
                 if (bCheck)
                 {
                     string sBJSL = QueryGrid.GetValueByFieldName("XLXSBJDMX_BJSL", dr).ToString().Trim();
-                    // A checked row that already has a quantity other than "0" is skipped, so
-                    // clicking again does not produce lines twice. An empty quantity or "0" counts
-                    // as not yet generated.
+                    // A checked row that already has a quantity other than "0" is skipped: typing
+                    // a quantity has already stored its line. An empty quantity or "0" counts as
+                    // no stored line.
                     if (!string.IsNullOrEmpty(sBJSL) && sBJSL != "0")   //有记录不再生成新的
                     {
                         continue;
@@ -393,8 +394,9 @@ namespace BraraRia.CableSalesQuote
                         QueryGrid.EditNewRow(dr.RowIndex, key, dicFAXLXSFA[key]);
                     }
                    
-                    // Quantity and amount are zeroed after generation. That keeps the source row
-                    // out of what is saved and makes the skip check above pass on a later click.
+                    // Quantity and amount are zeroed after generation. Generation stores no line;
+                    // batch entry (btnPLLR) takes only checked rows whose quantity is not above 0,
+                    // and a later click here generates the row's values again.
                     QueryGrid.EditNewRow(dr.RowIndex, "XLXSBJDMX_BJSL", "0");       //数量，金额赋值0（过滤掉)
                     QueryGrid.EditNewRow(dr.RowIndex, "XLXSBJDMX_BJJE", "0");
                     // The edits are committed per row, so rows already processed keep their
