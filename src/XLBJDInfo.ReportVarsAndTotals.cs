@@ -429,8 +429,11 @@ namespace BraraRia.CableSalesQuote
                 LRE = LREQDN;
                 CPJE = CPJEQDN;
             }
-            // Each type uses a different ratio, for example type 1 gives LRE / ZJE * 100. With LRE
-            // = 200 and ZJE = 1000 that is 20.00. A zero divisor gives 0 instead of dividing.
+            // Each type picks its ratio, for example type 1 gives LRE / ZJE * 100. With LRE = 200
+            // and ZJE = 1000 that is 20.00. Types 2 and 4 both give LRE / CPJE: the lines store the
+            // difference amount as list total minus amount for type 2 and as amount minus list
+            // total for type 4, so they give the reduction from and the gain over the list total.
+            // A zero divisor gives 0 instead of dividing.
             if (bjflxx.XLXSBJFL_BJJCLLX.Equals("1"))
             {
                 if (ZJE == 0)
