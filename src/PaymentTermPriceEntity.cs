@@ -65,9 +65,9 @@ namespace BraraRia.CableSalesQuote
 
         /// <summary>
         /// Holds the payment term the row had when loaded, so the update can still find the row
-        /// after the term is edited; its length, 60, is shorter than the term's 250.
+        /// after the term is edited; it takes a term as long as the term itself (250).
         /// </summary>
-        [ColumnMap(DbField = "OLD_XLXSBJDYZZ8_FKQXNR", CtrlName = "txtOLD_FKQXNR", DbTitle = "原付款期限内容", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 60)]
+        [ColumnMap(DbField = "OLD_XLXSBJDYZZ8_FKQXNR", CtrlName = "txtOLD_FKQXNR", DbTitle = "原付款期限内容", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 250)]
         public string OLD_XLXSBJDYZZ8_FKQXNR
         {
             get { return _OLD_XLXSBJDYZZ8_FKQXNR; }

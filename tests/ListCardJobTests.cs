@@ -8,7 +8,8 @@
 // 复制 on an edited freight catalogue's or material's card and 新增 on a
 // card opened for a freight row or a quote, or on a rule card the list's 新增 opened once it is
 // saved, start as the list's do, 复制 right after a 保存 on such a rule card copies the saved rule, a
-// market price is edited twice the same day, a quote material's price is changed four times the same
+// payment term rule with a long term is saved again, a market price is edited twice the same day, a
+// quote material's price is changed four times the same
 // day (each change kept in its history), a viewed material's 补录 stores a price before its earliest
 // one, 修改 on a viewed item's card keeps its material, a dialog's OK runs its checks first, material
 // usage is entered in batch from its list's menu, the base price trace costs a model's materials, and
@@ -460,6 +461,24 @@ namespace BraraRia.CableSalesQuote.Tests
                 Assert.DoesNotContain("记录不存在", Messages(copy));
                 Assert.Contains("保存成功", Messages(site.PostBack(Typed(copy, "VoltageLevelBox", "8.7/15kV"), "ctl00$btnStdSave")));
                 Assert.Equal("0.6/1kV:3.3|8.7/15kV:3.3", Scalar("select string_agg(XLXSBJDYZZK_DYDJID||':'||XLXSBJDYZZK_YZZ::float8, '|' order by XLXSBJDYZZK_DYDJID) " + rows));
+            }
+            finally { Scalar("delete " + rows); }
+        }
+
+        [Fact]
+        public void PaymentTermRuleWithALongTermIsSavedAgain()
+        {
+            // 按付款期限调报价 (rule 8, table 80000001, factor BJ09 in txtTJYZ9): a payment term of more than
+            // 60 characters (its column takes 250) saved on the list's 新增 card is saved again with a new value.
+            const string term = "货到后九十天内付清全部货款，其中百分之三十预付款于合同签订后七日内支付，余款于验收合格并开具发票后支付完毕，逾期按日计收违约金";
+            const string rows = "from XLXSBJDYZZ8 where XLXSBJDYZZ8_JGBID = '80000001' and XLXSBJDYZZ8_FKQXNR = '" + term + "'";
+            try
+            {
+                SiteFixture.Response card = site.PostBack(site.Get("TZYZBJ8List.aspx?p.JGBID=80000001&UMID=100860039"), "ctl00$btnStdNew");
+                SiteFixture.Response saved = site.PostBack(Typed(Typed(card, "txtFKQXNR", term), "txtTJYZ9", "2"), "ctl00$btnStdSave");
+                Assert.Contains("保存成功", Messages(saved));
+                Assert.Contains("保存成功", Messages(site.PostBack(Typed(saved, "txtTJYZ9", "3"), "ctl00$btnStdSave")));
+                Assert.Equal("3", Scalar("select XLXSBJDYZZ8_YZZ::float8 " + rows));
             }
             finally { Scalar("delete " + rows); }
         }
