@@ -62,7 +62,8 @@ namespace BraraRia.CableSalesQuote
         public string XLXSJGBYZZ1_WHSJ { set; get; }
 
         // Sets the Enabled state of every number box found through nested Table, TableRow and
-        // TableCell controls. Boxes inside other containers keep their state.
+        // TableCell controls: read-only while the record is viewed, editable otherwise. Boxes
+        // inside other containers keep their state.
         public static void SetControlStateBySt(TControlState ct, ControlCollection Upctrls)
         {
             foreach (Control c in Upctrls)
@@ -76,11 +77,11 @@ namespace BraraRia.CableSalesQuote
                     gtNumTextBox txt = (gtNumTextBox)c;
                     if (ct == TControlState.Browse)
                     {
-                        txt.Enabled = true;
+                        txt.Enabled = false;
                     }
                     else
                     {
-                        txt.Enabled = false;
+                        txt.Enabled = true;
                     }
                 }
             }
