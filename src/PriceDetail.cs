@@ -350,12 +350,12 @@ namespace BraraRia.CableSalesQuote
                 else if (uc is gtNumTextBox)
                 {//自定义数字型文本框
                     gtTxt = (gtNumTextBox)uc;
-                    // In Add, View and Approve states, boxes with a non-empty TJYS attribute stay
-                    // disabled because their value is filled in from the adjustment definition.
-                    // The remaining boxes are editable. Every other state makes all numeric boxes
-                    // read-only.
-                    if (ct == TControlState.Add || ct == TControlState.Browse || ct == TControlState.Approve)
-                    {//新增或者查看或审批时可录入性  范围： 型号、电压等级、规格、价格、质量
+                    // In Add, Edit, Copy and Approve states, boxes with a non-empty TJYS attribute
+                    // stay disabled because their value is filled in from the adjustment definition.
+                    // The remaining boxes are editable. Every other state, viewing among them,
+                    // makes all numeric boxes read-only.
+                    if (ct == TControlState.Add || ct == TControlState.Edit || ct == TControlState.Copy || ct == TControlState.Approve)
+                    {//新增、修改、复制或审批时可录入性  范围： 型号、电压等级、规格、价格、质量
                         //遍历调整定义中自动获取价格的位置
                         if (!gtTxt.Attributes["TJYS"].Trim().Equals(""))
                             gtTxt.Enabled = false;

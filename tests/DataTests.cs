@@ -171,6 +171,24 @@ namespace BraraRia.CableSalesQuote.Tests
         }
 
         [Fact]
+        public void FactorBoxesAreReadOnlyWhileViewedAndOpenWhileEdited()
+        {
+            // The price line card and the voltage level card set their factor boxes by the card's state.
+            gtNumTextBox box = new gtNumTextBox();
+            box.Attributes["TJYS"] = "";
+            Panel form = new Panel();
+            form.Controls.Add(box);
+            foreach (Action<TControlState> set in new Action<TControlState>[] {
+                ct => PriceDetail.SetControlStateBySt(ct, form.Controls), ct => VoltageLevelAdjust.SetControlStateBySt(ct, form.Controls) })
+            {
+                set(TControlState.Browse);
+                Assert.False(box.Enabled);
+                set(TControlState.Edit);
+                Assert.True(box.Enabled);
+            }
+        }
+
+        [Fact]
         public void ConvertHelpersTakeBlankOrInvalidTextAsZero()
         {
             Assert.Equal(0, CMISproConvert.StrToFloat(""));
