@@ -340,6 +340,10 @@ namespace BraraRia.CableSalesQuote
                         {
                             SQL.ParamByName("XLXSBJDMX_BZ").Value = "【" + sBJYWDH + "|" + fBJYWXH + "】" + sWLID;
                         }
+                        else
+                        {
+                            SQL.ParamByName("XLXSBJDMX_BZ").Value = "";
+                        }
                         SQL.ParamByName("XLXSBJDMX_XDXLXHID").Value = SQL.ParamByName("XLXSBJDMX_XLXHID").Value;
                         SQL.ParamByName("XLXSBJDMX_XLBZID").Value = sXLBZID;
                         SQL.ParamByName("XLXSBJDMX_XDXLBZID").Value = sXLBZID;

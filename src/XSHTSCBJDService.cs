@@ -308,6 +308,10 @@ namespace BraraRia.CableSalesQuote
                         {//需要在明细备注处标上物料ID，以及对应的序号标注【合同编号|序号】
                             SQL.ParamByName("XLXSBJDMX_BZ").Value = "【" + sYWDH + "|" + fXH + "】" + sWLID;
                         }
+                        else
+                        {
+                            SQL.ParamByName("XLXSBJDMX_BZ").Value = "";
+                        }
                         SQL.ParamByName("XLXSBJDMX_XDXLXHID").Value = SQL.ParamByName("XLXSBJDMX_XLXHID").Value;
                         SQL.ParamByName("XLXSBJDMX_XDXLBZID").Value = sXLBZDM;
                         SQL.ParamByName("XLXSBJDMX_XLBZID").Value = sXLBZDM;

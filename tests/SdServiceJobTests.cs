@@ -68,6 +68,25 @@ namespace BraraRia.CableSalesQuote.Tests
         }
 
         [Fact]
+        public void SalesOrderQuoteNotesTheOrderLineOnlyOnALineWithoutModelOrSpec()
+        {
+            // Line 1's material has no cable record (model and spec "/"), line 2's has one.
+            const string clear = "delete from XLXSBJDMX where XLXSBJDMX_BJDID = 'SO-SD03_A'; delete from XLXSBJD where XLXSBJD_BJDID = 'SO-SD03_A';"
+                + "delete from SOMX where SOMX_SOID = 'SO-SD03'; delete from SO where SO_SOID = 'SO-SD03'";
+            SiteFixture.Scalar(clear + ";insert into SO (SO_SOID, SO_DDRQ, SO_TXY, SO_BMID, SO_XSQYID, SO_LXR, SO_LXDH) values ('SO-SD03', '2026-12-13', ' ', '01', ' ', '王五', '13700000000');"
+                + "insert into SOMX (SOMX_SOID, SOMX_SOXH, SOMX_WLID, SOMX_XQSL, SOMX_JLDW) values ('SO-SD03', 1, 'WLSD-X', 10, '米'), ('SO-SD03', 2, 'WLSD-1', 100, '米')");
+            try
+            {
+                site.Call(100860076, "CreateXLXSBJD", "{\"sSOID\":\"SO-SD03\",\"fTJ\":72000,\"fLJ\":20000,\"sJGLX\":\"A\",\"sUserID\":\"ADMIN\"}");
+                DataTable lines = Rows("select XLXSBJDMX_XLXHID, XLXSBJDMX_BZ from XLXSBJDMX where XLXSBJDMX_BJDID = 'SO-SD03_A' order by XLXSBJDMX_XH");
+                Assert.Equal("/", lines.Rows[0][0].ToString().Trim());
+                Assert.Equal("【SO-SD03|1】WLSD-X", lines.Rows[0][1].ToString().Trim());
+                Assert.Equal("", lines.Rows[1][1].ToString().Trim());
+            }
+            finally { SiteFixture.Scalar(clear); }
+        }
+
+        [Fact]
         public void ExtraInformationRefusesARequiredNumberLeftZero()
         {
             JToken r = site.Call(100860083, "InsertRecord", "{\"info\":{\"BJDID\":\"SDFJ0001\",\"WPID\":\"0090\",\"ExtraText02\":\"南京\"}}");
