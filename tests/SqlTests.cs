@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using BraraRia.N_MISPRO.Caching;
 using BraraRia.N_MISPRO.Data;
 using Xunit;
@@ -26,6 +27,7 @@ namespace BraraRia.CableSalesQuote.Tests
             "delete from XLXSBJKZXXSZ where XLXSBJKZXXSZ_BH like 'SQLT%'",
             "delete from XLXSBJKZXX where XLXSBJKZXX_BJDID like 'SQLT%'",
             "delete from XLXSBJDYZZC where XLXSBJDYZZC_JGBID like 'SQLT%'",
+            "delete from XLXSJGBYZZ9 where XLXSJGBYZZ9_JGBID like 'SQLT%'",
             "delete from XLXSJGBMX where XLXSJGBMX_JGBID like 'SQLT%'",
             "delete from XLXSJGBXHDZB where XLXSJGBXHDZB_JGBXLXHID like 'SQLT%'",
             "delete from XLXSBJXLGGTHB where XLXSBJXLGGTHB_XLGGID like 'SQLT%'",
@@ -51,6 +53,9 @@ namespace BraraRia.CableSalesQuote.Tests
             for (int i = 0; i < values.Length; i++) sql.ParamByName("p" + i).Value = values[i];
             db.ExecSQL(sql);
         }
+
+        /// <summary>The first column of a query's rows, joined by "|".</summary>
+        private string Column(string text) => string.Join("|", db.OpenDataSet(text).Tables[0].Select().Select(r => r[0].ToString()));
 
         [Fact]
         public void MergeSetsTheLossRatesOfTheMaterialsList()
@@ -197,6 +202,28 @@ namespace BraraRia.CableSalesQuote.Tests
             entity.Param.Add("XLXSBJDYZZC_ZXJMXX", "0");
 
             Assert.Equal(1, entity.Delete(db));
+        }
+
+        [Fact]
+        public void AFactorValueIsUpdatedAndDeletedAloneAmongTheFactorsOfItsModelSpecAndVoltage()
+        {
+            foreach (var (yzid, yzz) in new[] { ("JZ01", 1), ("JZ02", 2) })
+                Exec("insert into XLXSJGBYZZ9 (XLXSJGBYZZ9_JGBID, XLXSJGBYZZ9_XLXHID, XLXSJGBYZZ9_XLGGID, XLXSJGBYZZ9_DYDJID, XLXSJGBYZZ9_YZID, XLXSJGBYZZ9_YZZ)"
+                    + " values ('SQLTJ', 'SQLTX', ' ', ' ', :p0, :p1)", yzid, yzz);
+
+            // The card keeps the key as loaded in its OLD_ fields (TZYZJJ9Info.LoadRecord).
+            var factor = new PriceFactor();
+            foreach (var (field, v) in new[] { ("JGBID", "SQLTJ"), ("XLXHID", "SQLTX"), ("XLGGID", " "), ("DYDJID", " "), ("YZID", "JZ01") })
+                factor.Param.Add("XLXSJGBYZZ9_" + field, v);
+            Assert.True(factor.LoadEntity(db));
+            factor.OldModelId = "SQLTX";
+            factor.OldSpecificationId = " ";
+            factor.OldVoltageLevelId = " ";
+            factor.FactorValue = "5";
+            Assert.Equal(1, factor.Update(db));
+            Assert.Equal("5.0000|2.0000", Column("select XLXSJGBYZZ9_YZZ from XLXSJGBYZZ9 where XLXSJGBYZZ9_JGBID = 'SQLTJ' order by XLXSJGBYZZ9_YZID"));
+            Assert.Equal(1, factor.Delete(db));
+            Assert.Equal("JZ02", Column("select XLXSJGBYZZ9_YZID from XLXSJGBYZZ9 where XLXSJGBYZZ9_JGBID = 'SQLTJ'"));
         }
 
         [Fact]
