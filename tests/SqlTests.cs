@@ -28,6 +28,7 @@ namespace BraraRia.CableSalesQuote.Tests
             "delete from XLXSBJKZXX where XLXSBJKZXX_BJDID like 'SQLT%'",
             "delete from XLXSBJDYZZC where XLXSBJDYZZC_JGBID like 'SQLT%'",
             "delete from XLXSJGBYZZ9 where XLXSJGBYZZ9_JGBID like 'SQLT%'",
+            "delete from XLXSBJDYZZE where XLXSBJDYZZE_JGBID like 'SQLT%'",
             "delete from XLXSJGBMX where XLXSJGBMX_JGBID like 'SQLT%'",
             "delete from XLXSJGBXHDZB where XLXSJGBXHDZB_JGBXLXHID like 'SQLT%'",
             "delete from XLXSBJXLGGTHB where XLXSBJXLGGTHB_XLGGID like 'SQLT%'",
@@ -224,6 +225,29 @@ namespace BraraRia.CableSalesQuote.Tests
             Assert.Equal("5.0000|2.0000", Column("select XLXSJGBYZZ9_YZZ from XLXSJGBYZZ9 where XLXSJGBYZZ9_JGBID = 'SQLTJ' order by XLXSJGBYZZ9_YZID"));
             Assert.Equal(1, factor.Delete(db));
             Assert.Equal("JZ02", Column("select XLXSJGBYZZ9_YZID from XLXSJGBYZZ9 where XLXSJGBYZZ9_JGBID = 'SQLTJ'"));
+        }
+
+        [Fact]
+        public void AFactorValueOfAZoneIsUpdatedAloneAmongTheFactorsOfTheZone()
+        {
+            foreach (var (yzid, yzz) in new[] { ("BJ01", 1), ("BJ02", 2) })
+                Exec("insert into XLXSBJDYZZE (XLXSBJDYZZE_JGBID, XLXSBJDYZZE_XLXHID, XLXSBJDYZZE_DYDJID, XLXSBJDYZZE_ZXJMSX, XLXSBJDYZZE_ZXJMXX, XLXSBJDYZZE_BJSLSX, XLXSBJDYZZE_BJSLXX, XLXSBJDYZZE_YZID, XLXSBJDYZZE_YZZ)"
+                    + " values ('SQLTJ', 'SQLTX', '0.6/1kV', 95, 10, 100, 0, :p0, :p1)", yzid, yzz);
+
+            // The card keeps the zone as loaded in its OLD_ fields (VoltageSectionQuoteInfo.LoadRecord).
+            var zone = new PriceFactorZone();
+            foreach (var (field, v) in new[] { ("JGBID", "SQLTJ"), ("XLXHID", "SQLTX"), ("DYDJID", "0.6/1kV"), ("ZXJMSX", "95"), ("ZXJMXX", "10"), ("BJSLSX", "100"), ("BJSLXX", "0"), ("YZID", "BJ01") })
+                zone.Param.Add("XLXSBJDYZZE_" + field, v);
+            Assert.True(zone.LoadEntity(db));
+            zone.OriginalModelId = "SQLTX";
+            zone.OriginalVoltageLevelId = "0.6/1kV";
+            zone.OriginalCoreSectionUpperLimit = "95";
+            zone.OriginalCoreSectionLowerLimit = "10";
+            zone.OriginalQuoteQuantityUpperLimit = "100";
+            zone.OriginalQuoteQuantityLowerLimit = "0";
+            zone.FactorValue = "5";
+            Assert.Equal(1, zone.Update(db));
+            Assert.Equal("5.0000|2.0000", Column("select XLXSBJDYZZE_YZZ from XLXSBJDYZZE where XLXSBJDYZZE_JGBID = 'SQLTJ' order by XLXSBJDYZZE_YZID"));
         }
 
         [Fact]
