@@ -29,6 +29,7 @@ namespace BraraRia.CableSalesQuote.Tests
             "delete from XLXSBJDYZZC where XLXSBJDYZZC_JGBID like 'SQLT%'",
             "delete from XLXSJGBYZZ9 where XLXSJGBYZZ9_JGBID like 'SQLT%'",
             "delete from XLXSBJDYZZE where XLXSBJDYZZE_JGBID like 'SQLT%'",
+            "delete from XLXSBJDMX where XLXSBJDMX_BJDID like 'SQLT%'",
             "delete from XLXSJGBMX where XLXSJGBMX_JGBID like 'SQLT%'",
             "delete from XLXSJGBXHDZB where XLXSJGBXHDZB_JGBXLXHID like 'SQLT%'",
             "delete from XLXSBJXLGGTHB where XLXSBJXLGGTHB_XLGGID like 'SQLT%'",
@@ -248,6 +249,20 @@ namespace BraraRia.CableSalesQuote.Tests
             zone.FactorValue = "5";
             Assert.Equal(1, zone.Update(db));
             Assert.Equal("5.0000|2.0000", Column("select XLXSBJDYZZE_YZZ from XLXSBJDYZZE where XLXSBJDYZZE_JGBID = 'SQLTJ' order by XLXSBJDYZZE_YZID"));
+        }
+
+        [Fact]
+        public void AQuoteLinesCustomProductionFlagIsLoadedAndSaved()
+        {
+            var line = new QuotationItem { XLXSBJDMX_BJDID = "SQLTB", XLXSBJDMX_XH = "1", XLXSBJDMX_XLXHID = "YJV", XLXSBJDMX_DZSC = "Y" };
+            Assert.Equal(1, line.Insert(db));
+
+            var loaded = new QuotationItem { XLXSBJDMX_BJDID = "SQLTB", XLXSBJDMX_XH = "1" };
+            Assert.True(loaded.LoadEntity(db));
+            Assert.Equal("Y", loaded.XLXSBJDMX_DZSC);
+            loaded.XLXSBJDMX_DZSC = "N";
+            Assert.Equal(1, loaded.Update(db));
+            Assert.Equal("N", Column("select XLXSBJDMX_DZSC from XLXSBJDMX where XLXSBJDMX_BJDID = 'SQLTB'"));
         }
 
         [Fact]
