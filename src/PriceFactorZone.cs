@@ -103,7 +103,7 @@ namespace BraraRia.CableSalesQuote
 
         // UpdateSql matches the stored voltage directly against this value with no isnull. A row
         // stored with a single space is only found again when this holds that same space.
-        [ColumnMap(DbField = "OLD_XLXSBJDYZZE_DYDJID", CtrlName = "txtOLD_DYDJID", DbTitle = "原电压等级", Type = FieldType.Number, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 20, PrintVisible = false)]
+        [ColumnMap(DbField = "OLD_XLXSBJDYZZE_DYDJID", CtrlName = "txtOLD_DYDJID", DbTitle = "原电压等级", Type = FieldType.String, DefaultValue = "", IsAllowNull = true, IsKey = false, Length = 20, PrintVisible = false)]
         public string OriginalVoltageLevelId
         {
             get

@@ -34,6 +34,24 @@ namespace BraraRia.CableSalesQuote.Tests
             finally { Scalar(clear + "; " + string.Format(factor, "1", "10000001")); }
         }
 
+        /// <summary>按型号电压主芯截面范围报价数量区间调报价 (TZYZBJEInfo): a zone saved with no voltage level keeps its
+        /// factor rows under the range it is edited to, not under both ranges.</summary>
+        [Fact]
+        public void RuleEZoneWithNoVoltageMovesToItsEditedRange()
+        {
+            const string rows = "select string_agg(XLXSBJDYZZE_ZXJMSX::float8||':'||XLXSBJDYZZE_YZZ::float8, ',') from XLXSBJDYZZE where XLXSBJDYZZE_JGBID = 'E0000001' and XLXSBJDYZZE_DYDJID = ' '";
+            Scalar("insert into XLXSBJDYZZE (XLXSBJDYZZE_JGBID, XLXSBJDYZZE_XLXHID, XLXSBJDYZZE_DYDJID, XLXSBJDYZZE_ZXJMSX, XLXSBJDYZZE_ZXJMXX, XLXSBJDYZZE_BJSLSX, XLXSBJDYZZE_BJSLXX, XLXSBJDYZZE_YZID, XLXSBJDYZZE_YZZ)"
+                + " values ('E0000001', 'TZB-YJV', ' ', 95, 10, 100, 0, 'BJ15', 1)");
+            try
+            {
+                SiteFixture.Response card = site.Get("TZYZBJEInfo.aspx?p.XLXSBJDYZZE_JGBID=E0000001&p.XLXSBJDYZZE_XLXHID=TZB-YJV&p.XLXSBJDYZZE_DYDJID=&p.XLXSBJDYZZE_ZXJMSX=95"
+                    + "&p.XLXSBJDYZZE_ZXJMXX=10&p.XLXSBJDYZZE_BJSLSX=100&p.XLXSBJDYZZE_BJSLXX=0&p.XLXSBJDYZZE_YZID=BJ15&p.TJYZList=BJ15%7c%e8%a7%84%e5%88%99E&p.FirstYZID=BJ15&_action=Edit&UMID=100860086");
+                Assert.Contains("保存成功", Messages(site.PostBack(Typed(Typed(card, "txtZXJMSX", "120"), "txtTJYZ15", "7"), "ctl00$btnStdSave")));
+                Assert.Equal("120:7", Scalar(rows));
+            }
+            finally { Scalar("delete from XLXSBJDYZZE where XLXSBJDYZZE_JGBID = 'E0000001' and XLXSBJDYZZE_DYDJID = ' '"); }
+        }
+
         /// <summary>价格表 批量设置 (XLJGB_PLSZList from the price table's lines): the ticked factors' values go to the lines
         /// of the model chosen in its range card (XLJGB_PLSZXHInfo), whose answer the list takes back, and those
         /// lines are repriced.</summary>
