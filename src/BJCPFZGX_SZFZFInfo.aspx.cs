@@ -179,6 +179,7 @@ namespace BraraRia.CableSalesQuote
 
             //明细主键为XLXSBJDMX_BJDID, XLXSBJDMX_XLXHID, XLXSBJDMX_XLGGID, XLXSBJDMX_XLBZID,XLXSBJDMX_DYDJID
             bool bUseXLXSBJXLGGTHB = XLBJDUtils.IsSpecHistorySyncEnabled();
+            db.BeginTrans();
             // An update or an insert is chosen from the state loaded when the page first opened. A
             // row added by someone else in the meantime leads to a second insert.
             if (txtHasYZJL.Value.Equals("Y"))
@@ -272,7 +273,6 @@ namespace BraraRia.CableSalesQuote
                 // The key joins the prefix with the factor's TJYS, which was fixed to 'A' when the
                 // factor was loaded.
                 dicYZZ.Add("sTJYSList" + txtTJYS.Value.Trim(), txtYZID.Value.Trim());
-                db.BeginTrans();
                 XLBJDUtils.AddXLXSBJDYZZ0(db, sBJDID, sBJFLID, GetOption(100860000, "BJU003"), dicYZZ, false, sIDList, 0, false, false, false, ref sErr);
 
                 XLBJDCalcUtils.CalcAfterBJDYZZChange(db, MySQL, sBJDID, 1, sIDList, false, false, false, "", DateTime.MinValue, GetOption(100860000, "BJU002"), GetOption(100860000, "BJU003"), tSession.UserId, tSession.UserName, ref sErr);

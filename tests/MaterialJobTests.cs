@@ -194,6 +194,22 @@ namespace BraraRia.CableSalesQuote.Tests
         }
 
         [Fact]
+        public void ProcessStepFactorIsNotKeptWhenTheQuoteCannotBeRecalculated()
+        {
+            const string count = "select count(*) from XLXSBJDYZZA where XLXSBJDYZZA_JGBID = 'A0000001' and XLXSBJDYZZA_YZID = 'BJ11' and XLXSBJDYZZA_XLXHID = 'YJV'";
+            // The quote's category prices its lines by a formula missing a bracket: the lines' recalculation fails.
+            Exec("update XLXSTZYZ set XLXSTZYZ_QYGYGXXD = 'Y' where XLXSTZYZ_MXBH = 'BJD' and XLXSTZYZ_YZID = 'BJ11'; update XLXSBJFL set XLXSBJFL_TZQCPBJGS = 'JGBBJ*(1+BJ11/100' where XLXSBJFL_BJFLID = 'SA01'");
+            try
+            {
+                SiteFixture.Response dialog = site.Get("BJCPFZGX_SZFZFInfo.aspx?" + Product + "&p.txtOpen=x");
+                SiteFixture.Response done = site.PostBack(Typed(dialog, "txtYZZ", "150"), "ctl00$MasterInfo$btnQD");
+                Assert.Contains("alert(", done.Body);
+                Assert.Equal("0", Scalar(count));
+            }
+            finally { Exec("delete from XLXSBJDYZZA where XLXSBJDYZZA_JGBID = 'A0000001' and XLXSBJDYZZA_XLXHID = 'YJV'; update XLXSTZYZ set XLXSTZYZ_QYGYGXXD = 'N' where XLXSTZYZ_MXBH = 'BJD' and XLXSTZYZ_YZID = 'BJ11'; update XLXSBJFL set XLXSBJFL_TZQCPBJGS = null where XLXSBJFL_BJFLID = 'SA01'"); }
+        }
+
+        [Fact]
         public void SpecTypedWithATrailingCommaListsItsSizeTable()
         {
             // The materials list's query form: model MT-KVV and its spec typed as "4×2.5," (one spec and a comma)
