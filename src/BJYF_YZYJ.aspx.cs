@@ -634,9 +634,9 @@ namespace BraraRia.CableSalesQuote
             Dictionary<string, string> dicYflYFJSGS = GetYJYLXX(txtXZQHID.Value, txtYZ.Value,
                 GetOption(100860071, "BJU025"));
             txtYL.Value = CMISproConvert.StrToFloat(dicYflYFJSGS["YFYL"]);
-            // The band formula is loaded only while the hidden field is empty. After that it stays
-            // fixed for later weight changes.
-            if (txtYFJSGS.Value.Trim().Equals(""))
+            // The formula of the band the weight falls in replaces the one held in the hidden
+            // field, so the rate and the formula evaluated come from the same band.
+            if (!dicYflYFJSGS["YFJSGS"].Trim().Equals(""))
             {
                 txtYFJSGS.Value = dicYflYFJSGS["YFJSGS"];
             }

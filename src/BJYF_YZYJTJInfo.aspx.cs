@@ -594,11 +594,9 @@ namespace BraraRia.CableSalesQuote
         {
             Dictionary<string, string> YJYLXX = GetYJYLXX(txtXZQHID.Value, txtYZ.Value,GetOption(100860071, "BJU025"),"1");
             txtYL.Value = CMISproConvert.StrToFloat(YJYLXX["YFYL"]);
-            // The formula is taken from the band lookup only while the view-state copy is empty.
-            // Once a formula has been stored, later weight changes update the rate but keep
-            // evaluating the first formula found, even if the new weight falls in a band with a
-            // different formula.
-            if(FreightFormula.Trim().Equals(""))
+            // The formula of the band the weight falls in replaces the stored one, so the rate
+            // and the formula evaluated always come from the same band.
+            if(!YJYLXX["YFJSGS"].Trim().Equals(""))
             {
                 FreightFormula = YJYLXX["YFJSGS"];
             }
@@ -655,7 +653,7 @@ namespace BraraRia.CableSalesQuote
             // Unlike the single-freight path, this lookup scales the rate by the BJU026 option.
             Dictionary<string, string> YJYLXX = GetYJYLXX(txtXZQHID.Value, txtLCPYZ.Value,GetOption(100860071, "BJU025"),GetOption(100860071, "BJU026"));
             txtLCPYL.Value = CMISproConvert.StrToFloat(YJYLXX["YFYL"]);
-            if(FreightFormulaLCP.Trim().Equals(""))
+            if(!YJYLXX["YFJSGS"].Trim().Equals(""))
             {
                 FreightFormulaLCP = YJYLXX["YFJSGS"];
             }

@@ -113,6 +113,33 @@ namespace BraraRia.CableSalesQuote.Tests
         }
 
         [Fact]
+        public void FreightOfAWeightMovedToAnotherBandIsReckonedByThatBandsFormula()
+        {
+            // Bands 0-5 t (rate 10, 运率*运重) and from 5 t (rate 8, 运率*运重+100) of region 560000, and a quote of
+            // 2 t worth 1000 to it, in the freight dialog of one overall rate (BJU026 = 1) and the freight list.
+            const string clear = "delete from xlxsbjdmx where xlxsbjdmx_bjdid = 'OPBJD00009'; delete from xlxsbjd where xlxsbjd_bjdid = 'OPBJD00009';"
+                + "delete from xlxsbjdqyfb where xlxsbjdqyfb_xzqhid = '560000'; delete from xlxsbjyfjzqj where xlxsbjyfjzqj_yfjzqh in ('H1', 'H2');"
+                + "delete from sysoption where sysoption_umid = 100860071 and sysoption_opid = 'BJU026'";
+            Scalar(clear + ";insert into xlxsbjyfjzqj (xlxsbjyfjzqj_yfjzqh, xlxsbjyfjzqj_yfjzqjmc, xlxsbjyfjzqj_yfjzxx, xlxsbjyfjzqj_yfjzsx, xlxsbjyfjzqj_yfjsgs3) values ('H1', '0-5吨', 0, 5, '运率*运重'), ('H2', '5吨以上', 5, 0, '运率*运重+100');"
+                + "insert into xlxsbjdqyfb (xlxsbjdqyfb_xzqhid, xlxsbjdqyfb_yfjzqh, xlxsbjdqyfb_ysfl) values ('560000', 'H1', 10), ('560000', 'H2', 8);"
+                + "insert into xlxsbjd (xlxsbjd_bjdid, xlxsbjd_bjflid, xlxsbjd_bjrq, xlxsbjd_xzqhid, xlxsbjd_zzl) values ('OPBJD00009', 'SA01', '2026-12-13', '560000', 2000);"
+                + "insert into xlxsbjdmx (xlxsbjdmx_bjdid, xlxsbjdmx_xh, xlxsbjdmx_xlxhid, xlxsbjdmx_xlggid, xlxsbjdmx_jldw, xlxsbjdmx_bjsl, xlxsbjdmx_jgbbj, xlxsbjdmx_clzl) values ('OPBJD00009', 1, 'YJV', '3×120', 'Km', 2, 500, 2000);"
+                + "insert into sysoption (sysoption_umid, sysoption_opid, sysoption_value) values (100860071, 'BJU026', '1')");
+            try
+            {
+                foreach (string page in new[] { "BJYF_YZYJTJInfo.aspx?p.BJDID=OPBJD00009&p.YZID=BJ20", "BJYF_YZYJList.aspx?p.BJDID=OPBJD00009&p.YFJSFS=3&UMID=100860084" })
+                {
+                    SiteFixture.Response dialog = site.Get(page);
+                    Assert.Matches("value=\"20\\.00\"[^>]*name=\"ctl00\\$MasterCenter\\$txtYFJE\"", dialog.Body);
+                    dialog = site.PostBack(Typed(dialog, "txtYZ", "6"), "ctl00$MasterCenter$txtYZ");
+                    Assert.Matches("value=\"148\\.00\"[^>]*name=\"ctl00\\$MasterCenter\\$txtYFJE\"", dialog.Body);
+                    Assert.Matches("value=\"14\\.80\"[^>]*name=\"ctl00\\$MasterCenter\\$txtYF\"", dialog.Body);
+                }
+            }
+            finally { Scalar(clear); }
+        }
+
+        [Fact]
         public void RatesSavedFromTheQuotesFreightDialogCloseTheirWindowAndRefreshTheDialog()
         {
             // 确定 of the rates opened by the freight dialog's 运价 closes their window, clicking the dialog's refresh.
