@@ -465,11 +465,13 @@ namespace BraraRia.CableSalesQuote
 
                     //替换其它价格表套价关联的价格表
                     SQL.Clear();
-                    // Every JGB table whose linked-table list contains the old ID as a substring
-                    // has that text swapped for the new ID. An ID that is part of a longer ID
-                    // would be swapped too.
-                    SQL.Add(" update XLXSJGB set XLXSJGB_JGCIDS = REPLACE(XLXSJGB_JGCIDS,:pOLDJGBID,:pNEWJGBID)");
-                    SQL.Add(" where XLXSJGB_JGCIDS like '%'||:pOLDJGBID||'%' and XLXSJGB_MXBH='JGB'  ");
+                    // Every JGB table whose comma list of linked tables holds the old ID has that
+                    // whole ID swapped for the new one (an ID that is part of a longer ID is left
+                    // alone); the second REPLACE catches the ID listed twice in a row, and the
+                    // wrapping commas are cut off again.
+                    string sJGCIDS = "REPLACE(REPLACE(','||XLXSJGB_JGCIDS||',', ','||:pOLDJGBID||',', ','||:pNEWJGBID||','), ','||:pOLDJGBID||',', ','||:pNEWJGBID||',')";
+                    SQL.Add(" update XLXSJGB set XLXSJGB_JGCIDS = substring(" + sJGCIDS + ", 2, len(" + sJGCIDS + ") - 2)");
+                    SQL.Add(" where ','||XLXSJGB_JGCIDS||',' like '%,'||:pOLDJGBID||',%' and XLXSJGB_MXBH='JGB'  ");
                     SQL.ParamByName("pOLDJGBID").Value = JGBID;
                     SQL.ParamByName("pNEWJGBID").Value = mJGBID;
                     DB.ExecSQL(SQL);

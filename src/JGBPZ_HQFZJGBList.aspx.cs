@@ -345,11 +345,13 @@ namespace BraraRia.CableSalesQuote
 
                         //5批量替换系统环境中所有价格表串值中的旧价格表id
                         m_sql.Clear();
-                        // A plain substring REPLACE: an old id that is a substring of another id,
-                        // such as 12 inside 123, also gets rewritten. Limited to rows with MXBH
-                        // JGB.
-                        m_sql.Add(" update XLXSJGB set XLXSJGB_JGCIDS = REPLACE(XLXSJGB_JGCIDS,:pOLDJGBID,:pNEWJGBID)");
-                        m_sql.Add(" where XLXSJGB_JGCIDS like '%'||:pOLDJGBID||'%' and XLXSJGB_MXBH='JGB'  ");
+                        // The comma list is wrapped in commas so only the whole old id is replaced
+                        // (12 is not touched inside 123); the second REPLACE catches an id listed
+                        // twice in a row, and the wrapping commas are cut off again. Limited to
+                        // rows with MXBH JGB.
+                        string sJGCIDS = "REPLACE(REPLACE(','||XLXSJGB_JGCIDS||',', ','||:pOLDJGBID||',', ','||:pNEWJGBID||','), ','||:pOLDJGBID||',', ','||:pNEWJGBID||',')";
+                        m_sql.Add(" update XLXSJGB set XLXSJGB_JGCIDS = substring(" + sJGCIDS + ", 2, len(" + sJGCIDS + ") - 2)");
+                        m_sql.Add(" where ','||XLXSJGB_JGCIDS||',' like '%,'||:pOLDJGBID||',%' and XLXSJGB_MXBH='JGB'  ");
                         m_sql.ParamByName("pOLDJGBID").Value = oldJGBID;
                         m_sql.ParamByName("pNEWJGBID").Value = selNewJGBID;
                         db.ExecSQL(m_sql);

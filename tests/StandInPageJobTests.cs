@@ -76,6 +76,48 @@ namespace BraraRia.CableSalesQuote.Tests
                 + "||'|'||XLXSJGBCLHQFD_HSJGS||'|'||XLXSJGBCLHQFD_HSJGZ from XLXSJGBCLHQFD where XLXSJGBCLHQFD_JGBID = 'SPJGB1' and XLXSJGBCLHQFD_BJCLID = 'SPCU'"));
         }
 
+        // Catalogue table HQ12, listed (twice) beside HQ123 and HQ912 by table HQHOLD, and shared table HQ99.
+        private const string ReplacedTables = "delete from XLXSCLHQ where XLXSCLHQ_JGBID in (select XLXSJGB_JGBID from XLXSJGB where XLXSJGB_JGBMC = '派生表');"
+            + "delete from XLXSWLHQ where XLXSWLHQ_JGBID in (select XLXSJGB_JGBID from XLXSJGB where XLXSJGB_JGBMC = '派生表');"
+            + "delete from XLXSJGB where XLXSJGB_JGBID in ('HQ12', 'HQ99', 'HQHOLD') or XLXSJGB_JGBMC = '派生表'";
+        private const string ReplacedTablesMade = ReplacedTables + ";insert into XLXSJGB (XLXSJGB_JGBID, XLXSJGB_JGBMC, XLXSJGB_MXBH, XLXSJGB_TJYS, XLXSJGB_CPMLID) values ('HQ12', '旧表', 'JGB', 'Z', 'HM'), ('HQ99', '新表', 'JGB', 'Z', null);"
+            + "insert into XLXSJGB (XLXSJGB_JGBID, XLXSJGB_JGBMC, XLXSJGB_MXBH, XLXSJGB_TJYS, XLXSJGB_JGCIDS) values ('HQHOLD', '套价表', 'JGB', '1', 'HQ123,HQ12,HQ12,HQ912')";
+
+        [Fact]
+        public void PriceTableReplacedInTheCataloguesIdListsLeavesLongerIdsAlone()
+        {
+            Scalar(ReplacedTablesMade);
+            try
+            {
+                SiteFixture.Response list = site.Get("JGBPZ_HQFZJGBList.aspx?p.JGBID=HQ12&p.JGBMC=%E6%97%A7%E8%A1%A8&p.MXBH=JGB&p.TJYS=Z&p.JGBPZDH=HQPZ&p.CPMLID=HM&p.btnRefresh1CID=x");
+                string row = Regex.Match(list.Body, "<tr[^>]*>\\s*<td>HQ99</td>", RegexOptions.Singleline).Value;
+                Match post = Regex.Match(WebUtility.HtmlDecode(row), "__doPostBack\\('([^']*)','([^']*)'\\)");
+                Assert.True(post.Success, "the double click does not post back: " + row);
+                list = site.PostBack(list, post.Groups[1].Value, post.Groups[2].Value);
+                list.Body = list.Body.Replace("</form>", "<input type=\"hidden\" name=\"__CONFIRM_IsQD\" value=\"Y\"></form>");
+                Assert.Contains("替换完成", Messages(site.PostBack(list, post.Groups[1].Value, post.Groups[2].Value)));
+                Assert.Equal("HQ123,HQ99,HQ99,HQ912", Scalar("select XLXSJGB_JGCIDS from XLXSJGB where XLXSJGB_JGBID = 'HQHOLD'"));
+            }
+            finally { Scalar(ReplacedTables); }
+        }
+
+        [Fact]
+        public void PriceTableDerivedInPlaceOfAnotherLeavesLongerIdsInTheIdLists()
+        {
+            Scalar(ReplacedTablesMade);
+            try
+            {
+                SiteFixture.Response card = site.Get("JGBPZ_HQFZJGBInfo.aspx?p.JGBID=HQ12&p.JGBMC=%E6%97%A7%E8%A1%A8&p.MXBH=JGB&p.TJYS=1&p.JGBPZDH=HQPZ&p.CLHQZH=G1&p.CPMLID=HM&p.CPMLLX=N&p.btnRefresh1CID=x");
+                card = Typed(card, "txtJGBMC", "派生表");
+                card = site.PostBack(card, "ctl00$MasterLargeToolbar$btnQR");
+                card.Body = card.Body.Replace("</form>", "<input type=\"hidden\" name=\"__CONFIRM_IsQD\" value=\"Y\"></form>");
+                Assert.Contains("完成替换", Messages(site.PostBack(card, "ctl00$MasterLargeToolbar$btnQR")));
+                string derived = Scalar("select XLXSJGB_JGBID from XLXSJGB where XLXSJGB_JGBMC = '派生表'");
+                Assert.Equal("HQ123," + derived + "," + derived + ",HQ912", Scalar("select XLXSJGB_JGCIDS from XLXSJGB where XLXSJGB_JGBID = 'HQHOLD'"));
+            }
+            finally { Scalar(ReplacedTables); }
+        }
+
         [Fact]
         public void PriceListConfigurationWhoseRuleChangesDropsTheOldCodesRows()
         {
