@@ -53,10 +53,8 @@ namespace BraraRia.CableSalesQuote.Tests
         [Fact]
         public void QuoteDeleteOfTheOrderAndContractServicesNeedsASignedInCaller()
         {
-            // The registrations src/Mac.cs makes for the two services.
-            var mac = new BraraRia.N_MISPRO.Mac();
-            mac.AddAjaxService(100860076, "", typeof(XSDDSCBJDService));
-            mac.AddAjaxService(100860087, "", typeof(XSHTSCBJDService));
+            // The program's own registrations (src/Mac.cs).
+            var mac = new Mac();
             foreach (int umid in new[] { 100860076, 100860087 })
             {
                 SiteFixture.Scalar("delete from XLXSBJD where XLXSBJD_BJDID = 'SDDEL01'; insert into XLXSBJD (XLXSBJD_BJDID) values ('SDDEL01')");
