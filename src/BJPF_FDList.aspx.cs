@@ -577,8 +577,8 @@ namespace BraraRia.CableSalesQuote
                     }
                     else
                     {
-                        // PJFD and PFJS both write sErr; PFJS runs after PJFD and overwrites it,
-                        // so only the error from PFJS reaches the check below.
+                        // PJFD and PFJS write sErr only when they fail and never clear it, so an
+                        // error from either reaches the check below (PFJS's when both fail).
                         BJPF_ZPList.PJFD(database,
                                         SQL,
                                         sBJDID,
