@@ -583,8 +583,6 @@ namespace BraraRia.CableSalesQuote
                     
                     sMsg = "已重新完成报价单行情料价计算！";
                 }
-                // All price and cost updates for the quote are committed together here.
-                dberp.CommitTrans();
 
                 //报价单号命名
                 string sNewBJDID_TZM = string.Empty;
@@ -603,8 +601,8 @@ namespace BraraRia.CableSalesQuote
                     if (sNewBJDID_TZM.Length > 20)
                         sNewBJDID_TZM = sNewBJDID_TZM.Substring(0, 20);
 
-                    // These renames run after the commit above, one call per table, so they are
-                    // not part of that transaction. Every table keyed by the quote number is moved
+                    // These renames run in the same transaction, one call per table (each call
+                    // takes the request's DBERP database). Every table keyed by the quote number is moved
                     // from the old value to the new one, so that the detail rows still match the
                     // header.
                     XLBJDInfo.UpdateSQL_BJDID("XLXSBJD", sNewBJDID_TZM, strbjdid);
@@ -635,6 +633,8 @@ namespace BraraRia.CableSalesQuote
                     XLBJDInfo.UpdateSQL_BJDID("XLXSBJAIWDJXRW", sNewBJDID_TZM, strbjdid);
                     XLBJDInfo.UpdateSQL_BJDID("XLXSBJAIWD", sNewBJDID_TZM, strbjdid);
                 }
+                // All price and cost updates and the renames are committed together here.
+                dberp.CommitTrans();
 
                 DialogOperationScript dialogOperateScript = new DialogOperationScript(this);
                 // The owner page gets the new quote number, or an empty string when the numbering

@@ -90,6 +90,34 @@ namespace BraraRia.CableSalesQuote.Tests
         }
 
         [Fact]
+        public void CopperPriceRenameThatFailsKeepsTheQuoteAndItsLinesUnderOneNumber()
+        {
+            // The numbering names quotes by their copper price (68.5 gives QTBJD0685), where a line 1 is left over.
+            // The settings dialog's 确定 tells the site its cached settings changed.
+            Action settingsChanged = () => site.PostBack(site.Get("XSBJYWPZ_TSCZInfo.aspx?p.XLXSBJPZ_MDID=100860000&UMID=100860062"), "ctl00$MasterLargeToolbar$btnQD");
+            Scalar("update XLXSBJPZ set XLXSBJPZ_BMYSLIST='TJ' where XLXSBJPZ_MDID=100860000");
+            Scalar("insert into XLXSBJDMX (XLXSBJDMX_BJDID, XLXSBJDMX_XH) values ('QTBJD0685', 1)");
+            try
+            {
+                settingsChanged();
+                SiteFixture.Response dialog = site.Get(Opened(site.PostBack(site.Get(Card + "View"), "ctl00$MasterLargeToolbar$lblTJ")));
+                SiteFixture.Response done = site.PostBack(Typed(dialog, "ctl00$MasterCenter$txtTJ", "68.5"), "ctl00$MasterLargeToolbar$btnQR");
+                Assert.Contains("xlxsbjdmx_pkey", done.Body);
+                // The failed rename takes nothing along: the quote keeps its number and its lines.
+                Assert.Equal("QTBJD0017:2", Scalar("select XLXSBJD_BJDID||':'||(select count(*) from XLXSBJDMX where XLXSBJDMX_BJDID=XLXSBJD_BJDID) from XLXSBJD where XLXSBJD_BJDID in ('QTBJD0017','QTBJD0685')"));
+            }
+            finally
+            {
+                Scalar("delete from XLXSBJDMX where XLXSBJDMX_BJDID='QTBJD0685'");
+                Scalar("update XLXSBJD set XLXSBJD_BJDID='QTBJD0017' where XLXSBJD_BJDID='QTBJD0685'");
+                Scalar("update XLXSBJD set XLXSBJD_TJ=0 where XLXSBJD_BJDID='QTBJD0017'");
+                Scalar("update XLXSBJPZ set XLXSBJPZ_BMYSLIST=null where XLXSBJPZ_MDID=100860000");
+                settingsChanged();
+                ResetLines();
+            }
+        }
+
+        [Fact]
         public void CustomerMaterialIsSetOnTheTickedLine()
         {
             Scalar("update XLXSBJDMX set XLXSBJDMX_KHWLID=null where XLXSBJDMX_BJDID='QTBJD0017'");
