@@ -134,44 +134,55 @@ namespace BraraRia.CableSalesQuote
                 }
             }
 
-            zTSQL.Clear();
-            // The header row is renamed first, matched on the number before the change; each
-            // linked table below is then matched on that same old number.
-            sSql = " update XLXSBJD set XLXSBJD_BJDID=:pDZBJDID,XLXSBJD_DZ=:pDZ where XLXSBJD_BJDID=:pBJDID ";
-            zTSQL.Add(sSql);
-            zTSQL.ParamByName("pBJDID").Value = txtBJDID.Text.Trim();
-            zTSQL.ParamByName("pDZBJDID").Value = sDZBJDID;
-            zTSQL.ParamByName("pDZ").Value = sDZ;
-            sPubDatabase.ExecSQL(zTSQL);
+            try
+            {
+                sPubDatabase.BeginTrans();
+                zTSQL.Clear();
+                // The header row is renamed first, matched on the number before the change; each
+                // linked table below is then matched on that same old number.
+                sSql = " update XLXSBJD set XLXSBJD_BJDID=:pDZBJDID,XLXSBJD_DZ=:pDZ where XLXSBJD_BJDID=:pBJDID ";
+                zTSQL.Add(sSql);
+                zTSQL.ParamByName("pBJDID").Value = txtBJDID.Text.Trim();
+                zTSQL.ParamByName("pDZBJDID").Value = sDZBJDID;
+                zTSQL.ParamByName("pDZ").Value = sDZ;
+                sPubDatabase.ExecSQL(zTSQL);
 
-            //更新相关的报价单号
-            UpdateSQL_BJDID("XLXSBJDMX", sDZBJDID, txtBJDID.Text.Trim());
-            UpdateSQL_BJDID("XLXSBJDYZZ0", sDZBJDID, txtBJDID.Text.Trim());
-            UpdateSQL_BJDID("XLXSBJDMXFD", sDZBJDID, txtBJDID.Text.Trim());
-            UpdateSQL_BJDID("XLXSBJDMXZP", sDZBJDID, txtBJDID.Text.Trim());
-            UpdateSQL_BJDID("XLXSBJDCLCB", sDZBJDID, txtBJDID.Text.Trim());
-            UpdateSQL_BJDID("XLXSBJDJJYZ", sDZBJDID, txtBJDID.Text.Trim());
-            UpdateSQL_BJDID("XLXSBJDCLHQ", sDZBJDID, txtBJDID.Text.Trim());
-            UpdateSQL_BJDID("XLXSBJDWLHQ", sDZBJDID, txtBJDID.Text.Trim());
-            UpdateSQL_BJDID("XLXSBJDBDMX", sDZBJDID, txtBJDID.Text.Trim());
+                //更新相关的报价单号
+                UpdateSQL_BJDID("XLXSBJDMX", sDZBJDID, txtBJDID.Text.Trim());
+                UpdateSQL_BJDID("XLXSBJDYZZ0", sDZBJDID, txtBJDID.Text.Trim());
+                UpdateSQL_BJDID("XLXSBJDMXFD", sDZBJDID, txtBJDID.Text.Trim());
+                UpdateSQL_BJDID("XLXSBJDMXZP", sDZBJDID, txtBJDID.Text.Trim());
+                UpdateSQL_BJDID("XLXSBJDCLCB", sDZBJDID, txtBJDID.Text.Trim());
+                UpdateSQL_BJDID("XLXSBJDJJYZ", sDZBJDID, txtBJDID.Text.Trim());
+                UpdateSQL_BJDID("XLXSBJDCLHQ", sDZBJDID, txtBJDID.Text.Trim());
+                UpdateSQL_BJDID("XLXSBJDWLHQ", sDZBJDID, txtBJDID.Text.Trim());
+                UpdateSQL_BJDID("XLXSBJDBDMX", sDZBJDID, txtBJDID.Text.Trim());
 
-            UpdateSQL_BJDID("XLWBBJDML", sDZBJDID, txtBJDID.Text.Trim());
-            UpdateSQL_BJDID("XLWBBJDLM", sDZBJDID, txtBJDID.Text.Trim());
-            UpdateSQL_BJDID("XLWBBJDNR", sDZBJDID, txtBJDID.Text.Trim());
-            UpdateSQL_BJDID("XLWBBJDMX", sDZBJDID, txtBJDID.Text.Trim());
+                UpdateSQL_BJDID("XLWBBJDML", sDZBJDID, txtBJDID.Text.Trim());
+                UpdateSQL_BJDID("XLWBBJDLM", sDZBJDID, txtBJDID.Text.Trim());
+                UpdateSQL_BJDID("XLWBBJDNR", sDZBJDID, txtBJDID.Text.Trim());
+                UpdateSQL_BJDID("XLWBBJDMX", sDZBJDID, txtBJDID.Text.Trim());
 
-            UpdateSQL_BJDID("XLXSBJDYZZC", sDZBJDID, txtBJDID.Text.Trim());
-            UpdateSQL_BJDID("XLXSBJZDCZ", sDZBJDID, txtBJDID.Text.Trim());
-            UpdateSQL_BJDID("XLXSBJKZXX", sDZBJDID, txtBJDID.Text.Trim());
-            UpdateSQL_BJDID("XLXSBJDGYJD", sDZBJDID, txtBJDID.Text.Trim());
+                UpdateSQL_BJDID("XLXSBJDYZZC", sDZBJDID, txtBJDID.Text.Trim());
+                UpdateSQL_BJDID("XLXSBJZDCZ", sDZBJDID, txtBJDID.Text.Trim());
+                UpdateSQL_BJDID("XLXSBJKZXX", sDZBJDID, txtBJDID.Text.Trim());
+                UpdateSQL_BJDID("XLXSBJDGYJD", sDZBJDID, txtBJDID.Text.Trim());
 
-            UpdateSQL_BJDID("XLXSBJYLZD", sDZBJDID, txtBJDID.Text.Trim());
-            UpdateSQL_BJDID("XLXSBJFKCFMX", sDZBJDID, txtBJDID.Text.Trim());
-            UpdateSQL_BJDID("BJDCLYLBL", sDZBJDID, txtBJDID.Text.Trim());
+                UpdateSQL_BJDID("XLXSBJYLZD", sDZBJDID, txtBJDID.Text.Trim());
+                UpdateSQL_BJDID("XLXSBJFKCFMX", sDZBJDID, txtBJDID.Text.Trim());
+                UpdateSQL_BJDID("BJDCLYLBL", sDZBJDID, txtBJDID.Text.Trim());
 
-            UpdateSQL_BJDID("CLYLZDFP", sDZBJDID, txtBJDID.Text.Trim());
-            UpdateSQL_BJDID("XLXSBJAIWDJXRW", sDZBJDID, txtBJDID.Text.Trim());
-            UpdateSQL_BJDID("XLXSBJAIWD", sDZBJDID, txtBJDID.Text.Trim());
+                UpdateSQL_BJDID("CLYLZDFP", sDZBJDID, txtBJDID.Text.Trim());
+                UpdateSQL_BJDID("XLXSBJAIWDJXRW", sDZBJDID, txtBJDID.Text.Trim());
+                UpdateSQL_BJDID("XLXSBJAIWD", sDZBJDID, txtBJDID.Text.Trim());
+                sPubDatabase.CommitTrans();
+            }
+            catch (Exception ex)
+            {
+                sPubDatabase.RollbackTrans();
+                base.ShowMessage(ex.Message);
+                return;
+            }
 
             // The textbox must carry the new number before the refresh, since later queries on
             // this screen look the quote up by it.

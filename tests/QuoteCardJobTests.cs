@@ -60,6 +60,30 @@ namespace BraraRia.CableSalesQuote.Tests
         }
 
         [Fact]
+        public void ConfirmMarkThatFailsOnALinkedTableKeepsTheQuoteAndItsLinesUnderOneNumber()
+        {
+            // The numbering marks quotes 定 (QBBJD0002定), where a line 1 is left over.
+            // The settings dialog's 确定 tells the site its cached settings changed.
+            Action settingsChanged = () => site.PostBack(site.Get("XSBJYWPZ_TSCZInfo.aspx?p.XLXSBJPZ_MDID=100860000&UMID=100860062"), "ctl00$MasterLargeToolbar$btnQD");
+            Scalar("update XLXSBJPZ set XLXSBJPZ_BMYSLIST='DZ' where XLXSBJPZ_MDID=100860000");
+            Scalar("insert into XLXSBJDMX (XLXSBJDMX_BJDID, XLXSBJDMX_XH) values ('QBBJD0002定', 1)");
+            try
+            {
+                settingsChanged();
+                Assert.Contains("xlxsbjdmx_pkey", site.PostBack(site.Get(Card("QBBJD0002", "View")), "ctl00$MasterLargeToolbar$btnDZ").Body);
+                // The failed rename takes nothing along: the quote keeps its number and its lines.
+                Assert.Equal("QBBJD0002:2", Scalar("select XLXSBJD_BJDID||':'||(select count(*) from XLXSBJDMX where XLXSBJDMX_BJDID=XLXSBJD_BJDID) from XLXSBJD where XLXSBJD_BJDID like 'QBBJD0002%'"));
+            }
+            finally
+            {
+                Scalar("delete from XLXSBJDMX where XLXSBJDMX_BJDID='QBBJD0002定'");
+                Scalar("update XLXSBJD set XLXSBJD_BJDID='QBBJD0002', XLXSBJD_DZ=null where XLXSBJD_BJDID='QBBJD0002定'");
+                Scalar("update XLXSBJPZ set XLXSBJPZ_BMYSLIST=null where XLXSBJPZ_MDID=100860000");
+                settingsChanged();
+            }
+        }
+
+        [Fact]
         public void PrintFromTheCardShowsTheQuoteAndItsLines()
         {
             string printed = site.PostBack(site.Get(Card("QBBJD0002", "View")), "ctl00$btnStdPrint").Body;
