@@ -51,6 +51,7 @@ namespace BraraRia.CableSalesQuote
             QueryFunctionSQL.Add("  left join BM A on A.BM_BMID = XSY_BMID");
             QueryFunctionSQL.Add("  left join BM B on B.BM_BMID = XLXSBJD_XSBMID");
             QueryFunctionSQL.Add("  left join GS on GS_SYDWID = XLXSBJD_SYDWID");
+            QueryFunctionSQL.Add("  left join KH on KH_KHID = XLXSBJD_KHID");
             // Only the earliest raw-material request for each quote is joined, so each quote
             // yields a single row.
             QueryFunctionSQL.Add("  left join (select min(XLXSBJYLZD_SQDH) as YLZDSQDH,XLXSBJYLZD_BJDID from XLXSBJYLZD where 1=1 group by XLXSBJYLZD_BJDID  ) YLZDSQ ");
@@ -117,8 +118,8 @@ namespace BraraRia.CableSalesQuote
 
                 if (!base.CurNameQuery.FieldByName("XHDW").Value.Trim().Equals(""))
                 {
-                    // KH_MC is not in the count query's joins, so any change here must be checked
-                    // against the count SQL, which reuses this builder text.
+                    // The count query reuses this builder text, so it joins GS and KH as the list
+                    // query does.
                     builder.AppendLine("\r\n and (GS_GSMC like :pXHDW or KH_MC like :pXHDW) ");
                     Param.Add("pXHDW", "%" + base.CurNameQuery.FieldByName("XHDW").Value.Trim() + "%");
                 }
@@ -222,6 +223,7 @@ namespace BraraRia.CableSalesQuote
                 QueryCountSQL.Add("  left join BM A on A.BM_BMID = XSY_BMID");
                 QueryCountSQL.Add("  left join BM B on B.BM_BMID = XLXSBJD_XSBMID");
                 QueryCountSQL.Add("  left join GS on GS_SYDWID = XLXSBJD_SYDWID");
+                QueryCountSQL.Add("  left join KH on KH_KHID = XLXSBJD_KHID");
                 QueryCountSQL.Add(" where 1=1 and isnull(XLXSBJD_YWLX,' ') = ' ' ");
                 QueryCountSQL.Add(sCondition);
                 QueryCountSQL.Add(builder.ToString());

@@ -39,6 +39,19 @@ namespace BraraRia.CableSalesQuote.Tests
         }
 
         [Fact]
+        public void ASavedSchemeWithTheBuyingUnitListsItsQuotes()
+        {
+            // The saved scheme names the buying unit 本公司 (GS 01), the unit of SCBJD0001.
+            db.ExecSQL(new SqlBuilder(db) { Text = "insert into NAMEDQUERY (NQUSRID, NQMDID, NQCLASSNAME, NQNAME, NQCONDITION, NQPUBLIC) values ('ADMIN', 100860060, 'XSYBJSQList', '需货单位', 'XHDW=本公司^|BJDID=SCBJD0001^', 'N')" });
+            try
+            {
+                JToken list = site.Call(100860060, "GetXSYBJSPListByFA", "{\"iNUM\":20,\"iRec\":1,\"sNQNAME\":\"需货单位\"}");
+                Assert.Equal("SCBJD0001", (string)list["Infos"].Single()["XLXSBJD_BJDID"]);
+            }
+            finally { db.ExecSQL(new SqlBuilder(db) { Text = "delete from NAMEDQUERY where NQNAME = '需货单位'" }); }
+        }
+
+        [Fact]
         public void TheLineSummaryCarriesEachLinesBasePriceRate()
         {
             JToken rows = site.Call(100860060, "GetXSBJSPJCLInfoList", "{\"BJDID\":\"SCBJD0001\",\"BJFL\":\"SC01\",\"HZFS\":\"0\",\"XSMX\":\"Y\",\"XSXJ\":\"Y\"}")["Infos"];
