@@ -246,7 +246,7 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// Builds the shared filter for every query on this page. The result always starts with "
         /// and", so callers append it after "where 1=1". Each query that uses it has to resolve
-        /// every column it names, including XLXHB_CPYT and the GS_GSMC/KH_MC pair.
+        /// every column it names, including XLXHB_CPYT.
         /// </summary>
         private string AddCondition()
         {
@@ -295,11 +295,12 @@ namespace BraraRia.CableSalesQuote
                 sqlCondition = sqlCondition + " and (" + CMISproDataBase.GetWhereEqual("XLXSBJD_XSBMID", base.GetOption("HJU006").Trim());
                 sqlCondition = sqlCondition + " or isnull(XLXSBJD_XSBMID, ' ') = ' ')";
             }
-            // The sales-unit text is matched against either the company name or the customer name,
-            // and either match is enough.
+            // The sales-unit text is matched against either the company name of the quote's unit or
+            // the name of its customer, and either match is enough. Both are looked up here, as no
+            // query on this page joins GS or KH by them.
             if (!base.CurQueryEntity.FieldByName("XSDW").Value.Trim().Equals(""))
             {
-                sqlCondition = sqlCondition + " and (GS_GSMC like '%" + SqlText(base.CurQueryEntity.FieldByName("XSDW").Value.Trim()) + "%' or KH_MC like '%" + SqlText(base.CurQueryEntity.FieldByName("XSDW").Value.Trim()) + "%') ";
+                sqlCondition = sqlCondition + " and (exists(select 1 from GS where GS_SYDWID = XLXSBJD_SYDWID and GS_GSMC like '%" + SqlText(base.CurQueryEntity.FieldByName("XSDW").Value.Trim()) + "%') or exists(select 1 from KH where KH_KHID = XLXSBJD_KHID and KH_MC like '%" + SqlText(base.CurQueryEntity.FieldByName("XSDW").Value.Trim()) + "%')) ";
             }
             // The category picked in the query and the category fixed by option BJU012 are ANDed.
             // When both are set, a row must satisfy both.

@@ -27,6 +27,14 @@ namespace BraraRia.CableSalesQuote.Tests
         }
 
         [Fact]
+        public void QuoteStatisticsBySalesUnitCountsItsQuotes()
+        {
+            // SCBJD0001 (tests/data/scservice.sql) is sold by the unit 本公司 (GS 01).
+            SiteFixture.Response list = site.Get("BJDTJList.aspx?UMID=100860063&Condition=" + Uri.EscapeDataString("DCBJCXSY=TRUE^|BJRQS=2026-12-01^|BJRQZ=2026-12-31^|KH=华东电网物资公司^|HZFS=KH^|XSDW=本公司^"));
+            Assert.Contains(">华东电网物资公司<", list.Body);
+        }
+
+        [Fact]
         public void ModelAttributeImportConfirmsTheMarkedAttributes()
         {
             const string clear = "delete from XLXHCPTXWH where XLXHCPTXWH_XLXHFJSX = '导入测试属性'";
