@@ -193,7 +193,7 @@ namespace BraraRia.CableSalesQuote
                         string v = "V" + n.ToString().Trim();
                         string sBJCLID = dsCLYLLM.Tables[0].Rows[n]["XLJGCZBLM_BJCLID"].ToString().Trim();
                         double d = CMISproConvert.StrToFloat(grdFZZTCLYL.GetValueByFieldName(v.Trim(), grdFZZTCLYL.NewRows[j]).ToString(),0);
-                        dicCLYLLJ["SL" + Convert.ToString(n + 1).PadLeft(2, '0')] = d * dCon;
+                        dicCLYLLJ["SL" + dsCLYLLM.Tables[0].Rows[n]["XLJGCZBLM_CLQDL"].ToString().Trim().Replace("第", "").Replace("列", "")] = d * dCon;
                     }
 
                     if (CMISproDataBase.ExistsRecord("DBERP", string.Format("select 1 from XLXSCLQD where XLXSCLQD_JGCZBID='{0}' and XLXSCLQD_JGCZBBBID='{1}' and XLXSCLQD_WPID='{2}' and XLXSCLQD_WFAWAITER like '{3}' and XLXSCLQD_XLXHID='{4}' and XLXSCLQD_XLGGID='{5}' and XLXSCLQD_XLBZID='{6}' and XLXSCLQD_DYDJID='{7}'", EscapeSqlText(sJGCZBID), EscapeSqlText(sJGCZBBBID), EscapeSqlText(sWPID), "%," + EscapeSqlText(sUSERID) + ",%", EscapeSqlText(sXLXHID), EscapeSqlText(sXLGGID), EscapeSqlText(sXLBZID), EscapeSqlText(sDYDJID))))

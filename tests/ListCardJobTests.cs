@@ -186,6 +186,28 @@ namespace BraraRia.CableSalesQuote.Tests
         }
 
         [Fact]
+        public void MaterialUsageEnteredInBatchGoesToItsMaterialsColumn()
+        {
+            // SAJG01's one material moved to the list's 第02列: its usage belongs in XLXSCLQD_SL02.
+            const string column = "update XLJGCZBLM set XLJGCZBLM_CLQDL = '{0}' where XLJGCZBLM_JGCZBID = 'SAJG01'";
+            db.ExecSQL(new SqlBuilder(db) { Text = string.Format(column, "第02列") });
+            try
+            {
+                SiteFixture.Response menu = site.PostBack(ListWithRow("CLYLList.aspx?UMID=100860014", "XLXSCLQD_XLGGID=3%c3%97120"), "ctl00$MasterLargeToolbar$btnCLYL", "menu:PLZJLR");
+                SiteFixture.Response dialog = site.Get(Opened(menu));
+                dialog.Body = Regex.Replace(dialog.Body, "(grdFZZTCLYL\\$v0_6\">)<option value=\"\" selected=\"selected\">", "$1<option value=\"\">")
+                    .Replace("<option value=\"SAWL0001\"", "<option selected=\"selected\" value=\"SAWL0001\"");
+                site.PostBack(Typed(dialog, "grdFZZTCLYL$v0_5", "2.5"), "ctl00$btnStdOK");
+                Assert.Equal(2.5m, Convert.ToDecimal(db.ExecScalar(new SqlBuilder(db) { Text = "select XLXSCLQD_SL02 from XLXSCLQD where XLXSCLQD_XLXHID = 'SA-YJV22' and XLXSCLQD_XLGGID = '3×120'" })));
+            }
+            finally
+            {
+                db.ExecSQL(new SqlBuilder(db) { Text = string.Format(column, "第01列") });
+                db.ExecSQL(new SqlBuilder(db) { Text = "update XLXSCLQD set XLXSCLQD_SL01 = 0, XLXSCLQD_SL02 = 0 where XLXSCLQD_XLXHID = 'SA-YJV22' and XLXSCLQD_XLGGID = '3×120'" });
+            }
+        }
+
+        [Fact]
         public void BasePriceTraceCostsAnItemPricedMaterialAtItsItemsPrice()
         {
             // SA-YJV22 3×95 uses 2600 of SABJCL01 (priced by its items) at 0.5% loss; its item SAWL0001 costs 58.
