@@ -2128,6 +2128,8 @@ namespace BraraRia.CableSalesQuote
                 xmlReport.LoadXml(strRep);
                 XmlNode ReportNode = xmlReport.SelectSingleNode("Report");
                 XmlNodeList Cells = ReportNode.SelectNodes("Cells");
+                // The sheet's columns from 6 on are the table's material columns (第NN列) in the order OpenBB laid them out.
+                List<string> lstCLQDL = new List<string>(GetStructureMaterialColumns(sJGCZBID, sJGCZBBBID).Keys);
 
                 TDatabase db = TContextDatabases.GetDatabase("DBERP");
                 SqlBuilder sql = new SqlBuilder(db);
@@ -2235,12 +2237,13 @@ namespace BraraRia.CableSalesQuote
                                     }
 
                                     //材料重量
-                                    for (int l = 6; l <= 85; l++)
+                                    for (int l = 6; l < 6 + lstCLQDL.Count; l++)
                                     {
-                                        // Each quantity is scaled by dReplace so the stored value
+                                        // Each quantity goes to the SL column of its material's
+                                        // 第NN列 and is scaled by dReplace so the stored value
                                         // uses the unit of option BJU003; a non-numeric cell
                                         // becomes 0.
-                                        if (CcNode.ChildNodes[k].Attributes["Column"].Value.Trim() == l.ToString()) dicSL["SL"+ Convert.ToString(l - 5).PadLeft(2, '0')] = CMISproConvert.StrToFloat(sz, 0)*dReplace;
+                                        if (CcNode.ChildNodes[k].Attributes["Column"].Value.Trim() == l.ToString()) dicSL["SL" + lstCLQDL[l - 6].Replace("第", "").Replace("列", "")] = CMISproConvert.StrToFloat(sz, 0)*dReplace;
                                     }
                                 }
                                

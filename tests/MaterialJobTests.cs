@@ -94,6 +94,25 @@ namespace BraraRia.CableSalesQuote.Tests
             Assert.Equal(2m, decimal.Parse(Scalar("select XLXSCLQD_SL02 from XLXSCLQD where XLXSCLQD_XLXHID = 'UP-YJV'")));
         }
 
+        /// <summary>With UPJG01's second material in the list's 第03列, the quantity pasted in its column goes to XLXSCLQD_SL03.</summary>
+        [Fact]
+        public void PastedUsageGoesToItsMaterialsColumn()
+        {
+            Exec("update XLJGCZBLM set XLJGCZBLM_CLQDL = '第03列' where XLJGCZBLM_JGCZBID = 'UPJG01' and XLJGCZBLM_CZBLMBH = '2'");
+            try
+            {
+                string report = "<Report><Cells><Cc><C Row=\"2\" Column=\"1\" Value=\"UP-YJV\"/><C Row=\"2\" Column=\"2\" Value=\"3×95\"/><C Row=\"2\" Column=\"3\" Value=\"GB\"/>"
+                    + "<C Row=\"2\" Column=\"4\" Value=\"0.6/1kV\"/><C Row=\"2\" Column=\"7\" Value=\"3\"/></Cc></Cells></Report>";
+                string fields = "<input type=\"hidden\" name=\"BBYS\" value=\"" + Convert.ToBase64String(BraraRia.N_COMPRESS.ZlibCompress.CompressBytes(System.Text.Encoding.Default.GetBytes(report))) + "\">"
+                    + "<input type=\"hidden\" name=\"ColumnCount\" value=\"6\"><input type=\"hidden\" name=\"JGCZBID\" value=\"UPJG01\"><input type=\"hidden\" name=\"JGCZBBBID\" value=\"1\">"
+                    + "<input type=\"hidden\" name=\"WPID\" value=\"0030\"><input type=\"hidden\" name=\"CZBJLDW\" value=\"Kg/Km\">";
+                SiteFixture.Response list = site.Get("CLYLList.aspx?UMID=100860014");
+                site.PostBack(new SiteFixture.Response { Status = list.Status, Url = list.Url, Body = list.Body.Replace("</form>", fields + "</form>") }, "");
+                Assert.Equal(3m, decimal.Parse(Scalar("select XLXSCLQD_SL03 from XLXSCLQD where XLXSCLQD_XLXHID = 'UP-YJV'")));
+            }
+            finally { Exec("update XLJGCZBLM set XLJGCZBLM_CLQDL = '第02列' where XLJGCZBLM_JGCZBID = 'UPJG01' and XLJGCZBLM_CZBLMBH = '2'"); }
+        }
+
         [Fact]
         public void CostQueryFormFillsTheVersionOfTheSizeTablePicked()
         {
