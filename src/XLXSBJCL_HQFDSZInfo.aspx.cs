@@ -186,7 +186,9 @@ namespace BraraRia.CableSalesQuote
 
 
             // All existing segments for this material are removed first, so the insert below
-            // replaces the whole set instead of appending to it.
+            // replaces the whole set instead of appending to it. The delete and the insert run in
+            // one transaction, so a failed insert keeps the old segments.
+            Database.BeginTrans();
             sBuff.Clear();
             sBuff.Add("   delete from XLXSCLHQFD where  XLXSCLHQFD_BJCLID=:XLXSCLHQFD_BJCLID ");
             sBuff.ParamByName("XLXSCLHQFD_BJCLID").Value = vBJCLID;
@@ -288,14 +290,16 @@ namespace BraraRia.CableSalesQuote
                 sBuff.ParamByName("pWHR").Value = tSession.UserName;
                 sBuff.ParamByName("pWHSJ").Value = System.DateTime.Now;
                 Database.ExecSQL(sBuff);
+                Database.CommitTrans();
 
                 ShowMessage("材料行情分段成功！");
 
             }
             catch (System.Exception E)
             {
-                // A failed insert is reported and the window is closed. The old segments have
-                // already been deleted at this point.
+                // A failed insert is reported and the window is closed. The rollback undoes the
+                // delete, so the old segments stay.
+                Database.RollbackTrans();
                 ShowMessage("分段失败:" + E);
                 CloseWindow();
             }
