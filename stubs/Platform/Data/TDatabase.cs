@@ -268,7 +268,7 @@ namespace BraraRia.N_MISPRO.Data
                     catch (PostgresException ex)
                     {
                         if (trans != null) trans.Rollback(StatementSavepoint);
-                        if (retried || !(IsBadInput(ex) ? BlankValuesAsSqlServerTakesThem(cmd) : TextCaseWithZeroElse(ex, cmd)))
+                        if (retried || !(IsBadInput(ex) ? BlankValuesAsSqlServerTakesThem(cmd) : TextCaseWithZeroElse(ex, cmd) || NumbersAroundAnOperator(ex, cmd)))
                             throw new TDatabaseException(ex.MessageText, cmd.CommandText, ex);
                     }
                 }
@@ -293,6 +293,27 @@ namespace BraraRia.N_MISPRO.Data
             if (text == cmd.CommandText) return false;
             cmd.CommandText = text;
             return true;
+        }
+
+        /// <summary>
+        /// An operator between two placeholders (":pHSJGZ-:pHSJGS"): SQL Server takes the values'
+        /// own types, PostgreSQL cannot choose the operator for two untyped values. When a statement
+        /// failed so, the untyped values that read as numbers are given as numbers. False when there
+        /// is none.
+        /// </summary>
+        private static bool NumbersAroundAnOperator(PostgresException ex, NpgsqlCommand cmd)
+        {
+            if (ex.SqlState != "42725" || !ex.MessageText.Contains("unknown")) return false;
+            bool changed = false;
+            foreach (NpgsqlParameter p in cmd.Parameters)
+            {
+                if (p.NpgsqlDbType != NpgsqlDbType.Unknown || !(p.Value is string v)) continue;
+                if (!decimal.TryParse(v, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out decimal d)) continue;
+                p.NpgsqlDbType = NpgsqlDbType.Numeric;
+                p.Value = d;
+                changed = true;
+            }
+            return changed;
         }
 
         /// <summary>A text value the server could not read as a number or a date.</summary>
