@@ -323,18 +323,22 @@ namespace BraraRia.CableSalesQuote
                             SQL.Add("   from XLXSJGBMX");
                             SQL.Add("   where 1=1");
                             // sBJLY 'C' searches the cost lists in sJGCIDS, and otherwise only
-                            // list sJGBID is searched.
+                            // list sJGBID is searched. A product found in several cost lists takes
+                            // the row of the lowest list id (then the lowest XH), as GetFromJGB does.
                             if (sBJLY.Equals("C"))
-                                SQL.Add("     and " + CMISproDataBase.GetWhereEqual("XLXSJGBMX_JGBID", sJGCIDS));
+                                SQL.Add("     and " + CMISproDataBase.GetWhereEqual("XLXSJGBMX_JGBID", sJGCIDS)
+                                    + " and not exists(select 1 from XLXSJGBMX b where " + CMISproDataBase.GetWhereEqual("b.XLXSJGBMX_JGBID", sJGCIDS)
+                                    + " and b.XLXSJGBMX_XLXHID=XLXSJGBMX.XLXSJGBMX_XLXHID and b.XLXSJGBMX_XLGGID=XLXSJGBMX.XLXSJGBMX_XLGGID"
+                                    + " and b.XLXSJGBMX_XLBZID=XLXSJGBMX.XLXSJGBMX_XLBZID and b.XLXSJGBMX_DYDJID=XLXSJGBMX.XLXSJGBMX_DYDJID"
+                                    + " and (b.XLXSJGBMX_JGBID<XLXSJGBMX.XLXSJGBMX_JGBID or (b.XLXSJGBMX_JGBID=XLXSJGBMX.XLXSJGBMX_JGBID and b.XLXSJGBMX_XH<XLXSJGBMX.XLXSJGBMX_XH)))");
                             else
                             {
                                 SQL.Add("     and XLXSJGBMX_JGBID=:pJGBID");
                                 SQL.ParamByName("pJGBID").Value = sJGBID;
                             }
                             // Only price rows for products staged in this run feed the merge. When
-                            // sBJLY is 'C', several lists may be searched. A product present in
-                            // two of them would give one staged row two source rows, and MERGE
-                            // rejects the statement.
+                            // sBJLY is 'C', several lists may be searched, and a product present in
+                            // two of them still gives one staged row one source row.
                             SQL.Add("    and exists(select 1 from V_XSBJJSJGB where V_XSBJJSJGB_ID=:pID and V_XSBJJSJGB_BJDID=:pBJDID");
                             SQL.Add("                and V_XSBJJSJGB_XLXHID=XLXSJGBMX_XLXHID and V_XSBJJSJGB_XLGGID=XLXSJGBMX_XLGGID");
                             SQL.Add("                and V_XSBJJSJGB_XLBZID=XLXSJGBMX_XLBZID and V_XSBJJSJGB_DYDJID=XLXSJGBMX_DYDJID)");
@@ -459,7 +463,11 @@ namespace BraraRia.CableSalesQuote
                             SQL.Add("    from XLXSJGBMX");
                             SQL.Add("   where 1=1");
                             if (sBJLY.Equals("C"))//成本价表
-                                SQL.Add("     and " + CMISproDataBase.GetWhereEqual("XLXSJGBMX_JGBID", sJGCIDS));
+                                SQL.Add("     and " + CMISproDataBase.GetWhereEqual("XLXSJGBMX_JGBID", sJGCIDS)
+                                    + " and not exists(select 1 from XLXSJGBMX b where " + CMISproDataBase.GetWhereEqual("b.XLXSJGBMX_JGBID", sJGCIDS)
+                                    + " and b.XLXSJGBMX_XLXHID=XLXSJGBMX.XLXSJGBMX_XLXHID and b.XLXSJGBMX_XLGGID=XLXSJGBMX.XLXSJGBMX_XLGGID"
+                                    + " and b.XLXSJGBMX_XLBZID=XLXSJGBMX.XLXSJGBMX_XLBZID and b.XLXSJGBMX_DYDJID=XLXSJGBMX.XLXSJGBMX_DYDJID"
+                                    + " and (b.XLXSJGBMX_JGBID<XLXSJGBMX.XLXSJGBMX_JGBID or (b.XLXSJGBMX_JGBID=XLXSJGBMX.XLXSJGBMX_JGBID and b.XLXSJGBMX_XH<XLXSJGBMX.XLXSJGBMX_XH)))");
                             else
                             {
                                 SQL.Add("     and XLXSJGBMX_JGBID=:pJGBID");

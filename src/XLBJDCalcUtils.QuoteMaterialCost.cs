@@ -131,10 +131,16 @@ namespace BraraRia.CableSalesQuote
                     SQL.Add("        XLXSJGBMX_XLXHID as XLXHID,XLXSJGBMX_XLGGID as XLGGID,XLXSJGBMX_XLBZID as XLBZID,XLXSJGBMX_DYDJID as DYDJID");
                     SQL.Add("   from XLXSJGBMX");
                     SQL.Add("   where 1=1");
-                    // With BJLY "C", rows come from every price list in JGCIDS. Otherwise they
+                    // With BJLY "C", rows come from every price list in JGCIDS; a product found in
+                    // several of them takes the row of the lowest list id (then the lowest XH), as
+                    // GetFromJGB does, so each work row has one source row. Otherwise they
                     // come from sJGBID alone. In that case pJGBID is only bound on this path.
                     if (sXLXSJGB_BJLY.Equals("C"))
-                        SQL.Add("     and " + CMISproDataBase.GetWhereEqual("XLXSJGBMX_JGBID", sXLXSJGB_JGCIDS));
+                        SQL.Add("     and " + CMISproDataBase.GetWhereEqual("XLXSJGBMX_JGBID", sXLXSJGB_JGCIDS)
+                            + " and not exists(select 1 from XLXSJGBMX b where " + CMISproDataBase.GetWhereEqual("b.XLXSJGBMX_JGBID", sXLXSJGB_JGCIDS)
+                            + " and b.XLXSJGBMX_XLXHID=XLXSJGBMX.XLXSJGBMX_XLXHID and b.XLXSJGBMX_XLGGID=XLXSJGBMX.XLXSJGBMX_XLGGID"
+                            + " and b.XLXSJGBMX_XLBZID=XLXSJGBMX.XLXSJGBMX_XLBZID and b.XLXSJGBMX_DYDJID=XLXSJGBMX.XLXSJGBMX_DYDJID"
+                            + " and (b.XLXSJGBMX_JGBID<XLXSJGBMX.XLXSJGBMX_JGBID or (b.XLXSJGBMX_JGBID=XLXSJGBMX.XLXSJGBMX_JGBID and b.XLXSJGBMX_XH<XLXSJGBMX.XLXSJGBMX_XH)))");
                     else
                     {
                         SQL.Add("     and XLXSJGBMX_JGBID=:pJGBID");

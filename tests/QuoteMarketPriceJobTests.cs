@@ -1,6 +1,7 @@
 // Job of the quote's market prices (行情料价) at a pinned copper price, called through the service
 // gateway as XLBJDUtils' callers call it (records of tests/data/quotemarketprice.sql); the quote card's
-// 材料行情 ▼ 调整材料用量比例 (records of tests/data/tzylbl.sql).
+// 材料行情 ▼ 调整材料用量比例 (records of tests/data/tzylbl.sql); the copper and aluminium price dialog's
+// recalculation of a quote on a price table whose cost tables list the same product (tests/data/tljsourcec.sql).
 using System;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -36,6 +37,17 @@ namespace BraraRia.CableSalesQuote.Tests
             // Untaxed, 100000 is the copper's ex-tax price: the rod priced from it keeps 100000 and 100000 × 1.13 as its bases.
             Assert.Equal(100000m, Convert.ToDecimal(SiteFixture.Scalar("select V_XLXSBJDCLHQ_WSJG1 from V_XLXSBJDCLHQ where V_XLXSBJDCLHQ_BJDID = 'VHQBJD01' and V_XLXSBJDCLHQ_BJCLID = 'VHQCUJ'")));
             Assert.Equal(113000m, Convert.ToDecimal(SiteFixture.Scalar("select V_XLXSBJDCLHQ_HSJG1 from V_XLXSBJDCLHQ where V_XLXSBJDCLHQ_BJDID = 'VHQBJD01' and V_XLXSBJDCLHQ_BJCLID = 'VHQCUJ'")));
+        }
+
+        [Fact]
+        public void CopperPriceDialogCostsALineWhoseProductTwoCostTablesList()
+        {
+            // The quote card's 铜铝价 opens the dialog so for quote YLCBJD001 (price table YLC26001 of cost source C).
+            SiteFixture.Response dialog = site.Get("XLBJD_TLJInfo.aspx?p.BJDID=YLCBJD001&p.BJFLID=YL01&p.HSBZ=Y&p.TBJCLID=&p.LBJCLID=&p.TJ=0&p.LJ=0&p.JGBID=YLC26001"
+                + "&p.JGBTJYS=1&p.MXBH=JGB&p.JGBIDS=&p.JSBLFS=R&p.BJDHQLY=0&p.BJRQ=2026-12-15&p.btnRefreshCLHQTZ=x&p.txtNEWBJDID=y");
+            site.PostBack(dialog, "ctl00$MasterLargeToolbar$btnQR");
+            // 1350 × 1.02 × 67.8 + 220 × 1.05 × 11.3 = 95970.9 a Km, from the line's material list at the quote date's market prices.
+            Assert.Equal("95970.90", Scalar("select round(XLXSBJDMX_BJDHQCLCB,2) from XLXSBJDMX where XLXSBJDMX_BJDID='YLCBJD001' and XLXSBJDMX_XH=1"));
         }
 
         [Fact]
