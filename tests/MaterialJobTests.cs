@@ -60,19 +60,21 @@ namespace BraraRia.CableSalesQuote.Tests
             finally { Exec("delete from XLXSWLHQ where XLXSWLHQ_WLID = 'MTWL01'"); }
         }
 
-        /// <summary>设定分段 of a material's price segments with an end price too large to be stored: the
-        /// segmentation fails and the material keeps its segments.</summary>
+        /// <summary>设定分段 of a material's price segments: 100 to 200 in two segments, then again with an
+        /// end price too large to be stored: that segmentation fails and the material keeps its segments.</summary>
         [Fact]
-        public void MaterialKeepsItsPriceSegmentsWhenItsNewSegmentsCannotBeStored()
+        public void MaterialPriceIsSegmentedAndKeepsItsSegmentsWhenNewOnesCannotBeStored()
         {
             const string segments = "select string_agg(XLXSCLHQFD_CLHQDH||':'||round(XLXSCLHQFD_HSJGZ), ',' order by XLXSCLHQFD_CLHQDH) from XLXSCLHQFD where XLXSCLHQFD_BJCLID = 'MTCL01'";
             try
             {
-                Exec("insert into XLXSCLHQFD (XLXSCLHQFD_BJCLID, XLXSCLHQFD_CLHQDH, XLXSCLHQFD_HSJGS, XLXSCLHQFD_HSJGZ) values ('MTCL01', '01', 100, 150), ('MTCL01', '02', 150.001, 200)");
-                SiteFixture.Response dialog = site.Get(Opened(site.PostBack(site.Get("XLXSBJCL_HQFDList.aspx?p.BJCLID=MTCL01&UMID=100860012"), "ctl00$MasterLargeToolbar$btnFD")));
-                dialog = Typed(Typed(Typed(dialog, "txtHSJGS", "100"), "txtHSJGZ", "200000000000000"), "txtFDS", "2");
-                Assert.Contains("分段失败", Messages(site.PostBack(Yes(dialog, "IsQD"), "ctl00$MasterLargeToolbar$btnQD")));
-                Assert.Equal("01:150,02:200", Scalar(segments));
+                foreach (string end in new[] { "200", "200000000000000" })
+                {
+                    SiteFixture.Response dialog = site.Get(Opened(site.PostBack(site.Get("XLXSBJCL_HQFDList.aspx?p.BJCLID=MTCL01&UMID=100860012"), "ctl00$MasterLargeToolbar$btnFD")));
+                    dialog = Typed(Typed(Typed(dialog, "txtHSJGS", "100"), "txtHSJGZ", end), "txtFDS", "2");
+                    Assert.Contains(end == "200" ? "材料行情分段成功" : "分段失败", Messages(site.PostBack(Yes(dialog, "IsQD"), "ctl00$MasterLargeToolbar$btnQD")));
+                    Assert.Equal("01:150,02:200", Scalar(segments));
+                }
             }
             finally { Exec("delete from XLXSCLHQFD where XLXSCLHQFD_BJCLID = 'MTCL01'"); }
         }
