@@ -326,11 +326,7 @@ namespace BraraRia.CableSalesQuote
                             // list sJGBID is searched. A product found in several cost lists takes
                             // the row of the lowest list id (then the lowest XH), as GetFromJGB does.
                             if (sBJLY.Equals("C"))
-                                SQL.Add("     and " + CMISproDataBase.GetWhereEqual("XLXSJGBMX_JGBID", sJGCIDS)
-                                    + " and not exists(select 1 from XLXSJGBMX b where " + CMISproDataBase.GetWhereEqual("b.XLXSJGBMX_JGBID", sJGCIDS)
-                                    + " and b.XLXSJGBMX_XLXHID=XLXSJGBMX.XLXSJGBMX_XLXHID and b.XLXSJGBMX_XLGGID=XLXSJGBMX.XLXSJGBMX_XLGGID"
-                                    + " and b.XLXSJGBMX_XLBZID=XLXSJGBMX.XLXSJGBMX_XLBZID and b.XLXSJGBMX_DYDJID=XLXSJGBMX.XLXSJGBMX_DYDJID"
-                                    + " and (b.XLXSJGBMX_JGBID<XLXSJGBMX.XLXSJGBMX_JGBID or (b.XLXSJGBMX_JGBID=XLXSJGBMX.XLXSJGBMX_JGBID and b.XLXSJGBMX_XH<XLXSJGBMX.XLXSJGBMX_XH)))");
+                                SQL.Add("     and " + CostListRowsOnePerProduct(sJGCIDS));
                             else
                             {
                                 SQL.Add("     and XLXSJGBMX_JGBID=:pJGBID");
@@ -463,11 +459,7 @@ namespace BraraRia.CableSalesQuote
                             SQL.Add("    from XLXSJGBMX");
                             SQL.Add("   where 1=1");
                             if (sBJLY.Equals("C"))//成本价表
-                                SQL.Add("     and " + CMISproDataBase.GetWhereEqual("XLXSJGBMX_JGBID", sJGCIDS)
-                                    + " and not exists(select 1 from XLXSJGBMX b where " + CMISproDataBase.GetWhereEqual("b.XLXSJGBMX_JGBID", sJGCIDS)
-                                    + " and b.XLXSJGBMX_XLXHID=XLXSJGBMX.XLXSJGBMX_XLXHID and b.XLXSJGBMX_XLGGID=XLXSJGBMX.XLXSJGBMX_XLGGID"
-                                    + " and b.XLXSJGBMX_XLBZID=XLXSJGBMX.XLXSJGBMX_XLBZID and b.XLXSJGBMX_DYDJID=XLXSJGBMX.XLXSJGBMX_DYDJID"
-                                    + " and (b.XLXSJGBMX_JGBID<XLXSJGBMX.XLXSJGBMX_JGBID or (b.XLXSJGBMX_JGBID=XLXSJGBMX.XLXSJGBMX_JGBID and b.XLXSJGBMX_XH<XLXSJGBMX.XLXSJGBMX_XH)))");
+                                SQL.Add("     and " + CostListRowsOnePerProduct(sJGCIDS));
                             else
                             {
                                 SQL.Add("     and XLXSJGBMX_JGBID=:pJGBID");

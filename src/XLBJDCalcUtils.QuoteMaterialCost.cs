@@ -10,6 +10,19 @@ namespace BraraRia.CableSalesQuote
     public partial class XLBJDCalcUtils
     {
         /// <summary>
+        /// The rows of the cost lists in sJGCIDS for XLXSJGBMX, one per product: a product found in
+        /// several of them takes the row of the lowest list id (then the lowest XH), as GetFromJGB does.
+        /// </summary>
+        private static string CostListRowsOnePerProduct(string sJGCIDS)
+        {
+            return CMISproDataBase.GetWhereEqual("XLXSJGBMX_JGBID", sJGCIDS)
+                + " and not exists(select 1 from XLXSJGBMX b where " + CMISproDataBase.GetWhereEqual("b.XLXSJGBMX_JGBID", sJGCIDS)
+                + " and b.XLXSJGBMX_XLXHID=XLXSJGBMX.XLXSJGBMX_XLXHID and b.XLXSJGBMX_XLGGID=XLXSJGBMX.XLXSJGBMX_XLGGID"
+                + " and b.XLXSJGBMX_XLBZID=XLXSJGBMX.XLXSJGBMX_XLBZID and b.XLXSJGBMX_DYDJID=XLXSJGBMX.XLXSJGBMX_DYDJID"
+                + " and (b.XLXSJGBMX_JGBID<XLXSJGBMX.XLXSJGBMX_JGBID or (b.XLXSJGBMX_JGBID=XLXSJGBMX.XLXSJGBMX_JGBID and b.XLXSJGBMX_XH<XLXSJGBMX.XLXSJGBMX_XH)))";
+        }
+
+        /// <summary>
         /// 计算报价单产品缓存成本
         /// </summary>
         public static void CalcBJDHQCLCB(TDatabase dberp, SqlBuilder SQL, string sBJDID, int startBJDXH, Boolean bHSBZ, 
@@ -136,11 +149,7 @@ namespace BraraRia.CableSalesQuote
                     // GetFromJGB does, so each work row has one source row. Otherwise they
                     // come from sJGBID alone. In that case pJGBID is only bound on this path.
                     if (sXLXSJGB_BJLY.Equals("C"))
-                        SQL.Add("     and " + CMISproDataBase.GetWhereEqual("XLXSJGBMX_JGBID", sXLXSJGB_JGCIDS)
-                            + " and not exists(select 1 from XLXSJGBMX b where " + CMISproDataBase.GetWhereEqual("b.XLXSJGBMX_JGBID", sXLXSJGB_JGCIDS)
-                            + " and b.XLXSJGBMX_XLXHID=XLXSJGBMX.XLXSJGBMX_XLXHID and b.XLXSJGBMX_XLGGID=XLXSJGBMX.XLXSJGBMX_XLGGID"
-                            + " and b.XLXSJGBMX_XLBZID=XLXSJGBMX.XLXSJGBMX_XLBZID and b.XLXSJGBMX_DYDJID=XLXSJGBMX.XLXSJGBMX_DYDJID"
-                            + " and (b.XLXSJGBMX_JGBID<XLXSJGBMX.XLXSJGBMX_JGBID or (b.XLXSJGBMX_JGBID=XLXSJGBMX.XLXSJGBMX_JGBID and b.XLXSJGBMX_XH<XLXSJGBMX.XLXSJGBMX_XH)))");
+                        SQL.Add("     and " + CostListRowsOnePerProduct(sXLXSJGB_JGCIDS));
                     else
                     {
                         SQL.Add("     and XLXSJGBMX_JGBID=:pJGBID");
