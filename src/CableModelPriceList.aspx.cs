@@ -894,9 +894,11 @@ namespace BraraRia.CableSalesQuote
                 tSQL2.Add(" where 1=1 ");
 
                 //产品类型是JGCI时特殊处理
+                // A product listed in several of the JGCIDS tables takes one row, that of the lowest
+                // table id (then the lowest XH), as the quote's price lookup does.
                 if (FLLX.Equals("Y"))
                 {
-                    tSQL2.Add(" and " + CMISproDataBase.GetWhereEqual("XLXSJGBMX_JGBID", JGCIDS));
+                    tSQL2.Add(" and " + XLBJDCalcUtils.CostListRowsOnePerProduct(JGCIDS));
                 }
                 else
                 {

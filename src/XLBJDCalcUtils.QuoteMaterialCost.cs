@@ -12,8 +12,9 @@ namespace BraraRia.CableSalesQuote
         /// <summary>
         /// The rows of the cost lists in sJGCIDS for XLXSJGBMX, one per product: a product found in
         /// several of them takes the row of the lowest list id (then the lowest XH), as GetFromJGB does.
+        /// Used by the quote's cost merges and by the model price query (CableModelPriceList).
         /// </summary>
-        private static string CostListRowsOnePerProduct(string sJGCIDS)
+        internal static string CostListRowsOnePerProduct(string sJGCIDS)
         {
             return CMISproDataBase.GetWhereEqual("XLXSJGBMX_JGBID", sJGCIDS)
                 + " and not exists(select 1 from XLXSJGBMX b where " + CMISproDataBase.GetWhereEqual("b.XLXSJGBMX_JGBID", sJGCIDS)

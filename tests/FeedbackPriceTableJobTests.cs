@@ -133,6 +133,17 @@ namespace BraraRia.CableSalesQuote.Tests
             Assert.Matches(">3<[\\s\\S]*?>169500<[\\s\\S]*?>214700<[\\s\\S]*?>4<[\\s\\S]*?>67800<", list.Body);
         }
 
+        /// <summary>By model, the combined price table YLC26001 (tests/data/tljsourcec.sql) shows YL-YJV 3×50 at the
+        /// price of its lowest cost table, 100, which its other cost table lists at 120.</summary>
+        [Fact]
+        public void ModelPriceOfACombinedPriceTableIsItsLowestTablesPrice()
+        {
+            SiteFixture.Response form = site.PostBack(site.Get("CXJGB_XLXHList.aspx"), "ctl00$btnStdQuery");
+            form = site.PostBack(Typed(form, "ctl00$MasterCenter$cbxJGB", "YLC26001"), "ctl00$MasterCenter$cbxJGB");
+            SiteFixture.Response list = site.PostBack(Typed(Typed(form, "ctl00$MasterCenter$cbxXSFS", "1"), "ctl00$MasterCenter$cbxXH", "YL-YJV"), "ctl00$btnStdQuery");
+            Assert.Matches("3&#215;50</td><td[^>]*>100<", list.Body);
+        }
+
         [Fact]
         public void ModelNavigationShowsItsSectionsAndTicksTheModelsMarkup()
         {
