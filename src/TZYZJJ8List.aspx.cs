@@ -30,6 +30,7 @@ namespace BraraRia.CableSalesQuote
         protected gtToolButton BatchSetOtherButton;
         protected gtToolButton ImportButton;
         protected gtToolButton SyncPriceTableButton;
+        protected gtToolButton btnTBSJ;
         protected gtGridView ContentGrid;
         protected HiddenField txtFirstYZID;
         protected HiddenField txtTJYZList;
@@ -604,7 +605,9 @@ namespace BraraRia.CableSalesQuote
 
         /// <summary>
         /// The sync button appears only when the page was opened with a target price table
-        /// (XLJGBID) and the queried table is the one passed in JGBID.
+        /// (XLJGBID) and the queried table is the one passed in JGBID. 同步数据 (btnTBSJ) appears
+        /// only when the page was opened for a single factor (TJYZID, no comma), outside a request
+        /// (no SQDH), and the user may open the kind-A quotation factor module it writes into.
         /// </summary>
         private void setBtnVisibled(string sJGBID)
         {
@@ -612,6 +615,12 @@ namespace BraraRia.CableSalesQuote
                 SyncPriceTableButton.Visible = true;
             else
                 SyncPriceTableButton.Visible = false;
+
+            if (!String.IsNullOrEmpty(PageParam.GetRTrimString("TJYZID")) && !PageParam.GetRTrimString("TJYZID").Contains(",")
+                && !PageParam.ContainsKey("SQDH") && CheckModule("100860041"))
+                btnTBSJ.Visible = true;
+            else
+                btnTBSJ.Visible = false;
         }
 
         /// <summary>
@@ -945,8 +954,8 @@ namespace BraraRia.CableSalesQuote
                         SQL.ParamByName("XLXSBJDYZZA_JGBID").Value = _DataSet.Tables[0].Rows[0]["XLXSTZYZ_JGBID"].ToString().Trim();
                         SQL.ParamByName("XLXSBJDYZZA_YZID").Value = _DataSet.Tables[0].Rows[0]["XLXSTZYZ_YZID"].ToString().Trim();
                         SQL.ParamByName("XLXSJGBYZZ8_JGBID").Value = qryEntity.FieldByName("JGBID").Value.Trim();
-                        // This uses the TJYZID page parameter, so the page must have been opened
-                        // for a single factor for this sync to copy anything.
+                        // The TJYZID page parameter is the single factor that setBtnVisibled
+                        // requires before it shows this button.
                         SQL.ParamByName("XLXSJGBYZZ8_YZID").Value = sTJYZID;
                         SQL.ParamByName("XLXSBJDYZZA_WHR").Value = tSession.UserName;
                         SQL.ParamByName("XLXSBJDYZZA_WHRID").Value = tSession.UserId;

@@ -63,6 +63,18 @@ namespace BraraRia.CableSalesQuote.Tests
         }
 
         [Fact]
+        public void SyncDataIsOfferedOnlyForASingleFactor()
+        {
+            // Opened as the menu opens it (no factor) or for two factors, the list offers no 同步数据: it would empty BJ11.
+            foreach (string url in new[] { "TZYZJJ8List.aspx?UMID=100860096", "TZYZJJ8List.aspx?p.JGBID=80000001&p.TJYZID=RW08,JZ02&UMID=100860096" })
+            {
+                SiteFixture.Response list = site.Get(url);
+                Assert.Contains("ImportButton", list.Body);
+                Assert.DoesNotContain("btnTBSJ", list.Body);
+            }
+        }
+
+        [Fact]
         public void SyncDataIntoAChosenQuotationFactorCopiesTheWeightSurcharge()
         {
             // With a second quote factor of kind A (RWA2 beside BJ11), 同步数据 opens the factor choice; RWA2 is chosen and confirmed.
